@@ -1,0 +1,11 @@
+namespace Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings.EpitopeBinning
+{
+    public enum EpitopeBinningCurveGroupingMode
+    {
+        /// <summary>
+        /// Default is the zero value.
+        /// </summary>
+        Default,
+        AllTogether
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Solrato.Platform20.Common.AssayManagement.Interfaces;
+using Solrato.Platform20.DAL.Entity.Models;
+using Solrato.Platform20.DAL.Data;
+using Solrato.Platform20.DAL.Data.Service;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData;
+
+namespace Solrato.Insight.Server.AssayManagement
+{
+    /// <summary>
+    /// Groups the services that answer procedure and signing-status questions over a single
+    /// database context.
+    /// </summary>
+    public sealed class GxpDataContext : IDisposable
+    {
+        public GxpDataContext(DatabaseContext databaseContext)
+        {
+            PublishedProcedureService = new PublishedProcedureService(databaseContext);
+            RegulatedEvaluationService = new RegulatedEvaluationStatusReader(databaseContext);
+            ProcedureVersionService = new PublishedProcedureVersionStatusService(databaseContext);
+        }
+
+        private PublishedProcedureService PublishedProcedureService { get; }
+        private RegulatedEvaluationStatusReader RegulatedEvaluationService { get; }
+        private PublishedProcedureVersionStatusService ProcedureVersionService { get; }
+        private Dictionary<Guid, PublishedProcedure> Procedures { get; set; }
+
+        /// <summary>
+        /// Loads all procedures once and caches them for the lifetime of this object, setting the
+        /// version status of each one.
+        /// </summary>
+        private void LoadProcedures()
+        {
+            if (Procedures != null)
+            {
+                return;
+            }
+
+            Procedures = PublishedProcedureService.GetAllProcedures().ToDictionary(proc => proc.PublishedProcedureId);
+            foreach (var kvp in Procedures)
+            {
+                ProcedureVersionService.SetPublishedVersionStatus(kvp.Value.PublishedVersions);
+            }
+        }
+
+        public PublishedProcedure GetProcedure(Guid procedureId)
+        {
+            LoadProcedures();
+            // Throws KeyNotFoundException for an id that is not among the loaded procedures.
+            return Procedures[procedureId];
+        }
+
+        public ArtifactStatus GetStatus(IBrowseDataItemDal item)
+        {
+            return RegulatedEvaluationService.ArtifactStatus(item);
+        }
+
+        /// <summary>
+        /// Only the procedure service is disposed here. The other two services are left as they
+        /// are.
+        /// </summary>
+        public void Dispose()
+        {
+            PublishedProcedureService?.Dispose();
+        }
+    }
+}

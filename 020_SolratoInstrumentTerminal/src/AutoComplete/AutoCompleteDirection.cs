@@ -1,0 +1,11 @@
+namespace Solrato.InstrumentTerminal.AutoComplete
+{
+    /// <summary>
+    /// Order of cycling through completion alternatives.
+    /// </summary>
+    enum AutoCompleteDirection
+    {
+        Forward,
+        Backward
+    }
+}

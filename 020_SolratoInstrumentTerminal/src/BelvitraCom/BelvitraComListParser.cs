@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace Solrato.InstrumentTerminal.BelvitraCom
+{
+    public static class BelvitraComListParser
+    {
+        /// <summary>
+        /// Runs of spaces and tabs become one tab, so aligned columns split into single cells.
+        /// </summary>
+        public static string ReplaceWhitespacesWithTab(string tableData)
+        {
+            return Regex.Replace(tableData, @"[\t ]+", "\t");
+        }
+        /// <summary>
+        /// The first row must be the header. Empty cells cannot be kept after splitting, so blank
+        /// values must already be a placeholder such as whiteSpaceReplacement.
+        /// </summary>
+        public static List<BelvitraComLogItem> ParseBelvitraComListOutput(string output, string whiteSpaceReplacement)
+        {
+            output = ReplaceWhitespacesWithTab(output);
+            var result = new List<BelvitraComLogItem>();
+            // Splitting on '\n' leaves '\r' at line ends, which the whitespace regex does not
+            // remove, so with CRLF input the last cell of each row ends in '\r'.
+            var rows = output.Split('\n');
+            var headerRow = rows[0];
+            var columns = headerRow.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            var map = new BelvitraComListColumnsMapper(columns, whiteSpaceReplacement);
+            for (int row = 1; row < rows.Length; row++)
+            {
+                var line = rows[row];
+                if (string.IsNullOrWhiteSpace(line))
+                {
+                    continue;
+                }
+                columns = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                result.Add(map.CreateBelvitraComLogItemFromColumnValues(columns));
+            }
+            return result;
+        }
+    }
+}

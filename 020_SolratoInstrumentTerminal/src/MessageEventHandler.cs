@@ -1,0 +1,7 @@
+namespace Solrato.InstrumentTerminal
+{
+	/// <summary>
+	/// Raised with message details.
+	/// </summary>
+	internal delegate void MessageEventHandler(object sender, MessageEventArgs e);
+}

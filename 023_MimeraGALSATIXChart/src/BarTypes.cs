@@ -1,0 +1,17 @@
+namespace Mimera.GALSATIX.Chart
+{
+    /// <summary>
+    /// Enumerates the type of bar.
+    /// </summary>
+    public enum BarTypes
+    {
+        /// <summary>
+        /// Normal bar.
+        /// </summary>
+        Normal,
+        /// <summary>
+        /// Stacked bar.
+        /// </summary>
+        Stacked
+    }
+}

@@ -1,0 +1,10 @@
+namespace Solrato.Platform20.Common.FeatureManagement
+{
+    public enum BaseFeatureValue
+    {
+        /// <summary>
+        /// The feature value that is always present, with no license tied to it.
+        /// </summary>
+        Base = 0
+    }
+}

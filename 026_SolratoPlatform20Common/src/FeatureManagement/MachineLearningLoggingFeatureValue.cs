@@ -1,0 +1,13 @@
+namespace Solrato.Platform20.Common.FeatureManagement
+{
+    /// <summary>
+    /// Describes possible configurations of MachineLearningLogging feature
+    /// </summary>
+    public enum MachineLearningLoggingFeatureValue
+    {
+        /// <summary>
+        /// This value is the feature's only configuration.
+        /// </summary>
+        MachineLearningLogging
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Solrato.Platform20.Common.Services
+{
+    /// <summary>
+    /// Carries the values given to ProgressService.Show for the view that displays the progress.
+    /// </summary>
+    public class ProgressShowEventArgs : EventArgs
+    {
+        public string Title { get; private set; }
+
+        public string Message { get; private set; }
+
+        public bool IsCancelVisible { get; private set; }
+
+        public ProgressShowEventArgs(string title, string message, bool isCancelVisible)
+        {
+            Title = title;
+            Message = message;
+            IsCancelVisible = isCancelVisible;
+        }
+    }
+}

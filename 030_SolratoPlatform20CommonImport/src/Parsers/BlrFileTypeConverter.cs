@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Solrato.Platform20.DAL.Entity.Models;
+
+namespace Solrato.Platform20.Common.Import.Parsers
+{
+    internal static class BlrFileTypeConverter
+    {
+        private const string AssayStepPurposeStartup = "Startup";
+        private const string AssayStepPurposeConditioning = "Conditioning";
+        private const string AssayStepPurposeSample = "Sample";
+        private const string AssayStepPurposeControlSample = "Control sample";
+        private const string AssayStepPurposeSolventCorrection = "Solvent correction";
+        private const string AssayStepPurposeCalibration = "Calibration";
+        private const string AssayStepPurposeUndefined = "Undefined";
+        private const string AssayStepPurposeOther = "Other";
+
+        /// <summary>
+        /// Case-insensitive lookup; unknown purposes map to None.
+        /// </summary>
+        private static readonly IReadOnlyDictionary<string, StepPurposeType> StepPurposeTypeMap = new Dictionary<string, StepPurposeType>(StringComparer.OrdinalIgnoreCase)
+        {
+            {AssayStepPurposeStartup, StepPurposeType.StartUp},
+            {AssayStepPurposeConditioning, StepPurposeType.InjectionAvoidDetection},
+            {AssayStepPurposeSample, StepPurposeType.SampleInjection},
+            {AssayStepPurposeControlSample, StepPurposeType.SampleInjection},
+            {AssayStepPurposeSolventCorrection, StepPurposeType.SolventCorrection},
+            {AssayStepPurposeCalibration, StepPurposeType.WetAssayCalibration},
+            {AssayStepPurposeUndefined, StepPurposeType.None},
+            {AssayStepPurposeOther, StepPurposeType.Other}
+        };
+
+        private const string InjectionSample = "Sample";
+        private const string InjectionCarryOver = "Carry-over";
+        private const string InjectionRegeneration = "Regeneration";
+        private const string InjectionSolventCorrection = "Solvent";
+        private const string InjectionCapture = "Capture";
+        private const string InjectionEnhancement = "Enhancement";
+        private const string InjectionGeneral = "General";
+        private const string InjectionOther = "Other";
+
+        /// <summary>
+        /// Case-sensitive lookup, matched by prefix in insertion order, so the first key the value
+        /// starts with wins.
+        /// </summary>
+        private static readonly IReadOnlyDictionary<string, InjectionType> InjectionTypeMap = new Dictionary<string, InjectionType>()
+        {
+            {InjectionSample, InjectionType.Sample},
+            {InjectionCarryOver, InjectionType.CarryOver},
+            {InjectionRegeneration, InjectionType.Regeneration},
+            {InjectionSolventCorrection, InjectionType.Solvent},
+            {InjectionCapture, InjectionType.Capture},
+            {InjectionEnhancement, InjectionType.Enhancement},
+            {InjectionGeneral, InjectionType.Other},
+            {InjectionOther, InjectionType.Other}
+        };
+
+        /// <summary>
+        /// Case-sensitive and exact; both the micro sign and 'u' spellings are accepted.
+        /// </summary>
+        private static readonly IReadOnlyDictionary<string, ConcentrationUnitType> ConcentrationUnitTypeMap = new Dictionary<string, ConcentrationUnitType>()
+        {
+            {"", ConcentrationUnitType.None},
+            {"µM", ConcentrationUnitType.MicroMolar},
+            {"uM", ConcentrationUnitType.MicroMolar},
+            {"µg/ml", ConcentrationUnitType.MicroGramPerMilliLitre},
+            {"ug/ml", ConcentrationUnitType.MicroGramPerMilliLitre},
+            {"g/l", ConcentrationUnitType.GramPerLitre},
+            {"ng/ml", ConcentrationUnitType.NanoGramPerMilliLitre},
+            {"mM", ConcentrationUnitType.MilliMolar},
+            {"nM", ConcentrationUnitType.NanoMolar},
+            {"mg/ml", ConcentrationUnitType.MilliGramPerMilliLitre},
+            {"M", ConcentrationUnitType.Molar},
+            {"pM", ConcentrationUnitType.PicoMolar},
+            {"pg/ml", ConcentrationUnitType.PicoGramPerMilliLitre},
+            {"Unit", ConcentrationUnitType.Unit},
+            {"%", ConcentrationUnitType.Percentage}
+        };
+
+        private static readonly IReadOnlyCollection<InjectionType> InjectionTypesWithControlType = new HashSet<InjectionType>
+        {
+            InjectionType.Capture,
+            InjectionType.Sample,
+            InjectionType.Enhancement,
+            InjectionType.Other,
+            InjectionType.MultiCycle,
+            InjectionType.Calibration,
+            InjectionType.SingleCycle
+        };
+
+        public static StepPurposeType GetStepPurposeType(string value)
+        {
+            if (string.IsNullOrWhiteSpace(value))
+            {
+                return StepPurposeType.None;
+            }
+
+            return StepPurposeTypeMap.TryGetValue(value, out var type) ? type : StepPurposeType.None;
+        }
+
+        public static InjectionType GetInjectionType(string value, bool isMultipleInjections)
+        {
+            if (string.IsNullOrWhiteSpace(value))
+            {
+                return InjectionType.None;
+            }
+
+            // Multi-cycle takes priority over the type text.
+            if (isMultipleInjections)
+            {
+                return InjectionType.MultiCycle;
+            }
+
+            var mapping = InjectionTypeMap.FirstOrDefault(m => value.StartsWith(m.Key, StringComparison.Ordinal));
+            // No match yields the default pair, which has a null key.
+            if (mapping.Equals(default(KeyValuePair<string, InjectionType>)))
+            {
+                return InjectionType.None;
+            }
+
+            return mapping.Value;
+        }
+
+        public static ConcentrationUnitType GetConcentrationUnitType(string value)
+        {
+            if (string.IsNullOrWhiteSpace(value))
+            {
+                return ConcentrationUnitType.None;
+            }
+
+            // An unknown unit throws KeyNotFoundException, not None.
+            return ConcentrationUnitTypeMap[value];
+        }
+
+        public static bool HasControlType(InjectionType injectionType)
+        {
+            return InjectionTypesWithControlType.Contains(injectionType);
+        }
+
+        /// <summary>
+        /// An empty id means OnDemand; any other id except the immobilization wizard means
+        /// KineticAnalysis.
+        /// </summary>
+        public static RunTypeEnumeration GetApplicationType(string runTypeId)
+        {
+            if (string.IsNullOrEmpty(runTypeId))
+            {
+                return RunTypeEnumeration.OnDemand;
+            }
+
+            if (string.Equals(runTypeId, "immobilizationWizard", StringComparison.Ordinal))
+            {
+                return RunTypeEnumeration.Immobilization;
+            }
+
+            return RunTypeEnumeration.KineticAnalysis;
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace Solrato.Platform20.Common.JalviRo.Api
+{
+    public class DefaultMajorTickLabelProvider : IMajorTickLabelProvider
+    {
+        public bool UseIntegerTicksOnly
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public bool ShowMinorTicks
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public string Format(double value, bool logarithmicAxis)
+        {
+            // "G3" keeps three significant digits in the current culture, so 1234.5 prints as
+            // "1.23E+03".
+            return value.ToString("G3", CultureInfo.CurrentCulture);
+        }
+
+        public List<string> Format(List<double> values, bool logarithmicAxis)
+        {
+            return values.Select(Format).ToList();
+        }
+
+        /// <summary>
+        /// Returns the longer of the two formatted ends, which is used as the widest expected
+        /// label. On a tie the max label wins.
+        /// </summary>
+        public string LongestTextInRange(double min, double max)
+        {
+            string text = Format(min);
+            string text2 = Format(max);
+            if (text.Length <= text2.Length)
+            {
+                return text2;
+            }
+            return text;
+        }
+
+        private string Format(double value)
+        {
+            return value.ToString("G3", CultureInfo.CurrentCulture);
+        }
+    }
+}

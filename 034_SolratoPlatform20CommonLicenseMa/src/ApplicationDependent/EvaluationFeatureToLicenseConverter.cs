@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using Solrato.Platform20.Common.LicenseManager;
+
+namespace Solrato.Platform20.Common.LicenseManager.ApplicationDependent
+{
+    /// <summary>
+    /// Maps packages to licence-server feature names; every entry uses version "1.0".
+    /// </summary>
+    public class EvaluationFeatureToLicenseConverter : IFeatureToLicenseConverter
+    {
+        private readonly Dictionary<License, Tuple<string, string>> _map =
+            new Dictionary<License, Tuple<string, string>>
+            {
+                {License.BasePackage, new Tuple<string, string>("SolratoInsightBase", "1.0")},
+                {License.ExtendedPackage, new Tuple<string, string>("SolratoInsightExtendedScreen", "1.0")},
+                {License.ConcentrationAnalysisPackage, new Tuple<string, string>("SolratoInsightConcentration", "1.0")},
+                {License.GxpPackage, new Tuple<string, string>("SolratoInsightGxP", "1.0")},
+                {License.EpitopeBinningPackage, new Tuple<string, string>("SolratoInsightEpitopeBinning", "1.0")},
+                {License.DataIntegration, new Tuple<string, string>("SolratoInsightDataIntegration", "1.0")},
+                {License.MachineLearning, new Tuple<string, string>("SolratoIntelligentAnalysis", "1.0") }
+            };
+
+        /// <summary>
+        /// The name and version must both match exactly, with case; a feature with any other
+        /// version converts to null.
+        /// </summary>
+        public License? Convert(LicenseManagerFeature feature)
+        {
+            foreach (var keyValuePair in _map)
+            {
+                if (keyValuePair.Value.Item1.Equals(feature.FeatureName) &&
+                    keyValuePair.Value.Item2.Equals(feature.FeatureVersion))
+                {
+                    return keyValuePair.Key;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Returns null for a licence with no entry in the map.
+        /// </summary>
+        public LicenseManagerFeature Convert(License license)
+        {
+            foreach (var keyValuePair in _map)
+            {
+                if (keyValuePair.Key == license)
+                {
+                    return new LicenseManagerFeature
+                    {
+                        FeatureName = keyValuePair.Value.Item1,
+                        FeatureVersion = keyValuePair.Value.Item2
+                    };
+                }
+            }
+
+            return null;
+        }
+    }
+}

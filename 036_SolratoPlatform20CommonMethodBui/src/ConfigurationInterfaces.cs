@@ -1,0 +1,1 @@
+using Solrato.Platform20.Common.MethodBuilderModel.Models;

@@ -1,0 +1,46 @@
+using Solrato.Platform20.Common.Positioning.Positions;
+using Solrato.Platform20.Common.Positioning.RackPositions;
+
+namespace Solrato.Platform20.Common.Positioning {
+    /// <summary>
+    /// Kinds of rows within a positioning cycle.
+    /// </summary>
+    public enum PositionRowType {
+        Predip,
+        MixSolution,
+        MixPosition,
+        Injection,
+        FlankingInjection,
+        PredipMixSolution
+    }
+
+    /// <summary>
+    /// Purpose groups that positioned solutions belong to.
+    /// </summary>
+    public enum PositioningGroupType {
+        Default,
+        Analyte,
+        SingleCycleKinetics,
+        AbaSolution,
+        Capture,
+        Enhancement,
+        Regeneration,
+        SolventCorrection,
+        Wash,
+        General,
+        AbaFlankingSolution,
+        MixWith,
+        EmptyMix,
+        Predip,
+        UserCreated,
+        CarryOver,
+        ImmobilizationInjection,
+        Ligand,
+        ImmobilizationWash,
+        DualA,
+        DualB,
+        PredipMixSolution,
+        AnalyteCalibration,
+        AnalyteChannelNormalization
+    }
+}

@@ -1,0 +1,24 @@
+using Solrato.Platform20.Common.Positioning;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
+
+namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
+{
+    /// <summary>
+    /// Carry-over exposes flow rate and contact time per cycle on the column cleaning row, plus the
+    /// descriptive name and comment fields.
+    /// </summary>
+    public sealed class CarryOverCommandDefinition : ICommandParameterDefiner
+    {
+        public void DefineParameters(ICommandParameterBuilder commandBuilder)
+        {
+            var carryover = commandBuilder.ForInject(PositionRowType.ColumnCleaning);
+
+            carryover.PerCycle(ParameterIds.FlowRate, ParameterSources.VariableSources.FlowRate);
+            carryover.PerCycle(ParameterIds.ContactTime, ParameterSources.VariableSources.ContactTime);
+            carryover.PerCycle(ParameterIds.Comment, ParameterSources.VariableSources.Comment);
+            carryover.PerCycle(ParameterIds.CommandName, ParameterSources.VariableSources.CommandName);
+            carryover.PerCycle(ParameterIds.CommandTypeName, ParameterSources.VariableSources.CommandTypeName);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Data;
+
+using Solrato.Platform20.Common.Validation;
+using Solrato.Platform20.Control.CommandsBusiness.ParameterModels;
+using Solrato.Platform20.Control.Common;
+
+namespace Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels
+{
+    /// <summary>
+    /// Solution name part of a solution-and-control pair, committed when focus leaves the field.
+    /// </summary>
+    public sealed class SolutionAndControlParameterViewModel : ParameterViewModel
+    {
+        [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors", Justification = ".NET 3.5 compatibility")]
+        public SolutionAndControlParameterViewModel(ParameterModel model, LockState lockingState, [NotNull] [ValueRequired] string automationId)
+            : base(model, lockingState, automationId)
+        {
+            Trigger = UpdateSourceTrigger.LostFocus;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows.Data;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
+using Solrato.Platform20.Control.CommandsBusiness.ParameterModels;
+using Solrato.Platform20.Control.Common;
+
+namespace Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels
+{
+    /// <summary>
+    /// Defines a solution view with a boolean to indicate if it is enabled.
+    /// </summary>
+    public sealed class SolutionIsEnabledParameterViewModel : ValueIsEnabledParameterViewModel
+    {
+        #region Constructor for ValueViewModel
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SolutionIsEnabledParameterViewModel"/> class. 
+        /// </summary>
+        /// <param name="model">The parameter.</param>
+        public SolutionIsEnabledParameterViewModel(ParameterModel model, BooleanParameterModel isEnabledModel, LockState lockingState, string automationId, string isEnabledAutomationId)
+            : base(model, isEnabledModel, lockingState, automationId, isEnabledAutomationId)
+        {
+            // Solution input is committed on lost focus instead of per keystroke.
+            Trigger = UpdateSourceTrigger.LostFocus;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,46 @@
+using Solrato.API.Griffin.Contracts;
+using Solrato.Platform20.Control.Interfaces;
+
+namespace Solrato.Platform20.Control.GriffinServices
+{
+    internal static class ReportConverter
+    {
+        public static ReportDataValueType ConvertReportValueType(ReportValueType valueType)
+        {
+            switch (valueType)
+            {
+                case ReportValueType.Na:
+                    return ReportDataValueType.Na;
+                case ReportValueType.Integer:
+                    return ReportDataValueType.Integer;
+                case ReportValueType.Float:
+                    return ReportDataValueType.Float;
+                default:
+                    return ReportDataValueType.Na;
+            }
+        }
+
+        public static ReportDataValue ConvertReportValue(ReportValue source)
+        {
+            return new ReportDataValue { Name = source.Name, 
+                Value = source.Value, 
+                ValueType = ConvertReportValueType(source.ValueType) };
+        }
+
+        public static ReportDataFolder ConvertReportFolder(ReportFolder source)
+        {
+            var folder = new ReportDataFolder { Name = source.Name };
+            foreach (var value in source.Values)
+            {
+                folder.Values.Add(ConvertReportValue(value));
+            }
+
+            foreach (var reportFolder in source.Folders)
+            {
+                folder.Folders.Add(ConvertReportFolder(reportFolder));
+            }
+
+            return folder;
+        }
+    }
+}

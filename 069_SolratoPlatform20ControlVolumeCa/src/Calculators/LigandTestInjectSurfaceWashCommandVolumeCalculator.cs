@@ -1,0 +1,98 @@
+using System;
+using Solrato.Platform20.Common.MethodBuilder.Configuration;
+using Solrato.Platform20.Common.MethodBuilderModel;
+using Solrato.Platform20.Common.MethodBuilderModel.Models;
+using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
+using Solrato.Platform20.Common.Positioning;
+
+namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
+{
+  /// <summary>
+  /// Same calculation as the immobilization inject, applied to the ligand test inject surface wash
+  /// command.
+  /// </summary>
+  public class LigandTestInjectSurfaceWashCommandVolumeCalculator : ICommandVolumeCalculator<LigandTestInjectSurfaceWashCommand>
+  {
+    private readonly IImmobilizationCommandConfiguration _configuration;
+    private readonly ISPositionConfiguration _sBlockConfiguration;
+
+    public LigandTestInjectSurfaceWashCommandVolumeCalculator(IImmobilizationCommandConfiguration configuration, ISPositionConfiguration sBlockConfiguration)
+    {
+      _configuration = configuration;
+      _sBlockConfiguration = sBlockConfiguration;
+    }
+
+    /// <inheritdoc />
+    public double InjectExtraVolume(CommandVolumeCalculationParameters<LigandTestInjectSurfaceWashCommand> args) => 0;
+
+    /// <inheritdoc />
+    public double S1Volume(CommandVolumeCalculationParameters<LigandTestInjectSurfaceWashCommand> args) => BasicVolumeCalculations.GetS1Volume(args, _sBlockConfiguration);
+
+    /// <inheritdoc />
+    public double UsedVolume(CommandVolumeCalculationParameters<LigandTestInjectSurfaceWashCommand> args)
+    {
+      var instance = args.Command;
+      var row = args.PositionRow;
+      // The row is required because every branch below reads row-level values.
+      if (row == null) throw new ArgumentNullException(nameof(args), "args.PositionRow is null");
+
+      int contactTime = instance.IsContactTimeVariable ? row.ContactTime : instance.ContactTime;
+      int flowRate = instance.IsFlowRateVariable ? row.FlowRate : instance.FlowRate;
+
+      double totalVolume = 0;
+      int mixFraction = 0;
+      double totalVolumeMix = 0;
+
+      // Inject commands use the ligand injection configuration; any other command type uses the
+      // low-sample-consumption configuration.
+      InjectConfigurationAdapter<LigandTestInjectSurfaceWashCommand> injectConfiguration = new InjectConfigurationAdapter<LigandTestInjectSurfaceWashCommand>(instance.CommandType == CommandType.Inject
+        ? _configuration.LigandInjectConfiguration
+        : _configuration.LowSampleConsumption
+      );
+
+      InjectConfigurationAdapter<LigandTestInjectSurfaceWashCommand> mixInjectConfiguration = new InjectConfigurationAdapter<LigandTestInjectSurfaceWashCommand>(_configuration.Mix.MixInjectConfiguration);
+
+      // mixFraction and totalVolumeMix stay 0 for non-mix commands, so Mix and MixComponent rows
+      // then yield 0.
+      if (instance.IsMix)
+      {
+        mixFraction = instance.IsMixFractionVariable ? row.MixFraction : instance.MixFraction;
+        // The mix total includes flow volume and the mix, inject and pre-dip extras prepared in
+        // the mix position.
+        totalVolumeMix = BasicVolumeCalculations.CalculateVolume(contactTime, flowRate) + mixInjectConfiguration.InjectExtraVolumeMix(instance, row) +
+                         injectConfiguration.InjectExtraVolume(instance, row) + injectConfiguration.PredipInjectExtraVolume(instance, row);
+      }
+
+      switch (row.PositionRowType)
+      {
+        case PositionRowType.S1:
+          // For a mix, S1 supplies the remainder after the component fraction. For example, with a
+          // total of 200 and a fraction of 25, S1 gives 150 plus its extra.
+          totalVolume = instance.IsMix
+            ? BasicVolumeCalculations.CalculateVolume(totalVolumeMix, 100 - mixFraction, 100) + mixInjectConfiguration.InjectExtraVolume(instance, row)
+            : BasicVolumeCalculations.CalculateVolume(contactTime, flowRate) + injectConfiguration.InjectExtraVolume(instance, row);
+          // The pre-dip extra comes from S1 unless a separate pre-dip position is used.
+          totalVolume += instance.UsePredipPosition ? 0 : mixInjectConfiguration.PredipInjectExtraVolume(instance, row);
+
+          break;
+        case PositionRowType.Mix:
+          totalVolume = totalVolumeMix;
+
+          break;
+        case PositionRowType.MixComponent:
+          // The component supplies mixFraction percent of the mix total plus its own and pre-dip
+          // extras.
+          totalVolume = BasicVolumeCalculations.CalculateVolume(totalVolumeMix, mixFraction, 100) + mixInjectConfiguration.InjectExtraVolume2(instance, row);
+          totalVolume += mixInjectConfiguration.PredipInjectExtraVolume2(instance, row);
+
+          break;
+        case PositionRowType.PreDip:
+          totalVolume = instance.IsMix ? mixInjectConfiguration.PredipInjectExtraVolume(instance, row) : injectConfiguration.PredipInjectExtraVolume(instance, row);
+
+          break;
+      }
+
+      return totalVolume;
+    }
+  }
+}

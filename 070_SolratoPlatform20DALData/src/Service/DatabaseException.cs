@@ -1,0 +1,14 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Data.Service
+{
+    /// <summary>
+    /// Wraps a lower-level system exception with a database-specific message.
+    /// </summary>
+    public class DatabaseException : SystemException
+    {
+        public DatabaseException(string message, SystemException innerException) : base(message, innerException)
+        {
+        }
+    }
+}

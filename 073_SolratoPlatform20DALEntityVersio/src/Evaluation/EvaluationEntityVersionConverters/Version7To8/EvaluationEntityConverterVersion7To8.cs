@@ -1,0 +1,684 @@
+using System;
+using System.Collections.Generic;
+using AutoMapper;
+using AdjustedModelBaseEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.AdjustedModelBaseEntity;
+using AdjustedModelBaseEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.AdjustedModelBaseEntity;
+using AdjustmentForControlEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.AdjustmentForControlEntity;
+using AdjustmentForControlEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.AdjustmentForControlEntity;
+using AdjustmentForControlTableEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.AdjustmentForControlTableEntity;
+using AdjustmentForControlTableEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.AdjustmentForControlTableEntity;
+using AdjustmentForControlTableRowEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.AdjustmentForControlTableRowEntity;
+using AdjustmentForControlTableRowEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.AdjustmentForControlTableRowEntity;
+using AffinityRangeAllSeriesSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.AffinityRangeAllSeriesSettingsEntity;
+using AffinityRangeAllSeriesSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.AffinityRangeAllSeriesSettingsEntity;
+using AffinityRangeEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.AffinityRangeEntity;
+using AffinityRangeEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.AffinityRangeEntity;
+using AlignmentDetailEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentDetailEntity;
+using AlignmentDetailEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentDetailEntity;
+using AlignmentEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity;
+using AlignmentEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity;
+using AlignmentsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentsEntity;
+using AlignmentsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentsEntity;
+using AxisSettingEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.AxisSettingEntity;
+using AxisSettingEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.AxisSettingEntity;
+using AxisSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.AxisSettingsEntity;
+using AxisSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.AxisSettingsEntity;
+using BlankDefinitionTypeKeyEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.BlankSubtraction.BlankDefinitionTypeKeyEntity;
+using BlankDefinitionTypeKeyEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.BlankSubtraction.BlankDefinitionTypeKeyEntity;
+using BlankSubtractionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.BlankSubtractionEntity;
+using BlankSubtractionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.BlankSubtractionEntity;
+using BlankSubtractionSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.BlankSubtraction.BlankSubtractionSettingsEntity;
+using BlankSubtractionSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.BlankSubtraction.BlankSubtractionSettingsEntity;
+using BlankSubtractionTableEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.BlankSubtractionTableEntity;
+using BlankSubtractionTableEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.BlankSubtractionTableEntity;
+using BlankSubtractionTableRowEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.BlankSubtractionTableRowEntity;
+using BlankSubtractionTableRowEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.BlankSubtractionTableRowEntity;
+using BlankSubtractionTypeDal = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Enums.BlankSubtractionTypeDal;
+using BoundariesEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.BoundariesEntity;
+using BoundariesEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.BoundariesEntity;
+using BoundaryEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.BoundaryEntity;
+using BoundaryEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.BoundaryEntity;
+using BoundaryValuesSourceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.CurvePointSource.BoundaryValuesSourceEntity;
+using BoundaryValuesSourceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.CurvePointSource.BoundaryValuesSourceEntity;
+using ChartCaptionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.ChartSettings.ChartCaptionEntity;
+using ChartCaptionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.ChartSettings.ChartCaptionEntity;
+using ChartRangesEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.RemoveRanges.ChartRangesEntity;
+using ChartRangesEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.RemoveRanges.ChartRangesEntity;
+using ChartSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.ChartSettings.ChartSettingsEntity;
+using ChartSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.ChartSettings.ChartSettingsEntity;
+using ChartTabEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Sensorgram.ChartTabEntity;
+using ChartTabEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Sensorgram.ChartTabEntity;
+using ColorByChoiceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.ChartSettings.ColorByChoiceEntity;
+using ColorByChoiceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.ChartSettings.ColorByChoiceEntity;
+using ColumnDescriptionEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.ColumnDescriptionEntity;
+using ColumnDescriptionEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.ColumnDescriptionEntity;
+using ColumnsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Table.ColumnsEntity;
+using ColumnsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Table.ColumnsEntity;
+using ConstantRmaxEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.ConstantRmaxEntity;
+using ConstantRmaxEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.ConstantRmaxEntity;
+using ControlTypeDal = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Enums.ControlTypeDal;
+using ControlTypeDalFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Enums.ControlTypeDal;
+using CurrentXValueSourceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.CurvePointSource.CurrentXValueSourceEntity;
+using CurrentXValueSourceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.CurvePointSource.CurrentXValueSourceEntity;
+using CurveFilterEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterEntity;
+using CurveFilterEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterEntity;
+using CurveFilterSectionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionEntity;
+using CurveFilterSectionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionEntity;
+using CurveFilterSectionItemConcentrationsKeyEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemConcentrationsKeyEntity;
+using CurveFilterSectionItemConcentrationsKeyEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemConcentrationsKeyEntity;
+using CurveFilterSectionItemConcentrationsKeyValueEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemConcentrationsKeyValueEntity;
+using CurveFilterSectionItemConcentrationsKeyValueEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemConcentrationsKeyValueEntity;
+using CurveFilterSectionItemEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEntity;
+using CurveFilterSectionItemEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEntity;
+using CurveFilterSectionItemEnumKeyEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity;
+using CurveFilterSectionItemEnumKeyEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity;
+using CurveFilterSectionItemFloatKeyEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemFloatKeyEntity;
+using CurveFilterSectionItemFloatKeyEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemFloatKeyEntity;
+using CurveFilterSectionItemIntegerKeyEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemIntegerKeyEntity;
+using CurveFilterSectionItemIntegerKeyEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemIntegerKeyEntity;
+using CurveFilterSectionItemKeyEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemKeyEntity;
+using CurveFilterSectionItemKeyEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemKeyEntity;
+using CurveFilterSectionItemStringKeyEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemStringKeyEntity;
+using CurveFilterSectionItemStringKeyEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemStringKeyEntity;
+using CurveGroupEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity;
+using CurveGroupEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity;
+using CurveSourceEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Table.CurveSourceEntity;
+using CurveSourceEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Table.CurveSourceEntity;
+using CurveSubtractionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Sensorgram.CurveSubtraction.CurveSubtractionEntity;
+using CurveSubtractionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Sensorgram.CurveSubtraction.CurveSubtractionEntity;
+using CycleSubtractionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Sensorgram.CurveSubtraction.CycleSubtractionEntity;
+using CycleSubtractionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Sensorgram.CurveSubtraction.CycleSubtractionEntity;
+using DataLabelsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.DataLabelsEntity;
+using DataLabelsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.DataLabelsEntity;
+using EditedConcentrationUnitEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.EditedConcentrationUnitEntity;
+using EditedConcentrationUnitEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.EditedConcentrationUnitEntity;
+using EditedStepEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.EditedStepEntity;
+using EditedStepEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.EditedStepEntity;
+using EnumConverter = Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter;
+using EvaluationEntity7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationEntity;
+using EvaluationEntity8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationEntity;
+using EvaluationEntityRootFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationEntityRoot;
+using EvaluationEntityRootTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationEntityRoot;
+using EvaluationExportBaseEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportBaseEntity;
+using EvaluationExportBaseEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportBaseEntity;
+using EvaluationExportEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportEntity;
+using EvaluationExportEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportEntity;
+using EvaluationExportEvaluationItemBaseEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportEvaluationItemBaseEntity;
+using EvaluationExportEvaluationItemBaseEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportEvaluationItemBaseEntity;
+using EvaluationExportKineticsAffinityEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportKineticsAffinityEntity;
+using EvaluationExportKineticsAffinityEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportKineticsAffinityEntity;
+using EvaluationExportPlotEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportPlotEntity;
+using EvaluationExportPlotEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportPlotEntity;
+using EvaluationExportPropertiesEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportPropertiesEntity;
+using EvaluationExportPropertiesEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportPropertiesEntity;
+using EvaluationExportReportPointTableEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportReportPointTableEntity;
+using EvaluationExportReportPointTableEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportReportPointTableEntity;
+using EvaluationExportSensorgramEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportSensorgramEntity;
+using EvaluationExportSensorgramEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportSensorgramEntity;
+using EvaluationExportSettingsGroupSelectionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportSettingsGroupSelectionEntity;
+using EvaluationExportSettingsGroupSelectionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportSettingsGroupSelectionEntity;
+using EvaluationExportSolventCorrectionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportSolventCorrectionEntity;
+using EvaluationExportSolventCorrectionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportSolventCorrectionEntity;
+using EvaluationPropertiesChipSpotEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.EvaluationPropertiesChipSpotEntity;
+using EvaluationPropertiesChipSpotEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.EvaluationPropertiesChipSpotEntity;
+using EvaluationTemplateMessageEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.EvaluationTemplate.EvaluationTemplateMessageEntity;
+using EvaluationTemplateMessageEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.EvaluationTemplate.EvaluationTemplateMessageEntity;
+using FitEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.FitModels.FitEntity;
+using FitEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.FitModels.FitEntity;
+using FitResultsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.FitModels.FitResultsEntity;
+using FitResultsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.FitModels.FitResultsEntity;
+using FitSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.FitModels.FitSettingsEntity;
+using FitSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.FitModels.FitSettingsEntity;
+using FittedParameterItemEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Parameters.FittedParameterItemEntity;
+using FittedParameterItemEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Parameters.FittedParameterItemEntity;
+using FlowCellTypeDal = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal;
+using FlowCellTypeDalFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal;
+using FormulaPointSourceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.CurvePointSource.FormulaPointSourceEntity;
+using FormulaPointSourceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.CurvePointSource.FormulaPointSourceEntity;
+using GeneralResultColumnEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.GeneralResultColumnEntity;
+using GeneralResultColumnEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.GeneralResultColumnEntity;
+using GeneralVariableSourceEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Table.GeneralVariableSourceEntity;
+using GeneralVariableSourceEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Table.GeneralVariableSourceEntity;
+using GroupingChoiceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveGrouping.GroupingChoiceEntity;
+using GroupingChoiceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping.GroupingChoiceEntity;
+using GroupingEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveGrouping.GroupingEntity;
+using GroupingEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping.GroupingEntity;
+using InjectionDataEditEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.InjectionDataEditEntity;
+using InjectionDataEditEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.InjectionDataEditEntity;
+using InjectionDetailEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.InjectionDetailEntity;
+using InjectionDetailEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.InjectionDetailEntity;
+using InjectionEditEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.InjectionEditEntity;
+using InjectionEditEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.InjectionEditEntity;
+using InjectionGroupingChoiceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity;
+using InjectionGroupingChoiceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity;
+using InjectionTypeAndIndexAndSubIndexEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveInjection.InjectionTypeAndIndexAndSubIndexEntity;
+using InjectionTypeAndIndexAndSubIndexEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveInjection.InjectionTypeAndIndexAndSubIndexEntity;
+using InjectionTypeAndIndexEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveInjection.InjectionTypeAndIndexEntity;
+using InjectionTypeAndIndexEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveInjection.InjectionTypeAndIndexEntity;
+using InjectMetadataVariableEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.InjectMetadataVariableEntity;
+using InjectMetadataVariableEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.InjectMetadataVariableEntity;
+using InjectResultColumnEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.InjectResultColumnEntity;
+using InjectResultColumnEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.InjectResultColumnEntity;
+using InjectVariableSourceEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Table.InjectVariableSourceEntity;
+using InjectVariableSourceEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Table.InjectVariableSourceEntity;
+using ItemEntityBaseFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.ItemEntityBase;
+using ItemEntityBaseTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.ItemEntityBase;
+using KinCurveEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.KinCurveEntity;
+using KinCurveEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.KinCurveEntity;
+using KineticsAffinityBlankSubtractionSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.BlankSubtraction.KineticsAffinityBlankSubtractionSettingsEntity;
+using KineticsAffinityBlankSubtractionSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.BlankSubtraction.KineticsAffinityBlankSubtractionSettingsEntity;
+using KineticsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.KineticsEntity;
+using KineticsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.KineticsEntity;
+using KineticsGuiStateEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.KineticsGuiStateEntity;
+using KineticsGuiStateEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.KineticsGuiStateEntity;
+using KineticsThumbnailSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.KineticsThumbnailSettingsEntity;
+using KineticsThumbnailSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.KineticsThumbnailSettingsEntity;
+using ListItemControlTypeEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.ListItemControlTypeEntity;
+using ListItemControlTypeEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.ListItemControlTypeEntity;
+using MarkerAssignmentEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.MarkerAssignment.MarkerAssignmentEntity;
+using MarkerAssignmentEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.MarkerAssignment.MarkerAssignmentEntity;
+using MarkerAssignmentsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.MarkerAssignment.MarkerAssignmentsEntity;
+using MarkerAssignmentsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.MarkerAssignment.MarkerAssignmentsEntity;
+using MarkerDefinitionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.MarkerDefinitions.MarkerDefinitionEntity;
+using MarkerDefinitionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.MarkerDefinitions.MarkerDefinitionEntity;
+using MarkerDefinitionsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.MarkerDefinitions.MarkerDefinitionsEntity;
+using MarkerDefinitionsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.MarkerDefinitions.MarkerDefinitionsEntity;
+using MissingParametersEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.FitModels.MissingParametersEntity;
+using MissingParametersEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.FitModels.MissingParametersEntity;
+using OnOffRateEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.OnOffRateEntity;
+using OnOffRateEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.OnOffRateEntity;
+using ParameterDefinitionColumnEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.ParameterDefinitionColumnEntity;
+using ParameterDefinitionColumnEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.ParameterDefinitionColumnEntity;
+using ParameterEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Parameters.ParameterEntity;
+using ParameterEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Parameters.ParameterEntity;
+using ParameterFitOptionsEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Parameters.ParameterFitOptionsEntity;
+using ParameterFitOptionsEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Parameters.ParameterFitOptionsEntity;
+using ParameterIdentifierEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Parameters.ParameterIdentifierEntity;
+using ParameterIdentifierEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Parameters.ParameterIdentifierEntity;
+using PlotDataLabelsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.DataLabelsEntity;
+using PlotDataLabelsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.DataLabelsEntity;
+using PlotEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.PlotEntity;
+using PlotEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.PlotEntity;
+using PlotGuiStateEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.PlotGuiStateEntity;
+using PlotGuiStateEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.PlotGuiStateEntity;
+using QualityResultColumnEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.QualityResultColumnEntity;
+using QualityResultColumnEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.QualityResultColumnEntity;
+using RangeEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.RemoveRanges.RangeEntity;
+using RangeEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.RemoveRanges.RangeEntity;
+using RankingEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.RankingCutOff.RankingEntity;
+using RankingEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.RankingCutOff.RankingEntity;
+using RemoveRangesCurveEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.RemoveRanges.RemoveRangesCurveEntity;
+using RemoveRangesCurveEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.RemoveRanges.RemoveRangesCurveEntity;
+using RemoveRangesCurveSetEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.RemoveRanges.RemoveRangesCurveSetEntity;
+using RemoveRangesCurveSetEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.RemoveRanges.RemoveRangesCurveSetEntity;
+using ReportParameterCollectionEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Parameters.ReportParameterCollectionEntity;
+using ReportParameterCollectionEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Parameters.ReportParameterCollectionEntity;
+using ReportParameterItemEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Parameters.ReportParameterItemEntity;
+using ReportParameterItemEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Parameters.ReportParameterItemEntity;
+using ReportPointAdjustmentEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.ReportPointAdjustment.ReportPointAdjustmentEntity;
+using ReportPointAdjustmentEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.ReportPointAdjustment.ReportPointAdjustmentEntity;
+using ReportPointDefinitionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.ReportPointDefinition.ReportPointDefinitionEntity;
+using ReportPointDefinitionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.ReportPointDefinition.ReportPointDefinitionEntity;
+using ReportPointDetailEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.ReportPointDetailEntity;
+using ReportPointDetailEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.ReportPointDetailEntity;
+using ReportPointKeyEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.ReportPointKeyEntity;
+using ReportPointKeyEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.ReportPointKeyEntity;
+using ReportPointSourceEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Table.ReportPointSourceEntity;
+using ReportPointSourceEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Table.ReportPointSourceEntity;
+using ResultColumnEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.ResultColumnEntity;
+using ResultColumnEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.ResultColumnEntity;
+using ResultTableEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.ResultTableEntity;
+using ResultTableEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.ResultTableEntity;
+using ResultTableTemplateFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.ResultTableTemplate;
+using ResultTableTemplateTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.ResultTableTemplate;
+using RightAxisSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.RightAxisSettingsEntity;
+using RightAxisSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.RightAxisSettingsEntity;
+using SampleCurveCollectionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.SampleCurveCollectionEntity;
+using SampleCurveCollectionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.SampleCurveCollectionEntity;
+using SensorgramChartEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.SensorgramChartEntity;
+using SensorgramChartEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.SensorgramChartEntity;
+using SensorgramChartSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.SensorgramChartSettingsEntity;
+using SensorgramChartSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.SensorgramChartSettingsEntity;
+using SensorgramEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Sensorgram.SensorgramEntity;
+using SensorgramEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Sensorgram.SensorgramEntity;
+using SensorgramGuiStateEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Sensorgram.SensorgramGuiStateEntity;
+using SensorgramGuiStateEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Sensorgram.SensorgramGuiStateEntity;
+using SensorgramTypeDal = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal;
+using SensorgramTypeDalFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal;
+using SeriesEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Settings.SeriesEntity;
+using SeriesEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings.SeriesEntity;
+using ShowReportPointChoiceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings.ShowReportPointChoiceEntity;
+using ShowReportPointChoiceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings.ShowReportPointChoiceEntity;
+using ShowReportPointChoicesEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings.ShowReportPointChoicesEntity;
+using ShowReportPointChoicesEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings.ShowReportPointChoicesEntity;
+using SolventCorrectionCurveEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SolventCorrection.SolventCorrectionCurveEntity;
+using SolventCorrectionCurveEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SolventCorrection.SolventCorrectionCurveEntity;
+using SolventCorrectionEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.SolventCorrection.SolventCorrectionEntity;
+using SolventCorrectionEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.SolventCorrection.SolventCorrectionEntity;
+using SortEntryEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.SortEntryEntity;
+using SortEntryEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.SortEntryEntity;
+using SortOrderEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Table.SortOrderEntity;
+using SortOrderEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Table.SortOrderEntity;
+using StepEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.StepEntity;
+using StepEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.StepEntity;
+using StepPurposeTypeDal = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Enums.StepPurposeTypeDal;
+using StepPurposeTypeDalFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Enums.StepPurposeTypeDal;
+using SubtractedCurvesPointSourceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Sensorgram.CurvePointSource.SubtractedCurvesPointSourceEntity;
+using SubtractedCurvesPointSourceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Sensorgram.CurvePointSource.SubtractedCurvesPointSourceEntity;
+using TemplateParameterCollectionEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Parameters.TemplateParameterCollectionEntity;
+using TemplateParameterCollectionEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Parameters.TemplateParameterCollectionEntity;
+using TemplateParameterItemEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.Parameters.TemplateParameterItemEntity;
+using TemplateParameterItemEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Parameters.TemplateParameterItemEntity;
+using ThumbnailAxisSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveGrouping.ThumbnailAxisSettingsEntity;
+using ThumbnailAxisSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping.ThumbnailAxisSettingsEntity;
+using ThumbnailLogAxisSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveGrouping.ThumbnailLogAxisSettingsEntity;
+using ThumbnailLogAxisSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping.ThumbnailLogAxisSettingsEntity;
+using ThumbnailSettingsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveGrouping.ThumbnailSettingsEntity;
+using ThumbnailSettingsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping.ThumbnailSettingsEntity;
+using UserDefinedVariableColumnEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.UserDefinedVariableColumnEntity;
+using UserDefinedVariableColumnEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.UserDefinedVariableColumnEntity;
+using UserDefinedVariableGroupingChoiceEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveGrouping.UserDefinedVariableGroupingChoiceEntity;
+using UserDefinedVariableGroupingChoiceEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping.UserDefinedVariableGroupingChoiceEntity;
+using UserDefinedVariableResultColumnEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable.UserDefinedVariableResultColumnEntity;
+using UserDefinedVariableResultColumnEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.ResultTable.UserDefinedVariableResultColumnEntity;
+using UserDefinedVariableSourceEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Table.UserDefinedVariableSourceEntity;
+using UserDefinedVariableSourceEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.Table.UserDefinedVariableSourceEntity;
+using VariableAndResponseInjectionsEntityFrom7 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.CurveInjection.VariableAndResponseInjectionsEntity;
+using VariableAndResponseInjectionsEntityTo8 = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveInjection.VariableAndResponseInjectionsEntity;
+using VariableEditEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit.VariableEditEntity;
+using VariableEditEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.VariableEdit.VariableEditEntity;
+using VariableEntityFrom = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.Plot.VariableEntity;
+using VariableEntityTo = Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.VariableEntity;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.EvaluationEntityVersionConverters.Version7To8
+{
+    /// <summary>
+    /// Upgrades a stored version 7 evaluation root to version 8. Almost every type is copied member
+    /// by member. The exceptions are the renamed export flags, new fields that get fixed defaults,
+    /// enum filter keys matched by name, and blank-subtraction rows split per flow cell.
+    /// </summary>
+    public class EvaluationEntityConverterVersion7To8
+    {
+        /// <summary>
+        /// Built once in the constructor and reused by every Convert call on this instance.
+        /// </summary>
+        private readonly IMapper _mapper;
+
+        /// <summary>
+        /// Evaluation entity converter.
+        /// </summary>
+        public EvaluationEntityConverterVersion7To8()
+        {
+            // One configuration covers the whole object graph. Every type that can appear anywhere
+            // under the root needs a map, including derived types reached only through a
+            // base-typed member.
+            MapperConfiguration config = new MapperConfiguration(cfg =>
+            {
+                // Null collections stay null in the target instead of being replaced by empty
+                // ones. Stored records that had no list keep having none, and code reading version
+                // 8 must allow for null lists.
+                cfg.AllowNullCollections = true;
+                // Lets a null source value produce a null destination member instead of a new,
+                // default-filled object.
+                cfg.AllowNullDestinationValues = true;
+
+                cfg.CreateMap<EvaluationEntityRootFrom7, EvaluationEntityRootTo8>();
+                // The Include calls make AutoMapper map each item by its runtime type. An item
+                // stored as the base type but being an evaluation, kinetics, plot or sensorgram
+                // entity then reaches its own map, and its derived fields are carried over. Each
+                // included pair also needs its own CreateMap, which follows further down.
+                cfg.CreateMap<ItemEntityBaseFrom7, ItemEntityBaseTo8>()
+                    .Include<EvaluationEntity7, EvaluationEntity8>()
+                    .Include<KineticsEntityFrom7, KineticsEntityTo8>()
+                    .Include<PlotEntityFrom7, PlotEntityTo8>()
+                    .Include<SensorgramEntityFrom7, SensorgramEntityTo8>();
+                // ReportToolSettings has no counterpart in version 7 and always starts as an empty
+                // string. Without this the configuration check would fail on the unmapped member.
+                cfg.CreateMap<EvaluationEntity7, EvaluationEntity8>()
+                    .ForMember(dest => dest.ReportToolSettings, opts => opts.MapFrom(src => string.Empty));
+
+                // === CommonEntities ===
+                cfg.CreateMap<BlankDefinitionTypeKeyEntityFrom7, BlankDefinitionTypeKeyEntityTo8>();
+                cfg.CreateMap<BlankSubtractionSettingsEntityFrom7, BlankSubtractionSettingsEntityTo8>();
+                cfg.CreateMap<ChartCaptionEntityFrom7, ChartCaptionEntityTo8>();
+                cfg.CreateMap<ChartSettingsEntityFrom7, ChartSettingsEntityTo8>();
+                cfg.CreateMap<ColorByChoiceEntityFrom7, ColorByChoiceEntityTo8>();
+                cfg.CreateMap<CurveFilterEntityFrom7, CurveFilterEntityTo8>();
+                cfg.CreateMap<CurveFilterSectionEntityFrom7, CurveFilterSectionEntityTo8>();
+                cfg.CreateMap<CurveFilterSectionItemConcentrationsKeyValueEntityFrom7, CurveFilterSectionItemConcentrationsKeyValueEntityTo8>();
+
+                cfg.CreateMap<CurveFilterSectionItemEntityFrom7, CurveFilterSectionItemEntityTo8>();
+                // A filter item's key is held as the base key type. These Includes dispatch to the
+                // five concrete key maps, and only the enum key needs special value handling.
+                cfg.CreateMap<CurveFilterSectionItemKeyEntityFrom7, CurveFilterSectionItemKeyEntityTo8>()
+                    .Include<CurveFilterSectionItemConcentrationsKeyEntityFrom7, CurveFilterSectionItemConcentrationsKeyEntityTo8>()
+                    .Include<CurveFilterSectionItemFloatKeyEntityFrom7, CurveFilterSectionItemFloatKeyEntityTo8>()
+                    .Include<CurveFilterSectionItemIntegerKeyEntityFrom7, CurveFilterSectionItemIntegerKeyEntityTo8>()
+                    .Include<CurveFilterSectionItemStringKeyEntityFrom7, CurveFilterSectionItemStringKeyEntityTo8>()
+                    .Include<CurveFilterSectionItemEnumKeyEntityFrom7, CurveFilterSectionItemEnumKeyEntityTo8>();
+
+                cfg.CreateMap<CurveFilterSectionItemConcentrationsKeyEntityFrom7, CurveFilterSectionItemConcentrationsKeyEntityTo8>();
+                cfg.CreateMap<CurveFilterSectionItemFloatKeyEntityFrom7, CurveFilterSectionItemFloatKeyEntityTo8>();
+                cfg.CreateMap<CurveFilterSectionItemIntegerKeyEntityFrom7, CurveFilterSectionItemIntegerKeyEntityTo8>();
+                cfg.CreateMap<CurveFilterSectionItemStringKeyEntityFrom7, CurveFilterSectionItemStringKeyEntityTo8>();
+                // Value is typed as the general Enum, so AutoMapper cannot pick a conversion by
+                // type. The concrete version 7 enum is resolved at run time by
+                // ConvertToTargetEnum.
+                cfg.CreateMap<CurveFilterSectionItemEnumKeyEntityFrom7, CurveFilterSectionItemEnumKeyEntityTo8>()
+                    .ForMember(dest => dest.Value, opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value)));
+
+                cfg.CreateMap<CurveGroupEntityFrom7, CurveGroupEntityTo8>();
+                // Includes chain across levels: a grouping choice may be an injection grouping
+                // choice, which in turn may be a user-defined-variable grouping choice. Each level
+                // names only its direct derived type.
+                cfg.CreateMap<GroupingChoiceEntityFrom7, GroupingChoiceEntityTo8>()
+                    .Include<InjectionGroupingChoiceEntityFrom7, InjectionGroupingChoiceEntityTo8>();
+                cfg.CreateMap<GroupingEntityFrom7, GroupingEntityTo8>();
+                cfg.CreateMap<InjectionGroupingChoiceEntityFrom7, InjectionGroupingChoiceEntityTo8>()
+                    .Include<UserDefinedVariableGroupingChoiceEntityFrom7, UserDefinedVariableGroupingChoiceEntityTo8>();
+                cfg.CreateMap<ThumbnailAxisSettingsEntityFrom7, ThumbnailAxisSettingsEntityTo8>();
+                cfg.CreateMap<ThumbnailLogAxisSettingsEntityFrom7, ThumbnailLogAxisSettingsEntityTo8>();
+                cfg.CreateMap<ThumbnailSettingsEntityFrom7, ThumbnailSettingsEntityTo8>();
+                cfg.CreateMap<UserDefinedVariableGroupingChoiceEntityFrom7, UserDefinedVariableGroupingChoiceEntityTo8>();
+
+                cfg.CreateMap<InjectionTypeAndIndexAndSubIndexEntityFrom7, InjectionTypeAndIndexAndSubIndexEntityTo8>();
+                cfg.CreateMap<InjectionTypeAndIndexEntityFrom7, InjectionTypeAndIndexEntityTo8>();
+                cfg.CreateMap<VariableAndResponseInjectionsEntityFrom7, VariableAndResponseInjectionsEntityTo8>();
+
+                // Export entries are held as the base type. These Includes dispatch by runtime
+                // type, and the evaluation item base includes three further export kinds of its
+                // own.
+                cfg.CreateMap<EvaluationExportBaseEntityFrom7, EvaluationExportBaseEntityTo8>()
+                    .Include<EvaluationExportEvaluationItemBaseEntityFrom7, EvaluationExportEvaluationItemBaseEntityTo8>()
+                    .Include<EvaluationExportPropertiesEntityFrom7, EvaluationExportPropertiesEntityTo8>()
+                    .Include<EvaluationExportReportPointTableEntityFrom7, EvaluationExportReportPointTableEntityTo8>()
+                    .Include<EvaluationExportSolventCorrectionEntityFrom7, EvaluationExportSolventCorrectionEntityTo8>();
+                cfg.CreateMap<EvaluationExportEntityFrom7, EvaluationExportEntityTo8>();
+                // The version 7 flag IncludeRejectedAndExcludedData is renamed to
+                // IncludeExcludedData for every item export derived from this base. The member
+                // configuration here is inherited by the three included export maps, so none of
+                // them repeats it.
+                cfg.CreateMap<EvaluationExportEvaluationItemBaseEntityFrom7, EvaluationExportEvaluationItemBaseEntityTo8>()
+                    .Include<EvaluationExportKineticsAffinityEntityFrom7, EvaluationExportKineticsAffinityEntityTo8>()
+                    .Include<EvaluationExportPlotEntityFrom7, EvaluationExportPlotEntityTo8>()
+                    .Include<EvaluationExportSensorgramEntityFrom7, EvaluationExportSensorgramEntityTo8>()
+                    .ForSourceMember(src => src.IncludeRejectedAndExcludedData, opts => opts.Ignore())
+                    .ForMember(dest => dest.IncludeExcludedData, opts => opts.MapFrom(src => src.IncludeRejectedAndExcludedData));
+                // The kinetics/affinity export inherits the base mapping through Include, so its
+                // IncludeExcludedData is also filled from the old flag. One version 7 value
+                // therefore sets two version 8 flags. Example: IncludeRejectedAndExcludedData =
+                // true gives IncludeExcludedData = true and IncludeRejectedSeries = true.
+                cfg.CreateMap<EvaluationExportKineticsAffinityEntityFrom7, EvaluationExportKineticsAffinityEntityTo8>()
+                    .ForSourceMember(src => src.IncludeRejectedAndExcludedData, opts => opts.Ignore())
+                    .ForMember(dest => dest.IncludeRejectedSeries, opts => opts.MapFrom(src => src.IncludeRejectedAndExcludedData));
+                cfg.CreateMap<EvaluationExportPlotEntityFrom7, EvaluationExportPlotEntityTo8>();
+                cfg.CreateMap<EvaluationExportPropertiesEntityFrom7, EvaluationExportPropertiesEntityTo8>();
+                cfg.CreateMap<EvaluationExportReportPointTableEntityFrom7, EvaluationExportReportPointTableEntityTo8>();
+                cfg.CreateMap<EvaluationExportSensorgramEntityFrom7, EvaluationExportSensorgramEntityTo8>();
+                cfg.CreateMap<EvaluationExportSettingsGroupSelectionEntityFrom7, EvaluationExportSettingsGroupSelectionEntityTo8>();
+                cfg.CreateMap<EvaluationExportSolventCorrectionEntityFrom7, EvaluationExportSolventCorrectionEntityTo8>();
+                cfg.CreateMap<EvaluationTemplateMessageEntityFrom7, EvaluationTemplateMessageEntityTo8>();
+
+                cfg.CreateMap<MarkerAssignmentEntityFrom7, MarkerAssignmentEntityTo8>();
+                cfg.CreateMap<MarkerAssignmentsEntityFrom7, MarkerAssignmentsEntityTo8>();
+                cfg.CreateMap<MarkerDefinitionEntityFrom7, MarkerDefinitionEntityTo8>();
+                cfg.CreateMap<MarkerDefinitionsEntityFrom7, MarkerDefinitionsEntityTo8>();
+                cfg.CreateMap<ReportPointDefinitionEntityFrom7, ReportPointDefinitionEntityTo8>();
+
+                cfg.CreateMap<SensorgramChartEntityFrom7, SensorgramChartEntityTo8>();
+                cfg.CreateMap<SensorgramChartSettingsEntityFrom7, SensorgramChartSettingsEntityTo8>();
+
+                // Alignment details are held as the base type and may be injection or report point
+                // details at run time.
+                cfg.CreateMap<AlignmentDetailEntityFrom7, AlignmentDetailEntityTo8>()
+                    .Include<InjectionDetailEntityFrom7, InjectionDetailEntityTo8>()
+                    .Include<ReportPointDetailEntityFrom7, ReportPointDetailEntityTo8>();
+                cfg.CreateMap<AlignmentEntityFrom7, AlignmentEntityTo8>();
+                cfg.CreateMap<AlignmentsEntityFrom7, AlignmentsEntityTo8>();
+                cfg.CreateMap<InjectionDetailEntityFrom7, InjectionDetailEntityTo8>();
+                cfg.CreateMap<ReportPointDetailEntityFrom7, ReportPointDetailEntityTo8>();
+                cfg.CreateMap<ReportPointKeyEntityFrom7, ReportPointKeyEntityTo8>();
+                cfg.CreateMap<ShowReportPointChoiceEntityFrom7, ShowReportPointChoiceEntityTo8>();
+                cfg.CreateMap<ShowReportPointChoicesEntityFrom7, ShowReportPointChoicesEntityTo8>();
+
+                cfg.CreateMap<SolventCorrectionCurveEntityFrom7, SolventCorrectionCurveEntityTo8>();
+                cfg.CreateMap<SolventCorrectionEntityFrom7, SolventCorrectionEntityTo8>();
+                cfg.CreateMap<ColumnsEntityFrom7, ColumnsEntityTo8>();
+                cfg.CreateMap<SortOrderEntityFrom7, SortOrderEntityTo8>();
+                // All source types here are version 7 types despite the mixed alias suffixes.
+                // Curve sources from the table, plot and sensorgram areas share this base, so each
+                // concrete kind must be listed for its fields to survive.
+                cfg.CreateMap<CurveSourceEntityFrom, CurveSourceEntityTo>()
+                    .Include<GeneralVariableSourceEntityFrom, GeneralVariableSourceEntityTo>()
+                    .Include<InjectVariableSourceEntityFrom, InjectVariableSourceEntityTo>()
+                    .Include<ReportPointSourceEntityFrom, ReportPointSourceEntityTo>()
+                    .Include<UserDefinedVariableSourceEntityFrom, UserDefinedVariableSourceEntityTo>()
+                    .Include<BoundaryValuesSourceEntityFrom7, BoundaryValuesSourceEntityTo8>()
+                    .Include<CurrentXValueSourceEntityFrom7, CurrentXValueSourceEntityTo8>()
+                    .Include<FormulaPointSourceEntityFrom7, FormulaPointSourceEntityTo8>()
+                    .Include<SubtractedCurvesPointSourceEntityFrom7, SubtractedCurvesPointSourceEntityTo8>();
+
+                cfg.CreateMap<GeneralVariableSourceEntityFrom, GeneralVariableSourceEntityTo>();
+                cfg.CreateMap<InjectVariableSourceEntityFrom, InjectVariableSourceEntityTo>();
+                cfg.CreateMap<ReportPointSourceEntityFrom, ReportPointSourceEntityTo>();
+                cfg.CreateMap<UserDefinedVariableSourceEntityFrom, UserDefinedVariableSourceEntityTo>();
+
+                cfg.CreateMap<ColumnDescriptionEntityFrom, ColumnDescriptionEntityTo>();
+                cfg.CreateMap<EditedConcentrationUnitEntityFrom, EditedConcentrationUnitEntityTo>();
+                cfg.CreateMap<EditedStepEntityFrom, EditedStepEntityTo>();
+                cfg.CreateMap<EvaluationPropertiesChipSpotEntityFrom, EvaluationPropertiesChipSpotEntityTo>();
+                cfg.CreateMap<InjectionDataEditEntityFrom, InjectionDataEditEntityTo>();
+                cfg.CreateMap<InjectionEditEntityFrom, InjectionEditEntityTo>();
+                cfg.CreateMap<StepEntityFrom, StepEntityTo>();
+                cfg.CreateMap<VariableEditEntityFrom, VariableEditEntityTo>();
+                cfg.CreateMap<UserDefinedVariableColumnEntityFrom, UserDefinedVariableColumnEntityTo>();
+
+                cfg.CreateMap<RemoveRangesCurveSetEntityFrom, RemoveRangesCurveSetEntityTo>();
+                cfg.CreateMap<ChartRangesEntityFrom, ChartRangesEntityTo>();
+                cfg.CreateMap<RangeEntityFrom, RangeEntityTo>();
+                cfg.CreateMap<RemoveRangesCurveEntityFrom, RemoveRangesCurveEntityTo>();
+
+                cfg.CreateMap<KineticsAffinityBlankSubtractionSettingsEntityFrom7, KineticsAffinityBlankSubtractionSettingsEntityTo8>();
+                cfg.CreateMap<FitEntityFrom7, FitEntityTo8>();
+                cfg.CreateMap<FitResultsEntityFrom7, FitResultsEntityTo8>();
+                cfg.CreateMap<FitSettingsEntityFrom7, FitSettingsEntityTo8>();
+                cfg.CreateMap<MissingParametersEntityFrom7, MissingParametersEntityTo8>();
+
+                cfg.CreateMap<FittedParameterItemEntityFrom, FittedParameterItemEntityTo>();
+                cfg.CreateMap<ParameterFitOptionsEntityFrom, ParameterFitOptionsEntityTo>();
+                cfg.CreateMap<ReportParameterCollectionEntityFrom, ReportParameterCollectionEntityTo>();
+                cfg.CreateMap<ReportParameterItemEntityFrom, ReportParameterItemEntityTo>();
+                cfg.CreateMap<TemplateParameterCollectionEntityFrom, TemplateParameterCollectionEntityTo>();
+                cfg.CreateMap<TemplateParameterItemEntityFrom, TemplateParameterItemEntityTo>();
+                cfg.CreateMap<ParameterEntityFrom, ParameterEntityTo>();
+                cfg.CreateMap<ParameterIdentifierEntityFrom, ParameterIdentifierEntityTo>();
+
+                cfg.CreateMap<ResultTableEntityFrom7, ResultTableEntityTo8>();
+                // Result columns are held as the base type, and each of the five column kinds
+                // keeps its own fields only through this dispatch.
+                cfg.CreateMap<ResultColumnEntityFrom7, ResultColumnEntityTo8>()
+                    .Include<GeneralResultColumnEntityFrom7, GeneralResultColumnEntityTo8>()
+                    .Include<InjectResultColumnEntityFrom7, InjectResultColumnEntityTo8>()
+                    .Include<ParameterDefinitionColumnEntityFrom7, ParameterDefinitionColumnEntityTo8>()
+                    .Include<QualityResultColumnEntityFrom7, QualityResultColumnEntityTo8>()
+                    .Include<UserDefinedVariableResultColumnEntityFrom7, UserDefinedVariableResultColumnEntityTo8>();
+                cfg.CreateMap<GeneralResultColumnEntityFrom7, GeneralResultColumnEntityTo8>();
+                cfg.CreateMap<InjectResultColumnEntityFrom7, InjectResultColumnEntityTo8>();
+                cfg.CreateMap<ParameterDefinitionColumnEntityFrom7, ParameterDefinitionColumnEntityTo8>();
+                cfg.CreateMap<QualityResultColumnEntityFrom7, QualityResultColumnEntityTo8>();
+                cfg.CreateMap<UserDefinedVariableResultColumnEntityFrom7, UserDefinedVariableResultColumnEntityTo8>();
+                cfg.CreateMap<ResultTableTemplateFrom7, ResultTableTemplateTo8>();
+                cfg.CreateMap<SortEntryEntityFrom7, SortEntryEntityTo8>();
+
+                cfg.CreateMap<AffinityRangeAllSeriesSettingsEntityFrom7, AffinityRangeAllSeriesSettingsEntityTo8>();
+                cfg.CreateMap<AffinityRangeEntityFrom7, AffinityRangeEntityTo8>();
+                cfg.CreateMap<ConstantRmaxEntityFrom7, ConstantRmaxEntityTo8>();
+                cfg.CreateMap<KinCurveEntityFrom7, KinCurveEntityTo8>();
+                cfg.CreateMap<KineticsEntityFrom7, KineticsEntityTo8>();
+                cfg.CreateMap<DataLabelsEntityFrom7, DataLabelsEntityTo8>();
+                cfg.CreateMap<KineticsGuiStateEntityFrom7, KineticsGuiStateEntityTo8>();
+                cfg.CreateMap<KineticsThumbnailSettingsEntityFrom7, KineticsThumbnailSettingsEntityTo8>();
+                cfg.CreateMap<OnOffRateEntityFrom7, OnOffRateEntityTo8>();
+                cfg.CreateMap<RangeEntityFrom, RangeEntityTo>();
+                cfg.CreateMap<ChartRangesEntityFrom, ChartRangesEntityTo>();
+                cfg.CreateMap<SampleCurveCollectionEntityFrom7, SampleCurveCollectionEntityTo8>();
+                cfg.CreateMap<SeriesEntityFrom, SeriesEntityTo>();
+
+
+                cfg.CreateMap<AxisSettingsEntityFrom7, AxisSettingsEntityTo8>();
+                cfg.CreateMap<AxisSettingEntityFrom7, AxisSettingEntityTo8>();
+                cfg.CreateMap<BoundariesEntityFrom7, BoundariesEntityTo8>();
+                cfg.CreateMap<BoundaryEntityFrom7, BoundaryEntityTo8>();
+                cfg.CreateMap<InjectMetadataVariableEntityFrom7, InjectMetadataVariableEntityTo8>();
+                cfg.CreateMap<PlotEntityFrom7, PlotEntityTo8>();
+                cfg.CreateMap<RightAxisSettingsEntityFrom7, RightAxisSettingsEntityTo8>();
+                cfg.CreateMap<PlotGuiStateEntityFrom7, PlotGuiStateEntityTo8>();
+                cfg.CreateMap<VariableEntityFrom, VariableEntityTo>();
+
+                cfg.CreateMap<PlotDataLabelsEntityFrom7, PlotDataLabelsEntityTo8>();
+                cfg.CreateMap<BoundaryValuesSourceEntityFrom7, BoundaryValuesSourceEntityTo8>();
+                cfg.CreateMap<CurrentXValueSourceEntityFrom7, CurrentXValueSourceEntityTo8>();
+                cfg.CreateMap<FormulaPointSourceEntityFrom7, FormulaPointSourceEntityTo8>();
+                cfg.CreateMap<RankingEntityFrom7, RankingEntityTo8>();
+
+                cfg.CreateMap<AdjustedModelBaseEntityFrom7, AdjustedModelBaseEntityTo8>();
+                cfg.CreateMap<AdjustmentForControlEntityFrom7, AdjustmentForControlEntityTo8>();
+                cfg.CreateMap<AdjustmentForControlTableEntityFrom7, AdjustmentForControlTableEntityTo8>();
+                // Control-adjustment rows are not split like blank-subtraction rows. Every such
+                // row gets FlowCell set to Both, and the source has no field that feeds it.
+                cfg.CreateMap<AdjustmentForControlTableRowEntityFrom7, AdjustmentForControlTableRowEntityTo8>()
+                    .ForMember(dest => dest.FlowCell, opts => opts.UseValue(FlowCellTypeDal.Both));
+                cfg.CreateMap<BlankSubtractionEntityFrom7, BlankSubtractionEntityTo8>();
+                cfg.CreateMap<BlankSubtractionTableEntityFrom7, BlankSubtractionTableEntityTo8>()
+                    .ConvertUsing(ConvertBlankSubtractionTableEntity);
+                // Rows inside a BlankSubtractionTableEntity never pass through this map, because
+                // ConvertBlankSubtractionTableEntity builds them itself. It applies only to a row
+                // mapped on its own, which then gets the single value Both. It also gives
+                // AssertConfigurationIsValid a map for this type pair.
+                cfg.CreateMap<BlankSubtractionTableRowEntityFrom7, BlankSubtractionTableRowEntityTo8>()
+                    .ForMember(dest => dest.FlowCell, opts => opts.UseValue(FlowCellTypeDal.Both));
+                cfg.CreateMap<ListItemControlTypeEntityFrom7, ListItemControlTypeEntityTo8>();
+                cfg.CreateMap<ReportPointAdjustmentEntityFrom7, ReportPointAdjustmentEntityTo8>();
+                cfg.CreateMap<ReportPointAdjustmentEntityFrom7, ReportPointAdjustmentEntityTo8>();
+
+
+                cfg.CreateMap<ChartTabEntityFrom7, ChartTabEntityTo8>();
+                cfg.CreateMap<SensorgramEntityFrom7, SensorgramEntityTo8>();
+                cfg.CreateMap<SensorgramGuiStateEntityFrom7, SensorgramGuiStateEntityTo8>();
+
+                cfg.CreateMap<SubtractedCurvesPointSourceEntityFrom7, SubtractedCurvesPointSourceEntityTo8>();
+                cfg.CreateMap<CurveSubtractionEntityFrom7, CurveSubtractionEntityTo8>();
+                cfg.CreateMap<CycleSubtractionEntityFrom7, CycleSubtractionEntityTo8>();
+            });
+
+            // Throws here, in the constructor, if any version 8 destination member has neither a
+            // matching source member nor explicit configuration. A field added to a version 8
+            // entity must be mapped, given a value or ignored in this configuration, or no
+            // converter can be created at all.
+            config.AssertConfigurationIsValid();
+
+            _mapper = config.CreateMapper();
+        }
+
+        /// <summary>
+        /// Maps a filter-key enum value from its version 7 type to the version 8 enum of the same
+        /// name by matching member names. Only the four enum types checked below are supported. A
+        /// new enum type used as a filter key needs its own branch here, or its conversion fails at
+        /// run time.
+        /// </summary>
+        private static Enum ConvertToTargetEnum(Enum src)
+        {
+            if (src is FlowCellTypeDalFrom7 enumType)
+            {
+                // Matched by member name, so the target gets the version 8 member that has the
+                // same name as the version 7 member.
+                return EnumConverter.MapByNameFast<FlowCellTypeDal>(enumType);
+            }
+            if (src is ControlTypeDalFrom7 controlType)
+            {
+                return EnumConverter.MapByNameFast<ControlTypeDal>(controlType);
+            }
+            if (src is SensorgramTypeDalFrom7 sensorgramType)
+            {
+                return EnumConverter.MapByNameFast<SensorgramTypeDal>(sensorgramType);
+            }
+            if (src is StepPurposeTypeDalFrom7 stepPurposeType)
+            {
+                return EnumConverter.MapByNameFast<StepPurposeTypeDal>(stepPurposeType);
+            }
+            // Reached for any other enum type and also for a null value, since an "is" test is
+            // false for null. The whole conversion then stops with an ArgumentException.
+            throw new ArgumentException("not supported enum", "src");
+        }
+
+        /// <summary>
+        /// Converts the whole version 7 tree in one call and returns a new version 8 root. It fails
+        /// with an ArgumentException if a filter key holds an unsupported enum type.
+        /// </summary>
+        public EvaluationEntityRootTo8 Convert(EvaluationEntityRootFrom7 sourceVersionEvaluationEntityRoot)
+        {
+            return MapEvalEntityRootSourceToTarget(sourceVersionEvaluationEntityRoot);
+        }
+
+        private EvaluationEntityRootTo8 MapEvalEntityRootSourceToTarget(EvaluationEntityRootFrom7 sourceVersionEvaluationEntityRoot)
+        {
+            return _mapper.Map<EvaluationEntityRootTo8>(sourceVersionEvaluationEntityRoot);
+        }
+
+        /// <summary>
+        /// Replaces the generated mapping for the whole table, which is how the one-to-three row
+        /// split is done. Only SelectedRow and Rows are set here; any other member of the version 8
+        /// table keeps its constructor default. SelectedRow is taken over as stored while Rows is
+        /// rebuilt.
+        /// </summary>
+        private static BlankSubtractionTableEntityTo8 ConvertBlankSubtractionTableEntity(BlankSubtractionTableEntityFrom7 srcTable)
+        {
+            return new BlankSubtractionTableEntityTo8
+            {
+                SelectedRow = srcTable.SelectedRow,
+                Rows = ConvertBlankSubtractionTableRowEntities(srcTable.Rows)
+            };
+        }
+
+        /// <summary>
+        /// Builds the version 8 row list. Each version 7 row becomes three rows, one for each
+        /// flow-cell option, so the list is three times as long. Example: 4 source rows give 12
+        /// target rows. An empty source gives an empty list. A null Rows makes the foreach throw a
+        /// NullReferenceException, because this path bypasses the AllowNullCollections setting.
+        /// </summary>
+        private static List<BlankSubtractionTableRowEntityTo8> ConvertBlankSubtractionTableRowEntities(IEnumerable<BlankSubtractionTableRowEntityFrom7> srcRows)
+        {
+            List<BlankSubtractionTableRowEntityTo8> rows = new List<BlankSubtractionTableRowEntityTo8>();
+            foreach (BlankSubtractionTableRowEntityFrom7 srcRow in srcRows)
+            {
+                // The order FlowCell1, FlowCell2, Both is kept for every source row. The copies of
+                // the row at source position i land at positions 3i, 3i+1 and 3i+2. Example:
+                // source rows [A, B] become [A/FlowCell1, A/FlowCell2, A/Both, B/FlowCell1,
+                // B/FlowCell2, B/Both].
+                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.FlowCell1));
+                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.FlowCell2));
+                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.Both));
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// Creates one version 8 row for the given flow cell. All other fields come from the same
+        /// source row, so the three rows made from one source row differ only in FlowCell.
+        /// </summary>
+        private static BlankSubtractionTableRowEntityTo8 CreateBlankSubtractionTableRowEntity(BlankSubtractionTableRowEntityFrom7 srcRow, FlowCellTypeDal flowCell)
+        {
+            return new BlankSubtractionTableRowEntityTo8
+            {
+                Channel = srcRow.Channel,
+                FlowCell = flowCell,
+                CurveSelection = srcRow.CurveSelection,
+                SelectedSubtractionType = EnumConverter.MapByName<BlankSubtractionTypeDal>(srcRow.SelectedSubtractionType),
+                SelectedBlank = srcRow.SelectedBlank,
+                Included = srcRow.Included,
+                Ligand = srcRow.Ligand
+            };
+        }
+
+    }
+}

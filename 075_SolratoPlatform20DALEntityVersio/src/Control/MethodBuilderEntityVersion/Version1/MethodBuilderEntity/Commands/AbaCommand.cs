@@ -1,0 +1,156 @@
+using System.Runtime.Serialization;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version1.PositioningEntity;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version1.MethodBuilderEntity.Commands
+{
+    /// <summary>
+    /// The ABA command.
+    /// </summary>
+    [DataContract]
+    public sealed class AbaCommand : BaseCommand
+    {
+        /// <summary>
+        /// Gets or sets a value indicating whether the solution is variable.
+        /// </summary>
+        /// <value>
+        /// <c>true</c> the solution is variable; otherwise, not.
+        /// </value>
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the solution.
+        /// </summary>
+        /// <value>
+        /// The name of the solution.
+        /// </value>
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the pre analyte solution is variable.
+        /// </summary>
+        /// <value>
+        /// <c>true</c> the pre analyte solution is variable; otherwise, not.
+        /// </value>
+        [DataMember]
+        public override bool IsSolutionFlankingVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the pre analyte solution.
+        /// </summary>
+        /// <value>
+        /// The name of the pre analyte solution.
+        /// </value>
+        [DataMember]
+        public override string SolutionNameFlanking { get; set; }
+
+        /// <summary>
+        /// Gets or sets the flanking solution group.
+        /// </summary>
+        /// <value>
+        /// The flanking solution group.
+        /// </value>
+        [DataMember(Name="PositioningGroup")]
+        public PositioningGroup FlankingSolutionGroup { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the dilution is variable.
+        /// </summary>
+        /// <value>
+        /// <c>true</c> the dilution is variable; otherwise, not.
+        /// </value>
+        [DataMember]
+        public override bool IsDilutionVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets the dilution.
+        /// </summary>
+        /// <value>
+        /// The dilution.
+        /// </value>
+        [DataMember]
+        public override double Dilution { get; set; }
+
+        /// <summary>
+        /// Gets or sets the flow rate.
+        /// </summary>
+        /// <value>
+        /// The flow rate.
+        /// </value>
+        [DataMember]
+        public override int FlowRate { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the flow rate is variable.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> the flow rate is variable; otherwise, not.
+        /// </value>
+        [DataMember]
+        public override bool IsFlowRateVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the concentration is variable.
+        /// </summary>
+        /// <value>
+        /// <c>true</c> the concentration is variable; otherwise, not.
+        /// </value>
+        [DataMember]
+        public override bool IsConcentrationVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the molecular weight is variable.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> the molecular weight is variable; otherwise, not.
+        /// </value>
+        [DataMember]
+        public override bool IsMolecularWeightVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets the contact time.
+        /// </summary>
+        /// <value>
+        /// The contact time.
+        /// </value>
+        [DataMember]
+        public override int ContactTime { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the contact time is variable.
+        /// </summary>
+        /// <value>
+        /// <c>true</c> the contact time is variable; otherwise, not.
+        /// </value>
+        [DataMember]
+        public override bool IsFlankingContactTimeVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets the pre analyte contact time.
+        /// </summary>
+        /// <value>
+        /// The pre analyte contact time.
+        /// </value>
+        [DataMember(Name="PreAnalyteContactTime")]
+        public override int FlankingContactTime { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the contact time is variable.
+        /// </summary>
+        /// <value>
+        /// <c>true</c> the contact time is variable; otherwise, not.
+        /// </value>
+        [DataMember]
+        public override bool IsContactTimeVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether to use [predip position].
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [use predip position]; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public override bool UsePredipPosition { get; set; }
+    }
+}

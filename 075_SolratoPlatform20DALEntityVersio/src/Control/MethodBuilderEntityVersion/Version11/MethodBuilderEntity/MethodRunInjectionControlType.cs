@@ -1,0 +1,13 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version11.MethodBuilderEntity
+{
+    /// <summary>
+    /// None is 0, the default for an unset member.
+    /// </summary>
+    public enum MethodRunInjectionControlType
+    {
+        None, PositiveControl, NegativeControl, BlankControl
+    }
+
+}

@@ -1,0 +1,15 @@
+using System.Linq;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version11.PositioningEntity
+{
+    // please do not change the order of this enum: the order is exported to / imported from several XML files
+    // just add to the end of it!
+    public enum FullPlateStrategy
+    {
+        /// <summary>
+        /// ContinueWithOtherPlateInSameTray is 0, so it is also what an unset field holds.
+        /// </summary>
+        ContinueWithOtherPlateInSameTray
+        , ContinueWithSamePlatePositionInNextTray
+    }
+}

@@ -1,0 +1,38 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version13.PositioningEntity
+{
+  /// <summary>
+  /// Class PositioningVialVariable.
+  /// </summary>
+  [DataContract]
+  public class PositioningVialVariable
+  {
+    /// <summary>
+    /// Gets or sets the name.
+    /// </summary>
+    /// <value>
+    /// The name.
+    /// </value>
+    [DataMember]
+    public string Name { get; set; }
+
+    /// <summary>
+    /// Gets or sets the value.
+    /// </summary>
+    /// <value>
+    /// The value.
+    /// </value>
+    [DataMember]
+    public object Value { get; set; }
+
+    /// <summary>
+    /// Gets or sets the type of the value.
+    /// </summary>
+    /// <value>
+    /// The value type.
+    /// </value>
+    [DataMember]
+    public int ValueType { get; set; }
+  }
+}

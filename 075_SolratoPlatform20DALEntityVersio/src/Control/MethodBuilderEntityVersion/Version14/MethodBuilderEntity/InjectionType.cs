@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version14.MethodBuilderEntity
+{
+    /// <summary>
+    /// Same members and order as format 13.
+    /// </summary>
+    public enum InjectionType
+    {
+        HighPerformance,
+        LowSampleConsumption,
+        CleanScreen
+    }
+}

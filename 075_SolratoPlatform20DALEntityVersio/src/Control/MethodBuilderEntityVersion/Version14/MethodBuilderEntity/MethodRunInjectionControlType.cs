@@ -1,0 +1,13 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version14.MethodBuilderEntity
+{
+    /// <summary>
+    /// Same members and order as format 13.
+    /// </summary>
+    public enum MethodRunInjectionControlType
+    {
+        None,
+        PositiveControl,
+        NegativeControl,
+        BlankControl
+    }
+}

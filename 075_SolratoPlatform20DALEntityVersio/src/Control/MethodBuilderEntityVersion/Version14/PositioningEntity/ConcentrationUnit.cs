@@ -1,0 +1,24 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version14.PositioningEntity
+{
+    /// <summary>
+    /// Matches the format-13 unit list, with two units added last.
+    /// </summary>
+    public enum ConcentrationUnit 
+    {
+        None,
+        uM,
+        ug_per_ml,
+        g_per_l,
+        ng_per_ml,
+        mM,
+        nM,
+        mg_per_ml,
+        M,
+        pM,
+        pg_per_ml,
+        Unit,
+        Percent,
+        vp_per_ml,
+        cells_per_ml
+    }
+}

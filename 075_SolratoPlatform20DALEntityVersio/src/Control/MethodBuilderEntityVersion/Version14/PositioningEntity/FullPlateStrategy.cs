@@ -1,0 +1,11 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version14.PositioningEntity
+{
+    /// <summary>
+    /// Same members and order as format 13.
+    /// </summary>
+    public enum FullPlateStrategy
+    {
+        ContinueWithOtherPlateInSameTray,
+        ContinueWithSamePlatePositionInNextTray
+    }
+}

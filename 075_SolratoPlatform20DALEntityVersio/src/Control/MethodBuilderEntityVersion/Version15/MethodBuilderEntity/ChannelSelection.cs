@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version15.MethodBuilderEntity
+{
+   /// <summary>
+   /// Marks whether a numbered channel takes part in the step.
+   /// </summary>
+   [DataContract]
+   public class ChannelSelection
+   {
+      [DataMember]
+      public bool IsChannelUsed { get; set; }
+
+      [DataMember]
+      public int ChannelNumber { get; set; }
+   }
+}

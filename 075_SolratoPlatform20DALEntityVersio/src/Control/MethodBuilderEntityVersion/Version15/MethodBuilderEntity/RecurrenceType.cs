@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version15.MethodBuilderEntity
+{
+    /// <summary>
+    /// Same as format 14.
+    /// </summary>
+    public enum RecurrenceType
+    {
+        None,
+        Every,
+        Distribute 
+    }
+}

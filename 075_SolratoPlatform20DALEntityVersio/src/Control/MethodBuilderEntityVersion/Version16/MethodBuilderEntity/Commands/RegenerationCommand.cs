@@ -1,0 +1,36 @@
+using System.Runtime.Serialization;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version16.PositioningEntity;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version16.MethodBuilderEntity.Commands
+{
+    /// <summary>
+    /// Stores the solution, contact time, flow rate and a high-viscosity flag.
+    /// </summary>
+    [DataContract]
+    public sealed class RegenerationCommand : BaseCommand
+    {
+        [DataMember]
+        public override bool UsePredipPosition { get; set; }
+
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        [DataMember]
+        public override int ContactTime { get; set; }
+
+        [DataMember]
+        public override bool IsContactTimeVariable { get; set; }
+
+        [DataMember]
+        public override bool IsHighViscosity { get; set; }
+
+        [DataMember]
+        public override int FlowRate { get; set; }
+
+        [DataMember]
+        public override bool IsFlowRateVariable { get; set; }
+    }
+}

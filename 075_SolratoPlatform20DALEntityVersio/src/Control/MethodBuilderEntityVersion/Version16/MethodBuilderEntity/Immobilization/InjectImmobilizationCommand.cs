@@ -1,0 +1,32 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version16.MethodBuilderEntity.Immobilization
+{
+    /// <summary>
+    /// Only the overridden members marked here are written for this command.
+    /// </summary>
+    [DataContract]
+    public sealed class InjectImmobilizationCommand : BaseImmobilizationCommand
+    {
+        [DataMember]
+        public override int FlowRate { get; set; }
+
+        [DataMember]
+        public override int ContactTime { get; set; }
+
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        [DataMember]
+        public override bool IsMix { get; set; }
+
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        [DataMember]
+        public override bool IsMolecularWeightVariable { get; set; }
+
+        [DataMember]
+        public bool BaselineReportPoint { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version16.MethodBuilderEntity
+{
+    /// <summary>
+    /// Same as format 15.
+    /// </summary>
+    public enum MethodRunInjectionControlType
+    {
+        None,
+        PositiveControl,
+        NegativeControl,
+        BlankControl
+    }
+}

@@ -1,0 +1,19 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version17.MethodBuilderEntity
+{
+    /// <summary>
+    /// Same as format 16.
+    /// </summary>
+    public enum AssayStepType
+    {
+        Conditioning,
+        Startup,
+        Analysis,
+        SolventCorrection,
+        General,
+        RmaxControl,
+        Immobilization,
+        Calibration,
+        ChannelNormalization,
+        SetTemperature
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version17.MethodBuilderEntity.Commands
+{
+    /// <summary>
+    /// Nullable concentration and molecular weight keep unset separate from zero.
+    /// </summary>
+    [DataContract]
+    public sealed class EnhancementCommand : BaseCommand
+    {
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        [DataMember]
+        public override int FlowRate { get; set; }
+
+        [DataMember]
+        public override bool IsFlowRateVariable { get; set; }
+
+        [DataMember]
+        public override bool IsConcentrationVariable { get; set; }
+
+        [DataMember]
+        public override bool IsMolecularWeightVariable { get; set; }
+
+        [DataMember]
+        public double? Concentration { get; set; }
+
+        [DataMember]
+        public double? MolecularWeight { get; set; }
+
+        [DataMember]
+        public override int ContactTime { get; set; }
+
+        [DataMember]
+        public override bool IsContactTimeVariable { get; set; }
+
+        [DataMember]
+        public override bool UsePredipPosition { get; set; }
+    }
+}

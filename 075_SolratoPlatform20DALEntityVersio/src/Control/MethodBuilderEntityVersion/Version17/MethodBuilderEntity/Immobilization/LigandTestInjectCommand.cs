@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version17.MethodBuilderEntity.Immobilization
+{
+    /// <summary>
+    /// Stores only the mix and variable flags; other overridable values are not part of its stored
+    /// data.
+    /// </summary>
+    [DataContract]
+    public class LigandTestInjectCommand : BaseImmobilizationCommand
+    {
+        [DataMember]
+        public override bool IsMix { get; set; }
+
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        [DataMember]
+        public override bool IsMolecularWeightVariable { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version17.MethodBuilderEntity
+{
+    /// <summary>
+    /// Same as format 16.
+    /// </summary>
+    public enum RecurrenceType
+    {
+        None,
+        Every,
+        Distribute 
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version18.MethodBuilderEntity
+{
+	/// <summary>
+	/// Same as format 17.
+	/// </summary>
+	public enum TotalVolumeGridSortOrder
+	{
+		Solution,
+		Volume,
+		Wells
+	}
+}

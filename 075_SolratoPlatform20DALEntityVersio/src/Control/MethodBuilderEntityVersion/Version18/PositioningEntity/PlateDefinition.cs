@@ -1,0 +1,20 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version18.PositioningEntity
+{
+    /// <summary>
+    /// Represents the plate definition.
+    /// </summary>
+    public class PlateDefinition
+    {
+        /// <summary>
+        /// Gets or sets the type of the plate.
+        /// </summary>
+        /// <value>The type of the plate.</value>
+        public string PlateType { get; set; }
+
+        /// <summary>
+        ///  Gets or sets the name of the plate.
+        /// </summary>
+        /// <value>The name of the plate.</value>
+        public string PlateName { get; set; }
+    }
+}

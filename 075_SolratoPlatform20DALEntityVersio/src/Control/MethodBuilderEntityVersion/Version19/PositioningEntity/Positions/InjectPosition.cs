@@ -1,0 +1,18 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version19.PositioningEntity.Positions
+{
+    /// <summary>
+    /// Inject source. It is either a hotel position or a bottle.
+    /// </summary>
+    [DataContract]
+    public class InjectPosition
+    {
+        [DataMember]
+        public HotelPosition HotelPosition { get; set; }
+
+        [DataMember]
+        public Bottle Bottle { get; set; }
+    }
+}

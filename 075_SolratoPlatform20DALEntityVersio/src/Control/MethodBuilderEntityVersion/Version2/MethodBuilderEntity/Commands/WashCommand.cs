@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.Commands
+{
+    /// <summary>
+    /// A wash step that stores only the solution name and its variable flag.
+    /// </summary>
+    [DataContract]
+    public sealed class WashCommand : BaseCommand 
+    {
+        #region Properties
+
+        [DataMember]
+        public override bool IsSolutionVariable {get; set;}
+
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.PositioningEntity
+{
+	/// <summary>
+	/// A named value attached to a vial. Value is typed object, so its runtime type must be
+	/// resolvable by the serializer; ValueType is kept alongside as a plain int.
+	/// </summary>
+	[DataContract]
+	public class PositioningVialVariable
+	{
+		[DataMember]
+		public string Name { get; set; }
+		[DataMember]
+		public object Value { get; set; }
+		[DataMember]
+		public int ValueType { get; set; }
+	}
+}

@@ -1,0 +1,24 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version20.PositioningEntity
+{
+    /// <summary>
+    /// Plate type settings.
+    /// </summary>
+    public class PlateDefinition
+    {
+        /// <summary>
+        /// Gets or sets type of the plate.
+        /// </summary>
+        /// <value>
+        /// The type of the plate.
+        /// </value>
+        public string PlateType { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the plate.
+        /// </summary>
+        /// <value>
+        /// The name of the plate.
+        /// </value>
+        public string PlateName { get; set; }
+    }
+}

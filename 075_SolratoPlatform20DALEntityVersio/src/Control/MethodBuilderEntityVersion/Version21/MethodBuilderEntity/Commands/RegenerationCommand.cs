@@ -1,0 +1,35 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version21.MethodBuilderEntity.Commands
+{
+    /// <summary>
+    /// Regeneration step; the only command here that stores IsHighViscosity.
+    /// </summary>
+    [DataContract]
+    public sealed class RegenerationCommand : BaseCommand
+    {
+        [DataMember]
+        public override bool UsePredipPosition { get; set; }
+
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        [DataMember]
+        public override int ContactTime { get; set; }
+
+        [DataMember]
+        public override bool IsContactTimeVariable { get; set; }
+
+        [DataMember]
+        public override bool IsHighViscosity { get; set; }
+
+        [DataMember]
+        public override int FlowRate { get; set; }
+
+        [DataMember]
+        public override bool IsFlowRateVariable { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version21.MethodBuilderEntity
+{
+	/// <summary>
+	/// Codes are positional: A is 0 and E is 4.
+	/// </summary>
+	public enum InjectionPart
+	{
+		A,
+		B,
+		C,
+		D,
+		E
+	}
+}

@@ -1,0 +1,158 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version22.MethodBuilderEntity.Commands
+{
+    #region Using
+
+    using System;
+    using System.Runtime.Serialization;
+
+    using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version22.PositioningEntity.Positions;
+
+    #endregion
+
+    /// <summary>
+    /// Specializes the command for a poly command
+    /// </summary>
+    [DataContract]
+    public class PolyPartCommand : BaseCommand
+    {
+        #region Current Member
+
+        /// <summary>
+        /// Gets or sets the InjectionPart.
+        /// </summary>
+        /// <value>The injection part.</value>
+        [DataMember]
+        public InjectionPart InjectionPart { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the injection part.
+        /// </summary>
+        /// <value>The name of the injection part.</value>
+        [DataMember]
+        public string InjectionPartName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the number of injection parts.
+        /// </summary>
+        /// <value>The number of injection parts.</value>
+        [DataMember]
+        public int NumberOfInjectionParts { get; set; }
+
+        #region Solution
+
+        /// <summary>
+        /// Gets or sets a value indicating whether [is solution variable].
+        /// </summary>
+        /// <value>
+        /// 	<c>true</c> if [is solution variable]; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the injection solution.
+        /// </summary>
+        /// <value>The name of the solution.</value>
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        #endregion
+
+        #region Concentration
+
+        /// <summary>
+        /// Gets or sets the Concentration variable flag
+        /// </summary>
+        /// <value>The is Concentration variable.</value>
+        [DataMember]
+        public override bool IsConcentrationVariable { get; set; }
+
+        #endregion
+
+        #region Dilution
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this instance is dilution variable.
+        /// </summary>
+        /// <value>
+        /// 	<c>true</c> if this instance is dilution variable; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public override bool IsDilutionVariable { get; set; }
+        #endregion
+
+        /// <summary>
+        /// Gets or sets the command concentration in "mol/l".
+        /// </summary>
+        [DataMember]
+        public double? Concentration { get; set; }
+
+        #region MolecularWeight (Dalton)
+
+        /// <summary>
+        /// Gets or sets the command molecular weight.
+        /// </summary>
+        [DataMember]
+        public double? MolecularWeight { get; set; }
+
+        /// <summary>
+        /// Gets or sets the molecularweight variable flag
+        /// </summary>
+        /// <value>The is molecularweight variable.</value>
+        [DataMember]
+        public override bool IsMolecularWeightVariable { get; set; }
+
+
+        #endregion
+
+        #region ContactTime
+
+        /// <summary>
+        /// Gets or sets the contact time in seconds.
+        /// </summary>
+        /// <value>The contact time in seconds.</value>
+        [DataMember]
+        public override int ContactTime { get; set; }
+
+        /// <summary>
+        /// Gets or sets the contact time variable flag
+        /// </summary>
+        /// <value>The is contact time variable.</value>
+        [DataMember]
+        public override bool IsContactTimeVariable { get; set; }
+
+        #endregion
+
+        /// <summary>
+        /// Gets or sets the use Pre Dip Position flag
+        /// </summary>
+        /// <value>The use Pre Dip Position.</value>
+        [DataMember]
+        public override bool UsePredipPosition { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this instance is flow rate variable.
+        /// </summary>
+        /// <value>
+        /// 	<c>true</c> if this instance is flow rate variable; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public override bool IsFlowRateVariable { get; set; }
+
+
+    
+
+        #endregion
+
+        #region ctor
+
+        /// <summary>
+        /// ctor
+        /// </summary>
+        public PolyPartCommand()
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,100 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version22.MethodBuilderEntity.Commands
+{
+    #region Using
+
+    using System;
+    using System.Runtime.Serialization;
+
+    #endregion
+
+    /// <summary>
+    /// Specializes the command for a regeneration command
+    /// </summary>
+    [DataContract]
+    public sealed class RegenerationCommand : BaseCommand
+    {
+        #region Current Member
+
+        /// <summary>
+        /// Gets or sets the use Pre Dip Position flag
+        /// </summary>
+        /// <value>The use Pre Dip Position.</value>
+        [DataMember]
+        public override bool UsePredipPosition { get; set; }
+
+        #region Solution
+
+        /// <summary>
+        /// Gets or sets a value indicating whether [is solution variable].
+        /// </summary>
+        /// <value>
+        /// 	<c>true</c> if [is solution variable]; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the injection solution.
+        /// </summary>
+        /// <value>The name of the solution.</value>
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        #endregion
+
+        #region ContactTime
+
+        /// <summary>
+        /// Gets or sets the contact time in seconds.
+        /// </summary>
+        /// <value>The contact time in seconds.</value>
+        [DataMember]
+        public override int ContactTime { get; set; }
+
+        /// <summary>
+        /// Gets or sets the contact time variable flag
+        /// </summary>
+        /// <value>The is contact time variable.</value>
+        [DataMember]
+        public override bool IsContactTimeVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets the is high viscosity flag
+        /// </summary>
+        /// <value>The flag indicating high viscosity.</value>
+        [DataMember]
+        public override bool IsHighViscosity { get; set; }
+
+        #endregion
+
+        #region Flow rate
+
+        /// <summary>
+        /// Gets or sets the command flow rate in µl/min.
+        /// </summary>
+        /// <value>The flow rate in µl/min.</value>
+        [DataMember]
+        public override int FlowRate { get; set; }
+
+        /// <summary>
+        /// Gets or sets the flow rate variable flag
+        /// </summary>
+        /// <value>The is flow rate variable.</value>
+        [DataMember]
+        public override bool IsFlowRateVariable { get; set; }
+
+        #endregion
+        #endregion
+
+        #region ctor
+
+        /// <summary>
+        /// ctor
+        /// </summary>
+        public RegenerationCommand()
+        {
+        }
+
+        #endregion
+    }
+}

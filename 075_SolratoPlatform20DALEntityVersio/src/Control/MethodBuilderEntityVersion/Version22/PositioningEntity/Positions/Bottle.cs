@@ -1,0 +1,14 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version22.PositioningEntity.Positions
+{
+	/// <summary>
+	/// Codes are positional from None = 0, so NoViablePosition reads as 4.
+	/// </summary>
+	public enum Bottle
+	{
+		None,
+		Water,
+		Buffer,
+		CustomReagent,
+		NoViablePosition
+	}
+}

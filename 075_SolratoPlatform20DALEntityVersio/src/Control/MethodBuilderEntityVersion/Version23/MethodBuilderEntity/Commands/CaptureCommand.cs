@@ -1,0 +1,130 @@
+using System.Runtime.Serialization;
+
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version23.MethodBuilderEntity.Commands
+{    
+    /// <summary>
+    /// Class for a Capture Command
+    /// </summary>
+    [DataContract]
+    public sealed class CaptureCommand : BaseCommand
+    {
+        /// <summary>
+        /// Property for Solution 
+        /// </summary>
+        /// <remarks>
+        /// Links the Solution.Name to the run position and the Ketchup volume
+        /// </remarks>
+        
+        [DataMember]
+        public override bool IsSolutionVariable
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for SolutionName 
+        /// </summary>
+        
+        [DataMember]
+        public override string SolutionName
+        {
+            get;
+            set;
+        }
+        
+        /// <summary>
+        /// Property for ContactTime
+        /// </summary>       
+        [DataMember]
+        public override int ContactTime
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for IsContactTimeVariable 
+        /// </summary> 
+        [DataMember]
+        public override bool IsContactTimeVariable
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for IsConcentrationVariable 
+        /// </summary> 
+        [DataMember]
+        public override bool IsConcentrationVariable
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for IsMolecularWeightVariable
+        /// </summary>        
+        [DataMember]
+        public override bool IsMolecularWeightVariable
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for Concentration 
+        /// </summary> 
+        [DataMember]
+        public double? Concentration
+        {
+            // Nullable, so a missing value reads back as null, not zero.
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for MolecularWeight 
+        /// </summary> 
+        [DataMember]
+        public double? MolecularWeight
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for PredipPosition 
+        /// </summary> 
+        [DataMember]
+        public override bool UsePredipPosition
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for flowrate
+        /// </summary> 
+        [DataMember]
+        public override int FlowRate
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Property for IsFlowRateVariable
+        /// </summary> 
+        [DataMember]
+        public override bool IsFlowRateVariable
+        {
+            get;
+            set;
+        }
+
+
+    }
+}

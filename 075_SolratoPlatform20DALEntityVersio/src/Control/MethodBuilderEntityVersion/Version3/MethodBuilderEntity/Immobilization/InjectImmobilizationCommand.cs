@@ -1,0 +1,74 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version3.MethodBuilderEntity.Immobilization
+{
+    /// <summary>
+    /// Represents an InjectImmobilizationCommand.
+    /// </summary>
+    [DataContract]
+    public sealed class InjectImmobilizationCommand : BaseImmobilizationCommand
+    {
+        /// <summary>
+        /// Gets or sets the Flow Rate in ul/min.
+        /// </summary>
+        /// <value>
+        /// Flow rate in ul/min.
+        /// </value>
+        [DataMember]
+        public override int FlowRate { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Contact Time.
+        /// </summary>
+        /// <value>
+        /// The Contact Time.
+        /// </value>
+        [DataMember]
+        public override int ContactTime { get; set; }
+
+        /// <summary>
+        /// Gets or sets the type of the solution.
+        /// </summary>
+        /// <value>
+        /// The type of the solution.
+        /// </value>
+        [DataMember]
+        public override string SolutionName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value indicating whether this sample is injected as constant mix.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if this instance is mix; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public override bool IsMix { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this position is variable.
+        /// </summary>
+        /// <value>
+        /// True if the variable is variable; otherwise false.
+        /// </value>
+        [DataMember]
+        public override bool IsSolutionVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this position is variable.
+        /// </summary>
+        /// <value>
+        /// True if the variable is variable; otherwise false.
+        /// </value>
+        [DataMember]
+        public override bool IsMolecularWeightVariable { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this injection has a baseline report point.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if this instance has baseline report point; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public bool BaselineReportPoint { get; set; }
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version5.PositioningEntity;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version5.MethodBuilderEntity
+{
+    /// <summary>
+    /// Single cycle kinetics form of the mapped row; its members match CommandPositionRowMapped.
+    /// </summary>
+    [DataContract]
+    [KnownType(typeof(CommandChannelCycleData))]
+    [KnownType(typeof(CommandChannelCycleDataMapped))]
+    [KnownType(typeof(CommandChannelCycleDataMappedSingleCycleKinetics))]
+    [KnownType(typeof(CommandPositionRow))]
+    public class CommandPositionRowMappedSingleCycleKinetics : ICommandPositionRow
+    {
+        [DataMember]
+        public ICommandPositionRow CommandPositionRowBackingObject { get; set; }
+        [DataMember]
+        public List<ICommandChannelCycleData> Channels { get; set; }
+        [DataMember]
+        public PositionRowType PositionRowType { get; set; }
+        [DataMember]
+        public int InjectNumber { get; set; }
+        [DataMember]
+        public int PositionId { get; set; }
+        [DataMember]
+        public int ContactTime { get; set; }
+        [DataMember]
+        public int MixFraction { get; set; }
+        [DataMember]
+        public int FlowRate { get; set; }
+        [DataMember]
+        public int DissociationTime { get; set; }
+        [DataMember]
+        public bool PositionLocked { get; set; }
+    }
+}

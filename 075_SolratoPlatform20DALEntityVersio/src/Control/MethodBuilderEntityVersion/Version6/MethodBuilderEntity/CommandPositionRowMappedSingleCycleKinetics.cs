@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version6.PositioningEntity;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity
+{
+  /// <summary>
+  /// Same contract shape as CommandPositionRowMapped; the two stay separate types so the stored
+  /// type name tells them apart.
+  /// </summary>
+  [KnownType(typeof (CommandChannelCycleData))]
+  [KnownType(typeof (CommandChannelCycleDataMapped))]
+  [KnownType(typeof (CommandChannelCycleDataMappedSingleCycleKinetics))]
+  [KnownType(typeof (CommandPositionRow))]
+  [DataContract]
+  public class CommandPositionRowMappedSingleCycleKinetics : ICommandPositionRow
+  {
+    /// <summary>
+    /// The wrapped row may be of any ICommandPositionRow kind listed above.
+    /// </summary>
+    [DataMember]
+    public ICommandPositionRow CommandPositionRowBackingObject { get; set; }
+
+    [DataMember]
+    public List<ICommandChannelCycleData> Channels { get; set; }
+
+    [DataMember]
+    public PositionRowType PositionRowType { get; set; }
+
+    [DataMember]
+    public int InjectNumber { get; set; }
+
+    [DataMember]
+    public int PositionId { get; set; }
+
+    [DataMember]
+    public int ContactTime { get; set; }
+
+    [DataMember]
+    public int MixFraction { get; set; }
+
+    [DataMember]
+    public int FlowRate { get; set; }
+
+    [DataMember]
+    public int DissociationTime { get; set; }
+
+    [DataMember]
+    public bool PositionLocked { get; set; }
+
+    [DataMember]
+    public bool IsImportedPosition { get; set; }
+  }
+}

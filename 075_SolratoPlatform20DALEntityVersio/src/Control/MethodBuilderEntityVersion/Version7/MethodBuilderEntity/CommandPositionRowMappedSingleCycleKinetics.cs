@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version7.PositioningEntity;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity
+{
+    /// <summary>
+    /// Single cycle kinetics variant of the mapped row, with the same members as the plain mapped
+    /// row.
+    /// </summary>
+    [DataContract]
+    [KnownType(typeof(CommandPositionRow))]
+    [KnownType(typeof(CommandChannelCycleData))]
+    [KnownType(typeof(CommandChannelCycleDataMapped))]
+    [KnownType(typeof(CommandChannelCycleDataMappedSingleCycleKinetics))]
+    public class CommandPositionRowMappedSingleCycleKinetics : ICommandPositionRow
+    {
+        /// <summary>
+        /// Backing row may be of any known row type.
+        /// </summary>
+        [DataMember]
+        public ICommandPositionRow CommandPositionRowBackingObject { get; set; }
+
+        [DataMember]
+        public List<ICommandChannelCycleData> Channels { get; set; }
+
+        [DataMember]
+        public PositionRowType PositionRowType { get; set; }
+
+        [DataMember]
+        public int InjectNumber { get; set; }
+
+        [DataMember]
+        public int PositionId { get; set; }
+
+        [DataMember]
+        public int ContactTime { get; set; }
+
+        [DataMember]
+        public int MixFraction { get; set; }
+
+        [DataMember]
+        public int FlowRate { get; set; }
+
+        [DataMember]
+        public int DissociationTime { get; set; }
+
+        [DataMember]
+        public bool PositionLocked { get; set; }
+
+        [DataMember]
+        public bool IsImportedPosition { get; set; }
+    }
+}

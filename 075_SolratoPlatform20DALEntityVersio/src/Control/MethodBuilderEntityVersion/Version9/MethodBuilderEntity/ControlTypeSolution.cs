@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version9.MethodBuilderEntity
+{
+    /// <summary>
+    /// Pairs a solution name with its control type and lock state.
+    /// </summary>
+    [DataContract]
+    public class ControlTypeSolution
+    {
+        [DataMember] public string Solution { get; set; }
+        [DataMember] public bool GxPLocked { get; set; }
+        [DataMember] public MethodRunInjectionControlType ControlType { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.EvaluationCommon.CurveGrouping
+{
+    /// <summary>
+    /// Grouping choice that groups curves by the user-defined variable named by its key.
+    /// </summary>
+    [DataContract]
+    public class UserDefinedVariableGroupingChoiceEntity : InjectionGroupingChoiceEntity
+    {
+        public UserDefinedVariableGroupingChoiceEntity(
+            bool isIncluded,
+            GroupingChoiceType groupingChoiceType,
+            InjectionGroupingType injectionGroupingType,
+            string userDefinedVariableKey)
+            : base(isIncluded, groupingChoiceType, injectionGroupingType)
+        {
+            UserDefinedVariableKey = userDefinedVariableKey;
+        }
+
+        [DataMember]
+        public string UserDefinedVariableKey { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.EvaluationCommon.SensorgramChart.Adjustments;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.PlatformFundamentalsDataContracts120;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.EvaluationCommon.SensorgramChart
+{
+    /// <summary>
+    /// Sensorgram chart settings together with their curve adjustments.
+    /// </summary>
+    public class SensorgramChartEntity
+    {
+        public SensorgramChartSettingsEntity SensorgramChartSettingsEntity { get; set; }
+        public AdjustmentsEntity AdjustmentsEntity { get; set; }
+    }
+}

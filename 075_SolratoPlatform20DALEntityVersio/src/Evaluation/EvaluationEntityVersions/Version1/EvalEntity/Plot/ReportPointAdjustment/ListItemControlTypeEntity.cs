@@ -1,0 +1,16 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.Plot.ReportPointAdjustment
+{
+    /// <summary>
+    /// A solution with its control type and concentration, held as float.
+    /// </summary>
+    public class ListItemControlTypeEntity
+    {
+        public string Solution { get; set; }
+
+        public string ControlType { get; set; }
+
+        public float Concentration { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version10.EvalEntity.EvaluationCommon.Enums;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version10.EvalEntity.EvaluationCommon.CurveInjection
+{
+    /// <summary>
+    /// Identifies an injection by type and index.
+    /// </summary>
+    public class InjectionTypeAndIndexEntity
+    {
+        public InjectionTypeDal InjectionType { get; set; }
+        public int Index { get; set; }
+    }
+}

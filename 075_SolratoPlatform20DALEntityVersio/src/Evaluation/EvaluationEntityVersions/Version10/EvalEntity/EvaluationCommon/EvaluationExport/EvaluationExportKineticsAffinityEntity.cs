@@ -1,0 +1,14 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version10.EvalEntity.KineticsAffinity.Settings;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version10.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Kinetics and affinity export with extra content switches.
+    /// </summary>
+    public class EvaluationExportKineticsAffinityEntity : EvaluationExportEvaluationItemBaseEntity
+    {
+        public bool IncludeOnOffRateMap { get; set; }
+        public KineticsAffinityPurposeDal Purpose { get; set; }
+        public bool IncludeRejectedSeries { get; set; }
+    }
+}

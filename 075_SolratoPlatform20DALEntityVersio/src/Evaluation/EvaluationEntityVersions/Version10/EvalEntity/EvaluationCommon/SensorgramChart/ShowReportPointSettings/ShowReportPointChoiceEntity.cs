@@ -1,0 +1,13 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version10.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings
+{
+    /// <summary>
+    /// One report point display option and whether it is selected.
+    /// </summary>
+    public class ShowReportPointChoiceEntity
+    {
+        public ShowReportPointChoiceType ShowReportPointChoiceType { get; set; }
+        public bool IsSelected { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.CurveFilter
+{
+    public enum CurveFilterSectionType
+    {
+        RunFilterSection,
+        ChannelFilterSection,
+        CycleFilterSection,
+        AnalysisStepPurposeFilterSection,
+        AnalysisStepNameFilterSection,
+        CurveTypeFilterSection,
+        FlowCellFilterSection,
+        TemperatureFilterSection,
+        ImmobilizedLigandFilterSection,
+        ControlTypeFilterSection,
+        SolutionFilterSection,
+        ConcentrationFilterSection,
+        ContactTimeFilterSection,
+        DissociationTimeFilterSection,
+        FlowRateFilterSection,
+        MolecularWeightFilterSection,
+        LigandFilterSection,
+        AbaFlankingSolutionFilterSection,
+        AbaPreAnalyteContactTimeFilterSection,
+        UserDefinedVariableFilterSection,
+        MixSolutionFilterSection,
+        MixFractionFilterSection,
+        DilutionFilterSection
+    }
+}

@@ -1,0 +1,13 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.Enums;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.CurveInjection
+{
+    /// <summary>
+    /// Identifies an injection by its type and its index within that type.
+    /// </summary>
+    public class InjectionTypeAndIndexEntity
+    {
+        public InjectionTypeDal InjectionType { get; set; }
+        public int Index { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.Enums
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Saved evaluations store these members by value, so existing numbers must never be reassigned
+    /// or reused.
+    /// </summary>
+    [DataContract]
+    public enum FlowCellTypeDal
+    {
+        [EnumMember]
+        One = 0,
+        [EnumMember]
+        Two = 1,
+        [EnumMember]
+        TwoSubtractedWithOne = 2,
+        [EnumMember]
+        Three = 3,
+        [EnumMember]
+        Four = 4,
+        [EnumMember]
+        FourSubtractedWithThree = 5,
+        [EnumMember]
+        ThreeSubtractedWithOne = 6,
+        [EnumMember]
+        FourSubtractedWithOne = 7
+    }
+}

@@ -1,0 +1,11 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.Expressions
+{
+    /// <summary>
+    /// Trailing comma adds no member; values stay persisted.
+    /// </summary>
+    public enum ParameterFitTypeDal
+    {
+        Fit = 0,
+        Constant = 1,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.SensorgramChart.Alignments
+{
+    /// <summary>
+    /// Persisted by value; keep numbering stable.
+    /// </summary>
+    public enum InjectionEvent
+    {
+        Start=0,
+        End=1,
+        DissociationEnd=2
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings
+{
+    /// <summary>
+    /// Zero, showing no report points, is the default value.
+    /// </summary>
+    public enum ShowReportPointChoiceType
+    {
+        ShowNoReportPoints = 0,
+        ShowReportPointMarkers = 1,
+        ShowReportPointMarkersAndLabels = 2
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// Step edit for one run, keeping the original next to the new value.
+    /// </summary>
+    public class EditedStepEntity
+    {
+        public Guid RunId { get; set; }
+        public StepEntity Original { get; set; }
+        public StepEntity NewValue { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// One edited injection value; IsNumeric tells whether NumericValue or TextValue applies.
+    /// </summary>
+    public class InjectionDataEditEntity
+    {
+        public VariableEditType VariableEditType { get; set; }
+        public bool IsNumeric { get; set; }
+        public float? NumericValue { get; set; }
+        public string TextValue { get; set; }
+        public int IntegerValue { get; set; }
+        public int UserVariableIndex { get; set; }
+        public string VariableName { get; set; }
+    }
+}

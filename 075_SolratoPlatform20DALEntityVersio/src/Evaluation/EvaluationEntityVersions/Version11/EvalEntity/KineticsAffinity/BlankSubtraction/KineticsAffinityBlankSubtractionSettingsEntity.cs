@@ -1,0 +1,15 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.EvaluationCommon.BlankSubtraction;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.KineticsAffinity.BlankSubtraction
+{
+    /// <summary>
+    /// Blank subtraction choice for kinetics and affinity, wrapping the shared blank subtraction
+    /// settings.
+    /// </summary>
+    public class KineticsAffinityBlankSubtractionSettingsEntity
+    {
+        public BlankSubtractionModeDal BlankSubtractionMode { get; set; }
+        public bool IsKeepWithinLigand { get; set; }
+        public BlankSubtractionSettingsEntity BlankSubtractionSettingsEntity { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.KineticsAffinity.Parameters
+{
+    /// <summary>
+    /// One fitted value with its standard error, kept by parameter name.
+    /// </summary>
+    public class FittedParameterItemEntity
+    {
+        public string Name { get; set; }
+        public double Value { get; set; }
+        public double StandardError { get; set; }
+    }
+}

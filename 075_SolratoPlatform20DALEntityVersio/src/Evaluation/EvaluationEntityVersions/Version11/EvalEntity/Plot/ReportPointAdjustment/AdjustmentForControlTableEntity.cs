@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version11.EvalEntity.Plot.ReportPointAdjustment
+{
+    /// <summary>
+    /// SelectedRow is an index into Rows.
+    /// </summary>
+    public class AdjustmentForControlTableEntity
+    {
+        public int SelectedRow { get; set; }
+        public List<AdjustmentForControlTableRowEntity> Rows { get; set; }
+    }
+}

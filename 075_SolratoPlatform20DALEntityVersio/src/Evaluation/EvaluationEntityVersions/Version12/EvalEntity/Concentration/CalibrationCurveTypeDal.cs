@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.Concentration
+{
+    /// <summary>
+    /// Persisted by value; keep numbering stable.
+    /// </summary>
+    public enum CalibrationCurveTypeDal
+    {
+        Preceding = 0,
+        Average = 1,
+        Trends = 2
+    }
+}

@@ -1,0 +1,11 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.Concentration
+{
+	/// <summary>
+	/// Persisted by value; keep numbering stable.
+	/// </summary>
+	public enum CalibrationExpressionTypeDal
+	{
+		FourParameter = 0,
+		LinearRegression = 1
+	}
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.BlankSubtraction
+{
+    /// <summary>
+    /// Persisted by value; keep numbering stable.
+    /// </summary>
+    public enum BlankDefinitionTypeDal
+    {
+        NegativeControl = 0,
+        BlankControl = 1,
+        SampleWithZeroConcentration = 2
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.CurveGrouping
+{
+    /// <summary>
+    /// Persisted by value; keep numbering stable.
+    /// </summary>
+    public enum ThumbnailSizeDal
+    {
+        Standard = 0,
+        Small = 1,
+        Detailed = 2
+    }
+}

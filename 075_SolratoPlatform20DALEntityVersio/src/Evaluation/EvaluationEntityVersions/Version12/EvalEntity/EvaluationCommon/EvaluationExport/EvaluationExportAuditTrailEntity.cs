@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Export item for the audit trail; it has no options.
+    /// </summary>
+    public class EvaluationExportAuditTrailEntity : EvaluationExportBaseEntity
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.KineticsAffinity.Settings;
+
+
+
+
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Kinetics and affinity export options.
+    /// </summary>
+    public class EvaluationExportKineticsAffinityEntity : EvaluationExportEvaluationItemBaseEntity
+    {
+        public bool IncludeOnOffRateMap { get; set; }
+        public KineticsAffinityPurposeDal Purpose { get; set; }
+        public bool IncludeRejectedSeries { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Persisted by value; keep numbering stable.
+    /// </summary>
+    public enum ExportImageSizeDal
+    {
+        Small = 0,
+        Medium = 1,
+        Large = 2
+    }
+}

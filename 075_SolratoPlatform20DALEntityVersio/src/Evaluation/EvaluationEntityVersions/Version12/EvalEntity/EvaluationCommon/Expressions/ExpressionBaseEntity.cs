@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.Expressions
+{
+    /// <summary>
+    /// Common fields of a fitted expression: formula text, fit variable, parameters, fit message
+    /// and X range.
+    /// </summary>
+    public abstract class ExpressionBaseEntity
+    {
+        public string Expression { get; set; }
+        public string Variable { get; set; }
+        public List<ExpressionParameterEntity> Parameters { get; set; }
+        public ExpressionMessageDal Message { get; set; }
+        public ExpressionBoundsEntity Bounds { get; set; }
+    }
+}

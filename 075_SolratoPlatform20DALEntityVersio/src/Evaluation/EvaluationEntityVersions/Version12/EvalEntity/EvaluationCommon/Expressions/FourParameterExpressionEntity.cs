@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.Expressions
+{
+    /// <summary>
+    /// Four parameter fit; all data comes from the base types.
+    /// </summary>
+    public class FourParameterExpressionEntity : ExpressionEntity
+    {
+    }
+}

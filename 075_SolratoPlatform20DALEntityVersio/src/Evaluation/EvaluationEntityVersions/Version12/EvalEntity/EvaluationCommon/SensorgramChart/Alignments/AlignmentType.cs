@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.SensorgramChart.Alignments
+{
+    /// <summary>
+    /// Zero means no alignment and is the default value.
+    /// </summary>
+    public enum AlignmentType
+    {
+        NoAlignment=0,
+        InjectionAlignment=1,
+        ReportPointAlignment=2
+    }
+}

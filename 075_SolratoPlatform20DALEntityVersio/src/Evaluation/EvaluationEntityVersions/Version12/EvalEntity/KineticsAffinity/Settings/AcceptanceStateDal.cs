@@ -1,0 +1,14 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using Solrato.Platform20.DAL.Entity.Version.Table;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.KineticsAffinity.Settings
+{
+  /// <summary>
+  /// Undecided = 0 is the default, so a result with no stored state reads as undecided.
+  /// </summary>
+  public enum AcceptanceStateDal
+  {
+    Undecided, Accepted, Rejected
+  }
+}

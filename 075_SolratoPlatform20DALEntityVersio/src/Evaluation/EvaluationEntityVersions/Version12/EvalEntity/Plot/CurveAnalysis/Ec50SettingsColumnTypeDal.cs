@@ -1,0 +1,13 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.Plot.CurveAnalysis
+{
+  /// <summary>
+  /// Numbered by position from GroupName = 0 to FitMessage = 8.
+  /// </summary>
+  public enum Ec50SettingsColumnTypeDal
+  {
+    GroupName, SeriesName, RelativePotency, Rlo, Rhi, A2, Chi2, Function, FitMessage
+  }
+}

@@ -1,0 +1,9 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.Table;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.Plot.CurveAnalysis
+{
+    public class PlaSettingsColumnEntity : CurveSourceEntity
+    {
+        public PlaSettingsColumnTypeDal Type { get; set; }
+    }
+}

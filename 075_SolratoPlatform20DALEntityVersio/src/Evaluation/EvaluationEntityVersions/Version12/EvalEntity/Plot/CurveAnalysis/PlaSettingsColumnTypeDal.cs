@@ -1,0 +1,18 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.Plot.CurveAnalysis
+{
+  /// <summary>
+  /// Numbered by position from GroupName = 0 to FitMessage = 5.
+  /// </summary>
+  public enum PlaSettingsColumnTypeDal
+  {
+    GroupName,
+    Low,
+    High,
+    LowPercent,
+    HighPercent,
+    FitMessage
+  }
+}

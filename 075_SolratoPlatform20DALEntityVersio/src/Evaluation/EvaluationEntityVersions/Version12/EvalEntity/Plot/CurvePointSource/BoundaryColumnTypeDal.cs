@@ -1,0 +1,14 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using Solrato.Platform20.DAL.Entity.Version.Table;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.Plot.CurvePointSource
+{
+  /// <summary>
+  /// None is last (8), not 0, so a default-initialized field reads as CutOff.
+  /// </summary>
+  public enum BoundaryColumnTypeDal
+  {
+    CutOff, Ranking, RankingValue, Slope, SlowDissociation, RLargerThanRmax, BindingBehaviorMarker, Multiple, None
+  }
+}

@@ -1,0 +1,25 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.CurveFilter
+{
+    [DataContract]
+    public class CurveFilterSectionItemStringKeyEntity : CurveFilterSectionItemKeyEntity
+    {
+        /// <summary>
+        /// A null value is allowed.
+        /// </summary>
+        public CurveFilterSectionItemStringKeyEntity(string value)
+        {
+            Value = value;
+        }
+
+        public static CurveFilterSectionItemStringKeyEntity
+            CreateCurveFilterSectionItemStringKeyEntity(string value, bool isMissingInjection)
+        {
+            return new CurveFilterSectionItemStringKeyEntity(value) { IsMissingInjection=isMissingInjection};
+        }
+
+        [DataMember]
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Base for export items, identified by ItemId with an include flag.
+    /// </summary>
+    public abstract class EvaluationExportBaseEntity
+    {
+        public Guid ItemId { get; set; }
+        public bool IsIncluded { get; set; }
+    }
+}

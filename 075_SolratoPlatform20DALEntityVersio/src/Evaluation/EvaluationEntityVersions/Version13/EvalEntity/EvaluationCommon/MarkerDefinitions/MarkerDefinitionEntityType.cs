@@ -1,0 +1,16 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using Solrato.Platform20.DAL.Entity.Version.Mapping;
+using Solrato.Platform20.Exceptions;
+using Solrato.Platform20.Exceptions.Evaluation;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.MarkerDefinitions
+{
+  /// <summary>
+  /// Numbered by position from CurveMarker = 0 to ExcludeCurveLocal = 3.
+  /// </summary>
+  public enum MarkerDefinitionEntityType
+  {
+    CurveMarker, CurveGroupMarker, ExcludeCurveGlobal, ExcludeCurveLocal
+  }
+}

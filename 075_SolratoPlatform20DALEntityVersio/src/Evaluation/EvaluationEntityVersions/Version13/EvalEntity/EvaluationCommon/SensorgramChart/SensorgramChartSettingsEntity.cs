@@ -1,0 +1,22 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.ChartSettings;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.RemoveRanges;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.SensorgramChart
+{
+    /// <summary>
+    /// Display settings for the sensorgram chart.
+    /// </summary>
+    public class SensorgramChartSettingsEntity
+    {
+        public ChartSettingsEntity ChartSettingsEntity { get; set; }
+
+        public ShowReportPointChoicesEntity ShowReportPointChoicesEntity { get; set; }
+
+        public bool IsInjectionsShown { get; set; }
+
+        public ChartCaptionEntity ChartCaptionEntity { get; set; }
+
+        public ChartRangesEntity ChartRangesEntity { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.BlankSubtraction;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.KineticsAffinity.BlankSubtraction
+{
+    /// <summary>
+    /// Blank subtraction choice for a kinetics/affinity series plus the shared blank subtraction
+    /// settings.
+    /// </summary>
+    public class KineticsAffinityBlankSubtractionSettingsEntity
+    {
+
+        public BlankSubtractionModeDal BlankSubtractionMode { get; set; }
+        public bool IsKeepWithinLigand { get; set; }
+        public BlankSubtractionSettingsEntity BlankSubtractionSettingsEntity { get; set; }
+
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.KineticsAffinity.FitModels
+{
+    /// <summary>
+    /// Parameter names needed by the model, split by whether they appear in the initial values
+    /// table.
+    /// </summary>
+    public class MissingParametersEntity
+    {
+        public List<string> ParametersInInitialValuesTable { get; set; }
+        public List<string> ParametersNotInInitialValuesTable { get; set; }
+    }
+}

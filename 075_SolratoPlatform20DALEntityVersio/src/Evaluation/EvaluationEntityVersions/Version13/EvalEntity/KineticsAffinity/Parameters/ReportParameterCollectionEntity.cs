@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.KineticsAffinity.Parameters
+{
+    public class ReportParameterCollectionEntity
+    {
+        public List<ReportParameterItemEntity> Items { get; set; }
+
+        /// <summary>
+        /// Clones every item, so editing the copy leaves the original untouched. Throws if Items is
+        /// null.
+        /// </summary>
+        public ReportParameterCollectionEntity Clone()
+        {
+            return new ReportParameterCollectionEntity
+            {
+                Items = Items.ConvertAll(i => i.Clone())
+            };
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot
+{
+  /// <summary>
+  /// Numbered by position: ReportPoint = 0, TableColumn = 1, Combined = 2.
+  /// </summary>
+  public enum AxisSourceDal
+  {
+    ReportPoint,
+    TableColumn,
+    Combined,
+  }
+}

@@ -1,0 +1,12 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.Table;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot.CurveAnalysis
+{
+	/// <summary>
+	/// Its Type member picks which EC50 result this column shows.
+	/// </summary>
+	public class Ec50ResultColumnEntity : CurveSourceEntity
+	{
+		public Ec50ResultsColumnTypeDal Type { get; set; }
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Adds no fields of its own; the type itself records that the properties export was chosen.
+    /// </summary>
+    [Serializable()]
+    public class EvaluationExportPropertiesEntity : EvaluationExportBaseEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions
+{
+    /// <summary>
+    /// Tag type for a standard four-parameter fit.
+    /// </summary>
+    public class StandardFourParameterExpressionEntity : CustomExpressionEntity
+    {        
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.ChartSettings;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.SolventCorrection
+{
+    /// <summary>
+    /// Solvent correction state of a session: whether it was run, the extrapolation range, the
+    /// curves used, and captions for both charts.
+    /// </summary>
+    public class SolventCorrectionEntity
+    {        
+        public bool SolventCorrectionPerformed { get; set; }
+        public int ExtrapolationRange { get; set; }
+        public List<SolventCorrectionCurveEntity> CorrectionCurves { get; set; }
+        public ChartCaptionEntity SolventCorrectionChartCaption { get; set; }
+        public ChartCaptionEntity SensorgramChartCaption { get; set; }
+    }
+}

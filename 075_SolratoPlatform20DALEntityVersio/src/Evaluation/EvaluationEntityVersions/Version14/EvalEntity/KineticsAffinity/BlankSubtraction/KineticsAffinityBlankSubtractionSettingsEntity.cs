@@ -1,0 +1,14 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.BlankSubtraction;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.KineticsAffinity.BlankSubtraction
+{
+	/// <summary>
+	/// Blank subtraction mode and options for one series.
+	/// </summary>
+	public class KineticsAffinityBlankSubtractionSettingsEntity
+	{
+		public BlankSubtractionModeDal BlankSubtractionMode { get; set; }
+		public bool IsKeepWithinLigand { get; set; }
+		public BlankSubtractionSettingsEntity BlankSubtractionSettingsEntity { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.KineticsAffinity.Parameters {
+	/// <summary>
+	/// Links a parameter identifier to its fitted value.
+	/// </summary>
+	public class ParameterEntity {
+		public ParameterIdentifierEntity ParameterIdentifierEntity { get; set; }
+		public FittedParameterItemEntity FittedParameterItemEntity { get; set; }
+	}
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.KineticsAffinity.Parameters {
+	/// <summary>
+	/// Parameter definitions for a fit model template.
+	/// </summary>
+	public class TemplateParameterCollectionEntity {
+		public List<TemplateParameterItemEntity> Items { get; set; }
+
+		/// <summary>
+		/// Clones each item deeply through TemplateParameterItemEntity.Clone. A null Items list
+		/// throws.
+		/// </summary>
+		public TemplateParameterCollectionEntity Clone() {
+			return new TemplateParameterCollectionEntity()
+			{
+				Items = Items.ConvertAll(i => i.Clone())
+			};
+		}
+	}
+}

@@ -1,0 +1,16 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.KineticsAffinity.Settings {
+	/// <summary>
+	/// Saved visibility of the panes and overlays, so a reopened document shows the same layout.
+	/// </summary>
+	public class KineticsGuiStateEntity {
+		public bool IsThumbnailsVisible { get; set; }
+		public bool IsChartsVisible { get; set; }
+		public bool IsTableVisible { get; set; }
+		public bool IsSettingsVisible { get; set; }
+		public bool IsExcludedDataShown { get; set; }
+		public bool IsResultTableVisible { get; set; }
+		public bool IsOnOffRateMapVisible { get; set; }
+		public bool IsKdMapVisible { get; set; }
+		public bool IsCurveMarkersShown { get; set; }
+	}
+}

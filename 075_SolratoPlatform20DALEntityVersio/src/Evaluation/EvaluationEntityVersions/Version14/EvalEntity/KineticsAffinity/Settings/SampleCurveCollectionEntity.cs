@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.KineticsAffinity.Settings {
+	/// <summary>
+	/// Wrapper around the sample curves of one series.
+	/// </summary>
+	public class SampleCurveCollectionEntity {
+		public List<KinCurveEntity> CurveList { get; set; }
+	}
+}

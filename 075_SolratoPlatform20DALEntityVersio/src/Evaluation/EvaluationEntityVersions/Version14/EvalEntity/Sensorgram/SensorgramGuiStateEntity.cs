@@ -1,0 +1,20 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Sensorgram
+{
+    /// <summary>
+    /// Panel visibility and display flags of the sensorgram screen.
+    /// </summary>
+    public class SensorgramGuiStateEntity
+    {
+        public bool IsThumbnailsVisible { get; set; }
+
+        public bool IsSensorgramsVisible { get; set; }
+
+        public bool IsTableVisible { get; set; }
+
+        public bool IsSettingsVisible { get; set; }
+
+        public bool IsExcludedDataShown { get; set; }
+
+        public bool IsCurveMarkersShown { get; set; }
+    }
+}

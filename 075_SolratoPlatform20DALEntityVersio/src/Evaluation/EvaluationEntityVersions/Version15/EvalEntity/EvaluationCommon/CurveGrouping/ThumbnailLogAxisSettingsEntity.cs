@@ -1,0 +1,7 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveGrouping
+{
+    public class ThumbnailLogAxisSettingsEntity
+    {
+        public bool IsLogarithmicScale { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SolventCorrection
+{
+	/// <summary>
+	/// One correction curve, picked out by run, cycle, flow cell and channel. ExcludedPointIndexes
+	/// lists the points left out of it.
+	/// </summary>
+	public class SolventCorrectionCurveEntity
+	{
+		public bool IsIncluded {  get; set; }
+		
+		public int Cycle {  get; set; }
+		
+		public FlowCellTypeDal FlowCell { get; set; }
+		
+		public int Channel {  get; set; }
+		
+		public Guid RunGuid { get; set; }
+		
+		public int[] ExcludedPointIndexes {  get; set; }
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.VariableEdit
+{
+	/// <summary>
+	/// Concentration unit chosen for a single run, matched by RunId.
+	/// </summary>
+	public class EditedConcentrationUnitEntity
+	{
+		public Guid RunId { get; set; }
+
+		public ConcentrationUnitTypeDal UnitType { get; set; }
+	}
+}

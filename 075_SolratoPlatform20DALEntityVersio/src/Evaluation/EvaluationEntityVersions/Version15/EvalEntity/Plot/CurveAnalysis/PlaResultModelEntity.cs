@@ -1,0 +1,50 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.CurveAnalysis
+{ 
+    /// <summary>
+    /// One PLA comparison: common fit, each curve's own fit and their slope ratio.
+    /// </summary>
+    public class PlaResultModelEntity
+    {
+        public PlaCurveEntity Control { get; set; }
+
+        public PlaCurveEntity Sample { get; set; }
+
+        public string ControlName { get; set; }
+        public string NonControlName { get; set; }
+
+        public double RelativePotency { get; set; }
+        public double LowRelativePotencyConfidenceInterval { get; set; }
+        public double HighRelativePotencyConfidenceInterval { get; set; }
+
+        public double CommonSlope { get; set; }
+        public double CommonR2 { get; set; }
+
+        public double ControlSlope { get; set; }
+        public double ControlR2 { get; set; }
+
+        public double SampleR2 { get; set; }
+        public double SampleSlope { get; set; }
+
+        public double SlopeRatio { get; set; }
+
+        /// <summary>
+        /// Every numeric result starts as NaN, meaning not computed; a NaN read back means no
+        /// value, not zero.
+        /// </summary>
+        public PlaResultModelEntity()
+        {
+            CommonSlope = Double.NaN;
+            CommonR2 = Double.NaN;
+            ControlR2 = Double.NaN;
+            ControlSlope = Double.NaN;
+            SlopeRatio = Double.NaN;
+            SampleR2 = Double.NaN;
+            SampleSlope = Double.NaN;
+            RelativePotency = Double.NaN;
+            LowRelativePotencyConfidenceInterval = Double.NaN;
+            HighRelativePotencyConfidenceInterval = Double.NaN;
+        }
+    }
+}

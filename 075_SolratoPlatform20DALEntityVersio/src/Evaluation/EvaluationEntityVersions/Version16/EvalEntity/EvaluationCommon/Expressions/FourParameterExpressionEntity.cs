@@ -1,0 +1,11 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.EvaluationCommon.Expressions
+{
+    /// <summary>
+    /// Model for evaluation inhibition expression data.
+    /// </summary>
+    public class FourParameterExpressionEntity : ExpressionEntity
+    {
+        // Derive from the base class intentionally because some scenarios can differentiate the
+        // different version of the 4PLC. Just use the same contract as for the base class.
+    }
+}

@@ -1,0 +1,12 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.EvaluationCommon.Table;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.Plot.CurveAnalysis
+{
+    /// <summary>
+    /// Type names which EC50 setting this column shows.
+    /// </summary>
+    public class Ec50SettingColumnEntity : CurveSourceEntity
+    {
+        public Ec50SettingsColumnTypeDal Type { get; set; }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.EvaluationExport {
+    public class EvaluationExportConcentrationEntity : EvaluationExportEvaluationItemBaseEntity {
+        public bool IncludeParameters { get; set; }
+    }
+}

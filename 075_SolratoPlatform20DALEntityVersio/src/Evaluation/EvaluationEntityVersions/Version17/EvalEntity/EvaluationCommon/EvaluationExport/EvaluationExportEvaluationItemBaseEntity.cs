@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.EvaluationExport {
+    /// <summary>
+    /// Export options shared by evaluation items that include images, group selection and tables.
+    /// </summary>
+    public abstract class EvaluationExportEvaluationItemBaseEntity : EvaluationExportBaseEntity {
+        public bool ImagesIncluded { get; set; }
+        public List<EvaluationExportSettingsGroupSelectionEntity> GroupsSelection { get; set; }
+        public ExportImageSizeDal ImageSize { get; set; }
+
+        public bool IncludeExcludedData { get; set; }
+        public ExportTableColumnOptionDal TableColumnOption { get; set; }
+        public ExportImagePositionDal ImagePosition { get; set; }
+        public int ImagesPerRow { get; set; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.EvaluationExport {
+    public class EvaluationExportPropertiesEntity : EvaluationExportBaseEntity {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.EvaluationExport {
+    /// <summary>
+    /// Image options for the solvent correction export, repeated here because this class does not
+    /// derive from the evaluation item base.
+    /// </summary>
+    public class EvaluationExportSolventCorrectionEntity : EvaluationExportBaseEntity {
+        public bool ImagesIncluded { get; set; }
+        public ExportImageSizeDal ImageSize { get; set; }
+        public ExportSortByChannelCycleDal SortBy { get; set; }
+        public ExportImagePositionDal ImagePosition { get; set; }
+        public int ImagesPerRow { get; set; }
+    }
+}

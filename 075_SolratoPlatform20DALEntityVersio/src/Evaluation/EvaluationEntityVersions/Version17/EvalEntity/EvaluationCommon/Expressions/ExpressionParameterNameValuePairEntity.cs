@@ -1,0 +1,6 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.Expressions {
+    public class ExpressionParameterNameValuePairEntity {
+        public string Name { get; set; }
+        public double Value { get; set; }
+    }
+}

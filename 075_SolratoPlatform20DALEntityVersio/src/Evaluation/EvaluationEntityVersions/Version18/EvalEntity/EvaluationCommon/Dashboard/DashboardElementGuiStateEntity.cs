@@ -1,0 +1,13 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version18.EvalEntity.EvaluationCommon.Dashboard
+{
+    /// <summary>
+    /// Visibility and grid cell of one dashboard element.
+    /// </summary>
+    public class DashboardElementGuiStateEntity
+    {
+        public string Identifier { get; set; }
+        public bool IsVisible { get; set; }
+        public int RowIndex { get; set; }
+        public int ColumnIndex { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version18.EvalEntity.EvaluationCommon.Expressions
+{
+    /// <summary>
+    /// Tag type for a four parameter fit.
+    /// </summary>
+    public class FourParameterExpressionEntity : ExpressionEntity
+    {
+    }
+}

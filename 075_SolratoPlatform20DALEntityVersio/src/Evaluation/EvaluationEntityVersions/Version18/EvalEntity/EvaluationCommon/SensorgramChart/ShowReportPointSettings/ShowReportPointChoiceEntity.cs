@@ -1,0 +1,11 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version18.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings;
+
+/// <summary>
+/// One report point display option and whether it is selected.
+/// </summary>
+public class ShowReportPointChoiceEntity
+{
+    public ShowReportPointChoiceType ShowReportPointChoiceType { get; set; }
+    
+    public bool IsSelected { get; set; }
+}

@@ -1,0 +1,16 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version18.EvalEntity.EvaluationCommon.VariableEdit;
+
+/// <summary>
+/// IsNumeric selects whether NumericValue or TextValue holds the value; the other one may be null.
+/// </summary>
+public class InjectionDataEditEntity
+{
+    public VariableEditType VariableEditType { get; set; }
+    public bool IsNumeric { get; set; }
+    public float? NumericValue { get; set; }
+    public string? TextValue { get; set; }
+    public int IntegerValue { get; set; }
+    public int UserVariableIndex { get; set; }
+    public string? VariableName { get; set; }
+    
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version18.EvalEntity.KineticsAffinity.FitModels
+{
+    /// <summary>
+    /// Implicit numbering; the default value is Always.
+    /// </summary>
+    public enum ParameterInjection
+    {
+        Always,
+        OnlyAssociation,
+        OnlyDissociation
+    }
+}

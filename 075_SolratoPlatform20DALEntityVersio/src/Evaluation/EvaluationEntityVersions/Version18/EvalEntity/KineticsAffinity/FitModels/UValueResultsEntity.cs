@@ -1,0 +1,13 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version18.EvalEntity.KineticsAffinity.FitModels;
+
+/// <summary>
+/// UValue is null when no value was computed; Status and Direction describe the result.
+/// </summary>
+public class UValueResultsEntity
+{
+    public UValueStatusDal Status { get; set; }
+
+    public UValueDirectionDal Direction { get; set; }
+
+    public double? UValue { get; set; }
+}

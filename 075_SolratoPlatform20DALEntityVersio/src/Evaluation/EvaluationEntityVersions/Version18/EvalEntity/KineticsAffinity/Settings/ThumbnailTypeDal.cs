@@ -1,0 +1,11 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version18.EvalEntity.KineticsAffinity.Settings
+{
+    /// <summary>
+    /// Implicit numbering; the default value is Kinetics.
+    /// </summary>
+    public enum ThumbnailTypeDal
+    {
+        Kinetics,
+        Affinity
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version18.EvalEntity.Plot
+{
+    /// <summary>
+    /// Implicit numbering; the default value is ReportPoint.
+    /// </summary>
+    public enum AxisSourceDal
+    {
+        ReportPoint,
+        TableColumn,
+        Combined
+    }
+}

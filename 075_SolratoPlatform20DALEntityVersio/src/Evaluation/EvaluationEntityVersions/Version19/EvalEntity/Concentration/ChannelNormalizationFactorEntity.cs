@@ -1,0 +1,14 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.Concentration
+{
+    /// <summary>
+    /// Normalization factor for a single run and cycle.
+    /// </summary>
+    public class ChannelNormalizationFactorEntity
+    {
+        public int RunNumber { get; set; }
+
+        public short CycleNumber { get; set; }
+
+        public double Factor { get; set; }
+    }
+}

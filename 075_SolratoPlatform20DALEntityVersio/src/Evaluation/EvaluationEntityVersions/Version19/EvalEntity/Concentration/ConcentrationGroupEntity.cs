@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.Concentration
+{
+    /// <summary>
+    /// Per-group results: calibration curves, normalizations, sample and control points, and
+    /// trends.
+    /// </summary>
+    public class ConcentrationGroupEntity
+    {
+        public string GroupKey { get; set; }
+
+        public List<CalibrationCurveEntity> CalibrationCurves { get; set; }
+
+        public List<ChannelNormalizationEntity> ChannelNormalizations { get; set; }
+
+        public List<PointEntity> SamplePoints { get; set; }
+
+        public List<PointEntity> ControlSamplePoints { get; set; }
+
+        public List<CalibrationTrendEntity> CalibrationTrends { get; set; }
+
+        public List<CalibrationTrendCurveEntity> CalibrationTrendCurves { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.Concentration
+{
+    /// <summary>
+    /// Implicit numbering; the default value is RelativeResponse.
+    /// </summary>
+    public enum MeasuredValueTypeDal
+    {
+        RelativeResponse,
+        Slope
+    }
+}

@@ -1,0 +1,11 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.EpitopeBinning
+{
+    /// <summary>
+    /// Implicit numbering; the default value is NoToggle.
+    /// </summary>
+    public enum EpitopeBinningHeatMapSelectionToggleSetting
+    {
+        NoToggle,
+        Toggle
+    }
+}

@@ -1,0 +1,10 @@
+// ReSharper disable once CheckNamespace
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.EvaluationCommon.Expressions
+{
+    /// <summary>
+    /// Marker subtype; its kind is told apart only by its type.
+    /// </summary>
+    public class SecondDegreePolynomialEntity : ExpressionEntity
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.EvaluationCommon.ChartSettings;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.EvaluationCommon.SolventCorrection
+{
+    /// <summary>
+    /// Solvent correction result and captions for its two charts.
+    /// </summary>
+    public class SolventCorrectionEntity
+    {
+        public bool SolventCorrectionPerformed { get; set; }
+
+        public int ExtrapolationRange { get; set; }
+
+        public List<SolventCorrectionCurveEntity> CorrectionCurves { get; set; }
+
+        public ChartCaptionEntity SolventCorrectionChartCaption { get; set; }
+
+        public ChartCaptionEntity SensorgramChartCaption { get; set; }
+    }
+}

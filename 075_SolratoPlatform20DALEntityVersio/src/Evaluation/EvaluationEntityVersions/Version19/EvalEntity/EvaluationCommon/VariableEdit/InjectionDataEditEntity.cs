@@ -1,0 +1,22 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// One edited variable value; read NumericValue when IsNumeric is true and TextValue otherwise.
+    /// </summary>
+    public class InjectionDataEditEntity
+    {
+        public VariableEditType VariableEditType { get; set; }
+
+        public bool IsNumeric { get; set; }
+
+        public float? NumericValue { get; set; }
+
+        public string TextValue { get; set; }
+
+        public int IntegerValue { get; set; }
+
+        public int UserVariableIndex { get; set; }
+
+        public string VariableName { get; set; }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version2.EvalEntity.EvaluationCommon
+{
+    /// <summary>
+    /// Converts a value of one enum type to the member of another enum type with the same name.
+    /// </summary>
+    public static class EnumConverter
+    {
+        private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
+
+        /// <summary>
+        /// Parses the member name of the source into TAfter; a name TAfter does not have throws
+        /// ArgumentException.
+        /// </summary>
+        public static TAfter MapByName<TAfter>(this IConvertible before) where TAfter : struct, IConvertible
+        {
+            if (before == null)
+            {
+                throw new ArgumentNullException("before");
+            }
+
+            return (TAfter)Enum.Parse(typeof(TAfter), before.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// Same result as MapByName, but caches a name table per target and source type. The static
+        /// caches take no lock, so calls from several threads can clash.
+        /// </summary>
+        public static TAfter MapByNameFast<TAfter>(this IConvertible before) where TAfter : struct, IConvertible
+        {
+            if (before == null)
+            {
+                throw new ArgumentNullException("before");
+            }
+
+            Type targetType = typeof(TAfter);
+            object mapper;
+            if (!Mappers.TryGetValue(targetType, out mapper))
+            {
+                // Built on first use of this target type, then reused.
+                mapper = new EnumMapper<TAfter>();
+                Mappers.Add(targetType, mapper);
+            }
+
+            return ((EnumMapper<TAfter>)mapper).Map(before);
+        }
+
+        private class EnumMapper<TTargetType>
+        {
+            private readonly Dictionary<Type, object> _mappings = new Dictionary<Type, object>();
+
+            public TTargetType Map(IConvertible source)
+            {
+                Type sourceType = source.GetType();
+                object mapping;
+                if (!_mappings.TryGetValue(sourceType, out mapping))
+                {
+                    // The table for the whole source enum is built on the first lookup, so any
+                    // source member with no match by name throws at that point, even if that
+                    // member is never mapped.
+                    mapping = CreateMapping(source);
+                    _mappings.Add(sourceType, mapping);
+                }
+
+                return ((EnumMapping<TTargetType>)mapping).ValueFor(source);
+            }
+
+            private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
+            {
+                // Every member of the source enum in declared order; targets[i] belongs to
+                // sources[i].
+                List<IConvertible> sources = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                TTargetType[] targets = sources.Select(ConvertByName).ToArray();
+                return new EnumMapping<TTargetType>(sources, targets);
+            }
+
+            private static TTargetType ConvertByName(IConvertible source)
+            {
+                return (TTargetType)Enum.Parse(typeof(TTargetType), source.ToString(CultureInfo.InvariantCulture));
+            }
+        }
+
+        private class EnumMapping<TTarget>
+        {
+            private readonly List<IConvertible> _values;
+            private readonly TTarget[] _targets;
+
+            public EnumMapping(List<IConvertible> values, TTarget[] targets)
+            {
+                _values = values;
+                _targets = targets;
+            }
+
+            public TTarget ValueFor(IConvertible source)
+            {
+                // Found by linear search through Equals. A source value that is not a declared
+                // member gives -1 and throws IndexOutOfRangeException.
+                return _targets[_values.IndexOf(source)];
+            }
+
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version2.EvalEntity.EvaluationCommon.Enums;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version2.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// Concentration unit the user chose for one run.
+    /// </summary>
+    public class EditedConcentrationUnitEntity
+    {
+        public Guid RunId { get; set; }
+        public ConcentrationUnitTypeDal UnitType { get; set; }
+    }
+}

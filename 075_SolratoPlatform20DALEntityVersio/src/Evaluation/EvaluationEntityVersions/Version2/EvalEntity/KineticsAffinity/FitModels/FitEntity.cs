@@ -1,0 +1,14 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version2.EvalEntity.KineticsAffinity.Settings;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version2.EvalEntity.KineticsAffinity.FitModels
+{
+    /// <summary>
+    /// Pairs a fit model's settings with its results.
+    /// </summary>
+    public class FitEntity
+    {
+        public FitSettingsEntity Settings { get; set; }
+
+        public FitResultsEntity Results { get; set; }
+    }
+}

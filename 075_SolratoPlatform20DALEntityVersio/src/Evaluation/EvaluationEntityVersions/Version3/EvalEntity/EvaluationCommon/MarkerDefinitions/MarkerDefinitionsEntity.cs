@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.MarkerDefinitions
+{
+    /// <summary>
+    /// All marker definitions of an evaluation.
+    /// </summary>
+    public class MarkerDefinitionsEntity
+    {
+        public List<MarkerDefinitionEntity> MarkerDefinitionEntities { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.CurveGrouping
+{
+    /// <summary>
+    /// A grouping choice tied to an injection grouping type.
+    /// </summary>
+    [DataContract]
+    public class InjectionGroupingChoiceEntity : GroupingChoiceEntity
+    {
+        public InjectionGroupingChoiceEntity(bool isIncluded, GroupingChoiceType groupingChoiceType, InjectionGroupingType injectionGroupingType) : base(isIncluded, groupingChoiceType)
+        {
+            InjectionGroupingType = injectionGroupingType;
+        }
+
+        [DataMember]
+        public InjectionGroupingType InjectionGroupingType { get; set; }
+    }
+}

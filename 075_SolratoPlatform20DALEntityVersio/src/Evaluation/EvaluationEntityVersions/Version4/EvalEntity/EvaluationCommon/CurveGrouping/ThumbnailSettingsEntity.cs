@@ -1,0 +1,16 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.CurveGrouping
+{
+    /// <summary>
+    /// Thumbnail size, selection behaviour and per-axis scaling.
+    /// </summary>
+    public class ThumbnailSettingsEntity
+    {
+        public ThumbnailSizeDal ThumbnailSize { get; set; }
+        public bool IsToggleSelection { get; set; }
+        public bool ExportOnlySelected { get; set; }
+        public ThumbnailAxisSettingsEntity XSettings { get; set; }
+        public ThumbnailAxisSettingsEntity YSettings { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.SensorgramChart.Adjustments;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.SensorgramChart
+{
+    /// <summary>
+    /// A sensorgram chart's display settings together with its axis adjustments.
+    /// </summary>
+    public class SensorgramChartEntity
+    {
+        public SensorgramChartSettingsEntity SensorgramChartSettingsEntity { get; set; }
+        public AdjustmentsEntity AdjustmentsEntity { get; set; }
+    }
+}

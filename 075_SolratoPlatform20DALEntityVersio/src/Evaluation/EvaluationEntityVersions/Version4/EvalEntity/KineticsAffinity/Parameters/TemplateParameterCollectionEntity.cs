@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.KineticsAffinity.Parameters
+{
+    public class TemplateParameterCollectionEntity
+    {
+        public List<TemplateParameterItemEntity> Items { get; set; }
+
+        /// <summary>
+        /// Clones each item. Throws if Items is null.
+        /// </summary>
+        public TemplateParameterCollectionEntity Clone()
+        {
+            return new TemplateParameterCollectionEntity { Items = Items.ConvertAll(i => i.Clone()) };
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.Plot.CurvePointSource
+{
+    public enum BoundaryColumnTypeDal
+    {
+        CutOff = 0,
+        Ranking = 1,
+        RankingValue = 2,
+        Slope = 3,
+        SlowDissociation = 4,
+        RLargerThanRmax = 5,
+        BindingBehaviorMarker = 6,
+        Multiple = 7,
+        /// <summary>
+        /// None is 8, so an unset field reads as CutOff, not None.
+        /// </summary>
+        None = 8,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.ChartSettings
+{
+    /// <summary>
+    /// Caption options for a chart; the custom text is kept even when it is not shown.
+    /// </summary>
+    public class ChartCaptionEntity
+    {
+        public bool IsSystemCaptionShown { get; set; }
+
+        public bool IsCustomCaptionShown { get; set; }
+
+        public string CustomCaption { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.Enums
+{
+    public enum ConcentrationUnitTypeDal
+    {
+        /// <summary>
+        /// The numbers do not follow magnitude: uM is 1, nM is 6 and M is 8.
+        /// </summary>
+        None = 0,
+        uM = 1,
+        ug_per_ml = 2,
+        g_per_l = 3,
+        ng_per_ml = 4,
+        mM = 5,
+        nM = 6,
+        mg_per_ml = 7,
+        M = 8,
+        pM = 9,
+        pg_per_ml = 10,
+    }
+}

@@ -1,0 +1,13 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.KineticsAffinity.Settings;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Export item for kinetics and affinity results.
+    /// </summary>
+    public class EvaluationExportKineticsAffinityEntity : EvaluationExportEvaluationItemBaseEntity
+    {
+        public bool IncludeOnOffRateMap { get; set; }
+        public KineticsAffinityPurposeDal Purpose { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Export item for the report point table, with no options beyond the base.
+    /// </summary>
+    public class EvaluationExportReportPointTableEntity : EvaluationExportBaseEntity
+    {      
+    }
+}

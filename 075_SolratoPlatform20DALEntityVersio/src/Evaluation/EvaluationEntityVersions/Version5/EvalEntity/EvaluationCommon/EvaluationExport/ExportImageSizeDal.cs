@@ -1,0 +1,12 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.EvaluationExport
+{
+    /// <summary>
+    /// Member values follow declaration order, with Small as the default 0.
+    /// </summary>
+    public enum ExportImageSizeDal
+    {
+        Small,
+        Medium,
+        Large,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.EvaluationTemplate
+{
+    /// <summary>
+    /// Message produced when applying an evaluation template; Arguments fill the message text for
+    /// ItemName.
+    /// </summary>
+    public class EvaluationTemplateMessageEntity
+    {
+        public EvaluationTemplateMessageTypeDal MessageType { get; set; }
+        public string ItemName { get; set; }
+        public string[] Arguments { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.MarkerAssignment
+{
+    public class MarkerAssignmentsEntity
+    {
+        public List<MarkerAssignmentEntity> MarkerAssignmentEntities { get; set; }
+    }
+}

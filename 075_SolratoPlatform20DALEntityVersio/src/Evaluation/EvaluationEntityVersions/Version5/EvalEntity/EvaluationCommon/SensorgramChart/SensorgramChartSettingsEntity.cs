@@ -1,0 +1,20 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.ChartSettings;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.EvaluationCommon.SensorgramChart
+{
+    /// <summary>
+    /// Display options for the sensorgram chart, including which report points and whether
+    /// injections are drawn.
+    /// </summary>
+    public class SensorgramChartSettingsEntity
+    {
+        public ChartSettingsEntity ChartSettingsEntity { get; set; }
+
+        public ShowReportPointChoicesEntity ShowReportPointChoicesEntity { get; set; }
+
+        public bool IsInjectionsShown { get; set; }
+
+        public ChartCaptionEntity ChartCaptionEntity { get; set; }
+    }
+}

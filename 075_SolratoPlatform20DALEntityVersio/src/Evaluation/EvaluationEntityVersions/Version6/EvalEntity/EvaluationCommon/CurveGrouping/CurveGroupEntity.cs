@@ -1,0 +1,21 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.CurveGrouping
+{
+    /// <summary>
+    /// GroupKey and LongGroupKey are fixed at construction; only the selection can change later.
+    /// </summary>
+    public class CurveGroupEntity
+    {
+        public CurveGroupEntity(string key, string longKey)
+        {
+            GroupKey = key;
+            LongGroupKey = longKey;
+        }
+        public string GroupKey { get; private set; }
+
+        public string LongGroupKey { get; private set; }
+
+        public bool IsSelected { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.Enums
+{
+    /// <summary>
+    /// Stored by member name through EnumMember; None is 0.
+    /// </summary>
+    [DataContract ]
+    public enum StepPurposeTypeDal
+    {
+        [EnumMember] None, 
+        [EnumMember] Startup, 
+        [EnumMember] Analysis,
+        [EnumMember] SolventCorrection,
+        [EnumMember] RmaxControl,
+        [EnumMember] ChannelNormalization,
+        [EnumMember] Conditioning,
+        [EnumMember] General,
+        [EnumMember] Immobilization,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.EvaluationTemplate
+{
+    /// <summary>
+    /// Message from applying a template; Arguments fill the message text for ItemName.
+    /// </summary>
+    public class EvaluationTemplateMessageEntity
+    {
+        public EvaluationTemplateMessageTypeDal MessageType { get; set; }
+
+        public string ItemName { get; set; }
+
+        public string[] Arguments { get; set; }
+    }
+}

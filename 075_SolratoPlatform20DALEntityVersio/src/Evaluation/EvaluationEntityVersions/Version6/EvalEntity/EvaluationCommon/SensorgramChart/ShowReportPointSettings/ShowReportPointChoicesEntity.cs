@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings
+{
+    /// <summary>
+    /// List of report point display choices.
+    /// </summary>
+    public class ShowReportPointChoicesEntity
+    {
+        public List<ShowReportPointChoiceEntity> ReportPointChoiceEntities { get; set; }
+    }
+}

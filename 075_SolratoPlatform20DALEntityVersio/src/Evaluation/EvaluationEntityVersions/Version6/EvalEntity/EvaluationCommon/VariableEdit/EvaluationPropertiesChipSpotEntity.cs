@@ -1,0 +1,19 @@
+using System;
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.Enums;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// Per-run chip spot edit. LigandWeight is null when no weight is set.
+    /// </summary>
+    public class EvaluationPropertiesChipSpotEntity
+    {
+        public Guid RunId { get; set; }
+        public FlowCellTypeDal FlowCell { get; set; }
+        public int Channel { get; set; }
+        public bool Included { get; set; }
+        public SensorgramTypeDal CurveType { get; set; }
+        public string Ligand { get; set; }
+        public int? LigandWeight { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// One edited value. IsNumeric decides whether NumericValue or TextValue holds it.
+    /// </summary>
+    public class InjectionDataEditEntity
+    {
+        public VariableEditType VariableEditType { get; set; }
+        public bool IsNumeric { get; set; }
+        public float? NumericValue { get; set; }
+        public string TextValue { get; set; }
+        public int IntegerValue { get; set; }
+        public int UserVariableIndex { get; set; }
+        public string VariableName { get; set; }
+    }
+}

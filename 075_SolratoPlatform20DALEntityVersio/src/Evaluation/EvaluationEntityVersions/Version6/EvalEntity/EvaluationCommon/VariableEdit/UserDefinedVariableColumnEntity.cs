@@ -1,0 +1,14 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.CurveInjection;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// Identifies a user variable column by injection and name.
+    /// </summary>
+    public class UserDefinedVariableColumnEntity
+    {
+        public InjectionTypeAndIndexAndSubIndexEntity InjectionTypeAndIndexAndSubIndexEntity { get; set; }
+        public string VariableName { get; set; }
+        public bool IsNumeric { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// All user variable edits. The constructor starts every list empty, so code that does not
+    /// deserialize can add to them without null checks.
+    /// </summary>
+    public class VariableEditEntity
+    {
+        public VariableEditEntity()
+        {
+            InjectionEditEntities = new List<InjectionEditEntity>();
+            EditedConcentrationUnit = new List<EditedConcentrationUnitEntity>();
+            EditedSteps = new List<EditedStepEntity>();
+            ShownColumns = new List<ColumnDescriptionEntity>();
+            ChipSpotEdits = new List<EvaluationPropertiesChipSpotEntity>();
+        }
+        public List<InjectionEditEntity> InjectionEditEntities { get; set; }
+        public List<EditedConcentrationUnitEntity> EditedConcentrationUnit { get; set; }
+        public List<EditedStepEntity> EditedSteps { get; set; }
+        public List<ColumnDescriptionEntity> ShownColumns { get; set; }
+        public List<EvaluationPropertiesChipSpotEntity> ChipSpotEdits { get; set; }
+        public bool IncludeAllChipSpotsAsDefault { get; set; }
+    }
+}

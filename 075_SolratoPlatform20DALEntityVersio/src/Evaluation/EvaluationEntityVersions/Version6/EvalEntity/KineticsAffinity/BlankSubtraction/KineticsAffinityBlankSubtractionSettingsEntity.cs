@@ -1,0 +1,13 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.EvaluationCommon.BlankSubtraction;
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.KineticsAffinity.BlankSubtraction
+{
+    /// <summary>
+    /// Blank subtraction choice for kinetics and affinity, wrapping the common settings record.
+    /// </summary>
+    public class KineticsAffinityBlankSubtractionSettingsEntity
+    {
+        public BlankSubtractionModeDal BlankSubtractionMode { get; set; }
+        public bool IsKeepWithinLigand { get; set; }
+        public BlankSubtractionSettingsEntity BlankSubtractionSettingsEntity { get; set; }
+    }
+}

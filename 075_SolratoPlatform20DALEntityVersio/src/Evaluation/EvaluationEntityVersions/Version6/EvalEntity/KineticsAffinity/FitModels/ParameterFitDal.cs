@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.KineticsAffinity.FitModels
+{
+    /// <summary>
+    /// The empty contract namespace and EnumMember names form the stored form; neither may change.
+    /// </summary>
+    [DataContract( Namespace = "")]
+    public enum ParameterFitDal
+    {
+        [EnumMember]Fixed,
+        [EnumMember]FitLocal,
+        [EnumMember]FitGlobal,
+    }
+}

@@ -1,0 +1,16 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.Plot
+{
+    public class BoundaryEntity
+    {
+        /// <summary>
+        /// Constant value 10, not serialized.
+        /// </summary>
+        public const int DefaultBindingLevelPercent = 10;
+        public string GroupId { get; set; }
+        public BoundaryValueTypeDal ValueType { get; set; }
+        public double Value { get; set; }
+        public string SelectedControl { get; set; }
+        public int RankingId { get; set; }
+        public int PercentHits { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version6.EvalEntity.Sensorgram.CurveSubtraction
+{
+    public class CycleSubtractionEntity
+    {
+        public string SelectedSubtractionCycleKey { get; set; }
+    }
+}

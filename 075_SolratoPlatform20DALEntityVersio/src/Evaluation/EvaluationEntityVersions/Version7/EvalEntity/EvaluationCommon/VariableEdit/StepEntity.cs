@@ -1,0 +1,13 @@
+using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.Enums;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.EvaluationCommon.VariableEdit
+{
+    /// <summary>
+    /// A step name paired with its purpose.
+    /// </summary>
+    public class StepEntity
+    {
+        public string Name { get; set; }
+        public StepPurposeTypeDal Purpose { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version7.EvalEntity.KineticsAffinity.ResultTable
+{
+    #region Using Directives
+
+
+    #endregion
+
+    /// <summary>
+    /// Column that shows a quality result, chosen by its enum value.
+    /// </summary>
+    public class QualityResultColumnEntity : ResultColumnEntity
+    {
+        public QualityColumnDal ColumnType { get; set; }
+    }
+}

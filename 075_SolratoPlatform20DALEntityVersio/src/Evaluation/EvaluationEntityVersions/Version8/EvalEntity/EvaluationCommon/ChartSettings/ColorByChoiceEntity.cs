@@ -1,0 +1,8 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.ChartSettings
+{
+    public class ColorByChoiceEntity
+    {
+        public bool IsSelected { get; set; }
+        public ColorByChoiceType ColorByChoiceType { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveFilter
+{
+    /// <summary>
+    /// Filter key holding a string value.
+    /// </summary>
+    [DataContract]
+    public class CurveFilterSectionItemStringKeyEntity : CurveFilterSectionItemKeyEntity
+    {
+        public CurveFilterSectionItemStringKeyEntity(string value)
+        {
+            Value = value;
+        }
+
+        public static CurveFilterSectionItemStringKeyEntity CreateCurveFilterSectionItemStringKeyEntity(string value, bool isMissingInjection)
+        {
+            return new CurveFilterSectionItemStringKeyEntity(value) {IsMissingInjection = isMissingInjection};
+        }
+
+        [DataMember]
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping
+{
+    /// <summary>
+    /// Grouping choice for a user-defined variable, identified by its key.
+    /// </summary>
+    [DataContract]
+    public class UserDefinedVariableGroupingChoiceEntity : InjectionGroupingChoiceEntity
+    {
+        public UserDefinedVariableGroupingChoiceEntity(bool isIncluded, GroupingChoiceType groupingChoiceType, InjectionGroupingType injectionGroupingType, string userDefinedVariableKey) : base(isIncluded, groupingChoiceType, injectionGroupingType)
+        {
+            UserDefinedVariableKey = userDefinedVariableKey;
+        }
+
+        [DataMember]
+        public string UserDefinedVariableKey { get; set; }
+    }
+}

@@ -1,0 +1,101 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.EvaluationCommon.CurveGrouping
+{
+    /// <summary>
+    /// Identifies all grouping options.
+    /// </summary>
+    public enum GroupingChoiceType
+    {
+        AllCurvesGroupingChoice,
+
+        RunGroupingChoice,
+
+        AnalysisStepPurposeGroupingChoice,
+
+        AnalysisStepNameGroupingChoice,
+
+        TemperatureGroupingChoice,
+
+        CurveTypeGroupingChoice,
+
+        FlowCellGroupingChoice,
+
+        ChannelGroupingChoice,
+
+        ChannelByChannelGroupingChoice,
+
+        CycleGroupingChoice,
+
+        ImmobilizedLigandGroupingChoice,
+
+        SolutionGroupingChoice,
+
+        ConcentrationGroupingChoice,
+
+        ContactTimeGroupingChoice,
+
+        DissociationTimeGroupingChoice,
+
+        FlowRateGroupingChoice,
+
+        MolecularWeightGroupingChoice,
+
+        LigandGroupingChoice,
+
+        ControlTypeGroupingChoice,
+
+        AbaFlankingSolutionGroupingChoice,
+
+        AbaPreAnalyteContactTimeGroupingChoice,
+
+        /// <summary>
+        /// User defined variable group
+        /// </summary>
+        UserDefinedVariableGroupingChoice,
+    }
+
+    /// <summary>
+    /// Identifies ways of scaling of a series of graphs
+    /// </summary>
+    public enum ScaleModeDal
+    {
+        /// <summary>
+        /// Used when graphs within the series is scaled individually.
+        /// </summary>
+        Individual,
+
+        /// <summary>
+        /// Used when graphs within the series are scaled in the same manner.
+        /// </summary>
+        Same,
+
+        /// <summary>
+        /// Used when graphs within the series are scaled manually.
+        /// </summary>
+        Manual
+    }
+
+    /// <summary>
+    /// Identifies the type of injection
+    /// </summary>
+    public enum InjectionGroupingType
+    {
+        /// <summary>
+        /// VariableInjection 0, ResponseInjection 1, as in Version7.
+        /// </summary>
+        VariableInjection,
+
+        ResponseInjection
+    }
+
+    /// <summary>
+    /// Standard 0 and so the default size.
+    /// </summary>
+    public enum ThumbnailSizeDal
+    {
+        Standard,
+
+        Small,
+
+        Detailed
+    }
+}

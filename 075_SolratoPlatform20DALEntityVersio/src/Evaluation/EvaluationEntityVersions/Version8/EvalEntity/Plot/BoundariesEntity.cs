@@ -1,0 +1,22 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot
+{
+    using System.Collections.Generic;
+
+    using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.Plot.RankingCutOff;
+
+    /// <summary>
+    /// The lists are not created here, so they stay null until assigned.
+    /// </summary>
+    public class BoundariesEntity
+    {
+        public BoundariesModeDal BoundariesMode { get; set; }
+        
+        public List<BoundaryEntity> Boundaries { get; set; }
+
+        public List<RankingEntity> Rankings { get; set; }
+
+        public int SlopeSettingIndex { get; set; }
+        public int SlowDissociationSettingIndex { get; set; }
+        public int RLargerThanRmaxSettingIndex { get; set; }
+    }
+}

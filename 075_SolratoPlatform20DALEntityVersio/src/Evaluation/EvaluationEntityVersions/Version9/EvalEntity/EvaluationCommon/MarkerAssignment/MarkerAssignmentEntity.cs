@@ -1,0 +1,15 @@
+using System;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version9.EvalEntity.EvaluationCommon.MarkerAssignment
+{
+    /// <summary>
+    /// Links a curve to a marker by its Guid key.
+    /// </summary>
+    public class MarkerAssignmentEntity
+    {
+        public string CurveKey { get; set; }
+
+        public Guid MarkerKey { get; set; }
+
+    }
+}

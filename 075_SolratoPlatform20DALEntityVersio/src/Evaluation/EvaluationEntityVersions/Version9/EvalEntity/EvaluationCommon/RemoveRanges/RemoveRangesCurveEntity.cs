@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version9.EvalEntity.EvaluationCommon.RemoveRanges
+{
+    /// <summary>
+    /// Ranges removed from the curve named by CurveKey.
+    /// </summary>
+    public class RemoveRangesCurveEntity
+    {
+        public string CurveKey { get; set; }
+        public List<RangeEntity> RemovedRanges { get; set; }
+        public bool RemoveRangeAroundInject { get; set; }
+
+    }
+}

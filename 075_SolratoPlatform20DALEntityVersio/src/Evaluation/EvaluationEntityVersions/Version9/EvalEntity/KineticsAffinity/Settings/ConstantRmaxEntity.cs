@@ -1,0 +1,14 @@
+// ReSharper disable once CheckNamespace
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version9.EvalEntity.KineticsAffinity.Settings
+{
+    /// <summary>
+    /// Constant Rmax for one fitting model, held both in response units and in daltons.
+    /// </summary>
+    public class ConstantRmaxEntity
+    {
+        public string FittingModelIdentifier { get; set; }
+        public double ConstantRmaxResponseUnit { get; set; }
+        public double ConstantRmaxDalton { get; set; }
+        public bool IsApplied { get; set; }
+    }
+}

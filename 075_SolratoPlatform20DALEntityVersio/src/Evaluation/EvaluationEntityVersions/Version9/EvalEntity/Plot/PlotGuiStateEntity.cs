@@ -1,0 +1,17 @@
+// ReSharper disable once CheckNamespace
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version9.EvalEntity.Plot
+{
+    /// <summary>
+    /// Plot panel visibility flags; unlike the sensorgram set, this one includes IsPlotsVisible.
+    /// </summary>
+    public class PlotGuiStateEntity
+    {
+        public bool IsThumbnailsVisible { get; set; }
+        public bool IsPlotsVisible { get; set; }
+        public bool IsSensorgramsVisible { get; set; }
+        public bool IsTableVisible { get; set; }
+        public bool IsSettingsVisible { get; set; }
+        public bool IsExcludedDataShown { get; set; }
+        public bool IsCurveMarkersShown { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// ReSharper disable once CheckNamespace
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version9.EvalEntity.Plot.RankingCutOff
+{
+    /// <summary>
+    /// A ranking cut-off. Id is what BoundaryEntity.RankingId refers to.
+    /// </summary>
+    public class RankingEntity
+    {
+        public int Id { get; set; }
+        public int Value { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// ReSharper disable once CheckNamespace
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version9.EvalEntity.Sensorgram
+{
+    /// <summary>
+    /// Panel visibility flags; each defaults to false when absent from stored data.
+    /// </summary>
+    public class SensorgramGuiStateEntity
+    {
+        public bool IsThumbnailsVisible { get; set; }
+        public bool IsSensorgramsVisible { get; set; }
+        public bool IsTableVisible { get; set; }
+        public bool IsSettingsVisible { get; set; }
+        public bool IsExcludedDataShown { get; set; }
+        public bool IsCurveMarkersShown { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveFilter;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
+
+namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections
+{
+    public class DissociationTimeFilterSectionModel : InjectionCurveFilterSectionModel
+    {
+        private const string Name = "Dissociation time";
+
+        public DissociationTimeFilterSectionModel(CurveFilterSectionEntity entity, IEnumerable<ICurveModel> curves) : base(entity,
+            curves)
+        {
+            DisplayName = this.CreateDisplayName(Name);
+        }
+
+        public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
+        {
+            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.DissociationTimeInjectionSpecific, injectionTypeAndIndex);
+        }
+
+        protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)
+        {
+            if (!curve.Injections.HasInjectionModel(injectionTypeAndIndex))
+            {
+                return CurveFilterSectionItemIntegerKey.CreateMissingInjectionKey();
+            }
+            return new CurveFilterSectionItemIntegerKey(curve.Injections.GetInjectionModel(injectionTypeAndIndex).DissociationTime);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveFilter;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
+
+namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections
+{
+    public class FlowRateFilterSectionModel : InjectionCurveFilterSectionModel
+    {
+        private const string Name = "Flow rate";
+        
+        public FlowRateFilterSectionModel(CurveFilterSectionEntity entity, IEnumerable<ICurveModel> curves) : base(entity, curves)
+        {
+            DisplayName = this.CreateDisplayName(Name);
+        }
+        
+        public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
+        {
+            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.FlowRateInjectionSpecific, injectionTypeAndIndex);
+        }
+        
+        protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)
+        {
+            if (!curve.Injections.HasInjectionModel(injectionTypeAndIndex))
+            {
+                return CurveFilterSectionItemFloatKey.CreateMissingInjectionKey();
+            }
+            return new CurveFilterSectionItemFloatKey((float?) curve.Injections.GetInjectionModel(injectionTypeAndIndex).FlowRate);
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveFilter;
+using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
+
+namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections.Poly
+{
+	/// <summary>
+	/// Filter section that groups curves by the molecular weight of part B of a Poly injection,
+	/// using float keys.
+	/// </summary>
+	public class MolecularWeightPolyBFilterSectionModel : InjectionCurveFilterSectionModel
+	{
+		public MolecularWeightPolyBFilterSectionModel(
+			CurveFilterSectionEntity entity,
+			IEnumerable<CurveLogic.ICurveModel> curves)
+			: base(entity, curves)
+		{
+			// The section title comes from the display name of the MolecularWeightPolyB variable,
+			// so it follows that enum's display name.
+			var baseDisplayName = Common.EnumDisplayNames.ToDisplayName(InjectVariableType.MolecularWeightPolyB);
+			this.DisplayName = this.CreateDisplayName(baseDisplayName);
+		}
+
+		/// <summary>
+		/// Marks this section as applying only to Poly injections.
+		/// </summary>
+		public static InjectionInterfaceType InjectionInterfaceType => InjectionInterfaceType.Poly;
+
+		/// <summary>
+		/// Builds the stored entity for a new section of type MolecularWeightPolyB at the given
+		/// injection type and index.
+		/// </summary>
+		public static CurveFilterSectionEntity CreateDefaultEntity(CurveInjection.InjectionTypeAndIndexModel injectionTypeAndIndex)
+		{
+			var entity = CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.MolecularWeightPolyB, injectionTypeAndIndex);
+			return entity;
+		}
+
+		protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(
+			CurveLogic.ICurveModel curve,
+			CurveInjection.InjectionTypeAndIndexModel injectionTypeAndIndex)
+		{
+			// A curve without an injection at this type and index goes into the float missing
+			// group rather than being read.
+			var hasModel = curve.Injections.HasInjectionModel(injectionTypeAndIndex);
+			if (!hasModel)
+			{
+				return CurveFilterSectionItemFloatKey.CreateMissingInjectionKey();
+			}
+
+			// If the injection is not IInjectionModelPoly, the cast gives null and a null weight
+			// is passed to the key as is.
+			var molecularWeight = (curve.Injections.GetInjectionModel(injectionTypeAndIndex) as IInjectionModelPoly)?.B.MolecularWeight;
+			return new CurveFilterSectionItemFloatKey(molecularWeight);
+		}
+	}
+}

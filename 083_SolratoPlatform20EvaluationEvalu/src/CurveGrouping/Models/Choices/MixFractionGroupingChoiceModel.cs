@@ -1,0 +1,37 @@
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
+using System;
+using System.Globalization;
+
+namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models.Choices
+{
+    /// <summary>
+    /// Groups curves by mix fraction; it names no sub-injection, so the sub-injection conflict
+    /// check never disables it.
+    /// </summary>
+    public class MixFractionGroupingChoiceModel : InjectionGroupingChoiceModel
+    {
+        public MixFractionGroupingChoiceModel(InjectionGroupingChoiceEntity entity, IAssignableInjections assignableInjections, IGroupingModelCallback groupingModelCallback)
+            : base(entity, assignableInjections, groupingModelCallback)
+        {
+        }
+
+        public static InjectionGroupingChoiceEntity CreateDefaultEntity(bool isIncluded, InjectionGroupingType injectionGroupingType)
+        {
+            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.MixFraction, injectionGroupingType);
+        }
+
+        public override string GetGroupingKey(ICurveModel curve)
+        {
+            if (curve == null)
+            {
+                throw new ArgumentNullException("curve");
+            }
+
+            // A null mix fraction becomes the empty-value key. The current culture sets the
+            // decimal separator in the key.
+            return ConvertEmptyStrings(GetInjectionModel(curve).MixFraction?.ToString(CultureInfo.CurrentCulture));
+        }
+    }
+}

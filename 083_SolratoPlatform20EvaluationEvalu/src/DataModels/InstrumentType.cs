@@ -1,0 +1,16 @@
+namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
+{
+	/// <summary>
+	/// NotSupported is last, so adding a new instrument before it shifts its value.
+	/// </summary>
+	public enum InstrumentType
+	{
+		Solrato8K,
+		SolratoT100,
+		SolratoT200,
+		SolratoS200,
+		Solrato8KPlus,
+		Prototype,
+		NotSupported
+	};
+}

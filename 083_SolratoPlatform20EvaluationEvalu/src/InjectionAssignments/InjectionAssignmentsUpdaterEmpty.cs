@@ -1,0 +1,11 @@
+using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.VariableEdit;
+
+namespace Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments
+{
+    public class InjectionAssignmentsUpdaterEmpty : IVariableEditsCallback
+    {
+        public void VariableChanged()
+        {
+        }
+    }
+}

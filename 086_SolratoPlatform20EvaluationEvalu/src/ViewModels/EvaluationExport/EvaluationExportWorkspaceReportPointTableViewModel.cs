@@ -1,0 +1,15 @@
+using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+
+namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport
+{
+    /// <summary>
+    /// Workspace for the report point table export item; it only has the include flag.
+    /// </summary>
+    public class EvaluationExportWorkspaceReportPointTableViewModel : EvaluationExportWorkspaceBaseViewModel
+    {
+        public EvaluationExportWorkspaceReportPointTableViewModel(EvaluationExportBaseModel exportSettings, string itemName)
+            : base(exportSettings, itemName)
+        {
+        }
+    }
+}

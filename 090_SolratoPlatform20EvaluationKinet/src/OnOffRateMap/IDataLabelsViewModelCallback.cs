@@ -1,0 +1,7 @@
+namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.OnOffRateMap
+{
+    public interface IDataLabelsViewModelCallback
+    {
+        void DataLabelSelectionChanged();
+    }
+}

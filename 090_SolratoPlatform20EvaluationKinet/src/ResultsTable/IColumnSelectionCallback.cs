@@ -1,0 +1,7 @@
+namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.ResultsTable
+{
+    public interface IColumnSelectionCallback
+    {
+        void SelectedColumnsChanged();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.ResultsTable
+{
+    public interface IResultTableCallback
+    {
+        void ShownColumnsChanged();
+        void VisibleClassificationsChanged();
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.DataProviders
+{
+    using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
+
+    /// <summary>
+    /// Maps internal classification types to the prediction model's external types.
+    /// </summary>
+    public static class BlsClassificationTypeConverter
+    {
+        public static PredictionModelClassificationType ConvertToExternal(BlsClassificationTypes internalClassificationType)
+        {
+            // Types missing from the map, including Binder, throw KeyNotFoundException.
+            return InternalToExternalMap[internalClassificationType];
+        }
+
+        /// <summary>
+        /// Every internal type passed to ConvertToExternal needs an entry here.
+        /// </summary>
+        private static readonly IReadOnlyDictionary<BlsClassificationTypes, PredictionModelClassificationType> InternalToExternalMap = new Dictionary<BlsClassificationTypes, PredictionModelClassificationType>
+        {
+            {BlsClassificationTypes.SlowDissociation, PredictionModelClassificationType.SlowDissociation},
+            {BlsClassificationTypes.BaselineShift, PredictionModelClassificationType.BaselineShift},
+            {BlsClassificationTypes.BindingToReference, PredictionModelClassificationType.BindingToReference},
+            {BlsClassificationTypes.Atypical, PredictionModelClassificationType.Atypical},
+            {BlsClassificationTypes.NegativeSlope, PredictionModelClassificationType.NegativeSlope},
+            {BlsClassificationTypes.PositiveSlope, PredictionModelClassificationType.PositiveSlope},
+            {BlsClassificationTypes.SuperStoichiometric, PredictionModelClassificationType.SuperStoichiometric}
+        };
+    }
+}

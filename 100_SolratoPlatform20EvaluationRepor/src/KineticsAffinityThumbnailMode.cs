@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models
+{
+  public enum KineticsAffinityThumbnailMode
+  {
+    None,
+    Sensorgrams,
+    Plots
+  }
+}

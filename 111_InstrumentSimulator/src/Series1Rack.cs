@@ -1,0 +1,14 @@
+using Solrato.InstrumentCommunication.Payload.Instrument.Model;
+
+namespace InstrumentSimulator
+{
+	/// <summary>
+	/// Which reagent rack is placed, if any.
+	/// </summary>
+	public enum Series1Rack
+	{
+		None,
+		ReagA,
+		ReagB
+	}
+}
