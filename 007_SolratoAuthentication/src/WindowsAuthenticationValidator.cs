@@ -2,7 +2,6 @@ using System.Security;
 using System.Threading.Tasks;
 using System.Linq;
 using System.DirectoryServices.AccountManagement;
-using Solrato.Network;
 
 namespace Solrato.Authentication
 {
