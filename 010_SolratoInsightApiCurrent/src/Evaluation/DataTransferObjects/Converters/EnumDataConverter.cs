@@ -10,7 +10,7 @@ namespace Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Converters
 	/// </summary>
 	public static class EnumDataConverter
 	{
-		public static EnumData ToEnumData<TEnum>(TEnum enumValue)
+		public static EnumData ToEnumData<TEnum>(this TEnum enumValue)
 		{
 			if (ReferenceEquals(null, enumValue))
 			{

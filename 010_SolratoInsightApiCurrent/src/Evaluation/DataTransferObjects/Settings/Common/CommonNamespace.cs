@@ -1,0 +1,5 @@
+// The settings DTOs import this namespace, but none of them uses a type from it, so it stays
+// empty here: an empty declaration is enough for those using directives to resolve.
+namespace Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings.Common
+{
+}
