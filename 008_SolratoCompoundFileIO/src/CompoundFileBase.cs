@@ -24,14 +24,14 @@ namespace Solrato.CompoundFile.IO
             sb.Append(" 1.0");
             SaveStream(CompoundFile.StreamNameSolratoFileHandlerInfo, sb.ToString());
 
-            // Relies on the enum's order. Application info is written at OnlyFileHandlerInfo or
-            // above, and compatibility info only at AllFileInformation or above.
-            if(level < SolratoFileInformationLevel.OnlyFileHandlerInfo)
+            // Relies on the enum's order. Application info is written at FileHandlerAndApplicationInfo or
+            // above, and compatibility info only at ResultFileLevel12 or above.
+            if(level < SolratoFileInformationLevel.FileHandlerAndApplicationInfo)
                 return;
 
             SaveStream(CompoundFile.StreamNameSolratoApplicationInfo, "SOLRATO.EXE 1.0");
 
-            if(level < SolratoFileInformationLevel.AllFileInformation)
+            if(level < SolratoFileInformationLevel.ResultFileLevel12)
                 return;
 
             // Key=value lines separated by "\n", with no trailing newline.
