@@ -878,7 +878,7 @@ namespace Solrato.InstrumentCommunication
                 if (errorException.IsConnectionLost)
                     MyTrace.Status.WriteLine("WriterThread> Connection lost");
                 else if (MyTrace.Error.IsEnabled)
-                    MyTrace.Error.WriteLine(TraceId.WriterThread, "Write failure: " + errorException);
+                    MyTrace.Error.WriteLine(TraceId.WriterThreadInstrumentCommunicationException, "Write failure: " + errorException);
             }
             catch (ObjectDisposedException errorException)
             {
@@ -949,7 +949,7 @@ namespace Solrato.InstrumentCommunication
 
                 if (MyTrace.Error.IsEnabled)
                 {
-                    MyTrace.Error.WriteLine(TraceId.ReaderThread, "Read failure: " + e);
+                    MyTrace.Error.WriteLine(TraceId.ReaderThreadInstrumentCommunicationException, "Read failure: " + e);
                 }
 
                 // Protocol and IO failures are reported to CommunicationError here. The writer
@@ -1520,8 +1520,8 @@ namespace Solrato.InstrumentCommunication
 
             MyTrace.Status.WriteLine("TryConnect");
             var success = _instrumentIO.TryConnect(
-                instrumentAddress: instrumentAddress,
-                sendTimeout: _instrumentIO.GetConnectSendTimeout());
+                address: instrumentAddress,
+                timeoutMillis: _instrumentIO.GetConnectSendTimeout());
 
             // The address is read again after the blocking TryConnect, because Disconnect may have
             // cleared it during the call.
@@ -1603,9 +1603,9 @@ namespace Solrato.InstrumentCommunication
             }
             else
             {
-                // With matching shared-lib versions required, no deployment runs and the
+                // With version policies disabled (the default), no deployment runs and the
                 // connection goes straight to Online.
-                if (Settings.Default.Deployment.VersionPolicy == VersionPolicy.RequireMatchingSharedLibVersions)
+                if (Settings.Default.Deployment.VersionPolicy == VersionPolicy.Disabled)
                     State = ConnectionState.Online;
                 else
                 {

@@ -164,7 +164,7 @@ namespace Solrato.InstrumentCommunication
 
             // Removes only the startup-failure bits. Other flags, such as simulator, debugger or
             // Linux, are kept, and the state is then promoted to Online.
-            this.Flags &= ~StateFlags.SF_STARTFAILUREMASK;
+            this.Flags &= ~StateFlags.SF_ERROR_MASK;
             this.FailureExitCode.Clear();
             this.StartupExitCodes = new ExitCode[0];
             this.State = ConnectionState.Online;

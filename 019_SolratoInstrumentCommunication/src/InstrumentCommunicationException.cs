@@ -61,6 +61,16 @@ namespace Solrato.InstrumentCommunication
         }
 
         /// <summary>
+        /// Carries an exit code from elsewhere (e.g. the instrument's reject reason) under the given type.
+        /// </summary>
+        public InstrumentCommunicationException(InstrumentCommunicationExitCodes useType, ExitCode exitCode)
+            : base(useType + ";" + exitCode)
+        {
+            ExitCode = exitCode;
+            Type = useType;
+        }
+
+        /// <summary>
         /// Returns a copy, so callers cannot change this exception's exit code.
         /// </summary>
         public ExitCode ToExitCode()

@@ -4,7 +4,6 @@ using Solrato.InstrumentCommunication.EventArgs;
 using Solrato.InstrumentCommunication.Internal;
 using Solrato.InstrumentCommunication.Trace;
 using Solrato.InstrumentCommunication.Requests;
-using Solrato.InstrumentCommunication.Remoting;
 using Solrato.InstrumentCommunication.Deployment;
 using System.Windows.Threading;
 
@@ -106,7 +105,7 @@ namespace Solrato.InstrumentCommunication
             // The readonly field is replaced by the application settings object itself, so
             // BackupDirectory and FirmwareFile setters change those shared settings.
             _settings = Settings.Default.Deployment;
-            _link = new InstrumentLink(assert: false);
+            _link = new InstrumentLink(useThreadSafeEvents: false);
         }
 
         public InstrumentDeployer(Dispatcher useDispatcher) : this(useDispatcher, useThreadSafeEvents: false)
@@ -201,7 +200,7 @@ namespace Solrato.InstrumentCommunication
                         InstrumentCommunicationExitCodes.NotConnected);
                 }
                 // Deployment needs a verified connection, not just an open one.
-                if (_link.ConnectionState < ConnectionState.Verified || _deployer == null)
+                if (_link.ConnectionState < ConnectionState.Online || _deployer == null)
                 {
                     throw new InstrumentCommunicationException(
                         InstrumentCommunicationExitCodes.InstrumentIsNotReadyForDeployment);
@@ -223,7 +222,7 @@ namespace Solrato.InstrumentCommunication
                     throw new InstrumentCommunicationException(
                         InstrumentCommunicationExitCodes.NotConnected);
                 }
-                if (_link.ConnectionState < ConnectionState.Verified || _deployer == null)
+                if (_link.ConnectionState < ConnectionState.Online || _deployer == null)
                 {
                     throw new InstrumentCommunicationException(
                         InstrumentCommunicationExitCodes.InstrumentIsNotReadyForDeployment);

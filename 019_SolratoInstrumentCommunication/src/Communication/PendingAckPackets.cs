@@ -79,7 +79,7 @@ namespace Solrato.InstrumentCommunication.Communication
                 {
                     throw new InstrumentCommunicationException( InstrumentCommunicationExitCodes.OverwritePacketSlot );
                 }
-                else if( packet.Type == ByLDataPackets.PacketType.CPT_ACK )
+                else if( packet.Type == PacketType.CPT_ACK )
                 {
                     throw new InstrumentCommunicationException( InstrumentCommunicationExitCodes.AckNotAllowed );
                 }

@@ -1,4 +1,3 @@
-using ByLDataPackets;
 using Solrato.InstrumentCommunication.Trace;
 using System;
 using System.Runtime.InteropServices;

@@ -248,7 +248,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 				_log.WriteLine("**Failed to create backup directory: {0} - Exception: {1}", copyOfBackupDirectory, ex.ToString());
 				// The failure code is stored on the connection before rethrowing, so the reason is
 				// still visible after the exception has been turned into a generic exit code.
-				_connection.LastConnectionFailureExitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FailedToCreateConfigBackupDirectory);
+				_connection.LastConnectionFailureExitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.CreateConfigBackupDirectory);
 				throw;
 			}
 		}
@@ -434,7 +434,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 				else
 				{
 					returnedErrorMessage = ex.Message;
-					returnedExitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.UnexpectedDeployerException);
+					returnedExitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.UnexpectedExceptionInDeployer);
 					_log.WriteLine("**Unexpected exception {0}; ExitCode: {1}", ex.ToString() ,returnedExitCode.ToString());
 				}
 			}
@@ -1304,13 +1304,13 @@ namespace Solrato.InstrumentCommunication.Deployment
 			if (!string.IsNullOrWhiteSpace(startupExitCodes))
 			{
 				// Codes may be separated by ',' or ';'. Each code that cannot be parsed becomes
-				// the FailedToParseStartupExitCodes code, so none is lost silently.
+				// the FailedToParseStartupExitCode code, so none is lost silently.
 				foreach(var codeText in startupExitCodes.Split(",;".ToCharArray()))
 				{
 					ExitCode failureCode;
 					if (! ExitCode.TryParse(codeText, out failureCode))
 					{
-						failureCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FailedToParseStartupExitCodes);
+						failureCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FailedToParseStartupExitCode);
 					}
 					result.StartupExitCodes.Add(failureCode);
 				}
@@ -1616,7 +1616,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 			if (! state.Instrument.IsDeploymentSupported)
 			{
-				exitCode = new ExitCode(EXIT_CODE_BASE, (int) InstrumentCommunicationExitCodes.DeploySimulatorNotSupported);
+				exitCode = new ExitCode(EXIT_CODE_BASE, (int) InstrumentCommunicationExitCodes.DeploymentNotSupported);
 				reason = "Firmware deployment is not supported on this simulator. The simulator was not started via a proper client/bootstrap.";
 				_log.WriteLine("**{0}", reason);
 				throw new DeploymentException(reason, exitCode);
@@ -1626,7 +1626,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 			if (! firmwarePackage.IsInstrumentTypeSupported(state.Instrument.InstrumentType))
 			{
-				exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.InstrumentTypeIsNotSupportedByFirmwarePackage);
+				exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FirmwarePackageInstrumentTypeMismatch);
 				var arguments = new object[] { state.Instrument.InstrumentType, string.Join("; ", firmwarePackage.Header.InstrumentTypes)};
 				reason = string.Format("Firmware package does not support the current instrument type ({0}). The firmware package supports the following instrument types: {1}.", arguments);
 				_log.WriteLine("**WARNING: {0}", reason);
@@ -1639,7 +1639,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 			if (! firmwarePackage.IsProductNameSupported(state.Settings.ProductName))
 			{
-				exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.ProductNameIsNotSupportedByFirmwarePackage);
+				exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FirmwarePackageProductNameMismatchOnDeploy);
 				var arguments = new object[] { state.Settings.ProductName, firmwarePackage.Header.ProductName };
 				reason = string.Format("Firmware package does not support the current product ({0}). The firmware package is intended for: {1}.", arguments);
 				_log.WriteLine("**WARNING: {0}", reason);
@@ -1652,7 +1652,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 			if (! firmwarePackage.IsFirmwareTypeSupported(state.Instrument.FirmwareType))
 			{
-				exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.InstrumentFirmwareTypeIsNotSupportedByFirmwarePackage);
+				exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FirmwarePackageFirmwareTypeMismatch);
 				var arguments = new object[] { state.Instrument.FirmwareType, firmwarePackage.Header.FirmwareType };
 				reason = string.Format("Firmware package does not support the current instrument firmware type ({0}). The firmware package is intended firmware type: {1}.", arguments);
 				// A simulator and instrument mix-up combined with a firmware type mismatch always
@@ -1677,7 +1677,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 			if (state.Instrument.IsSimulator != firmwarePackage.Header.IsSimulator)
 			{
-				exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FirmwarePackageTypeDoesNotMatchInstrumentType);
+				exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FirmwarePackageSimulatorMismatch);
 				reason = "Firmware package type mismatch: ";
 				if (firmwarePackage.Header.IsSimulator)
 				{
@@ -1717,7 +1717,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 				var newVersion = new Version(firmwarePackage.Header.ProductVersion);
 				if (newVersion < currentProductVersion)
 				{
-					exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FirmwarePackageIsOlderThanCurrentFirmware);
+					exitCode = new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FirmwareDowngradeNoSupported);
 					var arguments = new object[] { newVersion.ToString(), currentProductVersion.ToString()};
 					reason = string.Format("Firmware package ({0}) is older that the installed firmware ({1})", arguments);
 					_log.WriteLine("**WARNING: {0}", reason);
@@ -2497,7 +2497,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 			// differing, newer instrument firmware cannot be handled and the connection fails.
 			throw new DeploymentException(
 				string.Format("The installed firmware version {0}, is not supported.\nOnly versions up until version {1} are supported.", instrumentFirmwareVersion.ToString(), state.FirmwarePackageVersion.ToString()),
-				new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.UpdateRequired));
+				new ExitCode(EXIT_CODE_BASE, (int)InstrumentCommunicationExitCodes.FirmwareVersionNotSupported));
 		}
 
 		/// <summary>

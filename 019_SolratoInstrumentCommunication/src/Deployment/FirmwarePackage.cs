@@ -8,8 +8,6 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Text.RegularExpressions;
 
-using Solrato.InstrumentCommunication.Deployment.Messaging;
-using Solrato.InstrumentCommunication.Shared;
 
 using Version = System.Version;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Solrato.InstrumentCommunication.EventArgs;
-using Solrato.Sia.Common;
 
 namespace Solrato.InstrumentCommunication.Deployment
 {

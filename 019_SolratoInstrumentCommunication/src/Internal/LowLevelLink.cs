@@ -384,7 +384,7 @@ namespace Solrato.InstrumentCommunication.Internal
             }
             else
 			{
-				MyTrace.Error.WriteLine( TraceId.LowLevelLinkHandleReadyWhenNoRequset, "Ready when no request is active: " + exitCode );
+				MyTrace.Error.WriteLine( TraceId.LowLevelLinkHandleReadyNoClientActive, "Ready when no request is active: " + exitCode );
 			}
 
 			// Once the client is gone, the final ready disposes the link, freeing it from its
