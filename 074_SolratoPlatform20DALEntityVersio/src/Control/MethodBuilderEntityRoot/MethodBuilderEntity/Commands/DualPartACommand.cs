@@ -1,0 +1,41 @@
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.Commands
+{
+	[DataContract]
+	public sealed class DualPartACommand : BaseCommand
+	{
+		[DataMember]
+		public override bool IsFlowRateVariable { get; set; }
+
+		[DataMember]
+		public override int FlowRate { get; set; }
+
+		[DataMember]
+		public override bool IsSolutionVariable { get; set; }
+
+		[DataMember]
+		public override string SolutionName { get; set; }
+
+		[DataMember]
+		public override bool IsConcentrationVariable { get; set; }
+
+		[DataMember]
+		public double? Concentration { get; set; }
+
+		[DataMember]
+		public double? MolecularWeight { get; set; }
+
+		[DataMember]
+		public override bool IsMolecularWeightVariable { get; set; }
+
+		[DataMember]
+		public override int ContactTime { get; set; }
+
+		[DataMember]
+		public override bool IsContactTimeVariable { get; set; }
+
+		[DataMember]
+		public override bool UsePredipPosition { get; set; }
+	}
+}

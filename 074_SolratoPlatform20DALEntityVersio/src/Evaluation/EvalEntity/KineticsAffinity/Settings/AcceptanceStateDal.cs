@@ -1,0 +1,10 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Settings
+{
+    public enum AcceptanceStateDal
+    {
+        Undecided,
+        Accepted,
+        Rejected,
+        Uncertain
+    }
+}

@@ -1,0 +1,8 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Settings
+{
+    public enum ThumbnailTypeDal
+    {
+        Kinetics,
+        Affinity,
+    }
+}
