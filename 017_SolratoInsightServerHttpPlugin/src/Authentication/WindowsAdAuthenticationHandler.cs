@@ -27,7 +27,7 @@ namespace Solrato.Insight.Server.HttpPlugin.Authentication
         
         private void Log(string message)
         {
-            Logger.Log($"Authorization ({Request.RemoteIpAddress} {Request.Path}) - {message}", LogLevel.Diagnostic);
+            Logger.Log($"Authorization ({Request.RemoteIpAddress} {Request.Path}) - {message}", LogLevel.Debug);
         }
 
         /// <summary>

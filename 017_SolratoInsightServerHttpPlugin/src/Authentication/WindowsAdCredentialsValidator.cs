@@ -40,7 +40,7 @@ namespace Solrato.Insight.Server.HttpPlugin.Authentication
 
         private void Log(long id, string message)
         {
-            Logger.Log($"Authentication ({id}) - {message}", LogLevel.Diagnostic);
+            Logger.Log($"Authentication ({id}) - {message}", LogLevel.Debug);
         }
         
         public Task<CredentialValidationResult> AreValidCredentials(Credentials credentials)
