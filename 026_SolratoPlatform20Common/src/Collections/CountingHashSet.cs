@@ -28,6 +28,11 @@ namespace Solrato.Platform20.Common.Collections
     /// </summary>
     public sealed class CountingHashSet<T>
     {
+        public CountingHashSet()
+            : this(UnderflowBehavior.ThrowException)
+        {
+        }
+
         public CountingHashSet(UnderflowBehavior underflowBehavior)
             : this(underflowBehavior, EqualityComparer<T>.Default)
         {

@@ -11,7 +11,7 @@ namespace Solrato.Platform20.Common.Commands
 		private readonly string _progressTitle;
 		private readonly string _progressContent;
 
-		public ProgressShowingCommand(System.Windows.Input.ICommand wrappedCommand, IProgressService progressService, string progressTitle, string progressContent)
+		public ProgressShowingCommand(System.Windows.Input.ICommand wrappedCommand, IProgressService progressService, string progressTitle, string progressContent = "")
 		{
 			_wrappedCommand = wrappedCommand;
             _progressService = progressService;

@@ -40,17 +40,17 @@ public class HighFlowFilterSetting : IFilterSetting
 
     public float LengthToFilter
     {
-        get => _filterSetting.LengthToFilter;
+        get => (float)_filterSetting.LengthToFilter;
         set => _filterSetting.LengthToFilter = value;
     }
     public float StartOffsetFromEvent
     {
-        get => _filterSetting.StartOffsetFromEvent;
+        get => (float)_filterSetting.StartOffsetFromEvent;
         set => _filterSetting.StartOffsetFromEvent = value;
     }
     public float FilterSize
     {
-        get => _filterSetting.FilterSize;
+        get => (float)_filterSetting.FilterSize;
         set => _filterSetting.FilterSize = value;
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
@@ -105,5 +106,15 @@ namespace Solrato.Platform20.Common.Despiker
         /// <returns>the filtered values, from time until the end of despiking after last event</returns>
         [SuppressMessage("Microsoft.Design", "CA1045:DoNotPassTypesByReference", MessageId = "0#")]
         List<double> FlushLastData(ref List<float> time);
+
+        /// <summary>
+        /// Adds an inject event whose filter settings follow from the inject and the flow.
+        /// </summary>
+        void CreateAndAddEvent(float time, bool isHighLevelDistortEvent, double? flowRate, bool useHighFlowSettings);
+
+        /// <summary>
+        /// Filters the data; returns the times and values that can be given out so far.
+        /// </summary>
+        Tuple<List<float>, List<double>> AddData(float[] time, double[] values);
     }
 }

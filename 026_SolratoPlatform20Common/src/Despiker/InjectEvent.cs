@@ -12,11 +12,42 @@ namespace Solrato.Platform20.Common.Despiker
 
 		public bool Processed { get; set; }
 
+		/// <summary>
+		/// Which filter settings apply; a level event is ExtraDespiking, any other Standard unless
+		/// given.
+		/// </summary>
+		public DespikerInjectEventType Type { get; private set; }
+
+		private InjectRangeProvider _rangeProvider;
+
 		public InjectEvent(float time, bool level)
 		{
 			Time = time;
 			Level = level;
+			Type = level ? DespikerInjectEventType.ExtraDespiking : DespikerInjectEventType.Standard;
 			Processed = false;
+		}
+
+		public InjectEvent(float time, DespikerInjectEventType type) : this(time, type == DespikerInjectEventType.ExtraDespiking)
+		{
+			Type = type;
+		}
+
+		/// <summary>
+		/// An event whose filter range is fixed from the settings the provider gives for its type.
+		/// </summary>
+		public InjectEvent(float time, DespikerInjectEventType type, IFilterInfoProvider filterInfoProvider) : this(time, type)
+		{
+			_rangeProvider = new InjectRangeProvider(this, filterInfoProvider);
+		}
+
+		/// <summary>
+		/// Whether the time lies in the filtered range; false for an event made without a filter
+		/// info provider.
+		/// </summary>
+		public bool InsideRange(float time)
+		{
+			return _rangeProvider != null && _rangeProvider.InsideRange(time);
 		}
 
 		public InjectEvent(float time) : this(time, false)

@@ -5,10 +5,11 @@ using System.Linq;
 
 namespace Solrato.Platform20.Common.Despiker
 {
-	public class MedianFilterSensorgram : IMedianFilterSensorgram
+	public class MedianFilterSensorgram : IMedianFilterSensorgram, IFilterInfoProvider
 	{
 		private readonly double _samplePeriod;
 		private readonly FilterSettings _filterSettings;
+		private readonly HighFlowFilterSetting _highFlowFilterSetting;
 		private readonly List<InjectEvent> _events;
 		private readonly List<double> _data;
 		private readonly List<float> _time;
@@ -25,12 +26,14 @@ namespace Solrato.Platform20.Common.Despiker
 			_time = new List<float>();
 			_events = new List<InjectEvent>();
 			_filterSettings = new FilterSettings(_samplePeriod);
+			_highFlowFilterSetting = new HighFlowFilterSetting(_samplePeriod);
 			_startIndex = 0;
 		}
 
 		public void SetConfigParameters(Dictionary<string, float> parameters)
 		{
 			_filterSettings.SetConfigParameters(parameters);
+			_highFlowFilterSetting.UpdateFilterSetting(parameters);
 		}
 
 		public Dictionary<string, float> GetConfigParameters()
@@ -107,6 +110,80 @@ namespace Solrato.Platform20.Common.Despiker
 		}
 
 		/// <summary>
+		/// A high level (distorting) inject gets the extra despiking settings; any other inject the
+		/// high flow settings when asked for, else the standard ones.
+		/// </summary>
+		public void CreateAndAddEvent(float time, bool isHighLevelDistortEvent, double? flowRate, bool useHighFlowSettings)
+		{
+			var type = isHighLevelDistortEvent ? DespikerInjectEventType.ExtraDespiking
+				: useHighFlowSettings ? DespikerInjectEventType.HighFlow : DespikerInjectEventType.Standard;
+			_events.Add(new InjectEvent(time, type, this));
+		}
+
+		/// <summary>
+		/// As AddAllData with levels, but each event has its type; events of type None are not
+		/// despiked.
+		/// </summary>
+		public double[] AddAllData(float[] time, double[] values, float[] events, DespikerInjectEventType[] types)
+		{
+			if (events != null && types != null && events.Length != types.Length)
+			{
+				throw new ArgumentOutOfRangeException(nameof(events));
+			}
+
+			for (int i = 0; events != null && i < events.Length; i++)
+			{
+				var type = types?[i] ?? DespikerInjectEventType.Standard;
+				if (type != DespikerInjectEventType.None)
+				{
+					_events.Add(new InjectEvent(events[i], type, this));
+				}
+			}
+
+			_events.Sort(new InjectEvent());
+			return AddAllData(time, values, null);
+		}
+
+		/// <summary>
+		/// Filters the data; returns the times and values that can be given out so far.
+		/// </summary>
+		public Tuple<List<float>, List<double>> AddData(float[] time, double[] values)
+		{
+			var times = time.ToList();
+			var filtered = AddData(ref times, values);
+			return Tuple.Create(times, filtered);
+		}
+
+		public float GetStartOffsetFromEvent(DespikerInjectEventType type)
+		{
+			return type == DespikerInjectEventType.HighFlow ? _highFlowFilterSetting.StartOffsetFromEvent
+				: (float)_filterSettings.GetFilterSetting(type == DespikerInjectEventType.ExtraDespiking).StartOffsetFromEvent;
+		}
+
+		public float GetFilterLengthFromEvent(DespikerInjectEventType type)
+		{
+			return type == DespikerInjectEventType.HighFlow ? _highFlowFilterSetting.LengthToFilter
+				: (float)_filterSettings.GetFilterSetting(type == DespikerInjectEventType.ExtraDespiking).LengthToFilter;
+		}
+
+		public float GetFilterSizeFromEvent(DespikerInjectEventType type)
+		{
+			return type == DespikerInjectEventType.HighFlow ? _highFlowFilterSetting.FilterSize
+				: (float)_filterSettings.GetFilterSetting(type == DespikerInjectEventType.ExtraDespiking).FilterSize;
+		}
+
+		private int GetFilterSizeInSamples(DespikerInjectEventType type)
+		{
+			return type == DespikerInjectEventType.HighFlow ? _highFlowFilterSetting.GetFilterSizeInSamples()
+				: _filterSettings.GetFilterSetting(type == DespikerInjectEventType.ExtraDespiking).GetFilterSizeInSamples();
+		}
+
+		private int GetMaxFilterSizeInSamples()
+		{
+			return Math.Max(_filterSettings.GetMaxFilterSizeInSamples(), _highFlowFilterSetting.GetFilterSizeInSamples());
+		}
+
+		/// <summary>
 		/// Adds all data at once
 		/// </summary>
 		/// <param name="time">Time to the current data point</param>
@@ -171,7 +248,7 @@ namespace Solrato.Platform20.Common.Despiker
 			_data.Add(value);
 			_time.Add(time);
 
-			long samples = Convert.ToInt32(Convert.ToInt32((_time.Count - _startIndex) - _filterSettings.GetMaxFilterSizeInSamples()));
+			long samples = Convert.ToInt32(Convert.ToInt32((_time.Count - _startIndex) - GetMaxFilterSizeInSamples()));
 
 			if (samples <= 0)
 			{
@@ -200,7 +277,7 @@ namespace Solrato.Platform20.Common.Despiker
 
 			_flushed = true;
 
-			var offset = _filterSettings.GetMaxFilterSizeInSamples();
+			var offset = GetMaxFilterSizeInSamples();
 
 			if (offset < _time.Count)
 			{
@@ -228,9 +305,10 @@ namespace Solrato.Platform20.Common.Despiker
 			foreach (var injectEvent in _events)
 			{
 				var filterSettings = _filterSettings.GetFilterSetting(injectEvent.Level);
+				var highFlow = injectEvent.Type == DespikerInjectEventType.HighFlow;
 
-				var filterLengthToFilter = filterSettings.LengthToFilter;
-				var startOffsetFromEvent = filterSettings.StartOffsetFromEvent;
+				var filterLengthToFilter = highFlow ? _highFlowFilterSetting.LengthToFilter : filterSettings.LengthToFilter;
+				var startOffsetFromEvent = highFlow ? _highFlowFilterSetting.StartOffsetFromEvent : filterSettings.StartOffsetFromEvent;
 
 				if (injectEvent.InsideRange(currentTime, startOffsetFromEvent, filterLengthToFilter))
 				{
@@ -240,7 +318,7 @@ namespace Solrato.Platform20.Common.Despiker
 					double stopDiff = Math.Abs(currentTime - (injectEvent.Time + startOffsetFromEvent + filterLengthToFilter));
 
 					int minDiffInSamples = (int)Math.Round(Math.Min(startDiff, stopDiff) / _samplePeriod, MidpointRounding.AwayFromZero);
-					var diffInSamples = Math.Min(filterSettings.GetFilterSizeInSamples(), minDiffInSamples);
+					var diffInSamples = Math.Min(GetFilterSizeInSamples(injectEvent.Type), minDiffInSamples);
 
 					int startIndex = index - diffInSamples;
 					if (startIndex >= 0)

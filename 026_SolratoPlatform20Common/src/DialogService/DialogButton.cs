@@ -10,6 +10,11 @@ namespace Solrato.Platform20.Common.DialogService
         No,
         Cancel,
         YesNo,
-        OkCancel
+        OkCancel,
+
+        /// <summary>
+        /// Other spelling of OK.
+        /// </summary>
+        Ok = OK
     }
 }

@@ -6,6 +6,12 @@ namespace Solrato.Platform20.Common.DialogService
     public enum DialogFolderBrowserId
     {
         SaveThumbnailImages,
-        SaveFromPredefinedMethodsEditor
+        SaveFromPredefinedMethodsEditor,
+
+        /// <summary>
+        /// Other names callers use for the folders above.
+        /// </summary>
+        BackupFilePath = SaveThumbnailImages,
+        SaveAllPredefinedMethods = SaveFromPredefinedMethodsEditor
     }
 }

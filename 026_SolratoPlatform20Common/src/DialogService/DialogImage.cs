@@ -9,6 +9,15 @@ namespace Solrato.Platform20.Common.DialogService
         Information,
         None,
         Question,
-        Warning
+        Warning,
+
+        /// <summary>
+        /// Other names callers use for the images above.
+        /// </summary>
+        Notification = Warning,
+        Exclamation = Warning,
+        Alert = Error,
+        Stop = Error,
+        Passed = Question
     }
 }

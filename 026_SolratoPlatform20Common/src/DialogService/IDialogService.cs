@@ -76,6 +76,12 @@ namespace Solrato.Platform20.Common.DialogService
         /// </summary>
         bool? ShowOpenFromFileDialog(ref string[] fileName, string fileFilter, string defaultExtension, string title, string initialDirectory);
 
+        /// <summary>
+        /// Sets how error reports collect the instrument diagnostics; the argument tells whether to
+        /// say so when no instrument is connected.
+        /// </summary>
+        void SetInstrumentDiagnosticsCollectorFunc(System.Func<bool, ErrorReport.IInstrumentDiagnosticsCollector> createInstrumentDiagnosticsCollectorFunc);
+
         #region Select folder
 
         /// <summary>

@@ -11,6 +11,15 @@ namespace Solrato.Platform20.Common.Enumerations
         Information,
 		Warning,
 		Error,
-		Default
+		Default,
+
+		/// <summary>
+		/// Other names callers use for the levels above.
+		/// </summary>
+		Optimal = Ok,
+		Normal = Information,
+		Info = Information,
+		Alarm = Error,
+		Off = Default
 	}
 }

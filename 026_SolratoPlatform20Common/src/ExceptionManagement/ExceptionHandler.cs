@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Common.ExceptionManagement
             // Fallback path without MEF: log4net is configured from the "log4net" section of the
             // application config before the logger is created.
             XmlConfigurator.Configure((XmlElement)ConfigurationManager.GetSection("log4net"));
-            Logger = new Log4NetLogger(LogManager.GetLogger(GetType()));
+            Logger = new Log4NetLogger(log4net.LogManager.GetLogger(GetType()));
         }
 
         private IServiceLocator ServiceLocator { get; set; }

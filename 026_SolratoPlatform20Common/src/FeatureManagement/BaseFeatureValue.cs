@@ -5,6 +5,13 @@ namespace Solrato.Platform20.Common.FeatureManagement
         /// <summary>
         /// The feature value that is always present, with no license tied to it.
         /// </summary>
-        Base = 0
+        Base = 0,
+
+        /// <summary>
+        /// Other names callers use for the base package.
+        /// </summary>
+        BaseFeature = Base,
+        CoreSolratoInsightSoftware = Base,
+        NONE = Base
     }
 }

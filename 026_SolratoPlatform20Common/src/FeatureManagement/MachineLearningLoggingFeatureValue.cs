@@ -8,6 +8,13 @@ namespace Solrato.Platform20.Common.FeatureManagement
         /// <summary>
         /// This value is the feature's only configuration.
         /// </summary>
-        MachineLearningLogging
+        MachineLearningLogging,
+
+        /// <summary>
+        /// Other names callers use for that same single configuration.
+        /// </summary>
+        On = MachineLearningLogging,
+        Enable = MachineLearningLogging,
+        CollectLogs = MachineLearningLogging
     }
 }

@@ -15,6 +15,16 @@ namespace Solrato.Platform20.Common.Help
         /// Each type other than Undefined selects a separate set of help content.
         /// </summary>
         GxP,
-        Evaluation
+        Evaluation,
+
+        /// <summary>
+        /// Other names callers use for the content types above; Insight is the general help.
+        /// </summary>
+        Default = Undefined,
+        Insight = Undefined,
+        GxPFile = GxP,
+        Series1 = Control1Series,
+        Series2 = Control8Series,
+        Series8 = Control8Series
     }
 }

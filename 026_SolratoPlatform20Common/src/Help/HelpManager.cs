@@ -14,12 +14,15 @@ namespace Solrato.Platform20.Common.Help
         {
         }
 
-        private string _context = "";
-
         /// <summary>
-        /// A null helpFile leaves HelpFile and the path null; an empty context keeps the default
-        /// empty one.
+        /// The page name or topic id opened while no help context is set.
         /// </summary>
+        private readonly string _context = "";
+
+        private IInstrumentBasedHelpSelection _instrumentPreferences;
+
+        private IInstrumentBasedHelpSelection _connectedInstrument;
+
         public HelpManager(Uri helpFile, string context)
         {
             if (helpFile != null)
@@ -29,31 +32,67 @@ namespace Solrato.Platform20.Common.Help
             }
             if (!string.IsNullOrEmpty(context))
             {
-                CurrentContext(context);
+                _context = context;
             }
         }
 
+        public IHelpContext CurrentContext { get; set; }
+
+        public void DefineInstrumentRelations(IInstrumentBasedHelpSelection instrumentPreferences, IInstrumentBasedHelpSelection connectedInstrument)
+        {
+            _instrumentPreferences = instrumentPreferences;
+            _connectedInstrument = connectedInstrument;
+        }
+
+        /// <summary>
+        /// Opens the page of the current context; a context without a content type of its own
+        /// takes the series of the instrument relations.
+        /// </summary>
         public void ShowHelp()
+        {
+            if (CurrentContext == null)
+            {
+                ShowTopic(_context);
+                return;
+            }
+
+            var helpType = CurrentContext.HelpType;
+            if (helpType == HelpContentType.Undefined)
+            {
+                helpType = _connectedInstrument?.CurrentHelpContentType ?? HelpContentType.Undefined;
+            }
+            if (helpType == HelpContentType.Undefined)
+            {
+                helpType = _instrumentPreferences?.CurrentHelpContentType ?? HelpContentType.Undefined;
+            }
+
+            ShowTopic(CurrentContext.HelpPageName(helpType));
+        }
+
+        /// <summary>
+        /// Opens the page of the given context with its own content type, whatever is shown now.
+        /// </summary>
+        public void ShowHelpNonContextSensitive(IHelpContext helpContext)
+        {
+            ShowTopic(helpContext.HelpPageName(helpContext.HelpType));
+        }
+
+        private void ShowTopic(string context)
         {
             // Without a context the help file opens at its default page; a context ending in
             // ".html" is opened as a topic page, anything else is passed as a topic id.
-            if (string.IsNullOrEmpty(_context))
+            if (string.IsNullOrEmpty(context))
             {
                 System.Windows.Forms.Help.ShowHelp(null, _helpFile);
             }
-            else if (_context.EndsWith(".html", StringComparison.InvariantCultureIgnoreCase))
+            else if (context.EndsWith(".html", StringComparison.InvariantCultureIgnoreCase))
             {
-                System.Windows.Forms.Help.ShowHelp(null, _helpFile, HelpNavigator.Topic, _context);
+                System.Windows.Forms.Help.ShowHelp(null, _helpFile, HelpNavigator.Topic, context);
             }
             else
             {
-                System.Windows.Forms.Help.ShowHelp(null, _helpFile, HelpNavigator.TopicId, _context);
+                System.Windows.Forms.Help.ShowHelp(null, _helpFile, HelpNavigator.TopicId, context);
             }
-        }
-
-        public void CurrentContext(string context)
-        {
-            _context = context;
         }
     }
 }

@@ -62,6 +62,76 @@ namespace Solrato.Platform20.Common.Help
         /// <summary>
         /// Index is the fallback entry page of the help.
         /// </summary>
-        Index
+        Index,
+
+        /// <summary>
+        /// Screens that have no page of their own; they open the start page.
+        /// </summary>
+        None,
+        ContainerWindow,
+        ControlPreferencesGxP,
+        ControlProcedureOpen,
+        EvaluationsMainWindow,
+        MdlEditor,
+        NavToProcessMonitor,
+        RunPageVariablesProcedureInstructions,
+
+        /// <summary>
+        /// Other names callers use for the topics above.
+        /// </summary>
+        Overview = Index,
+        AuditTrail = GxPAuditTrail,
+        Concentration = EvaluationConcentrationItem,
+        ControlMethodRunWindow = ControlMethodInProgress,
+        ControlMethodsMainWindow = ControlMethodsOpenMethod,
+        ControlPreferencesInstrument = ControlInstrumentPreferences,
+        CreateEvaluationMethod = EvaluationCreateMethod,
+        CurveMarkerDefinitions = EvaluationEditMarkers,
+        EpitopeBinning = EvaluationEpitopeBinning,
+        EvaluationRun = EvaluationRunProperties,
+        EvaluationRunDetails = EvaluationRunProperties,
+        Evaluation_OpenEvaluation = EvaluationOpenEvaluation,
+        Evaluation_ReportTool_ExportToPDF = EvaluationExportPdf,
+        Evaluation_ReportTool_ExportToPresentation = EvaluationReportTool,
+        EvaluationsHistoryView = EvaluationActionHistory,
+        EvaluationsManageProceduresView = GxPManageProceduresGeneral,
+        EvaluationsNewEvaluation = EvaluationNewEvaluation,
+        EvaluationsSettingsView = EvaluationProperties,
+        EvaluationsSignaturesView = GxPSignatures,
+        EvaluationsUsersView = GxPUsers,
+        Export = EvaluationExport,
+        GxP_VersionHistory = GxPVersionHistory,
+        RecordHistory = GxPVersionHistory,
+        ImmobilizationMethodDef = ControlImmobilizationMethodDef,
+        ImmobilizationPositioning = ControlImmobilizationMethodPos,
+        InstrumentControlUser = ControlInstrumentControlMain,
+        OnlineControlComponent = ControlInstrumentControlMain,
+        OfflineControlComponent = ControlInstrumentControlStartupNoInstrument,
+        InteractiveRunningRun = ControlInteractiveRunRunView,
+        OverviewOfInteractiveRun = ControlInteractiveRunRunView,
+        OverviewOfSubmitMethodInteractiveRun = ControlInteractiveRunRunView,
+        Kinetics = EvaluationKinetics,
+        MethEdCycleOverview = ControlMethodBuilderCycleRunList,
+        MethEdEpitopeBinningData = ControlEpitopeBinningSetup,
+        MethEdExternalData = ControlImportVariableValues,
+        MethEdMethodDefinition = ControlMethodBuilderDefinitions,
+        MethEdPlateLayout = ControlMethodBuilderPlateLayout,
+        MethEdVariablesPositioning = ControlMethodBuilderEnterVariables,
+        MethodBuilderRun = ControlStartMethodRun,
+        NewItem = EvaluationNew,
+        OpenRecentEvaluation = EvaluationOpenEvaluation,
+        Plots = EvaluationPlot,
+        PredictionModels = EvaluationPredictionModels,
+        ReportPointDefinitions = EvaluationReportPoints,
+        RunPageGraphs = ControlRunsSensorgrams,
+        RunPageOutputProperties = ControlRunsRunProperties,
+        RunPageResults = ControlRunsResults,
+        RunsList = ControlRunsOpenRun,
+        SelectTemplateType = ControlMethodsNewMethod,
+        Sensorgrams = EvaluationSensorgram,
+        Signatures = GxPSignatures,
+        UserMaintanance = GxPUsers,
+        SolventCorrection = EvaluationSolventCorrection,
+        Variables = EvaluationVariables
     }
 }

@@ -2,16 +2,21 @@ using System;
 
 namespace Solrato.Platform20.Common.Help
 {
-	/// <summary>
-	/// Opens help for the current screen.
-	/// </summary>
 	public interface IHelpManager
 	{
 		Uri HelpFile { get; }
-		void ShowHelp();
+
 		/// <summary>
-		/// Sets which topic ShowHelp opens, such as an EvaluationHelp constant.
+		/// The help topic of the screen shown now; ShowHelp opens it.
 		/// </summary>
-		void CurrentContext(string context);
+		IHelpContext CurrentContext { get; set; }
+
+		/// <summary>
+		/// The instrument series whose help a topic without a series of its own gets: the
+		/// connected instrument's, else the one chosen in the preferences.
+		/// </summary>
+		void DefineInstrumentRelations(IInstrumentBasedHelpSelection instrumentPreferences, IInstrumentBasedHelpSelection connectedInstrument);
+
+		void ShowHelp();
 	}
 }

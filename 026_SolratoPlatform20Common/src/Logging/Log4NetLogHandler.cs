@@ -26,12 +26,12 @@ namespace Solrato.Platform20.Common.Logging
 
         public ILogger GetLogger(Type type)
         {
-            return new Log4NetLogger(LogManager.GetLogger(type));
+            return new Log4NetLogger(log4net.LogManager.GetLogger(type));
         }
 
         public ILogger GetLogger(string loggerName)
         {
-            return new Log4NetLogger(LogManager.GetLogger(loggerName));
+            return new Log4NetLogger(log4net.LogManager.GetLogger(loggerName));
         }
     }
 }

@@ -34,21 +34,21 @@ namespace Solrato.Platform20.Common.Notifications
 
         #region Notifications
 
-        public void AddNotificationMalfunction(INotificationHandler? handler, bool needsExplicitConfirmation, string confirmHeading, string cancelHeading, string cancelConfirmationText)
+        public void AddNotificationMalfunction(INotificationHandler? handler, bool needsExplicitConfirmation, string confirmHeading = null, string cancelHeading = null, string cancelConfirmationText = null)
         {
             var notification = new Notification(NotificationCategory.Malfunction, handler, needsExplicitConfirmation, confirmHeading, cancelHeading, cancelConfirmationText);
             _notificationsMalfunction.Add(notification);
             OnNotificationAdded(notification);
         }
 
-        public void AddNotificationAlert(INotificationHandler? handler, bool needsExplicitConfirmation, string confirmHeading, string cancelHeading, string cancelConfirmationText)
+        public void AddNotificationAlert(INotificationHandler? handler, bool needsExplicitConfirmation, string confirmHeading = null, string cancelHeading = null, string cancelConfirmationText = null)
         {
             var notification = new Notification(NotificationCategory.Alert, handler, needsExplicitConfirmation, confirmHeading, cancelHeading, cancelConfirmationText);
             _notificationsAlert.Add(notification);
             OnNotificationAdded(notification);
         }
 
-        public void AddNotificationReminder(INotificationHandler? handler, bool needsExplicitConfirmation, string confirmHeading, string cancelHeading, string cancelConfirmationText)
+        public void AddNotificationReminder(INotificationHandler? handler, bool needsExplicitConfirmation, string confirmHeading = null, string cancelHeading = null, string cancelConfirmationText = null)
         {
             var notification = new Notification(NotificationCategory.Reminder, handler, needsExplicitConfirmation, confirmHeading, cancelHeading, cancelConfirmationText);
             _notificationsReminder.Add(notification);

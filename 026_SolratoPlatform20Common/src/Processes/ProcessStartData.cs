@@ -26,5 +26,14 @@ namespace Solrato.Platform20.Common.Processes
         /// </summary>
         public bool IsRestartAtExit => RestartAtExitParameters.IsEnabled;
         public bool IsProcessOutputLogEnabled { get; }
+
+        /// <summary>
+        /// The account to start the process under; with no user name it starts as the current
+        /// user.
+        /// </summary>
+        public string Domain { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; } = string.Empty;
+        public bool LoadProfile { get; set; }
     }
 }

@@ -61,6 +61,14 @@ namespace Solrato.Platform20.Common.ProgramData
             return Path.Combine(Solrato(), "Control Software");
         }
 
+        /// <summary>
+        /// The Insight API server's data and default log folder, below the machine-wide data root.
+        /// </summary>
+        public static string ApiServer()
+        {
+            return Path.Combine(Solrato(), "Server");
+        }
+
         public static string ControlSoftwareInstallationPath()
         {
             return Path.Combine(GetProgramFilesFolderPath(), InstallationCommonFolder, ControlSoftwareInstallationFolder);

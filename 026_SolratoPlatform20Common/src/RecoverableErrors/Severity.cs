@@ -9,6 +9,11 @@ namespace Solrato.Platform20.Common.RecoverableErrors
         Info,
         Warning,
         Error,
-        Exception
+        Exception,
+
+        /// <summary>
+        /// A critical error is reported as an exception is.
+        /// </summary>
+        Critical = Exception
     }
 }

@@ -32,6 +32,14 @@ namespace Solrato.Platform20.Common.Services
         /// <summary>
         /// Shows the busy arrow and pointer mouse cursors.
         /// </summary>
+        /// <summary>
+        /// Takes the busy cursor away at once instead of when the application is next idle.
+        /// </summary>
+        public static void Hide()
+        {
+            ShowBusyMouseCursor(false, false);
+        }
+
         public static void ShowWithPointer()
         {
             ShowBusyMouseCursor(true, true);

@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Common.Services
 		/// Each method raises its matching event, so a view can listen without the caller knowing
 		/// it.
 		/// </summary>
-		void Show(string title, string content, bool isCancelVisible);
+		void Show(string title, string content, bool isCancelVisible = false);
 		void Close();
 		/// <summary>
 		/// Percent is passed as a double; the range it must lie in is not set here.

@@ -34,6 +34,13 @@ namespace Solrato.Platform20.Common.Services
         Success,
         ConcurrentUpdateFailure,
         ConnectionFailure,
-        UnknownFailure
+        UnknownFailure,
+
+        /// <summary>
+        /// Other names callers use for the results above.
+        /// </summary>
+        UpdateConflict = ConcurrentUpdateFailure,
+        DatabaseError = ConnectionFailure,
+        UnknownError = UnknownFailure
     }
 }

@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Common.Services
         /// <summary>
         /// Resets IsCanceled, so a cancel from an earlier run does not carry over.
         /// </summary>
-        public void Show(string title, string content, bool isCancelVisible)
+        public void Show(string title, string content, bool isCancelVisible = false)
         {
             IsCanceled = false;
             ShowRequested?.Invoke(this, new ProgressShowEventArgs(title, content, isCancelVisible));

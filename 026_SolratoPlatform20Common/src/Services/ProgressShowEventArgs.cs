@@ -13,8 +13,14 @@ namespace Solrato.Platform20.Common.Services
 
         public bool IsCancelVisible { get; private set; }
 
-        public ProgressShowEventArgs(string title, string message, bool isCancelVisible)
+        /// <summary>
+        /// The message shown once the user cancels; null keeps the message as it is.
+        /// </summary>
+        public string MessageWhenCanceling { get; private set; }
+
+        public ProgressShowEventArgs(string title, string message, bool isCancelVisible, string messageWhenCanceling = null)
         {
+            MessageWhenCanceling = messageWhenCanceling;
             Title = title;
             Message = message;
             IsCancelVisible = isCancelVisible;

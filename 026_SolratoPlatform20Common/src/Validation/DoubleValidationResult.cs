@@ -11,7 +11,7 @@ namespace Solrato.Platform20.Common.Validation
         /// Without a value, Value is 0.0. That is indistinguishable from a real zero, so read
         /// IsValid and ValidationProblem first.
         /// </summary>
-        public DoubleValidationResult(bool isValid, double minValue, double maxValue, NumberValidationProblemType validationProblem)
+        public DoubleValidationResult(bool isValid, double minValue, double maxValue, NumberValidationProblemType validationProblem = NumberValidationProblemType.Default)
             : this(isValid, minValue, maxValue, validationProblem, 0.0)
         {
         }

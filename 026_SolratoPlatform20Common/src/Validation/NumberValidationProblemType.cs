@@ -34,6 +34,19 @@ namespace Solrato.Platform20.Common.Validation
 		/// <summary>
 		/// The value is too low, but the only check done is the check against the low limit.
 		/// </summary>
-		ValueTooLowOnlyLowValueCheck
+		ValueTooLowOnlyLowValueCheck,
+
+		/// <summary>
+		/// Other names callers use for the problems above; a value out of range gets the message of a
+		/// missing value, which states the range.
+		/// </summary>
+		None = Default,
+		FormatError = WrongFormat,
+		SizeTooBig = ValueTooHigh,
+		SizeTooLow = ValueTooLow,
+		OutOfRange = NoValueEntered,
+		ValueTooLargeOrSmallForCurrentRepresentation = NoValueEntered,
+		YcoordinateGreaterThanZcoordinate = ValueTooHigh,
+		YcoordinateLesserThanZcoordinate = ValueTooLow
 	}
 }

@@ -35,6 +35,27 @@ namespace Solrato.Platform20.Common.Validation
 		/// <summary>
 		/// The string can't be used as it's identical to another string.
 		/// </summary>
-		AlreadyExists
+		AlreadyExists,
+
+		/// <summary>
+		/// Problems that the validating view models word themselves.
+		/// </summary>
+		Custom,
+		Formula,
+		Incomplete,
+		DoesNotMatchOtherValue,
+
+		/// <summary>
+		/// Other names callers use for the problems above.
+		/// </summary>
+		ContainsInvalidCharacters = InvalidCharacters,
+		ContailsInvalidCharacters = InvalidCharacters,
+		InvalidFileNameCharacters = InvalidCharacters,
+		InvalidCharacterSet = InvalidCharacters,
+		CaptionAlreadyExists = AlreadyExists,
+		NotUnique = AlreadyExists,
+		Invalid = InvalidString,
+		InvalidFormula = Formula,
+		ContentCanNotContainMoreCharacters = TooLong
 	}
 }

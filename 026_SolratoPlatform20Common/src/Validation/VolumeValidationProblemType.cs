@@ -41,6 +41,19 @@ namespace Solrato.Platform20.Common.Validation
 		/// <summary>
 		/// The volume text could not be read.
 		/// </summary>
-		SyntaxError
+		SyntaxError,
+
+		/// <summary>
+		/// Other names callers use for the same problems; the ABA volume is the total volume of
+		/// its three phases.
+		/// </summary>
+		None = Default,
+		Valid = Default,
+		TooLargeVolume = VolumeTooHigh,
+		TooSmallVolume = VolumeTooLow,
+		MixTooLargeVolume = MixVolumeTooHigh,
+		MixTooSmallVolume = MixVolumeTooLow,
+		AbaTooLargeVolume = TotalVolumeTooHigh,
+		AbaTooSmallVolume = TotalVolumeTooLow
 	}
 }

@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Common.ViewModels
         /// <summary>
         /// The command constructor leaves DialogResponse at its default value.
         /// </summary>
-        public DialogCommandButtonViewModel(string displayName, ICommand command, bool isCancel, bool isDefault)
+        public DialogCommandButtonViewModel(string displayName, ICommand command, bool isCancel = false, bool isDefault = false)
         {
             DisplayName = displayName;
             Command = command;
@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Common.ViewModels
         /// The response constructor leaves Command null. Command and DialogResponse both stay
         /// settable after construction.
         /// </summary>
-        public DialogCommandButtonViewModel(string displayName, DialogResponse dialogResponse, bool isCancel, bool isDefault)
+        public DialogCommandButtonViewModel(string displayName, DialogResponse dialogResponse, bool isCancel = false, bool isDefault = false)
         {
             DisplayName = displayName;
             DialogResponse = dialogResponse;

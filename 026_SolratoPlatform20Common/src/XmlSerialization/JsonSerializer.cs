@@ -26,6 +26,18 @@ namespace Solrato.Platform20.Common.XmlSerialization
             return stream;
         }
 
+        /// <summary>
+        /// Writes the same JSON as ToJsonStream to the file, replacing it if it exists.
+        /// </summary>
+        public void ToJsonFile(T sourceObject, string fileName)
+        {
+            DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(T), new DataContractJsonSerializerSettings());
+            using (var stream = File.Create(fileName))
+            {
+                serializer.WriteObject(stream, sourceObject);
+            }
+        }
+
         public T ParseJson(Stream jsonStream)
         {
             // Always reads from the start, whatever the caller's current position. The stream must

@@ -40,6 +40,19 @@ namespace Solrato.Platform20.Common.XmlSerialization
             }
         }
 
+        /// <summary>
+        /// Writes the same XML as ToXmlString, as UTF-8, to the file, replacing it if it exists.
+        /// </summary>
+        public void ToXmlFile(T sourceObject, bool preserveObjectReferences, string fileName)
+        {
+            var settings = new DataContractSerializerSettings { PreserveObjectReferences = preserveObjectReferences };
+            var serializer = new DataContractSerializer(typeof(T), settings);
+            using (XmlWriter writer = XmlWriter.Create(fileName))
+            {
+                serializer.WriteObject(writer, sourceObject);
+            }
+        }
+
         public T ParseXml(String xmlValue)
         {
             using (XmlReader reader = XmlReader.Create(new StringReader(xmlValue)))
