@@ -1,6 +1,5 @@
 using System.DirectoryServices;
 using System.IO;
-using Solrato.InstrumentCommunication.Tools;
 using System.Windows.Forms;
 using Solrato.InstrumentTerminal.Properties;
 

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Solrato.InstrumentCommunication;
-using Solrato.InstrumentTerminal.Properties;
+using Settings = Solrato.InstrumentTerminal.Properties.Settings;
 using System.Text.RegularExpressions;
 
 namespace Solrato.InstrumentTerminal

@@ -1217,8 +1217,8 @@ namespace Solrato.InstrumentTerminal
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 saveFileDialog.CheckPathExists = true;
                 saveFileDialog.AddExtension = true;
-                saveFileDialog.DefaultExt = FirmwarePackage.Extension;
-                saveFileDialog.Filter = "Firmware Packages (*." + FirmwarePackage.Extension + ")|*." + FirmwarePackage.Extension + "|All Files (*.*)|*.*";
+                saveFileDialog.DefaultExt = FirmwarePackage.FirmwarePackageFileExtenstion;
+                saveFileDialog.Filter = "Firmware Packages (*." + FirmwarePackage.FirmwarePackageFileExtenstion + ")|*." + FirmwarePackage.FirmwarePackageFileExtenstion + "|All Files (*.*)|*.*";
                 saveFileDialog.OverwritePrompt = true;
                 saveFileDialog.InitialDirectory = Solrato.InstrumentTerminal.Properties.Settings.Default.FirmwarePackageDir;
                 saveFileDialog.Title = "Save Firmware Package As";
@@ -1229,7 +1229,7 @@ namespace Solrato.InstrumentTerminal
                 sb.Append(Package.Header.ProductVersion.Replace('.', '_'));
                 if (Package.Header.IsSimulator)
                     sb.Append("-Simulator");
-                sb.Append("." + FirmwarePackage.Extension);
+                sb.Append("." + FirmwarePackage.FirmwarePackageFileExtenstion);
                 saveFileDialog.FileName = sb.ToString();
                 if (saveFileDialog.ShowDialog(this) != DialogResult.OK)
                     return false;
@@ -1440,7 +1440,7 @@ namespace Solrato.InstrumentTerminal
             {
                 // This relies on the enum order: any state at or beyond Connected enables
                 // deployment.
-                _deployButton.Enabled = e.State >= ConnectionState.Connected;
+                _deployButton.Enabled = e.State >= ConnectionState.Online;
             }
             catch (Exception ex)
             {
@@ -1467,7 +1467,7 @@ namespace Solrato.InstrumentTerminal
                 // Any policy other than NoDeploy or AlwaysDeploy is treated as able to interfere.
                 // Answering Yes changes the stored setting to AlwaysDeploy, not just this
                 // deployment.
-                if (Settings.Default.Deployment.VersionPolicy != VersionPolicy.NoDeploy && Settings.Default.Deployment.VersionPolicy != VersionPolicy.AlwaysDeploy)
+                if (Settings.Default.Deployment.VersionPolicy != VersionPolicy.None && Settings.Default.Deployment.VersionPolicy != VersionPolicy.Disabled)
                 {
                     if (MessageBox.Show(this,
                                             string.Format("The current version policy ({0}) may interfer with manual deployment.\n\nDo you want to turn it off?", Settings.Default.Deployment.VersionPolicy),
@@ -1476,7 +1476,7 @@ namespace Solrato.InstrumentTerminal
                                             MessageBoxIcon.Question,
                                             MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                     {
-                        Settings.Default.Deployment.VersionPolicy = VersionPolicy.AlwaysDeploy;
+                        Settings.Default.Deployment.VersionPolicy = VersionPolicy.Disabled;
                     }
                 }
 
@@ -1616,7 +1616,7 @@ namespace Solrato.InstrumentTerminal
             try
             {
                 dialog = new FirmwarePackageManagerDialogBox();
-                dialog.TempFile = new TempFile("~" + FirmwarePackage.Extension + "~"); 
+                dialog.TempFile = new TempFile("~" + FirmwarePackage.FirmwarePackageFileExtenstion + "~"); 
                 // Address is set before the package opens, which starts connecting to the
                 // instrument right away.
                 dialog.Address = address;
@@ -1634,7 +1634,7 @@ namespace Solrato.InstrumentTerminal
                 {
                     // Only a read-only error offers the read-only fallback. Every other open
                     // failure goes to the outer catch.
-                    if (ex.Type != Solrato.InstrumentCommunication.ExitCode.Client_FileIsReadOnly)
+                    if (ex.Type != InstrumentCommunicationExitCodes.FirmwarePackageProtected)
                         throw;
 
                     if (MessageBox.Show(parent, "The firmware package is write protected.\r\n\r\nDo you want to open it in read only mode?", "", MessageBoxButtons.YesNo) != DialogResult.Yes)
@@ -1682,7 +1682,7 @@ namespace Solrato.InstrumentTerminal
             try
             {
                 dialog2 = new FirmwarePackageManagerDialogBox();
-                dialog2.TempFile = new TempFile("~" + FirmwarePackage.Extension + "~");
+                dialog2.TempFile = new TempFile("~" + FirmwarePackage.FirmwarePackageFileExtenstion + "~");
                 dialog2.Address = address;
 
                 // A new package is built inside the temp file from the chosen build folder. Errors

@@ -281,7 +281,7 @@ namespace Solrato.InstrumentTerminal
         {
             // The Run button follows the connection state: it is enabled only for Idle and the
             // states ordered after it in the enum.
-            this._runButton.Enabled = e.State >= ConnectionState.Idle;
+            this._runButton.Enabled = e.State >= ConnectionState.Online;
         }
 
         private void _runButton_Click(object sender, EventArgs e)

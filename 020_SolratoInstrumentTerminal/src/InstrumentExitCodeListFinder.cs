@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Solrato.InstrumentCommunication;
-using Solrato.InstrumentTerminal.Properties;
+using Settings = Solrato.InstrumentTerminal.Properties.Settings;
 
 namespace Solrato.InstrumentTerminal
 {

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Solrato.InstrumentCommunication;
-using Solrato.InstrumentTerminal.Properties;
+using Settings = Solrato.InstrumentTerminal.Properties.Settings;
 
 namespace Solrato.InstrumentTerminal
 {

@@ -47,7 +47,7 @@ namespace Solrato.InstrumentTerminal
             _instrumentLink = new InstrumentLink();
             _instrumentLink.Ready += _instrumentLink_Ready;
             _instrumentLink.Connect(address);
-            if ((int)_instrumentLink.ConnectionState < (int)InstrumentLink.ConnectionStates.Online)
+            if ((int)_instrumentLink.ConnectionState < (int)ConnectionState.Online)
             {
                 throw new Exception("Instrument is not online");
             }

@@ -14,6 +14,7 @@ using Solrato.InstrumentTerminal.Properties;
 using Solrato.InstrumentTerminal.StatusPlot;
 using Solrato.InstrumentCommunication;
 using Solrato.InstrumentCommunication.EventArgs;
+using Solrato.InstrumentCommunication.Communication;
 using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 using System.Globalization;
@@ -85,7 +86,7 @@ namespace Solrato.InstrumentTerminal
         /// </summary>
         private bool IsOnline
         {
-            get { return _connectionStateMonitor != null && _connectionStateMonitor.ConnectionState >= ConnectionState.Connecting; }
+            get { return _connectionStateMonitor != null && _connectionStateMonitor.ConnectionState >= ConnectionState.Initiating; }
         }
 
         #endregion			
@@ -464,8 +465,8 @@ namespace Solrato.InstrumentTerminal
 
                 _connectionStatusLabel.Text = state.ToString();
                 // Failed and Timeout states get the failure exit code appended to the state text.
-                if ((state == ConnectionState.Failed) ||
-                    (state == ConnectionState.Timeout)) 
+                if ((state == ConnectionState.Failure) ||
+                    (state == ConnectionState.CommunicationFailure)) 
                 {
                     _connectionStatusLabel.Text = _connectionStatusLabel.Text + $" - {e.FailureExitCode}";
                 }
@@ -480,11 +481,11 @@ namespace Solrato.InstrumentTerminal
                 string flags="";
                 // Each flag is tested separately with a bit mask, so several flags can be shown at
                 // once.
-                if (((int)e.Flags & (int)ConnectionData.ConnectionFlags.SafeBoot)==(int)ConnectionData.ConnectionFlags.SafeBoot)
+                if (((int)e.Flags & (int)StateFlags.SF_SAFEBOOT)==(int)StateFlags.SF_SAFEBOOT)
                 {
                 	flags += "  Safe Boot!";
                 }
-                if (((int)e.Flags & (int)ConnectionData.ConnectionFlags.HasStartupErrors)==(int)ConnectionData.ConnectionFlags.HasStartupErrors)
+                if (((int)e.Flags & (int)StateFlags.SF_STARTFAILURE)==(int)StateFlags.SF_STARTFAILURE)
                 {
                     hasStartupExitCodes = true;
                     flags += "  Instrument startup error(s)!";
@@ -495,11 +496,11 @@ namespace Solrato.InstrumentTerminal
                 _clearBootErrorSeparatorMenuItem.Visible = hasStartupExitCodes;
                 _clearBootErrorsMenuItem.Visible = hasStartupExitCodes;
                 
-                if (((int)e.Flags & (int)ConnectionData.ConnectionFlags.Simulator) == (int)ConnectionData.ConnectionFlags.Simulator)
+                if (((int)e.Flags & (int)StateFlags.SF_SIMULATOR) == (int)StateFlags.SF_SIMULATOR)
                 {
                 	flags += "     Simulator";
                 }
-                if (((int)e.Flags & (int)ConnectionData.ConnectionFlags.AttachedDebugger) == (int)ConnectionData.ConnectionFlags.AttachedDebugger)
+                if (((int)e.Flags & (int)StateFlags.SF_DEBUGGER) == (int)StateFlags.SF_DEBUGGER)
                 {
                 	flags += "     Using debugger";
                 }
@@ -509,14 +510,14 @@ namespace Solrato.InstrumentTerminal
 
                 // The progress bar stays visible only while connecting or upgrading, when
                 // deployment progress is reported.
-                if (state != ConnectionState.Connecting && state != ConnectionState.Upgrading)
+                if (state != ConnectionState.Initiating && state != ConnectionState.Loading)
                 {
                     _statusProgressBar.Visible = false;
                 }
 
                 // Schedules hiding of the connection-error icon after the designer's 10 s
                 // interval.
-                if (state == ConnectionState.Connecting || state == ConnectionState.Upgrading || state == ConnectionState.Online || state == ConnectionState.Disconnected)
+                if (state == ConnectionState.Initiating || state == ConnectionState.Loading || state == ConnectionState.Online || state == ConnectionState.Offline)
                 {
                     _hideConnectionErrorTimer.Start();
                 }
@@ -524,7 +525,7 @@ namespace Solrato.InstrumentTerminal
                 // A fresh autocomplete source is created for every state of Connecting or higher,
                 // so the completions match the instrument currently connected. The BelvitraCom support
                 // flag is reset until the check below sees the key again.
-                if (state >= ConnectionState.Connecting)
+                if (state >= ConnectionState.Initiating)
                 {
                     _isBelvitraComSupported = false; 
                     _terminalEditor.AutoComplete = new AutoComplete.AutoComplete(new InstrumentRun(InstrumentAddress));
@@ -1868,7 +1869,7 @@ namespace Solrato.InstrumentTerminal
         {
             try
             {
-                if (_connectionStateMonitor.ConnectionState < ConnectionState.Connecting)
+                if (_connectionStateMonitor.ConnectionState < ConnectionState.Initiating)
                 {
                     MessageBox.Show("Instrument is not online");
                 }
@@ -1896,7 +1897,7 @@ namespace Solrato.InstrumentTerminal
             try
             {
                 InstrumentExitCodeListFinder finder;
-                if (_connectionStateMonitor != null && _connectionStateMonitor.ConnectionState >= ConnectionState.Connecting)
+                if (_connectionStateMonitor != null && _connectionStateMonitor.ConnectionState >= ConnectionState.Initiating)
                 {
                     finder = new InstrumentExitCodeListFinder(InstrumentAddress);
                 }
@@ -2710,7 +2711,7 @@ namespace Solrato.InstrumentTerminal
             {
                 // In safe boot mode the startup error cannot be cleared, and that gets its own
                 // message.
-                if (exception.Type == InstrumentCommunicationException.ErrorCode.SafeBootCannotClearError)
+                if (exception.Type == InstrumentCommunicationExitCodes.CannotClearSafeBootStartupError)
                 {
                     MessageBox.Show(this,
                     "Instrument is in safe boot mode. \n\nIt is not possible to clear the safe boot startup error.",
