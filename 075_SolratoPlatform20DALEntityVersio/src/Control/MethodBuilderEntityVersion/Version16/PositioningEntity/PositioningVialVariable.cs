@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Solrato.Platform20.DAL.Entity.Version.Remote;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version16.PositioningEntity
 {

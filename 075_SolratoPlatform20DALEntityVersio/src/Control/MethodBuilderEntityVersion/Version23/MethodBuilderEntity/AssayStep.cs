@@ -17,10 +17,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     public class AssayStep
     {
         private Int32 _nameIdentifier = 0;
-        /// <summary>
-        /// Default applies only to instances built with new. Deserialization skips initializers.
-        /// </summary>
-        private AssayStepType _assayStepType = AssayStepType.Cycle;
+        private AssayStepType _assayStepType;
 
         [DataMember]
         public string Name { get; set; }

@@ -41,9 +41,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     {
         /// <summary>
         /// Field initializers do not run when DataContractSerializer builds an object, so a file
-        /// without the Type member leaves the default enum value, not ABA.
+        /// without the Type member leaves the default enum value, not Aba.
         /// </summary>
-        private CommandType _commandType = CommandType.ABA;
+        private CommandType _commandType = CommandType.Aba;
         private Int32 _nameIdentifier = 0;
 
         /// <summary>

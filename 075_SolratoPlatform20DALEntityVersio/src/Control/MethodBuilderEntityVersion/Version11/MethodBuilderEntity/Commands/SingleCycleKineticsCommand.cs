@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version9.ValidationEntity;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version11.MethodBuilderEntity.Commands
 {

@@ -5,7 +5,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     using System;
     using System.Runtime.Serialization;
 
-    using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version22.MethodBuilderEntity.StandardSolutions;
 
     #endregion
 

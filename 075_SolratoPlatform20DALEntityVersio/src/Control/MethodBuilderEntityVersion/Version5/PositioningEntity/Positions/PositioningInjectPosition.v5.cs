@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version5.ProcedureEntity;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version5.PositioningEntity.Positions
 {

@@ -6,7 +6,7 @@ using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersi
 using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version8.PositioningEntity;
 using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version8.PositioningEntity.Positions;
 
-namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version8.MethodBuilderEntity.Commands
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version8.MethodBuilderEntity
 {
     /// <summary>
     /// DualPartACommand is listed as a known type so it can be serialized wherever a BaseCommand is

@@ -7,7 +7,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     /// <summary>
     /// A data label source taken from a concentration column.
     /// </summary>
-    [Serializable()]
     public class ConcentrationColumnSourceEntity : CurveSourceEntity
     {
         public ConcentrationColumnTypeDal ColumnType { get; set; }

@@ -1,5 +1,3 @@
-using Solrato.Platform20.DAL.Entity.Version.Common.Entity;
-using Solrato.Platform20.DAL.Entity.Version.Common.Service;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.Plot
 {

@@ -1,7 +1,5 @@
 using System;
 using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.EvaluationCommon.BlankSubtraction;
-using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.KineticsAffinity.Common.Enums;
-using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.PlatformFundamentalsDataContracts120;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.KineticsAffinity.BlankSubtraction
 {

@@ -1,4 +1,3 @@
-using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.PlatformFundamentalsDataContracts120;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.KineticsAffinity.ResultTable
 {

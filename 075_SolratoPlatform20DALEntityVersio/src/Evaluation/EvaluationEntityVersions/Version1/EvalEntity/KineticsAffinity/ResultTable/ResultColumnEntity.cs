@@ -1,5 +1,4 @@
 using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.EvaluationCommon.Table;
-using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.PlatformFundamentalsDataContracts120;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version1.EvalEntity.KineticsAffinity.ResultTable
 {

@@ -2,7 +2,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 {
     #region Using Directives
 
-    using Enums;
     using EvaluationCommon.CurveGrouping;
 
     #endregion

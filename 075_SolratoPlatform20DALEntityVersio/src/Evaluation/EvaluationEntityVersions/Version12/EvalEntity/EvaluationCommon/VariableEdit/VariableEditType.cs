@@ -1,5 +1,4 @@
 using System;
-using Solrato.Platform20.DAL.Entity.Version.Table.GlobalVariableEdit;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.VariableEdit
 {

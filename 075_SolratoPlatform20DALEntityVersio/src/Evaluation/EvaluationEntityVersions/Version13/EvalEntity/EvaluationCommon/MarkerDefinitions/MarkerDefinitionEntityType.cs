@@ -1,8 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using Solrato.Platform20.DAL.Entity.Version.Mapping;
-using Solrato.Platform20.Exceptions;
-using Solrato.Platform20.Exceptions.Evaluation;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.MarkerDefinitions
 {

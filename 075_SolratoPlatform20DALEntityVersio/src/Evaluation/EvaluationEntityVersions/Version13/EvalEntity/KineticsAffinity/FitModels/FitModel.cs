@@ -1,7 +1,4 @@
 using System;
-using Solrato.Platform20.Exceptions;
-using Solrato.Platform20.Common.Utils;
-using Solrato.Platform20.DAL.Entity.Version.Table;
 using System.Runtime.Serialization;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.KineticsAffinity.FitModels

@@ -7,7 +7,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 	/// Export options for a kinetics and affinity evaluation item, kept so older stored evaluations
 	/// can still be read and converted.
 	/// </summary>
-	[Serializable()]
 	public class EvaluationExportKineticsAffinityEntity : EvaluationExportEvaluationItemBaseEntity
 	{
 		public bool IncludeOnOffRateMap { get; set; }

@@ -6,7 +6,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     /// Export options for a plot evaluation item; adds only the adjustments flag to the shared item
     /// settings.
     /// </summary>
-    [Serializable()]
     public class EvaluationExportPlotEntity : EvaluationExportEvaluationItemBaseEntity
     {
         public bool IncludeAdjustments { get; set; }

@@ -5,7 +5,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     /// <summary>
     /// Adds no fields of its own; the type itself records that the properties export was chosen.
     /// </summary>
-    [Serializable()]
     public class EvaluationExportPropertiesEntity : EvaluationExportBaseEntity
     {
     }

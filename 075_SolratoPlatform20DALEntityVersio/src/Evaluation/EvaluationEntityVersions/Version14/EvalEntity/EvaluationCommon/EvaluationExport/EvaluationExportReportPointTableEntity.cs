@@ -6,7 +6,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     /// Adds no fields of its own; the type itself records that the report point table export was
     /// chosen.
     /// </summary>
-    [Serializable()]
     public class EvaluationExportReportPointTableEntity : EvaluationExportBaseEntity
     {
     }

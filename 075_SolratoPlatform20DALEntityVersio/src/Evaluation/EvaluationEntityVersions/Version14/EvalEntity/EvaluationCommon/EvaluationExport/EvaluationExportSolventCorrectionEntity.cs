@@ -5,7 +5,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     /// <summary>
     /// Solvent correction export options, including how any images are laid out.
     /// </summary>
-    [Serializable()]
     public class EvaluationExportSolventCorrectionEntity : EvaluationExportBaseEntity
     {
         public bool ImagesIncluded { get; set; }

@@ -1,4 +1,3 @@
-using Solrato.Platform20.DAL.Entity.Version.Common.Entity;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.KineticsAffinity.QualityControl
 {

@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using Solrato.Platform20.DAL.Entity.Version.Common.Entity;
-using Solrato.Platform20.DAL.Entity.Version.Common.Service;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.KineticsAffinity.ResultTable
 {

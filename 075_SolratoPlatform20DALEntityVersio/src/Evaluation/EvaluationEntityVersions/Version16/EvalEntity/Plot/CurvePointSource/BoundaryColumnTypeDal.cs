@@ -1,5 +1,4 @@
 using System;
-using Solrato.Platform20.DAL.Entity.Version.Common.Entity;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.Plot.CurvePointSource
 {

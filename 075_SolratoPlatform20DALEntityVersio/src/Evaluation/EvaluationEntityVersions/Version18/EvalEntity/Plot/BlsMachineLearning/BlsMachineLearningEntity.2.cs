@@ -6,7 +6,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     /// <summary>
     /// Represents the <see cref="BlsMachineLearningEntity"/> class.
     /// </summary>
-    public class BlsMachineLearningEntity
+    public partial class BlsMachineLearningEntity
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="BlsMachineLearningEntity"/> class.

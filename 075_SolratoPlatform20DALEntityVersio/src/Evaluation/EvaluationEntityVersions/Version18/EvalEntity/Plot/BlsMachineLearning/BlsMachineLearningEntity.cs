@@ -6,7 +6,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     /// Holds one string value per variable name. Names are dictionary keys, so each name can appear
     /// only once.
     /// </summary>
-    public class BlsMachineLearningEntity
+    public partial class BlsMachineLearningEntity
     {
         /// <summary>
         /// Gets or sets the boundary values.

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version18.MethodBuilderEntity.CycleRunList
+{
+    // Version 18 contracts, the same as version 17 (the upgrade to 18 changes no members).
+    public class CycleRunListSettings
+    {
+        public bool ShowAllChannels { get; set; }
+        public bool ColumnsManuallyChanged { get; set; }
+        [DataMember]
+        public List<ColumnDefinition> ShownColumns { get; set; }
+    }
+
+    public class ColumnDefinition
+    {
+        public string CommandName { get; set; }
+        public string VariableName { get; set; }
+    }
+}

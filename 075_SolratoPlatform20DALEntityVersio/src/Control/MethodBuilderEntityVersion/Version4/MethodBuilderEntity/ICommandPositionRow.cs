@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version4.MethodBuilderEntity
+{
+    /// <summary>
+    /// Marker for the position rows of a command; the known types on the holders name the concrete classes.
+    /// </summary>
+    public interface ICommandPositionRow
+    {
+    }
+}
