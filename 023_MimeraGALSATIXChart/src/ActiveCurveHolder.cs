@@ -1,4 +1,3 @@
-using Mimera.GALSATIX.UI.Common.Drawing;
 using System;
 
 namespace Mimera.GALSATIX.Chart

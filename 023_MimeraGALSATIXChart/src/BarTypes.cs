@@ -12,6 +12,10 @@ namespace Mimera.GALSATIX.Chart
         /// <summary>
         /// Stacked bar.
         /// </summary>
-        Stacked
+        Stacked,
+        /// <summary>
+        /// Not a bar; left out of the stack levels.
+        /// </summary>
+        None
     }
 }

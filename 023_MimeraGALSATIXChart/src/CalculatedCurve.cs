@@ -9,7 +9,7 @@ namespace Mimera.GALSATIX.Chart
     using System.Windows.Input;
     using System.Windows.Media;
     using Mimera.GALSATIX.Chart.Data;
-    using Mimera.GALSATIX.Chart.Diagnostics;
+    using JetBrains.Annotations;
     using Mimera.GALSATIX.Chart.Utility;
 
     /// <summary>

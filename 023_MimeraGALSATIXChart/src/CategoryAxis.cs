@@ -373,7 +373,7 @@ namespace Mimera.GALSATIX.Chart
 
                 double requirment = leftOrBottomSidePixelRequirment + rightOrTopSidePixelRequirment;
 
-                if (this.SelectedAxisType == AxisType.XAxis)
+                if (this.SelectedAxisType == AxisType.X)
                 {
                     // If the two margins together would fill the slot, the range is returned
                     // unchanged, which avoids a negative or zero span.
@@ -442,7 +442,7 @@ namespace Mimera.GALSATIX.Chart
         {
             // This returns pixels per axis unit along the axis direction. For example, a width of
             // 1000 with an axis of 0..4 gives 250 per slot.
-            if (this.SelectedAxisType == AxisType.XAxis)
+            if (this.SelectedAxisType == AxisType.X)
             {
                 return DrawingHandler.FrontCanvasReferenceWidth / (this.AxisMinMax.MaximumValue - this.AxisMinMax.MinimumValue);
             }
@@ -585,7 +585,7 @@ namespace Mimera.GALSATIX.Chart
         /// <returns>returns true if minmax is updated else return false</returns>
         internal override bool UpdateAxisMinMaxValues(bool considerBackCanvasSize = false)
         {
-            if (this.SelectedAxisType == AxisType.XAxis)
+            if (this.SelectedAxisType == AxisType.X)
             {
                 return this.UpdateAxisMinMaxForXAxis();
             }
@@ -660,7 +660,7 @@ namespace Mimera.GALSATIX.Chart
 
             foreach (KeyValuePair<string, CategoryDetail> category in this.categories)
             {
-                if (this.SelectedAxisType == AxisType.XAxis)
+                if (this.SelectedAxisType == AxisType.X)
                 {
                     // The category axis range must already have a nonzero span. The update passes
                     // ensure this before calling.
@@ -672,7 +672,7 @@ namespace Mimera.GALSATIX.Chart
                 }
             }
 
-            if (this.SelectedAxisType == AxisType.XAxis)
+            if (this.SelectedAxisType == AxisType.X)
             {
                 // This is the factor for slot positions, which ConvertToDpiValue and the tick
                 // calculation use.
@@ -701,7 +701,7 @@ namespace Mimera.GALSATIX.Chart
         /// <returns>returns source dpi value</returns>
         internal override double ConvertToDpiValue(double source)
         {
-            if (this.SelectedAxisType == AxisType.XAxis)
+            if (this.SelectedAxisType == AxisType.X)
             {
                 // X grows to the right: the axis minimum maps to 0 px. For example, with 250 px
                 // per slot and an axis of 0..4, position 2 maps to 500 px.
@@ -730,7 +730,7 @@ namespace Mimera.GALSATIX.Chart
 
             foreach (double source in sourceList)
             {
-                if (this.SelectedAxisType == AxisType.XAxis)
+                if (this.SelectedAxisType == AxisType.X)
                 {
                     list.Add((source - axisMinMax) * this.MultiplyFactorForConversion);
                 }
@@ -750,7 +750,7 @@ namespace Mimera.GALSATIX.Chart
         /// <returns>returns source value</returns>
         internal override double ConvertDPItoRealValue(double source)
         {
-            if (this.SelectedAxisType == AxisType.XAxis)
+            if (this.SelectedAxisType == AxisType.X)
             {
                 // This is the inverse of ConvertToDpiValue. For example, 500 px at 250 px per slot
                 // with minimum 0 gives 2.
@@ -773,7 +773,7 @@ namespace Mimera.GALSATIX.Chart
         {
             // The same inverse as above, but with a caller-supplied factor and minimum, for
             // converting against a previous scale.
-            if (this.SelectedAxisType == AxisType.XAxis)
+            if (this.SelectedAxisType == AxisType.X)
             {
                 source = (source / multFact) + axisMin;
                 return source;
@@ -815,7 +815,7 @@ namespace Mimera.GALSATIX.Chart
                 int count = this.categories.TakeWhile(tmpCategory => tmpCategory.Key != category).Count();
                 CategoryDetail detail = this.categories[category];
 
-                if (this.SelectedAxisType == AxisType.XAxis)
+                if (this.SelectedAxisType == AxisType.X)
                 {
                     // The slot's left edge is added to the value's offset inside the slot. For
                     // example, with 250 px per slot, an axis of 0..4, slot 2, a category range of
@@ -855,7 +855,7 @@ namespace Mimera.GALSATIX.Chart
                 int count = this.categories.TakeWhile(key => key.Key != category).Count();
                 CategoryDetail detail = this.categories[category];
 
-                if (this.SelectedAxisType == AxisType.XAxis)
+                if (this.SelectedAxisType == AxisType.X)
                 {
                     // The slot offset here is not shifted by the axis minimum. It matches
                     // ConvertToDpiValue only when the axis starts at 0.

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Mimera.GALSATIX.Chart.Graph;
-using Mimera.GALSATIX.Common.Logging;
-using Mimera.GALSATIX.UI.Common.Drawing;
 
 namespace Mimera.GALSATIX.Chart
 {
@@ -73,7 +70,7 @@ namespace Mimera.GALSATIX.Chart
             LoggerProvider.Logger.Debug("Chart Axes Delete call -  Enter");
             AxisInformation axisInformation;
             // Any axis type other than XAxis is looked up among the Y axes.
-            if (axisTpe == AxisType.XAxis)
+            if (axisTpe == AxisType.X)
             {
                 axisInformation = axesController.GetXAxisInformation(unitName, axisPlacementPosition);
                 if (axisInformation != null)

@@ -15,18 +15,11 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using Mimera.GALSATIX.Chart.AttributeContainers;
 using Mimera.GALSATIX.Chart.ChartNavigation;
 using Mimera.GALSATIX.Chart.Data;
-using Mimera.GALSATIX.Chart.UndoRedo;
 using Mimera.GALSATIX.Chart.Utility;
 using Mimera.GALSATIX.Chart.Zoom;
-using Logger;
 using Point = System.Windows.Point;
-using ScalingManager = Mimera.GALSATIX.Chart.Utility.ScalingManager;
-using DisplayUnit = Mimera.GALSATIX.Chart.Utility.DisplayUnit;
-using DisplayUnitCategory = Mimera.GALSATIX.Chart.Utility.DisplayUnitCategory;
-using MimeraLogger = Common.Logger;
 
 namespace Mimera.GALSATIX.Chart
 {

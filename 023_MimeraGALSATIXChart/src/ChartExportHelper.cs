@@ -189,15 +189,15 @@ namespace Mimera.GALSATIX.Chart
             {
                 // Errors are shown to the user and swallowed; writer and file then stay open until
                 // Dispose runs.
-                MessageBox.Show(ex.Message, Resources.ErrorText, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(ex.Message, Properties.Resources.ErrorText, MessageBoxButton.OK, MessageBoxImage.Error);
             }
             catch (IOException ex)
             {
-                MessageBox.Show(ex.Message, Resources.ErrorText, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(ex.Message, Properties.Resources.ErrorText, MessageBoxButton.OK, MessageBoxImage.Error);
             }
             catch (UnauthorizedAccessException ex)
             {
-                MessageBox.Show(ex.Message, Resources.ErrorText, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(ex.Message, Properties.Resources.ErrorText, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

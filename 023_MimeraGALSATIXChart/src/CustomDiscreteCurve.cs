@@ -489,7 +489,7 @@ namespace Mimera.GALSATIX.Chart
                 AxisInformation tempXAxis =  xAxis;
                 Point tempDPIValue = new Point( tempXAxis.ConvertToDpiValue(point.Key.X), yAxis.ConvertToDpiValue(point.Key.Y));
                 PointMinMax pointMinMax;
-                if (localStyle.Label.LabelOrientation == LabelOrientation.Horizontal)
+                if (localStyle.Label.LabelOrientation == LabelOrientationAngle.Horizontal)
                 {
                     pointMinMax = new PointMinMax()
                     {

@@ -631,7 +631,7 @@ namespace Mimera.GALSATIX.Chart
                     // only the indices reported back by the label drawing get markers.
                     if (this.EnableCurveFixedHeight)
                     {
-                        if (localStyle.Label.Visibility && localStyle.Label.LabelOrientation == TextOrientation.Horizontal && pointIndex.Count > 0)
+                        if (localStyle.Label.Visibility && localStyle.Label.LabelOrientation == LabelOrientationAngle.Horizontal && pointIndex.Count > 0)
                         {
                             foreach (int index in pointIndex)
                             {
@@ -683,7 +683,7 @@ namespace Mimera.GALSATIX.Chart
 
                 PointMinMax minMax;
 
-                if (localStyle.Label.LabelOrientation == TextOrientation.Horizontal)
+                if (localStyle.Label.LabelOrientation == LabelOrientationAngle.Horizontal)
                 {
                     double maxX;
                     double minX;

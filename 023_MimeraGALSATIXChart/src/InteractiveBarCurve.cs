@@ -1329,7 +1329,7 @@ namespace Mimera.GALSATIX.Chart
         {
             // Grouped curves hide and show their own bars. Other bar types delegate to the chart
             // series so that every stack layer changes together.
-            if (BarType == BarTypes.Grouped)
+            if (BarType == BarTypes.Normal)
             {
                 return ShowAllHiddenBarLocally();
             }
@@ -1359,7 +1359,7 @@ namespace Mimera.GALSATIX.Chart
         /// <returns>returns true if it is performed</returns>
         public bool HideAllSelectedBar()
         {
-            if (BarType == BarTypes.Grouped)
+            if (BarType == BarTypes.Normal)
             {
                 return HideAllLocallySelectedBar();
             }
@@ -1613,7 +1613,7 @@ namespace Mimera.GALSATIX.Chart
                 
                 // A stacked bar whose X matches a bar in a lower stack level starts at that bar's
                 // Y instead of at the axis minimum. Only the first match is used.
-                if (BarType == BarTypes.Grouped || lstPointOnPrevCurve.Count < 1)
+                if (BarType == BarTypes.Normal || lstPointOnPrevCurve.Count < 1)
                 {
                     endPoint = new Point(targetPoint.X + distOnX / 2,
                         axisInformationForY.ConvertToDpiValue(yAxisMinMax.MinimumValue,
@@ -1640,7 +1640,7 @@ namespace Mimera.GALSATIX.Chart
                     startPoint = targetPoint;
                 }
                
-                if (BarType == BarTypes.Grouped || lstPointOnPrevCurve.Count < 1)
+                if (BarType == BarTypes.Normal || lstPointOnPrevCurve.Count < 1)
                 {
                     endPoint = new Point(targetPoint.X + distOnX,
                         axisInformationForY.ConvertToDpiValue(yAxisMinMax.MinimumValue,
@@ -1669,7 +1669,7 @@ namespace Mimera.GALSATIX.Chart
                     startPoint = new Point(targetPoint.X - distOnX, targetPoint.Y);
                 }
                 
-                if (BarType == BarTypes.Grouped || lstPointOnPrevCurve.Count < 1)
+                if (BarType == BarTypes.Normal || lstPointOnPrevCurve.Count < 1)
                 {
                     endPoint = new Point(targetPoint.X, axisInformationForY.ConvertToDpiValue(yAxisMinMax.MinimumValue,
                         YAxisUnitName.CategoryName));

@@ -124,7 +124,7 @@ namespace Mimera.GALSATIX.Chart
         /// </summary>
         private void DefaultCurvePropertyChanged(object sender, StyleChangedEventArgs e)
         {
-            if (e.StyleType == StyleType.DefaultStyle)
+            if (e.StyleType == ElementStyleType.Visibility)
             {
                 this.labelHighlightStyle.Visibility=this.labelSelectionStyle.Visibility=this.DefaultStyle.Visibility;
             }

@@ -59,7 +59,7 @@ namespace Mimera.GALSATIX.Chart
         {
             // Only a change of the default style copies its visibility to the highlight and
             // selection styles. The set then reports one change.
-            if(e.StyleType == StyleType.DefaultStyle)
+            if(e.StyleType == ElementStyleType.Visibility)
             {
                 // Setting these may fire CurvePropertyChanged, so one visibility change can raise
                 // PropertyChanged several times.

@@ -206,10 +206,9 @@ namespace Mimera.GALSATIX.Chart
                 numberOfTicks = MaxNumberOfLabels;
             }
 
-            // MaxNumberOfLabels and numberOfTicks are both int, so the division truncates before
-            // Math.Ceiling. With 7 labels and 3 ticks the quotient is 2, and the step is 10^2 =
-            // 100, two decades per major label.
-            StepSize = Math.Pow(LogBase, Math.Ceiling(MaxNumberOfLabels / numberOfTicks));
+            // The quotient is rounded up, so all labels fit in the ticks. With 7 labels and 3 ticks
+            // it is 3, and the step is 10^3 = 1000, three decades per major label.
+            StepSize = Math.Pow(LogBase, Math.Ceiling((double)MaxNumberOfLabels / numberOfTicks));
 
             // An unchanged fitted range still refreshes AxisMinMax and the pixel factor, since the
             // canvas size may have changed. It returns false so that callers skip a full rebuild.
@@ -279,7 +278,7 @@ namespace Mimera.GALSATIX.Chart
                 numberOfTicks = MaxNumberOfLabels;
             }
 
-            StepSize = Math.Pow(LogBase, Math.Ceiling(MaxNumberOfLabels / numberOfTicks));
+            StepSize = Math.Pow(LogBase, Math.Ceiling((double)MaxNumberOfLabels / numberOfTicks));
 
             // An unchanged fitted range still refreshes AxisMinMax and the pixel factor. It
             // returns false so that callers skip a full rebuild.
@@ -369,7 +368,7 @@ namespace Mimera.GALSATIX.Chart
 
         private void ShowErrorMessage(string message)
         {
-            System.Windows.MessageBox.Show(message, Resources.ErrorText, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            System.Windows.MessageBox.Show(message, Properties.Resources.ErrorText, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
         }
 
 		#endregion

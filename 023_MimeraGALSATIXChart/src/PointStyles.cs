@@ -60,7 +60,7 @@ namespace Mimera.GALSATIX.Chart
         {
             // Only a change of the default style pushes its visibility to the highlight and
             // selection styles.
-            if (e.StyleType == StyleType.DefaultStyle)
+            if (e.StyleType == ElementStyleType.Visibility)
             {
                 // The assignment runs right to left: selection first, then highlight, both taking
                 // the default's value.

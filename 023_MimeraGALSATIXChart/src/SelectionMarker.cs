@@ -1,5 +1,4 @@
 using System;
-using Mimera.GALSATIX.Chart.UnitConverter;
 using Mimera.GALSATIX.Chart.Utility;
 using System.Windows;
 using System.Windows.Controls;

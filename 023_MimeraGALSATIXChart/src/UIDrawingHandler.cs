@@ -312,7 +312,7 @@ namespace Mimera.GALSATIX.Chart
             IList<IDrawingAxisElement> tempAxisElements = this.chartContainer.GetDrawingAxisElementsForFrontCanvas();
             foreach (var drawAxis in tempAxisElements)
             {
-                drawAxis.ClearDrawing();
+                ((IDrawingElement)drawAxis).ClearDrawing();
             }
 
             IList<IDrawingElement> tempCurveElements = this.chartContainer.GetDrawingsForBackCanvas();
@@ -792,7 +792,7 @@ namespace Mimera.GALSATIX.Chart
             this.ChartControlInternal = chartControl as IChartControlInternal;
             if (this.ChartControlInternal == null)
             {
-                string errorMessage = Resources.IChartControlText;
+                string errorMessage = Properties.Resources.IChartControlText;
                 LoggerProvider.Logger.Error(errorMessage);
                 ExceptionMessageHandler.ShowMessage(errorMessage);
             }

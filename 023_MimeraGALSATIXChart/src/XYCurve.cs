@@ -1124,7 +1124,7 @@ namespace Mimera.GALSATIX.Chart
         /// <returns>List of reduced dpi points</returns>
         private IList<Point> ConvertToReduceDpiPoints(IList<Point> pts)
         {
-            var listDpiPoints = DrawingHandler.ChartAxesController.ConvertToReducedDPIPoints(pts, CurveMinMax, XAxisUnitName, YAxisUnitName, IsPointReductionEnabled);
+            IList<Point> listDpiPoints = DrawingHandler.ChartAxesController.ConvertToReducedDPIPoints(pts, CurveMinMax, XAxisUnitName, YAxisUnitName, IsPointReductionEnabled);
 
             // Extra thinning happens only when neither markers nor labels are visible, since those
             // are drawn per point, and only when more than 100 device points remain.

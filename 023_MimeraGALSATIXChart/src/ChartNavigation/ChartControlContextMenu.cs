@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
-using Mimera.GALSATIX.Chart.LoggingAndTracing;
 
 namespace Mimera.GALSATIX.Chart.ChartNavigation
 {

@@ -181,7 +181,7 @@ namespace Mimera.GALSATIX.Chart.ChartNavigation
                 }
                 catch (ArgumentNullException argEx)
                 {
-                    LoggingAndTracing.LoggerProvider.Logger.Error(argEx.ToString(), argEx);
+                    LoggerProvider.Logger.Error(argEx.ToString(), argEx);
                     ExceptionMessageHandler.ShowMessage(argEx.Message);
                 }
                 // The event is marked handled only when the dialog was confirmed, so a cancelled

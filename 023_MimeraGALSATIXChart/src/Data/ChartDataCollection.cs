@@ -210,7 +210,7 @@ namespace Mimera.GALSATIX.Chart.Data
             var anyValidItem = false;
             foreach (IBarCurveElement item in this.innerList.Where(item => item is IBarCurveElement))
             {
-                if (item.BarType != DChartBarType.None)
+                if (item.BarType != BarTypes.None)
                 {
                     if (item.StackLevel > itemLevel)
                     {
@@ -241,7 +241,7 @@ namespace Mimera.GALSATIX.Chart.Data
             foreach (var barCurveEle in this.innerList.Where(item => item is IBarCurveElement))
             {
                 var barElement = (IBarCurveElement)barCurveEle;
-                if (barElement.BarType != DChartBarType.None)
+                if (barElement.BarType != BarTypes.None)
                 {
                     if (barElement.StackLevel == predecessorStackLevel)
                     {
@@ -277,7 +277,7 @@ namespace Mimera.GALSATIX.Chart.Data
             foreach (var barCurveEle in this.innerList.Where(item => item is IBarCurveElement))
             {
                 var barElement = (IBarCurveElement)barCurveEle;
-                if (barElement.BarType != DChartBarType.None)
+                if (barElement.BarType != BarTypes.None)
                 {
                     var multiBarCurve = barCurveEle as InteractiveBarCurve;
                     if (multiBarCurve != null)
@@ -301,7 +301,7 @@ namespace Mimera.GALSATIX.Chart.Data
             foreach (var barCurveEle in this.innerList.Where(item => item is IBarCurveElement))
             {
                 var barElement = (IBarCurveElement)barCurveEle;
-                if (barElement.BarType != DChartBarType.None)
+                if (barElement.BarType != BarTypes.None)
                 {
                     var multiBarCurve = barCurveEle as InteractiveBarCurve;
                     if (multiBarCurve != null)

@@ -19,7 +19,7 @@ namespace Mimera.GALSATIX.Chart.TickControl
         /// <summary>
         /// This variable holds the placmentLevelLocation of all four edges of a Grid region
         /// </summary>
-        protected BackCanvasDrawingLevelLocation PlacementLevelLocation = null;
+        protected BackCanvasDrawingLevelLocation PlacementLevelLocation;
 
         /// <summary>
         /// Holds the placementposition of labels
