@@ -2,23 +2,6 @@ using System.Collections.Generic;
 
 namespace Solrato.Platform20.Common.LicenseManager
 {
-    #region Enums
-    /// <summary>
-    /// Adding a member requires entries in the emulator's key tables and in both converter maps, or
-    /// lookups there throw or return null.
-    /// </summary>
-    public enum License
-    {
-        BasePackage,
-        ExtendedPackage,
-        ConcentrationAnalysisPackage,
-        GxpPackage,
-        EpitopeBinningPackage,
-        DataIntegration,
-        MachineLearning
-    }
-    #endregion
-
     #region Interfaces
     public interface ILogonLicenseManager
     {

@@ -4,6 +4,13 @@ namespace Solrato.Platform20.Common.LicenseManager {
     /// config node lacking attributes.
     /// </summary>
     public class LicenseManagerFeature {
+        public LicenseManagerFeature() { }
+
+        public LicenseManagerFeature(string featureName, string featureVersion) {
+            FeatureName = featureName;
+            FeatureVersion = featureVersion;
+        }
+
         public string FeatureName { get; set; }
 
         public string FeatureVersion { get; set; }

@@ -8,7 +8,6 @@ using Solrato.Platform20.Common.Logging;
 using Common.GateKeeper;
 using Common.GateKeeper.Enums;
 using Common.GateKeeper.Exceptions;
-using Common.GateKeeper.Interfaces;
 
 namespace Solrato.Platform20.Common.LicenseManager {
     /// <summary>

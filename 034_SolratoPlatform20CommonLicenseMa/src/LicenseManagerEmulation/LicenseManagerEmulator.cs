@@ -61,11 +61,11 @@ namespace Solrato.Platform20.Common.LicenseManager.LicenseManagerEmulation
             {
                 // An unavailable licence always reports zero in use, whatever its check-out flag
                 // says.
-                return new LicenseUsageInfo(license, totalCount: 1, inUseCount: 0);
+                return new LicenseUsageInfo(license, total: 1, inUse: 0);
             }
 
             var userCount = IsLicenseCheckedOut(license) ? 1 : 0;
-            return new LicenseUsageInfo(license, totalCount: 1, inUseCount: userCount);
+            return new LicenseUsageInfo(license, total: 1, inUse: userCount);
         }
 
         public IEnumerable<string> GetCurrentUsersOfLicense(License license)

@@ -11,8 +11,6 @@ namespace Solrato.Automation.Framework
     {
         public FunctionInvoker(Identifier identifier, Func<TParameter, TResult> function)
         {
-            // Throws InvalidCastException when the identifier is not a FunctionIdentifier of these
-            // exact types.
             Identifier = (FunctionIdentifier<TParameter, TResult>)identifier;
             Function = function ?? throw new ArgumentNullException(nameof(function));
         }
@@ -54,10 +52,8 @@ namespace Solrato.Automation.Framework
                 await Invocation.ConfigureAwait(false);
                 Status = InvocationStatus.Completed;
             }
-            catch (AggregateException ex)
+            catch (Exception ex)
             {
-                // flatten the whole shebang
-                ex = ex.Flatten();
                 Error = new InvocationError(ex.Message);
                 // Status stays Invoking until WaitForCompletionAsync runs, even if the task has
                 // already ended.

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using Solrato.Automation.Api;
 
@@ -101,8 +102,9 @@ namespace Solrato.Automation.Framework
             // Notifies the listener of the end.
             _endMarker();
 
-            // Releases the references of packages still queued and not delivered.
-            foreach (var package in Queue)
+            // Releases the references of packages still queued and not delivered. The head is the
+            // end marker or the package whose delivery failed, which was already released.
+            foreach (var package in Queue.Skip(1))
             {
                 package?.DecrementReferences();
             }
