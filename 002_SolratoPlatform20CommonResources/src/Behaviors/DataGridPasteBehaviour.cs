@@ -144,7 +144,7 @@ public class DataGridPasteBehaviour : Behavior<DataGrid>
   private bool CanPaste()
   {
     // Disabled only gates the command here; the key handler checks it separately.
-    return Clipboard.ContainsData(DataFormats.UnicodeText) && !Disabled;
+    return System.Windows.Clipboard.ContainsData(DataFormats.UnicodeText) && !Disabled;
   }
 
   /// <summary>
@@ -155,7 +155,7 @@ public class DataGridPasteBehaviour : Behavior<DataGrid>
   {
     try
     {
-      string data = (string)Clipboard.GetData(DataFormats.UnicodeText);
+      string data = (string)System.Windows.Clipboard.GetData(DataFormats.UnicodeText);
       if (data == null)
       {
         return;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Solrato.Platform20.Common.Resources.Utils.Validation;
 namespace Solrato.Platform20.Common.Resources.Controls {
   /// <summary>
   /// Text box that checks typed and pasted text with TextBoxNumericValidator and corrects the

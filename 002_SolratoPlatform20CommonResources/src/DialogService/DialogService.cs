@@ -14,7 +14,6 @@ namespace Solrato.Platform20.Common.Resources.DialogService
     using System.Windows.Media;
     using Solrato.Platform20.Common.DialogService;
     using Solrato.Platform20.Common.ErrorReport;
-    using Solrato.Platform20.Common.Extension;
     using Solrato.Platform20.Common.Resources.Components.GenerateErrorReport;
     using Solrato.Platform20.Common.ViewModels;
     using Microsoft;
@@ -90,7 +89,7 @@ namespace Solrato.Platform20.Common.Resources.DialogService
                 return;
             }
 
-            var workingArea = window.GetScreenFor().WorkingArea;
+            var workingArea = SystemScreen.GetScreenFor(window).WorkingArea;
             var source = PresentationSource.FromVisual(window);
             // WorkingArea is in device pixels, while WPF sizes are in device-independent units, so
             // this scales by the DPI factor; at 144 DPI M11 is 96/144, so a 1920-pixel-wide area
@@ -441,7 +440,7 @@ namespace Solrato.Platform20.Common.Resources.DialogService
         {
             var refWindow = parent ?? dialog;
 
-            var workingArea = refWindow.GetScreenFor().WorkingArea;
+            var workingArea = SystemScreen.GetScreenFor(refWindow).WorkingArea;
             var source = PresentationSource.FromVisual(refWindow);
             // Before the window has a presentation source there is no DPI transform, so the factor
             // falls back to 1.0.

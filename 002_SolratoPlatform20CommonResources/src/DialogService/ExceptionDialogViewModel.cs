@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Common.Resources.DialogService
         /// <param name="errorReportDialogLauncher">Manager for invoking the error report dialog.</param>
         /// </summary>
         public ExceptionDialogViewModel(ExceptionDialogModel model, bool displayExceptionDetails, ErrorReportDialogLauncher errorReportDialogLauncher) :
-            base(Resources.ExceptionDialogCaption)
+            base(Properties.Resources.ExceptionDialogCaption)
         {
             // Only the launcher is checked; a null model is accepted here and would surface only
             // when a property below reads it.

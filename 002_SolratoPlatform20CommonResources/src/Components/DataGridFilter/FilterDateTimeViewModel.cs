@@ -4,7 +4,6 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Xml.Linq;
-using Solrato.Platform20.Common.CalendarControl;
 
 namespace Solrato.Platform20.Common.Resources.Components.DataGridFilter
 {

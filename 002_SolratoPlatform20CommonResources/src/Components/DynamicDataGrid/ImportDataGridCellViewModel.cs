@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Linq.Expressions;
 
 namespace Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
@@ -194,6 +195,8 @@ public class ImportDataGridCellViewModel : ValidationBase, IDynamicDataGridCellV
     /// Gets the error tooltip for this cell
     /// </summary>
     public string ErrorToolTip => !CellIsEnabled ? null : TryGetFirstError(nameof(Value));
+
+    private string TryGetFirstError(string propertyName) => GetErrors(propertyName)?.Cast<string>().FirstOrDefault();
 
     /// <summary>
     /// Gets the text to present in the cell

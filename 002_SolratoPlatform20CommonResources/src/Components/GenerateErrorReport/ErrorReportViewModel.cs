@@ -135,8 +135,8 @@ public class ErrorReportViewModel : DialogViewModelBase
 
         // The reporter is created after the progress flags are set, so that a completion callback
         // raised during construction is not overwritten by them.
-        _errorReporter = new([], instrumentDiagnosticsCollector,
-                                 LogCollectionCompleted, logfileGetter);
+        _errorReporter = new(false, null, logfileGetter.GetLogFiles(), [], instrumentDiagnosticsCollector,
+                                 LogCollectionCompleted);
 
         ErrorDescription = defaultErrorText;
         ExceptionDetails = exceptionDetails;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Solrato.Platform20.Common.Diagnostics;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.ViewModels;
 

@@ -33,8 +33,8 @@ namespace Solrato.Platform20.Common.Resources.Components.PopupWindowWithTextView
         /// <summary>
         /// Button visibility is fixed here, since the visibility properties have no setters.
         /// </summary>
-        public PopupWindowWithTextViewModel(PlacementMode placementMode, bool   okButtonVisible, string okButtonText, OkButtonHandler    okButtonHandler,
-                                                                        bool cancelButtonVisible, string cancelButtonText, CancelButtonHandler cancelButtonHandler)
+        public PopupWindowWithTextViewModel(PlacementMode placementMode = PlacementMode.Right, bool okButtonVisible = false, string buttonName = null, OkButtonHandler buttonHandler = null,
+                                                                        bool showCancelButton = false, string cancelButtonName = null, CancelButtonHandler cancelButtonHandler = null)
         {
            
 
@@ -44,14 +44,14 @@ namespace Solrato.Platform20.Common.Resources.Components.PopupWindowWithTextView
             IsOpen    = false;
            
             // Set configurable buttons data
-            _okButtonText    = okButtonText;
+            _okButtonText    = buttonName;
             _okButtonVisible = okButtonVisible;
             _okButtonCommand = new DelegateCommand(HandleOk);
-            _handleOk        = okButtonHandler;
+            _handleOk        = buttonHandler;
 
 
-            _cancelButtonText    = cancelButtonText;
-            _cancelButtonVisible = cancelButtonVisible;
+            _cancelButtonText    = cancelButtonName;
+            _cancelButtonVisible = showCancelButton;
             _cancelButtonCommand = new DelegateCommand(HandleCancel);
             _handleCancel        = cancelButtonHandler;
 
