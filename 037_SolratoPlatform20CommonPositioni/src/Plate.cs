@@ -256,7 +256,7 @@ namespace Solrato.Platform20.Common.Positioning
         private List<SimplePositioningRow> GetRowInPlacementOrder()
         {
             List<SimplePositioningRow> result = _rows
-                .Where(r => r.Group.PositioningDirection == PositioningDirection.Default ||
+                .Where(r => r.Group.PositioningDirection == PositioningDirection.BottomLeft ||
                             r.Group.PositioningDirection == PositioningDirection.BottomRight)
                 .OrderByDescending(r => GroupOrder(r.Group))
                 .ThenByDescending(r => r.IsEmpty || r.IsPredip)

@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Common.Positioning
         /// </summary>
         public static int PreferredStartPlate(PositioningDirection direction)
         {
-            return direction == PositioningDirection.Default || direction == PositioningDirection.TopLeft ? 0 : 1;
+            return direction == PositioningDirection.BottomLeft || direction == PositioningDirection.TopLeft ? 0 : 1;
         }
     }
 }

@@ -10,8 +10,7 @@ namespace Solrato.Platform20.Common.Positioning
         private static HashSet<PositioningGroupType> UniqueGroupTypes { get; } =
             new HashSet<PositioningGroupType>()
             {
-                PositioningGroupType.EmptyMix,
-                PositioningGroupType.EmptyReturn
+                PositioningGroupType.EmptyMix
             };
 
         public static bool RequiresUniqueGroup(this PositioningGroupType type) => UniqueGroupTypes.Contains(type);

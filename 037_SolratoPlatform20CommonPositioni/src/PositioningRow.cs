@@ -67,6 +67,10 @@ namespace Solrato.Platform20.Common.Positioning
 
         public ErrorInfo Error { get; set; }
         public int? ConcentrationSeries { get; set; }
+        /// <summary>
+        /// The series number under its newer name; the same value as ConcentrationSeries.
+        /// </summary>
+        public int? SeriesId { get => ConcentrationSeries; set => ConcentrationSeries = value; }
         public bool InCycleWithLockedPosition { get; set; }
         private int _cycle;
         public int Cycle { get => _cycle; set => _cycle = value; }

@@ -90,7 +90,7 @@ namespace Solrato.Platform20.Common.Positioning
             return group ?? CreateGroup(isMixWell ? "MixWells" : "MixSolutionWells",
                                                     !isMixWell,
                                                     isMixWell ? PositioningDirection.TopRight : PositioningDirection.TopLeft,
-                                                    isMixWell ? PositioningGroupType.MixWell : PositioningGroupType.MixSolutionWell);
+                                                    isMixWell ? PositioningGroupType.EmptyMix : PositioningGroupType.MixWith);
         }
 
         public PositioningGroup GroupForImmobilizationMixWell()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Common.Positioning.RackPositions;
-using Solrato.Platform20.Common.RunStructure;
 
 namespace Solrato.Platform20.Common.Positioning
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.Resources.Attributes;
-using Solrato.Platform20.Common.StepDefinitions;
 using System.Runtime.Serialization;
 
 namespace Solrato.Platform20.Common.Positioning

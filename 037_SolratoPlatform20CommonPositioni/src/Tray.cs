@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Common.Positioning
                         success = false;
                         if (!testTray)
                         {
-                            errorHandler.AddError(row, row.PositionRowType == PositionRowType.MixPosition ? ErrorType.NotEnoughMixPositions : ErrorType.NoLargeEnoughPositions);
+                            errorHandler.AddError(row, row.PositionRowType == PositionRowType.MixPosition ? ErrorType.MixDidNotFit : ErrorType.NoLargeEnoughPositions);
                             row.InjectPosition = new InjectPosition(Bottle.NoViablePosition);
                         }
                     }
@@ -382,7 +382,7 @@ namespace Solrato.Platform20.Common.Positioning
 
         private static int GetStartingPlateIndex(PositioningDirection positioningDirection)
         {
-            return positioningDirection == PositioningDirection.Any || positioningDirection == PositioningDirection.TopLeft ? 0 : 1;
+            return positioningDirection == PositioningDirection.BottomLeft || positioningDirection == PositioningDirection.TopLeft ? 0 : 1;
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace DipCheck
             this._getDataDelegate = getDataDelegate;
             this._curves = new List<XYCurve>();
             _toolTip = tooltip;
-            _chart.ChartLegend.PlacementLocation = LegendPlacementLocation.RightCenter;
+            _chart.ChartLegend.PlacementLocation = LegendPlacementLocation.Right;
             // Capacity set ahead so a full readout fills the shared buffer without growing it step
             // by step.
             _curvePoints.Capacity = 1000;

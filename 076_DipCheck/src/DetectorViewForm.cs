@@ -2613,7 +2613,7 @@ namespace DipCheck
                     else
                         detectorViewControl.ShowProgressMark = false;
                     // Let's check if we have a connection to the instrument
-                    if (_instrumentHandlerOrginal.UsedSettings.FetchStateOnData == FetchState.NotFetched)
+                    if (_instrumentHandlerOrginal.UsedSettings.FetchStateOnData == FetchState.OffLine)
                     {
                         Interaction.MsgBox("There is no connection with the instrument.", MsgBoxStyle.Exclamation, Text);
                         SetEnableStateOnGUI();
@@ -2959,7 +2959,7 @@ namespace DipCheck
 
         private bool IsInstrumentOnline()
         {
-            return _dipLinkJack1.ConnectionState == Solrato.InstrumentCommunication.ConnectionState.Ready && _dipLinkJack2.ConnectionState == Solrato.InstrumentCommunication.ConnectionState.Ready;
+            return _dipLinkJack1.ConnectionState == Solrato.InstrumentCommunication.ConnectionState.Online && _dipLinkJack2.ConnectionState == Solrato.InstrumentCommunication.ConnectionState.Online;
         }
 
         private bool DipLinkBusy(bool includeMonitoring = true)

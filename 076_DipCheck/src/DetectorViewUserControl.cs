@@ -1021,6 +1021,35 @@ namespace DipCheck
             }
         }
 
+        // Shows detector row, pixel and value of the spot under the mouse as a tool tip while the
+        // control key is pressed, tool tips are on and data has been read.
+        private void gridPanel_MouseMove(object sender, MouseEventArgs e)
+        {
+            try
+            {
+                if (!_showToolTip || !_dataIsRead || (ModifierKeys & Keys.Control) != Keys.Control)
+                {
+                    _lastMovePixel = -1;
+                    _lastMoveRow = -1;
+                    gridToolTip.SetToolTip(gridPanel, "");
+                    return;
+                }
+
+                int moveRow = (int)((double)e.Y / _spotHeight);
+                int movePixel = (int)((double)e.X / _spotWidth);
+                if ((moveRow == _lastMoveRow && movePixel == _lastMovePixel) || moveRow >= _noRows || movePixel >= _noPixels)
+                    return;
+                _lastMoveRow = moveRow;
+                _lastMovePixel = movePixel;
+                gridToolTip.SetToolTip(gridPanel, "Row: " + GetDetectorRow(moveRow + 1) + "  Pixel: " + (movePixel + 1) + "  Value: " + _Data[moveRow, movePixel]);
+            }
+            // Show the message box
+            catch (Exception ex)
+            {
+                ExceptionMessage.Show(ex);
+            }
+        }
+
         // Converts a row position, in the window view, into the detector row number
         public short GetDetectorRow(int moveRow)
         {

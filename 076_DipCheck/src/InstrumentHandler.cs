@@ -186,7 +186,7 @@ namespace DipCheck
                 return false;
             }
 
-            if (SpotMapLinkJack.ConnectionState != Solrato.InstrumentCommunication.ConnectionState.Connected)
+            if (SpotMapLinkJack.ConnectionState != Solrato.InstrumentCommunication.ConnectionState.Online)
             {
                 connectionMessage = "NoConnectionWithInstrument";
                 return false;
@@ -265,7 +265,7 @@ namespace DipCheck
         {
             switch (e.State)
             {
-                case Solrato.InstrumentCommunication.ConnectionState.Disconnected:
+                case Solrato.InstrumentCommunication.ConnectionState.Offline:
                     UsedSettings.FetchStateOnData = FetchState.OffLine;
                     if (StateChanged != null)
                     {
@@ -274,7 +274,7 @@ namespace DipCheck
 
                     break ;
 
-                case Solrato.InstrumentCommunication.ConnectionState.Reconnecting:
+                case Solrato.InstrumentCommunication.ConnectionState.Initiating:
                     UsedSettings.FetchStateOnData = FetchState.Initiate;
                     if (StateChanged != null)
                     {
@@ -283,7 +283,7 @@ namespace DipCheck
 
                     break;
 
-                case Solrato.InstrumentCommunication.ConnectionState.Connected:
+                case Solrato.InstrumentCommunication.ConnectionState.Online:
                     UsedSettings.FetchStateOnData = FetchState.Working;
                     if (StateChanged != null)
                     {
@@ -310,7 +310,7 @@ namespace DipCheck
 
                     break;
 
-                case Solrato.InstrumentCommunication.ConnectionState.ErrorNoCommunication:
+                case Solrato.InstrumentCommunication.ConnectionState.CommunicationFailure:
                     UsedSettings.FetchStateOnData = FetchState.InitiatingFailed;
                     if (StateChanged != null)
                     {

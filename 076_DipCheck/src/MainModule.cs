@@ -19,6 +19,7 @@ namespace DipCheck
     [StandardModule]
     sealed internal class MainModule
     {
+        [STAThread] // VB gave Sub Main this itself; the forms' file dialogs need it
         static public void Main()
         {
          
@@ -26,7 +27,7 @@ namespace DipCheck
             {
                 // Set before any form is created so that instrument links opened later use this
                 // version policy.
-                global::Solrato.InstrumentCommunication.Settings.Default.Deployment.VersionPolicy = global::Solrato.InstrumentCommunication.VersionPolicy.AnyIncluding;
+                global::Solrato.InstrumentCommunication.Settings.Default.Deployment.VersionPolicy = global::Solrato.InstrumentCommunication.VersionPolicy.None;
                 // Options are matched as substrings of the whole upper-cased command line, checked
                 // in this order, so "/FILE" wins over the other modes. With no option the main
                 // form opens.

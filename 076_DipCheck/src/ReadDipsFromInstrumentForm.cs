@@ -438,9 +438,9 @@ namespace DipCheck
             this._chartWPF = new ChartControl();
             this._chartWPF.IsZoomEnabled = true;
             this._chartHost.Child = this._chartWPF;
-            AxisInformation xbAxis = new LinearAxis("Time", AxisType.Bottom);
+            AxisInformation xbAxis = new LinearAxis("Time", AxisType.X);
             xbAxis.AutoScale = true;
-            AxisInformation yRAxis = new LinearAxis("RU", AxisType.Left);
+            AxisInformation yRAxis = new LinearAxis("RU", AxisType.Y);
             yRAxis.AutoScale = false;
             this._chartWPF.Axes.Add(xbAxis);
             this._chartWPF.Axes.Add(yRAxis);
@@ -638,7 +638,7 @@ namespace DipCheck
             // Reading needs both a ready link and a finished fetch of settings from the handler;
             // the dialog buttons below need only this, not an idle link, so they stay usable while
             // a read is running.
-            connectionIsOk = this._dipLinkJack.ConnectionState == Solrato.InstrumentCommunication.ConnectionState.ConnectedReady && this._instrumentHandler.UsedSettings.FetchStateOnData == FetchState.Finished;
+            connectionIsOk = this._dipLinkJack.ConnectionState == Solrato.InstrumentCommunication.ConnectionState.Online && this._instrumentHandler.UsedSettings.FetchStateOnData == FetchState.Finished;
             bool enable;
             // The read controls, the curve combo box and the chart are disabled while the link is
             // busy, so a second read cannot be queued on top of one still in flight.

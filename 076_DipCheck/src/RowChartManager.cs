@@ -15,9 +15,9 @@ namespace DipCheck
 		[CLSCompliant(false)]
 		public RowChartManager(ChartControl chart, System.Windows.Forms.ToolTip tooltip, int yAxisMax, ChartManager.GetXYCurveData getDataDelegate, bool bottomGridLines, bool leftGridLines) : base("Row: ", chart, tooltip, yAxisMax, getDataDelegate)
 		{
-			AxisInformation bottomAxis = new LinearAxis("Time", AxisType.Bottom);
+			AxisInformation bottomAxis = new LinearAxis("Time", AxisType.X);
 			bottomAxis.AutoScale = true;
-			AxisInformation leftAxis = new LinearAxis("RU", AxisType.Left);
+			AxisInformation leftAxis = new LinearAxis("RU", AxisType.Y);
 			leftAxis.AutoScale = false;
 			chart.Axes.Add(bottomAxis);
 			chart.Axes.Add(leftAxis);

@@ -18,10 +18,18 @@ namespace Solrato.Platform20.Common.Positioning.Positions {
             : this(trayIndex, rackIndex, new VialPosition(row, column)) {
         }
 
+        public HotelPosition(RackPosition rackPosition, VialPosition position)
+            : this(rackPosition.Tray, rackPosition.Rack, position) {
+        }
+
         public HotelPosition(int trayIndex, int rackIndex, VialPosition position) {
             TrayIndex = trayIndex;
             RackIndex = rackIndex;
             Position = position;
+        }
+
+        public RackPosition GetRackPosition() {
+            return new RackPosition(TrayIndex, RackIndex);
         }
 
         /// <summary>

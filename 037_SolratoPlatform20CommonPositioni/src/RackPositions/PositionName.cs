@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
@@ -79,6 +80,52 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
                 _letter = '\0';
                 NameType = PositionNameType.Number;
             }
+        }
+
+        /// <summary>
+        /// Zero-based letter index, 'A' giving 0; a name without a letter gives 0.
+        /// </summary>
+        public int LetterAsNumber => _letter == '\0' ? 0 : _letter - 'A';
+
+        public override string ToString() => FormattedName;
+
+        public static bool TryParse(string positionName, out PositionName position)
+        {
+            try
+            {
+                position = new PositionName(positionName);
+                return true;
+            }
+            catch (ArgumentException)
+            {
+                position = null;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// All names from start to end inclusive, stepped as a range definition steps them: letters
+        /// outermost and numbers innermost for letter+number names, so "A1".."B2" gives A1, A2, B1, B2.
+        /// </summary>
+        public static IEnumerable<PositionName> GetNamesInRange(PositionName start, PositionName end)
+        {
+            var names = new List<PositionName>();
+            if (start.NameType != PositionNameType.LetterNumber)
+            {
+                for (PositionName name = start.Clone(); name.IsLessOrEqualTo(end); name.Increment())
+                {
+                    names.Add(name.Clone());
+                }
+                return names;
+            }
+            for (PositionName letter = start.Clone(); letter.Letter <= end.Letter; letter.IncrementLetter())
+            {
+                for (PositionName name = letter.Clone(); name.Number <= end.Number; name.IncrementNumber())
+                {
+                    names.Add(name.Clone());
+                }
+            }
+            return names;
         }
 
         // For unit test purposes

@@ -1,5 +1,6 @@
 using Solrato.Platform20.Common.Positioning.RackPositions.RackExceptions;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
@@ -114,6 +115,12 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
         }
 
         /// <summary>
+        /// The vials positions are given by: those listed in the definition's [RackPos] section,
+        /// or all vials.
+        /// </summary>
+        public IReadOnlyList<Vial> PositioningDefiningVials { get; }
+
+        /// <summary>
         /// Provides access to vial data associated with the current rack.
         /// </summary>
         public RackDefinition RackDefinition { get; private set; }
@@ -137,6 +144,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
             // cloned vials, so the copy never points back into the source rack. The lookup cache
             // is not copied and is rebuilt on demand.
             _vials = sourceRack._vials.Clone(this);
+            PositioningDefiningVials = RackDefinition.PositioningDefiningVialsIn(_vials);
             Grid = (sourceRack.Grid != null) ? sourceRack.Grid.Clone(Vials) : null;
             UserDefinedId = sourceRack.UserDefinedId;
         }
@@ -157,6 +165,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
             Name = rackDefinition.Name;
             RackPositionId = rackDefinition.RackPositionId;
             _vials = rackDefinition.VialDefinitionsForRack(this);
+            PositioningDefiningVials = rackDefinition.PositioningDefiningVialsIn(_vials);
             Grid = rackDefinition.VialGridFor(Vials);
         }
 

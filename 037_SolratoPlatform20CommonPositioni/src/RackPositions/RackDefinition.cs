@@ -5,9 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Solrato.Platform20.Common.Positioning.Properties;
 using Solrato.Platform20.Common.Positioning.RackPositions.RackExceptions;
-using Solrato.Platform20.Common.Positioning.RuleEntities;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
 {
@@ -26,11 +24,78 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 
 		private Vials _vials;
 
+		/// <summary>
+		/// Names of the vials listed in [RackPos], in that order; null means every vial.
+		/// </summary>
+		private List<string> _positioningDefiningVialNames;
+
 		public RackDefinition()
 		{
 			_vials = new Vials(null);
 			RackPositionId = "";
 			FileNameWithoutExtension = "NA";
+			RackTexts = new List<RackText>();
+		}
+
+		/// <summary>
+		/// Used by RackDefinitionParser with vials already parsed and merged; rows and columns come
+		/// from the vial names, so the grid is built from them when they fill it exactly.
+		/// </summary>
+		internal RackDefinition(IList<Vial> vials, IList<Vial> positioningDefiningVials, IList<RackText> rackTexts, string sourceId, string name, RackType rackType) : this()
+		{
+			_vials.AddRange(vials);
+			if (positioningDefiningVials.Count > 0)
+			{
+				_positioningDefiningVialNames = positioningDefiningVials.Select(v => v.Name).ToList();
+			}
+			RackTexts = rackTexts.ToList();
+			Name = name;
+			RackType = rackType;
+			if (RackType == RackType.ReagentStation)
+			{
+				RackPositionId = "S";
+			}
+			FileName = sourceId;
+			FileNameWithoutExtension = sourceId.ToUpperInvariant();
+			IsMixSupported = _vials.Any(v => v.VialType.IsMixSupported);
+			Grid = GridFromVialPositions(_vials);
+			MaxVialVolume = _vials.Max(v => v.MaxVolume);
+			MinVialVolume = _vials.Max(v => v.MinVolume);
+			MixMaxVolume = _vials.Max(v => v.MixMaxVolume);
+			_vials.MakeReadOnly();
+		}
+
+		private static VialsGrid GridFromVialPositions(Vials vials)
+		{
+			int rowCount = vials.Max(v => v.Row) + 1;
+			int colCount = vials.Max(v => v.Column) + 1;
+			if (vials.Any(v => v.Row < 0 || v.Column < 0) || rowCount * colCount != vials.Count)
+			{
+				return NullGrid;
+			}
+			Vial[][] grid = Enumerable.Range(0, rowCount).Select(_ => new Vial[colCount]).ToArray();
+			foreach (Vial vial in vials)
+			{
+				if (grid[vial.Row][vial.Column] != null)
+				{
+					return NullGrid;
+				}
+				grid[vial.Row][vial.Column] = vial;
+			}
+			return new VialsGrid(grid);
+		}
+
+		/// <summary>
+		/// The vials positioning works with, taken from the given copy of this definition's vials.
+		/// </summary>
+		internal IReadOnlyList<Vial> PositioningDefiningVialsIn(Vials vials)
+		{
+			if (_positioningDefiningVialNames == null)
+			{
+				return vials.ToList();
+			}
+			Dictionary<string, Vial> vialsByName = vials.ToDictionary(v => v.Name);
+			return _positioningDefiningVialNames.Select(n => vialsByName[n]).ToList();
 		}
 
 		/// <summary>
@@ -96,7 +161,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 
 		public string FileNameWithoutExtension { get; private set; }
 
-		public string FileName { get; private set; }
+		public string FileName { get; internal set; }
 
 		public RackType RackType { get; private set; }
 
@@ -121,6 +186,13 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 		{
 			get { return _vials.Count; }
 		}
+
+		public Vials Vials
+		{
+			get { return _vials; }
+		}
+
+		public IReadOnlyList<RackText> RackTexts { get; }
 
 		public int MaxVialVolume { get; }
 
@@ -413,7 +485,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 			{
 				throw new FileFormatException("[Rack]Name missing");
 			}
-			if (RackType == RackType.Invalid)
+			if (RackType == RackType.None)
 			{
 				throw new FileFormatException("[Rack]Type missing");
 			}

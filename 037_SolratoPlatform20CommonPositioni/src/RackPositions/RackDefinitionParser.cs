@@ -24,7 +24,9 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
         {
             using (var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                return FromStream(stream, encoding, Path.GetFileNameWithoutExtension(filePath));
+                RackDefinition definition = FromStream(stream, encoding, Path.GetFileNameWithoutExtension(filePath));
+                definition.FileName = filePath;
+                return definition;
             }
         }
 

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Solrato.Platform20.Common.Positioning.Properties;
 using Solrato.Platform20.Common.Positioning.RackPositions.RackExceptions;
-using Solrato.Platform20.Common.Positioning.RuleEntities;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using Solrato.Platform20.Common.Positioning.Properties;
-using Solrato.Platform20.Common.Positioning.RuleEntities;
+using Solrato.Platform20.Common.Positioning.Positions;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
 {
@@ -19,6 +18,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 			this.Y = y;
 			this.VialType = vialType;
 			this.BoundingRectangle = vialType.GetCentiMillimeterRectangle(x, y);
+			this.PhysicalDescriptor = this.GraphicalDescriptor = new VialDescriptor(new Point(x, y), vialType);
 			this.Group = null;
 			VialContent = new EmptyPositioningVial();
 		}
@@ -26,6 +26,21 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 		public Vial(string name, int x, int y, VialType vialType, Rack associateWithRack) : this(name, x, y, vialType)
 		{
 			Rack = associateWithRack;
+		}
+
+		public Vial(string name, VialDescriptor descriptor) : this(name, descriptor, descriptor)
+		{
+		}
+
+		/// <summary>
+		/// The physical descriptor gives the position and type the instrument uses; the graphical
+		/// one only says where and how the vial is drawn.
+		/// </summary>
+		public Vial(string name, VialDescriptor physicalDescriptor, VialDescriptor graphicalDescriptor)
+			: this(name, physicalDescriptor.Center.X, physicalDescriptor.Center.Y, physicalDescriptor.VialType)
+		{
+			PhysicalDescriptor = physicalDescriptor;
+			GraphicalDescriptor = graphicalDescriptor;
 		}
 
 		public string Name { get; private set; }
@@ -50,6 +65,14 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 		public int Row { get; set; }
 
 		public int Column { get; set; }
+
+		public VialPosition Position => new VialPosition(Row, Column);
+
+		public VialDescriptor PhysicalDescriptor { get; private set; }
+
+		public VialDescriptor GraphicalDescriptor { get; private set; }
+
+		public Point GraphicalCenter => GraphicalDescriptor.Center;
 
 		public PositioningVial VialContent { get; set; }
 
@@ -139,8 +162,9 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 			{
 				remapToRack = Rack;
 			}
-			return new Vial(this.Name, this.X, this.Y, mapper.GetVialTypeDuringClone(this.VialType), remapToRack)
+			return new Vial(this.Name, PhysicalDescriptor.Clone(mapper), GraphicalDescriptor.Clone(mapper))
 						{
+				Rack = remapToRack,
 				VialContent = VialContent,
 				Volume = Volume,
 				MixVolume = MixVolume,

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Solrato.Platform20.Common.Geometry;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
 {

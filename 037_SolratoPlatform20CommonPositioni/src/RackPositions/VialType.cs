@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Solrato.Platform20.Common.Positioning.RackPositions.Parsing;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions {
 
@@ -78,6 +79,10 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions {
         /// <param name="vialCenterY">Y in centimilimeters to check for</param>
         /// <param name="pointY"></param>
         public abstract bool IsPointWithinVial(int vialCenterX, int vialCenterY, int pointX, int pointY);
+
+        public Rectangle GetCentiMillimeterRectangle(Point center) => GetCentiMillimeterRectangle(center.X, center.Y);
+
+        public bool IsPointWithinVial(Point vialCenter, Point point) => IsPointWithinVial(vialCenter.X, vialCenter.Y, point.X, point.Y);
 
         public abstract VialType Clone();
 
@@ -196,6 +201,12 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions {
         /// </summary>
         private Dictionary<string, VialType> _map = new Dictionary<string, VialType>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>
+        /// Types first met after DontValidateNewVialsAddedAfterThis; ValidateAfterLoad skips them.
+        /// </summary>
+        private readonly HashSet<VialType> _notValidated = new HashSet<VialType>();
+        private bool _validateNewTypes = true;
+
         public int Count {
             get { return _map.Count; }
         }
@@ -260,6 +271,9 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions {
 
             // The trimmed definition is the cache key and also becomes the vial type's Name.
             _map[definition] = vialType;
+            if (!_validateNewTypes) {
+                _notValidated.Add(vialType);
+            }
 
             return vialType;
         }
@@ -288,6 +302,26 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions {
                     throw new FileFormatException(string.Format(CultureInfo.InvariantCulture,
                         "Missing [Wells]{0} definition", vialType.Name));
                 }
+            }
+        }
+
+        internal void DontValidateNewVialsAddedAfterThis() {
+            _validateNewTypes = false;
+        }
+
+        /// <summary>
+        /// Checks the types the rack uses for positioning: each needs a [Wells] volume definition,
+        /// and mix types both mix sections.
+        /// </summary>
+        internal void ValidateAfterLoad(IExceptionFactory exceptionFactory) {
+            foreach (var vialType in _map.Values.Where(type => !_notValidated.Contains(type))) {
+                if (!vialType.IsValid()) {
+                    throw exceptionFactory.CreateException(string.Format(CultureInfo.InvariantCulture,
+                        "Missing [Wells]{0} definition", vialType.Name));
+                }
+            }
+            if (IsAnyInvalidMixDefinitions()) {
+                throw exceptionFactory.CreateException("Both [MixOffsets] and [MixMaxVolumes] must be specified for all mix vials/wells");
             }
         }
 

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Solrato.Platform20.Common.Positioning.Properties;
 using Solrato.Platform20.Common.Positioning.RackPositions.RackExceptions;
-using Solrato.Platform20.Common.Positioning.RuleEntities;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
 {

@@ -275,7 +275,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions {
                 // Well and Pool positions form a single line: all positions go along the axis that
                 // has a non-zero step. If both steps are non-zero, both counts equal the position
                 // count.
-                if (fromPos.NameType == PositionName.PositionNameType.Well || fromPos.NameType == PositionName.PositionNameType.Pool) {
+                if (fromPos.NameType == PositionName.PositionNameType.Number || fromPos.NameType == PositionName.PositionNameType.Letter) {
                     var number = fromPos.NumberOfPositions(toPos);
                     RowCount = 1;
                     ColCount = 1;

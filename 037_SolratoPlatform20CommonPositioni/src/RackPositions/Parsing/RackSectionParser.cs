@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions.Parsing
             {
                 throw exceptionFactory.CreateException("[Rack]Name missing");
             }
-            if (RackType == RackType.Unknown)
+            if (RackType == RackType.None)
             {
                 throw exceptionFactory.CreateException("[Rack]Type missing");
             }

@@ -101,7 +101,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions.Parsing
                 }
                 case 'R':
                 {
-                    return new PositionRangeMapper(restOfLine, VialTypes).DecodePositionRange();
+                    return new PositionRangeMapper(restOfLine, VialTypes, null).DecodePositionRange();
                 }
             }
 
