@@ -18,6 +18,11 @@ namespace Solrato.Platform20.Common.JalviRo
             // This loads Chart.xaml. Elements named in the markup are null until this call
             // returns, so any code that touches them belongs after it.
             InitializeComponent();
+            // The area zooms, pans and fits the axes of the axis views around it.
+            Area.ZoomableXAxes = new List<Axis> { XAxisView.Axis };
+            Area.ZoomableYAxes = new List<Axis> { YAxisView.Axis, Y2AxisView.Axis };
+            Area.DynamicAxes = new List<DynamicAxisView> { XDynamicAxisView, YDynamicAxisView };
+            Area.DynamicAxesText = new List<DynamicAxisTextView> { XDynamicAxisText, YDynamicAxisText };
         }
 
         /// <summary>

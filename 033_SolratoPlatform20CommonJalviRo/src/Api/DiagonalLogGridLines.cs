@@ -2,7 +2,7 @@ using Solrato.Platform20.Common.JalviRo.Component.Layers;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
-using System.Windows.Interactivity;
+using Microsoft.Xaml.Behaviors;
 using System.Windows.Media;
 
 namespace Solrato.Platform20.Common.JalviRo.Api

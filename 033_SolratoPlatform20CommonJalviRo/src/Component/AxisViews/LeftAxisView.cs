@@ -11,7 +11,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.AxisViews
     {
         internal override bool Horizontal => false;
 
-        public LeftAxisView() : base(vertical: true)
+        public LeftAxisView() : base(true)
         {
         }
 

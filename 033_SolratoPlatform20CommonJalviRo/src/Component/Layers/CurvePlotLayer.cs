@@ -68,9 +68,8 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 
         protected override void CurveSelected(IChartCurve curve)
         {
-            // Ctrl toggles in every mode; with ToggleOnClick and no Ctrl no branch applies and the
-            // selection is kept.
-            if (SelectionMode == ChartSelectionMode.Toggle || Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
+            // Ctrl toggles in every mode.
+            if (SelectionMode == ChartSelectionMode.ToggleOnClick || Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
             {
                 var selection = SelectedCurves.ToList();
                 if (selection.Contains(curve))

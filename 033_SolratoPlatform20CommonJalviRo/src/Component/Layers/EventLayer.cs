@@ -110,8 +110,8 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 				{
 					// The 8×8 triangle is centred 4 pixels above the bottom, so it sits on the
 					// lower edge.
-					new UpTriangle(MarkerHeight, MarkerHeight, isFixedSize: true)
-							.Draw(dc, chartEvent.Color, selected: false, x: xEventPosition, y: finalSize.Height - MarkerHeight / 2);
+					new UpTriangle(MarkerHeight, MarkerHeight, filled: true)
+							.Draw(dc, chartEvent.Color, isSelected: false, x: xEventPosition, y: finalSize.Height - MarkerHeight / 2);
 				}
 				_visualChildren.Add(drawingVisualMarker);
 			}

@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using Solrato.Platform20.Common.JalviRo.Api;
-using Solrato.Platform20.Common.JalviRo.Api.DataBinding.Functions;
-using Solrato.Platform20.Common.JalviRo.Api.DataBinding.Sources;
 using Solrato.Platform20.Common.JalviRo.Component.Helpers;
 
 namespace Solrato.Platform20.Common.JalviRo.Component.Layers
@@ -233,7 +231,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
         {
             // Dragging color has priority over the hover color, which has priority over
             // Foreground.
-            var pen = new Pen(Dragging ? DraggableDraggingColor : _isMouseOver ? DraggableMouseOverColor : Foreground, 1);
+            var pen = new Pen(Dragging ? DraggableDraggingColor : _isMouseOver ? DraggableMouseOverColor : (Brush)GetValue(System.Windows.Controls.Control.ForegroundProperty), 1);
             pen.Freeze();
             return pen;
         }

@@ -4,7 +4,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using Solrato.Platform20.Common.JalviRo.Component.Shapes;
-using Solrato.Platform20.Common.JalviRo.Component.UIAutomation;
 using System.Windows.Controls;
 
 #endregion

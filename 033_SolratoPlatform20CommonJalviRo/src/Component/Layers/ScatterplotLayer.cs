@@ -312,7 +312,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
         {
             if (label.Visible && !string.IsNullOrEmpty(label.Text))
             {
-                Labels.DrawOnContext(dc, (Brush)GetValue(ForegroundProperty), new TextMeasure(this).FormattedText(label.Text), new Point(0, 0), label.Angle, label.Offset, label.Alignment);
+                Labels.DrawOnContext(dc, (Brush)GetValue(System.Windows.Controls.Control.ForegroundProperty), new TextMeasure(this).FormattedText(label.Text), new Point(0, 0), label.Angle, label.Offset, label.Alignment);
             }
         }
 
@@ -325,7 +325,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
                 SelectionColor.Freeze();
                 return SelectionColor;
             }
-            var c = point.Color ?? (Brush) GetValue(ForegroundProperty);
+            var c = point.Color ?? (Brush) GetValue(System.Windows.Controls.Control.ForegroundProperty);
             // When point.Color is set, that brush itself is frozen as well.
             c.Freeze();
             return c;

@@ -6,7 +6,7 @@ using System.Windows.Media;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.JalviRo.Component.Helpers;
 using Solrato.Platform20.Common.JalviRo.Component.Shapes;
-using Rectangle = Solrato.Platform20.Common.JalviRo.Component.Shapes.Rectangle;
+using Rectangle = Solrato.Platform20.Common.JalviRo.Component.Shapes.RectangleShape;
 
 namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 {

@@ -68,9 +68,8 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 
         protected override void CurveSelected(IXyCurve selectedCurve)
         {
-            // Ctrl forces toggling whatever the mode; with ToggleOnClick and no Ctrl neither
-            // branch runs, so the selection stays unchanged.
-            if (SelectionMode == ChartSelectionMode.Toggle || Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
+            // Ctrl forces toggling whatever the mode.
+            if (SelectionMode == ChartSelectionMode.ToggleOnClick || Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
             {
                 // A copy is built and assigned so SetValue sees a new reference; editing
                 // SelectedCurves in place would raise no change callback and no redraw.

@@ -12,13 +12,13 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Shapes
   /// Filled or outlined rectangle drawn with its top-left corner at the given point, scaled up when
   /// selected.
   /// </summary>
-  internal class Rectangle : IShape
+  internal class RectangleShape : IShape
   {
     private readonly double _height;
     private readonly double _width;
     private readonly bool _filled;
 
-    internal Rectangle(double width, double height, bool filled)
+    internal RectangleShape(double width, double height, bool filled)
     {
       _width = width;
       _height = height;

@@ -2,7 +2,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.SubViews
 {
     using System.ComponentModel;
     using System.Windows;
-    using System.Windows.Interactivity;
+    using Microsoft.Xaml.Behaviors;
     using Solrato.Platform20.Common.JalviRo.Api;
     using Helpers;
 
