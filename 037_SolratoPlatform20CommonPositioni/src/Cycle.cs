@@ -11,7 +11,8 @@ namespace Solrato.Platform20.Common.Positioning {
         MixPosition,
         Injection,
         FlankingInjection,
-        PredipMixSolution
+        PredipMixSolution,
+        SampleVial
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Common.Positioning
     /// <summary>
     /// Handles errors for <see cref="PositioningRow"/>s and Hotel
     /// </summary>
-    public class ErrorHandler
+    public partial class ErrorHandler
     {
         private Hotel _hotel;
 
@@ -36,6 +36,7 @@ namespace Solrato.Platform20.Common.Positioning
         /// <param name="errorType"><see cref="ErrorType"/></param>
         public void AddError(PositioningRow row, ErrorType errorType)
         {
+            if (AddDescribedError(row, errorType)) return;
             switch (errorType)
             {
                 case ErrorType.MixError:

@@ -15,6 +15,11 @@ namespace Solrato.Platform20.Common.Positioning {
         CannotSplitCycles,
         NoLargeEnoughPositions,
         UnableToPlaceUnlockedRowInLockedCycle,
+        CycleNotPlaceable,
+        RowNotPlaceable,
+        PoolingNotPossible,
+        CycleWithDifferentTrays,
+        TransferVolumeSimulationFailedGeneric,
 
         UnknownError
     }

@@ -5,7 +5,7 @@ using Solrato.Platform20.Common.Positioning.RackPositions;
 
 namespace Solrato.Platform20.Common.Positioning
 {
-    public class Hotel
+    public partial class Hotel
     {
         /// <summary>
         /// Gets the reagent bottle

@@ -7,7 +7,7 @@ using Solrato.Platform20.Common.Positioning.Positions;
 
 namespace Solrato.Platform20.Common.Positioning
 {
-    public class PositioningRow
+    public partial class PositioningRow
     {
         /// <summary>
         /// Compares rows by their eight vials in order. The hash is cached on the row, so vials

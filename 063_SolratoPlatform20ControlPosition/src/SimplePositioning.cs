@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Control.Positioning
         /// <param name="hotel">Hotel.</param>
         public List<ErrorInfo> Position(List<PositioningCycle> cycles, Hotel hotel, PositioningSettings settings)
         {
-            var group = new PositioningGroup("", PositioningGroupType.Sample);
+            var group = new PositioningGroup("", PositioningGroupType.Default);
             // Every vial is reset to empty and unbooked, so earlier placements and locks are
             // dropped and only the cycles' own locked rows decide fixed positions.
             ClearHotel(hotel, group);

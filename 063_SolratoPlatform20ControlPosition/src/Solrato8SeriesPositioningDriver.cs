@@ -71,22 +71,22 @@ namespace Solrato.Platform20.Control.Positioning
             }
         }
 
-        private SeriesCompilation PrecomputeSeries()
+        private ConcentrationSeriesCompilation PrecomputeSeries()
         {
-            var compilation = new SeriesCompilation();
+            var compilation = new ConcentrationSeriesCompilation();
 
             foreach (var rows in CycleList.SelectMany(c => c.Rows).GroupBy(r => r.SeriesId))
             {
                 if (rows.Key != null)
                 {
-                    compilation.AddSeries(new Series(rows.ToList()));
+                    compilation.AddSeries(new ConcentrationSeries(rows.ToList()));
                 }
             }
 
             return compilation;
         }
 
-        private void ClearSeriesThatAreLockedToDifferentPlates(SeriesCompilation series)
+        private void ClearSeriesThatAreLockedToDifferentPlates(ConcentrationSeriesCompilation series)
         {
             var seriesToPlate = new Dictionary<int, int>();
             foreach (var cycle in CycleList)
@@ -115,7 +115,7 @@ namespace Solrato.Platform20.Control.Positioning
             return row.InjectPosition.HotelPosition.TrayIndex * 2 + row.InjectPosition.HotelPosition.RackIndex;
         }
 
-        private void PlaceRowsFromCyclesWithNoLockedPositionsSeries(List<PositioningCycle> cyclesNotLocked, SeriesCompilation seriesCompilation)
+        private void PlaceRowsFromCyclesWithNoLockedPositionsSeries(List<PositioningCycle> cyclesNotLocked, ConcentrationSeriesCompilation seriesCompilation)
         {
             while (cyclesNotLocked.Count > 0)
             {
@@ -129,7 +129,7 @@ namespace Solrato.Platform20.Control.Positioning
                     var placed = false;
                     foreach (var tray in intermittentHotel)
                     {
-                        var placementInfo = tray.CanThisSeriesFit(seriesNumbers, cyclesWithSeries);
+                        var placementInfo = tray.CanThisConcentrationSeriesFit(seriesNumbers, cyclesWithSeries);
                         if (placementInfo != null)
                         {
                             // In the first pass without MaximizeTrayUsage, a tray is taken only if
@@ -137,7 +137,7 @@ namespace Solrato.Platform20.Control.Positioning
                             // accepts any fit.
                             if ((Settings.MaximizeTrayUsage) || (!placementInfo.Contains(false)))
                             {
-                                tray.PlaceSeries(seriesNumbers, cyclesWithSeries, placementInfo, seriesCompilation);
+                                tray.PlaceConcentrationSeries(seriesNumbers, cyclesWithSeries, placementInfo, seriesCompilation);
                                 placed = true;
                                 break;
                             }
@@ -150,10 +150,10 @@ namespace Solrato.Platform20.Control.Positioning
                         {
                             foreach (var tray in intermittentHotel)
                             {
-                                var placementInfo = tray.CanThisSeriesFit(seriesNumbers, cyclesWithSeries);
+                                var placementInfo = tray.CanThisConcentrationSeriesFit(seriesNumbers, cyclesWithSeries);
                                 if (placementInfo != null)
                                 {
-                                    tray.PlaceSeries(seriesNumbers, cyclesWithSeries, placementInfo, seriesCompilation);
+                                    tray.PlaceConcentrationSeries(seriesNumbers, cyclesWithSeries, placementInfo, seriesCompilation);
                                     placed = true;
                                     break;
                                 }
@@ -225,11 +225,11 @@ namespace Solrato.Platform20.Control.Positioning
         /// Grows series already on a tray (from locked rows) with their unlocked cycles, so those
         /// cycles go to the same tray before free placement.
         /// </summary>
-        private void PlaceCyclesThatHaveRowsInAllreadyPlacedSeriesInThem(List<PositioningCycle> cyclesNotLocked, SeriesCompilation seriesCompilation)
+        private void PlaceCyclesThatHaveRowsInAllreadyPlacedSeriesInThem(List<PositioningCycle> cyclesNotLocked, ConcentrationSeriesCompilation seriesCompilation)
         {
             foreach (var tray in intermittentHotel)
             {
-                var placedButUnhandledSeries = tray.GetPlacedSeries();
+                var placedButUnhandledSeries = tray.GetPlacedConcentrationSeries();
                 var handledSeries = new List<int>();
                 while (placedButUnhandledSeries.Count > 0)
                 {
@@ -239,7 +239,7 @@ namespace Solrato.Platform20.Control.Positioning
                     // cycles are found.
                     if (cycle.Count > -1)
                     {
-                        placementInfo = tray.CanThisSeriesFit(placedButUnhandledSeries, cycle);
+                        placementInfo = tray.CanThisConcentrationSeriesFit(placedButUnhandledSeries, cycle);
 
                         if (placementInfo == null)
                         {
@@ -253,7 +253,7 @@ namespace Solrato.Platform20.Control.Positioning
                             continue;
                         }
 
-                        tray.PlaceSeries(placedButUnhandledSeries, cycle, placementInfo, seriesCompilation);
+                        tray.PlaceConcentrationSeries(placedButUnhandledSeries, cycle, placementInfo, seriesCompilation);
                         foreach (var cyceltoRemove in cycle)
                         {
                             cyclesNotLocked.Remove(cyceltoRemove);
@@ -262,7 +262,7 @@ namespace Solrato.Platform20.Control.Positioning
                     handledSeries.AddRange(placedButUnhandledSeries);
                     // Placing cycles can bring in new series on the tray, so the tray is read
                     // again, without the series already handled, until nothing new appears.
-                    placedButUnhandledSeries = tray.GetPlacedSeries().Where(i => !handledSeries.Contains(i)).ToList();
+                    placedButUnhandledSeries = tray.GetPlacedConcentrationSeries().Where(i => !handledSeries.Contains(i)).ToList();
                 }
             }
         }
@@ -299,7 +299,7 @@ namespace Solrato.Platform20.Control.Positioning
             {
                 var positioningTray = Hotel.Trays[index];
                 // Every hotel tray is expected to have at least two racks, one per plate.
-                intermittentHotel.Add(new Tray(positioningTray[0].RackDefinition, positioningTray[1].RackDefinition, _customReagent, Settings, index));
+                intermittentHotel.Add(new Tray(positioningTray[0].RackDefinition, positioningTray[1].RackDefinition, _customReagent, Settings));
             }
         }
 
@@ -329,7 +329,7 @@ namespace Solrato.Platform20.Control.Positioning
             }
         }
 
-        private void PlaceRowsFromCyclesWithLockedRows(List<PositioningCycle>[] cyclesLockedToTray, SeriesCompilation series)
+        private void PlaceRowsFromCyclesWithLockedRows(List<PositioningCycle>[] cyclesLockedToTray, ConcentrationSeriesCompilation series)
         {
             // Each loop runs to Hotel.Trays.Count, so intermittentHotel must hold that many trays;
             // a smaller DefinedNumberOfTrays would throw here.
@@ -396,7 +396,7 @@ namespace Solrato.Platform20.Control.Positioning
                 _errorHandler.AddError(null, ErrorType.TransferVolumeSimulationFailedGeneric);
                 foreach (var row in cycle.Rows)
                 {
-                    row.InjectPosition = new InjectPosition(Bottle.Unloaded);
+                    row.InjectPosition = new InjectPosition(Bottle.NoViablePosition);
                 }
             }
         }

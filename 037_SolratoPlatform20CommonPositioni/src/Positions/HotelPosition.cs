@@ -28,6 +28,9 @@ namespace Solrato.Platform20.Common.Positioning.Positions {
             Position = position;
         }
 
+        public static bool operator ==(HotelPosition left, HotelPosition right) => Equals(left, right);
+        public static bool operator !=(HotelPosition left, HotelPosition right) => !Equals(left, right);
+
         public RackPosition GetRackPosition() {
             return new RackPosition(TrayIndex, RackIndex);
         }

@@ -39,6 +39,11 @@ namespace Solrato.Platform20.Common.Positioning.Positions {
         }
         #endregion constructor
 
+        public static InjectPosition NoViablePosition { get; } = new InjectPosition(Bottle.NoViablePosition);
+        public static implicit operator InjectPosition(HotelPosition position) => position == null ? null : new InjectPosition(position);
+        public static bool operator ==(InjectPosition left, InjectPosition right) => Equals(left, right);
+        public static bool operator !=(InjectPosition left, InjectPosition right) => !Equals(left, right);
+
         /// <summary>
         /// Checks if both positions points to the same rack #, ignoring the tray index.
         /// </summary>

@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
 {
-    public class Rack : ICloneable
+    public partial class Rack : ICloneable
     {
         private readonly Vials _vials;
 

@@ -9,6 +9,8 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
     /// </summary>
     public readonly struct VialRow
     {
+        public VialRow(IEnumerable<Vial> vials) => Vials = vials.ToList();
+
         public IReadOnlyList<Vial> Vials { get; }
 
         /// <summary>
