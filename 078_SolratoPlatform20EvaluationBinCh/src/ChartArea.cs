@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using GroupItem = Solrato.Platform20.Evaluation.BinChart.Component.DataItems.GroupItem;
 
 namespace Solrato.Platform20.Evaluation.BinChart
 {

@@ -7,11 +7,11 @@ namespace Solrato.Platform20.Evaluation.BinChart
 {
     /// <summary>
     /// Dock panel that carries a legend position for the chart area; the default is
-    /// ChartLegendPosition.None.
+    /// ChartLegendPosition.Hidden.
     /// </summary>
     public class ChartAreaWithLegend : DockPanel
     {
-        public static readonly DependencyProperty LegendPositionProperty = DependencyProperty.Register("LegendPosition", typeof(ChartLegendPosition), typeof(ChartAreaWithLegend), new PropertyMetadata(ChartLegendPosition.None));
+        public static readonly DependencyProperty LegendPositionProperty = DependencyProperty.Register("LegendPosition", typeof(ChartLegendPosition), typeof(ChartAreaWithLegend), new PropertyMetadata(ChartLegendPosition.Hidden));
 
         public ChartLegendPosition LegendPosition
         {

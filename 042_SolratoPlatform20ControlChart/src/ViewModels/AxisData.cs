@@ -47,8 +47,9 @@ namespace Solrato.Platform20.Control.Chart.ViewModels
                 _selectedCurves = value;
                 // Widths are set only on curves in Curves. A selected curve that is not in Curves
                 // keeps its width.
+                // IXyCurve exposes LineWidth read-only; the program's curves have a setter.
                 foreach (var curve in Curves)
-                    curve.LineWidth = _selectedCurves.Contains(curve) ? 3 : 1;
+                    ((dynamic)curve).LineWidth = _selectedCurves.Contains(curve) ? 3 : 1;
 
                 // The callback runs before the property change is raised, so it sees the new
                 // selection and the new widths first.

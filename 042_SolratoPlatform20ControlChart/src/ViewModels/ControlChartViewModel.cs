@@ -21,9 +21,9 @@ namespace Solrato.Platform20.Control.Chart.ViewModels
         private List<IChartEvent> _events = new List<IChartEvent>();
         private string _chartTitleText;
         /// <summary>
-        /// Drag mode defaults to moving curves.
+        /// Drag mode defaults to none: only draggable items such as the rulers move.
         /// </summary>
-        private ChartDragMode _dragMode = ChartDragMode.Curves;
+        private ChartDragMode _dragMode = ChartDragMode.None;
         private ChartZooming _zooming = new ChartZooming();
 
         /// <summary>

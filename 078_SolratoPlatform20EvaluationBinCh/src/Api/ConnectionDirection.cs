@@ -3,7 +3,7 @@ namespace Solrato.Platform20.Evaluation.BinChart.Api
     public enum ConnectionDirection
     {
         /// <summary>
-        /// Drawn without an arrow.
+        /// Drawn with an arrow pointing to the stop group; TwoWay is drawn without one.
         /// </summary>
         OneWay,
         TwoWay

@@ -6,6 +6,7 @@ using Solrato.Platform20.Evaluation.BinChart.Component.DataItems;
 using Solrato.Platform20.Evaluation.BinChart.Component.DrawingVisuals;
 using Solrato.Platform20.Evaluation.BinChart.Component.Helpers;
 using Solrato.Platform20.Evaluation.BinChart.Component.Renderers;
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 
 namespace Solrato.Platform20.Evaluation.BinChart.Component.Layers
@@ -187,7 +188,7 @@ namespace Solrato.Platform20.Evaluation.BinChart.Component.Layers
                 foreach (var pen in new[] { penSelection, penConnection })
                 {
                     dc.DrawGeometry(null, pen, geometry);
-                    if (Api.ConnectionDirection.Topological == connection.Direction)
+                    if (Api.ConnectionDirection.OneWay == connection.Direction)
                     {
                         dc.DrawArrow(pen, point1, point2, angle1, angle2, controlPoint1, controlPoint2, sectorSize.MaxRadius);
                     }

@@ -4,6 +4,7 @@ using Solrato.Platform20.Evaluation.BinChart.Component.DataItems;
 using Solrato.Platform20.Evaluation.BinChart.Component.DrawingVisuals;
 using Solrato.Platform20.Evaluation.BinChart.Component.Helpers;
 using Solrato.Platform20.Evaluation.BinChart.Component.Renderers;
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 
 namespace Solrato.Platform20.Evaluation.BinChart.Component.Layers

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using Solrato.Platform20.Evaluation.BinChart.Component.Helpers;
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 
 namespace Solrato.Platform20.Evaluation.BinChart.Component.Renderers
