@@ -936,7 +936,7 @@ namespace Solrato.InstrumentCommunication
                     {
                         // BeginInvoke makes the call asynchronous, so handlers may still run after
                         // the state that raised them has changed.
-                        _dispatcher.BeginInvoke(handler, this, e);
+                        _dispatcher.BeginInvoke(DispatcherPriority.Normal, handler, this, e);
                     }
                     else
                     {
@@ -947,7 +947,7 @@ namespace Solrato.InstrumentCommunication
                 {
                     if (_dispatcher != null)
                     {
-                        _dispatcher.BeginInvoke(new Action<OutputEventArgs>((OutputEventArgs args) => { HandleMultilineOutput(args); }), e);
+                        _dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<OutputEventArgs>((OutputEventArgs args) => { HandleMultilineOutput(args); }), e);
                     }
                     else
                     {
@@ -963,7 +963,7 @@ namespace Solrato.InstrumentCommunication
             {
                 if (_dispatcher != null)
                 {
-                    _dispatcher.BeginInvoke(handler, this, e);
+                    _dispatcher.BeginInvoke(DispatcherPriority.Normal, handler, this, e);
                 }
                 else
                 {
@@ -979,7 +979,7 @@ namespace Solrato.InstrumentCommunication
             {
                 if (_dispatcher != null)
                 {
-                    _dispatcher.BeginInvoke(handler, this, e);
+                    _dispatcher.BeginInvoke(DispatcherPriority.Normal, handler, this, e);
                 }
                 else
                 {
@@ -998,7 +998,7 @@ namespace Solrato.InstrumentCommunication
             {
                 if (_dispatcher != null)
                 {
-                    _dispatcher.BeginInvoke(handler, this, e);
+                    _dispatcher.BeginInvoke(DispatcherPriority.Normal, handler, this, e);
                 }
                 else
                 {
@@ -1014,7 +1014,7 @@ namespace Solrato.InstrumentCommunication
             {
                 if (_dispatcher != null)
                 {
-                    _dispatcher.BeginInvoke(handler, this, e);
+                    _dispatcher.BeginInvoke(DispatcherPriority.Normal, handler, this, e);
                 }
                 else
                 {
@@ -1030,7 +1030,7 @@ namespace Solrato.InstrumentCommunication
             {
                 if (_dispatcher != null)
                 {
-                    _dispatcher.BeginInvoke(handler, this, e);
+                    _dispatcher.BeginInvoke(DispatcherPriority.Normal, handler, this, e);
                 }
                 else
                 {

@@ -58,7 +58,7 @@ namespace InstrumentSimulator
     {
       switch (startupParameters.SpecialStartMode)
       {
-        case SpecialStartMode.Default:
+        case SpecialStartMode.None:
           // Broadcast rather than sent to a handle, because this process does not know the running
           // instance's window.
           Native.PostMessage((IntPtr)Native.HWND_BROADCAST, Native.WM_SHOWSIMULATOR, IntPtr.Zero, IntPtr.Zero);

@@ -1,5 +1,3 @@
-using Solrato.InstrumentCommunication.Payload.Instrument.Model;
-
 namespace InstrumentSimulator
 {
 	/// <summary>

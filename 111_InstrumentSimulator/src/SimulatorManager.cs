@@ -112,7 +112,7 @@ namespace InstrumentSimulator
 
             // These library settings are process-wide, so they affect every InstrumentLink and
             // InstrumentRun created after this point.
-            Solrato.InstrumentCommunication.Settings.Default.Deployment.VersionPolicy = VersionPolicy.AlwaysVerifyNewVersion;
+            Solrato.InstrumentCommunication.Settings.Default.Deployment.VersionPolicy = VersionPolicy.MustBeIdentical;
             Solrato.InstrumentCommunication.Settings.Default.Deployment.AutoDeploy = false;
             Solrato.InstrumentCommunication.Settings.Default.Communication.ConnectionTimeout = 2000;
 
@@ -275,7 +275,7 @@ namespace InstrumentSimulator
             // _simulator.InstallSimulator runs.
             Solrato.InstrumentCommunication.Settings.Default.Deployment.SimulatorFirmwarePath = config.FirmwarePackageFileName;
             Solrato.InstrumentCommunication.Settings.Default.Deployment.AutoDeploy = false;
-            Solrato.InstrumentCommunication.Settings.Default.Deployment.VersionPolicy = VersionPolicy.AlwaysVerifyNewVersion;
+            Solrato.InstrumentCommunication.Settings.Default.Deployment.VersionPolicy = VersionPolicy.MustBeIdentical;
             if (resetToDefaultSettings)
             {
                 try
@@ -594,7 +594,7 @@ TrayLoaded=0
             {
                 OnStatusUpdate();
                 CommitStatusChanges();
-            });
+            }, true);
 
             _monitor.AddKeyHandler("TrayOnUpperShelf", s =>
             {
@@ -772,7 +772,7 @@ TrayLoaded=0
             {
                 // Clears the startup-error state only when all exit codes are gone, the instrument
                 // is not in safe mode, and the link is in EstablishedWithStartupErrors.
-                if (string.IsNullOrWhiteSpace(s) && !Model.IsInSafeMode && Model.ConnectionState == ConnectionState.EstablishedWithStartupErrors)
+                if (string.IsNullOrWhiteSpace(s) && !Model.IsInSafeMode && Model.ConnectionState == ConnectionState.Failure)
                 {
                     // If all errors are cleared, set the connection state indicator with startup errors as Established again
                     InstrumentCommunicationManager.Instance.ClearStartupErrors(_address);
@@ -970,21 +970,21 @@ TrayLoaded=0
             Model.InstrumentId = e.InstrumentId;
             Model.InstrumentType = e.InstrumentType;
             
-            if (e.State >= ConnectionState.Established)
+            if (e.State >= ConnectionState.Online)
             {
                 Model.BootingMessage = "";
             }
 
             // Any drop below Established without a message already set, as a reboot sets one, is
             // shown as an unexpected reboot.
-            if (e.State < ConnectionState.Established && string.IsNullOrWhiteSpace(Model.BootingMessage))
+            if (e.State < ConnectionState.Online && string.IsNullOrWhiteSpace(Model.BootingMessage))
             {
                 Model.BootingMessage = "Unexpected simulator reboot, please wait...";
             }
 
             // The acceleration is resent only on exactly Established, not on
             // EstablishedWithStartupErrors.
-            if (e.State == ConnectionState.Established)
+            if (e.State == ConnectionState.Online)
             {
                 _mainLink.QueueCommand(string.Format(CultureInfo.InvariantCulture, "config {0}={1}", 
                     "[Simulator]Acceleration", _acceleration));
@@ -995,7 +995,7 @@ TrayLoaded=0
             Model.StartupExitCodes = string.Join(", ", codes.Select(ec => ec.ToString()));
 
             OnStatusUpdate();
-            if (e.State >= ConnectionState.Established)
+            if (e.State >= ConnectionState.Online)
             {
                 // Render new value to simulator
                 CommitCloseChipHatchSetting();
@@ -1205,7 +1205,7 @@ TrayLoaded=0
         {
             string typeArg = "";
             string valueArg = "";
-            if (setting.SettingType == InstrumentSimulator.Model.DebugSettingType.Bool)
+            if (setting.SettingType == InstrumentSimulator.Model.DebugSettingType.Boolean)
             {
                 typeArg = "-vb";
                 valueArg = (bool)setting.Value
@@ -1300,7 +1300,7 @@ TrayLoaded=0
         {
             try
             {
-                Model.ConnectionState = ConnectionState.Booting;
+                Model.ConnectionState = ConnectionState.Initiating;
                 Model.BootingMessage = message;
                 StopInstrumentActivitiesBeforeReboot();
                 _simulator.ExitAllRunningSimulators();
@@ -1317,7 +1317,7 @@ TrayLoaded=0
             }
 
             Model.BootingMessage = message;
-            Model.ConnectionState = ConnectionState.Booting;
+            Model.ConnectionState = ConnectionState.Initiating;
             Model.IsInSafeMode = false;
             Model.StartupExitCodes = "";
             OnStatusUpdate();
@@ -1332,7 +1332,7 @@ TrayLoaded=0
         {
             using (var instrumentRun = new InstrumentRun(_address))
             {
-                if (instrumentRun.ConnectionData.State <= ConnectionState.Booting) { return; }
+                if (instrumentRun.ConnectionData.State <= ConnectionState.Initiating) { return; }
 
                 var commands = new StringBuilder();
                 commands.AppendLine("standby k");
@@ -1394,7 +1394,7 @@ TrayLoaded=0
         {
             // It is important to prepare the configuration settings BEFORE reboot as some configurations
             // set settings in the config part of the startup script
-            Model.ConnectionState = ConnectionState.Booting;
+            Model.ConnectionState = ConnectionState.Initiating;
             Model.UpdateInstrumentType(typeId);
             SimulatorConfig = new SimulatorConfigBuilder()
                 .WithInstrumentType(typeId)
@@ -1519,8 +1519,7 @@ TrayLoaded=0
                 DateTime oneWeekAgo = DateTime.Now.Subtract(new TimeSpan(7, 0, 0, 0));
 
                 string command = FormattableString.Invariant(
-                    $"UsageLog -vd {"Schedule.DesorbIgnoreDate"}={oneDayAgo:yyyyMMdd} {"Schedule.SanitizeIgnoreDate"}={oneDayAgo:yyyyMMdd} " +
-                    $"{"Schedule.ServiceIgnoreDate"}={oneWeekAgo:yyyyMMdd} {"Schedule.ServiceOsUpdateIgnoreDate"}={oneWeekAgo:yyyyMMdd}");
+                    $"UsageLog -vd {"Schedule.DesorbIgnoreDate"}={oneDayAgo:yyyyMMdd} {"Schedule.SanitizeIgnoreDate"}={oneDayAgo:yyyyMMdd} {"Schedule.ServiceIgnoreDate"}={oneWeekAgo:yyyyMMdd} {"Schedule.ServiceOsUpdateIgnoreDate"}={oneWeekAgo:yyyyMMdd}");
 
                 instrumentRun.TryRunCommand(command, 10000, out exitCode);
             });
@@ -1824,11 +1823,9 @@ TrayLoaded=0
                     switch (Model.InstrumentTypeId)
                     {
                         case InstrumentTypeId.Solrato1kPlus:
-                        case InstrumentTypeId.Solrato2000:
-                        case InstrumentTypeId.Solrato3000:
                             newDataValue = ($"0x00");
                             break;
-                        case InstrumentTypeId.Solrato8KModel2015:
+                        case InstrumentTypeId.Solrato8K:
                         case InstrumentTypeId.Solrato8KModel2018:
                         case InstrumentTypeId.Solrato8kPlus:
                             newDataValue = ($"0x40");

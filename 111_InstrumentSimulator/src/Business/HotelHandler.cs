@@ -82,8 +82,7 @@ namespace InstrumentSimulator.Business
 		public void SaveHotelState()
 		{
 			string ss = FormattableString.Invariant(
-				$"{StatusKey.TrayOnUpperShelf}={StatusKey.BoolToString(_hotelModel.UpperTrayLoaded)} " +
-				$"{StatusKey.TrayOnLowerShelf}={StatusKey.BoolToString(_hotelModel.LowerTrayLoaded)}");
+				$"{StatusKey.TrayOnUpperShelf}={StatusKey.BoolToString(_hotelModel.UpperTrayLoaded)} {StatusKey.TrayOnLowerShelf}={StatusKey.BoolToString(_hotelModel.LowerTrayLoaded)}");
 
 			StringBuilder sb = new StringBuilder();
 
