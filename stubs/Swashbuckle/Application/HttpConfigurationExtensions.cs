@@ -1,6 +1,8 @@
 // Small stand-in for the unserved Swashbuckle: maps the swagger document and page routes.
 using System;
 using System.Web.Http;
+using System.Web.Http.Controllers;
+using System.Web.Http.Dispatcher;
 
 namespace Swashbuckle.Application
 {
@@ -14,7 +16,24 @@ namespace Swashbuckle.Application
             var config = new SwaggerDocsConfig();
             configure?.Invoke(config);
             httpConfig.Routes.MapHttpRoute("swagger_docs", "swagger/docs/{apiVersion}", null, null, new SwaggerDocsHandler(config));
+            // Under Mono, the loaded assemblies that are built on WPF have types that cannot be loaded; the controller
+            // search (which the document is built from) skips them instead of failing on them.
+            httpConfig.Services.Replace(typeof(IHttpControllerTypeResolver), new DefaultHttpControllerTypeResolver(IsLoadableControllerType));
             return new SwaggerEnabledConfiguration(httpConfig, config);
+        }
+
+        private static bool IsLoadableControllerType(Type type)
+        {
+            try
+            {
+                return type != null && type.IsClass && type.IsVisible && !type.IsAbstract
+                    && typeof(IHttpController).IsAssignableFrom(type)
+                    && type.Name.EndsWith(DefaultHttpControllerSelector.ControllerSuffix, StringComparison.OrdinalIgnoreCase);
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
         }
     }
 
