@@ -142,6 +142,12 @@ namespace Solrato.Platform20.Common.Expressions
         }
 
         /// <summary>
+        ///     Gets or sets a caller-defined object that custom functions can read through the
+        ///     evaluator passed to them; null when not set.
+        /// </summary>
+        public object Context { get; set; }
+
+        /// <summary>
         ///     Initializes a new instance of the <see cref="ExpressionEvaluator" /> class.
         ///     Culture-info is InvariantCulture.
         /// </summary>

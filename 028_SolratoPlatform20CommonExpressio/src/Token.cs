@@ -819,9 +819,9 @@ namespace Solrato.Platform20.Common.Expressions
             }
             else
             {
-                // Operator tokens return their operator text; only Unknown tokens, or tokens with
+                // Operator tokens return their operator text; only None-type tokens, or tokens with
                 // empty data, get the placeholder.
-                if (_myTokenType == TokenTypes.Unknown || _myData.Length == 0)
+                if (_myTokenType == TokenTypes.None || _myData.Length == 0)
                 {
                     return "#UnknownVariable";  // Must not localize
                 }
@@ -888,9 +888,9 @@ namespace Solrato.Platform20.Common.Expressions
             }
             else
             {
-                // Operator tokens convert to their operator text successfully; only Unknown or
+                // Operator tokens convert to their operator text successfully; only None-type or
                 // empty tokens fail, and no error is marked for them.
-                if (_myTokenType == TokenTypes.Unknown || _myData.Length == 0)
+                if (_myTokenType == TokenTypes.None || _myData.Length == 0)
                 {
                     result = "#UnknownVariable"; // Must not localize
                     return false;

@@ -39,6 +39,36 @@ namespace Solrato.Platform20.DAL.Entity.Models
         /// <summary>
         /// Specifies that this instrument type is not recognised by the ND (but was returned nonetheless)
         /// </summary>
-        NotSupported
+        NotSupported,
+
+        /// <summary>
+        /// Specifies an evaluation-only T-series type (no instrument connected).
+        /// </summary>
+        SolratoEvaluation,
+
+        /// <summary>
+        /// Specifies an S200 whose type is known but which is not ready for use.
+        /// </summary>
+        SolratoS200NotReady,
+
+        /// <summary>
+        /// Specifies a simulated S200.
+        /// </summary>
+        SolratoS200Simulated,
+
+        /// <summary>
+        /// Specifies a three-hundred series instrument that is not ready for use.
+        /// </summary>
+        SolratoTripleThreeHundredNotReady,
+
+        /// <summary>
+        /// Specifies a simulated S-family instrument.
+        /// </summary>
+        SolratoSFamilySimulated,
+
+        /// <summary>
+        /// Specifies a simulated T-family instrument.
+        /// </summary>
+        SolratoTFamilySimulated
     }
 }
