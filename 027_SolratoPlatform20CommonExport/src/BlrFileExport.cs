@@ -35,15 +35,15 @@ namespace Solrato.Platform20.Common.Export
         private static readonly IReadOnlyDictionary<StepPurposeType, string> StepPurposeTypeMap =
             new Dictionary<StepPurposeType, string>
             {
-                { StepPurposeType.Undefined, "Undefined" },
+                { StepPurposeType.None, "Undefined" },
                 { StepPurposeType.Startup, "Startup" },
-                { StepPurposeType.Sample, "Sample" },
+                { StepPurposeType.Analysis, "Sample" },
                 { StepPurposeType.SolventCorrection, "SolventCorrection" },
-                { StepPurposeType.Regeneration, "Undefined" },
-                { StepPurposeType.Priming, "Undefined" },
-                { StepPurposeType.Extraclean, "Conditioning" },
-                { StepPurposeType.Other, "Other" },
-                { StepPurposeType.Repurification, "Undefined" },
+                { StepPurposeType.RmaxControl, "Undefined" },
+                { StepPurposeType.ChannelNormalization, "Undefined" },
+                { StepPurposeType.Conditioning, "Conditioning" },
+                { StepPurposeType.General, "Other" },
+                { StepPurposeType.Immobilization, "Undefined" },
                 { StepPurposeType.Calibration, "Calibration" }
             };
 
@@ -63,7 +63,7 @@ namespace Solrato.Platform20.Common.Export
             {
                 // File information is saved before any stream, ahead of the environment, tags,
                 // table and cycles.
-                compoundFile.SaveSolratoFileInformation(SolratoFileInformationLevel.OverallAndFixedFileInfo);
+                compoundFile.SaveSolratoFileInformation(SolratoFileInformationLevel.FileHandlerAndApplicationInfo);
                 var environment = new StringBuilder();
 
                 foreach (var section in EnvironmentBuilder(run, useT200Export))
@@ -378,7 +378,7 @@ namespace Solrato.Platform20.Common.Export
 
                 // Sensorgram names are rebuilt from the spot's flow channel, so curve.Spot must
                 // not be null for those types.
-                var curveName = curve.CurveType == CurveType.Sensorgram || curve.CurveType == CurveType.DoubleReferenceSubtractedSensorgram
+                var curveName = curve.CurveType == CurveType.Sensorgram || curve.CurveType == CurveType.SensorgramReferenceSubtracted
                     ? ParseCurveName(curve.CurveName, curve.Spot.FlowChannel)
                     : curve.CurveName;
 
@@ -705,7 +705,7 @@ namespace Solrato.Platform20.Common.Export
             // First loop is to fetch first sample injection (Not only "Analyte")
             foreach (var injectData in curve.InjectDataCollection.OrderBy(x => x.Index))
             {
-                if (injectData.InjectType == InjectionType.Sample)
+                if (injectData.InjectType == InjectionType.SingleCycleKinetics)
                 {
                     analyteInjectNumber++;
 
@@ -734,9 +734,9 @@ namespace Solrato.Platform20.Common.Export
                     }
                 }
 
-                // For Analyte and DualAnalyte, the first injection with a value wins for each key,
+                // For Analyte and Dual, the first injection with a value wins for each key,
                 // because every Add is guarded by ContainsKey.
-                if (injectData.InjectType == InjectionType.Analyte || injectData.InjectType == InjectionType.DualAnalyte)
+                if (injectData.InjectType == InjectionType.Analyte || injectData.InjectType == InjectionType.Dual)
                 {
                     if (!keywordDict.ContainsKey("Sample_1_Conc#"))
                     {
@@ -1428,7 +1428,7 @@ namespace Solrato.Platform20.Common.Export
                 if (injectDataList2.Count > 1)
                 {
                     // Triple inject analyte is not possible
-                    if (injectDataList2.First().InjectType == InjectionType.Sample)
+                    if (injectDataList2.First().InjectType == InjectionType.SingleCycleKinetics)
                     {
                         // The text is replaced only if it holds this exact token. A DUAL event
                         // whose first injection is a Sample keeps its parameters, because the text

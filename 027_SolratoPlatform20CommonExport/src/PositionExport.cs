@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Common.Export
 
                 try
                 {
-                    File.WriteAllText(defaultFileName, exportText);
+                    System.IO.File.WriteAllText(defaultFileName, exportText);
                 }
                 catch (Exception x)
                 {

@@ -36,10 +36,10 @@ namespace Solrato.Platform20.Common.Instrument
 
 		public static string Format(InjectionType injectType)
 		{
-			if (injectType == InjectionType.ABA_Injection)
+			if (injectType == InjectionType.Aba)
 				return "A-B-A";
 
-			if (injectType == InjectionType.SolventCorrectionEpi || injectType == InjectionType.SolventCorrectionIgg)
+			if (injectType == InjectionType.SolventCorrectionClassic || injectType == InjectionType.SolventCorrectionStepwise)
 				return "Solvent correction";
 
 			// The check ignores case, so any name starting with "IaE" in any casing takes this

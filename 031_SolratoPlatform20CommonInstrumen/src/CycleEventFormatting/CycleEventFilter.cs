@@ -63,16 +63,12 @@ namespace Solrato.Platform20.Common.Instrument.CycleEventFormatting
 
 		private static void InitializeSortOrderMap()
 		{
-			// By default an event sorts by its own id; only the pair below is swapped.
+			// An event sorts by its own id.
 			_sortOrderCycleEventMap = new int[MaxCycleEventIdPlusOne];
 			foreach (CycleEventId val in Enum.GetValues(typeof(CycleEventId)))
 			{
 				_sortOrderCycleEventMap[(int)val] = (int)val;
 			}
-			// Make sure RestStart cycle event appears prior to the TrimReagentBottleVolume 
-			// if their time is equal
-			_sortOrderCycleEventMap[(int)CycleEventId.RinseStart] =  (int) CycleEventId.TrimReagentBottleVolume;
-			_sortOrderCycleEventMap[(int)CycleEventId.TrimReagentBottleVolume] = (int)CycleEventId.RinseStart;
 		}
 
 		/// <summary>
@@ -146,9 +142,7 @@ namespace Solrato.Platform20.Common.Instrument.CycleEventFormatting
 		/// <returns>Cycle events either for customer or service</returns>
 		public static IEnumerable<CycleEventLogEntryViewModel> Filter(IEnumerable<CycleEventLogEntryViewModel> cycleEvents, bool isServiceMode)
 		{
-			// Ties are broken by the raw id here, without the sort-order map, so RinseStart and
-			// TrimReagentBottleVolume may come out in a different order than in the other
-			// overload.
+			// Ties are broken by the raw id here, without the sort-order map.
 			var orderedCycleEvents = cycleEvents.OrderBy(e => e.CycleEvent.EventTime).
 												ThenBy(e => e.CycleEvent.EventId);
 

@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Common.Instrument.Models
             var ligandValue = string.Empty;
             switch (chipSpotState)
             {
-                case ChipSpotState.Immobilized:
+                case ChipSpotState.Active:
                     // Passes the given name through as is, so a null name gives a null label.
                     ligandValue = ligandName;
                     break;
