@@ -705,7 +705,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				}
 			}
 
-			Token tok = new Token(ExpressionEvaluatorExceptionType.InvalidOperationExpression, FormattableString.Invariant($"Could not find the parameter {parameterId} for the event {eventId}"));
+			Token tok = new Token(ExpressionEvaluatorExceptionType.EvaluationException, FormattableString.Invariant($"Could not find the parameter {parameterId} for the event {eventId}"));
 			return tok;
 		}
 
@@ -872,7 +872,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 		{
 			if (!_valid)
 			{
-				return new Token(ExpressionEvaluatorExceptionType.InvalidOperationExpression, "Could not find cycle event time due to invalid log.");
+				return new Token(ExpressionEvaluatorExceptionType.EvaluationException, "Could not find cycle event time due to invalid log.");
 			}
 
 			string searchExpr = string.Format(CultureInfo.InvariantCulture, ";{0};", eventId);
@@ -886,7 +886,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 
 				if (foundIndex == -1)
 				{
-					return new Token(ExpressionEvaluatorExceptionType.InvalidOperationExpression, FormattableString.Invariant($"Invalid cycle event index {eventIndex}."));
+					return new Token(ExpressionEvaluatorExceptionType.EvaluationException, FormattableString.Invariant($"Invalid cycle event index {eventIndex}."));
 				}
 
 				eventIndex--;

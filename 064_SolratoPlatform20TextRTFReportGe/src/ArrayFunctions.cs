@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
             {
                 return new Token(arrayVariable.Count);
             }
-            nameToken.MarkError(ExpressionEvaluatorExceptionType.UnassignedVariable, nameToken.GetString() + " is not an array variable");
+            nameToken.MarkError(ExpressionEvaluatorExceptionType.VariableNotFound, nameToken.GetString() + " is not an array variable");
             return nameToken.GetErrorToken();
         }
 
@@ -184,7 +184,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
             }
             else
             {
-                nameToken.MarkError(ExpressionEvaluatorExceptionType.UnassignedVariable, nameToken.GetString() + " is not an array variable");
+                nameToken.MarkError(ExpressionEvaluatorExceptionType.VariableNotFound, nameToken.GetString() + " is not an array variable");
                 return nameToken.GetErrorToken();
             }
             return new Token(numberRemoved);
@@ -282,7 +282,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
                 batchEvaluator.SetArrayVariable(result);
                 return new Token(result.Count);
             }
-            nameToken.MarkError(ExpressionEvaluatorExceptionType.UnassignedVariable, nameToken.GetString() + " is not an array variable");
+            nameToken.MarkError(ExpressionEvaluatorExceptionType.VariableNotFound, nameToken.GetString() + " is not an array variable");
             return nameToken.GetErrorToken();
         }
     }

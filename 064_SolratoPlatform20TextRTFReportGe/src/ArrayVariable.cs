@@ -128,11 +128,11 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
                 // returned as an error token rather than thrown.
                 if (_numberOfDimensions < parameterArray.Count)
                 {
-                    return new Token(ExpressionEvaluatorExceptionType.TooManyIndiciesToArrayOrArrayVariable, FormattableString.Invariant($"Array has {NumberOfDimensions} dimensions, {parameterArray.Count} was specified."));
+                    return new Token(ExpressionEvaluatorExceptionType.TooManyFunctionParameters, FormattableString.Invariant($"Array has {NumberOfDimensions} dimensions, {parameterArray.Count} was specified."));
                 }
                 else if (_numberOfDimensions > parameterArray.Count)
                 {
-                    return new Token(ExpressionEvaluatorExceptionType.InsufficientIndiciesToArrayOrArrayVariable, FormattableString.Invariant($"Array has {NumberOfDimensions} dimensions, {parameterArray.Count} was specified."));
+                    return new Token(ExpressionEvaluatorExceptionType.MissingFunctionParameter, FormattableString.Invariant($"Array has {NumberOfDimensions} dimensions, {parameterArray.Count} was specified."));
                 }
             }
 

@@ -246,7 +246,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			{
 				switch (fileType)
 				{
-				case VariableFileType.Xml:
+				case VariableFileType.HierarchicalResultsAsXml:
 					var doc = new XmlDocument();
 					// The declaration states iso8859-1, and XmlDocument.Save writes using the
 					// declared encoding.
@@ -334,7 +334,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			Functions.AddOrOverrideFunction(new FunctionDelegate("RemoveBadValues", ArrayFunctions.RemoveBadValues, 1, false));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("Pack", ArrayFunctions.Pack, 1, false));
 
-			Functions.AddOrOverrideFunction(new FunctionDelegate("Mid", CustomFunctions.Mid, 2));
+			Functions.AddOrOverrideFunction(new FunctionDelegate("Mid", CustomFunctions.Mid, 2, true));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("Left", CustomFunctions.Left, 2, false));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("Right", CustomFunctions.Right, 2, false));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("Len", CustomFunctions.StringLength, 1, false));
@@ -342,15 +342,15 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			Functions.AddOrOverrideFunction(new FunctionDelegate("LCase", CustomFunctions.LCase, 1, false));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("UCase", CustomFunctions.UCase, 1, false));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("PCase", CustomFunctions.PCase, 1, false));
-			Functions.AddOrOverrideFunction(new FunctionDelegate("InStr", CustomFunctions.InStr, 2));
-			Functions.AddOrOverrideFunction(new FunctionDelegate("InStrR", CustomFunctions.InStrR, 2));
+			Functions.AddOrOverrideFunction(new FunctionDelegate("InStr", CustomFunctions.InStr, 2, true));
+			Functions.AddOrOverrideFunction(new FunctionDelegate("InStrR", CustomFunctions.InStrR, 2, true));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("Trim", CustomFunctions.Trim, 1));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("LTrim", CustomFunctions.LTrim, 1));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("RTrim", CustomFunctions.RTrim, 1));
-			Functions.AddOrOverrideFunction(new FunctionDelegate("FormatDateTime", CustomFunctions.FormatDateTime, 2));
+			Functions.AddOrOverrideFunction(new FunctionDelegate("FormatDateTime", CustomFunctions.FormatDateTime, 2, true));
 
 			Functions.AddOrOverrideFunction(new FunctionDelegate("SaveVar", CustomFunctions.SaveVar, 2, false));
-			Functions.AddOrOverrideFunction(new FunctionDelegate("SaveResultFile", CustomFunctions.SaveResultFile));
+			Functions.AddOrOverrideFunction(new FunctionDelegate("SaveResultFile", CustomFunctions.SaveResultFile, 0, true));
 			Functions.AddOrOverrideFunction(new FunctionDelegate("IsNA",
 				CustomFunctions.IsNA, 1, false, true));
 
@@ -607,7 +607,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 					throw new SyntaxException("Cannot use array variable name '" + name
 											  + "' because it conflicts with a Function name");
 				}
-				Functions.AddOrOverrideFunction(new FunctionDelegate(name, variable.GetArrayValueFunction, 1));
+				Functions.AddOrOverrideFunction(new FunctionDelegate(name, variable.GetArrayValueFunction, 1, true));
 				_arrayVariables[name] = variable;
 				return variable;
 			}
@@ -622,7 +622,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 		{
 			// Unlike GetOrCreateArrayVariable, this replaces any function of the same name without
 			// a conflict check.
-			Functions.AddOrOverrideFunction(new FunctionDelegate(variable.Name, variable.GetArrayValueFunction, 1));
+			Functions.AddOrOverrideFunction(new FunctionDelegate(variable.Name, variable.GetArrayValueFunction, 1, true));
 			_arrayVariables[variable.Name] = variable;
 		}
 

@@ -67,13 +67,13 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
             StringBuilder s = new StringBuilder( "Error: " );
             // For error-object failures the inner message is more specific than the wrapper, so it
             // is preferred when present.
-            if( ex.Type == ExpressionEvaluatorExceptionType.ErrorObjectEncountered )
+            if( ex.Type == ExpressionEvaluatorExceptionType.EvaluationException )
             {
                 s.Append( ex.InnerException != null ? ex.InnerException.Message : ex.Message );
             }
             else
             {
-                s.Append( ex.Type == ExpressionEvaluatorExceptionType.ValueNotAvailable ? "Value not available" : ex.Message );
+                s.Append( ex.Type == ExpressionEvaluatorExceptionType.UnknownVariable ? "Value not available" : ex.Message );
             }
 
             batchEvaluator.Log( s.ToString() );
@@ -98,13 +98,13 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
         public void LogException( BatchEvaluator batchEvaluator, Token token )
         {
             StringBuilder s = new StringBuilder( "Error: " );
-            if( token.ExceptionType == ExpressionEvaluatorExceptionType.ErrorObjectEncountered )
+            if( token.ExceptionType == ExpressionEvaluatorExceptionType.EvaluationException )
             {
                 s.Append( token.ExceptionMessage );
             }
             else
             {
-                s.Append( token.ExceptionType == ExpressionEvaluatorExceptionType.ValueNotAvailable ? "Value not available" : token.ExceptionMessage );
+                s.Append( token.ExceptionType == ExpressionEvaluatorExceptionType.UnknownVariable ? "Value not available" : token.ExceptionMessage );
             }
 
             batchEvaluator.Log( s.ToString() );

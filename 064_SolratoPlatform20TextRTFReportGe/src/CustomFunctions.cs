@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			if (start > text.Length)
 			{
 				token.MarkError(
-					ExpressionEvaluatorExceptionType.ErrorInParameter,
+					ExpressionEvaluatorExceptionType.InvalidParameterValue,
 					FormattableString.Invariant($"Mid position ({start}) > text length ({text.Length})")
 					);
 				return token.GetErrorToken();
@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			if (start <= 0)
 			{
 				token.MarkError(
-					ExpressionEvaluatorExceptionType.ErrorInParameter,
+					ExpressionEvaluatorExceptionType.InvalidParameterValue,
 					FormattableString.Invariant($"Mid position ({start}) <= 0")
 					);
 				return token.GetErrorToken();
@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 					if (length < 0)
 					{
 						token.MarkError(
-							ExpressionEvaluatorExceptionType.ErrorInParameter,
+							ExpressionEvaluatorExceptionType.InvalidParameterValue,
 							FormattableString.Invariant($"Length ({length}) < 0")
 							);
 						return token.GetErrorToken();
@@ -75,7 +75,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 					if (length + start - 1 > text.Length)
 					{
 						token.MarkError(
-							ExpressionEvaluatorExceptionType.ErrorInParameter,
+							ExpressionEvaluatorExceptionType.InvalidParameterValue,
 							FormattableString.Invariant($"Mid position ({start} + {length}) >= text length ({text.Length})")
 							);
 						return token.GetErrorToken();
@@ -106,7 +106,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			if (length > text.Length)
 			{
 				parameterArray[1].MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"length ({length}) > text length ({text.Length})")
 						);
 				return parameterArray[1].GetErrorToken();
@@ -114,7 +114,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			if (length < 0)
 			{
 				parameterArray[1].MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"length ({length}) < 0")
 						);
 				return parameterArray[1].GetErrorToken();
@@ -139,7 +139,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			if (length > text.Length)
 			{
 				parameterArray[1].MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"length ({length}) > text length ({text.Length})")
 						);
 				return parameterArray[1].GetErrorToken();
@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			if (length < 0)
 			{
 				parameterArray[1].MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"length ({length}) < 0")
 						);
 				return parameterArray[1].GetErrorToken();
@@ -212,7 +212,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				if (startIndex <= 0)
 				{
 					token.MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"startIndex ({startIndex}) <= 0")
 						);
 					return token.GetErrorToken();
@@ -220,7 +220,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				if (startIndex > text.Length)
 				{
 					token.MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"startIndex ({startIndex}) > text length ({text.Length})")
 						);
 					return token.GetErrorToken();
@@ -238,7 +238,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				if (count < 0)
 				{
 					token.MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"count ({count}) < 0")
 						);
 					return token.GetErrorToken();
@@ -248,7 +248,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				if (count > text.Length - startIndex)
 				{
 					token.MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"count ({count}) > text length - startIndex + 1 ({text.Length - startIndex + 1})")
 						);
 					return token.GetErrorToken();
@@ -288,7 +288,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				if (startIndex <= 0)
 				{
 					token.MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"startIndex ({startIndex}) <= 0")
 						);
 					return token.GetErrorToken();
@@ -296,7 +296,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				if (startIndex > text.Length)
 				{
 					token.MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"startIndex ({startIndex}) > text length ({text.Length})")
 						);
 					return token.GetErrorToken();
@@ -312,7 +312,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				if (count < 0)
 				{
 					token.MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"count ({count}) < 0")
 						);
 					return token.GetErrorToken();
@@ -322,7 +322,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				if (count > startIndex + 1)
 				{
 					token.MarkError(
-						ExpressionEvaluatorExceptionType.ErrorInParameter,
+						ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						FormattableString.Invariant($"count ({count}) > startIndex ({startIndex + 1})")
 						);
 					return token.GetErrorToken();
@@ -478,7 +478,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			}
 			else
 			{
-				throw new ExpressionEvaluatorException(ExpressionEvaluatorExceptionType.InvalidNumberOfParameters);
+				throw new ExpressionEvaluatorException(ExpressionEvaluatorExceptionType.TooManyFunctionParameters);
 			}
 
 			// Save the file

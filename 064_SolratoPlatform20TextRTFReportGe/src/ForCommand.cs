@@ -107,7 +107,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
                 }
 
                 // The NEXT statement IncreasesVariable
-                if( !batchEvaluator.Variables.GetVariableValue( _loopVariableName, ref token ) )
+                if( !batchEvaluator.Variables.GetVariableValue( _loopVariableName, out token ) )
                 {
                     throw new RtfReportException( RtfReportExceptionType.FailedToFetchLoopVariable );
                 }

@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
             }
             if( !token.IsBoolean() )
             {
-                token.MarkError( ExpressionEvaluatorExceptionType.NotBoolean, "The condition must give a boolean result, either True or False" );
+                token.MarkError( ExpressionEvaluatorExceptionType.TypeMismatch, "The condition must give a boolean result, either True or False" );
                 LogException( batchEvaluator, token.GetErrorToken() );
                 return;
             }

@@ -123,7 +123,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
             if (parameterArray.Count % 2 == 1)
             {
                 var token = parameterArray[parameterArray.Count - 1];
-                token.MarkError(Solrato.Platform20.Common.Expressions.ExpressionEvaluatorExceptionType.MissingValue);
+                token.MarkError(Solrato.Platform20.Common.Expressions.ExpressionEvaluatorExceptionType.OddNumberOfParametersNotAllowed);
                 return token.GetErrorToken();
             }
 
@@ -135,7 +135,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 
             if (!this.ContainsColumnName(readFromColumnName))
             {
-                parameterArray[0].MarkError(Solrato.Platform20.Common.Expressions.ExpressionEvaluatorExceptionType.SeriesCannotFindSubNameWithName, "Invalid column name '" + readFromColumnName + "'");
+                parameterArray[0].MarkError(Solrato.Platform20.Common.Expressions.ExpressionEvaluatorExceptionType.InvalidColumnName, "Invalid column name '" + readFromColumnName + "'");
                 return parameterArray[0].GetErrorToken();
             }
 

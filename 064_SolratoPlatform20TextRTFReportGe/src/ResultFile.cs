@@ -247,7 +247,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 		{
 			using (var compoundFile = CompoundFile.IO.CompoundFile.CreateCompoundFile(useFileName))
 			{
-				compoundFile.SaveSolratoFileInformation(SolratoFileInformationLevel.ResultFile);
+				compoundFile.SaveSolratoFileInformation(SolratoFileInformationLevel.ResultFileLevel12);
 
 				// Environment variables........................
 				var envBuffer = new StringBuilder();
@@ -334,7 +334,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			// Keys are compared case-insensitively by the Hashtable's comparer.
 			if (!_environmentHashtable.ContainsKey(keyName))
 			{
-				return new Token(ExpressionEvaluatorExceptionType.SemanticsError, "Missing environment variable " + keyName);
+				return new Token(ExpressionEvaluatorExceptionType.VariableNotFound, "Missing environment variable " + keyName);
 			}
 
 			var resultString = (string)_environmentHashtable[keyName];
@@ -479,7 +479,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				}
 				else
 				{
-					return new Token(ExpressionEvaluatorExceptionType.TypeError, "Invalid cycle event parameter '" + parameterBuffer + "'");
+					return new Token(ExpressionEvaluatorExceptionType.InvalidParameterValue, "Invalid cycle event parameter '" + parameterBuffer + "'");
 				}
 			}
 			else
@@ -608,7 +608,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 		{
 			if (!_myApplicationDataItems.ContainsKey(applicationDataStreamName))
 			{
-				return new Token(ExpressionEvaluatorExceptionType.TypeError, "Could not find data stream '" + applicationDataStreamName + "'");
+				return new Token(ExpressionEvaluatorExceptionType.InvalidParameterValue, "Could not find data stream '" + applicationDataStreamName + "'");
 			}
 
 			var appDataItem = _myApplicationDataItems[applicationDataStreamName];
@@ -696,6 +696,22 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 			}
 
 			return GetBagItem(applicationDataStreamName, bagName, keyName);
+		}
+
+		public Token GetRunData(ExpressionEvaluator caller, TokenArray parameterArray)
+		{
+			if (parameterArray == null)
+			{
+				throw new ArgumentNullException("parameterArray");
+			}
+
+			if (!parameterArray[0].TryGetString(out _, null))
+			{
+				return parameterArray[0].GetErrorToken();
+			}
+
+			// A result file holds no run metadata, so every key is not available.
+			return Token.CreateNA("#NA");
 		}
 
 		[SuppressMessage("Microsoft.Design", "CA1026:DefaultParametersShouldNotBeUsed")]
@@ -797,7 +813,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 		{
 			if (cycle < 1 || cycle > _cycleEventLogs.Count)
 			{
-				return new Token(ExpressionEvaluatorExceptionType.TypeError, FormattableString.Invariant($"Invalid cycle number specified. {cycle}Max={_cycleEventLogs.Count}"));
+				return new Token(ExpressionEvaluatorExceptionType.InvalidParameterValue, FormattableString.Invariant($"Invalid cycle number specified. {cycle}Max={_cycleEventLogs.Count}"));
 			}
 
 			var eventLog = (CycleEventLog)_cycleEventLogs[cycle - 1];
@@ -808,7 +824,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 		{
 			if (cycle < 1 || cycle > _cycleEventLogs.Count)
 			{
-				return new Token(ExpressionEvaluatorExceptionType.TypeError, FormattableString.Invariant($"Invalid cycle number specified. {cycle}Max={_cycleEventLogs.Count}"));
+				return new Token(ExpressionEvaluatorExceptionType.InvalidParameterValue, FormattableString.Invariant($"Invalid cycle number specified. {cycle}Max={_cycleEventLogs.Count}"));
 			}
 
 			var eventLog = (CycleEventLog)_cycleEventLogs[cycle - 1];
@@ -843,7 +859,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 				return token;
 			}
 
-			token.MarkError(ExpressionEvaluatorExceptionType.TypeError, "Invalid cycle event id '" + eidBuffer + "'");
+			token.MarkError(ExpressionEvaluatorExceptionType.InvalidParameterValue, "Invalid cycle event id '" + eidBuffer + "'");
 			return token.GetErrorToken();
 		}
 

@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 		/// A null arguments array makes String.Join throw before the body runs, so Arguments is
 		/// never left null through this constructor.
 		/// </summary>
-		public RtfReportException(RtfReportExceptionType exceptionType, String[] arguments)
+		public RtfReportException(RtfReportExceptionType exceptionType, params String[] arguments)
 			: base(exceptionType.ToString() + "\n" + String.Join('\n'.ToString(CultureInfo.InvariantCulture), arguments))
 		{
 			_exceptionType = exceptionType;
