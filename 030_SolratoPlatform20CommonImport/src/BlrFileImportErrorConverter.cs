@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Common.Import
         /// and codes:
         /// https://msdn.microsoft.com/en-us/library/windows/desktop/ms680582(v=vs.85).aspx
         /// </summary>
-        private static readonly Dictionary<HRESULT, BlrFileImportError> Map = new Dictionary<HRESULT, BlrFileImportError>
+        private static readonly Dictionary<HRESULT, BlrFileImportError> Map = unchecked(new Dictionary<HRESULT, BlrFileImportError>
         {
             #region OLE Storage Errors Codes
 
@@ -69,7 +69,7 @@ namespace Solrato.Platform20.Common.Import
             { (HRESULT)StgEShareRequired, BlrFileImportError.ShareRequired },
 
             #endregion
-        };
+        });
 
         /// <summary>
         /// Extension on HRESULT; never throws, any code not listed in Map yields Unknown.

@@ -12,12 +12,12 @@ namespace Solrato.Platform20.Common.Import.Parsers
     /// </summary>
     internal sealed class AppData
     {
-        private readonly ApplicationMethod _applicationMethod;
+        private readonly Reader.ApplicationMethod _applicationMethod;
         private readonly XElement _variablesElement;
         private readonly IReadOnlyDictionary<short, CycleKey> _cycleNumberToCycleKeyMap;
         public string Detection { get; }
 
-        public AppData(ApplicationMethod applicationMethod, XElement variablesElement, IReadOnlyDictionary<short, CycleKey> cycleNumberToCycleKeyMap, string detection)
+        public AppData(Reader.ApplicationMethod applicationMethod, XElement variablesElement, IReadOnlyDictionary<short, CycleKey> cycleNumberToCycleKeyMap, string detection)
         {
             _applicationMethod = applicationMethod;
             _variablesElement = variablesElement;

@@ -21,14 +21,14 @@ namespace Solrato.Platform20.Common.Import.Parsers
         /// </summary>
         private static readonly IReadOnlyDictionary<string, StepPurposeType> StepPurposeTypeMap = new Dictionary<string, StepPurposeType>(StringComparer.OrdinalIgnoreCase)
         {
-            {AssayStepPurposeStartup, StepPurposeType.StartUp},
-            {AssayStepPurposeConditioning, StepPurposeType.InjectionAvoidDetection},
-            {AssayStepPurposeSample, StepPurposeType.SampleInjection},
-            {AssayStepPurposeControlSample, StepPurposeType.SampleInjection},
+            {AssayStepPurposeStartup, StepPurposeType.Startup},
+            {AssayStepPurposeConditioning, StepPurposeType.Conditioning},
+            {AssayStepPurposeSample, StepPurposeType.Analysis},
+            {AssayStepPurposeControlSample, StepPurposeType.Analysis},
             {AssayStepPurposeSolventCorrection, StepPurposeType.SolventCorrection},
-            {AssayStepPurposeCalibration, StepPurposeType.WetAssayCalibration},
+            {AssayStepPurposeCalibration, StepPurposeType.Calibration},
             {AssayStepPurposeUndefined, StepPurposeType.None},
-            {AssayStepPurposeOther, StepPurposeType.Other}
+            {AssayStepPurposeOther, StepPurposeType.General}
         };
 
         private const string InjectionSample = "Sample";
@@ -46,14 +46,14 @@ namespace Solrato.Platform20.Common.Import.Parsers
         /// </summary>
         private static readonly IReadOnlyDictionary<string, InjectionType> InjectionTypeMap = new Dictionary<string, InjectionType>()
         {
-            {InjectionSample, InjectionType.Sample},
-            {InjectionCarryOver, InjectionType.CarryOver},
+            {InjectionSample, InjectionType.Analyte},
+            {InjectionCarryOver, InjectionType.CarryOverControl},
             {InjectionRegeneration, InjectionType.Regeneration},
-            {InjectionSolventCorrection, InjectionType.Solvent},
+            {InjectionSolventCorrection, InjectionType.SolventCorrectionClassic},
             {InjectionCapture, InjectionType.Capture},
             {InjectionEnhancement, InjectionType.Enhancement},
-            {InjectionGeneral, InjectionType.Other},
-            {InjectionOther, InjectionType.Other}
+            {InjectionGeneral, InjectionType.General},
+            {InjectionOther, InjectionType.General}
         };
 
         /// <summary>
@@ -62,31 +62,29 @@ namespace Solrato.Platform20.Common.Import.Parsers
         private static readonly IReadOnlyDictionary<string, ConcentrationUnitType> ConcentrationUnitTypeMap = new Dictionary<string, ConcentrationUnitType>()
         {
             {"", ConcentrationUnitType.None},
-            {"µM", ConcentrationUnitType.MicroMolar},
-            {"uM", ConcentrationUnitType.MicroMolar},
-            {"µg/ml", ConcentrationUnitType.MicroGramPerMilliLitre},
-            {"ug/ml", ConcentrationUnitType.MicroGramPerMilliLitre},
-            {"g/l", ConcentrationUnitType.GramPerLitre},
-            {"ng/ml", ConcentrationUnitType.NanoGramPerMilliLitre},
-            {"mM", ConcentrationUnitType.MilliMolar},
-            {"nM", ConcentrationUnitType.NanoMolar},
-            {"mg/ml", ConcentrationUnitType.MilliGramPerMilliLitre},
-            {"M", ConcentrationUnitType.Molar},
-            {"pM", ConcentrationUnitType.PicoMolar},
-            {"pg/ml", ConcentrationUnitType.PicoGramPerMilliLitre},
+            {"µM", ConcentrationUnitType.uM},
+            {"uM", ConcentrationUnitType.uM},
+            {"µg/ml", ConcentrationUnitType.ug_per_ml},
+            {"ug/ml", ConcentrationUnitType.ug_per_ml},
+            {"g/l", ConcentrationUnitType.g_per_l},
+            {"ng/ml", ConcentrationUnitType.ng_per_ml},
+            {"mM", ConcentrationUnitType.mM},
+            {"nM", ConcentrationUnitType.nM},
+            {"mg/ml", ConcentrationUnitType.mg_per_ml},
+            {"M", ConcentrationUnitType.M},
+            {"pM", ConcentrationUnitType.pM},
+            {"pg/ml", ConcentrationUnitType.pg_per_ml},
             {"Unit", ConcentrationUnitType.Unit},
-            {"%", ConcentrationUnitType.Percentage}
+            {"%", ConcentrationUnitType.Percent}
         };
 
         private static readonly IReadOnlyCollection<InjectionType> InjectionTypesWithControlType = new HashSet<InjectionType>
         {
             InjectionType.Capture,
-            InjectionType.Sample,
+            InjectionType.Analyte,
             InjectionType.Enhancement,
-            InjectionType.Other,
-            InjectionType.MultiCycle,
-            InjectionType.Calibration,
-            InjectionType.SingleCycle
+            InjectionType.General,
+            InjectionType.SingleCycleKinetics
         };
 
         public static StepPurposeType GetStepPurposeType(string value)
@@ -109,7 +107,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
             // Multi-cycle takes priority over the type text.
             if (isMultipleInjections)
             {
-                return InjectionType.MultiCycle;
+                return InjectionType.SingleCycleKinetics;
             }
 
             var mapping = InjectionTypeMap.FirstOrDefault(m => value.StartsWith(m.Key, StringComparison.Ordinal));
@@ -133,20 +131,20 @@ namespace Solrato.Platform20.Common.Import.Parsers
             return ConcentrationUnitTypeMap[value];
         }
 
-        public static bool HasControlType(InjectionType injectionType)
+        public static bool HasControlType(this InjectionType injectionType)
         {
             return InjectionTypesWithControlType.Contains(injectionType);
         }
 
         /// <summary>
-        /// An empty id means OnDemand; any other id except the immobilization wizard means
-        /// KineticAnalysis.
+        /// An empty id means NotDefined; any other id except the immobilization wizard means
+        /// Mdl.
         /// </summary>
         public static RunTypeEnumeration GetApplicationType(string runTypeId)
         {
             if (string.IsNullOrEmpty(runTypeId))
             {
-                return RunTypeEnumeration.OnDemand;
+                return RunTypeEnumeration.NotDefined;
             }
 
             if (string.Equals(runTypeId, "immobilizationWizard", StringComparison.Ordinal))
@@ -154,7 +152,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
                 return RunTypeEnumeration.Immobilization;
             }
 
-            return RunTypeEnumeration.KineticAnalysis;
+            return RunTypeEnumeration.Mdl;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
     /// </summary>
     internal sealed class CycleAppData
     {
-        private readonly ApplicationMethod _applicationMethod;
+        private readonly Reader.ApplicationMethod _applicationMethod;
         private readonly short _cycleNumber;
         private readonly string _assayStepName;
         private readonly XElement _injectionsElement;
@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
             { AppDataVariableType.InjectAndEluteWashPosition, "wash_pos" },
         };
 
-        public CycleAppData(ApplicationMethod applicationMethod, short cycleNumber, string assayStepName, XElement injectionsElement)
+        public CycleAppData(Reader.ApplicationMethod applicationMethod, short cycleNumber, string assayStepName, XElement injectionsElement)
         {
             _applicationMethod = applicationMethod;
             _cycleNumber = cycleNumber;

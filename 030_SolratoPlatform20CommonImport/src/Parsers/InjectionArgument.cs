@@ -6,7 +6,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
 {
     /// <summary>
     /// Decodes "Type Name[:Dual n]" or "Type Name #k". E.g. "Sample 3 #2" gives Name "Sample 3",
-    /// Prefix "Sample_3_", Suffix "_#2" and type MultiCycle.
+    /// Prefix "Sample_3_", Suffix "_#2" and type SingleCycleKinetics.
     /// </summary>
     internal class InjectionArgument
     {

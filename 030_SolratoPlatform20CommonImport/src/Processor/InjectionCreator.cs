@@ -86,10 +86,10 @@ namespace Solrato.Platform20.Common.Import.Processor
         {
             if (isControlSampleCycle && BlrFileTypeConverter.HasControlType(injectionType))
             {
-                return ControlType.Control;
+                return ControlType.PositiveControl;
             }
 
-            return ControlType.Sample;
+            return ControlType.None;
         }
 
         private static void AddPreAnalyteInjection(ApplicationDataValues values, InjectionCollection injections, BlrFileEventLogItem eventLogItem, ControlType controlType, InjectionArgument injectionArgument)
@@ -103,7 +103,7 @@ namespace Solrato.Platform20.Common.Import.Processor
             var injectData = new InjectData
             {
                 Index = injections.CurrentIndex,
-                InjectType = InjectionType.PreAnalyte,
+                InjectType = InjectionType.Aba,
                 ControlType = controlType,
                 ContactTime = contactTime,
                 StartTime = eventLogItem.EventTimeInSeconds - contactTime,
@@ -163,7 +163,7 @@ namespace Solrato.Platform20.Common.Import.Processor
             switch (purpose)
             {
                 case InjectionPurpose.Aba:
-                    return InjectionType.PreAnalyte;
+                    return InjectionType.Aba;
                 case InjectionPurpose.Dual:
                     return InjectionType.Dual;
                 default:

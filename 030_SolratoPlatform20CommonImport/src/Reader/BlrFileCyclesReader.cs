@@ -196,7 +196,7 @@ namespace Solrato.Platform20.Common.Import.Reader
 
 			curve.CurveType = GetCurveType(uniqueIdBytes);
 
-			if (curve.CurveType == CurveType.NA)
+			if (curve.CurveType == CurveType.None)
 			{
 				return false;
 			}
@@ -285,12 +285,12 @@ namespace Solrato.Platform20.Common.Import.Reader
 
 				var dataPointCount = 4 * pointCount;
 
-				// Index is taken from YvalueList before this segment's bytes are added, so it
-				// marks where the segment begins within the joined data.
+				// Index is taken from the joined y bytes before this segment's bytes are added, so
+				// it marks the point where the segment begins within the joined data.
 				curve.XDeltaValues.Add(new XDeltaValue
 				{
 					Curve = curve,
-					Index = curve.YvalueList.Count,
+					Index = yValues.Count / 4,
 					DeltaValue = deltaValue,
 					Offset = offset
 				});
@@ -431,10 +431,10 @@ namespace Solrato.Platform20.Common.Import.Reader
 
 			if (curveType == 1)
 			{
-				return CurveType.BiologyCurve;
+				return CurveType.Sensorgram;
 			}
 
-			return CurveType.NA;
+			return CurveType.None;
 		}
 
 		private enum CurveImplementation

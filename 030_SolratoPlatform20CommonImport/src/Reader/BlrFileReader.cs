@@ -45,7 +45,7 @@ namespace Solrato.Platform20.Common.Import.Reader
 
             ReadFileTag(storage, run.RunMetaDataCollection);
             // Must run after the file tag is read, because the concentration unit comes from the
-            // "ConcUnit" entry of the run metadata; when that entry is absent the unit is Unknown.
+            // "ConcUnit" entry of the run metadata; when that entry is absent the unit is None.
             AssignConcentrationUnit(run);
 
             // Spots are taken in chip spot order, flow cell first and then spot number, as built
@@ -87,14 +87,14 @@ namespace Solrato.Platform20.Common.Import.Reader
 
             // The run name is the file name without folder or extension, cut to 100 characters.
             run.Name = Path.GetFileNameWithoutExtension(fileName).TrimLength(100);
-            run.State = RunState.PostReadyToBeViewed;
+            run.State = RunState.Ready;
             run.RunType = new RunType();
         }
 
         private static void AssignConcentrationUnit(Run run)
         {
             var concentrationUnit = run.RunMetaDataCollection.FirstOrDefault(r => string.Equals(r.Key, "ConcUnit", StringComparison.Ordinal));
-            run.ConcentrationUnitType = concentrationUnit != null ? BlrFileTypeConverter.GetConcentrationUnitType(concentrationUnit.Value) : ConcentrationUnitType.Unknown;
+            run.ConcentrationUnitType = concentrationUnit != null ? BlrFileTypeConverter.GetConcentrationUnitType(concentrationUnit.Value) : ConcentrationUnitType.None;
         }
 
         private static void ReadEnvironment(IBlrFileStorage storage, Run run, RunType runType, Chip chip, Ifc ifc)
@@ -221,17 +221,17 @@ namespace Solrato.Platform20.Common.Import.Reader
             // of these markers takes the first match.
             if (instrument.ProcessingUnit.Contains("T100"))
             {
-                return InstrumentType.T100;
+                return InstrumentType.SolratoT100;
             }
 
             if (instrument.ProcessingUnit.Contains("T200"))
             {
-                return InstrumentType.T200;
+                return InstrumentType.SolratoT200;
             }
 
             if (instrument.ProcessingUnit.Contains("S200"))
             {
-                return InstrumentType.S200;
+                return InstrumentType.SolratoS200;
             }
 
             // Any processing unit that matches none of the known markers stops the import.
