@@ -192,7 +192,7 @@ namespace Solrato.Platform20.Control.MethodRun
         /// </summary>
         private string FormatAProgTime(string value, MethodAdjustArguments arguments)
         {
-            if (arguments.TimeAdjustment == AProgTimeAdjustment.Unchanged)
+            if (arguments.TimeAdjustment == AProgTimeAdjustment.None)
             {
                 return value;
             }

@@ -14,6 +14,7 @@ using System.Globalization;
 
 namespace Solrato.Platform20.Control.MethodRun
 {
+#if REPEATED_DEFINITION // repeat of a type built once elsewhere in this part
     /// <summary>
     /// Read-only view of a command configuration after loading. IsValid has meaning only once
     /// IsFinalized is true.
@@ -44,6 +45,7 @@ namespace Solrato.Platform20.Control.MethodRun
         ChangeTrayCommand ChangeTrayCommand { get; }
         ReturnTrayCommand ReturnTrayCommand { get; }
     }
+#endif
 
     /// <summary>
     /// Collects command, curve and formula definitions from one or more ini sources, then finalizes
@@ -86,7 +88,7 @@ namespace Solrato.Platform20.Control.MethodRun
         /// </summary>
         private void InitializeFromConstructor()
         {
-            Needles = new MultiNeedle(newNeedleCount: 1, needleOffset: 903);
+            Needles = new MultiNeedle(numberOfNeedles: 1, needleSpacing: 903);
             SensorgramFilter = new SensorgramFilterConfig(true);
             SensorgramTimeAligner = new SensorgramTimeAlignerConfig(true);
             SensorgramDespiker = new SensorgramDespikerConfig(true);
@@ -261,8 +263,8 @@ namespace Solrato.Platform20.Control.MethodRun
             CheckAndAddHardcodedCommand("ReadDip", new ReadDipCommand());
             CheckAndAddHardcodedCommand("OPTIONS", new OptionsCommand());
             CheckAndAddHardcodedCommand("REFRESHRUN", new RefreshRunCommand());
-            CheckAndAddHardcodedCommand("SHOWCOMMANDNAME", new CommandNameCommand(showName: true));
-            CheckAndAddHardcodedCommand("HIDECOMMANDNAME", new CommandNameCommand(showName: false));
+            CheckAndAddHardcodedCommand("SHOWCOMMANDNAME", new CommandNameCommand(show: true));
+            CheckAndAddHardcodedCommand("HIDECOMMANDNAME", new CommandNameCommand(show: false));
             CheckAndAddHardcodedCommand("INJECTID", new PrerunErrorCommand("INJECTID", string.Format(CultureInfo.InvariantCulture, "Use {0} instead of INJECTID", "INJECTTYPE")));
             CheckAndAddHardcodedCommand("KEYWORD", new PrerunErrorCommand("KEYWORD", string.Format(CultureInfo.InvariantCulture, "Use {0} instead of KEYWORD", "CYCLEDATA")));
 
@@ -317,7 +319,7 @@ namespace Solrato.Platform20.Control.MethodRun
                 throw new IniFileException(section.SectionName, "Spacing", "Invalid needle spacing, valid range: 1 - 10000");
             }
 
-            this.Needles = new MultiNeedle(newNeedleCount: needleCount, needleOffset: needleOffset);
+            this.Needles = new MultiNeedle(numberOfNeedles: needleCount, needleSpacing: needleOffset);
             // Runs only after both values are valid. Any extra key in the section is reported from
             // here.
             section.CheckForUnusedKeys();

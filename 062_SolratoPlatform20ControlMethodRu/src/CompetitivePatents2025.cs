@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Control.MethodRun
   public interface ICommandManager
   {
     FlowSystem.Ifc Ifc { get; }
-    Common.Positioning.RackPositions.MultiNeedle Needles { get; }
+    Solrato.Platform20.Common.Positioning.RackPositions.MultiNeedle Needles { get; }
     RackHandling.RackTraySetup RackTraysSetup { get; }
     SignalProcessing.SensorgramFilterConfig SensorgramFilter { get; }
     SignalProcessing.SensorgramTimeAlignerConfig SensorgramTimeAligner { get; }

@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Control.MethodRun
     {
         // capture the exception and raise UnhandledException (Exception unhandledException)
 
-        private delegate void ExceptionCatcherDelegate(MulticastDelegate theEvent, Object sender, EventArgs e);
+        private delegate void ExceptionCatcherDelegate(MulticastDelegate theEvent, Object sender, System.EventArgs e);
 
         /// <summary>
         /// Raised on whichever thread caught the error; when nobody subscribes, the error is only
@@ -53,7 +53,7 @@ namespace Solrato.Platform20.Control.MethodRun
         /// <param name="sender">Source of the event.</param>
         /// <param name="e">Additional data for the event</param>
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
-        private void ExceptionCatcher(MulticastDelegate theEvent, Object sender, EventArgs e)
+        private void ExceptionCatcher(MulticastDelegate theEvent, Object sender, System.EventArgs e)
         {
             try
             {
@@ -75,7 +75,7 @@ namespace Solrato.Platform20.Control.MethodRun
         /// <param name="sender">source of event</param>
         /// <param name="e">event data</param>
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
-        public void Invoke(MulticastDelegate theEvent, Object sender, EventArgs e)
+        public void Invoke(MulticastDelegate theEvent, Object sender, System.EventArgs e)
         {
             try
             {
@@ -98,14 +98,14 @@ namespace Solrato.Platform20.Control.MethodRun
         /// <param name="sender">source of event</param>
         /// <param name="e">event data</param>
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
-        public void BeginInvoke(MulticastDelegate theEvent, Object sender, EventArgs e)
+        public void BeginInvoke(MulticastDelegate theEvent, Object sender, System.EventArgs e)
         {
             try
             {
                 var invoker = new ExceptionCatcherDelegate(ExceptionCatcher);
                 // Queued without waiting, so handler exceptions surface later on the dispatcher
                 // thread, inside ExceptionCatcher, not here.
-                _dispatcher.BeginInvoke(invoker, theEvent, sender, e);
+                _dispatcher.BeginInvoke(DispatcherPriority.Normal, invoker, theEvent, sender, e);
             }
             catch (Exception exceptionOccurred)
             {

@@ -262,7 +262,7 @@ namespace Solrato.Platform20.Control.MethodRun
                     }
                     else
                     {
-                        dispatcher.BeginInvoke(eh, this, new ReadyEventArgs(exitCode));
+                        dispatcher.BeginInvoke(DispatcherPriority.Normal, eh, this, new ReadyEventArgs(exitCode));
                     }
                 }
             }

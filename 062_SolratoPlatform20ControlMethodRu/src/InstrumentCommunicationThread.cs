@@ -127,7 +127,7 @@ namespace Solrato.Platform20.Control.MethodRun
                 // The handler is queued behind any instrument events already sitting on the
                 // communication dispatcher. Its running therefore shows that those earlier events
                 // were handled.
-                this.Dispatcher.BeginInvoke(eh, this, new WaitForThreadEventArgs(handle));
+                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, eh, this, new WaitForThreadEventArgs(handle));
                 return handle.WaitOne(timeoutTime);
             }
 
@@ -428,7 +428,7 @@ namespace Solrato.Platform20.Control.MethodRun
                 // fetch. Each reconnect repeats the full initialization.
                 if (e.State == ConnectionState.Online)
                 {
-                    this.IsSimulatorUsed = (e.Flags & StateFlags.Simulator) == StateFlags.Simulator;
+                    this.IsSimulatorUsed = e.IsSimulator;
                     this.StartStatusAndCycleEventMonitors();
                     this.FetchInstrumentInformation();
                 }

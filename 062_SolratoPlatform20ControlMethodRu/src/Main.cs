@@ -566,7 +566,7 @@ namespace Solrato.Platform20.Control.MethodRun
         internal static void PrepareHotelTrayPositionsForRun(RunContext context)
         {
             var exitCode = context.RackManager.ValidateAndPrepareTrayPositionsInHotel();
-            if (exitCode != MethodRunExitCode.success)
+            if (exitCode != MethodRunExitCode.None)
             {
                 context.ExitCode = RunTimeError.Create(exitCode);
             }

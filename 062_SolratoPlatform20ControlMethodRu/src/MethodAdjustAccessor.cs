@@ -1,5 +1,6 @@
 namespace Solrato.Platform20.Control.MethodRun
 {
+#if REPEATED_DEFINITION // repeat of a type built once elsewhere in this part
     /// <summary>
     /// Unit used when AProg times are adjusted.
     /// </summary>
@@ -9,6 +10,7 @@ namespace Solrato.Platform20.Control.MethodRun
         Minutes,
         Seconds,
     }
+#endif
 
 
     public class MethodAdjustArguments

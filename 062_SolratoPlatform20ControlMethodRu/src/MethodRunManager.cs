@@ -18,6 +18,7 @@ using Args = Solrato.Platform20.Control.MethodRun.EventArgs;
 
 namespace Solrato.Platform20.Control.MethodRun
 {
+#if REPEATED_DEFINITION // repeat of a type built once elsewhere in this part
 	/// <summary>
 	/// This interface represents the interface the internals of this dll uses to fire events sent to the client.
 	/// </summary>
@@ -70,6 +71,7 @@ namespace Solrato.Platform20.Control.MethodRun
 		/// </summary>
 		 void TerminateWithError(ExitCode theExitCode);
 	 }
+#endif
 	
 	
 	/// <summary>
@@ -280,7 +282,7 @@ namespace Solrato.Platform20.Control.MethodRun
             // in simulation, and Dispose checks for null because of this.
             if (address != null)
             {
-				InjectionStopper = new InjectionStopManager(new InstrumentRun(address), new InstrumentKeyValueMonitor(address), this);
+				InjectionStopper = new InjectionStopManager(new InstrumentRun(address), new Instrument.InstrumentKeyValueMonitor(address), this);
             }
 
             CycleEventManager = new CycleEventManager(this);

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Solrato.Platform20.Control.MethodRun.Commands;
-using Solrato.Platform20.Control.MethodRun.ExpressionSupport;
 using Solrato.Platform20.Control.MethodRun.InstrumentCommands;
-using Solrato.Platform20.Control.MethodRun.SyntaxChecks;
 using Solrato.Platform20.Control.MethodRun.Utils;
 
 namespace Solrato.Platform20.Control.MethodRun

@@ -231,7 +231,7 @@ namespace Solrato.Platform20.Control.MethodRun
                         theManager.Ifc.FlowCellCount, simulatorSolutionTable);
                 }
                 SimulatorController = new SimulatorController(
-                    new InstrumentBackgroundRun(theManager.InstrumentAddress), new InstrumentRun(theManager.InstrumentAddress),
+                    new Instrument.InstrumentBackgroundRun(theManager.InstrumentAddress), new InstrumentRun(theManager.InstrumentAddress),
                     simulatorAnalyteManager,
                     IsSimulatorUsed);
             }
@@ -269,7 +269,7 @@ namespace Solrato.Platform20.Control.MethodRun
             }
 
             ExitCode washDesktopExitCode = default;
-            if (!_mainLink.TryRunCommand(instrumentCommand, ref washDesktopExitCode))
+            if (!_mainLink.TryRunCommand(instrumentCommand, -1, out washDesktopExitCode))
             {
                 // A missing sequence file is turned into a wash-specific run error in the 65001
                 // group, the same group RunTimeError.Create uses. Other failures pass through

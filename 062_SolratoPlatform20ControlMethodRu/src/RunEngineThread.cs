@@ -561,10 +561,10 @@ namespace Solrato.Platform20.Control.MethodRun
                 // Possible race condition; if the run is stopped and a new run is started just
                 // before this code runs, we will abort the new run too, even if we should not.
                 // That is the reason for this check.
-                ConnectionState state = InstrumentCommunicationThread.InstrumentLink.ConnectionState;
+                bool isBusy = InstrumentCommunicationThread.InstrumentLink.IsBusy;
                 // Only a busy connection is aborted, so an idle link or a newly started run that
                 // is not yet busy is left alone.
-                if (state != ConnectionState.Busy)
+                if (!isBusy)
                 {
                     return;
                 }

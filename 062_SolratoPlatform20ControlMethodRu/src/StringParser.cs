@@ -4,11 +4,8 @@ using System.Linq;
 using System.Resources;
 using System.Text;
 using Solrato.Platform20.Common;
-using Solrato.Platform20.Common.Exceptions;
 using Solrato.Platform20.Common.Logging;
-using Solrato.Platform20.Control.MethodRun.Compilation;
 using Solrato.Platform20.Control.MethodRun.Exceptions;
-using Solrato.Platform20.Control.MethodRun.Runner;
 
 
 using System.Diagnostics.CodeAnalysis;

@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Control.MethodRun
                         dispatcher = obj.Dispatcher;
                     }
 
-                    dispatcher.BeginInvoke(_theAsyncInvoker, new object[] { d, parms });
+                    dispatcher.BeginInvoke(DispatcherPriority.Normal, _theAsyncInvoker, d, new object[] { parms });
                 }
             }
             catch (Exception ex)

@@ -11,6 +11,7 @@ namespace Solrato.Platform20.Control.MethodRun
     string Rack2Name { get; }
   }
 
+#if REPEATED_DEFINITION // repeat of a type built once elsewhere in this part
   public interface IInstrumentStatus
   {
     float TempOptics { get; }
@@ -19,6 +20,7 @@ namespace Solrato.Platform20.Control.MethodRun
     float Flow { get; }
     string FlowPath { get; }
   }
+#endif
 
   /// <summary>
   /// Exit can be requested with a HowToExit scope, plainly, or with an error code. MDL commands can

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Solrato.Platform20.Common.Positioning.RackPositions
 {    
-    public class RackDefinitions
+    public partial class RackDefinitions
     {
         private readonly string _rackDefinitionDirectory;
         /// <summary>

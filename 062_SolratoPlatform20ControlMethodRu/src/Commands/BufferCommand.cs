@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 				throw new IniFileException( iniSection.SectionName, "PRM1", "The buffer position parameter may only support buffer 'A', 'B', 'C' and 'D'." );
 		}
 
-		internal override bool TryParseAndCreateCommand( Control.StringParser parser,
+		internal override bool TryParseAndCreateCommand( MethodRun.StringParser parser,
 			PrerunContext context,
 			out InstrumentCommand command,
 			ref MdlErrorMessage errorMessage )

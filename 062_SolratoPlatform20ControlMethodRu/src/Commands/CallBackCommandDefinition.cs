@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 		/// WAIT4TEMP may carry at most one extra argument. It is checked with the first argument
 		/// definition of the TEMP command, so both accept the same values.
 		/// </summary>
-		private static bool HandleWait4TempCommand( Control.StringParser parser,
+		private static bool HandleWait4TempCommand( MethodRun.StringParser parser,
 			PrerunContext context,
 			InstrumentCallBackCommand instrumentCommand,
 			ref MdlErrorMessage errorMessage )
@@ -89,7 +89,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 		/// DOCKCHIP needs exactly three extra arguments, at indexes 1 to 3. Each is checked as a
 		/// quoted string of up to 50 characters.
 		/// </summary>
-		private static bool HandleDockChipCommand( Control.StringParser parser,
+		private static bool HandleDockChipCommand( MethodRun.StringParser parser,
 			PrerunContext context,
 			InstrumentCallBackCommand instrumentCommand,
 			ref MdlErrorMessage errorMessage )
@@ -122,7 +122,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 		/// NEWIFC takes no extra arguments. With more than one argument, index 1 is the first extra
 		/// one, so it exists to point the error at.
 		/// </summary>
-		private static bool HandleNewIfcCommand( Control.StringParser parser,
+		private static bool HandleNewIfcCommand( MethodRun.StringParser parser,
 			InstrumentCallBackCommand instrumentCommand,
 			ref MdlErrorMessage errorMessage )
 		{
@@ -139,7 +139,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 
 		#region Internal Methods
 
-		internal override bool TryParseAndCreateCommand( Control.StringParser parser,
+		internal override bool TryParseAndCreateCommand( MethodRun.StringParser parser,
 			PrerunContext context,
 			out InstrumentCommand command,
 			ref MdlErrorMessage errorMessage )

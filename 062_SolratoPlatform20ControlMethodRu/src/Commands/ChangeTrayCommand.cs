@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 
 			string changeRackPart = SetupTrayPositionVariable( context, currentTrayIndex );
 
-			Control.StringParser parser = new Control.StringParser( changeRackPart );
+			MethodRun.StringParser parser = new MethodRun.StringParser( changeRackPart );
 
 			if ( !_commandDefinition.TryParseAndCreateCommand( parser, context, out InstrumentCommand changeRackCommand, ref errorMessage ) )
 			{
@@ -148,7 +148,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 			return trays[trayNumber - 1]?.RackAtPosition[rackNumber]?.FileNameWithoutExtension ?? "none";
 		}
 
-		internal override bool TryParseAndCreateCommand( Control.StringParser parser,
+		internal override bool TryParseAndCreateCommand( MethodRun.StringParser parser,
 			PrerunContext context,
 			out InstrumentCommand command,
 			ref MdlErrorMessage errorMessage )

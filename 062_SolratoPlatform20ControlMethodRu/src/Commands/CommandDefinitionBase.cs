@@ -10,7 +10,6 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
     using Solrato.Platform20.Control.MethodRun.InstrumentCommands;
     using Solrato.Platform20.Control.MethodRun.InternalExceptions;
     using Solrato.Platform20.Control.MethodRun.RuntimeAndBuffer;
-    using Solrato.Platform20.Diagnostics;
 
     #endregion
 

@@ -6,7 +6,6 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
     using System.Collections.Generic;
     using Solrato.Platform20.Control.MethodRun.ArgumentDefinitions;
     using Solrato.Platform20.Control.MethodRun.InstrumentCommands;
-    using Solrato.Platform20.Instrument;
 
     #endregion
 

@@ -4,7 +4,6 @@ using Solrato.Platform20.Control.MethodRun.ArgumentDefinitions;
 using Solrato.Platform20.Control.MethodRun.InstrumentCommands;
 using Solrato.Platform20.Control.MethodRun.InternalExceptions;
 using Solrato.Platform20.Control.MethodRun.Metadata;
-using Common;
 
 
 namespace Solrato.Platform20.Control.MethodRun.Commands

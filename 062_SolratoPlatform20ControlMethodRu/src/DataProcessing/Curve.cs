@@ -9,7 +9,6 @@
 
 using System;
 using System.Collections.Generic;
-using Common.Math.Regression;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Control.MethodRun.EventArgs;
 using Solrato.Platform20.Control.MethodRun.FlowSystem;

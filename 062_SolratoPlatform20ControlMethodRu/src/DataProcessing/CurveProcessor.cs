@@ -4,20 +4,15 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using Solrato.Core.Collections;
-using Solrato.InstrumentCommunication.RackStatus;
 using Solrato.Platform20.Common;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Control.MethodRun.Metadata;
-using Solrato.Platform20.Instrument.Server.Control.MethodRun;
 using Solrato.Platform20.Control.MethodRun.Commands;
 using Solrato.Platform20.Control.MethodRun.EventArgs;
 using Solrato.Platform20.Control.MethodRun.Exceptions;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.MethodRun.SignalProcessing;
-using Solrato.SignalProcessing.Filtering;
-using Solrato.Platform20.Instrument.Server.Control.MethodRun.DataProcessing;
 
 namespace Solrato.Platform20.Control.MethodRun.DataProcessing
 {

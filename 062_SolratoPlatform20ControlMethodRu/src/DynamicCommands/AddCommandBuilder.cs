@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Solrato.Platform20.Common.Logging;
@@ -55,6 +56,24 @@ namespace Solrato.Platform20.Control.MethodRun.DynamicCommands
                     useBuilder.AppendLine(line.Trim());
                 }
             }
+        }
+
+        /// <summary>
+        /// Records the MDL commands added from the callback, after a WAIT for the idle time since
+        /// the previous ones finished, and parses them into a block that runs them now.
+        /// </summary>
+        public InstrumentCommands.ReplayBlock AddMdl(string mdlCommands, RunContext context)
+        {
+            AddRecordedTimeDelayCommand();
+            var block = new InstrumentCommands.ReplayBlock(FullUniqueCallbackName, FormattableString.Invariant($"DEFINE CALLBACK-COMMANDS {FullUniqueCallbackName}"));
+            using (var reader = new StringReader(mdlCommands))
+            {
+                var errors = new List<MdlErrorMessage>();
+                block.Load(context.CurrentCommandBlock, new MethodParser(reader, ref errors), context);
+            }
+            AddIndentedMdlCommands(_accumulatedMdl, mdlCommands);
+            HasAddedCommands = true;
+            return block;
         }
 
         public void StartDelayTimer()

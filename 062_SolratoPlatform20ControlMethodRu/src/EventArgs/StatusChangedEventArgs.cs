@@ -3,7 +3,7 @@ namespace Solrato.Platform20.Control.MethodRun.EventArgs
     /// <summary>
     /// Event args raised when a named status information has been signalled
     /// </summary>
-    internal class StatusChangedEventArgs : System.EventArgs
+    public class StatusChangedEventArgs : System.EventArgs
     {
         public readonly string Name;
         public readonly string Value;

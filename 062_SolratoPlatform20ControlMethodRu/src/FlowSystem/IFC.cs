@@ -6,7 +6,6 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
     using System.Linq;
     using Solrato.InstrumentCommunication;
     using Solrato.Platform20.Common.Logging;
-    using Solrato.Platform20.Control.MethodRun.FileIO;
     using Solrato.Platform20.Control.MethodRun.Instrument;
 
     /// <summary>

@@ -13,14 +13,14 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
             // unfilled slot, fails on lookup or Reset.
             _washProcedureList = new AutomaticWashProcedure[4];
 
-			_washProcedureList[(int)WashProcedureId.MethodPrep] = new AutomaticWashProcedure("MethPrep.seq", "IAMPrep.seq"
+			_washProcedureList[(int)WashProcedureId.MethPrep] = new AutomaticWashProcedure("MethPrep.seq", "IAMPrep.seq"
 				, MethodRunExitCode.MethPrepIsMissing, MethodRunExitCode.IamPrepIsMissing,  MethodRunExitCode.CustomMethPrepIsMissing);
-            _washProcedureList[(int)WashProcedureId.MethodEnd] = new AutomaticWashProcedure("MethEnd.seq", "IAMEnd.seq"
+            _washProcedureList[(int)WashProcedureId.MethEnd] = new AutomaticWashProcedure("MethEnd.seq", "IAMEnd.seq"
                 , MethodRunExitCode.MethEndIsMissing, MethodRunExitCode.IamEndIsMissing, MethodRunExitCode.CustomMethEndIsMissing);
 			// Analyze-program procedures use one sequence for both method kinds.
-			_washProcedureList[(int)WashProcedureId.AnalyzeProgramPrep] = new AutomaticWashProcedure("APrgPrep.seq"
+			_washProcedureList[(int)WashProcedureId.AprgPrep] = new AutomaticWashProcedure("APrgPrep.seq"
                 , MethodRunExitCode.AProgPrepIsMissing, MethodRunExitCode.CustomAProgPrepIsMissing);
-			_washProcedureList[(int)WashProcedureId.AnalyzeProgramEnd] = new AutomaticWashProcedure("APrgEnd.seq"
+			_washProcedureList[(int)WashProcedureId.AprgEnd] = new AutomaticWashProcedure("APrgEnd.seq"
                 , MethodRunExitCode.AProgEndIsMissing, MethodRunExitCode.CustomAProgEndIsMissing);            
         }
 

@@ -38,10 +38,10 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
 		private bool _pauseEnabledInInstrument;
 		private bool _resumeEnabledInInstrument;
 
-		public event EventHandler<EventArgs>? StopEnabledChanged;
-		public event EventHandler<EventArgs>? PauseEnabledChanged;
-		public event EventHandler<EventArgs>? ResumeEnabledChanged;
-		public event EventHandler<EventArgs>? InjectionChanged;
+		public event EventHandler<System.EventArgs>? StopEnabledChanged;
+		public event EventHandler<System.EventArgs>? PauseEnabledChanged;
+		public event EventHandler<System.EventArgs>? ResumeEnabledChanged;
+		public event EventHandler<System.EventArgs>? InjectionChanged;
 
 		internal bool IsRunningCommand => _isRunningCommand;
 
@@ -99,7 +99,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
 					_stopEnabled = value;
 					// Listeners are notified while the lock is held, so a handler that blocks on
 					// another thread taking this lock would deadlock.
-					StopEnabledChanged?.Invoke(this, EventArgs.Empty);
+					StopEnabledChanged?.Invoke(this, System.EventArgs.Empty);
 				}
 			}
 		}
@@ -114,7 +114,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
 					if (value == _pauseEnabled)
 						return;
 					_pauseEnabled = value;
-					PauseEnabledChanged?.Invoke(this, EventArgs.Empty);
+					PauseEnabledChanged?.Invoke(this, System.EventArgs.Empty);
 				}
 			}
 		}
@@ -129,7 +129,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
 					if (value == _resumeEnabled)
 						return;
 					_resumeEnabled = value;
-					ResumeEnabledChanged?.Invoke(this, EventArgs.Empty);
+					ResumeEnabledChanged?.Invoke(this, System.EventArgs.Empty);
 				}
 			}
 		}
@@ -140,7 +140,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
 
 		private void UpdateInjection()
 		{
-			InjectionChanged?.Invoke(this, EventArgs.Empty);
+			InjectionChanged?.Invoke(this, System.EventArgs.Empty);
 		}
 
 		private List<string> _stoppableInjectionTypes = new List<string>();

@@ -5,9 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Control.MethodRun.Commands;
-using Solrato.Platform20.Control.MethodRun.Extensions;
 using Solrato.Platform20.Control.MethodRun.RuntimeAndBuffer;
-using Solrato.Platform20.Control.MethodRun.Translations;
 
 namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
 {
@@ -399,12 +397,12 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
         }
 
         /// <summary>
-        /// Runs only while the context state is None. A failing exit code is recorded in the
+        /// Runs only while the context state is Running. A failing exit code is recorded in the
         /// context; a success never overwrites an earlier error.
         /// </summary>
         internal virtual void Run(RunContext context)
         {
-            if (context.State != CommandState.None)
+            if (context.State != RunState.Running)
             {
                 return;
             }

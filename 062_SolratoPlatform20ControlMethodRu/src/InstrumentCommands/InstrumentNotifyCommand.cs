@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
             strCommand.Append(" ");
             strCommand.Append("NOTIFY");
             strCommand.Append(" ");
-            string mangledMessage = context.DataProcessor.StringTable.AddString(compiledNotifyMessage);
+            var mangledMessage = context.DataProcessor.StringTable.AddString(compiledNotifyMessage);
             strCommand.Append(mangledMessage);
             return strCommand.ToString();
         }

@@ -188,7 +188,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
 			ret.Append(' ');
 			if (IsCalledFromAProg) ret.Append("APROG"); else ret.Append("MAIN");
 			ret.Append(' ');
-			ret.Append(trueWavelengths ? ReadDipCorrection.TrueWavelengths : ReadDipCorrection.None);
+			ret.Append(trueWavelengths ? ReadDipCorrection.Normalized : ReadDipCorrection.Raw);
             ret.Append('\n');
 
 			// All rows are read by running a snapshot sequence rather than Rawdata, so the -u,
@@ -310,7 +310,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
 				if (context.CurrentTrayIndex == null)
 				{
 #pragma warning disable CA1305 // Specify IFormatProvider
-					return "echo Skipped '" + Mdl.CommandNameReturnTray + "' - no tray loaded";
+					return "echo Skipped '" + Mdl.ReturnTrayCommandName + "' - no tray loaded";
 #pragma warning restore CA1305 // Specify IFormatProvider
 				}
 
@@ -879,7 +879,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
 				if (!command.IsHidden())
 				{
 				    // Get initial state, if there is no code, mark the line as ok (visually dimmed)
-				    command.TraceItem.State = string.IsNullOrWhiteSpace(compiledLine) ? MethodTraceState.Ok : MethodTraceState.Pending;
+				    command.TraceItem.State = string.IsNullOrWhiteSpace(compiledLine) ? MethodTraceState.Completed : MethodTraceState.NotStarted;
 					_traceStateManager.AddLine(line++, command.TraceItem);
 				}
 				else

@@ -85,8 +85,8 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
                 context.CurrentCommandBlock = this;
                 // Values are passed again on every run, because the program object is shared and
                 // may have been given other values by another call.
-                MethodRun.Instrument.MethodRunExitCode returnCode = this.myProg.PassParameterValues(this.myParameterValues);
-                if (returnCode != MethodRun.Instrument.MethodRunExitCode.Success)
+                MethodRun.MethodRunExitCode returnCode = this.myProg.PassParameterValues(this.myParameterValues);
+                if (returnCode != MethodRun.MethodRunExitCode.None)
                 {
                     // A failed parameter pass records the exit code, but the program still runs
                     // below.

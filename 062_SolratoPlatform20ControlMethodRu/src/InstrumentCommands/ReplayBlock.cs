@@ -4,7 +4,6 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
     using System.Globalization;
     using System.Text;
 
-    using Solrato.Platform20.Control.MethodRun.AProg;
     using Solrato.Platform20.Control.MethodRun.Commands;
     using Solrato.Platform20.Control.MethodRun.DynamicCommands;
     using Solrato.Platform20.Control.MethodRun.RuntimeAndBuffer;
@@ -94,7 +93,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
             if (_hasPrerunErrors)
             {
                 compiledReplayBlock = "Prerun Errors\n" + compiledReplayBlock;
-                context.ExitCode = RunTimeError.Create(MethodRun.Instrument.MethodRunExitCode.PrerunErrorsInMdlStartedFromCallback);
+                context.ExitCode = RunTimeError.Create(MethodRun.MethodRunExitCode.PrerunErrorsInMdlStartedFromCallback);
             }
 
             var isApROG = CommandBlockType == CommandBlockTypes.AProg;
@@ -104,8 +103,8 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
         internal override void Run(RunContext context)
         {
             // Replay blocks are only started through Start. A direct Run always fails.
-            context.ExitCode = RunTimeError.Create(MethodRun.Instrument.MethodRunExitCode.ReplayBlockRunNotSupported);
-            throw new MethodRunException(MethodRun.Instrument.MethodRunExitCode.ReplayBlockRunNotSupported);
+            context.ExitCode = RunTimeError.Create(MethodRun.MethodRunExitCode.ReplayBlockRunNotSupported);
+            throw new MethodRunException(MethodRun.MethodRunExitCode.ReplayBlockRunNotSupported);
         }
 
         internal void Load(CommandBlock calledFromBlock, MethodParser methodParser, PrerunContext prerunContext)
@@ -121,7 +120,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
             {
                 prerunContext.CurrentCommandBlock = calledFromBlock;
                 _useCommandBlockTypes = calledFromBlock.CommandBlockType;
-                var aprogTimeControlManager = new AProgTimeControlManager();
+                var aprogTimeControlManager = new AProg.AProgTimeControlManager();
                 CurveCount = calledFromBlock.CurveCount;
                 while (methodParser.TryGetNextLine(out StringParser parser))
                 {

@@ -170,8 +170,8 @@ namespace Solrato.Platform20.Control.MethodRun.RackHandling
         /// Reads one rack entry: a rack name, or "None", optionally followed by "-i &lt;id&gt;".
         /// Returns null for "None" and for any error. The error is recorded on methodParser.
         /// </summary>
-        internal Common.Positioning.RackPositions.Rack GetRack(MethodParser methodParser, ref StringParser lineParser, int rackPosition ,int trayPosition,
-            Common.Positioning.RackPositions.RackDefinitions rackDefinitions)
+        internal Solrato.Platform20.Common.Positioning.RackPositions.Rack GetRack(MethodParser methodParser, ref StringParser lineParser, int rackPosition ,int trayPosition,
+            Solrato.Platform20.Common.Positioning.RackPositions.RackDefinitions rackDefinitions)
         {
             string rackName;
             if (!lineParser.TryGetNextToken(out rackName))
@@ -229,7 +229,7 @@ namespace Solrato.Platform20.Control.MethodRun.RackHandling
             }
             // Names are matched ignoring case, but rackName is passed to GetDefinition exactly as
             // the user typed it.
-            return new Common.Positioning.RackPositions.Rack(rackDefinitions.GetDefinition(rackName)) { UserDefinedId = plateId };
+            return new Solrato.Platform20.Common.Positioning.RackPositions.Rack(rackDefinitions.GetDefinition(rackName)) { UserDefinedId = plateId };
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace Solrato.Platform20.Control.MethodRun.RackHandling
         /// Non-parsing counterpart of GetRack. An empty or "None" rack type counts as success with
         /// no rack. It fails when the name is not allowed at this position or has no definition.
         /// </summary>
-        internal bool TryCreateRack(Common.Positioning.RackPositions.RackDefinitions rackDefinitions, int rackPosition, string rackType, string plateId, out Common.Positioning.RackPositions.Rack rack)
+        internal bool TryCreateRack(Solrato.Platform20.Common.Positioning.RackPositions.RackDefinitions rackDefinitions, int rackPosition, string rackType, string plateId, out Solrato.Platform20.Common.Positioning.RackPositions.Rack rack)
         {
             if (string.IsNullOrWhiteSpace(rackType))
             {
@@ -277,7 +277,7 @@ namespace Solrato.Platform20.Control.MethodRun.RackHandling
             }
 
             var isValidRack = GetValidRackNames(rackPosition).ToList().Any(name => rackType.Equals(name, StringComparison.OrdinalIgnoreCase));
-            Common.Positioning.RackPositions.RackDefinition definition;
+            Solrato.Platform20.Common.Positioning.RackPositions.RackDefinition definition;
             if (!isValidRack || !rackDefinitions.TryGetDefinition(rackType, out definition))
             {
                 rack = null;
@@ -285,7 +285,7 @@ namespace Solrato.Platform20.Control.MethodRun.RackHandling
             }
             // A null plate id is stored as an empty string. Unlike GetRack, no default "Plate N"
             // id is generated here.
-            rack = new Common.Positioning.RackPositions.Rack(definition) { UserDefinedId = plateId ?? "" };
+            rack = new Solrato.Platform20.Common.Positioning.RackPositions.Rack(definition) { UserDefinedId = plateId ?? "" };
             return true;
         }
         #endregion methods

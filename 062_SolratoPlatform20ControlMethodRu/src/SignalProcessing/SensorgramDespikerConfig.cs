@@ -7,9 +7,6 @@ using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common;
 using Solrato.Platform20.Control.MethodRun.DataProcessing;
 using Solrato.Platform20.Control.MethodRun.Exceptions;
-using Solrato.Platform20.Control.MethodRun.Method;
-using Solrato.Platform20.Control.MethodRun.Run;
-using Solrato.SignalProcessing.Filtering;
 
 namespace Solrato.Platform20.Control.MethodRun.SignalProcessing
 {

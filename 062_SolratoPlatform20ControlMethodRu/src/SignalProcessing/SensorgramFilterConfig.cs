@@ -4,7 +4,6 @@ using System.Linq;
 using Solrato.Platform20.Common;
 using Solrato.Platform20.Control.MethodRun.DataProcessing;
 using Solrato.Platform20.Control.MethodRun.Exceptions;
-using Solrato.Platform20.Control.MethodRun.Method;
 using Solrato.SignalProcessing.Filtering;
 
 namespace Solrato.Platform20.Control.MethodRun.SignalProcessing
@@ -113,7 +112,7 @@ namespace Solrato.Platform20.Control.MethodRun.SignalProcessing
     /// </summary>
     internal class SensorgramFilterForCurve
     {
-        private Common.Logging.ILogger _logger;
+        private Solrato.Platform20.Common.Logging.ILogger _logger;
         private string _traceId;
         private IDataSampling _sensorgramFilterSampling;
 
@@ -142,7 +141,7 @@ namespace Solrato.Platform20.Control.MethodRun.SignalProcessing
         public SensorgramFilterForCurve(IDataSampling sensorgramFilterSampling,
                                         IMathLabSensorgramFilterCurve filterCurve, string traceId)
         {
-            this._logger = Common.Logging.LogManager.GetLogger<SensorgramFilterForCurve>(this);
+            this._logger = Solrato.Platform20.Common.Logging.LogManager.GetLogger<SensorgramFilterForCurve>(this);
             this._traceId = traceId;
             this._sensorgramFilterSampling = sensorgramFilterSampling;
             _filterCurve = filterCurve;

@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Control.MethodRun.SignalProcessing
             }
             if (timeAfterMillis >= timeMillis)
                 return new SensorgramPoint(timeSeconds, _yValues[indexBefore], _qValues[indexBefore],
-                    (timeAfterMillis == timeMillis)? Interpol.Extact : Interpol.ExtrapolatedBefore);
+                    (timeAfterMillis == timeMillis)? Interpol.Exact : Interpol.ExtrapolatedBefore);
             var timeBefore = timeAfterMillis/ 1000.0;
             var y = _yValues[indexBefore]
                           + (timeSeconds - timeBefore) * (_yValues[indexBefore + 1] - _yValues[indexBefore])

@@ -2,6 +2,7 @@ using System;
 using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.MethodRun.InstrumentCommands;
+using IInstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentBackgroundRun;
 
 namespace Solrato.Platform20.Control.MethodRun.Simulator
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Control.MethodRun.Exceptions;
-using Solrato.Platform20.Control.MethodRun.Instruments;
 
 using System.Diagnostics.CodeAnalysis;
 

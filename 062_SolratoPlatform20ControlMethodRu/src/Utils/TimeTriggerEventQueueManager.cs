@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Control.MethodRun.Utils
         private Dictionary<int, TimeTriggeredEventQueue> _queues = 
             new Dictionary<int, TimeTriggeredEventQueue>();
 
-        public IEnumerable<EventArgs> ProcessEvent(EventArgs e)
+        public IEnumerable<System.EventArgs> ProcessEvent(System.EventArgs e)
         {
             ITimeTriggerSource trigSource = e as ITimeTriggerSource;
             if (trigSource != null)
@@ -79,7 +79,7 @@ namespace Solrato.Platform20.Control.MethodRun.Utils
                 {
                     foreach (ITimeTriggeredEvent evt in q.UnqueueTriggedEvents(trigSource))
                     {
-                        yield return (EventArgs)evt;
+                        yield return (System.EventArgs)evt;
                     }
                 }
                 yield break;
@@ -106,13 +106,13 @@ namespace Solrato.Platform20.Control.MethodRun.Utils
         /// <summary>
         /// Releases everything still buffered, sorted within each queue, whatever the trigger time.
         /// </summary>
-        public IEnumerable<EventArgs> Flush()
+        public IEnumerable<System.EventArgs> Flush()
         {
             foreach (TimeTriggeredEventQueue q in _queues.Values)
             {
                 foreach (ITimeTriggeredEvent evt in q)
                 {
-                    yield return (EventArgs)evt;
+                    yield return (System.EventArgs)evt;
                 }
             }
             // Runs only if the caller enumerates to the end.

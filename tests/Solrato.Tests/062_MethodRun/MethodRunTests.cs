@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Threading;
+using Solrato.InstrumentCommunication;
+using Solrato.Platform20.Control.MethodRun;
+using Solrato.Platform20.Control.MethodRun.DataProcessing;
+using Solrato.Platform20.Control.MethodRun.DynamicCommands;
+using Solrato.Platform20.Control.MethodRun.Exceptions;
+using Solrato.Platform20.Control.MethodRun.Instrument;
+using Solrato.Platform20.Control.MethodRun.SignalProcessing;
+using Xunit;
+
+namespace Solrato.Tests.MethodRun
+{
+    public class MethodRunTests
+    {
+        /// <summary>
+        /// The commands the run requires (the SWEEP curve, FLOW and DETECTION) and MIX, which turns
+        /// into "Mix -v&lt;volume&gt; -n&lt;cycles&gt;" and whose runtime formulas count the mixes
+        /// of the run in a state variable.
+        /// </summary>
+        private const string CommandIni =
+            "[Curve:SWEEP]\n" +
+            "CurveName1=Fc%PRM1%\n" +
+            "xAxis=Time|s\n" +
+            "yAxis=Response|RU\n" +
+            "CurveType=1\n" +
+            "[FLOW]\n" +
+            "PRM1=INT 1 100\n" +
+            "CmdAlias=Flow %PRM1%\n" +
+            "TIME=No\n" +
+            "[DETECTION]\n" +
+            "PRM1=STR 20\n" +
+            "CmdAlias=Detection %PRM1%\n" +
+            "TIME=No\n" +
+            "[MIX]\n" +
+            "PRM1=INT 1 10\n" +
+            "PRM2=REAL 0 100\n" +
+            "CmdAlias=Mix -v%PRM2% -n%PRM1%\n" +
+            "TIME=No\n" +
+            "[MIX Formulas]\n" +
+            "Count=SetState(\"mixes\", GetState(\"mixes\", 0) + 1)\n" +
+            "Time=Count * 10 * PRM1\n" +
+            "Buffer=PRM2\n";
+
+        private static MethodRunManager CreateManager(string extraIni = "")
+        {
+            var commands = new CommandManager(new StringReader(CommandIni + extraIni));
+            return new MethodRunManager(commands);
+        }
+
+        private static MdlMethod Load(MethodRunManager manager, string mdl)
+        {
+            return manager.LoadMethod(new StringReader(mdl), new InitialPrerunState());
+        }
+
+        /// <summary>A run context as the run engine builds it, over links not connected to any instrument.</summary>
+        private static RunContext CreateRunContext(MethodRunManager manager, MdlMethod method)
+        {
+            var links = Enumerable.Range(0, 8).Select(i => new InstrumentLink(false)).ToArray();
+            return new RunContext(manager, manager, method, links[0], links[1], links[2], links[3], links[4], links[5], links[6], links[7],
+                new MethodDataProcessor(manager, method)) { CurrentCommandBlock = method.Main };
+        }
+
+        private static bool RunDispatcherUntil(Func<bool> condition, int timeoutMilliseconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.ElapsedMilliseconds > timeoutMilliseconds)
+                    return false;
+                var frame = new DispatcherFrame();
+                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
+                Dispatcher.PushFrame(frame);
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        [Fact]
+        public void MethodStepCompilesToItsInstrumentCommand()
+        {
+            using (var manager = CreateManager())
+            {
+                var method = Load(manager, "MAIN\n  MIX 3 12.5\nEND\n");
+
+                Assert.Empty(method.ErrorList);
+                var context = CreateRunContext(manager, method);
+                Assert.Equal(new[] { "MethPrep", "Mix -v12.5 -n3" }, method.Main.CommandList.Select(c => c.Compile(context)));
+            }
+        }
+
+        [Theory]
+        [InlineData("MAIN\n  MIX 11 12.5\nEND\n", 2)]
+        [InlineData("MAIN\n  STIR 3\nEND\n", 2)]
+        [InlineData("  MIX 3 12.5\nMAIN\nEND\n", 1)]
+        public void MethodErrorsAreReportedWithTheirLine(string mdl, int line)
+        {
+            using (var manager = CreateManager())
+            {
+                var method = Load(manager, mdl);
+
+                var error = Assert.Single(method.ErrorList);
+                Assert.Equal(line, error.LineNumber);
+            }
+        }
+
+        [Fact]
+        public void RuntimeEstimateEvaluatesTheFormulasWithStateKeptAcrossCommands()
+        {
+            using (var manager = CreateManager())
+            {
+                var method = Load(manager, "MAIN\n  MIX 2 12.5\n  MIX 1 7\nEND\n");
+
+                Assert.Empty(method.ErrorList);
+                // The first MIX is the first mix: 1*10*2; the second the second: 2*10*1.
+                Assert.Equal(40, method.RuntimeAndBufferEstimates.Runtime);
+                Assert.Equal(19, method.RuntimeAndBufferEstimates.Buffer);
+            }
+        }
+
+        [Fact]
+        public void NotifyStepEchoesItsMessageIdAndTheEchoComesBackAsTheMessage()
+        {
+            using (var manager = CreateManager())
+            {
+                var method = Load(manager, "MAIN\n  NOTIFY \"Plate loaded\"\nEND\n");
+                Assert.Empty(method.ErrorList);
+                var context = CreateRunContext(manager, method);
+                var notified = new List<string>();
+                manager.Notified += (s, e) => notified.Add(e.Message);
+
+                var script = method.Main.CommandList.Last().Compile(context);
+                Assert.Equal("Echo -r0. NOTIFY 0", script);
+                Assert.True(context.DataProcessor.TryAddAProgControlData(script.Substring(script.IndexOf("NOTIFY", StringComparison.Ordinal))));
+
+                Assert.True(RunDispatcherUntil(() => notified.Count == 1, 10000));
+                Assert.Equal("Plate loaded", notified[0]);
+            }
+        }
+
+        [Fact]
+        public void DipReadingIsAssembledFromItsHeaderAndDataLines()
+        {
+            var table = new InstrumentStringTable();
+            var processor = new ReadDipDataProcessor(table);
+            var id = table.AddString("Spot 2");
+
+            Assert.Null(processor.AddDipData(3, $"NewDip>{id} APROG Normalized"));
+            Assert.Null(processor.AddDipData(3, "r5;K1;C2=10 20 30"));
+            Assert.Null(processor.AddDipData(3, "40 -50"));
+            var ready = processor.AddDipData(3, "%END_OF_DATA");
+
+            Assert.Equal("Spot 2", ready.Name);
+            Assert.Equal(3, ready.Cycle);
+            var dip = Assert.Single(ready.Dips);
+            Assert.True(dip.IsNormalized);
+            Assert.Equal(5, dip.DiodeRow);
+            Assert.Equal(1, dip.FlowChannel);
+            Assert.Equal(2, dip.FlowCell);
+            Assert.Equal(new[] { 10, 20, 30, 40, -50 }, dip.DiodeValues);
+            Assert.Null(processor.AddDipData(3, "%END_OF_DATA"));
+        }
+
+        [Theory]
+        [InlineData("NewDip>0 MAIN", MethodRunExitCode.ReadDipHeaderInvalidNumberOfArgs)]
+        [InlineData("NewDip>0 MAIN Smoothed", MethodRunExitCode.ReadDipHeaderInvalidCorrectionMode)]
+        [InlineData("NewDip>7 MAIN Raw", MethodRunExitCode.InvalidInstrumentStringTableId)]
+        public void BadDipHeaderEndsTheReadingWithItsExitCode(string header, MethodRunExitCode expected)
+        {
+            var table = new InstrumentStringTable();
+            table.AddString("Spot 1");
+            var processor = new ReadDipDataProcessor(table);
+
+            var exception = Assert.Throws<MethodRunException>(() => processor.AddDipData(1, header));
+
+            Assert.Equal(RunTimeError.Create(expected), exception.ExitCode);
+        }
+        [Fact]
+        public void ReadDipStepAnnouncesAHeaderTheDipReaderAccepts()
+        {
+            using (var manager = CreateManager())
+            {
+                var method = Load(manager, "MAIN\n  ReadDip \"Before\" -R5\nEND\n");
+                Assert.Empty(method.ErrorList);
+                var context = CreateRunContext(manager, method);
+
+                var script = method.Main.CommandList.Last().Compile(context);
+                var header = script.Split('\n')[0];
+                Assert.StartsWith("Echo -r0. NewDip>", header);
+                var reader = new ReadDipDataProcessor(context.DataProcessor.StringTable);
+                reader.AddDipData(1, header.Substring("Echo -r0. ".Length));
+                reader.AddDipData(1, "r5=1 2 3");
+
+                Assert.Equal("Before", reader.AddDipData(1, "%END_OF_DATA").Name);
+            }
+        }
+
+        [Theory]
+        [InlineData(AProgTimeAdjustment.None, "1:02:03", "150")]
+        [InlineData(AProgTimeAdjustment.Seconds, "3723", "150")]
+        [InlineData(AProgTimeAdjustment.HHMMSS, "1:02:03", "2:30")]
+        public void AdjustMethodRewritesAProgTimes(AProgTimeAdjustment adjustment, string first, string second)
+        {
+            const string mdl = "MAIN\n  APROG a\nEND\nDEFINE APROG a\n1:02:03 MIX 3 12.5\n 150 MIX 1 2\nEND\n";
+
+            var lines = MethodRunManager.AdjustMethod(new StringReader(mdl), new MethodAdjustArguments { TimeAdjustment = adjustment })
+                .Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+
+            Assert.Equal(first, lines[4].Trim().Split(' ')[0]);
+            Assert.Equal(second, lines[5].Trim().Split(' ')[0]);
+        }
+
+        [Theory]
+        [InlineData("Yes", 100.0)]
+        [InlineData("No", 500.0)]
+        public void DespikerConfiguredForTheRunRemovesASpikeAfterAnInjection(string enabled, double valueAtSpike)
+        {
+            var commands = new CommandManager(new StringReader("[Sensorgram Despiker]\nEnabled=" + enabled + "\n"));
+            var curve = commands.SensorgramDespiker.CreateSensorgramDespikerForRun().CreateSensorgramFilterForCurve(true, 1.0, "Fc1");
+            curve.AddInjectEvent(10f, "Sample", 30, false);
+            var times = Enumerable.Range(0, 40).Select(i => (float)i).ToList();
+
+            var filtered = curve.Filter(new CurveUpdate(times, times.Select(t => t == 12f ? 500.0 : 100.0).ToList()));
+            var rest = curve.Flush();
+
+            Assert.Equal(times, filtered.XValues.Concat(rest.XValues));
+            Assert.Equal(valueAtSpike, filtered.YValues[12]);
+        }
+
+        [Fact]
+        public void CommandsAddedFromACallbackRunNowAndAreRecordedForTheNextRun()
+        {
+            using (var manager = CreateManager())
+            {
+                var method = Load(manager, "MAIN\n  MIX 3 12.5\nEND\n");
+                var context = CreateRunContext(manager, method);
+                var builder = new AddCommandBuilder(1, "Main CALLBACK 1", null);
+
+                var block = builder.AddMdl("MIX 2 5\nMIX 1 7", context);
+
+                Assert.Equal(new[] { "Mix -v5 -n2", "Mix -v7 -n1" }, block.CommandList.Select(c => c.Compile(context)));
+                Assert.Equal(new[] { "DEFINE CALLBACK-COMMANDS Main CALLBACK 1", "    ! Commands added from CALLBACK, will be replayed next run.", "    MIX 2 5", "    MIX 1 7", "END", "" },
+                    builder.GetRecordedMdlCommandBlock().Split(new[] { Environment.NewLine }, StringSplitOptions.None));
+            }
+        }
+
+        [Fact]
+        public void KeyValueGetterReadsStatusValuesFromTheInstrument()
+        {
+            using (var firmware = new FirmwareProcess())
+            using (var link = new InstrumentLink(false))
+            using (var getter = new InstrumentKeyValueGetter(firmware.Address))
+            {
+                link.ConnectAndWaitUntilOnline(firmware.Address, 10000);
+                getter.RunCommand("Status -vi HotelShelfCount=12", 10000);
+                getter.RunCommand("Status HotelShelfCount", 10000);
+
+                Assert.True(getter.TryGetValue("HotelShelfCount", out int shelves));
+                Assert.Equal(12, shelves);
+                Assert.Throws<InstrumentErrorException>(() => getter.RunCommand("Status NotAKey", 10000));
+            }
+        }
+
+        /// <summary>The firmware stand-in (Instrument.exe) as the instrument, in a folder of its own.</summary>
+        private sealed class FirmwareProcess : IDisposable
+        {
+            private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            private readonly Process _process;
+
+            public FirmwareProcess()
+            {
+                Directory.CreateDirectory(_folder);
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                _process = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Instrument.exe"), "-a127.0.0.1:" + port)
+                {
+                    WorkingDirectory = _folder,
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                });
+                _process.StandardOutput.ReadLine(); // listening
+                Address = InstrumentAddress.SimulatorOnPort(port);
+            }
+
+            public InstrumentAddress Address { get; }
+
+            public void Dispose()
+            {
+                _process.Kill();
+                _process.WaitForExit();
+                Directory.Delete(_folder, true);
+            }
+        }
+    }
+}
