@@ -17,16 +17,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control
         /// </summary>
         private static readonly IReadOnlyDictionary<VersionedInstrumentType, InstrumentType> VersionedToNonVersionedMap = new Dictionary<VersionedInstrumentType, InstrumentType>
         {
-            {VersionedInstrumentType.Unknown, InstrumentType.Unknown},
-            {VersionedInstrumentType.Cfr, InstrumentType.Cfr},
-            {VersionedInstrumentType.FontawesomeCfr, InstrumentType.FontawesomeCfr},
-            {VersionedInstrumentType.VectraPx1, InstrumentType.VectraPx1},
-            {VersionedInstrumentType.Deckard, InstrumentType.Deckard},
-            {VersionedInstrumentType.ReichertTwoStage, InstrumentType.ReichertTwoStage},
-            {VersionedInstrumentType.AnabelPump, InstrumentType.AnabelPump},
-            {VersionedInstrumentType.QuantumY, InstrumentType.QuantumY},
-            {VersionedInstrumentType.ReichertOneStage, InstrumentType.ReichertOneStage},
-            {VersionedInstrumentType.PipettePrimerAnabel, InstrumentType.PipettePrimerAnabel},
+            {VersionedInstrumentType.Solrato8K, InstrumentType.Solrato8K},
+            {VersionedInstrumentType.SolratoT100, InstrumentType.SolratoT100},
+            {VersionedInstrumentType.SolratoT200, InstrumentType.SolratoT200},
+            {VersionedInstrumentType.SolratoS200, InstrumentType.SolratoS200},
+            {VersionedInstrumentType.Solrato8KPlus, InstrumentType.Solrato8KPlus},
+            {VersionedInstrumentType.Prototype, InstrumentType.Prototype},
+            {VersionedInstrumentType.NotSupported, InstrumentType.NotSupported},
         };
 
         /// <summary>

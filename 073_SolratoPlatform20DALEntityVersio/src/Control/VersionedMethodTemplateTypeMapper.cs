@@ -9,14 +9,12 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control
     {
         private static readonly IReadOnlyDictionary<VersionedMethodTemplateType, MethodTemplateType> VersionedToNonVersionedMap = new Dictionary<VersionedMethodTemplateType, MethodTemplateType>
         {
-            {VersionedMethodTemplateType.Unknown, MethodTemplateType.Unknown},
-            {VersionedMethodTemplateType.Sample, MethodTemplateType.Sample},
+            {VersionedMethodTemplateType.Mdl, MethodTemplateType.Mdl},
             {VersionedMethodTemplateType.Immobilization, MethodTemplateType.Immobilization},
-            {VersionedMethodTemplateType.Maintenance, MethodTemplateType.Maintenance},
-            {VersionedMethodTemplateType.Account, MethodTemplateType.Account},
-            {VersionedMethodTemplateType.Quantum, MethodTemplateType.Quantum},
-            {VersionedMethodTemplateType.CalibrationFree, MethodTemplateType.CalibrationFree},
-            {VersionedMethodTemplateType.Utility, MethodTemplateType.Utility},
+            {VersionedMethodTemplateType.MethodRun, MethodTemplateType.MethodRun},
+            {VersionedMethodTemplateType.Tool, MethodTemplateType.Tool},
+            {VersionedMethodTemplateType.Griffin, MethodTemplateType.Griffin},
+            {VersionedMethodTemplateType.Other, MethodTemplateType.Other},
         };
 
         private static readonly IReadOnlyDictionary<MethodTemplateType, VersionedMethodTemplateType> NonVersionedToVersionedMap =

@@ -34,14 +34,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
                         cfg.CreateMap<DetectorRead, Version1_1.Models.DetectorRead>();
                         cfg.CreateMap<Dip, Version1_1.Models.Dip>();
                         cfg.CreateMap<DipWarning, Version1_1.Models.DipWarning>();
-                        cfg.CreateMap<Evaluation, Version1_1.Models.Evaluation>().ForMember(target => target.Features, opt => { opt.Ignore(); });
+                        cfg.CreateMap<Version1_0.Models.Evaluation, Version1_1.Models.Evaluation>().ForMember(target => target.Features, opt => { opt.Ignore(); });
                         cfg.CreateMap<EvaluationTemplate, Version1_1.Models.EvaluationTemplate>().ForMember(target => target.Features, opt => { opt.Ignore(); });
                         cfg.CreateMap<FavoriteFolder, Version1_1.Models.FavoriteFolder>();
                         cfg.CreateMap<Folder, Version1_1.Models.Folder>();
                         cfg.CreateMap<Ifc, Version1_1.Models.Ifc>();
                         cfg.CreateMap<InjectData, Version1_1.Models.InjectData>().ForMember(target => target.DilutionFactor, opt => { opt.Ignore(); });
                         cfg.CreateMap<InjectMetaData, Version1_1.Models.InjectMetaData>();
-                        cfg.CreateMap<Instrument, Version1_1.Models.Instrument>().ForMember(target => target.Type, opt => { opt.UseValue(Version1_1.Models.InstrumentType.SolratoInstrument); });
+                        cfg.CreateMap<Instrument, Version1_1.Models.Instrument>().ForMember(target => target.Type, opt => { opt.MapFrom(src => Version1_1.Models.InstrumentType.Solrato8K); });
                         cfg.CreateMap<Marker, Version1_1.Models.Marker>();
                         cfg.CreateMap<MarkerTemplate, Version1_1.Models.MarkerTemplate>();
                         cfg.CreateMap<MarkerTemplateLastUsed, Version1_1.Models.MarkerTemplateLastUsed>();
@@ -52,7 +52,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
                         cfg.CreateMap<Spot, Version1_1.Models.Spot>();
                         cfg.CreateMap<TimeCorrection, Version1_1.Models.TimeCorrection>();
                         cfg.CreateMap<UserParameter, Version1_1.Models.UserParameter>();
-                        cfg.CreateMap<Version1_0.Models.Version, Version1_1.Models.Version>().ForMember(target => target.ProductName, opt => { opt.UseValue("Solrato 8K"); });
+                        cfg.CreateMap<Version1_0.Models.Version, Version1_1.Models.Version>().ForMember(target => target.ProductName, opt => { opt.MapFrom(src => "Solrato 8K"); });
                         cfg.CreateMap<XDeltaValue, Version1_1.Models.XDeltaValue>();
                     });
 
@@ -69,7 +69,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
             return _mapper.Map<Version1_1.Models.Run>(source);
         }
 
-        public Version1_1.Models.Evaluation Map(Evaluation source)
+        public Version1_1.Models.Evaluation Map(Version1_0.Models.Evaluation source)
         {
             return _mapper.Map<Version1_1.Models.Evaluation>(source);
         }

@@ -94,7 +94,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
             /// Registers every map on the shared configuration; registration order carries no
             /// meaning, the split only keeps each method short.
             /// </summary>
-            internal static void CreateMapperConfiguration(IMapperConfiguration c)
+            internal static void CreateMapperConfiguration(IMapperConfigurationExpression c)
             {
                 MapperConfiguratorAtoF.CreateMapperConfiguration(c);
                 MapperConfiguratorItoX.CreateMapperConfiguration(c);
@@ -103,21 +103,21 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
 
         private static class MapperConfiguratorAtoF
         {
-            internal static void CreateMapperConfiguration(IMapperConfiguration c)
+            internal static void CreateMapperConfiguration(IMapperConfigurationExpression c)
             {
                 CreateMapperConfigurationForClassesAtoB(c);
                 CreateMapperConfigurationForClassesCtoC(c);
                 CreateMapperConfigurationForClassesDtoF(c);
             }
 
-            private static void CreateMapperConfigurationForClassesAtoB(IMapperConfiguration c)
+            private static void CreateMapperConfigurationForClassesAtoB(IMapperConfigurationExpression c)
             {
-                c.CreateMap<ActivityHistory, Models.ActivityHistory>();
+                c.CreateMap<ActivityHistory, Models.ActivityHistory>().ForMember(target => target.IsImported, opt => opt.Ignore()).ForMember(target => target.Chip, opt => opt.Ignore()).ForMember(target => target.NewChip, opt => opt.Ignore()).ForMember(target => target.ImmobilizationCheckpoint, opt => opt.Ignore()).ForMember(target => target.ActionHistoryRuns, opt => opt.Ignore());
                 c.CreateMap<AllowedClientVersion, Models.AllowedClientVersion>();
                 c.CreateMap<Axistype, Models.Axistype>();
                 // These 2.0 navigation collections have no 1.1 source; ignoring them keeps the
                 // validity check passing and leaves them unset.
-                c.CreateMap<SolratoUser, Models.SolratoUser>().ForMember(target => target.EvaluationDatasModifiedBy, opt=>opt.Ignore())
+                c.CreateMap<SolratoUser, Models.SolratoUser>().ForMember(target => target.SignatureConfigs, opt => opt.Ignore()).ForMember(target => target.SignaturesSignedBy, opt => opt.Ignore()).ForMember(target => target.ActionHistoryFilters, opt => opt.Ignore()).ForMember(target => target.SupportedInstrumentTypes, opt => opt.Ignore()).ForMember(target => target.EvaluationDatasModifiedBy, opt=>opt.Ignore())
                     .ForMember(target => target.EvaluationDatasCreatedBy, opt => opt.Ignore())
                     .ForMember(target => target.EvaluationProtectedDatasModifiedBy, opt => opt.Ignore())
                     .ForMember(target => target.EvaluationProtectedDatasCreatedBy, opt => opt.Ignore())
@@ -128,19 +128,19 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
                     .ForMember(target => target.PublishedVersions, opt => opt.Ignore());
             }
 
-            private static void CreateMapperConfigurationForClassesCtoC(IMapperConfiguration c)
+            private static void CreateMapperConfigurationForClassesCtoC(IMapperConfigurationExpression c)
             {
-                c.CreateMap<Chip, Models.Chip>();
+                c.CreateMap<Chip, Models.Chip>().ForMember(target => target.ActivityHistories, opt => opt.Ignore()).ForMember(target => target.NewChipActivityHistories, opt => opt.Ignore()).ForMember(target => target.ActionHistoryIgnoredReminders, opt => opt.Ignore()).ForMember(target => target.ActionHistoryUserDefines, opt => opt.Ignore());
                 c.CreateMap<ChipSpot, Models.ChipSpot>();
-                c.CreateMap<Curve, Models.Curve>();
+                c.CreateMap<Curve, Models.Curve>().ForMember(target => target.ResponseReadings, opt => opt.Ignore());
                 c.CreateMap<CurveMetaData, Models.CurveMetaData>();
                 // Locked has no 1.1 counterpart and keeps the type's default.
-                c.CreateMap<Cycle, Models.Cycle>().ForMember(target => target.Locked, opt=>opt.Ignore());
+                c.CreateMap<Cycle, Models.Cycle>().ForMember(target => target.ReferenceFlowCellMappings, opt => opt.Ignore()).ForMember(target => target.Locked, opt=>opt.Ignore());
                 c.CreateMap<CycleEvent, Models.CycleEvent>();
                 c.CreateMap<CycleMetaData, Models.CycleMetaData>();
             }
 
-            private static void CreateMapperConfigurationForClassesDtoF(IMapperConfiguration c)
+            private static void CreateMapperConfigurationForClassesDtoF(IMapperConfigurationExpression c)
             {
                 c.CreateMap<DbVersion, Models.DbVersion>();
                 c.CreateMap<DetectorRead, Models.DetectorRead>();
@@ -148,72 +148,72 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
                 c.CreateMap<Dip, Models.Dip>().ForMember(target => target.YValuesInteger, opt=>opt.Ignore())
                     .ForMember(target => target.XValuesInteger, opt => opt.Ignore());
                 c.CreateMap<DipWarning, Models.DipWarning>();
-                c.CreateMap<Evaluation, Models.Evaluation>().ForMember(target => target.EvaluationData, opt => opt.Ignore())
+                c.CreateMap<IncOldEvaluation, Models.Evaluation>().ForMember(target => target.IsImported, opt => opt.Ignore()).ForMember(target => target.IsServiceModeRequired, opt => opt.Ignore()).ForMember(target => target.EvaluationData, opt => opt.Ignore())
                     .ForMember(target => target.EvaluationDataVersions, opt => opt.Ignore())
-                    .ForMember(target => target.IsGxpMode, opt => opt.UseValue(false))
+                    .ForMember(target => target.IsGxpMode, opt => opt.MapFrom(src => false))
                     .AfterMap(EvaluationDataCreator.CreateEvaluationData);
                 // FeatureValues has no 1.1 source and is left unset.
-                c.CreateMap<EvaluationTemplate, Models.EvaluationTemplate>().ForMember(target => target.FeatureValues, opt=>opt.Ignore());
+                c.CreateMap<EvaluationTemplate, Models.EvaluationTemplate>().ForMember(target => target.IsImported, opt => opt.Ignore()).ForMember(target => target.FeatureValues, opt=>opt.Ignore());
                 c.CreateMap<FavoriteFolder, Models.FavoriteFolder>();
                 // The Normal* relations and ParentFolder are left unset; IsExpanded always starts
                 // false.
                 c.CreateMap<Folder, Models.Folder>().ForMember(target => target.NormalChildFolders, opt=>opt.Ignore())
                     .ForMember(target => target.NormalParentFolder, opt => opt.Ignore())
-                    .ForMember(target => target.IsExpanded, opt => opt.UseValue(false))
+                    .ForMember(target => target.IsExpanded, opt => opt.MapFrom(src => false))
                     .ForMember(target => target.ParentFolder, opt => opt.Ignore());
             }
         }
 
         private static class MapperConfiguratorItoX
         {
-            internal static void CreateMapperConfiguration(IMapperConfiguration c)
+            internal static void CreateMapperConfiguration(IMapperConfigurationExpression c)
             {
                 CreateMapperConfigurationForClassesItoI(c);
                 CreateMapperConfigurationForClassesMtoM(c);
                 CreateMapperConfigurationForClassesRtoX(c);
             }
 
-            private static void CreateMapperConfigurationForClassesItoI(IMapperConfiguration c)
+            private static void CreateMapperConfigurationForClassesItoI(IMapperConfigurationExpression c)
             {
                 c.CreateMap<Ifc, Models.Ifc>();
                 // Every Locked flag starts false and every Used flag starts true, so converted
                 // inject data is unlocked and uses concentration, molecular weight and dilution
                 // factor.
-                c.CreateMap<InjectData, Models.InjectData>().ForMember(target => target.SolutionLocked, opt=>opt.UseValue(false))
-                    .ForMember(target => target.ConcentrationLocked, opt => opt.UseValue(false))
-                    .ForMember(target => target.MolecularWeightLocked, opt=>opt.UseValue(false))
-                    .ForMember(target => target.MixSolutionLocked, opt=>opt.UseValue(false))
-                    .ForMember(target => target.DilutionFactorLocked, opt=>opt.UseValue(false))
-                    .ForMember(target => target.ControlTypeLocked, opt=>opt.UseValue(false))
-                    .ForMember(target => target.ConcentrationUsed, opt=>opt.UseValue(true))
-                    .ForMember(target => target.MolecularWeightUsed, opt=>opt.UseValue(true))
-                    .ForMember(target => target.DilutionFactorUsed, opt=>opt.UseValue(true));
+                c.CreateMap<InjectData, Models.InjectData>().ForMember(target => target.ConcentrationUnit, opt => opt.Ignore()).ForMember(target => target.PauseResumeStopped, opt => opt.Ignore()).ForMember(target => target.SolutionLocked, opt=>opt.MapFrom(src => false))
+                    .ForMember(target => target.ConcentrationLocked, opt => opt.MapFrom(src => false))
+                    .ForMember(target => target.MolecularWeightLocked, opt=>opt.MapFrom(src => false))
+                    .ForMember(target => target.MixSolutionLocked, opt=>opt.MapFrom(src => false))
+                    .ForMember(target => target.DilutionFactorLocked, opt=>opt.MapFrom(src => false))
+                    .ForMember(target => target.ControlTypeLocked, opt=>opt.MapFrom(src => false))
+                    .ForMember(target => target.ConcentrationUsed, opt=>opt.MapFrom(src => true))
+                    .ForMember(target => target.MolecularWeightUsed, opt=>opt.MapFrom(src => true))
+                    .ForMember(target => target.DilutionFactorUsed, opt=>opt.MapFrom(src => true));
                 // ValueLocked always starts false for converted meta data.
-                c.CreateMap<InjectMetaData, Models.InjectMetaData>().ForMember(target => target.ValueLocked, opt=>opt.UseValue(false));
-                c.CreateMap<Instrument, Models.Instrument>();
+                c.CreateMap<InjectMetaData, Models.InjectMetaData>().ForMember(target => target.ValueLocked, opt=>opt.MapFrom(src => false));
+                c.CreateMap<Instrument, Models.Instrument>().ForMember(target => target.ActionHistoryIgnoredReminders, opt => opt.Ignore()).ForMember(target => target.ActionHistoryUserDefines, opt => opt.Ignore());
             }
 
-            private static void CreateMapperConfigurationForClassesMtoM(IMapperConfiguration c)
+            private static void CreateMapperConfigurationForClassesMtoM(IMapperConfigurationExpression c)
             {
                 c.CreateMap<Marker, Models.Marker>();
                 c.CreateMap<MarkerTemplate, Models.MarkerTemplate>();
                 c.CreateMap<MarkerTemplateLastUsed, Models.MarkerTemplateLastUsed>();
                 // Features, FilePath and ServiceModeRequired have no 1.1 source and keep their
                 // defaults.
-                c.CreateMap<MethodTemplate, Models.MethodTemplate>().ForMember(target => target.Features, opt=>opt.Ignore())
+                c.CreateMap<MethodTemplate, Models.MethodTemplate>().ForMember(target => target.IsImported, opt => opt.Ignore()).ForMember(target => target.IsServiceModeRequiredToRun, opt => opt.Ignore()).ForMember(target => target.IsServiceModeRequiredToView, opt => opt.Ignore()).ForMember(target => target.SupportedInstrumentTypes, opt => opt.Ignore()).ForMember(target => target.Features, opt=>opt.Ignore())
                     .ForMember(target => target.FilePath, opt=>opt.Ignore())
                     .ForMember(target => target.ServiceModeRequired, opt=>opt.Ignore());
             }
 
-            private static void CreateMapperConfigurationForClassesRtoX(IMapperConfiguration c)
+            private static void CreateMapperConfigurationForClassesRtoX(IMapperConfigurationExpression c)
             {
                 c.CreateMap<ReportPoint, Models.ReportPoint>();
                 // PublishedVersion, Features and MethodTemplate are left unset on converted runs.
-                c.CreateMap<Run, Models.Run>().ForMember(target => target.PublishedVersion, opt=>opt.Ignore())
+                c.CreateMap<Run, Models.Run>().ForMember(target => target.PublishedProcedureId, opt => opt.Ignore()).ForMember(target => target.PublishedProcedureVersion, opt => opt.Ignore()).ForMember(target => target.TransientMethodTemplateDoNotAccessDirectly, opt => opt.Ignore()).ForMember(target => target.PublishedVersion, opt=>opt.Ignore())
                     .ForMember(target => target.Features, opt=>opt.Ignore())
                     .ForMember(target => target.MethodTemplate, opt => opt.Ignore());
                 c.CreateMap<RunMetaData, Models.RunMetaData>();
-                c.CreateMap<RunType, Models.RunType>();
+                c.CreateMap<RunType, Models.RunType>().ForMember(target => target.ActionHistoryIgnoredReminders, opt => opt.Ignore());
                 c.CreateMap<Spot, Models.Spot>();
                 c.CreateMap<TimeCorrection, Models.TimeCorrection>();
                 c.CreateMap<UserParameter, Models.UserParameter>();
@@ -233,7 +233,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
         /// </summary>
         private static class EvaluationDataCreator
         {
-            internal static void CreateEvaluationData(Evaluation source, Models.Evaluation target)
+            internal static void CreateEvaluationData(IncOldEvaluation source, Models.Evaluation target)
             {
                 // Requires the 1.1 evaluation to have a non-null SolratoUserCreatedBy and
                 // Version; a missing one throws NullReferenceException from inside the mapping

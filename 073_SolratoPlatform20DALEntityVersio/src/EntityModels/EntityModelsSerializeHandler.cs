@@ -121,7 +121,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
             return converter.Map(run);
         }
 
-        private static Entity.Models.Evaluation ConvertVersion10ToLatestFormat(Evaluation evaluation)
+        private static Entity.Models.Evaluation ConvertVersion10ToLatestFormat(Version1_0.Models.Evaluation evaluation)
         {
             var converter = new EntityModelsConverter10To11();
             return ConvertVersion11ToLatestFormat(converter.Map(evaluation));

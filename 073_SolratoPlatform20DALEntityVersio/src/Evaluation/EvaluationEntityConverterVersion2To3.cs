@@ -198,7 +198,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation
 
                 cfg.CreateMap<CurveGroupEntity,
                     Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.CurveGrouping
-                        .CurveGroupEntity>();
+                        .CurveGroupEntity>().ConstructUsing(src => new Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
 
                 // The grouping choice base map includes only the injection choice. The
                 // user-defined variable choice is included one level further down, on the
@@ -611,7 +611,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation
                     Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.KineticsAffinity.Parameters
                         .ReportParameterCollectionEntity>();
 
-                // Every upgraded report parameter gets the display format DUnits. Formats are not
+                // Every upgraded report parameter gets the display format Fitted. Formats are not
                 // taken from the version 2 data.
                 cfg.CreateMap<ReportParameterItemEntity,
                         Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.KineticsAffinity.Parameters
@@ -619,7 +619,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation
                     .ForMember(dest => dest.Format,
                         opts => opts.MapFrom(src =>
                                      Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.KineticsAffinity
-                                         .FitModels.ParameterFormat.DUnits));
+                                         .FitModels.ParameterFormat.Fitted));
 
                 cfg.CreateMap<TemplateParameterCollectionEntity,
                     Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.KineticsAffinity.Parameters
@@ -802,7 +802,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation
                             .AdjustmentForControlEntity>()
                     .ForMember(dest => dest.ReportPointForView, opts => opts.MapFrom(src =>
                                    ReportPointConverterVersion2To3.MapFrom(src.ReportPointForView)))
-                    .ForSourceMember(x => x.ExcludedReportPoints, x => x.Ignore());
+                    .ForSourceMember(x => x.ExcludedReportPoints, x => x.DoNotValidate());
 
                 cfg.CreateMap<AdjustmentForControlTableEntity,
                     Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Plot.ReportPointAdjustment
@@ -896,7 +896,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation
 
         /// <summary>
         /// Builds the default table sort order for upgraded documents. For example, the result is
-        /// three entries in this order: ReportPointNumber, then InjectionIndex, then Startcontact.
+        /// three entries in this order: RunNumber, then CycleId, then Channel.
         /// Each entry wraps a new GeneralVariableSourceEntity with that VariableType. The list
         /// order is the order written to the document.
         /// </summary>
@@ -910,11 +910,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation
                         .GeneralVariableTypeDal>
                     {
                         Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.Table
-                            .GeneralVariableTypeDal.ReportPointNumber,
+                            .GeneralVariableTypeDal.RunNumber,
                         Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.Table
-                            .GeneralVariableTypeDal.InjectionIndex,
+                            .GeneralVariableTypeDal.CycleId,
                         Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.Table
-                            .GeneralVariableTypeDal.Startcontact
+                            .GeneralVariableTypeDal.Channel
                     }
                     .Select(type => new Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon
                         .Table.GeneralVariableSourceEntity
@@ -932,14 +932,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation
         }
 
         /// <summary>
-        /// The default channel-by-channel axis uses AxisSource Injection. Every other member keeps
+        /// The default channel-by-channel axis uses AxisSource ReportPoint. Every other member keeps
         /// its type default.
         /// </summary>
         private static Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Plot.AxisSettingEntity ChByChDefault()
         {
             return new Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Plot.AxisSettingEntity
             {
-                AxisSource = Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Plot.AxisSourceDal.Injection
+                AxisSource = Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Plot.AxisSourceDal.ReportPoint
             };
         }
 

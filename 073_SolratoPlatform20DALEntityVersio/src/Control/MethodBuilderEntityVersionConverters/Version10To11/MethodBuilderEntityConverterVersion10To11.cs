@@ -28,6 +28,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
             // Null source values stay null in the target rather than being replaced by default
             // instances.
             c.AllowNullDestinationValues = true;
+            c.Advanced.AllowAdditiveTypeMapCreation = true;
 
             c.CreateMap<Ver10.MethodBuilderEntityRoot, Ver11.MethodBuilderEntityRoot>();
 
@@ -113,7 +114,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                     source => String.IsNullOrEmpty(source.SolutionName)
                       ? source.SolutionName
                       : source.SolutionName.Trim()))
-              .ForMember(target => target.Comment, opt => opt.UseValue(String.Empty))
+              .ForMember(target => target.Comment, opt => opt.MapFrom(src => String.Empty))
               .Include<Ver10.MethodBuilderEntity.Immobilization.BaseImmobilizationCommand, Ver11.MethodBuilderEntity.Immobilization.BaseImmobilizationCommand>()
               .Include<Ver10.MethodBuilderEntity.Commands.AbaCommand, Ver11.MethodBuilderEntity.Commands.AbaCommand>()
               .Include<Ver10.MethodBuilderEntity.Commands.AnalyteCommand, Ver11.MethodBuilderEntity.Commands.AnalyteCommand>()
@@ -280,6 +281,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 
             // IncludeBase pulls in the member rules configured for the interface map, so rows held
             // through the interface keep their concrete type.
+            c.CreateMap<Ver10.MethodBuilderEntity.ICommandPositionRow, Ver11.MethodBuilderEntity.ICommandPositionRow>();
             c.CreateMap<Ver10.MethodBuilderEntity.CommandPositionRow, Ver11.MethodBuilderEntity.CommandPositionRow>()
               .IncludeBase<Ver10.MethodBuilderEntity.ICommandPositionRow, Ver11.MethodBuilderEntity.ICommandPositionRow>();
 
@@ -292,6 +294,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 
             // Channel cycle data trims SolutionName under the same null and empty guard. Its
             // sibling mapped types below do not add this rule themselves.
+            c.CreateMap<Ver10.MethodBuilderEntity.ICommandChannelCycleData, Ver11.MethodBuilderEntity.ICommandChannelCycleData>();
             c.CreateMap<Ver10.MethodBuilderEntity.CommandChannelCycleData, Ver11.MethodBuilderEntity.CommandChannelCycleData>()
               .ForMember(
                 target => target.SolutionName,

@@ -32,14 +32,15 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // With both settings on, null collections and null members in the version 11 data
                 // stay null in version 12 instead of becoming empty collections or new objects.
                 c.AllowNullDestinationValues = true;
+                c.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 //base types
                 c.CreateMap<Root11.MethodBuilderEntityRoot, Root12.MethodBuilderEntityRoot>();
                 // TotalVolumeGridSortOrder has no counterpart in version 11, so it is set to
-                // Undefined explicitly; without this ForMember the configuration check above would
+                // Solution, its first value, explicitly; without this ForMember the configuration check above would
                 // reject the map.
                 c.CreateMap<Entity11.Method, Entity12.Method>()
-                 .ForMember(target => target.TotalVolumeGridSortOrder, opt => opt.UseValue(Entity12.TotalVolumeGridSortOrder.Undefined))
+                 .ForMember(target => target.TotalVolumeGridSortOrder, opt => opt.MapFrom(src => Entity12.TotalVolumeGridSortOrder.Solution))
                  .Include<Immobilization11.ImmobilizationMethod, Immobilization12.ImmobilizationMethod>();
                 c.CreateMap<Immobilization11.ImmobilizationMethod, Immobilization12.ImmobilizationMethod>();
                 c.CreateMap<Entity11.ControlTypeSolution, Entity12.ControlTypeSolution>();
@@ -119,10 +120,12 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 c.CreateMap<Entity11.CommandCycleData, Entity12.CommandCycleData>();
                 // IncludeBase draws in the configuration of the ICommandPositionRow interface map,
                 // so all three position row types share whatever is set there.
+                c.CreateMap<Entity11.ICommandPositionRow, Entity12.ICommandPositionRow>();
                 c.CreateMap<Entity11.CommandPositionRow, Entity12.CommandPositionRow>()
                  .IncludeBase<Entity11.ICommandPositionRow, Entity12.ICommandPositionRow>();
                 c.CreateMap<Entity11.CommandPositionRowMapped, Entity12.CommandPositionRowMapped>()
                  .IncludeBase<Entity11.ICommandPositionRow, Entity12.ICommandPositionRow>();
+                c.CreateMap<Entity11.ICommandChannelCycleData, Entity12.ICommandChannelCycleData>();
                 c.CreateMap<Entity11.CommandPositionRowMappedSingleCycleKinetics, Entity12.CommandPositionRowMappedSingleCycleKinetics>()
                  .IncludeBase<Entity11.ICommandPositionRow, Entity12.ICommandPositionRow>();
                 // The channel cycle data types share the ICommandChannelCycleData interface map in

@@ -23,6 +23,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // replaced by a newly built object, which keeps missing parts of an old method
                 // missing after conversion.
                 c.AllowNullDestinationValues = true;
+                c.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 // MethodBuilder
                 {
@@ -143,6 +144,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                     // IncludeBase pulls in the member configuration of the ICommandPositionRow
                     // interface map for each concrete row type. All three row classes therefore
                     // share it, and they convert the same way whichever one a row is.
+                    c.CreateMap<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.ICommandPositionRow, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>(MemberList.None);
                     c.CreateMap<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.CommandPositionRow, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandPositionRow>()
                         .IncludeBase<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.ICommandPositionRow, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>();
                     c.CreateMap<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.CommandPositionRowMapped, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandPositionRowMapped>()
@@ -151,6 +153,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                         .IncludeBase<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.ICommandPositionRow, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>();
                     // Channel cycle data classes share the ICommandChannelCycleData interface map
                     // through IncludeBase, the same way the position rows do.
+                    c.CreateMap<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.ICommandChannelCycleData, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandChannelCycleData>(MemberList.None);
                     c.CreateMap<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.CommandChannelCycleData, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandChannelCycleData>()
                         .IncludeBase<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.ICommandChannelCycleData, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandChannelCycleData>();
                     c.CreateMap<Old.Control.MethodBuilderEntityVersion.Version12.MethodBuilderEntity.CommandChannelCycleDataMappedSingleCycleKinetics, Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandChannelCycleDataMappedSingleCycleKinetics>()

@@ -77,7 +77,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                             {
                                 // A fixed value, not taken from the source, so every converted
                                 // method gets true here whatever the V15 settings held.
-                                option.UseValue(true);
+                                option.MapFrom(src => true);
                             })
                         .ForMember(
                             target => target.PositioningMode,

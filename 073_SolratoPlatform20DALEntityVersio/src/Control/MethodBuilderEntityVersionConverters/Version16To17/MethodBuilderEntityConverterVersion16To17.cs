@@ -67,7 +67,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 				c.CreateMap<V16.PositioningEntity.PositioningSettings, V17.PositioningEntity.PositioningSettings>()
 						.ForMember(
 								dest => dest.ExcludedPositions,
-								opts => opts.ResolveUsing(CreateEmptyExcludePositionsList));
+								opts => opts.MapFrom((src, dest) => CreateEmptyExcludePositionsList(src)));
 				c.CreateMap(
 						typeof(V16.PositioningEntity.PositioningValue<>),
 						typeof(V17.PositioningEntity.PositioningValue<>));
@@ -282,7 +282,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 				c.CreateMap<V16.MethodBuilderEntity.Commands.WashCommand, V17.MethodBuilderEntity.Commands.WashCommand>()
 						.ForMember(
 							dest => dest.FlowPathValue,
-							opts => opts.ResolveUsing(CreateEmptyFlowPathValueArray));
+							opts => opts.MapFrom((src, dest) => CreateEmptyFlowPathValueArray(src)));
 			});
 
 			// Throws if any V17 destination member has no source and no explicit rule. A member

@@ -25,7 +25,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
         public MethodBuilderEntityConverterVersion17To18()
         {
             var mapperConfig =
-                new MapperConfiguration(delegate(IMapperConfiguration c)
+                new MapperConfiguration(delegate(IMapperConfigurationExpression c)
                 {
                     // Null source collections stay null in version 18 instead of becoming empty.
                     // The AfterMap fix-up relies on that through its null check.

@@ -79,7 +79,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 cfg.CreateMap<CommandType, Version20.MethodBuilderEntity.CommandType>();
                 cfg.CreateMap<InjectionPart, Version20.MethodBuilderEntity.InjectionPart>();
                 cfg.CreateMap<BaseCommand, Version20.MethodBuilderEntity.BaseCommand>()
-                    .ForMember(t => t.PreWash, c => c.UseValue<bool>(false))
+                    .ForMember(t => t.PreWash, c => c.MapFrom(src => false))
                     .Include<AbaCommand, Version20.MethodBuilderEntity.Commands.AbaCommand>()
                     .Include<AnalyteCommand, Version20.MethodBuilderEntity.Commands.AnalyteCommand>()
                     .Include<BaseImmobilizationCommand, Version20.MethodBuilderEntity.Immobilization.BaseImmobilizationCommand>()

@@ -34,6 +34,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // Null member values are copied as null rather than replaced by new default
                 // objects.
                 c.AllowNullDestinationValues = true;
+                c.Advanced.AllowAdditiveTypeMapCreation = true;
                 c.CreateMap<MethodBuilderEntityRoot, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntityRoot>();
 
                 // When a method is an ImmobilizationMethod at runtime, the Include makes the
@@ -124,6 +125,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // The three channel cycle data classes share member configuration through the
                 // ICommandChannelCycleData map. A rule set on that interface map applies to all
                 // three of them.
+                c.CreateMap<ICommandChannelCycleData, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.ICommandChannelCycleData>();
                 c.CreateMap<CommandChannelCycleData, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.CommandChannelCycleData>()
                     .IncludeBase<ICommandChannelCycleData, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.ICommandChannelCycleData>();
                 c.CreateMap<CommandChannelCycleDataMappedSingleCycleKinetics, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.CommandChannelCycleDataMappedSingleCycleKinetics>()

@@ -160,7 +160,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                     // to ImmobilizationMethod as well, because AutoMapper applies base map
                     // configuration to included derived maps.
                     c.CreateMap<Method, V22Method.Method>()
-                        .ForMember(t => t.IsGxPLockedFlowCells, src=>src.UseValue(true))
+                        .ForMember(t => t.IsGxPLockedFlowCells, src=>src.MapFrom(s => true))
                         .Include<ImmobilizationMethod, V22Immobilization.ImmobilizationMethod>();
                     c.CreateMap<PlateLayoutVariableSettings, V22Method.PlateLayoutVariableSettings>();
                     c.CreateMap<PlateLayoutCustomVariableSetting, V22Method.PlateLayoutCustomVariableSetting>();
@@ -169,7 +169,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                     // to true here too. The AssayStep base map does not set it, so removing this
                     // line would leave immobilization steps to the default member mapping.
                     c.CreateMap<AssayStepImmobilization, V22Immobilization.AssayStepImmobilization>()
-                        .ForMember(t => t.IsGxPLockedFlowCells, src=>src.UseValue(true));
+                        .ForMember(t => t.IsGxPLockedFlowCells, src=>src.MapFrom(s => true));
                     // This repeats the immobilization subtypes for members typed as
                     // BaseImmobilizationCommand. The BaseCommand map covers only references typed
                     // as BaseCommand.

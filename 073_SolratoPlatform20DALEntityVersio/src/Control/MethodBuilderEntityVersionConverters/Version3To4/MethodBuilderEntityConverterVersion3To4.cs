@@ -37,6 +37,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // default objects. Nested entities missing from old data therefore remain missing
                 // after conversion.
                 cfg.AllowNullDestinationValues = true;
+                cfg.Advanced.AllowAdditiveTypeMapCreation = true;
                 //MethodBuilderEntityRoot, covers MethodBuilderVersion3.EvaluationStepLibrary
                 cfg.CreateMap<MethodBuilderEntityRoot, Old.Control.MethodBuilderEntityVersion.Version4.MethodBuilderEntityRoot>();
 
@@ -161,8 +162,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 
                 // IncludeBase pulls in any configuration on the interface map. Both concrete row
                 // types share it, so member rules defined for ICommandPositionRow apply to each.
+                cfg.CreateMap<ICommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version4.MethodBuilderEntity.ICommandPositionRow>();
                 cfg.CreateMap<CommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version4.MethodBuilderEntity.CommandPositionRow>()
                     .IncludeBase<ICommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version4.MethodBuilderEntity.ICommandPositionRow>();
+                cfg.CreateMap<ICommandChannelCycleData, Old.Control.MethodBuilderEntityVersion.Version4.MethodBuilderEntity.ICommandChannelCycleData>();
                 cfg.CreateMap<CommandPositionRowMapped, Old.Control.MethodBuilderEntityVersion.Version4.MethodBuilderEntity.CommandPositionRowMapped>()
                     .IncludeBase<ICommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version4.MethodBuilderEntity.ICommandPositionRow>();
 

@@ -17,10 +17,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // instead of being replaced with empty objects.
                 cfg.AllowNullCollections = true;
                 cfg.AllowNullDestinationValues = true;
+                cfg.Advanced.AllowAdditiveTypeMapCreation = true;
                 cfg.CreateMap<VerOld.MethodBuilderEntityRoot, VerNew.MethodBuilderEntityRoot>();
 
                 cfg.CreateMap<VerOld.MethodBuilderEntity.Method, VerNew.MethodBuilderEntity.Method>()
-                    .ForMember(target => target.IsGxPLockedChannels, opt => opt.UseValue(false))
+                    .ForMember(target => target.IsGxPLockedChannels, opt => opt.MapFrom(src => false))
                     .ForMember(target => target.ControlTypeSolutions, opt => opt.Ignore())
                     .AfterMap((source, target) => UpdateControlTypeSolutions(source, target))
                     .Include<VerOld.MethodBuilderEntity.Immobilization.ImmobilizationMethod, VerNew.MethodBuilderEntity.Immobilization.ImmobilizationMethod>();
@@ -42,11 +43,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 cfg.CreateMap<VerOld.MethodBuilderEntity.ChannelSelection, VerNew.MethodBuilderEntity.ChannelSelection>();
 
                 cfg.CreateMap<VerOld.MethodBuilderEntity.AssayStep, VerNew.MethodBuilderEntity.AssayStep>()
-                    .ForMember(target => target.IsGxPLocked, opt => opt.UseValue(false))
+                    .ForMember(target => target.IsGxPLocked, opt => opt.MapFrom(src => false))
                     .Include<VerOld.MethodBuilderEntity.Immobilization.AssayStepImmobilization, VerNew.MethodBuilderEntity.Immobilization.AssayStepImmobilization>();
 
                 cfg.CreateMap<VerOld.MethodBuilderEntity.Immobilization.AssayStepImmobilization, VerNew.MethodBuilderEntity.Immobilization.AssayStepImmobilization>()
-                    .ForMember(target => target.IsGxPLocked, opt => opt.UseValue(true));
+                    .ForMember(target => target.IsGxPLocked, opt => opt.MapFrom(src => true));
 
                 cfg.CreateMap<VerOld.MethodBuilderEntity.AssayStepCollection, VerNew.MethodBuilderEntity.AssayStepCollection>();
 
@@ -56,7 +57,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 cfg.CreateMap<VerOld.MethodBuilderEntity.Immobilization.ImmobilizationCycleTemplate, VerNew.MethodBuilderEntity.Immobilization.ImmobilizationCycleTemplate>();
 
                 cfg.CreateMap<VerOld.MethodBuilderEntity.BaseCommand, VerNew.MethodBuilderEntity.BaseCommand>()
-                    .ForMember(dest => dest.ChildCommands, opts => opts.UseValue(new List<VerNew.MethodBuilderEntity.BaseCommand>()))
+                    .ForMember(dest => dest.ChildCommands, opts => opts.MapFrom(src => new List<VerNew.MethodBuilderEntity.BaseCommand>()))
                     .Include<VerOld.MethodBuilderEntity.Immobilization.BaseImmobilizationCommand, VerNew.MethodBuilderEntity.Immobilization.BaseImmobilizationCommand>()
                     .Include<VerOld.MethodBuilderEntity.Commands.AbaCommand, VerNew.MethodBuilderEntity.Commands.AbaCommand>()
                     .Include<VerOld.MethodBuilderEntity.Commands.AnalyteCommand, VerNew.MethodBuilderEntity.Commands.AnalyteCommand>()
@@ -114,12 +115,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 cfg.CreateMap<VerOld.MethodBuilderEntity.CycleInstance, VerNew.MethodBuilderEntity.CycleInstance>();
                 cfg.CreateMap<VerOld.MethodBuilderEntity.CycleDataRow, VerNew.MethodBuilderEntity.CycleDataRow>();
                 cfg.CreateMap<VerOld.MethodBuilderEntity.CommandCycleData, VerNew.MethodBuilderEntity.CommandCycleData>()
-                    .ForMember(dest => dest.ChildCommandCycleDataList, opts => opts.UseValue(new List<VerNew.MethodBuilderEntity.CommandCycleData>()))
+                    .ForMember(dest => dest.ChildCommandCycleDataList, opts => opts.MapFrom(src => new List<VerNew.MethodBuilderEntity.CommandCycleData>()))
                     .AfterMap((source, target) => UpdateCommandPositionRows(target));
 
+                cfg.CreateMap<VerOld.MethodBuilderEntity.ICommandPositionRow, VerNew.MethodBuilderEntity.ICommandPositionRow>();
                 cfg.CreateMap<VerOld.MethodBuilderEntity.CommandPositionRow, VerNew.MethodBuilderEntity.CommandPositionRow>()
                     .IncludeBase<VerOld.MethodBuilderEntity.ICommandPositionRow, VerNew.MethodBuilderEntity.ICommandPositionRow>();
 
+                cfg.CreateMap<VerOld.MethodBuilderEntity.ICommandChannelCycleData, VerNew.MethodBuilderEntity.ICommandChannelCycleData>();
                 cfg.CreateMap<VerOld.MethodBuilderEntity.CommandPositionRowMapped, VerNew.MethodBuilderEntity.CommandPositionRowMapped>()
                     .IncludeBase<VerOld.MethodBuilderEntity.ICommandPositionRow, VerNew.MethodBuilderEntity.ICommandPositionRow>();
 
@@ -148,21 +151,21 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
             // mapper.
             foreach (string posControl in source.PositiveControls) {
                 target.ControlTypeSolutions.Add(new VerNew.MethodBuilderEntity.ControlTypeSolution {
-                    ControlType = VerNew.MethodBuilderEntity.MethodRunInjectionControlType.Positive,
+                    ControlType = VerNew.MethodBuilderEntity.MethodRunInjectionControlType.PositiveControl,
                     Solution = posControl
                 });
             }
 
             foreach (string negControl in source.NegativeControls) {
                 target.ControlTypeSolutions.Add(new VerNew.MethodBuilderEntity.ControlTypeSolution {
-                    ControlType = VerNew.MethodBuilderEntity.MethodRunInjectionControlType.Negative,
+                    ControlType = VerNew.MethodBuilderEntity.MethodRunInjectionControlType.NegativeControl,
                     Solution = negControl
                 });
             }
 
             foreach (string blankControl in source.BlankControls) {
                 target.ControlTypeSolutions.Add(new VerNew.MethodBuilderEntity.ControlTypeSolution {
-                    ControlType = VerNew.MethodBuilderEntity.MethodRunInjectionControlType.Blank,
+                    ControlType = VerNew.MethodBuilderEntity.MethodRunInjectionControlType.BlankControl,
                     Solution = blankControl
                 });
             }
@@ -225,9 +228,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
             // The dissociation time moves from the first Dissociation row onto the first Inject
             // row. If either is missing, nothing changes; any further rows of either type are
             // ignored, and the Dissociation row itself stays in the list.
-            VerNew.MethodBuilderEntity.CommandPositionRow injectRow = positionRows.FirstOrDefault(r => r.PositionRowType == VerNew.PositioningEntity.PositionRowType.Inject);
+            VerNew.MethodBuilderEntity.CommandPositionRow injectRow = positionRows.FirstOrDefault(r => r.PositionRowType == VerNew.PositioningEntity.PositionRowType.Injection);
             if (injectRow != null) {
-                VerNew.MethodBuilderEntity.CommandPositionRow dissociationRow = positionRows.FirstOrDefault(r => r.PositionRowType == VerNew.PositioningEntity.PositionRowType.Dissociation);
+                VerNew.MethodBuilderEntity.CommandPositionRow dissociationRow = positionRows.FirstOrDefault(r => r.PositionRowType == VerNew.PositioningEntity.PositionRowType.FlankingInjection);
                 if (dissociationRow != null) {
                     injectRow.DissociationTime = dissociationRow.DissociationTime;
                 }

@@ -135,6 +135,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // object created for it; the reagent flask below is the one member that gets a
                 // non-null default instead.
                 c.AllowNullDestinationValues = true;
+                c.Advanced.AllowAdditiveTypeMapCreation = true;
                 c.CreateMap<MethodBuilderEntityRoot, MethodBuilderEntityRoot_V6>();
 
                 // Include makes the mapper pick the immobilization map at run time when the source
@@ -172,7 +173,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // to the constant false for every converted method. Without this rule the
                 // configuration check would reject the map.
                 c.CreateMap<PositioningSettings, PositioningSettings_V6>()
-                    .ForMember(target => target.PreventSplitOfConcentrationSeries, opt => opt.UseValue(false));
+                    .ForMember(target => target.PreventSplitOfConcentrationSeries, opt => opt.MapFrom(src => false));
 
                 c.CreateMap<PlateDefinition, PlateDefinition_V6>();
 
@@ -278,21 +279,23 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // IsImportedPosition is new in version 6; every position coming from a version 5
                 // file is marked as not imported. The same rule is repeated on each concrete row
                 // type because the value is set per map, not inherited from the interface map.
+                c.CreateMap<ICommandPositionRow, ICommandPositionRow_V6>();
                 c.CreateMap<CommandPositionRow, CommandPositionRow_V6>()
-                    .ForMember(target => target.IsImportedPosition, opt => opt.UseValue(false))
+                    .ForMember(target => target.IsImportedPosition, opt => opt.MapFrom(src => false))
                     .IncludeBase<ICommandPositionRow, ICommandPositionRow_V6>();
                 // Same default as for CommandPositionRow; each concrete row type needs its own
                 // rule or the configuration check fails for this type.
                 c.CreateMap<CommandPositionRowMapped, CommandPositionRowMapped_V6>()
-                    .ForMember(target => target.IsImportedPosition, opt => opt.UseValue(false))
+                    .ForMember(target => target.IsImportedPosition, opt => opt.MapFrom(src => false))
                     .IncludeBase<ICommandPositionRow, ICommandPositionRow_V6>();
                 // Same default again, for the single-cycle-kinetics row type.
                 c.CreateMap<CommandPositionRowMappedSingleCycleKinetics, CommandPositionRowMappedSingleCycleKinetics_V6>()
-                    .ForMember(target => target.IsImportedPosition, opt => opt.UseValue(false))
+                    .ForMember(target => target.IsImportedPosition, opt => opt.MapFrom(src => false))
                     .IncludeBase<ICommandPositionRow, ICommandPositionRow_V6>();
 
                 // The shared member rules for channel cycle data are taken from the interface map,
                 // so this and the two following maps only add what differs per concrete type.
+                c.CreateMap<ICommandChannelCycleData, ICommandChannelCycleData_V6>();
                 c.CreateMap<CommandChannelCycleData, CommandChannelCycleData_V6>()
                     .IncludeBase<ICommandChannelCycleData, ICommandChannelCycleData_V6>();
                 c.CreateMap<CommandChannelCycleDataMappedSingleCycleKinetics, CommandChannelCycleDataMappedSingleCycleKinetics_V6>()

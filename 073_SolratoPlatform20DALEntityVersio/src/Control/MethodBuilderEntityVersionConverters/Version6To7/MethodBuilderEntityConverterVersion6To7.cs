@@ -37,6 +37,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // Null source members stay null in the result instead of being replaced by new
                 // default objects.
                 c.AllowNullDestinationValues = true;
+                c.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 // MethodBuilderEntityRoot
                 c.CreateMap<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntityRoot, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntityRoot>();
@@ -64,7 +65,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // vials get false too. Without a value here, AssertConfigurationIsValid would
                 // reject the configuration for an unmapped member.
                 c.CreateMap<Control.MethodBuilderEntityVersion.Version6.PositioningEntity.PositioningVial, Control.MethodBuilderEntityVersion.Version7.PositioningEntity.PositioningVial>()
-                    .ForMember(target => target.IsChannelUsed, opt => opt.UseValue(false)) // this is new in Converted Method
+                    .ForMember(target => target.IsChannelUsed, opt => opt.MapFrom(src => false)) // this is new in Converted Method
                     .Include<Control.MethodBuilderEntityVersion.Version6.PositioningEntity.EmptyPositioningVial, Control.MethodBuilderEntityVersion.Version7.PositioningEntity.EmptyPositioningVial>();
 
                 c.CreateMap<Control.MethodBuilderEntityVersion.Version6.PositioningEntity.EmptyPositioningVial, Control.MethodBuilderEntityVersion.Version7.PositioningEntity.EmptyPositioningVial>();
@@ -99,7 +100,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // new version 7 member is added without a value or an Ignore, the constructor
                 // throws during validation.
                 c.CreateMap<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.BaseCommand, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.BaseCommand>()
-                    .ForMember(target => target.UsePredipMixSolutionPosition, opt => opt.UseValue(false)) // this is new in Converted Method
+                    .ForMember(target => target.UsePredipMixSolutionPosition, opt => opt.MapFrom(src => false)) // this is new in Converted Method
                     .ForMember(target => target.PredipMixSolutionGroup, opt => opt.Ignore()) // this is new in Converted Method
                     .Include<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.Immobilization.BaseImmobilizationCommand, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.Immobilization.BaseImmobilizationCommand>()
                     .Include<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.Commands.AbaCommand, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.Commands.AbaCommand>()
@@ -169,6 +170,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // IncludeBase takes over any configuration from the interface map for this
                 // concrete row type. The concrete map is still needed so that the runtime type
                 // picks the matching version 7 class.
+                c.CreateMap<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.ICommandPositionRow, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.ICommandPositionRow>();
                 c.CreateMap<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.CommandPositionRow, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.CommandPositionRow>()
                     .IncludeBase<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.ICommandPositionRow, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.ICommandPositionRow>();
 
@@ -183,6 +185,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 
                 // Channel cycle data follows the same interface based pattern as the position
                 // rows. Add a map here for every new implementation of ICommandChannelCycleData.
+                c.CreateMap<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.ICommandChannelCycleData, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.ICommandChannelCycleData>();
                 c.CreateMap<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.CommandChannelCycleData, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.CommandChannelCycleData>()
                     .IncludeBase<Control.MethodBuilderEntityVersion.Version6.MethodBuilderEntity.ICommandChannelCycleData, Control.MethodBuilderEntityVersion.Version7.MethodBuilderEntity.ICommandChannelCycleData>();
 

@@ -30,6 +30,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // becoming empty collections or new objects.
                 cfg.AllowNullCollections = true;
                 cfg.AllowNullDestinationValues = true;
+                cfg.Advanced.AllowAdditiveTypeMapCreation = true;
                 cfg.CreateMap<V07.MethodBuilderEntityRoot, V08.MethodBuilderEntityRoot>();
 
                 // Immobilization methods, steps and templates are included so that lists typed by
@@ -45,7 +46,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // DefinedNumberOfTrays is always written as 0 in version 8. The plate list is
                 // padded only after all members, including PlateDefinitions, have been mapped.
                 cfg.CreateMap<V07Positioning.PositioningSettings, V08Positioning.PositioningSettings>()
-                    .ForMember(target => target.DefinedNumberOfTrays, opt => opt.UseValue(0))
+                    .ForMember(target => target.DefinedNumberOfTrays, opt => opt.MapFrom(src => 0))
                     .AfterMap(UpdatePlateDefinitions);
                 cfg.CreateMap<V07Positioning.PlateDefinition, V08Positioning.PlateDefinition>();
                 cfg.CreateMap<V07Positioning.PositioningGroup, V08Positioning.PositioningGroup>();
@@ -74,9 +75,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // reference keep its concrete type. A command type left off this list would be
                 // mapped as its nearest included base and lose its own members.
                 cfg.CreateMap<V07Entity.BaseCommand, V08Entity.BaseCommand>()
-                    .ForMember(target => target.UseRunningBuffer, opt => opt.UseValue(false))
+                    .ForMember(target => target.UseRunningBuffer, opt => opt.MapFrom(src => false))
                     .AfterMap(SetDilutionToNull)
-                    .ForMember(target => target.IsDilutionVariable, opt => opt.UseValue(false))
+                    .ForMember(target => target.IsDilutionVariable, opt => opt.MapFrom(src => false))
                     .Include<V07Immobilization.BaseImmobilizationCommand, V08Immobilization.BaseImmobilizationCommand>()
                 .Include<V07Commands.AbaCommand, V08Commands.AbaCommand>()
                 .Include<V07Commands.AnalyteCommand, V08Commands.AnalyteCommand>()
@@ -125,6 +126,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 cfg.CreateMap<V07Entity.CommandCycleData, V08Entity.CommandCycleData>();
                 // The interface base maps pass their member rules on to every concrete position
                 // row and channel data type.
+                cfg.CreateMap<V07Entity.ICommandPositionRow, V08Entity.ICommandPositionRow>();
                 cfg.CreateMap<V07Entity.CommandPositionRow, V08Entity.CommandPositionRow>()
                     .IncludeBase<V07Entity.ICommandPositionRow, V08Entity.ICommandPositionRow>();
                 cfg.CreateMap<V07Entity.CommandPositionRowMapped, V08Entity.CommandPositionRowMapped>()
@@ -133,6 +135,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                     .IncludeBase<V07Entity.ICommandPositionRow, V08Entity.ICommandPositionRow>();
                 // Only this concrete channel data type has its zero dilution turned into null. The
                 // two Mapped variants carry no after-map of their own.
+                cfg.CreateMap<V07Entity.ICommandChannelCycleData, V08Entity.ICommandChannelCycleData>();
                 cfg.CreateMap<V07Entity.CommandChannelCycleData, V08Entity.CommandChannelCycleData>()
                     .AfterMap(SetDilutionToNull)
                     .IncludeBase<V07Entity.ICommandChannelCycleData, V08Entity.ICommandChannelCycleData>();

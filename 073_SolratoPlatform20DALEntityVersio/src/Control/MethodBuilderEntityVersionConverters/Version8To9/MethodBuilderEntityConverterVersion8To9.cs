@@ -29,6 +29,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
             {
                 c.AllowNullCollections = true;                              // allow null collections mapped to null collections
                 c.AllowNullDestinationValues = true;                        // allow null simple data types mapped to null
+                c.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 // The root map walks the whole graph and uses the maps below for each nested type.
                 c.CreateMap<MethodBuilderEntityVersion.Version8.MethodBuilderEntityRoot, MethodBuilderEntityVersion.Version9.MethodBuilderEntityRoot>();
@@ -144,8 +145,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 
                 // IncludeBase takes the settings of the interface map, so rows held as
                 // ICommandPositionRow map the same way whichever concrete row class they are.
+                c.CreateMap<MethodBuilderEntityVersion.Version8.MethodBuilderEntity.ICommandPositionRow, ICommandPositionRow>();
                 c.CreateMap<MethodBuilderEntityVersion.Version8.MethodBuilderEntity.CommandPositionRow, CommandPositionRow>().IncludeBase<MethodBuilderEntityVersion.Version8.MethodBuilderEntity.ICommandPositionRow, ICommandPositionRow>();
                 c.CreateMap<MethodBuilderEntityVersion.Version8.MethodBuilderEntity.CommandPositionRowMapped, CommandPositionRowMapped>().IncludeBase<MethodBuilderEntityVersion.Version8.MethodBuilderEntity.ICommandPositionRow, ICommandPositionRow>();
+                c.CreateMap<MethodBuilderEntityVersion.Version8.MethodBuilderEntity.ICommandChannelCycleData, ICommandChannelCycleData>();
                 c.CreateMap<MethodBuilderEntityVersion.Version8.MethodBuilderEntity.CommandPositionRowMappedSingleCycleKinetics, CommandPositionRowMappedSingleCycleKinetics>().IncludeBase<MethodBuilderEntityVersion.Version8.MethodBuilderEntity.ICommandPositionRow, ICommandPositionRow>();
 
                 // The channel cycle data classes inherit the interface map settings in the same
@@ -218,11 +221,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                     var cpr = pr as CommandPositionRow;
                     if (cpr != null)
                     {
-                        if (cpr.PositionRowType == MethodBuilderEntityVersion.Version9.PositioningEntity.PositionRowType.RunBuffers)
+                        if (cpr.PositionRowType == MethodBuilderEntityVersion.Version9.PositioningEntity.PositionRowType.FlankingInjection)
                         {
                             cpr1 = cpr;
                         }
-                        if (cpr.PositionRowType == MethodBuilderEntityVersion.Version9.PositioningEntity.PositionRowType.Samples)
+                        if (cpr.PositionRowType == MethodBuilderEntityVersion.Version9.PositioningEntity.PositionRowType.Injection)
                         {
                             cpr2 = cpr;
                         }

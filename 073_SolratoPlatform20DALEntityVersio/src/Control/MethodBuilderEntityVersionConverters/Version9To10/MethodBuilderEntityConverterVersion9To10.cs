@@ -34,6 +34,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // Null source members produce null destination members rather than newly created
                 // default objects.
                 provider.AllowNullDestinationValues = true;
+                provider.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 provider.CreateMap<MethodBuilderEntityRoot, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntityRoot>();
 
@@ -146,8 +147,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // Each concrete position row takes its member configuration from the
                 // ICommandPositionRow pair. Rows typed as the interface can then resolve to the
                 // matching Version10 row class.
+                provider.CreateMap<ICommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntity.ICommandPositionRow>();
                 provider.CreateMap<CommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntity.CommandPositionRow>().IncludeBase<ICommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntity.ICommandPositionRow>();
                 provider.CreateMap<CommandPositionRowMapped, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntity.CommandPositionRowMapped>().IncludeBase<ICommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntity.ICommandPositionRow>();
+                provider.CreateMap<ICommandChannelCycleData, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntity.ICommandChannelCycleData>();
                 provider.CreateMap<CommandPositionRowMappedSingleCycleKinetics, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntity.CommandPositionRowMappedSingleCycleKinetics>().IncludeBase<ICommandPositionRow, Old.Control.MethodBuilderEntityVersion.Version10.MethodBuilderEntity.ICommandPositionRow>();
 
                 // The channel cycle data classes are paired through ICommandChannelCycleData in

@@ -50,9 +50,9 @@ internal static class MethodTemplateConfigurationReader
             }
             else
             {
-                // A description section without a type element defaults to ApplicationMethod;
+                // A description section without a type element defaults to Other;
                 // without any description section the type is left unset.
-                methodTemplate.MethodTemplateType = MethodTemplateType.ApplicationMethod;
+                methodTemplate.MethodTemplateType = MethodTemplateType.Other;
             }
         }
 
@@ -110,19 +110,19 @@ internal static class MethodTemplateConfigurationReader
 
         // Older instrument names are added as aliases; Add throws at type load if one of them
         // already equals an enum name.
-        dictionary.Add("Solrato1K", InstrumentType.S3000);
-        dictionary.Add("Solrato1KPlus", InstrumentType.PuradaP4SPR);
-        dictionary.Add("Solrato1SPlus", InstrumentType.STwo);
+        dictionary.Add("Solrato1K", InstrumentType.Solrato1NeedleBase);
+        dictionary.Add("Solrato1KPlus", InstrumentType.Solrato1NeedleMedium);
+        dictionary.Add("Solrato1SPlus", InstrumentType.Solrato1NeedlePlus);
 
         return dictionary;
     }
 
     private static InstrumentType ParseInstrumentType(string? text)
     {
-        // Blank, unknown or unmapped text falls back to PierisP4HD instead of failing the whole
+        // Blank, unknown or unmapped text falls back to Solrato8K instead of failing the whole
         // read.
-        if (string.IsNullOrWhiteSpace(text)) { return InstrumentType.PierisP4HD; }
+        if (string.IsNullOrWhiteSpace(text)) { return InstrumentType.Solrato8K; }
 
-        return !InstrumentTypeMap.TryGetValue(text, out InstrumentType type) ? InstrumentType.PierisP4HD : type;
+        return !InstrumentTypeMap.TryGetValue(text, out InstrumentType type) ? InstrumentType.Solrato8K : type;
     }
 }

@@ -43,8 +43,8 @@ public sealed class MethodTemplateEntityConverterVersion1To2 : IConverter<Versio
             Description = methodTemplateEntity.Description,
             MethodContent = VersionedMethodTemplateMapper.ConvertDefinitionToMethodContent(methodTemplateEntity.Definition),
             Name = methodTemplateEntity.Name,
-            SupportedInstrumentTypes = methodTemplateEntity.SupportedInstrumentTypes?.Select(t => t.InstrumentType).ToList(),
-            MethodTemplateType = methodTemplateEntity.MethodTemplateType
+            SupportedInstrumentTypes = methodTemplateEntity.SupportedInstrumentTypes?.Select(t => (Version1.VersionedInstrumentType)t.InstrumentType).ToList(),
+            MethodTemplateType = (Version1.VersionedMethodTemplateType)methodTemplateEntity.MethodTemplateType
         };
         return new Version1.VersionedMethodTemplateRoot { VersionedMethodTemplate = versionedMethodTemplate };
     }

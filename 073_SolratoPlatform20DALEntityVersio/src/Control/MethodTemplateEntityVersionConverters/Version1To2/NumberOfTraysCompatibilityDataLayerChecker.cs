@@ -14,7 +14,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodTemplat
     public static class NumberOfTraysCompatibilityDataLayerChecker
     {
         private static readonly IReadOnlyCollection<MethodTemplateType> MethodBuilderTypes =
-            new[] { MethodTemplateType.Immobilization, MethodTemplateType.RunMethod, MethodTemplateType.ReAdjustment };
+            new[] { MethodTemplateType.Immobilization, MethodTemplateType.MethodRun, MethodTemplateType.Mdl };
         private static readonly IReadOnlyCollection<InstrumentType> BothSolrato8KAndSolrato8KPlus =
             new[] { InstrumentType.Solrato8K, InstrumentType.Solrato8KPlus };
         private static readonly IReadOnlyCollection<InstrumentType> OnlySolrato8KPlus =

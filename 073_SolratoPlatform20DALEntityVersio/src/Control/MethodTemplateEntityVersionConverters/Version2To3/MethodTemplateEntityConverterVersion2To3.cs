@@ -1,8 +1,9 @@
 using AutoMapper;
-using Current = Solrato.Platform20.DAL.Entity.Version.Current.Control.MethodTemplateEntityRoot;
-using Old = Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodTemplateEntityVersion.Version2;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodTemplateEntityVersionConverters.Version2To3;
+
+using Current = Solrato.Platform20.DAL.Entity.Version.Current.Control.MethodTemplateEntityRoot;
+using Old = Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodTemplateEntityVersion.Version2;
 
 public sealed class MethodTemplateEntityConverterVersion2To3 : IConverter<Old.VersionedMethodTemplateRoot,
     Current.VersionedMethodTemplateRoot>

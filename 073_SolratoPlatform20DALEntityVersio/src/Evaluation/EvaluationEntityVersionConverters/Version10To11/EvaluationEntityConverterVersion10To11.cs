@@ -228,7 +228,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// and ReportPointAdjustmentEntity, so a rule added to only one of the copies may not be
         /// the one that takes effect.
         /// </summary>
-        private static void Converter(IMapperConfiguration cfg)
+        private static void Converter(IMapperConfigurationExpression cfg)
         {
             // A null collection in version 10 stays null in version 11 instead of becoming an
             // empty collection, so readers of version 11 must still allow null lists.
@@ -236,6 +236,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // A null nested object stays null instead of being filled with a default-constructed
             // version 11 object.
             cfg.AllowNullDestinationValues = true;
+            cfg.Advanced.AllowAdditiveTypeMapCreation = true;
 
             cfg.CreateMap<v10EvaluationEntityRoot, v11EvaluationEntityRoot>();
             // A single base map serves all four item kinds through Include, so the rule that
@@ -280,7 +281,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             cfg.CreateMap<CurveFilterSectionItemEnumKeyEntity, v11CurveFilterSectionItemEnumKeyEntity>()
                 .ForMember(dest => dest.Value, opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value)));
 
-            cfg.CreateMap<CurveGroupEntity, v11CurveGroupEntity>();
+            cfg.CreateMap<CurveGroupEntity, v11CurveGroupEntity>().ConstructUsing(src => new v11CurveGroupEntity(src.GroupKey, src.LongGroupKey));
             // Injection grouping choices are themselves a base for user-defined variable choices,
             // so the Include chain has two levels. Both links are needed for the most derived type
             // to map correctly when it is held as a GroupingChoiceEntity.

@@ -72,6 +72,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     // A null member in the source maps to null, instead of a newly built default
                     // object.
                     cfg.AllowNullDestinationValues = true;
+                    cfg.Advanced.AllowAdditiveTypeMapCreation = true;
                     cfg.CreateMap<EvaluationEntityRoot, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationEntityRoot>();
                     // The Include calls make AutoMapper map an item held as the base type to the
                     // version 12 form of its actual runtime type. Without them, derived data would
@@ -84,9 +85,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                              .Include<SensorgramEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.Sensorgram.SensorgramEntity>()
                              .Include<ConcentrationEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.Concentration.ConcentrationEntity>();
                     cfg.CreateMap<EvalEntity.EvaluationEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationEntity>()
-                       .ForSourceMember(src => src.IsHomeActive, opts => opts.Ignore())
-                       .ForMember(dest => dest.ApplyReportToolPortableDocumentFormatSettingsAsMethod, opts => opts.UseValue(false))
-                       .ForMember(dest => dest.ReportToolPortableDocumentFormatSettings, opts => opts.UseValue(string.Empty));
+                       .ForSourceMember(src => src.IsHomeActive, opts => opts.DoNotValidate())
+                       .ForMember(dest => dest.ApplyReportToolPortableDocumentFormatSettingsAsMethod, opts => opts.MapFrom(src => false))
+                       .ForMember(dest => dest.ReportToolPortableDocumentFormatSettings, opts => opts.MapFrom(src => string.Empty));
 
                     cfg.CreateMap<EvaluationCommon.BlankSubtraction.BlankDefinitionTypeKeyEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.BlankSubtraction.BlankDefinitionTypeKeyEntity>();
                     cfg.CreateMap<EvaluationCommon.BlankSubtraction.BlankSubtractionSettingsEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.BlankSubtraction.BlankSubtractionSettingsEntity>();
@@ -113,7 +114,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     cfg.CreateMap<EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity>()
                        .ForMember(dest => dest.Value, opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value)));
 
-                    cfg.CreateMap<EvaluationCommon.CurveGrouping.CurveGroupEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+                    cfg.CreateMap<EvaluationCommon.CurveGrouping.CurveGroupEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
                     cfg.CreateMap<EvaluationCommon.CurveGrouping.GroupingChoiceEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.CurveGrouping.GroupingChoiceEntity>()
                        .Include<EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity>();
                     cfg.CreateMap<EvaluationCommon.CurveGrouping.GroupingEntity, Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version12.EvalEntity.EvaluationCommon.CurveGrouping.GroupingEntity>();

@@ -57,7 +57,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         {
             // InitMapping is passed as a delegate, so all maps are registered before validation
             // runs.
-            Action<IMapperConfiguration> mapper = InitMapping;
+            Action<IMapperConfigurationExpression> mapper = InitMapping;
 
             var mapperConfiguration = new MapperConfiguration(mapper);
 
@@ -130,11 +130,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             if (normalize)
             {
                 return Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot.CurveAnalysis
-                   .NormalizationTypeDal.NormalizeResults;
+                   .NormalizationTypeDal.Normalized;
             }
 
             return Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot.CurveAnalysis
-               .NormalizationTypeDal.NoNormalization;
+               .NormalizationTypeDal.None;
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             }
 
             return Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot.CurveAnalysis
-               .RelativePotencyTypeDal.Linear;
+               .RelativePotencyTypeDal.Factor;
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// type that can appear in the graph but has no map here makes the mapping throw when that
         /// type is met.
         /// </summary>
-        private void InitMapping(IMapperConfiguration _)
+        private void InitMapping(IMapperConfigurationExpression _)
         {
             // A null collection in the version 12 data stays null in version 13. Without this it
             // would come out as an empty collection, and the converted file would differ from the
@@ -169,6 +169,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // A null member value is copied as null, not replaced by a newly created destination
             // object.
             _.AllowNullDestinationValues = true;
+            _.Advanced.AllowAdditiveTypeMapCreation = true;
 
             // IF YOU ADD NEW TYPES ALSO ADD HERE
 
@@ -252,7 +253,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value))); // --> custom enum mapping
 
             _.CreateMap<CurveGroupEntity,
-                    Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+                    Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
 
             // The chain continues in the InjectionGroupingChoiceEntity map, which includes
             // UserDefinedVariableGroupingChoiceEntity. That way a user-defined choice held through
@@ -695,8 +696,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // ForMember lines, AssertConfigurationIsValid in the constructor would throw, because
             // the destination members would have no source.
             _.CreateMap<Ec50ResultModelEntity, Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot.CurveAnalysis.Ec50ResultModelEntity>()
-               .ForMember(dest => dest.LowRelativePotencyConfidenceInterval, opts => opts.UseValue(double.NaN)) // --> custom double mapping
-               .ForMember(dest => dest.HighRelativePotencyConfidenceInterval, opts => opts.UseValue(double.NaN)); // --> custom double mapping
+               .ForMember(dest => dest.LowRelativePotencyConfidenceInterval, opts => opts.MapFrom(src => double.NaN)) // --> custom double mapping
+               .ForMember(dest => dest.HighRelativePotencyConfidenceInterval, opts => opts.MapFrom(src => double.NaN)); // --> custom double mapping
 
             _.CreateMap<Ec50SettingColumnEntity, Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot.CurveAnalysis.Ec50SettingColumnEntity>();
 
@@ -709,8 +710,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // The PLA result model gets the same treatment as the EC50 one. Both confidence
             // interval bounds start as NaN, since version 12 holds no value for them.
             _.CreateMap<PlaResultModelEntity, Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot.CurveAnalysis.PlaResultModelEntity>()
-               .ForMember(dest => dest.LowRelativePotencyConfidenceInterval, opts => opts.UseValue(double.NaN)) // --> custom double mapping
-               .ForMember(dest => dest.HighRelativePotencyConfidenceInterval, opts => opts.UseValue(double.NaN)); // --> custom double mapping
+               .ForMember(dest => dest.LowRelativePotencyConfidenceInterval, opts => opts.MapFrom(src => double.NaN)) // --> custom double mapping
+               .ForMember(dest => dest.HighRelativePotencyConfidenceInterval, opts => opts.MapFrom(src => double.NaN)); // --> custom double mapping
 
             _.CreateMap<PlaSettingsColumnEntity, Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.Plot.CurveAnalysis.PlaSettingsColumnEntity>();
 

@@ -64,6 +64,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // objects.
                 cfg.AllowNullCollections = true;
                 cfg.AllowNullDestinationValues = true;
+                cfg.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 // The root's nested item entities are carried over through the ItemEntityBase map
                 // and its Includes.
@@ -83,10 +84,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // check does not flag them as unmapped. The two export members are ignored on the
                 // destination side and filled in the after-map step instead.
                 cfg.CreateMap<EvaluationEntity, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationEntity>()
-                    .ForSourceMember(src => src.ReportToolSettings, opts => opts.Ignore())
-                    .ForSourceMember(src => src.ApplyReportToolSettingsAsMethod, opts => opts.Ignore())
-                    .ForSourceMember(src => src.ReportToolPortableDocumentFormatSettings, opts => opts.Ignore())
-                    .ForSourceMember(src => src.ApplyReportToolPortableDocumentFormatSettingsAsMethod, opts => opts.Ignore())
+                    .ForSourceMember(src => src.ReportToolSettings, opts => opts.DoNotValidate())
+                    .ForSourceMember(src => src.ApplyReportToolSettingsAsMethod, opts => opts.DoNotValidate())
+                    .ForSourceMember(src => src.ReportToolPortableDocumentFormatSettings, opts => opts.DoNotValidate())
+                    .ForSourceMember(src => src.ApplyReportToolPortableDocumentFormatSettingsAsMethod, opts => opts.DoNotValidate())
                     .ForMember(dest => dest.PowerPointExport, opts => opts.Ignore())
                     .ForMember(dest => dest.PortableDocumentFormatExport, opts => opts.Ignore())
                     .AfterMap(ConvertEvaluationEntityAfterMap);
@@ -123,7 +124,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     opts.MapFrom(src => ConvertToTargetEnum(src.Value));
                 });
 
-                cfg.CreateMap<CurveGroupEntity, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+                cfg.CreateMap<CurveGroupEntity, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
                 // InjectionGroupingChoiceEntity is both included here and has its own Include
                 // below, so user-defined variable choices stay that subtype even when held as a
                 // GroupingChoiceEntity.
@@ -252,15 +253,15 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // Format 13 has no curve index or per-curve covariances. Every converted parameter
                 // gets CurveIndex 0 and keeps the destination default for CovariancesByCurve.
                 cfg.CreateMap<ExpressionParameterEntity, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions.ExpressionParameterEntity>()
-                    .ForMember(dest => dest.CurveIndex, opts => opts.UseValue(0))
+                    .ForMember(dest => dest.CurveIndex, opts => opts.MapFrom(src => 0))
                     .ForMember(dest => dest.CovariancesByCurve, opts => opts.Ignore());
                 cfg.CreateMap<FourParameterExpressionEntity, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions.FourParameterExpressionEntity>();
                 cfg.CreateMap<LinearRegressionExpressionEntity, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions.LinearRegressionExpressionEntity>();
                 // Converted value by value instead of by number, so the result does not depend on
-                // the numeric values of either enum. A value other than Constant or Variable
+                // the numeric values of either enum. A value other than Constant or Fit
                 // throws.
                 cfg.CreateMap<ParameterFitTypeDal, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions.ParameterFitTypeDal>()
-                    .ConvertUsing(ConvertParameterFitTypeDal);
+                    .ConvertUsing((src, dest) => ConvertParameterFitTypeDal(src));
                 cfg.CreateMap<SecondDegreePolynomialEntity, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions.SecondDegreePolynomialEntity>();
 
                 cfg.CreateMap<KineticsAffinityBlankSubtractionSettingsEntity, Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.KineticsAffinity.BlankSubtraction.KineticsAffinityBlankSubtractionSettingsEntity>();
@@ -485,8 +486,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 case ParameterFitTypeDal.Constant:
                     return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions.ParameterFitTypeDal.Constant;
 
-                case ParameterFitTypeDal.Variable:
-                    return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions.ParameterFitTypeDal.Variable;
+                case ParameterFitTypeDal.Fit:
+                    return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.Expressions.ParameterFitTypeDal.FitLocal;
 
                 default:
                     throw new ArgumentException("Invalid argument.", nameof(src));
@@ -541,14 +542,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         }
 
         /// <summary>
-        /// Potencies50Percent is returned directly instead of going through the by-name mapping,
+        /// RelativePotencyConfidenceInteval becomes ConfidenceIntervalLow directly instead of going through the by-name mapping,
         /// which is used for every other value.
         /// </summary>
         private static Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.PlaResultsColumnTypeDal ConvertPlaColumnType(PlaResultsColumnTypeDal type)
         {
-            if (type == PlaResultsColumnTypeDal.Potencies50Percent)
+            if (type == PlaResultsColumnTypeDal.RelativePotencyConfidenceInteval)
             {
-                return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.PlaResultsColumnTypeDal.Potencies50Percent;
+                return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.PlaResultsColumnTypeDal.ConfidenceIntervalLow;
             }
 
             // Mapping by name means a member that exists in format 13 but has no member of the
@@ -557,28 +558,28 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         }
 
         /// <summary>
-        /// SodiumFructoseChromotropicAcidStandards is returned directly, and every other value is
+        /// RelativePotencyConfidenceInteval becomes ConfidenceIntervalLow directly, and every other value is
         /// mapped by name.
         /// </summary>
         private static Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.Ec50ResultsColumnTypeDal ConvertEc50ColumnType(Ec50ResultsColumnTypeDal type)
         {
-            if (type == Ec50ResultsColumnTypeDal.SodiumFructoseChromotropicAcidStandards)
+            if (type == Ec50ResultsColumnTypeDal.RelativePotencyConfidenceInteval)
             {
-                return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.Ec50ResultsColumnTypeDal.SodiumFructoseChromotropicAcidStandards;
+                return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.Ec50ResultsColumnTypeDal.ConfidenceIntervalLow;
             }
 
             return EnumConverter.MapByName<Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.Ec50ResultsColumnTypeDal>(type);
         }
 
         /// <summary>
-        /// FourParameterNormalization is returned directly, and every other value is mapped by
+        /// Normalized is returned directly, and every other value is mapped by
         /// name.
         /// </summary>
         private static Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.NormalizationTypeDal ConvertNormalizationType(NormalizationTypeDal type)
         {
-            if (type == NormalizationTypeDal.FourParameterNormalization)
+            if (type == NormalizationTypeDal.Normalized)
             {
-                return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.NormalizationTypeDal.FourParameterNormalization;
+                return Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.NormalizationTypeDal.Normalized;
             }
 
             return EnumConverter.MapByName<Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Plot.CurveAnalysis.NormalizationTypeDal>(type);

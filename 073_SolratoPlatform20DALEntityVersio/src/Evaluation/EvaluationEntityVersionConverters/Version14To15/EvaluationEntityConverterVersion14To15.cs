@@ -59,6 +59,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 cfg.AllowNullCollections = true;
                 // Null source members give null targets instead of default-constructed objects.
                 cfg.AllowNullDestinationValues = true;
+                cfg.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 // Every version 14 type reachable from the root needs a map in this configuration.
                 // Without one, the constructor fails validation or the mapping throws when it is
@@ -117,7 +118,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 cfg.CreateMap<CurveFilterSectionItemEnumKeyEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity>()
                     .ForMember(dest => dest.Value, opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value)));
 
-                cfg.CreateMap<CurveGroupEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+                cfg.CreateMap<CurveGroupEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
 
                 cfg.CreateMap<GroupingChoiceEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveGrouping.GroupingChoiceEntity>()
                     .Include<InjectionGroupingChoiceEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity>();
@@ -143,8 +144,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // also try them. Both destinations are filled only through Convert, which changes
                 // the injection type.
                 cfg.CreateMap<VariableAndResponseInjectionsEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveInjection.VariableAndResponseInjectionsEntity>()
-                    .ForSourceMember(src => src.ResponseInjection, opts => opts.Ignore())
-                    .ForSourceMember(src => src.VariableInjection, opts => opts.Ignore())
+                    .ForSourceMember(src => src.ResponseInjection, opts => opts.DoNotValidate())
+                    .ForSourceMember(src => src.VariableInjection, opts => opts.DoNotValidate())
                     .ForMember(dest => dest.ResponseInjection, opts => opts.MapFrom(src => Convert(src.ResponseInjection)))
                     .ForMember(dest => dest.VariableInjection, opts => opts.MapFrom(src => Convert(src.VariableInjection)));
 
@@ -200,7 +201,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // Every report point definition gets the first named sub-injection as a fixed
                 // value, because version 14 has no such field.
                 cfg.CreateMap<ReportPointDefinitionEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.ReportPointDefinition.ReportPointDefinitionEntity>()
-                    .ForMember(target => target.NamedSubInjection, opt => opt.UseValue(Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.NamedSubInjectionTypeDal.FirstNamedSubInjection));
+                    .ForMember(target => target.NamedSubInjection, opt => opt.MapFrom(src => Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.NamedSubInjectionTypeDal.A));
 
                 // The chart's alignments are built by SetNormalizationEntity instead of the plain
                 // AlignmentsEntity map, so that the None normalization case can be rewritten.
@@ -209,7 +210,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
 
                 // Boundary lines start hidden in every upgraded chart.
                 cfg.CreateMap<SensorgramChartSettingsEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.SensorgramChartSettingsEntity>()
-                    .ForMember(dest => dest.ShowBoundaryLines, opts => opts.UseValue(false));
+                    .ForMember(dest => dest.ShowBoundaryLines, opts => opts.MapFrom(src => false));
 
                 cfg.CreateMap<AlignmentDetailEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentDetailEntity>()
                     .Include<InjectionDetailEntity,
@@ -231,7 +232,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // same as in CopyAlignmentEntity.
                 cfg.CreateMap<ReportPointKeyEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.ReportPointKeyEntity>()
                     .ForMember(dest => dest.NamedSubInjection,
-                        opts => opts.MapFrom(src => Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.NamedSubInjectionTypeDal.FirstNamedSubInjection));
+                        opts => opts.MapFrom(src => Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.NamedSubInjectionTypeDal.A));
 
                 cfg.CreateMap<ShowReportPointChoiceEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.ShowReportPointSettings.ShowReportPointChoiceEntity>();
 
@@ -427,13 +428,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // The GUI state is fully built by hand through ConvertUsing, so no member-level
                 // rules apply to it.
                 cfg.CreateMap<KineticsGuiStateEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.KineticsAffinity.Settings.KineticsGuiStateEntity>()
-                    .ConvertUsing(ConvertKineticsGuiStateEntity);
+                    .ConvertUsing((src, dest) => ConvertKineticsGuiStateEntity(src));
 
                 // Every upgraded kinetics thumbnail shows the quality-control symbol.
                 cfg.CreateMap<KineticsThumbnailSettingsEntity,
                         Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.KineticsAffinity.Settings.KineticsThumbnailSettingsEntity>()
                     .ForMember(dest => dest.IsQualityControlSymbolShown,
-                        opts => opts.UseValue(true));
+                        opts => opts.MapFrom(src => true));
 
                 cfg.CreateMap<OnOffRateEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.KineticsAffinity.Settings.OnOffRateEntity>();
 
@@ -449,7 +450,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // The version 14 Included flag of a series is dropped and is not carried into
                 // version 15.
                 cfg.CreateMap<SeriesEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.KineticsAffinity.Settings.SeriesEntity>()
-                    .ForSourceMember(src => src.Included, opts => opts.Ignore());
+                    .ForSourceMember(src => src.Included, opts => opts.DoNotValidate());
 
                 cfg.CreateMap<AxisSettingsEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.AxisSettingsEntity>();
 
@@ -504,7 +505,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // The GUI state is built by hand so its fixed visibility flags can be turned into
                 // a dashboard layout.
                 cfg.CreateMap<PlotGuiStateEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.PlotGuiStateEntity>()
-                    .ConvertUsing(ConvertPlotGuiStateEntity);
+                    .ConvertUsing((src, dest) => ConvertPlotGuiStateEntity(src));
 
                 cfg.CreateMap<VariableEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.VariableEntity>();
 
@@ -539,11 +540,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
 
                 cfg.CreateMap<ListItemControlTypeEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.ReportPointAdjustment.ListItemControlTypeEntity>();
 
-                // Every adjustment gets the Delta response type as a fixed value.
+                // Every adjustment gets the RelativeResponse response type as a fixed value.
                 cfg.CreateMap<ReportPointAdjustmentEntity,
                         Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.ReportPointAdjustment.ReportPointAdjustmentEntity>()
                     .ForMember(dest => dest.AdjustmentResponseType,
-                        opts => opts.UseValue(Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.ReportPointAdjustment.AdjustmentResponseTypeDal.Delta));
+                        opts => opts.MapFrom(src => Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.ReportPointAdjustment.AdjustmentResponseTypeDal.RelativeResponse));
 
                 cfg.CreateMap<Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.Sensorgram.ChartTabEntity,
                     Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Sensorgram.ChartTabEntity>();
@@ -553,7 +554,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // The GUI state is built by hand so its fixed visibility flags can be turned into
                 // a dashboard layout.
                 cfg.CreateMap<SensorgramGuiStateEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Sensorgram.SensorgramGuiStateEntity>()
-                    .ConvertUsing(ConvertSensorgramGuiStateEntity);
+                    .ConvertUsing((src, dest) => ConvertSensorgramGuiStateEntity(src));
 
                 cfg.CreateMap<SubtractedCurvesPointSourceEntity,
                     Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Sensorgram.CurvePointSource.SubtractionCurvePointSourceEntity>();
@@ -591,7 +592,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // The GUI state is built by hand so its fixed visibility flags can be turned into
                 // a dashboard layout.
                 cfg.CreateMap<ConcentrationGuiStateEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Concentration.ConcentrationGuiStateEntity>()
-                    .ConvertUsing(ConvertConcentrationGuiStateEntity);
+                    .ConvertUsing((src, dest) => ConvertConcentrationGuiStateEntity(src));
 
                 cfg.CreateMap<ConcentrationValueEntity, Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Concentration.ConcentrationValueEntity>();
 
@@ -728,7 +729,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             {
                 InjectionType = EnumConverter.MapByNameFast<Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.InjectionTypeDal>(src.InjectionType),
                 Index = src.Index,
-                NamedSubInjection = Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.NamedSubInjectionTypeDal.FirstNamedSubInjection
+                NamedSubInjection = Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.NamedSubInjectionTypeDal.A
             };
         }
 
@@ -765,13 +766,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         }
 
         /// <summary>
-        /// This returns a new zero alignment on every call: alignment type First with an empty
+        /// This returns a new zero alignment on every call: alignment type ReportPointAlignment with an empty
         /// report point key. Callers never share the instance.
         /// </summary>
         private static Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity GetNormalizationZeroEntity() =>
             new Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity()
         {
-            AlignmentType = Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.First,
+            AlignmentType = Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.ReportPointAlignment,
             SelectedAlignmentDetailEntity = new Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.ReportPointDetailEntity(
                 new Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.ReportPointKeyEntity()),
         };
@@ -785,7 +786,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // null check. When its type is None, normalization is switched off whatever the source
             // flag said, and the default zero alignment is stored instead.
             if (src.SelectedYAxisAlignmentNormalize.AlignmentType
-                == Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.None)
+                == Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.NoAlignment)
             {
                 // This overrides the value copied from the source just above. The order matters:
                 // the flag is set first and then forced to false for the None case.
@@ -849,7 +850,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                                     reportPointDetailEntity.ReportPointKeyEntity.InjectionTypeAndIndexAndSubIndexEntity.SubInjectionIndex,
                                     reportPointDetailEntity.ReportPointKeyEntity.InjectionTypeAndIndexAndSubIndexEntity.SubInjectionCount),
                             ReportPointType = reportPointDetailEntity.ReportPointKeyEntity.ReportPointType,
-                            NamedSubInjection = Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.NamedSubInjectionTypeDal.FirstNamedSubInjection,
+                            NamedSubInjection = Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.NamedSubInjectionTypeDal.A,
                         })
                         : default,
             };

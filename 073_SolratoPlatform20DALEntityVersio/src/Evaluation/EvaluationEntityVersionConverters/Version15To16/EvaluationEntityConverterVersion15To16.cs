@@ -84,7 +84,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// the enum-key filter item, every map copies members by name and relies on the two
         /// versions keeping identical member names.
         /// </summary>
-        private static void EvaluationCommonMapperConfiguration(IMapperConfiguration cfg)
+        private static void EvaluationCommonMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             // Evaluation - Common - BlankSubtraction
             cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.BlankSubtraction.BlankDefinitionTypeKeyEntity,
@@ -146,7 +146,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
 
             // Evaluation - Common - CurveGrouping
             cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity,
-                    Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+                    Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new Old.Evaluation.EvaluationEntityVersions.Version16.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
             // Grouping choices form a two-level hierarchy: the user-defined-variable choice
             // derives from the injection choice, which derives from the base choice. Each level
             // includes only its direct subtype. A user-defined choice reached through a base
@@ -459,7 +459,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Plot maps. The column-source and curve-point-source types defined here are also the
         /// targets of the column-source Include list in the common configuration.
         /// </summary>
-        private static void PlotMapperConfiguration(IMapperConfiguration cfg)
+        private static void PlotMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             // Plot - Common
             cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Plot.AxisSettingsEntity,
@@ -571,7 +571,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// registered here beside the sensorgram they belong to. Only the namespace matters to
         /// AutoMapper, not which method registers them.
         /// </summary>
-        private static void SensorgramMapperConfiguration(IMapperConfiguration cfg)
+        private static void SensorgramMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             // Sensorgram
             cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Sensorgram.ChartTabEntity,
@@ -596,7 +596,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Kinetics and affinity maps. Result columns are polymorphic, and each column kind keeps
         /// its concrete type through the Include list on the result column base.
         /// </summary>
-        private static void KineticsAffinityMapperConfiguration(IMapperConfiguration cfg)
+        private static void KineticsAffinityMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             // KineticsAffinity - BlankSubtraction
             cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.KineticsAffinity.BlankSubtraction.KineticsAffinityBlankSubtractionSettingsEntity,
@@ -703,7 +703,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Concentration maps. Several of the Dal-suffixed types here are mapped with CreateMap
         /// like entities. Their members are matched by name in the same way as the entity maps.
         /// </summary>
-        private static void ConcentrationMapperConfiguration(IMapperConfiguration cfg)
+        private static void ConcentrationMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             // Concentration
             cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.Concentration.ConcentrationEntity,
@@ -752,7 +752,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Epitope binning maps. The two column-source types here are also included from the common
         /// column-source base map.
         /// </summary>
-        private static void EpitopeBinningMapperConfiguration(IMapperConfiguration cfg)
+        private static void EpitopeBinningMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             // EpitopeBinning
             cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EpitopeBinning.CurveSubtraction.BlankInjectionEntity,

@@ -108,7 +108,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             });
         }
 
-        private static void EvaluationCommonMapperConfiguration(IMapperConfiguration cfg)
+        private static void EvaluationCommonMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             #region BlankSubtraction
 
@@ -151,7 +151,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
 
             #region CurveGrouping
 
-            cfg.CreateMap<CurveGroupEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+            cfg.CreateMap<CurveGroupEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
             cfg.CreateMap<GroupingChoiceEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.CurveGrouping.GroupingChoiceEntity>()
                 .Include<InjectionGroupingChoiceEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity>();
             cfg.CreateMap<GroupingEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.CurveGrouping.GroupingEntity>();
@@ -365,7 +365,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             #endregion
         }
 
-        private static void PlotMapperConfiguration(IMapperConfiguration cfg)
+        private static void PlotMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<AxisSettingsEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.Plot.AxisSettingsEntity>();
             cfg.CreateMap<AxisSettingEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.Plot.AxisSettingEntity>();
@@ -422,7 +422,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             cfg.CreateMap<ReportPointAdjustmentEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.Plot.ReportPointAdjustment.ReportPointAdjustmentEntity>();
         }
 
-        private static void SensorgramMapperConfiguration(IMapperConfiguration cfg)
+        private static void SensorgramMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<ChartTabEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.Sensorgram.ChartTabEntity>();
             cfg.CreateMap<SensorgramEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.Sensorgram.SensorgramEntity>();
@@ -434,7 +434,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             cfg.CreateMap<CycleSubtractionEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.CurveSubtraction.CycleSubtractionEntity>();
         }
 
-        private static void KineticsAffinityMapperConfiguration(IMapperConfiguration cfg)
+        private static void KineticsAffinityMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             #region BlankSubtraction
 
@@ -514,7 +514,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             #endregion
         }
 
-        private static void ConcentrationMapperConfiguration(IMapperConfiguration cfg)
+        private static void ConcentrationMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<ConcentrationEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.Concentration.ConcentrationEntity>()
                 .AfterMap((source, target) => UpdateConcentrationAlignments(target));
@@ -542,7 +542,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             cfg.CreateMap<TrendPointEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.Concentration.TrendPointEntity>();
         }
 
-        private static void EpitopeBinningMapperConfiguration(IMapperConfiguration cfg)
+        private static void EpitopeBinningMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<BlankInjectionEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EpitopeBinning.CurveSubtraction.BlankInjectionEntity>();
             cfg.CreateMap<EpitopeBinningCurveSubtractionEntity, Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EpitopeBinning.CurveSubtraction.EpitopeBinningCurveSubtractionEntity>();
@@ -649,13 +649,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // its detail unchanged. If SelectedXAxisAlignment is null this line throws a
             // NullReferenceException, so every mapped alignments entity must carry both selected
             // alignments.
-            if (target.SelectedXAxisAlignment.AlignmentType == Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.UnDefined)
+            if (target.SelectedXAxisAlignment.AlignmentType == Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.NoAlignment)
             {
                 // An X selection left UnDefined becomes TimeZero, and its detail is set to null
                 // because a time-zero alignment refers to no injection or report point.
                 target.SelectedXAxisAlignment = new Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity
                                                     {
-                                                        AlignmentType = Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.TimeZero,
+                                                        AlignmentType = Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.NoAlignment,
                                                         SelectedAlignmentDetailEntity = null
                                                     };
             }
@@ -663,12 +663,12 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // The Y zero alignment is checked separately from the X alignment, so a session can
             // have one value replaced and the other kept. As on the X side, a null
             // SelectedYAxisAlignmentZero throws here.
-            if (target.SelectedYAxisAlignmentZero.AlignmentType == Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.UnDefined)
+            if (target.SelectedYAxisAlignmentZero.AlignmentType == Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.NoAlignment)
             {
                 // An undefined Y zero alignment becomes LoadCurves, again with no detail entity.
                 target.SelectedYAxisAlignmentZero = new Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity
                                                         {
-                                                            AlignmentType = Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.LoadCurves,
+                                                            AlignmentType = Old.Evaluation.EvaluationEntityVersions.Version17.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.NoAlignment,
                                                             SelectedAlignmentDetailEntity = null
                                                         };
             }

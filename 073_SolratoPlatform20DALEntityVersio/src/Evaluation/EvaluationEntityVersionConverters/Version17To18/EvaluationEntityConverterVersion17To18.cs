@@ -112,7 +112,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Add mapping of the EvaluationCommon class members
         /// </summary>
         /// <param name="cfg">MapperConfiguration instance</param>
-        private static void EvaluationCommonMapperConfiguration(IMapperConfiguration cfg)
+        private static void EvaluationCommonMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<BlankDefinitionTypeKeyEntity, Current.Evaluation.EvalEntity.EvaluationCommon.BlankSubtraction.BlankDefinitionTypeKeyEntity>();
             cfg.CreateMap<BlankSubtractionSettingsEntity, Current.Evaluation.EvalEntity.EvaluationCommon.BlankSubtraction.BlankSubtractionSettingsEntity>();
@@ -146,7 +146,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             cfg.CreateMap<CurveFilterSectionItemEnumKeyEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity>()
                  .ForMember(dest => dest.Value, opts => {opts.MapFrom(src => ConvertToTargetEnum(src.Value));});
 
-            cfg.CreateMap<CurveGroupEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+            cfg.CreateMap<CurveGroupEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
             // Listing a derived map on both the base and intermediate type lets a
             // UserDefinedVariableGroupingChoiceEntity keep its type when referenced as either
             // GroupingChoiceEntity or InjectionGroupingChoiceEntity.
@@ -323,7 +323,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Add mapping of the Plot class members
         /// </summary>
         /// <param name="cfg">MapperConfiguration instance</param>
-        private static void PlotMapperConfiguration(IMapperConfiguration cfg)
+        private static void PlotMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<AxisSettingsEntity, Current.Evaluation.EvalEntity.Plot.AxisSettingsEntity>();
             cfg.CreateMap<AxisSettingEntity, Current.Evaluation.EvalEntity.Plot.AxisSettingEntity>();
@@ -399,7 +399,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Add mapping of the Sensorgram class members
         /// </summary>
         /// <param name="cfg">MapperConfiguration instance</param>
-        private static void SensorgramMapperConfiguration(IMapperConfiguration cfg)
+        private static void SensorgramMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<ChartTabEntity, Current.Evaluation.EvalEntity.Sensorgram.ChartTabEntity>();
             cfg.CreateMap<SensorgramEntity, Current.Evaluation.EvalEntity.Sensorgram.SensorgramEntity>();
@@ -415,7 +415,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Add mapping of the KineticsAffinity class members
         /// </summary>
         /// <param name="cfg">MapperConfiguration instance</param>
-        private static void KineticsAffinityMapperConfiguration(IMapperConfiguration cfg)
+        private static void KineticsAffinityMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<KineticsAffinityBlankSubtractionSettingsEntity, Current.Evaluation.EvalEntity.KineticsAffinity.BlankSubtraction.KineticsAffinityBlankSubtractionSettingsEntity>();
             cfg.CreateMap<FitEntity, Current.Evaluation.EvalEntity.KineticsAffinity.FitModels.FitEntity>();
@@ -454,8 +454,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // migrated evaluations keep their previous display, with no extrapolated affinity
             // curves and no expected-Rmax curves.
             cfg.CreateMap<AffinityRangeAllSeriesSettingsEntity, Current.Evaluation.EvalEntity.KineticsAffinity.Settings.AffinityRangeAllSeriesSettingsEntity>()
-                .ForMember(dest => dest.ExtrapolateAffinityCurves, options => options.UseValue(false))
-                .ForMember(dest => dest.ShowRmaxExpectedAndExtraCurves, options => options.UseValue(false));
+                .ForMember(dest => dest.ExtrapolateAffinityCurves, options => options.MapFrom(src => false))
+                .ForMember(dest => dest.ShowRmaxExpectedAndExtraCurves, options => options.MapFrom(src => false));
             cfg.CreateMap<AffinityRangeEntity, Current.Evaluation.EvalEntity.KineticsAffinity.Settings.AffinityRangeEntity>();
             cfg.CreateMap<ConstantRmaxEntity, Current.Evaluation.EvalEntity.KineticsAffinity.Settings.ConstantRmaxEntity>();
             // The KineticsAffinity DataLabelsEntity is qualified for the same reason as the Plot
@@ -476,7 +476,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     new Current.Evaluation.EvalEntity.EvaluationCommon.ChartSettings.ChartCaptionEntity { 
                         CustomCaption = string.Empty
                     }))
-                .ForMember(dest => dest.VisibleAcceptanceState, options => options.UseValue(Current.Evaluation.EvalEntity.KineticsAffinity.Settings.VisibleAcceptanceStateDal.kReject))
+                .ForMember(dest => dest.VisibleAcceptanceState, options => options.MapFrom(src => Current.Evaluation.EvalEntity.KineticsAffinity.Settings.VisibleAcceptanceStateDal.Rejected))
                 .ForMember(dest => dest.MachineLearningSettingsEntity,
                     opts => opts.MapFrom(src => new Current.Evaluation.EvalEntity.EvaluationCommon.MachineLearning.MachineLearningSettingsEntity()));
 
@@ -497,8 +497,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // Same defaults as for AffinityRangeAllSeriesSettingsEntity, so thumbnails match the
             // main affinity chart after migration.
             cfg.CreateMap<KineticsThumbnailSettingsEntity, Current.Evaluation.EvalEntity.KineticsAffinity.Settings.KineticsThumbnailSettingsEntity>()
-                .ForMember(dest => dest.ExtrapolateAffinityCurves, options => options.UseValue(false))
-                .ForMember(dest => dest.ShowRmaxExpectedAndExtraCurves, options => options.UseValue(false));
+                .ForMember(dest => dest.ExtrapolateAffinityCurves, options => options.MapFrom(src => false))
+                .ForMember(dest => dest.ShowRmaxExpectedAndExtraCurves, options => options.MapFrom(src => false));
             cfg.CreateMap<OnOffRateEntity, Current.Evaluation.EvalEntity.KineticsAffinity.Settings.OnOffRateEntity>();
             cfg.CreateMap<SampleCurveCollectionEntity, Current.Evaluation.EvalEntity.KineticsAffinity.Settings.SampleCurveCollectionEntity>();
             // Series get a machine-learning entity whose classification list exists but is empty.
@@ -517,7 +517,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Add mapping of the Concentration class members
         /// </summary>
         /// <param name="cfg">MapperConfiguration instance</param>
-        private static void ConcentrationMapperConfiguration(IMapperConfiguration cfg)
+        private static void ConcentrationMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             cfg.CreateMap<ConcentrationEntity, Current.Evaluation.EvalEntity.Concentration.ConcentrationEntity>();
             cfg.CreateMap<CalibrationCurveEntity, Current.Evaluation.EvalEntity.Concentration.CalibrationCurveEntity>();
@@ -548,7 +548,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// Add mapping of the EpitopeBinning class members
         /// </summary>
         /// <param name="cfg">MapperConfiguration instance</param>
-        private static void EpitopeBinningMapperConfiguration(IMapperConfiguration cfg)
+        private static void EpitopeBinningMapperConfiguration(IMapperConfigurationExpression cfg)
         {
             // The blank injection and curve subtraction entities here are the
             // EpitopeBinning-specific ones. They differ from the EvaluationCommon curve

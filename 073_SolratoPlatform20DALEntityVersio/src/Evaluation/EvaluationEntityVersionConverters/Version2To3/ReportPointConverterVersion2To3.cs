@@ -22,8 +22,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
 		private static readonly IReadOnlyDictionary<InjectionTypeDal, string> TypeMap = new Dictionary<InjectionTypeDal, string>
 		{
 			{ InjectionTypeDal.Analyte, "Analyte" },
-			{ InjectionTypeDal.SCK, "SCK" },
-			{ InjectionTypeDal.AnalyteSCK, "A-B-A" }
+			{ InjectionTypeDal.SingleCycleKinetics, "SCK" },
+			{ InjectionTypeDal.Aba, "A-B-A" }
 		};
 
 		public static void AfterMap(DalReportPointDefinitionEntity target)

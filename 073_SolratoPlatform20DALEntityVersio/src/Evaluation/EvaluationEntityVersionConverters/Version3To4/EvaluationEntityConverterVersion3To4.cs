@@ -21,9 +21,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         private static readonly Dictionary<string, Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal> FlowCellTypeMap =
             new Dictionary<string, Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal>
             {
-                { "1", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal.FC1 },
-                { "2", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal.FC2 },
-                { "2-1", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal.FC2_1 }
+                { "1", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal.One },
+                { "2", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal.Two },
+                { "2-1", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal.TwoSubtractedWithOne }
             };
 
         /// <summary>
@@ -34,10 +34,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             new Dictionary<string, Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal>
             {
                 { "None", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.None },
-                { "Active", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.Active },
-                { "Reference", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.Reference },
-                { "Reference subtracted", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.Reference_subtracted },
-                { "Corrected", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.Corrected }
+                { "Active", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.Act },
+                { "Reference", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.Ref },
+                { "Reference subtracted", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.RefSub },
+                { "Corrected", Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal.Corr }
             };
 
         /// <summary>
@@ -184,7 +184,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                             <Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.
                                 CurveGrouping.CurveGroupEntity,
                                 Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.
-                                CurveGrouping.CurveGroupEntity>();
+                                CurveGrouping.CurveGroupEntity>()
+                        .ConstructUsing(src => new Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
                     // The grouping choice maps form a chain: a user-defined variable choice is
                     // included under the injection choice, which is included under the base
                     // choice. A user-defined choice therefore keeps its type at any level.
@@ -671,14 +672,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                                 ResultTable.ParameterDefinitionColumnEntity>()
                         .ForSourceMember(
                             x => x.Tvalue,
-                            y => y.Ignore())
+                            y => y.DoNotValidate())
                         .ForMember(dest => dest.ColumnType, opts => opts.MapFrom
                             (src =>
                                 src.Tvalue
                                     ? Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.KineticsAffinity.
-                                        Parameters.FittedParameterTypeDal.TVALUE
+                                        Parameters.FittedParameterTypeDal.Tvalue
                                     : Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.KineticsAffinity.
-                                        Parameters.FittedParameterTypeDal.PARAMETER));
+                                        Parameters.FittedParameterTypeDal.Value));
                     cfg.CreateMap
                             <Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.KineticsAffinity.ResultTable.
                                 QualityResultColumnEntity,
@@ -719,9 +720,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                                 KineticsEntity,
                                 Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.KineticsAffinity.Settings.
                                 KineticsEntity>()
-                        .ForMember(dest => dest.HasPendingEvaluationRunPropertiesEditUpdates, opts => opts.UseValue(false))
-                        .ForMember(dest => dest.HasPendingReportPointEditUpdates, opts => opts.UseValue(false))
-                        .ForMember(dest => dest.HasPendingVariableEditUpdates, opts => opts.UseValue(false));
+                        .ForMember(dest => dest.HasPendingEvaluationRunPropertiesEditUpdates, opts => opts.MapFrom(src => false))
+                        .ForMember(dest => dest.HasPendingReportPointEditUpdates, opts => opts.MapFrom(src => false))
+                        .ForMember(dest => dest.HasPendingVariableEditUpdates, opts => opts.MapFrom(src => false));
                     cfg.CreateMap
                             <Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.KineticsAffinity.Settings.
                                 KineticsGuiStateEntity,
@@ -771,9 +772,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                         InjectMetadataVariableEntity>();
                     cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Plot.PlotEntity,
                         Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.Plot.PlotEntity>()
-                        .ForMember(dest => dest.HasPendingEvaluationRunPropertiesEditUpdates, opts => opts.UseValue(false))
-                        .ForMember(dest => dest.HasPendingReportPointEditUpdates, opts => opts.UseValue(false))
-                        .ForMember(dest => dest.HasPendingVariableEditUpdates, opts => opts.UseValue(false));
+                        .ForMember(dest => dest.HasPendingEvaluationRunPropertiesEditUpdates, opts => opts.MapFrom(src => false))
+                        .ForMember(dest => dest.HasPendingReportPointEditUpdates, opts => opts.MapFrom(src => false))
+                        .ForMember(dest => dest.HasPendingVariableEditUpdates, opts => opts.MapFrom(src => false));
                     cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Plot.PlotGuiStateEntity,
                         Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.Plot.PlotGuiStateEntity>();
                     cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Plot.VariableEntity,
@@ -848,9 +849,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                             <Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Sensorgram.SensorgramEntity,
                                 Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.Sensorgram.SensorgramEntity>
                         ()
-                        .ForMember(dest => dest.HasPendingEvaluationRunPropertiesEditUpdates, opts => opts.UseValue(false))
-                        .ForMember(dest => dest.HasPendingReportPointEditUpdates, opts => opts.UseValue(false))
-                        .ForMember(dest => dest.HasPendingVariableEditUpdates, opts => opts.UseValue(false));
+                        .ForMember(dest => dest.HasPendingEvaluationRunPropertiesEditUpdates, opts => opts.MapFrom(src => false))
+                        .ForMember(dest => dest.HasPendingReportPointEditUpdates, opts => opts.MapFrom(src => false))
+                        .ForMember(dest => dest.HasPendingVariableEditUpdates, opts => opts.MapFrom(src => false));
                     cfg.CreateMap
                             <Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.Sensorgram.
                                 SensorgramGuiStateEntity,
@@ -895,16 +896,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             switch (src.CurveFilterSectionType)
             {
                 case Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.CurveFilter.
-                    CurveFilterSectionType.S01_STEP_TYPE:
+                    CurveFilterSectionType.AnalysisStepPurposeFilterSection:
                     return src.FilterSectionItems.Select(ConvertToStepPurposeItem).ToList();
                 case Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.CurveFilter.
-                    CurveFilterSectionType.S03_CURVE_TYPE:
+                    CurveFilterSectionType.CurveTypeFilterSection:
                     return src.FilterSectionItems.Select(ConvertToCurveTypeItem).ToList();
                 case Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.CurveFilter.
-                    CurveFilterSectionType.S05_CONTROL_TYPE:
+                    CurveFilterSectionType.ControlTypeFilterSection:
                     return src.FilterSectionItems.Select(ConvertToControlTypeItem).ToList();
                 case Old.Evaluation.EvaluationEntityVersions.Version3.EvalEntity.EvaluationCommon.CurveFilter.
-                    CurveFilterSectionType.S04_FLOW_CELL_TYPE:
+                    CurveFilterSectionType.FlowCellFilterSection:
                     return src.FilterSectionItems.Select(ConvertToFlowCellTypeItem).ToList();
             }
 
@@ -1046,7 +1047,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // unchanged.
             if (target.InjectionType ==
                 Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.EvaluationCommon.Enums.InjectionTypeDal.
-                    SOLVENT_CORRECTION && target.Name.Equals("Solvent baseline"))
+                    SolventCorrectionClassic && target.Name.Equals("Solvent baseline"))
             {
                 target.Name = "Solvent level";
             }

@@ -103,7 +103,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     .Include<CurveFilterSectionItemIntegerKeyEntity, EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemIntegerKeyEntity>()
                     .Include<CurveFilterSectionItemStringKeyEntity, EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemStringKeyEntity>()
                     .Include<CurveFilterSectionItemEnumKeyEntity, EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity>()
-                    .ForMember(dest => dest.IsMissingInjection, opts => opts.UseValue(false));
+                    .ForMember(dest => dest.IsMissingInjection, opts => opts.MapFrom(src => false));
 
                 // These derived maps take over the IsMissingInjection value from the base map
                 // through Include, so they do not set it again.
@@ -116,7 +116,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 cfg.CreateMap<CurveFilterSectionItemEnumKeyEntity, EvalEntity.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity>()
                     .ForMember(dest => dest.Value, opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value)));
 
-                cfg.CreateMap<CurveGroupEntity, EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+                cfg.CreateMap<CurveGroupEntity, EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
 
                 // The include chain continues at line 111, so a user-defined variable choice held
                 // as a GroupingChoiceEntity still maps to its most derived version 5 type.
@@ -232,7 +232,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 cfg.CreateMap<KineticsAffinityBlankSubtractionSettingsEntity, EvalEntity.KineticsAffinity.BlankSubtraction.KineticsAffinityBlankSubtractionSettingsEntity>();
 
                 cfg.CreateMap<FitEntity, EvalEntity.KineticsAffinity.FitModels.FitEntity>();
-                cfg.CreateMap<FitResultsEntity, EvalEntity.KineticsAffinity.FitModels.FitResultsEntity>();
+                cfg.CreateMap<FitResultsEntity, EvalEntity.KineticsAffinity.FitModels.FitResultsEntity>().ForMember(dest => dest.MissingParameters, opts => opts.Ignore());
                 cfg.CreateMap<FitSettingsEntity, EvalEntity.KineticsAffinity.FitModels.FitSettingsEntity>();
 
                 cfg.CreateMap<FittedParameterItemEntity, EvalEntity.KineticsAffinity.Parameters.FittedParameterItemEntity>();
@@ -264,7 +264,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // Every converted constant Rmax is marked as applied, because version 4 has no
                 // such flag to copy.
                 cfg.CreateMap<ConstantRmaxEntity, EvalEntity.KineticsAffinity.Settings.ConstantRmaxEntity>()
-                    .ForMember(dest => dest.IsApplied, opts => opts.UseValue(true));
+                    .ForMember(dest => dest.IsApplied, opts => opts.MapFrom(src => true));
                 cfg.CreateMap<KinCurveEntity, EvalEntity.KineticsAffinity.Settings.KinCurveEntity>();
                 cfg.CreateMap<KineticsEntity, EvalEntity.KineticsAffinity.Settings.KineticsEntity>();
                 cfg.CreateMap<KineticsGuiStateEntity, EvalEntity.KineticsAffinity.Settings.KineticsGuiStateEntity>();
@@ -350,7 +350,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// </summary>
         private static void SolventCorrectionNameMap(EvalEntity.EvaluationCommon.ReportPointDefinition.ReportPointDefinitionEntity target)
         {
-            if (target.InjectionType == EvalEntity.EvaluationCommon.Enums.InjectionTypeDal.InjectionStart)
+            if (target.InjectionType == EvalEntity.EvaluationCommon.Enums.InjectionTypeDal.SolventCorrectionClassic)
             {
                 // This runs on the target after mapping, so the Name seen here is the copied
                 // source name. A null Name throws a NullReferenceException from Equals. The
@@ -376,7 +376,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         {
             // The version 4 enum is fully qualified here, because the imported version 5 namespace
             // also contains plot types.
-            return (sourceBoundaryEntity.ValueType == Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.Plot.BoundaryValueTypeDal.PercentHits) 
+            return (sourceBoundaryEntity.ValueType == Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version4.EvalEntity.Plot.BoundaryValueTypeDal.PercentWithoutBindingBehaviorMarkerAboveCutOff) 
                 ? (int)sourceBoundaryEntity.Value 
                 : 10;
         }

@@ -81,7 +81,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     cfg.CreateMap<DalEntityOldVersionV5.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity, DalEntityOldVersionV6.EvaluationCommon.CurveFilter.CurveFilterSectionItemEnumKeyEntity>()
                         .ForMember(dest => dest.Value,
                             opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value)));
-                    cfg.CreateMap<DalEntityOldVersionV5.EvaluationCommon.CurveGrouping.CurveGroupEntity, DalEntityOldVersionV6.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+                    cfg.CreateMap<DalEntityOldVersionV5.EvaluationCommon.CurveGrouping.CurveGroupEntity, DalEntityOldVersionV6.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new DalEntityOldVersionV6.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
                     
                     // The inclusion is chained: the grouping choice includes the injection choice,
                     // which in turn includes the user-defined variable choice. Both levels are
@@ -227,7 +227,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     // treat NaN as "not set", because a NaN offset added to a value gives NaN
                     // back.
                     cfg.CreateMap<DalEntityOldVersionV5.KineticsAffinity.Settings.RangeEntity, DalEntityOldVersionV6.KineticsAffinity.Settings.RangeEntity>()
-                        .ForMember(dest => dest.Offset, opts => opts.UseValue(float.NaN));
+                        .ForMember(dest => dest.Offset, opts => opts.MapFrom(src => float.NaN));
                     cfg.CreateMap<DalEntityOldVersionV5.KineticsAffinity.Settings.SampleChartRangesEntity, DalEntityOldVersionV6.KineticsAffinity.Settings.SampleChartRangesEntity>();
                     cfg.CreateMap<DalEntityOldVersionV5.KineticsAffinity.Settings.SampleCurveCollectionEntity, DalEntityOldVersionV6.KineticsAffinity.Settings.SampleCurveCollectionEntity>();
                     cfg.CreateMap<DalEntityOldVersionV5.KineticsAffinity.Settings.SeriesEntity, DalEntityOldVersionV6.KineticsAffinity.Settings.SeriesEntity>();

@@ -91,7 +91,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                         .ForMember(dest => dest.Value, opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value)));
 
                     cfg.CreateMap<V6.EvaluationCommon.CurveGrouping.CurveGroupEntity,
-                        V7.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+                        V7.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new V7.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
                     cfg.CreateMap<V6.EvaluationCommon.CurveGrouping.GroupingChoiceEntity,
                             V7.EvaluationCommon.CurveGrouping.GroupingChoiceEntity>()
                         .Include<V6.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity,
@@ -188,13 +188,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     // in the helper methods below, or it keeps its default value.
                     cfg.CreateMap<V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentDetailEntity,
                             V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentDetailEntity>()
-                        .ConvertUsing(ConvertAdjustmentDetailEntityToAlignment);
+                        .ConvertUsing((src, dest) => ConvertAdjustmentDetailEntityToAlignment(src));
                     cfg.CreateMap<V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentEntity,
                             V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity>()
-                        .ConvertUsing(ConvertAdjustmentEntityToAlignment);
+                        .ConvertUsing((src, dest) => ConvertAdjustmentEntityToAlignment(src));
                     cfg.CreateMap<V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentsEntity,
                             V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentsEntity>()
-                        .ConvertUsing(ConvertAdjustmentsEntityToAlignment);
+                        .ConvertUsing((src, dest) => ConvertAdjustmentsEntityToAlignment(src));
                     cfg.CreateMap<V6.EvaluationCommon.SensorgramChart.Adjustments.InjectionDetailEntity,
                             V7.EvaluationCommon.SensorgramChart.Alignments.InjectionDetailEntity>()
                         .ForMember(dest => dest.AlignmentDetailType, opts => opts.MapFrom(src =>
@@ -213,7 +213,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                         V7.EvaluationCommon.SensorgramChart.ShowReportPointSettings.ShowReportPointChoicesEntity>();
                     cfg.CreateMap<V6.EvaluationCommon.SolventCorrection.SolventCorrectionCurveEntity,
                             V7.EvaluationCommon.SolventCorrection.SolventCorrectionCurveEntity>()
-                        .ForMember(dest => dest.FlowCell, opts => opts.UseValue(FlowCellTypeDal.FC4));
+                        .ForMember(dest => dest.FlowCell, opts => opts.MapFrom(src => FlowCellTypeDal.Four));
 
                     cfg.CreateMap<V6.EvaluationCommon.SolventCorrection.SolventCorrectionEntity,
                         V7.EvaluationCommon.SolventCorrection.SolventCorrectionEntity>();
@@ -277,7 +277,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     // report it as unmapped.
                     cfg.CreateMap<V6.KineticsAffinity.FitModels.FitResultsEntity,
                             V7.KineticsAffinity.FitModels.FitResultsEntity>()
-                        .ForSourceMember(src => src.Parameters, opts => opts.Ignore())
+                        .ForSourceMember(src => src.Parameters, opts => opts.DoNotValidate())
                         .ForMember(dest => dest.FittedParameters,
                             opts => opts.MapFrom(src => ConvertParameters(src.Parameters)));
 
@@ -303,9 +303,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     // they are overwritten by ConvertToTargetTemplateParameter.
                     cfg.CreateMap<V6.KineticsAffinity.Parameters.TemplateParameterItemEntity,
                             V7.KineticsAffinity.Parameters.TemplateParameterItemEntity>()
-                        .ForMember(dest => dest.ConnectedTo, opts => opts.UseValue(""))
-                        .ForMember(dest => dest.ControllingOrder, opts => opts.UseValue(false))
-                        .ForMember(dest => dest.CurveDisplayed, opts => opts.UseValue(false));
+                        .ForMember(dest => dest.ConnectedTo, opts => opts.MapFrom(src => ""))
+                        .ForMember(dest => dest.ControllingOrder, opts => opts.MapFrom(src => false))
+                        .ForMember(dest => dest.CurveDisplayed, opts => opts.MapFrom(src => false));
 
                     cfg.CreateMap<V6.KineticsAffinity.ResultTable.ResultTableEntity,
                         V7.KineticsAffinity.ResultTable.ResultTableEntity>();
@@ -341,7 +341,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     // documents.
                     cfg.CreateMap<V6.KineticsAffinity.Settings.AffinityRangeAllSeriesSettingsEntity,
                             V7.KineticsAffinity.Settings.AffinityRangeAllSeriesSettingsEntity>()
-                        .ForMember(dest => dest.IsSteadyStateAffinityLineShown, opts => opts.UseValue(true));
+                        .ForMember(dest => dest.IsSteadyStateAffinityLineShown, opts => opts.MapFrom(src => true));
 
                     cfg.CreateMap<V6.KineticsAffinity.Settings.AffinityRangeEntity,
                         V7.KineticsAffinity.Settings.AffinityRangeEntity>();
@@ -354,8 +354,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     // check would report unmapped source members.
                     cfg.CreateMap<V6.KineticsAffinity.Settings.KinCurveEntity,
                             V7.KineticsAffinity.Settings.KinCurveEntity>()
-                        .ForSourceMember(src => src.RemoveRangeAroundInject, opts => opts.Ignore())
-                        .ForSourceMember(src => src.RemovedRanges, opts => opts.Ignore());
+                        .ForSourceMember(src => src.RemoveRangeAroundInject, opts => opts.DoNotValidate())
+                        .ForSourceMember(src => src.RemovedRanges, opts => opts.DoNotValidate());
 
                     // Collects the ranges from all series into the new curve set, so that removing
                     // them from KinCurveEntity loses no data.
@@ -371,7 +371,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     // the main chart match.
                     cfg.CreateMap<V6.KineticsAffinity.Settings.KineticsThumbnailSettingsEntity,
                             V7.KineticsAffinity.Settings.KineticsThumbnailSettingsEntity>()
-                        .ForMember(dest => dest.IsSteadyStateAffinityLineShown, opts => opts.UseValue(true));
+                        .ForMember(dest => dest.IsSteadyStateAffinityLineShown, opts => opts.MapFrom(src => true));
 
                     // New data-label settings start empty, with their default values, on both
                     // charts.
@@ -645,7 +645,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 SelectedYAxisAlignmentZero = ConvertAdjustmentEntityToAlignment(src.SelectedYAxisAdjustment),
                 SelectedYAxisAlignmentNormalize = new V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity
                 {
-                    AlignmentType = V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.Normalize,
+                    AlignmentType = (V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentType)src.SelectedYAxisAdjustment.AdjustmentType,
                     SelectedAlignmentDetailEntity =
                         ConvertAdjustmentDetailEntityToAlignment(
                             src.SelectedYAxisAdjustment.SelectedAdjustmentDetailEntity)
@@ -661,14 +661,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             var entity = new V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentEntity();
             switch (src.AdjustmentType)
             {
-                case V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentType.AdjustToLine:
-                    entity.AlignmentType = V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.AdjustToLine;
+                case V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentType.NoAdjustment:
+                    entity.AlignmentType = V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.NoAlignment;
                     break;
-                case V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentType.AdjustToZero:
-                    entity.AlignmentType = V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.AdjustToZero;
+                case V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentType.InjectionAdjustment:
+                    entity.AlignmentType = V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.InjectionAlignment;
                     break;
-                case V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentType.Normalize:
-                    entity.AlignmentType = V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.Normalize;
+                case V6.EvaluationCommon.SensorgramChart.Adjustments.AdjustmentType.ReportPointAdjustment:
+                    entity.AlignmentType = V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentType.ReportPointAlignment;
                     break;
             }
 
@@ -701,8 +701,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                         AlignmentDetailType =
                             (V7.EvaluationCommon.SensorgramChart.Alignments.AlignmentDetailType)src.AdjustmentDetailType,
                         SubInjectionIndex = injectionDetailEntity.SubInjectionIndex,
-                        InjectType = injectionDetailEntity.InjectType,
-                        InjectionEvent = injectionDetailEntity.InjectionEvent,
+                        InjectType = (V7.EvaluationCommon.Enums.InjectionTypeDal)injectionDetailEntity.InjectType,
+                        InjectionEvent = (V7.EvaluationCommon.SensorgramChart.Alignments.InjectionEvent)injectionDetailEntity.InjectionEvent,
                         InjectionIndex = injectionDetailEntity.InjectionIndex
                     };
 
@@ -738,7 +738,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             var innerEntity = new V7.EvaluationCommon.CurveInjection.InjectionTypeAndIndexEntity
             {
                 Index = injectionTypeAndIndexAndSubIndexEntity.InjectionTypeAndIndexEntity.Index,
-                InjectionType = injectionTypeAndIndexAndSubIndexEntity.InjectionTypeAndIndexEntity.InjectionType
+                InjectionType = (V7.EvaluationCommon.Enums.InjectionTypeDal)injectionTypeAndIndexAndSubIndexEntity.InjectionTypeAndIndexEntity.InjectionType
             };
 
             // Passes the sub-injection count before the sub-injection index. This follows the

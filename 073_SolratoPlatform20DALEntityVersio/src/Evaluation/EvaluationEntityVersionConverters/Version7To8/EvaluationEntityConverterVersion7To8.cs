@@ -321,6 +321,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // Lets a null source value produce a null destination member instead of a new,
                 // default-filled object.
                 cfg.AllowNullDestinationValues = true;
+                cfg.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 cfg.CreateMap<EvaluationEntityRootFrom7, EvaluationEntityRootTo8>();
                 // The Include calls make AutoMapper map each item by its runtime type. An item
@@ -367,7 +368,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 cfg.CreateMap<CurveFilterSectionItemEnumKeyEntityFrom7, CurveFilterSectionItemEnumKeyEntityTo8>()
                     .ForMember(dest => dest.Value, opts => opts.MapFrom(src => ConvertToTargetEnum(src.Value)));
 
-                cfg.CreateMap<CurveGroupEntityFrom7, CurveGroupEntityTo8>();
+                cfg.CreateMap<CurveGroupEntityFrom7, CurveGroupEntityTo8>().ConstructUsing(src => new CurveGroupEntityTo8(src.GroupKey, src.LongGroupKey));
                 // Includes chain across levels: a grouping choice may be an injection grouping
                 // choice, which in turn may be a user-defined-variable grouping choice. Each level
                 // names only its direct derived type.
@@ -402,14 +403,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     .Include<EvaluationExportKineticsAffinityEntityFrom7, EvaluationExportKineticsAffinityEntityTo8>()
                     .Include<EvaluationExportPlotEntityFrom7, EvaluationExportPlotEntityTo8>()
                     .Include<EvaluationExportSensorgramEntityFrom7, EvaluationExportSensorgramEntityTo8>()
-                    .ForSourceMember(src => src.IncludeRejectedAndExcludedData, opts => opts.Ignore())
+                    .ForSourceMember(src => src.IncludeRejectedAndExcludedData, opts => opts.DoNotValidate())
                     .ForMember(dest => dest.IncludeExcludedData, opts => opts.MapFrom(src => src.IncludeRejectedAndExcludedData));
                 // The kinetics/affinity export inherits the base mapping through Include, so its
                 // IncludeExcludedData is also filled from the old flag. One version 7 value
                 // therefore sets two version 8 flags. Example: IncludeRejectedAndExcludedData =
                 // true gives IncludeExcludedData = true and IncludeRejectedSeries = true.
                 cfg.CreateMap<EvaluationExportKineticsAffinityEntityFrom7, EvaluationExportKineticsAffinityEntityTo8>()
-                    .ForSourceMember(src => src.IncludeRejectedAndExcludedData, opts => opts.Ignore())
+                    .ForSourceMember(src => src.IncludeRejectedAndExcludedData, opts => opts.DoNotValidate())
                     .ForMember(dest => dest.IncludeRejectedSeries, opts => opts.MapFrom(src => src.IncludeRejectedAndExcludedData));
                 cfg.CreateMap<EvaluationExportPlotEntityFrom7, EvaluationExportPlotEntityTo8>();
                 cfg.CreateMap<EvaluationExportPropertiesEntityFrom7, EvaluationExportPropertiesEntityTo8>();
@@ -547,16 +548,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // Control-adjustment rows are not split like blank-subtraction rows. Every such
                 // row gets FlowCell set to Both, and the source has no field that feeds it.
                 cfg.CreateMap<AdjustmentForControlTableRowEntityFrom7, AdjustmentForControlTableRowEntityTo8>()
-                    .ForMember(dest => dest.FlowCell, opts => opts.UseValue(FlowCellTypeDal.Both));
+                    .ForMember(dest => dest.FlowCell, opts => opts.MapFrom(src => FlowCellTypeDal.TwoSubtractedWithOne));
                 cfg.CreateMap<BlankSubtractionEntityFrom7, BlankSubtractionEntityTo8>();
                 cfg.CreateMap<BlankSubtractionTableEntityFrom7, BlankSubtractionTableEntityTo8>()
-                    .ConvertUsing(ConvertBlankSubtractionTableEntity);
+                    .ConvertUsing((src, dest) => ConvertBlankSubtractionTableEntity(src));
                 // Rows inside a BlankSubtractionTableEntity never pass through this map, because
                 // ConvertBlankSubtractionTableEntity builds them itself. It applies only to a row
                 // mapped on its own, which then gets the single value Both. It also gives
                 // AssertConfigurationIsValid a map for this type pair.
                 cfg.CreateMap<BlankSubtractionTableRowEntityFrom7, BlankSubtractionTableRowEntityTo8>()
-                    .ForMember(dest => dest.FlowCell, opts => opts.UseValue(FlowCellTypeDal.Both));
+                    .ForMember(dest => dest.FlowCell, opts => opts.MapFrom(src => FlowCellTypeDal.TwoSubtractedWithOne));
                 cfg.CreateMap<ListItemControlTypeEntityFrom7, ListItemControlTypeEntityTo8>();
                 cfg.CreateMap<ReportPointAdjustmentEntityFrom7, ReportPointAdjustmentEntityTo8>();
                 cfg.CreateMap<ReportPointAdjustmentEntityFrom7, ReportPointAdjustmentEntityTo8>();
@@ -655,9 +656,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 // the row at source position i land at positions 3i, 3i+1 and 3i+2. Example:
                 // source rows [A, B] become [A/FlowCell1, A/FlowCell2, A/Both, B/FlowCell1,
                 // B/FlowCell2, B/Both].
-                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.FlowCell1));
-                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.FlowCell2));
-                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.Both));
+                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.One));
+                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.Two));
+                rows.Add(CreateBlankSubtractionTableRowEntity(srcRow, FlowCellTypeDal.TwoSubtractedWithOne));
             }
             return rows;
         }

@@ -39,6 +39,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         // null check, so a null list there will throw.
         cfg.AllowNullCollections = true;
         cfg.AllowNullDestinationValues = true;
+        cfg.Advanced.AllowAdditiveTypeMapCreation = true;
 
         #region EvalEntityRootRootEntity
 
@@ -124,7 +125,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             opts => { opts.MapFrom(src => ConvertToTargetEnum(src.Value)); }
           );
 
-        cfg.CreateMap<DalEvalCommonV8.CurveGrouping.CurveGroupEntity, DalEvalCommon.CurveGrouping.CurveGroupEntity>();
+        cfg.CreateMap<DalEvalCommonV8.CurveGrouping.CurveGroupEntity, DalEvalCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new DalEvalCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
         cfg.CreateMap<DalEvalCommonV8.CurveGrouping.GroupingChoiceEntity,
             DalEvalCommon.CurveGrouping.GroupingChoiceEntity>()
           .Include<DalEvalCommonV8.CurveGrouping.InjectionGroupingChoiceEntity,
@@ -432,7 +433,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         target.GroupingChoices.OfType<DalEvalCommon.CurveGrouping.InjectionGroupingChoiceEntity>()
           .Where(g => !(g is DalEvalCommon.CurveGrouping.UserDefinedVariableGroupingChoiceEntity))
           .LastOrDefault(g =>
-            g.InjectionGroupingType == DalEvalCommon.CurveGrouping.InjectionGroupingType.Inject);
+            g.InjectionGroupingType == DalEvalCommon.CurveGrouping.InjectionGroupingType.VariableInjection);
       // If there is no Inject choice, no Inject mix pair is added.
       if (mixListInject != null)
       {
@@ -444,14 +445,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
           mixListInjectIndex,
           new DalEvalCommon.CurveGrouping.InjectionGroupingChoiceEntity(
             false,
-            DalEvalCommon.CurveGrouping.GroupingChoiceType.InjectionMixListItemLast,
-            DalEvalCommon.CurveGrouping.InjectionGroupingType.Inject));
+            DalEvalCommon.CurveGrouping.GroupingChoiceType.MixFractionGroupingChoice,
+            DalEvalCommon.CurveGrouping.InjectionGroupingType.VariableInjection));
         target.GroupingChoices.Insert(
           mixListInjectIndex,
           new DalEvalCommon.CurveGrouping.InjectionGroupingChoiceEntity(
             false,
-            DalEvalCommon.CurveGrouping.GroupingChoiceType.InjectionMixListItemFirst,
-            DalEvalCommon.CurveGrouping.InjectionGroupingType.Inject));
+            DalEvalCommon.CurveGrouping.GroupingChoiceType.MixSolutionGroupingChoice,
+            DalEvalCommon.CurveGrouping.InjectionGroupingType.VariableInjection));
       }
 
       // The same insertion is done for the Step grouping type. The Inject pair has already been
@@ -460,7 +461,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
       var mixListStep = target.GroupingChoices.OfType<DalEvalCommon.CurveGrouping.InjectionGroupingChoiceEntity>()
         .Where(g => !(g is DalEvalCommon.CurveGrouping.UserDefinedVariableGroupingChoiceEntity))
         .LastOrDefault(g =>
-          g.InjectionGroupingType == DalEvalCommon.CurveGrouping.InjectionGroupingType.Step);
+          g.InjectionGroupingType == DalEvalCommon.CurveGrouping.InjectionGroupingType.ResponseInjection);
       // If there is no Step choice, no Step mix pair is added.
       if (mixListStep != null)
       {
@@ -469,14 +470,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
           mixListStepIndex,
           new DalEvalCommon.CurveGrouping.InjectionGroupingChoiceEntity(
             false,
-            DalEvalCommon.CurveGrouping.GroupingChoiceType.InjectionMixListItemLast,
-            DalEvalCommon.CurveGrouping.InjectionGroupingType.Step));
+            DalEvalCommon.CurveGrouping.GroupingChoiceType.MixFractionGroupingChoice,
+            DalEvalCommon.CurveGrouping.InjectionGroupingType.ResponseInjection));
         target.GroupingChoices.Insert(
           mixListStepIndex,
           new DalEvalCommon.CurveGrouping.InjectionGroupingChoiceEntity(
             false,
-            DalEvalCommon.CurveGrouping.GroupingChoiceType.InjectionMixListItemFirst,
-            DalEvalCommon.CurveGrouping.InjectionGroupingType.Step));
+            DalEvalCommon.CurveGrouping.GroupingChoiceType.MixSolutionGroupingChoice,
+            DalEvalCommon.CurveGrouping.InjectionGroupingType.ResponseInjection));
       }
     }
 
@@ -507,13 +508,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         var currentMixChildForMedInjectIndex = target.FilterSectionEntities.IndexOf(childForMixInject);
         target.FilterSectionEntities.Insert(currentMixChildForMedInjectIndex,
           new DalEvalCommon.CurveFilter.CurveFilterSectionEntity(
-            DalEvalCommon.CurveFilter.CurveFilterSectionType.ItemsInInjectionLevelLastForMixDef, false, inject));
+            DalEvalCommon.CurveFilter.CurveFilterSectionType.MixFractionFilterSection, false, inject));
 
         // Inserting at the same index pushes the "Last" section one place down, so this "First"
         // section stands directly before it.
         target.FilterSectionEntities.Insert(currentMixChildForMedInjectIndex,
           new DalEvalCommon.CurveFilter.CurveFilterSectionEntity(
-            DalEvalCommon.CurveFilter.CurveFilterSectionType.ItemsInInjectionLevelFirstForMixDef, false,
+            DalEvalCommon.CurveFilter.CurveFilterSectionType.MixSolutionFilterSection, false,
             inject));
       }
     }

@@ -30,6 +30,7 @@ public class EvaluationEntityConverterVersion9To10
             // the converted document must still handle null.
             cfg.AllowNullCollections = true;
             cfg.AllowNullDestinationValues = true;
+            cfg.Advanced.AllowAdditiveTypeMapCreation = true;
 
             cfg.CreateMap<V9.EvaluationEntityRoot, V10.EvaluationEntityRoot>();
 
@@ -105,7 +106,7 @@ public class EvaluationEntityConverterVersion9To10
 
             #region CurveGrouping
 
-            cfg.CreateMap<V9.EvaluationCommon.CurveGrouping.CurveGroupEntity, V10.EvaluationCommon.CurveGrouping.CurveGroupEntity>();
+            cfg.CreateMap<V9.EvaluationCommon.CurveGrouping.CurveGroupEntity, V10.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new V10.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
 
             cfg.CreateMap<V9.EvaluationCommon.CurveGrouping.GroupingChoiceEntity, V10.EvaluationCommon.CurveGrouping.GroupingChoiceEntity>()
                 .Include<V9.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity, V10.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity>();
@@ -462,13 +463,13 @@ public class EvaluationEntityConverterVersion9To10
                     // The target type is passed as the fallback control type. A label that does
                     // not match ControlPattern keeps its whole text as the solution and is tagged
                     // Positive here.
-                    opts.MapFrom(src => ParseControlType(src.SelectedPositiveControl, V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal.Positive));
+                    opts.MapFrom(src => ParseControlType(src.SelectedPositiveControl, V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal.PositiveControl));
                 })
                 .ForMember(dest => dest.SelectedNegativeControl, opts =>
                 {
                     // This works the same way as the positive control, but a non-matching label
                     // falls back to Negative.
-                    opts.MapFrom(src => ParseControlType(src.SelectedNegativeControl, V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal.Negative));
+                    opts.MapFrom(src => ParseControlType(src.SelectedNegativeControl, V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal.NegativeControl));
                 });
 
             cfg.CreateMap<V9.Plot.ReportPointAdjustment.BlankSubtractionEntity, V10.Plot.ReportPointAdjustment.BlankSubtractionEntity>();
@@ -615,7 +616,7 @@ public class EvaluationEntityConverterVersion9To10
             // version 10 readers always get an entity.
             return new V10.Plot.ReportPointAdjustment.ListItemControlTypeEntity
             {
-                ControlType = V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal.NoControl,
+                ControlType = V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal.None,
                 Solution = null,
                 Concentration = null,
             };
@@ -672,7 +673,7 @@ public class EvaluationEntityConverterVersion9To10
         var isParsed = Enum.TryParse(controlTypeText, out V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal controlType);
         if (!isParsed)
         {
-            return V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal.NoControl;
+            return V10.Plot.ReportPointAdjustment.ReportPointControlTypeDal.None;
         }
 
         return controlType;

@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Acme.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity;
-using Acme.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.Commands;
-using Acme.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.CycleRunList;
-using Acme.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.Immobilization;
-using Acme.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.PositioningEntity;
-using Acme.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.PositioningEntity.Positions;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.Commands;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.CycleRunList;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.Immobilization;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.PositioningEntity;
+using Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version2.PositioningEntity.Positions;
 using AutoMapper;
 
-namespace Acme.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilderEntityVersionConverters.Version2To3
+namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilderEntityVersionConverters.Version2To3
 {
     /// <summary>
     /// Converts a version 2 method builder root into a version 3 root in two steps: a full mapping
@@ -33,6 +33,7 @@ namespace Acme.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilderEnt
                 // Null source values stay null in the target instead of being replaced by default
                 // objects.
                 c.AllowNullDestinationValues = true;
+                c.Advanced.AllowAdditiveTypeMapCreation = true;
 
                 // method build entity
                 c.CreateMap<Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntityRoot, Old.Control.MethodBuilderEntityVersion.Version3.MethodBuilderEntityRoot>();
@@ -121,6 +122,7 @@ namespace Acme.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilderEnt
 
                 // Each channel cycle data map reuses the member configuration of the interface map
                 // through IncludeBase.
+                c.CreateMap<ICommandChannelCycleData, Old.Control.MethodBuilderEntityVersion.Version3.MethodBuilderEntity.ICommandChannelCycleData>();
                 c.CreateMap<CommandChannelCycleData, Old.Control.MethodBuilderEntityVersion.Version3.MethodBuilderEntity.CommandChannelCycleData>()
                     .IncludeBase<ICommandChannelCycleData, Old.Control.MethodBuilderEntityVersion.Version3.MethodBuilderEntity.ICommandChannelCycleData>();
                 c.CreateMap<CommandChannelCycleDataMappedSingleCycleKinetics, Old.Control.MethodBuilderEntityVersion.Version3.MethodBuilderEntity.CommandChannelCycleDataMappedSingleCycleKinetics>()
