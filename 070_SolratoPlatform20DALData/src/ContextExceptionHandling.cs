@@ -14,6 +14,8 @@ namespace Solrato.Platform20.DAL.Data
     /// </summary>
     public static class ContextExceptionHandling
     {
+        internal const string MissingDeleteRightsMessage = "You do not have the rights to delete items.";
+
         public static T CatchKnownExceptions<T>(Func<T> action)
         {
             return CatchKnownExceptions(action, null);
@@ -92,7 +94,7 @@ namespace Solrato.Platform20.DAL.Data
             {
                 ThrowAppropriateNameNotUniqueException(exception, sqlException);
             }
-            else if (IsInsuficientDatabaseRightsException(sqlException))
+            else if (IsInsufficientDatabaseRightsException(sqlException))
             {
                 ThrowAppropriateDatabaseRightsException(exception, sqlException);
             }
@@ -126,7 +128,7 @@ namespace Solrato.Platform20.DAL.Data
             }
             if (sqlMessageLower.Contains("delete"))
             {
-                detailedReasonMessage = "You do not have the rights to delete items.";
+                detailedReasonMessage = MissingDeleteRightsMessage;
             }
             throw new DatabaseUpdateFailedInsufficientRightsException(rootException)
             {
@@ -163,7 +165,7 @@ namespace Solrato.Platform20.DAL.Data
             return test.Number == 2601 || test.Number == 2627;
         }
 
-        private static bool IsInsuficientDatabaseRightsException(SqlException test)
+        internal static bool IsInsufficientDatabaseRightsException(SqlException test)
         {
             return test.Number == 229 || test.Number == 230;
         }

@@ -404,6 +404,12 @@ namespace Solrato.Platform20.DAL.Data
             modelBuilder.Configurations.Add(new AuditTrailEvaluationVersionMap());
 
             modelBuilder.Configurations.Add(new ResponseReadingMap());
+
+            // Entities reached only through navigation properties (SolratoUser, Folder,
+            // EvaluationDataVersion) still need their own key and table.
+            modelBuilder.Configurations.Add(new FavoriteFolderMap());
+            modelBuilder.Configurations.Add(new UserParameterMap());
+            modelBuilder.Configurations.Add(new AuditTrailEntryMap());
         }
         #endregion
     }

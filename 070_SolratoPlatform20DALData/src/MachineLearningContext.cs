@@ -30,8 +30,8 @@ namespace Solrato.Platform20.DAL.Data
             // Any later call to the two-argument constructor overwrites this static value. After
             // that, parameterless instances use the last connection string passed in.
             _connectionString = ConnectionStringForTests;
-            // The initializer is disabled for GallavikOriginalContext, not for this context type.
-            Database.SetInitializer<GallavikOriginalContext>(null);
+            // The initializer is disabled for DatabaseContext, not for this context type.
+            Database.SetInitializer<DatabaseContext>(null);
         }
 
         public MachineLearningContext():base(_connectionString)
@@ -129,6 +129,7 @@ namespace Solrato.Platform20.DAL.Data
             modelBuilder.Ignore<UserParameter>();
             modelBuilder.Ignore<PublishedVersion>();
             modelBuilder.Ignore<MarkerTemplateLastUsed>();
+            modelBuilder.Ignore<InstrumentTypeSolratoUser>();
             modelBuilder.Configurations.Add(new PredictionModelMap());
             modelBuilder.Configurations.Add(new PredictionModelVersionMap());
             modelBuilder.Configurations.Add(new MachineLearningModelMap());

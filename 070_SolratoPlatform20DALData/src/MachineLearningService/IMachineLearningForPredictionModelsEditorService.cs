@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Solrato.Platform20.DAL.Data.Service;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
 using Solrato.Platform20.DAL.Data.Service.Predicate;
 using Solrato.Platform20.DAL.Entity.MachineLearningModels;
 

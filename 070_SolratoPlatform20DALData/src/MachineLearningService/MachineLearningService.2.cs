@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Entity;
 using System.Linq;
 using Solrato.Platform20.DAL.Data.Service;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
 using Solrato.Platform20.DAL.Data.Service.Predicate;
 using Solrato.Platform20.DAL.Entity.MachineLearningModels;
 using Solrato.Platform20.Common.Resources.Exceptions;
@@ -13,7 +14,7 @@ namespace Solrato.Platform20.DAL.Data.MachineLearningService
   /// <summary>
   ///   Implements the machine learning service interfaces.
   /// </summary>
-  internal class MachineLearningService : IMachineLearningForPredictionModelsEditorService, IDisposable, IMachineLearningForEvaluationItemService, IMachineLearningForServiceModeService
+  internal class MachineLearningService : IMachineLearningForPredictionModelsEditorService, IDisposable, IMachineLearningForEvaluationItemService, IMachineLearningForServiceModeService, IMachineLearningForPredefinedPredictionModelsService
   {
     /// <summary>
     /// Models stored with any other value are hidden from the listing, paging and version existence
@@ -667,6 +668,18 @@ namespace Solrato.Platform20.DAL.Data.MachineLearningService
         // tracking, and is not part of Save. Entities that are already loaded stay in the context.
         _context.Database.ExecuteSqlCommand($"DELETE FROM {table}");
       }
+    }
+
+    /// <summary>
+    /// Gets the names and descriptions of the given prediction models; ids without a model are left out.
+    /// </summary>
+    /// <param name="predictionModelIds">The ids of the prediction models.</param>
+    public IReadOnlyList<PredictionModelNameAndDescription> GetPredictionModelNamesAndDescriptions(ICollection<Guid> predictionModelIds)
+    {
+      return ContextExceptionHandling.CatchKnownExceptions(() => _context.PredictionModels
+        .Where(x => predictionModelIds.Contains(x.Id))
+        .Select(x => new PredictionModelNameAndDescription { Id = x.Id, Name = x.Name, Description = x.Description })
+        .ToList());
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Solrato.Platform20.DAL.Data.Expressions;
 using Solrato.Platform20.DAL.Entity.MachineLearningModels;
 
 namespace Solrato.Platform20.DAL.Data.MachineLearningService

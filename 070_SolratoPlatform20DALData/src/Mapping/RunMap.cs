@@ -132,7 +132,7 @@ namespace Solrato.Platform20.DAL.Data.Mapping
            // exactly as written.
            this.HasOptional(t => t.PublishedVersion)
                .WithMany(t => t.Runs)
-               .Map(t => t.MapKey("PublishedProcedureId", "PublishedProcedureVersion"));
+               .HasForeignKey(t => new { t.PublishedProcedureId, t.PublishedProcedureVersion });
         }
     }
 }

@@ -3,14 +3,13 @@ using System.Data.Entity;
 using System.Data.Entity.Migrations;
 using System.Linq;
 using Solrato.Platform20.DAL.Data.Migrations.SQL_Scripts;
-using Solrato.Platform20.DAL.Entity.Context;
 
 namespace Solrato.Platform20.DAL.Data.Migrations
 {
     /// <summary>
     /// Erlaubt die Konfiguration von Migrations <see cref="DbMigrationsConfiguration{TContext}"/>
     /// </summary>
-    public sealed class Configuration : DbMigrationsConfiguration<GallavikOriginalContext>
+    public sealed class Configuration : DbMigrationsConfiguration<DatabaseContext>
     {
         /// <summary>
         /// Initialisiert eine neue instanz der <see cref="Configuration"/> Klasse
@@ -29,7 +28,7 @@ namespace Solrato.Platform20.DAL.Data.Migrations
     /// <summary>
     /// Erlaubt die Konfiguration von Migrations <see cref="DbMigrationsConfiguration{TContext}"/>
     /// </summary>
-    public sealed class ConfigurationForUnitTests : DbMigrationsConfiguration<GallavikOriginalContext>
+    public sealed class ConfigurationForUnitTests : DbMigrationsConfiguration<DatabaseContext>
     {
         /// <summary>
         /// Initialisiert eine neue instanz der <see cref="ConfigurationForUnitTests"/> Klasse

@@ -4,7 +4,6 @@ namespace Solrato.Platform20.DAL.Data.Migrations {
     using System.Data.Entity.Migrations.Infrastructure;
     using System.Resources;
     
-    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
     public sealed partial class PublishedProcedure : DbMigration, IMigrationMetadata {
         public override void Up()
         {

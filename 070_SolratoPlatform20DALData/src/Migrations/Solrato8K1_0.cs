@@ -16,6 +16,15 @@ namespace Solrato.Platform20.DAL.Data.Migrations
         private readonly ResourceManager Resources = new ResourceManager(typeof(Solrato8K1_0));
 
         /// <summary>
+        /// Function invoked to create the initial tables: the code shipped no Up for this
+        /// migration, so it runs this migration's SQL script, as the later migrations do.
+        /// </summary>
+        public override void Up()
+        {
+            Sql(SQL_Scripts.SqlResourceFiles.GetSqlForMigration("201609121235500_Solrato8K1_0"));
+        }
+
+        /// <summary>
         /// Function invoked to remove all initially created tables, indexes and foreign keys
         /// </summary>
         public override void Down()

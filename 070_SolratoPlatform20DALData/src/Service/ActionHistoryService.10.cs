@@ -1,6 +1,4 @@
 using Solrato.Platform20.DAL.Entity;
-using Solrato.Platform20.DAL.Entity.Commands;
-using Solrato.Platform20.DAL.Entity.Domain;
 using Solrato.Platform20.DAL.Entity.Models;
 using System;
 using System.Data.Entity;

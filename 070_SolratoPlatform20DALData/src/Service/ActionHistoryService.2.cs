@@ -5,8 +5,6 @@ using System.Data.Entity.Core.EntityClient;
 using System.Linq;
 using Solrato.Platform20.DAL.Data.Service.Predicate;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Service;
-using Common.Resources.Extensions;
 
 namespace Solrato.Platform20.DAL.Data.Service
 {

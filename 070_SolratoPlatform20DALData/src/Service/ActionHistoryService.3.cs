@@ -23,7 +23,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                 Name = null,
                 ItemId = a.UserId,
                 ItemType = AuditResultItemType.User,
-                EventType = a.EventType == AuditEventType.Login ? AuditEventResultType.Login : AuditEventResultType.Logout,
+                EventType = a.EventType == ActionHistoryUserEventType.Login ? AuditEventResultType.Login : AuditEventResultType.Logout,
                 Time = a.Time,
                 BeforeValue = null,
                 AfterValue = null,

@@ -4,8 +4,6 @@ using System.Data.Entity;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.Extension;
-using Solrato.Platform20.Resources.Common;
 
 namespace Solrato.Platform20.DAL.Data.Service
 {
@@ -27,7 +25,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                 Name = e.Name,
                 ItemId = e.MethodTemplateId,
                 ItemType = AuditResultItemType.Method,
-                EventType = e.EventType == ActionHistoryEventType.ImportMethodTemplate && e.IsImported ? AuditEventResultType.Imported : (AuditEventResultType)e.EventType,
+                EventType = e.EventType == ActionHistoryEventType.Created && e.IsImported ? AuditEventResultType.Imported : (AuditEventResultType)e.EventType,
                 Time = e.Time,
                 BeforeValue = e.BeforeValue,
                 AfterValue = e.AfterValue,

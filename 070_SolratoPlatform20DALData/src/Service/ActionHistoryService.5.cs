@@ -3,11 +3,8 @@ using System.Data.Entity;
 using System.Data.SqlClient;
 using System.Linq;
 
-using Solrato.Platform20.DAL.Data.Services.ActionHistory;
 using Solrato.Platform20.DAL.Entity.Models;
-using Common.Resources;
-using Solrato.Platform20.DAL.Entity.Repositories;
-using Common.Common;
+using Solrato.Platform20.Common.Resources;
 
 
 namespace Solrato.Platform20.DAL.Data.Service
@@ -37,7 +34,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                                              Name = e.Name,
                                              ItemId = e.EvaluationId,
                                              ItemType = AuditResultItemType.Evaluation,
-                                             EventType = ((Int32)e.EventType == (Int32)DAL.Entity.Models.AuditEventType.ChangedIdentity && e.IsImported == true) ? AuditEventResultType.Imported : ((Int32)e.EventType == (Int32)DAL.Entity.Models.AuditEventType.Signature ? AuditEventResultType.Signature : (AuditEventResultType)e.EventType),
+                                             EventType = ((Int32)e.EventType == (Int32)ActionHistoryEventType.Created && e.IsImported == true) ? AuditEventResultType.Imported : ((Int32)e.EventType == (Int32)ActionHistoryEventType.Signature ? AuditEventResultType.Signature : (AuditEventResultType)e.EventType),
                                              Time = e.Time,
                                              BeforeValue = e.BeforeValue,
                                              AfterValue = e.AfterValue,
@@ -71,7 +68,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                                              Name = e.Name,
                                              ItemId = e.EvaluationId,
                                              ItemType = AuditResultItemType.Evaluation,
-                                             EventType = (Int32)e.EventType == (Int32)DAL.Entity.Models.AuditEventType.ChangedIdentity && e.IsImported == true ? AuditEventResultType.Imported : ((Int32)e.EventType == (Int32)DAL.Entity.Models.AuditEventType.Signature ? AuditEventResultType.Signature : (AuditEventResultType)e.EventType),
+                                             EventType = (Int32)e.EventType == (Int32)ActionHistoryEventType.Created && e.IsImported == true ? AuditEventResultType.Imported : ((Int32)e.EventType == (Int32)ActionHistoryEventType.Signature ? AuditEventResultType.Signature : (AuditEventResultType)e.EventType),
                                              Time = e.Time,
                                              BeforeValue = e.BeforeValue,
                                              AfterValue = e.AfterValue,

@@ -1,8 +1,6 @@
 namespace Solrato.Platform20.DAL.Data.Service
 {
     using Common;
-    using Common.Constants;
-    using Exceptions;
     using Entity.Models;
     using System;
     using System.Data.Common;

@@ -1,10 +1,7 @@
 using System;
 using System.Data.Entity;
 using System.Linq;
-using Solrato.Platform20.Common.Util.ExceptionHandlers;
-using Solrato.Platform20.DAL.Data.Util;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.Common.Util.Environment;
 using System.Linq.Expressions;
 
 namespace Solrato.Platform20.DAL.Data.Service

@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using Solrato.Platform20.DAL.Data;
-using Solrato.Platform20.DAL.Entity.Enums;
-using Solrato.Platform20.DAL.Entity.Resources;
-using Common.Common.Constants;
 
 namespace Solrato.Platform20.DAL.Data.Service
 {

@@ -84,7 +84,7 @@ namespace Solrato.Platform20.DAL.Data.Service
             // Include pulls in each checkpoint together with its checkpoint spots in one query;
             // activity histories with no immobilization checkpoint are excluded. Returns an empty
             // list when the chip has none.
-            return ContextExceptionHandling.CatchKnownExceptions(() => _context.ActivityHistories.AsNoTracking().Include(x => x.ImmobilizationCheckpoint.ImmobilizationCheckpointSpots).Where(x => x.ImmobilizationCheckpoint != null && x.ImmobilizationCheckpoint.Chip.ChipId == chipId).ToList());
+            return ContextExceptionHandling.CatchKnownExceptions(() => _context.ActivityHistories.AsNoTracking().Include(x => x.ImmobilizationCheckpoint.Spots).Where(x => x.ImmobilizationCheckpoint != null && x.ImmobilizationCheckpoint.Chip.ChipId == chipId).ToList());
         }
 
         /// <summary>

@@ -662,11 +662,11 @@ namespace Solrato.Platform20.DAL.Data.Service
 
         public string RecordNameFromArtifact(ArtifactType type)
         {
-            if (type == ArtifactType.Evaluation)
+            if (type == ArtifactType.EvaluationVersion)
             {
                 return "evaluation";
             }
-            if (type == ArtifactType.Procedure)
+            if (type == ArtifactType.RegulatedProcedureVersion)
             {
                 return "procedure";
             }

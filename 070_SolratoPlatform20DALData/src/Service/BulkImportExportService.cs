@@ -1,5 +1,4 @@
 using System;
-using Solrato.Platform20.DAL.Data.Service.Version.Current;
 using Solrato.Platform20.DAL.Entity.Models;
 using System.Data;
 using System.Data.SqlClient;
@@ -19,7 +18,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     public sealed class BulkImportExportService : IDisposable
     {
         private readonly SqlBulkCopy _bulkCopy;
-        private readonly GallavikOriginalContext _context;
+        private readonly DatabaseContext _context;
         private readonly SqlConnection _sqlConnection;
         private readonly SqlTransaction _sqlTransaction;
 
@@ -85,7 +84,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// </summary>
         private int _newInjectDataId = 1;
 
-        public BulkImportExportService(GallavikOriginalContext context, SqlConnection sqlConnection, SqlTransaction sqlTransaction)
+        public BulkImportExportService(DatabaseContext context, SqlConnection sqlConnection, SqlTransaction sqlTransaction)
         {
             _context = context;
             _sqlConnection = sqlConnection;

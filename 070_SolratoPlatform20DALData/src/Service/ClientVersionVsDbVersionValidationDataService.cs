@@ -1,4 +1,3 @@
-using Solrato.Platform20.DAL.Data.Service.Version.Current;
 using System;
 using System.Linq;
 using System.Data.Entity;
@@ -13,8 +12,8 @@ namespace Solrato.Platform20.DAL.Data.Service
     /// </summary>
     public class ClientVersionVsDbVersionValidationDataService : IClientVersionVsDbVersionValidationDataService
     {
-        private readonly GallavikOriginalContext _context;
-        public ClientVersionVsDbVersionValidationDataService(GallavikOriginalContext context)
+        private readonly DatabaseContext _context;
+        public ClientVersionVsDbVersionValidationDataService(DatabaseContext context)
         {
             _context = context;
         }
@@ -44,7 +43,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         }
 
         /// <summary>
-        /// Entries for this client type or for All, excluding disabled ones. Throws if no database
+        /// Entries for this client type or for Default (all clients), excluding disabled ones. Throws if no database
         /// version exists, because currentDbVersion is then null.
         /// </summary>
         public IEnumerable<AllowedClientVersion> AllowedClientVersions(ClientType clientType)
@@ -54,7 +53,7 @@ namespace Solrato.Platform20.DAL.Data.Service
             return _context.AllowedClientVersions
                 .Where(a =>
                     (a.DbVersionId.Equals(currentDbVersion.Id)) &&
-                    (a.ClientType == clientType || a.ClientType == ClientType.All) &&
+                    (a.ClientType == clientType || a.ClientType == ClientType.Default) &&
                     (!a.IsDisabled));
         }
 

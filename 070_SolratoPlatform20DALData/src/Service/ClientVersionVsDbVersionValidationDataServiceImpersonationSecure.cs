@@ -103,7 +103,7 @@ where MAJOR = (select MAX(MAJOR)
                 // CurrentDbVersion opens a second connection while this one is already open.
                 command.Parameters.Add(new SqlParameter("@DatabaseId", SqlDbType.UniqueIdentifier) {Value = CurrentDbVersion.Id});
                 command.Parameters.Add(new SqlParameter("@ClientType", SqlDbType.SmallInt) {Value = clientType});
-                command.Parameters.Add(new SqlParameter("@ClinetTypeDefault", SqlDbType.SmallInt) {Value = ClientType.NotSet});
+                command.Parameters.Add(new SqlParameter("@ClinetTypeDefault", SqlDbType.SmallInt) {Value = ClientType.Default});
                 var dataReader = command.ExecuteReader();
                 List<AllowedClientVersion> alloweClientVersions = new List<AllowedClientVersion>();
             

@@ -9,14 +9,14 @@ namespace Solrato.Platform20.DAL.Data.Service
 {
     public class CompletedActivitiesService : ICompletedActivitiesService, IDisposable
     {
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
 
         public CompletedActivitiesService(string connectionString) :
-            this(new GallavikOriginalContext(connectionString))
+            this(new DatabaseContext(connectionString))
         {
         }
 
-        public CompletedActivitiesService(GallavikOriginalContext context)
+        public CompletedActivitiesService(DatabaseContext context)
         {
             _context = context;
         }

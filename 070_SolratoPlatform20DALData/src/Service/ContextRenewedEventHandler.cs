@@ -4,5 +4,5 @@ namespace Solrato.Platform20.DAL.Data.Service
     /// Event handler invoked when contex is renewed.
     /// </summary>
     /// <param name="service">The service where the event occurs.</param>
-    public delegate void ContextRenewedEventHandler(AssayManagerService service);
+    public delegate void ContextRenewedEventHandler(AssayManagerService.AssayManagerService service);
 }

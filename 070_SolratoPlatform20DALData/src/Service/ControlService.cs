@@ -8,20 +8,20 @@ namespace Solrato.Platform20.DAL.Data.Service
 
     public class ControlService : IControlService, IDisposable
     {
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
 
         /// <summary>
         /// This constructor can be used to set the internal data context to use.
         /// </summary>
         public ControlService(string connectionString)
         {
-            _context = new GallavikOriginalContext(connectionString);
+            _context = new DatabaseContext(connectionString);
         }
         
         /// <summary>
         /// Testing & Automation constructor
         /// </summary>
-        protected ControlService(GallavikOriginalContext context, bool proxyCreationEnabled)
+        protected ControlService(DatabaseContext context, bool proxyCreationEnabled)
         {
             // A null context would only fail later on first use, so it is rejected here.
             if (context == null)

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// loaded from the given context so it tracks them as existing rows. RowVersion is cleared,
         /// so the copy is a new row.
         /// </summary>
-        public static Evaluation CreateNewEvaluationFromExisting(Evaluation evaluation, GallavikOriginalContext context)
+        public static Evaluation CreateNewEvaluationFromExisting(Evaluation evaluation, DatabaseContext context)
         {
             var newEvaluation = new Evaluation
             {

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     {
         #region Private Data
 
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
 
         #endregion
 
@@ -39,14 +39,14 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// Constructor.
         /// </summary>
         /// <param name="connectionString">The connection string for the database.</param>
-        public EvaluationService(string connectionString) : this(new GallavikOriginalContext(connectionString))
+        public EvaluationService(string connectionString) : this(new DatabaseContext(connectionString))
         { }
 
         /// <summary>
         /// Constructor for unit testing only.
         /// </summary>
         /// <param name="context">The EF Context from the database.</param>
-        protected EvaluationService(GallavikOriginalContext context)
+        protected EvaluationService(DatabaseContext context)
         {
             _context = context;
         }
@@ -414,13 +414,11 @@ namespace Solrato.Platform20.DAL.Data.Service
             _context.Cycles.Where(r => runIdList.Contains(r.Run.RunId)).ToList();
             _context.CycleEvents.Where(r => runIdList.Contains(r.Cycle.Run.RunId)).ToList();
             _context.CycleMetadata.Where(r => runIdList.Contains(r.Cycle.Run.RunId)).ToList();
-            // Wash curves and curves not marked as used are never loaded, so the returned runs do
-            // not hold them in their Curves collections.
+            // Curves not marked as used are never loaded, so the returned runs do not hold them
+            // in their Curves collections. (The schema's CurveType has no wash curve to leave out.)
             _context.Curves.Where(r => runIdList.Contains(r.Cycle.Run.RunId))
-                            .Where(r => r.CurveType != SolratoCurve.WashCurve)
                             .Where(r => r.IsUsed)
                             .ToList();
-                           // Do not get curve readings for a corrupt WashCurve (see US 1133).
             _context.TimeCorrections.Where(r => runIdList.Contains(r.Curve.Cycle.Run.RunId)).ToList();
             _context.InjectData.Where(r => runIdList.Contains(r.Curve.Cycle.Run.RunId)).ToList();
             _context.InjectMetadata.Where(r => runIdList.Contains(r.InjectData.Curve.Cycle.Run.RunId)).ToList();

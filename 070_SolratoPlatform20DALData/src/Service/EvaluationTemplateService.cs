@@ -15,7 +15,7 @@ namespace Solrato.Platform20.DAL.Data.Service
 
     public class EvaluationTemplateService: IDisposable
     {
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
 
         [SuppressMessage("Microsoft.Design", "CA1024:UsePropertiesWhereAppropriate",  Justification = "Takes time, reading from DB so not a good idea to change to property")]
         public List<FeatureForEvaluation> GetAllEvaluationFeatures()
@@ -26,13 +26,13 @@ namespace Solrato.Platform20.DAL.Data.Service
 
         public EvaluationTemplateService(string connectionString)
         {
-            _context = new GallavikOriginalContext(connectionString);
+            _context = new DatabaseContext(connectionString);
         }
 
         /// <summary>
         /// The caller supplies the context, and Dispose will still dispose it.
         /// </summary>
-        protected EvaluationTemplateService(GallavikOriginalContext context)
+        protected EvaluationTemplateService(DatabaseContext context)
         {
             _context = context;
         }

@@ -7,13 +7,13 @@ namespace Solrato.Platform20.DAL.Data.Service
 {
     public class GriffinDataAccessService : IGriffinDataAccessService, IDisposable
     {
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
 
         public GriffinDataAccessService(string connectionString) :
-            this(new GallavikOriginalContext(connectionString))
+            this(new DatabaseContext(connectionString))
         { }
 
-        public GriffinDataAccessService(GallavikOriginalContext context)
+        public GriffinDataAccessService(DatabaseContext context)
         {
             _context = context;
         }

@@ -1,6 +1,5 @@
 using Solrato.Platform20.DAL.Entity.Models;
 using System;
-using Solrato.Platform20.DAL.Data.Expressions;
 
 namespace Solrato.Platform20.DAL.Data.Service
 {

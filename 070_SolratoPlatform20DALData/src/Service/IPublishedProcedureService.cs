@@ -3,6 +3,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     using System;
     using System.Collections.Generic;
     using Solrato.Platform20.DAL.Entity.Models;
+    using Version = Solrato.Platform20.DAL.Entity.Models.Version;
 
     /// <summary>
     /// Contract for publish run service.

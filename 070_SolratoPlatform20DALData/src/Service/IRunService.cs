@@ -4,6 +4,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     using System.Collections.Generic;
     using System.Linq;
     using Solrato.Platform20.DAL.Entity.Models;
+    using Version = Solrato.Platform20.DAL.Entity.Models.Version;
 
     /// <summary>
     /// Contract for Run service.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Solrato.Platform20.DAL.Entity.Models;
+using Version = Solrato.Platform20.DAL.Entity.Models.Version;
 
 namespace Solrato.Platform20.DAL.Data.Service
 {

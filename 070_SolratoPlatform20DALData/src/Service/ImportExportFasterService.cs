@@ -1,6 +1,5 @@
 using Solrato.Platform20.Common.Encryption;
 using Solrato.Platform20.DAL.Data.MachineLearningService;
-using Solrato.Platform20.DAL.Data.Properties;
 using Solrato.Platform20.DAL.Entity.MachineLearningModels;
 using Solrato.Platform20.DAL.Entity.Models;
 using Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels;
@@ -29,7 +28,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     {
         #region Fields
 
-        private readonly GallavikOriginalContext _context;
+        private readonly DatabaseContext _context;
         private const string IfcManufactureCodePostSuffix = "IMPORTED";
 
         #endregion Fields
@@ -70,7 +69,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <param name="databaseConnectionString">Database connection string.</param>
         /// <param name="proxyCreationEnabled">Demands lazy loading if true, explicit loading if false.</param>
         public ImportExportFasterService(string databaseConnectionString, bool proxyCreationEnabled)
-            : this(new GallavikOriginalContext(databaseConnectionString), proxyCreationEnabled)
+            : this(new DatabaseContext(databaseConnectionString), proxyCreationEnabled)
         {
         }
 
@@ -79,7 +78,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// </summary>
         /// <param name="context">Entity data model context.</param>
         /// <param name="proxyCreationEnabled">Demands lazy loading if true, explicit loading if false.</param>
-        public ImportExportFasterService(GallavikOriginalContext context, bool proxyCreationEnabled)
+        public ImportExportFasterService(DatabaseContext context, bool proxyCreationEnabled)
         {
             _context = context ?? throw new ArgumentNullException(nameof(context));
             _context.Configuration.AutoDetectChangesEnabled = false;
@@ -811,7 +810,7 @@ namespace Solrato.Platform20.DAL.Data.Service
             ContextExceptionHandling.CatchKnownExceptions(() => _context.SaveChanges());
 
             DatabaseConfiguration.SuspendExecutionStrategy = true;
-            using (var connection = new SqlConnection(GallavikOriginalContext.UsedConnectionString()))
+            using (var connection = new SqlConnection(DatabaseContext.UsedConnectionString()))
             {
                 connection.Open();
                 using (var transaction = connection.BeginTransaction())
@@ -1410,6 +1409,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         {
             return GetAllPathNames(folder)
                 .Split('|')
+                .AsEnumerable()
                 .Reverse()
                 .Aggregate(string.Empty, (current, name) => current + name + "\\");
         }

@@ -45,7 +45,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         {
             _heading = heading;
             _fileName = fileName;
-            _progressService.Show(heading, _fileName, CancelingMessage);
+            _progressService.Show(heading, _fileName, true);
             _progressService.UpdateIndeterminate();
         }
 
@@ -53,7 +53,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         {
             // Adds the message below the file name on a new line, reusing the heading saved by
             // Show. Show must therefore be called first.
-            _progressService.Show(_heading, _fileName + "\n" + progressMessage, CancelingMessage);
+            _progressService.Show(_heading, _fileName + "\n" + progressMessage, true);
             _progressService.UpdateIndeterminate();
         }
 

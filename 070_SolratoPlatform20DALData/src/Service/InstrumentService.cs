@@ -15,7 +15,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// Owned by this service and disposed with it, also when passed in through the protected
         /// constructor.
         /// </summary>
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
 
         /// <summary>
         /// Construct the Instrument service 
@@ -23,14 +23,14 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <param name="connectionString">connectionString</param>
         public InstrumentService(string connectionString)
         {
-            _context = new GallavikOriginalContext(connectionString);
+            _context = new DatabaseContext(connectionString);
         }
 
         /// <summary>
         /// Construct the Instrument service 
         /// </summary>
         /// <param name="context">context</param>
-        protected InstrumentService(GallavikOriginalContext context)
+        protected InstrumentService(DatabaseContext context)
         {
             _context = context;
         }

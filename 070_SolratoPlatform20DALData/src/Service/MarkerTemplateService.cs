@@ -12,14 +12,14 @@ namespace Solrato.Platform20.DAL.Data.Service
 	/// </summary>
 	public class MarkerTemplateService : IDisposable
 	{
-		private GallavikOriginalContext _context;
+		private DatabaseContext _context;
 
 		public MarkerTemplateService(string connectionString)
 		{
-			_context = new GallavikOriginalContext(connectionString);
+			_context = new DatabaseContext(connectionString);
 		}
 
-		protected MarkerTemplateService(GallavikOriginalContext context)
+		protected MarkerTemplateService(DatabaseContext context)
 		{
 			_context = context;
 		}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Solrato.Platform20.DAL.Data.Service
@@ -22,6 +23,16 @@ namespace Solrato.Platform20.DAL.Data.Service
         public List<T> Entities { get; private set; }
 
         /// <summary>
+        /// The entities of the current page (the same list as Entities).
+        /// </summary>
+        public List<T> Items => Entities;
+
+        /// <summary>
+        /// The ids of all entities of all pages, in their order.
+        /// </summary>
+        public IReadOnlyCollection<Guid> TotalItemIds { get; }
+
+        /// <summary>
         /// Initializes a new instance of the PagedList class.
         /// </summary>
         public PagedList()
@@ -29,6 +40,16 @@ namespace Solrato.Platform20.DAL.Data.Service
             // Entities is never null; callers fill it and set TotalCount, which may exceed its
             // count because it counts all pages.
             Entities = new List<T>();
+        }
+
+        public PagedList(int totalCount) : this()
+        {
+            TotalCount = totalCount;
+        }
+
+        public PagedList(List<Guid> totalItemIds) : this(totalItemIds.Count)
+        {
+            TotalItemIds = totalItemIds;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     /// </summary>
     public class PublishedProcedureService : IDisposable, IPublishedProcedureService
     {
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
 
         /// <summary>
         /// Constructor which takes connection string as a parameter
@@ -22,15 +22,15 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <param name="connectionString"></param>
         public PublishedProcedureService(string connectionString)
         {
-            _context = new GallavikOriginalContext(connectionString);
+            _context = new DatabaseContext(connectionString);
         }
 
         /// <summary>
-        /// Constructor which takes object of class GallavikOriginalContext as a parameter.
+        /// Constructor which takes object of class DatabaseContext as a parameter.
         /// It is used when we need to run multiple queries on whole context. 
         /// </summary>
         /// <param name="context"></param>
-        public PublishedProcedureService(GallavikOriginalContext context)
+        public PublishedProcedureService(DatabaseContext context)
         {
             // The service takes over this context and disposes it in Dispose, so a context shared
             // by several services ends up disposed by whichever one is disposed first.
@@ -183,7 +183,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <summary>
         /// Fetch Active PublishedVersion
         /// Only versions with a version number higher than the highest released version are considered
-        /// (all versions if none is released).
+        /// (all versions if none is cancelled).
         /// Of these, the one with the highest version number whose effective date lies in the past is returned.
         /// </summary>
         /// <param name="publishedProcedureId">procedure id</param>
@@ -196,12 +196,12 @@ namespace Solrato.Platform20.DAL.Data.Service
                 // template already loaded.
                 var query = _context.PublishedVersions.Where(x => x.PublishedProcedureId == publishedProcedureId)
                     .Include(s => s.MethodTemplateVersion);
-                // The baseline is the highest released version number, or 0 if none is released.
-                // For example, if versions 1 and 3 are released and versions 2, 4 and 5 exist,
-                // only 4 and 5 are candidates. With no released version, every version number
+                // The baseline is the highest cancelled version number, or 0 if none is cancelled.
+                // For example, if versions 1 and 3 are cancelled and versions 2, 4 and 5 exist,
+                // only 4 and 5 are candidates. With no cancelled version, every version number
                 // above 0 qualifies.
-                var query2 = query.Where(z => z.VersionNumber > (query.Any(x => x.Status == PublishedStatus.Released)
-                                                  ? query.Where(x => x.Status == PublishedStatus.Released)
+                var query2 = query.Where(z => z.VersionNumber > (query.Any(x => x.Status == PublishedStatus.Cancelled)
+                                                  ? query.Where(x => x.Status == PublishedStatus.Cancelled)
                                                       .Max(x => x.VersionNumber)
                                                   : 0));
                 // The effective date must be strictly earlier than the current moment. If all
@@ -273,28 +273,28 @@ namespace Solrato.Platform20.DAL.Data.Service
 
             // Versions are walked in reverse order of the collection, so the labels depend on the
             // order the caller passes in; GetPublishedVersions passes them in the order the query
-            // returns them. Once a Released version has been seen, every later non-released
-            // version in this walk becomes Upcoming and none can become Active.
+            // returns them. Once a Cancelled version has been seen, every later non-cancelled
+            // version in this walk becomes Inactive and none can become Active.
             foreach (var publishedversion in publishedversions.Reverse())
             {
-                if (publishedversion.Status == PublishedStatus.Released)
+                if (publishedversion.Status == PublishedStatus.Cancelled)
                 {
                     topFound = true;
-                    publishedversion.DisplayStatus = PublishedVersionStatus.Released;
+                    publishedversion.PublishedVersionStatus = PublishedVersionStatus.Withdrawn;
                 }
 
                 else if (publishedversion.EffectiveDate.Date > today && !activeFound)
                 {
                     if (topFound)
                     {
-                        publishedversion.DisplayStatus = PublishedVersionStatus.Upcoming;
+                        publishedversion.PublishedVersionStatus = PublishedVersionStatus.Inactive;
                     }
 
                     else
                     {
-                        // Future applies to a version whose date has not yet arrived and that
-                        // comes before both any Released version and the Active one in the walk.
-                        publishedversion.DisplayStatus = PublishedVersionStatus.Future;
+                        // Pending applies to a version whose date has not yet arrived and that
+                        // comes before both any Cancelled version and the Active one in the walk.
+                        publishedversion.PublishedVersionStatus = PublishedVersionStatus.Pending;
                     }
 
                 }
@@ -303,23 +303,23 @@ namespace Solrato.Platform20.DAL.Data.Service
                 {
                     if (topFound)
                     {
-                        publishedversion.DisplayStatus = PublishedVersionStatus.Upcoming;
+                        publishedversion.PublishedVersionStatus = PublishedVersionStatus.Inactive;
                     }
                     else
                     {
-                        // Only the first non-released version whose effective date is today or
-                        // earlier becomes Active, and only if no Released version came before it
-                        // in the walk. Every version after it becomes Upcoming through the final
+                        // Only the first non-cancelled version whose effective date is today or
+                        // earlier becomes Active, and only if no Cancelled version came before it
+                        // in the walk. Every version after it becomes Inactive through the final
                         // else branch.
                         activeFound = true;
-                        publishedversion.DisplayStatus = PublishedVersionStatus.Active;
+                        publishedversion.PublishedVersionStatus = PublishedVersionStatus.Active;
                     }
 
                 }
 
                 else
                 {
-                    publishedversion.DisplayStatus = PublishedVersionStatus.Upcoming;
+                    publishedversion.PublishedVersionStatus = PublishedVersionStatus.Inactive;
                 }
             }
         }

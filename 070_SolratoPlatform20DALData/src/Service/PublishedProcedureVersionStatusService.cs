@@ -27,7 +27,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <summary>
         /// The list is expected in ascending version order and is walked newest first. Only the
         /// first version in that walk with an active signature, and the first with a rejected
-        /// signature, gets that status. Only one version can become Future or Available.
+        /// signature, gets that status. Only one version can become Pending or Active.
         /// </summary>
         public void SetPublishedVersionStatus(ICollection<PublishedVersion> publishedVersions)
         {
@@ -40,17 +40,17 @@ namespace Solrato.Platform20.DAL.Data.Service
             // order descending
             foreach (var publishedVersion in publishedVersions.Reverse())
             {
-                // An incomplete version becomes Current, and every later past or future-dated
-                // version in the walk becomes Published.
-                if (publishedVersion.Status == PublishedStatus.Incomplete)
+                // A cancelled version becomes Withdrawn, and every later past or future-dated
+                // version in the walk becomes Inactive.
+                if (publishedVersion.Status == PublishedStatus.Cancelled)
                 {
                     existsPublishedAndApproved = true;
-                    publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Current;
+                    publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Withdrawn;
                 }
                 else if (!existsActiveSignatureProcedure && _artifactSignatureService.IsActiveSignatureArtifact(publishedVersion.PublishedProcedureId))
                 {
                     existsActiveSignatureProcedure = true;
-                    publishedVersion.PublishedVersionStatus = PublishedVersionStatus.ActiveSignature;
+                    publishedVersion.PublishedVersionStatus = PublishedVersionStatus.PendingSignature;
                 }
                 else if (!existsRejectedSignatureProcedure && _artifactSignatureService.IsRejectedSignatureArtifact(publishedVersion.PublishedProcedureId, publishedVersion.VersionNumber))
                 {
@@ -61,36 +61,36 @@ namespace Solrato.Platform20.DAL.Data.Service
                 {
                     if (existsPublishedAndApproved)
                     {
-                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Published;
+                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Inactive;
                     }
                     else if (isAvailableOrFutureSet)
                     {
-                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Published;
+                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Inactive;
                     }
                     else
                     {
-                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Future;
+                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Pending;
                     }
                 }
                 else if (publishedVersion.EffectiveDate.Date <= today)
                 {
                     if (existsPublishedAndApproved)
                     {
-                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Published;
+                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Inactive;
                     }
                     else if (!isAvailableOrFutureSet)
                     {
                         isAvailableOrFutureSet = true;
-                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Available;
+                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Active;
                     }
                     else
                     {
-                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Published;
+                        publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Inactive;
                     }
                 }
                 else
                 {
-                    publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Published;
+                    publishedVersion.PublishedVersionStatus = PublishedVersionStatus.Inactive;
                 }
 
                 // Signature lookups are made again here for every version, including versions that

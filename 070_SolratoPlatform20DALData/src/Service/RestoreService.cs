@@ -16,16 +16,16 @@ namespace Solrato.Platform20.DAL.Data.Service
 	/// </summary>
 	public class RestoreService : IDisposable
 	{
-		private GallavikOriginalContext _context;
+		private DatabaseContext _context;
 		private const string RestoreFileExtension = ".B8Ktmp";
 
 
 		public RestoreService(string connectionString)
 		{
-			_context = new GallavikOriginalContext(connectionString);
+			_context = new DatabaseContext(connectionString);
 		}
 
-		protected RestoreService(GallavikOriginalContext context)
+		protected RestoreService(DatabaseContext context)
 		{
 			_context = context;
 		}
@@ -150,9 +150,9 @@ namespace Solrato.Platform20.DAL.Data.Service
 					{
 						run.DetectorReads.Add(detRead);
 					}
-					// Marks the run as recovered, so it no longer matches the Aborted filter in
+					// Marks the recovered run as Ready, so it no longer matches the Aborted filter in
 					// GetRuns.
-					run.State = RunState.SuccessfulAfterRecovery;
+					run.State = RunState.Ready;
 					run.StopDate = fileRun.StopDate;
 					run.ModifiedDate = fileRun.ModifiedDate;
 					run.ExitCode = fileRun.ExitCode;
@@ -160,7 +160,7 @@ namespace Solrato.Platform20.DAL.Data.Service
 					ActivityHistory history = restoreService.GetActiveHistory(runId);
 					if (history != null)
 					{
-						history.State = RunState.SuccessfulAfterRecovery;
+						history.State = RunState.Ready;
 						history.StopDate = fileRun.StopDate;
 					}
 					// The file is deleted only after the save succeeds. If the save fails, the

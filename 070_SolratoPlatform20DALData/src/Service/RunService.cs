@@ -20,14 +20,14 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <param name="connectionString">Connection string of the database to be used by the service</param>
         public RunService(string connectionString)
         {
-            this._context = new GallavikOriginalContext(connectionString);
+            this._context = new DatabaseContext(connectionString);
         }
 
         /// <summary>
         /// The service takes ownership of a context passed in and disposes it in Dispose, so the
         /// caller must not use it afterwards.
         /// </summary>
-        public RunService(GallavikOriginalContext context)
+        public RunService(DatabaseContext context)
         {
             this._context = context;
         }
@@ -63,7 +63,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         #region Fields
 
 
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
 
         #endregion
 
@@ -104,15 +104,15 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <param name="runType">The run type enumeration</param>
         /// <param name="subtype">The run type subtype</param>
         /// <param name="serviceModeRequired">Whether the run service mode is required or should always be false</param>
-        /// <param name="description">For unused run types this the description to be used when storing it</param>
+        /// <param name="description">For tool driver run types this the description to be used when storing it</param>
         /// <returns>The matching Solrato.Platform20.DAL.Entity.Models.RunType</returns>
         public RunType GetRunType(RunTypeEnumeration runType, string subtype, bool serviceModeRequired, string description)
         {
             // Run types are stored by the enum's name in Application.
             string enumAsString = Enum.GetName(typeof(RunTypeEnumeration), runType);
             RunType retVal = null;
-            // RunTypeEnumeration.Unused is a special case, its subtype and description are stored with it
-            if (runType == RunTypeEnumeration.Unused)
+            // RunTypeEnumeration.ToolDriver is a special case, its subtype and description are stored with it
+            if (runType == RunTypeEnumeration.ToolDriver)
             {
                 retVal = ContextExceptionHandling
                     .CatchKnownExceptions(
@@ -154,9 +154,9 @@ namespace Solrato.Platform20.DAL.Data.Service
             {
                 RunTypeId = SequentialGuidGenerator.NewSequentialGuid(),
                 ApplicationType = runType,
-                TypeOfRun = runType == RunTypeEnumeration.Unused ? subtype : "",
+                TypeOfRun = runType == RunTypeEnumeration.ToolDriver ? subtype : "",
                 ServiceModeRequired = serviceModeRequired,
-                Description = runType == RunTypeEnumeration.Unused ? description : "",
+                Description = runType == RunTypeEnumeration.ToolDriver ? description : "",
             };
 
             this.Add(retValue);
@@ -165,26 +165,24 @@ namespace Solrato.Platform20.DAL.Data.Service
         }
 
         /// <summary>
-        /// Any template type not listed, including new enum values, maps to MaintenanceRun.
+        /// Any template type not listed, including new enum values, maps to ToolDriver.
         /// </summary>
         public static RunTypeEnumeration GetRunTypeEnumeration(MethodTemplateType methodTemplateType)
         {
             switch (methodTemplateType)
             {
-                case MethodTemplateType.Box:
-                    return RunTypeEnumeration.BoxRun;
-                case MethodTemplateType.Analysis:
-                    return RunTypeEnumeration.AnalysisRun;
-                case MethodTemplateType.ChipSpotType:
-                    return RunTypeEnumeration.ChipSpotType;
-                case MethodTemplateType.Unused:
-                    return RunTypeEnumeration.Unused;
-                case MethodTemplateType.UnusedAnalysis:
-                    return RunTypeEnumeration.UnusedAnalysisRun;
-                case MethodTemplateType.Maintenance:
-                    return RunTypeEnumeration.MaintenanceRun;
+                case MethodTemplateType.Mdl:
+                    return RunTypeEnumeration.Mdl;
+                case MethodTemplateType.Immobilization:
+                    return RunTypeEnumeration.Immobilization;
+                case MethodTemplateType.MethodRun:
+                    return RunTypeEnumeration.MethodBuilder;
+                case MethodTemplateType.Tool:
+                    return RunTypeEnumeration.ToolDriver;
+                case MethodTemplateType.Griffin:
+                    return RunTypeEnumeration.Griffin;
                 default:
-                    return RunTypeEnumeration.MaintenanceRun;
+                    return RunTypeEnumeration.ToolDriver;
             }
         }
 

@@ -13,7 +13,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     /// </summary>
     public class SecurityManagementService : ISecurityManagementService, IDisposable
     {
-        private GallavikOriginalContext _context;
+        private DatabaseContext _context;
         private readonly IClientVersionVsDbVersionValidationDataService _clientVersionVsDbVersionValidationDataService;
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         {
             // The context is shared by the returned service and the validation data service, so
             // changes made through both are saved by one Save call.
-            var context = new GallavikOriginalContext(connectionStringSettings);
+            var context = new DatabaseContext(connectionStringSettings);
             var clientVersionVsDbVersionValidationDataService = new ClientVersionVsDbVersionValidationDataService(context);
 
             return new SecurityManagementService(context, clientVersionVsDbVersionValidationDataService);
@@ -34,7 +34,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <summary>
         /// IClientVersionVsDbVersionValidationDataService is used for composition
         /// </summary>
-        public SecurityManagementService(GallavikOriginalContext context, IClientVersionVsDbVersionValidationDataService clientVersionVsDbVersionValidationDataService)
+        public SecurityManagementService(DatabaseContext context, IClientVersionVsDbVersionValidationDataService clientVersionVsDbVersionValidationDataService)
         {
             _context = context;
             _clientVersionVsDbVersionValidationDataService = clientVersionVsDbVersionValidationDataService;
@@ -229,10 +229,10 @@ namespace Solrato.Platform20.DAL.Data.Service
 
           private AllowedClientVersion LatestAllowedClientVersion(ClientType clientType)
         {
-            // DatabaseUpdateTool entries count as the latest for every client type, so a newer
-            // update tool blocks adding or acting as an older client of another type.
+            // Default (all-client) entries count as the latest for every client type, so a newer
+            // all-client entry blocks adding or acting as an older client of another type.
             return AllowedClientVersions(clientType).Where(x => x.ClientType == clientType 
-                    || x.ClientType == ClientType.DatabaseUpdateTool)
+                    || x.ClientType == ClientType.Default)
                     .OrderByDescending(v => v.Major)
                     .ThenByDescending(v => v.Minor)
                     .ThenByDescending(v => v.Revision)

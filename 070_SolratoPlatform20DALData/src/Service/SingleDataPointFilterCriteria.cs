@@ -19,6 +19,14 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// </summary>
         /// <param name="expression">The expression that contains your parameters and expected data segment</param>
         /// <param name="defaultResponse">What value should be returned on the search, when <see cref="Data"/> is not considered in the search</param>
+        /// <summary>
+        /// Not selected, the criterion is true: it leaves an &amp; chain unchanged.
+        /// </summary>
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1006:DoNotNestGenericTypesInMemberSignatures")]
+        public SingleDataPointFilterCriteria(Expression<Func<TInput, TData, bool>> expression) : this(expression, true)
+        {
+        }
+
         [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1006:DoNotNestGenericTypesInMemberSignatures")]
         public SingleDataPointFilterCriteria(Expression<Func<TInput, TData, bool>> expression, bool defaultResponse)
         {

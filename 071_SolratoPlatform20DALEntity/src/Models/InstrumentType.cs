@@ -69,6 +69,13 @@ namespace Solrato.Platform20.DAL.Entity.Models
         /// <summary>
         /// Specifies a simulated T-family instrument.
         /// </summary>
-        SolratoTFamilySimulated
+        SolratoTFamilySimulated,
+
+        /// <summary>
+        /// Specifies the 1K, 1K Plus and 1S Plus instruments.
+        /// </summary>
+        Solrato1K,
+        Solrato1KPlus,
+        Solrato1SPlus
     }
 }

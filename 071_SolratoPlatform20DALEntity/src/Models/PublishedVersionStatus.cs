@@ -30,6 +30,8 @@ namespace Solrato.Platform20.DAL.Entity.Models
         /// <summary>
         /// A system object was unavailable in the release corresponding to this setting (Local status)
         /// </summary>
-        Withdrawn
+        Withdrawn,
+        PendingSignature,
+        RejectedSignature
     }
 }

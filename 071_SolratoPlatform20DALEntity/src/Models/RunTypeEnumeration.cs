@@ -68,6 +68,16 @@ namespace Solrato.Platform20.DAL.Entity.Models
         /// <summary>
         /// Changes buffer positions.
         /// </summary>
-        ChangeBufferPosition = 13
+        ChangeBufferPosition = 13,
+
+        /// <summary>
+        /// Immobilization checkpoint (raises the immobilization number used in immobilization results).
+        /// </summary>
+        ImmobilizationCheckpoint = 15,
+
+        /// <summary>
+        /// Interactive run.
+        /// </summary>
+        InteractiveRun = 16
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Solrato.Platform20.DAL.Data.Service.Predicate;
+using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.MachineLearningModels;
 
 namespace Solrato.Platform20.DAL.Data.MachineLearningService.Predicate
@@ -33,9 +34,9 @@ namespace Solrato.Platform20.DAL.Data.MachineLearningService.Predicate
             // fresh criteria object keeps both binding level and affinity models unless a caller
             // clears the flag.
             BindingLevelScreenTypeCriteria =
-                new BooleanFilterCriteria<PredictionModel>(r => r.ApplicationType == PredictionModelApplicationType.BindingLevel, true);
+                new BooleanFilterCriteria<PredictionModel>(r => r.ApplicationType == PredictionModelApplicationType.BindingLevelScreen, true);
             AffinityScreenTypeCriteria =
-                new BooleanFilterCriteria<PredictionModel>(r => r.ApplicationType == PredictionModelApplicationType.Affinity, true);
+                new BooleanFilterCriteria<PredictionModel>(r => r.ApplicationType == PredictionModelApplicationType.AffinityScreen, true);
             // Matches when the search text is found in either the name or the description. A model
             // with a null Description reaches the second Contains only when the name does not
             // match.

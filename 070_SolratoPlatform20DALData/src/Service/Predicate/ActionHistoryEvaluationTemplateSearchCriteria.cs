@@ -1,6 +1,4 @@
-using Solrato.Platform20.DAL.Entity.Common;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Enum;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -32,32 +30,32 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
         /// it would make both the created and imported filters match imports.
         /// </summary>
         public BooleanFilterCriteria<ActionHistoryEvaluationTemplate> EventCriteriaCreated { get; } =
-            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEvaluationTemplateEventTypeEnum.Created && !r.IsImported, false);
+            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEventType.Created && !r.IsImported, false);
 
         public BooleanFilterCriteria<ActionHistoryEvaluationTemplate> EventCriteriaDeleted { get; } =
-            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEvaluationTemplateEventTypeEnum.Deleted, false);
+            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEventType.Deleted, false);
 
         public BooleanFilterCriteria<ActionHistoryEvaluationTemplate> EventCriteriaUpdateName { get; } =
-            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEvaluationTemplateEventTypeEnum.UpdateName, false);
+            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEventType.UpdateName, false);
 
         public BooleanFilterCriteria<ActionHistoryEvaluationTemplate> EventCriteriaUpdateDescription { get; } =
-            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEvaluationTemplateEventTypeEnum.UpdateDescription, false);
+            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEventType.UpdateDescription, false);
 
         public BooleanFilterCriteria<ActionHistoryEvaluationTemplate> EventCriteriaUpdateFolder { get; } =
-            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEvaluationTemplateEventTypeEnum.UpdateFolder, false);
+            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEventType.UpdateFolder, false);
 
         public BooleanFilterCriteria<ActionHistoryEvaluationTemplate> EventCriteriaUpdateDefinition { get; } =
-            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEvaluationTemplateEventTypeEnum.UpdateDefinition, false);
+            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEventType.UpdateDefinition, false);
 
         /// <summary>
         /// Imports are stored as Created records with IsImported set, so this and
         /// EventCriteriaCreated split one event type and never match the same record.
         /// </summary>
         public BooleanFilterCriteria<ActionHistoryEvaluationTemplate> EventCriteriaImported { get; } =
-            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEvaluationTemplateEventTypeEnum.Created && r.IsImported, false);
+            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEventType.Created && r.IsImported, false);
 
         public BooleanFilterCriteria<ActionHistoryEvaluationTemplate> EventCriteriaExported { get; } =
-            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEvaluationTemplateEventTypeEnum.Exported, false);
+            new BooleanFilterCriteria<ActionHistoryEvaluationTemplate>(r => r.EventType == ActionHistoryEventType.Exported, false);
 
         public SingleDataPointFilterCriteria<ActionHistoryEvaluationTemplate, Guid> ItemIdCriteria { get; } =
             new SingleDataPointFilterCriteria<ActionHistoryEvaluationTemplate, Guid>((r, id) => r.EvaluationTemplateId == id, true);

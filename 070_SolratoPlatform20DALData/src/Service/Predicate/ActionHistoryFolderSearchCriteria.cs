@@ -1,6 +1,4 @@
-using Solrato.Platform20.DAL.Entity.Common;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Enum;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -30,16 +28,16 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
         public BooleanFilterCriteria<ActionHistoryFolder> NormalFolderCriteria { get; } =
            new BooleanFilterCriteria<ActionHistoryFolder>(r => !r.IsPublished, false);
         public BooleanFilterCriteria<ActionHistoryFolder> EventCriteriaCreated { get; } =
-            new BooleanFilterCriteria<ActionHistoryFolder>(r => r.EventType == ActionHistoryFolderEventTypeEnum.Created, false);
+            new BooleanFilterCriteria<ActionHistoryFolder>(r => r.EventType == ActionHistoryEventType.Created, false);
 
         public BooleanFilterCriteria<ActionHistoryFolder> EventCriteriaDeleted { get; } =
-            new BooleanFilterCriteria<ActionHistoryFolder>(r => r.EventType == ActionHistoryFolderEventTypeEnum.Deleted, false);
+            new BooleanFilterCriteria<ActionHistoryFolder>(r => r.EventType == ActionHistoryEventType.Deleted, false);
 
         public BooleanFilterCriteria<ActionHistoryFolder> EventCriteriaUpdateName { get; } =
-            new BooleanFilterCriteria<ActionHistoryFolder>(r => r.EventType == ActionHistoryFolderEventTypeEnum.UpdateName, false);
+            new BooleanFilterCriteria<ActionHistoryFolder>(r => r.EventType == ActionHistoryEventType.UpdateName, false);
 
         public BooleanFilterCriteria<ActionHistoryFolder> EventCriteriaUpdateFolder { get; } =
-            new BooleanFilterCriteria<ActionHistoryFolder>(r => r.EventType == ActionHistoryFolderEventTypeEnum.UpdateFolder, false);
+            new BooleanFilterCriteria<ActionHistoryFolder>(r => r.EventType == ActionHistoryEventType.UpdateFolder, false);
 
         public SingleDataPointFilterCriteria<ActionHistoryFolder, Guid> ItemIdCriteria { get; } =
             new SingleDataPointFilterCriteria<ActionHistoryFolder, Guid>((r, id) => r.FolderId == id, true);

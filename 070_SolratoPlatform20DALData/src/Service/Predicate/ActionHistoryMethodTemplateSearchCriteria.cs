@@ -56,21 +56,21 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
             // Created and Imported both test for the Created event and split on IsImported. A
             // created row therefore matches exactly one of them, so leave out the IsImported test
             // and imported items would also show as created.
-            EventCriteriaCreated = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == AuditLogEvent.Created && !r.IsImported);
-            EventCriteriaDeleted = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == AuditLogEvent.Deleted);
-            EventCriteriaUpdateName = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == AuditLogEvent.UpdatedName);
-            EventCriteriaUpdateDescription = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == AuditLogEvent.UpdatedDescription);
-            EventCriteriaUpdateFolder = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == AuditLogEvent.UpdatedFolder);
-            EventCriteriaUpdateDefinition = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == AuditLogEvent.UpdatedDefinition);
+            EventCriteriaCreated = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == ActionHistoryEventType.Created && !r.IsImported);
+            EventCriteriaDeleted = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == ActionHistoryEventType.Deleted);
+            EventCriteriaUpdateName = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == ActionHistoryEventType.UpdateName);
+            EventCriteriaUpdateDescription = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == ActionHistoryEventType.UpdateDescription);
+            EventCriteriaUpdateFolder = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == ActionHistoryEventType.UpdateFolder);
+            EventCriteriaUpdateDefinition = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == ActionHistoryEventType.UpdateDefinition);
             // Imports are stored as Created events with IsImported set, not as their own event
             // type.
-            EventCriteriaImported = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == AuditLogEvent.Created && r.IsImported);
-            EventCriteriaExported = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == AuditLogEvent.Exported);
-            // The three type criteria cover IsamMdl, Immobilization and MethodBuilder.
+            EventCriteriaImported = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == ActionHistoryEventType.Created && r.IsImported);
+            EventCriteriaExported = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.EventType == ActionHistoryEventType.Exported);
+            // The three type criteria cover Mdl, Immobilization and MethodRun.
             // BuildExpression ORs them, so a row of any other type is matched by none of them.
-            TypeMdlCriteria = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.MethodTemplateType == MethodTemplateType.IsamMdl);
+            TypeMdlCriteria = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.MethodTemplateType == MethodTemplateType.Mdl);
             TypeImmobilizationCriteria = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.MethodTemplateType == MethodTemplateType.Immobilization);
-            TypeMethodBuilderCriteria = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.MethodTemplateType == MethodTemplateType.MethodBuilder);
+            TypeMethodBuilderCriteria = new BooleanFilterCriteria<ActionHistoryMethodTemplate>(r => r.MethodTemplateType == MethodTemplateType.MethodRun);
         }
 
         #region Custom Getter And Setter

@@ -52,13 +52,13 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
             NameCriteria = new SingleDataPointFilterCriteria<ActionHistoryPredictionModel, string>((auditLog, name) => auditLog.Name.Contains(name), true);
             // Created and Imported split the Created event on IsImported, so each created row
             // falls into exactly one of the two.
-            EventCriteriaCreated = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == AuditLogEvent.Created && !r.IsImported);
-            EventCriteriaDeleted = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == AuditLogEvent.Deleted);
-            EventCriteriaUpdateName = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == AuditLogEvent.UpdatedName);
-            EventCriteriaUpdateDescription = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == AuditLogEvent.UpdatedDescription);
-            EventCriteriaUpdateDefinition = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == AuditLogEvent.UpdatedDefinition);
-            EventCriteriaImported = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == AuditLogEvent.Created && r.IsImported);
-            EventCriteriaExported = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == AuditLogEvent.Exported);
+            EventCriteriaCreated = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == ActionHistoryEventType.Created && !r.IsImported);
+            EventCriteriaDeleted = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == ActionHistoryEventType.Deleted);
+            EventCriteriaUpdateName = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == ActionHistoryEventType.UpdateName);
+            EventCriteriaUpdateDescription = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == ActionHistoryEventType.UpdateDescription);
+            EventCriteriaUpdateDefinition = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == ActionHistoryEventType.UpdateDefinition);
+            EventCriteriaImported = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == ActionHistoryEventType.Created && r.IsImported);
+            EventCriteriaExported = new BooleanFilterCriteria<ActionHistoryPredictionModel>(r => r.EventType == ActionHistoryEventType.Exported);
         }
 
         #region Custom Getter And Setter

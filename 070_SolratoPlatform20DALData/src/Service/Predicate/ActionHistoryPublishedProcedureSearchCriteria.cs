@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using Solrato.Platform20.DAL.Entity.Enums;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.DAL.Data.Service.Predicate
@@ -53,9 +52,9 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
             // Substring match on the entry name. Case sensitivity follows the database collation.
             NameCriteria = new SingleDataPointFilterCriteria<ActionHistoryPublishedProcedure, string>((auditLog, name) =>auditLog.Name.Contains(name));
 
-            EventCriteriaCreated = new BooleanFilterCriteria<ActionHistoryPublishedProcedure>(r => r.EventType == PublishedProcedureEventType.PublishProcedure);
+            EventCriteriaCreated = new BooleanFilterCriteria<ActionHistoryPublishedProcedure>(r => r.EventType == ActionHistoryEventType.Created);
 
-            EventCriteriaSignature = new BooleanFilterCriteria<ActionHistoryPublishedProcedure>(r => r.EventType == PublishedProcedureEventType.SigningProcedure);
+            EventCriteriaSignature = new BooleanFilterCriteria<ActionHistoryPublishedProcedure>(r => r.EventType == ActionHistoryEventType.Signature);
         }
 
         /// <summary>

@@ -82,14 +82,14 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
       // Created events are split by IsImported. This one takes only the entries that were not
       // imported, and EventCriteriaImported takes the rest. Together the two cover every Created
       // event exactly once.
-      EventCriteriaCreated = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) AuditEventType.Created && !r.IsImported, false);
-      EventCriteriaDeleted = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) AuditEventType.Deleted, false);
-      EventCriteriaUpdateName = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) AuditEventType.UpdatedName, false);
-      EventCriteriaUpdateDescription = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) AuditEventType.UpdatedDescription, false);
-      EventCriteriaUpdateFolder = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) AuditEventType.UpdatedFolder, false);
+      EventCriteriaCreated = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) ActionHistoryEventType.Created && !r.IsImported, false);
+      EventCriteriaDeleted = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) ActionHistoryEventType.Deleted, false);
+      EventCriteriaUpdateName = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) ActionHistoryEventType.UpdateName, false);
+      EventCriteriaUpdateDescription = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) ActionHistoryEventType.UpdateDescription, false);
+      EventCriteriaUpdateFolder = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) ActionHistoryEventType.UpdateFolder, false);
       // This is the imported half of the Created events. It has no event kind of its own.
-      EventCriteriaImported = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) AuditEventType.Created && r.IsImported, false);
-      EventCriteriaExported = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) AuditEventType.Exported, false);
+      EventCriteriaImported = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) ActionHistoryEventType.Created && r.IsImported, false);
+      EventCriteriaExported = new BooleanFilterCriteria<ActionHistoryRun>(r => (int) r.EventType == (int) ActionHistoryEventType.Exported, false);
 
       // The first four run types exclude GxP-mode runs. A run with IsGxpMode set matches only
       // TypeRegulatedCriteria, whatever its application is.

@@ -15,8 +15,8 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
             UserCriteria = new BooleanFilterCriteria<Entity.Models.ActionHistoryUser>(r => true, false);
             // Logon and logout criteria are built without the flag the optional criteria use,
             // since they are ORed together in BuildExpression.
-            EventCriteriaLogon = new BooleanFilterCriteria<Entity.Models.ActionHistoryUser>(r => r.EventType == Entity.Model.ActionHistoryUserEventType.Logon, false);
-            EventCriteriaLogout = new BooleanFilterCriteria<Entity.Models.ActionHistoryUser>(r => r.EventType == Entity.Model.ActionHistoryUserEventType.Logout, false);
+            EventCriteriaLogon = new BooleanFilterCriteria<Entity.Models.ActionHistoryUser>(r => r.EventType == Entity.Models.ActionHistoryUserEventType.Login, false);
+            EventCriteriaLogout = new BooleanFilterCriteria<Entity.Models.ActionHistoryUser>(r => r.EventType == Entity.Models.ActionHistoryUserEventType.Logout, false);
             // Exact match on one user id; unlike the name filter it takes a single value.
             ItemIdCriteria = new SingleDataPointFilterCriteria<Entity.Models.ActionHistoryUser, Guid>((r, id) => r.UserId == id, true);
             // Compares whole days only, so From and To equal to the same date return that full

@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Common.Resources.Properties;
+using Solrato.Platform20.Common.Resources.Properties;
 
 namespace Solrato.Platform20.DAL.Data.Service.Predicate
 {

@@ -19,6 +19,15 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
         {
         }
 
+        /// <summary>
+        /// Not selected, the criterion is false: it drops out of an | group.
+        /// </summary>
+        [SuppressMessage("Microsoft.Design", "CA1006:DoNotNestGenericTypesInMemberSignatures")]
+        public BooleanFilterCriteria(Expression<Func<T, bool>> expression) :
+            this(expression, false)
+        {
+        }
+
         [SuppressMessage("Microsoft.Design", "CA1006:DoNotNestGenericTypesInMemberSignatures")]
         public BooleanFilterCriteria(Expression<Func<T, bool>> expression, bool defaultResponse) :
             this(expression, x => defaultResponse)
@@ -44,5 +53,16 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
         [SuppressMessage("Microsoft.Usage", "CA2225:OperatorOverloadsHaveNamedAlternates",
              Justification = "We are not using the named alternate")]
         public static implicit operator PredicateExpression<T>(BooleanFilterCriteria<T> c) => c.Predicate;
+
+        /// <summary>
+        /// Lets criteria be joined with &amp; and | (the left side may be any criterion or predicate).
+        /// </summary>
+        [SuppressMessage("Microsoft.Usage", "CA2225:OperatorOverloadsHaveNamedAlternates",
+             Justification = "We are not using the named alternate")]
+        public static PredicateExpression<T> operator &(PredicateExpression<T> a, BooleanFilterCriteria<T> b) => a & b.Predicate;
+
+        [SuppressMessage("Microsoft.Usage", "CA2225:OperatorOverloadsHaveNamedAlternates",
+             Justification = "We are not using the named alternate")]
+        public static PredicateExpression<T> operator |(PredicateExpression<T> a, BooleanFilterCriteria<T> b) => a | b.Predicate;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Interfaces;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.DAL.Data.Service.Predicate
@@ -60,11 +61,11 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
       FolderCriteria = new MultiFilterCriteria<Evaluation, IFolder>((r, folder) => r.Folder.FolderId == folder.FolderId, true);
       // From and To are cut to their date part, so times of day on the range bounds are ignored.
       DateCriteria = new SingleDataPointFilterCriteria<Evaluation, DoubleDate>((r, date) => date.From.Date <= r.EvaluationData.ModifiedDate && r.EvaluationData.ModifiedDate <= date.To.Date, true);
-      SearchAbaCriteria = new BooleanFilterCriteria<Evaluation>(e => e.Runs.Any(r => r.Cycles.Any(c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectType.ConcentrationSeries)))), false);
-      SearchCaptureCriteria = new BooleanFilterCriteria<Evaluation>(e => e.Runs.Any(r => r.Cycles.Any(c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectType.Capture)))), false);
-      // Only Association or Regeneration injects with a dissociation time strictly above 60 count;
+      SearchAbaCriteria = new BooleanFilterCriteria<Evaluation>(e => e.Runs.Any(r => r.Cycles.Any(c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectionType.Aba)))), false);
+      SearchCaptureCriteria = new BooleanFilterCriteria<Evaluation>(e => e.Runs.Any(r => r.Cycles.Any(c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectionType.Capture)))), false);
+      // Only Analyte or Regeneration injects with a dissociation time strictly above 60 count;
       // exactly 60 does not match.
-      SearchKineticsCriteria = new BooleanFilterCriteria<Evaluation>(e => e.Runs.Any(r => r.Cycles.Any(c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.DissociationTime > 60 && (i.InjectType == InjectType.Association || i.InjectType == InjectType.Regeneration))))), false);
+      SearchKineticsCriteria = new BooleanFilterCriteria<Evaluation>(e => e.Runs.Any(r => r.Cycles.Any(c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.DissociationTime > 60 && (i.InjectType == InjectionType.Analyte || i.InjectType == InjectionType.Regeneration))))), false);
     }
   }
 }

@@ -5,7 +5,7 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
     /// <see cref="IFilterCriteria{TInput}"/> for explanation
     /// </summary>
     /// <typeparam name="TInput">type of the value we expect</typeparam>
-    public interface IBooleanFilterCriteria<in TInput> : IFilterCriteria<TInput>
+    public interface IBooleanFilterCriteria<TInput> : IFilterCriteria<TInput>
     {
         /// <summary>
         /// Gets a value indicating whether this <see cref="IBooleanFilterCriteria{TInput}"/> is selected.

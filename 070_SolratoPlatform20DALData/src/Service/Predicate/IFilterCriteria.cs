@@ -6,7 +6,7 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
     /// queries.
     /// </summary>
     /// <typeparam name="TInput">the generic type of the model this object works on</typeparam>
-    public interface IFilterCriteria<in TInput>
+    public interface IFilterCriteria<TInput>
     {
         /// <summary>
         /// Gets a PredicateExpression

@@ -6,7 +6,7 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
     /// </summary>
     /// <typeparam name="TInput">The model type</typeparam>
     /// <typeparam name="TData">The data type of the property evaluated in the model</typeparam>
-    public interface ISingleDataFilterCriteria<in TInput, out TData> : IBooleanFilterCriteria<TInput>
+    public interface ISingleDataFilterCriteria<TInput, out TData> : IBooleanFilterCriteria<TInput>
     {
         /// <summary>
         /// Gets the data used under this criteria.

@@ -16,6 +16,15 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
         public bool Selected { get; set; }
         public string[] Data { get; set; }
 
+        /// <summary>
+        /// Not selected, the criterion is true: it leaves an &amp; chain unchanged.
+        /// </summary>
+        [SuppressMessage("Microsoft.Design", "CA1006:DoNotNestGenericTypesInMemberSignatures")]
+        public MultiFilterCriteria(Expression<Func<TInput, TData, bool>> filter) :
+            this(filter, true)
+        {
+        }
+
         [SuppressMessage("Microsoft.Design", "CA1006:DoNotNestGenericTypesInMemberSignatures")]
         public MultiFilterCriteria(Expression<Func<TInput, TData, bool>> filter, bool falseResponse ) : 
             this(filter, x => falseResponse)

@@ -22,6 +22,27 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
         internal static Expression<TReducedDelegate> ReplaceParameterWithConstant<TReducedDelegate, TDelegate>(Expression<TDelegate> expression, int parameterIndex, object value)
             => (Expression<TReducedDelegate>)ParameterSubstitutor.ReplaceParameters(expression.Parameters[parameterIndex], value, expression);
 
+        /// <summary>
+        ///     Composes two expressions into x => outer(inner(x)), one expression that a query provider can translate
+        /// </summary>
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1006:DoNotNestGenericTypesInMemberSignatures")]
+        internal static Expression<Func<TInput, TResult>> Bind<TInput, TMiddle, TResult>(Expression<Func<TMiddle, TResult>> outer, Expression<Func<TInput, TMiddle>> inner)
+            => Expression.Lambda<Func<TInput, TResult>>(new ParameterReplacer(outer.Parameters[0], inner.Body).Visit(outer.Body), inner.Parameters);
+
+        private class ParameterReplacer : ExpressionVisitor
+        {
+            private readonly ParameterExpression _param;
+            private readonly Expression _replacement;
+
+            internal ParameterReplacer(ParameterExpression param, Expression replacement)
+            {
+                _param = param;
+                _replacement = replacement;
+            }
+
+            protected override Expression VisitParameter(ParameterExpression p) => p == _param ? _replacement : base.VisitParameter(p);
+        }
+
         private class ParameterSubstitutor : ExpressionVisitor
         {
             private readonly ParameterExpression _param;

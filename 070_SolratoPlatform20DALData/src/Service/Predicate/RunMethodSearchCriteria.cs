@@ -24,7 +24,7 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
       DescriptionCriteria = new MultiFilterCriteria<MethodTemplate, string>((r, s) => r.Description.Contains(s), false);
       // Unlike the others, this filter's expression keeps only templates that are not service mode
       // templates.
-      ServiceModeCriteria = new BooleanFilterCriteria<MethodTemplate>(true, r => r.MethodTemplateType != MethodTemplateType.ServiceMode);
+      ServiceModeCriteria = new BooleanFilterCriteria<MethodTemplate>(true, r => !r.IsServiceModeRequiredToView);
       UserCriteria = new MultiFilterCriteria<MethodTemplate, Guid>((r, id) => r.SolratoUserModifiedBy.UserId == id, true);
       FolderCriteria = new MultiFilterCriteria<MethodTemplate, IFolder>((r, folder) => r.Folder.FolderId == folder.FolderId, true);
       // Both ends of the range are truncated to midnight by .Date, so a To of the 5th at 15:00

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
 using Solrato.Platform20.DAL.Entity.Models;
 using MethodTemplate = Solrato.Platform20.DAL.Entity.Models.MethodTemplate;
 
@@ -97,21 +98,21 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
                 new BooleanFilterCriteria<Run>(
                     r =>
                         r.Cycles.Any(
-                            c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectType.AbaInject))), false);
+                            c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectionType.Aba))), false);
             SearchCaptureCriteria =
                 new BooleanFilterCriteria<Run>(
                     r =>
                         r.Cycles.Any(
-                            c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectType.Capture))), false);           
-            // Counts as kinetics only when a plain or regeneration inject has a dissociation time
+                            c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectionType.Capture))), false);           
+            // Counts as kinetics only when an analyte or regeneration inject has a dissociation time
             // above 60.
             SearchKineticsCriteria =
                 new BooleanFilterCriteria<Run>(
                     r =>
                         r.Cycles.Any(
                             c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.DissociationTime > 60 &&
-                                (i.InjectType == InjectType.Inject ||
-                                 i.InjectType == InjectType.Regeneration)))),
+                                (i.InjectType == InjectionType.Analyte ||
+                                 i.InjectType == InjectionType.Regeneration)))),
                         false);
             // Method template filters share the same rules as the run string filters.
             MethodNameCriteria = new MultiFilterCriteria<MethodTemplate, string>((r, s) => r.Name.Contains(s), false);

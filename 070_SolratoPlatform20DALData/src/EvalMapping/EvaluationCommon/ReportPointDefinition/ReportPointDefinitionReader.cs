@@ -62,7 +62,7 @@ namespace Solrato.Platform20.DAL.Data.EvalMapping.EvaluationCommon.ReportPointDe
 
 			var namedSubInjectionAttribute = element.Attribute(NamedSubInjectionAttribute);
 			// An absent namedSubInjection means Default.
-			reportPointDefinition.NamedSubInjection = namedSubInjectionAttribute == null ? NamedSubInjectionTypeDal.Default : (NamedSubInjectionTypeDal)Enum.Parse(typeof(NamedSubInjectionTypeDal), (string)namedSubInjectionAttribute, true);
+			reportPointDefinition.NamedSubInjection = namedSubInjectionAttribute == null ? NamedSubInjectionTypeDal.None : (NamedSubInjectionTypeDal)Enum.Parse(typeof(NamedSubInjectionTypeDal), (string)namedSubInjectionAttribute, true);
 
 			reportPointDefinition.RelativePositionDal = (RelativePositionDal)Enum.Parse(typeof(RelativePositionDal), (string)element.Attribute(RelativePositionAttribute), true);
 

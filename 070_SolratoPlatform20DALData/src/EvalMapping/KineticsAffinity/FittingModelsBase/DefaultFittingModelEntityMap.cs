@@ -68,7 +68,7 @@ namespace Solrato.Platform20.DAL.Data.EvalMapping.KineticsAffinity.FittingModels
             }
             else
             {
-                Entity.Injection = ParameterInjection.Local;
+                Entity.Injection = ParameterInjection.Always;
             }
 
             // Fresh parameter collections are created before the child maps read them, so earlier
@@ -82,7 +82,7 @@ namespace Solrato.Platform20.DAL.Data.EvalMapping.KineticsAffinity.FittingModels
             reportParameterMap.Open(element);
 
             // GroupingMode is never read from the XML. Every loaded model gets the default value.
-            Entity.GroupingMode = KineticGroupingModeDal.UseDefaultValue;
+            Entity.GroupingMode = KineticGroupingModeDal.Serial;
             return true;
         }
 

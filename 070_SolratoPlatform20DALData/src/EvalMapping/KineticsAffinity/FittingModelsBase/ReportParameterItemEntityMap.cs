@@ -42,7 +42,7 @@ namespace Solrato.Platform20.DAL.Data.EvalMapping.KineticsAffinity.FittingModels
 
             // If Format is absent, it defaults to double_. A present but unknown value throws, and
             // the match is case-sensitive.
-            Entity.Format = regetFormat == null ? ParameterFormat.double_ : (ParameterFormat)Enum.Parse(typeof(ParameterFormat), (string)regetFormat);
+            Entity.Format = regetFormat == null ? ParameterFormat.Unknown : (ParameterFormat)Enum.Parse(typeof(ParameterFormat), (string)regetFormat);
             Entity.Expression = (string)element.Element(NodeExpression);
 
             var regetDisplayed = element.Element(NodeDisplayed);

@@ -66,7 +66,7 @@ namespace Solrato.Platform20.DAL.Data.EvalMapping.KineticsAffinity.FittingModels
             else
             {
                 // Default it to odm.
-                Entity.Injection = ParameterInjection.Odm;
+                Entity.Injection = ParameterInjection.Always;
             }
 
             XElement fitOptionsNode = element.Element(_NODE_FIT_OPTIONS);

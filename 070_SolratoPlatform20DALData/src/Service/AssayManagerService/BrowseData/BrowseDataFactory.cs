@@ -50,12 +50,12 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData
             // its own arm here.
             runBrowseData.RunType = searchResult.SearchResultItemType switch
             {
-                SearchResultItemType.AnalysisRun => RunTypeBrowseDataDal.Analysis,
-                SearchResultItemType.RegulatedRun => RunTypeBrowseDataDal.Regulated,
-                SearchResultItemType.MaintenanceRun => RunTypeBrowseDataDal.Maintenance,
-                SearchResultItemType.ServiceRun => RunTypeBrowseDataDal.Service,
-                SearchResultItemType.ImmobilizationRun => RunTypeBrowseDataDal.Immobilization,
-                SearchResultItemType.InteractiveRun => RunTypeBrowseDataDal.Interactive,
+                SearchResultItemType.AnalysisRun => RunTypeBrowseDataDal.AnalysisRun,
+                SearchResultItemType.RegulatedRun => RunTypeBrowseDataDal.RegulatedRun,
+                SearchResultItemType.MaintenanceRun => RunTypeBrowseDataDal.MaintenanceRun,
+                SearchResultItemType.ServiceRun => RunTypeBrowseDataDal.ServiceRun,
+                SearchResultItemType.ImmobilizationRun => RunTypeBrowseDataDal.ImmobilizationRun,
+                SearchResultItemType.InteractiveRun => RunTypeBrowseDataDal.InteractiveRun,
                 _ => throw new InvalidOperationException("Unhandled search result item type for a run."),
             };
 
@@ -135,7 +135,7 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData
                 SoftwareName = searchResult.SoftwareName,
                 SoftwareVersion = searchResult.SoftwareVersion,
                 MethodTemplateType = searchResult.RunMethodType.Value,
-                CompatibilityInstrumentType = searchResult.CompatibilityInstrumentType ?? InstrumentType.Unknown,
+                CompatibilityInstrumentType = searchResult.CompatibilityInstrumentType ?? InstrumentType.NotSupported,
             };
 
             return runMethodBrowseDataDal;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Solrato.Platform20.DAL.Entity.Models;
 using System.Data.Entity;
-using Solrato.Platform20.DAL.Data.BusinessMapping;
 using Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData;
 
 namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers

@@ -1,10 +1,6 @@
-using Solrato.Platform20.DAL.Biologics.Data.EvaluationDataSet;
-using Solrato.Platform20.DAL.Data.Enum;
-using Solrato.Platform20.DAL.Data.Interfaces;
 using Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData;
 using Solrato.Platform20.DAL.Entity;
 using Solrato.Platform20.DAL.Entity.Models;
-using CommonResource;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -1,11 +1,6 @@
 using System;
 using System.Linq;
-using Solrato.Platform20.DAL.Entity.Extensions;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.ModelsForColumnSearch;
-using Solrato.Platform20.DAL.Data.Maintenance.Version;
-using Solrato.Platform20.DAL.Entity.ModelsForQuerying.Ordering;
-using Solrato.Platform20.DAL.Entity.ModelsForQuerying.Searching;
 
 namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
 {

@@ -242,19 +242,19 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                                                        EvaluationId = x.EvaluationId,
                                                        Name = x.Name,
                                                        IsGxPEvaluation = x.IsGxpMode,
-                                                       Description = x.Description,
-                                                       ModifiedDate = x.ModifiedDate,
-                                                       CreatedDate = x.CreatedDate,
+                                                       Description = x.EvaluationData.Description,
+                                                       ModifiedDate = x.EvaluationData.ModifiedDate,
+                                                       CreatedDate = x.EvaluationData.CreatedDate,
                                                        CreatedByUser = x.EvaluationData.SolratoUserCreatedBy,
                                                        ModifiedByUser = x.EvaluationData.SolratoUserModifiedBy,
                                                        Version = x.EvaluationData.Version,
-                                                       IsReadOnlyVersion = x.EvaluationData.IsReadOnlyVersion,
-                                                       IsDraftVersion = x.EvaluationData.IsDraftVersion,
+                                                       IsReadOnlyVersion = false,
+                                                       IsDraftVersion = true,
                                                    }).ToList(); //Why .ToList()? Becase this exectues the existing query instead if adding a new SQL filter.
 
             // Gets every saved version of the evaluation. No ordering is applied, so which row
             // FirstOrDefault picks below is up to the database.
-            var evaluationDataVersions = Context.EvaluationDataVersions
+            var evaluationDataVersions = Context.EvaluationDataVersion
                                       .Include(e => e.Evaluation)
                                       .Include(e => e.SolratoUserCreatedBy)
                                       .Include(e => e.SolratoUserModifiedBy)
@@ -264,28 +264,27 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                                                    {
                                                        EvaluationId = x.EvaluationId,
                                                        Name = x.Evaluation.Name,
-                                                       IsGxPEvaluation = x.EvaluationData.IsGxpMode,
-                                                       Description = x.Evaluation.Description,
-                                                       VersionComment = x.Version.Comment,
+                                                       IsGxPEvaluation = x.Evaluation.IsGxpMode,
+                                                       Description = x.Description,
+                                                       VersionComment = x.VersionComment,
                                                        ModifiedDate = x.ModifiedDate,
                                                        CreatedDate = x.CreatedDate,
                                                        CreatedByUser = x.SolratoUserCreatedBy,
                                                        ModifiedByUser = x.SolratoUserModifiedBy,
                                                        Version = x.Version,
-                                                       IsReadOnlyVersion = x.IsReadOnlyVersion,
+                                                       IsReadOnlyVersion = true,
                                                        VersionNumber = x.VersionNumber
                                                    }).ToList(); //Why .ToList()? Becase this exectues the existing query instead if adding a new SQL filter.
 
-            // Highest draft version number among saved versions, or 0 when there is none. Casting
+            // Highest version number among saved versions, or 0 when there is none. Casting
             // to int? lets FirstOrDefault return null on an empty set instead of 0 from the
             // database, and ?? then supplies the 0.
-            var draftVersionNumber = Context.EvaluationDataVersions.Where(e => e.Evaluation.Folder.FolderId == folder.FolderId 
-                                                                                && e.EvaluationId == selectedEvaluationId 
-                                                                                && e.IsDraftVersion)
+            var draftVersionNumber = Context.EvaluationDataVersion.Where(e => e.Evaluation.Folder.FolderId == folder.FolderId 
+                                                                                && e.EvaluationId == selectedEvaluationId)
                                                          .Select(x => (int?)x.VersionNumber).OrderByDescending(x => x)
                                                          .FirstOrDefault() ?? 0;
 
-            // The saved-version path fills Comment from the Version entity and leaves
+            // The saved-version path fills Comment from the version comment and leaves
             // IsDraftVersion at its default of false.
             var selectedEvaluation = evaluationDataVersions.Select(x => new EvaluationBrowseDataDal
                                                                                       {

@@ -6,7 +6,6 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
 	using System.Linq;
 	using System.Linq.Expressions;
 
-	using Solrato.CommonTools.ExceptionHandling;
 	using Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData;
 	using Solrato.Platform20.DAL.Entity.Models;
 
@@ -61,9 +60,9 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
 								.Include(e => e.EvaluationDataVersions.Select(r => r.SolratoUserModifiedBy))
 								.Include(e => e.EvaluationDataVersions.Select(r => r.Version));
 
-						// The projection is returned as an unexecuted query, so the database is
-						// only read when the caller enumerates it.
-						var data = items.Select(
+						// The query runs at ToList, because SoftwareVersion is not a column and is
+						// read from the loaded Version in memory, as in BrowseEvaluations.
+						var data = items.Select(GetEvaluationSelectExpression(isIgnoreDraftVersion)).ToList().Select(
 							x =>
 								new EvaluationBrowseDataDal
 									{

@@ -4,7 +4,6 @@ using System.Data.Entity;
 using System.Linq;
 using Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Constants;
 
 namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
 {
@@ -167,13 +166,13 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                                                .SelectMany(q =>
                                                q.Where(
                                                r =>
-                                               r.VersionNumber > (q.Any(x => x.Status == ProcedureStatus.InactiveSigned)
-                                                                  ? q.Where(x => x.Status == ProcedureStatus.InactiveSigned).Max(x => x.VersionNumber)
+                                               r.VersionNumber > (q.Any(x => x.Status == PublishedStatus.Cancelled)
+                                                                  ? q.Where(x => x.Status == PublishedStatus.Cancelled).Max(x => x.VersionNumber)
                                                                   : 0)
                                                && r.EffectiveDate < DateTimeOffset.Now
                                                && (!Context.Signatures.Any(e => e.ArtifactId == r.PublishedProcedureId && e.ArtifactVersionNumber == r.VersionNumber)
                                                    || Context.Signatures.Any(e => e.ArtifactId == r.PublishedProcedureId && e.ArtifactVersionNumber == r.VersionNumber
-                                                                                  && e.AppliedSignatures.Any(s => s.SignatureType == SignatureType.Approval && s.SignatureDecision != SignatureDecision.Rejected))))
+                                                                                  && e.AppliedSignatures.Any(s => s.SignatureType == SignatureType.Approve && s.SignatureDecision != SignatureDecisionDal.Rejected))))
                                                .OrderByDescending(x => x.VersionNumber)
                                                .Take(1)
                                                .Select(r => r));

@@ -142,10 +142,10 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                         }
 
                         break;
-                    // Immobilization methods, Mdl and templates are all mapped as run methods.
+                    // Immobilization methods, Mdl and analysis methods are all mapped as run methods.
                     case SearchResultItemType.ImmobilizationMethod:
                     case SearchResultItemType.Mdl:
-                    case SearchResultItemType.Template:
+                    case SearchResultItemType.AnalysisMethod:
                         {
                             browseDataItems.Add(BrowseDataFactory.CreateRunMethodBrowseDataDal(searchResult));
                         }

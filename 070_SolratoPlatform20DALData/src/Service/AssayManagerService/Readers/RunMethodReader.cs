@@ -84,7 +84,7 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
 
             if (isServiceMode)
             {
-                // Service mode shows every template in the folder, including sample methods, and
+                // Service mode shows every template in the folder, including service-mode ones, and
                 // ignores the selected instruments. It also loads supported types, which are
                 // needed later for the compatibility value.
                 methodTemplateQuery = Context.MethodTemplates
@@ -96,14 +96,14 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
             }
             else
             {
-                // Outside service mode a template is shown only if it is not a sample method and,
+                // Outside service mode a template is shown only if it needs no service mode to view and,
                 // within the 1-needle or 8-needle family, the highest selected instrument type is
                 // at least the lowest type the template supports. For example, with selected types
                 // A < B < C in one family, choosing B shows templates whose lowest supported type
                 // is A or B, but not C. This relies on the enum order within each family.
                 methodTemplateQuery = Context.MethodTemplates
                     .Where(m => m.Folder.FolderId == selectedFolderId
-                        && m.MethodTemplateType != MethodTemplateType.Sample
+                        && !m.IsServiceModeRequiredToView
                         && (selectedInstrumentTypes.Where(x => solrato1NeedleInstrumentTypes.Contains(x)).Max()
                             >= m.SupportedInstrumentTypes.Where(y => solrato1NeedleInstrumentTypes.Contains(y.InstrumentType)).Select(x => x.InstrumentType).Min()
                         || selectedInstrumentTypes.Where(x => solrato8NeedleInstrumentTypes.Contains(x)).Max()

@@ -4,9 +4,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData;
-using Solrato.Platform20.DAL.Data.Service.AssayManagerService.Common;
-using Solrato.Platform20.DAL.Data.Service.AssayManagerService.Extensions;
-using Solrato.Platform20.DAL.Data.Service.AssayManagerService.Extensions.Mapping;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
@@ -86,13 +83,13 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                     RunState = run.State.ToString(),
                     IsDone = Run.RunIsDone(run.State),
                     RunType = run.PublishedProcedureId != null
-                        ? RunTypeBrowseDataDal.Regulated
+                        ? RunTypeBrowseDataDal.RegulatedRun
                         : run.RunType.ServiceModeRequired
-                            ? RunTypeBrowseDataDal.ServicemodeRun
+                            ? RunTypeBrowseDataDal.ServiceRun
                             : run.RunType.Application == "ToolDriver" &&
                               (run.RunType.TypeOfRun == "SystemCheck112" ||
                                run.RunType.TypeOfRun == "SystemCheck114")
-                                ? RunTypeBrowseDataDal.SystemCheckRun
+                                ? RunTypeBrowseDataDal.MaintenanceRun
                                 : run.RunType.Application == "Immobilization"
                                     ? RunTypeBrowseDataDal.ImmobilizationRun
                                     : RunTypeBrowseDataDal.AnalysisRun

@@ -242,9 +242,9 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                 {
                     Name = m.Name,
                     Description = m.Description,
-                    SearchResultItemType = ((m.MethodTemplateType & MethodTemplateType.AnalysisMethod) > 0
+                    SearchResultItemType = ((m.MethodTemplateType & MethodTemplateType.MethodRun) > 0
                             ? SearchResultItemType.AnalysisMethod
-                            : ((m.MethodTemplateType & MethodTemplateType.ImmobilizationMethod) > 0
+                            : ((m.MethodTemplateType & MethodTemplateType.Immobilization) > 0
                                 ? SearchResultItemType.ImmobilizationMethod
                                 : SearchResultItemType.Mdl)),
                     InstrumentType = null,

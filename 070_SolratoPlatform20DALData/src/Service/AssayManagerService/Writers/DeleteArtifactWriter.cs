@@ -325,7 +325,7 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Writers
         {
             // Example: "Sub|Root" becomes "Root\Sub\", then the evaluation name is appended. A
             // null folder gives "\" as the prefix.
-            string folderPath = GetAllPathNames(eval.Folder).Split('|').Reverse().Aggregate(string.Empty, (current, name) => current + name + @"\");
+            string folderPath = GetAllPathNames(eval.Folder).Split('|').AsEnumerable().Reverse().Aggregate(string.Empty, (current, name) => current + name + @"\");
             return folderPath + eval.Name;
         }
     }

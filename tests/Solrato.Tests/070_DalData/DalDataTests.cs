@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using System.Data.Entity.Migrations;
+using System.Data.Entity.Migrations.Infrastructure;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using Solrato.Platform20.Common.Resources.Exceptions;
+using Solrato.Platform20.DAL.Data;
+using Solrato.Platform20.DAL.Data.MachineLearningService;
+using Solrato.Platform20.DAL.Data.Service;
+using Solrato.Platform20.DAL.Data.Service.Predicate;
+using Solrato.Platform20.DAL.Entity.Models;
+using Xunit;
+using AssayManager = Solrato.Platform20.DAL.Data.Service.AssayManagerService.AssayManagerService;
+
+namespace Solrato.Tests.DalData
+{
+    public class DatabaseModelTests
+    {
+        private static DbCompiledModel BuildModel<TContext>() where TContext : DbContext
+        {
+            // The context's own OnModelCreating, built against the SQL Server 2008 manifest without a connection.
+            // Its type initializer runs first, so EF finds the assembly's DatabaseConfiguration.
+            RuntimeHelpers.RunClassConstructor(typeof(TContext).TypeHandle);
+            var builder = new DbModelBuilder();
+            var context = FormatterServices.GetUninitializedObject(typeof(TContext));
+            typeof(TContext).GetMethod("OnModelCreating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(context, new object[] { builder });
+            var model = builder.Build(new DbProviderInfo("System.Data.SqlClient", "2008"));
+            Assert.Contains(model.StoreModel.EntityTypes, t => t.Name == (typeof(TContext) == typeof(DatabaseContext) ? "Run" : "PredictionModel"));
+            return model.Compile();
+        }
+
+        [Fact]
+        public void DatabaseContextModelBuildsForSqlServer()
+        {
+            Assert.NotNull(BuildModel<DatabaseContext>());
+        }
+
+        [Fact]
+        public void MachineLearningContextModelBuildsForSqlServer()
+        {
+            Assert.NotNull(BuildModel<MachineLearningContext>());
+        }
+
+        [Fact]
+        public void QueryWithoutReachableServerEndsInLostConnection()
+        {
+            using (var service = new AssayManager("Data Source=127.0.0.1,1;Initial Catalog=Insight;Connect Timeout=2"))
+            {
+                // EF translates the browse projection to SQL before it opens the connection.
+                Assert.Throws<DatabaseLostConnectionException>(() => service.EvaluationReader.GetEvaluations(new[] { Guid.NewGuid() }, true));
+                Assert.Throws<DatabaseLostConnectionException>(() => service.InstrumentList());
+            }
+        }
+
+        [Fact]
+        public void MergedActionHistoryQueryTranslatesThenEndsInLostConnection()
+        {
+            using (var service = new ActionHistoryService("Data Source=127.0.0.1,1;Initial Catalog=Insight;Connect Timeout=2", true))
+            {
+                Assert.Throws<DatabaseLostConnectionException>(() => service.GetActionHistoryPagedRows(0, 10, false,
+                    new ActionHistoryRunSearchCriteria().BuildExpression(), new ActionHistoryUserSearchCriteria().BuildExpression(),
+                    new ActionHistoryEvaluationSearchCriteria().BuildExpression(), new ActionHistoryAllowedClientVersionSearchCriteria().BuildExpression(),
+                    new ActionHistoryFolderSearchCriteria().BuildExpression(), new ActionHistoryEvaluationTemplateSearchCriteria().BuildExpression(),
+                    new ActionHistoryPublishedProcedureSearchCriteria().BuildExpression(), new ActionHistoryMethodTemplateSearchCriteria().BuildExpression(),
+                    new ActionHistoryUserDefinedSearchCriteria().BuildExpression(), new ActionHistorySignaturesConfigSearchCriteria().BuildExpression(),
+                    new ActionHistoryPredictionModelSearchCriteria().BuildExpression()));
+            }
+        }
+    }
+
+    public class MigrationTests
+    {
+        private static List<IMigrationMetadata> Migrations() =>
+            typeof(DatabaseContext).Assembly.GetTypes()
+                .Where(t => typeof(DbMigration).IsAssignableFrom(t) && !t.IsAbstract)
+                .Select(t => (IMigrationMetadata)Activator.CreateInstance(t))
+                .OrderBy(m => m.Id, StringComparer.Ordinal)
+                .ToList();
+
+        [Fact]
+        public void MigrationsAreUniqueOrderedAndCarryTheirTarget()
+        {
+            var migrations = Migrations();
+
+            Assert.Equal(11, migrations.Count);
+            Assert.Equal(migrations.Count, migrations.Select(m => m.Id).Distinct().Count());
+            Assert.Equal("201609121235500_Solrato8K1_0", migrations.First().Id);
+            Assert.Equal("202401250956105_NewProfilesUpdatedMachineLearning", migrations.Last().Id);
+            Assert.All(migrations, m =>
+            {
+                Assert.Matches(@"^\d{15}_", m.Id);
+                Assert.False(string.IsNullOrEmpty(m.Target));
+            });
+        }
+    }
+
+    public class PredicateTests
+    {
+        private static readonly List<ActionHistoryFolder> Rows = new List<ActionHistoryFolder>
+        {
+            new ActionHistoryFolder { Name = "Assay A", EventType = ActionHistoryEventType.Created },
+            new ActionHistoryFolder { Name = "Assay B", EventType = ActionHistoryEventType.Deleted },
+            new ActionHistoryFolder { Name = "Assay C", EventType = ActionHistoryEventType.Created, IsPublished = true },
+            new ActionHistoryFolder { Name = "Other", EventType = ActionHistoryEventType.Created },
+        };
+
+        private static string[] Filter(ActionHistoryFolderSearchCriteria criteria) =>
+            Rows.Where(criteria.BuildExpression().Expression.Compile()).Select(r => r.Name).ToArray();
+
+        [Fact]
+        public void SelectedCriteriaJoinWithAndAcrossGroupsAndOrWithin()
+        {
+            var criteria = new ActionHistoryFolderSearchCriteria
+            {
+                IsFolderCriteriaIncluded = true,
+                IsEventCriteriaCreatedIncluded = true,
+                IsNormalFolderCriteriaIncluded = true,
+                IsNameCriteriaIncluded = true
+            };
+            criteria.NameCriteria.Data = "Assay";
+
+            Assert.Equal(new[] { "Assay A" }, Filter(criteria));
+
+            criteria.IsEventCriteriaDeletedIncluded = true;
+            criteria.IsPublishedFolderCriteriaIncluded = true;
+            Assert.Equal(new[] { "Assay A", "Assay B", "Assay C" }, Filter(criteria));
+
+            criteria.IsEnabled = false;
+            Assert.Empty(Filter(criteria));
+        }
+    }
+
+    public class ServiceRuleTests
+    {
+        private static PublishedVersion Version(int number, int effectiveDays, PublishedStatus status = PublishedStatus.None) =>
+            new PublishedVersion { VersionNumber = number, EffectiveDate = DateTimeOffset.Now.AddDays(effectiveDays), Status = status };
+
+        [Fact]
+        public void DisplayStatusMarksNewestEffectiveVersionActive()
+        {
+            var versions = new List<PublishedVersion> { Version(1, -5), Version(2, -1), Version(3, 3) };
+
+            PublishedProcedureService.SetPublishedVersionDisplayStatus(versions);
+
+            Assert.Equal(new[] { PublishedVersionStatus.Inactive, PublishedVersionStatus.Active, PublishedVersionStatus.Pending },
+                versions.Select(v => v.PublishedVersionStatus).ToArray());
+        }
+
+        [Fact]
+        public void DisplayStatusWithdrawsCancelledVersionAndOlderOnes()
+        {
+            var versions = new List<PublishedVersion> { Version(1, -5), Version(2, -3, PublishedStatus.Cancelled), Version(3, 4) };
+
+            PublishedProcedureService.SetPublishedVersionDisplayStatus(versions);
+
+            Assert.Equal(new[] { PublishedVersionStatus.Inactive, PublishedVersionStatus.Withdrawn, PublishedVersionStatus.Pending },
+                versions.Select(v => v.PublishedVersionStatus).ToArray());
+        }
+
+        [Theory]
+        [InlineData(MethodTemplateType.Mdl, RunTypeEnumeration.Mdl)]
+        [InlineData(MethodTemplateType.MethodRun, RunTypeEnumeration.MethodBuilder)]
+        [InlineData(MethodTemplateType.Tool, RunTypeEnumeration.ToolDriver)]
+        [InlineData(MethodTemplateType.Other, RunTypeEnumeration.ToolDriver)]
+        public void RunTypeFollowsMethodTemplateType(MethodTemplateType templateType, RunTypeEnumeration expected)
+        {
+            Assert.Equal(expected, RunService.GetRunTypeEnumeration(templateType));
+        }
+
+        [Fact]
+        public void KnownDatabaseFailuresAreTranslated()
+        {
+            Assert.Throws<DatabaseConcurrencyException>(() =>
+                ContextExceptionHandling.CatchKnownExceptions(() => throw new DbUpdateConcurrencyException()));
+            Assert.Throws<DatabaseUpdateFailedException>(() =>
+                ContextExceptionHandling.CatchKnownExceptions(() => throw new DbUpdateException()));
+            Assert.Throws<InvalidOperationException>(() =>
+                ContextExceptionHandling.CatchKnownExceptions(() => throw new InvalidOperationException()));
+        }
+    }
+}
