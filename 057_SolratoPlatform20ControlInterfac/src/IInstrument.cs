@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Control.Interfaces.Defines;
+using ConnectionState = Solrato.Platform20.Control.Interfaces.Defines.ConnectionState;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrumentActivity;
 using Solrato.Platform20.Control.Interfaces.EventArgsMethodRun;

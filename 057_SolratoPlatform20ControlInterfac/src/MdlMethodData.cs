@@ -26,11 +26,11 @@ namespace Solrato.Platform20.Control.Interfaces
 
         /// <summary>
         /// True when there is at least one syntax error or any pre-run error flag other than
-        /// Undefined.
+        /// None.
         /// </summary>
         public bool ContainsErrors
         {
-            get { return Errors.Count > 0 || PrerunErrorTypes != MdlPrerunErrorTypes.Undefined; }
+            get { return Errors.Count > 0 || PrerunErrorTypes != MdlPrerunErrorTypes.None; }
         }
 
         public MdlPrerunErrorTypes PrerunErrorTypes { get; }

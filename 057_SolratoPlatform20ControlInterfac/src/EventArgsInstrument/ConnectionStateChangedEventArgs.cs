@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Control.Interfaces.Defines;
+using ConnectionState = Solrato.Platform20.Control.Interfaces.Defines.ConnectionState;
 
 namespace Solrato.Platform20.Control.Interfaces.EventArgsInstrument
 {

@@ -1,7 +1,6 @@
 using Solrato.Platform20.Control.MethodRun;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Enum;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 

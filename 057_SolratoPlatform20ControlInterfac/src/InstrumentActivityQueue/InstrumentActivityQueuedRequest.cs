@@ -218,19 +218,16 @@ namespace Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue
                 case RunTypeEnumeration.Mdl:
                     actionTypeString = "MDL";
                     break;
-                case RunTypeEnumeration.ServiceRun:
-                    actionTypeString = "Service run";
-                    break;
-                case RunTypeEnumeration.ChipDock:
+                case RunTypeEnumeration.DockChip:
                     actionTypeString = "Chip dock";
                     break;
-                case RunTypeEnumeration.ChipUnDock:
+                case RunTypeEnumeration.UndockChip:
                     actionTypeString = "Chip un-dock";
                     break;
-                case RunTypeEnumeration.FlowCellTemperature:
+                case RunTypeEnumeration.SetAnalysisTemperature:
                     actionTypeString = "Set flow cell temperature";
                     break;
-                case RunTypeEnumeration.SampleCompartmentTemperature:
+                case RunTypeEnumeration.SetTrayTemperature:
                     actionTypeString = "Set sample compartment temperature";
                     break;
                 case RunTypeEnumeration.ChangeBufferPosition:

@@ -285,9 +285,9 @@ namespace Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue
 
         public string RunTypeToString()
         {
-            // Only ToolMethod has a label. Every other run type gives an empty string.
+            // Only ToolDriver has a label. Every other run type gives an empty string.
             string retVal = "";
-            if (ActionType == RunTypeEnumeration.ToolMethod)
+            if (ActionType == RunTypeEnumeration.ToolDriver)
                 retVal = "Tool method";
             return retVal;
         }

@@ -1,7 +1,5 @@
 namespace Solrato.Platform20.Control.Interfaces.MultiSystem.Immobilization
 {
-    using Solrato.Platform20.DAL.Data.ImmobilizationChemistry;
-
     /// <summary>
     /// Defines immobilization assay command templates.
     /// </summary>
