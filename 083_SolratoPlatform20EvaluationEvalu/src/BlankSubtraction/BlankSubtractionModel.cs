@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
-using Solrato.Platform20.Evaluation.EvaluationManagement.QualityControl;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction
 {

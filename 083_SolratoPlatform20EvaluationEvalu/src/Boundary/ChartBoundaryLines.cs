@@ -139,7 +139,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Boundary
 
         public ChartCurveShape Shape
         {
-            get { return ChartCurveShape.Round; }
+            get { return ChartCurveShape.Line; }
         }
 
         public event System.EventHandler<System.EventArgs> PositionChanged;

@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings
         /// <summary>
         /// Dragging starts in rectangle-zoom mode until the view sets another mode.
         /// </summary>
-        private ChartDragMode _dragMode = ChartDragMode.ZoomRectangle;
+        private ChartDragMode _dragMode = ChartDragMode.Zoom;
         private bool _fieldName;
         private bool _disposed;
 

@@ -2,12 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Solrato.Platform20.Common.Formatting;
-using Solrato.Platform20.Common.Formatting.Extensions;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
-using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Rendering.Shared;
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings

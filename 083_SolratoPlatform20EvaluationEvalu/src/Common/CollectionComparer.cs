@@ -10,7 +10,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Common
         /// as empty. Example: {1,2,3} and {2,3,4} give {1,4}.
         /// </summary>
         public static IEnumerable<T> NotIntersect<T>(
-            IEnumerable<T> collection1,
+            this IEnumerable<T> collection1,
             IEnumerable<T> collection2)
         {
             if (collection1 == null && collection2 == null)

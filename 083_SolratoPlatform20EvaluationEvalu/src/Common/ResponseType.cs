@@ -9,5 +9,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Common
         AbsoluteResponse = 1,
         AdjustedResponse = 2,
         Slope = 3,
+        Sd = 4,
+        Lrsd = 5,
     }
 }

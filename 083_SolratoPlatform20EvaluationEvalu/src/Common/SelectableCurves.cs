@@ -21,6 +21,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Common
         public event EventHandler<CurveSetChangedEventArgs>? SelectionChanged;
         public List<ICurveModel> Selected => _selected.ToList();
 
+        protected void OnSelectionChanged(CurveSetChangedEventArgs args) => SelectionChanged?.Invoke(this, args);
+
         public void SetValues(IEnumerable<ICurveModel> values)
         {
             // If the loaded set is unchanged, nothing is reselected and no event is raised.

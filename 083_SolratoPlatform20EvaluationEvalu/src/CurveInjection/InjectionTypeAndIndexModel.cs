@@ -69,11 +69,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection
         #region Static methods
 
         /// <summary>
-        /// New entities start at the first antigen injection, index 0.
+        /// New entities start at the first analyte injection, index 0.
         /// </summary>
         public static InjectionTypeAndIndexEntity CreateDefaultEntity()
         {
-            return new InjectionTypeAndIndexEntity {InjectionType = EntityCommon.Enums.InjectionTypeDal.Antigen, Index = 0};
+            return new InjectionTypeAndIndexEntity {InjectionType = EntityCommon.Enums.InjectionTypeDal.Analyte, Index = 0};
         }
 
         #endregion

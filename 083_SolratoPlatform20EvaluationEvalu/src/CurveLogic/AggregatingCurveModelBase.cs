@@ -1,5 +1,6 @@
 using System.Globalization;
 
+using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic

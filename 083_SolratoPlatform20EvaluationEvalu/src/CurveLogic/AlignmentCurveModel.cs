@@ -133,7 +133,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
             // Offset in percent of the normalization span; e.g. yAlignment 5, zero 0, norm 10
             // gives 100*(5-0)/(-10+0) = -50.
             var yAlignmentNormalized =
-               normalizationZeroMode == CurveNormalizationZeroMode.LigandCaptureLevel
+               normalizationZeroMode == CurveNormalizationZeroMode.SameZeroAsAlignment
                   ? 0.0
                   : 100.0 * (yAlignment - yAlignmentNormZero) / (-yAlignmentNorm + yAlignmentNormZero);
             var xAlignmentVector = new Vector<float>(xAlignment);

@@ -22,12 +22,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
         }
 
         /// <summary>
-        /// Gives a deterministic order by origin fields, type first and sensorgram type last;
-        /// curves equal in all six keep their input order because OrderBy is stable.
+        /// Gives a deterministic order by origin fields, run first and sensorgram type last;
+        /// curves equal in all five keep their input order because OrderBy is stable.
         /// </summary>
         public static IOrderedEnumerable<T> OrderUniquely<T>(this IEnumerable<T> curves) where T : ICurveModelAsProperty
-            => curves.OrderBy(c => c.CurveModel.CurveOrigin.CurveType)
-                .ThenBy(c => c.CurveModel.CurveOrigin.RunNumber)
+            => curves.OrderBy(c => c.CurveModel.CurveOrigin.RunNumber)
                 .ThenBy(c => c.CurveModel.CurveOrigin.CycleNumber)
                 .ThenBy(c => c.CurveModel.CurveOrigin.FlowChannel)
                 .ThenBy(c => c.CurveModel.CurveOrigin.FlowCell)
@@ -37,8 +36,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
         /// Must keep the same key order as the overload above so both kinds of sequence sort alike.
         /// </summary>
         public static IOrderedEnumerable<ICurveModel> OrderUniquely(this IEnumerable<ICurveModel> curves)
-            => curves.OrderBy(c => c.CurveOrigin.CurveType)
-                .ThenBy(c => c.CurveOrigin.RunNumber)
+            => curves.OrderBy(c => c.CurveOrigin.RunNumber)
                 .ThenBy(c => c.CurveOrigin.CycleNumber)
                 .ThenBy(c => c.CurveOrigin.FlowChannel)
                 .ThenBy(c => c.CurveOrigin.FlowCell)

@@ -88,7 +88,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
                 // lost.
                 injectionToolTipData = AddNamedSubInjectionToInjectionName(assignedNamedSubInjection, injectionToolTipData);
 
-                if (assignedNamedSubInjection == NamedSubInjectionType.NoneSelected || assignedNamedSubInjection == NamedSubInjectionType.A)
+                if (assignedNamedSubInjection == NamedSubInjectionType.None || assignedNamedSubInjection == NamedSubInjectionType.A)
                 {
                     string appendix = NamedSubInjectionAppendix(NamedSubInjectionType.A, assignedNamedSubInjection);
                     AddConcentration(injectionToolTipData, curve, injectionModelDual.A.Concentration, appendix);
@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
                     AddControlType(injectionToolTipData, injectionModelDual.A.ControlType);
                 }
 
-                if (assignedNamedSubInjection == NamedSubInjectionType.NoneSelected || assignedNamedSubInjection == NamedSubInjectionType.B)
+                if (assignedNamedSubInjection == NamedSubInjectionType.None || assignedNamedSubInjection == NamedSubInjectionType.B)
                 {
                     string appendix = NamedSubInjectionAppendix(NamedSubInjectionType.B, assignedNamedSubInjection);
                     AddConcentration(injectionToolTipData, curve, injectionModelDual.B.Concentration, appendix);
@@ -119,7 +119,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
 
         private static InjectionToolTipData AddNamedSubInjectionToInjectionName(NamedSubInjectionType assignedNamedSubInjection, InjectionToolTipData injectionToolTipData)
         {
-            if (assignedNamedSubInjection != NamedSubInjectionType.NoneSelected)
+            if (assignedNamedSubInjection != NamedSubInjectionType.None)
             {
                 return new InjectionToolTipData(injectionToolTipData.AssignableInjectionType, injectionToolTipData.InjectionName + " (" + assignedNamedSubInjection + ")");
             }
@@ -169,7 +169,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
         /// </summary>
         private static string NamedSubInjectionAppendix(NamedSubInjectionType currentSubinjection, NamedSubInjectionType assignedNamedSubInjection)
         {
-            if (currentSubinjection != NamedSubInjectionType.NoneSelected && assignedNamedSubInjection == NamedSubInjectionType.NoneSelected)
+            if (currentSubinjection != NamedSubInjectionType.None && assignedNamedSubInjection == NamedSubInjectionType.None)
             {
                 return " " + currentSubinjection;
             }

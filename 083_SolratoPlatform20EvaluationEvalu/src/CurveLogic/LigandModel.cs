@@ -1,4 +1,5 @@
 using System;
+using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
 {
@@ -95,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
 
             // The capture ligand's name is taken from the capture injection's solution.
             var captureInjectionModel = Injections.GetInjectionModel(lastPrecedingCaptureInjectionTypeAndIndex);
-            return captureInjectionModel.Solution;
+            return captureInjectionModel.SolutionFromTypePattern();
         }
 
         private float? GetLigandMolecularWeight(CurveInjection.InjectionTypeAndIndexModel lastPrecedingCaptureInjectionTypeAndIndex)

@@ -27,9 +27,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
       {
         // A marker key with no stored definition still resolves to a definition here, so it is
         // compared, not skipped.
-        if (!_markerModel.MarkerDefinitions.MarkerDefinitionByKeyWithHandlingOfMissingMarkerDefinition(markerKey)
+        if (!_markerModel.MarkerDefinitions.MarkerDefinitionByKeyWithHandlingOfMissingMarkerDefintion(markerKey)
                          .Equals(_markerModel.MarkerDefinitions.GetExcludeGlobalMarkerDefinition) &&
-            !_markerModel.MarkerDefinitions.MarkerDefinitionByKeyWithHandlingOfMissingMarkerDefinition(markerKey).Equals(
+            !_markerModel.MarkerDefinitions.MarkerDefinitionByKeyWithHandlingOfMissingMarkerDefintion(markerKey).Equals(
               _markerModel.MarkerDefinitions.GetExcludeLocalMarkerDefinition))
         {
           string markerName = _markerModel.GetMarkerDefinitionName(markerKey);
@@ -50,9 +50,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
 
       foreach (Guid markerKey in _markerModel.GetAssignedMarkerKeysOfCurve(curveKey))
       {
-        if (_markerModel.MarkerDefinitions.MarkerDefinitionByKeyWithHandlingOfMissingMarkerDefinition(markerKey)
+        if (_markerModel.MarkerDefinitions.MarkerDefinitionByKeyWithHandlingOfMissingMarkerDefintion(markerKey)
                         .Equals(_markerModel.MarkerDefinitions.GetExcludeGlobalMarkerDefinition) ||
-            _markerModel.MarkerDefinitions.MarkerDefinitionByKeyWithHandlingOfMissingMarkerDefinition(markerKey).Equals(
+            _markerModel.MarkerDefinitions.MarkerDefinitionByKeyWithHandlingOfMissingMarkerDefintion(markerKey).Equals(
               _markerModel.MarkerDefinitions.GetExcludeLocalMarkerDefinition))
         {
           string markerName = _markerModel.GetMarkerDefinitionName(markerKey);

@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
 
         private bool UpdateXAlignmentAndPerformSubtraction()
         {
-            _alignmentCurveModelX = _alignmentCurveModelFactory.CreateAlignmentCurveModel(CurveModel, AlignmentsModel, CurveAlignmentMode.XOnly);
+            _alignmentCurveModelX = _alignmentCurveModelFactory.CreateAlignmentCurveModel((IAlignableCurveModel)CurveModel, AlignmentsModel, CurveAlignmentMode.XOnly);
             PerformCurveSubtraction();
             if (!_subtractedAndXadjustedXyValues.XStart.HasValue || !_subtractedAndXadjustedXyValues.XEnd.HasValue)
             {
@@ -198,7 +198,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
 
         private XyValues XAdjustCurve(ICurveModel subtractionCurve)
         {
-            return new AlignmentCurveModel(subtractionCurve, AlignmentsModel, CurveAlignmentMode.XOnly).XyValues;
+            return new AlignmentCurveModel((IAlignableCurveModel)subtractionCurve, AlignmentsModel, CurveAlignmentMode.XOnly).XyValues;
         }
 
         private XyValues SubtractAndDespike(XyValues valuesToSubtract)

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource
                 InjectVariableType injectVariableType = injectVariable.InjectVariable;
                 // These three inject variables produce the text "Not a control" for non-control
                 // curves; chart labels blank it out while table cells keep it.
-                if (injectVariableType == InjectVariableType.ControlType || injectVariableType == InjectVariableType.RawControlResponse || injectVariableType == InjectVariableType.RawAggregatedControlResponse)
+                if (injectVariableType == InjectVariableType.ControlType || injectVariableType == InjectVariableType.ControlTypeA || injectVariableType == InjectVariableType.ControlTypeB)
                 {
                     // Only an exact, case-sensitive match is blanked; any other text is returned
                     // unchanged.

@@ -330,7 +330,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource
     /// </summary>
     private string GetSckConcentrations(ICurveModel curve)
     {
-      var sckConc = curve.Injections.GetInjectionModel(Inject).SubInjectionConcentrations.Select(conc => conc.HasValue ? conc.Value.WithNoRounding() : "N/A").ToList();
+      var sckConc = curve.Injections.GetInjectionModel(Inject).SubInjectionConcentrations.Select(conc => conc.HasValue ? Formatter.WithNoRounding(conc.Value) : "N/A").ToList();
       var result = string.Empty;
       if (sckConc.Count == 1)
       {

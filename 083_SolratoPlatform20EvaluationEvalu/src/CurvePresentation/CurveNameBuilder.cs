@@ -3,7 +3,6 @@ using System.Linq;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Identifiers;
 using System.Globalization;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveMarkers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using System.Linq;
 using System.Globalization;

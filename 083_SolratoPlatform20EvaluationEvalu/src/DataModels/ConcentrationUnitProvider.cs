@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
                 .FirstOrDefault(u => Equals(u.RunId, runId) && Equals(u.InjectionType, injectionType))
                 .ConcentrationUnit;
 
-            return _evaluationData.DataEdits.ConcentrationUnit(runId, injectionType, originalConcentrationUnit);
+            return _evaluationData.DataEdits.ConcentrationUnit(runId, originalConcentrationUnit);
         }
     }
 }

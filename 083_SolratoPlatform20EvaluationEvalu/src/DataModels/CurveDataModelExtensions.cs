@@ -6,13 +6,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
     public static class CurveDataModelExtensions
     {
         /// <summary>
-        /// Merges run and generated report points into one sequence ordered by time. The sort is
-        /// stable, so points with equal times keep run points first.
+        /// The curve's report points ordered by time; the sort is stable.
         /// </summary>
         public static IEnumerable<ReportPointDataModel> AllReportPoints(this ICurveDataModel curveDataModel)
         {
-            return curveDataModel.RunReportPoints
-                .Concat(curveDataModel.GeneratedReportPoints)
+            return curveDataModel.ReportPoints
                 .OrderBy(r => r.Time);
         }
 

@@ -22,8 +22,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
             FlowCellPairsModel flowCellPairsModel,
             bool isCycleLocked)
         {
-            // Sgram1 curves are rejected outright; any other curve type proceeds.
-            if (entity.CurveType == CurveType.Sgram1) 
+            // Curves without a type are rejected outright; any other curve type proceeds.
+            if (entity.CurveType == Solrato.Platform20.DAL.Entity.Models.CurveType.None)
             {
                 throw new ArgumentException("Sensorgram type not supported " + entity.CurveType, nameof(entity));
             }
@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
             var spot = entity.Spot;
             // A curve counts as a reference sensorgram when its flow cell appears as the reference
             // side of any configured flow-cell pair.
-            var sensorgramType = flowCellPairsModel.ContainsReferenceFlowCell(spot.FlowCell) ? SensorgramType.Reference : SensorgramType.Normal;
+            var sensorgramType = flowCellPairsModel.ContainsReferenceFlowCell(spot.FlowCell) ? SensorgramType.Ref : SensorgramType.Act;
             // The key is formatted with invariant culture so it is stable across locales, e.g.
             // "R1, Cy 3, Ch 1, Fc 2".
             var stringKey = new StringKey(string.Format(

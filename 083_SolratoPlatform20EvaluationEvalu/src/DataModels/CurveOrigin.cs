@@ -1,5 +1,5 @@
 using System;
-using CycleDataModel = Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection.CycleDataModel;
+using CycleDataModel = Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 {

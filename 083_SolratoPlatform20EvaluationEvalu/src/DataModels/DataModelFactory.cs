@@ -67,8 +67,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
             var runDataModelFactory = CreateRunDataModel(run, runDataModelDataProvider, immobilizationRunNames);
 
             var cycles = CreateCurveDataModelsInternal(run.Entity, runDataModelFactory, dataEdits, flowCellPairsModel);
-            // The last argument is true only for runs in the ReEvaluationReady state.
-            evaluationData.AddCurvesFromRun(run.Entity.RunId, cycles, run.Entity.State == RunState.ReEvaluationReady);
+            // The last argument is true only for runs in the Running state.
+            evaluationData.AddCurvesFromRun(run.Entity.RunId, cycles, run.Entity.State == RunState.Running);
             // Returns false when no cycle held a used sensorgram curve, even though the curve list
             // was still added to the evaluation data.
             return cycles.Any();
@@ -153,9 +153,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
             var chipSpotFlowCells = run.Entity.Chip.ChipSpots.Select(c => c.Spot.FlowCell).Distinct().OrderBy(f => f).Select(f => new ChipSpotFlowCellDataModel(f, CreateChipSpotDataForFlowCell(run.Entity, f, immobilizationRunNames))).ToList();
 
             var instrumentType = (InstrumentType)Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<InstrumentType>(run.Entity.Instrument?.Type);
-            // Chip content counts as valid only when the instrument type maps to None or
+            // Chip content counts as valid only when the instrument type maps to Solrato8K or
             // Solrato8KPlus.
-            var isChipContentValid = instrumentType == InstrumentType.None || instrumentType == InstrumentType.Solrato8KPlus;
+            var isChipContentValid = instrumentType == InstrumentType.Solrato8K || instrumentType == InstrumentType.Solrato8KPlus;
             // A missing chip falls back to an empty Guid, empty strings and
             // DateTimeOffset.MinValue.
             var chipDataModel = new ChipDataModel(run.Entity.Chip?.ChipId ?? Guid.Empty,
@@ -192,8 +192,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
                 entity.CreatedBySolratoUser?.FullName ?? string.Empty,
                 entity.CreatedBySolratoUser?.IdentityName ?? string.Empty,
                 entity.MethodTemplate != null && !publishedVersionModel.IsAvailable ? entity.MethodTemplate.Name : string.Empty,
-                entity.UsedMdl != null && (entity.MethodTemplate?.MethodTemplateType == MethodTemplateType.MDL || entity.MethodTemplate?.MethodTemplateType == MethodTemplateType.BIOASSAY),
-                entity.RunType != null && entity.RunType.ApplicationType == RunTypeEnumeration.Kinetics,
+                entity.UsedMdl != null && entity.MethodTemplate?.MethodTemplateType == MethodTemplateType.Mdl,
+                entity.RunType != null && entity.RunType.ApplicationType == RunTypeEnumeration.ToolDriver,
                 entity.Cycles.Count,
                 entity.StopDate,
                 chipData,

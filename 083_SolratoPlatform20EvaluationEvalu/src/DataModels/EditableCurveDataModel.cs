@@ -59,6 +59,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 
 		public Axis Axis => _originalData.Axis;
 
+		internal ConcentrationUnitDataModelType OriginalConcentrationUnit => _originalData.Cycle.Run.OriginalConcentrationUnit;
+
 		public IKey CurveKey => _originalData.CurveKey;
 
 		public Guid ChipId => _originalData.ChipId;

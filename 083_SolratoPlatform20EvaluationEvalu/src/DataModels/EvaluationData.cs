@@ -9,9 +9,7 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Evalua
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Despiking;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Logging;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 {
@@ -400,6 +398,20 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
                 return firstFlowChannel.HasValue && includedCurves.All(c => Equals(c.CurveOrigin.FlowChannel, firstFlowChannel.Value));
             }
         }
+
+        /// <summary>
+        /// The unit each run was imported with, once per injection type of its curves; units are
+        /// kept per run, so all injection types of a run share one.
+        /// </summary>
+        public IEnumerable<RunInjectionTypeConcentrationUnit> RunInjectionTypeOriginalConcentrationUnits =>
+            _curvesFromRuns.SelectMany(c => c.InjectionModels, (c, i) => new RunInjectionTypeConcentrationUnit(c.CurveOrigin.RunId, c.CurveOrigin.RunNumber, i.InjectionType, c.OriginalConcentrationUnit))
+                .Distinct()
+                .ToList();
+
+        /// <summary>
+        /// The loader takes only sensorgram curves from the runs, so an evaluation never holds others.
+        /// </summary>
+        public bool HasNonSensorgramCurves => false;
 
         public IEnumerable<EditableCurveDataModel> CurvesFromRuns()
         {

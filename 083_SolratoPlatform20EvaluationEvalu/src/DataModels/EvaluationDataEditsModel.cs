@@ -138,7 +138,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels {
                 FlowCell = flowCell.MapByNameFast<FlowCellTypeDal>(),
                 Channel = channel,
                 Included = includedAsDefault,
-                CurveType = curve != null ? curve.CurveOrigin.SensorgramType.MapByName<SensorgramTypeDal>() : SensorgramTypeDal.Reference,
+                CurveType = curve != null ? curve.CurveOrigin.SensorgramType.MapByName<SensorgramTypeDal>() : SensorgramTypeDal.Ref,
                 Ligand = curve?.ImmobilizationDataModel.LigandName,
                 LigandWeight = curve?.ImmobilizationDataModel.LigandWeight
             };
@@ -163,13 +163,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels {
                 var includedSpots = editedChipsSpotEdit.Where(c => c.Included).ToList();
                 // All() is true for an empty list, so a channel with nothing included passes here
                 // and the ForEach below then changes nothing.
-                var allAreReferenceSpots = includedSpots.All(c => c.CurveType == SensorgramTypeDal.Reference);
+                var allAreReferenceSpots = includedSpots.All(c => c.CurveType == SensorgramTypeDal.Ref);
 
                 if (allAreReferenceSpots) {
                     // Relabels the edit entries only; the original curves are left as they are.
                     // Example: a channel with two included reference spots ends with both marked
                     // Response.
-                    includedSpots.ForEach(c => c.CurveType = SensorgramTypeDal.Response);
+                    includedSpots.ForEach(c => c.CurveType = SensorgramTypeDal.Act);
                 }
             }
         }

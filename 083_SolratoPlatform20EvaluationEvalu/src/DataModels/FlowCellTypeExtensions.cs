@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         /// Supported pairs are 2-1, 3-1, 4-1 and 4-3. Any other combination throws, including an
         /// active cell of One or equal cells.
         /// </summary>
-        public static FlowCellType ConvertToSubtracted(FlowCellType active, FlowCellType reference)
+        public static FlowCellType ConvertToSubtracted(this FlowCellType active, FlowCellType reference)
         {
             switch (active)
             {

@@ -30,14 +30,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
     private static readonly IReadOnlyDictionary<FlowChannelType, short> FlowChannelTypeToNumberMap =
       new Dictionary<FlowChannelType, short>
       {
-        {FlowChannelType.One, 1},
-        {FlowChannelType.Two, 2},
-        {FlowChannelType.Three, 3},
-        {FlowChannelType.Four, 4},
-        {FlowChannelType.Five, 5},
-        {FlowChannelType.Six, 6},
-        {FlowChannelType.Seven, 7},
-        {FlowChannelType.Eight, 8}
+        {FlowChannelType.Channel1, 1},
+        {FlowChannelType.Channel2, 2},
+        {FlowChannelType.Channel3, 3},
+        {FlowChannelType.Channel4, 4},
+        {FlowChannelType.Channel5, 5},
+        {FlowChannelType.Channel6, 6},
+        {FlowChannelType.Channel7, 7},
+        {FlowChannelType.Channel8, 8}
       };
 
     /// <summary>
@@ -51,14 +51,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
       new Dictionary<FlowChannelType, string>
       {
         {FlowChannelType.NotApplicable, "N/A"},
-        {FlowChannelType.One, "1"},
-        {FlowChannelType.Two, "2"},
-        {FlowChannelType.Three, "3"},
-        {FlowChannelType.Four, "4"},
-        {FlowChannelType.Five, "5"},
-        {FlowChannelType.Six, "6"},
-        {FlowChannelType.Seven, "7"},
-        {FlowChannelType.Eight, "8"}
+        {FlowChannelType.Channel1, "1"},
+        {FlowChannelType.Channel2, "2"},
+        {FlowChannelType.Channel3, "3"},
+        {FlowChannelType.Channel4, "4"},
+        {FlowChannelType.Channel5, "5"},
+        {FlowChannelType.Channel6, "6"},
+        {FlowChannelType.Channel7, "7"},
+        {FlowChannelType.Channel8, "8"}
       };
 
     public static FlowChannelType ToFlowChannelType(this short? flowChannel)

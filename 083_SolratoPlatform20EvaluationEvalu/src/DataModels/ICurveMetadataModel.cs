@@ -1,4 +1,3 @@
-using Solrato.Platform20.DAL.Entity.Version.Current.RunDataEntities.Kinetics.Sensorgram;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 {

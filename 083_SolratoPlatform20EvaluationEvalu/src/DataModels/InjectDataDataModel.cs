@@ -31,6 +31,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         public abstract short? MixFraction { get; }
         public abstract float? Dilution { get; }
 
+        /// <summary>
+        /// The run data records no deposition volume for an injection, so none is known.
+        /// </summary>
+        public int? DepositionVolume => null;
+
         public abstract GxPInjectLocks GxPInjectLocks { get; }
     }
 }

@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
                     entity.DissociationTime,
                     entity.MixSolution,
                     entity.MixFraction,
-                    entity.DilutionFactor,
+                    (float?)entity.DilutionFactor,
                     new GxPInjectLocks (
                         isCycleLocked || entity.SolutionLocked,
                         isCycleLocked || entity.ConcentrationLocked || !entity.ConcentrationUsed,

@@ -21,5 +21,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         Aba = 12,
         Ligand = 13,
         Dual = 14,
+        Poly = 15,
+        InjectAndElute = 16,
+        IaETransfer = 17,
+        IaEWash = 18,
+        IaEIncubation = 19,
+        IaEDeposition = 20,
     };
 }

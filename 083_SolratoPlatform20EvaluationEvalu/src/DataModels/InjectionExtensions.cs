@@ -256,12 +256,15 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels {
 		}
 
 		/// <summary>
-		/// Only 0 and 1 are valid: 0 maps to A and 1 maps to B. Any other index throws.
+		/// Only 0 to 4 are valid: 0 maps to A, 1 to B and so on up to E. Any other index throws.
 		/// </summary>
-		private static NamedSubInjectionType ToNamedSubInjection(this int subInjectionIndex) {
+		internal static NamedSubInjectionType ToNamedSubInjection(this int subInjectionIndex) {
 			switch (subInjectionIndex) {
 				case 0: return NamedSubInjectionType.A;
 				case 1: return NamedSubInjectionType.B;
+				case 2: return NamedSubInjectionType.C;
+				case 3: return NamedSubInjectionType.D;
+				case 4: return NamedSubInjectionType.E;
 				default: throw new System.ArgumentException("Invalid sub injection index.", nameof(subInjectionIndex));
 			}
 		}

@@ -82,7 +82,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 		/// Throws if the analysed sub-injections disagree on type; FlowRate, MixSolution,
 		/// MixFraction and Dilution below behave the same way.
 		/// </summary>
-		public InjectionDataModelType InjectionType => SubInjectionsForAnalysis.Any()
+		public virtual InjectionDataModelType InjectionType => SubInjectionsForAnalysis.Any()
 			? SubInjectionsForAnalysis.Select(i => i.InjectType).Distinct().Single()
 			: InjectionDataModelType.None;
 

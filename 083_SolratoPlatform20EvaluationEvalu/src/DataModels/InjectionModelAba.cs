@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.CurveMath;
-using Solrato.Platform20.Common.CurveStatistics.TimeCourses;
-using Solrato.Platform20.Common.ExpressionEvaluator.HelperClasses;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ViewModel;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 {

@@ -39,6 +39,16 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         }
 
         /// <summary>
+        /// Position of the sub-injection holding the user-defined variables, as in
+        /// GetUserDefinedVariables: the second for Aba and Dual, else the first.
+        /// </summary>
+        public static int GetInjectDataIndexForUserDefinedVariables(Solrato.Platform20.DAL.Entity.Models.InjectionType injectionType)
+        {
+            return injectionType == Solrato.Platform20.DAL.Entity.Models.InjectionType.Aba ||
+                   injectionType == Solrato.Platform20.DAL.Entity.Models.InjectionType.Dual ? 1 : 0;
+        }
+
+        /// <summary>
         /// Aba and Dual injections must have exactly two sub-injections, and their user-defined
         /// variables come from the second one. All other types use the first.
         /// </summary>

@@ -53,7 +53,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 
     public int Repetitions { get; }
 
-    public override bool HasRepetitions => true;
+    public bool HasRepetitions => true;
 
     /// <summary>
     /// Only the InjectAndElute sub-injections are analysed; wash, incubation, deposition and

@@ -62,8 +62,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 
     public ISubInjectionData SubInjectionData(NamedSubInjectionType namedSubInjection)
     {
-      // Unknown resolves to the last present sub-injection, e.g. D when there are four.
-      var key = namedSubInjection != NamedSubInjectionType.Unknown ? namedSubInjection : GetLastNamedSubInjection();
+      // None resolves to the last present sub-injection, e.g. D when there are four.
+      var key = namedSubInjection != NamedSubInjectionType.None ? namedSubInjection : GetLastNamedSubInjection();
       return _subInjectionMap[key];
     }
 

@@ -11,6 +11,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 		SolratoS200,
 		Solrato8KPlus,
 		Prototype,
-		NotSupported
+		NotSupported,
+		Solrato1K,
+		Solrato1KPlus,
+		Solrato1SPlus,
+		Solrato2000Y
 	};
 }

@@ -13,8 +13,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         /// </summary>
         private static readonly List<List<EntityInstrumentType>> InstrumentFamilyList = new List<List<EntityInstrumentType>>
         {
-            new List<EntityInstrumentType> { Solrato1000, SolratoT100 },
-            new List<EntityInstrumentType> { Solrato8000, Solrato3000, SolratoS200 },
+            new List<EntityInstrumentType> { SolratoT100 },
+            new List<EntityInstrumentType> { Solrato8K, SolratoS200 },
         };
 
         public static bool AreInstrumentTypesSimilar(IReadOnlyCollection<EntityInstrumentType> instrumentTypes)

@@ -10,6 +10,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         /// </summary>
         None,
         A,
-        B
+        B,
+        C,
+        D,
+        E
     };
 }

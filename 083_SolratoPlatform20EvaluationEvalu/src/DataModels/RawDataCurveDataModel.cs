@@ -5,8 +5,6 @@ using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModelManagement;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Curves;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 {

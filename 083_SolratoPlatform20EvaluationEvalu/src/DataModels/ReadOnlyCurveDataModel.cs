@@ -4,7 +4,6 @@ using System.Linq;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic.Plugin;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 {

@@ -1,7 +1,6 @@
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 {
     using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
-    using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.DataDisplay;
 
     /// <summary>
     /// One measured point on a curve, identified by its type name and the injection it belongs to;

@@ -66,5 +66,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         {
             get { return _runDataModelDataProvider.ConcentrationUnit(RunId, _concentrationUnitDataModelType); }
         }
+
+        internal ConcentrationUnitDataModelType OriginalConcentrationUnit => _concentrationUnitDataModelType;
     }
 }

@@ -109,8 +109,8 @@ public sealed class UserDefinedVariableSameForAllFactory : IUserDefinedVariableS
                         {
                             Key = injectMetaData.Key,
                             ValueLocked = injectMetaData.Any(i => i.ValueLocked),
-                            ValueType = injectMetaData.All(i => i.ValueType == (byte)InjectVariableType.Text) ?
-                                (byte)InjectVariableType.Text : (byte)InjectVariableType.Numeric
+                            ValueType = injectMetaData.All(i => i.ValueType == InjectMetaData.InjectMetadataTypes.String) ?
+                                InjectMetaData.InjectMetadataTypes.String : InjectMetaData.InjectMetadataTypes.Number
                         });
                     }
                 }

@@ -209,7 +209,7 @@ public sealed class XyValuesBeforeDespikingModifier : IXyValuesBeforeDespikingMo
     /// Returns original unmodified <paramref name="xValuesAfter"/> and <paramref name="yValuesAfter"/>, if the original unmodified X and Y values
     /// before despiking are unavailable.
     /// </summary>
-    public (float[] X, double[] Y) GetXyValuesBeforeDespiking(IKey curveKey, IReadOnlyList<float> xValuesAfter, IReadOnlyList<double> yValuesAfter)
+    public (float[] xValues, double[] yValuesBeforeDespiking) GetXyValuesBeforeDespiking(IKey curveKey, IReadOnlyList<float> xValuesAfter, IReadOnlyList<double> yValuesAfter)
     {
         if (xValuesAfter is null)
         {

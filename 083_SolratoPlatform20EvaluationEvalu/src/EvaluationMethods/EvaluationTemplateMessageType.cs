@@ -67,6 +67,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods
         /// </summary>
         ExpectedRmaxNotAvailable,
         PredictionModelVersionNotAvailable,
-        PredictionNotPerformedForAll
+        PredictionNotPerformedForAll,
+        PredictionNotPerformedForAllBindingLevelScreen,
+        PredictionNotPerformedForAllAffinityScreen,
+        ExpectedRmaxControlsNotAvailable,
+        ExpectedRmaxSamplesNotAvailable,
+        ReportPointsMissing,
+        NoActiveCurvesAvailable,
+        PredictionModelEmpty,
+        PredictionModelApplicationVersionNotSupported
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation.PowerPoint;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation
 {

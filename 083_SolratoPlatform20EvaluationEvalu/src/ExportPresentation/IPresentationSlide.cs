@@ -1,5 +1,4 @@
 using System.IO;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation.PowerPoint;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation
 {

@@ -130,6 +130,33 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet
         /// Returns the existing cell at this location if there is one, so a second insert
         /// overwrites its value instead of adding a duplicate.
         /// </summary>
+        /// <summary>
+        /// Writes a text cell into the worksheet model only; Save writes the worksheet part.
+        /// </summary>
+        public void InsertCellWithoutSaving(int rowIndex, int columnIndex, string cellText)
+        {
+            var stringIndex = StringHelpers.InsertSharedStringItem(_sharedStringTablePartWithCache, cellText);
+            var cell = InsertCell(rowIndex, columnIndex);
+            cell.CellValue = new CellValue(stringIndex.ToString(CultureInfo.InvariantCulture));
+            cell.DataType = new EnumValue<CellValues>(CellValues.SharedString);
+        }
+
+        /// <summary>
+        /// Writes a number cell into the worksheet model only; Save writes the worksheet part.
+        /// </summary>
+        public void InsertCellWithoutSaving(int rowIndex, int columnIndex, double value, string customFormat)
+        {
+            var cell = InsertCell(rowIndex, columnIndex);
+            cell.CellValue = CellValueCreator.CreateNumber(value);
+            cell.DataType = new EnumValue<CellValues>(CellValues.Number);
+            cell.StyleIndex = _numberingFormatHandler.CreateStyle(null, customFormat, 0u, false);
+        }
+
+        public void Save()
+        {
+            _worksheetPart.Worksheet.Save();
+        }
+
         private Cell InsertCell(int rowIndex, int columnIndex)
         {
             var worksheet = _worksheetPart.Worksheet;
@@ -153,8 +180,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet
             // Cells in a row must stay in column order for the file to be valid; when
             // cellAfterThisOne is null, InsertBefore appends at the end.
             row.InsertBefore(newCell, cellAfterThisOne);
-
-            worksheet.Save();
 
             return newCell;
         }

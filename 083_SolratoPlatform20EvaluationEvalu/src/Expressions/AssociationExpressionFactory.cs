@@ -28,9 +28,9 @@ public static class AssociationExpressionFactory
             result.Parameters.AddRange(
                     new[]
                     {
-                        ParameterEntityFactory.CreateParameterEntity(curveIndex, "a1", ParameterFitTypeDal.ParameterFitTypeFixed, true, "1"),
-                        ParameterEntityFactory.CreateParameterEntity(curveIndex, "a2", ParameterFitTypeDal.ParameterFitTypeFixed, true, "0.01"),
-                        ParameterEntityFactory.CreateParameterEntity(curveIndex, "a3", ParameterFitTypeDal.ParameterFitTypeFixed, false, "0")
+                        ParameterEntityFactory.CreateParameterEntity(curveIndex, "a1", ParameterFitTypeDal.Constant, true, "1"),
+                        ParameterEntityFactory.CreateParameterEntity(curveIndex, "a2", ParameterFitTypeDal.Constant, true, "0.01"),
+                        ParameterEntityFactory.CreateParameterEntity(curveIndex, "a3", ParameterFitTypeDal.Constant, false, "0")
                     });
         return result;
     }
@@ -46,9 +46,9 @@ public static class AssociationExpressionFactory
     {
         // a1, a2 and a3 are looked up for this curve and passed to the calculator in that order.
         // The result has one value per x, so an empty xValues gives an empty array.
-        var ka = parameters.GetParameterValue(curveIndex, "a1"); 
-        var c = parameters.GetParameterValue(curveIndex, "a2");
-        var rmax = parameters.GetParameterValue(curveIndex, "a3");
+        var ka = ParameterEntityFactory.GetParameterValue(parameters, curveIndex, "a1"); 
+        var c = ParameterEntityFactory.GetParameterValue(parameters, curveIndex, "a2");
+        var rmax = ParameterEntityFactory.GetParameterValue(parameters, curveIndex, "a3");
         var result = new double[xValues.Count];
         for (int i = 0; i < xValues.Count; i++)
         {

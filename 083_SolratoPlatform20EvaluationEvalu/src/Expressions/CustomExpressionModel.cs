@@ -106,7 +106,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
                 }
                 catch (BelbeZoException)
                 {
-                    expressionEntity.Message = ExpressionMessageDal.FitFailed;
+                    expressionEntity.Message = ExpressionMessageDal.CalculationError;
 
                     return false;
                 }
@@ -119,7 +119,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
                 // exist exactly once in the fit for its curve, or Single throws.
                 foreach (ExpressionParameterEntity parameter in parameters)
                 {
-                    FitCurveParameter fitParameter = fit.Parameters(parameter.CurveIndex).Single(p =>
+                    FitCurveParameter fitParameter = fit[parameter.CurveIndex].Single(p =>
                         string.Equals(p.Name, parameter.Name));
 
                     parameter.Value = fitParameter.Value;
@@ -134,7 +134,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
             expressionEntity.Bounds.XMin = sortedXValues.First();
             expressionEntity.Bounds.XMax = sortedXValues.Last();
 
-            expressionEntity.Message = ExpressionMessageDal.Ok;
+            expressionEntity.Message = ExpressionMessageDal.FitSuccessful;
 
             return true;
         }
@@ -201,8 +201,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
         private static int CalculateParameterCount(IReadOnlyCollection<ExpressionParameterEntity> parameters,
             int curveCount)
         {
-            return parameters.Count(p => p.Fit == ParameterFitTypeDal.Local) * curveCount +
-                   parameters.Count(p => p.Fit == ParameterFitTypeDal.Global);
+            return parameters.Count(p => p.Fit == ParameterFitTypeDal.FitLocal) * curveCount +
+                   parameters.Count(p => p.Fit == ParameterFitTypeDal.FitGlobal);
         }
 
         private bool ValidatePointCount(IReadOnlyList<double> sortedXValues, int parameterCount)
@@ -210,7 +210,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
             // Equal point and parameter counts are accepted.
             if (sortedXValues.Count >= parameterCount) return true;
 
-            ExpressionEntity.Message = ExpressionMessageDal.TooFewPoints;
+            ExpressionEntity.Message = ExpressionMessageDal.TooFewUniqueValues;
 
             return false;
         }

@@ -27,18 +27,18 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
                 Bounds = new ExpressionBoundsEntity { XMin = double.NaN, XMax = double.NaN },
                 Chi2 = double.NaN,
                 NoIterations = -1,
-                Message = ExpressionMessageDal.None
+                Message = ExpressionMessageDal.NoFitPerformed
             };
             for (var curveIndex = 0; curveIndex < curveCount; curveIndex++)
             {
-                // Only A1 is marked Adapt and only A1 takes the positiveA1 flag; the other three
-                // keep Default fit and are never forced positive.
+                // Only A1 is marked FitLocal and only A1 takes the positiveA1 flag; the other three
+                // keep FitGlobal fit and are never forced positive.
                 expressionEntity.Parameters.AddRange(new[]
                 {
-                    ParameterEntityFactory.CreateParameterEntity(curveIndex, "Rhi", ParameterFitTypeDal.Default, false, "YAtXMax"),
-                    ParameterEntityFactory.CreateParameterEntity(curveIndex, "Rlo", ParameterFitTypeDal.Default, false, "YAtXMin"),
-                    ParameterEntityFactory.CreateParameterEntity(curveIndex, "A1", ParameterFitTypeDal.Adapt, positiveA1, "XMedian"),
-                    ParameterEntityFactory.CreateParameterEntity(curveIndex, "A2", ParameterFitTypeDal.Default, false, "1")
+                    ParameterEntityFactory.CreateParameterEntity(curveIndex, "Rhi", ParameterFitTypeDal.FitGlobal, false, "YAtXMax"),
+                    ParameterEntityFactory.CreateParameterEntity(curveIndex, "Rlo", ParameterFitTypeDal.FitGlobal, false, "YAtXMin"),
+                    ParameterEntityFactory.CreateParameterEntity(curveIndex, "A1", ParameterFitTypeDal.FitLocal, positiveA1, "XMedian"),
+                    ParameterEntityFactory.CreateParameterEntity(curveIndex, "A2", ParameterFitTypeDal.FitGlobal, false, "1")
                 });
             }
             return expressionEntity;

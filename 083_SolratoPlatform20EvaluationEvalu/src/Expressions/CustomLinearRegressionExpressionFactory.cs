@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
                 },
                 Chi2 = double.NaN,
                 NoIterations = -1,
-                Message = ExpressionMessageDal.NotEvaluated
+                Message = ExpressionMessageDal.NoFitPerformed
             };
 
             // Adds one Slope and one Intercept per curve. For example, curveCount 3 gives 6
@@ -37,14 +37,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
                     ParameterEntityFactory.CreateParameterEntity(
                         i,
                         "Slope",
-                        ParameterFitTypeDal.Yes,
+                        ParameterFitTypeDal.FitLocal,
                         false,
                         "(YAtXMax-YAtXMin)/(XMax-XMin)"),
 
                     ParameterEntityFactory.CreateParameterEntity(
                         i,
                         "Intercept",
-                        ParameterFitTypeDal.No,
+                        ParameterFitTypeDal.Constant,
                         false,
                         "YAverage")
                 });

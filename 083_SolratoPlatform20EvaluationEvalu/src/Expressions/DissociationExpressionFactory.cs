@@ -25,20 +25,20 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
                 Bounds = new ExpressionBoundsEntity { XMin = double.NaN, XMax = double.NaN },
                 Chi2 = double.NaN,
                 NoIterations = -1,
-                Message = ExpressionMessageDal.Success
+                Message = ExpressionMessageDal.FitSuccessful
             };
 
             var expressionModel = expressionEntity;
 
             for (var i = 0; i < curveCount; i++)
             {
-                // d1 and d2 are fitted from start values 1 and 0.01, while the d3 offset stays
-                // fixed at 0 unless changed.
+                // d1 and d2 are fitted from start values 1 and 0.01 and kept positive; the d3
+                // offset starts at 0.
                 expressionModel.Parameters.AddRange(new[]
                 {
-                    ParameterEntityFactory.CreateParameterEntity(i, "d1", ParameterFitTypeDal.Linear, fitted: true, "1"),
-                    ParameterEntityFactory.CreateParameterEntity(i, "d2", ParameterFitTypeDal.Linear, fitted: true, "0.01"),
-                    ParameterEntityFactory.CreateParameterEntity(i, "d3", ParameterFitTypeDal.Linear, fitted: false, "0")
+                    ParameterEntityFactory.CreateParameterEntity(i, "d1", ParameterFitTypeDal.FitLocal, positive: true, "1"),
+                    ParameterEntityFactory.CreateParameterEntity(i, "d2", ParameterFitTypeDal.FitLocal, positive: true, "0.01"),
+                    ParameterEntityFactory.CreateParameterEntity(i, "d3", ParameterFitTypeDal.FitLocal, positive: false, "0")
                 });
             }
 

@@ -7,18 +7,18 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
     public static class ExpressionEnumConverter
     {
         /// <summary>
-        /// Default has no counterpart in the math engine's ParameterFitType and throws here,
-        /// although the four-parameter factory creates Default parameters.
+        /// FitGlobal has no counterpart in the math engine's ParameterFitType and throws here,
+        /// although the four-parameter factory creates FitGlobal parameters.
         /// </summary>
         public static BelbeZo.Expressions.ParameterFitType ConvertToParameterFitType(ParameterFitTypeDal value)
         {
             switch (value)
             {
-                case ParameterFitTypeDal.Adapt:
-                    return BelbeZo.Expressions.ParameterFitType.Adapt;
+                case ParameterFitTypeDal.FitLocal:
+                    return BelbeZo.Expressions.ParameterFitType.Fit;
 
-                case ParameterFitTypeDal.Fix:
-                    return BelbeZo.Expressions.ParameterFitType.Fix;
+                case ParameterFitTypeDal.Constant:
+                    return BelbeZo.Expressions.ParameterFitType.Constant;
 
                 default:
                     throw new ArgumentException("Invalid argument.", nameof(value));
@@ -29,11 +29,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
         {
             switch (value)
             {
-                case BelbeZo.Expressions.ParameterFitType.Adapt:
-                    return ParameterFitTypeDal.Adapt;
+                case BelbeZo.Expressions.ParameterFitType.Fit:
+                    return ParameterFitTypeDal.FitLocal;
 
-                case BelbeZo.Expressions.ParameterFitType.Fix:
-                    return ParameterFitTypeDal.Fix;
+                case BelbeZo.Expressions.ParameterFitType.Constant:
+                    return ParameterFitTypeDal.Constant;
 
                 default:
                     throw new ArgumentException("Invalid argument.", nameof(value));
@@ -41,20 +41,20 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
         }
 
         /// <summary>
-        /// Unlike ConvertToParameterFitType, this maps all three stored values, including Default.
+        /// Unlike ConvertToParameterFitType, this maps all three stored values, including FitGlobal.
         /// </summary>
         public static BelbeZo.ParameterFit ConvertToParameterFit(ParameterFitTypeDal value)
         {
             switch (value)
             {
-                case ParameterFitTypeDal.Adapt:
-                    return BelbeZo.ParameterFit.Adapt;
+                case ParameterFitTypeDal.FitLocal:
+                    return BelbeZo.ParameterFit.FitLocal;
 
-                case ParameterFitTypeDal.Fix:
-                    return BelbeZo.ParameterFit.Fix;
+                case ParameterFitTypeDal.Constant:
+                    return BelbeZo.ParameterFit.Fixed;
 
-                case ParameterFitTypeDal.Default:
-                    return BelbeZo.ParameterFit.Default;
+                case ParameterFitTypeDal.FitGlobal:
+                    return BelbeZo.ParameterFit.FitGlobal;
 
                 default:
                     throw new ArgumentException("Invalid argument.", nameof(value));

@@ -176,7 +176,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
 
         private static void Reset(ExpressionBaseEntity entity)
         {
-            entity.Message = ExpressionMessageDal.None;
+            entity.Message = ExpressionMessageDal.NoFitPerformed;
             // Bounds becomes null here, not the NaN bounds set when a custom entity is created, so
             // code reading Bounds must handle null.
             entity.Bounds = null;

@@ -70,9 +70,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
 
         public double? EstimateX(double y, double xStart, double xEnd)
         {
-            double x;
+            double x = 0;
 
-            return Expression.EstimateX(y, xStart, xEnd, out x)
+            return Expression.EstimateX(y, xStart, xEnd, ref x)
                 ? (double?)x
                 : null;
         }
@@ -104,13 +104,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
                 // for four parameters, so the fit has no residual degrees of freedom.
                 UpdateEntity(object.Equals(sortedXArray.Length, _parameterCount));
 
-                _expressionBaseEntity.Message = ExpressionMessageDal.Ok;
+                _expressionBaseEntity.Message = ExpressionMessageDal.FitSuccessful;
 
                 return true;
             }
             catch (BelbeZoException)
             {
-                _expressionBaseEntity.Message = ExpressionMessageDal.FitNotPossible;
+                _expressionBaseEntity.Message = ExpressionMessageDal.CalculationError;
 
                 return false;
             }

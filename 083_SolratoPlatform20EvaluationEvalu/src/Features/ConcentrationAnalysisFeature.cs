@@ -12,7 +12,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Features
         {
             switch (concentrationFeatureValue)
             {
-                case ConcentrationFeatureValue.ConcentrationAnalysisEvaluationItem:
+                case ConcentrationFeatureValue.EvaluationItem:
 
                     return "Concentration analysis evaluation item";
                 default:

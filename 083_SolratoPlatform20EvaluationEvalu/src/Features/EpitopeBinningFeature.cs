@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Features
         {
             switch (epitopeBinningFeatureValue)
             {
-                case EpitopeBinningFeatureValue.EpitopeBinningEvaluationItem:
+                case EpitopeBinningFeatureValue.EvaluationItem:
 
                     return "Epitope binning analysis evaluation item";
                 default:

@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Features
             // a case here, throws ArgumentOutOfRangeException.
             switch (injectionFeatureValue)
             {
-                case InjectionFeatureValue.DualInjection:
+                case InjectionFeatureValue.Dual:
                     return "Dual injection";
                 default:
                     throw new ArgumentOutOfRangeException(nameof(injectionFeatureValue));

@@ -10,7 +10,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Features
             switch (value)
             {
                 // Only this one value has a display name; any other value throws.
-                case MachineLearningFeatureValue.MachineLearningEditor:
+                case MachineLearningFeatureValue.PredictionModelsEditor:
                     return "Prediction models editor";
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value));

@@ -10,7 +10,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Features
             switch (sensorgramFeatureValue)
             {
                 // This is the only sensorgram value with a display name.
-                case SensorgramFeatureValue.YAxisNormalizationAlignment:
+                case SensorgramFeatureValue.Normalization:
 
                     return "Sensorgram Y-axis normalization alignment";
                 default:

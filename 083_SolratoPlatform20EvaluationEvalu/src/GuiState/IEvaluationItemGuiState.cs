@@ -2,7 +2,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModel
 using Solrato.Platform20.Evaluation.EvaluationManagement.Dashboard;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using System.Collections.Generic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.BindingLevelScreen;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.GuiState
 {

@@ -10,6 +10,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces
     {
         string ItemName { get; set; }
         void Add(EvaluationTemplateMessageType messageType);
-        void Add(EvaluationTemplateMessageType messageType, string[] arguments);
+        void Add(EvaluationTemplateMessageType messageType, params string[] arguments);
     }
 }

@@ -2,7 +2,6 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Evalua
 using Solrato.Platform20.DAL.Entity.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Factory;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
-using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.EvaluationItemEntries;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;

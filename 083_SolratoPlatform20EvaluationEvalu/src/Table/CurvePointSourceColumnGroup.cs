@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Solrato.Platform20.Common.Resources.Resources.SR;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table

@@ -1,5 +1,4 @@
 using System.Windows.Documents;
-using Solrato.Platform20.Common.Resources.Resources.SR;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 

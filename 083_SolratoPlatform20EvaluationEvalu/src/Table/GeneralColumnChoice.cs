@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Solrato.Platform20.Common.Resources.Resources.SR;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using Solrato.Platform20.Common.Utilities.Aliasing;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 

@@ -14,6 +14,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table
         private readonly DataModels.InjectVariableType _injectVariable;
         private readonly ICurvePointSourceDisplayNames _displayNames;
 
+        public InjectColumnChoice(InjectionTypeAndIndexModel inject, DataModels.InjectVariableType injectVariable, ICurvePointSourceDisplayNames displayNames)
+            : base(Common.EnumDisplayNames.ToDisplayName(injectVariable))
+        {
+            _inject = inject;
+            _injectVariable = injectVariable;
+            _displayNames = displayNames;
+        }
+
         public override IEnumerable<CurvePointSourceTableColumnViewModel> CreateColumnsToAdd(IList<CurvePointSourceTableColumnViewModel> targetRoots)
         {
             // A column is skipped only when both the variable and the injection match, so the same

@@ -10,7 +10,6 @@ using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
 using Solrato.Platform20.Common.Resources.Components.GroupChooserControl;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ViewModels.Assays.WorkflowAssays;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table
 {

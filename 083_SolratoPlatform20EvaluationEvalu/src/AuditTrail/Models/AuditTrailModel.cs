@@ -52,7 +52,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Models
             List<AuditTrailEntryModel> evaluationVersionUnsavedAuditTrail = CurrentVersionUnsavedAuditTrail();
             if (evaluationVersionUnsavedAuditTrail.Any())
             {
-                unsavedAuditTrail = AuditTrailEvaluationVersionModel.CreateUnsavedDraftVersion(
+                unsavedAuditTrail = AuditTrailEvaluationVersionModel.CreateDraftVersion(
                     currentUserFullName, currentUserIdentityName,
                     evaluationVersionUnsavedAuditTrail);
             }

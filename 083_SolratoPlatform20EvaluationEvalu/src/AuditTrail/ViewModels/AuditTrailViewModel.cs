@@ -36,12 +36,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.ViewMode
             {
                 // A draft has no version number yet, so its version cell is empty and its status
                 // reads Unsaved.
-                string version = auditTrailVersion.IsUnsavedDraftVersion
+                string version = auditTrailVersion.IsDraftVersion
                     ? string.Empty
                     : auditTrailVersion.EvaluationVersionNumber.ToString(System.Globalization.CultureInfo
                         .CurrentCulture);
 
-                string status = auditTrailVersion.IsUnsavedDraftVersion ? "Unsaved" : auditTrailVersion.Status;
+                string status = auditTrailVersion.IsDraftVersion ? "Unsaved" : "Saved";
 
                 // Dates are shown in local time with the current culture format.
                 string date = auditTrailVersion.ModifiedDate.LocalDateTime.ToString(System.Globalization.CultureInfo.CurrentCulture);

@@ -4,7 +4,6 @@ using System.Linq;
 using Solrato.Platform20.Common;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.BlankDefinitionFinding;
-using Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.ViewModels.Misc;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.ViewModels

@@ -17,6 +17,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.Color
         readonly InjectionTypeAndIndexModel _inject;
         readonly InjectVariableType _injectVariable;
 
+        public InjectColorByChoice(InjectionTypeAndIndexModel inject, InjectVariableType injectVariable)
+            : base(inject?.ToString() + " " + EnumDisplayNames.ToDisplayName(injectVariable))
+        {
+            _inject = inject;
+            _injectVariable = injectVariable;
+            SetupColorMap();
+        }
+
         void SetupColorMap()
         {
             // Control type and its A and B variants share one colour map, so equal control values

@@ -1,6 +1,5 @@
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.Tracing;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Models;

@@ -1,7 +1,6 @@
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.PropertyChangedSupport;
-using Solrato.Platform20.Common.Tracing;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;

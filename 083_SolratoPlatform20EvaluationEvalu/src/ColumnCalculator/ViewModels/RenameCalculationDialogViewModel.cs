@@ -76,8 +76,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Vi
 
             // The base buttons are replaced so that only Rename (the default) and Cancel appear.
             CommandButtonViewModels.Clear();
-            CommandButtonViewModels.Add(new DialogCommandButtonViewModel("Rename", RenameColumnCommand, isCancelCommand: false, isDefaultButton: true));
-            CommandButtonViewModels.Add(new DialogCommandButtonViewModel("Cancel", CancelCommand, isCancelCommand: true, isDefaultButton: false));
+            CommandButtonViewModels.Add(new DialogCommandButtonViewModel("Rename", RenameColumnCommand, isCancel: false, isDefault: true));
+            CommandButtonViewModels.Add(new DialogCommandButtonViewModel("Cancel", CancelCommand, isCancel: true, isDefault: false));
 
             RaisePropertyChanged(() => ColumnCaption);
         }

@@ -35,10 +35,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
         {
             foreach (var filterModel in _filterModels.Values)
             {
-                foreach (var solventCorrectionSection in filterModel.CurveFilterSections.Where(section => section.CurveFilterSectionType == CurveFilterSectionType.SolventCorrection))
+                foreach (var solventCorrectionSection in filterModel.CurveFilterSections.Where(section => section.CurveFilterSectionType == CurveFilterSectionType.CurveTypeFilterSection))
                 {
                     // Not using Marker key here as there should only be 1 Marker
-                    solventCorrectionSection.AddItem(new CurveFilterSectionItemModel(new CurveFilterSectionItemEntity(SensorgramTypeDal.Marker, false)));
+                    solventCorrectionSection.AddItem(new CurveFilterSectionItemModel(new CurveFilterSectionItemEntity(SensorgramTypeDal.Corr, false)));
                 }
 
                 // Runs after the items are added, so the update sees the new Marker entries.

@@ -135,8 +135,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
             // curves exist, and the uncorrected type otherwise.
             var sensorgramTypeEntities =
                 (curveFilterData.HasSolventCorrectedCurves
-                    ? new[] {SensorgramTypeDal.SolventCorrection}
-                    : new[] {SensorgramTypeDal.NotSolventCorrected}).Select(
+                    ? new[] {SensorgramTypeDal.Corr}
+                    : new[] {SensorgramTypeDal.RefSub}).Select(
                     n => new CurveFilterSectionItemEnumKeyEntity(n));
             entity.FilterSectionEntities.Add(CurveTypeFilterSectionModel.CreateDefaultEntity(sensorgramTypeEntities));
             entity.FilterSectionEntities.Add(FlowCellFilterSectionModel.CreateDefaultEntity());
@@ -314,8 +314,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
 
         private void HideFlowCellSectionWhenCurveTypeSectionIsAvailableAndSufficient()
         {
-            var curveTypeSectionModel = _curveFilterSections.FirstOrDefault(fs => fs.CurveFilterSectionType == CurveFilterSectionType.CurveType);
-            var flowCellSectionModel = _curveFilterSections.FirstOrDefault(fs => fs.CurveFilterSectionType == CurveFilterSectionType.FlowCell);
+            var curveTypeSectionModel = _curveFilterSections.FirstOrDefault(fs => fs.CurveFilterSectionType == CurveFilterSectionType.CurveTypeFilterSection);
+            var flowCellSectionModel = _curveFilterSections.FirstOrDefault(fs => fs.CurveFilterSectionType == CurveFilterSectionType.FlowCellFilterSection);
 
             // The flow cell section is hidden only when it has no more items than the curve type
             // section. Its hidden flag then follows the curve type section's availability, and
@@ -332,14 +332,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
         {
             // First throws if the entity has no curve type section. The default entity always
             // contains one.
-            Entity.FilterSectionEntities.First(fs => fs.CurveFilterSectionType == CurveFilterSectionType.CurveType).FilterSectionItems.Clear();
+            Entity.FilterSectionEntities.First(fs => fs.CurveFilterSectionType == CurveFilterSectionType.CurveTypeFilterSection).FilterSectionItems.Clear();
         }
 
         private void ResetFlowCellFilterSection()
         {
             // First throws if the entity has no flow cell section. The default entity always
             // contains one.
-            Entity.FilterSectionEntities.First(fs => fs.CurveFilterSectionType == CurveFilterSectionType.FlowCell).FilterSectionItems.Clear();
+            Entity.FilterSectionEntities.First(fs => fs.CurveFilterSectionType == CurveFilterSectionType.FlowCellFilterSection).FilterSectionItems.Clear();
         }
 
         private void UpdateForAddedOrRemovedUserDefinedVariables()
@@ -455,7 +455,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
 
         public CurveFilterSectionModel GetUserDefinedVariableInjectionCurveFilterSectionModel(InjectionTypeAndIndexModel injectionTypeAndIndex, string userDefinedVariableKey)
         {
-            return GetCurveFilterSectionModelPrivate(CurveFilterSectionType.UserDefinedVariable, injectionTypeAndIndex, userDefinedVariableKey);
+            return GetCurveFilterSectionModelPrivate(CurveFilterSectionType.UserDefinedVariableFilterSection, injectionTypeAndIndex, userDefinedVariableKey);
         }
 
         /// <summary>
@@ -477,7 +477,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
 
                     // For user-defined variable sections the key must also match, so several
                     // sections can share one injection.
-                    if (curveFilterSectionType.Equals(CurveFilterSectionType.UserDefinedVariable))
+                    if (curveFilterSectionType.Equals(CurveFilterSectionType.UserDefinedVariableFilterSection))
                     {
                         var userDefinedVariableFilterSectionModel = (UserDefinedVariableFilterSectionModel)injectionCurveFilterSectionModel;
                         if (!userDefinedVariableFilterSectionModel.UserDefinedVariableKey.Equals(userDefinedVariableKey))
@@ -505,25 +505,25 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
         {
             switch (entity.CurveFilterSectionType)
             {
-                case CurveFilterSectionType.Run:
+                case CurveFilterSectionType.RunFilterSection:
                     return new RunFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.Channel:
+                case CurveFilterSectionType.ChannelFilterSection:
                     return new ChannelFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.Cycle:
+                case CurveFilterSectionType.CycleFilterSection:
                     // Cycle sections take their items from the data provider, not from the curve
                     // list.
                     return new CycleFilterSectionModel(entity, _curveFilterData);
-                case CurveFilterSectionType.AnalysisStepPurpose:
+                case CurveFilterSectionType.AnalysisStepPurposeFilterSection:
                     return new AnalysisStepPurposeFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.AnalysisStepName:
+                case CurveFilterSectionType.AnalysisStepNameFilterSection:
                     return new AnalysisStepNameFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.CurveType:
+                case CurveFilterSectionType.CurveTypeFilterSection:
                     return new CurveTypeFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.FlowCell:
+                case CurveFilterSectionType.FlowCellFilterSection:
                     return new FlowCellFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.Temperature:
+                case CurveFilterSectionType.TemperatureFilterSection:
                     return new TemperatureFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.ImmobilizedLigand:
+                case CurveFilterSectionType.ImmobilizedLigandFilterSection:
                     return new ImmobilizedLigandFilterSectionModel(entity, curveModels);
                 default:
                     // A section type that does not belong to the non-injection group throws here.
@@ -537,53 +537,53 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
         {
             switch (entity.CurveFilterSectionType)
             {
-                case CurveFilterSectionType.ControlType:
+                case CurveFilterSectionType.ControlTypeFilterSection:
                     return new ControlTypeFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.Solution:
+                case CurveFilterSectionType.SolutionFilterSection:
                     return new SolutionFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.Concentration:
+                case CurveFilterSectionType.ConcentrationFilterSection:
                     return new ConcentrationFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.ContactTime:
+                case CurveFilterSectionType.ContactTimeFilterSection:
                     return new ContactTimeFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.DissociationTime:
+                case CurveFilterSectionType.DissociationTimeFilterSection:
                     return new DissociationTimeFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.FlowRate:
+                case CurveFilterSectionType.FlowRateFilterSection:
                     return new FlowRateFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.MolecularWeight:
+                case CurveFilterSectionType.MolecularWeightFilterSection:
                     return new MolecularWeightFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.Ligand:
+                case CurveFilterSectionType.LigandFilterSection:
                     return new LigandFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.ABAFlankingSolution:
+                case CurveFilterSectionType.AbaFlankingSolutionFilterSection:
                     return new AbaFlankingSolutionFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.ABAPreAnalyteContactTime:
+                case CurveFilterSectionType.AbaPreAnalyteContactTimeFilterSection:
                     return new AbaPreAnalyteContactTimeFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.UserDefinedVariable:
+                case CurveFilterSectionType.UserDefinedVariableFilterSection:
                     return new UserDefinedVariableFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.MixSolution:
+                case CurveFilterSectionType.MixSolutionFilterSection:
                     return new MixSolutionSectionModel(entity, curveModels);
-                case CurveFilterSectionType.MixFraction:
+                case CurveFilterSectionType.MixFractionFilterSection:
                     return new MixFractionSectionModel(entity, curveModels);
-                case CurveFilterSectionType.Dilution:
+                case CurveFilterSectionType.DilutionFilterSection:
                     return new DilutionSectionModel(entity, curveModels);
-                case CurveFilterSectionType.ASolution:
+                case CurveFilterSectionType.SolutionAFilterSection:
                     return new SolutionAFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.AConcentration:
+                case CurveFilterSectionType.ConcentrationAFilterSection:
                     return new ConcentrationAFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.AMolecularWeight:
+                case CurveFilterSectionType.MolecularWeightAFilterSection:
                     return new MolecularWeightAFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.AContactTime:
+                case CurveFilterSectionType.ContactTimeAFilterSection:
                     return new ContactTimeAFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.AControlType:
+                case CurveFilterSectionType.ControlTypeAFilterSection:
                     return new ControlTypeAFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.BControlType:
+                case CurveFilterSectionType.ControlTypeBFilterSection:
                     return new ControlTypeBFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.BContactTime:
+                case CurveFilterSectionType.ContactTimeBFilterSection:
                     return new ContactTimeBFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.BSolution:
+                case CurveFilterSectionType.SolutionBFilterSection:
                     return new SolutionBFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.BConcentration:
+                case CurveFilterSectionType.ConcentrationBFilterSection:
                     return new ConcentrationBFilterSectionModel(entity, curveModels);
-                case CurveFilterSectionType.BMolecularWeight:
+                case CurveFilterSectionType.MolecularWeightBFilterSection:
                     return new MolecularWeightBFilterSectionModel(entity, curveModels);
                 default:
                     // A section type that does not belong to the injection group throws here.

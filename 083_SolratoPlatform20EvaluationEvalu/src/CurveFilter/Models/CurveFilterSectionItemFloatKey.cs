@@ -17,6 +17,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
     {
     }
 
+    private CurveFilterSectionItemFloatKey(float? key, bool isMissingInjection)
+      : this(CurveFilterSectionItemFloatKeyEntity.CreateCurveFilterSectionItemFloatKeyEntity(key, isMissingInjection))
+    {
+    }
+
     public static CurveFilterSectionItemFloatKey CreateMissingInjectionKey()
     {
       // A null value together with the flag marks a curve without the injection. It is still

@@ -24,11 +24,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Templat
     {
       switch (templateFilterSection.CurveFilterSectionType)
       {
-        case CurveFilterSectionType.AnalysisStepPurpose:
+        case CurveFilterSectionType.AnalysisStepPurposeFilterSection:
           return filterSections.OfType<AnalysisStepPurposeFilterSectionModel>().FirstOrDefault();
-        case CurveFilterSectionType.SensorgramType:
+        case CurveFilterSectionType.CurveTypeFilterSection:
           return filterSections.OfType<CurveTypeFilterSectionModel>().FirstOrDefault();       
-        case CurveFilterSectionType.ControlType:
+        case CurveFilterSectionType.ControlTypeFilterSection:
           return filterSections.OfType<ControlTypeFilterSectionModel>()
             .FirstOrDefault(s => Equals(s.InjectionTypeAndIndex, templateFilterSection.InjectionTypeAndIndex));
       }
@@ -51,11 +51,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Templat
     {
       switch (templateFilterSection.CurveFilterSectionType)
       {
-        case CurveFilterSectionType.AnalysisStepPurpose:
+        case CurveFilterSectionType.AnalysisStepPurposeFilterSection:
           return "Analysis step purpose";
-        case CurveFilterSectionType.SensorgramType:
+        case CurveFilterSectionType.CurveTypeFilterSection:
           return "Sensorgram type";            
-        case CurveFilterSectionType.ControlType:
+        case CurveFilterSectionType.ControlTypeFilterSection:
           // Builds a temporary evaluation model so the display name is produced by the same code
           // the evaluation sections use.
           return InjectionCurveFilterSectionModel.CreateDisplayName(new InjectionTypeAndIndexModel(templateFilterSection.InjectionTypeAndIndex.InjectionType, templateFilterSection.InjectionTypeAndIndex.Index), "Control type");
@@ -70,9 +70,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Templat
     /// </summary>
     internal static readonly HashSet<CurveFilterSectionType> FilterTypesMapped = new HashSet<CurveFilterSectionType>
     {
-      CurveFilterSectionType.AnalysisStepPurpose,
-      CurveFilterSectionType.SensorgramType,      
-      CurveFilterSectionType.ControlType,    
+      CurveFilterSectionType.AnalysisStepPurposeFilterSection,
+      CurveFilterSectionType.CurveTypeFilterSection,      
+      CurveFilterSectionType.ControlTypeFilterSection,    
     };
   }
 }

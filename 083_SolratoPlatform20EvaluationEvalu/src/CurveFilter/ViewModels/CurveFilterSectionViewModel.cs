@@ -44,6 +44,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewMod
 
         public string DisplayName => Model.DisplayName;
 
+        public string AutomationId => Model.CurveFilterSectionType.ToString();
+
         public bool IsBlockingAnyCurves => Model.IsBlockingAnyCurves;
 
         public ObservableCollection<ICurveFilterSectionItemViewModel> FilterSectionItems => _filterSectionItems;

@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewMod
     public class CurveFilterViewModel : ValidatingViewModel, ICurveFilterViewModel
     {
         private readonly ICurveFilterCallback _curveFilterCallback;
-        private readonly Common.Threading.QuickAction _delayedAction;
+        private readonly Solrato.Platform20.Common.Threading.QuickAction _delayedAction;
         private readonly IGxPFeature _gxPFeature;
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewMod
             UpdateFilterSectionViewModels();
             // Created after the section view models are built; the constructor's rebuild never
             // requests delayed execution, so it cannot reach this field.
-            _delayedAction = new Common.Threading.QuickAction(new Common.Threading.DispatchSynchronousAction(SendRaise).Execute);
+            _delayedAction = new Solrato.Platform20.Common.Threading.QuickAction(new Solrato.Platform20.Common.Threading.DispatchSynchronousAction(SendRaise).Execute);
         }
 
         private CurveFilterModel Model { get; set; }

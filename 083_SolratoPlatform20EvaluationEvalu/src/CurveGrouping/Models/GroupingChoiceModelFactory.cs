@@ -35,34 +35,34 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 			// could never be reached.
 			switch (entity.GroupingChoiceType)
 			{
-				case GroupingChoiceType.AllCurves:
+				case GroupingChoiceType.AllCurvesGroupingChoice:
 					return new AllCurvesGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.Run:
+				case GroupingChoiceType.RunGroupingChoice:
 					return new RunGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.AnalysisStepPurpose:
+				case GroupingChoiceType.AnalysisStepPurposeGroupingChoice:
 					return new AnalysisStepPurposeGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.AnalysisStepName:
+				case GroupingChoiceType.AnalysisStepNameGroupingChoice:
 					return new AnalysisStepNameGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.Temperature:
+				case GroupingChoiceType.TemperatureGroupingChoice:
 					return new TemperatureGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.Channel:
+				case GroupingChoiceType.ChannelGroupingChoice:
 					return new ChannelGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.CurveType:
+				case GroupingChoiceType.CurveTypeGroupingChoice:
 					return new CurveTypeGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.FlowCell:
+				case GroupingChoiceType.FlowCellGroupingChoice:
 					return new FlowCellGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.Cycle:
+				case GroupingChoiceType.CycleGroupingChoice:
 					return new CycleGroupingChoiceModel(entity, groupingModelCallback);
 
-				case GroupingChoiceType.ImmobilizedLigand:
+				case GroupingChoiceType.ImmobilizedLigandGroupingChoice:
 					return new ImmobilizedLigandGroupingChoiceModel(entity, groupingModelCallback);
 
 				// Null means "not an injection-independent type", not a failure. The caller relies
@@ -84,80 +84,80 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 			// the two switches.
 			switch (entity.GroupingChoiceType)
 			{
-				case GroupingChoiceType.Solution:
+				case GroupingChoiceType.SolutionGroupingChoice:
 					return new SolutionGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.MixSolution:
+				case GroupingChoiceType.MixSolutionGroupingChoice:
 					return new MixSolutionGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.MixFraction:
+				case GroupingChoiceType.MixFractionGroupingChoice:
 					return new MixFractionGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.Dilution:
+				case GroupingChoiceType.DilutionGroupingChoice:
 					return new DilutionGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.Concentration:
+				case GroupingChoiceType.ConcentrationGroupingChoice:
 					return new ConcentrationGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.ContactTime:
+				case GroupingChoiceType.ContactTimeGroupingChoice:
 					return new ContactTimeGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.DissociationTime:
+				case GroupingChoiceType.DissociationTimeGroupingChoice:
 					return new DissociationTimeGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.FlowRate:
+				case GroupingChoiceType.FlowRateGroupingChoice:
 					return new FlowRateGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.MolecularWeight:
+				case GroupingChoiceType.MolecularWeightGroupingChoice:
 					return new MolecularWeightGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.Ligand:
+				case GroupingChoiceType.LigandGroupingChoice:
 					return new LigandGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.ControlType:
+				case GroupingChoiceType.ControlTypeGroupingChoice:
 					return new ControlTypeGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.AbaFlankingSolution:
+				case GroupingChoiceType.AbaFlankingSolutionGroupingChoice:
 					return new AbaFlankingSolutionGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.AbaPreAnalyteContactTime:
+				case GroupingChoiceType.AbaPreAnalyteContactTimeGroupingChoice:
 					return new AbaPreAnalyteContactTimeGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
 				// User-defined variable choices share one type. The variable they refer to is
 				// carried by the entity, which is built with a variable key in
 				// GroupingEntityCreator.
-				case GroupingChoiceType.UserDefinedVariable:
+				case GroupingChoiceType.UserDefinedVariableGroupingChoice:
 					return new UserDefinedVariableGroupingChoiceModel(entity,
 					                                                  assignableInjections,
 					                                                  groupingModelCallback);
-				case GroupingChoiceType.SolutionA:
+				case GroupingChoiceType.SolutionAGroupingChoice:
 					return new SolutionAGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.ConcentrationA:
+				case GroupingChoiceType.ConcentrationAGroupingChoice:
 					return new ConcentrationAGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.MolecularWeightA:
+				case GroupingChoiceType.MolecularWeightAGroupingChoice:
 					return new MolecularWeightAGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.ContactTimeA:
+				case GroupingChoiceType.ContactTimeAGroupingChoice:
 					return new ContactTimeAGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.ControlTypeA:
+				case GroupingChoiceType.ControlTypeAGroupingChoice:
 					return new ControlTypeAGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.ControlTypeB:
+				case GroupingChoiceType.ControlTypeBGroupingChoice:
 					return new ControlTypeBGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.ContactTimeB:
+				case GroupingChoiceType.ContactTimeBGroupingChoice:
 					return new ContactTimeBGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.SolutionB:
+				case GroupingChoiceType.SolutionBGroupingChoice:
 					return new SolutionBGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.ConcentrationB:
+				case GroupingChoiceType.ConcentrationBGroupingChoice:
 					return new ConcentrationBGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
-				case GroupingChoiceType.MolecularWeightB:
+				case GroupingChoiceType.MolecularWeightBGroupingChoice:
 					return new MolecularWeightBGroupingChoiceModel(entity, assignableInjections, groupingModelCallback);
 
 				// Reached for a type that is known to neither switch, including one that is read

@@ -138,11 +138,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
         }
 
         private readonly List<GroupingChoiceType> _alwaysEnabledNonInjectionDependentGroupingChoiceTypes =
-            new List<GroupingChoiceType>
-            {
-                GroupingChoiceType.Curve,
-                GroupingChoiceType.ActualContactTime,
-            };
+            new List<GroupingChoiceType>();
 
         /// <summary>
         /// Create a grouping model based on the specified database entity.
@@ -311,13 +307,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
         {
             foreach (var groupingChoice in GroupingChoices)
             {
-                // CurveIndex choices keep whatever enabled state they already have. This loop
-                // never touches them.
-                if (groupingChoice.ChoiceType == GroupingChoiceType.CurveIndex)
-                {
-                    continue;
-                }
-
                 // Every other choice starts out enabled and is then narrowed down below. A
                 // non-injection choice with no matching filter section therefore stays enabled.
                 groupingChoice.IsEnabled = true;
@@ -352,7 +341,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
                 }
                 else
                 {
-                    // Curve and ActualContactTime stay enabled whatever the filter holds.
+                    // Choices listed here stay enabled whatever the filter holds.
                     if (_alwaysEnabledNonInjectionDependentGroupingChoiceTypes.Contains(groupingChoice.ChoiceType))
                     {
                         continue;
@@ -377,7 +366,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
             // A user-defined-variable injection choice finds its section by the variable key as
             // well as the injection. The cast holds only while that choice type is produced solely
             // by UserDefinedVariableGroupingChoiceModel.
-            if (injectionGroupingChoiceModel.ChoiceType.Equals(GroupingChoiceType.UserDefinedVariableInjection))
+            if (injectionGroupingChoiceModel.ChoiceType.Equals(GroupingChoiceType.UserDefinedVariableGroupingChoice))
             {
                 string userDefinedVariableKey = ((UserDefinedVariableGroupingChoiceModel)injectionGroupingChoiceModel).UserDefinedVariableKey;
                 curveFilterSection = _curveFilter.GetUserDefinedVariableInjectionCurveFilterSectionModel(injectionTypeAndIndex, userDefinedVariableKey);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveFilter;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
-using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.SensorgramAnalytes;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models
 {
@@ -27,46 +26,45 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
         }
 
         /// <summary>
-        /// The keys must stay unique, since a collection initializer calls Add and a duplicate key
-        /// throws when the type is first used. Some names differ between the two sides: Dilution
-        /// maps to the concentration section, CycleID to the concentration series section and Name
-        /// to the injection name section, so check both sides when adding an entry.
+        /// Each grouping choice maps to the filter section of the same name. The keys must stay
+        /// unique, since a collection initializer calls Add and a duplicate key throws when the type
+        /// is first used.
         /// </summary>
         private static readonly Dictionary<GroupingChoiceType, CurveFilterSectionType> InjectionCurveFilterSectionTypeDictionary = new()
         {
-            { GroupingChoiceType.FlowRate, CurveFilterSectionType.Already_Exists_FlowRate },
-            { GroupingChoiceType.Dilution, CurveFilterSectionType.Already_Exists_Concentration },
-            { GroupingChoiceType.ConcentrationUnit, CurveFilterSectionType.Already_Exists_ConcentrationUnit },
-            { GroupingChoiceType.InteractionTime, CurveFilterSectionType.Already_Exists_InteractionTime },
-            { GroupingChoiceType.Epitope, CurveFilterSectionType.Already_Exists_Epitope },
-            { GroupingChoiceType.Ligand, CurveFilterSectionType.Already_Exists_Ligand },
-            { GroupingChoiceType.Analyte, CurveFilterSectionType.Already_Exists_Analyte },
-            { GroupingChoiceType.BaseContainer, CurveFilterSectionType.Already_Exists_SampleBaseContainer },
-            { GroupingChoiceType.VAlveNumber, CurveFilterSectionType.Already_Exists_ValveNumber },
-            { GroupingChoiceType.StateId, CurveFilterSectionType.Already_Exists_State },
-            { GroupingChoiceType.UserDefinedVariableId, CurveFilterSectionType.Already_Exists_UserVariable },
-            { GroupingChoiceType.CarrierID, CurveFilterSectionType.Already_Exists_Carrier },
-            { GroupingChoiceType.Label, CurveFilterSectionType.Already_Exists_Label },
-            { GroupingChoiceType.ReplicateNo, CurveFilterSectionType.Already_Exists_ReplicateNo },
-            { GroupingChoiceType.CycleID, CurveFilterSectionType.Already_Exists_ConcentrationSeriesID },
-            { GroupingChoiceType.Alias, CurveFilterSectionType.Already_Exists_Alias },
-            { GroupingChoiceType.Name, CurveFilterSectionType.Already_Exists_InjectionName },
-            { GroupingChoiceType.RunID, CurveFilterSectionType.Already_Exists_RunId},
-            { GroupingChoiceType.LigandPlate, CurveFilterSectionType.Already_Exists_LigandPlate},
-            { GroupingChoiceType.PlateLocation, CurveFilterSectionType.Already_Exists_PlateLocation},
-            { GroupingChoiceType.AnalyteConcentration, CurveFilterSectionType.Already_Exists_AnalyteConcentration},
-            { GroupingChoiceType.AnalyteConcentrationLog, CurveFilterSectionType.Already_Exists_AnalyteConcentrationLog},
-            { GroupingChoiceType.AnalyteConcentrationUnit, CurveFilterSectionType.Already_Exists_AnalyteConcentrationUnit},
-            { GroupingChoiceType.DryRun, CurveFilterSectionType.Already_Exists_DryRun},
-            { GroupingChoiceType.ContactTime, CurveFilterSectionType.Already_Exists_ContactTime},
-            { GroupingChoiceType.DissociationTime, CurveFilterSectionType.Already_Exists_DissociationTime},
-            { GroupingChoiceType.SampleType, CurveFilterSectionType.Already_Exists_SampleType},
-            { GroupingChoiceType.Temperature, CurveFilterSectionType.Already_Exists_Temperature},
-            { GroupingChoiceType.Channel, CurveFilterSectionType.Already_Exists_Channel},
-            { GroupingChoiceType.FlowCell, CurveFilterSectionType.Already_Exists_FlowCell},
-            { GroupingChoiceType.MolecularWeight, CurveFilterSectionType.Already_Exists_MolecularWeight},
-            { GroupingChoiceType.Chip, CurveFilterSectionType.Already_Exists_Chip},
-            { GroupingChoiceType.Position, CurveFilterSectionType.Already_Exists_Position}
+            { GroupingChoiceType.RunGroupingChoice, CurveFilterSectionType.RunFilterSection },
+            { GroupingChoiceType.AnalysisStepPurposeGroupingChoice, CurveFilterSectionType.AnalysisStepPurposeFilterSection },
+            { GroupingChoiceType.AnalysisStepNameGroupingChoice, CurveFilterSectionType.AnalysisStepNameFilterSection },
+            { GroupingChoiceType.TemperatureGroupingChoice, CurveFilterSectionType.TemperatureFilterSection },
+            { GroupingChoiceType.CurveTypeGroupingChoice, CurveFilterSectionType.CurveTypeFilterSection },
+            { GroupingChoiceType.FlowCellGroupingChoice, CurveFilterSectionType.FlowCellFilterSection },
+            { GroupingChoiceType.ChannelGroupingChoice, CurveFilterSectionType.ChannelFilterSection },
+            { GroupingChoiceType.CycleGroupingChoice, CurveFilterSectionType.CycleFilterSection },
+            { GroupingChoiceType.ImmobilizedLigandGroupingChoice, CurveFilterSectionType.ImmobilizedLigandFilterSection },
+            { GroupingChoiceType.SolutionGroupingChoice, CurveFilterSectionType.SolutionFilterSection },
+            { GroupingChoiceType.ConcentrationGroupingChoice, CurveFilterSectionType.ConcentrationFilterSection },
+            { GroupingChoiceType.ContactTimeGroupingChoice, CurveFilterSectionType.ContactTimeFilterSection },
+            { GroupingChoiceType.DissociationTimeGroupingChoice, CurveFilterSectionType.DissociationTimeFilterSection },
+            { GroupingChoiceType.FlowRateGroupingChoice, CurveFilterSectionType.FlowRateFilterSection },
+            { GroupingChoiceType.MolecularWeightGroupingChoice, CurveFilterSectionType.MolecularWeightFilterSection },
+            { GroupingChoiceType.LigandGroupingChoice, CurveFilterSectionType.LigandFilterSection },
+            { GroupingChoiceType.ControlTypeGroupingChoice, CurveFilterSectionType.ControlTypeFilterSection },
+            { GroupingChoiceType.AbaFlankingSolutionGroupingChoice, CurveFilterSectionType.AbaFlankingSolutionFilterSection },
+            { GroupingChoiceType.AbaPreAnalyteContactTimeGroupingChoice, CurveFilterSectionType.AbaPreAnalyteContactTimeFilterSection },
+            { GroupingChoiceType.UserDefinedVariableGroupingChoice, CurveFilterSectionType.UserDefinedVariableFilterSection },
+            { GroupingChoiceType.MixSolutionGroupingChoice, CurveFilterSectionType.MixSolutionFilterSection },
+            { GroupingChoiceType.MixFractionGroupingChoice, CurveFilterSectionType.MixFractionFilterSection },
+            { GroupingChoiceType.DilutionGroupingChoice, CurveFilterSectionType.DilutionFilterSection },
+            { GroupingChoiceType.SolutionAGroupingChoice, CurveFilterSectionType.SolutionAFilterSection },
+            { GroupingChoiceType.ConcentrationAGroupingChoice, CurveFilterSectionType.ConcentrationAFilterSection },
+            { GroupingChoiceType.MolecularWeightAGroupingChoice, CurveFilterSectionType.MolecularWeightAFilterSection },
+            { GroupingChoiceType.ContactTimeAGroupingChoice, CurveFilterSectionType.ContactTimeAFilterSection },
+            { GroupingChoiceType.ControlTypeAGroupingChoice, CurveFilterSectionType.ControlTypeAFilterSection },
+            { GroupingChoiceType.ControlTypeBGroupingChoice, CurveFilterSectionType.ControlTypeBFilterSection },
+            { GroupingChoiceType.ContactTimeBGroupingChoice, CurveFilterSectionType.ContactTimeBFilterSection },
+            { GroupingChoiceType.SolutionBGroupingChoice, CurveFilterSectionType.SolutionBFilterSection },
+            { GroupingChoiceType.ConcentrationBGroupingChoice, CurveFilterSectionType.ConcentrationBFilterSection },
+            { GroupingChoiceType.MolecularWeightBGroupingChoice, CurveFilterSectionType.MolecularWeightBFilterSection },
         };
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models.Choices;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection.Template;

@@ -27,51 +27,51 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewM
 			injectionTypeAndIndex + " (" + ToDisplayName(choiceType) + ": " + userDefinedVariableKey + ")";
 
 		/// <summary>
-		/// Some labels differ from the enum names: Channel shows as "Flow cell", ChannelNumber as
-		/// "Channel", Analyte as "Ligand" and AllCurves as "All sensorgrams".
+		/// Some labels differ from the enum names: CurveType shows as "Sensorgram type",
+		/// ChannelByChannel as "Channel vs channel" and AllCurves as "All sensorgrams".
 		/// </summary>
 		private static readonly Dictionary<GroupingChoiceType, string> Names = new Dictionary<GroupingChoiceType, string>
 		{
-			{GroupingChoiceType.AllCurves, "All sensorgrams"},
-			{GroupingChoiceType.Run, "Run"},
-			{GroupingChoiceType.AnalysisStepPurpose, "Analysis step purpose"},
-			{GroupingChoiceType.AnalysisStepName, "Analysis step name"},
-			{GroupingChoiceType.Temperature, "Temperature"},
-			{GroupingChoiceType.SensorgramType, "Sensorgram type"},
-			{GroupingChoiceType.Channel, "Flow cell"},
-			{GroupingChoiceType.ChannelNumber, "Channel"},
-			{GroupingChoiceType.ChannelVsChannel, "Channel vs channel"},
-			{GroupingChoiceType.Cycle, "Cycle"},
-			{GroupingChoiceType.ImmobilizedLigand, "Immobilized ligand"},
+			{GroupingChoiceType.AllCurvesGroupingChoice, "All sensorgrams"},
+			{GroupingChoiceType.RunGroupingChoice, "Run"},
+			{GroupingChoiceType.AnalysisStepPurposeGroupingChoice, "Analysis step purpose"},
+			{GroupingChoiceType.AnalysisStepNameGroupingChoice, "Analysis step name"},
+			{GroupingChoiceType.TemperatureGroupingChoice, "Temperature"},
+			{GroupingChoiceType.CurveTypeGroupingChoice, "Sensorgram type"},
+			{GroupingChoiceType.FlowCellGroupingChoice, "Flow cell"},
+			{GroupingChoiceType.ChannelGroupingChoice, "Channel"},
+			{GroupingChoiceType.ChannelByChannelGroupingChoice, "Channel vs channel"},
+			{GroupingChoiceType.CycleGroupingChoice, "Cycle"},
+			{GroupingChoiceType.ImmobilizedLigandGroupingChoice, "Immobilized ligand"},
 
-			{GroupingChoiceType.Solution, "Solution"},
-			{GroupingChoiceType.SolutionConcentration, "Concentration"},
-			{GroupingChoiceType.ContactTime, "Contact time"},
-			{GroupingChoiceType.DissociationTime, "Dissociation time"},
-			{GroupingChoiceType.FlowRate, "Flow rate"},
-			{GroupingChoiceType.MolecularWeight, "Molecular weight"},
-			{GroupingChoiceType.Analyte, "Ligand"},
-			{GroupingChoiceType.ControlType, "Control type"},
-			{GroupingChoiceType.FlankingSolution, "Flanking solution"},
-			{GroupingChoiceType.PreAnalyteContactTime, "Pre-analyte contact time"},
+			{GroupingChoiceType.SolutionGroupingChoice, "Solution"},
+			{GroupingChoiceType.ConcentrationGroupingChoice, "Concentration"},
+			{GroupingChoiceType.ContactTimeGroupingChoice, "Contact time"},
+			{GroupingChoiceType.DissociationTimeGroupingChoice, "Dissociation time"},
+			{GroupingChoiceType.FlowRateGroupingChoice, "Flow rate"},
+			{GroupingChoiceType.MolecularWeightGroupingChoice, "Molecular weight"},
+			{GroupingChoiceType.LigandGroupingChoice, "Ligand"},
+			{GroupingChoiceType.ControlTypeGroupingChoice, "Control type"},
+			{GroupingChoiceType.AbaFlankingSolutionGroupingChoice, "Flanking solution"},
+			{GroupingChoiceType.AbaPreAnalyteContactTimeGroupingChoice, "Pre-analyte contact time"},
 
-			{GroupingChoiceType.MixSolution, "Mix solution"},
-			{GroupingChoiceType.MixFraction, "Mix fraction"},
-			{GroupingChoiceType.Dilution, "Dilution"},
+			{GroupingChoiceType.MixSolutionGroupingChoice, "Mix solution"},
+			{GroupingChoiceType.MixFractionGroupingChoice, "Mix fraction"},
+			{GroupingChoiceType.DilutionGroupingChoice, "Dilution"},
 
-			{GroupingChoiceType.UserDefinedVariable, "User defined variable"},
+			{GroupingChoiceType.UserDefinedVariableGroupingChoice, "User defined variable"},
 
-			{GroupingChoiceType.SolutionA, "Solution A"},
-			{GroupingChoiceType.SolutionConcentrationA, "Concentration A"},
-			{GroupingChoiceType.MolecularWeightA, "Molecular weight A"},
-			{GroupingChoiceType.ContactTimeA, "Contact time A"},
-			{GroupingChoiceType.ControlTypeA, "Control type A"},
+			{GroupingChoiceType.SolutionAGroupingChoice, "Solution A"},
+			{GroupingChoiceType.ConcentrationAGroupingChoice, "Concentration A"},
+			{GroupingChoiceType.MolecularWeightAGroupingChoice, "Molecular weight A"},
+			{GroupingChoiceType.ContactTimeAGroupingChoice, "Contact time A"},
+			{GroupingChoiceType.ControlTypeAGroupingChoice, "Control type A"},
 
-			{GroupingChoiceType.ControlTypeB, "Control type B"},
-			{GroupingChoiceType.ContactTimeB, "Contact time B"},
-			{GroupingChoiceType.SolutionB, "Solution B"},
-			{GroupingChoiceType.SolutionConcentrationB, "Concentration B"},
-			{GroupingChoiceType.MolecularWeightB, "Molecular weight B"},
+			{GroupingChoiceType.ControlTypeBGroupingChoice, "Control type B"},
+			{GroupingChoiceType.ContactTimeBGroupingChoice, "Contact time B"},
+			{GroupingChoiceType.SolutionBGroupingChoice, "Solution B"},
+			{GroupingChoiceType.ConcentrationBGroupingChoice, "Concentration B"},
+			{GroupingChoiceType.MolecularWeightBGroupingChoice, "Molecular weight B"},
 		};
 	}
 }

@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Services;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models.Choices;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 

@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewM
 				// Only the user defined variable choice adds its key to the name; the cast to that
 				// model assumes every choice of this type is built as a
 				// UserDefinedVariableGroupingChoiceModel.
-				if (model.ChoiceType.Equals(GroupingChoiceType.UserDefinedVariable))
+				if (model.ChoiceType.Equals(GroupingChoiceType.UserDefinedVariableGroupingChoice))
 				{
 					var userDefinedModel = (UserDefinedVariableGroupingChoiceModel) Model;
 

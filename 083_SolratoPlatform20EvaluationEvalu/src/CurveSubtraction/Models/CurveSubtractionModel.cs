@@ -55,7 +55,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveSubtraction.Mo
 		{
 			return new CurveSubtractionEntity
 			{
-				CurveSubtractionMode = CurveSubtractionModeDal.None,
+				CurveSubtractionMode = CurveSubtractionModeDal.NoSubtraction,
 				BlankSubtractionSettingsEntity = null,
 				CycleSubtractionEntity = CycleSubtractionModel.CreateDefaultEntity()
 			};
@@ -124,7 +124,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveSubtraction.Mo
 			{
 				return BlankSubtractionModel.GetBlankDefinitionCurves(BlankSubtractionSettings, curve).Where(AlignmentsModel.CanAlignmentsBeAppliedTo).ToList();
 			}
-			if (CurveSubtractionMode == CurveSubtractionMode.None)
+			if (CurveSubtractionMode == CurveSubtractionMode.NoSubtraction)
 			{
 				// In None mode the list is empty, so each curve is passed to the subtractor with
 				// nothing to subtract.
@@ -146,7 +146,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveSubtraction.Mo
 			{
 				return BlankSubtractionModel.IsBlankDefinitionCurve(BlankSubtractionSettings, curve);
 			}
-			if (CurveSubtractionMode == CurveSubtractionMode.None)
+			if (CurveSubtractionMode == CurveSubtractionMode.NoSubtraction)
 			{
 				return false;
 			}

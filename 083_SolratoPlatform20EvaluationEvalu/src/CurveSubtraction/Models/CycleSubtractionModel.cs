@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveSubtraction.Mo
                     _cycleChoiceModels = new List<CycleChoiceModel>();
                     foreach (CycleModel cycle in _cycleSubtractionDataProvider.OrderedCycles)
                     {
-                        if (cycle.Step.Purpose != CycleDataModel.StepPurposeDataModelType.Unknown)
+                        if (cycle.Step.Purpose != CycleDataModel.StepPurposeDataModelType.None)
                         {
                             CycleChoiceModel cycleChoice = new CycleChoiceModel()
                             {

@@ -4,8 +4,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.Variable
     using System.Collections.Generic;
     using System.Linq;
     using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.VariableEdit;
-    using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.RtrtEdit;
-    using Solrato.Platform20.Evaluation.EvaluationManagement.Common.DataModels.Evaluation;
 
     /// <summary>
     /// Public interface for accessing the Chip edits.

@@ -1,7 +1,6 @@
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.VariableEdit
 {
     using System;
-    using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChip;
 
     /// <summary>
     /// Entry point for calls from ChipEdit to EvaluationData.

@@ -4,7 +4,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.Variable
     using System.Collections.Generic;
     using System.Linq;
     using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
-    using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChip;
 
     /// <summary>
     /// Injection data whose editable values come from the user's edits while all other values come

@@ -94,7 +94,7 @@ public class InjectionEdits
                     MolecularWeight.Value = editedInjectionEditEntity.NumericValue;
                     break;
 
-                case VariableEditType.UserDefinedVariable:
+                case VariableEditType.UserDefined:
                     // UserVariableIndex is a position in the current edited list, so it only
                     // points at the intended variable while that list keeps the same order as when
                     // the edit was recorded; an index out of range throws.
@@ -111,7 +111,7 @@ public class InjectionEdits
                     }
                     break;
 
-                case VariableEditType.NewUserDefinedVariable:
+                case VariableEditType.AddedUserDefined:
                     // A variable with the same key already exists, so the edit is skipped and a
                     // repeated add never creates a duplicate column.
                     if (EditedUserDefinedVariableDataList.Any(v => v.Key.Equals(editedInjectionEditEntity.VariableName)))
@@ -125,7 +125,7 @@ public class InjectionEdits
                     // recorded ones; their value is set right away, so they start out as edited.
                     var editedVariableData = new EditedUserDefinedVariableData(UserDefinedVariable.CreateAddedUserDefinedVariable(
                             editedInjectionEditEntity.VariableName,
-                            isUserDefinedVariableNumericValue ? UserDefinedVariableType.NumericValue : UserDefinedVariableType.TextValue),
+                            isUserDefinedVariableNumericValue ? UserDefinedVariableType.Float : UserDefinedVariableType.String),
                         true);
                     if (editedVariableData.IsNumericalValue)
                     {
@@ -168,7 +168,7 @@ public class InjectionEdits
             injectionDataEditEntities.Add(new InjectionDataEditEntity
             {
                 VariableName = variableName,
-                VariableEditType = VariableEditType.NewUserDefinedVariable,
+                VariableEditType = VariableEditType.AddedUserDefined,
                 IsNumeric = isNumeric,
                 NumericValue = null,
                 TextValue = string.Empty
@@ -195,7 +195,7 @@ public class InjectionEdits
                 case VariableEditType.MolecularWeight:
                     return MolecularWeight.OriginalValue;
 
-                case VariableEditType.UserDefinedVariable:
+                case VariableEditType.UserDefined:
                     // First throws if no variable in the edited list has that key.
                     var editedUserDefinedVariableData =
                         EditedUserDefinedVariableDataList.First(m => m.Key.Equals(userDefinedVariable.Key));
@@ -206,7 +206,7 @@ public class InjectionEdits
                     }
                     return editedUserDefinedVariableData.TextOriginalValue;
 
-                case VariableEditType.NewUserDefinedVariable:
+                case VariableEditType.AddedUserDefined:
                     return null;
 
                 case VariableEditType.ControlType:

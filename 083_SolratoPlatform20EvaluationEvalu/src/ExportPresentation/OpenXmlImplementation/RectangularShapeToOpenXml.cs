@@ -18,7 +18,6 @@ using OpenNonVisualShapeDrawingProperties = DocumentFormat.OpenXml.Presentation.
 using OpenApplicationNonVisualDrawingProperties = DocumentFormat.OpenXml.Presentation.ApplicationNonVisualDrawingProperties;
 using OpenShapeTree = DocumentFormat.OpenXml.Presentation.ShapeTree;
 using OpenSlide = DocumentFormat.OpenXml.Presentation.Slide;
-using OpenColor = DocumentFormat.OpenXml.Drawing.Color;
 using OpenNoFill = DocumentFormat.OpenXml.Drawing.NoFill;
 using OpenTextBody = DocumentFormat.OpenXml.Presentation.TextBody;
 using OpenBodyProperties = DocumentFormat.OpenXml.Drawing.BodyProperties;

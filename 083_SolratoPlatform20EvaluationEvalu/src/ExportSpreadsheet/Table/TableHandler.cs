@@ -204,7 +204,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.T
 			if (value != null)
 			{
 				SpreadsheetSymbolCell symbolCell = value as SpreadsheetSymbolCell;
-				Boolean hasValue = symbolCell == null || symbolCell.Symbol != SpreadsheetSymbol.None;
+				Boolean hasValue = symbolCell == null || symbolCell.Symbol != SpreadsheetSymbol.NotAvailable;
 				if (hasValue)
 					return CreateCellValue(column, value);
 			}

@@ -1,6 +1,5 @@
 using Solrato.Platform20.Evaluation.EvaluationManagement.Dashboard.Template;
 using System.Collections.Generic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.BindingLevelScreen.GuiState.Template;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.GuiState.Template
 {

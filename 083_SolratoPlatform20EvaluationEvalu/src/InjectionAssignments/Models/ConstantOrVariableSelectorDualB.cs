@@ -3,7 +3,6 @@ using System.Linq;
 
 using Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments.Interfaces;
 
-using Common.Common;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments.Models

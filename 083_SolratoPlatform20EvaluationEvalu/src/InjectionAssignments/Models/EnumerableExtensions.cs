@@ -35,6 +35,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignment
 
         [SuppressMessage("Microsoft.Design",
             "CA1006:DoNotNestGenericTypesInMemberSignatures",
+            Justification = "Nullable types do not feel clunky to nest")]
+        public static IEnumerable<int> SkipNull(this IEnumerable<int?> values)
+        {
+            return values.Where(v => v.HasValue).Select(v => v.Value);
+        }
+
+        [SuppressMessage("Microsoft.Design",
+            "CA1006:DoNotNestGenericTypesInMemberSignatures",
             Justification = "Utility function to work with types like this")]
         public static IEnumerable<IEnumerable<float?>> SkipNullOrEmpty(this IEnumerable<IEnumerable<float?>> values)
         {

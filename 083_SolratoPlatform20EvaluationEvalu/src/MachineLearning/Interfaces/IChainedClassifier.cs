@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Int
         /// supplied byte arrays by <see cref="AssignTrainingDataByteArrays"/> and/or <see cref="AssignModelByteArrays"/> are returned.
         /// </summary>
         /// <returns>new training data byte arrays and new model byte array</returns>
-        (IReadOnlyList<IReadOnlyList<byte[]>> TrainingDataByteArrays,
+        (IReadOnlyList<byte[]> TrainingDataByteArrays,
             IReadOnlyList<byte[]> ModelByteArrays) CreateByteArrays();
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationItem;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Interfaces
 {

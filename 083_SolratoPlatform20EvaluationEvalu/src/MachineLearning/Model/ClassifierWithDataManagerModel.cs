@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Mod
     {
         private readonly IChainedClassifier _classifier;
         private readonly IMachineLearningForEvaluationItemDataManager _dataManager;
-        private readonly Common.Logging.ILogger _logger;
+        private readonly Solrato.Platform20.Common.Logging.ILogger _logger;
         private readonly Stopwatch _stopwatch;
 
         public MachineLearningSettingsModel MachineLearningSettingsModel { get; }
@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Mod
             MachineLearningSettingsModel = settingsModel;
             _classifier = classifier;
             _dataManager = dataManager;
-            _logger = Common.Logging.LogManager.Instance.GetLogger(GetType());
+            _logger = Solrato.Platform20.Common.Logging.LogManager.Instance.GetLogger(GetType());
             _stopwatch = new Stopwatch();
         }
 

@@ -8,9 +8,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Mod
     /// </summary>
     internal sealed class MachineLearningLogger : IMachineLearningLogger
     {
-        private readonly Common.Logging.ILogger _logger;
+        private readonly Solrato.Platform20.Common.Logging.ILogger _logger;
 
-        public MachineLearningLogger(Common.Logging.ILogger logger)
+        public MachineLearningLogger(Solrato.Platform20.Common.Logging.ILogger logger)
         {
             _logger = logger;
         }

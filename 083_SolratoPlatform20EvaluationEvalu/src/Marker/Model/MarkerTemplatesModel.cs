@@ -163,7 +163,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model
                     Key = Guid.NewGuid(),
                     Name = "Exclude Global",
                     Description = "Assign to curves to exclude from evaluation calculations in all evaluation items.",
-                    MarkerDefinitionType = MarkerDefinitionEntityType.ExcludeGlobal
+                    MarkerDefinitionType = MarkerDefinitionEntityType.ExcludeCurveGlobal
                 });
             markerDefinitionsEntity.MarkerDefinitionEntities.Add(
                 new MarkerDefinitionEntity
@@ -171,7 +171,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model
                     Key = Guid.NewGuid(),
                     Name = "Exclude Local",
                     Description = "Assign to curves to exclude from evaluation calculations in the current evaluation item.",
-                    MarkerDefinitionType = MarkerDefinitionEntityType.ExcludeLocal
+                    MarkerDefinitionType = MarkerDefinitionEntityType.ExcludeCurveLocal
                 });
         }
 

@@ -37,7 +37,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.RemoveRanges.ViewMo
 			Horizontal = false;
 			Position = position;
 			Visible = visible;
-			Color = BrushesAndCommon.ChartColors.ReferenceLine;
+			Color = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon.ChartColors.ReferenceLine;
 		}
 
 		public void PositionUpdated() { }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Enums;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.ReportPointAdjustment;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ViewModel.Evaluation.ReportPointAdjustment.AdjustmentForControl;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using EnumConverter = Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter;
 
@@ -310,7 +309,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
                     ? new ListItemControlTypeEntity
                     {
                         Solution = "None",
-                        ControlType = ReportPointControlTypeDal.Unknown
+                        ControlType = ReportPointControlTypeDal.None
                     }
                     : NegativeControlList[0].Entity;
             }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Common.Resources.Styles;
-using Solrato.Platform20.Common.Localisation;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustment.AdjustmentForControl
 {

@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
 
         public bool Horizontal { get { return true; } }
 
-        public ChartCurveShape Shape { get { return ChartCurveShape.Solid; } }
+        public ChartCurveShape Shape { get { return ChartCurveShape.Line; } }
 
         public double Position
         {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveMarkers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.JalviRo.Api;
@@ -158,13 +157,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
                     new DialogCommandButtonViewModel(
                     ApplyAdjustmentButtonText,
                     DialogResponse.Yes,
-                    isResponseObligated: false,
-                    setAsDefault: false),
+                    isCancel: false,
+                    isDefault: false),
                     new DialogCommandButtonViewModel(
                     CancelButtonText,
                     DialogResponse.Cancel,
-                    isResponseObligated: true,
-                    setAsDefault: false)
+                    isCancel: true,
+                    isDefault: false)
                 },
                 DialogImage.Question) == DialogResponse.Yes;
         }

@@ -110,11 +110,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
             var excluded = ReportPoint.CurveModel.Markers.Excluded;
             if (excluded && hasMarker)
             {
-                return ChartPointShape.FilledXWithCross;
+                return ChartPointShape.PlotPointExcludedWithMarker;
             }
             if (excluded)
             {
-                return ChartPointShape.FilledX;
+                return ChartPointShape.PlotPointExcluded;
             }
 
             // All control types are drawn as squares and samples as discs, so the two stay
@@ -122,14 +122,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
             if (_displayType == ReportPointDisplayType.NegativeControl ||
                 _displayType == ReportPointDisplayType.PositiveControl || _displayType == ReportPointDisplayType.PassiveControl)
             {
-                return hasMarker ? ChartPointShape.SquareWithCross : ChartPointShape.Square;
+                return hasMarker ? ChartPointShape.PlotPointControlWithMarker : ChartPointShape.PlotPointControl;
             }
 
             if (hasMarker)
             {
-                return ChartPointShape.Circle;
+                return ChartPointShape.PlotPointWithMarker;
             }
-            return ChartPointShape.EmptyDisc;
+            return ChartPointShape.PlotPoint;
         }
     }
 }

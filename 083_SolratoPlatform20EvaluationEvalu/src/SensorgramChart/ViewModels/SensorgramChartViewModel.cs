@@ -352,8 +352,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
         private IChartCurve CreateCurveViewModel(ICurveModel curve)
         {
             return new SensorgramCurveViewModel(
-                    curve, _colorByViewModel, useAbsoluteYvalues : true, 
-                    getTooltip : () => _curveTooltip.CreateTooltip(curve),
+                    curve, _colorByViewModel, selectable : true, 
+                    tooltipProvider : () => _curveTooltip.CreateTooltip(curve),
                     showHideMarkersCallback: _showHideMarkersCallback);
         }
 

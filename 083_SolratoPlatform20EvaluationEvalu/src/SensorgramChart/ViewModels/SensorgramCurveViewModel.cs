@@ -79,18 +79,18 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
             {
                 if (Curve.Markers.HasCurveAnyMarker() && _showHideMarkersCallback.IsCurveMarkersShown)
                 {
-                    return ChartCurveShape.CircleEmpty;
+                    return ChartCurveShape.LineExcludedWithMarker;
                 }
 
-                return ChartCurveShape.CrossThin;
+                return ChartCurveShape.LineExcluded;
             }
 
             if (Curve.Markers.HasCurveAnyMarker() && _showHideMarkersCallback.IsCurveMarkersShown)
             {
-                return ChartCurveShape.CircleFull;
+                return ChartCurveShape.LineWithMarker;
             }
 
-            return ChartCurveShape.None;
+            return ChartCurveShape.Line;
         }
 
         public void UpdateColor()

@@ -137,7 +137,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
 			public bool Visible => true;
 			public bool IsSelectable => false;
 			public Brush Color { get; }
-			public ChartPointShape Shape => ChartPointShape.InjectMarkerLine;
+			public ChartPointShape Shape => ChartPointShape.InjectionMarker;
 			public IChartLabel Label { get; } = NoLabel.NoLabelInstance;
 
 

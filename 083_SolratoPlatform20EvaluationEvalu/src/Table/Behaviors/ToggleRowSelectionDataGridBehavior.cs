@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
+using Microsoft.Xaml.Behaviors;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table.Behaviors
 {

@@ -8,8 +8,6 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.C
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Sensorgram.CurvePointSource;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection.Template;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Table.CurvePointSource;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Table.MachineLearning;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table.Template
 {

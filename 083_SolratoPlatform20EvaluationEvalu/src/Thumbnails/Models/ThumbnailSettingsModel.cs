@@ -81,18 +81,18 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.Models
         }
         protected static void SetDefaultEntityValues(ThumbnailSettingsEntity entity)
         {
-            entity.ThumbnailSize = ThumbnailSizeDal.Medium;
+            entity.ThumbnailSize = ThumbnailSizeDal.Standard;
             entity.XSettings = new ThumbnailAxisSettingsEntity
             {
                 ManualMin = 1,
                 ManualMax = 100,
-                ScaleMode = ScaleModeDal.Auto
+                ScaleMode = ScaleModeDal.Individual
             };
             entity.YSettings = new ThumbnailAxisSettingsEntity
             {
                 ManualMin = 1,
                 ManualMax = 100,
-                ScaleMode = ScaleModeDal.Auto
+                ScaleMode = ScaleModeDal.Individual
             };
         }
     }

@@ -2,7 +2,6 @@ using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.Models;
-using Solrato.Platform20.Resources;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

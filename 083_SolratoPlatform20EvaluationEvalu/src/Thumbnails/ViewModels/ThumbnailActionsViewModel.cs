@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Resources;
-using Solrato.Platform20.Common.Resources.Markup;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportImage;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.Models;
@@ -15,7 +14,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewMode
     /// Offers copy and save actions for the thumbnail images, plus the two export options the user
     /// sets for them.
     /// </summary>
-    public class ThumbnailActionsViewModel : Common.PropertyChangedSupport.PropertyChangedNotifier
+    public class ThumbnailActionsViewModel : Solrato.Platform20.Common.PropertyChangedSupport.PropertyChangedNotifier
     {
 		private readonly IImageViewModelCollection _saveImageViewModelCollection;
 		private readonly ThumbnailSettingsModel _thumbnailSettings;

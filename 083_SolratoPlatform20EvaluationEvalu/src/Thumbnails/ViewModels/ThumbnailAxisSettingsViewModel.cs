@@ -1,9 +1,7 @@
 using System;
 using Solrato.Platform20.Common.Commands;
-using Solrato.Platform20.Common.Controls;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.Resources;
-using Solrato.Platform20.Common.Resources.Markup;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         internal new static CurveFilterSectionEntity CreateDefaultEntity(
             InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.FlankingSolutionOfCurve, false, injectionTypeAndIndex.Entity);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.AbaFlankingSolutionFilterSection, false, injectionTypeAndIndex.Entity);
         }
 
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

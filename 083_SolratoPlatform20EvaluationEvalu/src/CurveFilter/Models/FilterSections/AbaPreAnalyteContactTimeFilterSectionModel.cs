@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public static new CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.AbaPreAnalyteContactTime, false, injectionTypeAndIndex.Entity);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.AbaPreAnalyteContactTimeFilterSection, false, injectionTypeAndIndex.Entity);
         }
 
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)
@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
             }
             // A non-ABA injection gets the default integer value as its key, so it is grouped with
             // ABA injections whose time equals that default.
-            return new CurveFilterSectionItemIntegerKey(default);
+            return new CurveFilterSectionItemIntegerKey(default(int?));
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public static new CurveFilterSectionEntity CreateDefaultEntity()
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.AnalysisStepNameOfCurve, true);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.AnalysisStepNameFilterSection, true);
         }
 
         protected override void AddAllItems(IEnumerable<ICurveModel> curves)

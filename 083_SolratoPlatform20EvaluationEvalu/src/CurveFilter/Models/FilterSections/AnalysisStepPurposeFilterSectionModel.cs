@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public static CurveFilterSectionEntity CreateDefaultEntity(IEnumerable<CurveFilterSectionItemKeyEntity> preselectFilterSectionItemNames)
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.AnalysisStepPurpose, true)
+            return new CurveFilterSectionEntity(CurveFilterSectionType.AnalysisStepPurposeFilterSection, true)
             {
                 PreselectedFilterSectionItemKeys = preselectFilterSectionItemNames
             };

@@ -7,8 +7,8 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using DestExp =
     System.Linq.Expressions.Expression
-    <System.Func<Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections.CurveFilterSectionItemKey, object>>;
-using SourceExp = System.Linq.Expressions.Expression<System.Func<Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections.CurveFilterSectionItemKey, object>>;
+    <System.Func<Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.CurveFilterSectionItemKey, object>>;
+using SourceExp = System.Linq.Expressions.Expression<System.Func<Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.CurveFilterSectionItemKey, object>>;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections
 {
@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public static CurveFilterSectionEntity CreateDefaultEntity()
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.Channel, false);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.ChannelFilterSection, false);
         }
 
         protected override void AddAllItems(IEnumerable<ICurveModel> curves)

@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.ContactTime, injectionTypeAndIndex);
+            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.ContactTimeFilterSection, injectionTypeAndIndex);
         }
 
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         public new static CurveFilterSectionEntity CreateDefaultEntity(
             InjectionTypeAndIndexModel injectionTypeAndIndex, IEnumerable<CurveFilterSectionItemKeyEntity> preselectFilterSectionItemKeys)
         {
-            var entity = CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.ControlTypeA, injectionTypeAndIndex);
+            var entity = CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.ControlTypeAFilterSection, injectionTypeAndIndex);
             entity.PreselectedFilterSectionItemKeys = preselectFilterSectionItemKeys;
             return entity;
         }

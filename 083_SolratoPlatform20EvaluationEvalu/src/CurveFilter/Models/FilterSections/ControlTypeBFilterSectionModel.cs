@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         public new static CurveFilterSectionEntity CreateDefaultEntity(
             InjectionTypeAndIndexModel injectionTypeAndIndex, IEnumerable<CurveFilterSectionItemKeyEntity> preselectFilterSectionItemKeys)
         {
-            var entity = CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.ControlTypeB, injectionTypeAndIndex);
+            var entity = CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.ControlTypeBFilterSection, injectionTypeAndIndex);
             entity.PreselectedFilterSectionItemKeys = preselectFilterSectionItemKeys;
             return entity;
         }

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
                                                                    IEnumerable<CurveFilterSectionItemKeyEntity>
                                                                        preselectFilterSectionItemKeys)
         {
-            var entity = CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.ControlType, injectionTypeAndIndex);
+            var entity = CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.ControlTypeFilterSection, injectionTypeAndIndex);
             entity.PreselectedFilterSectionItemKeys = preselectFilterSectionItemKeys;
             return entity;
         }

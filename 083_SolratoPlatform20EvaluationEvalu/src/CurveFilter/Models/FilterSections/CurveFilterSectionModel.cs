@@ -126,19 +126,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public bool IsAvailableForFiltering => HasFilterSectionItemsRelevantForFiltering && !IsHidden;
 
-        /// <summary>
-        /// Sections of type CurveFilter are always hidden, whatever was set.
-        /// </summary>
         public bool IsHidden
         {
-            get { return CurveFilterSectionType == CurveFilterSectionType.CurveFilter || _isHidden; }
+            get { return _isHidden; }
             set { _isHidden = value; }
         }
 
         public bool IsSolutionFilterSection =>
-            CurveFilterSectionType.Equals(CurveFilterSectionType.SolutionFilter)
-            || CurveFilterSectionType.Equals(CurveFilterSectionType.AssayStageSolutionFilter)
-            || CurveFilterSectionType.Equals(CurveFilterSectionType.EvaluationPointSolutionFilter);
+            CurveFilterSectionType.Equals(CurveFilterSectionType.SolutionFilterSection);
 
         public ReadOnlyCollection<CurveFilterSectionItemModel> FilterSectionItems => _filterSectionItems.AsReadOnly();
 

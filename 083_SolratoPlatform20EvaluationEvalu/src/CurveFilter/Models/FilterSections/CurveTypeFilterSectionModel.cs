@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveFilter;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Enums;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
@@ -35,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         public static CurveFilterSectionEntity CreateDefaultEntity(
             IEnumerable<CurveFilterSectionItemKeyEntity> preselectFilterSectionItemKeys)
         {
-            var curveFilterSectionEntity = new CurveFilterSectionEntity(CurveFilterSectionType.CurveTypeFilter, true)
+            var curveFilterSectionEntity = new CurveFilterSectionEntity(CurveFilterSectionType.CurveTypeFilterSection, true)
             {
                 PreselectedFilterSectionItemKeys = preselectFilterSectionItemKeys
             };

@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public static CurveFilterSectionEntity CreateDefaultEntity(Guid run)
         {
-            var curveFilterSectionEntity = new CurveFilterSectionEntity(CurveFilterSectionType.CycleFilter, false)
+            var curveFilterSectionEntity = new CurveFilterSectionEntity(CurveFilterSectionType.CycleFilterSection, false)
             {
                 Run = run
             };

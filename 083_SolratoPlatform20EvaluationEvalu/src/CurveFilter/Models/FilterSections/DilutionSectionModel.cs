@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.Dilution, false, injectionTypeAndIndex.Entity);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.DilutionFilterSection, false, injectionTypeAndIndex.Entity);
         }
 
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.DissociationTimeInjectionSpecific, injectionTypeAndIndex);
+            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.DissociationTimeFilterSection, injectionTypeAndIndex);
         }
 
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public new static CurveFilterSectionEntity CreateDefaultEntity()
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.FlowCell, false);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.FlowCellFilterSection, false);
         }
         
         protected override void AddAllItems(IEnumerable<ICurveModel> curves)

@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         
         public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.FlowRateInjectionSpecific, injectionTypeAndIndex);
+            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.FlowRateFilterSection, injectionTypeAndIndex);
         }
         
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public new static CurveFilterSectionEntity CreateDefaultEntity()
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.ImmobilizedLigand, false);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.ImmobilizedLigandFilterSection, false);
         }
         
         protected override void AddAllItems(IEnumerable<ICurveModel> curves)

@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         
         public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.LigandInjectionSpecific, injectionTypeAndIndex);
+            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.LigandFilterSection, injectionTypeAndIndex);
         }
 
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.MixFractionInjectionSpecific, false, injectionTypeAndIndex.Entity);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.MixFractionFilterSection, false, injectionTypeAndIndex.Entity);
         }
 
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

@@ -18,7 +18,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.MixSolutionInjectionSpecific, false, injectionTypeAndIndex.Entity);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.MixSolutionFilterSection, false, injectionTypeAndIndex.Entity);
         }
 
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         
         public new static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.MolecularWeightAInjectionSpecific, injectionTypeAndIndex);
+            return CreateDefaultCurveFilterSectionEntity(CurveFilterSectionType.MolecularWeightAFilterSection, injectionTypeAndIndex);
         }
         
         protected override CurveFilterSectionItemKey GetInjectionDependentFilterItemKey(ICurveModel curve, InjectionTypeAndIndexModel injectionTypeAndIndex)

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public static CurveFilterSectionEntity CreateDefaultEntity()
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.Run, false);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.RunFilterSection, false);
         }
 
         protected override void AddAllItems(IEnumerable<ICurveModel> curves)

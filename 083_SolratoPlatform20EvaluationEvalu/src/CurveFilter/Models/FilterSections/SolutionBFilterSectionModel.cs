@@ -7,8 +7,8 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using DestExp =
     System.Linq.Expressions.Expression
-    <System.Func<Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections.CurveFilterSectionItemStringKey, object>>;
-using SourceExp = System.Linq.Expressions.Expression<System.Func<Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections.CurveFilterSectionItemStringKey, object>>;
+    <System.Func<Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.CurveFilterSectionItemStringKey, object>>;
+using SourceExp = System.Linq.Expressions.Expression<System.Func<Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.CurveFilterSectionItemStringKey, object>>;
 
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.FilterSections
 {
@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         {
             // Builds the entity directly rather than through the shared default helper, passing
             // the injection type and index entity.
-            return new CurveFilterSectionEntity(CurveFilterSectionType.SolutionB, false, injectionTypeAndIndex.Entity);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.SolutionBFilterSection, false, injectionTypeAndIndex.Entity);
         }
 
         #endregion

@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
-            var curveFilterSectionEntity = new CurveFilterSectionEntity(CurveFilterSectionType.SolutionFilter, false,
+            var curveFilterSectionEntity = new CurveFilterSectionEntity(CurveFilterSectionType.SolutionFilterSection, false,
                 injectionTypeAndIndex.Entity);
             return curveFilterSectionEntity;
         }

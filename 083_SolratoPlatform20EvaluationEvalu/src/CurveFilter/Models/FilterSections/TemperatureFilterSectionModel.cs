@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
 
         public static CurveFilterSectionEntity CreateDefaultEntity()
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.Temperature, false);
+            return new CurveFilterSectionEntity(CurveFilterSectionType.TemperatureFilterSection, false);
         }
 
         protected override void AddAllItems(IEnumerable<ICurveModel> curves)

@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
         public static CurveFilterSectionEntity CreateDefaultEntity(InjectionTypeAndIndexModel injectionTypeAndIndex, string userDefinedVariableKey,
                                                                    bool isNumericalUserDefinedVariable)
         {
-            return new CurveFilterSectionEntity(CurveFilterSectionType.UserDefinedVariable, false,
+            return new CurveFilterSectionEntity(CurveFilterSectionType.UserDefinedVariableFilterSection, false,
                 injectionTypeAndIndex.Entity, userDefinedVariableKey, isNumericalUserDefinedVariable);
         }
 
@@ -63,7 +63,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
                 // An absent variable, or a variable holding no number, maps to a null float key.
                 return (variable?.IsNumericalValue == true)
                     ? new CurveFilterSectionItemFloatKey(variable.NumericalValue)
-                    : new CurveFilterSectionItemFloatKey(null);
+                    : new CurveFilterSectionItemFloatKey((float?)null);
             }
 
             // An absent or non-text variable maps to an empty string key, so it falls together

@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static InjectionGroupingChoiceEntity CreateDefaultEntity(bool isIncluded, InjectionGroupingType injectionGroupingType)
         {
-            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.AbaPreAnalyteContactTime, injectionGroupingType);
+            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.AbaPreAnalyteContactTimeGroupingChoice, injectionGroupingType);
         }
 
         public override string GetGroupingKey(ICurveModel curve)

@@ -15,7 +15,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static GroupingChoiceEntity CreateDefaultEntity()
         {
-            var entity = new GroupingChoiceEntity { GroupingChoiceType = GroupingChoiceType.AnalysisStepName };
+            var entity = new GroupingChoiceEntity { GroupingChoiceType = GroupingChoiceType.AnalysisStepNameGroupingChoice };
             return entity;
         }
 

@@ -12,7 +12,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static GroupingChoiceEntity CreateDefaultEntity()
         {
-            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.AnalysisStepPurpose};
+            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.AnalysisStepPurposeGroupingChoice};
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static GroupingChoiceEntity CreateDefaultEntity()
         {
-            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.Channel};
+            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.ChannelGroupingChoice};
         }
 
         public override string GetGroupingKey(ICurveModel curve)

@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static InjectionGroupingChoiceEntity CreateDefaultEntity(bool isIncluded, InjectionGroupingType injectionGroupingType)
         {
-            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.ContactTimeB, injectionGroupingType);
+            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.ContactTimeBGroupingChoice, injectionGroupingType);
         }
 
         /// <summary>

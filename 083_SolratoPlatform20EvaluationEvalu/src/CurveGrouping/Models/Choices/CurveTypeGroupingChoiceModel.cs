@@ -12,7 +12,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static GroupingChoiceEntity CreateDefaultEntity()
         {
-            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.CurveType};
+            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.CurveTypeGroupingChoice};
         }
 
         public override string GetGroupingKey(ICurveModel curve)

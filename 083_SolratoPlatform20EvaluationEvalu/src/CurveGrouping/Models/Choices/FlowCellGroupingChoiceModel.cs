@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static GroupingChoiceEntity CreateDefaultEntity()
         {
-            return new GroupingChoiceEntity { GroupingChoiceType = GroupingChoiceType.FlowCell };
+            return new GroupingChoiceEntity { GroupingChoiceType = GroupingChoiceType.FlowCellGroupingChoice };
         }
 
         public override string GetGroupingKey(ICurveModel curve)

@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static InjectionGroupingChoiceEntity CreateDefaultEntity(bool isIncluded, InjectionGroupingType injectionGroupingType)
         {
-            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.FlowRate, injectionGroupingType);
+            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.FlowRateGroupingChoice, injectionGroupingType);
         }
 
         public override string GetGroupingKey(ICurveModel curve)

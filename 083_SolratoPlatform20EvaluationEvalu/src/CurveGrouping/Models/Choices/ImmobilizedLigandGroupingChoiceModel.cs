@@ -11,7 +11,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static GroupingChoiceEntity CreateDefaultEntity()
         {
-            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.ImmobilizedLigand};
+            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.ImmobilizedLigandGroupingChoice};
         }
 
         public override string GetGroupingKey(ICurveModel curve)

@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static InjectionGroupingChoiceEntity CreateDefaultEntity(bool isIncluded, InjectionGroupingType injectionGroupingType)
         {
-            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.MixFraction, injectionGroupingType);
+            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.MixFractionGroupingChoice, injectionGroupingType);
         }
 
         public override string GetGroupingKey(ICurveModel curve)

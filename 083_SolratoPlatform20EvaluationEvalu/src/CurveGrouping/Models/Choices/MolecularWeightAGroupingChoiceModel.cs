@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static InjectionGroupingChoiceEntity CreateDefaultEntity(bool isIncluded, InjectionGroupingType injectionGroupingType)
         {
-            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.MolecularWeightA, injectionGroupingType);
+            return new InjectionGroupingChoiceEntity(isIncluded, GroupingChoiceType.MolecularWeightAGroupingChoice, injectionGroupingType);
         }
 
         public override string GetGroupingKey(ICurveModel curve)

@@ -12,7 +12,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static GroupingChoiceEntity CreateDefaultEntity()
         {
-            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.Run};
+            return new GroupingChoiceEntity {GroupingChoiceType = GroupingChoiceType.RunGroupingChoice};
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public static GroupingChoiceEntity CreateDefaultEntity()
         {
-            var entity = new GroupingChoiceEntity { GroupingChoiceType = GroupingChoiceType.Temperature };
+            var entity = new GroupingChoiceEntity { GroupingChoiceType = GroupingChoiceType.TemperatureGroupingChoice };
             return entity;
         }
 

@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
         {
             // The choice type is fixed to UserDefinedVariable here; callers only pick inclusion,
             // injection grouping type and which variable key to read.
-            return new UserDefinedVariableGroupingChoiceEntity(isIncluded, GroupingChoiceType.UserDefinedVariable, injectionGroupingType,
+            return new UserDefinedVariableGroupingChoiceEntity(isIncluded, GroupingChoiceType.UserDefinedVariableGroupingChoice, injectionGroupingType,
                 userDefinedVariableKey);
         }
 

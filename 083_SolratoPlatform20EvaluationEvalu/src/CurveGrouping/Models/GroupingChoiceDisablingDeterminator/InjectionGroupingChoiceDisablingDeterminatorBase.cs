@@ -46,8 +46,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
                         injectionGroupingChoice.InjectionGroupingType.MapByName<AssignableInjectionType>())
                     .NamedSubInjection;
 
-            return namedSubInjection != NamedSubInjectionType.Unknown 
-                   && assignableNamedSubInjection != NamedSubInjectionType.Unknown
+            return namedSubInjection != NamedSubInjectionType.None 
+                   && assignableNamedSubInjection != NamedSubInjectionType.None
                    && namedSubInjection != assignableNamedSubInjection;
         }
     }

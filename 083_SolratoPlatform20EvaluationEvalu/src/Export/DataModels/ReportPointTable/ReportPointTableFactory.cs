@@ -215,7 +215,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Export.DataModels.R
         {
             // A column is numerical only when the table variable says so; it then uses Auto
             // formatting, otherwise Text.
-            return new ReportPointTableColumn($"{prefix}{variable.Key}", variable.IsNumericalValue ? ValueFormatType.Auto : ValueFormatType.Text);
+            return new ReportPointTableColumn($"{prefix}{variable.Key}", variable.IsNumericalValue ? ValueFormatType.ThreeDigitsFixedPointOrScientific : ValueFormatType.Text);
         }
 
         private static void RemoveEmptyColumns(IList columns, IReadOnlyCollection<List<object>> rows)

@@ -228,10 +228,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
             return new AlignmentsEntity
             {
                 UseYNormalization = false,
-                SelectedXAxisAlignment = new AlignmentEntity { AlignmentType = AlignmentType.AtFirstInjection },
-                SelectedYAxisAlignmentZero = new AlignmentEntity { AlignmentType = AlignmentType.AtReportPoint },
-                SelectedYAxisAlignmentNormalize = new AlignmentEntity { AlignmentType = AlignmentType.AtReportPoint },
-                SelectedYAxisAlignmentNormalizeZero = new AlignmentEntity { AlignmentType = AlignmentType.AtReportPoint },
+                SelectedXAxisAlignment = new AlignmentEntity { AlignmentType = AlignmentType.InjectionAlignment },
+                SelectedYAxisAlignmentZero = new AlignmentEntity { AlignmentType = AlignmentType.ReportPointAlignment },
+                SelectedYAxisAlignmentNormalize = new AlignmentEntity { AlignmentType = AlignmentType.ReportPointAlignment },
+                SelectedYAxisAlignmentNormalizeZero = new AlignmentEntity { AlignmentType = AlignmentType.ReportPointAlignment },
             };
         }
 

@@ -28,8 +28,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
             return new List<AlignmentModel>
             {
                 new NoAlignmentChoiceModel(AlignmentEntity(AlignmentType.NoAlignment,selectedAlignment)),
-                new ReportPointAlignmentChoiceModel(AlignmentEntity(AlignmentType.AtReportPoint,selectedAlignment), preferredAlignments, false),
-                InjectionAlignmentChoiceModel.Create(AlignmentEntity(AlignmentType.AtFirstInjection,selectedAlignment), preferredAlignments, false)
+                new ReportPointAlignmentChoiceModel(AlignmentEntity(AlignmentType.ReportPointAlignment,selectedAlignment), preferredAlignments, false),
+                InjectionAlignmentChoiceModel.Create(AlignmentEntity(AlignmentType.InjectionAlignment,selectedAlignment), preferredAlignments, false)
             }.AsReadOnly();
         }
 
@@ -40,8 +40,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
             // high-level flag is passed through only here.
             return new List<AlignmentModel>
             {
-                new ReportPointAlignmentChoiceModel(AlignmentEntity(AlignmentType.AtReportPoint,selectedAlignment), preferredAlignments, highLevel),
-                InjectionAlignmentChoiceModel.Create(AlignmentEntity(AlignmentType.AtFirstInjection,selectedAlignment), preferredAlignments, highLevel)
+                new ReportPointAlignmentChoiceModel(AlignmentEntity(AlignmentType.ReportPointAlignment,selectedAlignment), preferredAlignments, highLevel),
+                InjectionAlignmentChoiceModel.Create(AlignmentEntity(AlignmentType.InjectionAlignment,selectedAlignment), preferredAlignments, highLevel)
             }.AsReadOnly();
         }
 

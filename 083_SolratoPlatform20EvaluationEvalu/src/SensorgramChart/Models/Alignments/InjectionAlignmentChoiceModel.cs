@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.SensorgramChart.Alignments;
+using Enums = Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Enums;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 
@@ -133,7 +134,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
                 // Look up the stored selection again by its four keys in the fresh list, so the
                 // entity instance stays one the list holds. The result is null if that event is
                 // gone, and then a default is picked instead.
-                Entity.SelectedAlignmentDetailEntity = FindEntityIfExisting(entities, selectedEntity.InjectType, selectedEntity.InjectionEvent, selectedEntity.InjectionIndex, selectedEntity.SubInjectionIndex);
+                Entity.SelectedAlignmentDetailEntity = FindEntityIfExisting(entities, selectedEntity.InjectType, selectedEntity.InjectionEvent.MapByNameFast<InjectionEvent>(), selectedEntity.InjectionIndex, selectedEntity.SubInjectionIndex);
 
                 if (Entity.SelectedAlignmentDetailEntity != null)
                 {
@@ -178,7 +179,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
         {
             return entities.FirstOrDefault(
                     e =>
-                        e.InjectType == injectionType && e.InjectionEvent == injectionEvent && e.InjectionIndex == injectionIndex && e.SubInjectionIndex == subInjectionIndex);
+                        e.InjectType == injectionType && e.InjectionEvent.MapByNameFast<InjectionEvent>() == injectionEvent && e.InjectionIndex == injectionIndex && e.SubInjectionIndex == subInjectionIndex);
         }
 
 
@@ -215,7 +216,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
             InjectionEvent injectEvent, int index, int subInjectionIndex)
         {
             return new InjectionDetailEntity(EnumConverter.MapByName<Enums.InjectionTypeDal>(injectType),
-                injectEvent, index, subInjectionIndex);
+                injectEvent.MapByName<Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.InjectionEvent>(), index, subInjectionIndex);
         }
 
         public override void UpdateChoices()
@@ -334,7 +335,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
             get { return EnumConverter.MapByNameFast<DataModels.InjectionDataModelType>(InjectionEntity.InjectType); }
             set { InjectionEntity.InjectType = EnumConverter.MapByNameFast<Enums.InjectionTypeDal>(value); }
         }
-        internal InjectionEvent InjectionEvent { get { return InjectionEntity.InjectionEvent; } }
+        internal InjectionEvent InjectionEvent { get { return InjectionEntity.InjectionEvent.MapByNameFast<InjectionEvent>(); } }
         public int InjectionIndex { get { return InjectionEntity.InjectionIndex; } }
         public int SubInjectionIndex { get { return InjectionEntity.SubInjectionIndex; } }
 

@@ -15,9 +15,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
                 // class; a mismatch throws InvalidCastException.
                 switch (Model.AlignmentDetailType)
                 {
-                    case AlignmentDetailType.ReportPoint:
+                    case AlignmentDetailType.ReportPointDetail:
                         return ((ReportPointDetailModel) Model).ReportPointKey.Name;
-                    case AlignmentDetailType.Injection:
+                    case AlignmentDetailType.InjectionDetail:
                         var injectionDetail = (InjectionDetailModel) Model;
                         return InjectionDisplayName.Create(injectionDetail.InjectType,
                             injectionDetail.InjectionEvent,

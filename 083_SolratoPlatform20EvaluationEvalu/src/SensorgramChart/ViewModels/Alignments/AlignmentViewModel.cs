@@ -18,7 +18,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
 	}
 
 	/// <summary>
-	/// Builds labels for the alignment choice lists; any type other than X or Y falls back to the
+	/// Builds labels for the alignment choice lists; any type other than injection or report point alignment falls back to the
 	/// "No ..." label.
 	/// </summary>
 	public static class AlignmentTypeDisplayStrings
@@ -27,8 +27,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
 		{
 			switch (alignmentType)
 			{
-				case AlignmentType.X: return (isNormalizeAlignment ? "Normalize" : "Align") + " to injection event";
-				case AlignmentType.Y: return (isNormalizeAlignment ? "Normalize" : "Align") + " to report point";
+				case AlignmentType.InjectionAlignment: return (isNormalizeAlignment ? "Normalize" : "Align") + " to injection event";
+				case AlignmentType.ReportPointAlignment: return (isNormalizeAlignment ? "Normalize" : "Align") + " to report point";
 			}
 			return isNormalizeAlignment ? "No normalization" : "No alignment";
 		}
@@ -50,12 +50,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
 	public static class NormalizeAlignmentTypeDisplayStrings
 	{
 		/// <summary>
-		/// Only Y maps to report point; every other type, None included, shows as injection event,
-		/// so a None choice needs another label source.
+		/// Only report point alignment maps to report point; every other type, no alignment
+		/// included, shows as injection event, so a no-alignment choice needs another label source.
 		/// </summary>
 		public static string DisplayString(AlignmentType alignmentType)
 		{
-			return alignmentType == AlignmentType.Y ? "Normalize to report point" : "Normalize to injection event";
+			return alignmentType == AlignmentType.ReportPointAlignment ? "Normalize to report point" : "Normalize to injection event";
 		}
 	}
 }

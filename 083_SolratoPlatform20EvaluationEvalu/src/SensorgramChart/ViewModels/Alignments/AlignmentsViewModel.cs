@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
 
 				// With no normalization type selected, the normalize details are rebuilt from the
 				// zero details collection, reusing its view models where the models match.
-				if (_model.SelectedYAlignmentNormalize.AlignmentType == AlignmentType.None)
+				if (_model.SelectedYAlignmentNormalize.AlignmentType == AlignmentType.NoAlignment)
 					YAlignmentsNormalizeDetails = CreateDetailViewModels(YAlignmentsZeroDetails, _model.SelectedYAlignmentNormalize);
 
 				BusyMouseCursor.Show();

@@ -7,7 +7,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
     /// Thin wrapper whose values all read through to the choice model, so changes to that model
     /// show here.
     /// </summary>
-    public class ShowReportPointChoiceViewModel:Common.PropertyChangedSupport.PropertyChangedNotifier
+    public class ShowReportPointChoiceViewModel:Solrato.Platform20.Common.PropertyChangedSupport.PropertyChangedNotifier
 // ReSharper restore InconsistentNaming
     {
         private ShowReportPointChoiceModelBase Model { get; }

@@ -4,7 +4,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Models.
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels.ShowReportPointSettings
 {
 // ReSharper disable InconsistentNaming
-    public class ShowReportPointChoicesViewModel:Common.PropertyChangedSupport.PropertyChangedNotifier
+    public class ShowReportPointChoicesViewModel:Solrato.Platform20.Common.PropertyChangedSupport.PropertyChangedNotifier
 // ReSharper restore InconsistentNaming
     {
         /// <summary>
@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
 
                 // The busy cursor is shown before the null check, so a null value throws with the
                 // cursor already shown.
-                Common.Services.BusyMouseCursor.Show();
+                Solrato.Platform20.Common.Services.BusyMouseCursor.Show();
                 if (value == null)
                 {
                     throw new System.ArgumentNullException(nameof(value));

@@ -6,7 +6,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Models.
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels.Template
 {
     
-    public class SensorgramChartSettingsPreviewViewModel : Common.PropertyChangedSupport.PropertyChangedNotifier
+    public class SensorgramChartSettingsPreviewViewModel : Solrato.Platform20.Common.PropertyChangedSupport.PropertyChangedNotifier
     {
         private SensorgramChartSettingsTemplateModel Model { get; }
         private string Name { get; }

@@ -26,14 +26,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
 
             switch (templateModel.AlignmentType)
             {
-                case AlignmentType.None:
-                    var noAlignmentModel = alignmentModels.First(m => m.AlignmentType == AlignmentType.None);
+                case AlignmentType.NoAlignment:
+                    var noAlignmentModel = alignmentModels.First(m => m.AlignmentType == AlignmentType.NoAlignment);
                     // Choosing no alignment also clears the detail left from an earlier selection.
                     noAlignmentModel.SelectedAlignmentDetail = null;
                     return noAlignmentModel;
 
-                case AlignmentType.Injection:
-                    var injectionAlignmentModel = alignmentModels.First(m => m.AlignmentType == AlignmentType.Injection);
+                case AlignmentType.InjectionAlignment:
+                    var injectionAlignmentModel = alignmentModels.First(m => m.AlignmentType == AlignmentType.InjectionAlignment);
 
                     // A detail of the wrong subtype or a null detail returns null without logging.
                     // Only a failed lookup is logged.
@@ -50,8 +50,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
                     }
                     break;
 
-                case AlignmentType.ReportPoint:
-                    var reportPointAlignmentModel = alignmentModels.First(m => m.AlignmentType == AlignmentType.ReportPoint);
+                case AlignmentType.ReportPointAlignment:
+                    var reportPointAlignmentModel = alignmentModels.First(m => m.AlignmentType == AlignmentType.ReportPointAlignment);
 
                     if (templateModel.SelectedAlignmentDetailModel is ReportPointDetailTemplateModel reportPointDetailTemplateModel)
                     {
@@ -71,12 +71,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
 
         private static void AddInjectionAlignmentToLogger(bool xAxis, IEvaluationTemplateLogger logger)
         {
-            logger.Add(xAxis ? EvaluationMethods.EvaluationTemplateMessageType.XAlignmentInjectionNotFound : EvaluationMethods.EvaluationTemplateMessageType.YAlignmentInjectionNotFound);
+            logger.Add(xAxis ? EvaluationMethods.EvaluationTemplateMessageType.XAdjustmentInjectionNotAvailable : EvaluationMethods.EvaluationTemplateMessageType.YAdjustmentInjectionNotAvailable);
         }
 
         private static void AddReportPointAlignmentToLogger(bool xAxis, IEvaluationTemplateLogger logger)
         {
-            logger.Add(xAxis ? EvaluationMethods.EvaluationTemplateMessageType.XAlignmentReportPointNotFound : EvaluationMethods.EvaluationTemplateMessageType.YAlignmentReportPointNotFound);
+            logger.Add(xAxis ? EvaluationMethods.EvaluationTemplateMessageType.XAdjustmentReportPointNotAvailable : EvaluationMethods.EvaluationTemplateMessageType.YAdjustmentReportPointNotAvailable);
         }
     }
 }
