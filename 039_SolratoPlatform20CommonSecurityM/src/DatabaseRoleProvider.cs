@@ -5,7 +5,6 @@ using System.Linq;
 using System.Security.Principal;
 using Solrato.Platform20.Common.SecurityManagement.Exceptions;
 using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
-using TaskExceptionHandler = Solrato.Platform20.Common.Errors.SolratoTaskExceptionHandler;
 
 namespace Solrato.Platform20.Common.SecurityManagement
 {

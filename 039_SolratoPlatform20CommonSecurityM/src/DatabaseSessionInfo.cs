@@ -1,4 +1,3 @@
-using Solrato.Platform20.Common.Errors;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Common.Versioning;
 using System;

@@ -3,7 +3,7 @@ namespace Solrato.Platform20.Common.SecurityManagement
     using System.Collections.Generic;
     using System.Configuration;
     using System.Data.SqlClient;
-    using DAL.Data.Service;
+    using DAL.Data.Service.AssayManagerService;
 
     /// <summary>
     /// Supplies a user's role names, either from the database or from the local emulator file.

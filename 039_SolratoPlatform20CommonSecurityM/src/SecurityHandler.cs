@@ -20,6 +20,7 @@ using Solrato.Platform20.Common.SecurityManagement.Authentication;
 using Solrato.Platform20.Common.SecurityManagement.Exceptions;
 using Solrato.Platform20.Common.SecurityManagement.Models;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
+using Solrato.Platform20.Common.Versioning;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
 using Version = Solrato.Platform20.Common.SecurityManagement.Models.Version;
@@ -38,7 +39,7 @@ namespace Solrato.Platform20.Common.SecurityManagement
 		private readonly ConnectionStringSettings _connectionStringSettings;
 	    private readonly IReadOnlyCollection<string> _roles;
 		private readonly ISecurityManagementService _securityManagementService;
-		private readonly IClientVersionVsDbVersionValidator _clientVersionVsDbVersionValidator;
+		private readonly ClientVersionVsDbVersionValidator _clientVersionVsDbVersionValidator;
 		private readonly IUserHandler _userHandler;
 		private readonly IWindowsPrincipalWrapper _windowsPrincipalWrapper;
 		private static readonly List<string> RoleSingleton = new List<string>();
@@ -59,7 +60,7 @@ namespace Solrato.Platform20.Common.SecurityManagement
 			return securityHandler;
 		}
 
-        public SecurityHandler(ConnectionStringSettings connectionStringSettings, ISecurityManagementService securityManagementService, IClientVersionVsDbVersionValidator clientVersionVsDbVersionValidator,
+        public SecurityHandler(ConnectionStringSettings connectionStringSettings, ISecurityManagementService securityManagementService, ClientVersionVsDbVersionValidator clientVersionVsDbVersionValidator,
                                IUserHandler userHandler, IWindowsPrincipalWrapper windowsPrincipalWrapper, IReadOnlyCollection<string> roles, INavigator navigator)
         {
             _connectionStringSettings = connectionStringSettings;
@@ -145,7 +146,7 @@ namespace Solrato.Platform20.Common.SecurityManagement
 			if (!(Thread.CurrentPrincipal is ClaimsPrincipal claimedPrincipal)) return;
 			if (!(claimedPrincipal.Identities.FirstOrDefault() is ClaimsIdentity currentIdentity)) return;
 
-			var isGxpLicensed = licenseManager.CheckedOutLicenses().Contains(License.GxPMode);
+			var isGxpLicensed = licenseManager.CheckedOutLicenses().Contains(License.GxpPackage);
 			var roles = securityHandler.UserRoles.ToList();
 			// The GxP license check runs before the freeze guard, so a failed check throws while
 			// the role list is still empty and this method can be called again.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.LicenseManager;
-using Solrato.Platform20.Common.Utilities;
 
 namespace Solrato.Platform20.Common.SecurityManagement
 {

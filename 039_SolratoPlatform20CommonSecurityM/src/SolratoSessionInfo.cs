@@ -1,5 +1,4 @@
 using System;
-using Solrato.Platform20.Common.Errors;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Common.LicenseManager;
 using Solrato.Platform20.Common.Validation;

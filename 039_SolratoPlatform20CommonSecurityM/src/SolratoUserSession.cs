@@ -10,6 +10,7 @@ using System.ComponentModel.Composition;
 using System.Data;
 using System.Data.Entity.Core;
 using System.DirectoryServices.AccountManagement;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace Solrato.Platform20.Common.SecurityManagement

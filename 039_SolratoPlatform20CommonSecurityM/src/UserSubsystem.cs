@@ -41,7 +41,7 @@ public sealed class UserSubsystem : IUserSubsystem
         {
             return new ErrorBuilder()
                 .AddError(ex)
-                .Build<IUserSession>();
+                .Build<IUserSession>(null);
         }
     }
 }

@@ -27,9 +27,9 @@ namespace Solrato.Platform20.Common.SecurityManagement.Authentication
 			ClientVersion clientVersion)
 		{
 			// A fixed version wins and no connection is opened; clientVersion is never used.
-			if (this.DatabaseVersion.HasValue)
+			if (this.DatabaseVersion != null)
 			{
-				return this.DatabaseVersion.Value;
+				return this.DatabaseVersion;
 			}
 
 			// Disposed on leaving the block, so the connection does not outlive the lookup.

@@ -16,6 +16,11 @@ public sealed class SolratoSystemTester
     private readonly IRoleProvider _roleProvider;
     private readonly Func<string, ILicenseSource> _licenseSource;
 
+    public SolratoSystemTester()
+        : this(LicenseSubsystem.CreateLicenseServerSource)
+    {
+    }
+
     public SolratoSystemTester(Func<string, ILicenseSource> licenseSource)
     {
         // Debug builds read roles from an emulator file instead of querying the database.

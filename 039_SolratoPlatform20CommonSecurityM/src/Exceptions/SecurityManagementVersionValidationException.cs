@@ -12,6 +12,8 @@ namespace Solrato.Platform20.Common.SecurityManagement.Exceptions
                 return "Database version not valid.";
             case VersionValidationExceptionMessageKey.ClientVersionNotValid:
                 return "Unable to connect to the database because it has been updated to a newer version.";
+            case VersionValidationExceptionMessageKey.InvalidClientVersionNoUpgrade:
+                return "Software version not valid for the database.";
             default:
                 return versionValidationExceptionMessageKey.ToString();
             }
@@ -24,6 +26,17 @@ namespace Solrato.Platform20.Common.SecurityManagement.Exceptions
         {
             return new SecurityManagementVersionValidationException(
                 VersionValidationExceptionMessageKey.ClientVersionNotValid, message);
+        }
+
+        public static SecurityManagementVersionValidationException CreateNewerDatabaseVersionException(string message)
+        {
+            return CreateClientVersionNotValidException(message);
+        }
+
+        public static SecurityManagementVersionValidationException CreateInvalidClientVersionNoUpgradeException(string message)
+        {
+            return new SecurityManagementVersionValidationException(
+                VersionValidationExceptionMessageKey.InvalidClientVersionNoUpgrade, message);
         }
 
         public static SecurityManagementVersionValidationException CreateNotValidDatabaseSchemaVersionException(string message)

@@ -1,3 +1,5 @@
+using Solrato.Platform20.Common.Versioning;
+
 namespace Solrato.Platform20.Common.SecurityManagement.Models
 {
     /// <summary>

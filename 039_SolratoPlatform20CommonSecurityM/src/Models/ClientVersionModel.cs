@@ -1,3 +1,4 @@
+using Solrato.Platform20.Common.Versioning;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.Common.SecurityManagement.Models

@@ -1,3 +1,4 @@
+using Solrato.Platform20.Common.Versioning;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
 using System;
@@ -104,6 +105,52 @@ namespace Solrato.Platform20.Common.SecurityManagement.Models
             {
                 return ClientVersionVsDbVersionValidationResult.Error;
             }
+        }
+
+        VersionNumber IClientVersionVsDbVersionValidator.CurrentDbVersion()
+        {
+            return CurrentDbVersion().VersionNumber;
+        }
+
+        public ClientVersionVsDbVersionValidationResult ValidateClientVersion(ClientVersion clientVersion, IExclusiveClientVersionUpdateConfirmation exclusiveClientVersionUpdateConfirmation)
+        {
+            return ValidateClientVersion(ToClientVersionModel(clientVersion), clientVersion.ClientType, exclusiveClientVersionUpdateConfirmation);
+        }
+
+        /// <summary>
+        /// As <see cref="ValidateClientVersion(ClientVersion, IExclusiveClientVersionUpdateConfirmation)"/>, but a client
+        /// version not yet allowed is refused instead of being added to the allowed clients.
+        /// </summary>
+        [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "All exceptions are caught and returned as an ClientVersionVsDbVersionValidationResult.")]
+        public ClientVersionVsDbVersionValidationResult ValidateClientVersionNoUpdateOfDatabase(ClientVersion clientVersion)
+        {
+            try
+            {
+                var clientVersionModel = ToClientVersionModel(clientVersion);
+                if (IsAllowedClient(clientVersionModel.VersionNumber, clientVersion.ClientType))
+                {
+                    return ClientVersionVsDbVersionValidationResult.Valid;
+                }
+
+                if (IsExpectedDbVersion(clientVersionModel.ExpectedDbVersion))
+                {
+                    return ClientVersionVsDbVersionValidationResult.ClientNotValidVersion;
+                }
+
+                return CurrentDbVersion().VersionNumber > clientVersionModel.ExpectedDbVersion.VersionNumber
+                    ? ClientVersionVsDbVersionValidationResult.ClientOutdatedDbOutdated
+                    : ClientVersionVsDbVersionValidationResult.ClientOutdatedDbCorrect;
+            }
+            catch (Exception)
+            {
+                return ClientVersionVsDbVersionValidationResult.Error;
+            }
+        }
+
+        private static ClientVersionModel ToClientVersionModel(ClientVersion clientVersion)
+        {
+            var expected = clientVersion.ExpectedDbVersion;
+            return new ClientVersionModel(clientVersion.VersionNumberWithBuild, new DbVersionModel(expected.Major, expected.Minor, expected.Revision), clientVersion.IsExclusiveClient);
         }
 
         private bool IsExpectedDbVersion(DbVersionModel expectedDbVersion)

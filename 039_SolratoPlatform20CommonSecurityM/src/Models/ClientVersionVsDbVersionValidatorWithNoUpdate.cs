@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Solrato.Platform20.Common.Versioning;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
@@ -33,7 +34,7 @@ public sealed class ClientVersionVsDbVersionValidatorWithNoUpdate : IClientVersi
     {
         // Read-only, so it is delegated unchanged; only validation differs from the wrapped
         // validator.
-        return InnerValidator.AllowedClientVersions(clientType);
+        return InnerValidator.AllowedClientVersions(clientType).Select(allowedClient => allowedClient.VersionNumber);
     }
 
     /// <summary>
@@ -42,7 +43,7 @@ public sealed class ClientVersionVsDbVersionValidatorWithNoUpdate : IClientVersi
     /// <returns>The version of the current database.</returns>
     public VersionNumber CurrentDbVersion()
     {
-        return InnerValidator.CurrentDbVersion();
+        return InnerValidator.CurrentDbVersion().VersionNumber;
     }
 
     /// <summary>
@@ -56,7 +57,7 @@ public sealed class ClientVersionVsDbVersionValidatorWithNoUpdate : IClientVersi
     public VersionNumber? NewestAllowedClientVersion(ClientType clientType)
     {
         // Null means no allowed version exists for this client type on the current database.
-        return InnerValidator.NewestAllowedClientVersion(clientType);
+        return InnerValidator.NewestAllowedClientVersion(clientType)?.VersionNumber;
     }
 
     /// <summary>

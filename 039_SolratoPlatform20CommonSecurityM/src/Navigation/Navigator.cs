@@ -18,7 +18,7 @@ namespace Solrato.Platform20.Common.SecurityManagement.Navigation
             _connectionStringSettings = connectionStringSettings;
         }
 
-        public void StartAnotherApplication(Solrato8KApplicationType applicationType, NavigationTarget itemType, Guid itemId)
+        public void StartAnotherApplication(SolratoInsightApplicationType applicationType, NavigationTarget itemType, Guid itemId)
         {
             // Invariant culture keeps the Guid and numbers formatted the same whatever the user's
             // locale is.
@@ -26,13 +26,13 @@ namespace Solrato.Platform20.Common.SecurityManagement.Navigation
             StartAnotherApplication(applicationType, arguments);
         }
 
-        public void StartAnotherApplication(Solrato8KApplicationType applicationType, NavigationTarget itemType, Guid itemId, int itemVersion)
+        public void StartAnotherApplication(SolratoInsightApplicationType applicationType, NavigationTarget itemType, Guid itemId, int itemVersion)
         {
             var arguments = FormattableString.Invariant($"{itemType} {itemId} {itemVersion}");
             StartAnotherApplication(applicationType, arguments);
         }
 
-        public void StartAnotherApplication(Solrato8KApplicationType applicationType, string arguments)
+        public void StartAnotherApplication(SolratoInsightApplicationType applicationType, string arguments)
         {
             var databaseName = _connectionStringSettings?.Name;
             string databaseParameter;
@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Common.SecurityManagement.Navigation
             Process.Start(new ProcessStartInfo { FileName = startFileName, Arguments = allArguments, WorkingDirectory = workingDirectory });
         }
 
-        public bool IsAnotherApplicationInstalled(Solrato8KApplicationType applicationType)
+        public bool IsAnotherApplicationInstalled(SolratoInsightApplicationType applicationType)
         {
             var startFileName = GetPathAndFilename(applicationType);
             return File.Exists(startFileName);
@@ -87,18 +87,18 @@ namespace Solrato.Platform20.Common.SecurityManagement.Navigation
             return "\"" + escaped + "\"";
         }
 
-        private static string GetPathAndFilename(Solrato8KApplicationType applicationType)
+        private static string GetPathAndFilename(SolratoInsightApplicationType applicationType)
         {
             string fileNameToStart = string.Empty;
             string location = string.Empty;
             // Directory.GetFiles returns full paths, so Path.Combine gives back that full path
             // unchanged.
-            if (applicationType == Solrato8KApplicationType.Control)
+            if (applicationType == SolratoInsightApplicationType.Control)
             {
                 location = Folders.ControlSoftwareInstallationPath();
                 fileNameToStart = FilenameToStart(location, "*Control.exe");
             }
-            else if (applicationType == Solrato8KApplicationType.Evaluation)
+            else if (applicationType == SolratoInsightApplicationType.Evaluation)
             {
                 location = Folders.EvaluationSoftwareInstallationPath();
                 fileNameToStart = FilenameToStart(location, "*Evaluation.exe");
@@ -117,11 +117,11 @@ namespace Solrato.Platform20.Common.SecurityManagement.Navigation
                 return string.Empty;
             }
 
-            if (applicationType == Solrato8KApplicationType.Control)
+            if (applicationType == SolratoInsightApplicationType.Control)
             {
                 fileNameToStart = FilenameToStart(location, "*Control.exe");
             }
-            else if (applicationType == Solrato8KApplicationType.Evaluation)
+            else if (applicationType == SolratoInsightApplicationType.Evaluation)
             {
                 fileNameToStart = FilenameToStart(location, "*Evaluation.exe");
             }
@@ -134,15 +134,15 @@ namespace Solrato.Platform20.Common.SecurityManagement.Navigation
             return Path.Combine(location, fileNameToStart);
         }
 
-        private static string GetPath(Solrato8KApplicationType applicationType)
+        private static string GetPath(SolratoInsightApplicationType applicationType)
         {
             string location = string.Empty;
-            if (applicationType == Solrato8KApplicationType.Control)
+            if (applicationType == SolratoInsightApplicationType.Control)
             {
                 location = Folders.ControlSoftwareInstallationPath();
                 FilenameToStart(location, "*Control.exe");
             }
-            else if (applicationType == Solrato8KApplicationType.Evaluation)
+            else if (applicationType == SolratoInsightApplicationType.Evaluation)
             {
                 location = Folders.EvaluationSoftwareInstallationPath();
                 FilenameToStart(location, "*Evaluation.exe");

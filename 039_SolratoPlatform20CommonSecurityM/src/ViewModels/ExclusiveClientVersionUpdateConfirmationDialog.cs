@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Common.SecurityManagement.ViewModels
             var buttons = new[]
             {
                 new DialogCommandButtonViewModel(proceed, DialogResponse.Yes),
-                new DialogCommandButtonViewModel(cancel, DialogResponse.No,  isCancelResponse: true)
+                new DialogCommandButtonViewModel(cancel, DialogResponse.No,  isCancel: true)
             };
 
             const DialogImage image = DialogImage.Question;

@@ -7,7 +7,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     /// </summary>
     public class DatabaseException : SystemException
     {
-        public DatabaseException(string message, SystemException innerException) : base(message, innerException)
+        public DatabaseException(string message, Exception innerException) : base(message, innerException)
         {
         }
     }

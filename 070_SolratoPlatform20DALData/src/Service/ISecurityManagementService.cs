@@ -16,7 +16,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     /// that disabling on development databases, where older clients must keep working. Unlike
     /// IRunService, this contract does not derive from IDisposable.
     /// </summary>
-    public interface ISecurityManagementService
+    public interface ISecurityManagementService : IDisposable
     {
         /// <summary>
         ///     Gets the required product version details for version produce provided.
@@ -104,5 +104,10 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <param name="clientType">Type of the client.</param>
         /// <returns></returns>
         AllowedClientVersion AddAllowedClient(int major, int minor, int revision, ClientType clientType);
+
+        /// <summary>
+        /// Adds a login or logout of a user to the action history; it is written by Save.
+        /// </summary>
+        void CreateAndAddUserActionHistory(Guid userId, ActionHistoryUserEventType eventType, string identityName, ClientType clientType, string machineName);
     }
 }

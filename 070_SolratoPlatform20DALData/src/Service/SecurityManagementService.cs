@@ -32,6 +32,24 @@ namespace Solrato.Platform20.DAL.Data.Service
         }
 
         /// <summary>
+        /// Same as <see cref="CreateSecurityManagementService"/>.
+        /// </summary>
+        public static SecurityManagementService Create(ConnectionStringSettings connectionStringSettings)
+        {
+            return CreateSecurityManagementService(connectionStringSettings);
+        }
+
+        /// <summary>
+        /// Reads the database version and the allowed client versions with plain SqlClient queries, each on a connection
+        /// of its own, so they run as the identity the calling thread impersonates.
+        /// </summary>
+        public static SecurityManagementService CreateSupportingImpersonation(string connectionString)
+        {
+            return new SecurityManagementService(new DatabaseContext(connectionString),
+                new ClientVersionVsDbVersionValidationDataServiceImpersonationSecure(connectionString));
+        }
+
+        /// <summary>
         /// IClientVersionVsDbVersionValidationDataService is used for composition
         /// </summary>
         public SecurityManagementService(DatabaseContext context, IClientVersionVsDbVersionValidationDataService clientVersionVsDbVersionValidationDataService)
@@ -69,6 +87,22 @@ namespace Solrato.Platform20.DAL.Data.Service
         public void Save()
         {
             _context.SaveChanges();
+        }
+
+        /// <summary>
+        /// Adds a login or logout of a user to the action history.
+        /// </summary>
+        public void CreateAndAddUserActionHistory(Guid userId, ActionHistoryUserEventType eventType, string identityName, ClientType clientType, string machineName)
+        {
+            _context.ActionHistoryUsers.Add(new ActionHistoryUser
+            {
+                UserId = userId,
+                EventType = eventType,
+                ClientType = clientType,
+                Time = DateTimeOffset.Now,
+                IdentityName = identityName,
+                MachineName = machineName
+            });
         }
 
         /// <summary>

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The security management builds its licence server source with LicenseManagerFactory.LicenseTypeFromSource.
+[assembly: InternalsVisibleTo("Common.SecurityManagement")]

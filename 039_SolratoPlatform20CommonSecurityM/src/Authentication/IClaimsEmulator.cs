@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Solrato.Platform20.Common.SecurityManagement.Authentication
+{
+    public interface IClaimsEmulator
+    {
+        IList<string> ConfigKeyValues { get; }
+    }
+}

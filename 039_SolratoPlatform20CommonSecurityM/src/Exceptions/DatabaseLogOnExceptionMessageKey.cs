@@ -1,0 +1,10 @@
+namespace Solrato.Platform20.Common.SecurityManagement.Exceptions
+{
+    public enum DatabaseLogOnExceptionMessageKey
+    {
+        SolratoUserNotFound,
+        CheckUserFailedDueToNetworkError,
+        DatabaseConnectionFailed,
+        DatabaseAccessNotAllowed
+    }
+}

@@ -1,0 +1,8 @@
+namespace Solrato.Platform20.Common.SecurityManagement.Exceptions
+{
+    public enum GxpClaimsAndLicenseExceptionMessageKey
+    {
+        GxpRoleWithoutGxpLicense,
+        GxpLicenseWithoutGxpRole
+    }
+}

@@ -1,0 +1,9 @@
+namespace Solrato.Platform20.Common.SecurityManagement.Exceptions
+{
+    public enum VersionValidationExceptionMessageKey
+    {
+        NotValidDatabaseSchemaVersion,
+        ClientVersionNotValid,
+        InvalidClientVersionNoUpgrade
+    }
+}

@@ -1,0 +1,56 @@
+namespace Solrato.Platform20.Common.SecurityManagement.Navigation
+{
+    /// <summary>
+    /// What to open; passed by name on the command line when the other application is started.
+    /// </summary>
+    public enum NavigationTarget
+    {
+        ActionHistoryView,
+        BrowseEvaluationMethods,
+        BrowseEvaluationViewPage,
+        BrowseProcedures,
+        ChangePassword,
+        Evaluation,
+        EvaluationMethodRevision,
+        EvaluationRevisionHistory,
+        EvaluationSelection,
+        EvaluationVersionHistory,
+        EvaluationView,
+        Folder,
+        Method,
+        MethodFolder,
+        MethodSelection,
+        OneCycleView,
+        OpenMethod,
+        OpenMethodFolder,
+        OpenProcedureFolder,
+        OpenRunFolder,
+        Procedure,
+        ProcedureFolder,
+        ProcedureRevisionHistory,
+        ProcedureSelection,
+        ProceduresView,
+        ReportsView,
+        Run,
+        RunAssay,
+        RunSelection,
+        RunsMethodRevision,
+        RunsView,
+        SelectMethod,
+        SelectProcedure,
+        SelectRun,
+        SelectedEvaluation,
+        SelectedProcedure,
+        SessionTimeoutHandler,
+        ShowEvaluationMethodFromPublishedProcedure,
+        ShowMethodEditor,
+        ShowProcedureRevisionHistory,
+        ShowPublishedProcedure,
+        ShowRun,
+        ShowRunEditor,
+        ShowRunMethod,
+        ShowRunMethodFromPublishedProcedure,
+        UsersView,
+        ViewEvaluationMethod
+    }
+}
