@@ -36,7 +36,7 @@ namespace Solrato.Tests.Chart
             var enumerator = points.GetEnumerator();
             Assert.True(enumerator.MoveNext());
 
-            var writer = Task.Run(() => points.Add(new Point(2, 2)));
+            var writer = Task.Factory.StartNew(() => points.Add(new Point(2, 2)), TaskCreationOptions.LongRunning);
             Assert.False(writer.Wait(200));
 
             enumerator.Dispose();
