@@ -13,6 +13,7 @@ using Solrato.Platform20.Control.InstrumentManagement;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.MultiSystem.Immobilization;
+using RackType = Solrato.Platform20.Common.Positioning.RackPositions.RackType;
 
 namespace Solrato.Platform20.Control.Configuration
 {
@@ -398,10 +399,10 @@ namespace Solrato.Platform20.Control.Configuration
             var duplicateCleanedList =
                 rackDefinitions.Result.GroupBy((rack) => rack.FileNameWithoutExtension)
                     .Select(@group => @group.Last()).ToList();
-            // The reagent station is the first carrier rack whose file name contains the given
-            // name. With an empty name, as passed for options, every carrier rack matches, so the
-            // first carrier is picked. If none matches, null is passed.
-            var rackConfiguration = new RackConfiguration(duplicateCleanedList.FirstOrDefault(rack => rack.RackType == RackType.Carrier && rack.FileName.Contains(reagentStationName)), duplicateCleanedList);
+            // The reagent station is the first reagent station rack whose file name contains the given
+            // name. With an empty name, as passed for options, every reagent station rack matches, so the
+            // first one is picked. If none matches, null is passed.
+            var rackConfiguration = new RackConfiguration(duplicateCleanedList.FirstOrDefault(rack => rack.RackType == RackType.ReagentStation && rack.FileName.Contains(reagentStationName)), duplicateCleanedList);
 
             errors.AddErrors(rackDefinitions);
             return rackConfiguration;

@@ -5,6 +5,7 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 {
     public class MultiNeedle
     {
+        public static readonly MultiNeedle SolratoSeries1Needles = new MultiNeedle(1), SolratoSeries8Needles = new MultiNeedle(8);
         public int NeedleSpacing { get; private set; }
         public int NumberOfNeedles { get; private set; }
         public MultiNeedle(int numberOfNeedles, int needleSpacing)

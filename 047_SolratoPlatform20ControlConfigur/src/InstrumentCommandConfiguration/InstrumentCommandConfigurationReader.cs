@@ -106,10 +106,10 @@ namespace Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguratio
                 // unbounded range instead of failing. Every other missing range here throws and
                 // drops the whole dual configuration.
                 dualCommandConfiguration = new DualCommandConfiguration(ReadDualInjectConfiguration("DualInjection"),
-                    ReadParameterRangeOrDefault("DualInjection", "INJECTIONTIMEA", Common.MethodBuilder.Configuration.ParameterRange.FullIntegerRange),
+                    ReadParameterRangeOrDefault("DualInjection", "INJECTIONTIMEA", ParameterRange.FullIntegerRange),
                     ReadParameterRange("DualInjection", "PRM3"), ReadParameterRange("DualInjection", "PRM6"),
                     ReadParameterRangeOrDefault("DualInjection", "TOTALVOLUME",
-                        Common.MethodBuilder.Configuration.ParameterRange.InfiniteRealRange),
+                        ParameterRange.InfiniteRealRange),
                     ReadParameterRange("DualInjection", "PRM7"),
                     ReadParameterRange("DualInjection", "PRM8"), ReadParameterRange("DualInjection", "10HZDISSTIME"));
             }

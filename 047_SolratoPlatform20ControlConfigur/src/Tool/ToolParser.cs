@@ -68,11 +68,11 @@ namespace Solrato.Platform20.Control.Configuration.Tool
 		private static ToolPresentationVisibility ParseVisibility(HierarchicalTextParser presentationParser)
 		{
 			ToolPresentationVisibility visibility;
-			// Unlike category, a missing or unrecognized visibility falls back to None instead of
+			// Unlike category, a missing or unrecognized visibility falls back to Always instead of
 			// throwing.
 			return Enum.TryParse(presentationParser.Read<string>("visibility"), out visibility)
 				? visibility
-				: ToolPresentationVisibility.None;
+				: ToolPresentationVisibility.Always;
 		}
 
 		private static ToolDefinitionData ParseToolDefinition(HierarchicalTextParser parser)

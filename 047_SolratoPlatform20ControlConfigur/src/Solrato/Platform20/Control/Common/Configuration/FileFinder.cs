@@ -11,7 +11,7 @@ namespace Solrato.Platform20.Control.Common.Configuration
     /// exception. Results follow the order of the given folders, and each folder is searched lazily
     /// as the sequence is walked.
     /// </summary>
-    public static IEnumerable<string> FindAllFilesInDirectories(IEnumerable<string> directories, string searchPattern, SearchOption options)
+    public static IEnumerable<string> FindAllFilesInDirectories(IEnumerable<string> directories, string searchPattern, SearchOption options = SearchOption.TopDirectoryOnly)
     {
       return directories
              .Where(Directory.Exists)
