@@ -6,7 +6,7 @@ namespace Solrato.Platform20.Common.Print
     /// Value type: assigning or passing it copies the header strings, but ResultRowDatas is a
     /// reference, so copies share one row list.
     /// </summary>
-    public struct ImmobilizationResultData
+    public partial struct ImmobilizationResultData
     {
         private string reportHeader;
 

@@ -4,7 +4,7 @@ namespace Solrato.Platform20.Common.Print
     /// Value type, so editing a row taken from a List changes only a copy; replace the element
     /// instead.
     /// </summary>
-    public struct ResultRowData
+    public partial struct ResultRowData
     {
         public string ImmobilizationDate { get; set; }
         public int Channel { get; set; }

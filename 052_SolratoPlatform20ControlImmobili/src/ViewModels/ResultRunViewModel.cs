@@ -5,6 +5,7 @@ using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.Print;
 using Solrato.Platform20.Control.Interfaces.RunResult;
 using Solrato.Platform20.DAL.Entity.Models;
+using Run = Solrato.Platform20.DAL.Entity.Models.Run;
 
 namespace Solrato.Platform20.Control.ImmobilizationResult.ViewModels
 {
@@ -12,7 +13,7 @@ namespace Solrato.Platform20.Control.ImmobilizationResult.ViewModels
     /// Result page for a whole run. It loads results from the run's stored XML and prints them
     /// after the run information block.
     /// </summary>
-    public class ResultRunViewModel: ResultViewModelBase, IRunResultViewModel
+    public class ResultRunViewModel: ResultViewModelBase, IRunResultViewModel, IPrintable
     {
         private Run _run;
         private readonly IPrintable _runInformationPrintable;
