@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
 
         private static void SaveMethodDefinitionToFile(Guid methodId, string fileName, IProgressService progressService, string databaseConnectionString)
         {
-            using (var importExportFasterService = new ImportExportFasterService(databaseConnectionString))
+            using (var importExportFasterService = new ImportExportFasterService(databaseConnectionString, false))
             {
                 progressService.Show("Exporting method definition", "Exporting method definition to file", false);
                 progressService.UpdateIndeterminate();
@@ -57,7 +57,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                 // If this is a factory method it has to be exported with IsCustomMode = false, so that
                 // it will be created as a method template when it is imported (IsCustomMode = true
                 // will cause a method to be created instead)
-                if (method.MethodTemplateType == MethodTemplateType.FactoryMethod)
+                if (method.MethodTemplateType == MethodTemplateType.Immobilization)
                 {
                     var methodDefinition = XElement.Parse(method.Definition);
                     // First throws if the definition has no IsCustomMode element; only the first

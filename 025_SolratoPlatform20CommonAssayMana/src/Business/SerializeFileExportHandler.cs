@@ -139,7 +139,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                     {
                         using (var messageBoxWithCopyTextViewModel = new ResourceDialogService.MessageBoxWithCopyTextViewModel(
                             "Some files and/or folders are invalid for the file system. The following changes have been made:\n\n" +
-                            Messages.Aggregate(string.Empty, (current, message) => current + message + Environment.NewLine)))
+                            Messages.Aggregate(string.Empty, (current, message) => current + message + Environment.NewLine), DialogImage.Information))
                         {
                             dialogService.ShowModalDialog(messageBoxWithCopyTextViewModel);
                         }
@@ -513,7 +513,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                 // Reset before importing, because DoImport adds one message per failed file.
                 Messages = new List<string>();
 
-                await Task.Run(() => id = DoImport(databaseConnectionString, fileNames, folder.FolderItem.FolderId, folder.FolderTreeService.SecurityHandler.CurrentUser.UserId, progressService));
+                await Task.Run(() => id = DoImport(databaseConnectionString, fileNames, folder.FolderItem.FolderId, folder.FolderTreeService.SecurityHandler.User.UserId, progressService));
 
                 // The success count assumes exactly one message per failed file. For example, 5
                 // files with 2 messages reports "Imported 3 out of 5 files."
@@ -549,7 +549,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
         /// </summary>
         private static void SaveRunToFile(string databaseConnectionString, Guid runId, string fileName, IProgressService progressService = null)
         {
-            using (var importExportService = new ImportExportFasterService(databaseConnectionString))
+            using (var importExportService = new ImportExportFasterService(databaseConnectionString, false))
             {
                 progressService?.Show("Exporting run to file", Path.GetFileName(fileName));
                 progressService?.UpdateIndeterminate();
@@ -564,7 +564,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
         /// </summary>
         private static void SaveEvaluationToFile(string databaseConnectionString, Guid evaluationId, int? folderItemEvaluationVersion, string fileName, IProgressService progressService = null)
         {
-            using (var importExportService = new ImportExportFasterService(databaseConnectionString))
+            using (var importExportService = new ImportExportFasterService(databaseConnectionString, false))
             {
                 progressService?.Show("Exporting evaluation to file", Path.GetFileName(fileName));
                 progressService?.UpdateIndeterminate();
@@ -612,7 +612,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
 
         private static void SaveMethodToFile(string databaseConnectionString, Guid methodId, string fileName, IProgressService progressService = null)
         {
-            using (var importExportService = new ImportExportFasterService(databaseConnectionString))
+            using (var importExportService = new ImportExportFasterService(databaseConnectionString, false))
             {
                 progressService?.Show("Exporting method to file", Path.GetFileName(fileName));
                 progressService?.UpdateIndeterminate();
@@ -622,7 +622,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
 
         private static void SaveEvaluationMethodToFile(string databaseConnectionString, Guid evaluationMethodId, string fileName, IProgressService progressService = null)
         {
-            using (var importExportService = new ImportExportFasterService(databaseConnectionString))
+            using (var importExportService = new ImportExportFasterService(databaseConnectionString, false))
             {
                 progressService?.Show("Exporting evaluation method to file", Path.GetFileName(fileName));
                 progressService?.UpdateIndeterminate();
@@ -665,7 +665,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
 
                 try
                 {
-                    using (var importExportService = new ImportExportFasterService(databaseConnectionString))
+                    using (var importExportService = new ImportExportFasterService(databaseConnectionString, false))
                     {
                         // The extension is matched without regard to case. An unknown extension
                         // falls through the switch silently, with no message and no import.

@@ -10,7 +10,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Interfaces
         /// Builds a new list on each read, so callers can modify their copy without affecting later
         /// reads. A model not listed here is never accepted by this filter.
         /// </summary>
-        public IEnumerable<InstrumentType> SupportedInstrumentTypes {get { return new List<InstrumentType>{InstrumentType.S200,InstrumentType.S200xp, InstrumentType.S200_Pro, InstrumentType.S200_LowDens, InstrumentType.T200}; } }
+        public IEnumerable<InstrumentType> SupportedInstrumentTypes {get { return InstrumentTypeFamilies.AllInstrumentTypes; } }
 
     }
 }

@@ -1,8 +1,9 @@
 namespace Solrato.Platform20.Common.AssayManagement.Models {
     using System;
     using Solrato.Platform20.Common.AssayManagement.Business;
+    using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
     using Solrato.Platform20.Common.AssayManagement.Enums;
-    using Solrato.Platform20.DAL.Data.Service;
+    using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
     
     public class FolderItemsModel {
         protected AssayManager AssayManager { get; set; }
@@ -33,17 +34,17 @@ namespace Solrato.Platform20.Common.AssayManagement.Models {
         /// </summary>
         public SearchResultsPagedList GetPagedSearchResults(bool keepPage, int shownPage, int pageSize, bool isAscending) {
             var skip = CalculateItemSkipCount(keepPage, shownPage, pageSize);
-            return new SearchResultsPagedList(AssayManager.GetPagedSearchResults(skip, pageSize, SortColumnDal, isAscending));
+            return new SearchResultsPagedList(AssayManager.SearchReader.GetPagedSearchResults(skip, pageSize, SortColumnDal, isAscending));
         }
 
         public RunItemsPagedList GetPagedRunsByFolderId(bool keepPage, int shownPage, int pageSize, bool isAscending, Guid selectedFolderId, bool isServiceMode, GxPItemsMode gxPItemsMode) {
             var skip = CalculateItemSkipCount(keepPage, shownPage, pageSize);
-            return new RunItemsPagedList(AssayManager.GetPagedRunsByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending, isServiceMode, gxPItemsMode));
+            return new RunItemsPagedList(AssayManager.RunReader.GetPagedRunsByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending, isServiceMode, gxPItemsMode));
         }
 
         public EvaluationItemsPagedList GetPagedEvaluationsByFolderId(bool keepPage, int shownPage, int pageSize, bool isAscending, Guid selectedFolderId, bool isServiceMode, GxPItemsMode gxPItemsMode) {
             var skip = CalculateItemSkipCount(keepPage, shownPage, pageSize);
-            return new EvaluationItemsPagedList(AssayManager.GetPagedEvaluationsByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending, isServiceMode, gxPItemsMode));
+            return new EvaluationItemsPagedList(AssayManager.EvaluationReader.GetPagedEvaluationsByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending, isServiceMode, gxPItemsMode));
         }
 
         /// <summary>
@@ -51,27 +52,27 @@ namespace Solrato.Platform20.Common.AssayManagement.Models {
         /// </summary>
         public EvaluationItemsPagedList GetPagedEvaluationVersions(bool keepPage, int shownPage, int pageSize, Guid selectedEvaluationId) {
             var skip = CalculateItemSkipCount(keepPage, shownPage, pageSize);
-            return new EvaluationItemsPagedList(AssayManager.GetPagedEvaluationVersionsService(selectedEvaluationId, skip, pageSize));
+            return new EvaluationItemsPagedList(AssayManager.EvaluationReader.GetPagedEvaluationVersionsService(selectedEvaluationId, skip, pageSize));
         }
 
         public RunMethodItemsPagedList GetPagedMethodTemplateByFolderId(bool keepPage, int shownPage, int pageSize, bool isAscending, Guid selectedFolderId, bool isServiceMode) {
             var skip = CalculateItemSkipCount(keepPage, shownPage, pageSize);
-            return new RunMethodItemsPagedList(AssayManager.GetPagedMethodTemplateByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending, isServiceMode));
+            return new RunMethodItemsPagedList(AssayManager.RunMethodReader.GetPagedMethodTemplateByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending, isServiceMode, AssayManager.InstrumentTypeFilterSettings.SupportedInstrumentTypes));
         }
 
         public EvaluationMethodItemsPagedList GetPagedEvaluationTemplateByFolderId(bool keepPage, int shownPage, int pageSize, bool isAscending, Guid selectedFolderId) {
             var skip = CalculateItemSkipCount(keepPage, shownPage, pageSize);
-            return new EvaluationMethodItemsPagedList(AssayManager.GetPagedEvaluationsTemplateByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending));
+            return new EvaluationMethodItemsPagedList(AssayManager.EvaluationMethodReader.GetPagedEvaluationsTemplateByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending));
         }
 
         public PublishedProcedureBrowseDataItemsPagedList GetPagedActivePublishedProcedureByFolderId(bool keepPage, int shownPage, int pageSize, bool isAscending, Guid selectedFolderId) {
             var skip = CalculateItemSkipCount(keepPage, shownPage, pageSize);
-            return new PublishedProcedureBrowseDataItemsPagedList(AssayManager.GetPagedActivePublishedProcedureByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending));
+            return new PublishedProcedureBrowseDataItemsPagedList(AssayManager.ProcedureReader.GetPagedActivePublishedProcedureByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending));
         }
 
         public PublishedProcedureItemsPagedList GetPagedPublishedProcedureByFolderId(bool keepPage, int shownPage, int pageSize, bool isAscending, Guid selectedFolderId) {
             var skip = CalculateItemSkipCount(keepPage, shownPage, pageSize);
-            return new PublishedProcedureItemsPagedList(AssayManager.GetPagedPublishedProcedureByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending));
+            return new PublishedProcedureItemsPagedList(AssayManager.ProcedureReader.GetPagedPublishedProcedureByFolderIdService(selectedFolderId, skip, pageSize, SortColumnDal, isAscending));
         }
 
         /// <summary>

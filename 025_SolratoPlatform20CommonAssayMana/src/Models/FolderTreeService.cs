@@ -2,10 +2,11 @@
 
 using System;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.DAL.Entity.Interfaces;
 using Solrato.Platform20.DAL.Entity.Models;
 
@@ -40,7 +41,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models {
         }
 
         public void ResetAssayManagerService() {
-            _assayManager.ResetAssayManagerService();
+            _assayManager.ResetAssayManagerService(true);
         }
 
         /// <summary>
@@ -65,8 +66,8 @@ namespace Solrato.Platform20.Common.AssayManagement.Models {
             }
         }
 
-        public ISecurityHandler SecurityHandler { get {
-                return _assayManager.SecurityHandler;
+        public SolratoSessionInfo SecurityHandler { get {
+                return _assayManager.Session;
             } }
 
         public void RefreshFolderTreeModelFromDatabase() {
@@ -103,7 +104,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models {
                 ParentFolder = parentFolder.FolderItem,
                 FolderId = SequentialGuidGenerator.NewSequentialGuid()
             };
-            _assayManager.AddService(folder);
+            _assayManager.AddArtifactWriter.Add(folder);
             return folder;
         }
 

@@ -3,7 +3,7 @@ using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.DAL.Entity.Interfaces;
 
 namespace Solrato.Platform20.Common.AssayManagement.Models
@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models
         /// <summary>
         /// Gets the security-handler
         /// </summary>
-        ISecurityHandler SecurityHandler { get; }
+        SolratoSessionInfo SecurityHandler { get; }
 
         /// <summary>
         /// Responds whether an object is new and not yet saved in database.

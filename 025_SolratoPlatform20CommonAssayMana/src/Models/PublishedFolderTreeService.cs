@@ -1,10 +1,12 @@
 using System;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.DAL.Entity.Interfaces;
 using Solrato.Platform20.DAL.Entity.Models;
+using Solrato.Platform20.Common.SecurityManagement;
 
 namespace Solrato.Platform20.Common.AssayManagement.Models
 {
@@ -53,11 +55,11 @@ namespace Solrato.Platform20.Common.AssayManagement.Models
 
         public IProgressService ProgressService => _assayManager.ProgressService;
 
-        public SecurityManagement.Authentication.ISecurityHandler SecurityHandler => _assayManager.SecurityHandler;
+        public SolratoSessionInfo SecurityHandler => _assayManager.Session;
 
         public void ResetAssayManagerService()
         {
-            _assayManager.ResetAssayManagerService();
+            _assayManager.ResetAssayManagerService(true);
         }
 
         public void RefreshFolderTreeModelFromDatabase()
@@ -103,7 +105,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models
                 FolderId = SequentialGuidGenerator.NewSequentialGuid()
             };
 
-            _assayManager.AddService(newItem);
+            _assayManager.AddArtifactWriter.Add(newItem);
 
             return newItem;
         }

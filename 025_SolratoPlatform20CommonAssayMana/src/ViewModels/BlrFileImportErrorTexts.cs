@@ -13,7 +13,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
         {
             string text;
             // Codes with no entry fall back to the enum name, so a new code still shows something,
-            // e.g. "The import cannot be performed.\nNoChips" if that entry were removed.
+            // e.g. "The import cannot be performed.\nChipInformationMissing" if that entry were removed.
             return "The import cannot be performed.\n" +
                    (Messages.TryGetValue(message, out text) ? text : message.ToString());
         }
@@ -25,14 +25,14 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
             new Dictionary<BlrFileImportError, string>
                 {
                     {BlrFileImportError.FileNotFound, "The file cannot be found."},
-                    {BlrFileImportError.NotSolratoFile, "The file is not a Solrato result file."},
-                    {BlrFileImportError.NoChips, "The file does not contain any chip information."},
-                    {BlrFileImportError.UnsupportedProduct, "The file was created by a Solrato instrument that is not supported."},
+                    {BlrFileImportError.UnrecognizedFormat, "The file is not a Solrato result file."},
+                    {BlrFileImportError.ChipInformationMissing, "The file does not contain any chip information."},
+                    {BlrFileImportError.IncompatibleInstrument, "The file was created by a Solrato instrument that is not supported."},
 					{BlrFileImportError.NoSensorgrams, "The file does not contain any sensorgrams."},
                     {BlrFileImportError.PathNotFound, "The specified path does not exist."},
-                    {BlrFileImportError.DriveNotAccessible, "The file cannot be accessed. Check access rights and connections."},
-                    {BlrFileImportError.ExclusivelyLocked, "The file is exclusively locked by another software."},
-					{BlrFileImportError.ExclusivelyLocked2, "The file is exclusively locked by another software."},
+                    {BlrFileImportError.AccessDenied, "The file cannot be accessed. Check access rights and connections."},
+                    {BlrFileImportError.ShareViolation, "The file is exclusively locked by another software."},
+					{BlrFileImportError.LockViolation, "The file is exclusively locked by another software."},
                 };
     }
 }

@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Solrato.Platform20.Common.Commands;
-using Solrato.Platform20.Common.AssayManagement.Extensions;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.AssayManagement.Enums;
-using Solrato.Platform20.Common.AssayManagement.Models.Factory;
-using Solrato.Platform20.Common.FileSystemUtilities;
 
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels
@@ -42,7 +40,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 			}
 		}
 
-		public EvaluationItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler, bool enableDoubleClickOpen, GxPItemsMode gxPItemsMode, FolderTreeViewModel folderTreeViewModel)
+		public EvaluationItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler, bool enableDoubleClickOpen, GxPItemsMode gxPItemsMode, FolderTreeViewModel folderTreeViewModel)
 			: base(assayManager, dialogService, progressService, securityHandler, enableDoubleClickOpen, folderTreeViewModel)
 		{
 			_gxPItemsMode = gxPItemsMode;
@@ -54,7 +52,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 			FolderItemsGridViewModel.ModifiedByVisible = true;
 			FolderItemsGridViewModel.TypeVisible = true;
 			FolderItemsGridViewModel.ShowExtraColumns = false;
-			FolderItemsGridViewModel.VersionVisible = securityHandler.IsGxP;
+			FolderItemsGridViewModel.VersionVisible = securityHandler.User.HasGxPRole;
 			FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ModifiedDate;
 			FolderItemsGridViewModel.SortColumnName = "Date modified";
 			FolderItemsGridViewModel.IsAscending = false;
@@ -97,9 +95,9 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 			// A user holding only the GxP administrator role, and neither the user nor the
 			// developer role, may not edit descriptions.
 			bool isGxPAdministratorWithoutOtherRoles =
-				SecurityHandler.IsUserInRole("SolratoGxPadministrator") &&
-				!SecurityHandler.IsUserInRole("SolratoGxPuser") &&
-				!SecurityHandler.IsUserInRole("SolratoGxPdeveloper");
+				SecurityHandler.HasRole("SolratoGxPadministrator") &&
+				!SecurityHandler.HasRole("SolratoGxPuser") &&
+				!SecurityHandler.HasRole("SolratoGxPdeveloper");
 			foreach (EvaluationBrowseData data in evaluations.Items)
 			{
 				bool descriptionIsEditable = !data.IsReadOnlyVersion && !isGxPAdministratorWithoutOtherRoles;

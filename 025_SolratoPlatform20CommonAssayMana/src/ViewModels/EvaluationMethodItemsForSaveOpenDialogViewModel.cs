@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Enums;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 {
@@ -60,7 +61,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
         public EvaluationMethodItemsForSaveOpenDialogViewModel(AssayManager assayManager,
             IDialogService dialogService,
             IProgressService progressService,
-            ISecurityHandler securityHandler,
+            SolratoSessionInfo securityHandler,
             bool enableDoubleClickOpen)
             : base(assayManager, dialogService, progressService, securityHandler, enableDoubleClickOpen, null)
         {

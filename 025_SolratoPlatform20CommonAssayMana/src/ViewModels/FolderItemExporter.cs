@@ -7,7 +7,7 @@ using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.ViewModels;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 {
@@ -17,10 +17,10 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
     /// </summary>
     public class FolderItemExporter
     {
-        private readonly ISecurityHandler _securityHandler;
+        private readonly SolratoSessionInfo _securityHandler;
         public FolderItemExporter(IDialogService dialogService,
             IProgressService progressService,
-            ISecurityHandler securityHandler)
+            SolratoSessionInfo securityHandler)
         {
             _securityHandler = securityHandler;
             DialogService = dialogService;
@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
                 {
                     return;
                 }
-                SerializeFileExportHandler.SerializeRun(run, DialogService, ProgressService, _securityHandler.DatabaseConnectionString);
+                SerializeFileExportHandler.SerializeRun(run, DialogService, ProgressService, _securityHandler.Database.ConnectionString);
             }
             else if (folderItem.BrowseDataItem is EvaluationBrowseData evaluation)
             {
@@ -55,15 +55,15 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
                 {
                     return;
                 }
-                SerializeFileExportHandler.SerializeEvaluation(evaluation, DialogService, ProgressService, _securityHandler.DatabaseConnectionString);
+                SerializeFileExportHandler.SerializeEvaluation(evaluation, DialogService, ProgressService, _securityHandler.Database.ConnectionString);
             }
             else if (folderItem.BrowseDataItem is RunMethodBrowseData method)
             {
-                SerializeFileExportHandler.SerializeMethod(method, DialogService, ProgressService, _securityHandler.DatabaseConnectionString);
+                SerializeFileExportHandler.SerializeMethod(method, DialogService, ProgressService, _securityHandler.Database.ConnectionString);
             }
             else if (folderItem.BrowseDataItem is EvaluationMethodBrowseData evaluationMethod)
             {
-                SerializeFileExportHandler.SerializeEvaluationMethod(evaluationMethod, DialogService, ProgressService, _securityHandler.DatabaseConnectionString);
+                SerializeFileExportHandler.SerializeEvaluationMethod(evaluationMethod, DialogService, ProgressService, _securityHandler.Database.ConnectionString);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
         public void ExportControlMethodDefinition(FolderItemViewModel folderItem)
         {
 
-            MethodTemplateExportManager.ExportControlMethodTemplateDefinition(folderItem, DialogService, ProgressService, _securityHandler.DatabaseConnectionString);
+            MethodTemplateExportManager.ExportControlMethodTemplateDefinition(folderItem, DialogService, ProgressService, _securityHandler.Database.ConnectionString);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
                 throw new ArgumentException("Only runs can be exported to BLR files.");
             }
 
-            BlrFileExportManager.ExportRunToBlrFile(this.DialogService, this.ProgressService, folderItem.Id, folderItem.Name, true, true, _securityHandler.DatabaseConnectionString);
+            BlrFileExportManager.ExportRunToBlrFile(this.DialogService, this.ProgressService, folderItem.Id, folderItem.Name, true, true, _securityHandler.Database.ConnectionString);
         }
     }
 }

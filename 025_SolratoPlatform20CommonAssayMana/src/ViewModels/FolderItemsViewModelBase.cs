@@ -5,6 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reflection;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.Commands;
@@ -13,7 +14,7 @@ using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Components.Pagination;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.ViewModels;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels
@@ -30,7 +31,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
         private readonly FolderTreeViewModel _folderTreeViewModel;
 
         protected FolderItemsViewModelBase(AssayManager assayManager, IDialogService dialogService, IProgressService progressService,
-            ISecurityHandler securityHandler, bool enableDoubleClickOpen, FolderTreeViewModel folderTreeViewModel) :
+            SolratoSessionInfo securityHandler, bool enableDoubleClickOpen, FolderTreeViewModel folderTreeViewModel) :
             this(assayManager, dialogService, progressService, securityHandler, enableDoubleClickOpen, RowSelectionMode.Single, folderTreeViewModel)
         {
         }
@@ -40,7 +41,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
         /// the current page is kept.
         /// </summary>
         protected FolderItemsViewModelBase(AssayManager assayManager, IDialogService dialogService, IProgressService progressService,
-            ISecurityHandler securityHandler, bool enableDoubleClickOpen, RowSelectionMode rowSelectionMod, FolderTreeViewModel folderTreeViewModel)
+            SolratoSessionInfo securityHandler, bool enableDoubleClickOpen, RowSelectionMode rowSelectionMod, FolderTreeViewModel folderTreeViewModel)
         {
             _folderTreeViewModel = folderTreeViewModel;
             AssayManager = assayManager;
@@ -72,7 +73,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
         protected IProgressService ProgressService { get; set; }
 
-        protected ISecurityHandler SecurityHandler { get; set; }
+        protected SolratoSessionInfo SecurityHandler { get; set; }
 
         protected FolderItemViewModel SelectedFolderItem { get; set; }
 
@@ -165,7 +166,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
         public void BulkExportShownItems()
         {
             SerializeFileExportHandler.SerializeItems(FolderItems.Select(x => x.BrowseDataItem).ToList(), DialogService, ProgressService,
-                SecurityHandler.DatabaseConnectionString, new List<FolderViewModel>());
+                SecurityHandler.Database.ConnectionString, new List<FolderViewModel>());
         }
 
         /// <summary>
@@ -175,7 +176,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
         public void BulkExportShownItemsWithFolderStructure()
         {
             SerializeFileExportHandler.SerializeItems(FolderItems.Select(x => x.BrowseDataItem).ToList(), DialogService, ProgressService,
-                SecurityHandler.DatabaseConnectionString, _folderTreeViewModel.GetFoldersFlattened);
+                SecurityHandler.Database.ConnectionString, _folderTreeViewModel.GetFoldersFlattened);
         }
 
         protected virtual void SelectedItemChangedHandler()
@@ -394,16 +395,14 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
             return IsContolSoftware && SelectedItem != null
                    && ( (SelectedItem.IsRunDataItem
-                        && (SelectedItem.InstrumentType == InstrumentType.Solrato8KDr ||
-                            SelectedItem.InstrumentType == InstrumentType.Solrato8KPlusDr ||
-                            SelectedItem.InstrumentType == InstrumentType.Solrato8KPlusDs))
+                        && (SelectedItem.InstrumentType == InstrumentType.Solrato8K ||
+                            SelectedItem.InstrumentType == InstrumentType.Solrato8KPlus))
                      || SelectedItem.IsPublishedProcedureDataItem
                      || SelectedItem.IsRunMethodDataItem);
         }
 
         /// <summary>
-        /// The warning covers only 8K and 8K+ DR instruments, although CanOpenSelectedItem also
-        /// allows 8K+ DS.
+        /// The warning covers the same 8K and 8K+ instruments that CanOpenSelectedItem allows.
         /// </summary>
         public string ToolTip
         {
@@ -413,8 +412,8 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
                 if (SelectedItem.IsRunDataItem)
                 {
-                    if (SelectedItem.InstrumentType != InstrumentType.Solrato8KDr &&
-                        SelectedItem.InstrumentType != InstrumentType.Solrato8KPlusDr)
+                    if (SelectedItem.InstrumentType != InstrumentType.Solrato8K &&
+                        SelectedItem.InstrumentType != InstrumentType.Solrato8KPlus)
                     {
                         return
                             "Other instrument types than Solrato 8K and Solrato 8K+ may only be opened in the Solrato Insight Evaluation Software";

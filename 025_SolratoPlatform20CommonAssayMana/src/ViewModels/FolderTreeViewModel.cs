@@ -149,7 +149,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
 			// result.
 			yield return node;
 			if (node == null) yield break;
-			foreach (var child in node.Children) {
+			foreach (FolderViewModel child in node.Children) {
 				foreach (var nested in GetRootTreeFlattened(child)) {
 					yield return nested;
 				}
@@ -234,7 +234,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
 
         public string ParentPath {
             get {
-                using (var runService = new RunService(_folderTreeService.SecurityHandler.DatabaseConnectionString)) {
+                using (var runService = new RunService(_folderTreeService.SecurityHandler.Database.ConnectionString)) {
                     // With no selection a fresh Guid is passed, which matches no folder, so the
                     // path comes back for a folder that does not exist.
                     var folderId = SelectedFolder?.Id ?? Guid.NewGuid();

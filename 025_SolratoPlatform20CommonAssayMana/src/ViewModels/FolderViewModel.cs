@@ -8,7 +8,6 @@ using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.AssayManagement.Business;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.DAL.Entity.Interfaces;
-using Solrato.Platform20.Common.FileSystemUtilities;
 #pragma warning disable 67
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels
@@ -180,7 +179,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 				this,
 				DialogService,
 				ProgressService,
-				FolderTreeService.SecurityHandler.DatabaseConnectionString);
+				FolderTreeService.SecurityHandler.Database.ConnectionString);
 		}
 
 		public void AddCommandExecuted(object parameter)

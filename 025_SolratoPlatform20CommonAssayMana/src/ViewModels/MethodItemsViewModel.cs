@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 {
@@ -34,7 +35,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
             FolderItems = new List<FolderItemViewModel>();  
             // Description editing is off only for users who are GxP administrators without the GxP
             // user or GxP developer role.
-            var enableDescriptionChanges = !(SecurityHandler.IsUserInRole("SolratoGxPadministrator") && !SecurityHandler.IsUserInRole("SolratoGxPuser") && !SecurityHandler.IsUserInRole("SolratoGxPdeveloper"));
+            var enableDescriptionChanges = !(SecurityHandler.HasRole("SolratoGxPadministrator") && !SecurityHandler.HasRole("SolratoGxPuser") && !SecurityHandler.HasRole("SolratoGxPdeveloper"));
             foreach (RunMethodBrowseData methodTemplateBrowseData in methods.Entities)
             {
                 var folderItem = FolderItemViewModel.CreateFolderItemViewModelForSingleItemInfoPanelAndDynamicDescriptionEdit(
@@ -56,7 +57,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
             }
         }  
         
-        public MethodItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler,
+        public MethodItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler,
             bool enableDoubleClickOpen, FolderTreeViewModel folderTreeViewModel) : base(assayManager, dialogService, progressService, securityHandler, enableDoubleClickOpen, folderTreeViewModel)
         {
             Title = TitleName;

@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Enums;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 {
@@ -53,7 +54,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
             }
         }
 
-        public PublishedItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler,
+        public PublishedItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler,
                                        bool enableDoubleClickOpen)
             : base(assayManager, dialogService, progressService, securityHandler, enableDoubleClickOpen, null)
         {

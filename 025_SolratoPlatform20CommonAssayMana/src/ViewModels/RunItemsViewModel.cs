@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Enums;
-using Solrato.Platform20.Common.AssayManagement.ExportImport;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.Error;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
@@ -37,9 +36,9 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
 
             // Counts as a GxP administrator only with the administrator role and without the user
             // or developer roles.
-            var isGxPAdministrator = SecurityHandler.IsUserInRole("SolratoGxPadministrator")
-                                     && !SecurityHandler.IsUserInRole("SolratoGxPuser")
-                                     && !SecurityHandler.IsUserInRole("SolratoGxPdeveloper");
+            var isGxPAdministrator = SecurityHandler.HasRole("SolratoGxPadministrator")
+                                     && !SecurityHandler.HasRole("SolratoGxPuser")
+                                     && !SecurityHandler.HasRole("SolratoGxPdeveloper");
 
             foreach (var run in runs.Entities) {
                 // Editing needs a finished run and a user who is not an administrator. The reason
@@ -59,7 +58,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
             }
         }
 
-        public RunItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler,
+        public RunItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler,
             bool enableDoubleClickOpen, GxPItemsMode gxPItemsMode, FolderTreeViewModel folderTreeViewModel)
             : base(assayManager, dialogService, progressService, securityHandler, enableDoubleClickOpen, folderTreeViewModel) {
             _gxPItemsMode = gxPItemsMode;

@@ -1,11 +1,11 @@
 using System;
 using System.Text;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
-using Solrato.Platform20.Common.AssayManagement.Models.Configurations;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.DAL.Entity.Models;
@@ -100,12 +100,12 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
         public DelegateCommand CancelCommand { get; }
         public bool ItemNameVisible { get; set; }
 
-        public SaveDialogViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler,
+        public SaveDialogViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler,
             string name, string description, SaveDialogType typeOfSaveDialog)
             : this(assayManager, dialogService, progressService, securityHandler, name, description, typeOfSaveDialog, false, false) {
         }
 
-        public SaveDialogViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler,
+        public SaveDialogViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler,
             string name, string description, SaveDialogType typeOfSaveDialog, bool isServiceMode, bool controlSoftwareMode)
             : base(name) {
             _assayManager = assayManager;
@@ -206,16 +206,16 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
             // close.
             switch (_typeOfSaveDialog) {
                 case SaveDialogType.Run:
-                    itemAlreadyExists = _assayManager.CheckIfRunNameExists(ItemName, _folderItems.SelectedFolderId);
+                    itemAlreadyExists = _assayManager.UsageReader.CheckIfRunNameExists(ItemName, _folderItems.SelectedFolderId);
                     break;
                 case SaveDialogType.Method:
-                    itemAlreadyExists = _assayManager.CheckIfRunMethodNameExists(ItemName, _folderItems.SelectedFolderId);
+                    itemAlreadyExists = _assayManager.UsageReader.CheckIfRunMethodNameExists(ItemName, _folderItems.SelectedFolderId);
                     break;
                 case SaveDialogType.Evaluation:
-                    itemAlreadyExists = _assayManager.CheckIfEvaluationNameExists(ItemName, _folderItems.SelectedFolderId);
+                    itemAlreadyExists = _assayManager.UsageReader.CheckIfEvaluationNameExists(ItemName, _folderItems.SelectedFolderId);
                     break;
                 case SaveDialogType.EvaluationMethod:
-                    itemAlreadyExists = _assayManager.CheckIfEvaluationMethodNameExists(ItemName, _folderItems.SelectedFolderId);
+                    itemAlreadyExists = _assayManager.UsageReader.CheckIfEvaluationMethodNameExists(ItemName, _folderItems.SelectedFolderId);
                     break;
             }
 

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Solrato.Platform20.Common.AssayManagement.Business;
-using Solrato.Platform20.Common.AssayManagement.ExportImport;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 
 namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
@@ -113,9 +113,9 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
 
             // A user counts as a GxP administrator here only when they hold the administrator role
             // and neither the user role nor the developer role.
-            var isGxPAdministrator = SecurityHandler.IsUserInRole("SolratoGxPadministrator")
-                                     && !SecurityHandler.IsUserInRole("SolratoGxPuser")
-                                     && !SecurityHandler.IsUserInRole("SolratoGxPdeveloper");
+            var isGxPAdministrator = SecurityHandler.HasRole("SolratoGxPadministrator")
+                                     && !SecurityHandler.HasRole("SolratoGxPuser")
+                                     && !SecurityHandler.HasRole("SolratoGxPdeveloper");
 
             FoundEntities = searchResults.Entities;
             foreach (var searchResult in FoundEntities) {
@@ -175,12 +175,12 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
         /// <summary>
         /// Defaults to single-row selection.
         /// </summary>
-        public SearchItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler,
+        public SearchItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler,
             bool enableDoubleClickOpen, SearchViewModel searchViewModel, FolderTreeViewModel folderTreeViewModel)
             : this(assayManager, dialogService, progressService, securityHandler, enableDoubleClickOpen, searchViewModel, folderTreeViewModel, RowSelectionMode.Single) {
         }
 
-        public SearchItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler,
+        public SearchItemsViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler,
             bool enableDoubleClickOpen, SearchViewModel searchViewModel, FolderTreeViewModel folderTreeViewModel,
             RowSelectionMode rowSelectionMode)
             : base(assayManager, dialogService, progressService, securityHandler, enableDoubleClickOpen, rowSelectionMode, folderTreeViewModel) {
@@ -197,7 +197,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
             FolderItemsGridViewModel.ShowExtraColumns = false;
             FolderItemsGridViewModel.IsAscending = false;
             // The Version column is shown only on GxP systems.
-            FolderItemsGridViewModel.VersionVisible = securityHandler.IsGxP;
+            FolderItemsGridViewModel.VersionVisible = securityHandler.User.HasGxPRole;
             IsServiceMode = searchViewModel.IsServiceMode;
 
             PreviewCommand = new DelegateCommand(PreviewEvaluationTemplate);

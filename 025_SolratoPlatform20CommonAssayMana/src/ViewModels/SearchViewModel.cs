@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.DAL.Entity.Interfaces;
@@ -19,6 +20,10 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
     {
         private readonly AssayManager _assayManager;
         private readonly SearchParameters _searchParameters;
+        private string _searchString;
+        private bool _searchLigand;
+        private bool _searchDescription;
+        private bool _searchPublishedProcedure;
         private bool _isSearchActive;
         private bool _searchRunsOrEvaluations;
         private readonly ISearchCallback _searchCallback;
@@ -77,12 +82,12 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
         public string SearchString
         {
-            get { return _searchParameters.SearchString; }
+            get { return _searchString; }
             set
             {
-                if (_searchParameters.SearchString == value) return;
+                if (_searchString == value) return;
 
-                _searchParameters.SearchString = value;
+                _searchString = value;
                 // Any edit to the text, even clearing it, turns the search on.
                 IsSearchActive = true;
                 RaisePropertyChanged(() => SearchString);
@@ -240,12 +245,12 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
         public bool SearchLigand
         {
-            get { return _searchParameters.SearchLigand; }
+            get { return _searchLigand; }
             set
             {
-                if (_searchParameters.SearchLigand == value) return;
+                if (_searchLigand == value) return;
 
-                _searchParameters.SearchLigand = value;
+                _searchLigand = value;
                 RaisePropertyChanged(() => SearchLigand);
             }
         }
@@ -264,12 +269,12 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
         public bool SearchDescription
         {
-            get { return _searchParameters.SearchDescription; }
+            get { return _searchDescription; }
             set
             {
-                if (_searchParameters.SearchDescription == value) return;
+                if (_searchDescription == value) return;
 
-                _searchParameters.SearchDescription = value;
+                _searchDescription = value;
                 RaisePropertyChanged(() => SearchDescription);
             }
         }
@@ -358,7 +363,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
         public DateTime FromDate
         {
-            get { return _searchParameters.FromDate; }
+            get { return _searchParameters.FromDate.Value.DateTime; }
             set
             {
                 if (_searchParameters.FromDate == value) return;
@@ -370,12 +375,13 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
         public DateTime ToDate
         {
-            get { return _searchParameters.ToDate; }
+            get { return _searchParameters.ToDate.Value.DateTime; }
             set
             {
-                if (_searchParameters.ToDate == value) return;
+                if (ToDate == value) return;
 
-                _searchParameters.ToDate = value;
+                // The chosen day is searched up to its end.
+                _searchParameters.ToDate = value.Date.Add(new TimeSpan(0, 23, 59, 59, 99));
                 RaisePropertyChanged(() => ToDate);
             }
         }
@@ -461,11 +467,11 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 
         public bool SearchPublishedProcedure
         {
-            get { return _searchParameters.SearchPublishedProcedure; }
+            get { return _searchPublishedProcedure; }
             set
             {
-                if (_searchParameters.SearchPublishedProcedure == value) return;
-                _searchParameters.SearchPublishedProcedure = value;
+                if (_searchPublishedProcedure == value) return;
+                _searchPublishedProcedure = value;
                 RaisePropertyChanged(() => SearchPublishedProcedure);
             }
         }
@@ -507,11 +513,14 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
                 // says. With no folder selected, the ids from the previous search stay in place.
                 _searchParameters.SelectedFolderIdentities = GetFolderAndSubfolderIdentities(SelectedFolder.FolderItem);
             }
-            if (_searchParameters.SearchString == null)
-            {
-                // A null text is sent as an empty string.
-                _searchParameters.SearchString = "";
-            }
+            // The text is searched in the name and, as ticked, also in description, ligand,
+            // solution and published procedure: a hit in any of them is enough.
+            _searchParameters.Parameters.Clear();
+            AddSearchParameter(SearchParameterType.Name, true);
+            AddSearchParameter(SearchParameterType.Description, SearchDescription);
+            AddSearchParameter(SearchParameterType.Ligand, SearchLigand);
+            AddSearchParameter(SearchParameterType.Solution, SearchSolution);
+            AddSearchParameter(SearchParameterType.PublishedProcedure, SearchPublishedProcedure);
             // The service mode is read from the callback at search time, not from IsServiceMode.
             _searchParameters.IsServiceMode = _searchCallback.IsServiceMode;
             _assayManager.PerformSearch(_searchParameters);
@@ -531,6 +540,12 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
             }
 
             return guids;
+        }
+
+        private void AddSearchParameter(SearchParameterType type, bool isSelected)
+        {
+            if (isSelected)
+                _searchParameters.Parameters.Add(new SearchParameter<string>(true, SearchString ?? string.Empty, type));
         }
 
         private void HandleLigandSolutionNotebook()

@@ -98,7 +98,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Views
                 return;
             }
 
-            // A click on an uploading, saving or recovering run drops any edit in progress.
+            // A click on a running or paused run drops any edit in progress.
             if (IsRunningRun(viewModel))
             {
                 folderItemGridView.FolderItemsDataGrid.CancelEdit();
@@ -171,10 +171,8 @@ namespace Solrato.Platform20.Common.AssayManagement.Views
 
             if (viewModel.SelectedItem.IsRunDataItem)
             {
-                return viewModel.SelectedItem.Status.Equals(RunState.Uploading.ToString()) ||
-                       viewModel.SelectedItem.Status.Equals(RunState.Recovering.ToString()) ||
-                       viewModel.SelectedItem.Status.Equals(RunState.Recoverable.ToString()) ||
-                       viewModel.SelectedItem.Status.Equals(RunState.Saving.ToString());
+                return viewModel.SelectedItem.Status.Equals(RunState.Running.ToString()) ||
+                       viewModel.SelectedItem.Status.Equals(RunState.Paused.ToString());
             }
 
             return false;

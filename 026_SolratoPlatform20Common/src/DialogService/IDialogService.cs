@@ -60,7 +60,7 @@ namespace Solrato.Platform20.Common.DialogService
         bool? ShowSaveToFileDialog(IDialogViewModel ownerDialogViewModel, ref string fileName, string fileFilter, string defaultExtension, string title, string initialDirectory);
 
         [SuppressMessage("Microsoft.Design", "CA1045:DoNotPassTypesByReference", MessageId = "0#")]
-        bool? ShowSaveToFileDialog(ref string fileName, string fileFilter, string defaultExtension, string title, string initialDirectory);
+        bool? ShowSaveToFileDialog(ref string fileName, string fileFilter, string defaultExtension, string title, string initialDirectory = null);
 
         [SuppressMessage("Microsoft.Design", "CA1045:DoNotPassTypesByReference", MessageId = "0#")]
         bool? ShowSaveToFileDialog(ref string fileName, string fileFilter, string defaultExtension, string title, string initialDirectory, ref int selectedFilterIndex, bool overwritePrompt);
@@ -69,12 +69,12 @@ namespace Solrato.Platform20.Common.DialogService
         bool? ShowOpenFromFileDialog(IDialogViewModel ownerDialogViewModel, ref string fileName, string fileFilter, string defaultExtension, string title, string initialDirectory);
 
         [SuppressMessage("Microsoft.Design", "CA1045:DoNotPassTypesByReference", MessageId = "0#")]
-        bool? ShowOpenFromFileDialog(ref string fileName, string fileFilter, string defaultExtension, string title, string initialDirectory);
+        bool? ShowOpenFromFileDialog(ref string fileName, string fileFilter, string defaultExtension, string title, string initialDirectory = null);
 
         /// <summary>
         /// Multi-select variant: the chosen files come back through the array.
         /// </summary>
-        bool? ShowOpenFromFileDialog(ref string[] fileName, string fileFilter, string defaultExtension, string title, string initialDirectory);
+        bool? ShowOpenFromFileDialog(ref string[] fileName, string fileFilter, string defaultExtension, string title, string initialDirectory = null);
 
         /// <summary>
         /// Sets how error reports collect the instrument diagnostics; the argument tells whether to

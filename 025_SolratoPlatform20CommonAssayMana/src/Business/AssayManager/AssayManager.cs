@@ -465,8 +465,8 @@ namespace Solrato.Platform20.Common.AssayManagement.Business.AssayManager
             var doIt = string.Format(CultureInfo.CurrentCulture, "Are you sure you want to remove the {0}{1}'{2}'?{3}It will be removed permanently and not possible to recover.",
                                      item.TypeDisplayString.ToLower(CultureInfo.CurrentCulture), Environment.NewLine, item.Name, Environment.NewLine);
 
-            if (this.DialogService.ShowMessageBox(doIt, new DialogCommandButtonViewModel("_Remove", DialogResponse.Yes),
-                                                  new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, isCancelButton: true, isDefault: true),
+            if (this.DialogService.ShowMessageBox(doIt, new[] { new DialogCommandButtonViewModel("_Remove", DialogResponse.Yes),
+                                                  new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, isCancel: true, isDefault: true) },
                                                   DialogImage.Question) != DialogResponse.Yes)
             {
                 return false;
@@ -486,22 +486,22 @@ namespace Solrato.Platform20.Common.AssayManagement.Business.AssayManager
             if (item is RunMethodBrowseData)
             {
                 doIt = string.Empty;
-                result = Service.DeleteArtifactWriter.DeleteMethodTemplate(item.Id, out doIt);
+                result = Service.DeleteArtifactWriter.DeleteMethodTemplate(item.Id, ref doIt);
             }
             else if (item is RunBrowseData)
             {
                 doIt = string.Empty;
-                result = Service.DeleteArtifactWriter.DeleteRun(item.Id, out doIt);
+                result = Service.DeleteArtifactWriter.DeleteRun(item.Id, ref doIt);
             }
             else if (item is EvaluationBrowseData)
             {
                 doIt = string.Empty;
-                result = Service.DeleteArtifactWriter.DeleteEvaluation(item.Id, out doIt);
+                result = Service.DeleteArtifactWriter.DeleteEvaluation(item.Id, ref doIt);
             }
             else if (item is EvaluationMethodBrowseData)
             {
                 doIt = string.Empty;
-                result = Service.DeleteArtifactWriter.DeleteEvaluationTemplate(item.Id, out doIt);
+                result = Service.DeleteArtifactWriter.DeleteEvaluationTemplate(item.Id, ref doIt);
             }
 
             // Asks for any open view of the item to close whether or not the delete succeeded.
@@ -719,9 +719,9 @@ namespace Solrato.Platform20.Common.AssayManagement.Business.AssayManager
 
             message += Environment.NewLine + Environment.NewLine + "Do you want to proceed or to cancel current operation?";
 
-            var result = DialogService.ShowMessageBox(message,
+            var result = DialogService.ShowMessageBox(message, new[] {
                         new DialogCommandButtonViewModel("_Proceed", DialogResponse.Ok, isDefault: true), // Proceed
-                        new DialogCommandButtonViewModel("_Cancel", DialogResponse.None, isCancelButton: true),
+                        new DialogCommandButtonViewModel("_Cancel", DialogResponse.None, isCancel: true) },
                         DialogImage.Warning);
 
             return result == DialogResponse.Ok;

@@ -1,7 +1,7 @@
 using System;
 using Solrato.Platform20.Common.AssayManagement.Enums;
 using Solrato.Platform20.DAL.Data.Service;
-using Solrato.Platform20.DAL.Data.Service.BrowseData;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
 
       foreach (var browseDataDal in pagedBrowseDataDal.Entities)
       {
-        var browseData = CreatePublisedProcedureBrowseData(browseDataDal);
+        var browseData = CreatePublishedProcedureBrowseData(browseDataDal);
         result.Entities.Add(browseData);
       }
 
@@ -170,7 +170,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
       };
     }
 
-    private static EvaluationBrowseData CreateEvaluationBrowseData(EvaluationBrowseDataDal evaluationBrowseDataDal)
+    public static EvaluationBrowseData CreateEvaluationBrowseData(EvaluationBrowseDataDal evaluationBrowseDataDal)
     {
       var evaluationBrowseData = new EvaluationBrowseData
       {
@@ -234,7 +234,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
       };
     }
 
-    private static PublishedProcedureBrowseData CreatePublisedProcedureBrowseData(
+    public static PublishedProcedureBrowseData CreatePublishedProcedureBrowseData(
       PublishedProcedureBrowseDataDal browseDataDal)
     {
       // EffectiveDate and version can be null when the stored record has none.

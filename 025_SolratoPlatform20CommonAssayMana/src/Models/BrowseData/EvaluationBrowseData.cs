@@ -1,4 +1,5 @@
 using System;
+using Solrato.Platform20.Common.AssayManagement.Interfaces;
 
 namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
 {
@@ -18,6 +19,8 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
         public bool IsReadOnlyVersion { get; set; }
 
         public bool IsGxPEvaluation { get; set; }
+
+        public ArtifactStatus ArtifactStatus { get; set; }
 
         /// <summary>
         /// The label depends on the regulated flag, so it has to be set for the right text to show.

@@ -29,11 +29,11 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
                 // a new type needs a new case.
                 switch (MethodTemplateType)
                 {
-                    case MethodTemplateType.MethodInstrumentLibrary:
+                    case MethodTemplateType.Mdl:
                         return "MDL";
-                    case MethodTemplateType.ImmobilizationMethod:
+                    case MethodTemplateType.Immobilization:
                         return "Immobilization method";
-                    case MethodTemplateType.AnalysisMethod:
+                    case MethodTemplateType.MethodRun:
                         return "Analysis method";
                     default:
                         throw new ArgumentOutOfRangeException();
