@@ -1,6 +1,5 @@
 // Compiled once part 083 (Evaluation.EvaluationManagement) is referenced by the test project;
 // remove this guard together with adding that ProjectReference.
-#if PART_083_BUILT
 using System;
 using System.Collections.Generic;
 using Color = System.Drawing.Color;
@@ -352,4 +351,3 @@ namespace Solrato.Tests.EvaluationManagement
         }
     }
 }
-#endif
