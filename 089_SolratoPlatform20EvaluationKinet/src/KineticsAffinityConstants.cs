@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness
         internal const int BaselineTimeBeforeInjectionStart = -5;
         internal const int BaselineWindow = 5;
 
-        internal const RelativePosition AffinityRangeRelativePosition = RelativePosition.AfterInjectionStop;
+        internal const RelativePosition AffinityRangeRelativePosition = RelativePosition.AfterEnd;
         internal const double AffinityRangeRelativeTime = 5;
         internal const int AffinityRangeWindow = 5;
         /// <summary>

@@ -115,7 +115,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtractio
                     return GetAllBlankDefinitions(curve);
                 case BlankSubtractionMode.SubtractBlanksInSearchScope:
                     return GetBlankDefinitionsInSearchScope(settings, curve);
-                case BlankSubtractionMode.SubtractBlanksNone:
+                case BlankSubtractionMode.NoSubtraction:
                     return new BlankDefinitionFinderResult();
                 default:
                     throw new NotSupportedException("Subtract manual selected blanks not yet supported");
@@ -155,7 +155,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtractio
         /// <summary>
         /// Combines the blank type, step purpose, sensorgram type, flow cell, injection lengths and
         /// response-injection solution into one key. Only BlankControl and
-        /// SampleWithZeroConcentration are accepted. Unspecified and KineticDilution throw
+        /// SampleWithZeroConcentration are accepted. None and NegativeControl throw
         /// ArgumentException.
         /// </summary>
         private BlankDefinitionInjectionKey GetBlankDefinitionInjectionKey(ICurveModel curveModel, BlankDefinitionTypes blankDefinitionType)
@@ -169,8 +169,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtractio
             BlankDefinitionTypeKey typeKey;
             switch (blankDefinitionType)
             {
-                case BlankDefinitionTypes.Unspecified:
-                case BlankDefinitionTypes.KineticDilution:
+                case BlankDefinitionTypes.None:
+                case BlankDefinitionTypes.NegativeControl:
                     throw new ArgumentException("Not handled blank definition type.");
                 case BlankDefinitionTypes.BlankControl:
                     typeKey = BlankDefinitionTypeKey.CreateBlankControlKey(solution);
@@ -205,7 +205,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtractio
         private InjectionLengthKey GetInjectionLengthKey(ICurveModel curve)
         {
             var responseInjection = _variableAndResponseInjectionProvider.ResponseInjection(curve.Injections);
-            var indexedSubInjections = responseInjection.SubInjections();
+            var indexedSubInjections = responseInjection.SubInjections(SubInjectionFilter.All);
             if (indexedSubInjections == null)
             {
                 return null;

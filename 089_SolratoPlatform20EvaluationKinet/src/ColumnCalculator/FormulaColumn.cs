@@ -137,7 +137,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ColumnCalculato
 
 		public ValueFormatType ContentType(SeriesModel row)
 		{
-			return IsNumeric ? ValueFormatType.Numeric : ValueFormatType.TextAlignLeft;
+			return IsNumeric ? ValueFormatType.ThreeDigitsFixedPointOrScientific : ValueFormatType.Text;
 		}
 
 		public static Dictionary<string, IResultTableColumn> CreateVariableTable(string formula,

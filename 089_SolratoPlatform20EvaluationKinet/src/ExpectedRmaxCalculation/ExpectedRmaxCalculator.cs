@@ -41,11 +41,6 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCal
 
             var sensorgramType = seriesModel.SensorgramType();
 
-            if (sensorgramType == SensorgramType.Affinity && _rmaxControlDataCollection.All(d => d.SensorgramType != sensorgramType))
-            {
-                sensorgramType = SensorgramType.Kinetics; // special case: dedicated kinetics control measurements can be used for estimating rmax in affinity ranges
-            }
-
             // Only controls on the same run, channel, cell and sensorgram type are used.
             var seriesKey = new FlowChannelKey(seriesModel.RunId(), seriesModel.FlowChannel(), seriesModel.FlowCell(), sensorgramType);
 

@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Fit
       {
         progress.Report(new ParallelFitProgress(series, ParallelFitProgressStatus.Starting));
         bool valid = series.Fit(token);
-        progress.Report(new ParallelFitProgress(series, valid ? ParallelFitProgressStatus.Plotted : ParallelFitProgressStatus.NotPlotted));
+        progress.Report(new ParallelFitProgress(series, valid ? ParallelFitProgressStatus.Finished : ParallelFitProgressStatus.Failed));
         // Checked after the final report, so a cancelled fit still reports its end state before
         // the loop unwinds.
         token.ThrowIfCancellationRequested();

@@ -66,8 +66,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Fit
         {
           switch (p.Status)
           {
-            case ParallelFitProgressStatus.Plotted:
-            case ParallelFitProgressStatus.NotPlotted:
+            case ParallelFitProgressStatus.Finished:
+            case ParallelFitProgressStatus.Failed:
               fittedCount += 1;
               _progressService.Update(100.0 * fittedCount / seriesCount);
               break;

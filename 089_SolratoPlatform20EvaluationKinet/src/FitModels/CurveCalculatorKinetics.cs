@@ -58,7 +58,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
 				throw new ArgumentNullException(nameof(curve));
 			}
 
-			// RIODE passes fitted values as a separate description; OIR writes them straight into
+			// RIODE passes fitted values as a separate description; Expression writes them straight into
 			// the expression text.
 			switch (fitModel.Settings.ModelType)
 			{
@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
 					_expression = fitModel.Settings.Expression;
 					_parameterDescription = GetParameterDescription(fitModel, curve);
 					break;
-				case MathModelType.OIR:
+				case MathModelType.Expression:
 					_expression = GetExpression(fitModel, curve);
 					_parameterDescription = null;
 					break;

@@ -98,10 +98,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
         // Two setup failures become user messages; any other math exception type propagates.
         switch (ex.ExceptionType)
         {
-          case BelbeZoExceptionType.Infeasible:
+          case BelbeZoExceptionType.TooManyCurves:
             Message = FitModelMessage.TooManyCurves;
             return;
-          case BelbeZoExceptionType.NotEnoughData:
+          case BelbeZoExceptionType.TooManyParameters:
             Message = FitModelMessage.TooManyParameters;
             return;
         }

@@ -66,9 +66,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
 
     private static void FitRmaxLocallyAsDefaultForParallelKinetics(FitSettingsEntity entity)
     {
-      // Only kinetics settings grouped as All get Rmax fitted locally by default; every other
+      // Only kinetics settings grouped as Parallel get Rmax fitted locally by default; every other
       // combination keeps the defaults from the template.
-      if (entity.GroupingMode != KineticGroupingModeDal.All || entity.FitPurpose != FitPurposeDal.Kinetics)
+      if (entity.GroupingMode != KineticGroupingModeDal.Parallel || entity.FitPurpose != FitPurposeDal.Kinetics)
       {
         return;
       }
@@ -86,14 +86,14 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
     {
       var fitOptions = rmaxParameter.FitOptions.Fit;
       var startValues = rmaxParameter.FitOptions.StartValue;
-      var index = fitOptions.IndexOf(ParameterFitDal.Normal);
-      // Parameters that offer no Normal option keep their current fit mode and ordering.
+      var index = fitOptions.IndexOf(ParameterFitDal.FitLocal);
+      // Parameters that offer no FitLocal option keep their current fit mode and ordering.
       if (index < 0)
       {
         return;
       }
 
-      // Makes the Normal option the selected fit mode for this Rmax parameter; the option and its
+      // Makes the FitLocal option the selected fit mode for this Rmax parameter; the option and its
       // start value are then both moved to position 0 so the two lists stay aligned by index.
       rmaxParameter.Fit = fitOptions[index];
       fitOptions.RemoveAt(index);
@@ -288,7 +288,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
 
     protected override void GetFittedParameters(BelbeZo.ModelFit.ModelBase fit)
     {
-      foreach (var parameter in fit.Parameters())
+      foreach (var parameter in fit[0])
       {
         var fitMathParameter = Results.GetParameter(String.Empty, parameter.Name);
         fitMathParameter.Value = parameter.Value;

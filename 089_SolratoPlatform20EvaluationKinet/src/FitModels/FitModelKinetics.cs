@@ -170,7 +170,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
                     case MathModelType.Expression:
                         fitHandler = FitHandler.CreateExpression(Settings.Expression, Settings.Variable);
                         break;
-                    case MathModelType.RiodeBelvitraEval:
+                    case MathModelType.RIODE:
                         fitHandler = FitHandler.CreateRiode(Settings.Expression);
                         break;
                 }
@@ -202,7 +202,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
 
                     // One restart pair per association sub-injection, marking where the model
                     // restarts at each injection start and stop.
-                    for (int injIndex = 0; injIndex < curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.OnlyAssociationPhase); injIndex++)
+                    for (int injIndex = 0; injIndex < curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis); injIndex++)
                     {
                         modelCurve.AddRestartPoint(curve.AlignedInjectionStartTime(injIndex));
                         modelCurve.AddRestartPoint(curve.AlignedInjectionStopTime(injIndex));
@@ -230,7 +230,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
             int curveIndex = 0;
             foreach (KinCurveModel curve in Series.SampleCurves.AllIncludedCurves)
             {
-                foreach (FitCurveParameter parameter in fit.Parameters(curveIndex))
+                foreach (FitCurveParameter parameter in fit[curveIndex])
                 {
                     FittedParameterItem modelParameter = Results.GetParameter(curve.CurveKey.AsString(), parameter.Name);
                     modelParameter.Value = parameter.Value;
@@ -350,7 +350,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
         {
             // The Riode expression is rebuilt from the settings before expansion, keeping both in
             // step with the current injection count.
-            if (Settings.ModelType == MathModelType.RiodeBelvitraEval)
+            if (Settings.ModelType == MathModelType.RIODE)
             {
                 GenerateRiodeExpression();
             }
@@ -424,7 +424,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
             }
             else
             {
-                return injectionModel.SubInjectionCount(SubInjectionFilter.OnlyAssociationPhase) - 1;
+                return injectionModel.SubInjectionCount(SubInjectionFilter.ForAnalysis) - 1;
             }
         }
 

@@ -88,21 +88,21 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
     public StartStopTimes GetTimeLimits(KinCurveModel curve)
     {
       if (curve == null) throw new ArgumentNullException("curve");
-      switch (Entity.Injection)
+      switch (Entity.Injection.MapByNameFast<ParameterInjection>())
       {
-        case ParameterInjection.SingleInjection:
-          // Single injection allows at most one finite sub-injection; single cycle data is
+        case ParameterInjection.OnlyAssociation:
+          // Association allows at most one analysed sub-injection; single cycle data is
           // refused.
-          if (curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.Finite) > 1)
+          if (curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis) > 1)
             throw new NotSupportedException("Single cycle kinetics not supported for fit model.");
           return new StartStopTimes(curve.AlignedInjectionStartTime(0), curve.AlignedInjectionStopTime(0));
-        case ParameterInjection.SecondInjection:
-          // Multi-cycle data uses the second multi-cycle sub-injection window. Otherwise the
-          // window starts at the stop of the last finite sub-injection: with 3 finite
-          // sub-injections, the stop of index 2, and runs open-ended.
-          if (curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).InjectionType == InjectionDataModelType.MultiCycle)
-            return new StartStopTimes(curve.AlignedInjectionStartTime(NamedSubInjectionType.MultiCycle2.ToSubInjection()), curve.AlignedInjectionStopTime(NamedSubInjectionType.MultiCycle2.ToSubInjection()));
-          return new StartStopTimes(curve.AlignedInjectionStopTime(curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.Finite) - 1), float.PositiveInfinity);
+        case ParameterInjection.OnlyDissociation:
+          // Dual injections use the window of sub-injection B. Otherwise the window starts at the
+          // stop of the last analysed sub-injection: with 3 analysed sub-injections, the stop of
+          // index 2, and runs open-ended.
+          if (curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).InjectionType == InjectionDataModelType.Dual)
+            return new StartStopTimes(curve.AlignedInjectionStartTime(NamedSubInjectionType.B.ToSubInjection()), curve.AlignedInjectionStopTime(NamedSubInjectionType.B.ToSubInjection()));
+          return new StartStopTimes(curve.AlignedInjectionStopTime(curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis) - 1), float.PositiveInfinity);
         default:
           // Other injection settings place no time limit on the curve.
           return new StartStopTimes(float.NegativeInfinity, float.PositiveInfinity);

@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
         /// <summary>
         /// Returns the arrays in the same order that the two Assign methods read them.
         /// </summary>
-        public (IReadOnlyList<byte[]> trainingDataByteArrays, IReadOnlyList<byte[]> modelByteArrays) CreateByteArrays()
+        public (IReadOnlyList<byte[]> TrainingDataByteArrays, IReadOnlyList<byte[]> ModelByteArrays) CreateByteArrays()
         {
             var trainingDataByteArrays = new[]
             {

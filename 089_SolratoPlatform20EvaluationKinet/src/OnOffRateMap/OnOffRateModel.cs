@@ -5,7 +5,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Interfaces;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.ChartSettings;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveInjection;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Table;
@@ -136,10 +135,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap
 			return new OnOffRateEntity
 						{
 							KineticsChartSettings = CreateDefaultKineticsEntity(),
-							KineticsChartCaption = ChartCaptionModel.CreateDefaultEntity(useDefaultSystemCaption: true),
+							KineticsChartCaption = ChartCaptionModel.CreateDefaultEntity(isSystemCaptionShown: true),
 							KineticsDataLabels = new DataLabelsEntity(),
 							AffinityChartSettings = CreateDefaultAffinityEntity(),
-							AffinityChartCaption = ChartCaptionModel.CreateDefaultEntity(useDefaultSystemCaption: true),
+							AffinityChartCaption = ChartCaptionModel.CreateDefaultEntity(isSystemCaptionShown: true),
 							AffinityDataLabels = new DataLabelsEntity(),
 							SelectedColorByChoice = new InjectResultColumnEntity
 							                        	{
@@ -150,7 +149,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap
 							                        		                 		         		InjectionType = EnumConverter.MapByName<InjectionTypeDal>(defaultInjects.DefaultVariableInjection.InjectionType),
 							                        		                 		         		Index = defaultInjects.DefaultVariableInjection.Index
 							                        		                 		         	},
-							                        		                 		InjectVariable = InjectVariableTypeDal.Capture
+							                        		                 		InjectVariable = InjectVariableTypeDal.Solution
 							                        		                 	}
 							                        	}
 						};
@@ -162,7 +161,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap
 			// orders of magnitude, which a log axis can show.
 			return new ChartSettingsEntity
 						{
-							LegendPlacementLocation = LegendPlacementLocationEnumDal.BottomRight,
+							LegendPlacementLocation = LegendPlacementLocationEnumDal.Right,
 							IsXAutoScale = false,
 							IsYAutoScale = false,
 							IsXLogarithmic = true,
@@ -180,7 +179,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap
 			// The affinity chart starts with linear auto-scaled axes and no manual range.
 			return new ChartSettingsEntity
 						{
-							LegendPlacementLocation = LegendPlacementLocationEnumDal.BottomRight,
+							LegendPlacementLocation = LegendPlacementLocationEnumDal.Right,
 							IsXAutoScale = true,
 							IsYAutoScale = true,
 							IsXLogarithmic = false,

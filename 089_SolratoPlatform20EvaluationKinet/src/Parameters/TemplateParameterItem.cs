@@ -4,7 +4,6 @@ using System.Linq;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Util;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.BelbeZo;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Parameters;
@@ -25,22 +24,22 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters
 
 		/// <summary>
 		/// Fills every field, so a parameter built from it has no null strings. Fit defaults to
-		/// Local, MapTo to Constant and Injection to PerCurve.
+		/// FitLocal, MapTo to None and Injection to Always.
 		/// </summary>
 		public static TemplateParameterItemEntity CreateDefaultEntity()
 		{
 			return new TemplateParameterItemEntity
 				{
 					Name = "",
-					Fit = ParameterFitDal.Local,
+					Fit = ParameterFitDal.FitLocal,
 					Positive = false,
 					FitOptions = ParameterFitOptionsItem.CreateDefaultEntity(),
-					MapTo = MapParameterToDal.Constant,
+					MapTo = MapParameterToDal.None,
 					StartValueExpression = "",
-					Format = ParameterFormatDal.Distance,
+					Format = ParameterFormatDal.Unknown,
 					Unit = "",
 					Description = "",
-					Injection = ParameterInjectionDal.PerCurve,
+					Injection = ParameterInjectionDal.Always,
 					Visible = true,
 					Displayed = false,
 					ControllingOrder = false,
@@ -148,9 +147,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters
 		
 		internal string FitAsString { get { return ParameterFitTranslation.FitToString(EnumConverter.MapByName<ParameterFit>(Entity.Fit)); } }
 		internal MapParameterTo MapTo { get { return EnumConverter.MapByName<MapParameterTo>(Entity.MapTo); } }
-		public bool IsGlobal { get { return Entity.Fit == ParameterFitDal.Global; } }
-		public bool IsLocal { get { return Entity.Fit == ParameterFitDal.Local; } }
-		public bool IsConstant { get { return Entity.Fit == ParameterFitDal.Constant; } }
+		public bool IsGlobal { get { return Entity.Fit == ParameterFitDal.FitGlobal; } }
+		public bool IsLocal { get { return Entity.Fit == ParameterFitDal.FitLocal; } }
+		public bool IsConstant { get { return Entity.Fit == ParameterFitDal.Fixed; } }
 		/// <summary>
 		/// True only for a Constant fit whose start value expression FitModel accepts as numeric.
 		/// </summary>

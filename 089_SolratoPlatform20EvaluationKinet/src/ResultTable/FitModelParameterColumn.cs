@@ -52,12 +52,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
 
         public ValueFormatType ContentType(SeriesModel row)
         {
-            // With no row, no matching model or no matching global parameter, the format defaults
-            // to Scientific and so shows as LargeNumber.
-            ParameterFormat format = row?.ModelCollection.FirstOrDefault(m => object.Equals(m.Settings.Name, ModelName))?.FindMatchingGlobalParameter(Parameter)?.Format ?? ParameterFormat.Scientific;
-
-            return (format == ParameterFormat.Concentration || format == ParameterFormat.Fraction) ?
-                ValueFormatType.Concentration : ValueFormatType.LargeNumber;
+            // Parameter values of every format are shown with three significant digits.
+            return ValueFormatType.ThreeDigitsFixedPointOrScientific;
         }
 
         private FitModel FindMatchingModel(SeriesModel row)

@@ -149,19 +149,19 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
             {
                 case GeneralColumn.Run:
                 case GeneralColumn.Channel:
-                    return ValueFormatType.Whole;
+                    return ValueFormatType.NoDecimals;
 
                 case GeneralColumn.ImmobilizedLigandLevel:
                 case GeneralColumn.Temperature:
-                    return ValueFormatType.Fractional;
+                    return ValueFormatType.TwoDecimals;
 
                 case GeneralColumn.ControlRmax:
                 case GeneralColumn.ControlMolecularWeight:
                 case GeneralColumn.ImmobilizedLigandMolecularWeight:
-                    return ValueFormatType.Significant;
+                    return ValueFormatType.ThreeDigitsFixedPointOrScientific;
 
                 default:
-                    return ValueFormatType.None;
+                    return ValueFormatType.Text;
             }
         }
 

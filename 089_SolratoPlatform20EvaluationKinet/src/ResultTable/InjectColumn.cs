@@ -24,37 +24,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
         /// Variable types GetValue accepts; any other type throws when a value is read, even if
         /// ContentType handles it.
         /// </summary>
-        private static readonly IReadOnlyCollection<InjectVariableType> KnownColumnTypes = new List<InjectVariableType>
-        {
-            InjectVariableType.CycleNumber,
-            InjectVariableType.AssociationPhaseIntegral,
-            InjectVariableType.InjectionIndex,
-            InjectVariableType.Pulse,
-            InjectVariableType.InjectionSteadyStateResponse,
-            InjectVariableType.ReferenceMinusActive,
-            InjectVariableType.InjectionIndexOfMultiCycle,
-            InjectVariableType.RefCurveInjectionAssociationTimeRelative,
-            InjectVariableType.CurveInjectionIndex,
-            InjectVariableType.InjectionDuration,
-            InjectVariableType.InjectionCapturedMass,
-            InjectVariableType.ActCurveInjectionAssociationTimeRelative,
-            InjectVariableType.InjectionMassTransferCoefficient,
-            InjectVariableType.InjectionActivityStandard,
-            InjectVariableType.RefCurveInjectionTimeWholeCycle,
-            InjectVariableType.TotalFlow,
-            InjectVariableType.RefCurveInjectionInjectionDuration,
-            InjectVariableType.ContactTime,
-            InjectVariableType.ActCurveInjectionTimeWholeCycle,
-            InjectVariableType.AssociationPhaseIntegralAdjusted,
-            InjectVariableType.ActCurveInjectionInjectionPhaseStart,
-            InjectVariableType.ActCurveInjectionInjectionDuration,
-            InjectVariableType.RefCurveInjectionInjectionPhaseStart,
-            InjectVariableType.RefCurveInjectionAssociationInterval,
-            InjectVariableType.ActCurveInjectionAssociationInterval,
-            InjectVariableType.RefCurveInjectionDissociationInterval,
-            InjectVariableType.ActCurveInjectionDissociationInterval,
-            InjectVariableType.CurveInjectionType,
-        };
+        private static readonly IReadOnlyCollection<InjectVariableType> KnownColumnTypes = (InjectVariableType[])Enum.GetValues(typeof(InjectVariableType));
 
         public InjectColumn(InjectionTypeAndIndexModel inject, InjectVariableType variableType) : this(new InjectVariableSource(inject, variableType))
         {
@@ -88,21 +58,14 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
         }
 
         /// <summary>
-        /// Flow, duration, mass and related measures are shown truncated to three places;
-        /// everything else uses the standard format.
+        /// Flow rate and contact time are shown with three digits; everything else uses the
+        /// format of the variable source.
         /// </summary>
         public ValueFormatType ContentType(SeriesModel row) => InjectVariableSource.InjectVariable switch
         {
             InjectVariableType.FlowRate or
-            InjectVariableType.Pulse or
-            InjectVariableType.InjectionDuration or
-            InjectVariableType.TotalFlow or
-            InjectVariableType.ContactTime or
-            InjectVariableType.InjectionCapturedMass or
-            InjectVariableType.InjectionMassTransferCoefficient or
-            InjectVariableType.InjectionActivityStandard
-            or InjectVariableType.AssociationPhaseIntegralAdjusted => ValueFormatType.Truncate3,
-            _ => ValueFormatType.Standard
+            InjectVariableType.ContactTime => ValueFormatType.ThreeDigitsFixedPointOrScientific,
+            _ => InjectVariableSource.ValueFormatType
         };
 
         protected bool Equals(InjectColumn other)

@@ -5,8 +5,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.Extensions;
+using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.DataModels;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.Providers;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.ResultTable;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
@@ -68,15 +68,15 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
             switch (ColumnType)
             {
                 case MachineLearningColumn.Classification:
-                    return ValueFormatType.String;
+                    return ValueFormatType.Text;
                 case MachineLearningColumn.AcceptanceCertainty:
-                    return ValueFormatType.Percentage;
+                    return ValueFormatType.NoDecimals;
                 case MachineLearningColumn.BaselineDifference:
-                    return ValueFormatType.TenNullResponseUnits;
+                    return ValueFormatType.OneDecimal;
                 case MachineLearningColumn.RmaxDividedByExpectedRmax:
-                    return ValueFormatType.FourResponseUnitFractionResults;
+                    return ValueFormatType.FourDigitsFixedPointOrScientific;
                 case MachineLearningColumn.KdFittedRmaxDividedByKdConstantRmax:
-                    return ValueFormatType.FourResponseUnitFractionResults;
+                    return ValueFormatType.FourDigitsFixedPointOrScientific;
                 default:
                     throw new InvalidOperationException("unknown column type " + ColumnType.ToString());
             }

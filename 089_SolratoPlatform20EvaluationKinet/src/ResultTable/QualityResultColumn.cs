@@ -59,7 +59,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
 
         public ValueFormatType ContentType(SeriesModel row)
         {
-            return ValueFormatType.Chi2;
+            return ValueFormatType.ThreeDigitsFixedPointOrScientific;
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
 
         public ValueFormatType ContentType(SeriesModel row)
         {
-            return ValueFormatType.Integer;
+            return ValueFormatType.NoDecimals;
         }
 
         public override bool Equals(object obj)

@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
 
         public ValueFormatType ContentType(SeriesModel row)
         {
-            return ValueFormatType.None;
+            return ValueFormatType.Text;
         }
 
         #region Equality

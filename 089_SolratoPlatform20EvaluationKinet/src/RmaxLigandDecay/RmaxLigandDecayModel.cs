@@ -21,10 +21,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.RmaxLigandDecay
     public class RmaxLigandDecayModel : AdjustedModelBase
     {
         /// <summary>
-        /// Report points are always extracted with the captured-amount response type for this
+        /// Report points are always extracted with the relative-response type for this
         /// model.
         /// </summary>
-        public const AdjustmentResponseType AdjustmentResponseType = EvaluationManagement.ReportPointAdjustment.AdjustmentResponseType.CapturedAmount;
+        public const AdjustmentResponseType AdjustmentResponseType = EvaluationManagement.ReportPointAdjustment.AdjustmentResponseType.RelativeResponse;
 
         public AdjustmentForControlModel AdjustmentForControlModel { get; protected set; }
 
@@ -175,15 +175,15 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.RmaxLigandDecay
             // blanks references the same as this .. (back-off on this opinion, it's related to what's underneath the GUI)
             AssignBlankReportPoints(ExtractControlReportPoints(FilteredReportPoints, ReportPointControlType.Blank));
 
-            // Blanks come from the filtered set, but control-channel points are taken from all
+            // Blanks come from the filtered set, but negative-control points are taken from all
             // points, so filtering does not remove them.
-            BlankReportPoints.AddRange(ExtractControlReportPoints(AllReportPoints, ReportPointControlType.ControlChannel));
+            BlankReportPoints.AddRange(ExtractControlReportPoints(AllReportPoints, ReportPointControlType.NegativeControl));
 
             // Cloned control chan data so that there are two sets.
             AssignControlReportPoints(BlankReportPoints.Select(r => r.Clone()).ToList());
             // Controls start as clones of the blanks, so later edits to one list do not change the
-            // other; reference-channel points are added only here.
-            ControlReportPoints.AddRange(ExtractControlReportPoints(AllReportPoints, ReportPointControlType.ControlReferenceChannel));
+            // other; positive-control points are added only here.
+            ControlReportPoints.AddRange(ExtractControlReportPoints(AllReportPoints, ReportPointControlType.PositiveControl));
         }
 
         /// <summary>

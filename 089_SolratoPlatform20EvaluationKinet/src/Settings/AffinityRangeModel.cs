@@ -2,7 +2,6 @@ using System;
 
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Enums;
-using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.RelativeTimePositions;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Settings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
@@ -44,11 +43,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
             {
                 switch (RelativePosition)
                 {
-                    case RelativePosition.StartOfMidWindow:
-                    case RelativePosition.EndOfMidWindow:
-                    case RelativePosition.End:
+                    case RelativePosition.BeforeStart:
+                    case RelativePosition.BeforeEnd:
+                    case RelativePosition.BeforeDissociationEnd:
                         return -RelativeTime;
-                    // Start, MidOfStartWindow and MidOfEndWindow add the offset.
+                    // AfterStart, AfterEnd and AfterDissociationEnd add the offset.
                     default:
                         return RelativeTime;
                 }
@@ -64,7 +63,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         {
             var entity = new AffinityRangeEntity
             {
-                RelativePosition = EnumConverter.MapByName<RelativePositionDal>(RelativePosition.EndOfMidWindow),
+                RelativePosition = EnumConverter.MapByName<RelativePositionDal>(RelativePosition.BeforeEnd),
                 RelativeTime = 5,
                 Window = 5
             };
@@ -77,7 +76,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
             // Null propagates when the phase time is missing or the position is unknown.
             double? time = GetTimeAtRelativePosition(injection) + xAdjustment;
             double offset = RelativeTimeWithSign;
-            // Example: stop 300, xAdjustment -120, EndOfMidWindow, RelativeTime 5 gives 175.
+            // Example: stop 300, xAdjustment -120, BeforeEnd, RelativeTime 5 gives 175.
             return time + offset;
         }
 
@@ -85,14 +84,14 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         {
             switch (RelativePosition)
             {
-                case RelativePosition.Start:
-                case RelativePosition.StartOfMidWindow:
+                case RelativePosition.AfterStart:
+                case RelativePosition.BeforeStart:
                     return injection.StartTime;
-                case RelativePosition.MidOfStartWindow:
-                case RelativePosition.EndOfMidWindow:
+                case RelativePosition.AfterEnd:
+                case RelativePosition.BeforeEnd:
                     return injection.StopTime;
-                case RelativePosition.MidOfEndWindow:
-                case RelativePosition.End:
+                case RelativePosition.AfterDissociationEnd:
+                case RelativePosition.BeforeDissociationEnd:
                     return injection.DissociationEndTime;
                 default:
                     return null;

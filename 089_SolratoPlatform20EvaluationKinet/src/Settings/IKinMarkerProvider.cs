@@ -1,10 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveMarkers;
-using Solrato.Platform20.Evaluation.EvaluationManagement.SolutionConcentration;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters.Event;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings.Extensions;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 {

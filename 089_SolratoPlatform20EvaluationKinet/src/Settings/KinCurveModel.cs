@@ -4,18 +4,12 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using Solrato.Platform20.Common.CurveMath;
-using Solrato.Platform20.Common.CurveMath.Tables;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Settings;
-using Solrato.Platform20.DAL.RawData;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Entities;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Injection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
-using Solrato.Platform20.Evaluation.EvaluationManagement.JsonLoader;
 using Solrato.Platform20.Evaluation.EvaluationManagement.RemoveRanges.Models;
-using Solrato.Platform20.MachineLearning.Statistics;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 {
@@ -89,7 +83,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
                 var restartTimes = new List<double>();
                 // The upper bound is count - 1 with <=, so a count of zero adds nothing.
                 for (var subInjectionIndex = 0;
-                    subInjectionIndex <= VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjectionCount(SubInjectionFilter.HasConcentration) - 1;
+                    subInjectionIndex <= VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis) - 1;
                     subInjectionIndex++)
                 {
                     restartTimes.Add(AlignedInjectionStartTime(subInjectionIndex));
@@ -136,7 +130,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         public float AlignedInjectionStartTime(
             int subInjectionIndex)
         {
-            var injectWindow = VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjections(SubInjectionFilter.HasConcentration).ElementAtOrDefault(subInjectionIndex);
+            var injectWindow = VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjections(SubInjectionFilter.ForAnalysis).ElementAtOrDefault(subInjectionIndex);
             // Alignment shifts the stored time; for example, a start of 120 with an XAlignment of
             // -5 gives 115. An index out of range gives NaN.
             return injectWindow == null ? float.NaN : (float) (injectWindow.StartTime + KinCurveAlignment.XAlignment);
@@ -145,7 +139,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         public float AlignedInjectionStopTime(
             int subInjectionIndex)
         {
-            var injectWindow = VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjections(SubInjectionFilter.HasConcentration).ElementAtOrDefault(subInjectionIndex);
+            var injectWindow = VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjections(SubInjectionFilter.ForAnalysis).ElementAtOrDefault(subInjectionIndex);
             if (injectWindow != null && injectWindow.StopTime.HasValue)
             {
                 return (float) (injectWindow.StopTime + KinCurveAlignment.XAlignment);
@@ -157,7 +151,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         public float AlignedDissociationEndTime(
             int subInjectionIndex)
         {
-            var injectWindow = VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjections(SubInjectionFilter.HasConcentration).ElementAtOrDefault(subInjectionIndex);
+            var injectWindow = VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjections(SubInjectionFilter.ForAnalysis).ElementAtOrDefault(subInjectionIndex);
             if (injectWindow == null)
                 return float.NaN;
 
@@ -311,13 +305,13 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 
         private ReadOnlyCollection<ReportPointValues> CreateReportPointValues(XyValues xyValues)
         {
-            return Enumerable.Range(0, VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjectionCount(SubInjectionFilter.HasConcentration))
+            return Enumerable.Range(0, VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis))
                 .Select(s => CalculateReportPointValues(xyValues, s)).ToList().AsReadOnly();
         }
 
         private ReportPointValues CalculateReportPointValues(XyValues xyValues, int subInjectionIndex)
         {
-            var injectWindow = VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjections(SubInjectionFilter.HasConcentration).ElementAtOrDefault(subInjectionIndex);
+            var injectWindow = VariableAndResponseInjectionProvider.ResponseInjection(Injections).SubInjections(SubInjectionFilter.ForAnalysis).ElementAtOrDefault(subInjectionIndex);
             if (injectWindow == null)
                 return null;
             // A null result from any step leaves this sub-injection without a report point and

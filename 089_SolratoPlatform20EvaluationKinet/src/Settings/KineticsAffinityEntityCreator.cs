@@ -4,7 +4,7 @@ using System.Linq;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveFilter;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveInjection;
-using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter;
+using static Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Enums;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Table;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.FitModels;
@@ -22,12 +22,9 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerAssignment
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.RemoveRanges.Models;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.GuiTable.ResultColumns.ModelResultColumnProviders;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.RmaxLigandDecay;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings.GuiState;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Thumbnail;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.GuiTable.ResultColumns.ModelResultColumnProviders.ParameterSpecific;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 {
@@ -134,15 +131,15 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         /// <returns></returns>
         private static ThumbnailTypeDal DetermineThumbnailType(KineticsAffinityPurpose kineticsAffinityPurpose)
         {
-            // Only the pure Affinity purpose gets the steady-state thumbnail; Kinetics and
-            // BothKineticsAffinity both get the fitted thumbnail.
+            // Only the pure Affinity purpose gets the affinity thumbnail; Kinetics and
+            // KineticsAffinity both get the kinetics thumbnail.
             if (kineticsAffinityPurpose == KineticsAffinityPurpose.Affinity)
             {
-                return ThumbnailTypeDal.Steadystate;
+                return ThumbnailTypeDal.Affinity;
             }
             else
             {
-                return ThumbnailTypeDal.Fitted;
+                return ThumbnailTypeDal.Kinetics;
             }
         }
 
@@ -153,40 +150,39 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         {
             List<ResultColumnEntity> tableColumns = new List<ResultColumnEntity>();
 
-            // For BothKineticsAffinity both blocks run, so the kinetics columns come first,
+            // For KineticsAffinity both blocks run, so the kinetics columns come first,
             // followed by the steady-state columns, then the shared columns. The column order in
             // the returned list is the order the table starts with.
             if (kineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics ||
-                kineticsAffinityPurpose == KineticsAffinityPurpose.BothKineticsAffinity)
+                kineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity)
             {
-                // The kinetics block opens with replicate grouping and R-value quality columns
-                // before the model parameters; the steady-state block mirrors this with its own Ss
-                // variants.
-                tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.GroupReplicate });
-                tableColumns.Add(new QualityResultColumnEntity { ColumnType = QualityColumnDal.Rvalues });
+                // The kinetics block opens with the model name and chi2 quality columns before the
+                // model parameters; the steady-state block mirrors this with its affinity variants.
+                tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.KineticsModelName });
+                tableColumns.Add(new QualityResultColumnEntity { ColumnType = QualityColumnDal.KineticsChi2 });
                 ColumnsFormodel(fitModelCreator, "OneToOne", tableColumns);
             }
 
             if (kineticsAffinityPurpose == KineticsAffinityPurpose.Affinity ||
-                kineticsAffinityPurpose == KineticsAffinityPurpose.BothKineticsAffinity)
+                kineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity)
             {
-                tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.SsGroupReplicate });
-                tableColumns.Add(new QualityResultColumnEntity { ColumnType = QualityColumnDal.SsRvalues });
+                tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.AffinityModelName });
+                tableColumns.Add(new QualityResultColumnEntity { ColumnType = QualityColumnDal.AffinityChi2 });
                 ColumnsFormodel(fitModelCreator, "SteadyState", tableColumns);
             }
 
             // These closing columns are added for every purpose, including a purpose that matches
             // neither block above, in which case the table holds only these three columns.
-            tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.InjectVariable });
-            // A single-channel run gets the plain Rmax column; any other setup gets the flow-cell
-            // Rmax column instead, never both.
+            tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.SeriesName });
+            // A single-channel run gets the control Rmax column; any other setup gets the flow-cell
+            // column instead, never both.
             if (isSingleChannel)
             {
-                tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.Rmax });
+                tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.ControlRmax });
             }
             else
             {
-                tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.FcRmax });
+                tableColumns.Add(new GeneralResultColumnEntity { ColumnType = GeneralColumnDal.FlowCell });
             }
 
             // This column points at the same default variable injection that is stored in the
@@ -201,7 +197,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
                                                                                Index = defaultInjects.DefaultVariableInjection.Index
                                                                            },
 
-                                                              InjectVariable = defaultInjects.DefaultVariableInjection.InjectionType == InjectionDataModelType.Assay ? InjectVariableTypeDal.Assay : InjectVariableTypeDal.Sensogram
+                                                              InjectVariable = InjectVariableTypeDal.Concentration
                                                           }
                                  });
             return tableColumns;
@@ -215,7 +211,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
             FitSettingsEntity kineticsEntity = fitModelCreator.CreateFitSettingsEntity(KineticGroupingMode.Serial, defaultKineticsModelIdentifier);
 
             //add columns for the selected parameters of the model
-            foreach (TemplateParameterItemEntity itemEntity in kineticsEntity.TemplateParameters.Items.Where(p => p.Fit == ParameterFitDal.FreeWithK))
+            foreach (TemplateParameterItemEntity itemEntity in kineticsEntity.TemplateParameters.Items.Where(p => p.Fit != ParameterFitDal.Fixed))
             {
                 tableColumns.Add(new ParameterDefinitionColumnEntity { ModelName = kineticsEntity.Name, Parameter = itemEntity.Name });
             }
@@ -246,13 +242,13 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
                 throw new ArgumentNullException("curveFilterData");
             }
 
-            // Rmax control selects ligand immobilization steps; a normal evaluation selects
-            // analyte binding steps. Exactly one step purpose is selected either way.
-            IEnumerable<CurveFilterSectionItemEnumKeyEntity> purposeSelections = new[] { createForRmaxControl ? StepPurposeTypeDal.LigandImmobilization : StepPurposeTypeDal.AnalyteBinding }.Select(n => new CurveFilterSectionItemEnumKeyEntity(n));
+            // Rmax control selects immobilization steps; a normal evaluation selects analysis
+            // steps. Exactly one step purpose is selected either way.
+            IEnumerable<CurveFilterSectionItemEnumKeyEntity> purposeSelections = new[] { createForRmaxControl ? StepPurposeTypeDal.Immobilization : StepPurposeTypeDal.Analysis }.Select(n => new CurveFilterSectionItemEnumKeyEntity(n));
 
-            // Rmax control also admits complete control curves in addition to flow-cell and sample
-            // curves; a normal evaluation admits only flow-cell and sample curves.
-            IEnumerable<CurveFilterSectionItemEnumKeyEntity> controlTypeSelections = (createForRmaxControl ? new[] { ControlTypeDal.FcAndSample, ControlTypeDal.CompleteControl } : new[] { ControlTypeDal.FcAndSample }).Select(n => new CurveFilterSectionItemEnumKeyEntity(n));
+            // Rmax control also admits positive control curves in addition to sample curves; a
+            // normal evaluation admits only sample curves.
+            IEnumerable<CurveFilterSectionItemEnumKeyEntity> controlTypeSelections = (createForRmaxControl ? new[] { ControlTypeDal.None, ControlTypeDal.PositiveControl } : new[] { ControlTypeDal.None }).Select(n => new CurveFilterSectionItemEnumKeyEntity(n));
 
             return CurveFilterModel.CreateDefaultEntity(curveFilterData, injectionAssignmentsProvider, purposeSelections, controlTypeSelections);
         }
@@ -301,36 +297,36 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
             currentChoice.IsIncluded = false;
             result.GroupingChoices.Add(currentChoice);
 
-            // The injection-based choices from here on are created with true and Serial grouping,
+            // The injection-based choices from here on are created with true and response-injection grouping,
             // and their included state is left as their own factory sets it.
-            currentChoice = LigandGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = LigandGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = SolutionGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = SolutionGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = MixSolutionGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = MixSolutionGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = MixFractionGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = MixFractionGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = AbaFlankingSolutionGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = AbaFlankingSolutionGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = AbaPreAnalyteContactTimeGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = AbaPreAnalyteContactTimeGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = FlowRateGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = FlowRateGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = SolutionAGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = SolutionAGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = SolutionBGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = SolutionBGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
-            currentChoice = ConcentrationBGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.Serial);
+            currentChoice = ConcentrationBGroupingChoiceModel.CreateDefaultEntity(true, InjectionGroupingType.ResponseInjection);
             result.GroupingChoices.Add(currentChoice);
 
             return result;

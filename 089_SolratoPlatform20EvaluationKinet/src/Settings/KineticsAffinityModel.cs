@@ -16,7 +16,6 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
     using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Settings;
     using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.ReportPointAdjustment;
     using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
-    using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.MouseMove;
     using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
     using Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models;
     using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
@@ -25,7 +24,6 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
     using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
     using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
     using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-    using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.ResultTables;
     using Solrato.Platform20.Evaluation.EvaluationManagement.Features;
     using Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments;
     using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
@@ -33,10 +31,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
     using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Model;
     using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerAssignment;
     using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
-    using Solrato.Platform20.Evaluation.EvaluationManagement.MasterDetail.TableModel;
     using Solrato.Platform20.Evaluation.EvaluationManagement.RemoveRanges.Models;
     using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustment;
-    using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDataConcatenation.Interface.DataModel.ResultTables;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtraction;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.Interfaces;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels;
@@ -46,7 +42,6 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.Providers;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters;
-    using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Providers;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.RmaxLigandDecay;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings.GuiState;
@@ -321,7 +316,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
             var isSerial = value == KineticGroupingMode.Serial;
             // Channel grouping is switched on only in serial mode. Single throws unless there is
             // exactly one channel grouping choice.
-            groupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.Channel).IsIncluded = isSerial;
+            groupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelGroupingChoice).IsIncluded = isSerial;
         }
 
         public KineticsAffinityPurpose DefaultPurpose {
@@ -362,7 +357,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
 
         public IEnumerable<string> KineticsFitModelNames {
             get {
-                if (VariableAndResponseInjectionProvider.VariableAndResponseInjections.ResponseInjection.InjectionType == InjectionDataModelType.ResponseHidden) {
+                if (VariableAndResponseInjectionProvider.VariableAndResponseInjections.ResponseInjection.InjectionType == InjectionDataModelType.None) {
                     return LastSelectedSeriesModel?.KineticsFitModelsFromIdentifiers(new[] { KineticsFittingModelKeyOneToOneDissociation })
                                                   .Select(m => m.Settings.Name);
                 }
@@ -750,11 +745,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
         }
 
         private static bool IsExpectedRmaxRmaxControl(ICurveModel curve) {
-            return curve.CurveOrigin.AnalysisStepPurpose == EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.Rmax;
+            return curve.CurveOrigin.AnalysisStepPurpose == EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.RmaxControl;
         }
 
         private static bool IsExpectedRmaxPositiveControl(ICurveModel curve) {
-            if (curve.CurveOrigin.AnalysisStepPurpose != EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.Sample) {
+            if (curve.CurveOrigin.AnalysisStepPurpose != EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.Analysis) {
                 return false;
             }
 
@@ -769,7 +764,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
             var reportPointDataModel = curve.ReportPoints.GetReportPoint(reportPointKey);
 
             return reportPointDataModel.HasInjection && reportPointDataModel.InjectionModel.ControlTypeFromTypePatternPreferSubInjectionA() ==
-                                                                                                      EvaluationManagement.DataModels.ControlDataModelType.Positive;
+                                                                                                      EvaluationManagement.DataModels.ControlDataModelType.PositiveControl;
         }
 
         private static void UpdateCurveRelationships(IEnumerable<KinCurveModel> curves) {
@@ -842,11 +837,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
                 series.AddModel(fitModel);
             }
 
-            // When the response injection is hidden, only the dissociation model can be used, so
+            // When the response injection has no type, only the dissociation model can be used, so
             // it becomes the default. KineticsFitModelNames offers only that model in the same
             // case.
             series.SelectedKineticsFittingModelIdentifier = VariableAndResponseInjectionProvider.VariableAndResponseInjections.ResponseInjection.InjectionType ==
-                                                            InjectionDataModelType.ResponseHidden
+                                                            InjectionDataModelType.None
                                                                 ? KineticsFittingModelKeyOneToOneDissociation
                                                                 : KineticsFittingModelKeyOneToOne;
 
@@ -1177,7 +1172,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
         private IEnumerable<ICurveDataModel> RmaxControlCurves => EvaluationCurveProvider.IncludedCurves.Where(IsRmaxControl);
 
         private static bool IsRmaxControl(ICurveDataModel curveDataModel) {
-            return curveDataModel.CurveOrigin.AnalysisStepPurpose == EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.Rmax;
+            return curveDataModel.CurveOrigin.AnalysisStepPurpose == EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.RmaxControl;
         }
 
         private ICurveModel ConvertToCurveModel(ICurveDataModel curveDataModel) {
@@ -1333,29 +1328,29 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
 
         private void GetUsedFeaturesMachineLearning(ICollection<Feature> usedFeatures) {
             if (AffinityRangeAllSeriesSettingsModel.ExtrapolateAffinityCurves || ThumbnailSettings.ExtrapolateAffinityCurves) {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ExtrapolateAffinityCurves));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ExtrapolatedCurves));
             }
 
             if (AffinityRangeAllSeriesSettingsModel.ShowRmaxExpectedAndExtraCurves || ThumbnailSettings.ShowRmaxExpectedAndExtraCurves) {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ShowRmaxExpectedAndExtraCurves));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ExpectedRmaxCurves));
             }
 
             if (UseMachineLearning) {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ShowClassificationButton));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ClassificationPanel));
             }
 
             // The classifier column counts as used if its dashboard is visible or any series has a
             // classification assigned.
             if (GuiState.ClassificationDashboardGuiState.IsVisible || VisibleAndHiddenSeriesModels.Any(s => s.MachineLearning.Classifications.AnyAssigned)) {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ClassifierResultColumn));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.QualityPredictionColumns));
             }
 
             if (VisibleAcceptanceState != VisibleAcceptanceState.All) {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.VisibleAcceptanceState));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.QualityPrediction));
             }
 
             if (ResultTableModel.ChosenColumns.OfType<MachineLearningResultColumn>().Any()) {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.OptionalColumns));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.QualityPredictionColumns));
             }
         }
 

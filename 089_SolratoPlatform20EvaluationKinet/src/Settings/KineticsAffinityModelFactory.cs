@@ -4,7 +4,6 @@ using System.Linq;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
-using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Grouping;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.RemoveRanges;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Settings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
@@ -17,6 +16,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Features;
 using Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item.DataProviders;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Model;
@@ -24,11 +24,9 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.RemoveRanges.Models;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtraction;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.ExpectedRmaxNameParser;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.Factories;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.Interfaces;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.KineticsCurveEditor;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.Factories;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.Interfaces;
@@ -377,7 +375,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
             var kineticsGuiStateModel = new KineticsGuiStateModel(entity.GuiState);
 
             var machineLearningSettingsModel = new MachineLearningSettingsModel(
-                MachineLearningPredictionModelApplicationType.KineticAffinity,
+                MachineLearningPredictionModelApplicationType.AffinityScreen,
                 entity.MachineLearningSettingsEntity,
                 machineLearningDataManager
             );
@@ -606,13 +604,13 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         private static KineticsAffinityFeatureAvailability CreateFeatureAvailability(IFeatureManager featureManager)
         {
             return new KineticsAffinityFeatureAvailability(
-                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.QualityPredictionColumns),
-                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.QualityPredictionQcFit),
-                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.QualityPredictionThumbnail),
-                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.QualityPredictionTraining),
-                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.QualityPredictionOnOffClassificationDisplay),
-                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.QualityPredictionOnOffClassification),
-                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.AutodetectTypeIADetect)
+                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.ExtrapolatedCurves),
+                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.ExpectedRmaxCurves),
+                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.ReferenceSensorgrams),
+                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.QualityPrediction),
+                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.ClassificationPanel),
+                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.ResultTableTabs),
+                featureManager.IsAvailableFeature(KineticsAffinityFeatureValue.QualityPredictionColumns)
             );
         }
     }

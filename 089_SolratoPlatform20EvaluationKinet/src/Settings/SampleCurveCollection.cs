@@ -140,9 +140,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         private void Init(CurveFilterModel filterModel)
         {
             _curveList = Entity.CurveList.Select(c => new KinCurveModel(
-                    curve: filterModel.CurveFor(new StringKey(c.CurveKey)),
+                    curveModel: filterModel.CurveFor(new StringKey(c.CurveKey)),
                     affinityRange: _affinityRange,
-                    removeRangesModel: _removeRangesCurveSetModel.GetCurveModel(new StringKey(c.CurveKey)),
+                    removeRangesCurveModel: _removeRangesCurveSetModel.GetCurveModel(new StringKey(c.CurveKey)),
                     variableAndResponseInjectionProvider: _variableAndResponseInjectionProvider,
                     entity: c,
                     despiker: _despiker))
@@ -180,7 +180,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         /// </summary>
         private SubtractionKinCurveSet GetExistingOrAddSubtractionCurveSet(ICurveModel curve)
         {
-            if (BlankSubtractionSettings.BlankSubtractionMode == BlankSubtractionMode.Off)
+            if (BlankSubtractionSettings.BlankSubtractionMode == BlankSubtractionMode.NoSubtraction)
             {
                 return null;
             }
@@ -207,9 +207,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
                 var sampleCurveModel = ((BlankDefinitionCurve) blankDefinition).Curve;
 
                 subtractionKinCurves.Add(new KinCurveModel(
-                    curve: sampleCurveModel,
+                    curveModel: sampleCurveModel,
                     affinityRange: _affinityRange,
-                    removeRangesModel: _removeRangesCurveSetModel.GetCurveModel(sampleCurveModel.CurveKey),
+                    removeRangesCurveModel: _removeRangesCurveSetModel.GetCurveModel(sampleCurveModel.CurveKey),
                     variableAndResponseInjectionProvider: _variableAndResponseInjectionProvider,
                     entity: KinCurveModel.CreateDefaultEntity(sampleCurveModel.CurveKey),
                     despiker: _despiker));

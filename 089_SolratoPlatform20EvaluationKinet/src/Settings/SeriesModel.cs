@@ -174,11 +174,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 			get
 			{
 				// The instrument type is looked up only for a single run; with none or several
-				// runs it is Unknown.
+				// runs it is NotSupported.
 				var uniqueRunIds = SampleCurves.Select(c => c.CurveOrigin.RunId).Distinct().ToList();
 				if (uniqueRunIds.Count != 1)
 				{
-					return InstrumentType.Unknown;
+					return InstrumentType.NotSupported;
 				}
 
 				Guid runId = uniqueRunIds[0];
@@ -309,7 +309,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 				return SampleCurves
 					.Where(c => c.Markers.Included)
 					.Select(c => c.VariableAndResponseInjectionProvider.ResponseInjection(c.Injections)
-						.SubInjectionCount(SubInjectionFilter.IsSignalSensorgramTypeAndInjectTypeIsBuffer)
+						.SubInjectionCount(SubInjectionFilter.ForAnalysis)
 					).DefaultIfEmpty(0)
 					.Max();
 			}
@@ -318,7 +318,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 		public bool IsNotAControl
 		{
 			// True if at least one sample curve is not a control; false for an empty series.
-			get { return SampleCurves.Any(c => c.ControlType.Equals(ControlDataModelType.NotControl)); }
+			get { return SampleCurves.Any(c => c.ControlType.Equals(ControlDataModelType.None)); }
 		}
 
 		public bool IsRefSubOrCorr
@@ -327,8 +327,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 			{
 				// All returns true for an empty series.
 				return SampleCurves.All(c =>
-					c.CurveOrigin.SensorgramType == SensorgramType.ReferenceSubtracted ||
-					c.CurveOrigin.SensorgramType == SensorgramType.DoubleReferenceSubtracted);
+					c.CurveOrigin.SensorgramType == SensorgramType.RefSub ||
+					c.CurveOrigin.SensorgramType == SensorgramType.Corr);
 			}
 		}
 
@@ -796,7 +796,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 					continue;
 				}
 
-				if (variableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.IsSignalSensorgramTypeAndInjectTypeIsBuffer) == 0)
+				if (variableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis) == 0)
 				{
 					continue;
 				}
@@ -839,7 +839,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 					continue;
 				}
 
-				if (variableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.IsSignalSensorgramTypeAndInjectTypeIsBuffer) == 0)
+				if (variableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis) == 0)
 				{
 					continue;
 				}

@@ -34,6 +34,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 
         public bool IsEmptyClassificationsVisible { get; private set; }
 
+        public IReadOnlyList<ClassificationType> VisibleClassifications => IsAllClassificationsVisible ? (ClassificationType[])System.Enum.GetValues(typeof(ClassificationType)) : _visibleClassifications.ToArray();
+
         public SeriesModelVisibilityProvider(KineticsEntity entity)
         {
             _entity = entity;

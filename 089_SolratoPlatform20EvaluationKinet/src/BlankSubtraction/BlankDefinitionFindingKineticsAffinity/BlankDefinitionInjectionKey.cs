@@ -1,5 +1,5 @@
 using Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.BlankDefinitionFinding;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
+using static Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using System;
 

@@ -1,6 +1,6 @@
 using System;
 using Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.BlankDefinitionFinding;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
+using static Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtraction.BlankDefinitionFindingKineticsAffinity
 {

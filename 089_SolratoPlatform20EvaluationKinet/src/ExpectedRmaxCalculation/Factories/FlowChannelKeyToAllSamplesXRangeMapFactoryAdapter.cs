@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.DataStructures;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Extensions;
+using System.Linq;
+using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.Extensions;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.Factories
@@ -23,12 +24,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCal
 
         public FlowChannelKey ToFlowChannelKey()
         {
-            return _seriesModel.ToFlowChannelKey();
+            return new FlowChannelKey(_seriesModel.RunId(), _seriesModel.FlowChannel(), _seriesModel.FlowCell(), _seriesModel.SensorgramType());
         }
 
         public IReadOnlyCollection<short> AllIncludedAndExcludedSampleCycleNumbers()
         {
-            return _seriesModel.AllIncludedAndExcludedSampleCycleNumbers();
+            return _seriesModel.SampleCurves.Select(c => c.CurveOrigin.CycleNumber).ToList();
         }
     }
 }

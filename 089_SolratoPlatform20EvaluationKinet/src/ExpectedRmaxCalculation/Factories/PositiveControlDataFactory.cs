@@ -19,13 +19,13 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCal
         }
         
         /// <summary>
-        /// A curve qualifies only when it is included, its step purpose is positive control, and it
+        /// A curve qualifies only when it is included, its step purpose is analysis, and it
         /// is not globally excluded.
         /// </summary>
         public IReadOnlyCollection<PositiveControlData> Create() {
             return this._curveProvider.IncludedCurves
                 .Where(c =>
-                    (c.CurveOrigin.AnalysisStepPurpose == CycleDataModel.StepPurposeDataModelType.PositiveControl)
+                    (c.CurveOrigin.AnalysisStepPurpose == CycleDataModel.StepPurposeDataModelType.Analysis)
                     && !this._markerModel.IsCurveGloballyExcluded(c.CurveKey))
                 .Select(c => new {
                     Curve = c,
@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCal
                 })
                 .Where(p =>
                     p.ReportPoint?.InjectionModel != null
-                    && p.ReportPoint.InjectionModel.ControlTypeFromTypePatternPreferSubInjectionA() == ControlDataModelType.Positive)
+                    && p.ReportPoint.InjectionModel.ControlTypeFromTypePatternPreferSubInjectionA() == ControlDataModelType.PositiveControl)
                 .Select(p => new {
                     p.Curve.CurveKey,
                     p.Curve.CurveOrigin,

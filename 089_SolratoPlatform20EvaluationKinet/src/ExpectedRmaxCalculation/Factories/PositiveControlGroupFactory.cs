@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCal
 		{
 			// The three arrays are built from the same list in the same order, so index i in x, y
 			// and conc always refers to the same measurement.
-			var x = positiveControlDataCollection.Select(g => g.CycleNumber).ToArray();
+			var x = positiveControlDataCollection.Select(g => (double)g.CycleNumber).ToArray();
 			var y = positiveControlDataCollection.Select(g => g.RelativeResponse).ToArray();
 			var conc = positiveControlDataCollection.Select(g => g.MolarConcentration).ToArray();
 			var fitModel = new PositiveControlFitModel();

@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
          var referenceCurve = _referenceCurveProvider.GetReferenceCurve(sampleCurve);
          if (referenceCurve == null)
          {
-            return null;
+            return default;
          }
 
          // A reference curve is read unshifted and not Y-aligned, but at the sample's injection,
@@ -57,11 +57,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
          }
 
          var injection = curve.Injections.GetInjectionModel(typeAndIndex);
-         // Null marks a curve without this injection; callers must handle a missing report point
-         // set.
+         // A set with every point empty (default) marks a curve without this injection; callers
+         // must handle a missing report point set.
          if (injection.IsEmpty)
          {
-            return null;
+            return default;
          }
 
          // Report windows are 5 points wide. The baseline is 5 s before the start, m1 6 s after
@@ -76,10 +76,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
          var dissEndTime = injection.DissociationEndTime ?? (injection.StopTime + 10);
          var m7TimeLocation = CalculateLocation(xyValues, xAlignment, dissEndTime - 5, 5);
          // The alignment is passed to GetTime instead of here, so it must not be added twice. The
-         // first non-blank sub-injection is taken; First throws if there is none.
+         // first analysed sub-injection is taken; First throws if there is none.
          var affinityTimeLocation = CalculateLocation(xyValues,
                                                       0f,
-                                                      affinityRange.GetTime(injection.SubInjections(SubInjectionFilter.WithoutBlanks).First(), xAlignment),
+                                                      affinityRange.GetTime(injection.SubInjections(SubInjectionFilter.ForAnalysis).First(), xAlignment),
                                                       affinityRange.Window);
 
          var baselineValues = CalculateValues(xyValues, baselineLocation);

@@ -1,5 +1,4 @@
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.TableLogic;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using System.Linq;
 

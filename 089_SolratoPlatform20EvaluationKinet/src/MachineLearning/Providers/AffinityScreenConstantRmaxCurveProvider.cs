@@ -99,7 +99,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
 
             var rmax = MachineLearningFitHelper.GetValue(fitModel, MachineLearningFitParameter.Rmax);
             double? rmaxExpectedRatio = rmax is null ? null : rmax.Value / expectedRmax.Value;
-            return ValueFormatter.Format(rmaxExpectedRatio, ValueFormatType.FitParameter);
+            return ValueFormatter.Format(rmaxExpectedRatio, ValueFormatType.ThreeDigitsFixedPointOrScientific);
         }
     }
 }

@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
 
             // Which of the two Kd values the current fit provides depends on whether Rmax was
             // published as a fitted value.
-            if (rmaxParameter.FitPublic == TemplateParameterFieldPublic.Value)
+            if (rmaxParameter.FitPublic != ParameterFitPublic.Fixed)
             {
                 fittedKd = kd;
             }

@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
       /// </summary>
       public static string SteadyStateIdentifier = "SteadyState";
 
-      public static bool IsCurrentSteadyState(SeriesModel seriesModel)
+      public static bool IsCurrentSteadyState(this SeriesModel seriesModel)
       {
          return string.Equals(seriesModel.SelectedAffinityFittingModelIdentifier, SteadyStateIdentifier, StringComparison.Ordinal);
       }
@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
          }
       }
 
-      public static double? GetValue(FitModel fitModel, MachineLearningFitParameter parameter)
+      public static double? GetValue(this FitModel fitModel, MachineLearningFitParameter parameter)
       {
          return GetValueOfType(fitModel, parameter, FittedParameterType.Value);
       }
@@ -79,7 +79,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
          return ConvertNaNAndInfinityToNull(fitModel.GetGlobalParameterValue(MachineLearningFitParameterHelper.ToParameterName(parameter), parameterType));
       }
 
-      public static TemplateParameterItem GetParameter(FitModel fitModel, MachineLearningFitParameter parameter)
+      public static TemplateParameterItem GetParameter(this FitModel fitModel, MachineLearningFitParameter parameter)
       {
          return GetParameter(fitModel.Settings, parameter);
       }
@@ -156,12 +156,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
          var baseFitSettingsParameter = GetParameter(baseFitSettings, MachineLearningFitParameter.Rmax);
          var fitModelParameter = GetParameter(fitModel, MachineLearningFitParameter.Rmax);
 
-         var newFitPublic = fixRmax ? ParameterFitPublic.FitFixed : ParameterFitPublic.FitAffinity;
+         var newFitPublic = fixRmax ? ParameterFitPublic.Fixed : ParameterFitPublic.FitGlobal;
          // The base start expression is kept only if its fit mode matches the new one; otherwise
          // the start falls back to "YMax".
          var newStartValueExpression = baseFitSettingsParameter.FitPublic == newFitPublic ? baseFitSettingsParameter.StartValueExpression : "YMax";
 
-         if (newFitPublic == ParameterFitPublic.FitFixed)
+         if (newFitPublic == ParameterFitPublic.Fixed)
          {
             // A fixed Rmax needs a number. "YMax" or a blank expression is replaced by the
             // expected Rmax, e.g. 123.456 becomes "123.5". Without an expected Rmax it stays

@@ -44,10 +44,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             _responseInjection = CurrentResponseInjection;
             _filterChangedId = _curveFilterModel.FilterChangedId;
 
-            // Only sample curves that contain the response injection are kept, grouped by run,
+            // Only active-channel curves that contain the response injection are kept, grouped by run,
             // flow channel and flow cell, each group sorted by cycle number.
             _curveCache = _curveFilterModel.AllCurves.Where(c =>
-                                    c.CurveOrigin.SensorgramType == SensorgramType.Sample &&
+                                    c.CurveOrigin.SensorgramType == SensorgramType.Act &&
                                     c.Injections.HasInjectionModel(_responseInjection))
                                 .GroupBy(CreateGroupingKey)
                                 .ToDictionary(g => g.Key, g => g.OrderBy(c => c.CurveOrigin.CycleNumber).ToList());

@@ -12,6 +12,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
         private NullBaselineDifferenceCalculator()
         { }
 
+        public double? Calculate(Settings.SeriesModel seriesModel)
+        {
+            return null;
+        }
+
         public double? CalculateMax(IFitSeriesModel seriesModel)
         {
             return null;

@@ -71,7 +71,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
          var typeAndIndex = new EvaluationManagement.CurveInjection.InjectionTypeAndIndexAndSubIndexModel(
             curve.InjectionTypeAndIndexModel,
             0,
-            curve.Injections.GetInjectionModel(curve.InjectionTypeAndIndexModel).SubInjectionCount(EvaluationManagement.DataModels.SubInjectionFilter.AllIncludingBlanks));
+            curve.Injections.GetInjectionModel(curve.InjectionTypeAndIndexModel).SubInjectionCount(EvaluationManagement.DataModels.SubInjectionFilter.All));
 
          var keyName = EvaluationManagement.DataModels.ReportPointTypes.GetBindingEarlyName(typeAndIndex);
          if (keyName == null)

@@ -552,7 +552,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
 
         private static bool IsFixed(FitModel fitModel, MachineLearningFitParameter parameter)
         {
-            return MachineLearningFitHelper.GetParameter(fitModel, parameter).Fit == ParameterFit.FitNone;
+            return MachineLearningFitHelper.GetParameter(fitModel, parameter).Fit == ParameterFit.Fixed;
         }
 
         private static double? Divide(double? a, double? b)

@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 {
                     if (ApplyAcceptanceState(pair.PredictOutput, pair.SeriesModel))
                     {
-                        changes.AddChange(pair.SeriesModel, MachineLearningChangeType.AcceptRejectStatus);
+                        changes.AddChange(pair.SeriesModel, MachineLearningChangeType.AcceptanceState);
                     }
 
                     if (ApplyClassification(pair.PredictOutput, pair.SeriesModel))

@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
 
                     if (ApplyFitModel(pair.PredictOutput, pair.SeriesModel))
                     {
-                        changes.AddChange(pair.SeriesModel, MachineLearningChangeType.Data);
+                        changes.AddChange(pair.SeriesModel, MachineLearningChangeType.Fit);
                     }
                 }));
 

@@ -37,9 +37,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 seriesModel.DiscardCurrentFits();
                 machineLearningChanges.AddChange(
                     seriesModel,
-                    MachineLearningChangeType.Fits,
-                    MachineLearningChangeType.CurveExcludes,
-                    MachineLearningChangeType.CurveIncludes);
+                    MachineLearningChangeType.Fit,
+                    MachineLearningChangeType.Exclude);
             }
 
             // Excludes are added before includes are removed; each call gets the full key list,

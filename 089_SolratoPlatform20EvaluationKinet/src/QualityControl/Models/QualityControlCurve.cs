@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.QualityControl.
         {
             // Stop time of the first sub-injection, index 0.
             FirstSubInjectionStopTime = curve.AlignedInjectionStopTime(0);
-            SubInjectionCount = curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.HasResponse);
+            SubInjectionCount = curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis);
 
             var curveKey = curve.CurveKey.ToString();
             KaValue = results.GetParameterValue(curveKey, "ka");

@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.QualityControl.
         public QualityControlFit(SeriesModel series, FitResultsModel results, TemplateParameterCollection templateParameters)
         {
             // One injection means single-cycle grading; any other count is treated as multi-cycle.
-            Approach = series.MaxNoInjections == 1 ? QualityControlApproach.Single : QualityControlApproach.MultiCycle;
+            Approach = series.MaxNoInjections == 1 ? QualityControlApproach.SingleCycle : QualityControlApproach.MultiCycle;
             // Only included sample curves are graded.
             Curves = series.AllIncludedSampleCurves
                 .Select(c => new QualityControlCurve(c, results))

@@ -5,7 +5,7 @@ using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.QualityControl.Inte
 namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.QualityControl.Resources
 {
     /// <summary>
-    /// Maps each instrument type to its limit set; Unknown falls back to the 8K limits, and T200
+    /// Maps each instrument type to its limit set; NotSupported falls back to the 8K limits, and T200
     /// and S200 share one set.
     /// </summary>
     internal static class QualityControlConstantsProvider
@@ -13,11 +13,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.QualityControl.
         private static readonly Dictionary<InstrumentType, IQualityControlConstants> Constants =
             new Dictionary<InstrumentType, IQualityControlConstants>
             {
-                { InstrumentType._8K, new QualityControlConstants8K() },
-                { InstrumentType.T100, new QualityControlConstantsT100() },
-                { InstrumentType.T200, new QualityControlConstantsT200AndS200() },
-                { InstrumentType.S200, new QualityControlConstantsT200AndS200() },
-                { InstrumentType.Unknown, new QualityControlConstants8K() }
+                { InstrumentType.Solrato8K, new QualityControlConstants8K() },
+                { InstrumentType.SolratoT100, new QualityControlConstantsT100() },
+                { InstrumentType.SolratoT200, new QualityControlConstantsT200AndS200() },
+                { InstrumentType.SolratoS200, new QualityControlConstantsT200AndS200() },
+                { InstrumentType.NotSupported, new QualityControlConstants8K() }
             };
 
         /// <summary>

@@ -42,14 +42,14 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings.Templa
 			// SelectedAffinityFittingModelIdentifier must exist. First throws
 			// InvalidOperationException if no fit has that purpose and identifier, compared
 			// ordinally.
-			if (KineticsAffinityPurpose == KineticsAffinityPurpose.Both || KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity) {
+			if (KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity || KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity) {
 				SelectedAffinitySettingsModel = series.FitCollection.First (s => s.Settings.FitPurpose == FitPurpose.Affinity && String.Equals(s.Settings.Identifier, series.SelectedAffinityFittingModelIdentifier, StringComparison.Ordinal)).Settings;
 				AffinityRange = series.AffinityRange;
 			}
 				
 			// Kinetics fit settings stay null unless the purpose includes kinetics. Affinity
 			// settings and range likewise stay null under a kinetics-only purpose.
-			if (KineticsAffinityPurpose == KineticsAffinityPurpose.Both || KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics) {
+			if (KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity || KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics) {
 				SelectedKineticsSettingsModel = series.FitCollection.First (s => s.Settings.FitPurpose == FitPurpose.Kinetics && String.Equals(s.Settings.Identifier, series.SelectedKineticsFittingModelIdentifier, StringComparison.Ordinal)).Settings;
 			}
 		}

@@ -42,11 +42,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings.Templa
 		{
 			// Both runs affinity before kinetics. A purpose of neither kind applies no fit or
 			// affinity range settings.
-			if (templateModel.KineticsAffinityPurpose == KineticsAffinityPurpose.Both || templateModel.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity) {
+			if (templateModel.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity || templateModel.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity) {
 				ApplyAffinity(templateModel, evaluationModel, logger);
 			}
 
-			if (templateModel.KineticsAffinityPurpose == KineticsAffinityPurpose.Both || templateModel.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics) {
+			if (templateModel.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity || templateModel.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics) {
 				ApplyKinetics (templateModel, evaluationModel, logger);
 			}
 		}

@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.UValueCalculati
 			// compared against it.
 			if (!_combinationCalculator.CalculateFittedSquareSum())
 			{
-				return new UValueResults(UValueStatus.FittingSquareSumValueError, maxUDirection);
+				return new UValueResults(UValueStatus.CalculationFailed, maxUDirection, null);
 			}
 
 			// Directions are visited in enum declaration order, so that order decides which
@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.UValueCalculati
 
 				if (!uValueSearch.HasValue)
 				{
-					return new UValueResults(UValueStatus.FittingSquareSumValueError, maxUDirection);
+					return new UValueResults(UValueStatus.CalculationFailed, maxUDirection, null);
 				}
 
 				uValueCurrent = uValueSearch.Value;
