@@ -40,6 +40,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Algorithms
             _edgeLengthTarget = edgeLengthTarget;
         }
 
+        /// <summary>
+        /// History is recorded once per step, after the step has run.
+        /// </summary>
+        public bool PreStep(EndCriterionData data) => false;
+
+        public bool PostStep(EndCriterionData data) => ShouldTerminateIteration(data);
+
         public bool ShouldTerminateIteration(
             // ReSharper disable once SuggestBaseTypeForParameter
             EndCriterionData data)

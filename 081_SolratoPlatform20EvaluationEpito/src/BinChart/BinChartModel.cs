@@ -74,8 +74,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.BinChart
         }
 
         /// <summary>
-        /// Starting settings for a new chart: both layers hidden, toggle selection off, antibodies
-        /// in the order they were added, legend on the right and no metadata source.
+        /// Starting settings for a new chart: both layers hidden, toggle selection off, metadata
+        /// from the first antibody, legend on the right and no metadata source.
         /// </summary>
         public static EpitopeBinningBinChartEntity CreateDefaultEntity()
         {
@@ -84,7 +84,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.BinChart
                 IsConnectionLayerVisible = false,
                 IsTagLayerVisible = false,
                 IsToggleSelection = false,
-                AntibodyOrder = BinChartAntibodyOrderDal.AddedFirst,
+                AntibodyOrder = BinChartAntibodyOrderDal.First,
                 LegendPlacementLocation = LegendPlacementLocationEnumDal.Right,
                 SelectedMetadataSource = null,
             };

@@ -88,11 +88,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Binning
                     {
                         // A missing measurement in either direction is modelled as NoData so the
                         // predicates always receive two interactions.
-                        interactionData = new Interaction(id, EpitopeBinningBlockResponse.NoData);
+                        interactionData = new Interaction(id, EpitopeBinningBlockResponse.NoData, null);
                     }
                     if (!dict.TryGetValue(id.Reversed, out var interactionDataReversed))
                     {
-                        interactionDataReversed = new Interaction(id.Reversed, EpitopeBinningBlockResponse.NoData);
+                        interactionDataReversed = new Interaction(id.Reversed, EpitopeBinningBlockResponse.NoData, null);
                     }
                     if (predicate(interactionData, interactionDataReversed)) graph.AddEdge(fabAb, blockingAb);
                 }

@@ -89,11 +89,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Binning
                     // the predicates always receive both directions.
                     if (!interactionSet.TryGetValue(interactionId, out var inter))
                     {
-                        inter = new Interaction(interactionId, EpitopeBinningBlockResponse.NoData);
+                        inter = new Interaction(interactionId, EpitopeBinningBlockResponse.NoData, null);
                     }
                     if (!interactionSet.TryGetValue(reverseId, out var reverse))
                     {
-                        reverse = new Interaction(reverseId, EpitopeBinningBlockResponse.NoData);
+                        reverse = new Interaction(reverseId, EpitopeBinningBlockResponse.NoData, null);
                     }
 
                     var blockresult = mapPredicate(inter, reverse);

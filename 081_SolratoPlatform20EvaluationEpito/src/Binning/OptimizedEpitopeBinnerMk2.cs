@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Binning
             // A pair counts here only when the chosen uncertain-result rule maps it to Blocking;
             // Uncertain under the identity rule does not count.
             List<InteractionIdentifier> blockingInteractions = interactions.Where((Interaction i) => blockingPredicate(i) == EpitopeBinningBlockResponse.Blocking).Select((Interaction i) => i.InteractionIdentifier).ToList();
-            if (Parameters.BinAcceptance == EpitopeBinningBinAcceptanceCriteria.Unilateral)
+            if (Parameters.BinAcceptance == EpitopeBinningBinAcceptanceCriteria.Unidirectional)
             {
                 // Unilateral acceptance treats one observed direction as blocking both ways, so
                 // each reversed pair is added; ToList snapshots the list so the loop does not read

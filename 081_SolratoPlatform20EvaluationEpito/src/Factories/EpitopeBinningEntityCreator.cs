@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Factories
                 MarkerAssignments = MarkerAssignmentsModel.CreateDefaultEntity(),
                 CurveFilterEntity = CreateCurveFilterEntity(curveFilterDataProvider, injectionAssignmentsProvider),
                 GroupingEntity = CreateDefaultGroupingEntity(isImmobilizedLigandGroupingChoiceIncluded),
-                GroupingMode = EpitopeBinningCurveGroupingModeDal.None,
+                GroupingMode = EpitopeBinningCurveGroupingModeDal.Default,
                 EpitopeBinningCurveSubtractionEntity = EpitopeBinningCurveSubtractionModel.CreateDefaultEntity(CreateBlankInjectionEntity(injectionAssignmentsProvider)),
                 ThumbnailSettings = ThumbnailSettingsModel.CreateDefaultEntity(),
                 EpitopeBinningSensorgramEntity = EpitopeBinningSensorgramModel.CreateDefaultEntity(),
@@ -65,20 +65,20 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Factories
         }
 
         /// <summary>
-        /// Default heat map settings: filter NaNs, Ward sorting applied directly, select all, and
-        /// no selection mirroring. The metadata source column starts as text.
+        /// Default heat map settings: no filtering, sorted by bin, no toggling and no selection
+        /// mirroring. The metadata source column starts as the empty column.
         /// </summary>
         private static EpitopeBinningHeatMapEntity CreateDefaultHeatMapEntity()
         {
             return new EpitopeBinningHeatMapEntity()
             {
-                FilterSetting = EpitopeBinningHeatMapFilteringSetting.FilterNaNs,
-                SortingSetting = EpitopeBinningHeatMapSortingSetting.WardsSortDirectly,
-                SelectionToggleSetting = EpitopeBinningHeatMapSelectionToggleSetting.SelectAll,
-                SelectionMirroringSetting = EpitopeBinningHeatMapSelectionMirroringSetting.NoHeatMapSelectionMirroring,
+                FilterSetting = EpitopeBinningHeatMapFilteringSetting.None,
+                SortingSetting = EpitopeBinningHeatMapSortingSetting.GroupByBin,
+                SelectionToggleSetting = EpitopeBinningHeatMapSelectionToggleSetting.NoToggle,
+                SelectionMirroringSetting = EpitopeBinningHeatMapSelectionMirroringSetting.NoMirroring,
                 SelectedMetadataSourceColumn = new EpitopeBinningHeatMapColumnSourceEntity()
                 {
-                    ColumnType = EpitopeBinningHeatMapMetadataTypeDal.Text
+                    ColumnType = EpitopeBinningHeatMapMetadataTypeDal.None
                 }
             };
         }
@@ -159,9 +159,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Factories
             // afterwards.
             var injectionGroupingTypes = new List<InjectionGroupingType>
             {
-                InjectionGroupingType.Antibody,
-                InjectionGroupingType.AntibodyA,
-                InjectionGroupingType.Antigen
+                InjectionGroupingType.PrimaryAntibodyInjection,
+                InjectionGroupingType.SecondaryAntibodyInjection,
+                InjectionGroupingType.AntigenInjection
             };
 
             foreach (var injectionGroupingType in injectionGroupingTypes)
@@ -182,7 +182,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Factories
 
         private static void CreateAntigenInjectionGroupingEntities(GroupingEntity entity)
         {
-            var antigenInjectionGroupingType = InjectionGroupingType.Antigen;
+            var antigenInjectionGroupingType = InjectionGroupingType.AntigenInjection;
 
             // The solution choices are created only for the antigen injection type, unlike the
             // flow rate and contact time choices.

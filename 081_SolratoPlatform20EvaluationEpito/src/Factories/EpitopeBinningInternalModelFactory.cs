@@ -14,7 +14,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.GroupingChoiceDisablingDeterminator;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveSubtraction.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;

@@ -7,36 +7,28 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Evalua
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.BinChart;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Binning;
-using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Castings;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Factories;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap;
-using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.MarkerSelection;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjection;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveSubtraction;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.GuiState;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionAssignments;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table;
-using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.ResultCalculation;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Selection;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Args;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models.Choices;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGroupLabeling;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Features;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Markers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Models.Alignments;
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Tabular;
-using Solrato.Platform20.Evaluation.EvaluationManagement.TableAndSensorgram;
 using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
 using Feature = Solrato.Platform20.Common.FeatureManagement.Feature;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
@@ -198,7 +190,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models
 
         public override IEnumerable<Feature> GetUsedFeatures()
         {
-            return new List<Feature>{new EpitopeBinningFeature(EpitopeBinningFeatureValue.EpitopeBinningNoMilb)};
+            return new List<Feature>{new EpitopeBinningFeature(EpitopeBinningFeatureValue.EvaluationItem)};
         }
 
         public EpitopeBinningCurveGroupingMode GroupingMode
@@ -212,7 +204,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models
             {
                 Entity.GroupingMode = value.MapByName<EpitopeBinningCurveGroupingModeDal>();
 
-                if (value == EpitopeBinningCurveGroupingMode.InjectionGroups)
+                if (value == EpitopeBinningCurveGroupingMode.Default)
                 {
                     // The defaults depend on whether the antigen injection is an immobilized
                     // ligand, so that flag must be current before switching to InjectionGroups.
@@ -247,7 +239,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models
                 {
                     GroupingModel.GroupingChoices.ToList().ForEach(g => g.IsIncluded = false);
                     // Exactly one AllCurves choice must exist, or Single throws.
-                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.AllCurves).IsIncluded = true;
+                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.AllCurvesGroupingChoice).IsIncluded = true;
                 }
 
 

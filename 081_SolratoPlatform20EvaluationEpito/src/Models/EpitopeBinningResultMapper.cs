@@ -105,10 +105,10 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models
                 // placeholder text when it is missing.
                 var firstAntibodyId = AssignableInjections.PrimaryAntibodyInjection.IsImmobilizedLigand
                     ? new AntibodyIdentifier(curveModel.LigandModel.ImmobilizationLigandName ?? "<Missing immobilized ligand>")
-                    : new AntibodyIdentifier(curveModel.GetSolution(AssignableInjections.PrimaryAntibodyInjection.TypeAndIndexAndSubInjection)!);
+                    : new AntibodyIdentifier(InjectionExtensions.GetSolution(curveModel, AssignableInjections.PrimaryAntibodyInjection.TypeAndIndexAndSubInjection)!);
 
                 var secondAntibodyId =
-                    new AntibodyIdentifier(curveModel.GetSolution(AssignableInjections.SecondaryAntibodyInjection.TypeAndIndexAndSubInjection)!);
+                    new AntibodyIdentifier(InjectionExtensions.GetSolution(curveModel, AssignableInjections.SecondaryAntibodyInjection.TypeAndIndexAndSubInjection)!);
 
                 // Renames the pair in place when it already exists. For example, a third A/B curve
                 // becomes "A (3)"/"B (3)" and goes to category 2.

@@ -32,9 +32,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Selection
             // The update chain runs in this order. A grouping change selects every curve. A
             // selection change refreshes the table. A selection, axis or results change rebuilds
             // the heat-map outlines.
-            Updater.RegisterUpdateDependency(new[] {UpdateTriggers.EpitopeBinningGroupingChanged}, SelectAll, SelectionChangedFromHeatMapOrTable);
-            Updater.RegisterUpdateDependency(new[] {SelectionChangedFromHeatMapOrTable}, UpdateTableSelection, UpdateTriggers.HeatMapAndTableSelectionChanged);
-            Updater.RegisterUpdateDependency(new[] {SelectionChangedFromHeatMapOrTable, UpdateTriggers.HeatMapAxisChanged, UpdateTriggers.EpitopeBinningResultsChanged}, UpdateHeatMapSelection, UpdateTriggers.HeatMapSelectionRecalculation);
+            Updater.RegisterUpdateDependency(new[] {UpdateTriggers.EpitopeBinningGroupingChanged}, SelectAll, new[] {SelectionChangedFromHeatMapOrTable});
+            Updater.RegisterUpdateDependency(new[] {SelectionChangedFromHeatMapOrTable}, UpdateTableSelection, new[] {UpdateTriggers.HeatMapAndTableSelectionChanged});
+            Updater.RegisterUpdateDependency(new[] {SelectionChangedFromHeatMapOrTable, UpdateTriggers.HeatMapAxisChanged, UpdateTriggers.EpitopeBinningResultsChanged}, UpdateHeatMapSelection, new[] {UpdateTriggers.HeatMapSelectionRecalculation});
         }
 
         public event EventHandler SelectionChanged;
@@ -121,7 +121,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Selection
         {
             // Replace mode swaps the whole selection for the area. Any other mode toggles the area
             // against the current selection.
-            if (HeatMap.SettingsModel.SelectionToggleSetting == EpitopeBinningHeatMapSelectionToggleSetting.Replace)
+            if (HeatMap.SettingsModel.SelectionToggleSetting == EpitopeBinningHeatMapSelectionToggleSetting.NoToggle)
             {
                 SetSelection(GetSelectionFromHeatMap(area), SelectionChangedFromHeatMapOrTable);
             }

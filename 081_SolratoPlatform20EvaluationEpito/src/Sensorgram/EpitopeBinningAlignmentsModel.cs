@@ -100,7 +100,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram
 		{
 			AlignmentsEntity entity = Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Models.Alignments.AlignmentsModel.CreateDefaultEntity();
 			// The normalize-zero reference defaults to the interspot reference level zero.
-			entity.SelectedYAxisAlignmentNormalizeZero = new AlignmentEntity() { AlignmentType = AlignmentType.InterspotReferenceLevelZero };
+			entity.SelectedYAxisAlignmentNormalizeZero = new AlignmentEntity() { AlignmentType = AlignmentType.NoAlignment };
 			return entity;
 		}
 

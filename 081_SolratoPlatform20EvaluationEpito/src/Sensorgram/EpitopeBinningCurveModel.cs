@@ -4,7 +4,6 @@ using Solrato.BelbeZo.Statistics;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Models.Alignments;
 
@@ -110,7 +109,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram
         /// </summary>
         public static float? RemoveInjectionsAfter(ICurveModel curveModel)
         {
-            var injection = curveModel.Injections.GetInjectionModel(new InjectionTypeAndIndexModel(InjectionDataModelType.Injection, 0));
+            var injection = curveModel.Injections.GetInjectionModel(new InjectionTypeAndIndexModel(InjectionDataModelType.Regeneration, 0));
             return injection != null && !injection.IsEmpty ? (float)injection.StartTime - 5f : (float?)null;
         }
 

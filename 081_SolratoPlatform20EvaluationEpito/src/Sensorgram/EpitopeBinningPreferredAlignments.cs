@@ -173,12 +173,12 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram
             InjectionTypeAndIndexAndSubIndexModel preferredSubInjection)
         {
             var namedSubInjection = preferredSubInjection.ToNamedSubInjection();
-            if (namedSubInjection.Equals(NamedSubInjectionType.BA2))
+            if (namedSubInjection.Equals(NamedSubInjectionType.B))
             {
-                return NamedSubInjectionType.BA1;
+                return NamedSubInjectionType.A;
             }
 
-            return NamedSubInjectionType.Pre;
+            return NamedSubInjectionType.None;
         }
 
         public ReportPointDataModelKey PreferredReportPoint()
@@ -235,7 +235,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram
             }
 
             var preferredSubInjectionType = PreferredDualSubInjectionType(preferredInject);
-            if (preferredSubInjectionType == NamedSubInjectionType.Pre)
+            if (preferredSubInjectionType == NamedSubInjectionType.None)
             {
                 return null;
             }

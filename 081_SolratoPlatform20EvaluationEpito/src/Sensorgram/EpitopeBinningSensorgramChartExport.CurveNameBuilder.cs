@@ -64,12 +64,12 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram
 
 			if (injectionModel is IInjectionModelDual d)
 			{
-				if (assignedInjection.TypeAndIndexAndSubInjection.NamedSubInjection == NamedSubInjectionType.InjectionA)
+				if (assignedInjection.TypeAndIndexAndSubInjection.NamedSubInjection == NamedSubInjectionType.A)
 				{
 					return d.A.Solution;
 				}
 				
-				if (assignedInjection.TypeAndIndexAndSubInjection.NamedSubInjection == NamedSubInjectionType.InjectionB)
+				if (assignedInjection.TypeAndIndexAndSubInjection.NamedSubInjection == NamedSubInjectionType.B)
 				{
 					return d.B.Solution;
 				}

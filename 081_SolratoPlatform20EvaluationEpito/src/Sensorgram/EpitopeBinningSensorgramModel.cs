@@ -122,11 +122,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram
                     var ligandSolution = AssignableInjections.PrimaryAntibodyInjection.IsImmobilizedLigand
                         ? new AntibodyIdentifier(curveModel.LigandModel.ImmobilizationLigandName ??
                                                   "<Missing immobilized ligand>")
-                        : new AntibodyIdentifier(curveModel.GetSolution(AssignableInjections
+                        : new AntibodyIdentifier(InjectionExtensions.GetSolution(curveModel, AssignableInjections
                             .PrimaryAntibodyInjection.TypeAndIndexAndSubInjection));
 
                     var secondAb = new AntibodyIdentifier(
-                        curveModel.GetSolution(AssignableInjections.SecondaryAntibodyInjection
+                        InjectionExtensions.GetSolution(curveModel, AssignableInjections.SecondaryAntibodyInjection
                             .TypeAndIndexAndSubInjection));
                     if (ligandSolution.Equals(secondAb))
                     {

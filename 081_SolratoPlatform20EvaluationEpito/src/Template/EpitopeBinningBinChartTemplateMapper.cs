@@ -35,9 +35,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Template
                 IsConnectionLayerVisible = entity.IsConnectionLayerVisible,
                 IsToggleSelection = entity.IsToggleSelection,
                 IsTagLayerVisible = entity.IsTagLayerVisible,
-                AntibodyOrder = mapAntibodyOrderAndSelectedMetadataSource ? EnumConverter.MapByNameFast<BinChartAntibodyOrder>(entity.AntibodyOrder) : BinChartAntibodyOrder.AsInRunOrder,
+                AntibodyOrder = mapAntibodyOrderAndSelectedMetadataSource ? EnumConverter.MapByNameFast<BinChartAntibodyOrder>(entity.AntibodyOrder) : BinChartAntibodyOrder.First,
                 SelectedMetadataSource = mapAntibodyOrderAndSelectedMetadataSource && entity.SelectedMetadataSource != null ? columnTemplateMapper.MapToModel(entity.SelectedMetadataSource) : null,
-                LegendPlacementLocation = mapAntibodyOrderAndSelectedMetadataSource ? EnumConverter.MapByNameFast<LegendPlacementLocation>(entity.LegendPlacementLocation) : LegendPlacementLocation.None
+                LegendPlacementLocation = mapAntibodyOrderAndSelectedMetadataSource ? EnumConverter.MapByNameFast<LegendPlacementLocation>(entity.LegendPlacementLocation) : LegendPlacementLocation.Hidden
             };
         }
 
@@ -63,9 +63,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Template
                 IsConnectionLayerVisible = model.IsConnectionLayerVisible,
                 IsToggleSelection = model.IsToggleSelection,
                 IsTagLayerVisible = model.IsTagLayerVisible,
-                AntibodyOrder = mapAntibodyOrderAndSelectedMetadataSource ? EnumConverter.MapByNameFast<BinChartAntibodyOrderDal>(model.AntibodyOrder) : BinChartAntibodyOrderDal.AsInRunOrder,
+                AntibodyOrder = mapAntibodyOrderAndSelectedMetadataSource ? EnumConverter.MapByNameFast<BinChartAntibodyOrderDal>(model.AntibodyOrder) : BinChartAntibodyOrderDal.First,
                 SelectedMetadataSource = mapAntibodyOrderAndSelectedMetadataSource && model.SelectedMetadataSource != null ? columnTemplateMapper.MapToEntity(model.SelectedMetadataSource) : null,
-                LegendPlacementLocation = mapAntibodyOrderAndSelectedMetadataSource ? EnumConverter.MapByNameFast<LegendPlacementLocationEnumDal>(model.LegendPlacementLocation) : LegendPlacementLocationEnumDal.None
+                LegendPlacementLocation = mapAntibodyOrderAndSelectedMetadataSource ? EnumConverter.MapByNameFast<LegendPlacementLocationEnumDal>(model.LegendPlacementLocation) : LegendPlacementLocationEnumDal.Hidden
             };
         }
     }

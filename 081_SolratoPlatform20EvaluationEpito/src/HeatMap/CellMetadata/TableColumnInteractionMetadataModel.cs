@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap.CellMetad
         {
             // A null selection is stored as a NotSet column entity, so the heat-map entity never
             // holds null.
-            entity ??= new EpitopeBinningHeatMapColumnSourceEntity{ ColumnType = EpitopeBinningHeatMapMetadataTypeDal.NotSet };
+            entity ??= new EpitopeBinningHeatMapColumnSourceEntity{ ColumnType = EpitopeBinningHeatMapMetadataTypeDal.None };
             Entity.SelectedMetadataSourceColumn = entity;
             // Selected becomes null when no offered column matches the stored source.
             Selected = ColumnSources.FirstOrDefault(choice => CurveSourceEntityComparer.SameSource(choice.Entity, entity));

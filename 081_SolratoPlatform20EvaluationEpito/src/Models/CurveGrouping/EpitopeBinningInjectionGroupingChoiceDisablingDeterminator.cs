@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models.Choices;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models.GroupingChoiceDisablingDeterminator;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
@@ -18,38 +19,38 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveGroup
 
 		private static bool IsEpitopeBinningInjectionSubjectForDisabling(ReadOnlyCollection<GroupingChoiceModel> groupingChoices, IAssignableInjections assignableInjections, InjectionGroupingChoiceModel injectionGroupingChoice)
 		{
-			// With antibody capturing, the choice is disabled when a competing grouping type is
+			// A first antibody choice is disabled when a competing grouping type is
 			// also offered and the two compared injections are the same one.
-			if (injectionGroupingChoice.InjectionGroupingType == DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.VariableVsBufferWithAntibodyCapturing)
+			if (injectionGroupingChoice.InjectionGroupingType == DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.PrimaryAntibodyInjection)
 			{
 				// Only applies when choices of both grouping types exist for this choice type;
 				// with just one type there is nothing to fall back to.
 				if (HasInjectionGroupingChoicesOfBothInjectionGroupingTypes(groupingChoices, injectionGroupingChoice.ChoiceType,
-														DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.VariableVsBufferWithAntibodyCapturing,
-														DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.VariableVsBufferWithoutAntibodyCapturing)
-						&& assignableInjections.AssignedInjection(AssignableInjectionType.Variable).Equals(assignableInjections.AssignedInjection(AssignableInjectionType.Buffer)))
+														DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.PrimaryAntibodyInjection,
+														DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.SecondaryAntibodyInjection)
+						&& assignableInjections.AssignedInjection(AssignableInjectionType.PrimaryAntibodyInjection).Equals(assignableInjections.AssignedInjection(AssignableInjectionType.SecondaryAntibodyInjection)))
 				{
 					return true;
 				}
 
-				// Same rule for the regeneration variant, where the variable injection is compared
-				// against the secondary buffer instead of the buffer.
+				// Same rule for the antigen, where the first antibody injection is compared
+				// against the antigen injection instead of the second antibody.
 				if (HasInjectionGroupingChoicesOfBothInjectionGroupingTypes(groupingChoices, injectionGroupingChoice.ChoiceType,
-														DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.VariableVsBufferWithAntibodyCapturing,
-														DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.RegenerationVariableVsSecondaryBufferWithoutAntibodyCapturing)
-						&& assignableInjections.AssignedInjection(AssignableInjectionType.Variable).Equals(assignableInjections.AssignedInjection(AssignableInjectionType.SecondaryBuffer)))
+														DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.PrimaryAntibodyInjection,
+														DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.AntigenInjection)
+						&& assignableInjections.AssignedInjection(AssignableInjectionType.PrimaryAntibodyInjection).Equals(assignableInjections.AssignedInjection(AssignableInjectionType.AntigenInjection)))
 				{
 					return true;
 				}
 			}
 
-			// Without antibody capturing, the buffer and secondary buffer must differ, or this
-			// choice duplicates the regeneration grouping.
-			if (injectionGroupingChoice.InjectionGroupingType == DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.VariableVsBufferWithoutAntibodyCapturing
+			// The second antibody and antigen injections must differ, or this
+			// choice duplicates the antigen grouping.
+			if (injectionGroupingChoice.InjectionGroupingType == DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.SecondaryAntibodyInjection
 				&& HasInjectionGroupingChoicesOfBothInjectionGroupingTypes(groupingChoices, injectionGroupingChoice.ChoiceType,
-													DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.VariableVsBufferWithoutAntibodyCapturing,
-													DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.RegenerationVariableVsSecondaryBufferWithoutAntibodyCapturing)
-				&& assignableInjections.AssignedInjection(AssignableInjectionType.Buffer).Equals(assignableInjections.AssignedInjection(AssignableInjectionType.SecondaryBuffer)))
+													DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.SecondaryAntibodyInjection,
+													DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingType.AntigenInjection)
+				&& assignableInjections.AssignedInjection(AssignableInjectionType.SecondaryAntibodyInjection).Equals(assignableInjections.AssignedInjection(AssignableInjectionType.AntigenInjection)))
 			{
 				return true;
 			}

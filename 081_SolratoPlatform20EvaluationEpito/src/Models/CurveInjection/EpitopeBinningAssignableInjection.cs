@@ -45,12 +45,12 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
         private static SpecialInjectionAssignmentType InjectionTypeToSpecialInjectionAssignmentType(InjectionDataModelType injectionDataModelType, AssignableInjectionType assignableInjectionType)
         {
             if (injectionDataModelType == InjectionDataModelType.None) { return SpecialInjectionAssignmentType.None; }
-            if (injectionDataModelType == InjectionDataModelType.ImmobilizedLigand)
+            if (injectionDataModelType == InjectionDataModelType.Ligand)
             {
                 switch (assignableInjectionType)
                 {
-                    case AssignableInjectionType.BindingSite1:
-                    case AssignableInjectionType.Analyte:
+                    case AssignableInjectionType.PrimaryAntibodyInjection:
+                    case AssignableInjectionType.AntigenInjection:
                         return SpecialInjectionAssignmentType.ImmobilizedLigand;
                     default: throw new InvalidOperationException("The assignable injection 'Immobilized Ligand' is only allowed for the First antibody and the Antigen injection assignments.");
                 }
@@ -93,8 +93,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
         /// </summary>
         public void AssignImmobilizedLigand()
         {
-            if (AssignableInjectionType == AssignableInjectionType.BindingSite1
-                || AssignableInjectionType == AssignableInjectionType.Analyte)
+            if (AssignableInjectionType == AssignableInjectionType.PrimaryAntibodyInjection
+                || AssignableInjectionType == AssignableInjectionType.AntigenInjection)
             {
                 TypeAndIndexAndSubInjection.AssignEmpty();
                 _specialInjectionAssignmentType = SpecialInjectionAssignmentType.ImmobilizedLigand;
@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
         /// </summary>
         public void AssignNone()
         {
-            if (AssignableInjectionType == AssignableInjectionType.Analyte)
+            if (AssignableInjectionType == AssignableInjectionType.AntigenInjection)
             {
                 TypeAndIndexAndSubInjection.AssignEmpty();
                 _specialInjectionAssignmentType = SpecialInjectionAssignmentType.None;

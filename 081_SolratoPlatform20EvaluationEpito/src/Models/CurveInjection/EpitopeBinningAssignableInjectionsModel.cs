@@ -49,21 +49,21 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
             _assignableInjectionsModel = new AssignableInjectionsModel();
             // BindingSite1 is the first antibody, BindingSite2 the second antibody and Analyte the
             // antigen; the same mapping is used below and in the template model.
-            _assignableInjectionsModel.AddAssignableInjection(AssignableInjectionType.BindingSite1, primaryAntibodyInjection);
-            _assignableInjectionsModel.AddAssignableInjection(AssignableInjectionType.BindingSite2, secondaryAntibodyInjection);
-            _assignableInjectionsModel.AddAssignableInjection(AssignableInjectionType.Analyte, antigenInjection);
+            _assignableInjectionsModel.AddAssignableInjection(AssignableInjectionType.PrimaryAntibodyInjection, primaryAntibodyInjection);
+            _assignableInjectionsModel.AddAssignableInjection(AssignableInjectionType.SecondaryAntibodyInjection, secondaryAntibodyInjection);
+            _assignableInjectionsModel.AddAssignableInjection(AssignableInjectionType.AntigenInjection, antigenInjection);
 
             // These wrappers take the same instances passed to the generic model above; copies
             // would let the two views drift apart.
-            PrimaryAntibodyInjection = new EpitopeBinningAssignableInjection(AssignableInjectionType.BindingSite1, primaryAntibodyInjection);
-            SecondaryAntibodyInjection = new EpitopeBinningAssignableInjection(AssignableInjectionType.BindingSite2, secondaryAntibodyInjection);
-            AntigenInjection = new EpitopeBinningAssignableInjection(AssignableInjectionType.Analyte, antigenInjection);
+            PrimaryAntibodyInjection = new EpitopeBinningAssignableInjection(AssignableInjectionType.PrimaryAntibodyInjection, primaryAntibodyInjection);
+            SecondaryAntibodyInjection = new EpitopeBinningAssignableInjection(AssignableInjectionType.SecondaryAntibodyInjection, secondaryAntibodyInjection);
+            AntigenInjection = new EpitopeBinningAssignableInjection(AssignableInjectionType.AntigenInjection, antigenInjection);
 
             _epitopeBinningAssignableInjections = new Dictionary<AssignableInjectionType, EpitopeBinningAssignableInjection>
             {
-                { AssignableInjectionType.BindingSite1, PrimaryAntibodyInjection },
-                { AssignableInjectionType.BindingSite2, SecondaryAntibodyInjection },
-                { AssignableInjectionType.Analyte, AntigenInjection },
+                { AssignableInjectionType.PrimaryAntibodyInjection, PrimaryAntibodyInjection },
+                { AssignableInjectionType.SecondaryAntibodyInjection, SecondaryAntibodyInjection },
+                { AssignableInjectionType.AntigenInjection, AntigenInjection },
             };
         }
 

@@ -26,9 +26,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
             // The order here sets the order of the tooltip entries.
             _assignableInjectionTypes = new[]
             {
-                AssignableInjectionType.BindingSite1,
-                AssignableInjectionType.BindingSite2,
-                AssignableInjectionType.Analyte
+                AssignableInjectionType.PrimaryAntibodyInjection,
+                AssignableInjectionType.SecondaryAntibodyInjection,
+                AssignableInjectionType.AntigenInjection
             };
             _curveTooltipInjectionDataProvider = new CurveTooltipInjectionDataProvider(assignableInjections, _assignableInjectionTypes, false);
         }

@@ -77,7 +77,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveSubtr
             RemoveRangesCurveSetModel removeRangesCollectionModel,
             EpitopeBinningCurveSubtractionEntity epitopeBinningCurveSubtractionEntity)
         {
-            // Zeroing is fixed to CurveNormalizationZeroMode.Curve for epitope binning rather than
+            // Zeroing is fixed to CurveNormalizationZeroMode.SeparateZero for epitope binning rather than
             // read from the entity.
             var curveSubtractionModel = CurveSubtractionModelFactory.CreateCurveSubtractionModel(
                 curveProvider,
@@ -89,7 +89,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveSubtr
                 blankInjectionProvider,
                 alignmentsModel,
                 alignmentCurveModelFactory,
-                CurveNormalizationZeroMode.Curve,
+                CurveNormalizationZeroMode.SeparateZero,
                 removeRangesCollectionModel,
                 epitopeBinningCurveSubtractionEntity.CurveSubtraction);
 

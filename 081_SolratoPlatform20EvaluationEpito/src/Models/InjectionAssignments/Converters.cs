@@ -21,29 +21,29 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
             new Dictionary<DefaultsType, VariablesType>
                 {
                     { DefaultsType.None, VariablesType.None },
-                    { DefaultsType.Capture, VariablesType.CaptureLevel },
+                    { DefaultsType.Capture, VariablesType.Capture },
                 };
 
         /// <summary>
-        /// Level and ReferenceLevel are absent on purpose: they map to DifferentialCapture with a
+        /// DualA and DualB are absent on purpose: they map to Dual with a
         /// named sub-injection instead of the default one.
         /// </summary>
         private static readonly IReadOnlyDictionary<VariablesType, InjectionDataModelType> VariablesToInjectionMap =
             new Dictionary<VariablesType, InjectionDataModelType>
                 {
                     { VariablesType.None, InjectionDataModelType.None },
-                    { VariablesType.CaptureLevel, InjectionDataModelType.Capture },
-                    { VariablesType.InitialBinding, InjectionDataModelType.InitialBinding },
-                    { VariablesType.BlankImmobilization, InjectionDataModelType.BlankImmobilization },
-                    { VariablesType.BaselineInjection, InjectionDataModelType.BaselineInjection },
-                    { VariablesType.ConcentrationSeries, InjectionDataModelType.ConcentrationSeries },
-                    { VariablesType.CycleBlank, InjectionDataModelType.CycleBlank },
-                    { VariablesType.BatchStartBlank, InjectionDataModelType.BatchStartBlank },
-                    { VariablesType.StableBaseline, InjectionDataModelType.StableBaseline },
-                    { VariablesType.MonitorSensitivity, InjectionDataModelType.MonitorSensitivity },
-                    { VariablesType.ClassB, InjectionDataModelType.ClassB },
-                    { VariablesType.ControlInjection, InjectionDataModelType.ControlInjection },
-                    { VariablesType.LigandDensity, InjectionDataModelType.LigandImmobilization },
+                    { VariablesType.Capture, InjectionDataModelType.Capture },
+                    { VariablesType.Analyte, InjectionDataModelType.Analyte },
+                    { VariablesType.Enhancement, InjectionDataModelType.Enhancement },
+                    { VariablesType.Regeneration, InjectionDataModelType.Regeneration },
+                    { VariablesType.SingleCycleKinetics, InjectionDataModelType.SingleCycleKinetics },
+                    { VariablesType.SolventCorrectionClassic, InjectionDataModelType.SolventCorrectionClassic },
+                    { VariablesType.SolventCorrectionStepwise, InjectionDataModelType.SolventCorrectionStepwise },
+                    { VariablesType.Wash, InjectionDataModelType.Wash },
+                    { VariablesType.CarryOverControl, InjectionDataModelType.CarryOverControl },
+                    { VariablesType.General, InjectionDataModelType.General },
+                    { VariablesType.Aba, InjectionDataModelType.Aba },
+                    { VariablesType.Ligand, InjectionDataModelType.Ligand },
                 };
 
         /// <summary>
@@ -72,9 +72,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
             var type = defaultsTypeAndIndex.DefaultsType.ToVariablesType(analyteOrSimilar);
             var index = defaultsTypeAndIndex.Index;
             // Hack.
-            if (type == VariablesType.Level && index == 1)
+            if (type == VariablesType.DualA && index == 1)
             {
-                type = VariablesType.ReferenceLevel;
+                type = VariablesType.DualB;
                 index = 0;
             }
 
@@ -95,42 +95,42 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
         }
 
         /// <summary>
-        /// Level and ReferenceLevel share the DifferentialCapture type and are told apart by the
-        /// surface sub-injection. Any other type gets the Default sub-injection.
+        /// DualA and DualB share the Dual type and are told apart by the
+        /// A or B sub-injection. Any other type gets no sub-injection.
         /// </summary>
         private static InjectionTypeAndSubInjection ToInjectionTypeAndSubInjection(this VariablesType variablesType)
         {
             switch (variablesType)
             {
-                case VariablesType.ReferenceLevel:
-                    return new InjectionTypeAndSubInjection(InjectionDataModelType.DifferentialCapture, NamedSubInjectionType.ReferenceSurface);
-                case VariablesType.Level:
-                    return new InjectionTypeAndSubInjection(InjectionDataModelType.DifferentialCapture, NamedSubInjectionType.ActiveSurface);
+                case VariablesType.DualB:
+                    return new InjectionTypeAndSubInjection(InjectionDataModelType.Dual, NamedSubInjectionType.B);
+                case VariablesType.DualA:
+                    return new InjectionTypeAndSubInjection(InjectionDataModelType.Dual, NamedSubInjectionType.A);
                 default:
-                    return new InjectionTypeAndSubInjection(VariablesToInjectionMap[variablesType], NamedSubInjectionType.Default);
+                    return new InjectionTypeAndSubInjection(VariablesToInjectionMap[variablesType], NamedSubInjectionType.None);
             }
         }
 
         /// <summary>
-        /// This reverses ToInjectionTypeAndSubInjection. DifferentialCapture needs a surface
-        /// sub-injection, and every other type needs Default; any other pairing throws.
+        /// This reverses ToInjectionTypeAndSubInjection. Dual needs an A or B
+        /// sub-injection, and every other type needs None; any other pairing throws.
         /// </summary>
         public static VariablesType ToVariablesType(this InjectionDataModelType injectionType, NamedSubInjectionType subInjection)
         {
-            if (injectionType == InjectionDataModelType.DifferentialCapture)
+            if (injectionType == InjectionDataModelType.Dual)
             {
                 switch (subInjection)
                 {
-                    case NamedSubInjectionType.ReferenceSurface:
-                        return VariablesType.ReferenceLevel;
-                    case NamedSubInjectionType.ActiveSurface:
-                        return VariablesType.Level;
+                    case NamedSubInjectionType.B:
+                        return VariablesType.DualB;
+                    case NamedSubInjectionType.A:
+                        return VariablesType.DualA;
                     default:
                         throw new System.ArgumentException("Invalid sub injection.", nameof(subInjection));
                 }
             }
 
-            if (subInjection == NamedSubInjectionType.Default)
+            if (subInjection == NamedSubInjectionType.None)
                 return InjectionToVariablesMap[injectionType];
 
             throw new System.ArgumentException("Invalid sub injection.", nameof(subInjection));
@@ -152,13 +152,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
             new InjectionTypeAndIndexModel(model.InjectionType, model.Index);
 
         private static InjectionTypeAndIndexAndSubInjectionModel ToJoined(this InjectionTypeAndIndexModel model) =>
-            new InjectionTypeAndIndexAndSubInjectionModel(model.InjectionType, model.Index, NamedSubInjectionType.Default);
+            new InjectionTypeAndIndexAndSubInjectionModel(model.InjectionType, model.Index, NamedSubInjectionType.None);
 
         /// <summary>
         /// This drops the sub-injection without merging, for a single model.
         /// </summary>
         public static InjectionTypeAndIndexAndSubInjectionModel ToJoined(this InjectionTypeAndIndexAndSubInjectionModel model) =>
-            new InjectionTypeAndIndexAndSubInjectionModel(model.InjectionType, model.Index, NamedSubInjectionType.Default);
+            new InjectionTypeAndIndexAndSubInjectionModel(model.InjectionType, model.Index, NamedSubInjectionType.None);
 
         public static EpitopeBinningAssignableInjection ToJoined(this EpitopeBinningAssignableInjection model) =>
             new EpitopeBinningAssignableInjection(model.AssignableInjectionType, model.TypeAndIndexAndSubInjection.ToJoined());

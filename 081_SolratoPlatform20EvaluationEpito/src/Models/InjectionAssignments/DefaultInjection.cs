@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
         /// IsNone read the marker rather than this key.
         /// </summary>
         public static DefaultInjection CreateImmobilizedLigand() =>
-            new DefaultInjection(new InjectionKey(VariablesType.LigandDensity, -1), SpecialInjectionAssignmentType.ImmobilizedLigand);
+            new DefaultInjection(new InjectionKey(VariablesType.Ligand, -1), SpecialInjectionAssignmentType.ImmobilizedLigand);
 
         /// <summary>
         /// The None key uses position -1 and maps to the None injection type.

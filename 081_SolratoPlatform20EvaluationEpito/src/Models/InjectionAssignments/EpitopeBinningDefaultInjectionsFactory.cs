@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
                     DefaultInjection.Create(antigen));
             }
 
-            var injection = map.GetResponseInjections(VariablesType.No).First();
+            var injection = map.GetResponseInjections(VariablesType.None).First();
 
             return new DefaultInjections(
                 DefaultInjection.Create(injection),
@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
         /// </summary>
         private static InjectionKey GetMultiCaptureInjectToUseForMatching(InjectionMap map)
         {
-            var capturesFiltered = map.InnerMap.Where(kv => kv.Key.VariablesType.Equals(VariablesType.CaptureNonConstant)).ToList();
+            var capturesFiltered = map.InnerMap.Where(kv => kv.Key.VariablesType.Equals(VariablesType.Capture)).ToList();
 
             if (!capturesFiltered.Any())
             {
@@ -103,7 +103,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
 
             // Every non-constant capture is dropped here, and only the chosen one comes back under
             // index 0, keeping its constant-or-variable state.
-            var dictionary = map.InnerMap.Where(kv => !kv.Key.VariablesType.Equals(VariablesType.CaptureNonConstant)).ToList();
+            var dictionary = map.InnerMap.Where(kv => !kv.Key.VariablesType.Equals(VariablesType.Capture)).ToList();
             var constantOrVariable = map.InnerMap.First(kv => kv.Key.Equals(captureInjectToUseForMatching)).Value;
             var captureInjectToUseForMatchingWithIndex0 = new InjectionKey(captureInjectToUseForMatching.VariablesType, 0);
             var pair = new KeyValuePair<InjectionKey, ConstantOrVariable>(captureInjectToUseForMatchingWithIndex0, constantOrVariable);
@@ -139,9 +139,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
         /// </summary>
         private static CombinationAndAnalyteOrSimilar GetCombinationAndAnalyteOrSimilar(InjectionMap map)
         {
-            var analyteOrSimilar = VariablesType.No;
-            var analyteOrSimilarFirst = ConstantOrVariable.No;
-            var analyteOrSimilarSecond = ConstantOrVariable.No;
+            var analyteOrSimilar = VariablesType.None;
+            var analyteOrSimilarFirst = ConstantOrVariable.None;
+            var analyteOrSimilarSecond = ConstantOrVariable.None;
 
             foreach (var typeToCheck in SimilarInjections.TypesSimilarToAnalyte)
             {
@@ -149,7 +149,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
 
                 // A later type that is present at index 0 overwrites an earlier one, but the loop
                 // stops at the first type that also has an index-1 injection.
-                if (!Equals(constantOrVariable, ConstantOrVariable.No))
+                if (!Equals(constantOrVariable, ConstantOrVariable.None))
                 {
                     analyteOrSimilar = typeToCheck;
                     analyteOrSimilarFirst = constantOrVariable;
@@ -157,9 +157,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
 
                 // A non-constant ligand takes its second state from the constant ligand at index
                 // 0, not from index 1, and ends the search.
-                if (analyteOrSimilar == VariablesType.LigandNonConstant)
+                if (analyteOrSimilar == VariablesType.Ligand)
                 {
-                    constantOrVariable = map.GetConstantOrVariableIndex0(VariablesType.LigandConstant);
+                    constantOrVariable = map.GetConstantOrVariableIndex0(VariablesType.Ligand);
                     analyteOrSimilarSecond = constantOrVariable;
 
                     break;
@@ -167,7 +167,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
 
                 constantOrVariable = map.GetConstantOrVariableIndex1(typeToCheck);
 
-                if (!Equals(constantOrVariable, ConstantOrVariable.No))
+                if (!Equals(constantOrVariable, ConstantOrVariable.None))
                 {
                     analyteOrSimilar = typeToCheck;
                     analyteOrSimilarSecond = constantOrVariable;
@@ -176,7 +176,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
                 }
             }
 
-            var combination = new Combination(map.GetConstantOrVariableIndex0(VariablesType.CaptureNonConstant), analyteOrSimilarFirst,
+            var combination = new Combination(map.GetConstantOrVariableIndex0(VariablesType.Capture), analyteOrSimilarFirst,
                 analyteOrSimilarSecond);
 
             return new CombinationAndAnalyteOrSimilar(combination, analyteOrSimilar);

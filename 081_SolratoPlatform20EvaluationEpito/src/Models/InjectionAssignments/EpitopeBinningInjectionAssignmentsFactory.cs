@@ -95,7 +95,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
         {
             // Index -1 marks a choice that belongs to no measured injection, and the sub-injection
             // is None for the same reason.
-            return new InjectionTypeAndIndexAndSubInjectionModel(InjectionDataModelType.ImmobilizedLigand, -1, NamedSubInjectionType.None);
+            return new InjectionTypeAndIndexAndSubInjectionModel(InjectionDataModelType.Ligand, -1, NamedSubInjectionType.None);
         }
 
         private static InjectionTypeAndIndexAndSubInjectionModel NoneAsAvailableInjection()

@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Selection
 		{
 			switch ( setting )
 			{
-				case EpitopeBinningHeatMapSelectionMirroringSetting.NotMirrored:
+				case EpitopeBinningHeatMapSelectionMirroringSetting.NoMirroring:
 					return "Not mirrored";
 				case EpitopeBinningHeatMapSelectionMirroringSetting.Mirrored:
 					return "Mirrored";
@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Selection
 		{
 			switch ( setting )
 			{
-				case EpitopeBinningHeatMapSelectionToggleSetting.DontToggle:
+				case EpitopeBinningHeatMapSelectionToggleSetting.NoToggle:
 					return "Don't toggle on selection";
 				case EpitopeBinningHeatMapSelectionToggleSetting.Toggle:
 					return "Toggle selection";

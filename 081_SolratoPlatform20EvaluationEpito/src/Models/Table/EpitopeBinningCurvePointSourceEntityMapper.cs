@@ -82,13 +82,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
 				case SecondaryAntibodySource _:
 					return EpitopeBinningColumnTypeDal.SecondaryAntibody;
 				case PrimaryAntibodyNumberSource _:
-					return EpitopeBinningColumnTypeDal.AntibodyPrimaryNumber;
+					return EpitopeBinningColumnTypeDal.PrimaryAntibodyNumber;
 				case SecondaryAntibodyNumberSource _:
-					return EpitopeBinningColumnTypeDal.AntibodySecondaryNumber;
+					return EpitopeBinningColumnTypeDal.SecondaryAntibodyNumber;
 				case AntigenSource _:
 					return EpitopeBinningColumnTypeDal.Antigen;
 				case ResponseSelectedRangeSource _:
-					return EpitopeBinningColumnTypeDal.ResponseSelectedRange;
+					return EpitopeBinningColumnTypeDal.ResponseSelectedAntibody;
 				case BlockingClassSource _:
 					return EpitopeBinningColumnTypeDal.BlockingClass;
 				case BinNumberPrimaryAntibodySource _:
@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
 				case BinNumberSecondaryAntibodySource _:
 					return EpitopeBinningColumnTypeDal.BinNumberSecondaryAntibody;
 				case SubtractionCurvePointSource _:
-					return EpitopeBinningColumnTypeDal.SubtractionCurvePointSource;
+					return EpitopeBinningColumnTypeDal.SubtractedCurves;
 				case MolarRatioAgVsAb1Source _:
 					return EpitopeBinningColumnTypeDal.MolarRatioAgVsAb1;
 				case MolarRatioAb1VsAgSource _:
@@ -124,13 +124,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
 					return new PrimaryAntibodySource(_assignableInjections);
 				case EpitopeBinningColumnTypeDal.SecondaryAntibody:
 					return new SecondaryAntibodySource(_assignableInjections);
-				case EpitopeBinningColumnTypeDal.AntibodyPrimaryNumber:
+				case EpitopeBinningColumnTypeDal.PrimaryAntibodyNumber:
 					return new PrimaryAntibodyNumberSource(_resultsProvider);
-				case EpitopeBinningColumnTypeDal.AntibodySecondaryNumber:
+				case EpitopeBinningColumnTypeDal.SecondaryAntibodyNumber:
 					return new SecondaryAntibodyNumberSource(_resultsProvider);
 				case EpitopeBinningColumnTypeDal.Antigen:
 					return new AntigenSource(_assignableInjections);
-				case EpitopeBinningColumnTypeDal.ResponseSelectedRange:
+				case EpitopeBinningColumnTypeDal.ResponseSelectedAntibody:
 					return new ResponseSelectedRangeSource(_sensorgramModel);
 				case EpitopeBinningColumnTypeDal.BlockingClass:
 					return new BlockingClassSource(_sensorgramModel);
@@ -138,7 +138,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
 					return new BinNumberPrimaryAntibodySource(_resultsProvider);
 				case EpitopeBinningColumnTypeDal.BinNumberSecondaryAntibody:
 					return new BinNumberSecondaryAntibodySource(_resultsProvider);
-				case EpitopeBinningColumnTypeDal.SubtractionCurvePointSource:
+				case EpitopeBinningColumnTypeDal.SubtractedCurves:
 					return new SubtractionCurvePointSource();
 				case EpitopeBinningColumnTypeDal.MolarRatioAgVsAb1:
 					return new MolarRatioAgVsAb1Source(_assignableInjections);

@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
 		public static IReadOnlyCollection<CurveSourceColumnModel> CreateForHeatMap(
 			IReadOnlyCollection<ICurvePointSource> curvePointSources)
 		{
-			return curvePointSources.Select(s => new CurveSourceColumnModel(EpitopeBinningTableEntityCreator.HeatMapEntityFor(s), ColumnGroupType.FormulaCurve, s)).ToList().AsReadOnly();
+			return curvePointSources.Select(s => new CurveSourceColumnModel(EpitopeBinningTableEntityCreator.HeatMapEntityFor(s), ColumnGroupType.Custom, s)).ToList().AsReadOnly();
 		}
 	}
 }

@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
             {
                 {
                     typeof(EmptyStringSource),
-                    EpitopeBinningHeatMapMetadataTypeDal.Empty
+                    EpitopeBinningHeatMapMetadataTypeDal.None
                 }
             };
 
@@ -61,7 +61,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
             {
                 Source = new GeneralVariableSourceEntity()
                 {
-                    VariableType = GeneralVariableTypeDal.Run
+                    VariableType = GeneralVariableTypeDal.RunNumber
                 }
             };
             // When true, ChannelNumber sorts right after Run and FlowCell becomes the last key.
@@ -71,7 +71,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
                 {
                     Source = new GeneralVariableSourceEntity()
                     {
-                        VariableType = GeneralVariableTypeDal.ChannelNumber
+                        VariableType = GeneralVariableTypeDal.Channel
                     }
                 };
             }
@@ -89,14 +89,14 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
             {
                 Source = new GeneralVariableSourceEntity()
                 {
-                    VariableType = GeneralVariableTypeDal.Interaction
+                    VariableType = GeneralVariableTypeDal.CycleId
                 }
             };
             yield return new SortOrderEntity
             {
                 Source = new GeneralVariableSourceEntity()
                 {
-                    VariableType = GeneralVariableTypeDal.Analyte
+                    VariableType = GeneralVariableTypeDal.AnalysisStepName
                 }
             };
             // This mirrors the branch above, so both ChannelNumber and FlowCell are always
@@ -117,7 +117,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
                 {
                     Source = new GeneralVariableSourceEntity()
                     {
-                        VariableType = GeneralVariableTypeDal.ChannelNumber
+                        VariableType = GeneralVariableTypeDal.Channel
                     }
                 };
             }
@@ -141,13 +141,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
             {
                 yield return new GeneralVariableSourceEntity
                 {
-                    VariableType = GeneralVariableTypeDal.Run
+                    VariableType = GeneralVariableTypeDal.RunNumber
                 };
             }
 
             yield return new GeneralVariableSourceEntity
             {
-                VariableType = GeneralVariableTypeDal.Interaction
+                VariableType = GeneralVariableTypeDal.CycleId
             };
 
             // A single-channel table shows FlowCell, and otherwise it shows ChannelNumber. Only
@@ -156,32 +156,32 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
             {
                 VariableType = isSingleChannel
                     ? GeneralVariableTypeDal.FlowCell
-                    : GeneralVariableTypeDal.ChannelNumber
+                    : GeneralVariableTypeDal.Channel
             };
 
             yield return new GeneralVariableSourceEntity
             {
-                VariableType = GeneralVariableTypeDal.Analyte
+                VariableType = GeneralVariableTypeDal.AnalysisStepName
             };
 
             yield return new GeneralVariableSourceEntity
             {
-                VariableType = GeneralVariableTypeDal.Primary
+                VariableType = GeneralVariableTypeDal.AnalysisStepPurpose
             };
 
             yield return new GeneralVariableSourceEntity
             {
-                VariableType = GeneralVariableTypeDal.Secondary
+                VariableType = GeneralVariableTypeDal.Type
             };
 
             yield return new GeneralVariableSourceEntity
             {
-                VariableType = GeneralVariableTypeDal.TableRepresentation
+                VariableType = GeneralVariableTypeDal.Excluded
             };
 
             yield return new GeneralVariableSourceEntity
             {
-                VariableType = GeneralVariableTypeDal.DataColumnGroup
+                VariableType = GeneralVariableTypeDal.Markers
             };
 
             yield return new EpitopeBinningColumnSourceEntity
@@ -201,12 +201,12 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
 
             yield return new EpitopeBinningColumnSourceEntity
             {
-                ColumnType = EpitopeBinningColumnTypeDal.MolarRatioAg1VsAb
+                ColumnType = EpitopeBinningColumnTypeDal.MolarRatioAgVsAb1
             };
 
             yield return new EpitopeBinningColumnSourceEntity
             {
-                ColumnType = EpitopeBinningColumnTypeDal.MolarRatioAb2VsAb
+                ColumnType = EpitopeBinningColumnTypeDal.MolarRatioAb2VsAb1
             };
 
             yield return new EpitopeBinningColumnSourceEntity
@@ -214,10 +214,6 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table
                 ColumnType = EpitopeBinningColumnTypeDal.MolarRatioAb2VsAg
             };
 
-            yield return new EpitopeBinningColumnSourceEntity
-            {
-                ColumnType = EpitopeBinningColumnTypeDal.MolarRatioAgVsAb2
-            };
 
             // User-defined columns depend on the curves and injection assignments passed in. They
             // are read again on each enumeration.

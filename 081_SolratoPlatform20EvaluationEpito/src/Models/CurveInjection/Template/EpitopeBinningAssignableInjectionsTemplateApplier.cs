@@ -35,11 +35,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
                 || Contains(primaryAntibodyInjections, templateModel.PrimaryAntibodyInjection)
                 || templateModel.PrimaryAntibodyInjection.InjectionType == InjectionDataModelType.None)
             {
-                Apply(templateModel, evaluationModel, AssignableInjectionType.BindingSite1);
+                Apply(templateModel, evaluationModel, AssignableInjectionType.PrimaryAntibodyInjection);
             }
             else
             {
-                logger.Add(EvaluationTemplateMessageType.EvalTemplate_Apply_NoFirstAntibodyTemplateMatch);
+                logger.Add(EvaluationTemplateMessageType.PrimaryAntibodyInjectionNotAvailable);
                 match = false;
             }
 
@@ -48,11 +48,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
                 || Contains(secondaryAntibodyInjections, templateModel.SecondaryAntibodyInjection)
                 || templateModel.SecondaryAntibodyInjection.InjectionType == InjectionDataModelType.None)
             {
-                Apply(templateModel, evaluationModel, AssignableInjectionType.BindingSite2);
+                Apply(templateModel, evaluationModel, AssignableInjectionType.SecondaryAntibodyInjection);
             }
             else
             {
-                logger.Add(EvaluationTemplateMessageType.EvalTemplate_Apply_NoSecondAntibodyTemplateMatch);
+                logger.Add(EvaluationTemplateMessageType.SecondaryAntibodyInjectionNotAvailable);
                 match = false;
             }
 
@@ -60,11 +60,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
                 || Contains(antigenInjections, templateModel.AntigenInjection)
                 || templateModel.AntigenInjection.InjectionType == InjectionDataModelType.None)
             {
-                Apply(templateModel, evaluationModel, AssignableInjectionType.Analyte);
+                Apply(templateModel, evaluationModel, AssignableInjectionType.AntigenInjection);
             }
             else
             {
-                logger.Add(EvaluationTemplateMessageType.EvalTemplate_Apply_NoAntigenTemplateMatch);
+                logger.Add(EvaluationTemplateMessageType.AntigenInjectionNotAvailable);
                 match = false;
             }
 

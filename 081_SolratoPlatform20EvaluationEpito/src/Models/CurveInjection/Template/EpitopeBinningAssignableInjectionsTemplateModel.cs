@@ -29,11 +29,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveInjec
             {
                 // Capturing and Ligand exist for other evaluation types but have no slot in
                 // epitope binning, so they throw.
-                case AssignableInjectionType.Capturing: throw new System.ArgumentOutOfRangeException(nameof(assignableInjectionType), assignableInjectionType, "Value not allowed for epitope binning selectable injections.");
-                case AssignableInjectionType.Ligand: throw new System.ArgumentOutOfRangeException(nameof(assignableInjectionType), assignableInjectionType, "Value not allowed for epitope binning selectable injections.");
-                case AssignableInjectionType.BindingSite1: return PrimaryAntibodyInjection;
-                case AssignableInjectionType.BindingSite2: return SecondaryAntibodyInjection;
-                case AssignableInjectionType.Analyte: return AntigenInjection;
+                case AssignableInjectionType.VariableInjection: throw new System.ArgumentOutOfRangeException(nameof(assignableInjectionType), assignableInjectionType, "Value not allowed for epitope binning selectable injections.");
+                case AssignableInjectionType.ResponseInjection: throw new System.ArgumentOutOfRangeException(nameof(assignableInjectionType), assignableInjectionType, "Value not allowed for epitope binning selectable injections.");
+                case AssignableInjectionType.PrimaryAntibodyInjection: return PrimaryAntibodyInjection;
+                case AssignableInjectionType.SecondaryAntibodyInjection: return SecondaryAntibodyInjection;
+                case AssignableInjectionType.AntigenInjection: return AntigenInjection;
                 default:
                     // Any other enum value throws, so a new slot type fails loudly here until it
                     // is mapped.

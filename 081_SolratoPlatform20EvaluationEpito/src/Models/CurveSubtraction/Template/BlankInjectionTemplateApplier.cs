@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveSubtr
             // InvalidCurveSubtractionInjectionTemplate and leaves the selection unchanged.
             if (availableBlankInjectionList == null || availableBlankInjectionList.Any(i => i.Equals(tempSelectedBlankInjection)) == false)
             {
-                logger.Add(EvaluationTemplateMessageType.InvalidCurveSubtractionInjectionTemplate);
+                logger.Add(EvaluationTemplateMessageType.BlankSubtractionBlankNotAvailable);
                 return false;
             }
             // Only after the check passes is the template written into the live selection.

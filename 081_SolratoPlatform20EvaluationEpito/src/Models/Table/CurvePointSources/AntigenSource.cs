@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 			// model.
 			return _assignableInjections.AntigenInjection.IsImmobilizedLigand 
 				? curve.LigandModel.ImmobilizationLigandName 
-				: curve.GetSolution(_assignableInjections.AntigenInjection.TypeAndIndexAndSubInjection);
+				: InjectionExtensions.GetSolution(curve, _assignableInjections.AntigenInjection.TypeAndIndexAndSubInjection);
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 
 		public ValueFormatType ValueFormatType
 		{
-			get { return ValueFormatType.NumberWithZeroDecimalPlace; }
+			get { return ValueFormatType.NoDecimals; }
 		}
 
 		public BinNumberPrimaryAntibodySource(IEpitopeBinningResultsProvider resultProvider)

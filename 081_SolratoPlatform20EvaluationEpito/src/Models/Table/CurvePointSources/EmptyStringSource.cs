@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
         /// Marked non-numeric, so its values are treated as text and not as numbers.
         /// </summary>
         public bool IsNumeric => false;
-        public ValueFormatType ValueFormatType => ValueFormatType.None;
+        public ValueFormatType ValueFormatType => ValueFormatType.Text;
         public object ValueFor(ICurveModel curve)
         {
             return "";

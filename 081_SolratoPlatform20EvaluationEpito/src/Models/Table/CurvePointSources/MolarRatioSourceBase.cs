@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 
 		public ValueFormatType ValueFormatType
 		{
-			get { return ValueFormatType.EpitopeBinningMolarRatios; }
+			get { return ValueFormatType.TwoDecimals; }
 		}
 
 		protected MolarRatioSourceBase(EpitopeBinningAssignableInjectionsModel assignableInjections)
@@ -213,7 +213,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 		/// </summary>
 		private static string GetStabilityEarlyName(InjectionTypeAndIndexAndSubInjectionModel typeAndIndexAndSubInjectionModel)
 		{
-			if ( typeAndIndexAndSubInjectionModel.InjectionType == InjectionDataModelType.Mixed )
+			if ( typeAndIndexAndSubInjectionModel.InjectionType == InjectionDataModelType.General )
 			{
 				return "General stability early";
 			}
@@ -222,7 +222,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 				// Dual A reads its late binding point. That is also the baseline used for dual B.
 				return "Dual A binding late";
 			}
-			if ( typeAndIndexAndSubInjectionModel.InjectionType == InjectionDataModelType.Immobilized )
+			if ( typeAndIndexAndSubInjectionModel.InjectionType == InjectionDataModelType.Capture )
 			{
 				return "Capture level";
 			}
@@ -231,13 +231,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 
 		private static bool IsDualA(InjectionTypeAndIndexAndSubInjectionModel typeAndIndexAndSubInjectionModel)
 		{
-			return typeAndIndexAndSubInjectionModel.InjectionType == InjectionDataModelType.DualKinetics
+			return typeAndIndexAndSubInjectionModel.InjectionType == InjectionDataModelType.Dual
 				&& typeAndIndexAndSubInjectionModel.NamedSubInjection == NamedSubInjectionType.A;
 		}
 
 		private static bool IsDualB(InjectionTypeAndIndexAndSubInjectionModel typeAndIndexAndSubInjectionModel)
 		{
-			return typeAndIndexAndSubInjectionModel.InjectionType == InjectionDataModelType.DualKinetics
+			return typeAndIndexAndSubInjectionModel.InjectionType == InjectionDataModelType.Dual
 				&& typeAndIndexAndSubInjectionModel.NamedSubInjection == NamedSubInjectionType.B;
 		}
 	}

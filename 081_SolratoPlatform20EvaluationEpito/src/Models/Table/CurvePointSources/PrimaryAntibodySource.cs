@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 			// model.
 			return _assignableInjections.PrimaryAntibodyInjection.IsImmobilizedLigand 
 				? curve.LigandModel.ImmobilizationLigandName 
-				: curve.GetSolution(_assignableInjections.PrimaryAntibodyInjection.TypeAndIndexAndSubInjection);
+				: InjectionExtensions.GetSolution(curve, _assignableInjections.PrimaryAntibodyInjection.TypeAndIndexAndSubInjection);
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 
 		public ValueFormatType ValueFormatType
 		{
-			get { return ValueFormatType.ResponseUnit; }
+			get { return ValueFormatType.OneDecimal; }
 		}
 
 		public ResponseSelectedRangeSource(IEpitopeBinningSensorgramModel sensorgramModel)

@@ -12,7 +12,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
     {
         private readonly IEpitopeBinningResultsProvider _resultProvider;
         public bool IsNumeric => true;
-        public ValueFormatType ValueFormatType => ValueFormatType.Integer;
+        public ValueFormatType ValueFormatType => ValueFormatType.NoDecimals;
 
         public SecondaryAntibodyNumberSource(
             IEpitopeBinningResultsProvider resultProvider)

@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 		{
 			// Unlike the primary antibody and antigen columns, this one has no immobilized-ligand
 			// branch.
-			return curve.GetSolution(_assignableInjections.SecondaryAntibodyInjection.TypeAndIndexAndSubInjection);
+			return InjectionExtensions.GetSolution(curve, _assignableInjections.SecondaryAntibodyInjection.TypeAndIndexAndSubInjection);
 		}
 	}
 }
