@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Common.Print
     /// <summary>
     /// PrintFactories is used to make FlowDocuments, print them and create printticket.
     /// </summary>
-    public static class PrintFactory
+    public static partial class PrintFactory
     {
         private const string FlowDocWindowXaml =
             @"<Window xmlns=""http://schemas.microsoft.com/netfx/2007/xaml/presentation"">
@@ -474,7 +474,7 @@ namespace Solrato.Platform20.Common.Print
             }
         }
 
-        private static void RenderFlowDocOffScreen(FlowDocument doc)
+        public static void RenderFlowDocOffScreen(FlowDocument doc)
         {
             using (var stringReader = new StringReader(FlowDocWindowXaml))
             using (var reader = new XmlTextReader(stringReader))

@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Control.GriffinServices
                 Name = string.Format(CultureInfo.CurrentCulture, "Service method {0:F}", DateTime.Now),
                 Description = "",
                 Definition = new XElement("MDLCode", new XCData(mdlMethod)).ToString(SaveOptions.None), // default value to stay consistent
-                MethodTemplateType = MethodTemplateType.ServiceMethod,
+                MethodTemplateType = MethodTemplateType.Other,
                 IsServiceModeRequiredToRun = true,
                 IsServiceModeRequiredToView = true
             };
@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Control.GriffinServices
         {
             switch (r.Result)
             {
-                case InstrumentActivityRequestResult.ResultType.Okay:
+                case InstrumentActivityRequestResult.ResultType.Success:
                     return new OperationResult();
                 case InstrumentActivityRequestResult.ResultType.Canceled:
                     return new OperationResult("Cancelled");
@@ -134,7 +134,7 @@ namespace Solrato.Platform20.Control.GriffinServices
                 runSessionProxy = CreateSessionAndPrepareRun(ref mdlMethod, reportDefinition);
 
                 var runMethodParameters = new QueueRunMethodParameters(
-                    MethodRunType.ServiceMethod, null, "Service tool", 
+                    MethodRunType.ServiceRun, null, "Service tool", 
                     false, mdlMethod, CreateMethodEmptyTemplate(mdlMethod))
                     {Callback = runSessionProxy};
 
@@ -208,7 +208,7 @@ namespace Solrato.Platform20.Control.GriffinServices
                         path.FolderPath));
                 }
 
-                if (trayPosition == TrayPosition.Right)
+                if (trayPosition == TrayPosition.Tray1IsOnLowerShelf)
                 {
                     mdlMethod = MdlHelper.SwapTrayPositions(mdlMethod);
                 }
@@ -216,7 +216,7 @@ namespace Solrato.Platform20.Control.GriffinServices
                 runSessionProxy = CreateSessionAndPrepareRun(ref mdlMethod, reportDefinition);
 
                 var runMethodParameters = new QueueRunMethodParameters(
-                    MethodRunType.ServiceMethod, null, "Service tool", 
+                    MethodRunType.ServiceRun, null, "Service tool", 
                     true, mdlMethod, CreateMethodEmptyTemplate(mdlMethod), path.FileName, folderId)
                     {Callback = runSessionProxy};
 
@@ -241,12 +241,12 @@ namespace Solrato.Platform20.Control.GriffinServices
         {
             switch (serviceMode)
             {
-                case GriffinServiceMode.Extended:
-                    return ServiceModeLevel.Extended;
-                case GriffinServiceMode.Advanced:
-                    return ServiceModeLevel.Advanced;
+                case GriffinServiceMode.On:
+                    return ServiceModeLevel.Service;
+                case GriffinServiceMode.Internal:
+                    return ServiceModeLevel.Internal;
                 default:
-                    return ServiceModeLevel.Normal;
+                    return ServiceModeLevel.None;
             }
         }
 
@@ -270,7 +270,7 @@ namespace Solrato.Platform20.Control.GriffinServices
             uint instrumentId;
             uint.TryParse(_controlSoftware.InstrumentId, NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out instrumentId);
             return new InstrumentInformation(instrumentId,
-                _controlSoftware.InstrumentType, _controlSoftware.InstrumentState == Interfaces.Defines.InstrumentState.Ready, true);
+                _controlSoftware.InstrumentType, _controlSoftware.InstrumentState == Interfaces.Defines.InstrumentState.Busy, true);
         }
 
         public void Disconnect()

@@ -9,14 +9,12 @@ namespace Solrato.Platform20.Control.GriffinServices
         {
             switch (valueType)
             {
-                case ReportValueType.Na:
-                    return ReportDataValueType.Na;
-                case ReportValueType.Integer:
-                    return ReportDataValueType.Integer;
-                case ReportValueType.Float:
-                    return ReportDataValueType.Float;
+                case ReportValueType.Boolean:
+                    return ReportDataValueType.Boolean;
+                case ReportValueType.String:
+                    return ReportDataValueType.String;
                 default:
-                    return ReportDataValueType.Na;
+                    return ReportDataValueType.Double;
             }
         }
 

@@ -108,7 +108,7 @@ namespace Solrato.Platform20.Control.GriffinServices
             // Format should be iso-time\nlevelAsText\npassword
             if (substrings.Length != 3)
             {
-                return GriffinServiceMode.Normal;
+                return GriffinServiceMode.Off;
             }
 
             // string s: "2007-12-30T12:01:02Z"
@@ -117,7 +117,7 @@ namespace Solrato.Platform20.Control.GriffinServices
             DateTime time;
             if (!DateTime.TryParseExact(substrings[0], @"u", System.Globalization.CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
             {
-                return GriffinServiceMode.Normal;
+                return GriffinServiceMode.Off;
             }
 
             // File modified time will not work, because we should not create the shared memory as read/write
@@ -126,7 +126,7 @@ namespace Solrato.Platform20.Control.GriffinServices
             double secSinceTimeStamp = DateTime.Now.Subtract(time).TotalSeconds;
             if (secSinceTimeStamp < 0 || secSinceTimeStamp > 10)
             {
-                return GriffinServiceMode.Normal;
+                return GriffinServiceMode.Off;
             }
 
             const bool ignoreCase = true;
@@ -134,19 +134,19 @@ namespace Solrato.Platform20.Control.GriffinServices
             GriffinServiceMode result;
             if (!Enum.TryParse(substrings[1], ignoreCase, out result))
             {
-                return GriffinServiceMode.Normal;
+                return GriffinServiceMode.Off;
             }
 
             // Verify that the Enum has a valid value; prevents during refactoring from breaking on user input
             if (!Enum.IsDefined(typeof(GriffinServiceMode), result))
             {
-                return GriffinServiceMode.Normal;
+                return GriffinServiceMode.Off;
             }
 
             // Password is compared verbatim with what is in the shared memory (Legacy C++ behavior).
             if (substrings[2] != GetCurrentPassword())
             {
-                return GriffinServiceMode.Normal;
+                return GriffinServiceMode.Off;
             }
 
             return result;
@@ -162,7 +162,7 @@ namespace Solrato.Platform20.Control.GriffinServices
                 if (!memoryMutex.WaitOne(WaitForMutexTimeout))
                 {
                     _errorLogger?.Invoke("SericeModeStarter: Timeout waiting for access mutex read");
-                    return GriffinServiceMode.Normal;
+                    return GriffinServiceMode.Off;
                 }
                 try
                 {
@@ -174,7 +174,7 @@ namespace Solrato.Platform20.Control.GriffinServices
 
                         if (size < 1 || size > (256 - 4))
                         {
-                            return GriffinServiceMode.Normal;
+                            return GriffinServiceMode.Off;
                         }
 
                         var messageBytes = new byte[size];
@@ -185,22 +185,22 @@ namespace Solrato.Platform20.Control.GriffinServices
                         {
                             return result;
                         }
-                        return GriffinServiceMode.Normal;
+                        return GriffinServiceMode.Off;
                     }
                 }
                 catch (AbandonedMutexException)
                 {
-                    return GriffinServiceMode.Normal;
+                    return GriffinServiceMode.Off;
                 }
                 catch (FileNotFoundException)
                 {
                     // Normal Result, no shared data - we don't care.
-                    return GriffinServiceMode.Normal;
+                    return GriffinServiceMode.Off;
                 }
                 catch (Exception x)
                 {
                     _errorLogger?.Invoke(x);
-                    return GriffinServiceMode.Normal;
+                    return GriffinServiceMode.Off;
                 }
                 finally
                 {
@@ -227,11 +227,11 @@ namespace Solrato.Platform20.Control.GriffinServices
                     // Timeout  (caller is requesting a new check to see if the abort event has been set)
                     if (waitResult == WaitHandle.WaitTimeout || waitResult == 0)
                     {
-                        return GriffinServiceMode.Normal;
+                        return GriffinServiceMode.Off;
                     }
 
                     // Event State was received, check for actual level requested.
-                    level = GriffinServiceMode.Normal;
+                    level = GriffinServiceMode.Off;
 
                     if (waitResult == 2)
                     {
@@ -243,7 +243,7 @@ namespace Solrato.Platform20.Control.GriffinServices
                         level = GetRequestedServiceModeLevel();
                     }
                 }
-                while (level == GriffinServiceMode.Normal);
+                while (level == GriffinServiceMode.Off);
 
                 return level;
             }
