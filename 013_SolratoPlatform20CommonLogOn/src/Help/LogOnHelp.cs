@@ -19,9 +19,8 @@ namespace Solrato.Platform20.Common.LogOn.Help
             // executable's folder.
             var helpManager = new HelpManager(new Uri(Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar +
                                                       "Help" + Path.DirectorySeparatorChar +
-                                                      "Solrato SW Login.chm"));
+                                                      "Solrato SW Login.chm"), topic);
 
-            helpManager.CurrentContext(topic);
             helpManager.ShowHelp();
         }
     }

@@ -83,9 +83,8 @@ namespace Solrato.Platform20.Common.LogOn.Model
         }
 
         /// <summary>
-        /// A wrong server name, no license file or no selected licenses still counts as connected:
-        /// the manager is kept and the server name recorded. Any other checkout error is logged and
-        /// drops to the null manager.
+        /// Any checkout error is logged and drops to the null manager (the licence manager raises no
+        /// wrong-server-name, no-licence-file or no-selection error that would count as connected).
         /// </summary>
         private void ReactToLicenseCheckOutExceptionInConnect(LicenseCheckoutException e,
             string serverNameWhenSuccessful)
@@ -93,11 +92,6 @@ namespace Solrato.Platform20.Common.LogOn.Model
             var checkoutError = e.CheckoutError;
             switch (checkoutError)
             {
-                case CheckoutExceptionError.WrongServerName:
-                case CheckoutExceptionError.NoLicenseFile:
-                case CheckoutExceptionError.NoLicensesSelected:
-                    _currentServer = serverNameWhenSuccessful;
-                    break;
                 default:
                     _logger.Error("Error when connecting to license server: " + e.CheckoutErrorMessage);
                     if (e.InnerException != null)

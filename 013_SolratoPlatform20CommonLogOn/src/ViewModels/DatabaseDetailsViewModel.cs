@@ -8,7 +8,6 @@ using System.Security;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Resources.Components.PasswordView;
-using Solrato.Platform20.Common.Resources.Components.PasswordView.View;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.SecurityManagement.Authentication;
 using Solrato.Platform20.Common.SecurityManagement.Interfaces;
@@ -489,7 +488,7 @@ namespace Solrato.Platform20.Common.LogOn.ViewModels
         {
             // The SQL credential fields are shown only when the selected connection uses SQL
             // Server authentication.
-            _databaseTestConnectionCredentialsViewModel = new DatabaseTestConnectionCredentialsViewModel(this, "Enter credentials for " + DatabaseName, SelectedConnection.AuthenticationType == DatabaseAuthenticationType.SqlServer, true);
+            _databaseTestConnectionCredentialsViewModel = new DatabaseTestConnectionCredentialsViewModel(this, "Enter credentials for " + DatabaseName, SelectedConnection.AuthenticationType == DatabaseAuthenticationType.SqlAuthentication, true);
             _callback.ShowPasswordDialog(_databaseTestConnectionCredentialsViewModel);
         }
 
@@ -651,7 +650,7 @@ namespace Solrato.Platform20.Common.LogOn.ViewModels
 
         private static DatabaseConnectionSettings CreateEmptyConnectionSettings()
         {
-            return new DatabaseConnectionSettings("New database connection", string.Empty, string.Empty, "System.Data.SqlClient", DatabaseAuthenticationType.WindowsIntegratedSecurity);
+            return new DatabaseConnectionSettings("New database connection", string.Empty, string.Empty, "System.Data.SqlClient", DatabaseAuthenticationType.WindowsAuthentication);
         }
 
         private void Clear()
@@ -659,7 +658,7 @@ namespace Solrato.Platform20.Common.LogOn.ViewModels
             ServerName = string.Empty;
             DatabaseName = string.Empty;
             ConnectionAlias = string.Empty;
-            AuthenticationType = DatabaseAuthenticationType.WindowsIntegratedSecurity;
+            AuthenticationType = DatabaseAuthenticationType.WindowsAuthentication;
             RemoveEnabled = false;
             ConnectionIsOk = false;
         }

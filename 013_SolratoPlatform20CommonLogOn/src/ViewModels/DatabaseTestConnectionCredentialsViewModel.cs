@@ -7,8 +7,6 @@ using System.Windows.Input;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Components.PasswordView;
-using Solrato.Platform20.Common.Resources.Components.PasswordView.View;
-using Solrato.Platform20.Common.Resources.Components.PasswordView.ViewModel;
 using Solrato.Platform20.Common.ViewModels;
 
 

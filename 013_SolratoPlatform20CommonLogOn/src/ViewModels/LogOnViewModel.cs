@@ -153,10 +153,10 @@ namespace Solrato.Platform20.Common.LogOn.ViewModels
             get
             {
                 // Shows "None" when nothing is selected or when the only selections are
-                // License.None. Otherwise the display names are sorted, with None removed.
-                return SelectedLicensesCount == 0 || _licenseDetailsModel.SelectedLicenses.All(a => a == License.None)
+                // License.BasePackage. Otherwise the display names are sorted, with the base package removed.
+                return SelectedLicensesCount == 0 || _licenseDetailsModel.SelectedLicenses.All(a => a == License.BasePackage)
                     ? new[] {"None"}
-                    : _licenseDetailsModel.SelectedLicenses.Where(a => a != License.None).Select(a => a.ToDisplayString())
+                    : _licenseDetailsModel.SelectedLicenses.Where(a => a != License.BasePackage).Select(a => a.ToDisplayString())
                         .OrderBy(a => a);
             }
         }
@@ -250,7 +250,7 @@ namespace Solrato.Platform20.Common.LogOn.ViewModels
         public LogOnViewModel(LogOnWindow window, ICredentialsMap databaseCredentialsMapper,
             IDatabaseAuthenticator databaseAuthenticator,
             IConnectionsConfigHandler connections, Resources.DialogService.DialogService dialogService, ILogger logger, string loggedInUser,
-            bool firstInstance, Version softwareVersion)
+            bool firstInstance, System.Version softwareVersion)
         {
             Window = window;
             _databaseCredentialsMap = databaseCredentialsMapper;
@@ -298,18 +298,18 @@ namespace Solrato.Platform20.Common.LogOn.ViewModels
             }
 
             // The first list holds the licences that can be selected. The second list, which
-            // contains only None, is passed separately.
+            // contains only the base package, is passed separately.
             _licenseDetailsModel = new LicenseDetailsModel(new LicenseManagerFactory(converter, firstInstance),
                 new List<License>
                 {
-                    License.InstrumentAccess,
-                    License.DataAnalysis,
-                    License.MethodWizard,
-                    License.KineticSimulation,
-                    License.FastInjection,
-                    License.PartnerFunctionality
+                    License.ExtendedPackage,
+                    License.ConcentrationAnalysisPackage,
+                    License.GxpPackage,
+                    License.EpitopeBinningPackage,
+                    License.DataIntegration,
+                    License.MachineLearning
                 },
-                new List<License> { License.None });
+                new List<License> { License.BasePackage });
 
             _licenseDetailsViewModel = new LicenseDetailsViewModel(_licenseDetailsModel, _dialogService);
             _licenseDetailsViewModel.LicenseDetailsClosedEvent += DetailsViewClosedEvent;
@@ -321,7 +321,7 @@ namespace Solrato.Platform20.Common.LogOn.ViewModels
 
         void ShowCreateSystemReportDialog()
         {
-            _dialogService.ShowModalDialog(new ErrorReportViewModel(_dialogService, null, null, string.Empty));
+            _dialogService.ShowModalDialog(new ErrorReportViewModel(_dialogService, null, string.Empty));
         }
 
         private void OpenLicensingDetails()
@@ -501,7 +501,7 @@ namespace Solrato.Platform20.Common.LogOn.ViewModels
         private ISecurityHandler TryToAuthenticateToDatabase(UserCredentials credentials)
         {
             bool usingSqlAuthentication =
-                SelectedConnection.AuthenticationType == DatabaseAuthenticationType.SQLServerAuthentication;
+                SelectedConnection.AuthenticationType == DatabaseAuthenticationType.SqlAuthentication;
 
             // A user who is already logged in cannot change the user name. So instead of prompting
             // for SQL credentials here, the user is told to close all instances.

@@ -142,9 +142,8 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
         public bool AllowOpenInEvaluation()
         {
-            // Screening runs are treated like regulated items for the permission check; without a
-            // RunType only IsRegulated counts.
-            return RunType != null ? _applicationNavigator.IsNavigationAllowed(GetEvaluationNavigationTarget(), IsRegulated || RunType.ApplicationType == RunTypeEnumeration.Screening) : _applicationNavigator.IsNavigationAllowed(GetEvaluationNavigationTarget(), IsRegulated);
+            // Only IsRegulated counts for the permission check (the run types know no screening run).
+            return RunType != null ? _applicationNavigator.IsNavigationAllowed(GetEvaluationNavigationTarget(), IsRegulated) : _applicationNavigator.IsNavigationAllowed(GetEvaluationNavigationTarget(), IsRegulated);
         }
 
         private NavigationTarget GetEvaluationNavigationTarget()
@@ -166,15 +165,9 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     return NavigationTarget.Method;
                 }
 
-                case AuditResultItemType.Procedure:
+                case AuditResultItemType.PublishedProcedure:
                 {
                     return NavigationTarget.Procedure;
-                }
-
-                // Chip entries open the run assay view rather than a chip-specific target.
-                case AuditResultItemType.Chip:
-                {
-                    return NavigationTarget.RunAssay;
                 }
 
                 // Folder and other item types are not supported here; callers must gate this
@@ -198,7 +191,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     break;
                 }
 
-                case AuditResultItemType.Procedure:
+                case AuditResultItemType.PublishedProcedure:
                 {
                     _navigator.NavigateToItem(GetSelectionNavigationTarget(), ItemId);
                     break;
@@ -211,14 +204,6 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                 }
 
                 case AuditResultItemType.Evaluation:
-                {
-                    _navigator.NavigateToEvaluationItem(GetSelectionNavigationTarget(), ItemId);
-                    break;
-                }
-
-                // Chips navigate in the evaluation application but with the method selection
-                // target from GetSelectionNavigationTarget.
-                case AuditResultItemType.Chip:
                 {
                     _navigator.NavigateToEvaluationItem(GetSelectionNavigationTarget(), ItemId);
                     break;
@@ -241,7 +226,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     return NavigationTarget.RunSelection;
                 }
 
-                case AuditResultItemType.Procedure:
+                case AuditResultItemType.PublishedProcedure:
                 {
                     return NavigationTarget.ProcedureSelection;
                 }
@@ -254,11 +239,6 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                 case AuditResultItemType.Evaluation:
                 {
                     return NavigationTarget.EvaluationSelection;
-                }
-
-                case AuditResultItemType.Chip:
-                {
-                    return NavigationTarget.MethodSelection;
                 }
 
                 default:
@@ -288,7 +268,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
             // A run still in progress cannot be opened in Control; throws if DetailsItems is null.
             bool isRunning = DetailsItems.Any(i => i.State == RunState.Running);
-            return RunType != null ? !isRunning && _applicationNavigator.IsNavigationAllowed(GetControlNavigationTarget(), IsRegulated || RunType.ApplicationType == RunTypeEnumeration.Screening) : !isRunning && _applicationNavigator.IsNavigationAllowed(GetControlNavigationTarget(), IsRegulated);
+            return RunType != null ? !isRunning && _applicationNavigator.IsNavigationAllowed(GetControlNavigationTarget(), IsRegulated) : !isRunning && _applicationNavigator.IsNavigationAllowed(GetControlNavigationTarget(), IsRegulated);
         }
 
         private NavigationTarget GetControlNavigationTarget()
@@ -310,14 +290,9 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     return NavigationTarget.Method;
                 }
 
-                case AuditResultItemType.Procedure:
+                case AuditResultItemType.PublishedProcedure:
                 {
                     return NavigationTarget.Procedure;
-                }
-
-                case AuditResultItemType.Chip:
-                {
-                    return NavigationTarget.RunAssay;
                 }
 
                 default:
@@ -348,7 +323,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
         public bool AllowOpenFolder()
         {
-            return RunType != null ? _applicationNavigator.IsNavigationAllowed(GetFolderNavigationTarget(), IsRegulated || RunType.ApplicationType == RunTypeEnumeration.Screening) : _applicationNavigator.IsNavigationAllowed(GetFolderNavigationTarget(), IsRegulated);
+            return RunType != null ? _applicationNavigator.IsNavigationAllowed(GetFolderNavigationTarget(), IsRegulated) : _applicationNavigator.IsNavigationAllowed(GetFolderNavigationTarget(), IsRegulated);
         }
 
         private NavigationTarget GetFolderNavigationTarget()
@@ -362,7 +337,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     return IsRegulated ? NavigationTarget.ProcedureFolder : NavigationTarget.Folder;
                 }
 
-                case AuditResultItemType.Procedure:
+                case AuditResultItemType.PublishedProcedure:
                 {
                     return NavigationTarget.ProcedureFolder;
                 }
@@ -372,7 +347,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     return NavigationTarget.MethodFolder;
                 }
 
-                // Runs, evaluations and chips all use the general folder target.
+                // Runs and evaluations use the general folder target.
                 default:
                     return NavigationTarget.Folder;
             }
@@ -433,12 +408,11 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
             switch (ItemType)
             {
                 case AuditResultItemType.Method:
-                case AuditResultItemType.Chip:
                 {
                     return "GxPusers may not access non-regulated methods";
                 }
 
-                case AuditResultItemType.Procedure:
+                case AuditResultItemType.PublishedProcedure:
                 {
                     return "Procedure management is only available for GxPdevelopers";
                 }

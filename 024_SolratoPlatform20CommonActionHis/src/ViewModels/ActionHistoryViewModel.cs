@@ -3,7 +3,6 @@ using Solrato.Platform20.Common.ActionHistory.Interfaces;
 using Solrato.Platform20.Common.ActionHistory.Views;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.Models;
 using Solrato.Platform20.Common.Resources.Components.Pagination;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
 using Solrato.Platform20.Common.Validation;
@@ -21,7 +20,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.SecurityManagement;
-using Solrato.Platform20.Common.Settings;
 using System.Collections.ObjectModel;
 using Solrato.Platform20.Common.FeatureManagement;
 using System.CodeDom;
@@ -1401,7 +1399,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
             // Removed items and rows with an empty ItemId have nothing to open, so no open actions
             // are added for them.
-            if (!(result.ItemId == Guid.Empty || result.EventType == AuditEventResultType.Remove))
+            if (!(result.ItemId == Guid.Empty || result.EventType == AuditEventResultType.Deleted))
             {
                 switch (result.ItemType)
                 {
@@ -1462,7 +1460,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
             {
                 // A checkpoint is offered only for completed runs that were not removed, because
                 // only then is there a result to view.
-                if (result.ActivityHistory?.State == RunState.Completed && result.EventType != AuditEventResultType.Remove)
+                if (result.ActivityHistory?.State == RunState.Ready && result.EventType != AuditEventResultType.Deleted)
                 {
                     actionMenuItems.Add(new ActionHistoryActionMenuItem("Immobilization checkpoint", row.ViewImmobilizationCheckpoint, true,row.GetDisabledActionTooltip()));
                 }
@@ -1476,28 +1474,28 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
         {
             switch (auditLogEventType)
             {
-                case AuditEventResultType.Create:
+                case AuditEventResultType.Created:
                     return "Create";
-                case AuditEventResultType.Remove:
+                case AuditEventResultType.Deleted:
                     return "Remove";
-                case AuditEventResultType.Import:
+                case AuditEventResultType.Imported:
                     return "Import";
-                case AuditEventResultType.LogOn:
+                case AuditEventResultType.Login:
                     return "Log in";
-                case AuditEventResultType.LogOff:
+                case AuditEventResultType.Logout:
                     return "Log out";
                 case AuditEventResultType.Signature:
                     return "Signature";
-                case AuditEventResultType.Update:
-                case AuditEventResultType.UpdateInformation:
+                case AuditEventResultType.UpdateDefinition:
+                case AuditEventResultType.UpdateDescription:
                     return "Update";
-                case AuditEventResultType.Move:
+                case AuditEventResultType.UpdateFolder:
                     return "Move";
-                case AuditEventResultType.Rename:
+                case AuditEventResultType.UpdateName:
                     return "Rename";
-                case AuditEventResultType.Export:
+                case AuditEventResultType.Exported:
                     return "Export";
-                case AuditEventResultType.Print:
+                case AuditEventResultType.Printed:
                     return "Print";
                 default:
                     return "Unknown";
@@ -1529,8 +1527,8 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
             switch (actionHistory.EventType)
             {
-                case AuditEventResultType.Create:
-                case AuditEventResultType.Import:
+                case AuditEventResultType.Created:
+                case AuditEventResultType.Imported:
                     switch (actionHistory.ItemType)
                     {
                         case AuditResultItemType.Folder:
@@ -1564,8 +1562,8 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                                     result.Add(new DetailsViewModel("Error Description", actionHistory.ActivityHistory.ErrorDescription != null ? actionHistory.ActivityHistory.ErrorDescription.Substring(errorDescriptionStart) : ""));
                                 }
 
-                                if (actionHistory.RunType.ApplicationType == RunTypeEnumeration.ChangeChip ||
-                                    actionHistory.RunType.ApplicationType == RunTypeEnumeration.ChangeChipService)
+                                if (actionHistory.RunType.ApplicationType == RunTypeEnumeration.DockChip ||
+                                    actionHistory.RunType.ApplicationType == RunTypeEnumeration.UndockChip)
                                 {
                                     if (actionHistory.UnDockedChip != null)
                                     {
@@ -1639,7 +1637,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                         result.Add(new DetailsViewModel("Folder", actionHistory.AfterFolderPath));
                     }
                     break;
-                case AuditEventResultType.Remove:
+                case AuditEventResultType.Deleted:
                     switch (actionHistory.ItemType)
                     {
                         case AuditResultItemType.Folder:
@@ -1668,7 +1666,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     }
 
                     break;
-                case AuditEventResultType.Move:
+                case AuditEventResultType.UpdateFolder:
                     switch (actionHistory.ItemType)
                     {
                         case AuditResultItemType.Folder:
@@ -1696,7 +1694,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     }
 
                     break;
-                case AuditEventResultType.Rename:
+                case AuditEventResultType.UpdateName:
                     switch (actionHistory.ItemType)
                     {
                         case AuditResultItemType.Folder:
@@ -1730,8 +1728,8 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                     }
 
                     break;
-                case AuditEventResultType.Update:
-                case AuditEventResultType.UpdateInformation:
+                case AuditEventResultType.UpdateDefinition:
+                case AuditEventResultType.UpdateDescription:
                     switch (actionHistory.ItemType)
                     {
                         case AuditResultItemType.Method:
@@ -1752,7 +1750,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                                 result.Add(new DetailsViewModel("Folder", actionHistory.AfterFolderPath));
                             break;
 
-                        case AuditResultItemType.Signature:
+                        case AuditResultItemType.SignatureSetting:
                             result.Add(new DetailsViewModel("Comment", actionHistory.AfterValue));
                             break;
                         case AuditResultItemType.PredictionModel:
@@ -1763,13 +1761,13 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                             break;
                     }
                     break;
-                case AuditEventResultType.Export:
+                case AuditEventResultType.Exported:
                     result.Add(new DetailsViewModel("Export file", actionHistory.AfterValue));
                     result.Add(new DetailsViewModel("Folder", actionHistory.AfterFolderPath));
                     break;
 
-                case AuditEventResultType.LogOn:
-                case AuditEventResultType.LogOff:
+                case AuditEventResultType.Login:
+                case AuditEventResultType.Logout:
                     result.Add(new DetailsViewModel("Software", actionHistory.ClientType.ToString()));
                     result.Add(new DetailsViewModel("Computer", actionHistory.MachineName));
                     break;
@@ -1791,13 +1789,13 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
             switch (result.AuditAllowedClientEventType)
             {
-                case AuditAllowedClientResultEventType.NewClientVersion:
+                case AuditAllowedClientResultEventType.New:
                     details.Add(new DetailsViewModel("Type", "New version"));
                     break;
-                case AuditAllowedClientResultEventType.NewClientVersionDisabled:
+                case AuditAllowedClientResultEventType.Disabled:
                     details.Add(new DetailsViewModel("Type", "Disabled"));
                     break;
-                case AuditAllowedClientResultEventType.NewClientVersionEnabled:
+                case AuditAllowedClientResultEventType.Enabled:
                     details.Add(new DetailsViewModel("Type", "Enabled"));
                     break;
             }
@@ -1814,35 +1812,31 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
             switch (runType.ApplicationType)
             {
-                case RunTypeEnumeration.ImmobilizationRun:
+                case RunTypeEnumeration.Immobilization:
                     runTypeAsString = "Immobilization run";
                     break;
-                case RunTypeEnumeration.AnalysisRun:
+                case RunTypeEnumeration.MethodBuilder:
                     runTypeAsString = "Analysis run";
                     break;
-                case RunTypeEnumeration.MDL:
+                case RunTypeEnumeration.Mdl:
                     runTypeAsString = "MDL";
                     break;
                 case RunTypeEnumeration.InteractiveRun:
                     runTypeAsString = "Interactive run";
                     break;
-                case RunTypeEnumeration.User:
-                    // User run types show their own description, or empty text if there is none.
-                    runTypeAsString = runType.Description ?? string.Empty;
-                    break;
-                case RunTypeEnumeration.Tool:
+                case RunTypeEnumeration.ToolDriver:
                     runTypeAsString = "Service run";
                     break;
-                case RunTypeEnumeration.ChangeChip:
+                case RunTypeEnumeration.DockChip:
                     runTypeAsString = "Change chip";
                     break;
-                case RunTypeEnumeration.ChangeChipService:
+                case RunTypeEnumeration.UndockChip:
                     runTypeAsString = "Change chip";
                     break;
                 case RunTypeEnumeration.SetAnalysisTemperature:
                     runTypeAsString = "Set flow cell temperature";
                     break;
-                case RunTypeEnumeration.SetSampleCompartmentTemperature:
+                case RunTypeEnumeration.SetTrayTemperature:
                     runTypeAsString = "Set sample compartment temperature";
                     break;
                 case RunTypeEnumeration.ImmobilizationCheckpoint:
@@ -1888,7 +1882,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                 case AuditResultItemType.UserDefined:
                     itemTypeAsString = "User defined";
                     break;
-                case AuditResultItemType.Signature:
+                case AuditResultItemType.SignatureSetting:
                     itemTypeAsString = "Signature setting";
                     break;
                 case AuditResultItemType.PredictionModel:
@@ -1906,22 +1900,22 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
             {
                 switch (methodTemplateType.Value)
                 {
-                    case MethodTemplateType.GriffinImmobilize:
+                    case MethodTemplateType.Griffin:
                         result = "Griffin";
                         break;
-                    case MethodTemplateType.Immobilize:
+                    case MethodTemplateType.Immobilization:
                         result = "Immobilization method";
                         break;
                     case MethodTemplateType.Mdl:
                         result = "MDL method";
                         break;
-                    case MethodTemplateType.Analysis:
+                    case MethodTemplateType.MethodRun:
                         result = "Analysis method";
                         break;
                     case MethodTemplateType.Tool:
                         result = "Tool";
                         break;
-                    case MethodTemplateType.UserDefined:
+                    case MethodTemplateType.Other:
                         result = "Other";
                         break;
                 }

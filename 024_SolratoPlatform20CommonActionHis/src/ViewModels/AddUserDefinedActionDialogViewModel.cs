@@ -149,12 +149,12 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
     public class InstrumentComboboxSelectionViewModel
     {
-        private IList<Instrument> _instrumentVersions;
+        private IList<DAL.Entity.Models.Instrument> _instrumentVersions;
         /// <summary>
         /// The last entry in the version list is taken as the current instrument, and with no list
         /// it is null.
         /// </summary>
-        public Instrument Instrument => _instrumentVersions?.Last();
+        public DAL.Entity.Models.Instrument Instrument => _instrumentVersions?.Last();
 
         /// <summary>
         /// The title joins the distinct short type names of all versions, e.g. "Rig 1 (Solrato A,
@@ -164,7 +164,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
             ? "N/A"
             : $"{Instrument.Name} (Solrato {string.Join(", ", _instrumentVersions.Select(x => x.Type.ToShortDisplayString()).Distinct())})";
 
-        public InstrumentComboboxSelectionViewModel(IList<Instrument> instrumentVersions)
+        public InstrumentComboboxSelectionViewModel(IList<DAL.Entity.Models.Instrument> instrumentVersions)
         {
             _instrumentVersions = instrumentVersions;
         }

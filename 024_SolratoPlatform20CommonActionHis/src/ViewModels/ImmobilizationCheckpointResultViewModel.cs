@@ -278,8 +278,8 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
         private static readonly IReadOnlyDictionary<ImmobilizationCheckpointResult, string> Map =
             new Dictionary<ImmobilizationCheckpointResult, string>
             {
-                { ImmobilizationCheckpointResult.PassedByUser, "Immobilization passed." },
-                { ImmobilizationCheckpointResult.FailedByUser, "Immobilization failed. Activity queue stopped by user." },
+                { ImmobilizationCheckpointResult.Passed, "Immobilization passed." },
+                { ImmobilizationCheckpointResult.Stopped, "Immobilization failed. Activity queue stopped by user." },
                 { ImmobilizationCheckpointResult.Resumed, "Immobilization failed. Activity queue resumed by user." }
             };
 

@@ -31,12 +31,12 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
             {
                 var checkpoint = GetImmobilizationCheckpoint(externalId);
 
-                // A missing checkpoint still yields a ResultDetails with the Undefined display
+                // A missing checkpoint still yields a ResultDetails with the None display
                 // name and null details, so callers get text either way.
                 var checkpointResult =
                     ImmobilizationCheckpointResultDisplayNames.GetDisplayName(checkpoint?.Result ??
                                                                               ImmobilizationCheckpointResult
-                                                                                  .Undefined);
+                                                                                  .None);
                 var details =
                     checkpoint != null ? new ImmobilizationCheckpointResultViewModel(checkpoint) : null;
                 return new ResultDetails(checkpointResult, details);

@@ -27,6 +27,11 @@ namespace Solrato.Platform20.Common.Instrument.Models
         }
 
         /// <summary>
+        /// Immobilization activities stand for their runs: an activity's ExternalId is the run id a chip spot's RunId names.
+        /// </summary>
+        public ChipInfoModel(Chip chip, List<ActivityHistory> activityHistories, InstrumentType? instrumentType) : this(chip, activityHistories?.Where(a => a.ExternalId.HasValue).Select(a => new Run { RunId = a.ExternalId.Value, Name = a.Name }).ToList()) { }
+
+        /// <summary>
         /// Chip Immobilization Data
         /// </summary>
         public List<Run> ImmobilizationRuns { get; private set; }

@@ -34,5 +34,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// </summary>
         /// <returns>Completed Activities Service.</returns>
         ICompletedActivitiesService CreateCompletedActivitiesService();
+
+        IImmobilizationCheckpointService CreateImmobilizationCheckpointService();
     }
 }

@@ -68,5 +68,7 @@ namespace Solrato.Platform20.DAL.Data.Service
 		{
 			return new CompletedActivitiesService(_connectionString);
 		}
+
+		public IImmobilizationCheckpointService CreateImmobilizationCheckpointService() => new ImmobilizationCheckpointService(_connectionString);
 	}
 }
