@@ -45,10 +45,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             if (isCurveMarkersShown && Curve.Markers.HasCurveAnyMarker())
             {
-                return ChartPointShape.X;
+                return ChartPointShape.AffinityPointWithMarker;
             }
 
-            return ChartPointShape.Cross;
+            return ChartPointShape.AffinityPoint;
         }
 
         /// <summary>

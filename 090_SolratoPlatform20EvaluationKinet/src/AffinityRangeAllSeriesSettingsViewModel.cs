@@ -1,5 +1,4 @@
 using Solrato.Platform20.Common.Logging;
-using Solrato.Platform20.Common.ParameterValidation;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;

@@ -169,9 +169,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             ApplyCommand = new DelegateCommand(RaiseApplyClicked);
             AllRelativePositions = new List<RelativePositionViewModel>
             {
-                new RelativePositionViewModel(RelativePosition.Left),
-                new RelativePositionViewModel(RelativePosition.Right),
-                new RelativePositionViewModel(RelativePosition.Center)
+                new RelativePositionViewModel(RelativePosition.BeforeEnd),
+                new RelativePositionViewModel(RelativePosition.AfterEnd),
+                new RelativePositionViewModel(RelativePosition.AfterStart)
             };
 
             // Lazy sequence; it is re-evaluated with the current culture each time it is

@@ -24,9 +24,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             // A single injection gives one window, its sample sub-injection; otherwise the sample
             // and dissociation peak sub-injections each give a window.
             IEnumerable<IInjectWindow> windows =
-                curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).InjectionType == InjectionDataModelType.SingleInjection
-                    ? (IEnumerable<IInjectWindow>) new List<IInjectWindow> { curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).SubInjections(SubInjectionFilter.All).ElementAt(NamedSubInjectionType.Sample.ToSubInjection()) }
-                    : curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).SubInjections(SubInjectionFilter.SampleAndDissPeak);
+                curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).InjectionType == InjectionDataModelType.Analyte
+                    ? (IEnumerable<IInjectWindow>) new List<IInjectWindow> { curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).SubInjections(SubInjectionFilter.All).ElementAt(NamedSubInjectionType.A.ToSubInjection()) }
+                    : curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).SubInjections(SubInjectionFilter.ForAnalysis);
 
             foreach (IInjectWindow window in windows)
             {

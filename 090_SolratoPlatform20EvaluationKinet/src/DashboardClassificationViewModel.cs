@@ -1,17 +1,13 @@
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Solrato.Platform20.Common.DesktopUI.Commands;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Dashboard;
-using Solrato.Platform20.Evaluation.EvaluationManagement.State;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.AdditionalData;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.DataModels;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.Providers;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
-using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Commands;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 {
@@ -459,7 +455,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 // Overwriting the parameter keeps a single AssignState call for both the assign
                 // and the clear path; Unassigned is the state the accept, reject and uncertain
                 // getters all read back as not assigned.
-                acceptanceState = AcceptanceState.Unassigned;
+                acceptanceState = AcceptanceState.Undecided;
             }
             // The change goes through the acceptance model while the getters read through the
             // classification model, so the checkbox only reflects the new state once the two agree

@@ -7,7 +7,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Dashboard;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.ViewModel;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FlowCell;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.ParameterTable;
 

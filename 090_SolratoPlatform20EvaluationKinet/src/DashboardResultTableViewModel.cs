@@ -314,12 +314,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             var kineticFitModels =
                 _model.VisibleAndHiddenSeriesModels.Where(
                         s => s.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics ||
-                             s.KineticsAffinityPurpose == KineticsAffinityPurpose.Both)
+                             s.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity)
                     .Select(s => s.CurrentFitModelKinetics).OfType<FitModel>().Distinct();
             var affinityFitModels =
                 _model.VisibleAndHiddenSeriesModels.Where(
                         s => s.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity ||
-                             s.KineticsAffinityPurpose == KineticsAffinityPurpose.Both)
+                             s.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity)
                     .Select(s => s.CurrentFitModelAffinity).OfType<FitModel>().Distinct();
             return kineticFitModels.Concat(affinityFitModels);
         }

@@ -103,7 +103,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 					return new VerticalSplitMode(true, true);
 				if (_callback.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity)
 					return new VerticalSplitMode(true, true);
-				return new VerticalSplitMode(_callback.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAndAffinity, false);
+				return new VerticalSplitMode(_callback.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity, false);
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
 				// An empty-chart reason takes precedence over fit results, so stale fit values
 				// never appear under an empty chart.
-				return KineticsChartEmptyReason != ChartEmptyReason.NotEmpty 
+				return KineticsChartEmptyReason != ChartEmptyReason.None 
 					? ChartEmptyReasonTexts.GetText(KineticsChartEmptyReason) 
 					: FitValues(_model.LastSelectedSeriesModel.CurrentFitModelKinetics);
 			}
@@ -131,7 +131,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 				if (_model.LastSelectedSeriesModel == null)
 					return string.Empty;
 
-				return AffinityChartEmptyReason != ChartEmptyReason.NotEmpty 
+				return AffinityChartEmptyReason != ChartEmptyReason.None 
 					? ChartEmptyReasonTexts.GetText(AffinityChartEmptyReason) 
 					: FitValues(_model.LastSelectedSeriesModel.CurrentFitModelAffinity);
 			}

@@ -266,8 +266,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             // A rescale runs only when at least one axis is in Auto mode, so fixed scales on both
             // axes are left alone.
-            if (ThumbnailListViewModel.ThumbnailXAxisSettingsViewModel.ScaleMode == ScaleMode.Auto ||
-                ThumbnailListViewModel.ThumbnailYAxisSettingsViewModel.ScaleMode == ScaleMode.Auto)
+            if (ThumbnailListViewModel.ThumbnailXAxisSettingsViewModel.ScaleMode == ScaleMode.Individual ||
+                ThumbnailListViewModel.ThumbnailYAxisSettingsViewModel.ScaleMode == ScaleMode.Individual)
             {
                 ThumbnailListViewModel.RescaleThumbnails();
             }

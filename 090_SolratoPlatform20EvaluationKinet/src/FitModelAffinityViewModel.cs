@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             {
                 new FitCurveViewModel(v => Model.CreateYArray(v))
                 {
-                    Color = PresentationConstants.FitColor.GetBrushFromColor(),
+                    Color = ChartColors.GetBrushFromColor(PresentationConstants.FitColor),
                     CurveDataBounds = new CurveDataBounds(minPoint, yArray.Min(), maxPoint, yArray.Max()),
                     Tooltip = GetActiveTooltip(),
                     Shape = ActiveCurveShape(showRmaxExpectedAndExtraCurves)
@@ -121,7 +121,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         private ChartCurveShape ActiveCurveShape(bool showRmaxExpectedAndExtraCurves)
         {
             var isConstantRmax = AffinityScreenConstantRmaxCurveProvider.GetRmaxParameter(Model).IsConstant;
-            return showRmaxExpectedAndExtraCurves & isConstantRmax ? ChartCurveShape.Shortdash : ChartCurveShape.Solid;
+            return showRmaxExpectedAndExtraCurves & isConstantRmax ? ChartCurveShape.MediumDistanceDashed : ChartCurveShape.Line;
         }
 
         /// <summary>
@@ -131,8 +131,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         private ChartCurveShape NonActiveCurveShape()
         {
             return AffinityScreenConstantRmaxCurveProvider.GetRmaxParameter(Model).IsConstant ?
-                ChartCurveShape.Solid :
-                ChartCurveShape.Shortdash;
+                ChartCurveShape.Line :
+                ChartCurveShape.MediumDistanceDashed;
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 var isConstant = AffinityScreenConstantRmaxCurveProvider.GetRmaxParameter(FitModel).IsConstant;
                 var suffix = OppositeRmaxFitSettingCurveViewModel.CreateSuffix(showRmaxExpectedAndExtraCurves, isConstant);
                 var text = FitModelDisplayTexts.GetGlobalParameterValueAsString(p.Name, suffix, p.Format, FitModel);
-                var value = Model.GetGlobalParameterValue(p.Name, FittedParameterType.Result);
+                var value = Model.GetGlobalParameterValue(p.Name, FittedParameterType.Value);
                 if (value != null & createAffinityLines)
                 {
                     // Rebuilt for each displayed parameter; with no included concentration no KD
@@ -165,12 +165,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                         Model.Series.SampleCurves.ToList()).CreateIncludedMolarConcentrationArray();
                     if (concentrations.Length > 0)
                     {
-                        var kdColor = PresentationConstants.KDInsideColor.GetBrushFromColor();
+                        var kdColor = ChartColors.GetBrushFromColor(PresentationConstants.KDInsideColor);
                         // A KD below the lowest or above the highest included concentration is
                         // drawn in the outside colour, marking it as outside the measured range.
                         if (value.GetValueOrDefault() < concentrations.Min() || value.GetValueOrDefault() > concentrations.Max())
                         {
-                            kdColor = PresentationConstants.KDOutsideColor.GetBrushFromColor();
+                            kdColor = ChartColors.GetBrushFromColor(PresentationConstants.KDOutsideColor);
                         }
                         result.Add(new AffinityKDCurveViewModel(text, value.Value, ActiveCurveShape(showRmaxExpectedAndExtraCurves)) { Color = kdColor });
 

@@ -15,7 +15,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
     {
         public static string GetGlobalParameterValueAsString(string parameter, ParameterFormat format, FitModel fitModel)
         {
-            var valueAsDouble = fitModel.GetGlobalParameterValue(parameter, FittedParameterType.Result);
+            var valueAsDouble = fitModel.GetGlobalParameterValue(parameter, FittedParameterType.Value);
             if (valueAsDouble != null)
             {
                 var valueAsString = ParameterFormatter.Format(valueAsDouble.Value, format);
@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         /// </summary>
         public static string GetGlobalParameterValueAsString(string parameter, string suffix, ParameterFormat format, FitModel fitModel)
         {
-            var valueAsDouble = fitModel.GetGlobalParameterValue(parameter, FittedParameterType.Result);
+            var valueAsDouble = fitModel.GetGlobalParameterValue(parameter, FittedParameterType.Value);
             if (valueAsDouble != null)
             {
                 var valueAsString = ParameterFormatter.Format(valueAsDouble.Value, format);

@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             {
                 throw new ArgumentNullException(nameof(templateParameter));
             }
-            if (templateParameter.Injection != ParameterInjection.Global)
+            if (templateParameter.Injection != ParameterInjection.Always)
             {
                 return FitModel.Results.GetParameter(curve.CurveKey.AsString(), $"{templateParameter.Name}#1");
             }

@@ -13,7 +13,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             // A detailed missing-value text is used only when the specific parameters are known;
             // otherwise the generic text from the table is returned.
-            if (message == FitModelMessage.MissingInitialValue && missingParameters.HasParameters)
+            if (message == FitModelMessage.InitialValueMissing && missingParameters.HasParameters)
             {
                 return GetInitialValueText(missingParameters);
             }
@@ -49,17 +49,17 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         /// </summary>
         private static readonly Dictionary<FitModelMessage, string> Messages = new Dictionary<FitModelMessage, string>()
         {
-            { FitModelMessage.UpToDate, string.Empty },
-            { FitModelMessage.MissingInitialValue, "At least one parameter is missing initial value." },
-            { FitModelMessage.FitError, "A calculation error occurred." },
-            { FitModelMessage.NoSensorGrams, "No sensorgrams are included." },
+            { FitModelMessage.None, string.Empty },
+            { FitModelMessage.InitialValueMissing, "At least one parameter is missing initial value." },
+            { FitModelMessage.CalculationError, "A calculation error occurred." },
+            { FitModelMessage.NoCurvesIncluded, "No sensorgrams are included." },
             { FitModelMessage.TooManyParameters, "Too many parameters." },
-            { FitModelMessage.TooManySensorGrams, "Too many sensorgrams." },
+            { FitModelMessage.TooManyCurves, "Too many sensorgrams." },
             { FitModelMessage.TooManyIterations, "Too many iterations." },
-            { FitModelMessage.FitRequiresThreeUniqueConcentrations, "Fit requires at least three unique concentrations." },
-            { FitModelMessage.FitRequiresThreeUniqueConcentrationsPerRmax, "Fit requires at least three unique concentrations for each Rmax." },
-            { FitModelMessage.FitRequiresThreeUniqueConcentrationCyclePair, "Fit requires at least three unique concentrations for each cycle." },
-            { FitModelMessage.Cancelled, "Fit canceled" }
+            { FitModelMessage.ThreeConcentrationsRequired, "Fit requires at least three unique concentrations." },
+            { FitModelMessage.ThreeConcentrationsRequiredForEachRmax, "Fit requires at least three unique concentrations for each Rmax." },
+            { FitModelMessage.ThreeConcentrationsRequiredForEachCycle, "Fit requires at least three unique concentrations for each cycle." },
+            { FitModelMessage.Canceled, "Fit canceled" }
         };
     }
 }

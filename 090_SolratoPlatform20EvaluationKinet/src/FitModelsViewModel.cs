@@ -42,9 +42,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels 
         public string PerformCurveFitButtonText => "Perform fit [" + GetSeriesForFitCalculation().Count.ToString(CultureInfo.InvariantCulture) + "]";
         public string FitButtonToolTip => _callback.CheckInitialValueCorrectness() ? "Execute fitting on selected series that are not rejected or lack existing fit" : "At least one initial value is incorrect";
         public bool KineticsSettingsVisible => KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics ||
-                                               KineticsAffinityPurpose == KineticsAffinityPurpose.Both;
+                                               KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity;
         public bool AffinitySettingsVisible => KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity ||
-                                               KineticsAffinityPurpose == KineticsAffinityPurpose.Both;
+                                               KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity;
 
         /// <summary>
         /// Counts only series whose purpose is Kinetics or Both, so with three selected series of
@@ -212,11 +212,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels 
         }
 
         private ReadOnlyCollection<SeriesModel> GetSeriesForKineticsRecalculation() {
-            return _callback.GetSeriesForRecalculation().Where(s => s.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics || s.KineticsAffinityPurpose == KineticsAffinityPurpose.Both).ToList().AsReadOnly();
+            return _callback.GetSeriesForRecalculation().Where(s => s.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics || s.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity).ToList().AsReadOnly();
         }
 
         private ReadOnlyCollection<SeriesModel> GetSeriesForAffinityRecalculation() {
-            return _callback.GetSeriesForRecalculation().Where(s => s.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity || s.KineticsAffinityPurpose == KineticsAffinityPurpose.Both).ToList().AsReadOnly();
+            return _callback.GetSeriesForRecalculation().Where(s => s.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity || s.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity).ToList().AsReadOnly();
         }
 
         public void UpdateUi() {

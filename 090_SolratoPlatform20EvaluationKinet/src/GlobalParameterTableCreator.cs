@@ -83,7 +83,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
         private void AddChi2Row(ICollection<SeriesParameterTableRowViewModel> rows)
         {
-            var chi2 = ParameterFormatter.Format(_fitModel.Results.Chi2, ParameterFormat.Format00000E0);
+            var chi2 = ParameterFormatter.Format(_fitModel.Results.Chi2, ParameterFormat.Fitted);
 
             rows.Add(new SeriesParameterTableRowViewModel(new object[] { "Chi² (RU²)", chi2 }, false));
         }
@@ -120,7 +120,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
             // T-values always use a single-digit exponent format, whatever format the parameter
             // itself uses.
-            var tValue = ParameterFormatter.Format(_callback.GetGlobalParameter(curve, templateParameter).Tvalue, ParameterFormat.Format0E0);
+            var tValue = ParameterFormatter.Format(_callback.GetGlobalParameter(curve, templateParameter).Tvalue, ParameterFormat.Tvalue);
 
             rows.Add(new SeriesParameterTableRowViewModel(new object[] { tValueName, tValue }, false));
         }

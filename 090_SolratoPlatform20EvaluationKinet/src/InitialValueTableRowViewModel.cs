@@ -227,7 +227,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                     return "Fit global";
                 case ParameterFitPublic.FitLocal:
                     return "Fit local";
-                case ParameterFitPublic.Constant:
+                case ParameterFitPublic.Fixed:
                     return "Constant";
                 default:
                     // Fit modes other than the three listed throw, so every option in a

@@ -95,7 +95,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 if (_model.LastSelectedSeriesModel.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics)
                 {
                     tableRowModels = tableRowModels.Where(
-                        fitModelViewModel => fitModelViewModel.FitPurpose == FitPurpose.Kinetic);
+                        fitModelViewModel => fitModelViewModel.FitPurpose == FitPurpose.Kinetics);
                 }
 
                 InitialValueTable = new InitialValueTableViewModel(tableRowModels, _model.GxPFeature, this);

@@ -66,15 +66,15 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             {
                 if (isCurveMarkersShown && curve.Markers.HasCurveAnyMarker())
                 {
-                    return ChartCurveShape.ExcludedWithMarkers;
+                    return ChartCurveShape.LineExcludedWithMarker;
                 }
-                return ChartCurveShape.Excluded;
+                return ChartCurveShape.LineExcluded;
             }
             if (isCurveMarkersShown && curve.Markers.HasCurveAnyMarker())
             {
-                return ChartCurveShape.WithMarkers;
+                return ChartCurveShape.LineWithMarker;
             }
-            return ChartCurveShape.Normal;
+            return ChartCurveShape.Line;
         }
 
         private static SolidColorBrush BlankColor(KinCurveModel curve, ChartColor color)

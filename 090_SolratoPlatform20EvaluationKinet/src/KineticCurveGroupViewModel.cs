@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             switch (thumbnailSize)
             {
                 case ThumbnailSize.Small:
-                case ThumbnailSize.Medium:
+                case ThumbnailSize.Standard:
                     var text = new StringBuilder();
                     if (!String.IsNullOrEmpty(Sample))
                     {
@@ -144,7 +144,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
                     return text.ToString();
 
-                case ThumbnailSize.Large:
+                case ThumbnailSize.Detailed:
                     return fitModelText;
 
                 default:
@@ -158,7 +158,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             // used if one exists, and with neither the model stays null for the display text
             // lookup.
             FitModel model = null;
-            if (_series.FitExistsKinetics && _thumbnailType == ThumbnailType.Kinetic)
+            if (_series.FitExistsKinetics && _thumbnailType == ThumbnailType.Kinetics)
             {
                 model = _series.CurrentFitModelKinetics;
             }
@@ -177,7 +177,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 // Affinity thumbnails always report Satisfactory; only kinetic ones follow the
                 // series' quality control colour.
                 return _thumbnailType == ThumbnailType.Affinity
-                    ? ResultStatusType.Satisfactory
+                    ? ResultStatusType.Success
                     : _series.CurrentQualityControlSummaryColor.ToResultStatusType();
             }
         }
@@ -230,7 +230,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             this.Parameters.Clear();
             this.Parameters2.Clear();
 
-            FitModel model = thumbnailType == ThumbnailType.Kinetic
+            FitModel model = thumbnailType == ThumbnailType.Kinetics
                 ? _series.FitExistsKinetics
                     ? _series.CurrentFitModelKinetics
                     : _series.FitExistsAffinity
@@ -256,7 +256,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             {
                 // Template parameter values are always read as the Kinetic fitted type, even when
                 // the active model is the affinity fit.
-                var value = model.GetGlobalParameterValue(item.Name, FittedParameterType.Kinetic);
+                var value = model.GetGlobalParameterValue(item.Name, FittedParameterType.Value);
                 var name = item.Name + "(" + item.Unit + ")";
 
                 // A parameter without a value is still listed, with an empty value text.
@@ -321,16 +321,16 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         private string CreateSensorgramText(ICurveModel curve)
         {
             var flowCell = FlowCellDisplayName.ToDisplayName(curve.CurveOrigin.FlowCell);
-            if (curve.CurveOrigin.SensorgramType == SensorgramType.Subtracted)
+            if (curve.CurveOrigin.SensorgramType == SensorgramType.RefSub)
             {
                 flowCell += " corr";
             }
 
             switch (GroupingMode)
             {
-                case KineticGroupingMode.ByChannel:
+                case KineticGroupingMode.Serial:
                     return string.Format(CultureInfo.CurrentCulture, "Ch {0}, Fc {1}", curve.CurveOrigin.FlowChannel, flowCell);
-                case KineticGroupingMode.ByCycle:
+                case KineticGroupingMode.Parallel:
                     return string.Format(CultureInfo.CurrentCulture, "Cy {0}, Fc {1}", curve.CurveOrigin.CycleNumber, flowCell);
                 default:
                     // Only the channel and cycle grouping modes are labelled; any other mode
@@ -345,8 +345,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             {
                 // The kinetic fit's grouping mode wins over the affinity fit's, and ByChannel
                 // applies when there is no fit.
-                var model = _series.CurrentFitModelKinetics ?? _series.CurrentFitModelAffinity;
-                return model != null ? model.Settings.GroupingMode : KineticGroupingMode.ByChannel;
+                var model = (FitModel)_series.CurrentFitModelKinetics ?? _series.CurrentFitModelAffinity;
+                return model != null ? model.Settings.GroupingMode : KineticGroupingMode.Serial;
             }
         }
 

@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 this.Settings.BlankSubtractionMode = value;
                 // The inner blank subtraction editor is enabled only in AnalyteFlowCell mode. This
                 // keeps it consistent with the IsEnabled value set when the editor is created.
-                this.BlankSubtractionViewModel.IsEnabled = value == BlankSubtractionMode.AnalyteFlowCell;
+                this.BlankSubtractionViewModel.IsEnabled = value == BlankSubtractionMode.SubtractBlanksInSearchScope;
                 this.RaisePropertyChanged(() => this.BlankSubtractionMode);
                 // The callback is optional; a null callback only skips the notification.
                 this._callback?.SelectedBlankDefinitionChanged();
@@ -103,7 +103,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 IsVisibleBlankDefinitionChoice = false,
                 IsVisibleBlankDefinitionSearchDimension = false,
                 IsMedianConsecutivePrecedingAndFollowing = true,
-                IsEnabled = this.Settings.BlankSubtractionMode == BlankSubtractionMode.AnalyteFlowCell
+                IsEnabled = this.Settings.BlankSubtractionMode == BlankSubtractionMode.SubtractBlanksInSearchScope
             };
         }
 

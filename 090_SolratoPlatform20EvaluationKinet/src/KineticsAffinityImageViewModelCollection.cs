@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Curves.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportImage;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.ViewModel;
-using Solrato.Platform20.Evaluation.EvaluationManagement.MLDisplay;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.MachineLearning;
 

@@ -174,8 +174,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 DashboardResultTableViewModel.UpdateResultTableFitting();
                 // The help context depends on the purpose mix across all series, so it is reset
                 // after the change.
-                _help.CurrentContext(HelpTopic);
-                _dialogHelp.CurrentContext(HelpTopic);
+                _help.CurrentContext = HelpContext;
+                _dialogHelp.CurrentContext = HelpContext;
                 KineticsAffinityModeSelectionViewModel.KineticsAffinityModeRefresh();
             }
         }
@@ -354,7 +354,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
             // Map keys are objects. They are cast to SeriesModel, so every key must be a
             // SeriesModel or the cast throws.
-            ReadOnlyCollection<SeriesModel> affinityChangedSeriesModels = changes.Map.Where(p => p.Value.Contains(MachineLearningChangeType.AffinityChanged))
+            ReadOnlyCollection<SeriesModel> affinityChangedSeriesModels = changes.Map.Where(p => p.Value.Contains(MachineLearningChangeType.Fit))
                 .Select(p => (SeriesModel) p.Key).ToList().AsReadOnly();
 
             if (affinityChangedSeriesModels.Any())
@@ -368,7 +368,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
             bool acceptanceChanged = false;
             foreach (KeyValuePair<object, HashSet<MachineLearningChangeType>> p in changes.Map
-                .Where(p => p.Value.Contains(MachineLearningChangeType.AcceptanceChanged)))
+                .Where(p => p.Value.Contains(MachineLearningChangeType.AcceptanceState)))
             {
                 UpdateAcceptanceStateForSeries((SeriesModel) p.Key);
                 acceptanceChanged = true;
@@ -379,7 +379,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 UpdateAcceptanceState(false);
             }
 
-            if (changes.Map.Any(p => p.Value.Contains(MachineLearningChangeType.ClassificationChanged)))
+            if (changes.Map.Any(p => p.Value.Contains(MachineLearningChangeType.Classification)))
             {
                 UpdateClassification();
             }
@@ -403,7 +403,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             // The element may be absent, because CreateDashboardElementViewModel returns null when
             // the classification panel is unavailable.
             DashboardElementViewModel classificationDashboardElement =
-                DashboardViewModel.DashboardElements.FirstOrDefault(e => e.DashboardElementType == DashboardElementType.ClassificationTable);
+                DashboardViewModel.DashboardElements.FirstOrDefault(e => e.DashboardElementType == DashboardElementType.Classification);
             if (classificationDashboardElement == null)
                 return;
 
@@ -472,11 +472,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             if (await MachineLearningViewModel.Predict())
                 return;
 
-            evaluationTemplateLogger.Add(EvaluationTemplateMessageType.NoCsvFileFound);
+            evaluationTemplateLogger.Add(EvaluationTemplateMessageType.PredictionNotPerformedForAll);
 
             if (!Model.IsExpectedRmaxCalculated)
             {
-                evaluationTemplateLogger.Add(EvaluationTemplateMessageType.ExpectedRmaxNotCalculated);
+                evaluationTemplateLogger.Add(EvaluationTemplateMessageType.ExpectedRmaxNotAvailable);
             }
         }
 
@@ -772,7 +772,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 var thumbnailGuiDefaults = new DashboardElementGuiDefaults(0, 0, true, new GridLength(1.0, GridUnitType.Auto));
                 var thumbnailElementViewModel = new DashboardElementViewModel(
                     KineticsGuiStateModel.ThumbnailsDashboardElementId,
-                    DashboardElementType.SensorGram,
+                    DashboardElementType.Thumbnail,
                     thumbnailGuiDefaults,
                     DashboardThumbnailsViewModel);
                 thumbnailElementViewModel.ItemOnIsVisibleChanged += (sender, args) =>
@@ -797,7 +797,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 var kdChartGuiDefaults = new DashboardElementGuiDefaults(1, 1, false, new GridLength(1.0, GridUnitType.Star));
                 var kdChartElementViewModel = new DashboardElementViewModel(
                     KineticsGuiStateModel.KdChartDashboardElementId,
-                    DashboardElementType.OnOffRateChart,
+                    DashboardElementType.Chart,
                     kdChartGuiDefaults,
                     DashboardKDChartViewModel);
                 // The chart is refreshed only when it becomes visible. Hiding it does no work.
@@ -816,7 +816,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 var onOffRateChartGuiDefaults = new DashboardElementGuiDefaults(1, 2, false, new GridLength(1.0, GridUnitType.Star));
                 var onOffRateChartElementViewModel = new DashboardElementViewModel(
                     KineticsGuiStateModel.OnOffRateChartDashboardElementId,
-                    DashboardElementType.OnOffRateChart,
+                    DashboardElementType.Chart,
                     onOffRateChartGuiDefaults,
                     DashboardOnOffRateChartViewModel);
                 onOffRateChartElementViewModel.ItemOnIsVisibleChanged += (sender, args) =>
@@ -834,7 +834,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 var chartGuiDefaults = new DashboardElementGuiDefaults(2, 0, true, new GridLength(1.0, GridUnitType.Star));
                 return new DashboardElementViewModel(
                     KineticsGuiStateModel.ChartDashboardElementId,
-                    DashboardElementType.OnOffRateChart,
+                    DashboardElementType.Chart,
                     chartGuiDefaults,
                     DashboardSensorgramsViewModel);
             }
@@ -861,7 +861,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 var classificationGuiDefaults = new DashboardElementGuiDefaults(1, 3, false, new GridLength(1.0, GridUnitType.Star));
                 return new DashboardElementViewModel(
                     KineticsGuiStateModel.ClassificationDashboardElementId,
-                    DashboardElementType.ClassificationTable,
+                    DashboardElementType.Classification,
                     classificationGuiDefaults,
                     ClassificationViewModel);
             }
@@ -1061,8 +1061,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             // Rmax ligand decay is recalculated only when a changed curve includes a report point
             // whose control type is Reference. An empty list of changed curves also returns early.
-            if (AdjustedModelBase.ExtractReportPointsFromCurves(changedExcludeAndCurveMarkerCurves, AdjustmentResponseType.Absolute, Model.ReferenceCurveProvider)
-                    .All(r => r.ControlType != ReportPointControlType.Reference))
+            if (AdjustedModelBase.ExtractReportPointsFromCurves(changedExcludeAndCurveMarkerCurves, AdjustmentResponseType.RelativeResponse, Model.ReferenceCurveProvider)
+                    .All(r => r.ControlType != ReportPointControlType.PositiveControl))
                 return;
 
             Model.CalculateAdjustmentForRmaxLigandDecay();
@@ -1246,13 +1246,17 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 {
                     case KineticsAffinityPurpose.Kinetics:
                         return "GUID-E1E791EF-8195-4227-AF8E-FDA23918E09C.html";
-                    case KineticsAffinityPurpose.KineticsAndSteadyStateAffinity:
-                        return "GUID-AA66B7FE-0A61-4DDE-86DB-8F0F13E76FFE.html";
-                    default:
+                    case KineticsAffinityPurpose.KineticsAffinity:
                         return "GUID-72DE487D-F604-45C5-99A2-EA6F2519A49E.html";
+                    default:
+                        return "GUID-AA66B7FE-0A61-4DDE-86DB-8F0F13E76FFE.html";
                 }
             }
         }
+
+        private IHelpContext HelpContext =>
+            new EvaluationHelpContext(LeastCommonPurpose() == KineticsAffinityPurpose.Kinetics ? HelpPages.EvaluationKinetics
+                : LeastCommonPurpose() == KineticsAffinityPurpose.KineticsAffinity ? HelpPages.EvaluationKineticsAffinity : HelpPages.EvaluationAffinity);
 
         public void ApplyConstantRmaxControl(List<SeriesModel> exceptSeriesModels)
         {
@@ -1295,12 +1299,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 return KineticsAffinityPurpose.Kinetics;
             }
 
-            if (Model.VisibleAndHiddenSeriesModels.All(s => s.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAndSteadyStateAffinity))
+            if (Model.VisibleAndHiddenSeriesModels.All(s => s.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity))
             {
-                return KineticsAffinityPurpose.KineticsAndSteadyStateAffinity;
+                return KineticsAffinityPurpose.KineticsAffinity;
             }
 
-            return KineticsAffinityPurpose.SteadyStateAffinity;
+            return KineticsAffinityPurpose.Affinity;
         }
 
         public void FitModelUpdated()

@@ -30,16 +30,16 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             if (curve.Markers.Excluded)
             {
                 if (isCurveMarkersShown && curve.Markers.HasCurveAnyMarker())
-                    return ChartCurveShape.ThinDottedLineWithMarkers;
+                    return ChartCurveShape.LineExcludedWithMarker;
                 else
-                    return ChartCurveShape.ThinDottedLine;
+                    return ChartCurveShape.LineExcluded;
             }
             else
             {
                 if (isCurveMarkersShown && curve.Markers.HasCurveAnyMarker())
-                    return ChartCurveShape.ThinLineWithMarkers;
+                    return ChartCurveShape.LineWithMarker;
                 else
-                    return ChartCurveShape.ThinLine;
+                    return ChartCurveShape.Line;
             }
         }
     }

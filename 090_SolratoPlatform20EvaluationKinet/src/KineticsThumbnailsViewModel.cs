@@ -12,7 +12,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.Interfaces;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.MachineLearning;
-using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.Zooming;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 {

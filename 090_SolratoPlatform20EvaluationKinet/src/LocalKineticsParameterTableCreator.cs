@@ -118,7 +118,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 parameterValues.Add(ParameterFormatter.Format(parameter.Value, templateParameter.Format));
                 if (templateParameter.IsLocal || templateParameter.IsGlobal)
                 {
-                    parameterTValues.Add(ParameterFormatter.Format(parameter.Tvalue, ParameterFormat.Normal3Sig));
+                    parameterTValues.Add(ParameterFormatter.Format(parameter.Tvalue, ParameterFormat.Tvalue));
                 }
             }
         }
@@ -130,9 +130,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         private static IEnumerable<string> GetParameterNames(TemplateParameterItem templateParameter, KinCurveModel curve)
         {
             var parameterNames = new List<string>();
-            if (templateParameter.Injection != ParameterInjection.None)
+            if (templateParameter.Injection != ParameterInjection.Always)
             {
-                var subInjectionCount = curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.Included);
+                var subInjectionCount = curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SubInjectionCount(SubInjectionFilter.ForAnalysis);
                 for (var i = 1; i <= subInjectionCount; i++)
                 {
                     // Invariant culture keeps the numeric suffix free of culture-specific digits

@@ -14,10 +14,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             switch (format)
             {
-                case ParameterFormat.Normal1Sig:
-                case ParameterFormat.NormalX100_1Sig:
+                case ParameterFormat.Response:
                     return Formatter.WithOneDecimal(value);
-                case ParameterFormat.Frequency:
+                case ParameterFormat.Time:
                     // Frequency values are narrowed to float before formatting.
                     return Formatter.WithNoRounding(Convert.ToSingle(value));
                 default:

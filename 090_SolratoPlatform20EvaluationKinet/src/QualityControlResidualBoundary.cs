@@ -32,6 +32,6 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         }
 
         public double DummyPositionForUpdate { get; set; }
-        public ChartCurveShape Shape => ChartCurveShape.Solid;
+        public ChartCurveShape Shape => ChartCurveShape.Line;
     }
 }

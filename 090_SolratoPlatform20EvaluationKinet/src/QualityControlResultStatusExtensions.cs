@@ -12,10 +12,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         private static readonly IReadOnlyDictionary<QualityControlResultStatus, ResultStatusType> ResultStatusMap = new Dictionary<QualityControlResultStatus, ResultStatusType>
         {
             { QualityControlResultStatus.Green, ResultStatusType.Success },
-            { QualityControlResultStatus.Yellow, ResultStatusType.Warning },
-            { QualityControlResultStatus.Red, ResultStatusType.Alert },
-            { QualityControlResultStatus.Grey, ResultStatusType.Unknown },
-            { QualityControlResultStatus.Blue, ResultStatusType.Info },
+            { QualityControlResultStatus.Yellow, ResultStatusType.Medium },
+            { QualityControlResultStatus.Red, ResultStatusType.High },
+            { QualityControlResultStatus.None, ResultStatusType.None },
+            { QualityControlResultStatus.Blue, ResultStatusType.Inform },
         };
 
         public static ResultStatusType ToResultStatusType(this QualityControlResultStatus qualityControlResultStatus)

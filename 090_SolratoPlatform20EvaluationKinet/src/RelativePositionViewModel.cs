@@ -12,10 +12,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         private static readonly Dictionary<RelativePosition, string> Texts =
             new Dictionary<RelativePosition, string>
             {
-                {RelativePosition.AfterInjectionStart, "after injection start"},
-                {RelativePosition.BeforeInjectionStart, "before injection start"},
-                {RelativePosition.AfterInjectionEnd, "after injection end"},
-                {RelativePosition.BeforeInjectionEnd, "before injection end"},
+                {RelativePosition.AfterStart, "after injection start"},
+                {RelativePosition.BeforeStart, "before injection start"},
+                {RelativePosition.AfterEnd, "after injection end"},
+                {RelativePosition.BeforeEnd, "before injection end"},
                 {RelativePosition.AfterDissociationEnd, "after dissociation end"},
                 {RelativePosition.BeforeDissociationEnd, "before dissociation end"}
             };

@@ -5,7 +5,6 @@ using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Item.ViewModel;
 using Solrato.Platform20.Evaluation.EvaluationManagement.RemoveRanges.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;

@@ -205,7 +205,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             var builder = new StringBuilder(injection.ToTypeAndIndexIgnoreNamedSubInjection().ToString());
             builder.Append(" solution");
-            if (injection.InjectionType == InjectionDataModelType.MultiCycleKinetics)
+            if (injection.InjectionType == InjectionDataModelType.Analyte)
             {
                 builder.Append(" A");
             }
@@ -216,7 +216,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             var builder = new StringBuilder(injection.ToTypeAndIndexIgnoreNamedSubInjection().ToString());
             builder.Append(" Control type");
-            if (injection.InjectionType == InjectionDataModelType.MultiCycleKinetics)
+            if (injection.InjectionType == InjectionDataModelType.Analyte)
             {
                 builder.Append(" A");
             }
@@ -227,7 +227,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             var builder = new StringBuilder(injection.ToTypeAndIndexIgnoreNamedSubInjection().ToString());
             builder.Append(" Plate id");
-            if (injection.InjectionType == InjectionDataModelType.MultiCycleKinetics)
+            if (injection.InjectionType == InjectionDataModelType.Analyte)
             {
                 builder.Append(" A");
             }
@@ -238,7 +238,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             var builder = new StringBuilder(injection.ToTypeAndIndexIgnoreNamedSubInjection().ToString());
             builder.Append(" Position");
-            if (injection.InjectionType == InjectionDataModelType.MultiCycleKinetics)
+            if (injection.InjectionType == InjectionDataModelType.Analyte)
             {
                 builder.Append(" A");
             }

@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Media;
 using Solrato.Platform20.Common.CurveMath;
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using Solrato.Platform20.Common.Formatting;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.ViewModels;
@@ -261,7 +262,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
 		private IEnumerable<IChartCurve> CreateSampleCurves(bool isExcludedDataShown, bool isCurveMarkersShown, out ChartEmptyReason kineticsChartEmptyReason)
 		{
-			var curves = Model.SampleCurves;
+			IEnumerable<KinCurveModel> curves = Model.SampleCurves;
 
 			// An empty series and a series whose curves are all excluded report different empty
 			// reasons, so the first check runs before the included-only filter.
@@ -333,7 +334,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
 		private IEnumerable<IChartPoint> CreateAffinitySampleCurves(bool isExcludedDataShown, bool isCurveMarkersShown, out ChartEmptyReason affinityChartEmptyReason)
 		{
-			var curves = Model.SampleCurves;
+			IEnumerable<KinCurveModel> curves = Model.SampleCurves;
 
 			if (!curves.Any())
 			{
@@ -386,7 +387,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 		/// </summary>
 		public List<IChartCurve> KineticsSampleCurves(bool isExcludedDataShown, bool isCurveMarkersShown)
 		{
-			var curves = Model.SampleCurves;
+			IEnumerable<KinCurveModel> curves = Model.SampleCurves;
 
 			if (!isExcludedDataShown)
 			{
@@ -417,7 +418,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 				return new List<ICurveRange>();
 			}
 
-			var curves = Model.SampleCurves;
+			IEnumerable<KinCurveModel> curves = Model.SampleCurves;
 
 			if (!isExcludedDataShown)
 			{
@@ -449,7 +450,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 		/// </summary>
 		public List<IChartPoint> AffinitySampleCurves(bool isExcludedDataShown, bool isCurveMarkersShown)
 		{
-			var curves = Model.SampleCurves;
+			IEnumerable<KinCurveModel> curves = Model.SampleCurves;
 
 			if (!isExcludedDataShown)
 			{

@@ -1,12 +1,10 @@
 using System.Linq;
 using Solrato.Platform20.Common.Logging;
-using Solrato.Platform20.Common.ParameterValidation;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.ViewModel;
-using Solrato.Platform20.Evaluation.EvaluationManagement.RelativeToData;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefinition;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.Interfaces;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;

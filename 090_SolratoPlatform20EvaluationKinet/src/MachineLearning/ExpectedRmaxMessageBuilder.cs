@@ -62,17 +62,17 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         {
             if (_parser.IsInformationMissingForRmaxControlOrImmobilizedLigand)
             {
-                return (ClassifierMessage.ValueMissingRmaxControl, _parser.RmaxControlSolutionsMissingInformation);
+                return (ClassifierMessage.ExpectedRmaxControls, _parser.RmaxControlSolutionsMissingInformation);
             }
 
             if (_parser.IsInformationMissingForSamples)
             {
-                return (ClassifierMessage.ValuesMissingforSamples, _parser.SampleSolutionsMissingInformation);
+                return (ClassifierMessage.ExpectedRmaxSamples, _parser.SampleSolutionsMissingInformation);
             }
 
             // If nothing is flagged missing, the Rmax-control message is still returned, with an
             // empty list, so BuildExpectedRmaxMessage adds no solution suffix.
-            return (ClassifierMessage.ValueMissingRmaxControl, new string[]{});
+            return (ClassifierMessage.ExpectedRmaxControls, new string[]{});
         }
     }
 }

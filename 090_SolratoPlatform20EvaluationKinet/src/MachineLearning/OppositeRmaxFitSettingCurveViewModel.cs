@@ -7,12 +7,8 @@ using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.Interfaces;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning.Providers;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ProgressiveCurveFit.ResponsePredictors;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ProgressiveCurveFit.ResponsePredictors.MachineLearning;
-using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Windows;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.ResultsTable;
 using JetBrains.Annotations;
-using Solrato.Platform20.Common.JalviRo.Curves;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.MachineLearning
@@ -68,8 +64,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
                 AffinityScreenConstantRmaxCurveProvider.GetRmaxParameter(_model).IsConstant;
 
             Shape = isConstantRmaxActive
-                ? ChartCurveShape.Solid
-                : ChartCurveShape.DashedBigDots;
+                ? ChartCurveShape.Line
+                : ChartCurveShape.LargeDistanceDashed;
 
             _constantRmaxCurveProvider = new AffinityScreenConstantRmaxCurveProvider(_fitModelCreator);
 

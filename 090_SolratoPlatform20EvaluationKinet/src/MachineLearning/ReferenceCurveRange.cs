@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             }
             // Only a report point on an immobilization injection with the given type qualifies;
             // with several matches the first key in enumeration order wins, and none gives null.
-            return reportPoints.Keys.FirstOrDefault(k => k.HasInjection && k.InjectionTypeAndIndexModel.InjectionType.Equals(InjectionDataModelType.Immobilization) && k.ReportPointType.Equals(type));
+            return reportPoints.Keys.FirstOrDefault(k => k.HasInjection && k.InjectionTypeAndIndexModel.InjectionType.Equals(InjectionDataModelType.Ligand) && k.ReportPointType.Equals(type));
         }
 
         public Brush Color { get { return ChartColors.GetBrushFromColor(ChartColor.ReferenceCurve); } }

@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 		{
 			ParentCurve = parentCurve;
 			Color = curveColor;
-			Shape = parentCurve.Markers.Excluded ? ChartCurveShape.DashedSmallDots : ChartCurveShape.Solid;
+			Shape = parentCurve.Markers.Excluded ? ChartCurveShape.MediumDistanceDashed : ChartCurveShape.Line;
 			Visible = true;
 			Points = new PointData(xyValues);
 

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         /// </summary>
         public double DummyPositionForUpdate { get; set; }
 
-        public ChartCurveShape Shape { get { return ChartCurveShape.Vertical; } }
+        public ChartCurveShape Shape { get { return ChartCurveShape.Line; } }
         public CurveDataBounds CurveDataBounds { get; set; }
         public bool Horizontal { get { return true; } }
 

@@ -82,7 +82,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         {
             // Entries are matched on Source, so existing selection objects are reused for columns
             // still present.
-            AvailableSelections.Synchronize(_model.AvailableDataLabelSources(), SourceToViewModel, vm => vm.Source);
+            ObservableCollectionSynchronizer.Synchronize(AvailableSelections, _model.AvailableDataLabelSources(), SourceToViewModel, vm => vm.Source);
         }
 
         private static DataLabelSelection SourceToViewModel(IResultTableColumn source)

@@ -4,6 +4,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
     using System.Collections.Generic;
     using System.Linq;
     using Solrato.Platform20.Common.Comparer;
+    using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
     using Solrato.Platform20.Common.JalviRo.Api.Legend;
     using Solrato.Platform20.Common.Resources.Styles;
     using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.ColorBy;

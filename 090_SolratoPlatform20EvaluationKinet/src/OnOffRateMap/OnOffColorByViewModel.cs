@@ -5,6 +5,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
     using System.Linq.Expressions;
     using Solrato.Platform20.Common.PropertyChangedSupport;
     using Solrato.Platform20.Common.Resources.Styles;
+    using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
     using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable;
@@ -94,7 +95,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
             // Options cover the Number column plus the inject-variable columns, built only from
             // series with a kinetics or affinity fit.
-            var allChoices = ResultTableChoices.CreateGeneralChoices(new List<GeneralColumn>{GeneralColumn.Number}).Items.Concat(injectColumns.Items).Select(item => new OnOffColorByChoiceViewModel(item, GetFittedSeries())).ToList();
+            var allChoices = ResultTableChoices.CreateGeneralChoices(new List<GeneralColumn>{GeneralColumn.SeriesName}).Items.Concat(injectColumns.Items).Select(item => new OnOffColorByChoiceViewModel(item, GetFittedSeries())).ToList();
             var visibleChoices = allChoices.Where(c => c.Visible).ToList();
             // When no column tells the series apart, a "Solution" option is tried, then the first
             // option, so the list is never empty while any options exist.

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using Solrato.Platform20.Common.JalviRo.Api;
+using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ChartExport;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
@@ -62,7 +63,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         /// </summary>
         protected override Point? CreatePoint(int seriesNumber, SeriesModel model)
         {           
-            var affinity = model.CurrentFitModelAffinity.GetGlobalParameterValue(YAxisParameterName);
+            var affinity = model.CurrentFitModelAffinity.GetGlobalParameterValue(YAxisParameterName, FittedParameterType.Value);
             return affinity == null ? (Point?) null : new Point(seriesNumber, affinity.Value);
         }
 
@@ -138,8 +139,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
             // The off-rate kd is the x value and the on-rate ka is the y value, so a fit with ka
             // 1e5 and kd 1e-3 is drawn at (1e-3, 1e5).
-            var kd = model.CurrentFitModelKinetics.GetGlobalParameterValue(XAxisParameterName);
-            var ka = model.CurrentFitModelKinetics.GetGlobalParameterValue(YAxisParameterName);
+            var kd = model.CurrentFitModelKinetics.GetGlobalParameterValue(XAxisParameterName, FittedParameterType.Value);
+            var ka = model.CurrentFitModelKinetics.GetGlobalParameterValue(YAxisParameterName, FittedParameterType.Value);
             // A point is only made when both rates are present. Without one of them the series is
             // left off the chart.
             return (kd == null || ka == null) ? (Point?) null : new Point(kd.Value, ka.Value);          

@@ -13,14 +13,11 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.OnOffRateMap;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.SeriesMenus;
 using Solrato.Platform20.Common.Export.File;
-using Solrato.Platform20.Common.JalviRo.Curves;
-using Solrato.Platform20.Common.JalviRo.Point;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 
 namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.OnOffRateMap
@@ -139,7 +136,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
                 // A marker only counts while markers are shown; with IsCurveMarkersShown false, a
                 // series with markers still gets a circle.
                 var hasMarker = IsCurveMarkersShown && point.Series.AssignedCurveMarkerNames.Any();
-                var isIncluded = point.Series.AcceptanceState != AcceptanceState.Excluded;
+                var isIncluded = point.Series.AcceptanceState != AcceptanceState.Rejected;
                 var value = _callback.ValueFor(point.Series);
                 var chartColor = _callback.ColorFor(value);
                 point.Color = FindColor(chartColor, isIncluded);
@@ -203,7 +200,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         {
             var hasMarker = isCurveMarkersShown && series.AssignedCurveMarkerNames.Any();
             var tooltip = CreateToolTip(series);
-            var isIncluded = series.AcceptanceState != AcceptanceState.Excluded;
+            var isIncluded = series.AcceptanceState != AcceptanceState.Rejected;
             var value = _callback.ValueFor(series);
             var chartColor = _callback.ColorFor(value);
             string labelText = LabelText(series);
@@ -248,16 +245,16 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         private static ChartPointShape FindShape(bool isIncluded, bool hasVisibleMarker, bool isAccepted)
         {
             if (!isIncluded && hasVisibleMarker)
-                return ChartPointShape.CrossAndSize;
+                return ChartPointShape.PlotPointExcludedWithMarker;
             if (!isIncluded)
-                return ChartPointShape.Cross;
+                return ChartPointShape.PlotPointExcluded;
             if (hasVisibleMarker && isAccepted)
-                return ChartPointShape.LargeSquare;
+                return ChartPointShape.PlotPointAcceptedWithMarker;
             if (hasVisibleMarker)
-                return ChartPointShape.Square;
+                return ChartPointShape.PlotPointWithMarker;
             if (isAccepted)
-                return ChartPointShape.LargeCircle;
-            return ChartPointShape.Circle;
+                return ChartPointShape.PlotPointAccepted;
+            return ChartPointShape.PlotPoint;
         }
 
         /// <summary>
@@ -286,7 +283,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             {
                 var series = point.Series;
                 var hasMarker = IsCurveMarkersShown && series.AssignedCurveMarkerNames.Any();
-                var isIncluded = series.AcceptanceState != AcceptanceState.Excluded;
+                var isIncluded = series.AcceptanceState != AcceptanceState.Rejected;
                 var value = _callback.ValueFor(series);
                 var chartColor = _callback.ColorFor(value);
                 point.Color = FindColor(chartColor, isIncluded);

@@ -4,6 +4,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
     using System.Globalization;
     using System.Text;
     using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
+    using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters;
     using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels;
     using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
@@ -79,7 +80,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
         private static void AppendParameterValue(StringBuilder builder, FitModel fitModel, string parameterName, string unit)
         {
-            var parameterValue = fitModel.GetGlobalParameterValue(parameterName);
+            var parameterValue = fitModel.GetGlobalParameterValue(parameterName, FittedParameterType.Value);
             if (!parameterValue.HasValue)
             {
                 return;
@@ -107,7 +108,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         {
             builder.Append(parameterName);
             builder.Append('\t');
-            builder.Append(ParameterFormatter.Format(value, ParameterFormat.Full));
+            builder.Append(ParameterFormatter.Format(value, ParameterFormat.Fitted));
             builder.Append('\t');
             builder.Append("(");
             builder.Append(unit);

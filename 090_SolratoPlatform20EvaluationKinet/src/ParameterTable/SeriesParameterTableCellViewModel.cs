@@ -30,6 +30,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
 		public bool HasErrors => false;
 
+		public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
+
 		public void Created()
 		{
 		}

@@ -35,6 +35,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
         public bool HasErrors => false;
 
+        public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
+
         public object Value => _column.GetValue(_row);
 
         /// <summary>

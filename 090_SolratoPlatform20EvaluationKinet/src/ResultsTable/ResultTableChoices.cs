@@ -21,12 +21,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
     public static IResultTableColumn DefaultSortColumn
     {
-      get { return new GeneralResultColumn(GeneralColumn.Cycle); }
+      get { return new GeneralResultColumn(GeneralColumn.Run); }
     }
 
     public static IResultTableColumn DefaultSortColumnUnique
     {
-      get { return new GeneralResultColumn(GeneralColumn.CurveIndex); }
+      get { return new GeneralResultColumn(GeneralColumn.Channel); }
     }
 
     public ResultTableChoices(ResultTableModel model, bool isQualityPredictionColumnsAvailable)
@@ -214,43 +214,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
       // ordering keeps the set stable across calls.
       foreach (InjectionTypeAndIndexModel inject in allCurves.SelectMany(c => c.Injections.InjectTypeAndIndexModels).Distinct().OrderByInjectionTypeAndIndex())
       {
-        // Spike regions get no Sample ID, contact time or micro-injection count, but they do get
-        // the spike and titration variables below. Only preparation injections get binding unit
-        // and temperature label.
-        bool columnIsSpikeRegion = inject.InjectionType == InjectionDataModelType.SpikeRegion;
-        if (!columnIsSpikeRegion)
-        {
-          // no Sample ID for spike regions
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.SampleId));
-        }
+        group.Items.Add(ChoiceFor(inject, InjectVariableType.Solution));
         group.Items.Add(ChoiceFor(inject, InjectVariableType.Concentration));
-        group.Items.Add(ChoiceFor(inject, InjectVariableType.IsStartup));
-        if (!columnIsSpikeRegion)
-        {
-          // not for spike regions
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.ContactTime));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.MicroInjectionCount));
-        }
-        group.Items.Add(ChoiceFor(inject, InjectVariableType.ReferenceSubstanceName));
-        if (inject.InjectionType == InjectionDataModelType.PreparationInjection)
-        {
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.BindingUnit));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.TemperatureLabel));
-        }
-        if (columnIsSpikeRegion)
-        {
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.SpikeReferenceLineType));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.BlockSize));
-
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.TitrationRank));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.TitrationSeriesStepConcentration));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.ReplicateRankSeries));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.ReplicateRankTitration));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.ReplicateRankSseries));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.TitrationSeriesSampleIdsAndConcentrationsByRank));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.TitrationSeriesSampleIdsByRank));
-          group.Items.Add(ChoiceFor(inject, InjectVariableType.TitrationSeriesConcentrationsByRank));
-        }
+        group.Items.Add(ChoiceFor(inject, InjectVariableType.ContactTime));
         // User-defined variables are added right after the fixed variables of the same injection,
         // so each injection's columns stay together.
         UpdateUserDefinedVariableColumns(group, allCurves, inject);
@@ -279,16 +245,16 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
       // A template parameter is offered only if it is fitted globally, unless the model is a
       // linked bulk fit, in which case all template parameters are offered. Each offered parameter
       // gets three columns: fitted value, SD error and variance.
-      foreach (var parameter in fitModel.TemplateParameters.Items.Where(parameter => parameter.FitOptions.Fit.Contains(ParameterFitDal.Global) || fitModel.FitPurpose == FitPurposeDal.LinkedBulkfit))
+      foreach (var parameter in fitModel.TemplateParameters.Items.Where(parameter => parameter.FitOptions.Fit.Contains(ParameterFitDal.FitGlobal)))
       {
-        modelGroup.Items.Add(ChoiceFor(new FitModelParameterColumn(parameter.Name, parameter.Unit, fitModel.Name, FittedParameterType.Fitted)));
-        modelGroup.Items.Add(ChoiceFor(new FitModelParameterColumn(parameter.Name, parameter.Unit, fitModel.Name, FittedParameterType.SdError)));
-        modelGroup.Items.Add(ChoiceFor(new FitModelParameterColumn(parameter.Name, parameter.Unit, fitModel.Name, FittedParameterType.Variance)));
+        modelGroup.Items.Add(ChoiceFor(new FitModelParameterColumn(parameter.Name, parameter.Unit, fitModel.Name, FittedParameterType.Value)));
+        modelGroup.Items.Add(ChoiceFor(new FitModelParameterColumn(parameter.Name, parameter.Unit, fitModel.Name, FittedParameterType.StandardError)));
+        modelGroup.Items.Add(ChoiceFor(new FitModelParameterColumn(parameter.Name, parameter.Unit, fitModel.Name, FittedParameterType.Tvalue)));
       }
       // Report parameters get only a fitted-value column, with no error or variance.
       foreach (var report in fitModel.ReportParameters.Items)
       {
-        modelGroup.Items.Add(ChoiceFor(new FitModelParameterColumn(report.Name, report.Unit, fitModel.Name, FittedParameterType.Fitted)));
+        modelGroup.Items.Add(ChoiceFor(new FitModelParameterColumn(report.Name, report.Unit, fitModel.Name, FittedParameterType.Value)));
       }
       // The U-value column is offered only for the model whose identifier is exactly "OneToOne",
       // compared ordinally and case-sensitively.

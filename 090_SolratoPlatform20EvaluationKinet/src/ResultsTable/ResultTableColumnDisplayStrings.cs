@@ -80,26 +80,26 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             new Dictionary<GeneralColumn, string>
             {
                 {GeneralColumn.Run, "Run"},
-                {GeneralColumn.Name, "Name"},
+                {GeneralColumn.SeriesName, "Name"},
                 {GeneralColumn.Channel, "Channel"},
-                {GeneralColumn.KineticsModel, "Kinetics model"},
-                {GeneralColumn.AffinityModel, "Affinity model"},
-                {GeneralColumn.Markers, "Curve markers"},
-                {GeneralColumn.Ligand, "Immobilized ligand"},
-                {GeneralColumn.Rmax, "Immobilized ligand level (RU)"},
+                {GeneralColumn.KineticsModelName, "Kinetics model"},
+                {GeneralColumn.AffinityModelName, "Affinity model"},
+                {GeneralColumn.CurveMarkers, "Curve markers"},
+                {GeneralColumn.ImmobilizedLigand, "Immobilized ligand"},
+                {GeneralColumn.ImmobilizedLigandLevel, "Immobilized ligand level (RU)"},
                 {GeneralColumn.Temperature, "Temperature"},
-                {GeneralColumn.ReactionPoint, "Analysis step purpose"},
-                {GeneralColumn.AcceptanceState, "Acceptance state"},
+                {GeneralColumn.CyclePurpose, "Analysis step purpose"},
+                {GeneralColumn.AcceptState, "Acceptance state"},
                 {GeneralColumn.ControlRmax, "Control Rmax"},
-                {GeneralColumn.ControlMolWeight, "Control molecular weight"},
-                {GeneralColumn.FlowCellName, "Flow cell"},
-                {GeneralColumn.LigandMolWeight, "Immobilized ligand MW (Da)"},
+                {GeneralColumn.ControlMolecularWeight, "Control molecular weight"},
+                {GeneralColumn.FlowCell, "Flow cell"},
+                {GeneralColumn.ImmobilizedLigandMolecularWeight, "Immobilized ligand MW (Da)"},
             };
 
         private static readonly Dictionary<QualityColumn, string> QualityColumnNames =
             new Dictionary<QualityColumn, string>
             {
-                {QualityColumn.KineticChi2, "Kinetics Chi² (RU²)"},
+                {QualityColumn.KineticsChi2, "Kinetics Chi² (RU²)"},
                 {QualityColumn.AffinityChi2, "Affinity Chi² (RU²)"},
             };
 
@@ -111,8 +111,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             new Dictionary<MachineLearningColumn, string>
             {
                 {MachineLearningColumn.Classification, "Classification"},
-                {MachineLearningColumn.AcceptanceProbability, "Acceptance certainty (%)"},
-                {MachineLearningColumn.BaselineOffset, "Baseline difference (RU)"},
+                {MachineLearningColumn.AcceptanceCertainty, "Acceptance certainty (%)"},
+                {MachineLearningColumn.BaselineDifference, "Baseline difference (RU)"},
                 {MachineLearningColumn.RmaxDividedByExpectedRmax, "Rmax/Expected Rmax"},
                 {MachineLearningColumn.KdFittedRmaxDividedByKdConstantRmax, "KD (fitted Rmax)/KD (constant Rmax)"},
             };
@@ -133,10 +133,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
                 {
                     case FittedParameterType.Value:
                         return fitModelParameterColumn.ParameterAndUnit;
-                    case FittedParameterType.TValue:
+                    case FittedParameterType.Tvalue:
                         // For example, a parameter "ka" gives "T(ka)"; the unit is left out.
                         return $"T({fitModelParameterColumn.Parameter})";
-                    case FittedParameterType.SigmaError:
+                    case FittedParameterType.StandardError:
                         // The unit suffix is added only when one exists, so "SE(ka) (1/Ms)" with a
                         // unit and "SE(Rmax)" without one.
                         return $"SE({fitModelParameterColumn.Parameter})"

@@ -423,19 +423,19 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
 			switch (kineticsAffinityPurpose)
 			{
-				case KineticsAffinityPurpose.KineticsAndAffinityAnalysis:
+				case KineticsAffinityPurpose.KineticsAffinity:
 					// Columns are added whatever is already chosen, so the choices object receives
 					// the whole list as it stands.
 					currentColumns.AddRange(kineticsColumns);
 					currentColumns.AddRange(affinityColumns);
 					break;
-				case KineticsAffinityPurpose.KineticsAnalysis:
+				case KineticsAffinityPurpose.Kinetics:
 					// Matched by name because CreateColumns returns new view model instances that
 					// are not in the current list.
 					currentColumns.RemoveAll(c => affinityColumns.Select(x => x.Name).Contains(c.Name));
 					currentColumns.AddRange(kineticsColumns);
 					break;
-				case KineticsAffinityPurpose.AffinityAnalysis:
+				case KineticsAffinityPurpose.Affinity:
 					currentColumns.RemoveAll(c => kineticsColumns.Select(x => x.Name).Contains(c.Name));
 					currentColumns.AddRange(affinityColumns);
 					break;
@@ -508,8 +508,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 		private static IResultTableColumn LigandColumnForInject(InjectionTypeAndIndexModel inj)
 		{
 			return inj == null
-				       ? new GeneralResultColumn(GeneralColumn.Ligand)
-				       : new InjectColumn(new EvaluationManagement.CurvePointSource.InjectVariableSource(inj, EvaluationManagement.DataModels.InjectVariableType.ConcentrationOfLastInjectedSubstance));
+				       ? new GeneralResultColumn(GeneralColumn.ImmobilizedLigand)
+				       : new InjectColumn(new EvaluationManagement.CurvePointSource.InjectVariableSource(inj, EvaluationManagement.DataModels.InjectVariableType.Concentration));
 		}
 
 		private ResultTableColumnViewModel FindColumnViewmodel(IResultTableColumn column)

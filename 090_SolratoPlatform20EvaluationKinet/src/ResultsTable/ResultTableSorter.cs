@@ -21,6 +21,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             // Null when the last sorted column is not among the selected columns.
             get { return _columnSelection.SelectedColumns().FirstOrDefault(c => c.Column.Equals(_model.LastSortColumn)); }
         }
+        public bool AutoCommitEdit => false;
         public ListSortDirection? SortDirection
         {
             // LastSortDirection true means descending; the result is never null.

@@ -446,11 +446,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
         private static bool IsFitModelColumn(ResultTableColumnViewModel c)
         {
-            // Ka and KdFittedRmaxDividedByKdConstantRmax machine learning columns count as fit
+            // RmaxDividedByExpectedRmax and KdFittedRmaxDividedByKdConstantRmax machine learning columns count as fit
             // model columns, so they are refreshed on fit changes too.
             return c.Column is FitModelParameterColumn || c.Column is UValueColumn ||
                    (c.Column is MachineLearningResultColumn machineLearningResultColumn &&
-                    (machineLearningResultColumn.ColumnType == MachineLearningColumn.Ka ||
+                    (machineLearningResultColumn.ColumnType == MachineLearningColumn.RmaxDividedByExpectedRmax ||
                      machineLearningResultColumn.ColumnType == MachineLearningColumn.KdFittedRmaxDividedByKdConstantRmax));
         }
 
@@ -469,12 +469,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             var result = c.Column as GeneralResultColumn;
             if (result == null)
                 return false;
-            return result.ColumnType == GeneralColumn.ConstantRmax || result.ColumnType == GeneralColumn.ConstantRmaxWithErr;
+            return result.ColumnType == GeneralColumn.ControlRmax;
         }
 
         private static bool IsMarkersColumn(ResultTableColumnViewModel c)
         {
-            return c.Column is GeneralResultColumn && ((GeneralResultColumn)c.Column).ColumnType == GeneralColumn.Markers;
+            return c.Column is GeneralResultColumn && ((GeneralResultColumn)c.Column).ColumnType == GeneralColumn.CurveMarkers;
         }
 
         private static bool IsClassificationColumn(ResultTableColumnViewModel c)

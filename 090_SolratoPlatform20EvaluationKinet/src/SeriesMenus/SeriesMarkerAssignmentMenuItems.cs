@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 
             // Only curve-type marker definitions are listed, sorted by name so the menu order is
             // stable.
-            foreach (var markerDefinition in curveMarkerAssignmentModel.MarkerDefinitions.MarkerDefinitionsByType(MarkerDefinitionType.Curve).OrderBy(x => x.Name))
+            foreach (var markerDefinition in curveMarkerAssignmentModel.MarkerDefinitions.MarkerDefinitionsByType(MarkerDefinitionType.CurveMarker).OrderBy(x => x.Name))
             {
                 AddMenuItem(curveMarkerAssignmentModel, selectedSeries, markerDefinition, parentItem.SubmenuItems);
             }

@@ -94,9 +94,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             // At most one of the three mode flags is true; a mode outside these three leaves all
             // of them false.
             IsSubtractSameSolutionBlanks = blankSubtractionSettings.BlankSubtractionMode == 
-                KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.BlankInSameSolution;
+                KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.SubtractSameSolutionBlanks;
             IsSubtractBlanksInSearchScope = blankSubtractionSettings.BlankSubtractionMode == 
-                KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.BlankInSearchScope;
+                KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.SubtractBlanksInSearchScope;
             IsNoSubtraction = blankSubtractionSettings.BlankSubtractionMode == 
                 KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.NoSubtraction;
 

@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 		{
 			switch (purpose)
 			{
-				case KineticsAffinityPurpose.KineticsAndAffinity:
+				case KineticsAffinityPurpose.KineticsAffinity:
 					return MethodItemType.KineticsAffinity;
 				case KineticsAffinityPurpose.Kinetics:
 					return MethodItemType.Kinetics;
@@ -293,7 +293,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 		{
 			switch (defaultPurpose)
 			{
-				case KineticsAffinityPurpose.KineticsAndAffinity:
+				case KineticsAffinityPurpose.KineticsAffinity:
 					return "Kinetics and affinity";
 				case KineticsAffinityPurpose.Kinetics:
 					return "Kinetics";
@@ -325,7 +325,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 						return fitModelParameterColumn.ModelName + ", " + fitModelParameterColumn.Parameter;
 					case Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters.FittedParameterType.Tvalue:
 						return fitModelParameterColumn.ModelName + ", T(" + fitModelParameterColumn.Parameter + ")";
-					case Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters.FittedParameterType.SE:
+					case Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Parameters.FittedParameterType.StandardError:
 						return fitModelParameterColumn.ModelName + ", SE(" + fitModelParameterColumn.Parameter + ")";
 				}
 			}

@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Views
             {  ThumbnailChartSize.Small, s => 135 + ExtraSize(s)},
             {  ThumbnailChartSize.Medium, s => 200 + ExtraSize(s)},
             {  ThumbnailChartSize.Large, s => 280 + ExtraSize(s)},
-            {  ThumbnailChartSize.Custom, s => Double.NaN},
+            {  ThumbnailChartSize.Full, s => Double.NaN},
         };
 
         private static double ScreenSize(ThumbnailSize size)
@@ -60,9 +60,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Views
         {
             switch (size)
             {
-                case ThumbnailSize.Medium:
+                case ThumbnailSize.Standard:
                     return 60;
-                case ThumbnailSize.Large:
+                case ThumbnailSize.Detailed:
                     return 260;
             }
 

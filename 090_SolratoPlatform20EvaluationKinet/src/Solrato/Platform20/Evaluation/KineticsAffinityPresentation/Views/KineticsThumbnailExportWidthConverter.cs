@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Views
             {
                 return 104; // no width adjustment for small thumbnails
             }
-            if (size == ThumbnailSize.Large)
+            if (size == ThumbnailSize.Detailed)
             {
                 return 260; // 3 lines in groups that span 2 columns
             }
@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Views
             {  ThumbnailChartSize.Small, s => 215 },
             {  ThumbnailChartSize.Medium, s=> 330 },
             {  ThumbnailChartSize.Large, s => 450 },
-            {  ThumbnailChartSize.Custom, s => Double.NaN},
+            {  ThumbnailChartSize.Full, s => Double.NaN},
         };
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Views
             {
                 // Undefined and Other share the inform brush, so they only look different through
                 // the icon converter.
-                case ResultStatusType.Undefined:
+                case ResultStatusType.None:
                     // TryFindResource returns null when the key is missing from the theme, and the
                     // bound property then falls back to its default.
                     return Application.Current.TryFindResource("AlertInformBrush");
@@ -36,12 +36,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Views
                 case ResultStatusType.Success:
                     return Application.Current.TryFindResource("AlertSuccessBrush");
 
-                case ResultStatusType.Warning:
+                case ResultStatusType.Medium:
                     return Application.Current.TryFindResource("AlertMediumBrush");
 
-                case ResultStatusType.Error:
+                case ResultStatusType.High:
                     return Application.Current.TryFindResource("AlertHighBrush");
-                case ResultStatusType.Other:
+                case ResultStatusType.Inform:
                     return Application.Current.TryFindResource("AlertInformBrush");
                 default:
                     // Any status value without a case, such as one added to the enum later, fails

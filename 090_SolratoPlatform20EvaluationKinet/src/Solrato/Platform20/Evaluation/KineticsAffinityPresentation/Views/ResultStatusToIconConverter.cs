@@ -26,21 +26,21 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Views
             var resultStatus = (ResultStatusType) value;
             switch (resultStatus)
             {
-                case ResultStatusType.Undefined:
+                case ResultStatusType.None:
                     // Undefined shows no icon at all, although it still gets the inform colour.
                     return null;
 
                 case ResultStatusType.Success:
                     return Application.Current.TryFindResource("CheckmarkIconLg");
 
-                case ResultStatusType.Warning:
+                case ResultStatusType.Medium:
                     return Application.Current.TryFindResource("AlertWithFilledCircleIcon");
 
                 // Warning and Error use the same icon, so only the brush from the colour converter
                 // tells them apart.
-                case ResultStatusType.Error:
+                case ResultStatusType.High:
                     return Application.Current.TryFindResource("AlertWithFilledCircleIcon");
-                case ResultStatusType.Other:
+                case ResultStatusType.Inform:
                     return Application.Current.TryFindResource("InfoWithFilledCircleIcon");
 
                 default:
