@@ -350,7 +350,7 @@ namespace Solrato.Platform20.Evaluation.MarkerDefinitionsEditor.ViewModels
         /// end it: Apply commits it, while Close, CloseAndDiscardEdits and Dispose roll it back.
         /// </summary>
         public MarkerDefinitionsEditDialogViewModel(MarkerManager markerManager, MarkerTemplatesModel markerTemplatesModel, MarkerTemplatesModel markerSetsModel, IDialogService dialogService, IMarkerDefinitionsEditorViewModelCallback markerDefinitionsEditorViewModelCallback, IGxPFeature gxPFeature)
-            : base("Curve markers", EvaluationItemType.CurveMarkerSet, gxPFeature)
+            : base("Curve markers", EvaluationItemType.CurveMarkerDefinition, gxPFeature)
         {
             MarkerManager = markerManager;
             MarkerManager.BeginDefinitionsEdits();

@@ -44,7 +44,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
                 // and the add call use.
                 SetViewModelStringProperty(value, out _name, () => Name,
                                            v => _modelName = v,
-                                           v => new ValidationString(MaxNameLength).Validate(v));
+                                           v => new ValidationString(MaxNameLength).Validate(v), true, false);
 
                 // Validation changes HasErrors, so the add command must re-query CanExecute.
                 AddPredictionModelCommand.RaiseCanExecuteChanged();
@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
                 // whatever was assigned to the property.
                 SetViewModelStringProperty(value, out _description, () => Description,
                                            v => _modelDescription = value,
-                                           v => new ValidationString(true, MaxDescriptionLength).Validate(v));
+                                           v => new ValidationString(true, MaxDescriptionLength).Validate(v), true, false);
             }
         }
 

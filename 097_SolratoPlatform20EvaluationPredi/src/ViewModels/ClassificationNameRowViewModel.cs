@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
         private string _classificationName;
         private string _initialClassificationPurpose;
 
-        public static int ClassificationNameMaxLength => MachineLearningConstants.ClassificationNameMaxLength;
+        public static int ClassificationNameMaxLength => DAL.Entity.MachineLearningModels.ClassificationName.ClassificationNameMaxLength;
 
         public int ClassificationIndex { get; }
 

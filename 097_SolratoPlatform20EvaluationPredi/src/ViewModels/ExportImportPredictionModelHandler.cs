@@ -80,8 +80,8 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
                 // exceptions from the data manager still propagate after the progress window
                 // closes.
                 var importResult = await Task.Run(() => _dataManager.Import(fileName));
-                newPredicitonModelId = importResult.id;
-                errorMessage = importResult.errorMessage;
+                newPredicitonModelId = importResult.Item1;
+                errorMessage = importResult.Item2;
             }
             finally 
             { 

@@ -13,12 +13,12 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
         private static readonly IReadOnlyDictionary<PredictionModelsColumnType, string> ColumnTypeToDisplayNameMapping =
             new Dictionary<PredictionModelsColumnType, string>
             {
-                {PredictionModelsColumnType.HeaderVersionCreated, "Version created"},
+                {PredictionModelsColumnType.ModifiedDate, "Version created"},
                 {PredictionModelsColumnType.Name, "Name"},
                 {PredictionModelsColumnType.ModifiedBy, "Modified by"},
-                {PredictionModelsColumnType.ApplicationType, "Type"},
-                {PredictionModelsColumnType.HeaderModelCreated, "Model created"},
-                {PredictionModelsColumnType.HeaderCreatedBy, "Created by"},
+                {PredictionModelsColumnType.Type, "Type"},
+                {PredictionModelsColumnType.CreatedDate, "Model created"},
+                {PredictionModelsColumnType.CreatedBy, "Created by"},
                 {PredictionModelsColumnType.Version, "Version"},
                 {PredictionModelsColumnType.Action, "Action"}
             };

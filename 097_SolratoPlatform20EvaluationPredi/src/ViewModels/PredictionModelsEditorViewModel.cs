@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
             Common.DialogService.IDialogService dialogService,
             IProgressService progressService,
             IServiceModeManager serviceModeManager) 
-            : base("Prediction models", EvaluationItemType.PredictionModelsEditor, gxPFeature)
+            : base("Prediction models", EvaluationItemType.PredictionModels, gxPFeature)
         {
             _dataManager = dataManager;
             _serviceModeManager = serviceModeManager;

@@ -136,7 +136,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
             }
             if (isServiceMode)
             {
-                actions.Add(new ActionViewModel("Toggle read-only (service mode)", ActionType.Development, new DelegateCommand(ToggleReadOnly), true));
+                actions.Add(new ActionViewModel("Toggle read-only (service mode)", ActionType.Default, new DelegateCommand(ToggleReadOnly), true));
             }
             Actions = actions;
             RaisePropertyChanged(() => Actions);

@@ -4,7 +4,6 @@ using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.AttachedProperties;
 using Solrato.Platform20.Common.Resources.Components.Pagination;
-using Solrato.Platform20.Common.Resources.Localization;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.ViewModel;
 using Solrato.Platform20.Evaluation.PredictionModelsEditor.Views;
@@ -25,7 +24,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
     public sealed class PredictionModelsTableViewModel : PropertyChangedNotifier, IPredictionModelsTableRowViewModelCallback, IDisposable
     {
         
-        public static string VersionCreatedHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.VersionCreated);
+        public static string VersionCreatedHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.ModifiedDate);
 
         
         public static string NameHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.Name);
@@ -34,10 +33,10 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
         public static string ModifiedByHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.ModifiedBy);
 
         
-        public static string ApplicationTypeHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.ApplicationType);
+        public static string ApplicationTypeHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.Type);
 
         
-        public static string ModelCreatedHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.ModelCreated);
+        public static string ModelCreatedHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.CreatedDate);
 
         
         public static string CreatedByHeader => PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.CreatedBy);
@@ -163,7 +162,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
             
             // The default sort is the newest version first.
             _customSorter = new PredictionModelsCustomSorter(
-                PredictionModelsColumnType.VersionCreated,
+                PredictionModelsColumnType.ModifiedDate,
                 ListSortDirection.Descending);
             _customSorter.SortOrderChangedInternal += CustomSorterOnSortOrderChangedInternal;
         }

@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
 			_callback = callback;
 			// Actions stays null when removal is not allowed, so the row then offers no Remove
 			// entry at all.
-			Actions = allowRemove ? new[] { new ActionViewModel("Remove", ActionType.Destroy, new DelegateCommand(Remove)) } : null;
+			Actions = allowRemove ? new[] { new ActionViewModel("Remove", ActionType.Remove, new DelegateCommand(Remove)) } : null;
 			Index = index;
 		}
 
@@ -55,9 +55,9 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
 			var title = "Are you sure you want to remove the prediction model \"" + _predictionModelName + "\" version " +
 									Formatter.FormatInteger(Model.Version) +
 									"?\nIt will be removed permanently and will not be possible to recover.";
-			var dialogResponse = _dialogService.ShowMessageBox(title,
+			var dialogResponse = _dialogService.ShowMessageBox(title, new[] {
 				new DialogCommandButtonViewModel("_Remove", DialogResponse.Yes, false),
-				new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true, true),
+				new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true, true) },
 				DialogImage.Warning);
 			if (dialogResponse != DialogResponse.Yes)
 				return;

@@ -82,7 +82,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
 		}
 
 		public static string VersionHeader =>
-			PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.VersionNumber);
+			PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.Version);
 
 		public static string CreatedByHeader =>
 			PredictionModelsColumnTypeHelper.ToDisplayName(PredictionModelsColumnType.CreatedBy);
@@ -106,7 +106,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
 			AssignPredictionModel(Guid.Empty, string.Empty);
 			PaginationPanelViewModel.PageSelectionChanged += PageSelectionChanged;
 
-			_customSorter = new PredictionModelsCustomSorter(PredictionModelsColumnType.VersionNumber, ListSortDirection.Descending);
+			_customSorter = new PredictionModelsCustomSorter(PredictionModelsColumnType.Version, ListSortDirection.Descending);
 			_customSorter.SortOrderChangedInternal += CustomSorterOnSortOrderChangedInternal;
 		}
 
@@ -153,7 +153,7 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels
 			var maxItemCount = PaginationPanelViewModel.PageSize;
 
 			var predictionModelVersions = _dataManager.GetPagedPredictionModelVersions(predictionModelId, itemSkipCount, maxItemCount,
-				_customSorter.SortColumnType ?? PredictionModelsColumnType.VersionNumber,
+				_customSorter.SortColumnType ?? PredictionModelsColumnType.Version,
 				_customSorter.SortDirection == ListSortDirection.Ascending);
 			// The count is taken from the current page only. A page holding a single row disables
 			// Remove even if other versions exist on other pages.

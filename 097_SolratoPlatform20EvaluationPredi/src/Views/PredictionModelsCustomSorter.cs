@@ -23,6 +23,8 @@ namespace Solrato.Platform20.Evaluation.PredictionModelsEditor.Views
 
         public ListSortDirection? SortDirection { get; private set; }
 
+        public bool AutoCommitEdit => false;
+
         public event EventHandler<EventArgs> SortOrderChanged;
 
         public event EventHandler<EventArgs> SortOrderChangedInternal;

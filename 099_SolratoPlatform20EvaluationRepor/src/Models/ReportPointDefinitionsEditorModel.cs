@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.Models
 
             return isDualInjectionFeatureAvailable
                 ? availableInjectionTypeAndSubInjectionTypes
-                : availableInjectionTypeAndSubInjectionTypes.Where(i => (i.InjectionTypeAndSubInjection.InjectionType != InjectionDataModelType.DualInjection));
+                : availableInjectionTypeAndSubInjectionTypes.Where(i => (i.InjectionTypeAndSubInjection.InjectionType != InjectionDataModelType.Dual));
         }
 
         /// <summary>

@@ -18,8 +18,8 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
             names[RelativePosition.BeforeStart] = "Before start";
             names[RelativePosition.AfterEnd] = "After end";
             names[RelativePosition.BeforeEnd] = "Before end";
-            names[RelativePosition.AfterDissociation] = "After dissociation end";
-            names[RelativePosition.BeforeDissociation] = "Before dissociation end";
+            names[RelativePosition.AfterDissociationEnd] = "After dissociation end";
+            names[RelativePosition.BeforeDissociationEnd] = "Before dissociation end";
             return names;
         }
 
@@ -42,19 +42,19 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
         {
             // The cycle variants are never relative to dissociation end, even if their value
             // matched.
-            get { return !IsRelativeToCycle && (Equals(Value, RelativePosition.BeforeDissociation) || Equals(Value, RelativePosition.AfterDissociation)); }
+            get { return !IsRelativeToCycle && (Equals(Value, RelativePosition.BeforeDissociationEnd) || Equals(Value, RelativePosition.AfterDissociationEnd)); }
         }
 
         public static RelativePositionViewModel AfterCycleStart()
         {
             return new RelativePositionViewModel(RelativePosition.AfterStart,
-                DisplayNameForType(RelativePosition.AfterStart, InjectionDataModelType.NoSpecificInjection), true);
+                DisplayNameForType(RelativePosition.AfterStart, InjectionDataModelType.None), true);
         }
 
         public static RelativePositionViewModel BeforeCycleEnd()
         {
             return new RelativePositionViewModel(RelativePosition.BeforeEnd,
-                DisplayNameForType(RelativePosition.BeforeEnd, InjectionDataModelType.NoSpecificInjection), true);
+                DisplayNameForType(RelativePosition.BeforeEnd, InjectionDataModelType.None), true);
         }
 
         private static string DisplayNameForType(RelativePosition type)
@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
         {
             // The cycle wording applies only to BeforeEnd and AfterStart with NoSpecificInjection.
             // Every other combination uses the shared name table.
-            if (injection == InjectionDataModelType.NoSpecificInjection)
+            if (injection == InjectionDataModelType.None)
             {
                 if (type == RelativePosition.BeforeEnd)
                     return "Before cycle end";

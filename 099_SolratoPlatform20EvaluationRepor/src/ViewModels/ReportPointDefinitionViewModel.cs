@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
 
         public string Name => Model.Name;
 
-        public string RelativeTime => ValueFormatter.Format(Model.RelativeTime, ValueFormatType.Relative);
+        public string RelativeTime => ValueFormatter.Format(Model.RelativeTime, ValueFormatType.NoRounding);
 
         public int Window => Model.Window;
 

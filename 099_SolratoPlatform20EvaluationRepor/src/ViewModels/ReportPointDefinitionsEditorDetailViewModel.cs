@@ -206,7 +206,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
             // resolves to "After cycle start". Positions that have no cycle variant make Single
             // throw.
             return RelativePositions
-                .Where(r => r.IsRelativeToCycle == (original.InjectionType == InjectionDataModelType.NoSpecificInjection))
+                .Where(r => r.IsRelativeToCycle == (original.InjectionType == InjectionDataModelType.None))
                 .Single(r => r.Value == original.RelativePosition);
         }
 
@@ -232,7 +232,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
                 RelativeReportPointName = _noReportPoint;
             // A position that is not relative to a cycle needs a concrete injection type. A
             // cycle-relative one ignores the injection type.
-            bool hasValidInjectionTypeAndSubInjection = IsRelativeToCycle || InjectionTypeAndSubInjection.InjectionType != InjectionDataModelType.NoSpecificInjection;
+            bool hasValidInjectionTypeAndSubInjection = IsRelativeToCycle || InjectionTypeAndSubInjection.InjectionType != InjectionDataModelType.None;
             SetValueValidCustomErrorMessage("InjectionTypeAndSubInjection", hasValidInjectionTypeAndSubInjection, "Injection type undefined");
             // Must come last, after every error flag is updated, so the Save button reflects the
             // complete state.
@@ -258,7 +258,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
             // whatever is selected. FindPosition relies on this to map the saved definition back
             // to a cycle variant.
             return new ReportPointDefinitionModel(Name, _relativeTimeValue, _windowValue, Baseline,
-                IsRelativeToCycle ? InjectionDataModelType.NoSpecificInjection : InjectionTypeAndSubInjection.InjectionType,
+                IsRelativeToCycle ? InjectionDataModelType.None : InjectionTypeAndSubInjection.InjectionType,
                 IsRelativeToCycle ? NamedSubInjectionType.None : InjectionTypeAndSubInjection.NamedSubInjection, RelativePosition.Value, RelativeReportPointName.Name);
         }
 

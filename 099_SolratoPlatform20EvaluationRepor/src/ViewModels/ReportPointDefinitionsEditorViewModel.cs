@@ -91,7 +91,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
             IDialogService dialogService,
             IReportPointDefinitionsEditorViewModelCallback reportPointDefinitionsEditorViewModelCallback,
             IGxPFeature gxPFeature)
-            : base("Report points", EvaluationItemType.ReportPointDefinitionEditor, gxPFeature)
+            : base("Report points", EvaluationItemType.ReportPoints, gxPFeature)
         {
             Model = model;
             // The edit transaction must start before the list is populated, so the rows are read
@@ -146,7 +146,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
         /// </summary>
         private static bool IsReportPointDefinitionSolventCorrection(ReportPointDefinitionModel q)
         {
-            return (q.InjectionType == InjectionDataModelType.SolventCorrection) &&
+            return (q.InjectionType == InjectionDataModelType.SolventCorrectionClassic) &&
                    (q.Name == "Solvent level" || q.Name == "Solvent baseline");
         }
 
@@ -155,7 +155,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
             // Clears any previous detail first. The detail is then replaced by the new definition,
             // which is offered every used definition as a relative candidate.
             Selected(null);
-            var newdefinition = new ReportPointDefinitionModel("", 10, 5, false, InjectionDataModelType.None, NamedSubInjectionType.None, RelativePosition.Start, "");
+            var newdefinition = new ReportPointDefinitionModel("", 10, 5, false, InjectionDataModelType.None, NamedSubInjectionType.None, RelativePosition.AfterStart, "");
             SelectedDetail = new ReportPointDefinitionsEditorDetailViewModel(this, newdefinition, InjectionTypesAndSubInjections, Model.UsedReportPointDefinitions, true, _isBaselineReportPointsReadOnly);
         }
 

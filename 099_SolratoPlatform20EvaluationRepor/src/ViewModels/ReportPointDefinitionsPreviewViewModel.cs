@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels
         public IEnumerable<ReportPointDefinitionViewModel> Rows { get; private set; }
 
         public ReportPointDefinitionsPreviewViewModel(IReadOnlyCollection<ReportPointDefinitionModel> model, IEvaluationMethodItemViewModelCallback callback) : 
-            base(NameConstant + ": " + PassThroughNonNull(model).Count(r => r.IsUsed).ToString(CultureInfo.CurrentCulture), MethodItemType.ReportPointDefinitions, callback)
+            base(NameConstant + ": " + PassThroughNonNull(model).Count(r => r.IsUsed).ToString(CultureInfo.CurrentCulture), MethodItemType.ReportPoint, callback)
         {
             if (model == null)
             {
