@@ -12,7 +12,11 @@ namespace Solrato.Platform20.Common.Positioning {
         Injection,
         FlankingInjection,
         PredipMixSolution,
-        SampleVial
+        SampleVial,
+        Deposition,
+        Elution,
+        Wash,
+        ReturnPosition
     }
 
     /// <summary>

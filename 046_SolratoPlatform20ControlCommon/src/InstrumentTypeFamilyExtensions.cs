@@ -13,11 +13,11 @@ namespace Solrato.Platform20.Control.Common
         private static readonly IReadOnlyDictionary<InstrumentType, InstrumentTypeFamily> TypeToFamilyMap =
             new Dictionary<InstrumentType, InstrumentTypeFamily>
             {
-                {InstrumentType.T100, InstrumentTypeFamily.Solrato8Needle},
-                {InstrumentType.Solrato4000UVIS, InstrumentTypeFamily.Solrato8Needle},
-                {InstrumentType.T200, InstrumentTypeFamily.Solrato1Needle},
-                {InstrumentType.Solrato4000, InstrumentTypeFamily.Solrato1Needle},
-                {InstrumentType.SPR4000PC, InstrumentTypeFamily.Solrato1Needle}
+                {InstrumentType.Solrato8K, InstrumentTypeFamily.Solrato8Needle},
+                {InstrumentType.Solrato8KPlus, InstrumentTypeFamily.Solrato8Needle},
+                {InstrumentType.Solrato1K, InstrumentTypeFamily.Solrato1Needle},
+                {InstrumentType.Solrato1KPlus, InstrumentTypeFamily.Solrato1Needle},
+                {InstrumentType.Solrato1SPlus, InstrumentTypeFamily.Solrato1Needle}
             };
 
         private static readonly ILookup<InstrumentTypeFamily, InstrumentType> FamilyToTypesMap =

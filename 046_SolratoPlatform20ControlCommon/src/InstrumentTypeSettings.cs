@@ -15,10 +15,10 @@ namespace Solrato.Platform20.Control.Common
         /// added to both.
         /// </summary>
         public bool Is8NeedleFamily => _selectedInstrumentTypes
-            .Any(x => x == InstrumentType.T100 || x == InstrumentType.Solrato4000UVIS);
+            .Any(x => x == InstrumentType.Solrato8K || x == InstrumentType.Solrato8KPlus);
 
         public bool Is1NeedleFamily => _selectedInstrumentTypes
-            .Any(x => x == InstrumentType.T200 || x == InstrumentType.Solrato4000 || x == InstrumentType.SPR4000PC);
+            .Any(x => x == InstrumentType.Solrato1K || x == InstrumentType.Solrato1KPlus || x == InstrumentType.Solrato1SPlus);
 
         /// <summary>
         /// True only when the selection mixes models from both families.
@@ -60,11 +60,11 @@ namespace Solrato.Platform20.Control.Common
             var instrumentTypeSettings = new InstrumentTypeSettings();
             var allInstrumentTypes = new List<InstrumentType>
             {
-                InstrumentType.T200,
-                InstrumentType.Solrato4000,
-                InstrumentType.SPR4000PC,
-                InstrumentType.T100,
-                InstrumentType.Solrato4000UVIS
+                InstrumentType.Solrato1K,
+                InstrumentType.Solrato1KPlus,
+                InstrumentType.Solrato1SPlus,
+                InstrumentType.Solrato8K,
+                InstrumentType.Solrato8KPlus
             };
             instrumentTypeSettings.UpdateInstrumentTypeSettings(allInstrumentTypes);
             return instrumentTypeSettings;
@@ -79,21 +79,21 @@ namespace Solrato.Platform20.Control.Common
             {
                 case InstrumentTypeFamily.Solrato1Needle:
 
-                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.SPR4000PC))
-                        yield return InstrumentType.SPR4000PC;
-                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.Solrato4000))
-                        yield return InstrumentType.Solrato4000;
-                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.T200))
-                        yield return InstrumentType.T200;
+                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.Solrato1SPlus))
+                        yield return InstrumentType.Solrato1SPlus;
+                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.Solrato1KPlus))
+                        yield return InstrumentType.Solrato1KPlus;
+                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.Solrato1K))
+                        yield return InstrumentType.Solrato1K;
 
                     break;
 
                 case InstrumentTypeFamily.Solrato8Needle:
 
-                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.Solrato4000UVIS))
-                        yield return InstrumentType.Solrato4000UVIS;
-                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.T100))
-                        yield return InstrumentType.T100;
+                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.Solrato8KPlus))
+                        yield return InstrumentType.Solrato8KPlus;
+                    if (_selectedInstrumentTypes.Any(x => x == InstrumentType.Solrato8K))
+                        yield return InstrumentType.Solrato8K;
 
                     break;
             }

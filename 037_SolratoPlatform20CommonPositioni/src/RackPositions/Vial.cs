@@ -110,6 +110,8 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 
 		public bool IsDisabled { get; set; }
 
+		public bool IsExcluded { get => IsDisabled; set => IsDisabled = value; }
+
 		public object Tag { get; set; }
 
 		public int RowNumber

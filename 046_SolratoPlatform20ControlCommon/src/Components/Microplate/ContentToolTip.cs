@@ -29,10 +29,10 @@ namespace Solrato.Platform20.Control.Common.Components.Microplate
             }
 
             // Concentration and dilution lines appear only when used and given a value; a negative
-            // volume prints just the unit.
+            // volume prints just the unit. The vial content carries no concentration unit, so none is shown.
             return
                 "Solution: " + content.Solution + NewLine +
-                       (content.Concentration.Used && content.Concentration.Value.HasValue ? "Concentration: " + ConcentrationFormatter.Format(content.Concentration.Value.Value, content.ConcentrationUnit)+ NewLine : string.Empty) +
+                       (content.Concentration.Used && content.Concentration.Value.HasValue ? "Concentration: " + content.Concentration.Value.Value+ NewLine : string.Empty) +
                        (content.Dilution.Used && content.Dilution.Value.HasValue ? "Dilution: " + content.Dilution.Value.Value + NewLine : string.Empty) + 
                        variables + 
                 "Volume: " +

@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Control.Common.Components.Microplate
         /// <summary>
         /// Gets the size of the microplate well
         /// </summary>
-        public int MicroplateSize => _rackType == RackType.HPRack3 ? 185 : 215;
+        public int MicroplateSize => 215; // the smaller 185 well was for a rack type (HPRack3) this version has not
 
         /// <summary>
         /// Gets the size of the textbox inside the well
@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Control.Common.Components.Microplate
         /// the portion of the vial that is inside the plate boundary and leave it at that.</remarks>
         /// <exception cref="ArgumentNullException">dragDropCallback or selectionHandler is null</exception>
         public GenericPlateViewModel(IEnumerable<PlateVialGroup> groups, IEnumerable<PlateText> text, Size plateSize, IPlateDragDropCallback dragDropCallback,
-                                     ISelectionHandler<HotelPosition> selectionHandler, RackType rackType, ExtraPlateOperations operations)
+                                     ISelectionHandler<HotelPosition> selectionHandler, RackType rackType, ExtraPlateOperations operations = ExtraPlateOperations.None)
         {
             _rackType = rackType;
             Operations = operations;
@@ -285,6 +285,26 @@ namespace Solrato.Platform20.Control.Common.Components.Microplate
             }).Distinct(); //<-if two vials are in the same row given these semantics, only the first one will be selected once
 
             SelectionHandler.SetSelection(allVials);
+        }
+
+        /// <summary>
+        /// Toggles the row of a vial in the current selection, keeping the rest of the selection
+        /// </summary>
+        /// <param name="position">The vial to add or remove</param>
+        public void AddOrRemoveFromSelection(HotelPosition position)
+        {
+            AddOrRemoveFromSelection(new[] { position });
+        }
+
+        /// <summary>
+        /// Toggles the rows of the given vials in the current selection: selected rows are removed, the others added
+        /// </summary>
+        /// <param name="positions">The vials to add or remove</param>
+        public void AddOrRemoveFromSelection(IEnumerable<HotelPosition> positions)
+        {
+            var toggled = positions.ToLookup(SelectionHandler.IsSelected, position => GetPositionRow(position).Positions);
+            SelectionHandler.RemoveFromSelection(toggled[true].SelectMany(row => row).Distinct().ToList());
+            SelectionHandler.AddToSelection(toggled[false].SelectMany(row => row).Distinct().ToList());
         }
 
         /// <inheritdoc />

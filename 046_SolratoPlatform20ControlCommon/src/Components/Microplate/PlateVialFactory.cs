@@ -69,8 +69,8 @@ namespace Solrato.Platform20.Control.Common.Components.Microplate
 		{
 			switch (type.Shape)
 			{
-				case RackVialShape.Ellipsis: return VialShape.Ellipsis;
-				case RackVialShape.Rectangle: return VialShape.Rectangle;
+				case RackVialShape.Circular: return VialShape.Ellipsis;
+				case RackVialShape.Rectangular: return VialShape.Rectangle;
 				default: throw new ArgumentException("Unsupported vial type", nameof(type));
 			}
 		}

@@ -23,40 +23,25 @@ namespace Solrato.Platform20.Control.Common.Components.Microplate
 				// Index 0 gives the type's own colour, then the extra colours repeat every three
 				// groups, e.g. index 4 gives ExtraSample1.
 				case PositioningGroupType.Analyte: return SampleWellColor((int) groupIndex, WellColor.AnalyteWellColor);
-				case PositioningGroupType.InjectAndElute: return SampleWellColor((int) groupIndex, WellColor.InjectAndEluteWellColor);
-				// PolyPart groups cycle through four fixed colours.
-				case PositioningGroupType.PolyPart: return PolyPartWellColor((int) groupIndex);
-				case PositioningGroupType.Poly: return SampleWellColor((int) groupIndex, WellColor.PolyWellColor);
 				case PositioningGroupType.SingleCycleKinetics: return SampleWellColor((int) groupIndex, WellColor.SingleCycleKineticsWellColor);
 				case PositioningGroupType.AbaSolution: return SampleWellColor((int)groupIndex, WellColor.AbaSolutionWellColor);
-				case PositioningGroupType.AbaBottomSolution: return SampleWellColor((int)groupIndex, WellColor.AbaSolutionWellColor);
 				case PositioningGroupType.Capture: return WellColor.CaptureWellColor;
 				case PositioningGroupType.Enhancement: return WellColor.EnhancementWellColor;
-				case PositioningGroupType.FlowCellConditioning: return WellColor.GeneralWellColor;
-				case PositioningGroupType.Conditioning: return WellColor.GeneralWellColor;
+				case PositioningGroupType.General: return WellColor.GeneralWellColor;
 				case PositioningGroupType.Regeneration: return WellColor.RegenerationWellColor;
 				case PositioningGroupType.Wash: return WellColor.WashWellColor;
-				case PositioningGroupType.Mix: return WellColor.MixPositionWellColor;
-				case PositioningGroupType.MixHoldSolution: return WellColor.MixWithSolutionWellColor;
-				case PositioningGroupType.AbaBottomFlankingSolution: return WellColor.AbaFlankingSolutionWellColor;
-				case PositioningGroupType.AbaTopFlankingSolution: return WellColor.AbaFlankingSolutionWellColor;
+				case PositioningGroupType.EmptyMix: return WellColor.MixPositionWellColor;
+				case PositioningGroupType.MixWith: return WellColor.MixWithSolutionWellColor;
+				case PositioningGroupType.AbaFlankingSolution: return WellColor.AbaFlankingSolutionWellColor;
 				case PositioningGroupType.SolventCorrection: return WellColor.SolventCorrectionWellColor;
-				case PositioningGroupType.ExtraSolventCorrection: return WellColor.SolventCorrectionWellColor;
-				case PositioningGroupType.PredipRegeneration: return WellColor.PredipWellColor;
-				case PositioningGroupType.PredipConditioning: return WellColor.PredipWellColor;
-				case PositioningGroupType.CarryOverReduction: return WellColor.CarryOverWellColor;
+				case PositioningGroupType.Predip: return WellColor.PredipWellColor;
+				case PositioningGroupType.CarryOver: return WellColor.CarryOverWellColor;
 				// Twelve immobilization colours repeat, e.g. index 13 gives colour 2 and index 12
 				// gives colour 1.
-				case PositioningGroupType.ImmobilizationBase: return ImmobilizationSolutionWellColor((int) groupIndex, WellColor.ImmobilizationSolutionWellColor1);
-				case PositioningGroupType.ImmobilizationExtraAnalyte: return SampleWellColor((int) groupIndex, WellColor.AnalyteWellColor);
-				case PositioningGroupType.ImmobilizationExtraLigand: return SampleWellColor((int) groupIndex, WellColor.AnalyteWellColor);
-				// Kinetic titration cycles through five colours: wash at index 0, then four
-				// preparation colours.
-				case PositioningGroupType.KineticTitration: return PreparationWellColor((int) groupIndex, WellColor.WashWellColor);
-				case PositioningGroupType.MixPrimingSolution: return WellColor.PredipWellColor;
-				case PositioningGroupType.MixPrimingHoldSolution: return WellColor.MixWithSolutionWellColor;
-				case PositioningGroupType.MixPriming: return WellColor.MixPositionWellColor;
-				case PositioningGroupType.UserDefined: return UserDefinedWellColor((int)groupIndex);
+				case PositioningGroupType.ImmobilizationInjection: return ImmobilizationSolutionWellColor((int) groupIndex, WellColor.ImmobilizationSolutionWellColor1);
+				case PositioningGroupType.Ligand: return SampleWellColor((int) groupIndex, WellColor.AnalyteWellColor);
+				case PositioningGroupType.PredipMixSolution: return WellColor.PredipWellColor;
+				case PositioningGroupType.UserCreated: return UserDefinedWellColor((int)groupIndex);
 			}
 
 			// Group types with no case here get the default colour.

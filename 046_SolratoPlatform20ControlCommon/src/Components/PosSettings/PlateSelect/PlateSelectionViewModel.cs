@@ -19,12 +19,12 @@ namespace Solrato.Platform20.Control.Common.Components.PosSettings.PlateSelect
             // The option that starts selected is taken from the stored setting at construction
             // time.
             DirectionSelections = OptionSelection.ForAllEnumerable<PositioningDirection>(this, settings.GetValue());
-            // Each plate is bound to one direction: left means LeftToRight, right means
-            // RightToLeft.
+            // Each plate is bound to one direction: left fills from the bottom left, right from the
+            // bottom right.
             LeftPlate = new RectangleSelectionViewModel(
-                DirectionSelections.GetSelectionFor(PositioningDirection.LeftToRight), leftPlate);
+                DirectionSelections.GetSelectionFor(PositioningDirection.BottomLeft), leftPlate);
             RightPlate = new RectangleSelectionViewModel(
-                DirectionSelections.GetSelectionFor(PositioningDirection.RightToLeft), rightPlate);
+                DirectionSelections.GetSelectionFor(PositioningDirection.BottomRight), rightPlate);
         }
 
         /// <inheritdoc />
