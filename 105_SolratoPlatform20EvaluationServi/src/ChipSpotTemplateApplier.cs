@@ -99,13 +99,13 @@ namespace Solrato.Platform20.Evaluation.Services
 		{
 			switch (flowCellType)
 			{
-				case FlowCellTypeDal.FlowCell1:
+				case FlowCellTypeDal.One:
 					return 1;
-				case FlowCellTypeDal.FlowCell2:
+				case FlowCellTypeDal.Two:
 					return 2;
-				case FlowCellTypeDal.FlowCell3:
+				case FlowCellTypeDal.Three:
 					return 3;
-				case FlowCellTypeDal.FlowCell4:
+				case FlowCellTypeDal.Four:
 					return 4;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(flowCellType), flowCellType, null);

@@ -35,6 +35,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefinition;
 using Solrato.Platform20.Evaluation.Services.ReportPointGeneration;
 using Solrato.Platform20.Evaluation.Services.Interfaces;
 using DeepEqual.Syntax;
+using EvaluationData = Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.EvaluationData;
 using AuditTrATVModel = Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.AuditTrailEvaluationVersionModel;
 using AuditTrATVDalModel = Solrato.Platform20.DAL.Data.Service.AuditTrailEvaluationVersionDalModel;
 using AuditTrEntryModel = Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.AuditTrailEntryModel;
@@ -301,7 +302,7 @@ namespace Solrato.Platform20.Evaluation.Services
 				// Only the template's chip spot edits are passed on. Null means no chip spot
 				// template is applied.
 				var result = PrepareRuns(templateEvaluationEntity?.VariableEditEntity?.ChipSpotEdits);
-				if (result != OpenResult.Success)
+				if (result != OpenResult.OK)
 				{
 					// Any non-success result closes the half-opened evaluation, so no partial
 					// state is left behind.
@@ -329,7 +330,7 @@ namespace Solrato.Platform20.Evaluation.Services
 				ProgressService.UpdateIndeterminate();
 				var response = EvaluationLoader.LoadEvaluation(EvaluationEntity, templateEvaluationEntity);
 				EvaluationAuditTrailLogger = response.EvaluationAuditTrailLogger;
-				if (response.LoadEvaluationResult == LoadEvaluationResult.Cancelled)
+				if (response.LoadEvaluationResult == LoadEvaluationResult.UnavailableFeaturesUsed)
 				{
 					// Close sets the generator's report point definitions to null, so they are set
 					// again right after it.
@@ -337,11 +338,11 @@ namespace Solrato.Platform20.Evaluation.Services
 
 					// restore report point definitions from template evaluation
 					ReportPointGenerator.ReportPointDefinitions = reportPointDefinitionsModel;
-					return OpenResult.LoadingCancelled;
+					return OpenResult.UnavailableFeaturesUsed;
 				}
 
 				RaiseEvaluationChanged();
-                return OpenResult.Success;
+                return OpenResult.OK;
             }
             catch (VersionNotSupportedException)
             {
@@ -365,7 +366,7 @@ namespace Solrato.Platform20.Evaluation.Services
 		    if (!_isDualInjectionFeatureAvailable)
 		    {
 				reportPointDefinitionList = reportPointDefinitionList
-					.Where(r => r.InjectionType != InjectionTypeDal.DualInjection || r.IsUsed).ToList();
+					.Where(r => r.InjectionType != InjectionTypeDal.Dual || r.IsUsed).ToList();
 			}
 
 		    var reportPointDefinitionsModel = ReportPointDefinitionsMapper.ToModel(reportPointDefinitionList);
@@ -725,7 +726,7 @@ namespace Solrato.Platform20.Evaluation.Services
         {
             if (Cancelled)
             {
-                return OpenResult.Cancelled;
+                return OpenResult.Cancel;
             }
 
 	        // This short-lived service is used only to read the runs and is disposed when the
@@ -784,15 +785,15 @@ namespace Solrato.Platform20.Evaluation.Services
 				// can arrive while curves are being built.
 				if (Cancelled)
                 {
-                    return OpenResult.Cancelled;
+                    return OpenResult.Cancel;
                 }
 
                 if (curvesLoaded == false)
                 {
-                    return OpenResult.InvalidEvaluationData;
+                    return OpenResult.NoCurves;
                 }
 
-                return OpenResult.Success;
+                return OpenResult.OK;
             }
         }
 

@@ -63,10 +63,8 @@ namespace Solrato.Platform20.Evaluation.Services
                 .IgnoreProperty((ItemEntityBase e) => e.IsGxPPublishedProcedure)
                 .IgnoreProperty((ItemEntityBase e) => e.IsActive)
                 .IgnoreProperty((MachineLearningSettingsEntity e) => e.PredictionModelId)
-                .IgnoreProperty((MachineLearningSettingsEntity e) => e.PredictionModelApplicationVersion)
                 .IgnoreProperty((MachineLearningSettingsEntity e) => e.PredictionModelName)
                 .IgnoreProperty((MachineLearningSettingsEntity e) => e.TrainAllowed)
-                .IgnoreProperty((MachineLearningSettingsEntity e) => e.ClassificationInfoEntity)
                 .IgnoreProperty((FitSettingsEntity e) => e.ReportParameters);
 
             // Report and export settings are optionally left out, so export-only edits do not mark
@@ -182,17 +180,17 @@ namespace Solrato.Platform20.Evaluation.Services
         }
 
         /// <summary>
-        /// Series are matched by FullGroupKey with ordinal, case-sensitive comparison; series
+        /// Series are matched by GroupKey with ordinal, case-sensitive comparison; series
         /// present in only one document are left for the deep comparison to report. Duplicate keys
         /// in the current list make ToDictionary throw.
         /// </summary>
         private static void UpdateOriginalKineticsAffinitySeries(IEnumerable<SeriesEntity> originalSeriesEntities, IEnumerable<SeriesEntity> currentSeriesEntities)
         {
-            var currentAffinitySeriesEntities = currentSeriesEntities.ToDictionary(e => e.FullGroupKey, e => e, StringComparer.Ordinal);
+            var currentAffinitySeriesEntities = currentSeriesEntities.ToDictionary(e => e.GroupKey, e => e, StringComparer.Ordinal);
 
             foreach (var originalSeriesEntity in originalSeriesEntities)
             {
-                if (currentAffinitySeriesEntities.TryGetValue(originalSeriesEntity.FullGroupKey, out var currentSeriesEntity))
+                if (currentAffinitySeriesEntities.TryGetValue(originalSeriesEntity.GroupKey, out var currentSeriesEntity))
                 {
                     var originalMachineLearning = originalSeriesEntity.MachineLearning;
                     var currentMachineLearning = currentSeriesEntity.MachineLearning;

@@ -120,7 +120,7 @@ namespace Solrato.Platform20.Evaluation.Services
 			ReportPointDefinitionsModel reportPointDefinitionModels = reportPointDefinitionEntities != null ? ReportPointDefinitionsMapper.ToModel(reportPointDefinitionEntities) : null;
 
 			EvaluationLoader.PreviewEvaluationMethod(evaluationEntity, reportPointDefinitionModels, name, description);
-			return OpenResult.Success;
+			return OpenResult.OK;
 		}
 
 		protected Guid GetEvaluationTemplateGuid(Guid folderId, string evaluationTemplateName)
@@ -210,7 +210,7 @@ namespace Solrato.Platform20.Evaluation.Services
 			ReportPointDefinitionsModel reportPointDefinitionModels = ReportPointDefinitionsModelFromEntity(reportPointDefinitionEntities);
 
 			EvaluationLoader.PreviewEvaluationMethod(evaluationTemplateData.EvaluationTemplateEntity, reportPointDefinitionModels, evaluationTemplateData.Name, evaluationTemplateData.Description);
-			return OpenResult.Success;
+			return OpenResult.OK;
 		}
 
 		public OpenResult PreviewPublishedEvaluationTemplate(Guid publisedProcedureId, int version)
@@ -227,7 +227,7 @@ namespace Solrato.Platform20.Evaluation.Services
 			ReportPointDefinitionsModel reportPointDefinitionModels = reportPointDefinitionEntities != null ? ReportPointDefinitionsMapper.ToModel(reportPointDefinitionEntities) : null;
 
 			EvaluationLoader.PreviewEvaluationMethod(evaluationTemplateData.EvaluationTemplateEntity, reportPointDefinitionModels, evaluationTemplateData.Name, evaluationTemplateData.Description);
-			return OpenResult.Success;
+			return OpenResult.OK;
 		}
 
 		public void SavePredefinedEvaluationMethod(Guid evaluationMethodId, FileSystemInfo file, string description)

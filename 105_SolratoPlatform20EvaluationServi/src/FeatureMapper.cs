@@ -6,6 +6,7 @@ using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Features;
+using EvaluationCommon = Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 
 namespace Solrato.Platform20.Evaluation.Services
 {
@@ -123,17 +124,17 @@ namespace Solrato.Platform20.Evaluation.Services
             // matching feature enum, so members that pair up must share a name.
             switch (usedFeature.Type)
             {
-                case EvaluationFeatureEntityType.NONE:                      return new BaseFeature(BaseFeatureValue.NONE);
-                case EvaluationFeatureEntityType.FitModelFeature:           return new FitModelFeature(EvaluationCommon.EnumConverter.MapByName<FitModelFeatureValue>((FitModelFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.FitModelFitOptionFeature:  return new FitModelFitOptionFeature(EvaluationCommon.EnumConverter.MapByName<FitModelFitOptionFeatureValue>((FitModelFitOptionFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.PlotFeature:               return new PlotFeature(EvaluationCommon.EnumConverter.MapByName<PlotFeatureValue>((PlotFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.SensorgramFeature:         return new SensorgramFeature(EvaluationCommon.EnumConverter.MapByName<SensorgramFeatureValue>((SensorgramFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.VariableEditorFeature:     return new VariableEditorFeature(EvaluationCommon.EnumConverter.MapByName<VariableEditorFeatureValue>((VariableEditorFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.ConcentrationFeature:      return new ConcentrationFeature(EvaluationCommon.EnumConverter.MapByName<ConcentrationFeatureValue>((ConcentrationFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.EpitopeBinningFeature:     return new EpitopeBinningFeature(EvaluationCommon.EnumConverter.MapByName<EpitopeBinningFeatureValue>((EpitopeBinningFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.InjectionFeature:          return new InjectionFeature(EvaluationCommon.EnumConverter.MapByName<InjectionFeatureValue>((InjectionFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.MachineLearningFeature:    return new MachineLearningFeature(EvaluationCommon.EnumConverter.MapByName<MachineLearningFeatureValue>((MachineLearningFeatureEntityValue)usedFeature.Value));
-                case EvaluationFeatureEntityType.KineticsAffinityFeature:   return new KineticsAffinityFeature(EvaluationCommon.EnumConverter.MapByName<KineticsAffinityFeatureValue>((KineticsAffinityFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.Base:                      return new BaseFeature(BaseFeatureValue.NONE);
+                case EvaluationFeatureEntityType.FitModelFeatureValue:           return new FitModelFeature(EvaluationCommon.EnumConverter.MapByName<FitModelFeatureValue>((FitModelFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.FitModelFitOptionFeatureValue:  return new FitModelFitOptionFeature(EvaluationCommon.EnumConverter.MapByName<FitModelFitOptionFeatureValue>((FitModelFitOptionFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.PlotFeatureValue:               return new PlotFeature(EvaluationCommon.EnumConverter.MapByName<PlotFeatureValue>((PlotFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.SensorgramFeatureValue:         return new SensorgramFeature(EvaluationCommon.EnumConverter.MapByName<SensorgramFeatureValue>((SensorgramFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.VariableEditorFeatureValue:     return new VariableEditorFeature(EvaluationCommon.EnumConverter.MapByName<VariableEditorFeatureValue>((VariableEditorFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.ConcentrationFeatureValue:      return new ConcentrationFeature(EvaluationCommon.EnumConverter.MapByName<ConcentrationFeatureValue>((ConcentrationFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.EpitopeBinningFeatureValue:     return new EpitopeBinningFeature(EvaluationCommon.EnumConverter.MapByName<EpitopeBinningFeatureValue>((EpitopeBinningFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.InjectionFeatureValue:          return new InjectionFeature(EvaluationCommon.EnumConverter.MapByName<InjectionFeatureValue>((InjectionFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.MachineLearningFeatureValue:    return new MachineLearningFeature(EvaluationCommon.EnumConverter.MapByName<MachineLearningFeatureValue>((MachineLearningFeatureEntityValue)usedFeature.Value));
+                case EvaluationFeatureEntityType.KineticsAffinityFeatureValue:   return new KineticsAffinityFeature(EvaluationCommon.EnumConverter.MapByName<KineticsAffinityFeatureValue>((KineticsAffinityFeatureEntityValue)usedFeature.Value));
                 // Types without a mapping give null; callers of GetFeatures receive that null
                 // inside the list.
                 default:                                                    return null;
@@ -153,7 +154,7 @@ namespace Solrato.Platform20.Evaluation.Services
             if (featureValue is BaseFeatureValue)
             {
                 entityValue = 0;
-                return EvaluationFeatureEntityType.NONE;
+                return EvaluationFeatureEntityType.Base;
             }
 
             if (featureValue is FitModelFeatureValue)
@@ -161,67 +162,67 @@ namespace Solrato.Platform20.Evaluation.Services
                 // Mapping goes by member name, from the feature enum onto the entity enum, and the
                 // result is then narrowed to the byte that is stored.
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<FitModelFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.FitModelFeature;
+                return EvaluationFeatureEntityType.FitModelFeatureValue;
             }
 
             else if (featureValue is FitModelFitOptionFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<FitModelFitOptionFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.FitModelFitOptionFeature;
+                return EvaluationFeatureEntityType.FitModelFitOptionFeatureValue;
             }
 
             else if (featureValue is PlotFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<PlotFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.PlotFeature;
+                return EvaluationFeatureEntityType.PlotFeatureValue;
             }
 
             else if (featureValue is SensorgramFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<SensorgramFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.SensorgramFeature;
+                return EvaluationFeatureEntityType.SensorgramFeatureValue;
             }
 
             else if (featureValue is VariableEditorFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<VariableEditorFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.VariableEditorFeature;
+                return EvaluationFeatureEntityType.VariableEditorFeatureValue;
             }
 
             else if (featureValue is ConcentrationFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<ConcentrationFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.ConcentrationFeature;
+                return EvaluationFeatureEntityType.ConcentrationFeatureValue;
             }
 
             else if (featureValue is EpitopeBinningFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<EpitopeBinningFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.EpitopeBinningFeature;
+                return EvaluationFeatureEntityType.EpitopeBinningFeatureValue;
             }
 
             else if (featureValue is InjectionFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<InjectionFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.InjectionFeature;
+                return EvaluationFeatureEntityType.InjectionFeatureValue;
             }
 
             else if (featureValue is MachineLearningFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<MachineLearningFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.MachineLearningFeature;
+                return EvaluationFeatureEntityType.MachineLearningFeatureValue;
             }
 
             else if (featureValue is KineticsAffinityFeatureValue)
             {
                 entityValue = (byte)EvaluationCommon.EnumConverter.MapByName<KineticsAffinityFeatureEntityValue>(featureValue);
-                return EvaluationFeatureEntityType.KineticsAffinityFeature;
+                return EvaluationFeatureEntityType.KineticsAffinityFeatureValue;
             }
 
             // An enum type with no mapping falls back to NONE and 0, the same pair used for
             // BaseFeatureValue.
             entityValue = 0;
-            return EvaluationFeatureEntityType.NONE;
+            return EvaluationFeatureEntityType.Base;
         }
 
         /// <summary>The parameter is an element from the <see cref="EvaluationEntity"/>'s
@@ -233,20 +234,20 @@ namespace Solrato.Platform20.Evaluation.Services
             // type.
             switch (feature.Type)
             {
-                case EvaluationFeatureEntityType.FitModelFeature:           return (FitModelFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.FitModelFitOptionFeature:  return (FitModelFitOptionFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.PlotFeature:               return (PlotFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.SensorgramFeature:         return (SensorgramFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.VariableEditorFeature:     return (VariableEditorFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.ConcentrationFeature:      return (ConcentrationFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.EpitopeBinningFeature:     return (EpitopeBinningFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.InjectionFeature:          return (InjectionFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.MachineLearningFeature:    return (MachineLearningFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.KineticsAffinityFeature:   return (KineticsAffinityFeatureValue)feature.Value;
-                case EvaluationFeatureEntityType.NONE:                      return (BaseFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.FitModelFeatureValue:           return (FitModelFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.FitModelFitOptionFeatureValue:  return (FitModelFitOptionFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.PlotFeatureValue:               return (PlotFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.SensorgramFeatureValue:         return (SensorgramFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.VariableEditorFeatureValue:     return (VariableEditorFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.ConcentrationFeatureValue:      return (ConcentrationFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.EpitopeBinningFeatureValue:     return (EpitopeBinningFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.InjectionFeatureValue:          return (InjectionFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.MachineLearningFeatureValue:    return (MachineLearningFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.KineticsAffinityFeatureValue:   return (KineticsAffinityFeatureValue)feature.Value;
+                case EvaluationFeatureEntityType.Base:                      return (BaseFeatureValue)feature.Value;
                 // A type with no case comes back as a fixed plot value, so the stored row is kept
                 // only when some used feature equals that value.
-                default:                                                    return PlotFeatureValue.ShowTransportationCorrectedData;
+                default:                                                    return default(PlotFeatureValue);
             }
         }
     }

@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Evaluation.Services
         /// Model and training data bytes are stored tagged with this algorithm; the bytes are
         /// passed through as given, so callers must supply them already in this form.
         /// </summary>
-        private const CompressionAlgorithm TheCompressionAlgorithm = CompressionAlgorithm.GZip;
+        private const CompressionAlgorithm TheCompressionAlgorithm = CompressionAlgorithm.Gzip;
 
         #endregion
 
@@ -237,10 +237,10 @@ namespace Solrato.Platform20.Evaluation.Services
         /// Each model is saved in its own service scope, so if the second add fails the first model
         /// stays stored.
         /// </summary>
-        public (Guid affinityModelId,  Guid bindingLevelModelId) AddEmptyPredictionModels()
+        public (Guid predictionModelId, Guid predictionModelClonedId) AddEmptyPredictionModels()
         {
-            var affinityModelId = AddAndSaveNewPredictionModel(MachineLearningPredictionModelApplicationType.Affinity, "Affinity screen");
-            var bindingLevelModelId = AddAndSaveNewPredictionModel(MachineLearningPredictionModelApplicationType.BindingLevel, "Binding level screen");
+            var affinityModelId = AddAndSaveNewPredictionModel(MachineLearningPredictionModelApplicationType.AffinityScreen, "Affinity screen");
+            var bindingLevelModelId = AddAndSaveNewPredictionModel(MachineLearningPredictionModelApplicationType.BindingLevelScreen, "Binding level screen");
 
             return (affinityModelId, bindingLevelModelId);
         }

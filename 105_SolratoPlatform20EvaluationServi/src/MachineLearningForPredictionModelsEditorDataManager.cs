@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.DAL.Data.MachineLearningService;
 using Solrato.Platform20.DAL.Data.Service;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
 using Solrato.Platform20.DAL.Data.Service.Predicate;
 using Solrato.Platform20.DAL.Entity.MachineLearningModels;
 using Solrato.Platform20.DAL.Entity.Models;
@@ -221,7 +222,7 @@ namespace Solrato.Platform20.Evaluation.Services
             ImportExportFasterService.Save(GetPredictionModelForExport(predictionModelId), fileName);
         }
 
-        public (Guid newPredictionModelId, string name) Import(string fileName)
+        public (Guid, string) Import(string fileName)
         {
             PredictionModel importedPredictionModel;
             var predictionModelName = string.Empty;

@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.Services
             {
                 // Names run "Affinity screen 101" to "Affinity screen 309". Only the second model
                 // (i == 2) gets 209 versions to give one long version history; the others get 5.
-                var (predictionModel, predictionModelVersions) = CreateNewPredictionModel(PredefinedPredictionModelApplicationType.FragmentAffinityScreening, $"Affinity screen {100 + i}", i == 2 ? 209 : 5, userIdList, rand);
+                var (predictionModel, predictionModelVersions) = CreateNewPredictionModel(PredefinedPredictionModelApplicationType.AffinityScreen, $"Affinity screen {100 + i}", i == 2 ? 209 : 5, userIdList, rand);
 
                 predictionModelList.Add(predictionModel);
                 predictionModelVersionList.AddRange(predictionModelVersions);
@@ -84,7 +84,7 @@ namespace Solrato.Platform20.Evaluation.Services
             {
                 // Names run "Binding level screen 101" to "107". The second again gets 209
                 // versions.
-                var (predictionModel, predictionModelVersions) = CreateNewPredictionModel(PredefinedPredictionModelApplicationType.FragmentBindingLevelScreening, $"Binding level screen {100 + i}", i == 2 ? 209 : 5, userIdList, rand);
+                var (predictionModel, predictionModelVersions) = CreateNewPredictionModel(PredefinedPredictionModelApplicationType.BindingLevelScreen, $"Binding level screen {100 + i}", i == 2 ? 209 : 5, userIdList, rand);
 
                 predictionModelList.Add(predictionModel);
                 predictionModelVersionList.AddRange(predictionModelVersions);
@@ -551,7 +551,7 @@ namespace Solrato.Platform20.Evaluation.Services
         /// </summary>
         private static string GetApplicationName(PredictionModelApplicationType applicationType)
         {
-            return applicationType == PredictionModelApplicationType.FragmentBindingLevelScreening ? "fragment binding level screen" : "fragment affinity screen";
+            return applicationType == PredictionModelApplicationType.BindingLevelScreen ? "fragment binding level screen" : "fragment affinity screen";
         }
 
         private IReadOnlyList<Guid> GetUserIdList()

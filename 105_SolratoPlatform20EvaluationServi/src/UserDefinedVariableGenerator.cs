@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.Services
         {
             // Sub-injection counts are captured per injection so the column can later span the
             // largest count in its group.
-            return curves.SelectMany(c => c.InjectionModels).Select(i => new InjectionWithUserDefinedVariables(i.InjectionTypeAndIndexModel, i.UserDefinedVariables.ToList(), i.SubInjectionCount()));
+            return curves.SelectMany(c => c.InjectionModels).Select(i => new InjectionWithUserDefinedVariables(i.InjectionTypeAndIndexModel, i.UserDefinedVariables.ToList(), i.SubInjectionCount(SubInjectionFilter.All)));
         }
 
         public static IEnumerable<UserDefinedVariableColumnEntity> CreateEmptyUserDefinedVariablesIterator(IEnumerable<InjectionWithUserDefinedVariables> injections)

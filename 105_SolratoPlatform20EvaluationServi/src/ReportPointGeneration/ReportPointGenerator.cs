@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.Services.ReportPointGeneration
             {
                 // Concatenated definitions are placed relative to the whole curve, so they are
                 // added once and never per injection.
-                if (reportPointDefinition.InjectionType == InjectionDataModelType.Concatenated)
+                if (reportPointDefinition.InjectionType == InjectionDataModelType.None)
                 {
                     TryAdd(addedReportPoints, reportPointDefinition, xyValues);
                     continue;
@@ -51,19 +51,19 @@ namespace Solrato.Platform20.Evaluation.Services.ReportPointGeneration
 
                 foreach (IInjectionModel injectionModel in injectionModelsByStartTime)
                 {
-                    var subInjections = injectionModel.SubInjections().ToList();
-                    var subInjectionCount = injectionModel.SubInjectionCount();
+                    var subInjections = injectionModel.SubInjections(SubInjectionFilter.ForAnalysis).ToList();
+                    var subInjectionCount = injectionModel.SubInjectionCount(SubInjectionFilter.ForAnalysis);
 
                     if (injectionModel is IInjectionModelDual && reportPointDefinition.InjectionType == InjectionDataModelType.Dual)
                     {
-                        if (reportPointDefinition.NamedSubInjection == NamedSubInjectionType.Unspecified)
+                        if (reportPointDefinition.NamedSubInjection == NamedSubInjectionType.None)
                         {
                             throw new InvalidOperationException("A report point for a dual injection must added relative to a sub injection.");
                         }
 
                         // Any named sub-injection other than Ligand maps to index 1. This assumes
                         // a dual injection has at least two sub-injections.
-                        var subInjectionIndex = reportPointDefinition.NamedSubInjection == NamedSubInjectionType.Ligand ? 0 : 1;
+                        var subInjectionIndex = reportPointDefinition.NamedSubInjection == NamedSubInjectionType.A ? 0 : 1;
 
                         // A baseline point is only created for the first sub-injection, so each
                         // injection gets a single baseline.
@@ -145,13 +145,13 @@ namespace Solrato.Platform20.Evaluation.Services.ReportPointGeneration
         {
             float? calculatedTime = null;
 
-            if (reportPointDefinition.InjectionType == InjectionDataModelType.Concatenated)
+            if (reportPointDefinition.InjectionType == InjectionDataModelType.None)
             {
                 // Concatenated definitions support only Start and BeforeEnd. Any other position
                 // yields null.
                 switch (reportPointDefinition.RelativePosition)
                 {
-                    case RelativePosition.Start:
+                    case RelativePosition.AfterStart:
                         calculatedTime = reportPointDefinition.RelativeTime;
                         break;
                     case RelativePosition.BeforeEnd:
@@ -167,7 +167,7 @@ namespace Solrato.Platform20.Evaluation.Services.ReportPointGeneration
                 if (subInjection == null) throw new ArgumentNullException("subInjection");
                 switch (reportPointDefinition.RelativePosition)
                 {
-                    case RelativePosition.Start:
+                    case RelativePosition.AfterStart:
                         calculatedTime = (float)subInjection.StartTime + reportPointDefinition.RelativeTime;
                         break;
 
@@ -175,7 +175,7 @@ namespace Solrato.Platform20.Evaluation.Services.ReportPointGeneration
                         calculatedTime = (float)subInjection.StartTime - reportPointDefinition.RelativeTime;
                         break;
 
-                    case RelativePosition.End:
+                    case RelativePosition.AfterEnd:
                         // A sub-injection without a stop time gets no End point, and the point is
                         // dropped.
                         if (subInjection.StopTime.HasValue)
@@ -191,7 +191,7 @@ namespace Solrato.Platform20.Evaluation.Services.ReportPointGeneration
                         }
                         break;
 
-                    case RelativePosition.DownStream:
+                    case RelativePosition.AfterDissociationEnd:
                         // DownStream and UpStream are measured from the dissociation end. Without
                         // one, the point is dropped.
                         if (subInjection.DissociationEndTime.HasValue)
@@ -200,7 +200,7 @@ namespace Solrato.Platform20.Evaluation.Services.ReportPointGeneration
                         }
                         break;
 
-                    case RelativePosition.UpStream:
+                    case RelativePosition.BeforeDissociationEnd:
                         if (subInjection.DissociationEndTime.HasValue)
                         {
                             calculatedTime = (float)subInjection.DissociationEndTime.Value - reportPointDefinition.RelativeTime;
