@@ -10,8 +10,8 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation;
 namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 {
     /// <summary>
-    /// One point on the affinity chart, tied to its curve; color and shape are fixed at
-    /// construction and do not follow later marker changes.
+    /// One point on the affinity chart, tied to its curve; shape is fixed at construction and
+    /// color changes only through UpdateColor.
     /// </summary>
     public class AffinityPointViewModel : PropertyChangedNotifier, IChartPoint
     {
@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         public Point Point { get; }
         public bool IsSelectable { get; set; } = true;
 
-        public Brush Color { get; }
+        public Brush Color { get; private set; }
         public ChartPointShape Shape { get; }
         public bool Visible => true;
         public string Tooltip { get; }
@@ -35,6 +35,12 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             Color = CurveColor();
             Shape = CurveShape(isCurveMarkersShown);
             Tooltip = toolTip;
+        }
+
+        public void UpdateColor()
+        {
+            Color = CurveColor();
+            RaisePropertyChanged(() => Color);
         }
 
         /// <summary>

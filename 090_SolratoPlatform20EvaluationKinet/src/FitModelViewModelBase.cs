@@ -59,7 +59,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                     initialValueRows.Add(new InitialValueTableRowViewModel(FitModel.Settings.FitPurpose, FitModel.Settings.Name, templateParameter, _gxPFeature));
                 }
             }
-            _initialValueTable = new InitialValueTableViewModel(initialValueRows, _gxPFeature);
+            _initialValueTable = new InitialValueTableViewModel(initialValueRows, _gxPFeature, null);
         }
 
         public InitialValueTableViewModel InitialValueTable

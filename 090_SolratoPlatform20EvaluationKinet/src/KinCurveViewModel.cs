@@ -1,6 +1,8 @@
 using System.Windows.Media;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
+using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.ColorBy;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
@@ -75,6 +77,16 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
                 return ChartCurveShape.LineWithMarker;
             }
             return ChartCurveShape.Line;
+        }
+
+        /// <summary>
+        /// Recolours a sample curve after the colour-by choice changed; exclusion keeps the excluded brush.
+        /// </summary>
+        public static void UpdateColor(SampleChartCurve curve, IMarkerProvider markerProvider, ColorByViewModel colorByViewModel)
+        {
+            curve.Color = ChartColors.GetBrushFromColor(markerProvider.Excluded(curve.Curve.CurveKey)
+                ? PresentationConstants.CurveBrushExcluded
+                : colorByViewModel.GetColorForCurve(curve.Curve));
         }
 
         private static SolidColorBrush BlankColor(KinCurveModel curve, ChartColor color)

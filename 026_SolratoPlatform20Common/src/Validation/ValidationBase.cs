@@ -568,7 +568,7 @@ namespace Solrato.Platform20.Common.Validation
 
         protected void SetViewModelDoubleProperty(string newValue, out string viewModelVariable,
             Expression<Func<string>> viewModelProperty,
-            Action<double> modelSetProperty, Func<string, DoubleValidationResult> validationLimits, bool shallValidate)
+            Action<double> modelSetProperty, Func<string, DoubleValidationResult> validationLimits, bool shallValidate = true)
         {
             // The raw text is kept as typed so the screen shows exactly what the user entered,
             // even when it is invalid.

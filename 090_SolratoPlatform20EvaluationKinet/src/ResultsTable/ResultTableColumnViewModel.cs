@@ -85,7 +85,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         public bool IsNumeric(SeriesModel row)
         {
             // Every content type other than Text counts as numeric.
-            return Column.ContentType(row) != ColumnContentType.Text;
+            return Column.ContentType(row) != ValueFormatType.Text;
         }
 
         public override string ToString()
@@ -124,7 +124,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             // The first call creates the context; later calls only swap its criteria, so the
             // existing context and its subscribers stay attached.
             if (_filterContext == null)
-                _filterContext = new FilterCheckBoxViewModel(searchCriteria, true, false);
+                _filterContext = new FilterCheckBoxViewModel(searchCriteria, true);
             else
                 _filterContext.Criteria = searchCriteria;
         }
