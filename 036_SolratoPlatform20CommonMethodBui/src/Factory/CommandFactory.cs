@@ -54,19 +54,19 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Factory
                 case CommandType.Analyte:
                     if (assayStepType == AssayStepType.Calibration)
                     {
-                        return PositioningGroupType.Calibration;
+                        return PositioningGroupType.AnalyteCalibration;
                     }
 
                     if (assayStepType == AssayStepType.ChannelNormalization)
                     {
-                        return PositioningGroupType.Normalization;
+                        return PositioningGroupType.AnalyteChannelNormalization;
                     }
 
                     return PositioningGroupType.Analyte;
                 case CommandType.Capture:
                     return PositioningGroupType.Capture;
                 case CommandType.CarryOverControl:
-                    return PositioningGroupType.CarryOverControl;
+                    return PositioningGroupType.CarryOver;
                 case CommandType.Enhancement:
                     return PositioningGroupType.Enhancement;
                 case CommandType.General:
@@ -76,21 +76,21 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Factory
                 case CommandType.SingleCycleKinetics:
                     return PositioningGroupType.SingleCycleKinetics;
                 case CommandType.SolventCorrectionClassic:
-                    return PositioningGroupType.SolventCorrectionClassic;
+                    return PositioningGroupType.SolventCorrection;
                 case CommandType.Wash:
                     return PositioningGroupType.Wash;
                 case CommandType.Aba:
-                    return PositioningGroupType.Aba;
+                    return PositioningGroupType.AbaSolution;
                 case CommandType.Dual:
                     if (command is DualPartACommand)
                     {
-                        return PositioningGroupType.DualPartA;
+                        return PositioningGroupType.DualA;
                     }
 
-                    return PositioningGroupType.DualPartB;
-                // Wait and any other type without a group fall back to Undefined.
+                    return PositioningGroupType.DualB;
+                // Wait and any other type without a group fall back to Default.
                 default:
-                    return PositioningGroupType.Undefined;
+                    return PositioningGroupType.Default;
             }
         }
 

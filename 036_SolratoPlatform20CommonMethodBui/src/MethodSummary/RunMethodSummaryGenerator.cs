@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.MethodSummary
             MethodTemplate methodTemplate = new MethodTemplate(XElement.Parse(methodAsXml));
             // Only Run templates are summarised; every other template type yields null instead of
             // an exception.
-            if (methodTemplate.MethodTemplateType != MethodTemplateType.Run)
+            if (methodTemplate.MethodTemplateType != MethodTemplateType.MethodRun)
             {
                 return null;
             }
@@ -344,9 +344,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.MethodSummary
             CreateMixValue(commandSummary, command);
             // HighPerformance is treated as the default and is left out, so only the other
             // injection types are listed.
-            if (command.InjectionType != InjectionType.HighPerformance)
+            if (command.InjectionType != Models.InjectionType.HighPerformance)
             {
-                commandSummary.Values.Add(EnumFormatter.TypeToString(typeof(InjectionType), command.InjectionType.ToString()));
+                commandSummary.Values.Add(EnumFormatter.TypeToString(typeof(Models.InjectionType), command.InjectionType.ToString()));
             }
         }
 

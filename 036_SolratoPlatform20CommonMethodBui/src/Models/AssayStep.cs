@@ -151,9 +151,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 return true;
             }
 
-            // Every cycle data row is expected to hold a Parameters position row. First throws if
+            // Every cycle data row is expected to hold an Injection position row. First throws if
             // none exists.
-            var pos = cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Parameters);
+            var pos = cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Injection);
             if (!command.ValidateVariableSolution(pos))
                 return false;
 
@@ -162,9 +162,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 
             if (command.IsDissociationTimeVariable)
             {
-                // For Aba commands the dissociation time is read from the Dose row. For other
-                // commands it is read from the Parameters row.
-                var dissociationTime = command is Commands.AbaCommand ? cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Dose).DissociationTime : pos.DissociationTime;
+                // For Aba commands the dissociation time is read from the FlankingInjection row. For other
+                // commands it is read from the Injection row.
+                var dissociationTime = command is Commands.AbaCommand ? cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.FlankingInjection).DissociationTime : pos.DissociationTime;
                 if (!command.ValidateDissociationTime(dissociationTime, true))
                     return false;
             }
@@ -185,9 +185,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 
             if (command.IsFlankingContactTimeVariable)
             {
-                // The flanking contact time always comes from the Dose row, whatever the command
+                // The flanking contact time always comes from the FlankingInjection row, whatever the command
                 // type.
-                var contactTime = cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Dose).ContactTime;
+                var contactTime = cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.FlankingInjection).ContactTime;
                 if (!command.ValidateFlankingContactTime(contactTime, true))
                     return false;
             }
@@ -230,7 +230,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         private static bool ValidateCustomValues(CommandCycleData cycleDataList)
         {
             
-            if (cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Parameters).Channels
+            if (cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Injection).Channels
                 .Any(channel => channel.IsChannelUsed &&
                                 channel.CustomVariableValues.Any(customVariable =>
                                     customVariable.ValueType ==
@@ -257,7 +257,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 if (command.IsContactTimeVariable || command.IsFlowRateVariable ||
                     command.IsDissociationTimeVariable || command.IsFlankingContactTimeVariable)
                 {
-                    var dose = cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Dose);
+                    var dose = cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.FlankingInjection);
                     var abaCommand = command as Commands.AbaCommand;
                     if (abaCommand.ValidateDynamicTotalVolume(pos, dose).IsInvalid)
                         return false;

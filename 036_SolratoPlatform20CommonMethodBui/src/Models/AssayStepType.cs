@@ -14,6 +14,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         Immobilization,
         ConcentrationAnalysis,
         Calibration,
-        ChannelNormalization
+        ChannelNormalization,
+        SetTemperature
     }
 }

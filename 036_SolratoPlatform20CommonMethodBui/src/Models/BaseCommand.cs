@@ -8,7 +8,6 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Resources.Attributes;
-using Solrato.Platform20.Common.Resources.Extensions;
 using Solrato.Platform20.Common.Validation;
 
 namespace Solrato.Platform20.Common.MethodBuilderModel.Models
@@ -45,19 +44,20 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 	    private string _name;
 
 	    #endregion
-        #region --Abstract Methods--
+        #region --Volume Methods--
 
         /// <summary>
-        /// Fetches the allowed min inject volume.
+        /// Fetches the allowed min inject volume. Commands without a configured injection range
+        /// keep these defaults and accept any volume.
         /// </summary>
         /// <returns></returns>
-        public abstract double FetchAllowedMinInjectionVolume();
+        public virtual double FetchAllowedMinInjectionVolume() => 0;
 
         /// <summary>
         /// Fetches the allowed max inject volume.
         /// </summary>
         /// <returns></returns>
-        public abstract double FetchAllowedMaxInjectionVolume();
+        public virtual double FetchAllowedMaxInjectionVolume() => int.MaxValue;
 
         /// <summary>
         /// Gets the sum of the commands volumes.
@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         /// <param name="volumeCalculator">The volume calculator.</param>
         /// <param name="parameters">The parameters.</param>
         /// <returns></returns>
-        protected abstract double GetRowVolume(IInjectVolumeCalculator volumeCalculator, CommandVolumeCalculationParameters parameters);
+        protected virtual double GetRowVolume(IInjectVolumeCalculator volumeCalculator, CommandVolumeCalculationParameters parameters) => volumeCalculator.GetVolume(this, parameters);
 
         /// <summary>
         /// Gets the volume for creating s1 volume.
@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         /// <param name="parameters">The parameters.</param>
         /// <param name="volumeCalculator">The volume calculator.</param>
         /// <returns></returns>
-        public abstract double S1Volume(CommandVolumeCalculationParameters parameters, IInjectVolumeCalculator volumeCalculator);
+        public virtual double S1Volume(CommandVolumeCalculationParameters parameters, IInjectVolumeCalculator volumeCalculator) => volumeCalculator.GetS1Volume(this, parameters);
 
         #endregion
         #region --Static Methods--
@@ -681,6 +681,26 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 		public virtual bool UsePredipMixSolutionPosition { get; set; }
 
 		/// <summary>
+		/// Gets or sets the flow cells the command flows through, in order.
+		/// </summary>
+		public FlowPathValue FlowPathValue { get; set; }
+
+		/// <summary>
+		/// Gets or sets the flow path parts that cannot be chosen for this command.
+		/// </summary>
+		public List<string> UnusableFlowParts { get; set; }
+
+		/// <summary>
+		/// Gets or sets a value indicating whether the fluidics are washed between the solutions of the injection.
+		/// </summary>
+		public virtual bool PreWash { get; set; }
+
+		/// <summary>
+		/// Gets the child commands in use; all of them unless a command uses only some.
+		/// </summary>
+		public virtual List<BaseCommand> GetUsedChildCommands() => ChildCommands;
+
+		/// <summary>
 		/// Gets or sets a value indicating whether this instance is high viscosity.
 		/// </summary>
 		/// <value><c>true</c> if this instance is high viscosity; otherwise, <c>false</c>.</value>
@@ -858,14 +878,14 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             var positionRows = new List<ICommandPositionRow>();
             // The Solution row is always created first. The predip lookups below depend on it
             // being present.
-            AddPositionsRow(positionRows, channelSelections, PositionRowType.Solution, SolutionName, 1);
+            AddPositionsRow(positionRows, channelSelections, PositionRowType.Injection, SolutionName, 1);
 
             if (IsMix)
             {
                 // Mix rows are only created for mix commands, always as MixSolution followed by
                 // MixWell.
                 AddPositionsRow(positionRows, channelSelections, PositionRowType.MixSolution, MixSolution, 1);
-                AddPositionsRow(positionRows, channelSelections, PositionRowType.MixWell, "Mix position", 1);
+                AddPositionsRow(positionRows, channelSelections, PositionRowType.MixPosition, "Mix position", 1);
                 if (UsePredipMixSolutionPosition)
                 {
                     // The predip mix row wraps the channels of the MixSolution row created just
@@ -879,7 +899,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 // The predip row wraps the Solution row's channels rather than copying them, so
                 // changes to the solution channels show through, with the " (Predip)" suffix
                 // appended to the name.
-                AddPredipPositionsRow(positionRows, PositionRowType.Predip, positionRows.First(x => x.PositionRowType == PositionRowType.Solution).Channels, 1);
+                AddPredipPositionsRow(positionRows, PositionRowType.Predip, positionRows.First(x => x.PositionRowType == PositionRowType.Injection).Channels, 1);
             }
 
             return positionRows;
@@ -898,18 +918,18 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 throw new ArgumentNullException("positionRows");
             }
 
-            // Whether mix rows are present is judged only by the MixWell row.
-            if (IsMix && positionRows.All(x => x.PositionRowType != PositionRowType.MixWell))
+            // Whether mix rows are present is judged only by the MixPosition row.
+            if (IsMix && positionRows.All(x => x.PositionRowType != PositionRowType.MixPosition))
             {
                 AddPositionsRow(positionRows, channelSelections, PositionRowType.MixSolution, MixSolution, 1);
-                AddPositionsRow(positionRows, channelSelections, PositionRowType.MixWell, "Mix position", 1);
+                AddPositionsRow(positionRows, channelSelections, PositionRowType.MixPosition, "Mix position", 1);
             }
-            else if (!IsMix && positionRows.Any(x => x.PositionRowType == PositionRowType.MixWell))
+            else if (!IsMix && positionRows.Any(x => x.PositionRowType == PositionRowType.MixPosition))
             {
-                // Assumes MixSolution and MixWell rows always exist together. First throws if the
+                // Assumes MixSolution and MixPosition rows always exist together. First throws if the
                 // MixSolution row is absent.
                 positionRows.Remove(positionRows.First(x => x.PositionRowType == PositionRowType.MixSolution));
-                positionRows.Remove(positionRows.First(x => x.PositionRowType == PositionRowType.MixWell));
+                positionRows.Remove(positionRows.First(x => x.PositionRowType == PositionRowType.MixPosition));
             }
 
             // Predip refresh runs after the mix rows have been added or removed, because the
@@ -948,7 +968,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         /// </summary>
         internal virtual List<ICommandChannelCycleData> PredipMappedChannels(List<ICommandPositionRow> positionRows)
         {
-            return positionRows.First(x => x.PositionRowType == PositionRowType.Solution).Channels;
+            return positionRows.First(x => x.PositionRowType == PositionRowType.Injection).Channels;
         }
 
         internal virtual List<ICommandChannelCycleData> PredipMixSolutionMappedChannels(List<ICommandPositionRow> positionRows)
@@ -1111,7 +1131,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                     }
                     break;
 
-                case PositionRowType.MixWell:
+                case PositionRowType.MixPosition:
                     // Mix well rows keep whatever solution name they already hold.
                     break;
 
@@ -1268,7 +1288,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 case PositionRowType.MixSolution:
                     positioningRow.Group = MixSolutionGroup;
                     break;
-                case PositionRowType.MixWell:
+                case PositionRowType.MixPosition:
                     positioningRow.Group = MixWellGroup;
                     break;
                 case PositionRowType.Predip:
@@ -1306,7 +1326,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             var isUsed = method.IsChannelUsed(commandChannelCycleData.ChannelNumber);
             // An unused channel gets the method's running buffer, except in a mix well, which
             // always keeps the channel's own solution name. A null name becomes empty.
-            if (isUsed || positionRowType == PositionRowType.MixWell)
+            if (isUsed || positionRowType == PositionRowType.MixPosition)
             {
                 solution = commandChannelCycleData.SolutionName ?? string.Empty;
             }
@@ -1321,7 +1341,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             // Concentration, molecular weight and dilution are attached only to used Solution and
             // Predip vials. Each is included when it is either a variable or has a fixed value on
             // the command.
-            if ((positionRowType == PositionRowType.Solution || positionRowType == PositionRowType.Predip) && isUsed)
+            if ((positionRowType == PositionRowType.Injection || positionRowType == PositionRowType.Predip) && isUsed)
             {
                 if ((IsConcentrationVariable || Concentration != null))
                     positioningVial = positioningVial.WithConcentration(commandChannelCycleData.Concentration);
@@ -1593,7 +1613,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             }
 
             // First throws if the cycle data has no SolutionFlanking row.
-            return !cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.SolutionFlanking).Channels.Any(channel => channel.IsChannelUsed && string.IsNullOrEmpty(channel.SolutionName));
+            return !cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.FlankingInjection).Channels.Any(channel => channel.IsChannelUsed && string.IsNullOrEmpty(channel.SolutionName));
         }
 
         /// <summary>
@@ -1626,7 +1646,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 
             // A new limits object is built for each used channel. ValidateNullable decides whether
             // a missing concentration counts as valid.
-            return !cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Solution).Channels.Any(channel => channel.IsChannelUsed && !ConcentrationValidationLimits().ValidateNullable(channel.Concentration).IsValid);
+            return !cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Injection).Channels.Any(channel => channel.IsChannelUsed && !ConcentrationValidationLimits().ValidateNullable(channel.Concentration).IsValid);
         }
 
         /// <summary>
@@ -1641,7 +1661,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 return true;
             }
 
-            return !cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Solution).Channels.Any(channel => channel.IsChannelUsed && !MolecularWeightValidationLimits().ValidateNullable(channel.MolecularWeight).IsValid);
+            return !cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Injection).Channels.Any(channel => channel.IsChannelUsed && !MolecularWeightValidationLimits().ValidateNullable(channel.MolecularWeight).IsValid);
         }
 
         /// <summary>
@@ -1657,7 +1677,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             }
 
             // Dilution must fall in the range 1 to 99999 for each used channel.
-            return !cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Solution).Channels.Any(channel => channel.IsChannelUsed && !DilutionValidationLimits().ValidateNullable(channel.Dilution).IsValid);
+            return !cycleDataList.PositionRows.First(x => x.PositionRowType == PositionRowType.Injection).Channels.Any(channel => channel.IsChannelUsed && !DilutionValidationLimits().ValidateNullable(channel.Dilution).IsValid);
         }
         #endregion
 	}

@@ -101,14 +101,13 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 // Other row types get only the used flag; their names stay as they were.
                 switch(row.PositionRowType)
                 {
-                    case PositionRowType.CaptureFlanking:
+                    case PositionRowType.FlankingInjection:
                         UpdateChannelValues(value, runningBuffer, channel, Command.SolutionNameFlanking);
                         break;
-                    case PositionRowType.Sample:
-                    case PositionRowType.Capture:
+                    case PositionRowType.Injection:
                         UpdateChannelValues(value, runningBuffer, channel, Command.GetSolutionName(row));
                         break;
-                    case PositionRowType.Mix:
+                    case PositionRowType.MixSolution:
                         UpdateChannelValues(value, runningBuffer, channel, Command.MixSolution);
                         break;
                 }

@@ -17,6 +17,12 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         Wait,
         Wash,
         Aba,
-        Dual
+        Dual,
+        Poly,
+        EjectTray,
+        InjectAndElute,
+        ImmobilizationLigandAimForInject,
+        ImmobilizationLigandTestInjection,
+        ImmobilizationLigandTestInjectionSurfaceWash
     }
 }

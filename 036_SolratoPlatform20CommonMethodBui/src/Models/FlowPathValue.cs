@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         /// <summary>
         /// Keeps the caller's array as given, so later changes to it show through here.
         /// </summary>
-        public FlowPathValue(int[] flowCellsInOrder)
+        public FlowPathValue(params int[] flowCellsInOrder)
         {
             FlowCellsInOrder = flowCellsInOrder;
         }

@@ -9,19 +9,6 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
     using Solrato.Platform20.Common.Positioning.Positions;
     using Solrato.Platform20.DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity;
 
-    using ChannelSelection = Solrato.Platform20.Common.MethodBuilderModel.Models.ChannelSelection;
-    using AssayStep = Solrato.Platform20.Common.MethodBuilderModel.Models.AssayStep;
-    using AssayStepCollection = Solrato.Platform20.Common.MethodBuilderModel.Models.AssayStepCollection;
-    using CycleTemplate = Solrato.Platform20.Common.MethodBuilderModel.Models.CycleTemplate;
-    using BaseCommand = Solrato.Platform20.Common.MethodBuilderModel.Models.BaseCommand;
-    using AssayStepCycleRunCollection = Solrato.Platform20.Common.MethodBuilderModel.Models.AssayStepCycleRunCollection;
-    using CommandCycleData = Solrato.Platform20.Common.MethodBuilderModel.Models.CommandCycleData;
-    using CommandPositionRow = Solrato.Platform20.Common.MethodBuilderModel.Models.CommandPositionRow;
-    using CommandPositionRowMapped = Solrato.Platform20.Common.MethodBuilderModel.Models.CommandPositionRowMapped;
-    using CommandChannelCycleData = Solrato.Platform20.Common.MethodBuilderModel.Models.CommandChannelCycleData;
-    using CommandChannelCycleDataMapped = Solrato.Platform20.Common.MethodBuilderModel.Models.CommandChannelCycleDataMapped;
-    using CommandChannelCycleDataMappedSingleCycleKinetics = Solrato.Platform20.Common.MethodBuilderModel.Models.CommandChannelCycleDataMappedSingleCycleKinetics;
-    using CommandPositionRowMappedSingleCycleKinetics = Solrato.Platform20.Common.MethodBuilderModel.Models.CommandPositionRowMappedSingleCycleKinetics;
     using Solrato.Platform20.Common.Positioning;
 
     internal static class MappingHandler
@@ -181,6 +168,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                             // IncludeBase pulls in the member configuration declared for the
                             // interface pair, so the three row types share it. The same three
                             // types are listed in the reverse direction.
+                            c.CreateMap<ICommandPositionRow, DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>();
+                            c.CreateMap<ICommandChannelCycleData, DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandChannelCycleData>();
                             c.CreateMap<CommandPositionRow, DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandPositionRow>().IncludeBase<ICommandPositionRow, DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>();
                             c.CreateMap<CommandPositionRowMapped, DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandPositionRowMapped>().IncludeBase<ICommandPositionRow, DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>();
                             c.CreateMap<CommandPositionRowMappedSingleCycleKinetics, DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandPositionRowMappedSingleCycleKinetics>().IncludeBase<ICommandPositionRow, DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>();
@@ -243,7 +232,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                         // ImmobilizationMethod, whatever the stored record holds. Plain Method
                         // loads are not affected.
                         c.CreateMap<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.Immobilization.ImmobilizationMethod, ImmobilizationMethod>()
-                                .ForMember(target => target.TrayTemperatureFixed, opt => opt.UseValue(true));
+                                .ForMember(target => target.TrayTemperatureFixed, opt => opt.MapFrom(src => true));
                                 
                         c.CreateMap<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ControlTypeSolution, ControlTypeSolution>();
                         c.CreateMap<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CycleRunList.CycleRunListSettings, CycleRunList.CycleRunListSettings>();
@@ -356,6 +345,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                         // The reverse row maps use IncludeBase on the entity interfaces in the
                         // same way. Keep this set aligned with the save-side set so that every row
                         // type can be loaded.
+                        c.CreateMap<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow, ICommandPositionRow>();
+                        c.CreateMap<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandChannelCycleData, ICommandChannelCycleData>();
                         c.CreateMap<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandPositionRow, CommandPositionRow>().IncludeBase<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow, ICommandPositionRow>();
                         c.CreateMap<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandPositionRowMapped, CommandPositionRowMapped>().IncludeBase<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow, ICommandPositionRow>();
                         c.CreateMap<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandPositionRowMappedSingleCycleKinetics, CommandPositionRowMappedSingleCycleKinetics>().IncludeBase<DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow, ICommandPositionRow>();

@@ -6,12 +6,9 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
-using Solrato.Platform20.Common.Common.Extensions;
-using Solrato.Platform20.Common.ExpressionEvaluator.Literals;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.CycleRunList;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Configuration;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
@@ -354,7 +351,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 throw new ArgumentNullException("rackDefinitions");
             }
 
-            var definitions = rackDefinitions.AvailableRackDefinitions(RackType.Tray15x30);
+            var definitions = rackDefinitions.AvailableRackDefinitions(RackType.Sample);
 
             // Exactly 12 plate definitions are always produced. Existing definitions are reused by
             // index and any missing ones get default names, for example index 4 becomes "Plate 5".
@@ -618,7 +615,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             var volume = AssaySteps.SelectMany(assayStep => assayStep.TotalCycleRunCollection, (assayStep, cycle) => new { assayStep, cycle })
                 .SelectMany(a => a.cycle.CycleDataRow.TotalCommandCycleDataList(), (a, commandCycleData) => new { a, commandCycleData })
                 .SelectMany(a => a.commandCycleData.PositionRows, (a, commandPositionRow) => new { a, commandPositionRow })
-                .Where(a => a.commandPositionRow.Channels[0].SolutionPosition.Bottle == Bottle.Solution)
+                .Where(a => a.commandPositionRow.Channels[0].SolutionPosition.Bottle == Bottle.CustomReagent)
                 .Sum(a => a.a.commandCycleData.Command.S1Volume(new CommandVolumeCalculationParameters(a.a.commandCycleData, a.commandPositionRow), InstrumentCommandConfigurationWrapper.VolumeCalculator));
             // Worked example: dead volume 20, summed volume 103.4 and rounding factor 10 give
             // ceiling(123.4 / 10) * 10 = 130. The dead volume is added only when some volume is

@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 
             // Only string-typed variables must also be non-empty; other types pass with any
             // non-null value.
-            return (VariableValueTypes) variable.ValueType != VariableValueTypes.String ||
+            return (Commands.VariableValueType) variable.ValueType != Commands.VariableValueType.Text ||
                    !string.IsNullOrEmpty(variable?.Value?.ToString());
         }
 

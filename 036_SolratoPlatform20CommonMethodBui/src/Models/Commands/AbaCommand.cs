@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using Solrato.Platform20.Common.ExpressionEvaluator;
 using Solrato.Platform20.Common.MethodBuilder.Configuration;
-using Solrato.Platform20.Common.MethodBuilderModel.Mapper;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Validation;
@@ -109,17 +107,17 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
         public override List<ICommandPositionRow> BuildPositionRowList(IList<ChannelSelection> channelSelections)
         {
             var list = new List<ICommandPositionRow>();
-            // The Flanking row carries SolutionName and the FlankingFlanking row carries
+            // The Injection row carries SolutionName and the FlankingInjection row carries
             // SolutionNameFlanking. RefreshCycleInstance and CreatePositioningRow depend on this
             // pairing.
-            AddPositionsRow(list, channelSelections, PositionRowType.Flanking, SolutionName, 1);
-            AddPositionsRow(list, channelSelections, PositionRowType.FlankingFlanking, SolutionNameFlanking, 1);
+            AddPositionsRow(list, channelSelections, PositionRowType.Injection, SolutionName, 1);
+            AddPositionsRow(list, channelSelections, PositionRowType.FlankingInjection, SolutionNameFlanking, 1);
 
-            // The predip row copies the channels of the FlankingFlanking row, so that row must
+            // The predip row copies the channels of the FlankingInjection row, so that row must
             // already be in the list. First would throw if it were missing.
             if (UsePredipPosition)
             {
-                var predipReferenceChannels = list.First(x => x.PositionRowType == PositionRowType.FlankingFlanking).Channels;
+                var predipReferenceChannels = list.First(x => x.PositionRowType == PositionRowType.FlankingInjection).Channels;
                 AddPredipPositionsRow(list, PositionRowType.Predip, predipReferenceChannels, 1);
             }
 
@@ -127,12 +125,12 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
         }
 
         /// <summary>
-        /// The predip channels come from the FlankingFlanking row. This matches
+        /// The predip channels come from the FlankingInjection row. This matches
         /// BuildPositionRowList, and First throws if no such row is passed.
         /// </summary>
         internal override List<ICommandChannelCycleData> PredipMappedChannels(List<ICommandPositionRow> positionRows)
         {
-            var analytePositionRow = positionRows.First(x => x.PositionRowType == PositionRowType.FlankingFlanking);
+            var analytePositionRow = positionRows.First(x => x.PositionRowType == PositionRowType.FlankingInjection);
             return analytePositionRow.Channels;
         }
 
@@ -151,7 +149,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
             // Custom variables are refreshed before and independently of the solution name.
             RefreshCustomVariables(commandChannelCycleData);
 
-            if (positionRowType == PositionRowType.FlankingFlanking)
+            if (positionRowType == PositionRowType.FlankingInjection)
             {
                 if (!IsSolutionFlankingVariable)
                 {
@@ -178,7 +176,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
             var rowVolume = GetRowVolume(volumeCalculator, parameters);
             var row = new PositioningRow(positionRow.PositionLocked, rowVolume, positionRow.PositionRowType);
 
-            // Each row type takes its vial group: Predip uses PredipGroup, FlankingFlanking uses
+            // Each row type takes its vial group: Predip uses PredipGroup, FlankingInjection uses
             // FlankingSolutionGroup, and all other types use PositioningGroup.
             switch (positionRow.PositionRowType)
             {
@@ -186,7 +184,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                     row.Group = PredipGroup;
                     break;
 
-                case PositionRowType.FlankingFlanking:
+                case PositionRowType.FlankingInjection:
                     row.Group = FlankingSolutionGroup;
                     break;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using Solrato.Platform20.Common.ExpressionEvaluator;
 using Solrato.Platform20.Common.MethodBuilder.Configuration;
-using Solrato.Platform20.Common.MethodBuilderModel.Mapper;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Validation;
 
@@ -141,16 +139,16 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                     switch (InjectionType)
                     {
                         case InjectionType.HighPerformance:
-                            min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeHighPerformance10Hz.MinAsInt;
-                            max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeHighPerformance10Hz.MaxAsInt;
+                            min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeHighPerformance10And40Hz.MinAsInt;
+                            max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeHighPerformance10And40Hz.MaxAsInt;
                             break;
                         case InjectionType.LowSampleConsumption:
-                            min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeLowConsumption10Hz.MinAsInt;
-                            max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeLowConsumption10Hz.MaxAsInt;
+                            min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeLowConsumption10And40Hz.MinAsInt;
+                            max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeLowConsumption10And40Hz.MaxAsInt;
                             break;
                         case InjectionType.CleanScreen:
-                            min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeCleanScreen10Hz.MinAsInt;
-                            max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeCleanScreen10Hz.MaxAsInt;
+                            min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeCleanScreen10And40Hz.MinAsInt;
+                            max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.SampleCommandConfiguration.DissTimeRangeCleanScreen10And40Hz.MaxAsInt;
                             break;
                     }
                 }

@@ -1,5 +1,4 @@
 using System;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Fractionations;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Resources.Attributes;
 using Solrato.Platform20.Common.Validation;
@@ -121,8 +120,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                 }
                 else if (InstrumentCommandConfigurationWrapper.DataCollectionRateCallback.DataCollectionRate == 10)
                 {
-                    min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.DualCommandConfiguration.DissociationTime10Hz.MinAsInt;
-                    max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.DualCommandConfiguration.DissociationTime10Hz.MaxAsInt;
+                    min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.DualCommandConfiguration.DissociationTime10And40Hz.MinAsInt;
+                    max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration.DualCommandConfiguration.DissociationTime10And40Hz.MaxAsInt;
                 }
             }
 
@@ -236,7 +235,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
 			}
 			return newObject;
 		}
-        protected override double GetRowVolume(Visitor.IInjectVolumeCalculator volumeCalculator, Visitor.CommandVolumeCalculationParameters parameters)
+        protected override double GetRowVolume(Visitor.IInjectVolumeCalculator volumeCalculator, CommandVolumeCalculationParameters parameters)
         {
             return volumeCalculator.GetVolume(this, parameters);
         }

@@ -1,4 +1,3 @@
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Fractionations;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Validation;
 
@@ -126,7 +125,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
             return new ValidationDouble(min, max);
         }
         
-        protected override double GetRowVolume(Visitor.IInjectVolumeCalculator volumeCalculator, Visitor.CommandVolumeCalculationParameters parameters)
+        protected override double GetRowVolume(Visitor.IInjectVolumeCalculator volumeCalculator, CommandVolumeCalculationParameters parameters)
         {
             return volumeCalculator.GetVolume(this, parameters);
         }

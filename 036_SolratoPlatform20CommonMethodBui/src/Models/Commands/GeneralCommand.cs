@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Fractionations;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Resources.Attributes;
 

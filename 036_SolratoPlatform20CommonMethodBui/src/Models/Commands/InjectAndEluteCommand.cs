@@ -96,16 +96,16 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
             // general PositioningGroup.
             switch (parameters.PositionRow.PositionRowType)
             {
-                case PositionRowType.Mix:
+                case PositionRowType.MixSolution:
                     positioningRow.Group = MixSolutionGroup;
                     break;
-                case PositionRowType.MixWell:
+                case PositionRowType.MixPosition:
                     positioningRow.Group = MixWellGroup;
                     break;
                 case PositionRowType.Predip:
                     positioningRow.Group = PredipGroup;
                     break;
-                case PositionRowType.PredipMix:
+                case PositionRowType.PredipMixSolution:
                     positioningRow.Group = PredipMixSolutionGroup;
                     break;
                 case PositionRowType.Deposition:
@@ -159,12 +159,25 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
 
             //Build return position row.
             AddMappedPositionRow(positionRowList, PositionRowType.ReturnPosition,
-              positionRowList.First(r => r.PositionRowType == PositionRowType.Sample).Channels, 1);
+              positionRowList.First(r => r.PositionRowType == PositionRowType.Injection).Channels, 1);
 
 
             return positionRowList;
         }
 
+
+        /// <summary>
+        /// Adds a row whose channels follow the given channels, showing their solutions unchanged.
+        /// </summary>
+        private static void AddMappedPositionRow(List<ICommandPositionRow> positionRows, PositionRowType positionRowType, IEnumerable<ICommandChannelCycleData> channels, int injectNumber)
+        {
+            var commandPositionRow = new CommandPositionRow { InjectNumber = injectNumber, PositionRowType = positionRowType };
+            positionRows.Add(commandPositionRow);
+            foreach (var channel in channels)
+            {
+                commandPositionRow.Channels.Add(new CommandChannelCycleDataMapped(channel, string.Empty));
+            }
+        }
 
         /// <summary>
         /// Copies the fixed solution name for the row type into the cycle data; when the matching
@@ -183,7 +196,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
 
             switch (positionRowType)
             {
-                case PositionRowType.Mix:
+                case PositionRowType.MixSolution:
                     {
                         if (IsMixSolutionVariable) return;
                         commandChannelCycleData.SolutionName = MixSolution;
@@ -207,9 +220,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                         commandChannelCycleData.SolutionName = WashSolutionIae;
                         break;
                     }
-                // MixWell and return positions carry no solution of their own, so the cycle's name
+                // Mix and return positions carry no solution of their own, so the cycle's name
                 // is left as it is.
-                case PositionRowType.MixWell:
+                case PositionRowType.MixPosition:
                 case PositionRowType.ReturnPosition:
                     {
                         break;

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Fractionations;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Validation;
 
@@ -88,7 +87,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                 CurrentMaxConfigurationValue;
         }
 
-        protected override double GetRowVolume(Visitor.IInjectVolumeCalculator volumeCalculator, Visitor.CommandVolumeCalculationParameters parameters)
+        protected override double GetRowVolume(Visitor.IInjectVolumeCalculator volumeCalculator, CommandVolumeCalculationParameters parameters)
         {
             return volumeCalculator.GetVolume(this, parameters);
         }

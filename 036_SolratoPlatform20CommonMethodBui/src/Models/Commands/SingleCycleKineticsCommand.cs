@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands.Cloning;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Validation;
@@ -103,9 +102,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                 else if (InstrumentCommandConfigurationWrapper.DataCollectionRateCallback.DataCollectionRate == 10)
                 {
                     min = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration
-                        .SingleCycleKineticsCommandConfiguration.Dissociation10HzTimeRange.MinAsInt;
+                        .SingleCycleKineticsCommandConfiguration.Dissociation10And40HzTimeRange.MinAsInt;
                     max = InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration
-                        .SingleCycleKineticsCommandConfiguration.Dissociation10HzTimeRange.MaxAsInt;
+                        .SingleCycleKineticsCommandConfiguration.Dissociation10And40HzTimeRange.MaxAsInt;
                 }
             }
             return new ValidationDouble(min, max);
@@ -149,7 +148,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                 throw new ArgumentNullException("positionRows");
             }
 
-            var injectionCount = positionRows.Count(x => x.PositionRowType == PositionRowType.Solution);
+            var injectionCount = positionRows.Count(x => x.PositionRowType == PositionRowType.Injection);
 
             // too many, remove some
             if (injectionCount > ConcentrationsPerCycle)
@@ -160,11 +159,11 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
             }
 
             // not enought, add some
-            if (positionRows.Count(x => x.PositionRowType == PositionRowType.Solution) < ConcentrationsPerCycle)
+            if (positionRows.Count(x => x.PositionRowType == PositionRowType.Injection) < ConcentrationsPerCycle)
             {
                 // New rows continue numbering from the current solution count, which assumes the
                 // existing solution rows are numbered 1..n without gaps.
-                var currentInjection = positionRows.Count(x => x.PositionRowType == PositionRowType.Solution);
+                var currentInjection = positionRows.Count(x => x.PositionRowType == PositionRowType.Injection);
                 while (currentInjection < ConcentrationsPerCycle)
                 {
                     var currentInjectionCont = currentInjection;
@@ -174,14 +173,14 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                     // With no rows at all the first pass creates it.
                     if (currentInjection == 1)
                     {
-                        AddPositionsRow(positionRows, channelSelections, PositionRowType.Solution, SolutionName,
+                        AddPositionsRow(positionRows, channelSelections, PositionRowType.Injection, SolutionName,
                             currentInjection);
                     }
                     else
                     {
                         AddPositionsRowMapped(positionRows,
                             positionRows.First(
-                                x => x.PositionRowType == PositionRowType.Solution && x.InjectNumber == 1),
+                                x => x.PositionRowType == PositionRowType.Injection && x.InjectNumber == 1),
                             currentInjection);
                     }
 
@@ -190,7 +189,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                         AddPredipPositionsRow(positionRows, PositionRowType.Predip,
                             positionRows.First(
                                 x =>
-                                    x.PositionRowType == PositionRowType.Solution &&
+                                    x.PositionRowType == PositionRowType.Injection &&
                                     x.InjectNumber == currentInjection).Channels, currentInjection);
                     }
                 }
@@ -213,7 +212,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                         AddPredipPositionsRow(positionRows, PositionRowType.Predip,
                             positionRows.First(
                                 x =>
-                                    x.PositionRowType == PositionRowType.Solution &&
+                                    x.PositionRowType == PositionRowType.Injection &&
                                     x.InjectNumber == injectNumber).Channels, injectNumber);
                     }
                 }
@@ -238,14 +237,14 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
             {
                 if (currentInjection == 1)
                 {
-                    AddPositionsRow(positionRows, channelSelections, PositionRowType.Solution, SolutionName,
+                    AddPositionsRow(positionRows, channelSelections, PositionRowType.Injection, SolutionName,
                         currentInjection);
                 }
                 else
                 {
                     AddPositionsRowMapped(positionRows,
                         positionRows.First(
-                            x => x.PositionRowType == PositionRowType.Solution && x.InjectNumber == 1),
+                            x => x.PositionRowType == PositionRowType.Injection && x.InjectNumber == 1),
                         currentInjection);
                 }
             }
@@ -257,7 +256,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
                     AddPredipPositionsRow(positionRows, PositionRowType.Predip,
                         positionRows.First(
                             x =>
-                                x.PositionRowType == PositionRowType.Solution &&
+                                x.PositionRowType == PositionRowType.Injection &&
                                 x.InjectNumber == currentInjection).Channels, currentInjection);
                 }
             }

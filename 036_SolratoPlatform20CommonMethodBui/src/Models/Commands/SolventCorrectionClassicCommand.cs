@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
         {
             var positionRow = new CommandPositionRow
             {
-                PositionRowType = PositionRowType.Solution,
+                PositionRowType = PositionRowType.Injection,
                 InjectNumber = injectNumber
             };
 

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
             // With running buffer the list stays empty and no channel data is built.
             if (UseRunningBuffer) return positionRows;
 
-            positionRows.Add(new CommandPositionRow { InjectNumber = 1, PositionRowType = PositionRowType.Solution });
+            positionRows.Add(new CommandPositionRow { InjectNumber = 1, PositionRowType = PositionRowType.Injection });
             foreach (var channelSelection in channelSelections.OrderBy(x => x.ChannelNumber))
             {
                 positionRows[0].Channels.Add(new CommandChannelCycleData(this, channelSelection.ChannelNumber,
@@ -50,18 +50,18 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Commands
             // there being at most one.
             if (UseRunningBuffer)
             {
-                if (positionRows.Any(x => x.PositionRowType == PositionRowType.Solution))
+                if (positionRows.Any(x => x.PositionRowType == PositionRowType.Injection))
                 {
-                    positionRows.Remove(positionRows.First(x => x.PositionRowType == PositionRowType.Solution));
+                    positionRows.Remove(positionRows.First(x => x.PositionRowType == PositionRowType.Injection));
                 }
             }
             if (!UseRunningBuffer)
             {
-                if (positionRows.All(x => x.PositionRowType != PositionRowType.Solution))
+                if (positionRows.All(x => x.PositionRowType != PositionRowType.Injection))
                 {
                     // A variable solution gets an empty name so the name is filled in per cycle;
                     // otherwise the command's SolutionName is used.
-                    AddPositionsRow(positionRows, channelSelections, PositionRowType.Solution,
+                    AddPositionsRow(positionRows, channelSelections, PositionRowType.Injection,
                         IsSolutionVariable ? string.Empty : SolutionName, 1);
                 }
             }

@@ -144,7 +144,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
             if (data == null) throw new System.ArgumentNullException("data");
             if (commandCycleData == null) throw new System.ArgumentNullException("commandCycleData");
             
-            var row = commandCycleData.PositionRows.First(r => r.PositionRowType == PositionRowType.CustomAll);
+            var row = commandCycleData.PositionRows.First(r => r.PositionRowType == PositionRowType.Injection);
             var channel = row.Channels.First(c => c.ChannelNumber == channelNumber);
             // Single throws if the variable name is missing or appears twice on the channel.
             var variable =  channel.CustomVariableValues.Single(c => c.Name == VariableName);
@@ -156,7 +156,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
         public override bool CanBeAppliedTo(ICommandPositionRow row)
         {
             if (row == null) throw new System.ArgumentNullException("row");
-            return row.PositionRowType == PositionRowType.CustomAll;
+            return row.PositionRowType == PositionRowType.Injection;
         }
     }
     
@@ -186,7 +186,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
             }
             // Name and type are read at apply time, so changes to VariableName or IsNumeric take
             // effect only on the next ApplyTo.
-            _addedVariable = command.AddCustomVariable(VariableName, IsNumeric ? VariableValueType.Numeric : VariableValueType.String);
+            _addedVariable = command.AddCustomVariable(VariableName, IsNumeric ? VariableValueType.Numeric : VariableValueType.Text);
         }
 
         public override void Cleanup(BaseCommand command)
@@ -222,7 +222,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
         public override bool CanBeAppliedTo(ICommandPositionRow row)
         {
             if (row == null) throw new System.ArgumentNullException("row");
-            return row.PositionRowType == PositionRowType.CustomAll;
+            return row.PositionRowType == PositionRowType.Injection;
         }
     }
 
@@ -257,7 +257,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
             if (data == null) throw new System.ArgumentNullException("data");
             if (commandCycleData == null) throw new System.ArgumentNullException("commandCycleData");
             
-            var row = commandCycleData.PositionRows.First(r => r.PositionRowType == PositionRowType.CustomAll && r.InjectNumber == _injectionNumber);
+            var row = commandCycleData.PositionRows.First(r => r.PositionRowType == PositionRowType.Injection && r.InjectNumber == _injectionNumber);
             var channel = row.Channels.First(c => c.ChannelNumber == channelNumber);
             // A non-numeric cell clears the concentration to null.
             channel.Concentration = data.NullableDoubleValue;
@@ -266,7 +266,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
         public override bool CanBeAppliedTo(ICommandPositionRow row)
         {
             if (row == null) throw new System.ArgumentNullException("row");
-            return row.PositionRowType == PositionRowType.CustomAll && row.InjectNumber == _injectionNumber;
+            return row.PositionRowType == PositionRowType.Injection && row.InjectNumber == _injectionNumber;
         }
     }
 }

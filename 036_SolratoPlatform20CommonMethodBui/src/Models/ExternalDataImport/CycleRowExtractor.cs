@@ -284,7 +284,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
             List<TableDataCell> result = new List<TableDataCell>();
             for (int i = 0; i < numberOfCells; i++)
             {
-                result.Add(new TableDataCell(string.Empty, (int)CellType.ExcelWizImportProtocol));
+                result.Add(new TableDataCell(string.Empty, BaseCommand.MaxTextLength));
             }
 
             return result;

@@ -1279,7 +1279,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
                             foreach (SelectionColumn column in posColumns)
                             {
                                 int index = ColumnsList.IndexOf(column);
-                                VialPosition pos = row.Cells[index].PlatePosition;
+                                ImportedVialPosition pos = row.Cells[index].PlatePosition;
                                 if (!pos.IsBottle)
                                 {
                                     if (channelsUsedByRow.ContainsKey(row))

@@ -10,7 +10,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
     public class ImportedVialPosition : VialPosition
     {
         public Bottle Bottle { get; }
-        public bool IsBottle => Bottle != Bottle.NotBottle;
+        public bool IsBottle => Bottle != Bottle.None;
 
         public ImportedVialPosition(int row, int column) : base(row, column)
         {
@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
         {
             // Bottles hash to 0x4000 plus the bottle value, e.g. bottle value 2 gives 16386, so
             // equal bottles hash alike whatever their base position.
-            if (Bottle != Bottle.NotBottle)
+            if (Bottle != Bottle.None)
             {
                 return (int) (0x4000 + Bottle);
             }
@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
             {
                 if (Bottle == other.Bottle)
                 {
-                    if (Bottle == Bottle.NotBottle)
+                    if (Bottle == Bottle.None)
                     {
                         return base.CompareTo(obj);
                     }
@@ -98,7 +98,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
 
         public override string ToString()
         {
-            if (Bottle != Bottle.NotBottle)
+            if (Bottle != Bottle.None)
             {
                 return Bottle.ToString();
             }

@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
 
             if (IsReagentBottleName(value))
             {
-                position = new ImportedVialPosition(Bottle.S1);
+                position = new ImportedVialPosition(Bottle.CustomReagent);
                 return true;
             }
 

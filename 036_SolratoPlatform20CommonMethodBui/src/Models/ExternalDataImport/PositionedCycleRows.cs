@@ -250,7 +250,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
       }
 
       PositioningVial candidate = new PositioningVial(source.SolutionName, 
-        PositionRowType.ReagentBottle, 
+        PositionRowType.Injection, 
         positioningVialVariables,
         true);
 

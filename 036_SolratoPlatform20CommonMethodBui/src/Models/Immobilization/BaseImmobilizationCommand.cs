@@ -160,9 +160,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization
 							select new PositioningVialVariable(v.Name, v.Value, (int)v.ValueType);
 			string solutionName = method.RunningBuffer;
 
-			// Unused channels get the method's running buffer, except outlet rows, which always
+			// Unused channels get the method's running buffer, except mix position rows, which always
 			// keep the channel's own solution.
-			if (commandChannelCycleData.IsChannelUsed || positionRowType == PositionRowType.Outlet)
+			if (commandChannelCycleData.IsChannelUsed || positionRowType == PositionRowType.MixPosition)
 			{
 				solutionName = commandChannelCycleData.SolutionName;
 			}

@@ -35,19 +35,19 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization
             if (UseSurfaceWash)
             {
                 // At most one wash row is added, and it is added only when none exists.
-                if (positionRows.All(x => x.PositionRowType != PositionRowType.WashPosition))
+                if (positionRows.All(x => x.PositionRowType != PositionRowType.Wash))
                 {
                     // Surface wash is on and no wash row exists yet -> Wash Row is added.
-                    AddPositionsRow(positionRows, channelSelections, PositionRowType.WashPosition, SolutionName, 1);
+                    AddPositionsRow(positionRows, channelSelections, PositionRowType.Wash, SolutionName, 1);
                 }
             }
             else
             {
                 // Surface wash is off, check whether a Wash Row has been inserted
-                if (!UseSurfaceWash && positionRows.Any(x => x.PositionRowType == PositionRowType.WashPosition))
+                if (!UseSurfaceWash && positionRows.Any(x => x.PositionRowType == PositionRowType.Wash))
                 {
                     // Wash Row insertion CheckBox has been changed OFF -> Wash Row is removed.
-                    positionRows.Remove(positionRows.First(x => x.PositionRowType == PositionRowType.WashPosition));
+                    positionRows.Remove(positionRows.First(x => x.PositionRowType == PositionRowType.Wash));
                 }
             }
             base.RefreshPositionsRows(positionRows, channelSelections);

@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization
 			var rows = new List<ICommandPositionRow>();
 
 			// Wash always uses just 1 position row and includes all channels
-			rows.Add(new CommandPositionRow { InjectNumber = 1, PositionRowType = PositionRowType.ReferenceFluid });
+			rows.Add(new CommandPositionRow { InjectNumber = 1, PositionRowType = PositionRowType.Injection });
 			// Channels are added in channel-number order so row positions follow the channel
 			// numbers regardless of input order.
 			foreach (var x in channelSelections.OrderBy(x => x.ChannelNumber))

@@ -8,7 +8,6 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration.Mdl;
 using Solrato.Platform20.Common.Positioning.RackPositions;
-using Solrato.Platform20.Common.Positioning.TrayPositions;
 using Solrato.Platform20.Control.Configuration.AssemblyConfiguration;
 using PositioningHotel = Solrato.Platform20.Common.Positioning.Hotel;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration.DefinePositionsTable;
