@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
 
                 CurveFilterEntity = CreateDefaultCurveFilterEntity(curveFilterDataProvider, injectionAssignmentsProvider),
                 GroupingEntity = CreateDefaultGroupingEntity(userDefinedVariableProvider),
-                GroupingMode = SensorgramCurveGroupingModeDal.Grouping,
+                GroupingMode = SensorgramCurveGroupingModeDal.Channel,
                 ChartTabEntity = CreateDefaultChartTabEntity(),
                 MarkerAssignments = MarkerAssignmentsModel.CreateDefaultEntity(),
                 ThumbnailSettings = ThumbnailSettingsModel.CreateDefaultEntity(),
@@ -102,7 +102,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
         {
             yield return new SortOrderEntity
             {
-                Source = new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.RunName}
+                Source = new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.RunNumber}
             };
             yield return new SortOrderEntity
             {
@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
             };
             yield return new SortOrderEntity
             {
-                Source = new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.Title}
+                Source = new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.CurveId}
             };
         }
 
@@ -123,23 +123,18 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
             InjectionAssignmentsProvider injectionAssignmentsProvider,
             InjectionTypeAndIndexAndSubInjectionEntity variableInjectionEntity)
         {
-            // With a single run every row shares one run name, so that column is left out.
-            if (!dataProvider.SingleRunAndChannelChecker.IsSingleRun)
-                yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.RunName};
-            yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.Title};
             // With a single channel, the spot is the only distinguishing location, so it replaces
             // the channel column.
             yield return new GeneralVariableSourceEntity
             {
                 VariableType = dataProvider.SingleRunAndChannelChecker.IsSingleChannel
-                    ? GeneralVariableTypeDal.ChannelSpot
+                    ? GeneralVariableTypeDal.FlowCell
                     : GeneralVariableTypeDal.Channel
             };
-            yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.CycleNumber};
+            yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.CycleId};
             yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.RunNumber};
             yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.CurveId};
-            yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.StepNumber};
-            yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.AnalyteConcentration};
+            yield return new GeneralVariableSourceEntity {VariableType = GeneralVariableTypeDal.AnalysisStepName};
             // User-defined variable columns depend on the curves currently included; an empty
             // selection adds none.
             foreach (var variableEntity in UserDefinedColumnsEntityCreator.SourceEntitiesForUserDefinedVariables(
@@ -147,44 +142,6 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
                 yield return variableEntity;
             switch (variableInjectionEntity.InjectionType)
             {
-                // A single-step variable injection gets no inject columns.
-                case InjectionTypeDal.SingleStep:
-                    break;
-                // Manual injections with an end get program, time, flow path and contact and
-                // dissociation time columns instead of the generic contact/dissociation/response
-                // trio.
-                case InjectionTypeDal.ManualWithEnd:
-                    yield return new InjectVariableSourceEntity
-                    {
-                        Inject = CreateEntity(variableInjectionEntity),
-                        InjectVariable = InjectVariableTypeDal.InjectProgramName
-                    };
-                    yield return new InjectVariableSourceEntity
-                    {
-                        Inject = CreateEntity(variableInjectionEntity),
-                        InjectVariable = InjectVariableTypeDal.InjectTime
-                    };
-                    yield return new InjectVariableSourceEntity
-                    {
-                        Inject = CreateEntity(variableInjectionEntity),
-                        InjectVariable = InjectVariableTypeDal.InjectFlowPath
-                    };
-                    yield return new InjectVariableSourceEntity
-                    {
-                        Inject = CreateEntity(variableInjectionEntity),
-                        InjectVariable = InjectVariableTypeDal.InjectContactTimeOverall
-                    };
-                    yield return new InjectVariableSourceEntity
-                    {
-                        Inject = CreateEntity(variableInjectionEntity),
-                        InjectVariable = InjectVariableTypeDal.InjectContactTimeDetails
-                    };
-                    yield return new InjectVariableSourceEntity
-                    {
-                        Inject = CreateEntity(variableInjectionEntity),
-                        InjectVariable = InjectVariableTypeDal.InjectDissociationTimeOverall
-                    };
-                    break;
                 // Every other injection type, including ones added later, falls into contact time,
                 // dissociation time and one response column.
                 default:
@@ -197,17 +154,6 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
                     {
                         Inject = CreateEntity(variableInjectionEntity),
                         InjectVariable = InjectVariableTypeDal.DissociationTime
-                    };
-                    // Wash-free manual injections report dissociation over a threshold as the
-                    // response; all others use the maximum value.
-                    var responseVariableType = variableInjectionEntity.InjectionType ==
-                                               InjectionTypeDal.ManualWashFree
-                        ? InjectVariableTypeDal.DissociationOverThreshold
-                        : InjectVariableTypeDal.MaxValue;
-                    yield return new InjectVariableSourceEntity
-                    {
-                        Inject = CreateEntity(variableInjectionEntity),
-                        InjectVariable = responseVariableType
                     };
                     break;
             }
@@ -231,8 +177,8 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
             // Default grouping offers grouping by injection first, then by concentration.
             var groupingTypes = new List<InjectionGroupingType>
             {
-                InjectionGroupingType.GroupByInjection,
-                InjectionGroupingType.GroupByConcentration
+                InjectionGroupingType.VariableInjection,
+                InjectionGroupingType.ResponseInjection
             };
             return GroupingModel.CreateDefaultEntity(userDefinedVariableProvider, groupingTypes);
         }

@@ -235,7 +235,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
             {
                 Entity.GroupingMode = EnumConverter.MapByName<SensorgramCurveGroupingModeDal>(value);
 
-                if (value == SensorgramCurveGroupingMode.Analyte)
+                if (value == SensorgramCurveGroupingMode.Channel)
                 {
                     // ToList takes a copy, so ForEach runs over a snapshot of the choices.
                     GroupingModel
@@ -244,7 +244,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
                         .ForEach(g => g.IsIncluded = false);
                     GroupingModel
                         .GroupingChoices
-                        .Single(g => g.ChoiceType == GroupingChoiceType.Analyte)
+                        .Single(g => g.ChoiceType == GroupingChoiceType.ChannelGroupingChoice)
                         .IsIncluded = true;
                 }
 
@@ -256,7 +256,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
                         .ForEach(g => g.IsIncluded = false);
                     GroupingModel
                         .GroupingChoices
-                        .Single(g => g.ChoiceType == GroupingChoiceType.Cycle)
+                        .Single(g => g.ChoiceType == GroupingChoiceType.CycleGroupingChoice)
                         .IsIncluded = true;
                 }
 

@@ -199,7 +199,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
             }
 
             // The 2D feature is read once here and only decides how the alignments model is built.
-            var is2DAvailable = featureManager.IsAvailableFeature(SensorgramFeatureValue.Feature2D);
+            var is2DAvailable = featureManager.IsAvailableFeature(SensorgramFeatureValue.Normalization);
 
             // Injections
             var variableAndResponseInjections = VariableAndResponseInjectionsModel.Create(entity.VariableAndResponseInjections);
@@ -276,7 +276,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramBusiness.Models
                 blankInjectionDataProvider,
                 alignmentsModel,
                 alignmentCurveModelFactory,
-                CurveNormalizationZeroMode.ZeroAtLessOfOneSecondsOrRelativeResponseExportStart,
+                CurveNormalizationZeroMode.SameZeroAsAlignment,
                 removeRangesCurveSetModel,
                 entity.ChartTabEntity.CurveSubtractionEntity);
 

@@ -13,7 +13,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Calculators
         public static ConcentrationValueModel EstimateConcentration(this IExpressionModel expressionModel, double y,
             bool allowExtrapolation)
         {
-            if (expressionModel.Message != ExpressionMessage.Ok)
+            if (expressionModel.Message != ExpressionMessage.FitSuccessful)
             {
                 return ConcentrationValueModel.CreateNotAvailable();
             }

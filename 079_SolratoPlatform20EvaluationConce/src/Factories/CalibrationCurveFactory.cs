@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
         {
             // In sensorgram mode every point falls into one group under a null key, so solution is
             // ignored.
-            var temporarilySolutionGroupedPoints = groupingMode == ConcentrationGroupingMode.Sensorgram
+            var temporarilySolutionGroupedPoints = groupingMode == ConcentrationGroupingMode.Serial
                 ? points.GroupBy(p => default(string))
                 : points.GroupBy(p => p.Solution);
 

@@ -75,12 +75,12 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
                     },
                 CurveFilterEntity = CreateCurveFilterEntity(curveFilterDataProvider, injectionAssignmentsProvider),
                 GroupingEntity = CreateGroupingEntity(userDefinedVariableProvider),
-                CalibrationExpressionType = CalibrationExpressionTypeDal.Polynomal,
+                CalibrationExpressionType = CalibrationExpressionTypeDal.FourParameter,
                 CalibrationChartSettings = CreateDefaultChartSettings(),
                 ControlSampleChartSettings = CreateDefaultChartSettings(),
                 SampleChartSettings = CreateDefaultChartSettings(),
                 MeasuredValueType = MeasuredValueTypeDal.RelativeResponse,
-                CalibrationCurveType = CalibrationCurveTypeDal.SampleAndControl,
+                CalibrationCurveType = CalibrationCurveTypeDal.Preceding,
                 Columns = CreateColumnsEntity(dataProvider),
                 ThumbnailSettings = ThumbnailSettingsModel.CreateDefaultEntity(),
                 SensorgramChart = SensorgramChartModel.CreateDefaultEntity()
@@ -115,14 +115,13 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
         }
 
         /// <summary>
-        /// Cycle always sorts first, then Run and Spot. The flag only decides whether Channel comes
-        /// before Run and ChannelStep after Spot, or the reverse. With the flag set the order is
-        /// Cycle, Channel, Run, Spot, ChannelStep; with it clear it is Cycle, ChannelStep, Run,
-        /// Spot, Channel.
+        /// Cycle always sorts first, then Run. The flag only decides whether Channel comes before
+        /// Run and FlowCell after it, or the reverse. With the flag set the order is Cycle, Channel,
+        /// Run, FlowCell; with it clear it is Cycle, FlowCell, Run, Channel.
         /// </summary>
         public static IEnumerable<SortOrderEntity> DefaultSortOrder(bool useChannelForCalculateInside)
         {
-            yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity{VariableType = GeneralVariableTypeDal.Cycle}};
+            yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity{VariableType = GeneralVariableTypeDal.CycleId}};
             // CreateColumnsEntity passes true when there is more than one channel, so Channel
             // becomes the outer key only in multi-channel data.
             if (useChannelForCalculateInside)
@@ -131,13 +130,12 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
             }
             else
             {
-                yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.ChannelStep } };
+                yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.FlowCell } };
             }
-            yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.Run } };
-            yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.Spot } };
+            yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.RunNumber } };
             if (useChannelForCalculateInside)
             {
-                yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.ChannelStep } };
+                yield return new SortOrderEntity { Source = new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.FlowCell } };
             }
             else
             {
@@ -147,8 +145,8 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
 
         /// <summary>
         /// The result is lazy, so the included curves are scanned only when the sequence is
-        /// enumerated, and again on each enumeration. A null injection model drops all three
-        /// injection columns: index, dilution and temperature.
+        /// enumerated, and again on each enumeration. A null injection model drops both
+        /// injection columns: solution and dilution.
         /// </summary>
         public static IEnumerable<CurveSourceEntity> CreateDefaultColumns(
             IEvaluationItemDataProvider dataProvider,
@@ -157,25 +155,21 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
             // Cycle is shown only when more than one run is present.
             if (!dataProvider.SingleRunAndChannelChecker.IsSingleRun)
             {
-                yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.Cycle };
+                yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.CycleId };
             }
 
-            yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.Run };
-            // Single-channel data shows ChannelStep in place of Channel, because one channel is
+            yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.RunNumber };
+            // Single-channel data shows FlowCell in place of Channel, because one channel is
             // constant across all rows.
             yield return new GeneralVariableSourceEntity
             {
                 VariableType = dataProvider.SingleRunAndChannelChecker.IsSingleChannel
-                    ? GeneralVariableTypeDal.ChannelStep
+                    ? GeneralVariableTypeDal.FlowCell
                     : GeneralVariableTypeDal.Channel
             };
-            yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.Spot };
-            yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.Cluster };
-            yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.GannttVariable };
-            yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.IndividualCurveIndex };
-            yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.Curve };
+            yield return new GeneralVariableSourceEntity { VariableType = GeneralVariableTypeDal.CurveId };
 
-            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.Active };
+            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.CalibrationCurve };
 
             var hasInjection = injectionTypeAndIndexModel != null;
             if (hasInjection)
@@ -183,7 +177,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
                 yield return new InjectVariableSourceEntity
                 {
                     Inject = injectionTypeAndIndexModel.Entity,
-                    InjectVariable = InjectVariableTypeDal.InjectIndex
+                    InjectVariable = InjectVariableTypeDal.Solution
                 };
             }
             // The dilution column appears only if at least one included curve has any injection
@@ -202,21 +196,11 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
                 }
             }
 
-            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.Zone };
+            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.MeasuredConcentration };
 
-            if (hasInjection)
-            {
-                yield return new InjectVariableSourceEntity
-                {
-                    Inject = injectionTypeAndIndexModel.Entity,
-                    InjectVariable = InjectVariableTypeDal.InjectTemperature
-                };
-            }
             
-            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.Signal };
-            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.SlopeFit };
-            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.Offset };
-            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.Fit };
+            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.MeasuredResponse };
+            yield return new ConcentrationColumnSourceEntity { ColumnType = ConcentrationColumnTypeDal.CalculatedConcentration };
         }
 
         /// <summary>
@@ -227,12 +211,12 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
         {
             var supportedChoiceTypes = new List<InjectionGroupingType>
             {
-                InjectionGroupingType.AdditionalUserDefined, InjectionGroupingType.NoPropDefined
+                InjectionGroupingType.VariableInjection, InjectionGroupingType.ResponseInjection
             };
             var groupingEntity = GroupingModel.CreateDefaultEntity(userDefinedVariableProvider, supportedChoiceTypes);
             // Single throws unless the default grouping contains exactly one AllVariables choice.
             groupingEntity.GroupingChoices
-                .Single(g => g.GroupingChoiceType == GroupingChoiceType.AllVariables)
+                .Single(g => g.GroupingChoiceType == GroupingChoiceType.AllCurvesGroupingChoice)
                 .IsIncluded = true;
             return groupingEntity;
         }

@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
 			var isSingleGroup = groups.Count == 1;
 			// Serial mode gives one thumbnail per group; parallel mode gives one per calibration
 			// solution within each group.
-			_dataModel.ThumbnailGroups = _dataModel.GroupingMode == GroupingMode.Serial
+			_dataModel.ThumbnailGroups = _dataModel.GroupingMode == ConcentrationGroupingMode.Serial
 				? groups.Select(ConcentrationThumbnailGroupFactory.CreateSerial).ToList()
 				: groups.SelectMany(g => ConcentrationThumbnailGroupFactory.CreateParallel(g, isSingleGroup)).ToList();
 		}
@@ -113,7 +113,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
 		{
 			// Only non-serial grouping normalizes channels; serial grouping uses a calculator that
 			// applies no normalization.
-			if (_dataModel.GroupingMode != GroupingMode.Serial)
+			if (_dataModel.GroupingMode != ConcentrationGroupingMode.Serial)
 			{
 				return new ChannelNormalizationCalculator();
 			}

@@ -222,7 +222,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
             ICurveTooltipInjectionDataProvider curveTooltipInjectionProvider)
         {
             var calibrationChartModel = new ConcentrationChartModel(tableModel, concentrationEntity.CalibrationChartSettings,
-                                                                    new SystemCaptionProvider(() => concentrationEntity.CalibrationCurveType != CalibrationCurveTypeDal.Trendline ? "Calibration" : "Calibration trends"),
+                                                                    new SystemCaptionProvider(() => concentrationEntity.CalibrationCurveType != CalibrationCurveTypeDal.Trends ? "Calibration" : "Calibration trends"),
                                                                     curveTooltipInjectionProvider);
 
             var calibrationCurves = new SelectableCurves();
@@ -298,7 +298,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Factories
             var preferredAlignments = new ReportPointPreferredAlignments(new ConcentrationPreferredReportPointCallback(sensorgramCurves, selectedReportPointProvider));
 
             // Reference data is always disabled for concentration alignments.
-            return AlignmentsModelFactory.Create(alignmentsEntity, preferredAlignments, isReferenceDataEnabled: false);
+            return AlignmentsModelFactory.Create(alignmentsEntity, preferredAlignments, isNormalizationFeatureAvailable: false);
         }
     }
 }

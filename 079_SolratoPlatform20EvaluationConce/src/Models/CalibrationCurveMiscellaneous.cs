@@ -37,7 +37,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
             Message = fourParameterExpressionModel.Message;
             // Only a Successful message counts as a fit; on any other message the parameters stay
             // null, so callers must check IsFitSuccessful before reading them.
-            IsFitSuccessful = Message == ExpressionMessage.Successful;
+            IsFitSuccessful = Message == ExpressionMessage.FitSuccessful;
             if (!IsFitSuccessful)
                 return;
             // Four-parameter values are filled only here, so the linear fields stay null, and the
@@ -53,7 +53,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
         {
             CalibrationExpressionType = CalibrationExpressionType.LinearRegression;
             Message = linearRegressionExpressionModel.Message;
-            IsFitSuccessful = Message == ExpressionMessage.Successful;
+            IsFitSuccessful = Message == ExpressionMessage.FitSuccessful;
             if (!IsFitSuccessful)
                 return;
             R2 = linearRegressionExpressionModel.R2;

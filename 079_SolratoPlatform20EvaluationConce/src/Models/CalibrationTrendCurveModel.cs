@@ -102,7 +102,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
             var expressionModel = CurrentExpressionModel;
             // Gives "not available" rather than an estimate when there is no measured value or the
             // current fit did not succeed.
-            if (!y.HasValue || expressionModel.Message != ExpressionMessage.Successful)
+            if (!y.HasValue || expressionModel.Message != ExpressionMessage.FitSuccessful)
                 return ConcentrationValueModel.CreateNotAvailable();
 
             return ConcentrationEstimator.EstimateConcentration(

@@ -123,7 +123,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
                     break;
                 // Only this message triggers the linear fallback; if the line also fails, the
                 // trend is marked as a calculation error.
-                case ExpressionMessage.ExpressionCannotBeEvaluated:
+                case ExpressionMessage.ThreeUniqueValuesRequired:
                     _linearRegressionExpression.Fit(xArray, yArray);
                     if (_linearRegressionExpression.Message == ExpressionMessage.FitSuccessful)
                     {
@@ -136,7 +136,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
                     break;
                 // A quadratic result below the minimum expected concentration is not retried as a
                 // line.
-                case ExpressionMessage.CalculatedConcentrationBelowMinimumExpected:
+                case ExpressionMessage.CalculationError:
                     CalibrationTrendType = CalibrationTrendType.CalculationError;
                     break;
                 // Any other message fails loudly instead of leaving the previous trend type in
@@ -187,7 +187,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
                 CurveKeys = new List<string>(),
                 SecondDegreePolynomial = SecondDegreePolynomialModel.CreateDefaultEntity(),
                 LinearRegressionExpression = LinearRegressionExpressionModel.CreateDefaultEntity(),
-                CalibrationTrendType = CalibrationTrendTypeDal.NoCalibrationTrend
+                CalibrationTrendType = CalibrationTrendTypeDal.NoFitPerformed
             };
         }
     }

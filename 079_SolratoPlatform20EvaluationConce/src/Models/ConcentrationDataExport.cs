@@ -1,7 +1,7 @@
 using System.Linq;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Common.Export.CurveExport;
-using Solrato.Platform20.Evaluation.ConcentrationBusiness.Annotations;
+using Solrato.Platform20.Common.Annotations;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Interfaces;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models;
 

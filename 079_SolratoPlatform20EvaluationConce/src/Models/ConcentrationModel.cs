@@ -22,7 +22,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.Models;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments.SubInjectionAssignments;
 
 namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
 {
@@ -213,9 +212,9 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
             var choices = GroupingModel.GroupingChoices;
             // Single throws unless exactly one choice of each type exists, so the grouping model
             // must always offer ChooseOne, SerialDilution and CompareTo.
-            var chooseOne = choices.Single(g => g.ChoiceType == GroupingChoiceType.ChooseOne);
-            var serialDilution = choices.Single(g => g.ChoiceType == GroupingChoiceType.SerialDilution);
-            var compareTo = choices.Single(g => g.ChoiceType == GroupingChoiceType.CompareTo);
+            var chooseOne = choices.Single(g => g.ChoiceType == GroupingChoiceType.RunGroupingChoice);
+            var serialDilution = choices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelGroupingChoice);
+            var compareTo = choices.Single(g => g.ChoiceType == GroupingChoiceType.CycleGroupingChoice);
 
             // Other grouping modes leave the choices' inclusion flags unchanged.
             switch (groupingMode)
@@ -329,7 +328,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
         {
             List<Feature> features = new List<Feature>
             {
-                new ConcentrationFeature(ConcentrationFeatureValue.ExistsDuringExecution)
+                new ConcentrationFeature(ConcentrationFeatureValue.EvaluationItem)
             };
             features.AddRange(GetUsedInjectionFeatures(VariableAndResponseInjections));
             return features;
@@ -401,7 +400,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
             {
                 case Evaluation.EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.ChannelNormalization:
                     return ConcentrationPointType.ChannelNormalization;
-                case Evaluation.EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.ConcentrationSeries:
+                case Evaluation.EvaluationManagement.DataModels.CycleDataModel.StepPurposeDataModelType.Calibration:
                     return ConcentrationPointType.Calibration;
             }
 
@@ -422,7 +421,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
         private static bool IsControl(Evaluation.EvaluationManagement.DataModels.IInjectionModel injectionModel,
             NamedSubInjectionType namedSubInjection)
         {
-            var controlType = Evaluation.EvaluationManagement.DataModels.ControlDataModelType.NoControl;
+            var controlType = Evaluation.EvaluationManagement.DataModels.ControlDataModelType.None;
 
             if (injectionModel is Evaluation.EvaluationManagement.DataModels.IInjectionModelAba ab)
             {
@@ -439,8 +438,8 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
                 controlType = du.SubInjectionData(namedSubInjection).ControlType;
             }
 
-            return controlType == Evaluation.EvaluationManagement.DataModels.ControlDataModelType.DriftControl 
-                || controlType == Evaluation.EvaluationManagement.DataModels.ControlDataModelType.AssayControl;
+            return controlType == Evaluation.EvaluationManagement.DataModels.ControlDataModelType.PositiveControl 
+                || controlType == Evaluation.EvaluationManagement.DataModels.ControlDataModelType.NegativeControl;
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
         /// that is part of the value that is evaluated through a whole series of measurements.
         /// </summary>
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithVariableConcentration =
-            new List<InjectionDataModelType> { InjectionDataModelType.Dose, InjectionDataModelType.Inhibition, InjectionDataModelType.Concentration, InjectionDataModelType.Control, InjectionDataModelType.Analyte, InjectionDataModelType.DualA, InjectionDataModelType.DualB }.AsReadOnly();
+            new List<InjectionDataModelType> { InjectionDataModelType.Analyte, InjectionDataModelType.Dual }.AsReadOnly();
 
         /// <summary>
         /// Verifies if the <paramref name="previous"/> Report Point is contained in the calibration curves and eventually returns this.
@@ -207,7 +207,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
 
         private static bool IgnoreNormalization(ICurveModel c)
         {
-            return c.CurveOrigin.AnalysisStepPurpose != CycleDataModel.StepPurposeDataModelType.Normalization;
+            return c.CurveOrigin.AnalysisStepPurpose != CycleDataModel.StepPurposeDataModelType.ChannelNormalization;
         }
 
         private static bool IgnoreControls(ICurveModel curve)
@@ -228,7 +228,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
                 case IInjectionModelDual iInjectionDual:
                     // Dual injections hold per-sub-injection data, so the named sub-injection
                     // decides the control type.
-                    return iInjectionDual.SubInjectionData(namedSubInjection).ControlType == ControlDataModelType.Sample;
+                    return iInjectionDual.SubInjectionData(namedSubInjection).ControlType == ControlDataModelType.None;
                 default:
                     // Any other injection model aborts the whole search rather than being silently
                     // treated as a sample or a control.

@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
         {
             switch (mode)
             {
-                case ChannelNormalizationMode.NoChannelNormalization:
+                case ChannelNormalizationMode.Before:
                     return this._resultsBeforeNormalization;
                 default:
                     return this._resultsAfterNormalization;

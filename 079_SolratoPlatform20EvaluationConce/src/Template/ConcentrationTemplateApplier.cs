@@ -101,7 +101,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Template
             }
             else
             {
-                logger.Add(EvaluationTemplateMessageType.SelectedReportPointNotFound);
+                logger.Add(EvaluationTemplateMessageType.ReportPointOptionNotAvailable);
                 return false;
             }
         }

@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
 		{
 			if (curvePointSource is CalibrationCurveSource)
 			{
-				return ConcentrationColumnTypeDal.CalibrationCurveNumber;
+				return ConcentrationColumnTypeDal.CalibrationCurve;
 			}
 			if (curvePointSource is CalculatedConcentrationSource)
 			{
@@ -93,11 +93,11 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
 			}
 			if (curvePointSource is CoefficientOfVariationSource)
 			{
-				return ConcentrationColumnTypeDal.CoefficientOfVariationPercent;
+				return ConcentrationColumnTypeDal.CV;
 			}
 			if (curvePointSource is ComparedToExpectedSource)
 			{
-				return ConcentrationColumnTypeDal.ComparedToExpectedPercent;
+				return ConcentrationColumnTypeDal.ComparedToExpected;
 			}
 			if (curvePointSource is NormalizationFactorSource)
 			{
@@ -105,15 +105,15 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
 			}
 			if (curvePointSource is NormalizationRunSource)
 			{
-				return ConcentrationColumnTypeDal.NormalizationRunNumber;
+				return ConcentrationColumnTypeDal.NormalizationRun;
 			}
 			if (curvePointSource is NormalizationCycleSource)
 			{
-				return ConcentrationColumnTypeDal.NormalizationCycleNumber;
+				return ConcentrationColumnTypeDal.NormalizationCycle;
 			}
 			if (curvePointSource is AverageComparedToExpectedSource)
 			{
-				return ConcentrationColumnTypeDal.AverageComparedToExpectedPercent;
+				return ConcentrationColumnTypeDal.AverageComparedToExpected;
 			}
 			return null;
 		}
@@ -122,7 +122,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
 		{
 			switch (columnType)
 			{
-				case ConcentrationColumnTypeDal.CalibrationCurveNumber:
+				case ConcentrationColumnTypeDal.CalibrationCurve:
 					return new CalibrationCurveSource(_pointValueProvider);
 				case ConcentrationColumnTypeDal.CalculatedConcentration:
 					return new CalculatedConcentrationSource(_pointValueProvider);
@@ -132,17 +132,17 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
 					return new MeasuredResponseSource(_pointValueProvider);
 				case ConcentrationColumnTypeDal.AverageCalculatedConcentration:
 					return new AverageCalculatedConcentrationSource(_pointValueProvider);
-				case ConcentrationColumnTypeDal.CoefficientOfVariationPercent:
+				case ConcentrationColumnTypeDal.CV:
 					return new CoefficientOfVariationSource(_pointValueProvider);
-				case ConcentrationColumnTypeDal.ComparedToExpectedPercent:
+				case ConcentrationColumnTypeDal.ComparedToExpected:
 					return new ComparedToExpectedSource(_pointValueProvider);
 				case ConcentrationColumnTypeDal.NormalizationFactor:
 					return new NormalizationFactorSource(_pointValueProvider);
-				case ConcentrationColumnTypeDal.NormalizationRunNumber:
+				case ConcentrationColumnTypeDal.NormalizationRun:
 					return new NormalizationRunSource(_pointValueProvider);
-				case ConcentrationColumnTypeDal.NormalizationCycleNumber:
+				case ConcentrationColumnTypeDal.NormalizationCycle:
 					return new NormalizationCycleSource(_pointValueProvider);
-				case ConcentrationColumnTypeDal.AverageComparedToExpectedPercent:
+				case ConcentrationColumnTypeDal.AverageComparedToExpected:
 					return new AverageComparedToExpectedSource(_pointValueProvider);
 				// Reached for enum values that have no source type, such as numbers read from
 				// storage that match no case.

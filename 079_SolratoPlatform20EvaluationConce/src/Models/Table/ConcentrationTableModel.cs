@@ -170,7 +170,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
                 .ToList();
 
             UpdateInjectColumns(oldVariableInjectionWithSubInjection, newVariableInjectionWithSubInjection, injectColumns);
-            ReplaceInjectColumn(injectColumns, InjectVariableType.InjectVolume, newVariableInjection);
+            ReplaceInjectColumn(injectColumns, InjectVariableType.Solution, newVariableInjection);
 
             // The dilution column is kept only if at least one curve has a dilution value for the
             // new injection; otherwise it is dropped from the current columns.
@@ -200,13 +200,13 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
             {
                 // New is ignored and old too. Just replace columns for mapping identification.
                 if (isNewIgnoredSubInjection)
-                    ReplaceInjectColumn(injectColumns, InjectVariableType.MappingIdentification, newVariableInjection);
+                    ReplaceInjectColumn(injectColumns, InjectVariableType.Position, newVariableInjection);
                 else
                 {
                     // New is named sub injection and old is ignored, remove mapping identification columns and add new ones
-                    RemoveInjectColumn(injectColumns, InjectVariableType.MappingIdentification);
-                    ReplaceInjectColumn(injectColumns, InjectVariableType.EquilibriumSequencePosition, newVariableInjection);
-                    ReplaceInjectColumn(injectColumns, InjectVariableType.SurfaceRegenerationPosition, newVariableInjection);
+                    RemoveInjectColumn(injectColumns, InjectVariableType.Position);
+                    ReplaceInjectColumn(injectColumns, InjectVariableType.PositionA, newVariableInjection);
+                    ReplaceInjectColumn(injectColumns, InjectVariableType.PositionB, newVariableInjection);
                 }
                 // The old-ignored case is fully handled above, so the checks below never run for
                 // it.
@@ -215,14 +215,14 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
             if (isNewIgnoredSubInjection)
             {
                 // New is ignored and old is a named sub injection, remove SC position columns and add mapping identification column
-                RemoveInjectColumn(injectColumns, InjectVariableType.EquilibriumSequencePosition);
-                RemoveInjectColumn(injectColumns, InjectVariableType.SurfaceRegenerationPosition);
-                ReplaceInjectColumn(injectColumns, InjectVariableType.MappingIdentification, newVariableInjection);
+                RemoveInjectColumn(injectColumns, InjectVariableType.PositionA);
+                RemoveInjectColumn(injectColumns, InjectVariableType.PositionB);
+                ReplaceInjectColumn(injectColumns, InjectVariableType.Position, newVariableInjection);
             }
             else
             {
-                ReplaceInjectColumn(injectColumns, InjectVariableType.EquilibriumSequencePosition, newVariableInjection);
-                ReplaceInjectColumn(injectColumns, InjectVariableType.SurfaceRegenerationPosition, newVariableInjection);
+                ReplaceInjectColumn(injectColumns, InjectVariableType.PositionA, newVariableInjection);
+                ReplaceInjectColumn(injectColumns, InjectVariableType.PositionB, newVariableInjection);
             }
         }
 

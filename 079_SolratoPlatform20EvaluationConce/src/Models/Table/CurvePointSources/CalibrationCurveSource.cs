@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table.Curve
 
         public bool IsNumeric => false;
 
-        public ValueFormatType ValueFormatType => ValueFormatType.Integer;
+        public ValueFormatType ValueFormatType => ValueFormatType.NoDecimals;
 
         public CalibrationCurveSource(IPointValueProvider pointValueProvider)
         {

@@ -13,7 +13,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table.Curve
 
         public bool IsNumeric => true;
 
-        public ValueFormatType ValueFormatType => ValueFormatType.Decimal4;
+        public ValueFormatType ValueFormatType => ValueFormatType.FourDigitsFixedPointOrScientific;
 
         public CoefficientOfVariationSource(IPointValueProvider pointValueProvider)
         {

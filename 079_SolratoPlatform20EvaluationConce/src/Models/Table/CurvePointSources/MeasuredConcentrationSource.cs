@@ -13,7 +13,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table.Curve
 
         public bool IsNumeric => true;
 
-        public ValueFormatType ValueFormatType => ValueFormatType.Concentration;
+        public ValueFormatType ValueFormatType => ValueFormatType.ThreeDigitsFixedPointOrScientific;
 
         public MeasuredConcentrationSource(IPointValueProvider pointValueProvider)
         {

@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table.Curve
 		public bool IsNumeric => true;
 
 		/// <inheritdoc />
-		public ValueFormatType ValueFormatType => ValueFormatType.Value;
+		public ValueFormatType ValueFormatType => ValueFormatType.ThreeDigitsFixedPointOrScientific;
 
 		/// <inheritdoc />
 		public object ValueFor(ICurveModel curve)

@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table.Curve
 		public bool IsNumeric => true;
 
 		/// <inheritdoc />
-		public ValueFormatType ValueFormatType => ValueFormatType.NormalizationRunOrCycle;
+		public ValueFormatType ValueFormatType => ValueFormatType.NoDecimals;
 
 		/// <inheritdoc />
 		public object ValueFor(ICurveModel curve)
