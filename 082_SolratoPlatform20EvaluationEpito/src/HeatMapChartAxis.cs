@@ -13,6 +13,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation
     /// </summary>
     internal class HeatMapChartAxis : PropertyChangedNotifier, IChartAxis
     {
+        private readonly IHeatMapAxis _axis;
         private Range _currentRange = new MinMaxRange(0, 0);
 
         public HeatMapChartAxis(string text, IHeatMapAxis axis, IUpdateModule updater)

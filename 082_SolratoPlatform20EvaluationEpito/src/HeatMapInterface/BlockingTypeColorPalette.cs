@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterf
     {
       // Any other mode is a caller error, since this palette holds brushes only for blocking
       // types.
-      if (key.Mode != HeatMapColorByMode.BlockingType)
+      if (key.Mode != HeatMapColorByMode.BlockingCharacteristics)
       {
         throw new ArgumentException("Color pallete was called with the wrong parameters.");
       }

@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterf
     /// <summary>
     /// The mode is fixed to BlockingType, which BlockingTypeColorPalette requires.
     /// </summary>
-    private HeatMapColorByExtractor ColorExtractor { get; } = new HeatMapColorByExtractor {Mode = HeatMapColorByMode.BlockingType};
+    private HeatMapColorByExtractor ColorExtractor { get; } = new HeatMapColorByExtractor {Mode = HeatMapColorByMode.BlockingCharacteristics};
 
     public int Width => Source.Width;
     public int Height=> Source.Height;
@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterf
 
       // A triangle marks a cell whose blocking differs from its reverse pairing. A missing partner
       // matches only when this cell is also Undefined.
-      if(current.Blocking != (partnerCellData?.Interaction?.Blocking ?? EpitopeBinningBlockResponse.Undefined))
+      if(current.Blocking != (partnerCellData?.Interaction?.Blocking ?? EpitopeBinningBlockResponse.NoData))
       {
         mark = mark | CellMarkingTypes.TriangleInCorner;
       }

@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
             {
                 // The model is updated before the columns change, so the table refresh already
                 // sees the new setting.
-                _model.NameSetting = value ? AntibodyNameSetting.ShortName : AntibodyNameSetting.Antibody;
+                _model.NameSetting = value ? AntibodyNameSetting.ShortName : AntibodyNameSetting.FullName;
                 if (value)
                 {
                     AddTableRows();
@@ -55,8 +55,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
         private void RemoveTableRows()
         {
             // The column model is updated before the parent table refresh in both directions.
-            _table.Columns.Remove(GetTableColumn(EpitopeBinningColumnTypeDal.ShortName));
-            _table.Columns.Remove(GetTableColumn(EpitopeBinningColumnTypeDal.ReplaceNames));
+            _table.Columns.Remove(GetTableColumn(EpitopeBinningColumnTypeDal.PrimaryAntibodyNumber));
+            _table.Columns.Remove(GetTableColumn(EpitopeBinningColumnTypeDal.SecondaryAntibodyNumber));
 
             _table.UpdateColumnModel();
             _tableParent.UpdateTable();
@@ -66,8 +66,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
         {
             // IndexOf gives -1 for a missing column; e.g. Category at 2 and Number at 1 gives 2,
             // so the new columns go in at 3.
-            var index = Math.Max(GetTableColumnIndex(EpitopeBinningColumnTypeDal.Category),
-                                 GetTableColumnIndex(EpitopeBinningColumnTypeDal.Number));
+            var index = Math.Max(GetTableColumnIndex(EpitopeBinningColumnTypeDal.PrimaryAntibody),
+                                 GetTableColumnIndex(EpitopeBinningColumnTypeDal.SecondaryAntibody));
 
             // Add a new column at or just before the index
             index++;
@@ -79,8 +79,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
             // A non-short-circuit | so both inserts run; ShortName goes in last at the same index
             // and ends up before ReplaceNames.
             var anyModified =
-                InsertIfNeeded(index, GetTableColumn(EpitopeBinningColumnTypeDal.ReplaceNames)) |
-                InsertIfNeeded(index, GetTableColumn(EpitopeBinningColumnTypeDal.ShortName));
+                InsertIfNeeded(index, GetTableColumn(EpitopeBinningColumnTypeDal.SecondaryAntibodyNumber)) |
+                InsertIfNeeded(index, GetTableColumn(EpitopeBinningColumnTypeDal.PrimaryAntibodyNumber));
 
             // Refreshes only when a column was added, so enabling twice does no extra work.
             if (anyModified)

@@ -102,14 +102,16 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
                 sensorgramSettingsChangedCallback,
                 adorners,
                 colorByViewModel,
-                chartRangesCallback: null,
-                gxpFeature: Model.GxPFeature,
+                sensorgramChartRangesCallback: null,
+                gxPFeature: Model.GxPFeature,
                 chartSettingsViewModel: chartSettingsViewModel,
-                captionViewModel: captionViewModel,
-                boundaryViewModel: EpitopeBinningBoundaryViewModel,
-                dataExport: dataExport,
+                chartCaptionViewModel: captionViewModel,
+                boundaryLineConnection: EpitopeBinningBoundaryViewModel,
+                epitopeBinningSensorgramCallback: null,
+                sensorgramChartExport: dataExport,
                 alignmentsViewModel: alignmentsViewModel,
-                updater: _updater);
+                updater: _updater,
+                boundaryLinesCheckBoxVisible: true);
 
             // Runs after SensorgramChartViewModel is assigned, because the handlers reach the
             // chart settings through it.

@@ -27,11 +27,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
         {
             // Toggle selection when true, single selection when false; throws if the table has not
             // been created.
-            get => _table.SelectionMode == TableSelectionMode.Toggle;
+            get => _table.SelectionMode == TableSelectionMode.SelectionAsToggle;
             set => _table.SelectionMode =
                 value
-                ? TableSelectionMode.Toggle
-                : TableSelectionMode.Single;
+                ? TableSelectionMode.SelectionAsToggle
+                : TableSelectionMode.NormalMultiSelect;
         }
 
         public EpitopeBinningTableViewModel Table 

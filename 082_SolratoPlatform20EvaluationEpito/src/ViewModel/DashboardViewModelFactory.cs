@@ -90,7 +90,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
                 // Thumbnails get an Auto-sized grid length; the other elements use Star and share
                 // the remaining space.
                 var thumbnails = new DashboardElementViewModel(EpitopeBinningGuiStateModel.ThumbnailsDashboardElementId,
-                    DashboardElementType.Thumbnails, new DashboardElementGuiDefaults(0, 0, false, new GridLength(1, GridUnitType.Auto)),
+                    DashboardElementType.Thumbnail, new DashboardElementGuiDefaults(0, 0, false, new GridLength(1, GridUnitType.Auto)),
                     _epitopeBinningViewModel.DashboardThumbnailsViewModel);
                 // Forwards visibility changes so the owner can raise its own thumbnails-visible
                 // property change.
@@ -101,7 +101,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
             if (dashboardElementIdentifier == EpitopeBinningGuiStateModel.SensorgramChartDashboardElementId)
             {
                 return new DashboardElementViewModel(EpitopeBinningGuiStateModel.SensorgramChartDashboardElementId,
-                    DashboardElementType.Sensorgram, new DashboardElementGuiDefaults(1, 0, true, new GridLength(1, GridUnitType.Star)),
+                    DashboardElementType.Chart, new DashboardElementGuiDefaults(1, 0, true, new GridLength(1, GridUnitType.Star)),
                     _epitopeBinningViewModel.DashboardSensorgramsViewModel);
             }
 

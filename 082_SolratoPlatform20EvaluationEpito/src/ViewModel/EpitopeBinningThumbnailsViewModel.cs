@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
         private readonly ColorByViewModel _colorByViewModel;
         private readonly IShowHideMarkersCallback _showHideMarkersCallback;
 
-        public EpitopeBinningThumbnailsViewModel(ThumbnailSettingsModel thumbnailSettings, ColorByViewModel colorByViewModel, IShowHideMarkersCallback showHideMarkersCallback, IThumbnailGroupParentCallback thumbnailsManagerCallback) : base(thumbnailSettings, ThumbnailGroupsSelectionMode.IdentificationIsSelection, thumbnailsManagerCallback)
+        public EpitopeBinningThumbnailsViewModel(ThumbnailSettingsModel thumbnailSettings, ColorByViewModel colorByViewModel, IShowHideMarkersCallback showHideMarkersCallback, IThumbnailGroupParentCallback thumbnailsManagerCallback) : base(thumbnailSettings, ThumbnailGroupsSelectionMode.Single, thumbnailsManagerCallback)
         {
             _thumbnailSettings = thumbnailSettings;
             _colorByViewModel = colorByViewModel;

@@ -3,18 +3,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.Help;
-using Solrato.Platform20.Common.Maths.CurveFilter;
 using Solrato.Platform20.Common.Resources;
 using Solrato.Platform20.Common.Resources.Components;
 using Solrato.Platform20.Common.Resources.Components.DashboardView;
 using Solrato.Platform20.Common.Threading;
-using Solrato.Platform20.Evaluation.DAL.Entity;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models;
-using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Reports;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Selection;
-using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.Thumbnails;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Binning;
-using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Boundary;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.CurveGrouping;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.CurveInjection;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.CurveSubtraction;
@@ -38,7 +33,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewMod
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.ThemeApi;
 
 #endregion
 
@@ -563,7 +557,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
             DashboardTableViewModel.SuspendUpdates();
             // A major change resets blank subtraction to None before regrouping, since earlier
             // blank choices may no longer match the new curve groups.
-            CurveSubtractionViewModel.CurveSubtractionMode = CurveSubtractionMode.None;
+            CurveSubtractionViewModel.CurveSubtractionMode = CurveSubtractionMode.NoSubtraction;
             Model.UpdateSubtractedCurveGroups();
             CurveSubtractionViewModel.Update();
             DashboardTableViewModel.ResumeUpdates();
@@ -606,7 +600,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
         {
             // With no subtraction mode there is no subtracted column to show. The column is never
             // hidden here.
-            if (CurveSubtractionViewModel.CurveSubtractionMode == CurveSubtractionMode.None)
+            if (CurveSubtractionViewModel.CurveSubtractionMode == CurveSubtractionMode.NoSubtraction)
             {
                 return;
             }

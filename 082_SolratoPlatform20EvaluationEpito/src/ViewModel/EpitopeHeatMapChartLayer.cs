@@ -14,6 +14,7 @@ using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Selection;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterface;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
+using Trigger = Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling.Trigger;
 
 namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
 {

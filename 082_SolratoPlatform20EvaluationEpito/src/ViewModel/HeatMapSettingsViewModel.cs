@@ -18,6 +18,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.ViewModel;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
+using Trigger = Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling.Trigger;
 
 namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
 {
@@ -35,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
     {
       var chartSettings = new ChartSettingsModel(ChartSettingsModel.CreateDefaultEntity());
       ColorByViewModel = ColorByViewModel.Create(chartSettings, this, modelGxPFeature);
-      ChartSettingsViewModel = new ChartSettingsViewModel(chartSettings, selectionModel, modelGxPFeature) { DragMode = ChartDragMode.DragPanZoom };
+      ChartSettingsViewModel = new ChartSettingsViewModel(chartSettings, selectionModel, modelGxPFeature) { DragMode = ChartDragMode.Zoom };
       HeatMapSortingViewModel = new HeatMapSortingSettingsViewModel(settingsModel, modelGxPFeature);
       HeatMapSelectionViewModel = new HeatMapSelectionSettingsViewModel(settingsModel, selection);
 

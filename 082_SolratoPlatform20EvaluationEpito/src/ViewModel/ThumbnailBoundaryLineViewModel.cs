@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
 
         }
 
-        public ChartCurveShape Shape => ChartCurveShape.None;
+        public ChartCurveShape Shape => ChartCurveShape.Line;
         public double DummyPositionForUpdate { get; set; }
 
         /// <summary>

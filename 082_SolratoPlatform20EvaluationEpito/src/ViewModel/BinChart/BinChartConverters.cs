@@ -16,15 +16,15 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
         private static readonly IReadOnlyDictionary<BinChartWeight, ConnectionWeight> WeightMap =
             new Dictionary<BinChartWeight, ConnectionWeight>
             {
-                {BinChartWeight.Blocking, ConnectionWeight.Blocking},
-                {BinChartWeight.Uncertain, ConnectionWeight.Uncertain}
+                {BinChartWeight.Strong, ConnectionWeight.Strong},
+                {BinChartWeight.Weak, ConnectionWeight.Weak}
             };
 
         private static readonly IReadOnlyDictionary<BinChartDirection, ConnectionDirection> DirectionMap =
             new Dictionary<BinChartDirection, ConnectionDirection>
             {
-                {BinChartDirection.Uni, ConnectionDirection.Uni},
-                {BinChartDirection.Bi, ConnectionDirection.Bi}
+                {BinChartDirection.OneWay, ConnectionDirection.OneWay},
+                {BinChartDirection.TwoWay, ConnectionDirection.TwoWay}
             };
 
         /// <summary>

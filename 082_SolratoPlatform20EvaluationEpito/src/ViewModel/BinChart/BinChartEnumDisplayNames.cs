@@ -11,15 +11,15 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
         private static readonly IReadOnlyDictionary<ConnectionDirection, string> DirectionMap =
             new Dictionary<ConnectionDirection, string>
             {
-                {ConnectionDirection.Uni, "Uni-directional"},
-                {ConnectionDirection.Bi, "Bi-directional"}
+                {ConnectionDirection.OneWay, "Uni-directional"},
+                {ConnectionDirection.TwoWay, "Bi-directional"}
             };
 
         private static readonly IReadOnlyDictionary<ConnectionWeight, string> ConnectionMap =
             new Dictionary<ConnectionWeight, string>
             {
-                {ConnectionWeight.Blocking, "Blocking"},
-                {ConnectionWeight.Uncertain, "Uncertain"}
+                {ConnectionWeight.Strong, "Blocking"},
+                {ConnectionWeight.Weak, "Uncertain"}
             };
 
         public static string GetDisplayName(ConnectionDirection direction)

@@ -12,11 +12,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
     {
         private static readonly IReadOnlyDictionary<ChartLegendPosition, LegendPlacementLocation> ChartToModelMap = new Dictionary<ChartLegendPosition, LegendPlacementLocation>
         {
-            {ChartLegendPosition.None, LegendPlacementLocation.None},
-            {ChartLegendPosition.BelowBottomLeft, LegendPlacementLocation.BelowBottomLeft},
-            {ChartLegendPosition.BelowTable, LegendPlacementLocation.BelowTable},
-            {ChartLegendPosition.BelowBottomRight, LegendPlacementLocation.BelowBottomRight},
-            {ChartLegendPosition.OverlayedTopRight, LegendPlacementLocation.OverlayedTopRight}
+            {ChartLegendPosition.Hidden, LegendPlacementLocation.Hidden},
+            {ChartLegendPosition.Left, LegendPlacementLocation.Left},
+            {ChartLegendPosition.Bottom, LegendPlacementLocation.Bottom},
+            {ChartLegendPosition.Right, LegendPlacementLocation.Right},
+            {ChartLegendPosition.Top, LegendPlacementLocation.Top}
         };
 
         /// <summary>

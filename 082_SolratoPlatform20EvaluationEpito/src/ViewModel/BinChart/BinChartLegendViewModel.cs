@@ -72,7 +72,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
         /// </summary>
         public ChartLegendPosition LegendPosition => _legendModel.IsTagLayerVisible
             ? LegendPlacement
-            : ChartLegendPosition.None;
+            : ChartLegendPosition.Hidden;
 
         public ChartLegendPosition LegendPlacement
         {

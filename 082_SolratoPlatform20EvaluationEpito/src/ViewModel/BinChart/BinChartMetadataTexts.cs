@@ -14,14 +14,14 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
         {
             switch (metadata.MetadataStatus)
             {
-                case BinChartMetadataStatus.Ok:
+                case BinChartMetadataStatus.Available:
                     // An Ok value is formatted with the formatter for the selected source's
                     // column; with no source there is no formatter, so it shows "N/A".
                     return selectedMetadataSource == null
                         ? "N/A"
                         : EpitopeBinningColumnDisplayNames.FindFormatter(selectedMetadataSource.Source)(metadata.Value);
 
-                case BinChartMetadataStatus.Empty:
+                case BinChartMetadataStatus.NotAvailable:
                     return "N/A";
 
                 default:

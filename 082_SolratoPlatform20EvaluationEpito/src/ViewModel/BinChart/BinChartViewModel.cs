@@ -221,13 +221,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
 
             // Each trigger is mapped to the narrowest refresh it needs. A connection selection
             // change only re-evaluates IsAnythingSelected.
-            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningResultsChanged, UpdateTriggers.EpitopeBinningBinGroupingChanged}, UpdateAfterResultsOrBinGroupingChanged);
-            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningGroupingChanged}, UpdateAfterGroupingChanged);
-            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningAntibodyNamingTypeChanged}, UpdateAfterNamingChanged);
-            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningCurveExcluded}, UpdateAfterCurveExcluded);
-            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningCurveMarkersChanged}, UpdateAfterCurveMarkersChanged);
-            updater.RegisterUpdateDependency(new[]{UpdateTriggers.BinChartConnectionSelectionChanged}, UpdateAfterConnectionSelectionChanged);
-            updater.RegisterUpdateDependency(new[]{UpdateTriggers.TableColumnSelectionChanged}, UpdateAfterTableColumnSelectionChanged);
+            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningResultsChanged, UpdateTriggers.EpitopeBinningBinGroupingChanged}, UpdateAfterResultsOrBinGroupingChanged, Enumerable.Empty<Trigger>());
+            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningGroupingChanged}, UpdateAfterGroupingChanged, Enumerable.Empty<Trigger>());
+            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningAntibodyNamingTypeChanged}, UpdateAfterNamingChanged, Enumerable.Empty<Trigger>());
+            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningCurveExcluded}, UpdateAfterCurveExcluded, Enumerable.Empty<Trigger>());
+            updater.RegisterUpdateDependency(new[]{UpdateTriggers.EpitopeBinningCurveMarkersChanged}, UpdateAfterCurveMarkersChanged, Enumerable.Empty<Trigger>());
+            updater.RegisterUpdateDependency(new[]{UpdateTriggers.BinChartConnectionSelectionChanged}, UpdateAfterConnectionSelectionChanged, Enumerable.Empty<Trigger>());
+            updater.RegisterUpdateDependency(new[]{UpdateTriggers.TableColumnSelectionChanged}, UpdateAfterTableColumnSelectionChanged, Enumerable.Empty<Trigger>());
             
             ClipboardActions = new ClipboardActions();
             ChartClipboardViewModel = new ChartClipboardSquareViewModel(ClipboardActions);
@@ -248,7 +248,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
         {
             // Results only affect tags when those come from antibody properties. Other metadata
             // sources keep their values.
-            if (_metadataProvider.SelectedMetadataSource?.ColumnGroup == ColumnGroupType.AntibodyProperties) UpdateMetadataIfVisible();
+            if (_metadataProvider.SelectedMetadataSource?.ColumnGroup == ColumnGroupType.Custom) UpdateMetadataIfVisible();
             UpdateResults();
         }
 

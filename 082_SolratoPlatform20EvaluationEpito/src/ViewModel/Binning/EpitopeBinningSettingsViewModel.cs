@@ -18,9 +18,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
             Parameters = parameters;
             // The option labels are read once here, so changes to the display names later on are
             // not picked up.
-            BlockingCriteriaSeparatelyText = EpitopeBinningTreatUncertainAsOptionDisplayNames.GetDisplayName(EpitopeBinningTreatUncertainAsOption.Separately);
-            BlockingCriteriaAsBlockingText = EpitopeBinningTreatUncertainAsOptionDisplayNames.GetDisplayName(EpitopeBinningTreatUncertainAsOption.AsBlocking);
-            BlockingCriteriaNonBlockingText = EpitopeBinningTreatUncertainAsOptionDisplayNames.GetDisplayName(EpitopeBinningTreatUncertainAsOption.AsNonblocking);
+            BlockingCriteriaSeparatelyText = EpitopeBinningTreatUncertainAsOptionDisplayNames.GetDisplayName(EpitopeBinningTreatUncertainAsOption.Uncertain);
+            BlockingCriteriaAsBlockingText = EpitopeBinningTreatUncertainAsOptionDisplayNames.GetDisplayName(EpitopeBinningTreatUncertainAsOption.Blocking);
+            BlockingCriteriaNonBlockingText = EpitopeBinningTreatUncertainAsOptionDisplayNames.GetDisplayName(EpitopeBinningTreatUncertainAsOption.NonBlocking);
         }
 
         public EpitopeBinningBinSettingsModel Parameters { get; }
@@ -31,8 +31,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
         /// </summary>
         public bool IsIncludeUnidirectional
         {
-            get => Parameters.BinAcceptance == EpitopeBinningBinAcceptanceCriteria.IncludeUnidirectional;
-            set => Parameters.BinAcceptance = value ? EpitopeBinningBinAcceptanceCriteria.IncludeUnidirectional : EpitopeBinningBinAcceptanceCriteria.BidirectionalOnly;
+            get => Parameters.BinAcceptance == EpitopeBinningBinAcceptanceCriteria.Unidirectional;
+            set => Parameters.BinAcceptance = value ? EpitopeBinningBinAcceptanceCriteria.Unidirectional : EpitopeBinningBinAcceptanceCriteria.Bidirectional;
         }
 
         public EpitopeBinningTreatUncertainAsOption BlockingCriteriaChoice

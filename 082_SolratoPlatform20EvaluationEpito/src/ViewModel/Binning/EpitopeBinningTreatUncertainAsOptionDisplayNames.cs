@@ -10,9 +10,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Bin
     {
         private static readonly IReadOnlyDictionary<EpitopeBinningTreatUncertainAsOption, string> Map = new Dictionary<EpitopeBinningTreatUncertainAsOption, string>
         {
-            {EpitopeBinningTreatUncertainAsOption.Separately, "Separately"},
-            {EpitopeBinningTreatUncertainAsOption.TreatAsBlocking, "As blocking"},
-            {EpitopeBinningTreatUncertainAsOption.TreatAsNonBlocking, "As non-blocking"}
+            {EpitopeBinningTreatUncertainAsOption.Uncertain, "Separately"},
+            {EpitopeBinningTreatUncertainAsOption.Blocking, "As blocking"},
+            {EpitopeBinningTreatUncertainAsOption.NonBlocking, "As non-blocking"}
         };
 
         public static string GetDisplayName(EpitopeBinningTreatUncertainAsOption option)

@@ -56,9 +56,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Cur
         {
             switch (groupingMode)
             {
-                case EpitopeBinningCurveGroupingMode.ByPrimary:
+                case EpitopeBinningCurveGroupingMode.Default:
                     return groupingMode.ToString();
-                case EpitopeBinningCurveGroupingMode.AllTogether:
+                case EpitopeBinningCurveGroupingMode.AllCurves:
                     return "All together";
                 default:
                     throw new InvalidOperationException();

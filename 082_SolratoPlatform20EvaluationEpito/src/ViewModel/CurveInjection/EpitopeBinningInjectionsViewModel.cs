@@ -193,21 +193,21 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Cur
         private static List<EpitopeBinningEpitopeBinningAssignableInjectionViewModel> CreateAvailablePrimaryAntibodyInjectionViewModels(
             IEnumerable<InjectionTypeAndIndexAndSubInjectionModel> availablePrimaryAntibodyInjections)
         {
-            return availablePrimaryAntibodyInjections.Select(i => new EpitopeBinningEpitopeBinningAssignableInjectionViewModel(AssignableInjectionType.PrimaryAntibody, i))
+            return availablePrimaryAntibodyInjections.Select(i => new EpitopeBinningEpitopeBinningAssignableInjectionViewModel(AssignableInjectionType.PrimaryAntibodyInjection, i))
                 .ToList();
         }
 
         private static List<EpitopeBinningEpitopeBinningAssignableInjectionViewModel> CreateAvailableSecondaryAntibodyInjectionViewModels(
             IEnumerable<InjectionTypeAndIndexAndSubInjectionModel> availableSecondaryAntibodyInjections)
         {
-            return availableSecondaryAntibodyInjections.Select(i => new EpitopeBinningEpitopeBinningAssignableInjectionViewModel(AssignableInjectionType.SecondaryAntibody, i))
+            return availableSecondaryAntibodyInjections.Select(i => new EpitopeBinningEpitopeBinningAssignableInjectionViewModel(AssignableInjectionType.SecondaryAntibodyInjection, i))
                 .ToList();
         }
         
         private static List<EpitopeBinningEpitopeBinningAssignableInjectionViewModel> CreateAvailableAntigenInjectionViewModels(
             IEnumerable<InjectionTypeAndIndexAndSubInjectionModel> availableAntigenInjections)
         {
-            return availableAntigenInjections.Select(i => new EpitopeBinningEpitopeBinningAssignableInjectionViewModel(AssignableInjectionType.Antigen, i)).ToList();
+            return availableAntigenInjections.Select(i => new EpitopeBinningEpitopeBinningAssignableInjectionViewModel(AssignableInjectionType.AntigenInjection, i)).ToList();
         }
 
         private EpitopeBinningEpitopeBinningAssignableInjectionViewModel GetSelectedPrimaryAntibodyInjection()

@@ -28,11 +28,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Hea
         {
             get
             {
-                return _settingsModel.SelectionMirroringSetting == EpitopeBinningHeatMapSelectionMirroringSetting.MirroringEnabled;
+                return _settingsModel.SelectionMirroringSetting == EpitopeBinningHeatMapSelectionMirroringSetting.Mirrored;
             }
             set
             {
-                _settingsModel.SelectionMirroringSetting = value ? EpitopeBinningHeatMapSelectionMirroringSetting.MirroringEnabled : EpitopeBinningHeatMapSelectionMirroringSetting.MirroringDisabled;
+                _settingsModel.SelectionMirroringSetting = value ? EpitopeBinningHeatMapSelectionMirroringSetting.Mirrored : EpitopeBinningHeatMapSelectionMirroringSetting.NoMirroring;
             }
         }
 
@@ -43,11 +43,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Hea
         {
             get
             {
-                return _settingsModel.SelectionToggleSetting == EpitopeBinningHeatMapSelectionToggleSetting.TogglingOn;
+                return _settingsModel.SelectionToggleSetting == EpitopeBinningHeatMapSelectionToggleSetting.Toggle;
             }
             set
             {
-                _settingsModel.SelectionToggleSetting = value ? EpitopeBinningHeatMapSelectionToggleSetting.TogglingOn : EpitopeBinningHeatMapSelectionToggleSetting.TogglingOff;
+                _settingsModel.SelectionToggleSetting = value ? EpitopeBinningHeatMapSelectionToggleSetting.Toggle : EpitopeBinningHeatMapSelectionToggleSetting.NoToggle;
             }
         }
 

@@ -24,8 +24,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Hea
         /// Display texts come from the sorting and filter type helpers, so the labels match the
         /// enum values.
         /// </summary>
-        public string SortingByCycleText => HeatMapSortingTypes.DisplayName(HeatMapSortingType.ByCycle);
-        public string SortingByBinText => HeatMapSortingTypes.DisplayName(HeatMapSortingType.ByBin);
+        public string SortingByCycleText => HeatMapSortingTypes.DisplayName(HeatMapSortingType.None);
+        public string SortingByBinText => HeatMapSortingTypes.DisplayName(HeatMapSortingType.GroupByBin);
 
         public HeatMapSortingType HeatMapSortingTypeSelection
         {
@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Hea
             set => _model.SortingSetting = value;
         }
         public string FilteringNoneText => HeatMapFilterTypes.DisplayName(HeatMapFilterType.None);
-        public string FilteringRemoveEmptyText => HeatMapFilterTypes.DisplayName(HeatMapFilterType.RemoveEmpty);
+        public string FilteringRemoveEmptyText => HeatMapFilterTypes.DisplayName(HeatMapFilterType.RemoveEmptyRowsAndColumns);
         public HeatMapFilterType HeatMapFilterTypeSelection
         {
             get => _model.FilteringSetting;

@@ -12,7 +12,6 @@ using Solrato.Platform20.Common.Resources.Components.MenuItemViewModel;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap.CellMetadata;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap.Styling.Coloring;
-using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Markers.Model;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Selection;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterface;
@@ -21,6 +20,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
+using Trigger = Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling.Trigger;
 using JetBrains.Annotations;
 
 namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.HeatMap
@@ -227,14 +227,14 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Hea
       var blockingTypeColorPalette = new BlockingTypeColorPalette(new Dictionary<EpitopeBinningBlockResponse, Brush>()
         {
           {
-            EpitopeBinningBlockResponse.StrongBlock,
+            EpitopeBinningBlockResponse.Blocking,
             new SolidColorBrush(Color.FromArgb(200, 255, 101, 92))
           },
-          {EpitopeBinningBlockResponse.Binding, Brushes.White},
-          {EpitopeBinningBlockResponse.None, Brushes.White},
-          {EpitopeBinningBlockResponse.Unknown, Brushes.LightGray},
+          {EpitopeBinningBlockResponse.NonBlocking, Brushes.White},
+          {EpitopeBinningBlockResponse.NoData, Brushes.White},
+          {EpitopeBinningBlockResponse.Uncertain, Brushes.LightGray},
           {
-            EpitopeBinningBlockResponse.InteractsAdditive,
+            EpitopeBinningBlockResponse.Displacement,
             new SolidColorBrush(Color.FromArgb(150, 250, 192, 0))
           },
         }
@@ -261,8 +261,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Hea
         new AggregateColorPalette<HeatMapColorByMode, HeatMapColorByParameters>(
           new Dictionary<HeatMapColorByMode, IColorPalette<HeatMapColorByParameters>>()
           {
-            {HeatMapColorByMode.BinningColor, binColorPalette},
-            {HeatMapColorByMode.BlockingTypeColor, blockingTypeColorPalette}
+            {HeatMapColorByMode.Bin, binColorPalette},
+            {HeatMapColorByMode.BlockingCharacteristics, blockingTypeColorPalette}
           },
           _ => _.Mode);
 

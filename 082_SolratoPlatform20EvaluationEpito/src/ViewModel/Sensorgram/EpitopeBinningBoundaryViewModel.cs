@@ -14,7 +14,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 
 namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Sensorgram
 {
-    public class EpitopeBinningBoundaryViewModel : PropertyChangedNotifier, IBoundaryLineViewModel
+    public class EpitopeBinningBoundaryViewModel : PropertyChangedNotifier, IBoundaryLineViewModel, IBoundaryLine
     {
         private readonly List<EpitopeBinningLinesViewModel> _lines;
         private readonly IUpdateModule? _updater;
@@ -56,10 +56,10 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Sen
                   new EpitopeBinningLowerHorizontalLinesViewModel(
                       model, callback, _boundaryLinesVisibleInChart,
                       BlockingClassSource.
-                          GetBlockName(EpitopeBinningBlockResponse.ResponseClass4), _gxPFeature),
+                          GetBlockName(EpitopeBinningBlockResponse.Blocking), _gxPFeature),
                   new EpitopeBinningUpperHorizontalLinesViewModel(
                       model, callback, _boundaryLinesVisibleInChart,
-                      BlockingClassSource.GetBlockName(EpitopeBinningBlockResponse.ResponseClass1), _gxPFeature),
+                      BlockingClassSource.GetBlockName(EpitopeBinningBlockResponse.NonBlocking), _gxPFeature),
                   new EpitopeBinningLeftVerticalLinesViewModel(model, callback, _boundaryLinesVisibleInChart, "", _gxPFeature),
                   new EpitopeBinningRightVerticalLinesViewModel(model, callback, _boundaryLinesVisibleInChart, "", _gxPFeature)
             };

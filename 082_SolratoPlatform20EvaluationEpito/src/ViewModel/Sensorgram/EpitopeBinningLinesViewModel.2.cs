@@ -5,6 +5,7 @@ using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Boundary;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram;
 using Solrato.Platform20.Common.Resources.Styles;
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 
 namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Sensorgram

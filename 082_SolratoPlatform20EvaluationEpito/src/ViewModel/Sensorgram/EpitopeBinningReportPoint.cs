@@ -4,6 +4,7 @@ using System.Windows.Media;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Styles;
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 
 namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Sensorgram

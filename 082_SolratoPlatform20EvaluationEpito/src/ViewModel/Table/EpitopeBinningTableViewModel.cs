@@ -16,6 +16,7 @@ using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table.ViewModels;
@@ -110,19 +111,19 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tab
             _updater = updater.CreateChild("TableUpdater");
             _updater?.RegisterUpdateDependency(
                 new[] { UpdateTriggers.EpitopeBinningCurveExcluded, UpdateTriggers.EpitopeBinningCurveExcludedNotApplied },
-                new Updater(() => RunAction(CurveExcluded)));
+                new Updater(() => RunAction(CurveExcluded)), Enumerable.Empty<Trigger>());
             _updater?.RegisterUpdateDependency(
                 new[] { UpdateTriggers.EpitopeBinningCurveMarkersChanged },
-                new Updater(() => RunAction(CurveMarkersChanged)));
+                new Updater(() => RunAction(CurveMarkersChanged)), Enumerable.Empty<Trigger>());
             _updater?.RegisterUpdateDependency(
                 new[] { UpdateTriggers.HeatMapAndTableSelectionChanged },
-                new Updater(() => RunAction(UpdateSelection)));
+                new Updater(() => RunAction(UpdateSelection)), Enumerable.Empty<Trigger>());
             _model = model;
             _guiState = guiState;
             _sourceRoots = sourceRoots;
             _concentrationUnit = concentrationUnit;
             _visibilityProvider = visibilityProvider;
-            SelectionMode = TableSelectionMode.Single;
+            SelectionMode = TableSelectionMode.NormalMultiSelect;
             AllRows = allRows;
             // VisibleRows is a deferred query, so it re-evaluates IsRowVisible each time it is
             // enumerated; Rows takes a snapshot instead, which is why visibility changes must
@@ -291,7 +292,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tab
             // depend on exclusion are refreshed; otherwise the rows themselves must be refiltered.
             if (_guiState.IsExcludedDataShown)
             {
-                UpdateColumnCells(GeneralVariableType.SelectCurveDataPoints);
+                UpdateColumnCells(GeneralVariableType.Excluded);
                 UpdateEpitopeBinningColumnCells();
             }
             else
@@ -336,7 +337,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tab
 
         private void UpdateAfterCurveMarkersChanged()
         {
-            UpdateColumnCells(GeneralVariableType.AvailableNotTestedCurves);
+            UpdateColumnCells(GeneralVariableType.Markers);
             RaisePropertyChanged(() => MenuItems);
         }
 
@@ -362,13 +363,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tab
             // Only the first column of the given type is refreshed, and columns without a model or
             // column are skipped.
             return Columns.Cast<EpitopeBinningColumnViewModel>()
-                    .FirstOrDefault(c => c.Model?.Column?.GeneralVariableType == columnType);
+                    .FirstOrDefault(c => (c.Model?.Source as GeneralVariableSource)?.ColumnType == columnType);
         }
 
         private IEnumerable<EpitopeBinningColumnViewModel> FindEpitopeBinningColumns()
         {
             return Columns.Cast<EpitopeBinningColumnViewModel>()
-                    .Where(c => c.Model.ColumnGroup == ColumnGroupType.EpitopeBinning);
+                    .Where(c => c.Model.ColumnGroup == ColumnGroupType.Custom);
         }
         private void UpdateColumnCells(EpitopeBinningColumnViewModel column)
         {

@@ -39,12 +39,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tem
         {
             switch (injection.InjectionType)
             {
-                case EvaluationManagement.DataModels.InjectionDataModelType.NoInjection:
-                    return EnumDisplayNames.ToDisplayName(EvaluationManagement.DataModels.InjectionDataModelType.NoInjection);
-                case EvaluationManagement.DataModels.InjectionDataModelType.SpotExclusion:
-                    // A spot exclusion is named from GeneralVariableType rather than from the
-                    // injection enum.
-                    return EnumDisplayNames.ToDisplayName(GeneralVariableType.SpotExclusion);
+                case EvaluationManagement.DataModels.InjectionDataModelType.None:
+                    return EnumDisplayNames.ToDisplayName(EvaluationManagement.DataModels.InjectionDataModelType.None);
                 default:
                     return new InjectionTypeAndIndexAndSubInjectionViewModel(injection.InjectionType, injection.Index, injection.NamedSubInjection).ToString();
             }

@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tem
             {
                 new PreviewRow(
                     "Include uni-directional",
-                    _model.BinAcceptanceCriteria == EpitopeBinningBinAcceptanceCriteria.IncludeUnidirectionalBinnings),
+                    _model.BinAcceptanceCriteria == EpitopeBinningBinAcceptanceCriteria.Unidirectional),
                 new PreviewRow(
                     "Bin uncertain",
                     EpitopeBinningTreatUncertainAsOptionDisplayNames.GetDisplayName(_model.UncertainHandling)

@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tem
 
             // A blank injection only means something in the source-in-blank mode, and a null blank
             // model is skipped.
-            if (_model.CurveSubtraction.CurveSubtractionMode == CurveSubtractionMode.SourceInBlank && _model.BlankInjection != null)
+            if (_model.CurveSubtraction.CurveSubtractionMode == CurveSubtractionMode.SubtractBlankDefinition && _model.BlankInjection != null)
             {
                 // The template is applied onto a fresh empty injection model so that the model's
                 // own text format can be reused.

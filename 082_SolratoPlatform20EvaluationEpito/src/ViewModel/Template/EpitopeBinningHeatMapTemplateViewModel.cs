@@ -27,9 +27,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tem
                 new PreviewRow("Sorting", HeatMapSortingTypes.DisplayName(_model.SortingSetting)),
                 new PreviewRow("Filtering", HeatMapFilterTypes.DisplayName(_model.FilterSetting)),
                 new PreviewRow("Mirror selection",
-                    _model.SelectionMirroringSetting == EpitopeBinningHeatMapSelectionMirroringSetting.EnableMirroringOfSelection),
+                    _model.SelectionMirroringSetting == EpitopeBinningHeatMapSelectionMirroringSetting.Mirrored),
                 new PreviewRow("Toggle selection",
-                    _model.SelectionToggleSetting == EpitopeBinningHeatMapSelectionToggleSetting.EnableToggleModeForSelection),
+                    _model.SelectionToggleSetting == EpitopeBinningHeatMapSelectionToggleSetting.Toggle),
                 new PreviewRow("Cell metadata",
                     columnNameService.ToDisplayString(_model.SelectedMetadataSourceColumn, false))
             });

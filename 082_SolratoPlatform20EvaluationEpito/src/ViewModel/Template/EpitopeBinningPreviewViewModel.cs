@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tem
             Boolean isReadOnly,
             PreviewDataGridRowsFactory previewDataGridRowsFactory,
             IEvaluationMethodItemViewModelCallback callback)
-            : base(PassThroughNonNull(model).Id, model.Name, MethodItemType.EpitopeBinningPreview, groups, isIncludedChangedAction, callback)
+            : base(PassThroughNonNull(model).Id, model.Name, MethodItemType.EpitopeBinning, groups, isIncludedChangedAction, callback)
         {
             // Model must be assigned before CreateTable runs, because the table reads every
             // setting from it.

@@ -27,15 +27,15 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tem
         /// The four limit and integration strings share one rule: NaN or infinity shows as an empty
         /// cell, any finite value goes through ValueFormatter.
         /// </summary>
-        public string LowerLimit => TableValueDouble2String(_model.LowerLimit, ValueFormatType.Numeric);
+        public string LowerLimit => TableValueDouble2String(_model.LowerLimit, ValueFormatType.NoRounding);
 
-        public string UpperLimit => TableValueDouble2String(_model.UpperLimit, ValueFormatType.Numeric);
+        public string UpperLimit => TableValueDouble2String(_model.UpperLimit, ValueFormatType.NoRounding);
 
-        public string Left => TableValueDouble2String(_model.LeftIntegrationPos, ValueFormatType.Numeric);
+        public string Left => TableValueDouble2String(_model.LeftIntegrationPos, ValueFormatType.NoRounding);
 
-        public string Right => TableValueDouble2String(_model.RightIntegrationPos, ValueFormatType.Numeric);
+        public string Right => TableValueDouble2String(_model.RightIntegrationPos, ValueFormatType.NoRounding);
 
-        public static string TableValueDouble2String(double value, ValueFormatType type = ValueFormatType.Numeric)
+        public static string TableValueDouble2String(double value, ValueFormatType type = ValueFormatType.NoRounding)
         {
             // NaN and both infinities give an empty string, so an unset value shows as a blank
             // cell rather than "NaN" or "∞".

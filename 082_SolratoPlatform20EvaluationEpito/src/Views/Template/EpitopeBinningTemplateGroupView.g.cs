@@ -9,9 +9,6 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
-using Solrato.Platform20.Common.Framework.ViewServices;
-using Solrato.Platform20.Common.JalviRo.Wpf;
-using Solrato.Platform20.Common.Resources.UserControls.Controls;
 using System;
 using System.Diagnostics;
 using System.Windows;
