@@ -202,7 +202,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Factory
                 
                     // A start that does not end in Execute keeps the current page, so the operator
                     // can retry from the same place.
-                    if (nextRunPage.RunResultType != InstrumentActivityRequestResult.ResultType.Execute)
+                    if (nextRunPage.RunResultType != InstrumentActivityRequestResult.ResultType.Success)
                     {
                         return false;
                     }
@@ -223,7 +223,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Factory
                     UpdateBufferSelectorVariable(mdlMethod, nextRunPage.RuntimePredictor.UseBufferPosition);
                     nextRunPage.StartNoCurveRun(mdlMethod.GenerateMethod((int) bufferSelectorOption), this, requestId, nextRunPage.AllowStartWithoutChip);
 
-                    if (nextRunPage.RunResultType != InstrumentActivityRequestResult.ResultType.Execute)
+                    if (nextRunPage.RunResultType != InstrumentActivityRequestResult.ResultType.Success)
                     {
                         return false;
                     }

@@ -128,7 +128,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Factory
 
         private static bool BufferSelectorIsRequestedByPageAndAvailable(PageBase page)
         {
-            return page.SupportBufferSelection && page.BufferPosition != BufferPosition.Unspecified;
+            return page.SupportBufferSelection && page.BufferPosition != BufferPosition.None;
         }
 
         /// <summary>
@@ -325,13 +325,13 @@ namespace Solrato.Platform20.Control.ToolDriver.Factory
         {
             switch (bufferPosition)
             {
-                case BufferPosition.Unspecified: //no buffer selected  Maintain the current buffer setting
+                case BufferPosition.None: //no buffer selected  Maintain the current buffer setting
                     // An empty value leaves the current buffer setting as it is.
                     return ""; 
-                case BufferPosition.Buffer01:
-                case BufferPosition.Buffer02:
-                case BufferPosition.Buffer03:
-                case BufferPosition.Buffer04:
+                case BufferPosition.A:
+                case BufferPosition.B:
+                case BufferPosition.C:
+                case BufferPosition.D:
                     return bufferPosition.ToString();
             }
             // Any value not listed above, such as a newly added enum member, throws.

@@ -22,15 +22,15 @@ namespace Solrato.Platform20.Control.ToolDriver.Models
             {
                 // An explicitly set position wins. Otherwise the first checked box that has a
                 // position decides, and NA is returned if none does.
-                if (_finalBufferPosition != BufferPosition.NA || CheckOptionList == null) return _finalBufferPosition;
+                if (_finalBufferPosition != BufferPosition.None || CheckOptionList == null) return _finalBufferPosition;
                 foreach (var cb in CheckOptionList)
                 {
-                    if (cb.State && cb.FinalBufferPosition != BufferPosition.NA)
+                    if (cb.State && cb.FinalBufferPosition != BufferPosition.None)
                     {
                         return cb.FinalBufferPosition;
                     }
                 }
-                return BufferPosition.NA;
+                return BufferPosition.None;
             }
             set
             {

@@ -60,7 +60,7 @@ public class PositioningPage : PageBase
 		var rack = method.CreateRackWithPositions(rackPosition);
 		foreach (var vialLocation in vialLocations)
 		{
-			var vial = rack[vialLocation];
+			var vial = rack.GetVial(vialLocation);
 			// A volume equal to the maximum still fits; only a larger one is reported.
 			if (vial.Volume <= vial.MaxVolume)
 			{

@@ -2,6 +2,7 @@ using System;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.EventArgsMethodRun;
+using InstrumentActivityQueue = Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
 using Solrato.Platform20.Control.ToolDriver.Factory;
 using Solrato.Platform20.DAL.Entity.Models;
 
@@ -115,16 +116,16 @@ public class RunPage : PageBase
 				return;
 			}
 
-			// Aborted logs a failure, Stopped or Ready logs success; any other state logs neither
+			// Aborted logs a failure, Ready logs success; any other state logs neither
 			// but still writes the run time.
 			if (args.Run.State == RunState.Aborted)
 			{
 				controlSoftware.LogUsageFailed(runType + "." + scriptName, args.Run.ExitCode);
 			}
 
-			if (args.Run.State == RunState.Stopped || args.Run.State == RunState.Ready)
+			if (args.Run.State == RunState.Ready)
 			{
-				controlSoftware.LogUsageReady(runType + "." + scriptName, InstrumentActivityState.RunningSuccessful);
+				controlSoftware.LogUsageReady(runType + "." + scriptName, InstrumentActivityState.Ready);
 			}
 
 			var currentDateTime = DateTime.Now;

@@ -4,10 +4,11 @@ namespace Solrato.Platform20.Control.ToolDriver.Models
     using System.Collections.Generic;
     using System.Configuration;
     using System.Linq;
-    using Interfaces;
+    using Solrato.Platform20.Control.Interfaces;
     using Solrato.Platform20.Common.Logging;
     using Solrato.Platform20.Common.Positioning.RackPositions;
-    using Interfaces.MultiSystem.Tool.Data;
+    using Solrato.Platform20.Control.Interfaces.MultiSystem.Tool.Data;
+    using InstrumentActivityQueue = Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
     using MdlGeneration;
     using Services;
     using Factory;
@@ -462,15 +463,15 @@ namespace Solrato.Platform20.Control.ToolDriver.Models
             if (currentSequence == null)
                 throw new System.ArgumentNullException("currentSequence");
 
-            var finalBufferPosition = BufferPosition.NoBuffer;
+            var finalBufferPosition = BufferPosition.None;
 
             foreach (var currentPage in currentSequence)
             {
-                if (currentPage.BufferPosition != BufferPosition.NoBuffer)
+                if (currentPage.BufferPosition != BufferPosition.None)
                 {
                     return currentPage.BufferPosition;
                 }
-                if (currentPage.IsFinalBufferPositionDefined && currentPage.FinalBufferPosition != BufferPosition.NoBuffer)
+                if (currentPage.IsFinalBufferPositionDefined && currentPage.FinalBufferPosition != BufferPosition.None)
                 {
                     finalBufferPosition = currentPage.FinalBufferPosition;
                 }

@@ -37,12 +37,12 @@ namespace Solrato.Platform20.Control.ToolDriver.Positioning
             var newVial = newRack.GetVial(newPosition.Position);
 
             //Compare supportsMix from racks
-            if (dragged.Any(r => r.Volume == 0) && !newVial.SupportsMix)
+            if (dragged.Any(r => r.Volume == 0) && !newVial.VialType.IsMixSupported)
             {
                 return "Vial does not support mix";
             }
 
-            if (dropped.Any(r => r.Volume == 0) && !oldVial.SupportsMix)
+            if (dropped.Any(r => r.Volume == 0) && !oldVial.VialType.IsMixSupported)
             {
                 return "Moving will cause the target mix vial to move to a vial that does not support mix";
             }

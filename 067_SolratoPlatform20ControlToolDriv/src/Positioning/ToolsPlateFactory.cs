@@ -17,7 +17,7 @@ namespace  Solrato.Platform20.Control.ToolDriver.Positioning
             DragDropCallback = dragDropCallback ?? throw new ArgumentNullException(nameof(dragDropCallback));
             // Vials use the KeepIfNotBooked exclusion, and colours and tooltips come from the
             // retriever.
-            Factory = new PlateVialFactory(metadataRetriever, needle, VialStateExclusion.KeepIfNotBooked);
+            Factory = new PlateVialFactory(metadataRetriever, needle, VialStateExclusion.IncludeAllStates);
         }
 
         private IPlateDragDropCallback DragDropCallback { get; }
@@ -39,7 +39,7 @@ namespace  Solrato.Platform20.Control.ToolDriver.Positioning
                 DragDropCallback,
                 new SelectionHandler<HotelPosition>(),
                 rack.RackType,
-                ExtraPlateOperations.Move
+                ExtraPlateOperations.None
             );
         }
     }

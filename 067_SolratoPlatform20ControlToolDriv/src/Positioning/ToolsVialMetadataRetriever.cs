@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Positioning
         {
             if (!vial.IsBooked)
             {
-                return WellColor.White;
+                return WellColor.WhiteBrush;
             }
 
             var contentType = _method
@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Positioning
 
             if (contentType == null)
             {
-                return WellColor.White;
+                return WellColor.WhiteBrush;
             }
 
             // Each content type gets the next colour index the first time it is seen. The mapping
@@ -50,15 +50,9 @@ namespace Solrato.Platform20.Control.ToolDriver.Positioning
         {
             switch (vial.VialContent.PositionRowType)
             {
-                case PositionRowType.Mix:
-                case PositionRowType.Waste:
-                    // Passing -1 instead of a volume makes the tooltip show the given label, such
-                    // as "Empty" or "Full".
+                case PositionRowType.MixPosition:
+                    // Passing -1 instead of a volume makes the tooltip show the given label.
                     return vial.IsBooked ? ContentToolTip.Create(vial.VialContent, -1, "Empty") : null;
-
-                case PositionRowType.Reagent:
-                case PositionRowType.SystemLiquid:
-                    return vial.IsBooked ? ContentToolTip.Create(vial.VialContent, -1, "Full") : null;
 
                 default:
                     return vial.IsBooked ? ContentToolTip.Create(vial.VialContent, vial.Volume, "µl") : null;
@@ -72,7 +66,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Positioning
 
         public bool IsMix(Vial vial)
         {
-            return vial.VialContent.PositionRowType == PositionRowType.Mix;
+            return vial.VialContent.PositionRowType == PositionRowType.MixPosition;
         }
 
         public bool IsReturnPosition(Vial vial)

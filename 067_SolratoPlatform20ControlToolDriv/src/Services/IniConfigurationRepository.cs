@@ -136,12 +136,12 @@ namespace Solrato.Platform20.Control.ToolDriver.Services
                     // Each comma-separated name is parsed with Enum.Parse, which throws on a name
                     // that is not a BufferSelectorOption member. One bad entry therefore fails the
                     // whole lookup, not just that entry.
-                    if (optionsText.Split(',').Select(x => (BufferSelectorOption)Enum.Parse(typeof(BufferSelectorOption), x)).Contains(instrumentBufferSelectorOption))
+                    if (optionsText.Split(',').Select(x => (BufferSelectorOption)Enum.Parse(typeof(BufferSelectorOption), x, true)).Contains(instrumentBufferSelectorOption))
                     {
                         return sectionKey;
                     }
                 }
-                else if ((BufferSelectorOption)Enum.Parse(typeof(BufferSelectorOption), optionsText) == instrumentBufferSelectorOption)
+                else if ((BufferSelectorOption)Enum.Parse(typeof(BufferSelectorOption), optionsText, true) == instrumentBufferSelectorOption)
                 {
                     return sectionKey;
                 }
@@ -537,7 +537,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Services
                     {
                         // A check box with no FinalBufferPosition of its own falls back to
                         // UserDefined, not to the page-level value.
-                        checkBox.FinalBufferPosition = BufferPosition.UserDefined;
+                        checkBox.FinalBufferPosition = BufferPosition.None;
                     }
 
                     checkBox.ExperimentList.Clear();

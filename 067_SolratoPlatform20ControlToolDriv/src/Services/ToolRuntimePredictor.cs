@@ -27,7 +27,7 @@ namespace  Solrato.Platform20.Control.ToolDriver.Services
             get
             {
                 
-                if (UseBufferPosition == BufferPosition.NA || _context.BufferPosition == UseBufferPosition ||
+                if (UseBufferPosition == BufferPosition.None || _context.BufferPosition == UseBufferPosition ||
                     DoNotAutomaticallyPrimeBuffer)
                 {
                     return TimeSpan.FromSeconds(EstimatedExperimentRuntime);
@@ -54,7 +54,7 @@ namespace  Solrato.Platform20.Control.ToolDriver.Services
             _context = inContext;
             var changedContext = inContext.Clone();
 
-            if (UseBufferPosition != BufferPosition.NA)
+            if (UseBufferPosition != BufferPosition.None)
             {
                 changedContext.BufferPosition = UseBufferPosition;
             }
