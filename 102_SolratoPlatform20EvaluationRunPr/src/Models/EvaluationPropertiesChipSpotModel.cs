@@ -130,9 +130,9 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.Models
         {
             switch (sensorgramTypeDal)
             {
-                case SensorgramTypeDal.Active:
+                case SensorgramTypeDal.Act:
                     return CurveTypeOption.Active;
-                case SensorgramTypeDal.Reference:
+                case SensorgramTypeDal.Ref:
                     return CurveTypeOption.Reference;
                 default:
                     return CurveTypeOption.Active;
@@ -146,8 +146,8 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.Models
         private static SensorgramTypeDal ConvertToEntityCurveType(CurveTypeOption curveType)
         {
             return curveType != 0
-                       ? SensorgramTypeDal.Active
-                       : SensorgramTypeDal.Reference;
+                       ? SensorgramTypeDal.Act
+                       : SensorgramTypeDal.Ref;
         }
 
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "Handled in callers.")]

@@ -74,7 +74,7 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.Models
 
         public static bool IsCurveTypeSelectionAvailable(FlowCellType flowCell)
         {
-            return flowCell == FlowCellType.ReferenceFlowCell || flowCell == FlowCellType.ImmobilizationProgramFlowCell;
+            return flowCell == FlowCellType.One || flowCell == FlowCellType.Two || flowCell == FlowCellType.Three || flowCell == FlowCellType.Four;
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Windows;
-using Solrato.Platform20.Common.CommandManager;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Formatting;
@@ -11,7 +10,6 @@ using Solrato.Platform20.Common.SecurityManagement.Authentication;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels.Properties;
 
 namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
 {
@@ -413,7 +411,7 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
 
         /// <summary>
         /// Both open commands need the user to be allowed to proceed, the control software to be
-        /// installed, and a Sensor or Simulation run; other instrument types are never opened.
+        /// installed, and a run of a supported instrument type; NotSupported runs are never opened.
         /// </summary>
         private bool CanOpenInControl()
         {
@@ -422,20 +420,19 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
                 return false;
             }
 
-            return _runMetadata.InstrumentType == EvaluationManagement.DataModels.InstrumentType.Sensor ||
-                   _runMetadata.InstrumentType == EvaluationManagement.DataModels.InstrumentType.Simulation;
+            return _runMetadata.InstrumentType != EvaluationManagement.DataModels.InstrumentType.NotSupported;
         }
 
         private void OpenRunInControl()
         {
-            _securityHandler.Navigator.StartAnotherApplication(Solrato8KApplicationType.SolratoInsightController, NavigationTarget.ShowRunEditor, _runMetadata.RunId);
+            _securityHandler.Navigator.StartAnotherApplication(SolratoInsightApplicationType.Control, NavigationTarget.ShowRunEditor, _runMetadata.RunId);
         }
 
         private void OpenMethodInControl()
         {
             // Passes the run id, not a method id, so the control software finds the method through
             // the run.
-            _securityHandler.Navigator.StartAnotherApplication(Solrato8KApplicationType.SolratoInsightController, NavigationTarget.ShowMethodEditor, _runMetadata.RunId);
+            _securityHandler.Navigator.StartAnotherApplication(SolratoInsightApplicationType.Control, NavigationTarget.ShowMethodEditor, _runMetadata.RunId);
         }
 
         /// <summary>
@@ -443,7 +440,7 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
         /// commands disabled.
         /// </summary>
         private bool ControlIsInstalled() =>
-            _securityHandler?.Navigator?.IsAnotherApplicationInstalled(Solrato8KApplicationType.SolratoInsightController) ??
+            _securityHandler?.Navigator?.IsAnotherApplicationInstalled(SolratoInsightApplicationType.Control) ??
             false;
 
 

@@ -1,15 +1,11 @@
 using System.Windows;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.ListUtilities;
 using Solrato.Platform20.Common.SecurityManagement.Authentication;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Common.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveFit;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
-using Solrato.Platform20.Evaluation.RunPropertiesEditor.Command;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
-using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels.Properties;
 
 namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
 {

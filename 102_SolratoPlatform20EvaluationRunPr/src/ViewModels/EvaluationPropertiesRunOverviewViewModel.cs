@@ -91,19 +91,18 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
                 return false;
             }
 
-            return _runData.InstrumentType == InstrumentType.Sensor ||
-                   _runData.InstrumentType == InstrumentType.Simulation;
+            return _runData.InstrumentType != InstrumentType.NotSupported;
         }
 
         private void OpenMethodInControl()
         {
             // Despite the command name, this opens the run editor, not the method editor.
-            _securityHandler!.Navigator.StartAnotherApplication(Solrato8KApplicationType.SolratoInsightController,
+            _securityHandler!.Navigator.StartAnotherApplication(SolratoInsightApplicationType.Control,
                 NavigationTarget.ShowRunEditor, _runData.RunId);
         }
 
         private bool ControlIsInstalled() =>
-            _securityHandler?.Navigator?.IsAnotherApplicationInstalled(Solrato8KApplicationType.SolratoInsightController) ??
+            _securityHandler?.Navigator?.IsAnotherApplicationInstalled(SolratoInsightApplicationType.Control) ??
             false;
     }
 }

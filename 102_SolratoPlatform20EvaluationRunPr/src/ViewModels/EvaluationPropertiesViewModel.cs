@@ -11,9 +11,7 @@ using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Resources;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
-using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels.Properties;
 
 namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
 {
@@ -37,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
         public EvaluationPropertiesViewModel(EvaluationPropertiesModel model, IDialogService dialogService,
             bool solventCorrectionPerformed, ISecurityHandler? securityHandler, IEvaluationPropertiesCallback? callback,
             IGxPFeature? gxPFeature)
-            : base("Properties", EvaluationItemType.PropertiesItem, gxPFeature)
+            : base("Properties", EvaluationItemType.Properties, gxPFeature)
         {
             _model = model;
             _dialogService = dialogService;

@@ -5,7 +5,6 @@ using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
-using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels.Properties;
 
 namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
 {

@@ -49,6 +49,16 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
             return array;
         }
 
+        /// <summary>
+        /// Gives NaN for every value when there is no fit.
+        /// </summary>
+        [NotNull]
+        public Func<double[], double[]> FitFunction()
+        {
+            var polynom = _polynom;
+            return xs => polynom?.Calculate(xs) ?? NaNArray(xs.Length);
+        }
+
         [CanBeNull]
         private double? GetChi2() => _polynom == null ? (double?)null : IncludedPoints().Count > 3 ? _polynom.Chi2 : double.NaN;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.SignalProcessing.SignalCorrection.SolventCorrection;
 using JetBrains.Annotations;
-using Point = Solrato.Platform20.Common.CurveMath.Point;
 
 namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
 {
@@ -16,9 +15,9 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
     {
         private const double GoodEnoughChi2 = 1;
 
-        private const RegionOfExclusion ExclusionRegion = RegionOfExclusion.MiddleThird;
+        private const RegionOfExclusion ExclusionRegion = RegionOfExclusion.Everywhere;
 
-        private const SignificanceLevel Significance = SignificanceLevel._95Percent;
+        private const SignificanceLevel Significance = SignificanceLevel.Relaxed;
 
         private const bool IdentifyGoodLeveragePoints = false;
 

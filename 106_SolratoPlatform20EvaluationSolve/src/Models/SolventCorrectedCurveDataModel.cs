@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
             _reportPoints = reportPoints;
 
             // Keeps the original flow cell and changes only the sensorgram type.
-            CurveOrigin = original.CurveOrigin.WithType(SensorgramType.SolventCorrected, _original.CurveOrigin.FlowCell);
+            CurveOrigin = original.CurveOrigin.WithType(SensorgramType.Corr, _original.CurveOrigin.FlowCell);
         }
 
         public CycleModel Cycle => _original.Cycle;

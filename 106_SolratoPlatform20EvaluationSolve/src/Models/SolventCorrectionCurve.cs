@@ -287,11 +287,11 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
         {
             switch (type)
             {
-                case SensorgramType.Reference:
+                case SensorgramType.Ref:
                     return RefCurve;
-                case SensorgramType.ReferenceSubtracted:
+                case SensorgramType.RefSub:
                     return RefSubCurve;
-                case SensorgramType.Active:
+                case SensorgramType.Act:
                     return ActCurve;
                 default:
                     // Any other value, including an undefined enum value, throws.

@@ -143,7 +143,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
             // Spikes are reduced only at the injections that were corrected, and only after
             // correction so that the corrected values are smoothed.
             var xyPair = despiker.ReduceInjectionSpikes(new XyPair(curveXValues, curveYValues),
-                injections, SubInjectionFilter.RealInjectionsOnly);
+                injections, SubInjectionFilter.ForAnalysis);
 
             var correctedCurve = new SolventCorrectedCurveDataModel(curve, xyPair, correctedRps);
             // The flag is applied only in marking mode; otherwise out-of-range curves pass
@@ -158,7 +158,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
 
         public static bool IsInAnalysisInjectionRange(IInjectionModel inject, float value)
         {
-            return inject.SubInjections(SubInjectionFilter.RealInjectionsOnly).Any(subInjection =>
+            return inject.SubInjections(SubInjectionFilter.ForAnalysis).Any(subInjection =>
                 InInjectionRange(subInjection, value));
         }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.CurveMath;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInterp;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
         private MarkerDefinitionModel _correctionMarker;
 
         /// <summary>
-        /// Created on first access when no curve-exclude definition with this name exists, wrapped
+        /// Created on first access when no curve marker definition with this name exists, wrapped
         /// in a definitions edit so that it is committed at once.
         /// </summary>
         public MarkerDefinitionModel CorrectionMarker
@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
             get
             {
                 _correctionMarker ??= _markerModel.MarkerDefinitionList.FirstOrDefault(m =>
-                    m.MarkerDefinitionType == MarkerDefinitionType.CurveExclude && m.Name.Equals(OutsideRangeMarkerName));
+                    m.MarkerDefinitionType == MarkerDefinitionType.CurveMarker && m.Name.Equals(OutsideRangeMarkerName));
                 if (_correctionMarker == null)
                 {
                     _markerManager.BeginDefinitionsEdits();
@@ -95,6 +95,16 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
         }
 
         void IMarkerModelOwner.PendingCurveExcludeStatusChanged()
+        {
+        }
+
+        // The editor's local marker model writes no audit trail; the evaluation logs exclusions
+        // when it synchronizes the results.
+        public void LogCurveExcluded(IKey curveKey)
+        {
+        }
+
+        public void LogCurveIncluded(IKey curveKey)
         {
         }
         

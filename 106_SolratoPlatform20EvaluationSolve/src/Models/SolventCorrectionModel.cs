@@ -134,12 +134,12 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
                     c.CycleNumber == curveEntity.Cycle && c.RunId.Equals(run));
                 var curves = CreateCurvesInCycleList(cycle).Where(c => c.CurveOrigin.FlowChannel == curveEntity.Channel).ToList();
                 var refSubCurve = curves.FirstOrDefault(c =>
-                    c.CurveOrigin.SensorgramType == SensorgramType.ReferenceSubtraction &&
+                    c.CurveOrigin.SensorgramType == SensorgramType.RefSub &&
                     c.CurveOrigin.FlowCell == flowCell);
                 // A null refSubCurve makes both parent lookups return null, and that null is then
                 // passed on to the curve constructor.
-                var refCurve = GetParentCurve(refSubCurve, curves, SensorgramType.ReferenceCurve);
-                var curve = GetParentCurve(refSubCurve, curves, SensorgramType.InterspotCurve);
+                var refCurve = GetParentCurve(refSubCurve, curves, SensorgramType.Ref);
+                var curve = GetParentCurve(refSubCurve, curves, SensorgramType.Act);
                 var solventCorrectionCurve = new SolventCorrectionCurve(cycle, curveEntity.IsIncluded, refCurve, curve, refSubCurve);
                 solventCorrectionCurve.ExcludeOutliers(curveEntity.ExcludedPointIndexes);
                 return solventCorrectionCurve;
@@ -155,12 +155,12 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
                 foreach (var channel in curvesInCycle.Select(c => c.CurveOrigin.FlowChannel).Distinct())
                 {
                     var channelCurves = curvesInCycle.Where(c => c.CurveOrigin.FlowChannel == channel).ToList();
-                    var refSubCurves = channelCurves.Where(c => c.CurveOrigin.SensorgramType == SensorgramType.ReferenceSubtraction);
+                    var refSubCurves = channelCurves.Where(c => c.CurveOrigin.SensorgramType == SensorgramType.RefSub);
                     // Curves are added in whatever order the threads finish, so the order of the
                     // resulting list is not stable between calls.
                     Parallel.ForEach(refSubCurves, refSubCurve =>
                     {
-                        var refCurve = GetParentCurve(refSubCurve, channelCurves, SensorgramType.ReferenceCurve);
+                        var refCurve = GetParentCurve(refSubCurve, channelCurves, SensorgramType.Ref);
                         if (refCurve == null)
                         {
                             return;
@@ -173,7 +173,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
                             return;
                         }
 
-                        var curve = GetParentCurve(refSubCurve, channelCurves, SensorgramType.InterspotCurve);
+                        var curve = GetParentCurve(refSubCurve, channelCurves, SensorgramType.Act);
                         if (curve == null)
                         {
                             return;
@@ -332,11 +332,11 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
         IEnumerable<BulkLine> CorrectableReportPointResponses(Guid runid, int channel, FlowCellType flowCell, List<ICurveDataModel> channelCurves)
         {
             var referenceSubtractionSolventCurves = channelCurves.Where(c =>
-                c.CurveOrigin.SensorgramType == SensorgramType.ReferenceSubtraction &&
+                c.CurveOrigin.SensorgramType == SensorgramType.RefSub &&
                 c.CurveOrigin.FlowCell.Equals(flowCell));
             foreach (var refSubCurve in referenceSubtractionSolventCurves)
             {
-                var refCurve = GetParentCurve(refSubCurve, channelCurves, SensorgramType.ReferenceCurve);
+                var refCurve = GetParentCurve(refSubCurve, channelCurves, SensorgramType.Ref);
                 // Uses refCurve directly, so a reference-subtraction curve with no reference
                 // parent in the channel curves would throw here.
                 var curveRps = refCurve.ReportPoints;
@@ -402,7 +402,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
             foreach (var cycle in CyclesOfType(SolventCorrectionTypes.CorrectableTypes))
             {
                 var curvesInCycle = CreateCurvesInCycleList(cycle);
-                foreach (var curve in curvesInCycle.Where(c => c.CurveOrigin.SensorgramType == SensorgramType.ReferenceSubtraction))
+                foreach (var curve in curvesInCycle.Where(c => c.CurveOrigin.SensorgramType == SensorgramType.RefSub))
                 {
                     // A null corrector means there is no usable correction for this run, channel
                     // and flow cell, so that curve is left uncorrected.
@@ -411,7 +411,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
                     {
                         continue;
                     }
-                    var refCurve = GetParentCurve(curve, curvesInCycle, SensorgramType.ReferenceCurve); 
+                    var refCurve = GetParentCurve(curve, curvesInCycle, SensorgramType.Ref); 
                     var scCurve = SolventCorrectionDataFactory.CreateSolventCorrectedCurve(curve, cycle, refCurve, corrector, _despiker, _markerManager, markerMode);
                     // The corrected curve is registered as a child of its source so that parent
                     // lookups can find it later.

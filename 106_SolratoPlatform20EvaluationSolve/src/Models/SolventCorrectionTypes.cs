@@ -10,26 +10,25 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
 	{
 		public static readonly CycleDataModel.StepPurposeDataModelType[] CorrectableTypes =
 			{
-				CycleDataModel.StepPurposeDataModelType.Regeneration,
-				CycleDataModel.StepPurposeDataModelType.Regeneration2,
-				CycleDataModel.StepPurposeDataModelType.NormalCycle,
-				CycleDataModel.StepPurposeDataModelType.CaptureInject,
-				CycleDataModel.StepPurposeDataModelType.Capture,
-				CycleDataModel.StepPurposeDataModelType.Capture2,
-				CycleDataModel.StepPurposeDataModelType.Capture3,
-				CycleDataModel.StepPurposeDataModelType.Capture4
+				CycleDataModel.StepPurposeDataModelType.Startup,
+				CycleDataModel.StepPurposeDataModelType.Analysis,
+				CycleDataModel.StepPurposeDataModelType.RmaxControl,
+				CycleDataModel.StepPurposeDataModelType.ChannelNormalization,
+				CycleDataModel.StepPurposeDataModelType.Conditioning,
+				CycleDataModel.StepPurposeDataModelType.General,
+				CycleDataModel.StepPurposeDataModelType.Immobilization,
+				CycleDataModel.StepPurposeDataModelType.Calibration
 			};
 
 		/// <summary>
-		/// Holds only the regeneration, normal and capture-inject injection types. The capture-only
-		/// step purposes have no counterpart here.
+		/// Holds only the injection types with a binding phase.
 		/// </summary>
 		public static readonly IReadOnlyCollection<InjectionDataModelType> CorrectableInjectTypes = new[]
 			{
-				InjectionDataModelType.Regeneration,
-				InjectionDataModelType.Regeneration2,
-				InjectionDataModelType.NormalCycle,
-				InjectionDataModelType.CaptureInject
+				InjectionDataModelType.Analyte,
+				InjectionDataModelType.SingleCycleKinetics,
+				InjectionDataModelType.Aba,
+				InjectionDataModelType.Dual
 			};
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.Resources.Behaviors;
-using Solrato.Platform20.Common.Resources.Components.ComboBoxForEnums;
 using Solrato.Platform20.Common.Resources.Components.MenuItemViewModel;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.ChartSettings;
@@ -26,11 +25,11 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
         private readonly ChartCaptionModel _captionModel;
         private bool _disposed;
         /// <summary>
-        /// Alignment is on and the curve type is AutoSelect until the user changes them, and every
+        /// Alignment is on and the curve type is Ref until the user changes them, and every
         /// row receives these settings.
         /// </summary>
         private bool _alignSensorgrams = true;
-        private SensorgramType _selectedCurveType = SensorgramType.AutoSelect;
+        private SensorgramType _selectedCurveType = SensorgramType.Ref;
 
         public EvaluationCurveChartViewModel SensorgramChartViewModel { get; private set; }
 
@@ -76,9 +75,9 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
 
             CurveTypes = new List<SensorgramTypeViewModel>()
             {
-                new(SensorgramType.AutoSelect),
-                new(SensorgramType.Raw),
-                new(SensorgramType.FlowCorrected),
+                new(SensorgramType.Ref),
+                new(SensorgramType.Act),
+                new(SensorgramType.RefSub),
             };
 
             CreateSensorgramChart(gxPFeature);
@@ -125,7 +124,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
         {
             UpdateSensorgramLabels();
             // Unlike ForEachRow this does not guard against a null row collection.
-            SensorgramChartViewModel.Curves = _solventCorrectionTableRows.Select(row => row.SensorgramCurve).ToList();
+            SensorgramChartViewModel.Curves = _solventCorrectionTableRows.Select(row => row.SensorgramCurve).ToList<IChartCurve>();
             UpdateSensorgramReportPoints();
             SensorgramChartViewModel.ChartSettings.Zooming.ZoomOutToShowMax();
         }

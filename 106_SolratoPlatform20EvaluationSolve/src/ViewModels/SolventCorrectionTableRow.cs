@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
         private bool _selected;
         private readonly SolidColorBrush _color;
         private bool _alignSensorgrams = true;
-        private SensorgramType _curveType = SensorgramType.Scaled;
+        private SensorgramType _curveType = SensorgramType.Ref;
         private List<ReportPointDataModelKey> _reportPointKeys = new List<ReportPointDataModelKey>();
 
         public DefaultCurveViewModel SensorgramCurve { get; private set; }
@@ -537,7 +537,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
             {
                 return ChartCurveShape.Line;
             }
-            return ChartCurveShape.Dot;
+            return ChartCurveShape.LineWithMarker;
         }
 
         /// <summary>
@@ -623,7 +623,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
             {
                 var curveColor = CurveColor();
                 _fittedCurve.Color = curveColor;
-                _fittedCurve.Shape = _included ? ChartCurveShape.Dot : ChartCurveShape.Line;
+                _fittedCurve.Shape = _included ? ChartCurveShape.LineWithMarker : ChartCurveShape.Line;
                 if (_extrapolationCurve != null)
                 {
                     _extrapolationCurve.Color = curveColor;
@@ -658,7 +658,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
                 {
                     Tooltip = SolventCorrectionTooltipBuilder.FittedCurveToolTip(_scCurve, _row),
                     Color = CurveColor(),
-                    Shape = ChartCurveShape.Dot,
+                    Shape = ChartCurveShape.LineWithMarker,
                     Visible = _visible
                 };
 
@@ -810,7 +810,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
             bool pointsEnabled = rowIncluded && !DataPoint.Excluded;
             Color = pointsEnabled ? _curveColor : ChartColors.GetBrushFromColor(PresentationConstants.CurveBrushExcluded);
             // The X shape marks an exclusion of the point itself, independent of the row.
-            Shape = DataPoint.Excluded ? ChartPointShape.X : ChartPointShape.Dot;
+            Shape = DataPoint.Excluded ? ChartPointShape.PlotPointExcluded : ChartPointShape.PlotPoint;
             Visible = rowSelected;
             // Points can be picked only on a selected, included row, so points of an excluded
             // curve cannot be included or excluded one by one.

@@ -273,7 +273,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
             IProgressService progressService,
             bool isExport,
             ISolventCorrectionReportPointEditedCallback solventCorrectionReportPointEditedCallback,
-            IGxPFeature gxPFeature) : base("Solvent correction", EvaluationItemType.Fixed, gxPFeature)
+            IGxPFeature gxPFeature) : base("Solvent correction", EvaluationItemType.SolventCorrection, gxPFeature)
         {
             Model = model;
             _solventCorrectionReportPointEditedCallback = solventCorrectionReportPointEditedCallback;

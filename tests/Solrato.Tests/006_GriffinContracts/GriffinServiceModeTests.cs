@@ -10,6 +10,8 @@ namespace Solrato.Tests.GriffinContracts
     /// The service-mode broadcast to the Griffin process: the level goes into the shared data area
     /// as a length-prefixed UTF-8 name.
     /// </summary>
+    // Shares the named service-mode area with the Griffin services tests, so the two never run at once.
+    [Collection("Griffin service mode area")]
     public class GriffinServiceModeTests
     {
         [Fact]

@@ -18,6 +18,7 @@ namespace Solrato.Tests.GriffinServices
     /// service runs, relays the run's end to the tool, and a support tool's broadcast puts the
     /// control software into service mode.
     /// </summary>
+    [Collection("Griffin service mode area")]
     public class GriffinServicesTests
     {
         /// <summary>The control software, answering only what these jobs call.</summary>

@@ -70,7 +70,7 @@ namespace Solrato.Tests.InstrumentSimulator
             }
             finally
             {
-                AppDomain.Unload(domain);
+                // The domain is not unloaded: under Mono, unloading it while the test host ends can crash the host.
                 if (Directory.Exists(folder))
                     Directory.Delete(folder, true);
             }

@@ -23,8 +23,8 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.Models.Template
             {
                 GroupId = entity.RunId != Guid.Empty ? entity.RunId.ToString() : null,
                 Channel = entity.Channel,
-                CurveType = MapByName<SensorgramType>(entity.CurveType),
-                FlowCell = MapByName<FlowCellType>(entity.FlowCell)
+                CurveType = entity.CurveType.MapByName<SensorgramType>(),
+                FlowCell = entity.FlowCell.MapByName<FlowCellType>()
             };
         }
 
@@ -40,8 +40,8 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.Models.Template
                 Included = true, // template => always included
                 RunId = !string.IsNullOrEmpty(model.GroupId) ? Guid.Parse(model.GroupId) : Guid.Empty,
                 Channel = model.Channel,
-                CurveType = MapByName<SensorgramTypeDal>(model.CurveType),
-                FlowCell = MapByName<FlowCellTypeDal>(model.FlowCell)
+                CurveType = model.CurveType.MapByName<SensorgramTypeDal>(),
+                FlowCell = model.FlowCell.MapByName<FlowCellTypeDal>()
             };
         }
     }

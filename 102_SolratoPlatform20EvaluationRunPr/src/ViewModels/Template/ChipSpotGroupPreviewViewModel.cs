@@ -80,9 +80,9 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels.Template
 
             switch (chipSpot.CurveType)
             {
-                case SensorgramType.Active:
+                case SensorgramType.Act:
                     return "Active";
-                case SensorgramType.Reference:
+                case SensorgramType.Ref:
                     return "Reference";
                 default:
                     throw new NotSupportedException();

@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models.Template
 
 			if (!evaluationModel.HaveSolventCorrections)
 			{
-				logger.Add(EvaluationTemplateMessageType.SolventCorrectionCouldNotBeAppliedOnEvaluation);
+				logger.Add(EvaluationTemplateMessageType.SolventCorrectionNotAvailable);
 				evaluationModel.SolventCorrectionPerformed = false;
 				return false;
 			}

@@ -50,12 +50,12 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels.Templ
                 ? sensorgramTableRows.GroupBy(r => r.Channel.ToString(CultureInfo.CurrentCulture))
                 : sensorgramTableRows.GroupBy(r => r.FlowCellToDisplay);
 
-            _grouping = _sortBy == ExportSortByChannelCycle.Channel
+            _grouping = _sortBy == ExportSortByChannelCycle.SortByChannel
                 ? grouping.ToList()
                 : sensorgramTableRows.GroupBy(r => r.Cycle.ToString(CultureInfo.CurrentCulture)).ToList();
 
             var value = _solventCorrectionViewModel.ChannelVisibility ? "Channel " : "Flow cell ";
-            _groupPrefix = _sortBy == ExportSortByChannelCycle.Channel ? value : "Cycle ";
+            _groupPrefix = _sortBy == ExportSortByChannelCycle.SortByChannel ? value : "Cycle ";
         }
 
         [NotNull]

@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels.Templ
             [NotNull] IEvaluationMethodItemViewModelCallback callback)
             : base(
                 $"{NameConstant}: {(PassThroughNonNull(model).SolventCorrectionPerformed ? "Yes" : "Not performed")}",
-                MethodItemType.Method,
+                MethodItemType.SolventCorrection,
                 callback)
         {
             Model = model;
