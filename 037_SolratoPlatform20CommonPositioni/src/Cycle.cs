@@ -16,7 +16,9 @@ namespace Solrato.Platform20.Common.Positioning {
         Deposition,
         Elution,
         Wash,
-        ReturnPosition
+        ReturnPosition,
+        // Inject rows of the command parameter framework (044 Control.CommandsBusiness)
+        Sample, SampleWash, Samples, Cycles, Common, MethodSettingsRow, NoInjectRow, EventRow, Task, Mix, MixPredip, Poly, Buffer, Ligand, ColumnCleaning, SolutionAndControl, AbaInjectionFlanking, AnalyteSolutionA1, AnalyteSolutionA2, Diluent, ELab, FlushPort, Injector, PrepForInjection, ElutionTube, DepositionTube, IaeWashVial, RecoveryVial
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations
             // Mix rows get MixFraction as given and all other rows get the remainder of 100. For
             // example, MixFraction 30 gives 30 on a mix row and 70 on any other row.
             return new VolumeCalculatorEvaluator(command, row)
-                .SetVariable("MixFraction", row.PositionRowType == PositionRowType.Mix
+                .SetVariable("MixFraction", row.PositionRowType == PositionRowType.MixPosition
                     ? command.MixFraction
                     : 100 - command.MixFraction)
                 .EvaluateAsDouble(configurationVolume);

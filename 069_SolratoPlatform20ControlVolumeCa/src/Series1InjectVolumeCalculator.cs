@@ -1,4 +1,5 @@
 using Solrato.Platform20.Common.MethodBuilder.Configuration;
+using Solrato.Platform20.Common.MethodBuilderModel;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations
             SetVariable(nameof(command.ContactTime), (double) (contactTime + float.Epsilon));
             // Injection volume uses the unadjusted values, with contact time in seconds. For
             // example, 120 s at 30 gives 120/60*30 = 60.
-            SetVariable(nameof(command.InjectionVolume), contactTime / 60d * flowRate);
+            SetVariable("InjectionVolume", contactTime / 60d * flowRate);
             
             // Repetitions is defined only for inject-and-elute commands, so formulas for other
             // commands cannot refer to it.

@@ -37,6 +37,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 
         public int DissociationTime { get; set; }
 
+        public int DepositionVolume { get; set; }
+
         public bool PositionLocked { get; set; }
 
         public ErrorInfo ErrorInformation { get; set; }

@@ -76,6 +76,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             set { }
         }
 
+        public int DepositionVolume { get { return CommandPositionRowBackingObject.DepositionVolume; } set { } }
+
         public bool PositionLocked { get; set; }
 
         public ErrorInfo ErrorInformation { get; set; }

@@ -20,6 +20,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         int MixFraction { get; set; }
         int FlowRate { get; set; }
         int DissociationTime { get; set; }
+        int DepositionVolume { get; set; }
         bool PositionLocked { get; set; }
         ErrorInfo ErrorInformation { get; set; }
         bool IsImportedPosition { get; set; }

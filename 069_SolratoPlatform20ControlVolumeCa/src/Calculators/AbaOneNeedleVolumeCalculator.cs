@@ -41,9 +41,9 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
                 row);
             switch (row.PositionRowType)
             {
-                case PositionRowType.DipAndPause:
+                case PositionRowType.Predip:
                     return predipVolume;
-                case PositionRowType.Aba:
+                case PositionRowType.FlankingInjection:
                 {
                     // Aba rows take their variable flow rate from the cycle's first wash row,
                     // which is the dissociation row.

@@ -36,10 +36,10 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators {
             // and the ABA row may add it when no separate predip position is used.
             switch(row.PositionRowType) {
                 case PositionRowType.Predip: return predipExtraVolume;
-                case PositionRowType.ABA: {
+                case PositionRowType.FlankingInjection: {
                     // The ABA row takes contact time and flow rate from the cycle's first Inject
                     // row, so variable values come from the injection rather than from this row.
-                    var injectRow = args.CycleData.GetFirstRowOfType(PositionRowType.Inject);
+                    var injectRow = args.CycleData.GetFirstRowOfType(PositionRowType.Injection);
                     contactTime = command.IsContactTimeVariable ? injectRow.ContactTime : command.ContactTime;
                     flowRate = command.IsFlowRateVariable ? injectRow.FlowRate : command.FlowRate;
 

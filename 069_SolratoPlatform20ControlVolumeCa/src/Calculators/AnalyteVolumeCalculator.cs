@@ -58,7 +58,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators {
 
             // Row types not listed here yield 0.
             switch(row.PositionRowType) {
-                case PositionRowType.Inject: {
+                case PositionRowType.Injection: {
                     // Example: a mixed solution of 50 with mixFraction 20 gives 50 * 80 / 100 = 40
                     // from the inject position, before extra volumes.
                     volume = command.IsMix ?
@@ -66,13 +66,13 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators {
                         : BasicVolumeCalculations.CalculateVolume(contactTime, flowRate) + extraVolume + (command.UsePredipPosition ? 0 : puffer1ExtraVolume);
                     break;
                 }
-                case PositionRowType.Mix: {
+                case PositionRowType.MixPosition: {
                     volume = mixSolutionVolume;
                     break;
                 }
                 // Without mixing, mixFraction and mixSolutionVolume stay 0, so this row gets only
                 // its extra volumes.
-                case PositionRowType.AnalyteMixture: {
+                case PositionRowType.MixSolution: {
                     volume = BasicVolumeCalculations.CalculateVolume(mixSolutionVolume, mixFraction, 100) + mixSolutionExtraVolumeMix + (command.UsePredipMixSolutionPosition ? 0 : puffer2MixExtraVolumeMix);
                     break;
                 }

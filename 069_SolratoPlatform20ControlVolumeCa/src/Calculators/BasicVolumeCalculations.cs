@@ -52,7 +52,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators {
             var extraVolume = configuration.InjectExtraVolume(args);
 
             switch(row.PositionRowType) {
-                case PositionRowType.Inject: {
+                case PositionRowType.Injection: {
                     var contactTime = command.IsContactTimeVariable ? row.ContactTime : command.ContactTime;
                     var flowRate = command.IsFlowRateVariable ? row.FlowRate : command.FlowRate;
                     return CalculateVolume(contactTime, flowRate) + extraVolume;

@@ -28,13 +28,13 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators {
             var config = new InjectConfigurationAdapter<DualPartCommand>(_configuration.InjectConfiguration);
 
             // Predip rows return only the predip extra volume of their part.
-            if(row.PositionRowType == PositionRowType.Predip && command.InjectionPart == InjectionPart.InjectionPart1) {
+            if(row.PositionRowType == PositionRowType.Predip && command.InjectionPart == InjectionPart.A) {
                 return config.PredipInjectExtraVolume(command, row);
             }
-            else if(row.PositionRowType == PositionRowType.Predip && command.InjectionPart == InjectionPart.InjectionPart2) {
+            else if(row.PositionRowType == PositionRowType.Predip && command.InjectionPart == InjectionPart.B) {
                 return config.PredipInjectExtraVolume2(command, row);
             }
-            else if(command.InjectionPart == InjectionPart.InjectionPart1) {
+            else if(command.InjectionPart == InjectionPart.A) {
                 return config.InjectExtraVolume(command, row) + (command.UsePredipPosition ? 0 : config.PredipInjectExtraVolume(command, row));
             }
             return config.InjectExtraVolume2(command, row) + (command.UsePredipPosition ? 0 : config.PredipInjectExtraVolume2(command, row));

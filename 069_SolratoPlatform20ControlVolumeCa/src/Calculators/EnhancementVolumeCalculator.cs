@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
       double predipVolume = injection.PredipInjectExtraVolume(instance, row);
 
       // A pre-dip row draws only its own pre-dip extra volume, never the sample extra.
-      if (row.PositionRowType == PositionRowType.PreDip) return predipVolume;
+      if (row.PositionRowType == PositionRowType.Predip) return predipVolume;
 
       // When the command has no separate pre-dip position, the pre-dip extra is drawn from the
       // sample row instead. For example, with 10 sample extra and 5 pre-dip extra, that gives 15

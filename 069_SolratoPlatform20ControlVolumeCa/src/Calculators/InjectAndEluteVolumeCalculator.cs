@@ -46,19 +46,19 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
       switch (row.PositionRowType)
       {
         // S2 and S4 rows only supply their own extra volume, with no flow-based volume.
-        case PositionRowType.S2:
+        case PositionRowType.Elution:
           return injectVolumes.InjectExtraVolume2(instance, row);
-        case PositionRowType.S4:
+        case PositionRowType.Wash:
           return injectVolumes.InjectExtraVolume4(instance, row);
-        case PositionRowType.NotS1AndNotS2:
+        case PositionRowType.Deposition:
           return depositionVolume + injectVolumes.InjectExtraVolume3(instance, row);
         // An additional sample is deposited once, but its extra volume is paid on every
         // repetition. For example, 20 deposition, 3 repetitions and 5 extra give 35.
-        case PositionRowType.AdditionalSample:
+        case PositionRowType.ReturnPosition:
           return depositionVolume + repetitions * injectVolumes.InjectExtraVolume5(instance, row);
         // The S1 row feeds every repetition, so the flow-derived volume is multiplied by the
         // repetitions; the extra is added once.
-        case PositionRowType.S1:
+        case PositionRowType.Injection:
           return BasicVolumeCalculations.CalculateVolume(contactTime, flowRate) * repetitions + injectVolumes.InjectExtraVolume(instance, row);
         // Any other row type gets a single flow-derived volume plus the extra, without
         // repetitions.

@@ -45,7 +45,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
 
       // Inject commands use the ligand injection configuration; any other command type uses the
       // low-sample-consumption configuration.
-      InjectConfigurationAdapter<InjectImmobilizationCommand> injectConfiguration = new InjectConfigurationAdapter<InjectImmobilizationCommand>(instance.CommandType == CommandType.Inject
+      InjectConfigurationAdapter<InjectImmobilizationCommand> injectConfiguration = new InjectConfigurationAdapter<InjectImmobilizationCommand>(instance.CommandType == CommandType.Analyte
         ? _configuration.LigandInjectConfiguration
         : _configuration.LowSampleConsumption
       );
@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
 
       switch (row.PositionRowType)
       {
-        case PositionRowType.S1:
+        case PositionRowType.Injection:
           // In a mix, S1 supplies the share not taken by the component. For example, with a total
           // of 200 and a fraction of 25, S1 gives 150 plus its extra.
           totalVolume = instance.IsMix
@@ -75,18 +75,18 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
           totalVolume += instance.UsePredipPosition ? 0 : mixInjectConfiguration.PredipInjectExtraVolume(instance, row);
 
           break;
-        case PositionRowType.Mix:
+        case PositionRowType.MixPosition:
           totalVolume = totalVolumeMix;
 
           break;
-        case PositionRowType.MixComponent:
+        case PositionRowType.MixSolution:
           // The component supplies mixFraction percent of the mix total plus its own extras; 25 of
           // 200 gives 50.
           totalVolume = BasicVolumeCalculations.CalculateVolume(totalVolumeMix, mixFraction, 100) + mixInjectConfiguration.InjectExtraVolume2(instance, row);
           totalVolume += mixInjectConfiguration.PredipInjectExtraVolume2(instance, row);
 
           break;
-        case PositionRowType.PreDip:
+        case PositionRowType.Predip:
           totalVolume = instance.IsMix ? mixInjectConfiguration.PredipInjectExtraVolume(instance, row) : injectConfiguration.PredipInjectExtraVolume(instance, row);
 
           break;

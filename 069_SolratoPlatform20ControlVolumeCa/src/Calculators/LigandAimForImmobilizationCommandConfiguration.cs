@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
 
       switch (row.PositionRowType)
       {
-        case PositionRowType.S1:
+        case PositionRowType.Injection:
           // A non-mix S1 draws exactly the aim-for volume, with no inject extra.
           totalVolume = instance.IsMix
             ? BasicVolumeCalculations.CalculateVolume(totalVolumeMix, 100 - mixFraction, 100) + mixInjectConfiguration.InjectExtraVolume(instance, row)
@@ -58,18 +58,18 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
           totalVolume += instance.UsePredipPosition ? 0 : mixInjectConfiguration.PredipInjectExtraVolume(instance, row);
 
           break;
-        case PositionRowType.Mix:
+        case PositionRowType.MixPosition:
           totalVolume = totalVolumeMix;
 
           break;
-        case PositionRowType.MixComponent:
+        case PositionRowType.MixSolution:
           // The component gives mixFraction percent of the mix total; an aim-for volume of 100, a
           // mix extra of 20 and a fraction of 50 give 60 plus extras.
           totalVolume = BasicVolumeCalculations.CalculateVolume(totalVolumeMix, mixFraction, 100) + mixInjectConfiguration.InjectExtraVolume2(instance, row);
           totalVolume += mixInjectConfiguration.PredipInjectExtraVolume2(instance, row);
 
           break;
-        case PositionRowType.PreDip:
+        case PositionRowType.Predip:
           // Pre-dip comes from the pulse-preparation configuration unless the command is a mix.
           totalVolume = instance.IsMix ? mixInjectConfiguration.PredipInjectExtraVolume(instance, row) : injectConfiguration.PredipInjectExtraVolume(instance, row);
 

@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
 
       switch (row.PositionRowType)
       {
-        case PositionRowType.S1:
+        case PositionRowType.Injection:
           // In a mix, S1 gives (100 - mixFraction) percent of the mix total; 200 at 25 gives 150,
           // plus its extra.
           totalVolume = instance.IsMix
@@ -64,17 +64,17 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
           totalVolume += instance.UsePredipPosition ? 0 : mixInjectConfiguration.PredipInjectExtraVolume(instance, row);
 
           break;
-        case PositionRowType.Mix:
+        case PositionRowType.MixPosition:
           totalVolume = totalVolumeMix;
 
           break;
-        case PositionRowType.MixComponent:
+        case PositionRowType.MixSolution:
           // The component gives mixFraction percent of the total, plus its own and pre-dip extras.
           totalVolume = BasicVolumeCalculations.CalculateVolume(totalVolumeMix, mixFraction, 100) + mixInjectConfiguration.InjectExtraVolume2(instance, row);
           totalVolume += mixInjectConfiguration.PredipInjectExtraVolume2(instance, row);
 
           break;
-        case PositionRowType.PreDip:
+        case PositionRowType.Predip:
           totalVolume = instance.IsMix ? mixInjectConfiguration.PredipInjectExtraVolume(instance, row) : injectConfiguration.PredipInjectExtraVolume(instance, row);
 
           break;

@@ -46,16 +46,16 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
             {
                 // Only the first part may add predip volume to the inject row, and only when no
                 // separate predip position is used, so it is counted once.
-                case InjectionPart.Inject:
+                case InjectionPart.A:
                     return configuration.InjectExtraVolume(command, row) +
                            (command.UsePredipPosition ? 0 : configuration.PredipInjectExtraVolume(command, row));
-                case InjectionPart.Inject2:
+                case InjectionPart.B:
                     return configuration.InjectExtraVolume2(command, row);
-                case InjectionPart.Inject3:
+                case InjectionPart.C:
                     return configuration.InjectExtraVolume3(command, row);
-                case InjectionPart.Inject4:
+                case InjectionPart.D:
                     return configuration.InjectExtraVolume4(command, row);
-                case InjectionPart.Inject5:
+                case InjectionPart.E:
                     return configuration.InjectExtraVolume5(command, row);
                 // Any injection part outside the five handled here throws rather than returning
                 // zero volume.

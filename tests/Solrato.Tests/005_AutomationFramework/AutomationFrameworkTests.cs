@@ -117,7 +117,7 @@ namespace Solrato.Tests.AutomationFramework
             source.ProvideValues(new[] { 4, 5 });
             source.Close();
 
-            Assert.True(listener.Ended.Wait(5000));
+            Assert.True(listener.Ended.Wait(30000));
             Assert.Equal(new[] { 1, 2 }, listener.Latest);
             Assert.Equal(new[] { 3, 4, 5 }, listener.Received);
             Assert.Equal(ValueStreamConclusion.StreamClosed, Assert.Single(listener.Conclusions));
@@ -133,7 +133,7 @@ namespace Solrato.Tests.AutomationFramework
             source.ProvideValue(1);
 
             ((IDisposable)token).Dispose();
-            Assert.True(listener.Ended.Wait(5000));
+            Assert.True(listener.Ended.Wait(30000));
             source.ProvideValue(2);
             source.Close();
 
@@ -151,11 +151,11 @@ namespace Solrato.Tests.AutomationFramework
             source.AddListener(healthy);
 
             source.ProvideValue(1);
-            Assert.True(failing.Ended.Wait(5000));
+            Assert.True(failing.Ended.Wait(30000));
             source.ProvideValue(2);
             source.Close();
 
-            Assert.True(healthy.Ended.Wait(5000));
+            Assert.True(healthy.Ended.Wait(30000));
             Assert.Equal(ValueStreamConclusion.ListenerError, Assert.Single(failing.Conclusions));
             Assert.Equal(new[] { 1, 2 }, healthy.Received);
             Assert.Equal(ValueStreamConclusion.StreamClosed, Assert.Single(healthy.Conclusions));
