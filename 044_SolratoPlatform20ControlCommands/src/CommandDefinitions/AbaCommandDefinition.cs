@@ -2,17 +2,13 @@ using System;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CrossValidators;
-using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.MbValidators;
+using static Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.MbValidators;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources;
-using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources.VariableSources;
-using Solrato.Platform20.Control.CommandsBusiness.Rows;
+using static Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources.VariableSources;
 using Solrato.Platform20.Common.MethodBuilder.Configuration;
-using Solrato.Platform20.Common.MethodBuilder.Configuration.Validation;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Common.Validation;
-using Solrato.Platform20.Common.Validation.Range;
-using Solrato.Platform20.Common.Validation.SystemValidation;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 {
@@ -54,60 +50,60 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 
             var analyteSolutionToken = sampleRowBuilder.PerChannel(
                 ParameterIds.AnalyteSolutionB,
-                SolutionWithControl.Instance,
-                SolutionAndControlValidation.Instance,
+                SolutionWithControl,
+                SolutionAndControlValidation,
                 ParameterTransform.Identity<SolutionAndControl>());
             var molecularWeightToken = sampleRowBuilder.PerChannel(
                 ParameterIds.MolecularWeight,
-                MolecularWeight.Instance,
+                MolecularWeight,
                 CommonInjectParameters.DefaultMolecularWeightParameterRange);
             var concentrationToken = sampleRowBuilder.PerChannel(
                 ParameterIds.Concentration,
-                Concentration.Instance,
+                Concentration,
                 CommonInjectParameters.DefaultConcentrationParameterRange);
             // Contact time has no range of its own in this call; its limits come from the two
             // volume cross-checks.
             var contactTimeToken = sampleRowBuilder.PerCycle(
                 ParameterIds.ContactTime,
-                ContactTimeInjectionRowOnly.Instance);
+                ContactTimeInjectionRowOnly);
             // Flow rate is bounded by the configured range here and again by the volume
             // cross-checks below.
             var flowRateToken = sampleRowBuilder.PerCycle(
                 ParameterIds.FlowRate,
-                FlowRate.Instance,
+                FlowRate,
                 Configuration.FlowRate);
 
             var flankingSolutionToken = sampleWashRowBuilder.PerChannel(
                 ParameterIds.FlankingSolution,
-                FlankingSolution.Instance,
-                SolutionValidation.Instance,
+                FlankingSolution,
+                SolutionValidation,
                 ParameterTransform.Identity<Solution>());
             var preAnalyteContactTimeToken = sampleWashRowBuilder.PerCycle(
                 ParameterIds.PreAnalyteContactTime,
-                PreAnalyteContactTime.Instance,
+                PreAnalyteContactTime,
                 Configuration.PreInjectionTime);
             var postAnalyteContactTimeToken = sampleWashRowBuilder.PerCycle(
                 ParameterIds.PostAnalyteContactTime,
-                DissociationTime.Instance,
+                DissociationTime,
                 Configuration.PostInjectionTime);
 
             // These flags are registered per cycle, so each cycle records on its own whether the
             // matching value is a variable.
-            sampleWashRowBuilder.PerCycle(ParameterIds.IsFlankingSolutionVariable, IsFlankingSolutionVariable.Instance);
-            sampleWashRowBuilder.PerCycle(ParameterIds.IsPreAnalyteContactTimeVariable, IsPreAnalyteContactTimeVariable.Instance);
-            sampleWashRowBuilder.PerCycle(ParameterIds.IsPostAnalyteContactTimeVariable, IsDissociationTimeVariable.Instance);
+            sampleWashRowBuilder.PerCycle(ParameterIds.IsFlankingSolutionVariable, IsFlankingSolutionVariable);
+            sampleWashRowBuilder.PerCycle(ParameterIds.IsPreAnalyteContactTimeVariable, IsPreAnalyteContactTimeVariable);
+            sampleWashRowBuilder.PerCycle(ParameterIds.IsPostAnalyteContactTimeVariable, IsDissociationTimeVariable);
 
-            sampleRowBuilder.PerCycle(ParameterIds.IsSolutionVariable, IsSolutionVariable.Instance);
-            sampleRowBuilder.PerCycle(ParameterIds.IsContactTimeVariable, IsContactTimeVariable.Instance);
-            sampleRowBuilder.PerCycle(ParameterIds.IsConcentrationVariable, IsConcentrationVariable.Instance);
-            sampleRowBuilder.PerCycle(ParameterIds.IsMolecularWeightVariable, IsMolecularWeightVariable.Instance);
-            sampleRowBuilder.PerCycle(ParameterIds.IsFlowRateVariable, IsFlowRateVariable.Instance);
+            sampleRowBuilder.PerCycle(ParameterIds.IsSolutionVariable, IsSolutionVariable);
+            sampleRowBuilder.PerCycle(ParameterIds.IsContactTimeVariable, IsContactTimeVariable);
+            sampleRowBuilder.PerCycle(ParameterIds.IsConcentrationVariable, IsConcentrationVariable);
+            sampleRowBuilder.PerCycle(ParameterIds.IsMolecularWeightVariable, IsMolecularWeightVariable);
+            sampleRowBuilder.PerCycle(ParameterIds.IsFlowRateVariable, IsFlowRateVariable);
 
-            sampleRowBuilder.PerCycle(ParameterIds.UsePredipPosition, UsePredipPosition.Instance);
+            sampleRowBuilder.PerCycle(ParameterIds.UsePredipPosition, UsePredipPosition);
 
-            sampleRowBuilder.PerCycle(ParameterIds.Comment, Comment.Instance);
-            sampleRowBuilder.PerCycle(ParameterIds.CommandName, CommandName.Instance);
-            sampleRowBuilder.PerCycle(ParameterIds.CommandTypeName, CommandTypeName.Instance);
+            sampleRowBuilder.PerCycle(ParameterIds.Comment, Comment);
+            sampleRowBuilder.PerCycle(ParameterIds.CommandName, CommandName);
+            sampleRowBuilder.PerCycle(ParameterIds.CommandTypeName, CommandTypeName);
 
             // Flow rate and contact time are checked together because neither alone fixes the
             // volume drawn; only their combination is held to the configured analyte volume range.

@@ -7,6 +7,7 @@ using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CrossValidators;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Converters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources;
 
@@ -67,7 +68,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 				{
 					[InjectionType.CleanScreen] = MbValidators.InRangeInteger(Configuration.FlowRateRangeCleanScreen),
 					[InjectionType.HighPerformance] = MbValidators.InRangeInteger(Configuration.FlowRateRangeHighPerformance),
-					[InjectionType.LowConsumption] = MbValidators.InRangeInteger(Configuration.FlowRateRangeLowConsumption),
+					[InjectionType.LowSampleConsumption] = MbValidators.InRangeInteger(Configuration.FlowRateRangeLowConsumption),
 				});
 			// String-side counterpart of flowRateValidator: it parses the edited text and checks
 			// it against the same per-type range, so typed input is rejected before conversion.
@@ -79,7 +80,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 				{
 					[InjectionType.CleanScreen] = MbValidators.IntegerRangeParsing(Configuration.FlowRateRangeCleanScreen),
 					[InjectionType.HighPerformance] = MbValidators.IntegerRangeParsing(Configuration.FlowRateRangeHighPerformance),
-					[InjectionType.LowConsumption] = MbValidators.IntegerRangeParsing(Configuration.FlowRateRangeLowConsumption),
+					[InjectionType.LowSampleConsumption] = MbValidators.IntegerRangeParsing(Configuration.FlowRateRangeLowConsumption),
 				});
 			// The transform chain first unwraps the transform parameters to the raw string, then
 			// converts it with the current culture. The wrapper gives
@@ -115,11 +116,11 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 					[new AnalyteInjectionType(InjectionType.CleanScreen, 40)] =
 						MbValidators.InRangeInteger(Configuration.DissTimeRangeCleanScreen10And40Hz),
 
-					[new AnalyteInjectionType(InjectionType.LowConsumption, 1)] =
+					[new AnalyteInjectionType(InjectionType.LowSampleConsumption, 1)] =
 						MbValidators.InRangeInteger(Configuration.DissTimeRangeLowConsumption),
-					[new AnalyteInjectionType(InjectionType.LowConsumption, 10)] =
+					[new AnalyteInjectionType(InjectionType.LowSampleConsumption, 10)] =
 						MbValidators.InRangeInteger(Configuration.DissTimeRangeLowConsumption10And40Hz),
-					[new AnalyteInjectionType(InjectionType.LowConsumption, 40)] =
+					[new AnalyteInjectionType(InjectionType.LowSampleConsumption, 40)] =
 						MbValidators.InRangeInteger(Configuration.DissTimeRangeLowConsumption10And40Hz),
 
 					[new AnalyteInjectionType(InjectionType.HighPerformance, 1)] =
@@ -145,11 +146,11 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 					[new AnalyteInjectionType(InjectionType.CleanScreen, 40)] =
 						MbValidators.IntegerRangeParsing(Configuration.DissTimeRangeCleanScreen10And40Hz),
 
-					[new AnalyteInjectionType(InjectionType.LowConsumption, 1)] =
+					[new AnalyteInjectionType(InjectionType.LowSampleConsumption, 1)] =
 						MbValidators.IntegerRangeParsing(Configuration.DissTimeRangeLowConsumption),
-					[new AnalyteInjectionType(InjectionType.LowConsumption, 10)] =
+					[new AnalyteInjectionType(InjectionType.LowSampleConsumption, 10)] =
 						MbValidators.IntegerRangeParsing(Configuration.DissTimeRangeLowConsumption10And40Hz),
-					[new AnalyteInjectionType(InjectionType.LowConsumption, 40)] =
+					[new AnalyteInjectionType(InjectionType.LowSampleConsumption, 40)] =
 						MbValidators.IntegerRangeParsing(Configuration.DissTimeRangeLowConsumption10And40Hz),
 
 					[new AnalyteInjectionType(InjectionType.HighPerformance, 1)] =
@@ -209,11 +210,11 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 				new Dictionary<InjectionType, IValidator<int, int>>
 				{
 					[InjectionType.CleanScreen] =
-						CrossValidators.FlowRateAndContactTimeValidator.FromRange(Configuration.VolumeRangeCleanScreen),
+						FlowRateAndContactTimeValidator.FromRange(Configuration.VolumeRangeCleanScreen),
 					[InjectionType.HighPerformance] =
-						CrossValidators.FlowRateAndContactTimeValidator.FromRange(Configuration.VolumeRangeHighPerformance),
-					[InjectionType.LowConsumption] =
-						CrossValidators.FlowRateAndContactTimeValidator.FromRange(Configuration.VolumeRangeLowConsumption),
+						FlowRateAndContactTimeValidator.FromRange(Configuration.VolumeRangeHighPerformance),
+					[InjectionType.LowSampleConsumption] =
+						FlowRateAndContactTimeValidator.FromRange(Configuration.VolumeRangeLowConsumption),
 				}));
 			// The mix volume check takes isMix as a condition argument, so the underlying
 			// MixVolumeCrossValidator sees only flow rate and contact time. Each injection type
@@ -227,7 +228,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 								new MixVolumeCrossValidator(Configuration.CleanScreen, Configuration.Mix.VolumeRange)),
 						[InjectionType.HighPerformance] = Validators.AddConditionArgument<int, int>(
 							new MixVolumeCrossValidator(Configuration.HighPerformance, Configuration.Mix.VolumeRange)),
-						[InjectionType.LowConsumption] =
+						[InjectionType.LowSampleConsumption] =
 							Validators.AddConditionArgument<int, int>(new MixVolumeCrossValidator(
 								Configuration.LowSampleConsumption, Configuration.Mix.VolumeRange)),
 					}));

@@ -1,6 +1,7 @@
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 {
@@ -14,11 +15,11 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
         {
             var carryover = commandBuilder.ForInject(PositionRowType.ColumnCleaning);
 
-            carryover.PerCycle(ParameterIds.FlowRate, ParameterSources.VariableSources.FlowRate);
-            carryover.PerCycle(ParameterIds.ContactTime, ParameterSources.VariableSources.ContactTime);
-            carryover.PerCycle(ParameterIds.Comment, ParameterSources.VariableSources.Comment);
-            carryover.PerCycle(ParameterIds.CommandName, ParameterSources.VariableSources.CommandName);
-            carryover.PerCycle(ParameterIds.CommandTypeName, ParameterSources.VariableSources.CommandTypeName);
+            carryover.PerCycle(ParameterIds.FlowRate, VariableSources.FlowRate);
+            carryover.PerCycle(ParameterIds.ContactTime, VariableSources.ContactTime);
+            carryover.PerCycle(ParameterIds.Comment, VariableSources.Comment);
+            carryover.PerCycle(ParameterIds.CommandName, VariableSources.CommandName);
+            carryover.PerCycle(ParameterIds.CommandTypeName, VariableSources.CommandTypeName);
         }
     }
 }

@@ -6,6 +6,8 @@ using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CrossValidators;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Converters;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
@@ -54,14 +56,14 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             // the basic parameters from there
             var flowRateToken = injectRow.PerCycle(
                 id: ParameterIds.FlowRate,
-                perCycleSourceFactory: ParameterSources.VariableSources.SharedFlowRate,
+                perCycleSourceFactory: VariableSources.SharedFlowRate,
                 defaultConfigurationRange: Configuration.FlowRate);
 
             // Looks up the validator by the method's data collection rate; a rate with no entry,
             // such as 5, passes and only informs the listener.
             var dissociationFromCommand = Validators.SelectorValidatorWithTransform(
                 (InjectParameterData data) => data.Method.DataCollectionRateHz,
-                ParameterSources.VariableSources.SharedDissociationTime.Get,
+                VariableSources.SharedDissociationTime.Get,
                 DissociationValidation,
                 ValidatorMissingBehavior.PassAndInformListener);
 
@@ -76,7 +78,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             // range for the current rate.
             var dissociationTimeToken = injectRow.PerCycle(
                 id: ParameterIds.DissociationTime,
-                perCycleSourceFactory: ParameterSources.VariableSources.SharedDissociationTime,
+                perCycleSourceFactory: VariableSources.SharedDissociationTime,
                 validator: dissociationFromCommand,
                 transform: ParameterTransform.WithValidation(
                         TwoWayConverter.Chain(
@@ -114,12 +116,12 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 
                 var molecularWeightToken = commandInject.PerChannel(
                     ParameterIds.MolecularWeightNumber(i),
-                    ParameterSources.VariableSources.MolecularWeight,
+                    VariableSources.MolecularWeight,
                     CommonInjectParameters.DefaultMolecularWeightParameterRange);
 
                 var concentrationToken = commandInject.PerChannel(
                     ParameterIds.ConcentrationLetter(i),
-                    ParameterSources.VariableSources.Concentration,
+                    VariableSources.Concentration,
                     CommonInjectParameters.DefaultConcentrationParameterRange);
 
                 // Only the ligand contact time has a configured default range; the analyte contact
@@ -127,11 +129,11 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
                 var timeToken = (i == 0)
                     ? commandInject.PerCycle(
                         ParameterIds.ContactTimeNumber(i),
-                        ParameterSources.VariableSources.ContactTime,
+                        VariableSources.ContactTime,
                         Configuration.PreInjectionTime)
                     : commandInject.PerCycle(
                         id: ParameterIds.ContactTimeNumber(i),
-                        perCycleSourceFactory: ParameterSources.VariableSources.ContactTime);
+                        perCycleSourceFactory: VariableSources.ContactTime);
 
                 // Holds the contact time tokens in channel order; the total volume check reads
                 // entries 0 and 1.
@@ -139,18 +141,18 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 
                 // variable parameters
 
-                commandInject.PerCycle(ParameterIds.IsSolutionVariableNumber(i), ParameterSources.VariableSources.IsSolutionVariable);
-                commandInject.PerCycle(ParameterIds.IsContactTimeVariableNumber(i), ParameterSources.VariableSources.IsContactTimeVariable);
-                commandInject.PerCycle(ParameterIds.IsConcentrationVariableNumber(i), ParameterSources.VariableSources.IsConcentrationVariable);
-                commandInject.PerCycle(ParameterIds.IsMolecularWeightNumber(i), ParameterSources.VariableSources.IsMolecularWeightVariable);
-                commandInject.PerCycle(ParameterIds.UsePredipPosition, ParameterSources.VariableSources.UsePredipPosition);
+                commandInject.PerCycle(ParameterIds.IsSolutionVariableNumber(i), VariableSources.IsSolutionVariable);
+                commandInject.PerCycle(ParameterIds.IsContactTimeVariableNumber(i), VariableSources.IsContactTimeVariable);
+                commandInject.PerCycle(ParameterIds.IsConcentrationVariableNumber(i), VariableSources.IsConcentrationVariable);
+                commandInject.PerCycle(ParameterIds.IsMolecularWeightNumber(i), VariableSources.IsMolecularWeightVariable);
+                commandInject.PerCycle(ParameterIds.UsePredipPosition, VariableSources.UsePredipPosition);
 
                 // Flow rate times this channel's contact time must give a volume within this
                 // channel's configured range.
                 commandBuilder.CrossValidate(
                     flowRateToken,
                     timeToken,
-                    CrossValidators.FlowRateAndContactTimeValidator.FromRange(
+                    FlowRateAndContactTimeValidator.FromRange(
                         i == 0 ? Configuration.PreInjectionVolume : Configuration.AnalyteVolume));
 
                 tokens.Add(positionToken);
@@ -161,12 +163,12 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
                 tokens.Add(predipPositionToken);
             }
 
-            injectRow.PerCycle(ParameterIds.IsFlowRateVariable, ParameterSources.VariableSources.IsFlowRateVariable);
-            injectRow.PerCycle(ParameterIds.IsDissociationTimeVariable, ParameterSources.VariableSources.IsDissociationTimeVariable);
-            injectRow.PerCycle(ParameterIds.PreWash, ParameterSources.VariableSources.PreWash);
-            injectRow.PerCycle(ParameterIds.Comment, ParameterSources.VariableSources.Comment);
-            injectRow.PerCycle(ParameterIds.CommandName, ParameterSources.VariableSources.CommandName);
-            injectRow.PerCycle(ParameterIds.CommandTypeName, ParameterSources.VariableSources.CommandTypeName);
+            injectRow.PerCycle(ParameterIds.IsFlowRateVariable, VariableSources.IsFlowRateVariable);
+            injectRow.PerCycle(ParameterIds.IsDissociationTimeVariable, VariableSources.IsDissociationTimeVariable);
+            injectRow.PerCycle(ParameterIds.PreWash, VariableSources.PreWash);
+            injectRow.PerCycle(ParameterIds.Comment, VariableSources.Comment);
+            injectRow.PerCycle(ParameterIds.CommandName, VariableSources.CommandName);
+            injectRow.PerCycle(ParameterIds.CommandTypeName, VariableSources.CommandTypeName);
 
             tokens.Add(dissociationTimeToken);
             tokens.Add(flowRateToken);
@@ -177,7 +179,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
                 numberOfChannelsPerCommand[0],
                 numberOfChannelsPerCommand[1],
                 flowRateToken,
-                new CrossValidators.DualTotalVolumeValidator(
+                new DualTotalVolumeValidator(
                     Configuration.TotalVolume.CurrentMinConfigurationValue,
                     Configuration.TotalVolume.CurrentMaxConfigurationValue));
 

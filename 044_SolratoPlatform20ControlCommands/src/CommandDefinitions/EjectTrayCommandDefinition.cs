@@ -1,6 +1,7 @@
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 {
@@ -13,9 +14,9 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
         {
             var eject = commandBuilder.ForInject(new InjectRowIdentifier(PositionRowType.ColumnCleaning));
 
-            eject.PerCycle(ParameterIds.Comment, ParameterSources.VariableSources.Comment);
-            eject.PerCycle(ParameterIds.CommandName, ParameterSources.VariableSources.CommandName);
-            eject.PerCycle(ParameterIds.CommandTypeName, ParameterSources.VariableSources.CommandTypeName);
+            eject.PerCycle(ParameterIds.Comment, VariableSources.Comment);
+            eject.PerCycle(ParameterIds.CommandName, VariableSources.CommandName);
+            eject.PerCycle(ParameterIds.CommandTypeName, VariableSources.CommandTypeName);
         }
     }
 }

@@ -5,7 +5,7 @@ using VariableSources = Solrato.Platform20.Control.CommandsBusiness.Framework.Pa
 using static Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CommonInjectParameters;
 using static Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterIds;
 using static Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterTransform;
-using static Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CrossValidators;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CrossValidators;
 using static Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.MbValidators;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 
         public void DefineParameters(ICommandParameterBuilder commandBuilder)
         {
-            var injectBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Common.Positioning.PositionRowType.SampleVial));
+            var injectBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Platform20.Common.Positioning.PositionRowType.SampleVial));
             injectBuilder.PositionWhen(Position, _ => true);
             injectBuilder.AnalyteSolutionWithControl();
             // A configured injection flow rate is passed to the flow rate parameter; when it is
@@ -37,10 +37,10 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             var contactTime = injectBuilder.PerCycle(ContactTime, VariableSources.ContactTime);
 
 
-            var elutionBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Common.Positioning.PositionRowType.ElutionTube));
-            var depositionBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Common.Positioning.PositionRowType.DepositionTube));
-            var washBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Common.Positioning.PositionRowType.IaeWashVial));
-            var recoveryBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Common.Positioning.PositionRowType.RecoveryVial));
+            var elutionBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Platform20.Common.Positioning.PositionRowType.ElutionTube));
+            var depositionBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Platform20.Common.Positioning.PositionRowType.DepositionTube));
+            var washBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Platform20.Common.Positioning.PositionRowType.IaeWashVial));
+            var recoveryBuilder = commandBuilder.ForInject(new InjectRowIdentifier(Platform20.Common.Positioning.PositionRowType.RecoveryVial));
 
             // Every row always gets a position, since each predicate returns true.
             washBuilder.PositionWhen(WashPositionIae, _ => true);

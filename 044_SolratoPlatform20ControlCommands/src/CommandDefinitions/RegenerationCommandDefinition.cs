@@ -6,6 +6,7 @@ using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Converters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CrossValidators;
 using Solrato.Platform20.Common.Validation;
 
@@ -44,13 +45,13 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             var predipPositionParameterToken = injectionPredipParameterBuilder.PositionWhen(ParameterIds.PositionPredip, data => data.FullCommand.UsePredipPosition);
             var solutionAndControlParameterToken = CommonInjectParameters.SolutionWithControl(injectionParameterBuilder);
 
-            var perCycleHighViscosity = injectionParameterBuilder.PerCycle<bool>(ParameterIds.HighViscousity, ParameterSources.VariableSources.HighViscousity);
+            var perCycleHighViscosity = injectionParameterBuilder.PerCycle<bool>(ParameterIds.HighViscousity, VariableSources.HighViscousity);
             // Checks the converted integer flow rate against the high-viscosity range when the
             // command is marked high viscosity, and against the normal range otherwise. With Fail,
             // a selector key that has no validator counts as invalid.
             var flowRateValidator = Validators.SelectorValidatorWithTransform<InjectParameterData, bool, int>(
                 data => data.CommandAs<RegenerationCommand>().IsHighViscosity,
-                ParameterSources.VariableSources.FlowRate.Get,
+                VariableSources.FlowRate.Get,
                 new Dictionary<bool, IValidator<int>>
                 {
                     {true, MbValidators.InRangeInteger(HighViscosity.InjectionFlowRate)},
@@ -72,21 +73,21 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 
             // Flow rate is kept as text and converted to an integer with the current culture, so
             // how the digits parse depends on the culture settings of the machine.
-            var flowRate = injectionParameterBuilder.PerCycle<string, int>(ParameterIds.FlowRate, ParameterSources.VariableSources.FlowRate,
+            var flowRate = injectionParameterBuilder.PerCycle<string, int>(ParameterIds.FlowRate, VariableSources.FlowRate,
                 flowRateValidator,
                 ParameterTransform.WithValidation<TransformParameters<InjectParameterData, string>, int>(
                     TwoWayConverter.Chain<TransformParameters<InjectParameterData, string>, string, int>(
                         InjectTransformParameterConverter<string>.Instance,
                         StringIntegerConverter.CurrentCulture),
                     flowRateTextValidator));
-            var contactTimeParameter = injectionParameterBuilder.PerCycle(ParameterIds.ContactTime, ParameterSources.VariableSources.ContactTime);
-            var isContactTimeVariableParameter = injectionParameterBuilder.PerCycle<bool>(ParameterIds.IsContactTimeVariable, ParameterSources.VariableSources.IsContactTimeVariable);
-            var isFlowRateVariableParameter = injectionParameterBuilder.PerCycle<bool>(ParameterIds.IsFlowRateVariable, ParameterSources.VariableSources.IsFlowRateVariable);
-            var isSolutionVariableParameter = injectionParameterBuilder.PerCycle<bool>(ParameterIds.IsSolutionVariable, ParameterSources.VariableSources.IsSolutionVariable);
-            injectionParameterBuilder.PerCycle<bool>(ParameterIds.UsePredipPosition, ParameterSources.VariableSources.UsePredipPosition);
-            injectionParameterBuilder.PerCycle<string>(ParameterIds.Comment, ParameterSources.VariableSources.Comment);
-            injectionParameterBuilder.PerCycle<string>(ParameterIds.CommandName, ParameterSources.VariableSources.CommandName);
-            injectionParameterBuilder.PerCycle<string>(ParameterIds.CommandTypeName, ParameterSources.VariableSources.CommandTypeName);
+            var contactTimeParameter = injectionParameterBuilder.PerCycle(ParameterIds.ContactTime, VariableSources.ContactTime);
+            var isContactTimeVariableParameter = injectionParameterBuilder.PerCycle<bool>(ParameterIds.IsContactTimeVariable, VariableSources.IsContactTimeVariable);
+            var isFlowRateVariableParameter = injectionParameterBuilder.PerCycle<bool>(ParameterIds.IsFlowRateVariable, VariableSources.IsFlowRateVariable);
+            var isSolutionVariableParameter = injectionParameterBuilder.PerCycle<bool>(ParameterIds.IsSolutionVariable, VariableSources.IsSolutionVariable);
+            injectionParameterBuilder.PerCycle<bool>(ParameterIds.UsePredipPosition, VariableSources.UsePredipPosition);
+            injectionParameterBuilder.PerCycle<string>(ParameterIds.Comment, VariableSources.Comment);
+            injectionParameterBuilder.PerCycle<string>(ParameterIds.CommandName, VariableSources.CommandName);
+            injectionParameterBuilder.PerCycle<string>(ParameterIds.CommandTypeName, VariableSources.CommandTypeName);
 
             // Each Is...Variable flag is linked to the parameter it governs, so whether that value
             // can vary per cycle follows the flag.

@@ -39,15 +39,15 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
         public void DefineParameters(ICommandParameterBuilder commandBuilder)
         {
             IInjectParameterBuilder injectParameterBuilder = commandBuilder.ForInject(new InjectRowIdentifier(PositionRowType.Sample));
-            IParameterToken<SolutionAndControl, SolutionAndControl> solution = injectParameterBuilder.PerChannel(ParameterIds.Solution, ParameterSources.VariableSources.SolutionWithControl, Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.MbValidators.SolutionAndControlValidation);
+            IParameterToken<SolutionAndControl, SolutionAndControl> solution = injectParameterBuilder.PerChannel(ParameterIds.Solution, VariableSources.SolutionWithControl, Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.MbValidators.SolutionAndControlValidation);
             IParameterToken<string, double?> molecularWeight = injectParameterBuilder.MolecularWeight(CommonInjectParameters.DefaultMolecularWeightParameterRange);
-            IParameterToken<string, int> flowRate = injectParameterBuilder.PerCycle(ParameterIds.FlowRate, ParameterSources.VariableSources.FlowRate, Configuration.InjectionFlowRate);
-            IParameterToken<string, int> contactTime = injectParameterBuilder.PerCycle(ParameterIds.ContactTime, ParameterSources.VariableSources.ContactTime);
+            IParameterToken<string, int> flowRate = injectParameterBuilder.PerCycle(ParameterIds.FlowRate, VariableSources.FlowRate, Configuration.InjectionFlowRate);
+            IParameterToken<string, int> contactTime = injectParameterBuilder.PerCycle(ParameterIds.ContactTime, VariableSources.ContactTime);
             // Dissociation time is validated against a range chosen by the method's data
             // collection rate: 1 Hz uses DissociationTimeRange, 10 and 40 Hz share
             // Dissociation10And40HzTimeRange. The same mapping appears twice, once on the parsed
             // int and once on the raw string, so both tables must be edited together.
-            IParameterToken<string, int> dissociationTime = injectParameterBuilder.PerCycle<string, int>(ParameterIds.DissociationTime, ParameterSources.VariableSources.DissociationTime, Validators.SelectorValidatorWithTransform((InjectParameterData data) => data.Method.DataCollectionRateHz, new Func<InjectParameterData, int>(ParameterSources.VariableSources.DissociationTime.Get), new global::System.Collections.Generic.Dictionary<int, IValidator<int>>
+            IParameterToken<string, int> dissociationTime = injectParameterBuilder.PerCycle<string, int>(ParameterIds.DissociationTime, VariableSources.DissociationTime, Validators.SelectorValidatorWithTransform((InjectParameterData data) => data.Method.DataCollectionRateHz, new Func<InjectParameterData, int>(VariableSources.DissociationTime.Get), new global::System.Collections.Generic.Dictionary<int, IValidator<int>>
 			{
 				{
 					1,
@@ -76,16 +76,16 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 					global::Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.MbValidators.IntegerRangeParsing(Configuration.Dissociation10And40HzTimeRange)
 				}
 			})));
-            injectParameterBuilder.PerCycle(ParameterIds.ConcentrationsPerCycle, ParameterSources.VariableSources.ConcentrationsPerCycle);
-            injectParameterBuilder.PerCycle(ParameterIds.IsSolutionVariable, ParameterSources.VariableSources.IsSolutionVariable);
-            injectParameterBuilder.PerCycle(ParameterIds.IsContactTimeVariable, ParameterSources.VariableSources.IsContactTimeVariable);
-            injectParameterBuilder.PerCycle(ParameterIds.IsFlowRateVariable, ParameterSources.VariableSources.IsFlowRateVariable);
-            injectParameterBuilder.PerCycle(ParameterIds.IsDissociationTimeVariable, ParameterSources.VariableSources.IsDissociationTimeVariable);
-            injectParameterBuilder.PerCycle(ParameterIds.IsMolecularWeightVariable, ParameterSources.VariableSources.IsMolecularWeightVariable);
-            injectParameterBuilder.PerCycle(ParameterIds.UsePredipPosition, ParameterSources.VariableSources.UsePredipPosition);
-            injectParameterBuilder.PerCycle(ParameterIds.Comment, ParameterSources.VariableSources.Comment);
-            injectParameterBuilder.PerCycle(ParameterIds.CommandName, ParameterSources.VariableSources.CommandName);
-            injectParameterBuilder.PerCycle(ParameterIds.CommandTypeName, ParameterSources.VariableSources.CommandTypeName);
+            injectParameterBuilder.PerCycle(ParameterIds.ConcentrationsPerCycle, VariableSources.ConcentrationsPerCycle);
+            injectParameterBuilder.PerCycle(ParameterIds.IsSolutionVariable, VariableSources.IsSolutionVariable);
+            injectParameterBuilder.PerCycle(ParameterIds.IsContactTimeVariable, VariableSources.IsContactTimeVariable);
+            injectParameterBuilder.PerCycle(ParameterIds.IsFlowRateVariable, VariableSources.IsFlowRateVariable);
+            injectParameterBuilder.PerCycle(ParameterIds.IsDissociationTimeVariable, VariableSources.IsDissociationTimeVariable);
+            injectParameterBuilder.PerCycle(ParameterIds.IsMolecularWeightVariable, VariableSources.IsMolecularWeightVariable);
+            injectParameterBuilder.PerCycle(ParameterIds.UsePredipPosition, VariableSources.UsePredipPosition);
+            injectParameterBuilder.PerCycle(ParameterIds.Comment, VariableSources.Comment);
+            injectParameterBuilder.PerCycle(ParameterIds.CommandName, VariableSources.CommandName);
+            injectParameterBuilder.PerCycle(ParameterIds.CommandTypeName, VariableSources.CommandTypeName);
             // Flow rate and contact time are checked together against the injection volume range,
             // so a value valid alone can still fail in combination.
             commandBuilder.CrossValidate(flowRate, contactTime, FlowRateAndContactTimeValidator.FromRange(Configuration.InjectionVolume));
@@ -104,7 +104,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
                 // The predip position also requires UsePredipPosition, on top of the concentration
                 // count.
                 IParameterToken<InjectPosition, InjectPosition> position2 = injectParameterBuilder3.PositionWhen(ParameterIds.PositionPredip.DisplayName.GetStringWithNumber(i), (ChannelParameterData data) => data.FullCommand.UsePredipPosition && data.CommandAs<SingleCycleKineticsCommand>().ConcentrationsPerCycle >= i2);
-                IParameterToken<string, double?> concentration = injectParameterBuilder2.PerChannel(ParameterIds.ConcentrationNumber(i), ParameterSources.VariableSources.Concentration.WithDifferentVariableCriterion((ChannelParameterData data) => data.CommandAs<SingleCycleKineticsCommand>().ConcentrationsPerCycle >= i2), CommonInjectParameters.DefaultConcentrationParameterRange);
+                IParameterToken<string, double?> concentration = injectParameterBuilder2.PerChannel(ParameterIds.ConcentrationNumber(i), VariableSources.Concentration.WithDifferentVariableCriterion((ChannelParameterData data) => data.CommandAs<SingleCycleKineticsCommand>().ConcentrationsPerCycle >= i2), CommonInjectParameters.DefaultConcentrationParameterRange);
                 list.Add(position);
                 list.Add(position2);
                 list.Add(concentration);

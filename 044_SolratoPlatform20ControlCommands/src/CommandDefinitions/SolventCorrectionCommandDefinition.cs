@@ -37,10 +37,10 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             }).ToList();
 
             IInjectParameterBuilder injectParameterBuilder = commandBuilder.ForInject(PositionRowType.Sample);
-            injectParameterBuilder.PerCycle(ParameterIds.NumberOfSolutionsPerCycle, ParameterSources.VariableSources.NumberOfSolutionsPerCycle);
-            injectParameterBuilder.PerCycle(ParameterIds.Comment, ParameterSources.VariableSources.Comment);
-            injectParameterBuilder.PerCycle(ParameterIds.CommandName, ParameterSources.VariableSources.CommandName);
-            injectParameterBuilder.PerCycle(ParameterIds.CommandTypeName, ParameterSources.VariableSources.CommandTypeName);
+            injectParameterBuilder.PerCycle(ParameterIds.NumberOfSolutionsPerCycle, VariableSources.NumberOfSolutionsPerCycle);
+            injectParameterBuilder.PerCycle(ParameterIds.Comment, VariableSources.Comment);
+            injectParameterBuilder.PerCycle(ParameterIds.CommandName, VariableSources.CommandName);
+            injectParameterBuilder.PerCycle(ParameterIds.CommandTypeName, VariableSources.CommandTypeName);
 
             // Only the position rows are given an explicit order; the per-cycle parameters are not
             // listed.

@@ -25,15 +25,15 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
         {
             IInjectParameterBuilder injectParameterBuilder = commandBuilder.ForInject(new InjectRowIdentifier(PositionRowType.Sample));
             // The allowed wait time comes from configuration, so it can differ between setups.
-            injectParameterBuilder.PerCycle(ParameterIds.WaitTime, ParameterSources.VariableSources.WaitTime, Configuration.TimeRange);
+            injectParameterBuilder.PerCycle(ParameterIds.WaitTime, VariableSources.WaitTime, Configuration.TimeRange);
             // Unlike the wait time, the flow rate range here is fixed at 1 to 100 rather than read
             // from configuration.
-            injectParameterBuilder.PerCycle(ParameterIds.FlowRate, ParameterSources.VariableSources.FlowRate, new ParameterRange(1, 100));
+            injectParameterBuilder.PerCycle(ParameterIds.FlowRate, VariableSources.FlowRate, new ParameterRange(1, 100));
             // IsFlowRateEnabled is declared as its own parameter alongside the flow rate.
-            injectParameterBuilder.PerCycle(ParameterIds.IsFlowRateEnabled, ParameterSources.VariableSources.IsFlowRateEnabled);
-            injectParameterBuilder.PerCycle(ParameterIds.Comment, ParameterSources.VariableSources.Comment);
-            injectParameterBuilder.PerCycle(ParameterIds.CommandName, ParameterSources.VariableSources.CommandName);
-            injectParameterBuilder.PerCycle(ParameterIds.CommandTypeName, ParameterSources.VariableSources.CommandTypeName);
+            injectParameterBuilder.PerCycle(ParameterIds.IsFlowRateEnabled, VariableSources.IsFlowRateEnabled);
+            injectParameterBuilder.PerCycle(ParameterIds.Comment, VariableSources.Comment);
+            injectParameterBuilder.PerCycle(ParameterIds.CommandName, VariableSources.CommandName);
+            injectParameterBuilder.PerCycle(ParameterIds.CommandTypeName, VariableSources.CommandTypeName);
         }
     }
 }

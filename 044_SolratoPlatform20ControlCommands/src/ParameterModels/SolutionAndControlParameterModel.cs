@@ -45,7 +45,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.ParameterModels
             // to Undefined.
             set
             {
-                this.Parameter.Set(new SolutionAndControl(new Solution(value), MethodRunInjectionControlType.Undefined));
+                this.Parameter.Set(new SolutionAndControl(new Solution(value), MethodRunInjectionControlType.None));
             }
         }
     }

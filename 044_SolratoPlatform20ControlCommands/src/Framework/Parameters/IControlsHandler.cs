@@ -1,7 +1,6 @@
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
 {
-    using Common.MethodBuilderModel.Models;
-    using Configuration.UI;
+    using Platform20.Common.MethodBuilderModel.Models;
 
     /// <summary>
     /// The controls for parameters.

@@ -1,7 +1,7 @@
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
 {
     using System.Collections.Generic;
-    using Common.Validation;
+    using Platform20.Common.Validation;
 
     /// <summary>
     /// A context through which cross validation constraints can be enforced on the parameter level.

@@ -1,7 +1,7 @@
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
 {
     using Builders;
-    using Common.MethodBuilderModel.Models;
+    using Platform20.Common.MethodBuilderModel.Models;
 
     /// <summary>
     /// Definition of parameters for command types.

@@ -3,8 +3,8 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
     using System;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
-    using Common.MethodBuilderModel.Models.Commands;
-    using Common.Validation;
+    using Platform20.Common.MethodBuilderModel.Models.Commands;
+    using Platform20.Common.Validation;
     using JetBrains.Annotations;
 
     /// <summary>

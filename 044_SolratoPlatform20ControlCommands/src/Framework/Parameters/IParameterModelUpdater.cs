@@ -1,7 +1,7 @@
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
 {
     using System;
-    using Common.MethodBuilderModel.Models.Commands;
+    using Platform20.Common.MethodBuilderModel.Models.Commands;
 
     /// <summary>
     /// Data access to editable parameters, plus some editing helpers.

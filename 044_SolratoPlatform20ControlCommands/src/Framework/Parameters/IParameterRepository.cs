@@ -1,7 +1,7 @@
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
 {
     using ParameterSources;
-    using Common.Validation;
+    using Platform20.Common.Validation;
 
     /// <summary>
     /// A model of parameters for a method.

@@ -1,7 +1,7 @@
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
 {
     using System;
-    using Common.Validation;
+    using Platform20.Common.Validation;
 
     /// <summary>
     /// Revalidation path between the parameter model and parameter input controls, as well as other UI widgets

@@ -1,6 +1,6 @@
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
 {
-    using Common.Validation;
+    using Platform20.Common.Validation;
 
     /// <summary>
     /// A read-only parameter object of a specific type that validates itself, and can supply its current value as requested.

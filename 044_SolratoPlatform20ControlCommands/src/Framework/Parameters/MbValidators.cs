@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
         /// Returns an int in range validator.
         /// </summary>
         public static IValidator<int> InRangeInteger(ParameterRange range) =>
-            range.ParameterType != ParameterType.Custom
+            range.ParameterType != ParameterType.Int
                 ? Validators.InRange(AsInt(range.MinReal), AsInt(range.MaxReal))
                 : Validators.InRange(range.MinAsInt, range.MaxAsInt);
 
@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
         /// Returns an integer range parsing validator.
         /// </summary>
         public static IValidator<string> IntegerRangeParsing(ParameterRange range) =>
-            range.ParameterType != ParameterType.Custom
+            range.ParameterType != ParameterType.Int
                 ? Validators.IntegerRangeParsing(AsInt(range.MinReal), AsInt(range.MaxReal))
                 : Validators.IntegerRangeParsing(range.MinAsInt, range.MaxAsInt);
 

@@ -313,7 +313,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
         /// Follows the same current-culture rule as ConcentrationNumber, so 12 gives "value 12" in
         /// most cultures.
         /// </summary>
-        public static string GetStringWithNumber(string value, int number) {
+        public static string GetStringWithNumber(this string value, int number) {
             return value + " " + number.ToString(System.Globalization.CultureInfo.CurrentCulture);
         }
 

@@ -204,7 +204,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
         private static void AddCustomVariable(IInjectParameterBuilder inject, CustomVariable variable)
         {
             // Any value type other than Double is treated as a string.
-            if (variable.ValueType == VariableValueType.Double)
+            if (variable.ValueType == VariableValueType.Numeric)
             {
                 inject.PerChannel(
                     new CustomVariableIdentifier(variable.Id, variable.Name).ParameterId,

@@ -18,7 +18,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
 
         public static ParameterTransformWithValidation<TFrom, TTo> WithValidation<TFrom, TTo>(
             ITwoWayConverter<TFrom, TTo> converter,
-            Common.Validation.IValidator<TFrom> validator)
+            Platform20.Common.Validation.IValidator<TFrom> validator)
         {
             return new (converter, validator);
         }

@@ -1,9 +1,7 @@
 using System;
-using Solrato.Platform20.Common.MethodBuilder.ExpressionEvaluator.FunctionAnalyzer;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CrossValidators;
-using Solrato.Platform20.Control.CommandsBusiness.CommandSequencer.SpecialCommands;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
 

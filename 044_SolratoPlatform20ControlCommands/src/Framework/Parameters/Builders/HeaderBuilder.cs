@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Common.Collections;
-using Solrato.Platform20.Control.CommandsBusiness.CommandSequencer.SpecialCommands;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
 

@@ -1,6 +1,6 @@
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders
 {
-    using Common.Validation;
+    using Platform20.Common.Validation;
 
     /// <summary>
     /// This API accepts a specification of parameter requirements from a command model.
@@ -86,6 +86,6 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Build
         /// <summary>
         /// Adds a validator to the context
         /// </summary>
-        void AddValidator(System.Collections.Generic.IEnumerable<ParameterKey> parameters, Common.Validation.IValidator validator);
+        void AddValidator(System.Collections.Generic.IEnumerable<ParameterKey> parameters, Platform20.Common.Validation.IValidator validator);
     }
 }

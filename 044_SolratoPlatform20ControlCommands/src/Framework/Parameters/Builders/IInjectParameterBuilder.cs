@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Build
         IParameterToken<TRawType, TType> PerChannel<TRawType, TType>(
             ParameterId id,
             VariableParameterSource<ChannelParameterData, TType> source,
-            Common.Validation.IValidator<ChannelParameterData> validator,
+            Platform20.Common.Validation.IValidator<ChannelParameterData> validator,
             ParameterTransformWithValidation<TransformParameters<ChannelParameterData, TRawType>, TType> transform);
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Build
         IParameterToken<TRawType, TType> PerCycle<TRawType, TType>(
             ParameterId id,
             VariableParameterSource<InjectParameterData, TType> source,
-            Common.Validation.IValidator<InjectParameterData> validator,
+            Platform20.Common.Validation.IValidator<InjectParameterData> validator,
             ParameterTransformWithValidation<TransformParameters<InjectParameterData, TRawType>, TType> transform);
     }
 }

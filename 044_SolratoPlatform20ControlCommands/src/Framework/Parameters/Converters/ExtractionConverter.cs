@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
-using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Modifiers;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Converters
 {

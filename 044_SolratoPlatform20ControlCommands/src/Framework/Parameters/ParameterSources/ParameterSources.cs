@@ -282,10 +282,10 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Param
             /// </summary>
             public static IParameterSource<InjectParameterData, bool> IsNotCleanScreen { get; } =
                 ParameterSource<InjectParameterData>.Create(
-                    data => data.CommandAs<AnalyteCommand>().InjectionType != AnalyteInjectionType.ReferenceAndStop,
+                    data => data.CommandAs<AnalyteCommand>().InjectionType != AnalyteInjectionType.CleanScreen,
                     (data, value) => data.CommandAs<AnalyteCommand>().InjectionType = value 
-                            ? AnalyteInjectionType.Normal
-                            : AnalyteInjectionType.ReferenceAndStop);
+                            ? AnalyteInjectionType.HighPerformance
+                            : AnalyteInjectionType.CleanScreen);
             
             public static IParameterSource<InjectParameterData, bool> IsFlowRateEnabled { get; } =
                 ParameterSource<InjectParameterData>.Create(
@@ -333,7 +333,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Param
             /// <summary>
             /// Shared placeholder returned for every command-level position read.
             /// </summary>
-            static private InjectPosition NullInjectPosition { get; } = new InjectPosition(Bottle.Null);
+            static private InjectPosition NullInjectPosition { get; } = new InjectPosition(Bottle.None);
 
             /// <summary>
             /// Command-level rows carry no position of their own. Reads always return the shared

@@ -5,6 +5,7 @@ using Solrato.Platform20.Common.Positioning.Positions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using static Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources.ParameterSources;
 
 namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources;
 
