@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
             _legend = new CalibrationCurveLegend(colorMap);
             _zoom = new ChartZoomer(chartSettings);
 
-            SelectionMode = ChartSelectionMode.Points;
+            SelectionMode = ChartSelectionMode.ToggleOnClick;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         public string Tooltip { get { return string.Empty; } }
         public bool Visible { get { return true; } }
         public bool AffectsAutoScale { get { return true; } }
-        public ChartCurveShape Shape { get { return ChartCurveShape.Default; } }
+        public ChartCurveShape Shape { get { return ChartCurveShape.Line; } }
         public CurveDataBounds CurveDataBounds { get; }
 
         public CalibrationCurveViewModel(ICurveCalculator curveCalculator, IEnumerable<PointModel> calibrationPoints, int number, ChartColor color, ChannelNormalizationMode channelNormalizationMode)

@@ -1,3 +1,4 @@
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;

@@ -1,3 +1,4 @@
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,14 +65,14 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
             {
                 // Excluded points use X shapes, control charts use balls, and all others use
                 // squares.
-                return markers ? ChartPointShape.X : ChartPointShape.Square_X;
+                return markers ? ChartPointShape.PlotPointExcludedWithMarker : ChartPointShape.PlotPointExcluded;
             }
 
             if (controlType == ConcentrationChartControlType.Control)
             {
-                return markers ? ChartPointShape.FlaggedBall : ChartPointShape.Ball;
+                return markers ? ChartPointShape.PlotPointControlWithMarker : ChartPointShape.PlotPointControl;
             }
-            return markers ? ChartPointShape.FilledSquare : ChartPointShape.ContouredSquare;
+            return markers ? ChartPointShape.PlotPointWithMarker : ChartPointShape.PlotPoint;
         }
         
         public static IChartLabel FindLabel(PointModel point, DataLabelsModel dataLabels, bool thumbnail)

@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         /// </summary>
         private IEnumerable<IImageViewModel> CreateLegendItems()
         {
-            if (_model.CalibrationCurveType == CalibrationCurveType.TrendCurve)
+            if (_model.CalibrationCurveType == CalibrationCurveType.Trends)
             {
                 yield return new ExportLegendViewModel
                 {

@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         {
             // Trend mode plots calibration trends and gives the sample chart no curves; otherwise
             // both the calibration and sample charts share the same calibration curve list.
-            if (CalibrationCurveType == CalibrationCurveType.LevelConcentrationvsScope)
+            if (CalibrationCurveType == CalibrationCurveType.Trends)
             {
                 Calibration.LeftPoints = TrendChartViewModel.CreateThumbnailPoints(Group, _guiState,
                     ChannelNormalizationMode, _curveToolTip);
@@ -129,7 +129,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         {
             switch (calibrationCurveType)
             {
-                case CalibrationCurveType.LevelConcentrationvsScope:
+                case CalibrationCurveType.Trends:
                     return "Calibration trends";
 
                 default:

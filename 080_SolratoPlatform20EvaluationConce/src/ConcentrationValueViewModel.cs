@@ -30,13 +30,13 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         {
             switch (_model.ValueType)
             {
-                case ConcentrationValueType.GreaterThanPrecision:
+                case ConcentrationValueType.GreaterThan:
                     return "> " + Format(_model.GreaterThanValue);
 
-                case ConcentrationValueType.LessThanPrecision:
+                case ConcentrationValueType.LessThan:
                     return "< " + Format(_model.LessThanValue);
 
-                case ConcentrationValueType.EqualToPrecision:
+                case ConcentrationValueType.EqualTo:
                     return Format(_model.EqualToValue);
 
                 default:
@@ -52,13 +52,13 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         {
             switch (_model.ValueType)
             {
-                case ConcentrationValueType.GreaterThanPrecision:
+                case ConcentrationValueType.GreaterThan:
                     return "> " + FormatWithUnit(_model.GreaterThanValue);
 
-                case ConcentrationValueType.LessThanPrecision:
+                case ConcentrationValueType.LessThan:
                     return "< " + FormatWithUnit(_model.LessThanValue);
 
-                case ConcentrationValueType.EqualToPrecision:
+                case ConcentrationValueType.EqualTo:
                     return FormatWithUnit(_model.EqualToValue);
 
                 default:
@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 
         private static string Format([CanBeNull]float? value)
         {
-            return ValueFormatter.Format(value, ValueFormatType.FourDigitsGeneral);
+            return ValueFormatter.Format(value, ValueFormatType.FourDigitsFixedPointOrScientific);
         }
 
         #endregion

@@ -9,8 +9,6 @@ using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Common.Resources.Components.DashboardView;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.GuiState;
-using Solrato.Platform20.Evaluation.ConcentrationBusiness.Services;
-using Solrato.Platform20.Evaluation.ConcentrationPresentation.Wizards.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
@@ -24,10 +22,8 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportImage;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.ViewModel;
-using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramMarker.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Wizard;
 
 namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 {
@@ -51,7 +47,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         /// Trend charts are offered only when curves are grouped by concentration. In any other
         /// grouping mode only calibration charts apply.
         /// </summary>
-        public bool IsCalibrationTrendsAvailable => ConcentrationGroupingViewModel.GroupingMode == ConcentrationGroupingMode.ByConcentration;
+        public bool IsCalibrationTrendsAvailable => ConcentrationGroupingViewModel.GroupingMode == ConcentrationGroupingMode.Serial;
 
         public ConcentrationGroupingViewModel ConcentrationGroupingViewModel { get; }
 

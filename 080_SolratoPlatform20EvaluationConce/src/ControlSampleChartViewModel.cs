@@ -40,7 +40,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
             // Replaces the base x-axis labels with run and cycle labels formatted in the current
             // UI culture.
             ChartSettings.XAxis.MajorTickLabelProvider = new EvaluationChartLabelProvider(true, CultureInfo.CurrentCulture);
-            SelectionMode = ChartSelectionMode.Select;
+            SelectionMode = ChartSelectionMode.ToggleOnClick;
         }
 
         #region Zoom (only for this module)

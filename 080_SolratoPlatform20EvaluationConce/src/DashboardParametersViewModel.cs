@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
             get
             {
                 var curves = Model.Groups.SelectMany(g => g.CalibrationCurves);
-                if (Model.CalibrationExpressionType == CalibrationExpressionType.QuadraticOrLinear)
+                if (Model.CalibrationExpressionType == CalibrationExpressionType.LinearRegression)
                     return new LinearFitTableViewModel(curves, Model.BestChannelNormalizationMode);
                 return new FourParameterFitTableViewModel(curves, Model.BestChannelNormalizationMode);
             }

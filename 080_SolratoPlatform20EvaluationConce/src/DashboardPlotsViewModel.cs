@@ -1,7 +1,6 @@
 using System.Windows;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.Axis;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Dashboard;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
@@ -11,7 +10,6 @@ using Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Table;
 using Solrato.Platform20.Common.Export.File;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.JalviRo.Api;
-using Solrato.Platform20.Evaluation.ConcentrationBusiness.Helpers;
 
 namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 {
@@ -160,7 +158,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 			// A curve type of Trend shows the trend chart; every other type shows the calibration
 			// chart. Both charts share one settings, caption and curve set, so switching keeps
 			// those in place.
-			CalibrationOrTrendChart = Model.CalibrationCurveType != CalibrationCurveType.Trend ? (ICalibrationOrTrendChartViewModel) _calibrationChartViewModel : _trendChartViewModel;
+			CalibrationOrTrendChart = Model.CalibrationCurveType != CalibrationCurveType.Trends ? (ICalibrationOrTrendChartViewModel) _calibrationChartViewModel : _trendChartViewModel;
 			ZoomOutChartsAfterNextUpdate();
 		}
 
@@ -309,7 +307,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 
 			var groups = Model.SelectedGroups;
 			var bestChannelNormalizationMode = Model.BestChannelNormalizationMode;
-			if (CalibrationCurveType == CalibrationCurveType.Trend)
+			if (CalibrationCurveType == CalibrationCurveType.Trends)
 			{
 				SampleChart.UpdateTrendCurves(groups, bestChannelNormalizationMode);
 			}

@@ -115,7 +115,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
                     0, false, new GridLength(350));
                 var sensorgramElement = new DashboardElementViewModel(
                     ConcentrationGuiStateModel
-                        .SensorgramChartDashboardElementId, DashboardElementType.Sensorgram,
+                        .SensorgramChartDashboardElementId, DashboardElementType.Chart,
                     sensorgramElementGuiDefaults, dashboardSensorgramsViewModel);
                 return sensorgramElement;
             }

@@ -123,7 +123,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
             // afterwards. Resetting also runs the callback.
             var selectionUnavailable = !availableSelections.Contains(Selected);
 
-            AvailableSelections.Synchronize(availableSelections,CreateSelectionChoice, vm => vm.Value);
+            ObservableCollectionSynchronizer.Synchronize(AvailableSelections, availableSelections,CreateSelectionChoice, vm => vm.Value);
             if (selectionUnavailable)
             {
                 Selected = DataLabelSelection.None.Value!;

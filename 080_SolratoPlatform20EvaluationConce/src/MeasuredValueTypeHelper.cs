@@ -13,7 +13,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         {
             switch (measuredValueType)
             {
-                case MeasuredValueType.Relative:
+                case MeasuredValueType.RelativeResponse:
                     return "Relative";
 
                 case MeasuredValueType.Slope:
@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         {
             switch (measuredValueType)
             {
-                case MeasuredValueType.Relative:
+                case MeasuredValueType.RelativeResponse:
                     return "RU";
 
                 case MeasuredValueType.Slope:

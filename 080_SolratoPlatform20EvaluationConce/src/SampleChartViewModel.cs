@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Solrato.Platform20.Common.JalviRo.Api;
-using Solrato.Platform20.Common.JalviRo.Api.Curvefitting;
 using Solrato.Platform20.Common.JalviRo.Api.Legend;
-using Solrato.Platform20.Common.JalviRo.PublicImplementations;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
@@ -43,7 +41,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 			this._curveTooltip = ConcentrationTooltip.Create(this._model.CurveTooltipInjectionDataProvider);
 			
 			this.ChartSettings.XAxis.Text = "Measured concentration";
-			this.SelectionMode = ChartSelectionMode.Point;
+			this.SelectionMode = ChartSelectionMode.LastClicked;
 		}
 
 		public void ZoomOutAfterNextUpdate()
@@ -85,7 +83,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 		{
 			// In trend mode the legend stays empty, matching the trend curves, which are drawn in
 			// one fixed colour rather than the colour map.
-			return this.CurrentCalibrationCurveType == CalibrationCurveType.Trend 
+			return this.CurrentCalibrationCurveType == CalibrationCurveType.Trends 
 				? new List<ILegendItem>() 
 				: this._legend.CreateLegendItems(groups);
 		}
@@ -123,7 +121,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 
 		private IEnumerable<ICalculatedCurve> CreateCalculatedCurves(ConcentrationThumbnailGroupModel group, ChannelNormalizationMode channelNormalizationMode)
 		{
-			return this.CurrentCalibrationCurveType == CalibrationCurveType.Trend 
+			return this.CurrentCalibrationCurveType == CalibrationCurveType.Trends 
 				? this.SelectedTrendCurves(group, channelNormalizationMode) 
 				: this.CalibrationCurves(group, channelNormalizationMode);
 		}

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Solrato.Platform20.Common.JalviRo.Api;
-using Solrato.Platform20.Common.JalviRo.Api.Curvefitting;
-using Solrato.Platform20.Common.JalviRo.PublicImplementations;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
@@ -36,7 +34,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 			this._zoom = new ChartZoomer(chartSettings);
 			this._curveTooltip = ConcentrationTooltip.Create(this._model.CurveTooltipInjectionDataProvider);
 
-			this.SelectionMode = ChartSelectionMode.Point;
+			this.SelectionMode = ChartSelectionMode.LastClicked;
 		}
 
 		public void ZoomOutAfterNextUpdate()

@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         private ILegendItem LegendItem(float expectedConcentration, Evaluation.EvaluationManagement.DataModels.ConcentrationUnitDataModelType concentrationUnit, int number)
         {
             return new LegendItem(number,
-                "Calibration trend " + ValueFormatter.Format(expectedConcentration, ValueFormatType.Concentration) + " " + concentrationUnit.ToStringForDisplay(),
+                "Calibration trend " + ValueFormatter.Format(expectedConcentration, ValueFormatType.ThreeDigitsFixedPointOrScientific) + " " + concentrationUnit.ToStringForDisplay(),
                 Common.Resources.Styles.BrushesAndCommon.ChartColors.GetBrushFromColor(_colorMap.FindColor(number)));
         }
     }

@@ -14,7 +14,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels.Alignments;
 using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
-using Solrato.Platform20.Evaluation.SensorgramBusiness.Models.UpdateHandling;
 using Solrato.Platform20.Common.Export.File;
 
 namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
@@ -73,8 +72,8 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
                 null,
                 chartExport,
                 alignmentsViewModel,
-                updateModule: null,
-                needsDefaultReferenceLineAssignment: false,
+                updater: null,
+                boundaryLinesCheckBoxVisible: false,
                 null);
         }
 

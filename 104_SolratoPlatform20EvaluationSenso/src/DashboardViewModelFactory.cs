@@ -116,11 +116,11 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
                 // Thumbnails take an auto-sized row so they need only their content height, while
                 // the chart and table rows share the remaining space by star sizing.
                 var guiDefaults = new DashboardElementGuiDefaults(
-                    rowIndex: (int) DashboardElementType.Thumbnails,
-                    columnIndex: 0,
-                    isVisible: true,
-                    size: new System.Windows.GridLength(1, System.Windows.GridUnitType.Auto));
-                var viewModelFromDialog = new DashboardElementViewModel(SensorgramGuiStateModel.ThumbnailsDashboardElementId, DashboardElementType.Thumbnails, guiDefaults, thumbnailsViewModel);
+                    defaultRowIndex: (int) DashboardElementType.Thumbnail,
+                    defaultColumnIndex: 0,
+                    defaultIsVisible: true,
+                    defaultHeight: new System.Windows.GridLength(1, System.Windows.GridUnitType.Auto));
+                var viewModelFromDialog = new DashboardElementViewModel(SensorgramGuiStateModel.ThumbnailsDashboardElementId, DashboardElementType.Thumbnail, guiDefaults, thumbnailsViewModel);
                 // Lets the owner raise its thumbnails-visible property whenever the user shows or
                 // hides this pane; the handler stays attached for the element's lifetime.
                 viewModelFromDialog.ItemOnIsVisibleChanged += (sender, args) => raiseIsThumbnailsVisiblePropertyChanged();
@@ -130,11 +130,11 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
             if (dashboardViewModel is DashboardChartViewModel chartViewModel)
             {
                 var guiDefaults = new DashboardElementGuiDefaults(
-                    rowIndex: (int) DashboardElementType.Sensorgrams,
-                    columnIndex: 0,
-                    isVisible: true,
-                    size: new System.Windows.GridLength(1, System.Windows.GridUnitType.Star));
-                return new DashboardElementViewModel(SensorgramGuiStateModel.ChartDashboardElementId, DashboardElementType.Sensorgrams, guiDefaults, chartViewModel);
+                    defaultRowIndex: (int) DashboardElementType.Chart,
+                    defaultColumnIndex: 0,
+                    defaultIsVisible: true,
+                    defaultHeight: new System.Windows.GridLength(1, System.Windows.GridUnitType.Star));
+                return new DashboardElementViewModel(SensorgramGuiStateModel.ChartDashboardElementId, DashboardElementType.Chart, guiDefaults, chartViewModel);
             }
 
             if (dashboardViewModel is DashboardTableViewModel tableViewModel)
@@ -142,10 +142,10 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
                 // The table row index is the literal 2 rather than an enum value as in the other
                 // panes, so reordering DashboardElementType does not move it.
                 var guiDefaults = new DashboardElementGuiDefaults(
-                    rowIndex: 2,
-                    columnIndex: 0,
-                    isVisible: true,
-                    size: new System.Windows.GridLength(1, System.Windows.GridUnitType.Star));
+                    defaultRowIndex: 2,
+                    defaultColumnIndex: 0,
+                    defaultIsVisible: true,
+                    defaultHeight: new System.Windows.GridLength(1, System.Windows.GridUnitType.Star));
                 return new DashboardElementViewModel(SensorgramGuiStateModel.TableDashboardElementId, DashboardElementType.Table, guiDefaults, tableViewModel);
             }
             throw new ArgumentException(Formatter.Invariant($"Unhandled dashboard element content type: {dashboardViewModel.GetType()}"), nameof(dashboardViewModel));

@@ -1,4 +1,5 @@
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
+using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
@@ -31,12 +32,12 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
             {
                 XAxis =
                 {
-                    Visible = settings.ThumbnailSize != ThumbnailSize.XSmall,
+                    Visible = settings.ThumbnailSize != ThumbnailSize.Small,
                     IsLogarithmic = settings.XSettings.IsLogarithmicScale
                 },
                 YAxis =
                 {
-                    Visible = settings.ThumbnailSize != ThumbnailSize.XSmall,
+                    Visible = settings.ThumbnailSize != ThumbnailSize.Small,
                     IsLogarithmic = settings.YSettings.IsLogarithmicScale
                 },
             };

@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
 				RaisePropertyChanged(() => IsVisibleGroupingChoices);
 				// The callback is skipped for user preferences; that mode only reveals the
 				// grouping choices instead of regrouping directly.
-				if(_sensorgramModel.GroupingMode != SensorgramCurveGroupingMode.UserPreferences)
+				if(_sensorgramModel.GroupingMode != SensorgramCurveGroupingMode.Custom)
 					_callback.GroupingModeChanged();
 				Refresh();
 			}
@@ -45,12 +45,12 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
 			{
 				switch (GroupingMode)
 				{
-					case SensorgramCurveGroupingMode.Type:
-					case SensorgramCurveGroupingMode.Phase:
+					case SensorgramCurveGroupingMode.Channel:
+					case SensorgramCurveGroupingMode.Cycle:
 						return GroupingMode.ToString();
-					case SensorgramCurveGroupingMode.NoGrouping:
+					case SensorgramCurveGroupingMode.None:
 						return "No grouping";
-					case SensorgramCurveGroupingMode.UserPreferences:
+					case SensorgramCurveGroupingMode.Custom:
 						return GroupingMode.ToString();
 					default:
 						// An enum value without a case here throws, so new grouping modes must be
@@ -60,7 +60,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
 			}
 		}
 
-		public bool IsVisibleGroupingChoices => GroupingMode == SensorgramCurveGroupingMode.UserPreferences;
+		public bool IsVisibleGroupingChoices => GroupingMode == SensorgramCurveGroupingMode.Custom;
 
 		public bool IsLocked => _sensorgramModel.GxPFeature.IsLocked;
 

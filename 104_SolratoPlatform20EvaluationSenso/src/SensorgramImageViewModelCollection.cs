@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Solrato.Platform20.Common.Resources.Components.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.ColorBy;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;

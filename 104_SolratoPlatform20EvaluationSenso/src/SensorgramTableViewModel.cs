@@ -19,8 +19,6 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
     using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
     using Solrato.Platform20.Common.Resources.Components.MenuItemViewModel;
     using Solrato.Platform20.Common.Resources.DataGridSorting;
-    using Solrato.Platform20.Common.Utilities;
-    using Solrato.Platform20.Common.Utilities.PropertyChangedHelperHelper;
     using Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Models;
     using Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.ViewModels;
     using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
@@ -256,7 +254,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
         internal void SelectedVariableInjectChanged(InjectionTypeAndIndexAndSubInjectionModel injection)
         {
             // An undefined injection adds no columns.
-            if (injection.InjectionType == InjectionDataModelType.InjectionTypeNotDefined)
+            if (injection.InjectionType == InjectionDataModelType.None)
             {
                 return;
             }
@@ -327,46 +325,14 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
         #endregion SensorgramTableViewModel context menu and DataGrid overwritten methods
 
         /// <summary>
-        /// Each injection type gets its own fixed set of variable columns. Any type not listed
-        /// falls back to series name, measurement name and index.
+        /// Each injection type gets its own fixed set of variable columns, the same set the table's
+        /// inject column choices offer.
         /// </summary>
         private static IEnumerable<ICurvePointSource> GetColumns(InjectionTypeAndIndexModel injection)
         {
-            switch (injection.InjectionType)
-            {
-                case InjectionDataModelType.InjectionTypeConcentration:
-                    {
-                        return new List<ICurvePointSource>
-                        {
-                            new InjectVariableSource(injection, InjectVariableType.InjectSeriesName),
-                            new InjectVariableSource(injection, InjectVariableType.InjectMeasurementName),
-                            new InjectVariableSource(injection, InjectVariableType.InjectConcentration)
-                        };
-                    }
-
-                case InjectionDataModelType.InjectionTypeMultiCycleKinetics:
-                    {
-                        return new List<ICurvePointSource>
-                        {
-                            new InjectVariableSource(injection, InjectVariableType.InjectMultiCycleSampleConcentration),
-                            new InjectVariableSource(injection, InjectVariableType.InjectMultiCycleSampleReplicate),
-                            new InjectVariableSource(injection, InjectVariableType.InjectMultiCycleCycleNumber),
-                            new InjectVariableSource(injection, InjectVariableType.InjectMultiCycleAssociationTime),
-                            new InjectVariableSource(injection, InjectVariableType.InjectMultiCycleDissociationTime),
-                            new InjectVariableSource(injection, InjectVariableType.InjectMultiCycleLigand),
-                        };
-                    }
-
-                default:
-                    {
-                        return new List<ICurvePointSource>
-                        {
-                            new InjectVariableSource(injection, InjectVariableType.InjectSeriesName),
-                            new InjectVariableSource(injection, InjectVariableType.InjectMeasurementName),
-                            new InjectVariableSource(injection, InjectVariableType.InjectIndex),
-                        };
-                    }
-            }
+            return CurvePointSourceColumnFactory.InjectColumns(injection)
+                .Select(v => (ICurvePointSource) new InjectVariableSource(injection, v))
+                .ToList();
         }
 
         private void ApplySortingFromModel()
@@ -388,7 +354,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
             {
                 // While excluded rows are visible, only the IsExcluded cells of the affected
                 // curves need refreshing. When they are hidden, the row set itself changes.
-                UpdateColumnValues(VariableTypeColumn(GeneralVariableType.IsExcluded), GetCurveModelsFromCurveKeys(curveKeys));
+                UpdateColumnValues(VariableTypeColumn(GeneralVariableType.Excluded), GetCurveModelsFromCurveKeys(curveKeys));
             }
             else
             {
@@ -399,7 +365,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
 
         internal void MarkersChanged(IEnumerable<IKey> curveKeys)
         {
-            UpdateColumnValues(VariableTypeColumn(GeneralVariableType.Marker), GetCurveModelsFromCurveKeys(curveKeys));
+            UpdateColumnValues(VariableTypeColumn(GeneralVariableType.Markers), GetCurveModelsFromCurveKeys(curveKeys));
         }
 
         private List<ICurveModel> GetCurveModelsFromCurveKeys(IEnumerable<IKey> curveKeys)
@@ -418,7 +384,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
         /// </summary>
         internal void MarkerDefinitionsChanged()
         {
-            UpdateColumnValues(VariableTypeColumn(GeneralVariableType.Marker), _curves.Values);
+            UpdateColumnValues(VariableTypeColumn(GeneralVariableType.Markers), _curves.Values);
             MarkerAssignmentViewModel.RecreateMarkersList();
         }
 

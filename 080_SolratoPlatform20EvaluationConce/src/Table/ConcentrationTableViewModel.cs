@@ -16,6 +16,7 @@ using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table.ViewModels;
@@ -109,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tab
             }
         }
 
-        public TableSelectionMode SelectionMode { get { return TableSelectionMode.Multi; } }
+        public TableSelectionMode SelectionMode { get { return TableSelectionMode.NormalMultiSelect; } }
 
         public ConcentrationTableViewModel(ConcentrationTableModel model, IEnumerable<ConcentrationGroupModel> groups, IMarkersGuiState guiState, IReadOnlyCollection<ColumnsGroupSourceViewModel> sourceRoots, IConcentrationTableViewModelCallback callback, ICurvePointSourceDisplayNames displayNames)
         {
@@ -293,7 +294,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tab
             // change; otherwise the row set itself changes.
             if (_guiState.IsExcludedDataShown)
             {
-                UpdateColumnCells(GeneralVariableType.ExcludeResponse);
+                UpdateColumnCells(GeneralVariableType.Excluded);
                 UpdateConcentrationColumnCells();
             }
             else
@@ -306,7 +307,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tab
 
         public void MarkersUpdated()
         {
-            UpdateColumnCells(GeneralVariableType.Marker);
+            UpdateColumnCells(GeneralVariableType.Markers);
 
             RaisePropertyChanged(() => MenuItems);
         }
@@ -332,12 +333,12 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tab
         {
             // Only the first shown column of this variable type is refreshed; null when no such
             // column is shown.
-            return Columns.Cast<ConcentrationColumnViewModel>().FirstOrDefault(c => c.Model.Source is GeneralVariablePointSource && ((GeneralVariableType)((GeneralVariablePointSource) c.Model.Source).VariableType) == columnType);
+            return Columns.Cast<ConcentrationColumnViewModel>().FirstOrDefault(c => c.Model.Source is GeneralVariableSource && ((GeneralVariableSource) c.Model.Source).ColumnType == columnType);
         }
 
         private IEnumerable<ConcentrationColumnViewModel> FindConcentrationColumns()
         {
-            return Columns.Cast<ConcentrationColumnViewModel>().Where(c => c.Model.ColumnGroup == ColumnGroupType.Concentration);
+            return Columns.Cast<ConcentrationColumnViewModel>().Where(c => c.Model.ColumnGroup == ColumnGroupType.Custom);
         }
 
         private void UpdateColumnCells(ConcentrationColumnViewModel column)

@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tem
         /// </summary>
         public ConcentrationPreviewViewModel(ConcentrationTemplateModel model, Action isIncludedChangedAction, bool isReadOnly,
             PreviewDataGridRowsFactory previewDataGridRowsFactory, IEvaluationMethodItemViewModelCallback callback)
-            : base(PassThroughNonNull(model).Id, model.Name, MethodItemType.Preview, null, isIncludedChangedAction, callback)
+            : base(PassThroughNonNull(model).Id, model.Name, MethodItemType.Concentration, null, isIncludedChangedAction, callback)
         {
             Model = model;
             // CreateTable reads only Model, so it is safe here even though IsReadOnly is set
@@ -61,9 +61,9 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tem
             var isSlope = Model.MeasuredValueType == MeasuredValueType.Slope;
             var columnModel = new ColumnsPreviewViewModel(Model.Columns, isSlope,
                 new ConcentrationCurveSourceTemplateModelDisplayNames());
-            // Calibration and sample graphs show both axis titles; the control sample graph gets
+            // Calibration and sample graphs show both axis log-scale settings; the control sample graph gets
             // an empty list and shows neither.
-            var availableSettings = new[] {ChartSettingsPreviewAvailableType.XAxisTitle, ChartSettingsPreviewAvailableType.YAxisTitle};
+            var availableSettings = new[] {ChartSettingsPreviewAvailableType.LogX, ChartSettingsPreviewAvailableType.LogY};
             // The active template is marked as shown first in the title. Sections appear in the
             // order listed here.
             return new PreviewTable(Model.Name + (Model.IsActive ? " (Shown first)" : string.Empty),
@@ -75,9 +75,9 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tem
                 DashboardPreviewSectionFactory.CreateSection(ConcentrationGuiStateModel.DefaultOrderDashboardIdentifiers(), Model.GuiState.DashboardElementGuiStates, new DashboardDisplayNames()),
                 new PreviewSection("Calibration settings",
                     new PreviewRow("Report point", Model.SelectedReportPoint?.Name ?? "(None)"),
-                    new PreviewRow("Response type", Model.MeasuredValueType == MeasuredValueType.Relative ? "Relative" : "Slope"),
+                    new PreviewRow("Response type", Model.MeasuredValueType == MeasuredValueType.RelativeResponse ? "Relative" : "Slope"),
                     new PreviewRow("Calibration curve", ToText(Model.CalibrationCurveType)),
-                    new PreviewRow("Fitting function", Model.CalibrationExpressionType == CalibrationExpressionType.FourParameters ? "4 parameter" : "Linear")),
+                    new PreviewRow("Fitting function", Model.CalibrationExpressionType == CalibrationExpressionType.FourParameter ? "4 parameter" : "Linear")),
                 columnModel.CreateSection(),
                 columnModel.CreateSortingSection(),
                 new VariableAndResponseInjectionsPreviewViewModel(Model.VariableAndResponseInjections, false).CreateSection(),
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tem
         private static string ToText(ConcentrationGroupingMode groupingMode)
         {
             // Any mode other than serial is shown as parallel.
-            return groupingMode == ConcentrationGroupingMode.InSerial ? ConcentrationGroupingViewModel.SerialGroupingModeText : ConcentrationGroupingViewModel.ParallelGroupingModeText;
+            return groupingMode == ConcentrationGroupingMode.Serial ? ConcentrationGroupingViewModel.SerialGroupingModeText : ConcentrationGroupingViewModel.ParallelGroupingModeText;
         }
 
         private static string ToText(CalibrationCurveType calibrationCurveType)

@@ -37,7 +37,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Templa
 		/// PassThroughNonNull runs inside the base call so a null model throws
 		/// ArgumentNullException before model.Name is read.
 		/// </summary>
-		public SensorgramPreviewViewModel(SensorgramTemplateModel model, Action isIncludedChangedAction, bool isReadOnly, PreviewDataGridRowsFactory previewDataGridRowsFactory, IEvaluationMethodItemViewModelCallback callback) : base(PassThroughNonNull(model).Id, model.Name, MethodItemType.SensorgramGraph, null, isIncludedChangedAction, callback)
+		public SensorgramPreviewViewModel(SensorgramTemplateModel model, Action isIncludedChangedAction, bool isReadOnly, PreviewDataGridRowsFactory previewDataGridRowsFactory, IEvaluationMethodItemViewModelCallback callback) : base(PassThroughNonNull(model).Id, model.Name, MethodItemType.Sensorgram, null, isIncludedChangedAction, callback)
 		{
             Model = model;
 			// CreateTable reads Model, so Model must be assigned before this line.
@@ -69,7 +69,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Templa
 				new VariableAndResponseInjectionsPreviewViewModel(Model.VariableAndResponseInjections, true).CreateSection(),
 				new CurveFilterPreviewViewModel(Model.CurveFilterModel).CreateSection(),
 				new GroupingPreviewViewModel(Model.GroupingModel, Model.VariableAndResponseInjections).CreateSection(),
-				new ThumbnailSettingsPreviewViewModel(Model.ThumbnailSettings).CreateSection(),
+				new ThumbnailSettingsPreviewViewModel(Model.ThumbnailSettings, null).CreateSection(),
 				new SensorgramChartSettingsPreviewViewModel(Model.SensorgramChartModel.SensorgramChartSettingsModel, "Sensorgram graph", true, false).CreateSection(),
 				new AlignmentsPreviewViewModel(Model.SensorgramChartModel.AlignmentsModel).CreateSection(),
 				new CurveSubtractionPreviewViewModel(Model.CurveSubtractionModel).CreateSection());

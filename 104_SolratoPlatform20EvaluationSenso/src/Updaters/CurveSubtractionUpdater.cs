@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Update
         private void UpdateBlankSubtractionColumns()
         {
             // With no subtraction mode set, the blank subtraction column is not shown.
-            if (_curveSubtractionViewModel.CurveSubtractionMode == CurveSubtractionMode.None) return;
+            if (_curveSubtractionViewModel.CurveSubtractionMode == CurveSubtractionMode.NoSubtraction) return;
 
             _dashboardTableViewModel.ShowBlankSubtractionColumn();
         }

@@ -95,7 +95,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Update
         {
             _sensorgramModel.GroupingModel.ResetGroups();
             _sensorgramModel.UpdateAlignments();
-            _curveSubtractionViewModel.CurveSubtractionMode = CurveSubtractionMode.None;
+            _curveSubtractionViewModel.CurveSubtractionMode = CurveSubtractionMode.NoSubtraction;
             _curveSubtractionViewModel.UpdateAfterVariableEditChanged();
             _sensorgramGroupingViewModel.UpdateGroupingChoices();
             _injectionsViewModel.UpdateVariableAndResponseInjections(
