@@ -7,14 +7,13 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
     public static class EvaluationTemplateSupportManager
     {
         /// <summary>
-        /// Publishing is refused when any feature selects binder prediction as the classification
-        /// workflow or quality prediction as the sensor chip capture fit mode; an empty sequence
-        /// passes.
+        /// Publishing is refused when any feature selects binder prediction (plot) or quality
+        /// prediction (kinetics/affinity); an empty sequence passes.
         /// </summary>
         public static (bool success, string errorMessage) IsSupportedInRegulatedProcedure(IEnumerable<FeatureForEvaluation> featureValues)
         {
-            var success = !featureValues.Any(f => f.Type == EvaluationFeatureEntityType.ClassificationWorkflow && f.Value == (int)ClassificationWorkflow.BinderPrediction ||
-                                                  f.Type == EvaluationFeatureEntityType.SensorChipCapture && f.Value == (int)SensorChipCaptureFitMode.QualityPrediction);
+            var success = !featureValues.Any(f => f.Type == EvaluationFeatureEntityType.PlotFeatureValue && f.Value == (int)PlotFeatureEntityValue.BinderPrediction ||
+                                                  f.Type == EvaluationFeatureEntityType.KineticsAffinityFeatureValue && f.Value == (int)KineticsAffinityFeatureEntityValue.QualityPrediction);
 
             // The message is null exactly when success is true.
             var errorMessage = success ? null : "Evaluation methods including binder prediction or quality prediction cannot be published.";

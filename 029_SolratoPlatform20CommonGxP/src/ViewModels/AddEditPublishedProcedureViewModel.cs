@@ -4,11 +4,11 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
     using System.Linq;
     using System.Security;
     using Solrato.Platform20.Common.AssayManagement.Business;
+    using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
     using Solrato.Platform20.Common.Commands;
     using Solrato.Platform20.Common.DialogService;
     using Solrato.Platform20.Common.Services;
     using Solrato.Platform20.Common.SecurityManagement;
-    using Solrato.Platform20.Common.SecurityManagement.Authentication;
     using Solrato.Platform20.Common.Validation;
     using Solrato.Platform20.DAL.Data.Service;
     using Solrato.Platform20.DAL.Entity.Models;
@@ -29,7 +29,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
 
         private readonly IProgressService _progressService;
 
-        private readonly ISecurityHandler _securityHandler;
+        private readonly SolratoSessionInfo _securityHandler;
 
         #endregion READONLY_FIELDS (ALPHABETICAL ORDER)
 
@@ -219,7 +219,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             AssayManager assayManager,
             IDialogService dialogService,
             IProgressService progressService,
-            ISecurityHandler securityHandler,
+            SolratoSessionInfo securityHandler,
             PublishedProcedureViewModel existingPublishedProcedureViewModel,
             IAddPublishedProcedureViewModel callback)
         {
@@ -305,7 +305,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             AssayManager assayManager,
             IDialogService dialogService,
             IProgressService progressService,
-            ISecurityHandler securityHandler,
+            SolratoSessionInfo securityHandler,
             IAddPublishedProcedureViewModel callback)
             : this(assayManager, dialogService, progressService, securityHandler,
                   new PublishedProcedureViewModel(), callback)
@@ -405,7 +405,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
 
             if (this.BrowseViewModel.TypeOfOpenDialog == BrowseMethodType.Method)
             {
-                using (PublishedProcedureService procedureService = new PublishedProcedureService(this._securityHandler.DatabaseConnectionString))
+                using (PublishedProcedureService procedureService = new PublishedProcedureService(this._securityHandler.Database.ConnectionString))
                 {
                     this.NewPublishedProcedure.MethodTemplate = procedureService.GetMethodTemplate(this.BrowseViewModel.SelectedFolderItem.Id);
                     // A newly picked template drops the version from the last revision, so the
@@ -420,7 +420,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             }
             else if (this.BrowseViewModel.TypeOfOpenDialog == BrowseMethodType.EvaluationMethod)
             {
-                using (PublishedProcedureService procedureService = new PublishedProcedureService(this._securityHandler.DatabaseConnectionString))
+                using (PublishedProcedureService procedureService = new PublishedProcedureService(this._securityHandler.Database.ConnectionString))
                 {
                     this.NewPublishedProcedure.EvaluationTemplate = procedureService.GetEvaluationTemplate(this.BrowseViewModel.SelectedFolderItem.Id);
                     this.NewPublishedProcedure.EvaluationTemplateVersion = null;

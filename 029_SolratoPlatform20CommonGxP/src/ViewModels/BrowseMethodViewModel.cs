@@ -1,11 +1,12 @@
 using System;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 
 namespace Solrato.Platform20.Common.GxP.ViewModels
 {
@@ -76,7 +77,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
         public SearchViewModel SearchViewModel { get; }
 
         public BrowseMethodViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService,
-            ISecurityHandler securityHandler, BrowseMethodType typeOfOpenDialog, ISelectedFolderChangedHandler callback)
+            SolratoSessionInfo securityHandler, BrowseMethodType typeOfOpenDialog, ISelectedFolderChangedHandler callback)
         {
             TypeOfOpenDialog = typeOfOpenDialog;
             _callback = callback;
@@ -88,8 +89,8 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             switch (typeOfOpenDialog)
             {
                 case BrowseMethodType.Method:
-                    BrowseItemsViewModel = new MethodItemsViewModel(assayManager, dialogService, progressService, securityHandler, false);
-                    SearchViewModel = new SearchViewModel(assayManager, this, securityHandler.IsGxP);
+                    BrowseItemsViewModel = new MethodItemsViewModel(assayManager, dialogService, progressService, securityHandler, false, FolderTreeViewModel);
+                    SearchViewModel = new SearchViewModel(assayManager, this, securityHandler.User.HasGxPRole);
                     SearchItemsViewModel = new SearchItemsViewModel(assayManager, dialogService, progressService, securityHandler, false, SearchViewModel, FolderTreeViewModel);
                     SearchViewModel.SearchMethods = true;
                     SearchViewModel.SearchRuns = false;
@@ -97,7 +98,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
 
                 case BrowseMethodType.EvaluationMethod:
                     BrowseItemsViewModel = new EvaluationMethodItemsForSaveOpenDialogViewModel(assayManager, dialogService, progressService, securityHandler, false);
-                    SearchViewModel = new SearchViewModel(assayManager, this, securityHandler.IsGxP);
+                    SearchViewModel = new SearchViewModel(assayManager, this, securityHandler.User.HasGxPRole);
                     SearchItemsViewModel = new SearchItemsViewModel(assayManager, dialogService, progressService, securityHandler, false, SearchViewModel, FolderTreeViewModel);
                     SearchViewModel.SearchEvaluationMethods = true;
                     SearchViewModel.SearchRuns = false;

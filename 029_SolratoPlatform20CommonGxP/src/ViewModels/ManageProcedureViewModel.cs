@@ -1,13 +1,15 @@
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Enums;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.Commands;
+using Solrato.Platform20.Common.GxP.Models;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.Resources.Components.Pagination;
 using Solrato.Platform20.Common.Resources.Exceptions;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
@@ -31,8 +33,12 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
         /// help context switching is simply skipped.
         /// </summary>
         public ManageProcedureViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService,
-            ISecurityHandler securityHandler, bool controlSoftwareMode, IShowMethodCallback callback)
+            SolratoSessionInfo securityHandler, bool controlSoftwareMode, IShowMethodCallback callback)
             : this(assayManager, dialogService, progressService, securityHandler, controlSoftwareMode, callback, null) { }
+
+        public ManageProcedureViewModel(ManageProcedureModel model, IDialogService dialogService, IProgressService progressService,
+            IShowMethodCallback methodOpener, IHelpManager help = null)
+            : this(model.AssayManager, dialogService, progressService, model.Session, model.IsControlSoftwareMode, methodOpener, help) { }
 
         public ProcedureInfoPanelViewModel ProcedureInfo { get; } = new ProcedureInfoPanelViewModel("Procedure details");
         public ProcedureInfoPanelViewModel ProcedureVersionInfo { get; } = new ProcedureInfoPanelViewModel("Revision details");
@@ -42,7 +48,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
         /// SelectedFolderChanged fires only after every handler and service it relies on exists.
         /// </summary>
         public ManageProcedureViewModel(AssayManager assayManager, IDialogService dialogService, IProgressService progressService,
-            ISecurityHandler securityHandler, bool controlSoftwareMode, IShowMethodCallback callback, IHelpManager help)
+            SolratoSessionInfo securityHandler, bool controlSoftwareMode, IShowMethodCallback callback, IHelpManager help)
             : base(assayManager, dialogService, progressService, securityHandler, false, null)
         {
             FolderTreeViewModel = new FolderTreeViewModel(new PublishedFolderTreeService(assayManager));
@@ -66,13 +72,13 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             FolderItemsGridViewModel.ShowExtraColumns = false;
             FolderItemsGridViewModel.HideShowMoreColumns = true;
             FolderItemsGridViewModel.VersionVisible = false;
-            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ItemName;
+            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.Name;
             FolderItemsGridViewModel.SortColumnName = "Name";
             FolderItemsGridViewModel.IsAscending = true;
 
             // Procedure reads and writes go through this service on the current database
             // connection, separate from the assay manager's folder model.
-            PublishedProcedureService = new PublishedProcedureService(securityHandler.DatabaseConnectionString);
+            PublishedProcedureService = new PublishedProcedureService(securityHandler.Database.ConnectionString);
 
             _callback = callback;
 
@@ -251,7 +257,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
         /// Each get queries the database and returns a new list; it is null when nothing is
         /// selected.
         /// </summary>
-        public List<PublishedProcedureVersionHistoryEntryViewModel> SelectedProcedureVersionHistory => SelectedPublishedProcedure?.CreateVersionhistory(SecurityHandler.DatabaseConnectionString);
+        public List<PublishedProcedureVersionHistoryEntryViewModel> SelectedProcedureVersionHistory => SelectedPublishedProcedure?.CreateVersionhistory(SecurityHandler.Database.ConnectionString);
 
         /// <summary>
         /// Keeps the selection across a reload by matching the procedure id. If the procedure is no
@@ -308,7 +314,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             // The last entry in PublishedVersions is treated as the newest revision.
             var latest = procedure.PublishedVersions.LastOrDefault();
             using (var vm = new SaveDialogViewModel(AssayManager, DialogService, ProgressService, SecurityHandler,
-                procedure.Name, latest != null ? latest.Description : "", SaveDialogType.SavePublishedProcedure, isServiceMode, true))
+                procedure.Name, latest != null ? latest.Description : "", SaveDialogType.PublishedProcedure, isServiceMode, true))
             {
                 bool? result = DialogService.ShowModalDialog(vm);
                 if (result == true)
@@ -348,13 +354,13 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             switch (AddEditMode)
             {
                 case AddEditStatus.Add:
-                    _help?.CurrentContext(_controlSoftwareMode ? "GUID-903A472A-A2FB-4551-A92B-DD72AC082554.html" : "GUID-87DDBC44-D407-41B1-87EF-3A88A64CAF67.html");
+                    if (_help != null) _help.CurrentContext = new GxPHelpContext(HelpPages.GxPNewProcedureId);
                     break;
                 case AddEditStatus.Edit:
-                    _help?.CurrentContext(_controlSoftwareMode ? "GUID-463CC794-26DE-4782-AA78-C9B4D21022A1.html" : "GUID-0C2D3F66-994B-47C7-96FA-9B1BE9247812.html");
+                    if (_help != null) _help.CurrentContext = new GxPHelpContext(HelpPages.GxPReviseGxpProcedureId);
                     break;
                 default:
-                    _help?.CurrentContext(_controlSoftwareMode ? "GUID-7955CA89-EB08-4C35-BC2A-49D3C374A7B3.html" : "GUID-1A732F62-A9D1-4034-9948-2F9476E2EC05.html");
+                    if (_help != null) _help.CurrentContext = new GxPHelpContext(HelpPages.GxPManageProceduresGeneral);
                     break;
             }
         }
@@ -376,9 +382,9 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
                 Comment = AddEditPublishedProcedureViewModel.NewPublishedProcedure.Comment,
                 CreatedDate = DateTimeOffset.Now,
                 EffectiveDate = (DateTimeOffset)AddEditPublishedProcedureViewModel.NewPublishedProcedure.EffectiveDate,
-                Status = AddEditPublishedProcedureViewModel.NewPublishedProcedure.IsWithdrawn ? PublishedStatus.Withdrawn : PublishedStatus.Active,
-                Version = PublishedProcedureService.GetVersion(SecurityHandler.Version.VersionId),
-                CreatedBy = PublishedProcedureService.GetUser(SecurityHandler.CurrentUser.UserId)
+                Status = AddEditPublishedProcedureViewModel.NewPublishedProcedure.IsWithdrawn ? PublishedStatus.Cancelled : PublishedStatus.None,
+                Version = PublishedProcedureService.GetVersion(SecurityHandler.SoftwareVersion.VersionId),
+                CreatedBy = PublishedProcedureService.GetUser(SecurityHandler.User.UserId)
             };
 
             var mtvm = AddEditPublishedProcedureViewModel.MethodTemplateVersionMapper;
@@ -452,7 +458,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
                         Description = etvm.Description,
                         Definition = etvm.Definition,
                         DefinitionVersion = etvm.DefinitionVersion,
-                        ModifiedDate = etvm.ModifiedDate,
+                        ModifiedDate = etvm.ModifiedDate ?? etvm.CreatedDate,
                         CreatedDate = DateTimeOffset.Now,
                         CreatedBySolratoUser = PublishedProcedureService.GetUser(etvm.CreatedBySolratoUser.UserId),
                         ModifiedBySolratoUser = PublishedProcedureService.GetUser(etvm.ModifiedBySolratoUser.UserId),
@@ -506,7 +512,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
         private void FinalizeStuff()
         {
             AddEditMode = AddEditStatus.None;
-            _help?.CurrentContext(_controlSoftwareMode ? "GUID-7955CA89-EB08-4C35-BC2A-49D3C374A7B3.html" : "GUID-1A732F62-A9D1-4034-9948-2F9476E2EC05.html");
+            if (_help != null) _help.CurrentContext = new GxPHelpContext(HelpPages.GxPManageProceduresGeneral);
             AddEditPublishedProcedureViewModel = null;
         }
 
@@ -629,11 +635,11 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
                 EvaluationTemplateName = currentVersion.EvaluationTemplateName,
                 EvaluationTemplateVersion = currentVersion.EvaluationTemplateVersion,
                 Description = currentVersion.Description,
-                Version = PublishedProcedureService.GetVersion(SecurityHandler.Version.VersionId),
-                CreatedBy = PublishedProcedureService.GetUser(SecurityHandler.CurrentUser.UserId),
+                Version = PublishedProcedureService.GetVersion(SecurityHandler.SoftwareVersion.VersionId),
+                CreatedBy = PublishedProcedureService.GetUser(SecurityHandler.User.UserId),
                 CreatedDate = DateTimeOffset.Now,
                 EffectiveDate = DateTimeOffset.Now,
-                Status = PublishedStatus.Withdrawn,
+                Status = PublishedStatus.Cancelled,
                 Comment = comment
             };
 
@@ -645,14 +651,14 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
         {
             AddEditMode = AddEditStatus.Edit;
             AddEditPublishedProcedureViewModel = new AddEditPublishedProcedureViewModel(AssayManager, DialogService, ProgressService, SecurityHandler, SelectedPublishedProcedure, this);
-            _help?.CurrentContext(_controlSoftwareMode ? "GUID-463CC794-26DE-4782-AA78-C9B4D21022A1.html" : "GUID-0C2D3F66-994B-47C7-96FA-9B1BE9247812.html");
+            if (_help != null) _help.CurrentContext = new GxPHelpContext(HelpPages.GxPReviseGxpProcedureId);
         }
 
         private void EnterAddMode()
         {
             AddEditMode = AddEditStatus.Add;
             AddEditPublishedProcedureViewModel = new AddEditPublishedProcedureViewModel(AssayManager, DialogService, ProgressService, SecurityHandler, this);
-            _help?.CurrentContext(_controlSoftwareMode ? "GUID-903A472A-A2FB-4551-A92B-DD72AC082554.html" : "GUID-87DDBC44-D407-41B1-87EF-3A88A64CAF67.html");
+            if (_help != null) _help.CurrentContext = new GxPHelpContext(HelpPages.GxPNewProcedureId);
         }
 
         public void RefreshData()

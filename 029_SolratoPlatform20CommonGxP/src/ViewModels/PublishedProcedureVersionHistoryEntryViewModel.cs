@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             EvaluationMethod = publishedversion.EvaluationTemplateName;
             Comment = publishedversion.Comment;
             SavedStatus = publishedversion.Status;
-            Status = publishedversion.DisplayStatus.ToString();
+            Status = publishedversion.PublishedVersionStatus.ToString();
 
             // Commands capture the procedure id and version number, so they open that exact
             // revision, not the latest one.

@@ -106,11 +106,11 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             var currentPublishedVersion = publishedProcedure.PublishedVersions.LastOrDefault();
             if (currentPublishedVersion != null)
             {
-                VersionStatus = currentPublishedVersion.DisplayStatus.ToString();
+                VersionStatus = currentPublishedVersion.PublishedVersionStatus.ToString();
                 // Withdrawn is read from the stored Status, while pending is read from the
-                // DisplayStatus.
-                IsWithdrawn = currentPublishedVersion.Status == PublishedStatus.Withdrawn;
-                HasPending = currentPublishedVersion.DisplayStatus == PublishedVersionStatus.Pending;
+                // PublishedVersionStatus.
+                IsWithdrawn = currentPublishedVersion.Status == PublishedStatus.Cancelled;
+                HasPending = currentPublishedVersion.PublishedVersionStatus == PublishedVersionStatus.Pending;
                 PublishedProcedureModel = publishedProcedure;
                 MethodTemplateVersion = currentPublishedVersion.MethodTemplateVersion;
                 EvaluationTemplateVersion = currentPublishedVersion.EvaluationTemplateVersion;

@@ -12,17 +12,17 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
         {
             switch (publishedVersionStatus)
             {
-                case PublishedVersionStatus.Draft:
+                case PublishedVersionStatus.None:
                     return publishedVersionStatus.ToString();
-                case PublishedVersionStatus.Current:
+                case PublishedVersionStatus.Active:
                     return publishedVersionStatus.ToString();
-                case PublishedVersionStatus.PendingP0:
+                case PublishedVersionStatus.Pending:
                     return "Pending date";
-                case PublishedVersionStatus.Archived:
+                case PublishedVersionStatus.Inactive:
                     return publishedVersionStatus.ToString();
-                case PublishedVersionStatus.PendingPX:
+                case PublishedVersionStatus.PendingSignature:
                     return "Pending signature";
-                case PublishedVersionStatus.RejectedPX:
+                case PublishedVersionStatus.RejectedSignature:
                     return "Rejected";
                 default:
                     // A status without a case here throws instead of showing a blank, so a new

@@ -4,7 +4,7 @@ using System.Data;
 using System.Threading;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.SecurityManagement;
-using Solrato.Platform20.DAL.Data.Service;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
 
 namespace Solrato.Platform20.Common.GxP.ViewModels
 {
@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             Refresh();
         }
 
-        public void Refresh()
+        public async void Refresh()
         {
             // Built into a fresh list and assigned once at the end, so the view sees either the
             // full list or whatever rows were read before a failure.
@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels
             {
                 // Any exception while reading rows is swallowed, leaving Users with the rows added
                 // so far, possibly empty.
-                var efficientUsers = AssayManagerService.GetListOfUserRights();
+                var efficientUsers = await AssayManagerService.GetListOfUserRights();
                 foreach (DataRow row in efficientUsers.Rows)
                 {
                     var userName = row["userName"].ToString();

@@ -38,6 +38,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
         /// Null when the stored record carries no user.
         /// </summary>
         public string ModifiedByUserName { get; set; }
+        public string ModifiedByUserIdentityName { get; set; }
         public string CreatedByUserName { get; set; }
         public string SoftwareName { get; set; }
         public string SoftwareVersion { get; set; }

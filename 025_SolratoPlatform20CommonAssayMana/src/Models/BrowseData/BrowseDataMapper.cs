@@ -182,6 +182,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
         CreatedDate = evaluationBrowseDataDal.CreatedDate
       };
       evaluationBrowseData.ModifiedByUserName = evaluationBrowseDataDal.ModifiedByUser?.FullName;
+      evaluationBrowseData.ModifiedByUserIdentityName = evaluationBrowseDataDal.ModifiedByUser?.IdentityName;
       evaluationBrowseData.CreatedByUserName = evaluationBrowseDataDal.CreatedByUser?.FullName;
       evaluationBrowseData.SoftwareName = evaluationBrowseDataDal.SoftwareName;
       evaluationBrowseData.SoftwareVersion = evaluationBrowseDataDal.SoftwareVersion;
@@ -192,6 +193,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
       evaluationBrowseData.EvaluationVersion =
           evaluationBrowseDataDal.VersionNumber > 0 ? evaluationBrowseDataDal.VersionNumber : (int?)null;
       evaluationBrowseData.IsReadOnlyVersion = evaluationBrowseDataDal.IsReadOnlyVersion;
+      evaluationBrowseData.IsDraftVersion = evaluationBrowseDataDal.IsDraftVersion;
       evaluationBrowseData.IsGxPEvaluation = evaluationBrowseDataDal.IsGxPEvaluation;
       return evaluationBrowseData;
     }
@@ -246,6 +248,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
         ModifiedDate = browseDataDal.ModifiedDate,
         CreatedDate = browseDataDal.CreatedDate,
         ModifiedByUserName = browseDataDal.ModifiedByUser?.FullName,
+        ModifiedByUserIdentityName = browseDataDal.ModifiedByUser?.IdentityName,
         CreatedByUserName = browseDataDal.CreatedByUser?.FullName,
         SoftwareName = browseDataDal.SoftwareName,
         SoftwareVersion = browseDataDal.SoftwareVersion,

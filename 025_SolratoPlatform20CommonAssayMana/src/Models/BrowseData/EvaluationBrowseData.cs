@@ -18,6 +18,8 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
 
         public bool IsReadOnlyVersion { get; set; }
 
+        public bool IsDraftVersion { get; set; }
+
         public bool IsGxPEvaluation { get; set; }
 
         public ArtifactStatus ArtifactStatus { get; set; }

@@ -47,6 +47,8 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
         /// </summary>
         string ModifiedByUserName { get; }
 
+        string ModifiedByUserIdentityName { get; }
+
         /// <summary>
         /// Gets the user-name of the created of the item.
         /// </summary>

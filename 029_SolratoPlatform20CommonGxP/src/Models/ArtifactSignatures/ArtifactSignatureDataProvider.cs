@@ -47,24 +47,24 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures
 
         private ArtifactStatus SignatureStatus(IBrowseDataItem browseDataItem)
         {
-            // No signature record counts as Uncompromised rather than as an error.
+            // No signature record counts as Released rather than as an error.
             var signaturesModelBase = _dataManager.OpenSignatures(browseDataItem);
             if (signaturesModelBase == null)
             {
-                return AssayManagement.Interfaces.ArtifactStatus.Uncompromised;
+                return AssayManagement.Interfaces.ArtifactStatus.Released;
             }
 
             // Rejection is checked first and takes precedence over approval, so a rejected
-            // artifact never reports NotApproved.
+            // artifact never reports PendingSignature.
             if (signaturesModelBase.IsRejected)
             {
                 return AssayManagement.Interfaces.ArtifactStatus.Rejected;
             }
             if (!signaturesModelBase.IsApproved)
             {
-                return AssayManagement.Interfaces.ArtifactStatus.NotApproved;
+                return AssayManagement.Interfaces.ArtifactStatus.PendingSignature;
             }
-            return AssayManagement.Interfaces.ArtifactStatus.Uncompromised;
+            return AssayManagement.Interfaces.ArtifactStatus.Released;
         }
 
         public IEnumerable<AppliedSignature> AppliedSignatures(IBrowseDataItem browseDataItem)

@@ -148,7 +148,7 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures
             var artifactType = GetArtifactType(browseDataItem);
             // Browse items that are neither evaluations nor published procedures carry no
             // signatures and give null.
-            if (artifactType == ArtifactType.Unknown)
+            if (artifactType == ArtifactType.None)
             {
                 return null;
             }
@@ -221,7 +221,7 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures
 
         private EvaluationSignaturesConfigModel OpenOrCreateEvaluationSignatureConfigModel()
         {
-            var signaturesConfig = _artifactSignatureService.OpenSignaturesConfig(ArtifactType.EvaluationMethod);
+            var signaturesConfig = _artifactSignatureService.OpenSignaturesConfig(ArtifactType.EvaluationVersion);
             if (signaturesConfig == null)
             {
                 // With nothing stored yet, a default model is returned but not saved; it is
@@ -234,7 +234,7 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures
 
         private ProcedureSignaturesConfigModel OpenOrCreateRegulatedProcedureSignatureConfigModel()
         {
-            var signaturesConfig = _artifactSignatureService.OpenSignaturesConfig(ArtifactType.PublishedProcedure);
+            var signaturesConfig = _artifactSignatureService.OpenSignaturesConfig(ArtifactType.RegulatedProcedureVersion);
             if (signaturesConfig == null)
             {
                 return DefaultSignaturesConfigCreator.CreateDefaultProcedureSignaturesConfigModel();
@@ -247,9 +247,9 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures
         {
             return browseDataItem switch
             {
-                EvaluationBrowseData => ArtifactType.EvaluationMethod,
-                PublishedProcedureBrowseData => ArtifactType.PublishedProcedure,
-                _ => ArtifactType.Unknown
+                EvaluationBrowseData => ArtifactType.EvaluationVersion,
+                PublishedProcedureBrowseData => ArtifactType.RegulatedProcedureVersion,
+                _ => ArtifactType.None
             };
         }
 

@@ -1,6 +1,5 @@
 using System;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Signatures;
 
 namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.SignatureModels
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Signatures;
 
 namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.SignatureModels
 {

@@ -18,12 +18,12 @@ namespace Solrato.Platform20.Common.GxP.ViewModels.ArtifactSignatures.Signing
         public void NavigateToEvaluation(Guid itemId)
         {
             // The evaluation application is started for this item instead of navigating in place.
-            _navigator.StartAnotherApplication(SolratoInsightApplicationType.EXP1, NavigationTarget.Evaluation, itemId);
+            _navigator.StartAnotherApplication(SolratoInsightApplicationType.Evaluation, NavigationTarget.Evaluation, itemId);
         }
 
         public void NavigateToEvaluationVersionHistory(Guid itemId)
         {
-            _navigator.StartAnotherApplication(SolratoInsightApplicationType.EXP1, NavigationTarget.EvaluationVersionHistory, itemId);
+            _navigator.StartAnotherApplication(SolratoInsightApplicationType.Evaluation, NavigationTarget.EvaluationVersionHistory, itemId);
         }
 
         public void NavigateToProcedureRevisionHistory(Guid itemId)

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures;
 using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Signing;
+using SignatureModels = Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.SignatureModels;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Services;
 

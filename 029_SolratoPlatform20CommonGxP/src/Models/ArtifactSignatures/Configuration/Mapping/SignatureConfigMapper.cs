@@ -29,7 +29,7 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Configuration.
             return model;
         }
 
-        public SignatureConfig MapToEntity(SignatureConfigModelBase model, int orderIndex, SignaturesConfig parentEntity)
+        public SignatureConfig MapToEntity(SignatureConfigModelBase model, int orderIndex = 0, SignaturesConfig parentEntity = null)
         {
             // Any model that is not an approve step is stored as a review.
             var signatureType = model is ApproveSignatureConfigModel ? SignatureType.Approve : SignatureType.Review;

@@ -53,9 +53,9 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Configuration.
         {
             switch (artifactType)
             {
-                case ArtifactType.Evaluation:
+                case ArtifactType.EvaluationVersion:
                     return new EvaluationSignaturesConfigModel(id);
-                case ArtifactType.Procedure:
+                case ArtifactType.RegulatedProcedureVersion:
                     return new ProcedureSignaturesConfigModel(id);
                 default:
                     throw new ArgumentOutOfRangeException(nameof(artifactType), artifactType, null);
@@ -69,11 +69,11 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Configuration.
         {
             if (model is EvaluationSignaturesConfigModel)
             {
-                return ArtifactType.Evaluation;
+                return ArtifactType.EvaluationVersion;
             }
             if (model is ProcedureSignaturesConfigModel)
             {
-                return ArtifactType.Procedure;
+                return ArtifactType.RegulatedProcedureVersion;
             }
 
             throw new ArgumentOutOfRangeException(nameof(model), model, null);

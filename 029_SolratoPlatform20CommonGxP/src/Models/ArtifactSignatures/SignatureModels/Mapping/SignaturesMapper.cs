@@ -47,9 +47,9 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.SignatureModel
         {
             switch (artifactType)
             {
-                case ArtifactType.Evaluation:
+                case ArtifactType.EvaluationVersion:
                     return new EvaluationSignaturesModel(id, artifactId, artifactVersionNumber);
-                case ArtifactType.Procedure:
+                case ArtifactType.RegulatedProcedureVersion:
                     return new ProcedureSignaturesModel(id, artifactId, artifactVersionNumber);
                 default:
                     throw new ArgumentOutOfRangeException(nameof(artifactType), artifactType, null);
@@ -63,11 +63,11 @@ namespace Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.SignatureModel
         {
             if (model is EvaluationSignaturesModel)
             {
-                return ArtifactType.Evaluation;
+                return ArtifactType.EvaluationVersion;
             }
             if (model is ProcedureSignaturesModel)
             {
-                return ArtifactType.Procedure;
+                return ArtifactType.RegulatedProcedureVersion;
             }
 
             throw new ArgumentOutOfRangeException(nameof(model), model, null);
