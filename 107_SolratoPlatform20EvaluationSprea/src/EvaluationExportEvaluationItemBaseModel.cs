@@ -97,8 +97,8 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models
 			entity.ImageSize = ExportImageSizeDal.Medium;
 			entity.ImagesIncluded = true;
 			entity.IncludeExcludedData = true;
-			entity.TableColumnOption = ExportTableColumnOptionDal.Parameters;
-			entity.ImagePosition = ExportImagePositionDal.OnLeftOfTable;
+			entity.TableColumnOption = ExportTableColumnOptionDal.CurrentlyDisplayed;
+			entity.ImagePosition = ExportImagePositionDal.OneRow;
 			// Five images per row by default.
 			entity.ImagesPerRow = 5;
 		}

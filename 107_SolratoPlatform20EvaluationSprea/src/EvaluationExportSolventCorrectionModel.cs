@@ -97,8 +97,8 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models
             {
                 ImageSize = ExportImageSizeDal.Large,
                 ImagesIncluded = true,
-                SortBy   = ExportSortByChannelCycleDal.ChannelCycle,
-                ImagePosition = ExportImagePositionDal.Left,
+                SortBy   = ExportSortByChannelCycleDal.SortByChannel,
+                ImagePosition = ExportImagePositionDal.OneRow,
                 ImagesPerRow = 5
             };
             // Guid.Empty because solvent correction belongs to the whole evaluation.

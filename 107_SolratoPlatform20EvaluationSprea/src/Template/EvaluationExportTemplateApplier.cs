@@ -1,10 +1,6 @@
 using System;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template.Item;
-using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template.Item.Toolbox;
-using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template.Item.Toolbox.Epitope;
-using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template.Item.Toolbox.Kinetic;
 
 namespace Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EvaluationExport;
-using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template.Item;
 
 namespace Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template.Item;
 
 namespace Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template
 {
