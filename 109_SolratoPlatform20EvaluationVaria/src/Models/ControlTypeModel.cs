@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Providers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 
@@ -27,12 +29,32 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
 
         private readonly IVariableEditedCallback _callback;
         private readonly IGxPFeature _gxPFeature;
+        private readonly Dictionary<Guid, Dictionary<string, ControlDataModelType>> _originalControls;
 
         public ControlTypeModel(IEnumerable<EditableCurveDataModel> curves, IGxPFeature gxPFeature, IVariableEditedCallback callback)
         {
             _callback = callback;
             _gxPFeature = gxPFeature;
             InitializeMappings(curves);
+            _originalControls = _controlMappings.ToDictionary(r => r.Key, r => r.Value.ToDictionary(s => s.Key, s => s.Value.ControlType));
+        }
+
+        /// <summary>
+        /// Logs each solution whose control type differs from the one it had when the editor opened.
+        /// </summary>
+        internal void LogControlEdits(IAuditTrailLogger auditTrailLogger, Dictionary<Guid, int> runMap)
+        {
+            foreach (var run in _controlMappings)
+            {
+                foreach (var solution in run.Value)
+                {
+                    var original = _originalControls.TryGetValue(run.Key, out var originals) && originals.TryGetValue(solution.Key, out var control) ? control : ControlDataModelType.None;
+                    if (original != solution.Value.ControlType)
+                    {
+                        auditTrailLogger.AddLogEntry($"Modified control type: solution '{solution.Key}' in run {runMap[run.Key]} from {original} to {solution.Value.ControlType}");
+                    }
+                }
+            }
         }
 
         private void InitializeMappings(IEnumerable<EditableCurveDataModel> curves)
@@ -46,14 +68,14 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
                         case IInjectionModelAba aba:
                             // Each injection kind stores its solution differently; dual injections
                             // register both the A and B solutions.
-                            InitializeControlMapping(curve.CurveOrigin.RunId, aba.Solution, aba.ControlType, inject.GxPInjectLocks().IsControlTypeLocked);
+                            InitializeControlMapping(curve.CurveOrigin.RunId, aba.Solution, aba.ControlType, inject.GxPInjectLocks(VariableEditHelper.AbaAnalyteSubInjectionIndex).IsControlTypeLocked);
                             break;
                         case IInjectionModelCommon common:
-                            InitializeControlMapping(curve.CurveOrigin.RunId, common.Solution, common.ControlType, inject.GxPInjectLocks().IsControlTypeLocked);
+                            InitializeControlMapping(curve.CurveOrigin.RunId, common.Solution, common.ControlType, inject.GxPInjectLocks(0).IsControlTypeLocked);
                             break;
                         case IInjectionModelDual dual:
-                            InitializeControlMapping(curve.CurveOrigin.RunId, dual.A.Solution, dual.A.ControlType, inject.GxPInjectLocks().IsControlTypeLocked);
-                            InitializeControlMapping(curve.CurveOrigin.RunId, dual.B.Solution, dual.B.ControlType, inject.GxPInjectLocks().IsControlTypeLocked);
+                            InitializeControlMapping(curve.CurveOrigin.RunId, dual.A.Solution, dual.A.ControlType, inject.GxPInjectLocks(0).IsControlTypeLocked);
+                            InitializeControlMapping(curve.CurveOrigin.RunId, dual.B.Solution, dual.B.ControlType, inject.GxPInjectLocks(1).IsControlTypeLocked);
                             break;
                     }
                 }
@@ -131,7 +153,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         private SolutionControl CurrentMapping(Guid run, string solution)
         {
             if (!Mapping(run).TryGetValue(solution ?? "", out var current))
-                return new SolutionControl(ControlDataModelType.NotSet, false);
+                return new SolutionControl(ControlDataModelType.None, false);
             return current;
         }
 

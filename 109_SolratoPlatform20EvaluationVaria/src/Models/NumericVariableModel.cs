@@ -77,10 +77,10 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
             // which is -1 when not found; custom values are stored by key.
             switch (VariableType)
             {
-                case VariableEditType.UserVariable:
+                case VariableEditType.UserDefined:
                     ide.UserVariableIndex = Inject.UserDefinedVariables.ToList().IndexOf(UserDefinedVariable);
                     break;
-                case VariableEditType.CustomValue:
+                case VariableEditType.AddedUserDefined:
                     ide.VariableName = UserDefinedVariable.Key;
                     break;
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
+using static Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 
 namespace Solrato.Platform20.Evaluation.VariableEditor.Models
 {

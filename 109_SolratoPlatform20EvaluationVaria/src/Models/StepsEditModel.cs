@@ -4,7 +4,7 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Evalua
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Enums;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.VariableEdit;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
+using static Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 
 namespace Solrato.Platform20.Evaluation.VariableEditor.Models
 {

@@ -88,12 +88,12 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
             // Other edit types carry only the text value and type, with no index or name.
             switch (VariableType)
             {
-                case VariableEditType.UserVariable:
+                case VariableEditType.UserDefined:
                     // The index is the variable's position in the injection's user-defined list;
                     // it is -1 when the variable is not in that list.
                     result.UserVariableIndex = Inject.UserDefinedVariables.ToList().IndexOf(UserDefinedVariable);
                     break;
-                case VariableEditType.Name:
+                case VariableEditType.AddedUserDefined:
                     // Name edits store the key instead of an index, and need a non-null
                     // UserDefinedVariable.
                     result.VariableName = UserDefinedVariable.Key;

@@ -63,7 +63,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         {
             // Single throws unless exactly one edit curve contains the key, so each curve key must
             // belong to exactly one edit curve.
-            var editCurve = _editCurves.Single(c => c.Contains(curveKey));
+            var editCurve = _editCurves.Single(c => c.Contains(EditableCurve(curveKey)));
             var injectionEdit = editCurve.InjectionEdits(new InjectionTypeAndIndexAndSubIndexModel(injectionTypeAndIndexAndSubIndex));
             // Only user-defined variables need a placeholder variable carrying the key and type;
             // for other edit types the argument is null.
@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
 
         private static UserDefinedVariable CreateUserDefinedVariable(InjectionDataEditEntity dataEditEntity, InjectionEdits injectionEdits)
         {
-            if (dataEditEntity.VariableEditType == VariableEditType.UserDefinedVariable)
+            if (dataEditEntity.VariableEditType == VariableEditType.UserDefined)
             {
                 var key = injectionEdits.EditedUserDefinedVariableDataList[dataEditEntity.UserVariableIndex].Key;
                 if (dataEditEntity.IsNumeric)
@@ -92,8 +92,8 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
             // An injection edit is kept if any of its data edits is something other than a
             // type-and-index setting; edits that only change curve type are reported elsewhere or
             // not at all.
-            var oldVariableEdits = oldEdits.Where(e => e.InjectionDataEditEntities.Any(ie => ie.VariableEditType != VariableEditType.TypeAndIndexSetting)).ToList(); // Remove CurveType edits
-            var newVariableEdits = newEdits.Where(e => e.InjectionDataEditEntities.Any(ie => ie.VariableEditType != VariableEditType.TypeAndIndexSetting)).ToList(); // Remove CurveType edits
+            var oldVariableEdits = oldEdits.Where(e => e.InjectionDataEditEntities.Any(ie => ie.VariableEditType != VariableEditType.ControlType)).ToList(); // Remove CurveType edits
+            var newVariableEdits = newEdits.Where(e => e.InjectionDataEditEntities.Any(ie => ie.VariableEditType != VariableEditType.ControlType)).ToList(); // Remove CurveType edits
             RemoveUnchangedEdits(oldVariableEdits, newVariableEdits);
 
             foreach (InjectionEditEntity newEdit in newVariableEdits)
@@ -114,6 +114,16 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
             }
         }
 
+        private EditableCurveDataModel EditableCurve(IKey curveKey) => _edits.EditableCurves.First(e => e.CurveKey.Equals(curveKey));
+
+        /// <summary>
+        /// One description per run, listing every curve of that run.
+        /// </summary>
+        private static IEnumerable<string> CombinedCurveInfos(IEnumerable<CurveOrigin> curveOrigins)
+        {
+            return curveOrigins.GroupBy(o => o.RunNumber).Select(run => string.Join(", ", run.Select(CurveIdentifierStringProvider.SemicolonCurveInfo)));
+        }
+
         private CurveOrigin CurveOrigin(InjectionEditEntity edit)
         {
             // First throws if the curve key is not among the editable curves, so every logged edit
@@ -125,11 +135,11 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         {
             switch (dataEditEntity.VariableEditType)
             {
-                case VariableEditType.UserDefinedVariable:
-                    var editCurve = _editCurves.Single(c => c.Contains(new StringKey(curveKey)));
+                case VariableEditType.UserDefined:
+                    var editCurve = _editCurves.Single(c => c.Contains(EditableCurve(new StringKey(curveKey))));
                     var injectionEdit = editCurve.InjectionEdits(new InjectionTypeAndIndexAndSubIndexModel(injectionTypeAndIndexAndSubIndex));
                     return injectionEdit.EditedUserDefinedVariableDataList[dataEditEntity.UserVariableIndex].Key;
-                case VariableEditType.TemporaryUserDefinedVariable:
+                case VariableEditType.AddedUserDefined:
                     return dataEditEntity.VariableName;
                 default:
                     // Built-in edit types are shown by their enum name.
@@ -237,7 +247,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
             // Only temporary user variables are counted as added or removed; Distinct keeps one
             // entry per display name even when many curves carry it.
             var oldUserDefined = edits.SelectMany(e => e.InjectionDataEditEntities.Select(ie => new Tuple<InjectionEditEntity, InjectionDataEditEntity>(e, ie)))
-                .Where(e => e.Item2.VariableEditType == VariableEditType.TemporaryUserDefinedVariable)
+                .Where(e => e.Item2.VariableEditType == VariableEditType.AddedUserDefined)
                 .Select(e => ToUserDefinedVariableName(e.Item1, e.Item2))
                 .Distinct().ToList();
             return oldUserDefined;
@@ -381,7 +391,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
             var modified = pairs.GroupBy(user => FindModificationGroupingKey(user)).Where(r => r.Key != null);
             foreach (var edits in modified)
             {
-                foreach (var m in CurveIdentifierStringProvider.CombinedCurveInfos(edits.Select(m => m.CurveOrigin)))
+                foreach (var m in CombinedCurveInfos(edits.Select(m => m.CurveOrigin)))
                 {
                     LogVariableModification(edits.Key.InjectName, edits.Key.VariableName, edits.Key.OriginalValue, edits.Key.NewVariableValue, m);
                 }
@@ -427,7 +437,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
                     var variableName = VariableName(oldEdit.CurveKey, dataEditEntity, oldEdit.InjectionTypeAndIndexAndSubIndexAndSubIndexEntity);
                     var variableValue = VariableValue(dataEditEntity);
                     var originalValue = OriginalValue(variableEdit.CurveKey, dataEditEntity, variableEdit.InjectionTypeAndIndexAndSubIndex);
-                    var isDeletedTemporaryVariable = originalValue == null && dataEditEntity.VariableEditType == VariableEditType.TemporaryUserDefinedVariable;
+                    var isDeletedTemporaryVariable = originalValue == null && dataEditEntity.VariableEditType == VariableEditType.AddedUserDefined;
                     // A removed edit whose original value is null and which is a temporary user
                     // variable yields no key, so it is dropped by the null-key filter; its
                     // deletion is already logged as "Deleted variable". Otherwise the removed

@@ -94,7 +94,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         /// Type-only check; unlike IsInjectWithControl it does not split ABA by sub-injection, so
         /// an ABA injection counts as having controls.
         /// </summary>
-        internal static bool IsInjectWithControlType(IInjectionModel injectionModel)
+        internal static bool IsInjectWithControlType(this IInjectionModel injectionModel)
         {
             return InjectsWithControls.Contains(injectionModel.InjectionType);
         }
@@ -107,9 +107,9 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
             switch (subInjectionIndex)
             {
                 case AbaPreAnalyteSubInjectionIndex:
-                    return NamedSubInjectionType.Preanalyte;
+                    return NamedSubInjectionType.A;
                 case AbaAnalyteSubInjectionIndex:
-                    return NamedSubInjectionType.Analyte;
+                    return NamedSubInjectionType.B;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(subInjectionIndex), subInjectionIndex, "Sub injection index out of range.");
             }
@@ -123,15 +123,13 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithVariableSolution =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Direct,
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.SolutionConc,
+                InjectionDataModelType.Analyte,
                 InjectionDataModelType.Regeneration,
-                InjectionDataModelType.AffinityCapture,
+                InjectionDataModelType.Capture,
                 InjectionDataModelType.SingleCycleKinetics,
                 InjectionDataModelType.Aba,
                 InjectionDataModelType.Dual,
-                InjectionDataModelType.Sandwich
+                InjectionDataModelType.Enhancement
             }.AsReadOnly();
 
         /// <summary>
@@ -141,18 +139,15 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithMixing =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.AffinityCapture
+                InjectionDataModelType.Capture
             }.AsReadOnly();
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Security", "CA2104:DoNotDeclareReadOnlyMutableReferenceTypes")]
         private static readonly IReadOnlyList<InjectionDataModelType> InjectsWithControls =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Direct,
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.SolutionConc,
-                InjectionDataModelType.AffinityCapture,
+                InjectionDataModelType.Analyte,
+                InjectionDataModelType.Capture,
                 InjectionDataModelType.SingleCycleKinetics,
                 InjectionDataModelType.Aba,
                 InjectionDataModelType.Dual
@@ -162,10 +157,8 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithVariableConcentration =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Direct,
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.SolutionConc,
-                InjectionDataModelType.AffinityCapture,
+                InjectionDataModelType.Analyte,
+                InjectionDataModelType.Capture,
                 InjectionDataModelType.SingleCycleKinetics,
                 InjectionDataModelType.Aba,
                 InjectionDataModelType.Dual
@@ -175,10 +168,8 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithVariableMolecularWeight =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Direct,
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.SolutionConc,
-                InjectionDataModelType.AffinityCapture,
+                InjectionDataModelType.Analyte,
+                InjectionDataModelType.Capture,
                 InjectionDataModelType.SingleCycleKinetics,
                 InjectionDataModelType.Aba,
                 InjectionDataModelType.Dual
@@ -188,19 +179,16 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithVariableDilution =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.AffinityCapture
+                InjectionDataModelType.Capture
             }.AsReadOnly();
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Security", "CA2104:DoNotDeclareReadOnlyMutableReferenceTypes")]
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithVariableContactTime =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Direct,
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.SolutionConc,
+                InjectionDataModelType.Analyte,
                 InjectionDataModelType.Regeneration,
-                InjectionDataModelType.AffinityCapture,
+                InjectionDataModelType.Capture,
                 InjectionDataModelType.SingleCycleKinetics,
                 InjectionDataModelType.Aba,
                 InjectionDataModelType.Dual
@@ -214,8 +202,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithVariableDissociationTime =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.AffinityCapture,
+                InjectionDataModelType.Capture,
                 InjectionDataModelType.SingleCycleKinetics,
                 InjectionDataModelType.Aba,
                 InjectionDataModelType.Dual
@@ -225,11 +212,9 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithVariableFlowRate =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Direct,
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.SolutionConc,
+                InjectionDataModelType.Analyte,
                 InjectionDataModelType.Regeneration,
-                InjectionDataModelType.AffinityCapture,
+                InjectionDataModelType.Capture,
                 InjectionDataModelType.SingleCycleKinetics,
                 InjectionDataModelType.Aba,
                 InjectionDataModelType.Dual
@@ -242,9 +227,8 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         public static readonly IReadOnlyList<InjectionDataModelType> InjectsWithUserDefinedVariables =
             new List<InjectionDataModelType>
             {
-                InjectionDataModelType.Direct,
-                InjectionDataModelType.Inhibition,
-                InjectionDataModelType.AffinityCapture,
+                InjectionDataModelType.Analyte,
+                InjectionDataModelType.Capture,
                 InjectionDataModelType.SingleCycleKinetics,
                 InjectionDataModelType.Aba,
                 InjectionDataModelType.Dual

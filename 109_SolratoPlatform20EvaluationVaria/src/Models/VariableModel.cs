@@ -69,7 +69,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         /// </summary>
         public bool IsEdited()
         {
-            return !Equals(ActualValueAsObject, FindOriginalValue()) || VariableType == VariableEditType.Name;
+            return !Equals(ActualValueAsObject, FindOriginalValue()) || VariableType == VariableEditType.AddedUserDefined;
         }
 
         public bool IsGxPLocked { get; }
@@ -141,7 +141,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
                 new InjectionTypeAndIndexAndSubIndexModel(
                     Inject.InjectionTypeAndIndexModel,
                     SubInjectIndex,
-                    inject.SubInjectionCount(SubInjectionFilter.Default));
+                    inject.SubInjectionCount(SubInjectionFilter.All));
             UserDefinedVariable = userDefinedVariable;
         }
 

@@ -8,7 +8,7 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Evalua
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
+using static Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.VariableEdit;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using ConcentrationUnitTypeDal =
@@ -337,7 +337,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
                     // Dual injections write a non-concentration edit once per sub-injection of the
                     // inject, so both sub-injections carry the same value; concentration stays per
                     // sub-injection because each one has its own.
-                    if (model.Inject.InjectionTypeAndIndexModel.InjectionType == InjectionDataModelType.BioRadDualInjection &&
+                    if (model.Inject.InjectionTypeAndIndexModel.InjectionType == InjectionDataModelType.Dual &&
                         model.VariableType != VariableEditType.Concentration)
                     {
                         foreach (var subModel in model.Inject.InjectionTypeAndIndexAndSubIndexModels)
@@ -406,7 +406,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
         {
             // For a dual injection the solution is looked up at sub-index 0, so every
             // sub-injection takes its control type from the first sub-injection's solution.
-            var solutionIndex = subIndexModel.InjectionType == InjectionDataModelType.BioRadDualInjection
+            var solutionIndex = subIndexModel.InjectionType == InjectionDataModelType.Dual
                 ? new InjectionTypeAndIndexAndSubIndexModel(subIndexModel.InjectionTypeAndIndexModel, 0, subIndexModel.SubInjectionCount)
                 : subIndexModel;
             var solutionModel = curveEdits.Where(e => e.VariableType == VariableEditType.Solution)

@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
 			var userDefinedVariable = UserDefinedVariable.CreateAddedUserDefinedVariable(
 				name,
 				Numeric.HasValue && Numeric.Value
-					? UserDefinedVariableType.Numeric
+					? UserDefinedVariableType.Float
 					: UserDefinedVariableType.String);
 
 			var variableModel = _model.AddedUserDefinedVariableModel(curve.Model, inject, this.SubInjectIndex, userDefinedVariable);

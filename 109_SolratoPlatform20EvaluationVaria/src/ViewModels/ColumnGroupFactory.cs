@@ -300,7 +300,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
 		private static void AddCurveDataColumnIfNew(ICollection<VariableTableColumnViewModel> columns, string major, string minor, System.Func<VariableEditorRowViewModel, string> dataExtractor)
 		{
 			if (IsColumnNew(columns, major, minor))
-				columns.Add(new CurveDataColumnViewModel(major, minor, dataExtractor, isNumeric: true));
+				columns.Add(new CurveDataColumnViewModel(major, minor, dataExtractor, numeric: true));
 		}
 
 		private void AddUserDefinedVariableColumns(ICollection<VariableTableColumnViewModel> columns,

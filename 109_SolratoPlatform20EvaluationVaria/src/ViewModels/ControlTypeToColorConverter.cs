@@ -16,15 +16,15 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
         {
             switch ((ControlDataModelType)value)
             {
-                case ControlDataModelType.Blank:
+                case ControlDataModelType.BlankControl:
                     // TryFindResource returns null if the resource key is absent, so a missing key
                     // gives no colour instead of an exception.
                     return Application.Current.TryFindResource("ControlTypeBlank");
-                case ControlDataModelType.Negative:
+                case ControlDataModelType.NegativeControl:
                     return Application.Current.TryFindResource("ControlTypeNegative");
-                case ControlDataModelType.Positive:
+                case ControlDataModelType.PositiveControl:
                     return Application.Current.TryFindResource("ControlTypePositive");
-                case ControlDataModelType.Sample:
+                case ControlDataModelType.None:
                     return Application.Current.TryFindResource("WhiteBrush");
                 default:
                     return Application.Current.TryFindResource("WhiteBrush");

@@ -29,10 +29,10 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
         {
             ControlTypes = new ObservableCollection<ControlTypeSelectionViewModel>
             {
-                new ControlTypeSelectionViewModel(this, ControlDataModelType.Sample, cell),
-                new ControlTypeSelectionViewModel(this, ControlDataModelType.Positive, cell),
-                new ControlTypeSelectionViewModel(this, ControlDataModelType.Negative, cell),
-                new ControlTypeSelectionViewModel(this, ControlDataModelType.Blank, cell),
+                new ControlTypeSelectionViewModel(this, ControlDataModelType.None, cell),
+                new ControlTypeSelectionViewModel(this, ControlDataModelType.PositiveControl, cell),
+                new ControlTypeSelectionViewModel(this, ControlDataModelType.NegativeControl, cell),
+                new ControlTypeSelectionViewModel(this, ControlDataModelType.BlankControl, cell),
             };
         }
     }

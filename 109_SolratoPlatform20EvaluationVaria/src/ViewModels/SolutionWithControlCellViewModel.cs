@@ -40,6 +40,8 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
 
         public bool IsFocusable => true;
 
+        public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
+
         /// <summary>
         /// Locked if the solution cell itself is locked or if the model locks this run and solution
         /// pair.

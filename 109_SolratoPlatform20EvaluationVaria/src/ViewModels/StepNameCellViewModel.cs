@@ -39,6 +39,8 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
         public bool IsNumeric => false;
         public bool IsFocusable => true;
 
+        public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
+
         public bool HasErrors => false;
 
         internal StepNameCellViewModel(StepNameCellModel model, IStepChangedCellback changeCallback)

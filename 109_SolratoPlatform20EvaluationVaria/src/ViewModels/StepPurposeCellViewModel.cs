@@ -32,6 +32,8 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
         public bool AcceptsClipboardPaste => true;
         public bool IsNumeric => false;
         public bool IsFocusable => true;
+
+        public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
         public bool HasErrors => false;
 
         internal StepPurposeCellViewModel(StepPurposeCellModel model, IStepChangedCellback changeCallback)

@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
-using Solrato.Platform20.Common.Resources.Files.ExcelDataFlattening;
 using Solrato.Platform20.Common.Resources.Components.GroupChooserControl;
 using Solrato.Platform20.Common.Resources.DataGridSorting;
 using Solrato.Platform20.Common.ViewModels;

@@ -21,6 +21,8 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
         }
 
         public virtual bool IsFocusable => true;
+
+        public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
         public bool IsNumeric { get; set;}
 
         public void ClipboardPaste(string value)
