@@ -70,6 +70,20 @@ namespace Solrato.Tests.InstrumentSimulator
             }
             finally
             {
+                // The firmware the manager started outlives it here (named events do not cross processes
+                // under Mono), and the host cannot end while a thread waits on it: end it by its path.
+                foreach (var process in Directory.GetDirectories("/proc"))
+                {
+                    try
+                    {
+                        if (File.ReadAllText(Path.Combine(process, "cmdline")).Contains(folder))
+                            Process.GetProcessById(int.Parse(Path.GetFileName(process))).Kill();
+                    }
+                    catch (Exception)
+                    {
+                        // Not a process, or it ended meanwhile.
+                    }
+                }
                 // The domain is not unloaded: under Mono, unloading it while the test host ends can crash the host.
                 if (Directory.Exists(folder))
                     Directory.Delete(folder, true);
