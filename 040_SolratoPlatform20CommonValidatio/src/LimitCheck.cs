@@ -7,6 +7,8 @@ namespace Solrato.Platform20.Common.Validation
 	public enum LimitCheck
 	{
 		GreaterThanOrEqualTo,
-		LessThanOrEqualTo
+		LessThanOrEqualTo,
+		Equal,
+		OrMoreExclusive
 	}
 }

@@ -5,7 +5,7 @@ using JetBrains.Annotations;
 namespace Solrato.Platform20.Common.Validation
 {
     /// <summary>
-    /// One-sided bound; the limit itself is allowed in both directions.
+    /// One-sided bound; the limit itself is allowed except for OrMoreExclusive (Equal allows only the limit).
     /// </summary>
     [PublicAPI]
     public class LimitValidator<TValue> : IValidator<TValue> where TValue : IComparable<TValue>
@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Common.Validation
 
         public IEnumerable<ValidationError> Validate(TValue value)
         {
-            // Only the direction named by CheckType is tested; any other LimitCheck value yields
+            // Only the check named by CheckType is tested; any other LimitCheck value yields
             // no errors.
             if (CheckType == LimitCheck.GreaterThanOrEqualTo && value.CompareTo(Limit) < 0)
             {
@@ -32,6 +32,16 @@ namespace Solrato.Platform20.Common.Validation
             if (CheckType == LimitCheck.LessThanOrEqualTo && value.CompareTo(Limit) > 0)
             {
                 return new ValidationError($"Value is too high. Enter a value {Limit} or lower.").AsEnumerable();
+            }
+
+            if (CheckType == LimitCheck.Equal && value.CompareTo(Limit) != 0)
+            {
+                return new ValidationError($"Enter the value {Limit}.").AsEnumerable();
+            }
+
+            if (CheckType == LimitCheck.OrMoreExclusive && value.CompareTo(Limit) <= 0)
+            {
+                return new ValidationError($"Value is too low. Enter a value higher than {Limit}.").AsEnumerable();
             }
 
             return ValidationErrors.NoErrors;

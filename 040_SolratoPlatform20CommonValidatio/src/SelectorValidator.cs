@@ -41,12 +41,16 @@ namespace Solrato.Platform20.Common.Validation
                 return validator.Validate(value);
             }
 
-            // Only NoValidation tolerates a missing key; every other setting, including undefined
-            // values, throws.
+            // NoValidation and PassAndInformListener tolerate a missing key, Fail reports it; undefined
+            // values and ThrowException throw.
             switch (WhenMissingBehavior)
             {
                 case ValidatorMissingBehavior.NoValidation:
+                case ValidatorMissingBehavior.PassAndInformListener:
                     return ValidationErrors.NoErrors;
+
+                case ValidatorMissingBehavior.Fail:
+                    return new ValidationError(FormattableString.Invariant($"No validation is defined for {selection}.")).AsEnumerable();
 
                 default:
                     // Invariant formatting keeps the key text culture-independent in the exception

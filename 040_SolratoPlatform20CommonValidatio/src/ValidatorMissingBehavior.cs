@@ -15,6 +15,16 @@ namespace Solrato.Platform20.Common.Validation
 		/// <summary>
 		///		Don't perform any validation.
 		/// </summary>
-		NoValidation
+		NoValidation,
+
+		/// <summary>
+		///		Report a validation error.
+		/// </summary>
+		Fail,
+
+		/// <summary>
+		///		Pass; nothing in this code base listens, so no one is informed.
+		/// </summary>
+		PassAndInformListener
 	}
 }

@@ -263,7 +263,7 @@ namespace Solrato.Platform20.Common.Validation
 			Func<TType, TSelectorType> selector,
 			Func<TType, TData> dataSelector,
 			IDictionary<TSelectorType, IValidator<TData>> validators,
-			ValidatorMissingBehavior missingBehavior)
+			ValidatorMissingBehavior missingBehavior = ValidatorMissingBehavior.ThrowException)
 		{
 			// Each inner validator is first adapted with PreTransform, so it receives
 			// dataSelector(value) instead of the whole TType. Inner validators that are NoErrors

@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                         .Where(c => c.Injections
                             .InjectionControlType(reportPointKey.InjectionTypeAndIndexModel,
                                 reportPointKey.NamedSubInjection)
-                            .Equals(ControlDataModelType.Analyte) &&
+                            .Equals(ControlDataModelType.None) &&
                                     _reportPointSource?.Invoke().ValueFor(c) != null)
                         .ToList()
                         .AsReadOnly()

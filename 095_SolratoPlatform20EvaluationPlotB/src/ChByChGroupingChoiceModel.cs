@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         {
             return new GroupingChoiceEntity
             {
-                GroupingChoiceType = GroupingChoiceType.CurveLabel
+                GroupingChoiceType = GroupingChoiceType.ChannelByChannelGroupingChoice
             };
         }
 

@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         public bool IsNumeric => true;
 
-        public ValueFormatType ValueFormatType => ValueFormatType.Numeric;
+        public ValueFormatType ValueFormatType => ValueFormatType.NoRounding;
 
         public CurrentXValueCurvePointSource(ICurrentXValues model)
         {

@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         public bool ShouldYAlignmentBeNone()
         {
-            return SelectedResponseType == ResponseType.Absolute;
+            return SelectedResponseType == ResponseType.AbsoluteResponse;
         }
 
         public IEnumerable<ICurveModel> CreateAdjustedCurves(List<ICurveModel> curves)
@@ -146,7 +146,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         {
             // With no adjustment or only AFC active, adjusted curves are already at their level,
             // so wrapping them again would shift them a second time.
-            if (_reportPointAdjustmentModel.NoOrOnlyAfcActive() && SelectedResponseType == ResponseType.Adjusted)
+            if (_reportPointAdjustmentModel.NoOrOnlyAfcActive() && SelectedResponseType == ResponseType.AdjustedResponse)
             {
                 return curves;
             }
@@ -164,18 +164,18 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         private bool UseRelativeResponseType()
         {
-            return SelectedResponseType != ResponseType.Absolute;
+            return SelectedResponseType != ResponseType.AbsoluteResponse;
         }
 
         public static double? GetValueToAdjustTo(ReportPoints reportPoint, ReportPointDataModelKey key, ResponseType responseType, ReportPointAdjustmentModel reportPointAdjustmentModel)
         {
             switch (responseType)
             {
-                case ResponseType.Absolute:
+                case ResponseType.AbsoluteResponse:
                     return reportPoint.AbsoluteResponse(key);
-                case ResponseType.Relative:
+                case ResponseType.RelativeResponse:
                     return reportPoint.RelativeResponse(key);
-                case ResponseType.Adjusted:
+                case ResponseType.AdjustedResponse:
                     return reportPointAdjustmentModel.AdjustReportPoint(reportPoint, key);
                 default:
                     // Unknown response types fall back to the relative response, the same as
@@ -193,18 +193,18 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         {
             // Blank subtraction runs only when blank adjustments are active and the axis shows
             // adjusted responses; in every other case curves pass through unsubtracted.
-            if (_reportPointAdjustmentModel.BlankAdjustmentsActive && SelectedResponseType == ResponseType.Adjusted)
+            if (_reportPointAdjustmentModel.BlankAdjustmentsActive && SelectedResponseType == ResponseType.AdjustedResponse)
             {
-                return CurveSubtractionMode.Blank;
+                return CurveSubtractionMode.SubtractBlankDefinition;
             }
-            return CurveSubtractionMode.None;
+            return CurveSubtractionMode.NoSubtraction;
         }
 
         private BlankSubtractionSettings GetSettings(ICurveModel curve)
         {
             var settingsEntity = BlankSubtractionSettings.CreateDefaultEntity();
             settingsEntity.SelectedBlankDefinitionSearchScope = GetSearchScope(curve);
-            settingsEntity.SelectedBlankDefinitionSearchDimension = BlankDefinitionSearchDimensionDal.Flowcell;
+            settingsEntity.SelectedBlankDefinitionSearchDimension = BlankDefinitionSearchDimensionDal.WithinChannel;
             settingsEntity.SelectedBlankDefinitionTypeKey = GetBlankDefinition(curve);
             return new BlankSubtractionSettings(settingsEntity);
         }
@@ -238,7 +238,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             switch (type)
             {
                 case BlankSubtractionType.AverageNearest:
-                    return BlankDefinitionSearchScopeDal.NearestInAverageMode;
+                    return BlankDefinitionSearchScopeDal.AverageOfNearest;
                 case BlankSubtractionType.Following:
                     return BlankDefinitionSearchScopeDal.Following;
                 case BlankSubtractionType.Preceding:
@@ -285,20 +285,20 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             retEntity.Concentration = type.Concentration.GetValueOrDefault();
             switch (type.ControlType)
             {
-                case ReportPointControlType.ControlSeries:
-                    retEntity.BlankDefinitionType = BlankDefinitionTypeDal.Buffer;
+                case ReportPointControlType.NegativeControl:
+                    retEntity.BlankDefinitionType = BlankDefinitionTypeDal.NegativeControl;
                     break;
-                case ReportPointControlType.Calibration:
-                    retEntity.BlankDefinitionType = BlankDefinitionTypeDal.Analyte;
+                case ReportPointControlType.Conc0:
+                    retEntity.BlankDefinitionType = BlankDefinitionTypeDal.SampleWithZeroConcentration;
                     break;
-                case ReportPointControlType.Buffer:
+                case ReportPointControlType.Blank:
                     // Buffer blanks are matched without regard to solution, so any listed blank
                     // for the flow cell qualifies.
                     retEntity.IsIgnoreSolution = true;
-                    retEntity.BlankDefinitionType = BlankDefinitionTypeDal.ListedBlank;
+                    retEntity.BlankDefinitionType = BlankDefinitionTypeDal.BlankControl;
                     break;
                 case ReportPointControlType.None:
-                    retEntity.BlankDefinitionType = BlankDefinitionTypeDal.ListedBlank;
+                    retEntity.BlankDefinitionType = BlankDefinitionTypeDal.BlankControl;
                     break;
                 default:
                     // Unknown control types return a fresh default, discarding the solution and

@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         public ValueFormatType ValueFormatType
         {
-            get { return ValueFormatType.CategoricalOnly; }
+            get { return ValueFormatType.Text; }
         }
 
         public DistributionAsNumericCurvePointSource(DistributionOrder distributionOrder, IEnumerable<ICurveModel> curveModels)

@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         public bool IsNumeric => true;
 
-        public ValueFormatType ValueFormatType => ValueFormatType.Integer;
+        public ValueFormatType ValueFormatType => ValueFormatType.NoDecimals;
 
         private readonly Dictionary<ICurveModel, double> _data = new Dictionary<ICurveModel, double>();
 

@@ -243,7 +243,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                     if (Slope != null && Slope.Equals(AboveBindingBehaviorMarker))
                     {
                         bindingBehaviorMarkerCounter++;
-                        bindingBehaviorMarker = BoundaryColumnType.SlopeLateGreaterThanSlopeEarly.ToDisplayName();
+                        bindingBehaviorMarker = BoundaryColumnType.Slope.ToDisplayName();
                     }
 
                     if (SlowDissociation != null && SlowDissociation.Equals(AboveBindingBehaviorMarker))

@@ -89,7 +89,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                     {
                         case ValueFormatType.Text:
                             return new TextToNumericCurvePointSourceAdapter(source, _model.PlotCurves.ToList().AsReadOnly());
-                        case ValueFormatType.Integer:
+                        case ValueFormatType.NoDecimals:
                             return new IntegerTextToNumericCurvePointSourceAdapter(source, _model.PlotCurves.ToList().AsReadOnly());
                         default:
                             return axis.CurrentSource;

@@ -100,6 +100,16 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         public IKey CurveKey { get; }
 
+        /// <summary>
+        /// Reverses the combined key built above: "first;second" gives both curve keys, and a key
+        /// without the separator gives itself and null.
+        /// </summary>
+        public static (IKey FirstCurveKey, IKey SecondCurveKey) SplitCurveKey(IKey curveKey)
+        {
+            var parts = curveKey.AsString().Split(';');
+            return parts.Length == 2 ? (new StringKey(parts[0]), new StringKey(parts[1])) : (curveKey, null);
+        }
+
         public string FlowChannelAsString
         {
             get

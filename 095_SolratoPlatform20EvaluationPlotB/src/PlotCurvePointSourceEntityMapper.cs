@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                     // Adjusted report point sources are always saved with the Delta response type;
                     // loading rebuilds this class only for Delta. A missing report point is saved
                     // as a null key.
-                    return new ReportPointSourceEntity {ReportPointKey = adjustedReportPointSource.ReportPoint?.Entity, ResponseType = ResponseTypeDal.Delta};
+                    return new ReportPointSourceEntity {ReportPointKey = adjustedReportPointSource.ReportPoint?.Entity, ResponseType = ResponseTypeDal.AdjustedResponse};
                 case BlsMachineLearningSource blsMachineLearningSource:
                     return new BlsMachineLearningCurveSourceEntity {Type = blsMachineLearningSource.Type.MapByNameFast<BlsMachineLearningColumnTypeDal>()};
                 default:
@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 case ReportPointSourceEntity reportPointSourceEntity:
                     switch (reportPointSourceEntity.ResponseType)
                     {
-                        case ResponseTypeDal.Delta:
+                        case ResponseTypeDal.AdjustedResponse:
                             return new AdjustedReportPointSource(new ReportPointDataModelKey(reportPointSourceEntity.ReportPointKey), _dataProvider.ReportPointAdjustmentModel);
                     }
                     break;

@@ -1,4 +1,3 @@
-using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Enums;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Table;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot;
@@ -43,11 +42,11 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             {
                 //unknown Injection variables are not listed
                 InjectionModels.InjectionDataModelType.Ligand,
-                InjectionModels.InjectionDataModelType.Sample,
-                InjectionModels.InjectionDataModelType.LigandBlankInject,
+                InjectionModels.InjectionDataModelType.Analyte,
+                InjectionModels.InjectionDataModelType.Capture,
                 InjectionModels.InjectionDataModelType.Regeneration,
-                InjectionModels.InjectionDataModelType.SampleBlank,
-                InjectionModels.InjectionDataModelType.Spot
+                InjectionModels.InjectionDataModelType.Enhancement,
+                InjectionModels.InjectionDataModelType.General
             }.AsReadOnly();
         #endregion Fields
 
@@ -91,7 +90,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             {
                 CurveFilter = CreateDefaultCurveFilterEntity(curveFilterDataProvider, injectionAssignmentsProvider),
                 Grouping = CreateDefaultGroupingEntity(userDefinedVariableProvider),
-                GroupingMode = PlotCurveGroupingModeDal.NoneX_SelectedCurves,
+                GroupingMode = PlotCurveGroupingModeDal.Channel,
                 ChartSettings = PlotChartSettingsModel.CreateDefaultEntity(),
                 ChartCaption = ChartCaptionModel.CreateDefaultEntity(false),
                 Boundaries = BoundariesSettings.CreateDefaultEntity(),
@@ -100,20 +99,20 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                     PlotRightYAxisColumn = false,
                     LeftAxis = new AxisSettingEntity
                     {
-                        AxisSource = AxisSourceDal.Column,
+                        AxisSource = AxisSourceDal.TableColumn,
                         SelectedReportPoint = DefaultReportPointType?.Entity,
                         SelectedColumn = new GeneralVariableSourceEntity
                         {
-                            VariableType = GeneralVariableTypeDal.ECmanual
+                            VariableType = GeneralVariableTypeDal.CycleId
                         }
                     },
                     RightAxis = new AxisSettingEntity
                     {
-                        AxisSource = AxisSourceDal.Column,
+                        AxisSource = AxisSourceDal.TableColumn,
                         SelectedReportPoint = DefaultReportPointType?.Entity,
                         SelectedColumn = new GeneralVariableSourceEntity
                         {
-                            VariableType = GeneralVariableTypeDal.ECmanual
+                            VariableType = GeneralVariableTypeDal.CycleId
                         }
                     },
                     BottomAxis = new AxisSettingEntity
@@ -122,17 +121,17 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                         SelectedReportPoint = DefaultReportPointType?.Entity,
                         SelectedColumn = new GeneralVariableSourceEntity
                         {
-                            VariableType = GeneralVariableTypeDal.ECmanual
+                            VariableType = GeneralVariableTypeDal.CycleId
                         },
-                        SelectedCombination = CombinationOrderDal.ColumnAgainstReferenceY
+                        SelectedCombination = CombinationOrderDal.RunCycleChannelCurve
                     },
                     ChByChAxis = new AxisSettingEntity
                     {
-                        AxisSource = AxisSourceDal.Column,
+                        AxisSource = AxisSourceDal.TableColumn,
                         SelectedReportPoint = DefaultReportPointType?.Entity,
                         SelectedColumn = new GeneralVariableSourceEntity
                         {
-                            VariableType = GeneralVariableTypeDal.ECmanual
+                            VariableType = GeneralVariableTypeDal.CycleId
                         }
                     }
                 },
@@ -211,40 +210,40 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             yield return
                 new GeneralVariableSourceEntity
                 {
-                    VariableType = GeneralVariableTypeDal.ECmanual
+                    VariableType = GeneralVariableTypeDal.CycleId
                 };
             // With a single channel, the column shows FlowChamber instead of Channel.
             yield return
                 new GeneralVariableSourceEntity
                 {
                     VariableType = dataProvider.SingleRunAndChannelChecker.IsSingleChannel
-                        ? GeneralVariableTypeDal.FlowChamber
+                        ? GeneralVariableTypeDal.FlowCell
                         : GeneralVariableTypeDal.Channel
                 };
             yield return
                 new GeneralVariableSourceEntity
                 {
-                    VariableType = GeneralVariableTypeDal.Result
+                    VariableType = GeneralVariableTypeDal.AnalysisStepName
                 };
             yield return
                 new GeneralVariableSourceEntity
                 {
-                    VariableType = GeneralVariableTypeDal.SpotId
+                    VariableType = GeneralVariableTypeDal.AnalysisStepPurpose
                 };
             yield return
                 new GeneralVariableSourceEntity
                 {
-                    VariableType = GeneralVariableTypeDal.SpotRow
+                    VariableType = GeneralVariableTypeDal.Type
                 };
             yield return
                 new GeneralVariableSourceEntity
                 {
-                    VariableType = GeneralVariableTypeDal.SpotColumn
+                    VariableType = GeneralVariableTypeDal.Excluded
                 };
             yield return
                 new GeneralVariableSourceEntity
                 {
-                    VariableType = GeneralVariableTypeDal.Cycle
+                    VariableType = GeneralVariableTypeDal.Markers
                 };
 
             // A Ligand variable injection gets both ligand and analyte name and lot columns. Every
@@ -255,13 +254,13 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                     new InjectVariableSourceEntity
                     {
                         Inject = variableInjection,
-                        InjectVariable = InjectVariableTypeDal.LigandName
+                        InjectVariable = InjectVariableTypeDal.SolutionA
                     };
                 yield return
                     new InjectVariableSourceEntity
                     {
                         Inject = variableInjection,
-                        InjectVariable = InjectVariableTypeDal.LigandLot
+                        InjectVariable = InjectVariableTypeDal.MolecularWeightA
                     };
                 // The ligand unit column appears only when the A concentration check reports data.
                 if (anyConcentrationChecker.IsAnyConcentrationsA)
@@ -270,20 +269,20 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                         new InjectVariableSourceEntity
                         {
                             Inject = variableInjection,
-                            InjectVariable = InjectVariableTypeDal.LigandUnit
+                            InjectVariable = InjectVariableTypeDal.ConcentrationA
                         };
                 }
                 yield return
                     new InjectVariableSourceEntity
                     {
                         Inject = variableInjection,
-                        InjectVariable = InjectVariableTypeDal.AnalyteName
+                        InjectVariable = InjectVariableTypeDal.SolutionB
                     };
                 yield return
                     new InjectVariableSourceEntity
                     {
                         Inject = variableInjection,
-                        InjectVariable = InjectVariableTypeDal.AnalyteLot
+                        InjectVariable = InjectVariableTypeDal.MolecularWeightB
                     };
                 // The analyte unit column depends on the B concentration check, independent of the
                 // ligand unit's A check.
@@ -293,7 +292,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                         new InjectVariableSourceEntity
                         {
                             Inject = variableInjection,
-                            InjectVariable = InjectVariableTypeDal.AnalyteUnit
+                            InjectVariable = InjectVariableTypeDal.ConcentrationB
                         };
                 }
             }
@@ -303,13 +302,13 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                     new InjectVariableSourceEntity
                     {
                         Inject = variableInjection,
-                        InjectVariable = InjectVariableTypeDal.SampleName
+                        InjectVariable = InjectVariableTypeDal.Solution
                     };
                 yield return
                     new InjectVariableSourceEntity
                     {
                         Inject = variableInjection,
-                        InjectVariable = InjectVariableTypeDal.SampleLot
+                        InjectVariable = InjectVariableTypeDal.MolecularWeight
                     };
                 // Unit columns are offered only when some concentration exists. Otherwise the
                 // table gets no unit column.
@@ -317,9 +316,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 {
                     // Only a Sample injection uses SampleUnit. Every other non-ligand type, such
                     // as Regeneration or Spot, gets the generic Unit column.
-                    var unit = variableInjection.InjectionType == Entity.InjectionTypeDal.Sample
-                        ? InjectVariableTypeDal.SampleUnit
-                        : InjectVariableTypeDal.Unit;
+                    var unit = variableInjection.InjectionType == Entity.InjectionTypeDal.Analyte
+                        ? InjectVariableTypeDal.Concentration
+                        : InjectVariableTypeDal.Concentration;
                     yield return
                         new InjectVariableSourceEntity
                         {
@@ -347,7 +346,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             // Ligand is the only injection key grouped on by default.
             var defaultEntityKeys = new List<CurveGroupingEntity.InjectionGroupingType>
                                     {
-                                        CurveGroupingEntity.InjectionGroupingType.Ligand,
+                                        CurveGroupingEntity.InjectionGroupingType.VariableInjection,
                                     };
             var groupingEntity = CurveGrouping.GroupingModel.CreateDefaultEntity(userDefinedVariableProvider, defaultEntityKeys);
 

@@ -63,7 +63,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         protected override GroupingChoiceModel CreateGroupingChoice(GroupingChoiceEntity entity)
         {
-            if (entity.GroupingChoiceType == GroupingChoiceType.ChannelByChannel)
+            if (entity.GroupingChoiceType == GroupingChoiceType.ChannelByChannelGroupingChoice)
                 return new ChByChGroupingChoiceModel(entity, this);
 
             return base.CreateGroupingChoice(entity);
@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         {
             // A lone curve is paired with itself, so it forms a one-curve group named by its own
             // curve info.
-            var groupName = curve.SemicolonCurveInfo();
+            var groupName = CurveIdentifierStringProvider.SemicolonCurveInfo(curve);
             return CreateGroup(groupName, new List<ICurveModel> {curve}, new List<ICurveModel> {curve});
         }
 
@@ -101,7 +101,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             return CreateChannelByChannelGroups();
         }
 
-        private bool IsChByChGroupingMode => IncludedGroupingChoices.Any(gc => gc.ChoiceType == GroupingChoiceType.ChannelByChannel);
+        private bool IsChByChGroupingMode => IncludedGroupingChoices.Any(gc => gc.ChoiceType == GroupingChoiceType.ChannelByChannelGroupingChoice);
 
         /// <summary>
         /// Rebuilds the pairs, for example after the selected report point changes; outside
@@ -122,7 +122,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             if (_axisSettingsModel.SelectedReportPoint == null)
                 return new List<PlotCurveGroupModel>();
 
-            var channelGroupingChoice = new ChannelGroupingChoiceModel(new GroupingChoiceEntity(true, GroupingChoiceType.ChannelByChannel), this);
+            var channelGroupingChoice = new ChannelGroupingChoiceModel(new GroupingChoiceEntity(true, GroupingChoiceType.ChannelByChannelGroupingChoice), this);
             // Curves are grouped by channel key; each pair of channel groups is then visited once,
             // r before c, so with three channels the pairs are 0-1, 0-2 and 1-2.
             var curveGroups = Curves.GroupBy(channelGroupingChoice.GetGroupingKey).Select(KeyCurveGroup).ToList();

@@ -62,7 +62,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         public PlotGroupingModel GroupingModel { get; }
 
-        public bool IsChannelByChannel => GroupingModel.IncludedGroupingChoices.Any(gc => gc.ChoiceType == GroupingChoiceType.Flowchannel);
+        public bool IsChannelByChannel => GroupingModel.IncludedGroupingChoices.Any(gc => gc.ChoiceType == GroupingChoiceType.ChannelByChannelGroupingChoice);
 
         public List<PlotCurveModel> SelectedTablePlotCurveModels => PlotCurveSelectionModel.SelectedTablePlotCurveModels;
 
@@ -167,8 +167,8 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             // Color-by follows the variable injection. A double-injection variable uses the
             // double-injection choice, and every other injection type uses the plain injection
             // choice.
-            var newVariable = VariableAndResponseInjections.VariableInjection.InjectionType != InjectionDataModelType.DoubleInjection;
-            ChartSettingsModel.SelectedColorByName = new InjectColorByChoice(VariableAndResponseInjections.VariableInjection.ToTypeAndIndexIgnoreNamedSubInjection(), newVariable ? InjectVariableType.Injection : InjectVariableType.DoubleInjection).Name;
+            var newVariable = VariableAndResponseInjections.VariableInjection.InjectionType != InjectionDataModelType.Dual;
+            ChartSettingsModel.SelectedColorByName = new InjectColorByChoice(VariableAndResponseInjections.VariableInjection.ToTypeAndIndexIgnoreNamedSubInjection(), newVariable ? InjectVariableType.Solution : InjectVariableType.SolutionA).Name;
         }
 
         public void ResetChannelByChannel()
@@ -213,22 +213,22 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             set
             {
                 Entity.GroupingMode = EnumConverter.MapByName<PlotCurveGroupingModeDal>(value);
-                if (value == PlotCurveGroupingMode.ByConcentration)
+                if (value == PlotCurveGroupingMode.Channel)
                 {
                     GroupingModel.GroupingChoices.ToList().ForEach(g => { g.IsIncluded = false; });
-                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.TopHierarchy).IsIncluded = true;
+                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelGroupingChoice).IsIncluded = true;
                 }
                 if (value == PlotCurveGroupingMode.AllCurves)
                 {
                     GroupingModel.GroupingChoices.ToList().ForEach(g => { g.IsIncluded = false; });
-                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.AllCurves).IsIncluded = true;
+                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.AllCurvesGroupingChoice).IsIncluded = true;
                 }
 
                 if (value == PlotCurveGroupingMode.ChannelByChannel)
                 {
                     GroupingModel.GroupingChoices.ToList().ForEach(g => { g.IsIncluded = false; });
-                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.Flowchannel).IsEnabled = true;
-                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.Flowchannel).IsIncluded = true;
+                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelByChannelGroupingChoice).IsEnabled = true;
+                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelByChannelGroupingChoice).IsIncluded = true;
                 }
 
                 // In Custom mode the flow channel choice is disabled. If it was included, it is
@@ -236,12 +236,12 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 // included.
                 if (value == PlotCurveGroupingMode.Custom)
                 {
-                    if (GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.Flowchannel).IsIncluded)
+                    if (GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelByChannelGroupingChoice).IsIncluded)
                     {
-                        GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.Flowchannel).IsIncluded = false;
-                        GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.TopHierarchy).IsIncluded = true;
+                        GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelByChannelGroupingChoice).IsIncluded = false;
+                        GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelGroupingChoice).IsIncluded = true;
                     }
-                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.Flowchannel).IsEnabled = false;
+                    GroupingModel.GroupingChoices.Single(g => g.ChoiceType == GroupingChoiceType.ChannelByChannelGroupingChoice).IsEnabled = false;
                 }
             }
         }
@@ -423,11 +423,11 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         public void UpdateSelectedAxisResponseTypeIncludingAdjusted(AxisSettingModel model)
         {
             UpdateSelectedAxisResponseType(model);
-            if (ResponseTypes.Contains(ResponseType.DiffResponse)
+            if (ResponseTypes.Contains(ResponseType.AdjustedResponse)
                 && ReportPointAdjustmentModel.AnyAdjustmentActive
                 && CurveAnalysisSettingsModel.CurveAnalysisModel.Normalize == NormalizationType.None)
             {
-                SetSelectedResponseType(model, ResponseType.DiffResponse);
+                SetSelectedResponseType(model, ResponseType.AdjustedResponse);
             }
         }
 
@@ -452,11 +452,11 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
             if (!ReportPointAdjustmentModel.AnyAdjustmentActive && model.SelectedReportPoint != null && AllCurves.All(_ => !_.ReportPoints.RelativeResponse(model.SelectedReportPoint).HasValue))
             {
-                SetSelectedResponseType(model, ResponseType.Response);
+                SetSelectedResponseType(model, ResponseType.AbsoluteResponse);
             }
-            if (!ReportPointAdjustmentModel.AnyAdjustmentActive && model.SelectedResponseType == ResponseType.DiffResponse)
+            if (!ReportPointAdjustmentModel.AnyAdjustmentActive && model.SelectedResponseType == ResponseType.AdjustedResponse)
             {
-                SetSelectedResponseType(model, ResponseType.BaseResponse);
+                SetSelectedResponseType(model, ResponseType.RelativeResponse);
             }
         }
 
@@ -625,10 +625,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             // when a changed curve touches a control (low, medium or high) or a zero-concentration
             // sample injection. Other exclude changes only update the formulas and the curve
             // analysis model's own exclude state.
-            var controlLow = allInjectionsWithSubInjections.Any(_ => IsAnyControlType(_.Injection, _.NamedSubInjection, ControlDataModelType.ControlLow));
-            var controlMedium = allInjectionsWithSubInjections.Any(_ => IsAnyControlType(_.Injection, _.NamedSubInjection, ControlDataModelType.ControlMed));
-            var controlHigh = allInjectionsWithSubInjections.Any(_ => IsAnyControlType(_.Injection, _.NamedSubInjection, ControlDataModelType.ControlHigh));
-            var controlLow0 = allInjectionsWithSubInjections.Any(_ => IsAnyControlType(_.Injection, _.NamedSubInjection, ControlDataModelType.Sample) && IsAnyConcentrationZeroInject(_.Injection, _.NamedSubInjection));
+            var controlLow = allInjectionsWithSubInjections.Any(_ => IsAnyControlType(_.Injection, _.NamedSubInjection, ControlDataModelType.NegativeControl));
+            var controlMedium = allInjectionsWithSubInjections.Any(_ => IsAnyControlType(_.Injection, _.NamedSubInjection, ControlDataModelType.BlankControl));
+            var controlHigh = allInjectionsWithSubInjections.Any(_ => IsAnyControlType(_.Injection, _.NamedSubInjection, ControlDataModelType.PositiveControl));
+            var controlLow0 = allInjectionsWithSubInjections.Any(_ => IsAnyControlType(_.Injection, _.NamedSubInjection, ControlDataModelType.None) && IsAnyConcentrationZeroInject(_.Injection, _.NamedSubInjection));
 
             if (controlLow || controlMedium || controlHigh || controlLow0)
             {
@@ -690,7 +690,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         public List<ICurveModel> UpdateAfterCurveMarkerChanged(List<IKey> curveKeys)
         {
-            UpdateFormulasAfterExcludeOrMarkerChange(GeneralVariableType.Marker);
+            UpdateFormulasAfterExcludeOrMarkerChange(GeneralVariableType.Markers);
             return UpdateAfterCurveMarkerAndExcludeChanged(curveKeys);
         }
 
@@ -745,7 +745,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             var features = new List<Feature>();
             if (GroupingMode == PlotCurveGroupingMode.ChannelByChannel)
             {
-                features.Add(new PlotFeature(PlotFeatureValue.ChannelByChannel));
+                features.Add(new PlotFeature(PlotFeatureValue.GroupingChannelVsChannel));
             }
             features.AddRange(ReportPointAdjustmentModel.GetUsedFeatures());
             features.AddRange(BoundariesSettings.GetUsedFeatures());
@@ -754,7 +754,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             features.AddRange(MachineLearningModel.GetUsedFeatures);
             if (GuiState.ClassificationDashboardGuiState.IsVisible)
             {
-                features.Add(new PlotFeature(PlotFeatureValue.ClassificationDashboard));
+                features.Add(new PlotFeature(PlotFeatureValue.ClassificationPanel));
             }
             if (TableModel.AnyBinderPredictionColumns)
             {

@@ -156,7 +156,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             // curves again in InitializeNewPlotItem, after the axes exist.
             PlotGroupingModel groupingModel = PlotGroupingModel.CreatePlotGrouping(plotEntity.Grouping, userDefinedVariableProvider, curveFilterModel, curveFilterModel.FilteredCurves, variableAndResponseInjectionProvider, chByChSelectedReportPointProvider, curveAnalysisProvider);
             var cachedDeviationsCalculator = new CachedDeviationsCalculator(new ControlSamplesCalculator());
-            bool isCutoffRankingAvailable = featureManager.IsAvailableFeature(PlotFeatureValue.CutoffRanking);
+            bool isCutoffRankingAvailable = featureManager.IsAvailableFeature(PlotFeatureValue.BoundariesBindingLevelScreenCutOff);
             var boundariesSettings = new BoundariesSettings(groupingModel.PlotCurveGroups, plotEntity.Boundaries, cachedDeviationsCalculator, new PlotBindingLevelScreenCalculator(), isCutoffRankingAvailable);
             return CreatePlotModel(groupingModel, cachedDeviationsCalculator, boundariesSettings, featureManager, evaluationData,
                 markerModel, injectionAssignmentsProvider, variableAndResponseInjectionProvider,
@@ -188,7 +188,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
             var plotSensorgramChartSettingsModel = new PlotSensorgramChartSettingsModel(plotEntity.BlsMachineLearning);
             var machineLearningModel = new MachineLearningSettingsModel(
-                MachineLearningPredictionModelApplicationType.SensogramCurveClassification,
+                MachineLearningPredictionModelApplicationType.BindingLevelScreen,
                 plotEntity.BlsMachineLearning.MachineLearningSettingsEntity, machineLearningDataManager);
 
             // The boundary level provider gets its axis settings later by assignment, because the
@@ -295,7 +295,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             var curveAdjustmentModel = new CurveAdjustmentModelHandler(CurveSubtractionModelFactory.CreateCurveSubtractionModel(evaluationItemDataProvider.CurveProvider,
                 cycleSubtractionDataProvider, reportPointGenerator,
                 despiker, new CurveRelationshipsModel(), markerModel, blankInjectionProvider,
-                curveSelectionModel.SensorgramChartModel.AlignmentsModel, alignmentCurveModelFactory, CurveNormalizationZeroMode.None,
+                curveSelectionModel.SensorgramChartModel.AlignmentsModel, alignmentCurveModelFactory, CurveNormalizationZeroMode.SameZeroAsAlignment,
                 removeRanges, CurveSubtractionModel.CreateDefaultEntity()), adjustmentModel, curveSelectionModel.SensorgramChartModel.AlignmentsModel, axisSettings, plotSensorgramChartSettingsModel);
 
             curveSelectionModel.CurveAdjustmentModelHandler = curveAdjustmentModel;
@@ -322,12 +322,12 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         private static PlotFeatureAvailability CreateFeatureAvailability(IFeatureManager featureManager)
         {
             return new PlotFeatureAvailability(
-                    featureManager.IsAvailableFeature(PlotFeatureValue.ExpertAdjustment),
-                    featureManager.IsAvailableFeature(PlotFeatureValue.RMax),
-                    featureManager.IsAvailableFeature(PlotFeatureValue.FrontSurfaceModeling),
-                    featureManager.IsAvailableFeature(PlotFeatureValue.SelfCalculatedCutOff),
-                    featureManager.IsAvailableFeature(PlotFeatureValue.AutomaticRepeatedInjectionClassification),
-                    featureManager.IsAvailableFeature(PlotFeatureValue.ExpertClassification));
+                    featureManager.IsAvailableFeature(PlotFeatureValue.GroupingChannelVsChannel),
+                    featureManager.IsAvailableFeature(PlotFeatureValue.CurveAnalysis),
+                    featureManager.IsAvailableFeature(PlotFeatureValue.BinderPrediction),
+                    featureManager.IsAvailableFeature(PlotFeatureValue.ReferenceAndTypicalFragmentProfileCurves),
+                    featureManager.IsAvailableFeature(PlotFeatureValue.ClassificationPanel),
+                    featureManager.IsAvailableFeature(PlotFeatureValue.BinderPredictionColumns));
         }
 
         private static void InitializeNewPlotItem(PlotGroupingModel groupingModel,
@@ -382,7 +382,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             axisSettings.UpdateSelectedResponseTypes();
             // Only a standard binding-screen left axis with a chosen report point adds a column to
             // the table. The response type is mapped by name to its DAL counterpart.
-            if (axisSettings.StandardLeftAxis.AxisSource == PlotAxisSource.StandardBindingScreen && axisSettings.StandardLeftAxis.SelectedReportPoint != null)
+            if (axisSettings.StandardLeftAxis.AxisSource == AxisSource.ReportPoint && axisSettings.StandardLeftAxis.SelectedReportPoint != null)
             {
                 var entity = new ReportPointSourceEntity
                 {
@@ -447,7 +447,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             ReportPointDataModelKey preSelectedReportPoint = selectedReportPointForAdjustextion;
 
             var factory = new AdjustmentModelFactory(
-                featureManager.IsAvailableFeature(PlotFeatureValue.AdvancedAdjustment),
+                featureManager.IsAvailableFeature(PlotFeatureValue.AdjustmentsBlankSubtraction),
                 curveTooltipInjectionDataProvider);
             var model = ReportPointAdjustmentModel.Create(new ReportPointAdjustmentCurveProvider(evaluationData), plotEntity.ReportPointAdjustment, curveFilterModel, preSelectedReportPoint, createNew, markerModel, factory, curveTooltipInjectionDataProvider, activeCurveProvider);
 

@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 return null;
             }
 
-            if (_leftAxis.SelectedResponseType == ResponseType.Response)
+            if (_leftAxis.SelectedResponseType == ResponseType.AbsoluteResponse)
             {
                 return null;
             }

@@ -8,7 +8,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Exclusion;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table.Models;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling;
@@ -23,13 +22,13 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
     {
         private static readonly GeneralVariableType[] SelectableVariables =
         {
-            GeneralVariableType.CURVE_COUNT_CYCLES,
-            GeneralVariableType.CURVE_TOTAL_COUNT_CYCLES
+            GeneralVariableType.CycleId,
+            GeneralVariableType.Temperature
         };
 
         private static readonly InjectVariableType[] SelectableInjectVariables =
         {
-            InjectVariableType.VALUE
+            InjectVariableType.Concentration
         };
 
         private List<CurveSourceColumnModel> _currentColumns;
@@ -102,7 +101,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 return existing.Source;
             }
 
-            var pointSource = new InjectVariableSource(new InjectionTypeAndIndexModel(InjectionDataModelType.STANDARD, index), InjectVariableType.VALUE);
+            var pointSource = new InjectVariableSource(new InjectionTypeAndIndexModel(InjectionDataModelType.Analyte, index), InjectVariableType.Concentration);
             return AddColumnAndUpdateFormulas(pointSource);
         }
 
@@ -211,7 +210,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             {
                 if (c.Source is InjectVariableSource varSource)
                 {
-                    if (varSource.InjectVariable.Equals(InjectVariableType.VALUE))
+                    if (varSource.InjectVariable.Equals(InjectVariableType.Concentration))
                     {
                         return varSource.Inject.Index == index;
                     }
@@ -319,9 +318,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         }
 
         /// <summary>
-        /// CHANNEL and CALCURVENUMBER swap places with the flag. With the flag set, the order is
-        /// evaluation value, channel, analysis point, exclude, cal-curve number. Without it, the
-        /// order is evaluation value, cal-curve number, analysis point, exclude, channel.
+        /// Channel and FlowCell swap places with the flag. With the flag set, the order is
+        /// run number, channel, cycle, excluded, flow cell. Without it, the
+        /// order is run number, flow cell, cycle, excluded, channel.
         /// </summary>
         public static IEnumerable<SortOrderEntity> DefaultSortOrder(bool useChannelForCalculateInside)
         {
@@ -329,7 +328,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             {
                 Source = new GeneralVariableSourceEntity
                 {
-                    VariableType = GeneralVariableTypeDal.CURVE_EVALUATION_VALUE
+                    VariableType = GeneralVariableTypeDal.RunNumber
                 }
             };
 
@@ -339,7 +338,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 {
                     Source = new GeneralVariableSourceEntity
                     {
-                        VariableType = GeneralVariableTypeDal.CHANNEL
+                        VariableType = GeneralVariableTypeDal.Channel
                     }
                 };
             }
@@ -349,7 +348,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 {
                     Source = new GeneralVariableSourceEntity()
                     {
-                        VariableType = GeneralVariableTypeDal.CALCURVENUMBER
+                        VariableType = GeneralVariableTypeDal.FlowCell
                     }
                 };
             }
@@ -358,7 +357,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             {
                 Source = new GeneralVariableSourceEntity()
                 {
-                    VariableType = GeneralVariableTypeDal.ANALYSIS_POINT
+                    VariableType = GeneralVariableTypeDal.CycleId
                 }
             };
 
@@ -366,7 +365,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             {
                 Source = new GeneralVariableSourceEntity()
                 {
-                    VariableType = GeneralVariableTypeDal.EXCLUDE
+                    VariableType = GeneralVariableTypeDal.Excluded
                 }
             };
 
@@ -376,7 +375,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 {
                     Source = new GeneralVariableSourceEntity()
                     {
-                        VariableType = GeneralVariableTypeDal.CALCURVENUMBER
+                        VariableType = GeneralVariableTypeDal.FlowCell
                     }
                 };
             }
@@ -386,7 +385,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 {
                     Source = new GeneralVariableSourceEntity()
                     {
-                        VariableType = GeneralVariableTypeDal.CHANNEL
+                        VariableType = GeneralVariableTypeDal.Channel
                     }
                 };
             }
@@ -425,11 +424,11 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         {
             return new List<BlsMachineLearningSource>()
             {
-                CreateSource(BlsMachineLearningColumnTypeDal.CLASS),
-                CreateSource(BlsMachineLearningColumnTypeDal.EVENT),
-                CreateSource(BlsMachineLearningColumnTypeDal.PROBABILITY_FOR_TOP_CLASS),
-                CreateSource(BlsMachineLearningColumnTypeDal.CATEGORIZE_PROBABILITY),
-                CreateSource(BlsMachineLearningColumnTypeDal.CATEGORIZE_PROBABILITY_MEAN_WS_UC)
+                CreateSource(BlsMachineLearningColumnTypeDal.Classification),
+                CreateSource(BlsMachineLearningColumnTypeDal.ShapeQuality),
+                CreateSource(BlsMachineLearningColumnTypeDal.PredictCertainty),
+                CreateSource(BlsMachineLearningColumnTypeDal.BaselineShift),
+                CreateSource(BlsMachineLearningColumnTypeDal.RelativeBindingToReference)
             };
         }
 

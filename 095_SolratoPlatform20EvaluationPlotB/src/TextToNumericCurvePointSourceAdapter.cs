@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
     public class TextToNumericCurvePointSourceAdapter : ICurvePointSource
     {
         public bool IsNumeric => true;
-        public ValueFormatType ValueFormatType => ValueFormatType.Auto;
+        public ValueFormatType ValueFormatType => ValueFormatType.ThreeDigitsFixedPointOrScientific;
 
         private readonly IDictionary<ICurveModel, double> _data = new Dictionary<ICurveModel, double>();
 

@@ -15,7 +15,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
     [DataContract(Name = "AssayStep")]
     [KnownType(typeof(ImmobilizationCycleTemplate))]
     [KnownType(typeof(CycleTemplate))]
-    public class AssayStep : IDisposable
+    public partial class AssayStep : IDisposable
     {
         private int _nameIdentifier;
         private AssayStepType _assayStepType;

@@ -13,7 +13,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
     /// </summary>
     [DataContract(Name = "AssayStepList")]
     [KnownType(typeof(AssayStepImmobilization))]
-    public class AssayStepCollection : IEnumerable<AssayStep>, IDisposable
+    public partial class AssayStepCollection : IEnumerable<AssayStep>, IDisposable
     {
         private bool _disposed;
         public AssayStepCollection()

@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
     /// and indexing both follow it.
     /// </summary>
     [DataContract(Name = "AssayStepCycleRunList")]
-    public sealed class AssayStepCycleRunCollection : IEnumerable<CycleInstance>
+    public sealed partial class AssayStepCycleRunCollection : IEnumerable<CycleInstance>
     {
         public AssayStepCycleRunCollection()
         {

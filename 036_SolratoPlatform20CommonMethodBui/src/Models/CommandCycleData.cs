@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
     [KnownType(typeof(RegenerationCommand))]
     [KnownType(typeof(SingleCycleKineticsCommand))]
     [KnownType(typeof(SolventCorrectionClassicCommand))]
-    public class CommandCycleData : IDisposable
+    public partial class CommandCycleData : IDisposable
     {
         public CommandCycleData()
         {

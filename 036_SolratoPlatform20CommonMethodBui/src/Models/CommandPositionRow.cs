@@ -39,6 +39,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 
         public int DepositionVolume { get; set; }
 
+        public int IncubationTime { get; set; }
+
         public bool PositionLocked { get; set; }
 
         public ErrorInfo ErrorInformation { get; set; }

@@ -82,6 +82,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 
         public int DepositionVolume { get { return CommandPositionRowBackingObject.DepositionVolume; } set { } }
 
+        public int IncubationTime { get { return CommandPositionRowBackingObject.IncubationTime; } set { } }
+
         public bool PositionLocked { get; set; }
 
         public ErrorInfo ErrorInformation { get; set; }

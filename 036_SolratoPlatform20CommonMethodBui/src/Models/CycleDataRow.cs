@@ -11,7 +11,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
     /// changing the Name breaks it.
     /// </summary>
     [DataContractAttribute(Name = "CycleDataRow")]
-    public class CycleDataRow : IDisposable
+    public partial class CycleDataRow : IDisposable
     {
         private bool _disposed;
 

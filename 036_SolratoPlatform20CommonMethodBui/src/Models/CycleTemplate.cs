@@ -29,7 +29,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
     [KnownType(typeof(BaseImmobilizationCommand))]
     [KnownType(typeof(InjectImmobilizationCommand))]
     [KnownType(typeof(WashImmobilizationCommand))]
-    public class CycleTemplate : IDisposable, ICloneable
+    public partial class CycleTemplate : IDisposable, ICloneable
     {
         private bool _disposed;
 

@@ -21,6 +21,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         int FlowRate { get; set; }
         int DissociationTime { get; set; }
         int DepositionVolume { get; set; }
+        int IncubationTime { get; set; }
         bool PositionLocked { get; set; }
         ErrorInfo ErrorInformation { get; set; }
         bool IsImportedPosition { get; set; }

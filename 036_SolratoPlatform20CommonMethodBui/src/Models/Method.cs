@@ -103,6 +103,12 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         /// </summary>
         public ConcentrationUnitType ConcentrationUnit { get; set; }
 
+        public List<ConcentrationUnitSetting> ConcentrationUnitSettings { get; set; } = new List<ConcentrationUnitSetting>();
+
+        public List<int> UseFlowCells { get; set; } = new List<int>();
+
+        public List<int> ReferenceFlowCells { get; set; } = new List<int>();
+
         /// <summary>
         ///     Wrapper for positioning settings
         /// </summary>

@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             // Passing inject as null keeps the enhancement definition from adding inject-specific
             // parameters beyond volume and flow rate.
             Definition = new EnhancementCommandDefinition(
-                    new EnhancementCommandConfiguration(inject: null, configuration.VolumeRange, configuration.FlowRateRange));
+                    new EnhancementCommandConfiguration(injectConfiguration: null, configuration.VolumeRange, configuration.FlowRateRange));
         }
 
         private EnhancementCommandDefinition Definition { get; }

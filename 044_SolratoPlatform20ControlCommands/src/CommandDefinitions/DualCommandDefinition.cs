@@ -56,8 +56,8 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             // the basic parameters from there
             var flowRateToken = injectRow.PerCycle(
                 id: ParameterIds.FlowRate,
-                perCycleSourceFactory: VariableSources.SharedFlowRate,
-                defaultConfigurationRange: Configuration.FlowRate);
+                source: VariableSources.SharedFlowRate,
+                range: Configuration.FlowRate);
 
             // Looks up the validator by the method's data collection rate; a rate with no entry,
             // such as 5, passes and only informs the listener.
@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             // range for the current rate.
             var dissociationTimeToken = injectRow.PerCycle(
                 id: ParameterIds.DissociationTime,
-                perCycleSourceFactory: VariableSources.SharedDissociationTime,
+                source: VariableSources.SharedDissociationTime,
                 validator: dissociationFromCommand,
                 transform: ParameterTransform.WithValidation(
                         TwoWayConverter.Chain(
@@ -133,7 +133,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
                         Configuration.PreInjectionTime)
                     : commandInject.PerCycle(
                         id: ParameterIds.ContactTimeNumber(i),
-                        perCycleSourceFactory: VariableSources.ContactTime);
+                        source: VariableSources.ContactTime);
 
                 // Holds the contact time tokens in channel order; the total volume check reads
                 // entries 0 and 1.

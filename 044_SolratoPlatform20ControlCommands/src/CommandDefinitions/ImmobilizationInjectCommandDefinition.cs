@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
                 VariableSources.ContactTime,
                 Validators.Limit(default(LimitCheck), 0),
                 new ParameterTransformWithValidation<string, int>(
-                    Converters.StringIntegerConverter.CurrentCulture,
+                    Framework.Parameters.Converters.StringIntegerConverter.CurrentCulture,
                     Validators.IntegerRangeParsing(0, int.MaxValue)));
             // Mix fraction bounds are 100 minus the mix ratio bounds, so the maximum ratio sets
             // the minimum fraction.

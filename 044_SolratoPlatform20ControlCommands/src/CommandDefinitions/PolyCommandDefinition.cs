@@ -91,13 +91,13 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 
       // Picks the flow rate range for the command's current part count before validating the
       // shared value.
-      var flowRateTransformValidator = Validators.SelectorValidatorWithTransform(
+      var flowRateTransformValidator = Validators.SelectorValidatorWithTransform<InjectParameterData, int, int>(
         data => data.CommandAs<PolyCommand>().NumberOfInjectionParts,
         VariableSources.SharedFlowRate.Get,
         this.FlowRateValidation);
 
       // Same lookup for the entered text, where the command is reached through data.Data.
-      var flowRateTransformWithValidationValidator = Validators.SelectorValidatorWithTransform(
+      var flowRateTransformWithValidationValidator = Validators.SelectorValidatorWithTransform<TransformParameters<InjectParameterData, string>, int, string>(
         data => data.Data.CommandAs<PolyCommand>().NumberOfInjectionParts,
         data => data.Value,
         this.FlowRateTransformValidation);
@@ -113,12 +113,12 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
           flowRateTransformWithValidationValidator));
 
       // The key order (rate, part count) must match the tuples built for DissociationValidation.
-      var dissociationTransformValidator = Validators.SelectorValidatorWithTransform(
+      var dissociationTransformValidator = Validators.SelectorValidatorWithTransform<InjectParameterData, (int, int), int>(
         data => (data.Method.DataCollectionRateHz, data.CommandAs<PolyCommand>().NumberOfInjectionParts),
         VariableSources.SharedDissociationTime.Get,
         this.DissociationValidation);
 
-      var dissociationTransformWithValidationValidator = Validators.SelectorValidatorWithTransform(
+      var dissociationTransformWithValidationValidator = Validators.SelectorValidatorWithTransform<TransformParameters<InjectParameterData, string>, (int, int), string>(
         data => (data.Data.Method.DataCollectionRateHz, data.Data.CommandAs<PolyCommand>().NumberOfInjectionParts),
         data => data.Value,
         this.DissociationTransformValidation);
@@ -199,7 +199,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
 
         // Checks flow rate and this part's contact time together against the volume range for the
         // current part count.
-        commandBuilder.CrossValidate(
+        commandBuilder.CrossValidate<int, int, int>(
           numInjections,
           flowRate,
           contactTime,

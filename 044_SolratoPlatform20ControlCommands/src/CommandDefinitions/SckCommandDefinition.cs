@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
         public void DefineParameters(ICommandParameterBuilder commandBuilder)
         {
             IInjectParameterBuilder injectParameterBuilder = commandBuilder.ForInject(new InjectRowIdentifier(PositionRowType.Sample));
-            IParameterToken<SolutionAndControl, SolutionAndControl> solution = injectParameterBuilder.PerChannel(ParameterIds.Solution, VariableSources.SolutionWithControl, Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.MbValidators.SolutionAndControlValidation);
+            IParameterToken<SolutionAndControl, SolutionAndControl> solution = injectParameterBuilder.PerChannel(ParameterIds.Solution, VariableSources.SolutionWithControl, Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.MbValidators.SolutionAndControlValidation, ParameterTransform.Identity<SolutionAndControl>());
             IParameterToken<string, double?> molecularWeight = injectParameterBuilder.MolecularWeight(CommonInjectParameters.DefaultMolecularWeightParameterRange);
             IParameterToken<string, int> flowRate = injectParameterBuilder.PerCycle(ParameterIds.FlowRate, VariableSources.FlowRate, Configuration.InjectionFlowRate);
             IParameterToken<string, int> contactTime = injectParameterBuilder.PerCycle(ParameterIds.ContactTime, VariableSources.ContactTime);

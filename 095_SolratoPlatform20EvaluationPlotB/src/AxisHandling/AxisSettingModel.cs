@@ -7,7 +7,6 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Utility.Mapping;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustment;
@@ -205,13 +204,13 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
 
             switch (SelectedResponseType)
             {
-                case ResponseType.Relative:
+                case ResponseType.RelativeResponse:
                     return new RelativeReportPointSource(SelectedReportPoint);
-                case ResponseType.Absolute:
+                case ResponseType.AbsoluteResponse:
                     return new AbsoluteReportPointSource(SelectedReportPoint);
-                case ResponseType.Adjusted:
+                case ResponseType.AdjustedResponse:
                     return new AdjustedReportPointSource(SelectedReportPoint, _reportPointAdjustmentModel);
-                case ResponseType.SlopePerMinute:
+                case ResponseType.Slope:
                     return new SlopeReportPointSource(SelectedReportPoint);
                 default:
                     throw new InvalidEnumArgumentException(SelectedResponseType.ToString());
@@ -231,7 +230,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
                 AxisSource = AxisSource.ReportPoint;
                 if (SelectedColumn is NormalizedCurveAnalysisSource)
                 {
-                    SelectedColumn = new GeneralVariableSource(GeneralVariableType.PlotNumber);
+                    SelectedColumn = new GeneralVariableSource(GeneralVariableType.CycleId);
                 }
                 return;
             }

@@ -20,6 +20,6 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling {
 
 		public ReportPointDataModelKey SelectedReportPoint => _axisSettings == null ? _startKey : _axisSettings.SelectedReportPoint;
 
-		public ResponseType SelectedResponseType => _axisSettings == null ? ResponseType.Adjusted : _axisSettings.SelectedResponseType;
+		public ResponseType SelectedResponseType => _axisSettings == null ? ResponseType.AdjustedResponse : _axisSettings.SelectedResponseType;
 	}
 }

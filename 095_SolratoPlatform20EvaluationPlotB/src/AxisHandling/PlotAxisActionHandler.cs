@@ -219,8 +219,8 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
             if (newColumnIsNormalizedSource != columnIsNormalizedSource)
             {
                 // For example, a plain column followed by a NormalizedCurveAnalysisSource gives
-                // Add, and the reverse gives Remove.
-                var normalizationType = newColumnIsNormalizedSource ? NormalizationType.Add : NormalizationType.Remove;
+                // Normalized, and the reverse gives None.
+                var normalizationType = newColumnIsNormalizedSource ? NormalizationType.Normalized : NormalizationType.None;
                 _curveAnalysisSettingsModel.NormalizeCurveAnalysisGroups(normalizationType);
                 Normalize(newColumnIsNormalizedSource);
             }
@@ -234,35 +234,35 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
         /// </summary>
         private void UpdateAdjustmentResponseType(ResponseType responseType)
         {
-            var alreadyAssignedIsAbsolute = _reportPointAdjustmentModel.AssignedAdjustmentResponseType == AdjustmentResponseType.Absolute;
+            var alreadyAssignedIsAbsolute = _reportPointAdjustmentModel.AssignedAdjustmentResponseType == AdjustmentResponseType.Slope;
             switch (responseType)
             {
-                case ResponseType.Absolute:
+                case ResponseType.AbsoluteResponse:
                  {
                      if (alreadyAssignedIsAbsolute)
                      {
-                         UpdateAdjustmentResponseType(AdjustmentResponseType.RelativeToSelectedBL);
+                         UpdateAdjustmentResponseType(AdjustmentResponseType.RelativeResponse);
                      }
                  }
                     break;
-                case ResponseType.Relative:
+                case ResponseType.RelativeResponse:
                     {
                         if (alreadyAssignedIsAbsolute)
                         {
-                            UpdateAdjustmentResponseType(AdjustmentResponseType.RelativeToSelectedBL);
+                            UpdateAdjustmentResponseType(AdjustmentResponseType.RelativeResponse);
                         }
                         break;
                     }
 
-                case ResponseType.SlopePerMinute:
+                case ResponseType.Slope:
                     {
-                        if (_reportPointAdjustmentModel.AssignedAdjustmentResponseType == AdjustmentResponseType.RelativeToSelectedBL)
+                        if (_reportPointAdjustmentModel.AssignedAdjustmentResponseType == AdjustmentResponseType.RelativeResponse)
                         {
-                            UpdateAdjustmentResponseType(AdjustmentResponseType.Absolute);
+                            UpdateAdjustmentResponseType(AdjustmentResponseType.Slope);
                         }
                         break;
                     }
-                case ResponseType.Adjusted:                    
+                case ResponseType.AdjustedResponse:                    
                     break;
                 default:
                     break;
@@ -403,7 +403,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
 
             // One shared PlotNumber source is used as the fallback for every axis that has no
             // column yet.
-            var defaultSource = new GeneralVariableSource(GeneralVariableType.PlotNumber);
+            var defaultSource = new GeneralVariableSource(GeneralVariableType.CycleId);
 
             if (BottomAxis.SelectedColumn == null)
             {

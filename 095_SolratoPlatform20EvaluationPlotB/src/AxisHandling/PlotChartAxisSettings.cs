@@ -3,7 +3,6 @@ using System.Linq;
 using chart=Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource;
 using dataModels=Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
-using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustment;
 using curvePointSource=Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using curveLogic=Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
@@ -70,7 +69,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
                 // can be drawn, so the selection falls back to it.
                 if (!IsBaselineAvailable(LeftAxis.SelectedReportPoint))
                 {
-                    LeftAxis.SelectedResponseType = ResponseType.Absolute;
+                    LeftAxis.SelectedResponseType = ResponseType.AbsoluteResponse;
                 }
             }
 
@@ -102,14 +101,14 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
                 new System.Collections.Generic.List<ResponseType>(
                     new System.Collections.Generic.List<ResponseType>
                     {
-                        ResponseType.Absolute,
-                        ResponseType.Relative,
-                        ResponseType.Baseline
+                        ResponseType.AbsoluteResponse,
+                        ResponseType.RelativeResponse,
+                        ResponseType.Slope
                     });
 
             if (_reportPointAdjustmentModel.AnyAdjustmentActive)
             {
-                list.Add(ResponseType.Adjusted);
+                list.Add(ResponseType.AdjustedResponse);
             }
 
             return list;
@@ -122,9 +121,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
         {
             var list = AvailableResponseTypes();
             // If the adjustment is relative, the fallback is baseline, otherwise relative.
-            var alternative = _reportPointAdjustmentModel.AssignedAdjustmentResponseType == AdjustmentResponseType.Relative
-                    ? ResponseType.Baseline
-                    : ResponseType.Relative;
+            var alternative = _reportPointAdjustmentModel.AssignedAdjustmentResponseType == AdjustmentResponseType.RelativeResponse
+                    ? ResponseType.Slope
+                    : ResponseType.RelativeResponse;
 
             if (!list.Contains(BottomAxis.SelectedResponseType))
             {

@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling {
 		/// the left axis type and the flag must agree.
 		/// </summary>
 		public bool IsAdjustedResponseActive =>
-			_axisSettingsModel.LeftAxis.SelectedResponseType == ResponseType.Adjusted && ShowAdjustedCurves;
+			_axisSettingsModel.LeftAxis.SelectedResponseType == ResponseType.AdjustedResponse && ShowAdjustedCurves;
 
 		public bool ShowAdjustedCurves {
 			get => _entity.ShowAdjustedCurves;

@@ -13,6 +13,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
         NegativeSlope,
         PositiveSlope,
         SuperStoichiometric,
-        NoClassification
+        NoClassification,
+        None
     }
 }

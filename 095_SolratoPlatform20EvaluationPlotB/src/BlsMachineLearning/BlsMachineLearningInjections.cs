@@ -12,7 +12,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
         internal static InjectionTypeAndIndexAndSubIndexModel GetInjectionTypeAndIndexAndSubIndexModel()
         {
             // Shares the analyte index 0 with GetAnalyteInjection; keep both in step.
-            return new InjectionTypeAndIndexAndSubIndexModel(new InjectionTypeAndIndexModel(InjectionDataModelType.Analyte, index: 0), subIndex: 0, subSubIndex: 1);
+            return new InjectionTypeAndIndexAndSubIndexModel(new InjectionTypeAndIndexModel(InjectionDataModelType.Analyte, index: 0), subInjectionIndex: 0, subInjectionCount: 1);
         }
 
         internal static InjectionTypeAndIndexModel GetAnalyteInjection()

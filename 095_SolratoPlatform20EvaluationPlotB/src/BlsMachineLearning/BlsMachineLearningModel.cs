@@ -12,7 +12,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Interfa
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.ViewModel;
 using Solrato.Platform20.Evaluation.MachineLearning.Api.Interfaces;
-using Solrato.Platform20.Evaluation.PlotBusiness.DataModels.Calculations;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.DataProviders;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.BlsMachineLearning;
@@ -24,6 +23,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning {
     /// lookup rebuilt from that list whenever it changes.
     /// </summary>
     public class BlsMachineLearningModel : IMachineLearningModel, IBlsLabelsProvider, IChainedClassifier {
+        public static int SupportedApplicationVersion { get; } =
+            MachineLearningApplicationVersionSupportProvider.GetSupportedApplicationVersion(
+                MachineLearningPredictionModelApplicationType.BindingLevelScreen);
+
         private readonly List<IBlsClassifier> _classifiers;
         private readonly IMachineLearningCurves _curvesProvider;
 
@@ -179,7 +182,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning {
             Callback?.UpdateMachineLearningColumn(this, true);
             // Only the first active curve is recorded as the change, and it stands for the whole
             // prediction.
-            changes.AddChange(ActiveCurves.First(), MachineLearningChangeType.Prediction);
+            changes.AddChange(ActiveCurves.First(), MachineLearningChangeType.Classification);
             return new PredictResults(allAssigned, changes);
         }
 
@@ -595,8 +598,8 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning {
         /// solution marks the curve as a control, which keeps it out of prediction and training.
         /// </summary>
         public static bool IsControlCurve(ICurveModel curve) {
-            var model = new InjectionTypeAndIndexModel(InjectionDataModelType.Single, 0);
-            if (curve.Injections.GetInjectionModel(model).ControlTypeFromTypePattern(NamedSubInjectionType.Solution) ==
+            var model = new InjectionTypeAndIndexModel(InjectionDataModelType.Analyte, 0);
+            if (curve.Injections.GetInjectionModel(model).ControlTypeFromTypePattern(NamedSubInjectionType.A) ==
                 ControlDataModelType.None) {
                 return false;
             }
@@ -628,7 +631,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning {
         /// This produces the training data and the model data in the same binder, then
         /// super-stoichiometric order that the Assign methods read back.
         /// </summary>
-        public (IReadOnlyList<byte[]> trainingData, IReadOnlyList<byte[]> modelData) CreateByteArrays() =>
+        public (IReadOnlyList<byte[]> TrainingDataByteArrays, IReadOnlyList<byte[]> ModelByteArrays) CreateByteArrays() =>
             (new[] {
                     _binderTrainInputProvider.ToLastByteArray(),
                     _superStoichiometricTrainInputProvider.ToLastByteArray()

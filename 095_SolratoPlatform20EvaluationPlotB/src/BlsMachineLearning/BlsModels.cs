@@ -44,11 +44,11 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
                 var features = new List<Feature>();
                 if (MachineLearningSettingsModel.UseMachineLearning)
                 {
-                    features.Add(new PlotFeature(PlotFeatureValue.BlsTrainDataManager));
+                    features.Add(new PlotFeature(PlotFeatureValue.BinderPrediction));
                 }
                 if (BlsMachineLearningModel.ShowGhostCurves || BlsMachineLearningModel.ShowReferenceCurves)
                 {
-                    features.Add(new PlotFeature(PlotFeatureValue.BlsCurveProvider));
+                    features.Add(new PlotFeature(PlotFeatureValue.ReferenceAndTypicalFragmentProfileCurves));
                 }
                 return features;
             }
@@ -72,8 +72,8 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
         /// </summary>
         public bool IsMachineLearningAllowed(BoundariesMode boundaryMode, ResponseType responseType, AdjustmentResponseType? adjustmentResponseType)
         {
-            var responseFlag = responseType != ResponseType.Level && 
-                (!adjustmentResponseType.HasValue || adjustmentResponseType != AdjustmentResponseType.Level);
+            var responseFlag = responseType != ResponseType.Slope && 
+                (!adjustmentResponseType.HasValue || adjustmentResponseType != AdjustmentResponseType.Slope);
             return (boundaryMode == BoundariesMode.CutOffBindingLevelScreen ||
                     boundaryMode == BoundariesMode.CutOffControlBased ||
                     boundaryMode == BoundariesMode.CutOffManual) &&

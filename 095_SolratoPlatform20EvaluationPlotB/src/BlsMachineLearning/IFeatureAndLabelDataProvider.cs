@@ -1,5 +1,5 @@
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
+using static Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 
 namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
 {

@@ -124,7 +124,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
                 return null;
             }
             injectSubIndex = GetInjectionTypeAndIndexAndSubIndexModel();
-            injectionModel = new InjectionTypeAndIndexModel(InjectionDataModelType.SensorData, 0);
+            injectionModel = new InjectionTypeAndIndexModel(InjectionDataModelType.Analyte, 0);
             var analyteBindingLast = GetReportPointMeanValue(curveModel, injectSubIndex, "Analyte binding late");
             var analyteBaseline = GetReportPointMeanValue(curveModel, injectSubIndex, "Analyte baseline");
             if (!(analyteBindingLast.HasValue && analyteBaseline.HasValue))
@@ -166,7 +166,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
 
         private static InjectionTypeAndIndexAndSubIndexModel GetInjectionTypeAndIndexAndSubIndexModel()
         {
-            return new InjectionTypeAndIndexAndSubIndexModel(new InjectionTypeAndIndexModel(InjectionDataModelType.SensorData, 0), 0, 1);
+            return new InjectionTypeAndIndexAndSubIndexModel(new InjectionTypeAndIndexModel(InjectionDataModelType.Analyte, 0), 0, 1);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Solrato.Platform20.Common.Resources;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TableColumns;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Expressions;
@@ -69,7 +68,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis
         internal double[] Y { get; set; }
         protected ExponentialFourParameterExpressionModel FourParameterModel { get; private set; }
         public ExpressionMessage FitExpressionMessage => FourParameterModel.Message;
-        internal bool FitStatus => FitExpressionMessage == ExpressionMessage.Success;
+        internal bool FitStatus => FitExpressionMessage == ExpressionMessage.FitSuccessful;
 
         /// <summary>
         /// The fit parameters give NaN unless the last fit succeeded, so callers must check for NaN
@@ -291,7 +290,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis
                 return;
             ResetDataAndUpdateFourParameterModel();
 
-            if (FitExpressionMessage == ExpressionMessage.Success)
+            if (FitExpressionMessage == ExpressionMessage.FitSuccessful)
                 Normalize(Rlo, Rhi);
             else
                 Normalize(y.Min(), y.Max());
@@ -388,9 +387,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis
             }
             var minY = yArray.Min();
             var maxY = yArray.Max();
-            if (FitExpressionMessage == ExpressionMessage.NotStarted)
+            if (FitExpressionMessage == ExpressionMessage.NoFitPerformed)
                 Fit();
-            if (FitExpressionMessage != ExpressionMessage.Success)
+            if (FitExpressionMessage != ExpressionMessage.FitSuccessful)
             {
                 // On a failed fit the data span is widened by double.Epsilon, which in practice
                 // leaves it unchanged, and false is returned.
@@ -438,7 +437,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis
         /// </summary>
         internal static IEnumerable<double> CalculateY(double[] xArray, ExponentialFourParameterExpressionModel model, int index)
         {
-            if (model.Message != ExpressionMessage.Success)
+            if (model.Message != ExpressionMessage.FitSuccessful)
                 return new List<double>();
             var indexesForMissingValue = new List<int>();
             var valueList = new List<double>();

@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking
                     return BoundaryColumnType.BindingBehaviorMarker.ToDisplayName();
                 case BoundariesMode.CutOffControlBased:
                 case BoundariesMode.Ranking:
-                    return InjectVariableType.ResponseConcentration.ToDisplayName();
+                    return InjectVariableType.Concentration.ToDisplayName();
                 default:
                     return "";
             }
@@ -543,7 +543,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking
             {
                 return new List<Feature>
                 {
-                    new PlotFeature(PlotFeatureValue.HasCutOffWithBindingLevelScreen)
+                    new PlotFeature(PlotFeatureValue.BoundariesBindingLevelScreenCutOff)
                 };
             }
 
@@ -624,7 +624,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking
                 return new BoundaryEntity
                 {
                     GroupId = @group.GroupKey,
-                    ValueType = BoundaryValueTypeDal.ControlBased,
+                    ValueType = BoundaryValueTypeDal.StandardDeviation,
                     Value = DefaultDeviations,
                     SelectedControl = model._deviationsCalculator.ControlsAvailableFor(@group).FirstOrDefault()
                 };
@@ -644,7 +644,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking
                 return new BoundaryEntity
                 {
                     GroupId = @group.GroupKey,
-                    ValueType = BoundaryValueTypeDal.BindingLevelScreen,
+                    ValueType = BoundaryValueTypeDal.PercentWithoutBindingBehaviorMarkerAboveCutOff,
                     Value = 10.0
                 };
             }

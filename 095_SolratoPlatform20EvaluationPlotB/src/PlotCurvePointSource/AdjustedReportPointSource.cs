@@ -20,9 +20,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
         {
             get
             {
-                if (_adjustmentModel.AssignedAdjustmentResponseType == AdjustmentResponseType.Relative || _adjustmentModel.MwAdjustmentsActive || _adjustmentModel.AfcAdjustmentsActive || _adjustmentModel.CaptureAdjustmentsActive)
+                if (_adjustmentModel.AssignedAdjustmentResponseType == AdjustmentResponseType.RelativeResponse || _adjustmentModel.MwAdjustmentsActive || _adjustmentModel.AfcAdjustmentsActive || _adjustmentModel.CaptureAdjustmentsActive)
                 {
-                    return ValueFormatType.Auto;
+                    return ValueFormatType.ThreeDigitsFixedPointOrScientific;
                 }
                 return base.ValueFormatType;
             }
@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
         /// The base is always built with a relative response; only reportPoint is null-checked, so
         /// a null adjustmentModel fails later on first use.
         /// </summary>
-        public AdjustedReportPointSource(ReportPointDataModelKey reportPoint, ReportPointAdjustmentModel adjustmentModel) : base(reportPoint, ResponseType.Relative)
+        public AdjustedReportPointSource(ReportPointDataModelKey reportPoint, ReportPointAdjustmentModel adjustmentModel) : base(reportPoint, ResponseType.RelativeResponse)
         {
             if (reportPoint == null)
             {

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
 
         public BoundaryColumnType BoundaryColumnType { get; }
 
-        public ValueFormatType ValueFormatType => IsNumeric ? ValueFormatType.Numeric : ValueFormatType.General;
+        public ValueFormatType ValueFormatType => IsNumeric ? ValueFormatType.NoRounding : ValueFormatType.Text;
 
         public bool IsNumeric => NumericColumnTypes.Contains(BoundaryColumnType);
 
@@ -48,19 +48,19 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
         {
             switch (BoundaryColumnType)
             {
-                case BoundaryColumnType.Name:
+                case BoundaryColumnType.CutOff:
                     return CutOff(curve);
-                case BoundaryColumnType.RankingName:
+                case BoundaryColumnType.Ranking:
                     return Ranking(curve);
                 case BoundaryColumnType.RankingValue:
                     return RankingValue(curve);
-                case BoundaryColumnType.SlopeValues:
+                case BoundaryColumnType.Slope:
                     return _model.Slope(curve);
                 case BoundaryColumnType.SlowDissociation:
                     return _model.SlowDissociation(curve);
-                case BoundaryColumnType.BelowAbove:
+                case BoundaryColumnType.RLargerThanRmax:
                     return _model.RLargerThanRmax(curve);
-                case BoundaryColumnType.MarkerChecked:
+                case BoundaryColumnType.BindingBehaviorMarker:
                     return _model.BindingBehaviorMarker(curve);
                 default:
                     throw new NotImplementedException("Unknown type " + BoundaryColumnType.ToString());

@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
 
         public ValueFormatType ValueFormatType
         {
-            get { return ValueFormatType.Auto; }
+            get { return ValueFormatType.ThreeDigitsFixedPointOrScientific; }
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
             {
                 switch (CurveAnalysisModel.Normalize)
                 {
-                    case NormalizationType.Original:
+                    case NormalizationType.None:
                         return "Original";
                     case NormalizationType.Normalized:
                         return "Normalized";

@@ -75,7 +75,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
         }
 
         /// <summary>
-        /// The automatic good and bad baseline types count as one group, so a change to either
+        /// The ranking name and ranking value types count as one group, so a change to either
         /// triggers a recompute for both.
         /// </summary>
         private static bool BoundaryColumnTypeCheck(BoundaryColumnType currentType, BoundaryColumnType updatedType)
@@ -84,9 +84,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
             {
                 return true;
             }
-            if (currentType == BoundaryColumnType.AutomaticBadBaselineCalculation || currentType == BoundaryColumnType.AutomaticGoodBaselineCalculation)
+            if (currentType == BoundaryColumnType.Ranking || currentType == BoundaryColumnType.RankingValue)
             {
-                if (updatedType == BoundaryColumnType.AutomaticBadBaselineCalculation || updatedType == BoundaryColumnType.AutomaticGoodBaselineCalculation)
+                if (updatedType == BoundaryColumnType.Ranking || updatedType == BoundaryColumnType.RankingValue)
                 {
                     return true;
                 }    
@@ -271,12 +271,12 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
             {
                 if (!columnAliasTable.ContainsKey("O"))
                 {
-                    columnAliasTable.Add("O", new GeneralVariableSource(GeneralVariableType.Index));
+                    columnAliasTable.Add("O", new GeneralVariableSource(GeneralVariableType.CycleId));
                 }
 
                 if (!columnAliasTable.ContainsKey("OS"))
                 {
-                    columnAliasTable.Add("OS", new GeneralVariableSource(GeneralVariableType.Index));
+                    columnAliasTable.Add("OS", new GeneralVariableSource(GeneralVariableType.CycleId));
                 }
             }
             return true;

@@ -139,12 +139,12 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             AssignBlankReportPoints(
                 ExtractControlReportPoints(
                     AllReportPoints,
-                    ReportPointControlType.GlobalBlank));
+                    ReportPointControlType.Blank));
 
             BlankReportPoints.AddRange(
                 ExtractControlReportPoints(
                     AllReportPoints,
-                    ReportPointControlType.PerCurveBlank));
+                    ReportPointControlType.NegativeControl));
             BlankReportPoints.AddRange(ExtractConcentrationZeroReportPoints(AllReportPoints));
             // Controls start as clones of the blanks, so a later change to a control point does
             // not alter the matching blank point. Points of type Control are then appended, which
@@ -156,7 +156,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             ControlReportPoints.AddRange(
                 ExtractControlReportPoints(
                     AllReportPoints,
-                    ReportPointControlType.Control));
+                    ReportPointControlType.PositiveControl));
         }
 
         internal void UpdateDataFromFilter(CurveFilterModel curveFilterModel, AdjustmentResponseType adjustmentResponseType)

@@ -6,7 +6,6 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Evalua
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.ReportPointAdjustment;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveModelSplit;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Features;
@@ -281,10 +280,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
 
             {
                 ReportPointAdjustmentDataProvider,
-                BlankSubtractionModel = _adjustmentModelFactory.CreateBlankSubtractionModel(ReportPointAdjustmentDataProvider, ReportPointKeyForCalculation, MarkerModel, entity.BlankSubtractionEntity, createNew),
-                MwAdjustmentModel = AdjustmentModelFactory.CreateMwAdjustmentModel(BlankSubtractionModel, ReportPointKeyForCalculation, MarkerModel, entity),
-                CaptureAdjustmentModel = AdjustmentModelFactory.CreateCaptureAdjustmentModel(MwAdjustmentModel, ReportPointKeyForCalculation, MarkerModel, entity),
-                AdjustmentForControlModel = _adjustmentModelFactory.CreateAdjustmentForControlModel(CaptureAdjustmentModel, ReportPointKeyForCalculation, MarkerModel, entity.AdjustmentForControlEntity, createNew)
+                (BlankSubtractionModel = _adjustmentModelFactory.CreateBlankSubtractionModel(ReportPointAdjustmentDataProvider, ReportPointKeyForCalculation, MarkerModel, entity.BlankSubtractionEntity, createNew)),
+                (MwAdjustmentModel = AdjustmentModelFactory.CreateMwAdjustmentModel(BlankSubtractionModel, ReportPointKeyForCalculation, MarkerModel, entity)),
+                (CaptureAdjustmentModel = AdjustmentModelFactory.CreateCaptureAdjustmentModel(MwAdjustmentModel, ReportPointKeyForCalculation, MarkerModel, entity)),
+                (AdjustmentForControlModel = _adjustmentModelFactory.CreateAdjustmentForControlModel(CaptureAdjustmentModel, ReportPointKeyForCalculation, MarkerModel, entity.AdjustmentForControlEntity, createNew))
 
             };
 
@@ -416,7 +415,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             
 
             if (BlankSubtractionModel.AdjustmentActive)
-                features.Add(new PlotFeature(PlotFeatureValue.BlankSubtraction));
+                features.Add(new PlotFeature(PlotFeatureValue.AdjustmentsBlankSubtraction));
 
             return features;
         }

@@ -84,22 +84,22 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                 throw new ArgumentNullException(nameof(logger));
             }
 
-            if (!ApplyResponseTypeAxisTemplateTo(evaluationModel.LeftAxis, evaluationModel.ResponseTypes, templateModel.SelectedLeftYResponseType, EvaluationTemplateMessageType.SelectedLeftYReportPointNotAvailable, logger))
+            if (!ApplyResponseTypeAxisTemplateTo(evaluationModel.LeftAxis, evaluationModel.ResponseTypes, templateModel.SelectedLeftYResponseType, EvaluationTemplateMessageType.LeftYAxisReportPointNotAvailable, logger))
             {
                 return false;
             }
 
-            if (!ApplyResponseTypeAxisTemplateTo(evaluationModel.BottomAxis, evaluationModel.ResponseTypes, templateModel.SelectedXResponseType, EvaluationTemplateMessageType.SelectedXReportPointCombinationNotAvailable, logger))
+            if (!ApplyResponseTypeAxisTemplateTo(evaluationModel.BottomAxis, evaluationModel.ResponseTypes, templateModel.SelectedXResponseType, EvaluationTemplateMessageType.XAxisReportPointNotAvailable, logger))
             {
                 return false;
             }
 
-            if (!ApplyResponseTypeAxisTemplateTo(evaluationModel.RightAxis, evaluationModel.ResponseTypes, templateModel.SelectedRightYResponseType, EvaluationTemplateMessageType.SelectedRightYReportPointNotAvailable, logger))
+            if (!ApplyResponseTypeAxisTemplateTo(evaluationModel.RightAxis, evaluationModel.ResponseTypes, templateModel.SelectedRightYResponseType, EvaluationTemplateMessageType.RightYAxisReportPointNotAvailable, logger))
             {
                 return false;
             }
 
-            if (isChannelByChannel && !ApplyResponseTypeAxisTemplateTo(evaluationModel.ChByChLeftAxis, evaluationModel.ResponseTypes, templateModel.SelectedChByChResponseType, EvaluationTemplateMessageType.SelectedLeftYReportPointNotAvailable, logger))
+            if (isChannelByChannel && !ApplyResponseTypeAxisTemplateTo(evaluationModel.ChByChLeftAxis, evaluationModel.ResponseTypes, templateModel.SelectedChByChResponseType, EvaluationTemplateMessageType.LeftYAxisReportPointNotAvailable, logger))
             {
                 return false;
             }
@@ -153,7 +153,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                         break;
                     }
 
-                    logger.Add(EvaluationTemplateMessageType.SelectedLeftYReportPointNotAvailable);
+                    logger.Add(EvaluationTemplateMessageType.LeftYAxisReportPointNotAvailable);
                     return false;
                 case AxisSource.TableColumn:
                     // A null result means the saved column can't be found here.
@@ -163,7 +163,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                         break;
                     }
 
-                    logger.Add(EvaluationTemplateMessageType.SelectedLeftYColumnNotAvailable);
+                    logger.Add(EvaluationTemplateMessageType.LeftYAxisVariableNotAvailable);
                     return false;
             }
 
@@ -187,7 +187,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                         break;
                     }
 
-                    logger.Add(EvaluationTemplateMessageType.SelectedXReportPointCombinationNotAvailable);
+                    logger.Add(EvaluationTemplateMessageType.XAxisReportPointNotAvailable);
                     return false;
                 case AxisSource.TableColumn:
                     var curvePointSource = curvePointSourceEntityMapper.SourceFromEntity(templateModel.SelectedXColumnId);
@@ -198,7 +198,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                         break;
                     }
 
-                    logger.Add(EvaluationTemplateMessageType.SelectedXColumnNotAvailable);
+                    logger.Add(EvaluationTemplateMessageType.XAxisVariableNotAvailable);
                     return false;
                 case AxisSource.Combined:
                     evaluationModel.BottomAxis.SelectedDistribution = templateModel.SelectedDistribution;
@@ -232,7 +232,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                         break;
                     }
                     
-                    logger.Add(EvaluationTemplateMessageType.SelectedRightYReportPointNotAvailable);
+                    logger.Add(EvaluationTemplateMessageType.RightYAxisReportPointNotAvailable);
                     return false;
                 case AxisSource.TableColumn:
                     var curvePointSource = curvePointSourceEntityMapper.SourceFromEntity(templateModel.SelectedRightYColumnId);
@@ -243,7 +243,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                         break;
                     }
                     
-                    logger.Add(EvaluationTemplateMessageType.SelectedRightYColumnNotAvailable);
+                    logger.Add(EvaluationTemplateMessageType.RightYAxisVariableNotAvailable);
                     return false;
             }
 
@@ -267,7 +267,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                         break;
                     }
 
-                    logger.Add(EvaluationTemplateMessageType.SelectedLeftYReportPointNotAvailable);
+                    logger.Add(EvaluationTemplateMessageType.LeftYAxisReportPointNotAvailable);
                     return false;
                 case AxisSource.TableColumn:
                     var curvePointSource = curvePointSourceEntityMapper.SourceFromEntity(templateModel.SelectedChByChColumnId);
@@ -278,7 +278,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                         break;
                     }
                     
-                    logger.Add(EvaluationTemplateMessageType.SelectedLeftYColumnNotAvailable);
+                    logger.Add(EvaluationTemplateMessageType.LeftYAxisVariableNotAvailable);
                     return false;
             }
 

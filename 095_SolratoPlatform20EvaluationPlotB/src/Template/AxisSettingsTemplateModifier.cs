@@ -26,10 +26,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
             if (source is FormulaPointSourceEntity formulaPointSourceEntity)
             {
                 var sortOrder = formulaPointSourceEntity.SortOrder;
-                if (sortOrder.RemoveAll((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.FcChannel)) != 0)
+                if (sortOrder.RemoveAll((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.Channel)) != 0)
                 {
-                    var num = sortOrder.FindIndex((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.FcSpotB));
-                    var num2 = sortOrder.FindIndex((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.Histidine25th));
+                    var num = sortOrder.FindIndex((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.CycleId));
+                    var num2 = sortOrder.FindIndex((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.FlowCell));
                     // Swaps the two entries only when both exist and FcSpotB comes first, so
                     // running this again does not swap them back.
                     if (num > -1 && num2 > -1 && num < num2)

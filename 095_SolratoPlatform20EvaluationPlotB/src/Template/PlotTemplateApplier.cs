@@ -60,7 +60,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
             evaluationModel.UpdateCurvesFromCurveFilter();
 
             if (!VariableAndResponseInjectionsTemplateApplier.Apply(templateModel.VariableAndResponseInjections,
-                    evaluationModel.VariableAndResponseInjections, variableInjections: evaluationModel.VariableInjections, logger: logger))
+                    evaluationModel.VariableAndResponseInjections, allInjections: null, variableInjections: evaluationModel.VariableInjections, logger: logger))
             {
                 return false;
             }

@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
             return new ParameterRange(range.Min, range.Max);
         }
 
-        public static IParameterToken<string, double?> MolecularWeight(IInjectParameterBuilder injectBuilder, ParameterRange molecularWeightRange)
+        public static IParameterToken<string, double?> MolecularWeight(this IInjectParameterBuilder injectBuilder, ParameterRange molecularWeightRange)
         {
             // The value is optional: null passes validation, and otherwise it must lie in the
             // range. Text input is parsed in the current culture and range checked while parsing,
@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
                 ParameterTransform.WithValidation(StringOptionalDoubleConverter.CurrentCulture, Validators.DoubleRangeParsingOptional(molecularWeightRange.MinReal, molecularWeightRange.MaxReal)));
         }
 
-        public static IParameterToken<string, double?> Dilution(IInjectParameterBuilder injectBuilder, ParameterRange dilutionRange)
+        public static IParameterToken<string, double?> Dilution(this IInjectParameterBuilder injectBuilder, ParameterRange dilutionRange)
         {
             return injectBuilder.PerChannel(
                 ParameterIds.Dilution,
@@ -60,7 +60,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
                 ParameterTransform.WithValidation(StringOptionalDoubleConverter.CurrentCulture, Validators.DoubleRangeParsingOptional(dilutionRange.MinReal, dilutionRange.MaxReal)));
         }
 
-        public static IParameterToken<string, double?> Concentration(IInjectParameterBuilder injectBuilder, ParameterRange concentrationRange)
+        public static IParameterToken<string, double?> Concentration(this IInjectParameterBuilder injectBuilder, ParameterRange concentrationRange)
         {
             return injectBuilder.PerChannel(
                 ParameterIds.Concentration,
@@ -69,7 +69,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
                 ParameterTransform.WithValidation(StringOptionalDoubleConverter.CurrentCulture, Validators.DoubleRangeParsingOptional(concentrationRange.MinReal, concentrationRange.MaxReal)));
         }
 
-        public static IParameterToken<SolutionAndControl, SolutionAndControl> SolutionWithControl(IInjectParameterBuilder injectBuilder)
+        public static IParameterToken<SolutionAndControl, SolutionAndControl> SolutionWithControl(this IInjectParameterBuilder injectBuilder)
         {
             // Solution and AnalyteSolution share a variable source and validator and differ only
             // in parameter id.
@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
                 ParameterTransform.Identity<SolutionAndControl>());
         }
 
-        public static IParameterToken<SolutionAndControl, SolutionAndControl> AnalyteSolutionWithControl(IInjectParameterBuilder injectBuilder)
+        public static IParameterToken<SolutionAndControl, SolutionAndControl> AnalyteSolutionWithControl(this IInjectParameterBuilder injectBuilder)
         {
             return injectBuilder.PerChannel(
                 ParameterIds.AnalyteSolution,
@@ -89,7 +89,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
                 ParameterTransform.Identity<SolutionAndControl>());
         }
 
-        public static IParameterToken<Solution, Solution> Solution(IInjectParameterBuilder injectBuilder)
+        public static IParameterToken<Solution, Solution> Solution(this IInjectParameterBuilder injectBuilder)
         {
             // Uses the same Solution id as SolutionWithControl, so a command should register only
             // one of the two.

@@ -1,5 +1,6 @@
 using System;
 using Solrato.Platform20.Common.Validation;
+using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Builders;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Converters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterSources;
 

@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
     /// cycles and custom variables; registration goes through the builders, which call back into
     /// this model.
     /// </summary>
-    public sealed class ParameterModel : IFullParameterModel
+    public sealed class ParameterModel : IFullParameterModel, Builders.IParameterRegistrator
     {
         private Dictionary<ParameterKey, ChannelParameterData> Cached { get; } = new Dictionary<ParameterKey, ChannelParameterData>();
         private ParameterCache Parameters { get; } = new ParameterCache();

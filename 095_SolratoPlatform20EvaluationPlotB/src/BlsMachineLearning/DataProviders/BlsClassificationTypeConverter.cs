@@ -20,13 +20,13 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
         /// </summary>
         private static readonly IReadOnlyDictionary<BlsClassificationTypes, PredictionModelClassificationType> InternalToExternalMap = new Dictionary<BlsClassificationTypes, PredictionModelClassificationType>
         {
-            {BlsClassificationTypes.SlowDissociation, PredictionModelClassificationType.SlowDissociation},
-            {BlsClassificationTypes.BaselineShift, PredictionModelClassificationType.BaselineShift},
-            {BlsClassificationTypes.BindingToReference, PredictionModelClassificationType.BindingToReference},
-            {BlsClassificationTypes.Atypical, PredictionModelClassificationType.Atypical},
-            {BlsClassificationTypes.NegativeSlope, PredictionModelClassificationType.NegativeSlope},
-            {BlsClassificationTypes.PositiveSlope, PredictionModelClassificationType.PositiveSlope},
-            {BlsClassificationTypes.SuperStoichiometric, PredictionModelClassificationType.SuperStoichiometric}
+            {BlsClassificationTypes.SlowDissociation, PredictionModelClassificationType.BindingLevelScreenSlowDissociation},
+            {BlsClassificationTypes.BaselineShift, PredictionModelClassificationType.BindingLevelScreenBaselineShift},
+            {BlsClassificationTypes.BindingToReference, PredictionModelClassificationType.BindingLevelScreenBindingToReference},
+            {BlsClassificationTypes.Atypical, PredictionModelClassificationType.BindingLevelScreenAtypical},
+            {BlsClassificationTypes.NegativeSlope, PredictionModelClassificationType.BindingLevelScreenNegativeSlope},
+            {BlsClassificationTypes.PositiveSlope, PredictionModelClassificationType.BindingLevelScreenPositiveSlope},
+            {BlsClassificationTypes.SuperStoichiometric, PredictionModelClassificationType.BindingLevelScreenSuperStoichiometric}
         };
     }
 }

@@ -76,8 +76,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
 			Func<IKey, bool> validLabelFunction) {
 
 			var filtered =
-				dataProviders.AnalysisReportPoints()
-					.SampleReportPoints("Analyte binding early")
+				BlsFeatureCalculationProvider.SampleReportPoints(BlsFeatureCalculationProvider.AnalysisReportPoints(dataProviders), "Analyte binding early")
 					.Where(s => validLabelFunction(s.Key))
 					.ToList();
 
@@ -104,12 +103,12 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
 
 			// Curves not annotated Good or Poor get an empty list, which excludes them from
 			// training.
-			if (isBinder != Classifiers.BlsCurveShape.Good && isBinder != Classifiers.BlsCurveShape.Poor)
+			if (isBinder != BlsCurveShape.Good && isBinder != BlsCurveShape.Poor)
 				return new List<bool>();
 
 			var annotation = new List<bool>();
 
-			annotation.Add(isBinder == Classifiers.BlsCurveShape.Good);
+			annotation.Add(isBinder == BlsCurveShape.Good);
 
 			var allClassifications = AllActiveSubclasses();
 

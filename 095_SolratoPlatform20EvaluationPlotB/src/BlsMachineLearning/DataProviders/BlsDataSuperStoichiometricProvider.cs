@@ -107,9 +107,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
         private List<ReportPoints> GetPositiveControls(string type)
         {
             if (_dataProvider == null) return new List<ReportPoints>();
-            return _dataProvider.Data.Where(d => d.StepPurpose == CycleDataModel.StepPurposeDataModelType.Analyte)
+            return _dataProvider.Data.Where(d => d.StepPurpose == CycleDataModel.StepPurposeDataModelType.Analysis)
                                                        .Select(d => d.ReportPoints)
-                                                       .Where(r => BlsFeatureCalculationProvider.ControlType(r, type).Equals(ControlDataModelType.Positive)).ToList();
+                                                       .Where(r => BlsFeatureCalculationProvider.ControlType(r, type).Equals(ControlDataModelType.PositiveControl)).ToList();
         }
 
         /// <summary>

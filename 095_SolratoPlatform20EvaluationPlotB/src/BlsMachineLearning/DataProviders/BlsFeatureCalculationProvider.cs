@@ -198,7 +198,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
         {
             return reportPoints?.Keys.FirstOrDefault(k =>
                   k.HasInjection &&
-              k.InjectionTypeAndIndexModel.InjectionType.Equals(InjectionDataModelType.ChannelInject) &&
+              k.InjectionTypeAndIndexModel.InjectionType.Equals(InjectionDataModelType.Analyte) &&
               k.ReportPointType.Equals(type));
         }
 
@@ -213,7 +213,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
 
         internal static List<IFeatureAndLabelDataProvider> AnalysisReportPoints(List<IFeatureAndLabelDataProvider> dataProvider)
         {
-            return dataProvider.Where(d => d.StepPurpose == CycleDataModel.StepPurposeDataModelType.Analyte).ToList();
+            return dataProvider.Where(d => d.StepPurpose == CycleDataModel.StepPurposeDataModelType.Analysis).ToList();
         }
 
         internal static ControlDataModelType? ControlType(ReportPoints reportPoints, string type)
@@ -229,7 +229,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
             return dataProvider.Where(d =>
             {
                 var v = ControlType(d.ReportPoints, type);
-                return v.Equals(ControlDataModelType.Sample);
+                return v.Equals(ControlDataModelType.None);
             }).ToList();
         }
 

@@ -37,9 +37,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.T
             {
                 switch (Type)
                 {
-                    case BlsMachineLearningColumnType.Certainty:
+                    case BlsMachineLearningColumnType.PredictCertainty:
                         return "Certainty";
-                    case BlsMachineLearningColumnType.Annotation:
+                    case BlsMachineLearningColumnType.ShapeQuality:
                         return "Quality";
                     case BlsMachineLearningColumnType.Classification:
                         return "Classification";
@@ -81,9 +81,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.T
             {
                 switch (Type)
                 {
-                    case BlsMachineLearningColumnType.Certainty:
+                    case BlsMachineLearningColumnType.PredictCertainty:
                         return "Binder prediction";
-                    case BlsMachineLearningColumnType.Annotation:
+                    case BlsMachineLearningColumnType.ShapeQuality:
                         return "Binder prediction";
                     case BlsMachineLearningColumnType.Classification:
                         return "Binder prediction";
@@ -111,7 +111,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.T
             {
                 switch (Type)
                 {
-                    case BlsMachineLearningColumnType.Certainty:
+                    case BlsMachineLearningColumnType.PredictCertainty:
                         return "%";
                     case BlsMachineLearningColumnType.BaselineShift:
                         return "RU";
@@ -146,9 +146,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.T
         {
             switch (Type)
             {
-                case BlsMachineLearningColumnType.Certainty:
+                case BlsMachineLearningColumnType.PredictCertainty:
                     return GetCertainty(curve.CurveKey);
-                case BlsMachineLearningColumnType.Annotation:
+                case BlsMachineLearningColumnType.ShapeQuality:
                     return GetAnnotationName(curve.CurveKey);
                 case BlsMachineLearningColumnType.Classification:
                     return GetClassificationNames(curve.CurveKey);
@@ -220,7 +220,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.T
         }
 
 
-        public bool IsNumeric => Type == BlsMachineLearningColumnType.Certainty ||
+        public bool IsNumeric => Type == BlsMachineLearningColumnType.PredictCertainty ||
                                  Type == BlsMachineLearningColumnType.BaselineShift ||
                                  Type == BlsMachineLearningColumnType.RelativeBindingToReference;
 
@@ -230,15 +230,15 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.T
             {
                 switch (Type)
                 {
-                    case BlsMachineLearningColumnType.Certainty:
+                    case BlsMachineLearningColumnType.PredictCertainty:
                     case BlsMachineLearningColumnType.BaselineShift:
                     case BlsMachineLearningColumnType.RelativeBindingToReference:
                         // All numeric columns use the concentration format, keeping this list in
                         // step with IsNumeric.
-                        return ValueFormatType.Concentration;
+                        return ValueFormatType.ThreeDigitsFixedPointOrScientific;
                 }
 
-                return ValueFormatType.Default;
+                return ValueFormatType.Text;
             }
         }
 

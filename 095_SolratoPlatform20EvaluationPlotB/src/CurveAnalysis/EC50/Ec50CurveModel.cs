@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.CurveAnalysis;
-using Solrato.Platform20.DAL.ExceptionHandling;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Expressions;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
-using Solrato.Platform20.Resources;
 
 namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
 {
@@ -22,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
         private IEc50Evaluation _calculationHelper;
         public override string Solution { get; }
         public string GroupName { get; }
-        protected bool FitStatus => HelperFitMessage == ExpressionMessage.Calculated;
+        protected bool FitStatus => HelperFitMessage == ExpressionMessage.FitSuccessful;
         private ExpressionMessage HelperFitMessage => _calculationHelper.FitExpressionMessage;
 
         public override double InflectionPoint => CalculateRelativePotency();
@@ -114,7 +112,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
             {
                 UpdateNormalization(normalizeMode);
             }
-            if (HelperFitMessage == ExpressionMessage.NotCalculated)
+            if (HelperFitMessage == ExpressionMessage.NoFitPerformed)
             {
                 UpdateFourParameterModel();
             }
@@ -131,12 +129,12 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
         {
             get
             {
-                if (_calculationHelper.FitExpressionMessage.Equals( ExpressionMessage.InversCalculationFailed ) )
+                if (_calculationHelper.FitExpressionMessage.Equals( ExpressionMessage.CalculationError ) )
                 {
                     return $"{Name} calculation failed";
                 }
 
-                if (_calculationHelper.FitExpressionMessage.Equals( ExpressionMessage.NotEnoughDataToFit ) )
+                if (_calculationHelper.FitExpressionMessage.Equals( ExpressionMessage.FourUniqueValuesRequired ) )
                 {
                     return $"{Name} not enough data";
                 }
@@ -159,7 +157,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
             get
             {
                 var xRange = DataXRange();
-                if (FitExpressionMessage == ExpressionMessage.NotCalculated)
+                if (FitExpressionMessage == ExpressionMessage.NoFitPerformed)
                 {
                     UpdateFourParameterModel();
                 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.CurveAnalysis;
-using Solrato.Platform20.DAL.ExceptionHandling;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Expressions;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;

@@ -2,8 +2,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
 {
     using DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.CurveAnalysis;
     using System.Collections.Generic;
-    using Common.FaultHandling;
-    using CurveGrouping.Models;
+    using EvaluationManagement.CurveGrouping.Models;
     using TableColumns;
 
     /// <summary>

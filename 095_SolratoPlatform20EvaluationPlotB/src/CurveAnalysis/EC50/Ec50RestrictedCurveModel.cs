@@ -1,6 +1,5 @@
 namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
 {
-    using Common.FaultHandling;
     using EvaluationManagement.Expressions;
     using System;
     using System.Collections.Generic;
@@ -173,7 +172,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
         {
             // Only a plain Success counts as fitted; any other message, including a success with
             // warning, makes every getter return NaN.
-            get { return this.FitExpressionMessage == ExpressionMessage.Success; }
+            get { return this.FitExpressionMessage == ExpressionMessage.FitSuccessful; }
         }
 
         /// <summary>

@@ -4,8 +4,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Common.FaultHandling;
-    using CurveGrouping.Models;
+    using EvaluationManagement.CurveGrouping.Models;
 
     /// <summary>
     /// Model for single curves in an evaluation for EC50 proposed method.

@@ -1,7 +1,6 @@
 namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
 {
-    using Common.FaultHandling;
-    using CurveGrouping.Models;
+    using EvaluationManagement.CurveGrouping.Models;
     using DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.CurveAnalysis;
     using PLA;
     using System;
@@ -33,11 +32,11 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
 
             // Curves are grouped by the composite key of run, temperature and solution, so each
             // distinct combination becomes one curve.
-            var controlCurves = controlAndTestData.Where(p => p.ControlType == EvaluationManagement.DataModels.ControlDataModelType.Control)
+            var controlCurves = controlAndTestData.Where(p => p.ControlType == EvaluationManagement.DataModels.ControlDataModelType.PositiveControl)
                                    .GroupBy(d => new { d.RunNumber, Temperature = d.Temperature, d.Solution })
                                    .ToList();
 
-            var nonControlCurves = controlAndTestData.Where(p => !(p.ControlType == EvaluationManagement.DataModels.ControlDataModelType.Control))
+            var nonControlCurves = controlAndTestData.Where(p => !(p.ControlType == EvaluationManagement.DataModels.ControlDataModelType.PositiveControl))
                                      .GroupBy(d => new { d.RunNumber, d.Temperature, d.Solution })
                                      .ToList();
 

@@ -1,6 +1,5 @@
 namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
 {
-    using Common.FaultHandling;
     using EvaluationManagement.Expressions;
     using System.Collections.Generic;
 
@@ -46,7 +45,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50
         /// <value><c>true</c> if [fit status]; otherwise, <c>false</c>.</value>
         protected bool FitStatus
         {
-            get { return this.FitExpressionMessage == ExpressionMessage.Success; }
+            get { return this.FitExpressionMessage == ExpressionMessage.FitSuccessful; }
         }
 
         /// <summary>

@@ -135,7 +135,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA
                 new CustomExpressionCurveData(adjustedSampleX, SampleCurve.Y), 
             };
             fit.Fit(data);
-            if (fit.Message != ExpressionMessage.Normal) { return; }
+            if (fit.Message != ExpressionMessage.FitSuccessful) { return; }
 
             // Index 0 is the control curve and index 1 the sample curve, matching the order of the
             // data array.

@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA
         private readonly LinearRegressionExpressionModel _linearRegressionExpressionModel;
         private LimitRange _limits;
 
-        protected bool FitStatus => _linearRegressionExpressionModel.Message == ExpressionMessage.Normal;
+        protected bool FitStatus => _linearRegressionExpressionModel.Message == ExpressionMessage.FitSuccessful;
 
         public override double Slope => FitStatus ? _linearRegressionExpressionModel.Slope : double.NaN;
 
@@ -193,7 +193,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA
         {
             UpdateNormalization(normalizeMode);
 
-            if (FitExpressionMessage == ExpressionMessage.None)
+            if (FitExpressionMessage == ExpressionMessage.NoFitPerformed)
             {
                 UpdateFourParameterModel();
             }
@@ -203,7 +203,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA
         {
             // Normalization and four-parameter fit are redone only when the mode changes or no fit
             // has run yet.
-            if (Normalization != normalizeMode || FitExpressionMessage == ExpressionMessage.None)
+            if (Normalization != normalizeMode || FitExpressionMessage == ExpressionMessage.NoFitPerformed)
             {
                 PrepeareForUpdate(normalizeMode);
             }
@@ -318,15 +318,15 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA
         {
             get
             {
-                if (_linearRegressionExpressionModel.Message.Equals(ExpressionMessage.Exception))
+                if (_linearRegressionExpressionModel.Message.Equals(ExpressionMessage.CalculationError))
                 {
                     return Name + " calculation failed";
                 }
-                else if (_linearRegressionExpressionModel.Message.Equals(ExpressionMessage.Empty))
+                else if (_linearRegressionExpressionModel.Message.Equals(ExpressionMessage.TwoUniqueValuesRequired))
                 {
                     return Name + " not enough data";
                 }
-                else if (FitExpressionMessage.Equals(ExpressionMessage.Exception) || FitExpressionMessage.Equals(ExpressionMessage.AsymptoteError))
+                else if (FitExpressionMessage.Equals(ExpressionMessage.CalculationError) || FitExpressionMessage.Equals(ExpressionMessage.CalculationError))
                 {
                     return Name + " asymptotes not found";
                 }

@@ -22,10 +22,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA
       var manyRuns = ManyRuns(dataList);
       var manyTemperatures = ManyTemperatures(dataList);
       // Data is grouped by run, temperature and solution; each key becomes one curve.
-      var runTempSampleGroupsC = dataList.Where(p => p.ControlType == ControlDataModelType.Control)
+      var runTempSampleGroupsC = dataList.Where(p => p.ControlType == ControlDataModelType.PositiveControl)
         .GroupBy(d => new { RunNumber = d.RunNumber, Temperature = d.Temperature, Solution = d.Solution })
         .ToList();
-      var runTempSampleGroupsS = dataList.Where(p => p.ControlType != ControlDataModelType.Control)
+      var runTempSampleGroupsS = dataList.Where(p => p.ControlType != ControlDataModelType.PositiveControl)
         .GroupBy(d => new { RunNumber = d.RunNumber, Temperature = d.Temperature, Solution = d.Solution })
         .ToList();
       var resultModels = new List<CurveAnalysisResultModelBase>();
@@ -53,10 +53,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA
     internal static CurveAnalysisMissingData MapAnyMissingData(bool anySamples, bool anyControls)
     {
       CurveAnalysisMissingData result = CurveAnalysisMissingData.None;
-      result = anyControls ? result : CurveAnalysisMissingData.Controls;
-      result = anySamples ? result : CurveAnalysisMissingData.Samples;
+      result = anyControls ? result : CurveAnalysisMissingData.Control;
+      result = anySamples ? result : CurveAnalysisMissingData.Sample;
       // Both missing overrides the single flags set above.
-      result = !anyControls && !anySamples ? CurveAnalysisMissingData.SamplesAndControls : result;
+      result = !anyControls && !anySamples ? CurveAnalysisMissingData.SampleAndControl : result;
 
       return result;
     }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Table;
-using Solrato.Platform20.Evaluation.PlotBusiness.Utils;
 using Solrato.Platform20.Common.Resources.DataGridSorting;
 using System.ComponentModel;
 

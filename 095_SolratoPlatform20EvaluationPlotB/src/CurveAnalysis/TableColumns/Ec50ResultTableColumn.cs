@@ -77,7 +77,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TableC
             get
             {
                 return NumericColumnTypes.Contains(ColumnType) ?
-                    ValueFormatType.Rounded : ValueFormatType.Direct;
+                    ValueFormatType.ThreeDigitsFixedPointOrScientific : ValueFormatType.Text;
             }
         }
 

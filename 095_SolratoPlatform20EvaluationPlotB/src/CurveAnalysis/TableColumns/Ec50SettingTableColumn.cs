@@ -8,7 +8,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.CurveAnalysis;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TableColumns;
-using Solrato.Platform20.Evaluation.PlotBusiness.BusinessTypes.Curve.Interface;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA;
 
 
@@ -63,8 +62,8 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TableC
             get
             {
                 if (NumericColumnTypes.Contains(ColumnType))
-                    return ValueFormatType.Number;
-                return ValueFormatType.General;
+                    return ValueFormatType.ThreeDigitsFixedPointOrScientific;
+                return ValueFormatType.Text;
             }
         }
 

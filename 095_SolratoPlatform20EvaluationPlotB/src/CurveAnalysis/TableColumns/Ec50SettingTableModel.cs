@@ -5,7 +5,6 @@ using System.Linq;
 using Solrato.Platform20.Common.Comparer;
 using Solrato.Platform20.Common.Resources.DataGridSorting;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Table;
-using Solrato.Platform20.Evaluation.PlotBusiness.BusinessTypes.Curve.Interface;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;

@@ -8,7 +8,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.CurveAnalysis;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TableColumns;
-using Solrato.Platform20.Evaluation.PlotBusiness.BusinessTypes.Curve.Interface;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50;
 
 
@@ -60,8 +59,8 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TableC
             get
             {
                 if (NumericColumnTypes.Contains(ColumnType))
-                    return ValueFormatType.Scientific4;
-                return ValueFormatType.General;
+                    return ValueFormatType.FourDigitsFixedPointOrScientific;
+                return ValueFormatType.Text;
             }
         }
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Solrato.BelbeZo;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveParameterEvaluation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using static Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.BoundaryValueTypeDal;
 
@@ -37,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
         public int? PercentHits
         {
             get => GetPercentHits(true);
-            set => SetValueFor(BoundaryValueTypeDal.Percent, PercentHits, value);
+            set => SetValueFor(BoundaryValueTypeDal.PercentWithoutBindingBehaviorMarkerAboveCutOff, PercentHits, value);
         }
 
         public bool ResponseSetFromEditBox { get; set; }
@@ -65,7 +64,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
             {
                 switch (_entity.ValueType)
                 {
-                    case Unspecified:
+                    case Undefined:
                         return null;
                     case BoundaryValueTypeDal.Response:
                         return PointsAboveResponse(Response);
@@ -77,7 +76,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
                             : _entity.Value >= 100
                                 ? PointsTotal
                                 : PointsAboveResponse(Response);
-                    case Percent:
+                    case PercentWithoutBindingBehaviorMarkerAboveCutOff:
                         return PointsAboveResponse(GetResponse());
                     case StandardDeviation:
                     default:
@@ -129,10 +128,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
             _bindingLevelScreenCalculator = bindingLevelScreenCalculator;
             // A stored percent is a target; it is replaced by the percent actually reachable for
             // this group's points before first use.
-            if (_entity.ValueType == Percent)
+            if (_entity.ValueType == PercentWithoutBindingBehaviorMarkerAboveCutOff)
             {
                 int? percent = CalculatePercentHitsFromTarget((int)entity.Value);
-                SetValueFor(Percent, PercentHits, percent);
+                SetValueFor(PercentWithoutBindingBehaviorMarkerAboveCutOff, PercentHits, percent);
             }
         }
 
@@ -141,13 +140,13 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
             var valueType = _entity.ValueType;
             switch (valueType)
             {
-                case Unspecified:
+                case Undefined:
                     return null;
                 case BoundaryValueTypeDal.Response:
                     return BindingLevelForResponse(Response);
                 case BoundaryValueTypeDal.BindingLevel:
                     return _entity.Value;
-                case Percent:
+                case PercentWithoutBindingBehaviorMarkerAboveCutOff:
                     return CalculateBindingLevelFromPercentHits(PercentHits);
                 case StandardDeviation:
                 default:
@@ -160,14 +159,14 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
             var valueType = _entity.ValueType;
             switch (valueType)
             {
-                case Unspecified:
+                case Undefined:
                     return null;
                 case BoundaryValueTypeDal.Response:
                     return _entity.Value;
                 case BoundaryValueTypeDal.BindingLevel:
                     // A missing binding level is passed as NaN.
                     return _bindingLevelScreenCalculator.ResponseFor(_bindingLevelGroupModel, BindingLevel.GetValueOrDefault(double.NaN));
-                case Percent:
+                case PercentWithoutBindingBehaviorMarkerAboveCutOff:
                     return _bindingLevelScreenCalculator.FindCutOffForNoOfIncludedCurvesAbove(_bindingLevelGroupModel,
                         PercentHits);
                 case StandardDeviation:
@@ -181,13 +180,13 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
             var valueType = _entity.ValueType;
             switch (valueType)
             {
-                case Unspecified:
+                case Undefined:
                     return null;
                 case BoundaryValueTypeDal.Response:
                     return CalculatePercentHitsFromResponse(Response);
                 case BoundaryValueTypeDal.BindingLevel:
                     return CalculatePercentHitsFromBindingLevel(BindingLevel);
-                case Percent:
+                case PercentWithoutBindingBehaviorMarkerAboveCutOff:
                     // The raw stored percent is used when writing back PercentHits, so
                     // recalculation does not feed on itself.
                     if (!useCalculated)
@@ -239,7 +238,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
         }
 
         /// <summary>
-        /// Writing null or NaN clears the boundary to Unspecified but keeps the last value in the
+        /// Writing null or NaN clears the boundary to Undefined but keeps the last value in the
         /// entity.
         /// </summary>
         private void SetValueFor(BoundaryValueTypeDal type, double? oldValue, double? newValue)
@@ -251,7 +250,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
 
             if (newValue == null || double.IsNaN(newValue.Value))
             {
-                _entity.ValueType = Unspecified;
+                _entity.ValueType = Undefined;
             }
             else
             {

@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
             var valueType = _entity.ValueType;
             switch (valueType)
             {
-                case Unspecified:
+                case Undefined:
                     return null;
                 case BoundaryValueTypeDal.Response:
                     return ResponseAsStandardDeviation(_entity.Value);
@@ -97,7 +97,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
             var valueType = _entity.ValueType;
             switch (valueType)
             {
-                case Unspecified:
+                case Undefined:
                     return null;
                 case BoundaryValueTypeDal.Response:
                     return _entity.Value;
@@ -121,7 +121,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
         }
 
         /// <summary>
-        /// Same rule as the binding level boundary: null or NaN clears the type to Unspecified;
+        /// Same rule as the binding level boundary: null or NaN clears the type to Undefined;
         /// setting null on an already empty boundary does nothing.
         /// </summary>
         private void SetValueFor(BoundaryValueTypeDal type, double? oldValue, double? newValue)
@@ -133,7 +133,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
 
             if (newValue == null || double.IsNaN(newValue.Value))
             {
-                _entity.ValueType = Unspecified;
+                _entity.ValueType = Undefined;
             }
             else
             {

@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
                 var valueType = _entity.ValueType;
                 switch (valueType)
                 {
-                    case BoundaryValueTypeDal.Unspecified:
+                    case BoundaryValueTypeDal.Undefined:
                         return null;
                     case BoundaryValueTypeDal.Response:
                         return _entity.Value;
@@ -30,14 +30,14 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
                         return null;
                 }
             }
-            // Null is stored as NaN with type Unspecified, so the value itself also marks the
+            // Null is stored as NaN with type Undefined, so the value itself also marks the
             // boundary as empty.
             set => SetValueFor(BoundaryValueTypeDal.Response, value ?? double.NaN);
         }
 
         private void SetValueFor(BoundaryValueTypeDal type, double value)
         {
-            _entity.ValueType = double.IsNaN(value) ? BoundaryValueTypeDal.Unspecified : type;
+            _entity.ValueType = double.IsNaN(value) ? BoundaryValueTypeDal.Undefined : type;
             _entity.Value = value;
         }
     }

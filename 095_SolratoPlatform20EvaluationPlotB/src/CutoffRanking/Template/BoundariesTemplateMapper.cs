@@ -40,14 +40,14 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.Templa
         }
 
         /// <summary>
-        /// In PopulationBasedStatistics mode, a boundary's value type is reset to Undefined and its
+        /// In Ranking mode, a boundary's value type is reset to Undefined and its
         /// value to null. A stored value has no meaning there and must not reappear in the model.
         /// </summary>
         private static BoundaryTemplateModel MapToModel(BoundariesModeDal boundariesMode, BoundaryEntity boundaryEntity)
         {
             var boundaryTemplateModel = BoundaryTemplateMapper.ModelRepresentation(boundaryEntity);
 
-            if (boundariesMode == BoundariesModeDal.PopulationBasedStatistics)
+            if (boundariesMode == BoundariesModeDal.Ranking)
             {
                 boundaryTemplateModel.BoundaryValueType = BoundaryValueType.Undefined;
                 boundaryTemplateModel.Value = null;

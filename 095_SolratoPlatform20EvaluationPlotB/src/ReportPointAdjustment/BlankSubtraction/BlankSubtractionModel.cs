@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             // Positive controls are assigned first and passive controls appended, so the control
             // list holds both types.
             AssignControlReportPoints(ExtractControlReportPoints(AllReportPoints, ReportPointControlType.PositiveControl));
-            ControlReportPoints.AddRange(ExtractControlReportPoints(AllReportPoints, ReportPointControlType.PassiveControl));
+            ControlReportPoints.AddRange(ExtractControlReportPoints(AllReportPoints, ReportPointControlType.NegativeControl));
 
             // The table model must exist before ReadFromEntity, which reads table settings through
             // it.
@@ -86,7 +86,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
                 var row = TableModel.SelectedRow;
                 var blanksBefore = BlankReportPointsBeforeForSelectedRow;
                 return ExtractReportPointsWithoutSelectedBlanks(SampleReportPoints, blanksBefore, row, SelectedReportPointTypeToView).Where(r =>
-                        r.ControlType == ReportPointControlType.Sample || r.ControlType == ReportPointControlType.BlankControl)
+                        r.ControlType == ReportPointControlType.Sample || r.ControlType == ReportPointControlType.Blank)
                     .OrderBy(r => r.RunNumber).ToList();
             }
         }
@@ -153,8 +153,8 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
                 var row = TableModel.SelectedRow;
                 var blanksBefore = BlankReportPointsBeforeForSelectedRow;
                 return ExtractReportPointsWithoutSelectedBlanks(ControlReportPoints.Where(r =>
-                            r.ControlType.Equals(ReportPointControlType.PassiveControl) ||
-                            r.ControlType.Equals(ReportPointControlType.PassiveSecondaryControl)),
+                            r.ControlType.Equals(ReportPointControlType.NegativeControl) ||
+                            r.ControlType.Equals(ReportPointControlType.NegativeControl)),
                         blanksBefore,
                         row,
                         SelectedReportPointTypeToView)
@@ -230,7 +230,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             // A blank-control selection matches any point with zero concentration, whatever its
             // solution or control type; other selections need solution, control type and
             // concentration all to match.
-            if (type.ControlType == ReportPointControlType.BlankControl)
+            if (type.ControlType == ReportPointControlType.Blank)
             {
                 return reportPoints.Where(r => ListItemControlType.EqualsConcentration(r.Concentration, 0f, true)).ToList();
             }

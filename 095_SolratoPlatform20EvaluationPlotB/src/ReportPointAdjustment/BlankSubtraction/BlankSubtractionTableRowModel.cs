@@ -1,5 +1,6 @@
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.ReportPointAdjustment;
+using Enums = Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Enums;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustment;
 using System;
@@ -102,7 +103,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
                 Included = true,
                 Ligand = null,
                 SelectedBlank = 0,
-                SelectedSubtractionType = Enums.BlankSubtractionTypeDal.ReferenceSignal
+                SelectedSubtractionType = Enums.BlankSubtractionTypeDal.Nearest
             };
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.ReportPointAdjustment;
-using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.Marker;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;

@@ -93,5 +93,5 @@ public sealed class CommandCycleParameterBuilder : ICommandParameterBuilder
     /// -1 for channel and cycle and no inject row. It throws if childIndex is out of range. The
     /// child builder shares this builder's model, registrator and validation context.
     /// </summary>
-    public ICommandParameterBuilder ForChildCommand(int childIndex) => new CommandCycleParameterBuilder(NumberOfChannel, AssayStep, Model.GetData<ChannelParameterData>(new ParameterKey<int>(AssayStep, Command, -1, InjectRowIdentifier.NoInjectRow, -1, ConditionCommand.Condition)).FullCommand.ChildCommands[childIndex].UniqueId, Cycle, Model, Registrator, ValidationContext);
+    public ICommandParameterBuilder ForChildCommand(int childIndex) => new CommandCycleParameterBuilder(NumberOfChannel, AssayStep, Model.GetData(new ParameterKey<int>(AssayStep, Command, -1, InjectRowIdentifier.NoInjectRow, -1, string.Empty)).FullCommand.ChildCommands[childIndex].UniqueId, Cycle, Model, Registrator, ValidationContext);
 }

@@ -94,5 +94,5 @@ internal sealed class HeaderBuilder : ICommandParameterBuilder
     /// A child header builder keeps the root's grouping command and points to this builder as its
     /// parent, so its descriptors end up in the root's list.
     /// </summary>
-    public ICommandParameterBuilder ForChildCommand(int childIndex) => new HeaderBuilder(AssayStep, GroupingCommand, Model.GetData<ChannelParameterData>(new ParameterKey<int>(AssayStep, Command, -1, InjectRowIdentifier.NoInjectRow, -1, ConditionCommand.Condition)).FullCommand.ChildCommands[childIndex].UniqueId, Model, this);
+    public ICommandParameterBuilder ForChildCommand(int childIndex) => new HeaderBuilder(AssayStep, GroupingCommand, Model.GetData(new ParameterKey<int>(AssayStep, Command, -1, InjectRowIdentifier.NoInjectRow, -1, string.Empty)).FullCommand.ChildCommands[childIndex].UniqueId, Model, this);
 }

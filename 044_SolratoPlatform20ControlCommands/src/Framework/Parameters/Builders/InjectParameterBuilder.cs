@@ -87,8 +87,8 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.Build
         {
             // This perCycle-parameter is internally a perChannel parameter that is repeated for each channel.
             // Also, a perCycle-parameter-instance must be created.
-            var channelSource = source.PreTransform(GetInjectData);
-            var channelValidator = validator.PreTransform(GetInjectData);
+            var channelSource = source.PreTransform<ChannelParameterData>(GetInjectData);
+            var channelValidator = validator.PreTransform<ChannelParameterData, InjectParameterData>(GetInjectData);
 
             // Stays empty when the cycle is int.MinValue, so the token then has no per-channel
             // parameters.

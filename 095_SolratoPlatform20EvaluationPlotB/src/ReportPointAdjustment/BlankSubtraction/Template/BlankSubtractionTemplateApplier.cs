@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             // only if that changes.
             if (ApplyAll(templateModel, evaluationModel, logger)) return true;
 
-            logger.Add(EvaluationTemplateMessageType.BlankSubtractionNotMatchedTableRows);
+            logger.Add(EvaluationTemplateMessageType.BlankSubtractionBlankNotAvailable);
             evaluationModel.UseAdjustments = false;
             ApplyAdjustments(evaluationModel);
             return false;

@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
                 return true;
             }
 
-            logger.Add(EvaluationTemplateMessageType.AdjustmentApplyFailed_CaptureAndLigandLevel);
+            logger.Add(EvaluationTemplateMessageType.CaptureAdjustmentNotAvailable);
             // Unlike the molecular-weight applier, this one does not recompute after switching the
             // stage off; the caller's ApplyAdjustment then skips the stage.
             evaluationModel.UseAdjustments = false;

@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             {
                 return true;
             }
-            logger.Add(EvaluationTemplateMessageType.AdjustmentApplyFailed_MolecularWeight);
+            logger.Add(EvaluationTemplateMessageType.MolecularWeightAdjustmentNotAvailable);
             // After a failure the stage is switched off and recomputed, so values from an earlier
             // state are not kept.
             evaluationModel.UseAdjustments = false;
