@@ -182,6 +182,8 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 
 		public bool IsMixSupported { get; private set; }
 
+		public bool IsNoneRackDefinition => RackType == RackType.None;
+
 		public int VialsCount
 		{
 			get { return _vials.Count; }

@@ -31,5 +31,10 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
         public AprogBuilder AprogBuilder { get; }
         public List<string> ConcentrationUnits { get; }
         public AprogGenerationInteractiveRunParameters InteractiveRunParameters { get; }
+
+        public AprogGenerationParameters<T> RepackageAsCommandType<T>() where T : BaseCommand
+        {
+            return new AprogGenerationParameters<T>((T)(BaseCommand)Command, Cycle, AprogBuilder, ConcentrationUnits, InteractiveRunParameters);
+        }
     }
 }

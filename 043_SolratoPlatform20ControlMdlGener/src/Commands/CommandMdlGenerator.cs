@@ -3,10 +3,10 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
     using System;
     using System.Collections.Generic;
     using Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable;
-    using Common.MethodBuilderModel.Models;
-    using Common.MethodBuilderModel.Models.Commands;
-    using Common.Positioning;
-    using Common.Positioning.Positions;
+    using Platform20.Common.MethodBuilderModel.Models;
+    using Platform20.Common.MethodBuilderModel.Models.Commands;
+    using Platform20.Common.Positioning;
+    using Platform20.Common.Positioning.Positions;
     using Control.VolumeCalculations.Calculators;
 
     /// <summary>
@@ -23,11 +23,11 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
         public static string VolumeValue(BaseCommand command, CommandCycleData commandCycleData)
         {
             var contactTime = command.IsContactTimeVariable
-                ? commandCycleData.GetFirstRowOfType(PositionRowType.ContactTime).ContactTime //// Use the contact time from the first actual contact time position row
+                ? commandCycleData.GetFirstRowOfType(PositionRowType.Injection).ContactTime //// Use the contact time from the first actual contact time position row
                 : command.ContactTime;                                          //// Use the contact time from the simple command
 
             var flowRate = command.IsFlowRateVariable
-                ? commandCycleData.GetFirstRowOfType(PositionRowType.ContactTime).FlowRate
+                ? commandCycleData.GetFirstRowOfType(PositionRowType.Injection).FlowRate
                 : command.FlowRate;                                             //// Use the flow rate from the simple command
 
             return BasicVolumeCalculations.CalculateVolumeAsInvariantString(contactTime, flowRate);
@@ -45,11 +45,11 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
             var dualACommand = command.ChildCommands[0];
 
             var contactTime = command.IsContactTimeVariable
-                ? dualACommandCycleData.GetFirstRowOfType(PositionRowType.ContactTime).ContactTime //// Use the contact time from the first actual contact time position row
+                ? dualACommandCycleData.GetFirstRowOfType(PositionRowType.Injection).ContactTime //// Use the contact time from the first actual contact time position row
                 : dualACommand.ContactTime;                                         //// Use the contact time from the simple command
 
             var flowRate = command.IsFlowRateVariable
-                ? commandCycleData.GetFirstRowOfType(PositionRowType.ContactTime).FlowRate
+                ? commandCycleData.GetFirstRowOfType(PositionRowType.Injection).FlowRate
                 : command.FlowRate;                                                 //// Use the flow rate from the simple command
 
             var volume = BasicVolumeCalculations.CalculateVolumeAsInvariantString(contactTime, flowRate);
@@ -74,11 +74,11 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
             {
                 switch (position.Bottle)
                 {
-                    case Bottle.S3:
+                    case Bottle.Water:
                         return "S3";
-                    case Bottle.S2:
+                    case Bottle.Buffer:
                         return "S2";
-                    case Bottle.S1:
+                    case Bottle.CustomReagent:
                         return "S1";
                     case Bottle.None:
                         return "<NoPosition>";
@@ -100,10 +100,10 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
         {
             if (!command.UsePredipPosition)
             {
-                return MdlName(commandCycleData.GetPositionForFirstRowOfType(PositionRowType.ContactTime)); // if no specific position is specified for dip then the SamplePos is applied for the dip position
+                return MdlName(commandCycleData.GetPositionForFirstRowOfType(PositionRowType.Injection)); // if no specific position is specified for dip then the SamplePos is applied for the dip position
             }
 
-            return MdlName(commandCycleData.GetPositionForFirstRowOfType(PositionRowType.Dip));
+            return MdlName(commandCycleData.GetPositionForFirstRowOfType(PositionRowType.Predip));
         }
 
         /// <summary>
@@ -226,33 +226,33 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
             {
                 case ConcentrationUnit.None:
                     return "";
-                case ConcentrationUnit.Molar:
+                case ConcentrationUnit.M:
                     return "M";
-                case ConcentrationUnit.GramPerLiter:
+                case ConcentrationUnit.g_per_l:
                     return "g/l";
-                case ConcentrationUnit.Millimolar:
+                case ConcentrationUnit.mM:
                     return "mM";
-                case ConcentrationUnit.MilligramPerMilliliter:
+                case ConcentrationUnit.mg_per_ml:
                     return "mg/ml";
-                case ConcentrationUnit.Nanomolar:
+                case ConcentrationUnit.nM:
                     return "nM";
-                case ConcentrationUnit.NanogramPerMilliliter:
+                case ConcentrationUnit.ng_per_ml:
                     return "ng/ml";
-                case ConcentrationUnit.Micromolar:
+                case ConcentrationUnit.uM:
                     return "uM";
-                case ConcentrationUnit.MicrogramPerMilliliter:
+                case ConcentrationUnit.ug_per_ml:
                     return "ug/ml";
-                case ConcentrationUnit.Picomolar:
+                case ConcentrationUnit.pM:
                     return "pM";
-                case ConcentrationUnit.PicogramPerMilliliter:
+                case ConcentrationUnit.pg_per_ml:
                     return "pg/ml";
                 case ConcentrationUnit.Unit:
                     return "Unit";
                 case ConcentrationUnit.Percent:
                     return "Percent";
-                case ConcentrationUnit.ViralParticlesPerMilliliter:
+                case ConcentrationUnit.vp_per_ml:
                     return "vp/ml";
-                case ConcentrationUnit.CellsPerMilliliter:
+                case ConcentrationUnit.cells_per_ml:
                     return "cells/ml";
                 default:
                     return "";

@@ -4,8 +4,8 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
     using System.Collections.Generic;
     using System.Linq;
     using Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable;
-    using Common.MethodBuilderModel.Models;
-    using Common.MethodBuilderModel.Models.Commands;
+    using Platform20.Common.MethodBuilderModel.Models;
+    using Platform20.Common.MethodBuilderModel.Models.Commands;
 
     /// <summary>
     /// Dispatches each call to the generator registered for the command's exact runtime type;

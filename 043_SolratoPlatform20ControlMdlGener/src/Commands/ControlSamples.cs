@@ -1,8 +1,8 @@
 namespace Solrato.Platform20.Control.MdlGeneration.Commands
 {
     using System.Collections.Generic;
-    using Common.MethodBuilderModel.Models;
-    using Common.Positioning;
+    using Platform20.Common.MethodBuilderModel.Models;
+    using Platform20.Common.Positioning;
 
     /// <summary>
     /// Classifies a channel's solution as a positive, negative or blank control by exact,
@@ -46,33 +46,33 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
         {
             var solutionString = channel.SolutionName;
 
-            // For all command except dual command the injection is marked only at the first row type. Therefore, in all the other rows it returns MethodRunInjectionControlType.NotControl
-            if (rowType == PositionRowType.DipAndDoseDissociation)
+            // For all command except dual command the injection is marked only at the first row type. Therefore, in all the other rows it returns MethodRunInjectionControlType.None
+            if (rowType == PositionRowType.Predip)
             {
-                return MethodRunInjectionControlType.NotControl;
+                return MethodRunInjectionControlType.None;
             }
 
             if (!channel.IsChannelUsed)
             {
-                return MethodRunInjectionControlType.NotControl;
+                return MethodRunInjectionControlType.None;
             }
 
             if (this.IsPositiveControl(solutionString)) // the name should be specific
             {
-                return MethodRunInjectionControlType.Positive;
+                return MethodRunInjectionControlType.PositiveControl;
             }
 
             if (this.IsNegativeControl(solutionString))
             {
-                return MethodRunInjectionControlType.Negative;
+                return MethodRunInjectionControlType.NegativeControl;
             }
 
             if (this.IsBlankControl(solutionString))
             {
-                return MethodRunInjectionControlType.Blank;
+                return MethodRunInjectionControlType.BlankControl;
             }
 
-            return MethodRunInjectionControlType.NotControl;
+            return MethodRunInjectionControlType.None;
         }
     }
 }

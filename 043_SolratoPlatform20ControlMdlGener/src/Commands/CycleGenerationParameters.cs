@@ -8,7 +8,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
     /// </summary>
     public class CycleGenerationParameters
     {
-        public CycleGenerationParameters(Common.MethodBuilderModel.Models.Method method, AssayStep assayStep, CycleTemplate cycleTemplate, bool isPublishedMode)
+        public CycleGenerationParameters(Platform20.Common.MethodBuilderModel.Models.Method method, AssayStep assayStep, CycleTemplate cycleTemplate, bool isPublishedMode)
             {
             this.Method = method;
             this.AssayStep = assayStep;

@@ -3,8 +3,8 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
     using System;
     using System.Linq;
     using System.Text;
-    using Common.MethodBuilderModel.Models;
-    using Common.MethodBuilderModel.Models.Immobilization;
+    using Platform20.Common.MethodBuilderModel.Models;
+    using Platform20.Common.MethodBuilderModel.Models.Immobilization;
 
     /// <summary>
     /// Writes the script header and footer of immobilization cycles and the method's main header.

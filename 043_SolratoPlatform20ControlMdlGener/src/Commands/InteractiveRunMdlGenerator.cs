@@ -6,7 +6,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
-    using Common.MethodBuilderModel.Models;
+    using Platform20.Common.MethodBuilderModel.Models;
 
     /// <summary>
     /// Generates the script for an interactive run: an analysis program with the mode settings,

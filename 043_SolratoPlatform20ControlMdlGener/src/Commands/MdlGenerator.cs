@@ -421,7 +421,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
         private static string PlateDefinition(Rack plate)
         {
             // A real rack gets its name passed with -i; a none rack gives only its file name.
-            return plate.IsNoneRack
+            return plate.RackDefinition.IsNoneRackDefinition
                 ? plate.FileNameWithoutExtension
                 : plate.FileNameWithoutExtension + " -i\"" + plate.Name + "\"";
         }

@@ -83,7 +83,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
     {
         public ParameterValueGenerationParameters(TCommand command,
             CommandCycleData commandInstance,
-            Common.Positioning.Hotel hotel,
+            Platform20.Common.Positioning.Hotel hotel,
             int cycleNumber)
         {
             Command = command;
@@ -94,8 +94,13 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
 
         public TCommand Command { get; }
         public CommandCycleData CycleData { get; }
-        public Common.Positioning.Hotel Hotel { get; }
+        public Platform20.Common.Positioning.Hotel Hotel { get; }
         public int CycleNumber { get; }
+
+        public ParameterValueGenerationParameters<T> RepackageWithCommandType<T>() where T : BaseCommand
+        {
+            return new ParameterValueGenerationParameters<T>((T)(BaseCommand)Command, CycleData, Hotel, CycleNumber);
+        }
     }
 
     /// <summary>
@@ -166,7 +171,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
 
         [SuppressMessage("Maintainability", "CA1506:Avoid excessive class coupling")]
         public Series1MdlGenerator(IMdlMainGenerator mainGenerator,
-            Common.MethodBuilder.Configuration.IInstrumentCommandConfiguration configuration,
+            Platform20.Common.MethodBuilder.Configuration.IInstrumentCommandConfiguration configuration,
             IReadOnlyDictionary<string, string> modeSettings)
         {
             var commandMdlGenerators = new ComposedMdlGenerator();
@@ -278,7 +283,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
 
         [SuppressMessage("Maintainability", "CA1506:Avoid excessive class coupling")]
         public Series8MdlGenerator(IMdlMainGenerator mainGenerator,
-            Common.MethodBuilder.Configuration.IInstrumentCommandConfiguration configuration,
+            Platform20.Common.MethodBuilder.Configuration.IInstrumentCommandConfiguration configuration,
             IReadOnlyDictionary<string, string> modeSettings)
         {
             var commandMdlGenerators = new ComposedMdlGenerator();

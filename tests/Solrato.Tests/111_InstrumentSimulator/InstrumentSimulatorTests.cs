@@ -72,17 +72,23 @@ namespace Solrato.Tests.InstrumentSimulator
             {
                 // The firmware the manager started outlives it here (named events do not cross processes
                 // under Mono), and the host cannot end while a thread waits on it: end it by its path.
-                foreach (var process in Directory.GetDirectories("/proc"))
+                // Its monitor may still start it again while the manager's own stop (up to 5 s) runs out.
+                var watch = Stopwatch.StartNew();
+                while (watch.ElapsedMilliseconds < 8000)
                 {
-                    try
+                    foreach (var process in Directory.GetDirectories("/proc"))
                     {
-                        if (File.ReadAllText(Path.Combine(process, "cmdline")).Contains(folder))
-                            Process.GetProcessById(int.Parse(Path.GetFileName(process))).Kill();
+                        try
+                        {
+                            if (File.ReadAllText(Path.Combine(process, "cmdline")).Contains(folder))
+                                Process.GetProcessById(int.Parse(Path.GetFileName(process))).Kill();
+                        }
+                        catch (Exception)
+                        {
+                            // Not a process, or it ended meanwhile.
+                        }
                     }
-                    catch (Exception)
-                    {
-                        // Not a process, or it ended meanwhile.
-                    }
+                    Thread.Sleep(250);
                 }
                 // The domain is not unloaded: under Mono, unloading it while the test host ends can crash the host.
                 if (Directory.Exists(folder))

@@ -1,8 +1,8 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Positioning.Positions;
-using ControlType = Solrato.Platform20.Common.MethodBuilderModel.Models.ControlType;
 
 namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
 {
@@ -16,8 +16,8 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
         public static CustomVariableGenerator<TCommand> DefaultCustomVariableGenerator =>
            new CustomVariableGenerator<TCommand>((variable, args) =>
                variable is not null
-                    ? variable.ValueType == Common.MethodBuilderModel.Models.Commands.VariableValueType.Numeric
-                        ? new DefinePositionTableValue((double?)variable.Value, args.IsGxPLocked)
+                    ? variable.ValueType == Platform20.Common.MethodBuilderModel.Models.Commands.VariableValueType.Numeric
+                        ? new DefinePositionTableValue(((double?)variable.Value)?.ToString(CultureInfo.InvariantCulture), args.IsGxPLocked)
                         : DefinePositionTableValue.NullableStringValue((string)variable.Value, args.IsGxPLocked)
                     : DefinePositionTableValue.NullValue(args.IsGxPLocked));
 
@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
                     }
 
                     return new DefinePositionTableValue(
-                        isVariable ? chn(a.Channel) : cmd((BaseCommand)a.Command),
+                        (isVariable ? chn(a.Channel) : cmd((BaseCommand)a.Command))?.ToString(CultureInfo.InvariantCulture),
                         gxpLocked);
                 });
 
@@ -63,15 +63,15 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
 
             AddGenerator("MixFraction",
                 new ValueGenerator<TCommand>(args =>
-                    new DefinePositionTableValue(args.Command.IsMixFractionVariable
-                            ? args.CycleData.GetFirstRowOfType(Common.Positioning.PositionRowType.Metadata).MixFraction
-                            : args.Command.MixFraction,
+                    new DefinePositionTableValue((args.Command.IsMixFractionVariable
+                            ? args.CycleData.GetFirstRowOfType(Platform20.Common.Positioning.PositionRowType.Injection).MixFraction
+                            : args.Command.MixFraction).ToString(CultureInfo.InvariantCulture),
                         false)));
 
             AddGenerator("MixSolution",
                 new ValueGenerator<TCommand>(args =>
                     DefinePositionTableValue.NullableStringValue(args.Command.IsMixSolutionVariable
-                            ? args.CycleData.GetFirstRowOfType(Common.Positioning.PositionRowType.Solution).Channels
+                            ? args.CycleData.GetFirstRowOfType(Platform20.Common.Positioning.PositionRowType.MixSolution).Channels
                                 .First(c => c.ChannelNumber == args.Channel.ChannelNumber).SolutionName
                             : args.Command.MixSolution,
                         args.IsGxPLocked || !args.Command.IsMixSolutionVariable)));
@@ -92,7 +92,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
             AddGenerator("Position",
                 new ValueGenerator<TCommand>(args =>
                     new DefinePositionTableValue(args.Command.IsMix
-                            ? MdlName(args.CycleData.GetFirstRowOfType(Common.Positioning.PositionRowType.ChannelSelection).Channels
+                            ? MdlName(args.CycleData.GetFirstRowOfType(Platform20.Common.Positioning.PositionRowType.MixPosition).Channels
                                 .First(c => c.ChannelNumber == args.Channel.ChannelNumber).SolutionPosition)
                             : MdlName(args.Channel.SolutionPosition),
                         args.IsGxPLocked || !args.Command.IsSolutionVariable)));
@@ -114,11 +114,11 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
                 {
                     // The bottle names are swapped on purpose: S1 maps to "S3" and S3 maps to
                     // "S1". S2 stays "S2".
-                    case Bottle.S1: return "S3";
-                    case Bottle.S2: return "S2";
-                    case Bottle.S3: return "S1";
+                    case Bottle.CustomReagent: return "S3";
+                    case Bottle.Buffer: return "S2";
+                    case Bottle.Water: return "S1";
                     // A custom bottle has no script position and gets the marker "<NoPosition>".
-                    case Bottle.Custom: return "<NoPosition>";
+                    case Bottle.NoViablePosition: return "<NoPosition>";
                     default: throw new ArgumentException("Unknown bottle type " + position.Bottle);
                 }
             }

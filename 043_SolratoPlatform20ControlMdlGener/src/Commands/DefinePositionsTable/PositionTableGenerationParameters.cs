@@ -27,5 +27,10 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
         /// editable.
         /// </summary>
         public bool IsGxPLocked { get; }
+
+        public PositionTableGenerationParameters<T> RepackageWithCommandType<T>() where T : BaseCommand
+        {
+            return new PositionTableGenerationParameters<T>((T)(BaseCommand)Command, CycleData, UsedBuffer, Control, IsGxPLocked);
+        }
     }
 }

@@ -58,27 +58,27 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
             // the generic behaviour.
             InjectTableGenerator = new CommandPositionTableGenerator<AbaCommand>(
                 new DefaultDefinePositionsTableGenerator<AbaCommand>(),
-                r => r.PositionRowType == PositionRowType.INJECT);
+                r => r.PositionRowType == PositionRowType.Injection);
 
             // Only flanking inject rows go into this table, and its cells come from the overrides
             // above.
             FlankingInjectTableGenerator = new CommandPositionTableGenerator<AbaCommand>(
                 valueTableGenerator,
-                r => r.PositionRowType == PositionRowType.FLANKING_INJECT);
+                r => r.PositionRowType == PositionRowType.FlankingInjection);
 
             ParameterValueProgenitor = new DefaultParameterValueGenerators<AbaCommand>(configuration);
             // Dissociation time comes from the first flanking row, so a cycle with no flanking row
             // has no value for this parameter.
             ParameterValueProgenitor.AddExpression("%disstime$id%", args => args.CycleData
-                .GetFirstRowOfType(PositionRowType.FLANKING_INJECT).DissociationTime);
+                .GetFirstRowOfType(PositionRowType.FlankingInjection).DissociationTime);
             // Without a pre-dip position, the flanking sample position is used in its place, so
             // this parameter always names a position.
             ParameterValueProgenitor.AddExpression("%predippos$id%",
                 args => args.Command.UsePredipPosition
                     ? CommandMdlGenerator.MdlName(
-                        args.CycleData.GetPositionForFirstRowOfType(PositionRowType.PRE_DIP))
+                        args.CycleData.GetPositionForFirstRowOfType(PositionRowType.Predip))
                     : CommandMdlGenerator.MdlName(
-                        args.CycleData.GetPositionForFirstRowOfType(PositionRowType.FLANKING_INJECT)));
+                        args.CycleData.GetPositionForFirstRowOfType(PositionRowType.FlankingInjection)));
         }
 
         public void GenerateAprog(AprogGenerationParameters<AbaCommand> args)

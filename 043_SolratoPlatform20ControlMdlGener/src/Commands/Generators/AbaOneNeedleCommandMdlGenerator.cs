@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.MethodBuilderModel;
-using Solrato.Platform20.Common.MethodBuilderModel.Extensions;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration;
@@ -52,21 +51,21 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 
             InjectTableGenerator = new CommandPositionTableGenerator<AbaCommand>(
                 new DefaultDefinePositionsTableGenerator<AbaCommand>(),
-                r => r.PositionRowType == PositionRowType.INJECT);
+                r => r.PositionRowType == PositionRowType.Injection);
 
             FlankingInjectTableGenerator = new CommandPositionTableGenerator<AbaCommand>(
                 valueTableGenerator,
-                r => r.PositionRowType == PositionRowType.FLANKING_INJECT);
+                r => r.PositionRowType == PositionRowType.FlankingInjection);
 
             ParameterValueProgenitor = new DefaultParameterValueGenerators<AbaCommand>(configuration);
             ParameterValueProgenitor.AddExpression("%disstime$id%", args => args.CycleData
-                .GetFirstRowOfType(PositionRowType.FLANKING_INJECT).DissociationTime);
+                .GetFirstRowOfType(PositionRowType.FlankingInjection).DissociationTime);
             ParameterValueProgenitor.AddExpression("%predippos$id%",
                 args => args.Command.UsePredipPosition
                     ? CommandMdlGenerator.MdlName(
-                        args.CycleData.GetPositionForFirstRowOfType(PositionRowType.PRE_DIP))
+                        args.CycleData.GetPositionForFirstRowOfType(PositionRowType.Predip))
                     : CommandMdlGenerator.MdlName(
-                        args.CycleData.GetPositionForFirstRowOfType(PositionRowType.FLANKING_INJECT)));
+                        args.CycleData.GetPositionForFirstRowOfType(PositionRowType.FlankingInjection)));
             // These two parameters are also added in GetParameterList. Without that they would
             // never be asked for, and the script row would refer to unset values.
             ParameterValueProgenitor.AddExpression("%volflankingA1$id%",
@@ -83,10 +82,10 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
         private static string GetFlankingA2Volume(BaseCommand command, CommandCycleData commandCycleData)
         {
             int disstime = command.IsDissociationTimeVariable
-                ? commandCycleData.GetFirstRowOfType(PositionRowType.FLANKING_INJECT).DissociationTime
+                ? commandCycleData.GetFirstRowOfType(PositionRowType.FlankingInjection).DissociationTime
                 : command.DissociationTime;
             int flowrate = command.IsFlowRateVariable
-                ? commandCycleData.GetFirstRowOfType(PositionRowType.INJECT).FlowRate
+                ? commandCycleData.GetFirstRowOfType(PositionRowType.Injection).FlowRate
                 : command.FlowRate;
 
             return BasicVolumeCalculations.CalculateVolumeAsInvariantString(disstime, flowrate);
@@ -99,10 +98,10 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
         private static string GetFlankingA1Volume(BaseCommand command, CommandCycleData commandCycleData)
         {
             int contacttime = command.IsFlankingContactTimeVariable
-                ? commandCycleData.GetFirstRowOfType(PositionRowType.FLANKING_INJECT).ContactTime
+                ? commandCycleData.GetFirstRowOfType(PositionRowType.FlankingInjection).ContactTime
                 : command.FlankingContactTime;
             int flowrate = command.IsFlowRateVariable
-                ? commandCycleData.GetFirstRowOfType(PositionRowType.INJECT).FlowRate
+                ? commandCycleData.GetFirstRowOfType(PositionRowType.Injection).FlowRate
                 : command.FlowRate;
 
             // The volume is formatted with invariant culture, so the script text does not change

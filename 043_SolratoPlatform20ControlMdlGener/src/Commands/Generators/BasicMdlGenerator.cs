@@ -29,9 +29,9 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 		protected BasicMdlGenerator(ICommandVolumeCalculator<TCommand> configuration)
 		{
 			AprogParameterValueGenerators = new DefaultParameterValueGenerators<TCommand>(configuration);
-			// Only Sample rows are passed to the position table; other row types are filtered out.
+			// Only Injection rows are passed to the position table; other row types are filtered out.
 			PositionTableGenerator = new CommandPositionTableGenerator<TCommand>(new DefaultDefinePositionsTableGenerator<TCommand>(),
-				r => r.PositionRowType == PositionRowType.Sample);
+				r => r.PositionRowType == PositionRowType.Injection);
 		}
 
 		/// <summary> generates the APROG for this command </summary>

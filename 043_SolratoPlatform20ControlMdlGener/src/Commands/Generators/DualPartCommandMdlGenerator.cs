@@ -40,7 +40,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 			// Flow rate and dissociation time are offered as variables only for the contact part
 			// of a dual part command; other parts list just the time, volume and position
 			// variables.
-			if (command.InjectionPart == InjectionPart.Contact)
+			if (command.InjectionPart == InjectionPart.A)
 			{
 				if (command.IsFlowRateVariable)
 				{

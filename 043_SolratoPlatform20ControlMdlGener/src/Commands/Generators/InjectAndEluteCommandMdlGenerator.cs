@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 			// with no rows yields an empty table.
 			SampleTableGenerator = new CommandPositionTableGenerator<InjectAndEluteCommand>(
 				new DefaultDefinePositionsTableGenerator<InjectAndEluteCommand>(),
-				r => r.PositionRowType == PositionRowType.Sample);
+				r => r.PositionRowType == PositionRowType.Injection);
 
 			ElutionTableGenerator = new CommandPositionTableGenerator<InjectAndEluteCommand>(
 				solutionPositionTable, r => r.PositionRowType == PositionRowType.Elution);
@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 			WashTableGenerator = new CommandPositionTableGenerator<InjectAndEluteCommand>(
 				solutionPositionTable, r => r.PositionRowType == PositionRowType.Wash);
 			RecoveryTableGenerator = new CommandPositionTableGenerator<InjectAndEluteCommand>(
-				solutionPositionTable, r => r.PositionRowType == PositionRowType.Recovery);
+				solutionPositionTable, r => r.PositionRowType == PositionRowType.ReturnPosition);
 
 			ParameterValueProgenitor = new DefaultParameterValueGenerators<InjectAndEluteCommand>(configuration);
 			// Each position variable takes the position of the first row of its type in the cycle;
@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 			ParameterValueProgenitor.AddExpression("%incubationTime$id%",
 				args => GetIncubationTime(args.Command, args.CycleData));
 			ParameterValueProgenitor.AddExpression("%recoveryPos$id%",
-				args => args.CycleData.GetPositionForFirstRowOfType(PositionRowType.Recovery));
+				args => args.CycleData.GetPositionForFirstRowOfType(PositionRowType.ReturnPosition));
 			ParameterValueProgenitor.AddExpression("%repetitions$id%",
 				args => GetRepetitions(args.Command, args.CycleData));
 			ParameterValueProgenitor.AddExpression("%washSolPos$id%",
@@ -91,12 +91,11 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 		{
 			if (args.Channel.IsChannelUsed)
 			{
-				// On recovery rows of a mapped channel, the solution prefix is removed from the
-				// name. Replace removes every occurrence of the prefix, not only a leading one.
-				if (args.Row.PositionRowType == PositionRowType.Recovery && args.Channel is
+				// On recovery rows of a mapped channel, the name is shown without the mapped suffix.
+				if (args.Row.PositionRowType == PositionRowType.ReturnPosition && args.Channel is
 					    CommandChannelCycleDataMapped mapped)
 				{
-					return args.Channel.SolutionName.Replace(mapped.SolutionPrefix, "");
+					return mapped.CommandChannelCycleDataBackingObject.SolutionName;
 				}
 
 				return args.Channel.SolutionName;
@@ -136,7 +135,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
                 // The repetitions are read from the first channel's command on the first sample
                 // row. If that command is not an InjectAndEluteCommand, the fixed value of this
                 // command is used instead.
-                var firstInjectionRow = commandCycleData.GetFirstRowOfType(PositionRowType.Sample);
+                var firstInjectionRow = commandCycleData.GetFirstRowOfType(PositionRowType.Injection);
                 var first = firstInjectionRow.Channels[0];
                 if (first.Command is InjectAndEluteCommand injectAndEluteCommand)
                     return injectAndEluteCommand.Repetitions.ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -169,7 +168,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 			// The parameter order matches the argument order of the InjectAndElute row that
 			// GenerateAprog writes; optional entries appear only when their setting is variable.
 			var commandParameterList = new MdlParameterList(command)
-				{ "%samplepos$id%", "%vol$id%"};
+				.Add("%samplepos$id%").Add("%vol$id%");
 			
 			if (command.IsFlowRateVariable) {
 				commandParameterList.Add("%flow$id%");

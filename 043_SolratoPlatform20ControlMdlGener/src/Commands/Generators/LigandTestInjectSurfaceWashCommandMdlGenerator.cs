@@ -5,7 +5,6 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration;
 using Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable;
-using Solrato.Platform20.Control.MdlGeneration.Commands.DefineTestPositions;
 using Solrato.Platform20.Control.VolumeCalculations;
 
 namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
@@ -23,7 +22,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
             // types never appear here.
             PositionTableGenerator = new CommandPositionTableGenerator<LigandTestInjectSurfaceWashCommand>(
                 new DefaultDefinePositionsTableGenerator<LigandTestInjectSurfaceWashCommand>(),
-                r => r.PositionRowType == Common.Positioning.PositionRowType.WashTest);
+                r => r.PositionRowType == Platform20.Common.Positioning.PositionRowType.Wash);
         }
 
         private ParameterValueGenerators<LigandTestInjectSurfaceWashCommand> ParameterValuesProgenitor { get; }

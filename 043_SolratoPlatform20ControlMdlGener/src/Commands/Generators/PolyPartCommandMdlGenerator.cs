@@ -2,7 +2,6 @@ using Solrato.Platform20.Common.MethodBuilderModel;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable;
-using Solrato.Platform20.Control.MdlGeneration.Commands.DefineTestPositions;
 
 namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 {
@@ -36,7 +35,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
             result.Add("%samplepos$id%");
             // Shared values (flow, dissociation time, predip position) belong to the first part
             // only, matching the first-child ids used by PolyCommandMdlGenerator.
-            if ((command.InjectionPart == InjectionPart.First))
+            if ((command.InjectionPart == InjectionPart.A))
             {
                 if (command.IsFlowRateVariable)
                 {

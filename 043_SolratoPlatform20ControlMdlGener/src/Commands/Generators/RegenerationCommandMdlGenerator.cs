@@ -1,7 +1,6 @@
 using Solrato.Platform20.Common.MethodBuilderModel;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
-using Solrato.Platform20.Control.MdlGeneration.Commands.DefineTestPositions;
 
 namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 {

@@ -31,8 +31,8 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 
 			positionTableValueGenerator.AddGenerator("MW", args =>
 				new DefinePositionTableValue(
-					args.Channel.IsChannelUsed ? args.CycleData.PositionRows.First(r => r.InjectNumber == 1).Channels.First(c => c.ChannelNumber == args.Channel.ChannelNumber).MolecularWeight
-						: new double?(),
+					args.Channel.IsChannelUsed ? args.CycleData.PositionRows.First(r => r.InjectNumber == 1).Channels.First(c => c.ChannelNumber == args.Channel.ChannelNumber).MolecularWeight?.ToString(CultureInfo.InvariantCulture)
+						: null,
 					args.IsGxPLocked ||  !args.Command.IsMolecularWeightVariable)
 			);
 
@@ -43,15 +43,15 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 
 			positionTableValueGenerator.AddGenerator("Conc", args =>
 				new DefinePositionTableValue(
-					args.Channel.IsChannelUsed ? args.Channel.Concentration
-						: new double?(),
+					args.Channel.IsChannelUsed ? args.Channel.Concentration?.ToString(CultureInfo.InvariantCulture)
+						: null,
 					args.IsGxPLocked || !args.Command.IsConcentrationVariable)
 			);
 
 			// Only work-surface rows enter the position table; predip rows are left out.
 			PositionTableGenerator = new CommandPositionTableGenerator<SingleCycleKineticsCommand>(
 				positionTableValueGenerator,
-				r => r.PositionRowType == PositionRowType.WorkSurface
+				r => r.PositionRowType == PositionRowType.Injection
 			);
 		}
 
@@ -168,7 +168,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 				}
 				else
 				{
-					parametersValues.Add(MethodMdlHandlerCommands.ParameterMultiplePredipPosition(injectNumber), CommandMdlGenerator.MdlName(cycleData.GetFirstRowOfInjectAndType(injectNumber, PositionRowType.WorkSurface).Channels[0].SolutionPosition));
+					parametersValues.Add(MethodMdlHandlerCommands.ParameterMultiplePredipPosition(injectNumber), CommandMdlGenerator.MdlName(cycleData.GetFirstRowOfInjectAndType(injectNumber, PositionRowType.Injection).Channels[0].SolutionPosition));
 				}
 
 				// The sample position comes from the first row of this injection of any type,
@@ -178,9 +178,9 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 
 			// Variable contact time and flow rate are read from the first work-surface row of
 			// injection 1, so the volume for all injections is derived from that row.
-			var contactTime = command.IsContactTimeVariable ? cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.WorkSurface).ContactTime : command.ContactTime;
+			var contactTime = command.IsContactTimeVariable ? cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).ContactTime : command.ContactTime;
 
-			var flowRate = command.IsFlowRateVariable ? cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.WorkSurface).FlowRate : command.FlowRate;
+			var flowRate = command.IsFlowRateVariable ? cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).FlowRate : command.FlowRate;
 
 			var volume = BasicVolumeCalculations.CalculateVolumeAsInvariantString(contactTime, flowRate);
 
@@ -188,17 +188,17 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 
 			if (command.IsFlowRateVariable)
 			{
-				parametersValues.Add("%flow$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.WorkSurface).FlowRate);
+				parametersValues.Add("%flow$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).FlowRate);
 			}
 
 			if (command.IsDissociationTimeVariable)
 			{
-				parametersValues.Add("%disstime$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.WorkSurface).DissociationTime);
+				parametersValues.Add("%disstime$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).DissociationTime);
 			}
 
 			if (command.IsContactTimeVariable)
 			{
-				parametersValues.Add("%contactTime$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.WorkSurface).ContactTime);
+				parametersValues.Add("%contactTime$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).ContactTime);
 			}
 
 			return parametersValues;

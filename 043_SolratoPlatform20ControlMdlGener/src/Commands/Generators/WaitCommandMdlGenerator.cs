@@ -27,8 +27,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
                 // True once any real command (not a start or end marker) comes before this one in
                 // the cycle. The cycle is scanned only up to the first command equal to this one.
                 bool flowRateIdle = args.Cycle.TakeWhile(baseCommand => !baseCommand.Equals(command))
-                    .Any(baseCommand => baseCommand.CommandType != CommandType.StartCommand
-                                        && baseCommand.CommandType != CommandType.EndCommand);
+                    .Any(baseCommand => baseCommand.CommandType != CommandType.Default);
 
                 // A default flow of 10 is written only when this wait is the first real command of
                 // the cycle. Later waits keep whatever flow was set before them.

@@ -21,8 +21,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
             // Same scan as for wait steps: true when a real command comes before this one in the
             // cycle. When that holds, the FLOW row takes no value.
             var runningBufferVariableDefined = args.Cycle.TakeWhile(baseCommand => !baseCommand.Equals(command))
-                                                   .Any(baseCommand => baseCommand.CommandType != CommandType.StartCommand
-                                                                       && baseCommand.CommandType != CommandType.EndCommand);
+                                                   .Any(baseCommand => baseCommand.CommandType != CommandType.Default);
 
             // Injection data is written only for interactive runs, and only when the wash draws
             // from a sample position rather than running buffer.
