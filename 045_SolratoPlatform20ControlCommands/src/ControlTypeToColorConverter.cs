@@ -8,8 +8,8 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models;
 namespace Solrato.Platform20.Control.CommandsPresentation
 {
     /// <summary>
-    /// Maps a control type to the brush resource that colours it. Unknown is shown as a blank, and
-    /// No falls through to the same white brush as any unlisted value.
+    /// Maps a control type to the brush resource that colours it. BlankControl is shown as a blank, and
+    /// None falls through to the same white brush as any unlisted value.
     /// </summary>
     public class ControlTypeToColorConverter : IValueConverter
     {
@@ -20,18 +20,18 @@ namespace Solrato.Platform20.Control.CommandsPresentation
             // the source must always be a control type.
             switch ((MethodRunInjectionControlType)value)
             {
-                case MethodRunInjectionControlType.Unknown:
+                case MethodRunInjectionControlType.BlankControl:
                     // TryFindResource returns null rather than throwing when the key is not in the
                     // application resources.
                     return Application.Current.TryFindResource("ControlTypeBlank");
 
-                case MethodRunInjectionControlType.Negative:
+                case MethodRunInjectionControlType.NegativeControl:
                     return Application.Current.TryFindResource("ControlTypeNegative");
 
-                case MethodRunInjectionControlType.Positive:
+                case MethodRunInjectionControlType.PositiveControl:
                     return Application.Current.TryFindResource("ControlTypePositive");
 
-                case MethodRunInjectionControlType.No:
+                case MethodRunInjectionControlType.None:
                     return Application.Current.TryFindResource("WhiteBrush");
 
                 default:

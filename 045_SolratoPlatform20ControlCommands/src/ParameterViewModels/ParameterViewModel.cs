@@ -8,6 +8,7 @@ using Solrato.Platform20.Common.Patterns.Refreshable;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.ParameterModels;
+using ParameterModel = Solrato.Platform20.Control.CommandsBusiness.ParameterModels.ParameterModel;
 using Solrato.Platform20.Control.Common;
 
 namespace Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels

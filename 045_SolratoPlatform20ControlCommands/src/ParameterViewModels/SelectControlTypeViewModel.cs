@@ -10,6 +10,8 @@ namespace Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels
     /// </summary>
     public class SelectControlTypeViewModel : PropertyChangedNotifier
     {
+        private readonly PropertyChangeProperty<bool> _isOpen;
+
         public ObservableCollection<ControlTypeViewModel> ControlTypes { get; }
 
         public bool IsOpen
@@ -23,15 +25,15 @@ namespace Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels
         public SelectControlTypeViewModel(string automationId)
         {
             AutomationId = automationId;
-            // The display texts are hard-coded. Unknown is offered as "Blank", which matches the
+            // The display texts are hard-coded. BlankControl is offered as "Blank", which matches the
             // blank colour in the converter.
             ControlTypes = new ObservableCollection<ControlTypeViewModel>(
                 new[]
                     {
-                        new ControlTypeViewModel("Not a control", MethodRunInjectionControlType.No),
-                        new ControlTypeViewModel("Positive control", MethodRunInjectionControlType.Positive),
-                        new ControlTypeViewModel("Negative control", MethodRunInjectionControlType.Negative),
-                        new ControlTypeViewModel("Blank", MethodRunInjectionControlType.Unknown)
+                        new ControlTypeViewModel("Not a control", MethodRunInjectionControlType.None),
+                        new ControlTypeViewModel("Positive control", MethodRunInjectionControlType.PositiveControl),
+                        new ControlTypeViewModel("Negative control", MethodRunInjectionControlType.NegativeControl),
+                        new ControlTypeViewModel("Blank", MethodRunInjectionControlType.BlankControl)
                     });
             // Starts closed. The owning selector opens it through its command and closes it after
             // a pick.

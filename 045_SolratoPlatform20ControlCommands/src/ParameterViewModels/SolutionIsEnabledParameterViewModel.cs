@@ -1,6 +1,7 @@
 using System.Windows.Data;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.ParameterModels;
+using ParameterModel = Solrato.Platform20.Control.CommandsBusiness.ParameterModels.ParameterModel;
 using Solrato.Platform20.Control.Common;
 
 namespace Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels
