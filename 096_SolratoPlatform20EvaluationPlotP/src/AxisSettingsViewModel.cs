@@ -216,7 +216,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
         private static bool AnyFormulaPointSourceInAxis(AxisViewModel axisSetting)
         {
-            return axisSetting.AxisSource == AxisSource.Column &&
+            return axisSetting.AxisSource == AxisSource.TableColumn &&
                    axisSetting.SelectedColumn as FormulaPointSource != null;
         }
 

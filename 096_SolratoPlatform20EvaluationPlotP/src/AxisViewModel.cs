@@ -2,21 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Solrato.Platform20.Common.Entity.BaseClasses;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataCache;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.PlotPresentation.Utilities;
-using Solrato.Platform20.Evaluation.PlotPresentation.YLists;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling;
-using Solrato.Platform20.Evaluation.PlotBusiness.Utilities;
 
 namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 {
@@ -204,13 +200,13 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
                 // The column callbacks fire only for left or bottom axes that show a column. Every
                 // other case reports just the general setting change.
-                if (Position == AxisPosition.Left && AxisSource == AxisSource.Column)
+                if (Position == AxisPosition.Left && AxisSource == AxisSource.TableColumn)
                 {
                     _selectedColumnCallback?.LeftAxisSelectedColumnChanged();
 
                 }
 
-                if (Position == AxisPosition.Bottom && AxisSource == AxisSource.Column)
+                if (Position == AxisPosition.Bottom && AxisSource == AxisSource.TableColumn)
                 {
                     _selectedColumnCallback?.BottomAxisSelectedColumnChanged();
                 }
@@ -462,7 +458,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
         public void SetFirstColumnAsSelectedIfInvalid()
         {
-            if (AxisSource == AxisSource.Column &&
+            if (AxisSource == AxisSource.TableColumn &&
                 ValidSelectedColumn == false)
             {
                 // On an empty choice list, FirstOrDefault yields null. The setter ignores null, so
@@ -541,7 +537,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                         FindReportPointHeading(curvePointSource),
                         FindUnit(curvePointSource, chartCurves));
                 }
-                case AxisSource.Column:
+                case AxisSource.TableColumn:
                 {
                     ICurvePointSource columnSelectedColumn = SelectedColumn;
                     if (columnSelectedColumn == null)
@@ -551,13 +547,13 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
                     switch (columnSelectedColumn.ValueFormatType)
                     {
-                        case ValueFormatType.NumericText:
+                        case ValueFormatType.Text:
                             return new ValueTextChartAxisData(
                                 columnSelectedColumn,
                                 model.PlotCurves.ToList<ICurveModel>(),
                                 FindCaption(columnSelectedColumn),
                                 FindUnit(columnSelectedColumn, chartCurves));
-                        case ValueFormatType.Integer:
+                        case ValueFormatType.NoDecimals:
                             return new IntegerColumnTextChartAxisData(
                                 columnSelectedColumn,
                                 model.PlotCurves.ToList<ICurveModel>(),
@@ -588,15 +584,15 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 switch (AxisSource)
                 {
                     case AxisSource.ReportPoint:
-                        return ValueFormatType.Numeric;
+                        return ValueFormatType.ThreeDigitsFixedPointOrScientific;
 
-                    case AxisSource.Column:
+                    case AxisSource.TableColumn:
                         ICurvePointSource source = SelectedColumn;
                         if (source == null)
                         {
                             // With no valid selected column, NumericText is reported as the
                             // format.
-                            return ValueFormatType.NumericText;
+                            return ValueFormatType.Text;
                         }
 
                         return source.ValueFormatType;
@@ -604,7 +600,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                     case AxisSource.Distribution:
                         // A distribution axis shows an order position, so it is reported as
                         // Integer, in line with ChartAxisData.
-                        return ValueFormatType.Integer;
+                        return ValueFormatType.NoDecimals;
 
                     default:
                         throw new InvalidOperationException("unknown source type");

@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                     // If no curve in the selected groups has a unique concentration, the missing
                     // concentrations message replaces the model's own fit message.
                     return EnumDisplayNames.ToDisplayName(!Model.CurvesInSelectedGroups().Any(c => c.ResponseInjection.UniqueConcentration.HasValue)
-                        ? CurveAnalysisMissingData.NoConcentrations
+                        ? CurveAnalysisMissingData.Concentration
                         : Model.CurveAnalysisSettings.CurveAnalysisModel.FitMessage);
                 }
                 return string.Empty;
@@ -212,7 +212,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         public void UpdateAfterBoundaryOrCurveAnalysisModeChanged()
         {
             if (Model.BoundariesSettings.BoundariesMode == BoundariesMode.RateOfResponse &&
-                ChartSettingsViewModel.LegendPlacement == ChartLegendPosition.None)
+                ChartSettingsViewModel.LegendPlacement == ChartLegendPosition.Hidden)
             {
                 ChartSettingsViewModel.LegendPlacement = ChartLegendPosition.Right;
             }

@@ -55,7 +55,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         /// </summary>
         public bool IsAnySensorgramSelected => SensorgramChartViewModel.Curves.Count > 0;
 
-        public bool IsAdjustedActive => Model.LeftAxis.SelectedResponseType == ResponseType.Adjusted;
+        public bool IsAdjustedActive => Model.LeftAxis.SelectedResponseType == ResponseType.AdjustedResponse;
 
         /// <summary>
         /// The chart is redrawn before the property is raised and the context menu items are

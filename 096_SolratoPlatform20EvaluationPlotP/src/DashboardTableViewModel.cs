@@ -21,10 +21,7 @@ using Solrato.Platform20.Evaluation.PlotBusiness.Models;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis;
 using Solrato.Platform20.Evaluation.PlotPresentation.Utilities;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis;
-using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.Ec50.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.BaseAndInterfaces;
-using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.Pla;
-using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.Pla.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRanking;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Table;
 

@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         {
             // Synchronize matches entries by Value, so an existing entry is kept when its column
             // is still available.
-            AvailableSelections.Synchronize(_model.AvailableDataLabelSources(),CreateSelectionChoice,vm=>vm.Value);
+            ObservableCollectionSynchronizer.Synchronize(AvailableSelections, _model.AvailableDataLabelSources(),CreateSelectionChoice,vm=>vm.Value);
         }
 
         private DataLabelSelection CreateSelectionChoice(CurveSourceColumnModel model)

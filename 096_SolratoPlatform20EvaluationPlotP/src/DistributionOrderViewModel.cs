@@ -31,9 +31,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         static readonly Dictionary<DistributionOrder, string> Mapping = new Dictionary<DistributionOrder, string>
         {
             {DistributionOrder.RunChannelCycle, "Run, Channel, Cycle, Curve"},
-            {DistributionOrder.RunCycleChannel, "Run, Cycle, Channel, Curve"},
-            {DistributionOrder.RunFlowcellCycle, "Run, Flow cell, Cycle, Curve"},
-            {DistributionOrder.RunCycleFlowcell, "Run, Cycle, Flow cell, Curve"},
+            {DistributionOrder.RunCycleChannelCurve, "Run, Cycle, Channel, Curve"},
+            {DistributionOrder.RunFlowcellCycleCurve, "Run, Flow cell, Cycle, Curve"},
+            {DistributionOrder.RunCycleFlowcellCurve, "Run, Cycle, Flow cell, Curve"},
         };
     }
 }

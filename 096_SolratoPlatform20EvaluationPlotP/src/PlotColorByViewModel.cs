@@ -108,9 +108,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             if (!_plotModel.MachineLearningModel.MachineLearningSettingsModel.UseMachineLearning)
                 return;
 
-            group.Items.Add(new MachineLearningColorByChoice(BlsMachineLearningColumnType.Prediction,
+            group.Items.Add(new MachineLearningColorByChoice(BlsMachineLearningColumnType.Classification,
                     _plotModel.MachineLearningModel.BlsMachineLearningModel));
-            group.Items.Add(new MachineLearningColorByChoice(BlsMachineLearningColumnType.Certainty,
+            group.Items.Add(new MachineLearningColorByChoice(BlsMachineLearningColumnType.PredictCertainty,
                     _plotModel.MachineLearningModel.BlsMachineLearningModel));
 
             plotColumnGroups.Add(group);

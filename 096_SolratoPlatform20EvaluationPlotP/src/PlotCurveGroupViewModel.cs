@@ -24,9 +24,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             // settings for each axis.
             ChartViewModel = new ThumbnailChartViewModel
             {
-                XAxis = { Visible = settings.ThumbnailSize != ThumbnailSize.Tlc,
+                XAxis = { Visible = settings.ThumbnailSize != ThumbnailSize.Small,
                     IsLogarithmic = settings.XSettings.IsLogarithmicScale},
-                YAxis = { Visible = settings.ThumbnailSize != ThumbnailSize.Tlc,
+                YAxis = { Visible = settings.ThumbnailSize != ThumbnailSize.Small,
                     IsLogarithmic = settings.YSettings.IsLogarithmicScale}
             };
         }

@@ -138,17 +138,17 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
             // Exclusion is checked first, so an excluded point never gets a right-side or control
             // shape.
-            if (excluded && showMarkerShape) return ChartPointShape.ExcludedAndMarkerShape;
-            if (excluded) return ChartPointShape.Excluded;
+            if (excluded && showMarkerShape) return ChartPointShape.PlotPointExcludedWithMarker;
+            if (excluded) return ChartPointShape.PlotPointExcluded;
             // Right-side points get their own shape family, each split by marker shape and control
             // status.
             if (_isRightSidePoint)
             {
-                if (showMarkerShape) return _isControl ? ChartPointShape.RightSidePointAsControlWithRemoveMark : ChartPointShape.RightSidePointWithRemovedMark;
-                return _isControl ? ChartPointShape.RightSidePointAsControl : ChartPointShape.RightSidePoint;
+                if (showMarkerShape) return _isControl ? ChartPointShape.PlotPointControlSecondaryWithMarker : ChartPointShape.PlotPointSecondaryWithMarker;
+                return _isControl ? ChartPointShape.PlotPointControlSecondary : ChartPointShape.PlotPointSecondary;
             }
-            if (showMarkerShape) return _isControl ? ChartPointShape.PointWithRemovedMarkAsControl : ChartPointShape.PointWithRemovedMark;
-            return _isControl  ? ChartPointShape.PointAsControl : ChartPointShape.Point;
+            if (showMarkerShape) return _isControl ? ChartPointShape.PlotPointControlWithMarker : ChartPointShape.PlotPointWithMarker;
+            return _isControl  ? ChartPointShape.PlotPointControl : ChartPointShape.PlotPoint;
         }
     }
 }

@@ -125,9 +125,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 {
                     case CurveAnalysisMode.None:
                         return null;
-                    case CurveAnalysisMode.PLA:
+                    case CurveAnalysisMode.Pla:
                         return PlaTableParentViewModel.PlaSettingsTableViewModel;
-                    case CurveAnalysisMode.EC50:
+                    case CurveAnalysisMode.Ec50:
                         return Ec50TableParentViewModel.Ec50SettingsTableViewModel;
                     default:
                         throw new InvalidOperationException("Invalid curve analysis mode.");
@@ -158,12 +158,12 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                     SelectedBoundaryParent = EmptyBoundaryLineViewModel;
                     SelectedCurveParent = EmptyCurveAnalysisCalculatedCurvesDataProvider;
                     break;
-                case CurveAnalysisMode.PLA:
+                case CurveAnalysisMode.Pla:
                     SelectedCommand = PlaTableParentViewModel;
                     SelectedBoundaryParent = PlaTableParentViewModel;
                     SelectedCurveParent = PlaTableParentViewModel;
                     break;
-                case CurveAnalysisMode.EC50:
+                case CurveAnalysisMode.Ec50:
                     SelectedCommand = Ec50TableParentViewModel;
                     // EC50 has no boundary lines, so the empty boundary provider keeps the chart
                     // free of leftover PLA boundaries.
@@ -190,11 +190,11 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
             switch (SelectedCurveAnalysisMode)
             {
-                case CurveAnalysisMode.PLA:
+                case CurveAnalysisMode.Pla:
                     PlaTableParentViewModel = new PlaTableParentViewModel(settingsFacade, PlotTableViewModel, this, this, _gxPFeature);
                     Ec50TableParentViewModel = null;
                     break;
-                case CurveAnalysisMode.EC50:
+                case CurveAnalysisMode.Ec50:
                     PlaTableParentViewModel = null;
                     Ec50TableParentViewModel = new Ec50TableParentViewModel(settingsFacade, PlotTableViewModel, this, this);
                     break;
@@ -298,12 +298,12 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         /// </summary>
         public void UpdateTables()
         {
-            if (_model.CurveAnalysisMode == CurveAnalysisMode.PLA)
+            if (_model.CurveAnalysisMode == CurveAnalysisMode.Pla)
             {
                 PlaTableParentViewModel.Update();
             }
 
-            if (_model.CurveAnalysisMode == CurveAnalysisMode.EC50)
+            if (_model.CurveAnalysisMode == CurveAnalysisMode.Ec50)
             {
                 Ec50TableParentViewModel.Update();
             }
@@ -311,12 +311,12 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
         public void UpdateAfterMarkerChanged()
         {
-            if (_model.CurveAnalysisMode == CurveAnalysisMode.PLA)
+            if (_model.CurveAnalysisMode == CurveAnalysisMode.Pla)
             {
                 PlaTableParentViewModel.ModelUpdated();
             }
 
-            if (_model.CurveAnalysisMode == CurveAnalysisMode.EC50)
+            if (_model.CurveAnalysisMode == CurveAnalysisMode.Ec50)
             {
                 Ec50TableParentViewModel.ModelUpdated();
             }

@@ -302,7 +302,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                         ColorByViewModel.GetColorForAllCurvesOrBlackNoMatch);
                     break;
 
-                case CurveAnalysisMode.FourParameterLogistic:
+                case CurveAnalysisMode.Ec50:
                     _chartCalculatedCurves = new ChartCalculatedCurves(
                         DashboardTableViewModel,
                         DashboardThumbnailsViewModel,
@@ -1190,7 +1190,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         {
             DashboardTableViewModel.UpdateBoundariesModelData();
 
-            if (BoundariesSettingsViewModel != null && Model.BoundariesSettings.BoundariesMode != BoundariesMode.NoBoundaries)
+            if (BoundariesSettingsViewModel != null && Model.BoundariesSettings.BoundariesMode != BoundariesMode.None)
             {
                 UpdateChartColors(false);
             }

@@ -3,7 +3,6 @@ using System.Linq;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models;
-using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ChartSettingsPages;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning;
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels;

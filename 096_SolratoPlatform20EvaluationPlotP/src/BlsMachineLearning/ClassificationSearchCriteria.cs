@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Data.Service.Predicate;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning;
 

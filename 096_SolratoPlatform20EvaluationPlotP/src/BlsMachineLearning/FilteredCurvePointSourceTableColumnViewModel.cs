@@ -40,7 +40,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
             get
             {
                 if (PointSource is BlsMachineLearningSource columnSource 
-                    && columnSource.Type == EvaluationManagement.Common.BlsMachineLearningColumnType.CurveShape)
+                    && columnSource.Type == EvaluationManagement.Common.BlsMachineLearningColumnType.ShapeQuality)
                 {
                     return true;
                 }

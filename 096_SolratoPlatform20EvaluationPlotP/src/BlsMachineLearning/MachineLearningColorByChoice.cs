@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
         /// </summary>
         private void SetupColorMap()
         {
-            if (_columnType == BlsMachineLearningColumnType.CurveShape)
+            if (_columnType == BlsMachineLearningColumnType.ShapeQuality)
             {
                 // Keys must be unique, as the map does not allow a second entry with the same
                 // name.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Solrato.Platform20.Common.ExceptionHandling;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.ColorBy;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
@@ -164,8 +163,8 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Chart
                 case IInjectionModelInjectAndElute ie:
                     // For inject-and-elute, only the analyte control type counts, and only
                     // Positive or Negative set the flag.
-                    return ie.AnalyteControlType == ControlDataModelType.Positive ||
-                           ie.AnalyteControlType == ControlDataModelType.Negative;
+                    return ie.AnalyteControlType == ControlDataModelType.PositiveControl ||
+                           ie.AnalyteControlType == ControlDataModelType.NegativeControl;
                 default:
                     // Any other injection type throws, so adding a new injection model needs a
                     // case here or point building fails for that curve.

@@ -71,13 +71,13 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
 		{
 			switch (_curveAnalysisSettingsModel.CurveAnalysisMode)
 			{
-				case CurveAnalysisMode.PotencyAssayParallelLine:
+				case CurveAnalysisMode.Pla:
 					Title = @"Curve analysis: PLA";
 					break;
 				case CurveAnalysisMode.IndirectKinetics:
 					Title = @"Curve analysis: EC50";
 					break;
-				case CurveAnalysisMode.NoCurveAnalysis:
+				case CurveAnalysisMode.None:
 					Title = @"Curve analysis: None";
 					break;
 				// Any mode not listed gets the same title as NoCurveAnalysis.

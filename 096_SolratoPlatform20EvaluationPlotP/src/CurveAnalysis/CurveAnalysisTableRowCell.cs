@@ -1,4 +1,5 @@
 using Solrato.Platform20.Common.Comparer;
+using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TableColumns;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Chart;

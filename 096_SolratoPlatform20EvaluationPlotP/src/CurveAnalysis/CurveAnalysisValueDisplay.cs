@@ -7,7 +7,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
 		/// <summary>
 		/// NaN and infinities show as an empty cell instead of being formatted.
 		/// </summary>
-		public static string TableValueDouble2String(double value, ValueFormatType type = ValueFormatType.PlotDataTable)
+		public static string TableValueDouble2String(double value, ValueFormatType type = ValueFormatType.ThreeDigitsFixedPointOrScientific)
 		{
 			if (double.IsNaN(value) || double.IsInfinity(value)) return "";
 			return ValueFormatter.Format(value, type);

@@ -75,7 +75,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                     return;
                 }
                 _model.SlopeSettingIndex = value;
-                UpdateBindingBehaviorMarkerSettings(BoundaryColumnType.SlopeSettingIndex);
+                UpdateBindingBehaviorMarkerSettings(BoundaryColumnType.Slope);
                 RaisePropertyChanged(() => SlopeSetting);
             }
         }
@@ -90,7 +90,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                     return;
                 }
                 _model.SlowDissociationSettingIndex = value;
-                UpdateBindingBehaviorMarkerSettings(BoundaryColumnType.SlowDissociationSettingIndex);
+                UpdateBindingBehaviorMarkerSettings(BoundaryColumnType.SlowDissociation);
                 RaisePropertyChanged(() => SlowDissociationSetting);
             }
         }
@@ -105,7 +105,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                     return;
                 }
                 _model.RLargerThanRmaxSettingIndex = value;
-                UpdateBindingBehaviorMarkerSettings(BoundaryColumnType.RLargerThanRmaxSettingIndex);
+                UpdateBindingBehaviorMarkerSettings(BoundaryColumnType.RLargerThanRmax);
                 RaisePropertyChanged(() => RLargerThanRmaxSetting);
             }
         }

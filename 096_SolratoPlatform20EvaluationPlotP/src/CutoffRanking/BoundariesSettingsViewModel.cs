@@ -101,7 +101,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
 
         public IGxPFeature GxPFeature { get; }
 
-        private bool IsReportPointOnYAxis => _plotModel.LeftAxis.AxisSource == AxisSource.ReportPoints;
+        private bool IsReportPointOnYAxis => _plotModel.LeftAxis.AxisSource == AxisSource.ReportPoint;
 
         /// <summary>
         /// Disposes the current boundaries view model and builds a new one for the current mode,
@@ -146,15 +146,15 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
 
         public void UpdateTitle()
         {
-            if (_plotModel.BoundariesSettings.BoundariesMode == BoundariesMode.ControlBased)
+            if (_plotModel.BoundariesSettings.BoundariesMode == BoundariesMode.CutOffControlBased)
             {
                 Title = "Boundaries: Control based";
             }
-            else if (_plotModel.BoundariesSettings.BoundariesMode == BoundariesMode.BindingLevelScreen)
+            else if (_plotModel.BoundariesSettings.BoundariesMode == BoundariesMode.CutOffBindingLevelScreen)
             {
                 Title = "Boundaries: Binding level screen";
             }
-            else if (_plotModel.BoundariesSettings.BoundariesMode == BoundariesMode.Manual)
+            else if (_plotModel.BoundariesSettings.BoundariesMode == BoundariesMode.CutOffManual)
             {
                 Title = "Boundaries: Manual";
             }
@@ -243,11 +243,11 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
             {
                 case BoundariesMode.None:
                     return new NoBoundariesViewModel();
-                case BoundariesMode.Manual:
+                case BoundariesMode.CutOffManual:
                     return new ManualCutOffViewModel(_model, groupSelector, this, GxPFeature);
-                case BoundariesMode.ControlBased:
+                case BoundariesMode.CutOffControlBased:
                     return new ControlBasedCutOffViewModel(_model, groupSelector, this, GxPFeature);
-                case BoundariesMode.BindingLevelScreen:
+                case BoundariesMode.CutOffBindingLevelScreen:
                     return new BindingLevelScreenCutOffViewModel(_model, groupSelector, this, GxPFeature);
                 case BoundariesMode.Ranking:
                     EditRankingsCommand editRankingsCommand = new EditRankingsCommand(this, _model, _dialogService);
@@ -282,7 +282,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
             {
                 // Inline tables return null while the separate boundary table is shown or another
                 // mode is active, so only one view shows the boundaries.
-                if (BoundaryTableShown || BoundariesMode != BoundariesMode.ControlBased)
+                if (BoundaryTableShown || BoundariesMode != BoundariesMode.CutOffControlBased)
                 {
                     return null;
                 }
@@ -311,7 +311,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
         {
             get
             {
-                if (BoundaryTableShown || BoundariesMode != BoundariesMode.BindingLevelScreen)
+                if (BoundaryTableShown || BoundariesMode != BoundariesMode.CutOffBindingLevelScreen)
                 {
                     return null;
                 }
@@ -340,7 +340,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
         {
             get
             {
-                if (BoundaryTableShown || BoundariesMode != BoundariesMode.Manual)
+                if (BoundaryTableShown || BoundariesMode != BoundariesMode.CutOffManual)
                 {
                     return null;
                 }

@@ -29,6 +29,8 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
 
         public override bool HasErrors => false;
 
+        public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
+
         public RankingLevelViewModel(Ranking ranking, IGroupBoundary model, ICutOffCallback cutOffCallback, string groupName, IGxPFeature gxPFeature): base(model, cutOffCallback, gxPFeature)
         {
             // Label shown for this level, for example "G1, High" from group "G1" and ranking

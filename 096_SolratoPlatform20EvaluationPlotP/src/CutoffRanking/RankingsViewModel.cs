@@ -206,6 +206,8 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
 
         public bool HasErrors => false;
 
+        public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
+
         internal StaticCell(string value)
         {
             Value = value;

@@ -19,7 +19,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustment.V
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustment;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointAdjustment.AdjustmentForControl;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointAdjustment.BlankSubtraction;
-using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointAdjustment.Common;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointAdjustment.MwAdjustment;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointAdjustment.CaptureAndLigandAdjustment;
 

@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Table
                 .Where(c => c is ReportPointSource)
                 .Cast<ReportPointSource>()
                 .Any(c => Equals(c.ReportPoint, _reportPoint) 
-                          && c.ResponseType == ResponseType.Adjusted)
+                          && c.ResponseType == ResponseType.AdjustedResponse)
                 )
             {
                 yield break;

@@ -25,13 +25,13 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 				}
 				switch (Model.BoundaryValueType)
 				{
-					case BoundaryValueType.None:
+					case BoundaryValueType.Undefined:
 						// With no value type, only manual cut-off still gets a label; other modes
 						// return null so no label is shown.
 						return Model.BoundariesMode == BoundariesMode.ManualCutoff ? "Response:" : null;
 					case BoundaryValueType.Response:
 						return "Response:";
-					case BoundaryValueType.Sd:
+					case BoundaryValueType.StandardDeviation:
 						return "No. of SD:";
 					case BoundaryValueType.Percent:
 						return "Percent:";
@@ -54,14 +54,14 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 				}
 				switch (Model.BoundaryValueType)
 				{
-					case BoundaryValueType.None:
+					case BoundaryValueType.Undefined:
 						// Pairs with the "Response:" label above, so manual cut-off with no value
 						// type shows "(Empty)".
 						return Model.BoundariesMode == BoundariesMode.ManualCutoff ? "(Empty)" : null;
 					case BoundaryValueType.Response:
 						// A missing Value is formatted as NaN instead of throwing on the null.
 						return (Model.Value ?? double.NaN).WithTwoDecimals();
-					case BoundaryValueType.Sd:
+					case BoundaryValueType.StandardDeviation:
 						return (Model.Value ?? double.NaN).WithThreeSignificantDigits();
 					case BoundaryValueType.Percent:
 						return (Model.Value ?? double.NaN).WithTwoDecimals();
@@ -117,7 +117,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 		{
 			{BoundariesMode.None, "None"},
 			{BoundariesMode.Ranking, "Binding level screen cut-off"},
-			{BoundariesMode.ControlBased, "Control based cut-off"},
+			{BoundariesMode.CutOffControlBased, "Control based cut-off"},
 			{BoundariesMode.ManualCutoff, "Manual cut-off"},
 			{BoundariesMode.BindingLevelCutoff, "Ranking"}
 		};

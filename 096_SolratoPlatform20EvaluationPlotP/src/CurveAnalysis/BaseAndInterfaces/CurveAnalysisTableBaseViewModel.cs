@@ -268,6 +268,6 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
 
         public bool IsLockable => Model.IsLockable;
 
-        public TableSelectionMode SelectionMode => TableSelectionMode.Extended;
+        public TableSelectionMode SelectionMode => TableSelectionMode.NormalMultiSelect;
     }
 }

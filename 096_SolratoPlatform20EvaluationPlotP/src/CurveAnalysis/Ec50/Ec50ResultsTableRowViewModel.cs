@@ -34,19 +34,19 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
             }
             switch (typedColumn.ColumnType)
             {
-                case Ec50ResultsColumnType.Group:
+                case Ec50ResultsColumnType.GroupName:
                     return GroupHeader;
-                case Ec50ResultsColumnType.Control:
+                case Ec50ResultsColumnType.ControlName:
                     return ControlHeader;
-                case Ec50ResultsColumnType.Sample:
+                case Ec50ResultsColumnType.NonControlName:
                     return SampleHeader;
                 case Ec50ResultsColumnType.RelativePotency:
                     return RelativePotencyHeader;
-                case Ec50ResultsColumnType.RelativePotencyConfidenceInterval:
+                case Ec50ResultsColumnType.ConfidenceIntervalLow:
                     return RelativePotencyConfidenceIntervalHeader;
                 // The empty-space column has a blank main header; it sits under the confidence
                 // header and supplies the "high" half of the range, see the minor header below.
-                case Ec50ResultsColumnType.EmptySpace:
+                case Ec50ResultsColumnType.ConfidenceIntervalHigh:
                     return string.Empty;
                 case Ec50ResultsColumnType.FitMessage:
                     return FitMessageHeader;
@@ -66,17 +66,17 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
             }
             switch (typedColumn.ColumnType)
             {
-                case Ec50ResultsColumnType.Group:
-                case Ec50ResultsColumnType.Control:
-                case Ec50ResultsColumnType.Sample:
+                case Ec50ResultsColumnType.GroupName:
+                case Ec50ResultsColumnType.ControlName:
+                case Ec50ResultsColumnType.NonControlName:
                     return null;
                 case Ec50ResultsColumnType.RelativePotency:
                     // A percent sign appears only for the Radio potency type; any other type
                     // leaves the potency column without a minor header.
-                    return modelRelativePotencyType == RelativePotencyType.Radio ? RelativePotencyMinorHeader : null;
-                case Ec50ResultsColumnType.RelativePotencyConfidenceInterval:
+                    return modelRelativePotencyType == RelativePotencyType.FactorPercent ? RelativePotencyMinorHeader : null;
+                case Ec50ResultsColumnType.ConfidenceIntervalLow:
                     return RelativePotencyConfidenceIntervalMinorLowHeader;
-                case Ec50ResultsColumnType.EmptySpace:
+                case Ec50ResultsColumnType.ConfidenceIntervalHigh:
                     return RelativePotencyConfidenceIntervalMinorHighHeader;
                 case Ec50ResultsColumnType.FitMessage:
                     return null;

@@ -1,8 +1,4 @@
 using Solrato.Platform20.Evaluation.PlotPresentation.Properties;
-using Solrato.Platform20.Evaluation.PlotBusiness.CurveAnalysisCalculations.Ec50;
-using Solrato.Platform20.Evaluation.PlotBusiness.CurveAnalysisCalculations.Ec50.SectionLineEquations;
-using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.Ec50Data;
-using Solrato.Platform20.Evaluation.Platform.CurveAnalysisDataAccess;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 
 namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.Ec50

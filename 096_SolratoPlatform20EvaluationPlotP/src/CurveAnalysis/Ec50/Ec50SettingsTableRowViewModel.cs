@@ -54,19 +54,19 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
 
             switch (ec50Column.ColumnType)
             {
-                case Ec50SettingsColumnType.Group:
+                case Ec50SettingsColumnType.GroupName:
                     return GroupHeader;
-                case Ec50SettingsColumnType.Curve:
+                case Ec50SettingsColumnType.SeriesName:
                     return CurveHeader;
-                case Ec50SettingsColumnType.Ec50:
+                case Ec50SettingsColumnType.RelativePotency:
                     return Ec50Header;
-                case Ec50SettingsColumnType.LowerAsymptote:
+                case Ec50SettingsColumnType.Rlo:
                     return LowerAsymptoteHeader;
-                case Ec50SettingsColumnType.UpperAsymptote:
+                case Ec50SettingsColumnType.Rhi:
                     return UpperAsymptoteHeader;
-                case Ec50SettingsColumnType.HillCoefficient:
+                case Ec50SettingsColumnType.A2:
                     return HillCoefficientHeader;
-                case Ec50SettingsColumnType.ChiSquare:
+                case Ec50SettingsColumnType.Chi2:
                     return Chi2Header;
                 case Ec50SettingsColumnType.Function:
                     return FunctionHeader;

@@ -71,9 +71,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
 					return SampleHeader;
 				case PlaResultsColumnType.RelativePotency:
 					return RelativePotencyHeader;
-				case PlaResultsColumnType.RelativePotencyConfidenceIntervalLower:
+				case PlaResultsColumnType.ConfidenceIntervalLow:
 					return RelativePotencyConfidenceIntervalHeader;
-				case PlaResultsColumnType.RelativePotencyConfidenceIntervalUpper:
+				case PlaResultsColumnType.ConfidenceIntervalHigh:
 					// An empty major header, not null, lets the Upper column sit under the shared
 					// confidence header set on the Lower column.
 					return string.Empty;
@@ -113,9 +113,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
 				case PlaResultsColumnType.Sample:
 				case PlaResultsColumnType.RelativePotency:
 					return null;
-				case PlaResultsColumnType.RelativePotencyConfidenceIntervalLower:
+				case PlaResultsColumnType.ConfidenceIntervalLow:
 					return RelativePotencyConfidenceIntervalMinorLowHeader;
-				case PlaResultsColumnType.RelativePotencyConfidenceIntervalUpper:
+				case PlaResultsColumnType.ConfidenceIntervalHigh:
 					return RelativePotencyConfidenceIntervalMinorHighHeader;
 				case PlaResultsColumnType.CommonSlope:
 				case PlaResultsColumnType.CommonR2:

@@ -172,7 +172,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.Utilities
         {
             // Response Type is adjusted
             // Append Adjustment Type (relative or slope)
-            if (reportPointSource.ResponseType == ResponseType.Adjusted)
+            if (reportPointSource.ResponseType == ResponseType.AdjustedResponse)
                 return FindAdjustedColumnHeading();
 
             // Only non-adjusted responses reach this call, so appendUnit matters only for them.
@@ -186,11 +186,11 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.Utilities
         /// <returns> Report point header </returns>
         public string FindAdjustedColumnHeading()
         {
-            string result = EnumDisplayNames.ToDisplayName(ResponseType.Adjusted);
+            string result = EnumDisplayNames.ToDisplayName(ResponseType.AdjustedResponse);
             switch (AdjustmentResponseType)
             {
-                case AdjustmentResponseType.Relative:
-                    // The result is, for example, the display name of ResponseType.Adjusted
+                case AdjustmentResponseType.RelativeResponse:
+                    // The result is, for example, the display name of ResponseType.AdjustedResponse
                     // followed by " relative".
                     result += " relative";
                     break;
