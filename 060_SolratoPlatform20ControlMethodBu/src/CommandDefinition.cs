@@ -1,7 +1,6 @@
 using System;
 using Solrato.Platform20.Common.MethodBuilderModel;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
-using Solrato.Platform20.Control.CommandMdlGeneration;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.MdlGeneration;
 using Solrato.Platform20.Control.MdlGeneration.Commands;

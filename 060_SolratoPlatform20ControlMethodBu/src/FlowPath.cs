@@ -1,6 +1,5 @@
 using Solrato.Platform20.Common.Comparer;
 using Solrato.Platform20.Common.MethodBuilder;
-using Solrato.Platform20.Common.Resources.TextIds.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
         private bool _disposed;
 
         public MethodBuilderMethod(
-            Common.MethodBuilderModel.Models.Method method,
+            Platform20.Common.MethodBuilderModel.Models.Method method,
             ActiveConfigurations activeConfigurations,
             IDialogService dialogService,
             bool isGxPPublishedMode,
@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             PositioningSettings = new PositioningSettingsModel(method, PositioningHandler, HotelSelectionHandler, new GroupColorProviderAdapter(new MethodBuilderWellColorProvider()), isGxPPublishedMode);
             // These direction pairs are checked only when a method is loaded, not during editing.
             MethodLoadCompatibilityChecker = new AggregateCompatibilityChecker(
-                new PositioningDirectionNotSupportedCompatibilityChecker( new()
+                new PositioningDirectionNotSupportedCompatibilityChecker( new System.Collections.Generic.Dictionary<PositioningDirection, PositioningDirection>()
                 {
                     //These are checkes that are only applicable for method load.
                     { PositioningDirection.BetweenRail, PositioningDirection.AlongRail },
@@ -100,7 +100,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
         /// <summary>
         /// The method beeing edited
         /// </summary>
-        public Common.MethodBuilderModel.Models.Method Method { get; }
+        public Platform20.Common.MethodBuilderModel.Models.Method Method { get; }
 
         public ActiveConfigurations ActiveConfigurations { get; }
 

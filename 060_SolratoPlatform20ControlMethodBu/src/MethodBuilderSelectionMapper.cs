@@ -18,12 +18,12 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
         /// Maps in both directions by scanning every channel position of the method's assay steps;
         /// the method is read on each call, so the result follows its current contents.
         /// </summary>
-        public MethodBuilderSelectionMapper(Common.MethodBuilderModel.Models.Method method)
+        public MethodBuilderSelectionMapper(Platform20.Common.MethodBuilderModel.Models.Method method)
         {
             Method = method ?? throw new ArgumentNullException(nameof(method));
         }
 
-        private Common.MethodBuilderModel.Models.Method Method { get; }
+        private Platform20.Common.MethodBuilderModel.Models.Method Method { get; }
 
         public IEnumerable<CycleIdentifier> Map(IEnumerable<HotelPosition> selection)
         {

@@ -36,8 +36,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             // A template with no supported types is treated as Platform21, so the check looks at
             // Platform20. The result is true when the opposite family has at least one included
             // instrument type.
-            InstrumentTypeFamily instrumentTypeFamily = (methodTemplate.SupportedInstrumentTypes?.Select(t => t.InstrumentType).ToInstrumentTypeFamily() ?? InstrumentTypeFamily.Platform21) == InstrumentTypeFamily.Platform20 ?
-                InstrumentTypeFamily.Platform21 : InstrumentTypeFamily.Platform20;
+            InstrumentTypeFamily instrumentTypeFamily = (methodTemplate.SupportedInstrumentTypes?.Select(t => t.InstrumentType).ToInstrumentTypeFamily() ?? InstrumentTypeFamily.Solrato8Needle) == InstrumentTypeFamily.Solrato1Needle ?
+                InstrumentTypeFamily.Solrato8Needle : InstrumentTypeFamily.Solrato1Needle;
 
             return _instrumentTypeSettings.IncludedInstrumentTypes(instrumentTypeFamily).Any();
         }
@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             // A null list of supported types defaults to Platform21, the same rule
             // IsConvertPossible uses.
             InstrumentTypeFamily convertFromInstrumentTypeFamily = methodTemplateToConvert.SupportedInstrumentTypes?.Select(t => t.InstrumentType).ToInstrumentTypeFamily() ??
-                InstrumentTypeFamily.Platform21;
+                InstrumentTypeFamily.Solrato8Needle;
 
             // Supported types that come from both families, or from none, map to None, and there
             // is no single direction to convert in.
@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             Method methodToConvert = PersistHandler.GetMethod(newMethodTemplate.Definition);
 
             Method newMethod = ConvertMethod(methodToConvert,
-                convertFromInstrumentTypeFamily == InstrumentTypeFamily.Platform20 ? InstrumentTypeFamily.Platform21 : InstrumentTypeFamily.Platform20,
+                convertFromInstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle ? InstrumentTypeFamily.Solrato8Needle : InstrumentTypeFamily.Solrato1Needle,
                 out message);
 
             newMethodTemplate.Definition = PersistHandler.Persist(newMethod);
@@ -77,7 +77,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
             // The new template's supported instrument types are fixed lists for the target family,
             // regardless of which instruments are included in the settings.
-            if (convertFromInstrumentTypeFamily == InstrumentTypeFamily.Platform20)
+            if (convertFromInstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
                 newSupportedInstrumentTypeMethodTemplates.AddRange(new[]
                 {
@@ -169,7 +169,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             // and their direct children are visited here.
             foreach (AssayStep assayStep in newMethod.AssaySteps.ToList())
             {
-                if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Platform20 && assayStep.AssayStepType == AssayStepType.ChannelNormalization)
+                if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle && assayStep.AssayStepType == AssayStepType.ChannelNormalization)
                 {
                     newMethod.AssaySteps.RemoveStep(assayStep);
                     channelNormalizationRemoved = true;
@@ -206,7 +206,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
                 foreach (AssayStep childStep in assayStep.ChildSteps.ToList())
                 {
-                    if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Platform20 && childStep.AssayStepType == AssayStepType.ChannelNormalization)
+                    if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle && childStep.AssayStepType == AssayStepType.ChannelNormalization)
                     {
                         assayStep.ChildSteps.RemoveStep(childStep);
                         channelNormalizationRemoved = true;
@@ -290,7 +290,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
             if (messages.Any())
             {
-                string converMessage = convertToInstrumentTypeFamily == InstrumentTypeFamily.Platform21 ?
+                string converMessage = convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato8Needle ?
                     "The following changes were done to adapt the method for Solrato 8 series:" :
                     "The following changes were done to adapt the method for Solrato 1 series:";
 
@@ -322,7 +322,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
         private static void UpdateCommandConcentrationUnitType(InstrumentTypeFamily convertToInstrumentTypeFamily, Method newMethod)
         {
-            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Platform20)
+            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
                 // Only when converting to Platform20: if every non-INeedleTip setting shares one
                 // unit, the INeedleTip setting takes that unit as well. If the units are mixed, or
@@ -352,7 +352,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
             // INeedleTip and LegacyInjectAndEluteSplit commands are removed only when the target
             // is Platform21.
-            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Platform21)
+            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato8Needle)
             {
                 foreach (BaseCommand baseCommand in assayStep.CycleTemplate.CommandList.Where(x => x.CommandType == commandType).ToList())
                 {
@@ -369,7 +369,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             bool removedCommand = false;
             // Pre-wash is cleared only when the target is Platform21. The method returns true only
             // if at least one command actually had pre-wash set.
-            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Platform20)
+            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
                 return false;
             }
@@ -390,7 +390,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
         private static void ConvertCommandFlowCells(InstrumentTypeFamily convertToInstrumentTypeFamily,
             Method methodToConvert, Method newMethod, List<BaseCommand> oldAllCommands, List<int> newUseFlowCells, List<BaseCommand> newAllCommands)
         {
-            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Platform21 &&
+            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato8Needle &&
                 AreAllCommandsInTheSameFlowCell(oldAllCommands))
             {
                 // Every old command uses this same single flow cell, so the first command's first
@@ -473,7 +473,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             var abaCommands = allCommands.Where(x => x.CommandType == CommandType.ABAInject).ToList();
             var dualCommands = allCommands.Where(x => x.CommandType == CommandType.DualInject).ToList();
 
-            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Platform20)
+            if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
                 // On Platform20 the flow paths of A-B-A flanking injections and Dual injections
                 // are no longer fixed. On Platform21 they are fixed, and Dual always uses both

@@ -152,12 +152,12 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             var source = Hotel.GetVial(repositioning.Source.DefiningPosition);
             var destination = Hotel.GetVial(repositioning.Target.DefiningPosition);
 
-            if (source.VialContent.PositionRowType == PositionRowType.Mix && !destination.SupportsMix)
+            if (source.VialContent.PositionRowType == PositionRowType.MixPosition && !destination.VialType.IsMixSupported)
             {
                 return "Mix not allowed";
             }
 
-            if (source.VialContent.PositionRowType == PositionRowType.RetansMix && !destination.SupportsReturn)
+            if (source.VialContent.PositionRowType == PositionRowType.ReturnPosition && !destination.SupportsReturn)
             {
                 return "Return not allowed";
             }
@@ -169,7 +169,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
             // Mix content is measured against the mix maximum volume, and all other content
             // against the plain maximum. Both use the usable span above the minimum volume.
-            if (source.VialContent.PositionRowType != PositionRowType.Mix)
+            if (source.VialContent.PositionRowType != PositionRowType.MixPosition)
             {
                 if (destination.MaxVolume - destination.MinVolume < source.Volume - source.MinVolume)
                 {

@@ -5,11 +5,9 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.MethodBuilderModel.CommandInterfaces;
 using Solrato.Platform20.Control.MethodBuilderModel.PosSettings;
-using Solrato.Platform20.Control.CommandsBusiness.Framework.Values;
 using Solrato.Platform20.Common.Selection;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.MethodBuilderModel.Factories;
-using Solrato.Platform20.Control.MethodBuilderModel.Old.XMLToolBox;
 using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Control.Common;
 

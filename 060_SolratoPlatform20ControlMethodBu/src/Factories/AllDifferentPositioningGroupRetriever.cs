@@ -1,6 +1,5 @@
 using System.Globalization;
 using Solrato.Platform20.Common.Positioning;
-using Common.Positioning.Algorithms;
 
 namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
 {

@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
             // Wells that are not booked are always white, whatever their group or control type.
             if (!vial.IsBooked)
             {
-                return WellColor.White;
+                return WellColor.WhiteBrush;
             }
 
             // A booked well whose channel is unused is light gray when it belongs to the
@@ -30,9 +30,9 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
             switch (controlType)
             {
                 case MethodRunInjectionControlType.PositiveControl:
-                    return WellColor.SignalBooster;
-                case MethodRunInjectionControlType.Negativecontrol:
-                    return WellColor.Specificity;
+                    return WellColor.PositiveControlWellColor;
+                case MethodRunInjectionControlType.NegativeControl:
+                    return WellColor.NegativeControlWellColor;
                 case MethodRunInjectionControlType.GlobalControl:
                     return WellColor.GlobalControl;
                 default:

@@ -4,7 +4,6 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
     using System.Linq;
     using Solrato.Platform20.Common.MethodBuilderModel.Models;
     using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
-    using Solrato.Platform20.Common.MethodBuilderModel.Models.Positioning;
     using Solrato.Platform20.Common.Positioning;
     using Solrato.Platform20.Control.Common;
     using Solrato.Platform20.Control.Configuration;

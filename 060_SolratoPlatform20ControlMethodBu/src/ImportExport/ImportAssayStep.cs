@@ -1,6 +1,5 @@
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Solrato.Platform20.Common.MethodBuilderModel.AssayDefinition;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.MethodBuilderModel.Interfaces;

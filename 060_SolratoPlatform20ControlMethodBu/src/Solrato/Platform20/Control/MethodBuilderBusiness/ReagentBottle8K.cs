@@ -8,7 +8,6 @@ using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.RackPositions;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.Microplate;
-using Solrato.Platform20.Control.Common.Components.Microplate.MicroplateChannelUsageHandlers;
 
 namespace Solrato.Platform20.Control.MethodBuilderBusiness
 {

@@ -1,0 +1,15 @@
+// ReSharper disable CheckNamespace
+namespace System.Runtime.CompilerServices
+// ReSharper restore CheckNamespace
+{
+  // Fields the nullable attribute constructors in CompilerServices.cs store their flags in.
+  internal sealed partial class NullableAttribute
+  {
+    public readonly byte[] NullableFlags;
+  }
+
+  internal sealed partial class NullableContextAttribute
+  {
+    public readonly byte Flag;
+  }
+}
