@@ -282,10 +282,10 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         public ObservableCollection<DistributionOrderViewModel> AvailableCombinations { get; } =
             new ObservableCollection<DistributionOrderViewModel>
             {
-                new DistributionOrderViewModel(DistributionOrder.Straight),
-                new DistributionOrderViewModel(DistributionOrder.Twisted),
-                new DistributionOrderViewModel(DistributionOrder.Fifo),
-                new DistributionOrderViewModel(DistributionOrder.Lifo),
+                new DistributionOrderViewModel(DistributionOrder.RunChannelCycleCurve),
+                new DistributionOrderViewModel(DistributionOrder.RunCycleChannelCurve),
+                new DistributionOrderViewModel(DistributionOrder.RunFlowcellCycleCurve),
+                new DistributionOrderViewModel(DistributionOrder.RunCycleFlowcellCurve),
             };
 
         #endregion
@@ -567,7 +567,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                     }
                 }
                 
-                case AxisSource.Distribution:
+                case AxisSource.Combined:
                     return new DistributionChartAxisData(
                         SelectedDistribution,
                         chartCurves.Select(c => c.FirstCurve).ToList());
@@ -597,7 +597,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
                         return source.ValueFormatType;
 
-                    case AxisSource.Distribution:
+                    case AxisSource.Combined:
                         // A distribution axis shows an order position, so it is reported as
                         // Integer, in line with ChartAxisData.
                         return ValueFormatType.NoDecimals;

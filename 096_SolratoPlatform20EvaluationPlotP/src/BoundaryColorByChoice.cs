@@ -10,7 +10,7 @@ using Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource;
 namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 {
     /// <summary>
-    /// Colour-by choice for one boundary column type; only CurveClassification gets a fixed colour
+    /// Colour-by choice for one boundary column type; only CutOff gets a fixed colour
     /// per class.
     /// </summary>
     internal class BoundaryColorByChoice : ColorByChoice
@@ -33,12 +33,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         private void SetupColorMap()
         {
             // Other boundary column types keep an empty colour map.
-            if (_boundaryColumnType != BoundaryColumnType.CurveClassification) return;
-            ColorMap.Add(EnumDisplayNames.ToDisplayName(BoundaryColumnType.Accepted), ChartColor.AcceptedBoundaries);
-            ColorMap.Add(EnumDisplayNames.ToDisplayName(BoundaryColumnType.Rejected), ChartColor.RejectedBoundaries);
-            ColorMap.Add(EnumDisplayNames.ToDisplayName(BoundaryColumnType.LightBorderline), ChartColor.LightBorderlineBoundaries);
-            ColorMap.Add(EnumDisplayNames.ToDisplayName(BoundaryColumnType.DarkBorderline), ChartColor.DarkBorderlineBoundaries);
-            ColorMap.Add(EnumDisplayNames.ToDisplayName(BoundaryColumnType.Unclassified), ChartColor.UnclassifiedBoundaries);
+            if (_boundaryColumnType != BoundaryColumnType.CutOff) return;
+            ColorMap.Add(BoundaryValuesSource.AboveCutOff, ChartColor.AcceptedBoundaries);
+            ColorMap.Add(BoundaryValuesSource.BelowCutOff, ChartColor.RejectedBoundaries);
         }
         
         public override IEnumerable<ColorByChoiceViewModel> CreateColorByToAdd(IList<ColorByChoiceViewModel> targetRoots)

@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             ThumbnailListViewModel.RescaleThumbnails();
             // The panel's own export collection uses the fixed 180x180 size;
             // CreateImageViewModelCollection builds others at a requested size.
-            var imageViewModelCollection = new PlotImageViewModelCollection(model, ThumbnailListViewModel, new PlotImageViewModelCollectionThumbnailGroupsProvider(ThumbnailGroups), ThumbnailChartSize.Size180X180, plotImageViewModelCollectionCallback);
+            var imageViewModelCollection = new PlotImageViewModelCollection(model, ThumbnailListViewModel, new PlotImageViewModelCollectionThumbnailGroupsProvider(ThumbnailGroups), ThumbnailChartSize.Small, plotImageViewModelCollectionCallback);
             ThumbnailActionsViewModel = new ThumbnailActionsViewModel(imageViewModelCollection, model.ThumbnailSettings, dialogService);
             _callback = callback;
         }
@@ -113,7 +113,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
                 // A rebuild only rescales when at least one axis is in auto mode; fixed axis
                 // ranges keep their limits.
-                if (ThumbnailListViewModel.ThumbnailYAxisSettingsViewModel.ScaleMode == ScaleMode.Auto || ThumbnailListViewModel.ThumbnailXAxisSettingsViewModel.ScaleMode == ScaleMode.Auto)
+                if (ThumbnailListViewModel.ThumbnailYAxisSettingsViewModel.ScaleMode != ScaleMode.Manual || ThumbnailListViewModel.ThumbnailXAxisSettingsViewModel.ScaleMode != ScaleMode.Manual)
                 {
                     ThumbnailListViewModel.RescaleThumbnails();
                 }
@@ -229,7 +229,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
             // Same rule as the full rebuild in UpdateMarkers: rescale only when an axis scales
             // automatically.
-            if (ThumbnailListViewModel.ThumbnailYAxisSettingsViewModel.ScaleMode == ScaleMode.Auto || ThumbnailListViewModel.ThumbnailXAxisSettingsViewModel.ScaleMode == ScaleMode.Auto)
+            if (ThumbnailListViewModel.ThumbnailYAxisSettingsViewModel.ScaleMode != ScaleMode.Manual || ThumbnailListViewModel.ThumbnailXAxisSettingsViewModel.ScaleMode != ScaleMode.Manual)
             {
                 ThumbnailListViewModel.RescaleThumbnails();
             }

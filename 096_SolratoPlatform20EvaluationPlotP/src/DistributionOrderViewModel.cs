@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         /// </summary>
         static readonly Dictionary<DistributionOrder, string> Mapping = new Dictionary<DistributionOrder, string>
         {
-            {DistributionOrder.RunChannelCycle, "Run, Channel, Cycle, Curve"},
+            {DistributionOrder.RunChannelCycleCurve, "Run, Channel, Cycle, Curve"},
             {DistributionOrder.RunCycleChannelCurve, "Run, Cycle, Channel, Curve"},
             {DistributionOrder.RunFlowcellCycleCurve, "Run, Flow cell, Cycle, Curve"},
             {DistributionOrder.RunCycleFlowcellCurve, "Run, Cycle, Flow cell, Curve"},

@@ -77,18 +77,18 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
             switch (_plotModel.BoundariesSettings.BoundariesMode)
             {
-                // Both frame modes use the same points-in-frame column.
-                case BoundariesMode.PointsInFrame:
-                case BoundariesMode.PointsAndVerticalLineInFrame:
-                    group.Items.Add(new BoundaryColorByChoice(BoundaryColumnType.PointsInFrame, 
+                // Both plain cut-off modes use the same cut-off column.
+                case BoundariesMode.CutOffManual:
+                case BoundariesMode.CutOffControlBased:
+                    group.Items.Add(new BoundaryColorByChoice(BoundaryColumnType.CutOff, 
                         _plotModel.BoundariesSettings, _plotModel.CurrentAxisValues));
                     break;
-                case BoundariesMode.PointsPassingVerticalLine:
-                    group.Items.Add(new BoundaryColorByChoice(BoundaryColumnType.PointsPassingVerticalLine, 
+                case BoundariesMode.CutOffBindingLevelScreen:
+                    group.Items.Add(new BoundaryColorByChoice(BoundaryColumnType.BindingBehaviorMarker, 
                         _plotModel.BoundariesSettings, _plotModel.CurrentAxisValues));
                     break;
-                case BoundariesMode.PointsInsideEllipsoid:
-                    group.Items.Add(new BoundaryColorByChoice(BoundaryColumnType.PointsInEllipsoid,
+                case BoundariesMode.Ranking:
+                    group.Items.Add(new BoundaryColorByChoice(BoundaryColumnType.Ranking,
                         _plotModel.BoundariesSettings, _plotModel.CurrentAxisValues));
                     break;
             }

@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 RaisePropertyChanged(() => IsVisibleGroupingChoices);
                 // Switching into manual grouping does not notify the callback unless it comes from
                 // channel-vs-channel; any other target mode always notifies.
-                if (_model.GroupingMode != PlotCurveGroupingMode.GroupingManually || previousMode == PlotCurveGroupingMode.ChAgainstChGroups)
+                if (_model.GroupingMode != PlotCurveGroupingMode.Custom || previousMode == PlotCurveGroupingMode.ChannelByChannel)
                 {
                     _callback.GroupingModeChanged();
                 }
@@ -59,20 +59,20 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 {
                     // Need these strings for legacy reasons
                     // It is not good to have strings in code, but we will have to deal with it anyhow.
-                    case PlotCurveGroupingMode.ChannelsSeparate:
+                    case PlotCurveGroupingMode.Channel:
                         return GroupingMode.ToString();
-                    case PlotCurveGroupingMode.ChannelsInOneGroup:
+                    case PlotCurveGroupingMode.AllCurves:
                         return "All together";
-                    case PlotCurveGroupingMode.ChAgainstChGroups:
+                    case PlotCurveGroupingMode.ChannelByChannel:
                         return "Channel vs channel";
-                    case PlotCurveGroupingMode.GroupingManually:
+                    case PlotCurveGroupingMode.Custom:
                         return GroupingMode.ToString();
                 }
                 throw new InvalidOperationException("Invalid grouping mode.");
             }
         }
 
-        public bool IsVisibleGroupingChoices => GroupingMode == PlotCurveGroupingMode.GroupingManually;
+        public bool IsVisibleGroupingChoices => GroupingMode == PlotCurveGroupingMode.Custom;
 
         public bool IsVisibleGroupingChannelVsChannel => _model.PlotFeatureAvailability.IsGroupingChannelVsChannelFeatureAvailable;
 

@@ -276,21 +276,21 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
             switch (_model.BoundariesSettings.BoundariesMode)
             {
-                case BoundariesMode.Define:
-                case BoundariesMode.DefineMinimum:
-                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.Lower, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
+                case BoundariesMode.CutOffManual:
+                case BoundariesMode.CutOffControlBased:
+                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.CutOff, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
                     break;
 
-                case BoundariesMode.DefineAuto:
-                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.Lower, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
-                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.AutoLower, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
-                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.AutoUpper, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
-                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.AutoSlope, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
+                case BoundariesMode.CutOffBindingLevelScreen:
+                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.CutOff, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
+                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.Slope, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
+                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.SlowDissociation, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
+                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.RLargerThanRmax, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
                     break;
 
-                case BoundariesMode.DefineLimited:
-                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.Tolerance, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
-                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.AutoTarget, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
+                case BoundariesMode.Ranking:
+                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.Ranking, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
+                    _boundariesGroup.Items.Add(new BoundaryColumnChoice(BoundaryColumnType.RankingValue, _model.BoundariesSettings, _model.CurrentAxisValues, _displayNames));
                     break;
             }
 
@@ -394,30 +394,10 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             // The named sub-injection is ignored so every sub-injection of the same type and index
             // maps to the same set of columns.
             var typeAndIndex = injection.ToTypeAndIndexIgnoreNamedSubInjection();
-            // Each injection type gets its own variable columns: SprOrder shows Ligand2 instead of
-            // Ligand, InhibEc50 shows its inhibition settings, and every other type shows target,
-            // flow rate and ligand.
-            switch (typeAndIndex.InjectionType)
-            {
-                case InjectionDataModelType.SprOrder:
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.Target));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.FlowRate));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.Ligand2));
-                    break;
-                case InjectionDataModelType.InhibEc50:
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.InhibitionState));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.InhibitionType));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.InhibitionTarget));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.MinValueBoundaryFactor));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.MaxValueBoundaryFactor));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.CpOrDdgMax));
-                    break;
-                default:
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.Target));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.FlowRate));
-                    usedInjections.Add(new InjectVariableSource(typeAndIndex, InjectVariableType.Ligand));
-                    break;
-            }
+            // Each injection type gets its own fixed set of variable columns, the same set the
+            // table's inject column choices offer.
+            usedInjections.AddRange(CurvePointSourceColumnFactory.InjectColumns(typeAndIndex)
+                .Select(v => (ICurvePointSource) new InjectVariableSource(typeAndIndex, v)));
 
             AddColumns(usedInjections);
         }
@@ -617,7 +597,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 UpdateShownRows();
             }
 
-            UpdateColumnValues(VariableTypeColumn(GeneralVariableType.IncludeExcludeColumn), changedCurves);
+            UpdateColumnValues(VariableTypeColumn(GeneralVariableType.Excluded), changedCurves);
             UpdateCurveAnalysisAndFormulaColumnsData();
             // Adjusted report point values depend on which curves are included, so all rows are
             // refreshed, not just the changed curves.

@@ -83,7 +83,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         public override bool IsThumbnailsVisible => DashboardThumbnailsViewModel.IsVisible;
 
         public bool IsSingleChannelData => Model.IsSingleChannelData;
-        public bool IsPlaActive => CurveAnalysisSettingsViewModel?.SelectedCurveAnalysisMode == CurveAnalysisMode.PlaPowerModel;
+        public bool IsPlaActive => CurveAnalysisSettingsViewModel?.SelectedCurveAnalysisMode == CurveAnalysisMode.Pla;
         public string ShowLogRelativePotency => IsPlaActive ? "Show logarithmic for relative potency" : "Show logarithmic for relative potency and EC50";
 
         public bool IsCurveMarkersShown => Model.IsCurveMarkersShown;
@@ -180,7 +180,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
                 var dashboardElement = new DashboardElementViewModel(
                     PlotGuiStateModel.ThumbnailsDashboardElementId,
-                    DashboardElementType.Z,
+                    DashboardElementType.Thumbnail,
                     gui,
                     DashboardThumbnailsViewModel);
 
@@ -198,7 +198,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
                 return new DashboardElementViewModel(
                     PlotGuiStateModel.PlotChartDashboardElementId,
-                    DashboardElementType.Xyz,
+                    DashboardElementType.Plot,
                     gui,
                     DashboardPlotChartViewModel);
             }
@@ -210,7 +210,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
                 return new DashboardElementViewModel(
                     PlotGuiStateModel.SensorgramChartDashboardElementId,
-                    DashboardElementType.Xy,
+                    DashboardElementType.Chart,
                     gui,
                     DashboardSensorgramChartViewModel);
             }
@@ -222,7 +222,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
                 return new DashboardElementViewModel(
                     PlotGuiStateModel.TableDashboardElementId,
-                    DashboardElementType.Label,
+                    DashboardElementType.Table,
                     gui,
                     DashboardTableViewModel);
             }
@@ -243,7 +243,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 // The panel is kept so that its visibility can later follow the machine-learning
                 // switch.
                 _classificationDashboardElementViewModel = new DashboardElementViewModel(PlotGuiStateModel.ClassificationDashboardElementId,
-                    DashboardElementType.LineWithMarker,
+                    DashboardElementType.Classification,
                     gui,
                     MachineLearningViewModel.DashboardClassificationViewModel);
                 return _classificationDashboardElementViewModel;
@@ -289,7 +289,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 case CurveAnalysisMode.None:
                     break;
 
-                case CurveAnalysisMode.PlaPowerModel:
+                case CurveAnalysisMode.Pla:
                     _curveAnalysisBoundaryLines = new ChartBoundaryLines(
                         DashboardTableViewModel.SelectedBoundaryParent,
                         DashboardThumbnailsViewModel, DashboardPlotChartViewModel.PlotChartViewModel,
@@ -664,13 +664,13 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             DashboardThumbnailsViewModel.FilterChanged(afterChange, beforeChange);
             // New curves invalidate any manually set boundaries, so boundaries return to
             // calculated mode.
-            BoundariesSettingsViewModel.BoundariesMode = BoundariesMode.Calculated;
+            BoundariesSettingsViewModel.BoundariesMode = BoundariesMode.None;
 
             // A filter that leaves only one channel makes channel-by-channel grouping meaningless,
             // so it falls back to cycle-by-cycle.
             if (PlotGroupingViewModel.GroupingMode == PlotCurveGroupingMode.ChannelByChannel && IsSingleChannelData)
             {
-                PlotGroupingViewModel.GroupingMode = PlotCurveGroupingMode.CycleByCycle;
+                PlotGroupingViewModel.GroupingMode = PlotCurveGroupingMode.Channel;
             }
 
             // Filtering can change the curve-analysis mode in the model. The full mode-change
@@ -728,7 +728,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         {
             Model.UpdateMajor();
             PlotGroupingViewModel.UpdateGroupingChoices();
-            InjectionsViewModel.UpdateVariableAndResponseInjections(Model.VariableInjections);
+            InjectionsViewModel.UpdateVariableAndResponseInjections(Model.VariableInjections, null);
             UpdateAfterGroupingChange();
             Update();
             UpdateAfterBoundaryOrCurveAnalysisChanged(true);
@@ -754,7 +754,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 UpdateAfterReportPointsChanged(AddColumnsStatus.AddColumnsToTable);
             }
 
-            InjectionsViewModel.UpdateVariableAndResponseInjections(Model.VariableInjections);
+            InjectionsViewModel.UpdateVariableAndResponseInjections(Model.VariableInjections, null);
             PlotGroupingViewModel.UpdateGroupingChoices();
             UpdateAfterGroupingChange();
             Update();
@@ -807,7 +807,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         {
             DashboardThumbnailsViewModel.GroupingChanged();
             SelectFirstGroupIfAny();
-            BoundariesSettingsViewModel.BoundariesMode = BoundariesMode.Calculated;
+            BoundariesSettingsViewModel.BoundariesMode = BoundariesMode.None;
         }
 
         /// <summary>
@@ -900,7 +900,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         {
             if (formulaPointSourceAdded != null)
             {
-                if (axisSettingViewModel.AxisSource != AxisSource.Table || !axisSettingViewModel.ValidSelectedColumn)
+                if (axisSettingViewModel.AxisSource != AxisSource.TableColumn || !axisSettingViewModel.ValidSelectedColumn)
                 {
                     if (!DashboardTableViewModel.PlotTableParentViewModel.PlotTableViewModel.IsDependentOnBoundary(formulaPointSourceAdded)
                         && !DashboardTableViewModel.PlotTableParentViewModel.PlotTableViewModel.IsDependentOnCurveAnalysis(formulaPointSourceAdded))
@@ -1096,7 +1096,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
         public void SelectedResponseTypeChanged()
         {
-            BoundariesSettingsViewModel.BoundariesMode = BoundariesMode.Calculated;
+            BoundariesSettingsViewModel.BoundariesMode = BoundariesMode.None;
             ReportPointAdjustmentsViewModel.UpdateTitle();
         }
 
@@ -1113,7 +1113,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
         public void LeftAxisSelectedColumnChanged()
         {
-            BoundariesSettingsViewModel.BoundariesMode = BoundariesMode.Calculated;
+            BoundariesSettingsViewModel.BoundariesMode = BoundariesMode.None;
         }
 
         public void BottomAxisSelectedColumnChanged()
@@ -1290,7 +1290,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         /// </summary>
         internal void UpdateThumbnailBoundariesAndCalculatedCurves()
         {
-            if (Model.BoundariesSettings.BoundariesMode == BoundariesMode.Calculated)
+            if (Model.BoundariesSettings.BoundariesMode == BoundariesMode.None)
             {
                 DashboardThumbnailsViewModel.UpdateThumbnailBoundariesAndCalculatedCurves(DashboardTableViewModel.SelectedCurveParent, DashboardTableViewModel.SelectedBoundaryParent);
             }
@@ -1458,7 +1458,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
 
             if (!await MachineLearningViewModel.MachineLearningViewModel.Predict())
             {
-                evaluationTemplateLogger.Add(EvaluationTemplateMessageType.TemplateMachineLearningPredictionFailed);
+                evaluationTemplateLogger.Add(EvaluationTemplateMessageType.PredictionNotPerformedForAll);
             }
         }
 
@@ -1476,8 +1476,8 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         /// </summary>
         private string NeededBoundariesForMachineLearning()
         {
-            return "To enable prediction: Relative or adjusted relative response and a boundary has to be selected (except " + PlotGroupTemplateViewModel.ToDisplayName(BoundariesMode.Calculated)
-                   + " or " + PlotGroupTemplateViewModel.ToDisplayName(BoundariesMode.BindingLevel) + ")";
+            return "To enable prediction: Relative or adjusted relative response and a boundary has to be selected (except " + PlotGroupTemplateViewModel.ToDisplayName(BoundariesMode.None)
+                   + " or " + PlotGroupTemplateViewModel.ToDisplayName(BoundariesMode.Ranking) + ")";
         }
 
         private void ModelNameChanged(object sender, EventArgs args)

@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                     _chartAxisSettings.LeftAxisViewModel,
                     _chartAxisSettings.BottomAxisViewModel,
                     _chartAxisSettings.RightAxisViewModel
-                }.Where(s => s.Visible && s.AxisSource == AxisSource.SENSORGRAM);
+                }.Where(s => s.Visible && s.AxisSource == AxisSource.ReportPoint);
 
             List<ReportPointDataModelKey> reportPointsKeyToAnnotate = axisChartSettingsToAnnotate
                 .Select(chartSettings => chartSettings.SelectedReportPoint).ToList();

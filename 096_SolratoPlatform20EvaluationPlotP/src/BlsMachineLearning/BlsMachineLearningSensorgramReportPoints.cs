@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
                 _chartAxisSettings.LeftAxisViewModel,
                 _chartAxisSettings.BottomAxisViewModel,
                 _chartAxisSettings.RightAxisViewModel
-            } .Where(s => s.Visible && s.AxisSource == AxisSource.SecondarySignal);
+            } .Where(s => s.Visible && s.AxisSource == AxisSource.ReportPoint);
 
             // The list is materialized so the axis query is not re-run once per curve.
             var reportPointTypes = xAxes.Select(chartSettings => chartSettings.SelectedReportPoint).ToList();

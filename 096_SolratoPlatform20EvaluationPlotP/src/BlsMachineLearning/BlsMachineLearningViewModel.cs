@@ -33,10 +33,10 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
             // The order here sets the order of the shape annotations in the panel.
             var annotations = new List<BlsAnnotationProvider>
             {
-                CreateAnnotation(BlsCurveShape.Fast),
-                CreateAnnotation(BlsCurveShape.Slow),
-                CreateAnnotation(BlsCurveShape.Flat),
-                CreateAnnotation(BlsCurveShape.Dispersed)
+                CreateAnnotation(BlsCurveShape.Good),
+                CreateAnnotation(BlsCurveShape.Poor),
+                CreateAnnotation(BlsCurveShape.Uncertain),
+                CreateAnnotation(BlsCurveShape.Na)
             };
  
             Annotations = new List<BlsSelectionViewModel>();

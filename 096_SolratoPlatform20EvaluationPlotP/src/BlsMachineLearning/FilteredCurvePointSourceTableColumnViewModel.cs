@@ -96,6 +96,31 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
         }
 
         /// <summary>
+        /// One criterion per distinct value of the given curves; an entry keeps its earlier
+        /// selection, and new entries start selected.
+        /// </summary>
+        internal void SetupSearchCriteria(IEnumerable<ICurveModel> curves)
+        {
+            if (!IsFilterColumn)
+            {
+                return;
+            }
+            var criteria = curves.SelectMany(ValueFor).Where(v => v != null).Distinct()
+                .Select(v => (ISearchCriteria) new SearchCriteria(v, v,
+                    _filterContext?.Criteria?.FirstOrDefault(c => c.Id == v)?.IsSelected ?? true, null))
+                .ToList();
+            if (_filterContext == null)
+            {
+                _filterContext = new FilterCheckBoxViewModel(criteria, false);
+                _filterContext.OnFilterApplied += OnFilterApplied;
+            }
+            else
+            {
+                _filterContext.Criteria = criteria;
+            }
+        }
+
+        /// <summary>
         /// A curve shape column gives one value per curve, while a classification column can give
         /// several names for one curve.
         /// </summary>

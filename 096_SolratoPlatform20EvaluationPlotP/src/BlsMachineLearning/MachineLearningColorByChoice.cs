@@ -36,13 +36,13 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
             {
                 // Keys must be unique, as the map does not allow a second entry with the same
                 // name.
-                ColorMap.Add(BlsAnnotationDisplayName.ToDisplayNameWithEmpty(BlsCurveShape.NoCurve),
+                ColorMap.Add(BlsAnnotationDisplayName.ToDisplayNameWithEmpty(BlsCurveShape.Na),
                     Common.Resources.Styles.BrushesAndCommon.ChartColor.Annotation1);
-                ColorMap.Add(BlsAnnotationDisplayName.ToDisplayNameWithEmpty(BlsCurveShape.Response),
+                ColorMap.Add(BlsAnnotationDisplayName.ToDisplayNameWithEmpty(BlsCurveShape.Good),
                     Common.Resources.Styles.BrushesAndCommon.ChartColor.Annotation2);
-                ColorMap.Add(BlsAnnotationDisplayName.ToDisplayNameWithEmpty(BlsCurveShape.Bulk),
+                ColorMap.Add(BlsAnnotationDisplayName.ToDisplayNameWithEmpty(BlsCurveShape.Poor),
                     Common.Resources.Styles.BrushesAndCommon.ChartColor.Annotation3);
-                ColorMap.Add(BlsAnnotationDisplayName.ToDisplayNameWithEmpty(BlsCurveShape.Unspecific),
+                ColorMap.Add(BlsAnnotationDisplayName.ToDisplayNameWithEmpty(BlsCurveShape.Uncertain),
                     Common.Resources.Styles.BrushesAndCommon.ChartColor.Annotation5);
             }
         }

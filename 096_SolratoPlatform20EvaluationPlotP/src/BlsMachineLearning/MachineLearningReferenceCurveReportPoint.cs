@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
 
             // Only report points tied to a regular injection count; the first match is used when
             // several share the type.
-            return reportPoints.Keys.FirstOrDefault(k => k.HasInjection && k.InjectionTypeAndIndexModel.InjectionType.Equals(InjectionDataModelType.Regular)
+            return reportPoints.Keys.FirstOrDefault(k => k.HasInjection && k.InjectionTypeAndIndexModel.InjectionType.Equals(InjectionDataModelType.Analyte)
                                                               && k.ReportPointType.Equals(type));
         }
     }

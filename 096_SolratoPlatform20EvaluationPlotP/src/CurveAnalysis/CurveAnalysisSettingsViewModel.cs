@@ -74,7 +74,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
 				case CurveAnalysisMode.Pla:
 					Title = @"Curve analysis: PLA";
 					break;
-				case CurveAnalysisMode.IndirectKinetics:
+				case CurveAnalysisMode.Ec50:
 					Title = @"Curve analysis: EC50";
 					break;
 				case CurveAnalysisMode.None:

@@ -295,7 +295,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
             DisplayedStringResponse = _model.Response != null ? Formatter.WithTwoDecimals(_model.Response.Value) : "";
             RemoveError(() => DisplayedBindingLevel);
             RaiseAllPropertiesChanged();
-            CutOffCallback.BoundaryChangedFromReferenceLine(BoundaryColumnType.Response);
+            CutOffCallback.BoundaryChangedFromReferenceLine(BoundaryColumnType.CutOff);
         }
 
         /// <summary>

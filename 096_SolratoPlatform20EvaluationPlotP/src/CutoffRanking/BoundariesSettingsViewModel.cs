@@ -199,7 +199,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
         void ICutOffCallback.BoundaryChanged()
         {
             _model.UpdateCutOffLevel();
-            _plotModel.UpdateAfterBoundariesChanged(BoundaryColumnType.Response);
+            _plotModel.UpdateAfterBoundariesChanged(BoundaryColumnType.CutOff);
             _callback.BoundaryChanged();
         }
 
@@ -223,7 +223,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
         void ICutOffCallback.UpdateAfterRefLineResponseChanged()
         {
             _model.UpdateCutOffLevel();
-            _plotModel.UpdateAfterBoundariesChanged(BoundaryColumnType.Response);
+            _plotModel.UpdateAfterBoundariesChanged(BoundaryColumnType.CutOff);
             // After the plot is updated, every connected reference line is told that the response
             // changed.
             _callback?.UpdateAfterRefLineResponseChanged(this);

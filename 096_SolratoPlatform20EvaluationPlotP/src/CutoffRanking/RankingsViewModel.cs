@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
         {
             RowColumnMapping.Cells().OfType<DefaultDataGridCellViewModel>().ToList().ForEach(c => c.OnValueChanged());
 
-            _cutOffCallback.BoundaryChangedFromReferenceLine(BoundaryColumnType.Response);
+            _cutOffCallback.BoundaryChangedFromReferenceLine(BoundaryColumnType.CutOff);
         }
 
         void ICutOffCallback.UpdateAfterRefLineResponseChanged()

@@ -113,8 +113,8 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointA
                 // Adjustments apply only to a curve-based axis not showing molecular response and
                 // with a report point selected; the result then depends on that point having an
                 // injection.
-                if (PlotModel?.LeftAxis?.AxisSource == AxisSource.Curves &&
-                    PlotModel?.LeftAxis?.SelectedResponseType != ResponseType.Molecular &&
+                if (PlotModel?.LeftAxis?.AxisSource == AxisSource.ReportPoint &&
+                    PlotModel?.LeftAxis?.SelectedResponseType != ResponseType.AdjustedResponse &&
                     PlotModel.LeftAxis.SelectedReportPoint != null)
                 {
                     return PlotModel.LeftAxis.SelectedReportPoint.HasInjection;

@@ -59,11 +59,11 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 							Model.SelectedXResponseType.ToDisplayName())
 					);
 					break;
-				case AxisSource.Variable:
+				case AxisSource.TableColumn:
 					var columnName = FindColumnName(Model.SelectedXColumnId);
 					AddVariableRow(section, columnName);
 					break;
-				case AxisSource.Distributed:
+				case AxisSource.Combined:
 					section.Add(new PreviewRow("Distributed", DistributionOrderViewModel.NameFor(Model.SelectedDistribution)));
 					break;
 			}
@@ -84,7 +84,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 							Model.SelectedLeftYResponseType.ToDisplayName())
 					);
 					break;
-				case AxisSource.Variable:
+				case AxisSource.TableColumn:
 					var columnName = FindColumnName(Model.SelectedLeftYColumnId);
 					AddVariableRow(section, columnName);
 					break;
@@ -113,7 +113,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 						, new PreviewRow("Response type",
 							Model.SelectedRightYResponseType.ToDisplayName()));
 					break;
-				case AxisSource.Variable:
+				case AxisSource.TableColumn:
 					var columnName = FindColumnName(Model.SelectedRightYColumnId);
 					AddVariableRow(section, columnName);
 					break;
@@ -134,7 +134,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 						new PreviewRow("Response type",
 							Model.SelectedChByChResponseType.ToDisplayName()));
 					break;
-				case AxisSource.Variable:
+				case AxisSource.TableColumn:
 					var columnName = FindColumnName(Model.SelectedChByChColumnId);
 					AddVariableRow(section, columnName);
 					break;
@@ -181,9 +181,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 			{
 				case AxisSource.ReportPoint:
 					return "Report point";
-				case AxisSource.Variable:
+				case AxisSource.TableColumn:
 					return "Variable";
-				case AxisSource.Distributed:
+				case AxisSource.Combined:
 					return "Distributed";
 				default:
 					return string.Empty;

@@ -28,14 +28,14 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 					case BoundaryValueType.Undefined:
 						// With no value type, only manual cut-off still gets a label; other modes
 						// return null so no label is shown.
-						return Model.BoundariesMode == BoundariesMode.ManualCutoff ? "Response:" : null;
+						return Model.BoundariesMode == BoundariesMode.CutOffManual ? "Response:" : null;
 					case BoundaryValueType.Response:
 						return "Response:";
 					case BoundaryValueType.StandardDeviation:
 						return "No. of SD:";
-					case BoundaryValueType.Percent:
+					case BoundaryValueType.PercentWithoutBindingBehaviorMarkerAboveCutOff:
 						return "Percent:";
-					case BoundaryValueType.HitsEntered:
+					case BoundaryValueType.BindingLevel:
 						return "% Hits Entered:";
 					default:
 						return null;
@@ -50,23 +50,23 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 				if (Model.BoundariesMode == BoundariesMode.Ranking)
 				{
 					// Ranking reads PercentHits rather than Value, shown with no decimals.
-					return ((double)Model.PercentHits).WithNoDecimals();
+					return Formatter.WithNoDecimals(Model.PercentHits);
 				}
 				switch (Model.BoundaryValueType)
 				{
 					case BoundaryValueType.Undefined:
 						// Pairs with the "Response:" label above, so manual cut-off with no value
 						// type shows "(Empty)".
-						return Model.BoundariesMode == BoundariesMode.ManualCutoff ? "(Empty)" : null;
+						return Model.BoundariesMode == BoundariesMode.CutOffManual ? "(Empty)" : null;
 					case BoundaryValueType.Response:
 						// A missing Value is formatted as NaN instead of throwing on the null.
-						return (Model.Value ?? double.NaN).WithTwoDecimals();
+						return Formatter.WithTwoDecimals(Model.Value ?? double.NaN);
 					case BoundaryValueType.StandardDeviation:
-						return (Model.Value ?? double.NaN).WithThreeSignificantDigits();
-					case BoundaryValueType.Percent:
-						return (Model.Value ?? double.NaN).WithTwoDecimals();
-					case BoundaryValueType.HitsEntered:
-						return (Model.Value ?? double.NaN).WithNoDecimals();
+						return Formatter.WithThreeSignificantDigits(Model.Value ?? double.NaN);
+					case BoundaryValueType.PercentWithoutBindingBehaviorMarkerAboveCutOff:
+						return Formatter.WithTwoDecimals(Model.Value ?? double.NaN);
+					case BoundaryValueType.BindingLevel:
+						return Formatter.WithNoDecimals(Model.Value ?? double.NaN);
 					default:
 						return null;
 				}
@@ -116,10 +116,10 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 		static readonly Dictionary<BoundariesMode, string> BoundaryMode = new Dictionary<BoundariesMode, string>
 		{
 			{BoundariesMode.None, "None"},
-			{BoundariesMode.Ranking, "Binding level screen cut-off"},
+			{BoundariesMode.Ranking, "Ranking"},
 			{BoundariesMode.CutOffControlBased, "Control based cut-off"},
-			{BoundariesMode.ManualCutoff, "Manual cut-off"},
-			{BoundariesMode.BindingLevelCutoff, "Ranking"}
+			{BoundariesMode.CutOffManual, "Manual cut-off"},
+			{BoundariesMode.CutOffBindingLevelScreen, "Binding level screen cut-off"}
 		};
 
 		public bool IsPla { get {return Model.IsPlaActive; } }

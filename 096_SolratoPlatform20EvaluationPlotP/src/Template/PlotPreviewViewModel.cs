@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
             bool isReadOnly,
             PreviewDataGridRowsFactory previewDataGridRowsFactory,
             IEvaluationMethodItemViewModelCallback callback)
-            : base(PassThroughNonNull(model).Id, model.Name, MethodItemType.BiOne, groups, isIncludedChangedAction, callback)
+            : base(PassThroughNonNull(model).Id, model.Name, MethodItemType.Plot, groups, isIncludedChangedAction, callback)
         {
             Model = model;
             // Model must be assigned before this call because CreateTable reads it; the rows are
@@ -92,7 +92,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
 
             // Channel-vs-channel grouping uses its own axis layout, so it gets a different set of
             // axis sections.
-            if (Model.GroupingMode != PlotCurveGroupingMode.ChannelVsChannel)
+            if (Model.GroupingMode != PlotCurveGroupingMode.ChannelByChannel)
             {
                 table.Add(new AxisSettingsPreviewViewModel(Model.AxisSettings).CreateSections());
             }
@@ -169,10 +169,10 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template
                 case PlotCurveGroupingMode.Channel:
                     return "Channel";
 
-                case PlotCurveGroupingMode.Total:
+                case PlotCurveGroupingMode.AllCurves:
                     return "All together";
 
-                case PlotCurveGroupingMode.ChannelVsChannel:
+                case PlotCurveGroupingMode.ChannelByChannel:
                     return "Channel vs channel";
 
                 case PlotCurveGroupingMode.Custom:

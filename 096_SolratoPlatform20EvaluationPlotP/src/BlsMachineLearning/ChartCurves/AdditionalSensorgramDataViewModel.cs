@@ -124,7 +124,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
         /// </summary>
         private static bool IsActiveOrReferenceCurve(ICurveModel curveModel)
         {
-            return curveModel.CurveOrigin.SensorgramType.Equals(SensorgramType.Reference) || curveModel.CurveOrigin.SensorgramType.Equals(SensorgramType.Active);
+            return curveModel.CurveOrigin.SensorgramType.Equals(SensorgramType.Ref) || curveModel.CurveOrigin.SensorgramType.Equals(SensorgramType.Act);
         }
 
         private string GhostToolTip(ICurveModel curve, double ka, double kd)

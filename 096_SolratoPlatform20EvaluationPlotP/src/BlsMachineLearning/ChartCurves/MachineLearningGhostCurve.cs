@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
             // The base class takes the source curve's identity and colour, but the drawn points
             // are replaced by the computed profile values.
             Points = new XyValuesSampleData(ghostCurveModel.XyValues);
-            Shape = ChartCurveShape.LargeCircle;
+            Shape = ChartCurveShape.MediumDistanceDashed;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.BlsMachineLe
             CurveAdjustmentModelHandler adjustmentModelHandler)
             : base(curveModel, colorByViewModel, true, tooltipProvider, callback)
         {
-            Shape = ChartCurveShape.Square;
+            Shape = ChartCurveShape.LargeDistanceDashed;
 
             // This must come before Points is set, so that the chart shows the adjusted values
             // rather than the raw ones.

@@ -236,7 +236,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointA
             {
                // A null string maps to no fit type, so clearing the header clears the model value
                // instead of throwing.
-               var fitType = value?.GetTypeFromString();
+               var fitType = value == null ? (FitType?)null : AdjustmentForControlFitType.GetTypeFromString(value);
                 var curOption = _model.SelectedPositiveFit;
                 // Comparison is done on the parsed type, not the string, so two spellings of the
                 // same type do not count as a change.
@@ -284,7 +284,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointA
             }
             set
             {
-                var fitType = value?.GetTypeFromString();
+                var fitType = value == null ? (FitType?)null : AdjustmentForControlFitType.GetTypeFromString(value);
                 var curOption = _model.SelectedNegativeFit;
                 if (curOption == fitType) { return; }
                 _model.SelectedNegativeFit = fitType;

@@ -294,26 +294,26 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.Utilities
             if (injectSource != null)
                 switch (injectSource.InjectVariable)
                 {
-                    case InjectVariableType.ContactTemperature:
-                    case InjectVariableType.DockingTemperature:
-                    case InjectVariableType.InjectionTemperature:
+                    case InjectVariableType.MolecularWeight:
+                    case InjectVariableType.MolecularWeightA:
+                    case InjectVariableType.MolecularWeightB:
                         // Returns an empty string for any inject variable not listed. Sources that
                         // are not matched also give an empty string.
                         return "Dalton";
                     case InjectVariableType.ContactTime:
-                    case InjectVariableType.WashTime:
+                    case InjectVariableType.PreAnalyteContactTime:
                     case InjectVariableType.DissociationTime:
-                    case InjectVariableType.StabilizationTime:
-                    case InjectVariableType.DelayTime:
+                    case InjectVariableType.ContactTimeA:
+                    case InjectVariableType.ContactTimeB:
                         return "s";
                     case InjectVariableType.Concentration:
-                    case InjectVariableType.ConcentrationFraction:
-                    case InjectVariableType.ActiveConcentrationFraction:
-                    case InjectVariableType.StockConcentration:
+                    case InjectVariableType.SckConcentration:
+                    case InjectVariableType.ConcentrationA:
+                    case InjectVariableType.ConcentrationB:
                         return EnumDisplayNames.ConcentrationUnitFor(curves);
-                    case InjectVariableType.ProteinMassities:
+                    case InjectVariableType.MixRatio:
                         return "%";
-                    case InjectVariableType.BatchFlowRate:
+                    case InjectVariableType.FlowRate:
                         return "µl/min";
                     default:
                         return "";
