@@ -7,6 +7,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
     {
         Left,
         Bottom,
-        Right
+        Right,
+        None
     }
 }

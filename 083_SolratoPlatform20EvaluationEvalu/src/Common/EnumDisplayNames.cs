@@ -57,6 +57,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Common
 
         public static string ToDisplayName(this ResponseType value) => Name(value);
 
+        public static string ToDisplayName(this CurveAnalysisMissingData value) => Name(value);
+
         public static string ToDisplayName(this InstrumentType value) => Name(value, false);
 
         /// <summary>

@@ -9,6 +9,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking
         CutOffControlBased,
         CutOffBindingLevelScreen,
         CutOffManual,
-        Ranking
+        Ranking,
+        RateOfResponse
     }
 }

@@ -85,9 +85,8 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
         }
 
         /// <summary>
-        /// Assumes every result is an OnlyMeasuredResultModel; any other result type makes the cast
-        /// throw.
+        /// True when any result has a fit message.
         /// </summary>
-        public bool AnyFitMessages => Model.AllResults.Any(r => ((OnlyMeasuredResultModel)r).Messages.Any());
+        public bool AnyFitMessages => Model.AllResults.Any(r => r.FitMessage.Any());
     }
 }
