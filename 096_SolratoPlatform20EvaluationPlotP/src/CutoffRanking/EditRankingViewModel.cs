@@ -82,7 +82,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                 out _name,
                 () => Name,
                 v => Ranking.Name = v,
-                v => new ValidationString(ModelConstants.SampleFieldNameCharacterLimit).Validate(v));
+                v => new ValidationString(ModelConstants.SampleFieldNameCharacterLimit).Validate(v), true, false);
         }
 
         private void SetValue(string value)
@@ -91,7 +91,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                 out _value,
                 () => Value,
                 v => Ranking.Value = v == ErrorValue ? (int?)null : v,
-                v => new ValidationInt(ModelConstants.MinSampleFieldValue, ModelConstants.MaxSampleFieldValue).Validate(v));
+                v => new ValidationInt(ModelConstants.MinSampleFieldValue, ModelConstants.MaxSampleFieldValue).Validate(v), true, ErrorValue);
         }
     }
 }
