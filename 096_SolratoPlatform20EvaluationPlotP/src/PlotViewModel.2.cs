@@ -5,6 +5,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Solrato.Platform20.Common.DialogService;
+using Solrato.Platform20.Common.Help;
+using Solrato.Platform20.Common.Services;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
+using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Chart;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Boundary;
@@ -163,6 +167,65 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         public CurveAnalysisSettingsViewModel CurveAnalysisSettingsViewModel { get; }
         public ColorByViewModel ColorByViewModel { get; }
         public bool IsExcludedDataShown => Model.IsExcludedDataShown;
+
+        /// <summary>
+        /// The service mode manager and the unit name provider are accepted for the item handler
+        /// that passes them; this view model does not use them.
+        /// </summary>
+        public PlotViewModel(PlotModel model, IProgressService progressService, IDialogService dialogService, IHelpManager help,
+            IServiceModeManager serviceModeManager = null, IConcentrationUnitDisplayNameProvider concentrationUnitDisplayNameProvider = null)
+            : base(model)
+        {
+            _dialogService = dialogService;
+            _displayNames = new PlotCurvePointSourceDisplayNames(EnumDisplayNames.ConcentrationUnitFor(Model.CurveFilterModel.FilteredCurves),
+                Model.ReportPointAdjustmentModel.AssignedAdjustmentResponseType);
+
+            // Colour-by and the axes come first: the chart data creator and the panes read them.
+            ColorByViewModel = PlotColorByViewModel.Create(Model, Model, this);
+            AxisSettingsViewModel = SetupAxisSettings();
+            var plotChartDataCreator = new PlotChartDataCreator(Model, ColorByViewModel, AxisSettingsViewModel, new PlotTooltip(Model.CurveTooltipInjectionDataProvider));
+
+            MachineLearningViewModel = new BlsViewModel(Model.Name, Model.MachineLearningModel, this, help, Model.SelectedTableCurves,
+                Model.GuiState.ClassificationDashboardGuiState, dialogService, progressService, this);
+            DashboardThumbnailsViewModel = new DashboardThumbnailsViewModel(Model.GuiState.ThumbnailDashboardGuiState, Model, plotChartDataCreator,
+                ColorByViewModel, dialogService, this, this, Model.Name, help);
+            DashboardPlotChartViewModel = new DashboardPlotChartViewModel(Model.GuiState.PlotChartDashboardGuiState, Model, plotChartDataCreator,
+                ColorByViewModel, _displayNames, this, this, this, Model.Name, help);
+            DashboardTableViewModel = new DashboardTableViewModel(Model.GuiState.TableDashboardGuiState, Model, dialogService, _displayNames,
+                this, this, this, Model.Name, help);
+            DashboardSensorgramChartViewModel = new DashboardSensorgramChartViewModel(Model.GuiState.SensorgramChartDashboardGuiState, Model,
+                ColorByViewModel, AxisSettingsViewModel, dialogService, this, Model.Name, Model.GxPFeature, help,
+                MachineLearningViewModel.BlsMachineLearningViewModel);
+
+            // The boundary lines are drawn on the plot chart, so the chart must exist first.
+            BoundariesSettingsViewModel = new BoundariesSettingsViewModel(Model, DashboardThumbnailsViewModel, dialogService, this);
+            _chartBoundaryLines = new ChartBoundaryLines(BoundariesSettingsViewModel, DashboardThumbnailsViewModel,
+                DashboardPlotChartViewModel.PlotChartViewModel, Model.GxPFeature);
+            CurveAnalysisSettingsViewModel = new CurveAnalysisSettingsViewModel(Model, this, Model.GxPFeature);
+            ReportPointAdjustmentsViewModel = new ReportPointAdjustmentsViewModel(Model, dialogService, this, this, Model.GxPFeature, this);
+            InjectionsViewModel = new InjectionsViewModel(Model.VariableInjections, null, Model.VariableAndResponseInjections, "", this, Model.GxPFeature);
+            FilterViewModel = new CurveFilterViewModel(Model.CurveFilterModel, this, Model.GxPFeature);
+
+            ListenToMarkers();
+            Model.ItemNameChanged += ModelNameChanged;
+
+            // The axes get their column choices from the table; the visibility setter also sets
+            // the visibility of the other settings items through AllAxisSettingsVisibleChanged.
+            AxisSettingsViewModel.UpdateColumnChoices(DashboardTableViewModel.PlotTableViewModel);
+            AxisSettingsViewModel.AllAxisSettingsVisible = !Model.IsChannelByChannel;
+            _updateChart = true;
+            UpdateBoundariesAndCalculatedCurvesForCurveAnalysis();
+            UpdateChartThumbnailsReferenceLineAndColorBy();
+
+            CreateDashboardViewModel(Model, false, dialogService);
+            var settingItems = new List<ISettingsPanelItemViewModel>
+            {
+                InjectionsViewModel, PlotGroupingViewModel, AxisSettingsViewModel, ReportPointAdjustmentsViewModel,
+                BoundariesSettingsViewModel, CurveAnalysisSettingsViewModel, MachineLearningViewModel.MachineLearningSettingsViewModel
+            };
+            UpdateAnalysableDataAvailable();
+            EvalItemSettingsPanelViewModel = new EvalItemSettingsPanelViewModel(FilterViewModel, DashboardViewModel, settingItems, Model.GuiState, IsAnalysableDataAvailable);
+        }
 
         /// <summary>
         /// Builds the dashboard panel for a given identifier. The first two numbers passed to
