@@ -24,16 +24,16 @@ namespace Solrato.Tests.Concentration
         // ---- the job: a calibration from standards gives the concentration of unknowns ----
 
         [Fact]
-        public void ConcentrationJob_FitsLinearCalibrationFromStandards_EstimatingUnknownsNeedsBmath3()
+        public void ConcentrationJob_FitsLinearCalibrationFromStandards_EstimatesUnknowns()
         {
             // Standards 1, 2, 4 and 8 nM respond 10 RU/nM over a 5 RU offset.
             var curves = new List<ICurveModel> { Standard(1, 1), Standard(2, 2), Standard(3, 4), Standard(4, 8), Unknown(5, 35, dilution: 2) };
             var group = CreateGroup(curves, CalibrationExpressionType.LinearRegression);
 
-            // The linear fit runs in managed code; evaluating the fitted line for the concentration
-            // estimate goes to the native Bmath3 library, which this host lacks.
-            var failure = Assert.Throws<AggregateException>(() => Calculate(group));
-            Assert.Contains("Bmath3", Assert.IsType<DllNotFoundException>(failure.InnerExceptions.Single()).Message);
+            // The linear fit and the estimate of the unknown run in managed code; the fitted-line
+            // points drawn through the native library's stand-in come back as NaN, which the code handles.
+            Calculate(group);
+            Assert.Equal(3f, Assert.Single(group.IncludedAndExcludedSamplePoints).GetMeasuredConcentration(ChannelNormalizationMode.Before).EqualToValue.Value, 4);
 
             var calibration = Assert.Single(group.CalibrationCurves);
             Assert.True(calibration.IsFitSuccessful(ChannelNormalizationMode.Before));

@@ -50,7 +50,7 @@ namespace Solrato.Tests.KineticsAffinity
 
             var wrapped = Assert.IsType<InvalidOperationException>(failure.InnerExceptions.Single());
             Assert.Equal("Parallel fit exception for group key = Analyte A", wrapped.Message);
-            Assert.IsType<DllNotFoundException>(wrapped.InnerException);
+            Assert.Equal("BMath3 exception: mFitBegin returned BME=-99", Assert.IsType<Solrato.BelbeZo.BMath3Exception>(wrapped.InnerException).Message);
         }
 
         // ---- rules the fit rests on ----

@@ -68,12 +68,12 @@ namespace Solrato.Tests.PlotBusiness
             // potency is one half, shown as 50 % by default. Three concentrations are too few for
             // the four-parameter asymptote fit, so the limits fall back to the data span and the
             // lines are fitted in managed code; the confidence interval after them needs the native
-            // Bmath3 library, which this host lacks.
+            // Bmath3 library, whose stand-in answers with a floating-point failure.
             var model = PlaModelFor(new[] { 1.0, 10, 100 }, new[] { 2.0, 20, 200 });
 
-            var failure = Assert.Throws<DllNotFoundException>(() => model.UpdateAfterNewData(null));
+            var failure = Assert.Throws<Solrato.BelbeZo.BelbeZoException>(() => model.UpdateAfterNewData(null));
 
-            Assert.Contains("Bmath3", failure.Message);
+            Assert.Equal(Solrato.BelbeZo.BelbeZoExceptionType.FloatingPointException, failure.ExceptionType);
             var result = Assert.IsType<PlaResultModel>(Assert.Single(model.AllResults));
             Assert.Equal(50, result.RelativePotency, 6);
             Assert.Equal(20, result.CommonSlope, 6);
