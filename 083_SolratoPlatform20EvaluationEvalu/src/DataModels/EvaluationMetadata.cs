@@ -30,5 +30,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels {
         public SolratoUser SolratoUserCreatedBy { get; set; }
         public string SoftwareName { get; set; }
         public string SoftwareVersion { get; set; }
+        public IEvaluationMetaDataArtifactStatusProvider ArtifactStatusProvider { get; set; }
+        public IAppliedSignaturesProvider AppliedSignaturesProvider { get; set; }
     }
 }

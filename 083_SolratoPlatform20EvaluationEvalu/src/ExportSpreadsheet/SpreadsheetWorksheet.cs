@@ -157,6 +157,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet
             _worksheetPart.Worksheet.Save();
         }
 
+        /// <summary>0-based index of the last row that holds cells (0 for an empty sheet).</summary>
+        public int GetLastUsedRowIndex() =>
+            (int)_worksheetPart.Worksheet.GetFirstChild<SheetData>().Elements<Row>().Select(r => r.RowIndex.Value).DefaultIfEmpty(1u).Max() - 1;
+
         private Cell InsertCell(int rowIndex, int columnIndex)
         {
             var worksheet = _worksheetPart.Worksheet;

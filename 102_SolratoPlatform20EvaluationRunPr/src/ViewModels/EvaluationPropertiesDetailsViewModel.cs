@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
+using Solrato.Platform20.Common.AssayManagement.Interfaces;
 using Solrato.Platform20.Common.Formatting;
+using Solrato.Platform20.Common.GxP.ViewModels.ArtifactSignatures.Signing;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.SecurityManagement.Authentication;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
@@ -139,6 +142,11 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
 
         public string SoftwareName => _model.EvaluationMetadata == null ? string.Empty : _model.EvaluationMetadata.SoftwareName;
         public string SoftwareVersion => _model.EvaluationMetadata == null ? string.Empty : _model.EvaluationMetadata.SoftwareVersion;
+
+        public string EvaluationStatus => _model.EvaluationMetadata?.ArtifactStatusProvider?.ArtifactStatus() ?? string.Empty;
+
+        public IEnumerable<SignatureViewModel> AppliedSignatures =>
+            (_model.EvaluationMetadata?.AppliedSignaturesProvider?.GetAppliedSignatures() ?? Enumerable.Empty<AppliedSignature>()).Select(s => new SignatureViewModel(s));
 
         public ObservableCollection<EvaluationPropertiesRunOverviewViewModel> Runs => _runs;
 

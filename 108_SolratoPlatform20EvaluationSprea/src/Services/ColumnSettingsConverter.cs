@@ -14,21 +14,21 @@ internal static class ColumnSettingsConverter
         // than failing.
         switch (valueFormatType)
         {
-            case ValueFormatType.SignificantFigure:
-            case ValueFormatType.Response:
-            case ValueFormatType.Fit:
-            case ValueFormatType.GofEvaluationValue:
+            case ValueFormatType.ThreeDigitsFixedPointOrScientific:
+            case ValueFormatType.ThreeDigitsAlwaysScientific:
+            case ValueFormatType.FourDigitsFixedPointOrScientific:
+            case ValueFormatType.ThreeDigitsFixedPointOrScientificWithSymbol:
                 return new SpreadsheetDataColumnSettings(SpreadsheetDataColumnType.Number, 11);
-            // TimeGeneral and Time both map to number columns, but Time is given the explicit
-            // format "0.0" while TimeGeneral is given the number 1.
-            case ValueFormatType.TimeGeneral:
+            // NoRounding and OneDecimal both map to number columns, but OneDecimal is given the
+            // explicit format "0.0" while NoRounding is given the number 1.
+            case ValueFormatType.NoRounding:
                 return new SpreadsheetDataColumnSettings(SpreadsheetDataColumnType.Number, 1);
-            case ValueFormatType.Time:
+            case ValueFormatType.OneDecimal:
                 return new SpreadsheetDataColumnSettings(SpreadsheetDataColumnType.Number, "0.0");
-            case ValueFormatType.Resource:
-            case ValueFormatType.ResponseAsPercentage:
+            case ValueFormatType.TwoDecimals:
+            case ValueFormatType.TwoDigitsMaxTwoDecimalsAlwaysFixedPoint:
                 return new SpreadsheetDataColumnSettings(SpreadsheetDataColumnType.Number, 2);
-            case ValueFormatType.Integer:
+            case ValueFormatType.NoDecimals:
                 return new SpreadsheetDataColumnSettings(SpreadsheetDataColumnType.Number, 0);
             default:
                 return new SpreadsheetDataColumnSettings(SpreadsheetDataColumnType.String, 49);

@@ -52,13 +52,13 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             var auditTrailTable = new SpreadsheetDataTable();
             // The header order must match the order of values in each row below. The "User id"
             // column takes UserName, and "Changes" takes Action.
-            auditTrailTable.AddColumns(new[] { new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Version"),
-                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Status"),
-                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Date"),
-                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Name"),
-                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "User id"),
-                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Changes"),
-                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Version comment") });
+            auditTrailTable.AddColumns(new[] { new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Version", 0),
+                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Status", 0),
+                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Date", 0),
+                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Name", 0),
+                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "User id", 0),
+                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Changes", 0),
+                                                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Version comment", 0) });
 
             foreach (var auditTrailRow in auditTrailViewModel.EnumerableRows)
             {

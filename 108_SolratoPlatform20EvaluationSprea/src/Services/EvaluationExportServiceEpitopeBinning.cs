@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Common.ExceptionManagement;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models;
@@ -257,7 +258,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             var curvePointSources = GetCurvePointSources( exportSettings.TableColumnOption, viewModel );
 
             var table = new SpreadsheetDataTable();
-            var columns = CreateSpreadsheetColumns( curvePointSources, new EpitopeBinningColumnDisplayNames( viewModel.ConcentrationUnitDisplayNameProvider, viewModel.CurveProvider ) );
+            var columns = CreateSpreadsheetColumns( curvePointSources, new EpitopeBinningColumnDisplayNames( EnumDisplayNames.ConcentrationUnitFor( groupModel.AllCurves ) ) );
             table.AddColumns( columns );
             table.AddRows( GetRows( exportSettings, viewModel, curvePointSources, groupModel ) );
             worksheet.AppendTable( CurrentRowAnchorIndex, CurrentColumnAnchorIndex, table );
@@ -276,7 +277,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
         {
             // Stack exports only the columns currently shown. Any other option exports every
             // column view model in the dashboard table.
-            if( tableColumnOption == ExportTableColumnOption.Stack )
+            if( tableColumnOption == ExportTableColumnOption.CurrentlyDisplayed )
             {
                 return  viewModel.Model.TableModel.CurrentColumns.Select( c => c.Source ).ToList();
             }
@@ -308,7 +309,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             EpitopeBinningViewModel          viewModel,
             IReadOnlyCollection<ICurvePointSource>    curvePointSources, ICurveGroupModel groupModel  )
         {
-            var markerProvider = viewModel.Model.MarkerProvider;
+            var markerProvider = new MarkerProvider( viewModel.Model.MarkerModel );
             foreach( var curveModel in SortCurves( groupModel.AllCurves, viewModel ) )
             {
                 // Excluded curves are skipped unless the settings ask for excluded data.

@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
         protected void AddThumbnailsToWorksheet(SpreadsheetWorksheet worksheet, IEnumerable<MemoryStream> imageStreams, ExportImagePosition imagePosition, int imagesPerRow)
         {
             var y = SpreadsheetUnitConverter.ConvertRowsToYPixels(CurrentRowAnchorIndex);
-            var atMost = imagePosition == ExportImagePosition.InFirstColumn
+            var atMost = imagePosition == ExportImagePosition.OneRow
                 ? int.MaxValue
                 : imagesPerRow;
             // In first-column mode the row limit is int.MaxValue, so all images go on one row;

@@ -259,7 +259,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             {
                 // isBold false keeps step names plain. The cycle count is formatted with the
                 // user's culture in front of the name, for example "3 Regeneration ".
-                AddRow(worksheet, reportAssayStepSummary.NumberOfCycles == null ? $"{reportAssayStepSummary.Name} " : $"{reportAssayStepSummary.NumberOfCycles.Value.ToString(CultureInfo.CurrentCulture)} {reportAssayStepSummary.Name} ", false);
+                AddRow(worksheet, reportAssayStepSummary.NumberOfCycles == null ? $"{reportAssayStepSummary.Name} " : $"{reportAssayStepSummary.NumberOfCycles.ToString(CultureInfo.CurrentCulture)} {reportAssayStepSummary.Name} ", false);
 
                 // Values are joined as "a, b, c". An empty list gives an empty string.
                 var assayStepValueText = "";
@@ -465,7 +465,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             AddCurrentAnchorIndex(-1, 1);
             AddRow(worksheet, ToYesNo(channelProperties.IncludeIsChecked));
             AddCurrentAnchorIndex(-1, 1);
-            AddRow(worksheet, channelProperties.SelectedCurveType);
+            AddRow(worksheet, channelProperties.SelectedCurveType.ToString());
             AddCurrentAnchorIndex(-1, 1);
             AddRow(worksheet, channelProperties.Ligand);
             AddCurrentAnchorIndex(-1, 1);

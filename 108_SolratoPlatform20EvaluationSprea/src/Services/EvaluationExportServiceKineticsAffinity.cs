@@ -59,7 +59,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                     VisibleAcceptanceState originalVisibleAcceptanceState = viewModel.DashboardResultTableViewModel.VisibleAcceptanceState;
                     // Both included and excluded rows must be visible so that every selected
                     // series can get a thumbnail.
-                    Invoke(() => viewModel.DashboardResultTableViewModel.VisibleAcceptanceState = VisibleAcceptanceState.VisibleIncludedAndExcluded);
+                    Invoke(() => viewModel.DashboardResultTableViewModel.VisibleAcceptanceState = VisibleAcceptanceState.All);
                     Invoke(() => viewModel.Model.SeriesModelProvider.AlwaysIgnoreClassifications = true);
                     // This refresh has to come after the three settings above, or the thumbnails
                     // are drawn from the old visibility. It is repeated after the restore so the
@@ -87,8 +87,8 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                     // Left and Right put all thumbnails in one block before the table. With Next
                     // they go into the table's last column instead, and any other position adds no
                     // thumbnails.
-                    if (exportSettings.ImagePosition == ExportImagePosition.Left ||
-                        exportSettings.ImagePosition == ExportImagePosition.Right)
+                    if (exportSettings.ImagePosition == ExportImagePosition.OneRow ||
+                        exportSettings.ImagePosition == ExportImagePosition.MultipleRows)
                     {
                         AddThumbnailsToWorksheet(
                             worksheet,
@@ -123,7 +123,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex, "Data grouping");
             // Every mode other than Serial is labelled "Parallel/2D".
             worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex + 1, ToText(viewModel.KineticsAffinityGroupingViewModel.GroupingMode));
-            AddCurrentAnchorIndex(2);
+            AddCurrentAnchorIndex(2, 0);
         }
 
         private static string ToText(KineticGroupingMode groupingMode)
@@ -156,11 +156,11 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                     // rendered, and the original values are put back afterwards.
                     viewModel.DashboardOnOffRateChartViewModel.KineticOnOffRateViewModel.IsPointSelectable = false;
                     viewModel.DashboardKDChartViewModel.AffinityOnOffRateViewModel.IsPointSelectable = false;
-                    viewModel.DashboardResultTableViewModel.VisibleAcceptanceState = VisibleAcceptanceState.VisibleIncludedAndExcluded;
+                    viewModel.DashboardResultTableViewModel.VisibleAcceptanceState = VisibleAcceptanceState.All;
                     viewModel.Model.SeriesModelProvider.AlwaysIgnoreClassifications = true;
                     // The color-by model is updated before the two charts that depend on it. The
                     // same order is used again after the restore.
-                    viewModel.OnOffColorByViewModel.Update();
+                    viewModel.ColorByViewModel.Update();
                     viewModel.DashboardOnOffRateChartViewModel.Update();
                     viewModel.DashboardKDChartViewModel.Update();
 
@@ -185,7 +185,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                     viewModel.DashboardKDChartViewModel.AffinityOnOffRateViewModel.IsPointSelectable = isKDSelectableOriginalValue;
                     viewModel.DashboardResultTableViewModel.VisibleAcceptanceState = visibleAcceptanceStateOriginalValue;
                     viewModel.Model.SeriesModelProvider.AlwaysIgnoreClassifications = false;
-                    viewModel.OnOffColorByViewModel.Update();
+                    viewModel.ColorByViewModel.Update();
                     viewModel.DashboardOnOffRateChartViewModel.Update();
                     viewModel.DashboardKDChartViewModel.Update();
                 }
@@ -201,7 +201,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             int anchorPositionInPixels = SpreadsheetUnitConverter.ConvertRowsToYPixels(CurrentRowAnchorIndex);
             int lastRow = worksheet.InsertImageRows(1 + anchorPositionInPixels, 10, 2, imageStreams).RowCount;
             // The anchor moves past the inserted image rows plus one spacer row.
-            AddCurrentAnchorIndex(1 + lastRow);
+            AddCurrentAnchorIndex(1 + lastRow, 0);
         }
 
         private void AddTableToWorksheet(
@@ -213,14 +213,14 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
         {
             bool includesGroupNumber = groupKeyToNumberMap != null;
             // Thumbnails become a table column only for the Next position.
-            bool includesThumbnails = exportSettings.ImagePosition == ExportImagePosition.Next;
+            bool includesThumbnails = exportSettings.ImagePosition == ExportImagePosition.TableColumn;
             var table = new SpreadsheetDataTable();
             List<ColumnGroup> columnGroups = GetColumnGroups(exportSettings, viewModel);
             // Create table
             List<SpreadsheetDataColumn> columns = new List<SpreadsheetDataColumn>();
             if (includesGroupNumber)
             {
-                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Integer, "Group", 1));
+                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Group", 1));
             }
 
             // If there are no series this is null. It only feeds the content type used to pick
@@ -229,7 +229,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             columns.AddRange(CreateSpreadsheetColumns(columnGroups, anySeriesModel));
             if (includesThumbnails)
             {
-                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Image, "Image", 0));
+                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Image", 0));
             }
 
             table.AddColumns(columns);
@@ -249,7 +249,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
 
             // Two header rows, then the data rows, then one blank row. For example, 5 rows advance
             // the anchor by 8.
-            AddCurrentAnchorIndex(table.Rows.Count + 3);
+            AddCurrentAnchorIndex(table.Rows.Count + 3, 0);
         }
 
         private void AddImageColumnToWorksheet(
@@ -285,7 +285,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             {
                 case ExportTableColumnOption.All:
                     return allGroups;
-                case ExportTableColumnOption.Visible:
+                case ExportTableColumnOption.CurrentlyDisplayed:
                     // Even when only visible columns are exported, the accept state column is
                     // always present.
                     List<ColumnGroup> displayedGroups = viewModel.DashboardResultTableViewModel.ResultTableViewModel.ColumnGroups.ToList();
@@ -378,7 +378,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             List<string> groupKeyList)
         {
             bool includesGroupNumber = groupKeyToNumberMap != null;
-            bool includesThumbnails = exportSettings.ImagePosition == ExportImagePosition.Next;
+            bool includesThumbnails = exportSettings.ImagePosition == ExportImagePosition.TableColumn;
             var rows = new List<object[]>();
             var includedGroupKeys = new HashSet<string>(exportSettings.SelectedGroupKeys);
             // Rows are restricted to the selected groups, including hidden series, and ordered
@@ -479,12 +479,12 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
         {
             worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex, leftText, true);
             worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex + 1, rightText);
-            AddCurrentAnchorIndex(1);
+            AddCurrentAnchorIndex(1, 0);
         }
 
         private void AddRow()
         {
-            AddCurrentAnchorIndex(1);
+            AddCurrentAnchorIndex(1, 0);
         }
     }
 }

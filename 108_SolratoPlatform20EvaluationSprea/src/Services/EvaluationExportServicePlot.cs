@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
@@ -88,7 +89,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex, "Data grouping");
             worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex + 1, viewModel.PlotGroupingViewModel.GroupingModeDisplayString);
 
-            if (viewModel.PlotGroupingViewModel.GroupingMode == PlotCurveGroupingMode.Predefined)
+            if (viewModel.PlotGroupingViewModel.GroupingMode == PlotCurveGroupingMode.Custom)
             {
                 // The cast relies on Predefined mode being backed by a GroupingViewModel. Any
                 // other implementation in this mode throws InvalidCastException.
@@ -184,7 +185,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Group", 0),
                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Control", 0),
                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Sample", 0),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Relative potency", DigitsFormat)
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Relative potency", DigitsFormat)
             };
 
             // The confidence columns are added only if at least one result has them. The same flag
@@ -192,8 +193,8 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             // columns.
             if (tableModel.AnyDetailedConfidenceInterval)
             {
-                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "95% confidence low", DigitsFormat));
-                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "95% confidence high", DigitsFormat));
+                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "95% confidence low", DigitsFormat));
+                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "95% confidence high", DigitsFormat));
             }
 
             if (tableModel.AnyDetailedFitMessage)
@@ -245,11 +246,11 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             {
                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, Ec50SettingsTableRowViewModel.GroupHeader, 0),
                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, Ec50SettingsTableRowViewModel.CurveHeader, 0),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, Ec50SettingsTableRowViewModel.Ec50Header, DigitsFormat),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, Ec50SettingsTableRowViewModel.UpperAsymptoteHeader, DigitsFormat),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, Ec50SettingsTableRowViewModel.LowerAsymptoteHeader, DigitsFormat),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, Ec50SettingsTableRowViewModel.HillCoefficientHeader, DigitsFormat),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, Ec50SettingsTableRowViewModel.Chi2Header, DigitsFormat),
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, Ec50SettingsTableRowViewModel.Ec50Header, DigitsFormat),
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, Ec50SettingsTableRowViewModel.UpperAsymptoteHeader, DigitsFormat),
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, Ec50SettingsTableRowViewModel.LowerAsymptoteHeader, DigitsFormat),
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, Ec50SettingsTableRowViewModel.HillCoefficientHeader, DigitsFormat),
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, Ec50SettingsTableRowViewModel.Chi2Header, DigitsFormat),
                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, Ec50SettingsTableRowViewModel.FunctionHeader, 0)
             };
 
@@ -302,23 +303,23 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Group", 0));
             columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Control", 0));
             columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Sample", 0));
-            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Relative potency", DigitsFormat));
+            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Relative potency", DigitsFormat));
 
             // The conditional columns must be added in the same order and under the same flags as
             // the values in each row. Otherwise the cells shift under the wrong headers.
             if (tableModel.AnyDetailedConfidenceInterval)
             {
-                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "95% confidence low", DigitsFormat));
-                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "95% confidence high", DigitsFormat));
+                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "95% confidence low", DigitsFormat));
+                columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "95% confidence high", DigitsFormat));
             }
 
-            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Common slope", DigitsFormat));
-            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Common R²", DigitsFormat));
-            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Control slope", DigitsFormat));
-            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Sample slope", DigitsFormat));
-            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Control R²", DigitsFormat));
-            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Sample R²", DigitsFormat));
-            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Slope ratio S/C", DigitsFormat));
+            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Common slope", DigitsFormat));
+            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Common R²", DigitsFormat));
+            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Control slope", DigitsFormat));
+            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Sample slope", DigitsFormat));
+            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Control R²", DigitsFormat));
+            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Sample R²", DigitsFormat));
+            columns.Add(new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Slope ratio S/C", DigitsFormat));
 
             if (tableModel.AnyDetailedFitMessage)
             {
@@ -381,10 +382,10 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             var columns = new List<SpreadsheetDataColumn>
             {
                 new SpreadsheetDataColumn(SpreadsheetDataColumnType.String, "Group", 0),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Low", "0.0"),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "High", "0.0"),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "Low (%)", "0.0"),
-                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Numeric, "High (%)", "0.0")
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Low", "0.0"),
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "High", "0.0"),
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "Low (%)", "0.0"),
+                new SpreadsheetDataColumn(SpreadsheetDataColumnType.Number, "High (%)", "0.0")
             };
 
             if (tableModel.AnyDetailedFitMessage)
@@ -453,10 +454,9 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
 
             AdjustmentResponseType adjustmentResponseType = viewModel.Model.ReportPointAdjustmentModel.AssignedAdjustmentResponseType;
 
-            // Run ids come from the same curve selection used for the rows, and duplicates are
-            // removed, so the column display names cover exactly the exported runs.
-            List<Guid> runIds = CurvesToExport(exportSettings, viewModel).Select(c => c.CurveOrigin.RunId).Distinct().ToList();
-            var displayNames = new PlotCurvePointSourceDisplayNames(adjustmentResponseType, viewModel.ConcentrationUnitDisplayNameProvider, runIds);
+            // The concentration unit comes from the same curve selection used for the rows, so
+            // the column display names match the exported curves.
+            var displayNames = new PlotCurvePointSourceDisplayNames(EnumDisplayNames.ConcentrationUnitFor(CurvesToExport(exportSettings, viewModel)), adjustmentResponseType);
 
             // The list is materialised once so that the columns and every row use the same source
             // order, keeping each value under its header.
@@ -483,11 +483,11 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
         {
             PlotTableModel tableModel = viewModel.Model.TableModel;
             IEnumerable<ICurvePointSource> curvePointSources = null;
-            if (exportSettings.TableColumnOption == ExportTableColumnOption.Out)
+            if (exportSettings.TableColumnOption == ExportTableColumnOption.CurrentlyDisplayed)
             {
                 curvePointSources = tableModel.CurrentColumns.Select(c => c.Source).AsEnumerable();
             }
-            else if (exportSettings.TableColumnOption == ExportTableColumnOption.Out2D)
+            else if (exportSettings.TableColumnOption == ExportTableColumnOption.All)
             {
                 IEnumerable<CurvePointSourceColumnGroup> groups = viewModel.DashboardTableViewModel.PlotTableViewModel.SourceRoots.Cast<CurvePointSourceColumnGroup>();
                 var columnsToAdd = new List<CurvePointSourceTableColumnViewModel>();
@@ -534,7 +534,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             IEnumerable<ICurveModel> selectedGrouping = SortCurves(
                 CurvesToExport(exportSettings, viewModel), viewModel);
 
-            IMarkerProvider markers = viewModel.Model.MarkerProvider;
+            IMarkerProvider markers = new MarkerProvider(viewModel.Model.MarkerModel);
 
             foreach (var curve in selectedGrouping)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
@@ -70,7 +71,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
         {
             worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex, "Data group");
             worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex + 1, exportDataProvider.GroupingModeDisplayString);
-            if (exportDataProvider.GroupingMode == SensorgramCurveGroupingMode.OnParameterChange)
+            if (exportDataProvider.GroupingMode == SensorgramCurveGroupingMode.Custom)
             {
                 worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex + 2, exportDataProvider.GroupingChoicesDisplayString);
             }
@@ -84,8 +85,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             var table = new SpreadsheetDataTable();
 
             //Collect all Runs and inject values to create dictionary-based ICurvePointSourceDisplayNames
-            var qryRuns = CurvesToExport(exportSettings, exportDataProvider).Select(c => c.CurveOrigin.RunId).Distinct().ToList();
-            var sensorgramCurvePointSourceDisplayName = new SensorgramCurvePointSourceDisplayNames(exportDataProvider.ConcentrationUnitDisplayNameProvider, qryRuns);
+            var sensorgramCurvePointSourceDisplayName = new SensorgramCurvePointSourceDisplayNames(EnumDisplayNames.ConcentrationUnitFor(CurvesToExport(exportSettings, exportDataProvider)));
 
             var curvePointSources = GetCurvePointSources(exportSettings, exportDataProvider).ToList();
             IEnumerable<SpreadsheetDataColumn> columns = CreateSpreadsheetColumns(curvePointSources, sensorgramCurvePointSourceDisplayName);
@@ -104,11 +104,11 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             SensorgramTableModel stm = exportDataProvider.SensorgramModel.SensorgramTableModel;
             IEnumerable<ICurvePointSource> pointSources = null;
             // Only the two handled options set pointSources. Any other option returns null.
-            if (exportSettings.TableColumnOption == ExportTableColumnOption.CurrentTable)
+            if (exportSettings.TableColumnOption == ExportTableColumnOption.CurrentlyDisplayed)
             {
                 pointSources = stm.CurrentColumns.Select(c => c.Source).AsEnumerable();
             }
-            else if (exportSettings.TableColumnOption == ExportTableColumnOption.AvailableColumns)
+            else if (exportSettings.TableColumnOption == ExportTableColumnOption.All)
             {
                 var sourceRoots = exportDataProvider.DashboardTableViewModel.SensorgramTableViewModel.SourceRoots;
                 var vmsc = new List<CurvePointSourceTableColumnViewModel>();
@@ -167,7 +167,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             // on-screen order. Curves are filtered after sorting, and the filter does not change
             // the order.
             IEnumerable<ICurveModel> curves = SortCurves(CurvesToExport(exportSettings, exportDataProvider), exportDataProvider);
-            IMarkerProvider markerProvider = exportDataProvider.SensorgramModel.MarkerProvider;
+            IMarkerProvider markerProvider = new MarkerProvider(exportDataProvider.SensorgramModel.MarkerModel);
             foreach (ICurveModel curve in curves)
             {
                 // Excluded curves are skipped unless the settings ask for them. Every row that is

@@ -95,7 +95,7 @@ public class EvaluationExportPreviewViewModel: EvaluationMethodItemViewModel, IP
     {
         switch (columnOption)
         {
-            case ExportTableColumnOption.AllAvailable:
+            case ExportTableColumnOption.All:
                 return "All available";
             case ExportTableColumnOption.CurrentlyDisplayed:
                 return "Currently displayed";
@@ -112,11 +112,11 @@ public class EvaluationExportPreviewViewModel: EvaluationMethodItemViewModel, IP
     {
         switch (imagePosition)
         {
-            case ExportImagePosition.AllOnOneRow:
+            case ExportImagePosition.OneRow:
                 return "Place all thumbnails on one row";
-            case ExportImagePosition.AsMultipleRows:
+            case ExportImagePosition.MultipleRows:
                 return string.Format(System.Globalization.CultureInfo.CurrentCulture, "Place thumbnails in multiple rows, {0} thumbnails per row", imagesPerRow);
-            case ExportImagePosition.AsTableColumn:
+            case ExportImagePosition.TableColumn:
                 return "Place thumbnails as a column in the table";
             default:
                 throw new ArgumentOutOfRangeException(nameof(imagePosition), imagePosition, null);
