@@ -19,6 +19,8 @@ namespace Solrato.Platform20.Common.Positioning
         public bool PoolingEnabled => GroupType != PositioningGroupType.EmptyMix;
         [DataMember(Name = "PositioningDirection")]
         public PositioningDirection PositioningDirection { get; set; }
+        [DataMember(Name = "VialAffinity")]
+        public VialAffinity VialAffinity { get; set; }
         
         public PositioningGroup(string groupId, PositioningGroupType groupType)
         {

@@ -74,6 +74,10 @@ namespace Solrato.Platform20.Common.Positioning
         public List<PositioningGroup> Groups { get; set; } 
         public List<PlateDefinition> PlateDefinitions { get; set; }
         public int DefinedNumberOfTrays { get; set; }
+        public PositioningVialRowDirection VialRowDirection { get; set; }
+        public PositioningMode PositioningMode { get; set; }
+        public List<Positions.HotelPosition> ExcludedPositions { get; set; } = new List<Positions.HotelPosition>();
+        public bool PositionSeriesInDifferentRowsOrColumns { get; set; }
         /// <summary>
         /// True only for ContinueWithOtherPlateInSameTray; every other strategy counts as not
         /// maximizing.

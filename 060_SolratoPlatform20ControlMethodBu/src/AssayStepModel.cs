@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
         public System.Guid AssayStepIdentifier => AssayStep.TransientUniqueId;
 
-        public int NumberOfCycles => AssayStep.CycleRunCollection.Count;
+        public int NumberOfCycles => AssayStep.CycleRunCollection.CycleInstanceList.Count;
         public int NumberOfCommands => AssayStep.CycleTemplate?.CommandList?.Count ?? 0;
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
         {
             // Throws if no cycle has this id. With cycles at indexes 0..4 and the target at index
             // 1, the new cycle moves past 4, which places it just before the target.
-            var index = AssayStep.CycleRunCollection.IndexOf(
+            var index = AssayStep.CycleRunCollection.CycleInstanceList.IndexOf(
                 AssayStep.CycleRunCollection.First(c => c.InstanceId.Equals(beforeCycleId)));
             var numCyclesToBeAfter = NumberOfCycles - index;
             var cycleInstance = AssayStep.AddCycleDataRow();
@@ -256,7 +256,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
         public void RemoveCycles(IEnumerable<int> cyclesToRemove)
         {
-            foreach (var cycle in AssayStep.GetTemplateCycles(cyclesToRemove))
+            foreach (var cycle in AssayStep.CycleRunCollection.Where(c => cyclesToRemove.Contains(c.InstanceId)).ToList())
             {
                 AssayStep.RemoveCycleDataRow(cycle.CycleDataRow);
                 Model.RemoveCycle(AssayStepIdentifier, cycle.InstanceId);
@@ -275,9 +275,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
         }
 
         /// <summary>
-        /// Leaving StartUp clears every command. Entering StartUp replaces them with a single
-        /// temperature equilibration command. Positioning groups are recomputed after any real
-        /// change of type.
+        /// Positioning groups are recomputed after any real change of type.
         /// </summary>
         public void ChangeStepType(AssayStepType type)
         {
@@ -285,21 +283,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             {
                 return;
             }
-            var originalType = AssayStep.AssayStepType;
             AssayStep.UpdateType(Method.AssaySteps, type);
-
-            if (originalType == AssayStepType.StartUp)
-            {
-                this.RemoveAllCommands();
-                Refresh();
-            }
-
-            if (type == AssayStepType.StartUp)
-            {
-                this.RemoveAllCommands();
-                AddCommand(CommandType.TemperatureEquilibration);
-                Refresh();
-            }
 
             ResetPositioningGroups();
         }

@@ -40,9 +40,9 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 return;
             }
 
-            // NotDefined means "not a control": the entry is removed instead of being stored with
+            // None means "not a control": the entry is removed instead of being stored with
             // that value.
-            if (injectionControlType == MethodRunInjectionControlType.NotDefined)
+            if (injectionControlType == MethodRunInjectionControlType.None)
             {
                 if (!CachedControlTypes.TryGetValue(name, out var controlTypeSolution))
                 {
@@ -84,7 +84,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             {
                 return onExistingControlTypeSolution.ControlType;
             }
-            return MethodRunInjectionControlType.NotDefined;
+            return MethodRunInjectionControlType.None;
         }
 
         public bool IsGxpPublishedMode()

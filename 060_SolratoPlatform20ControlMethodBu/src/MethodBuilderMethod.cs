@@ -69,13 +69,12 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             CompatibilityHandler = new CompatibilityHandler(activeConfigurations, this);
             PositioningSettings = new PositioningSettingsModel(method, PositioningHandler, HotelSelectionHandler, new GroupColorProviderAdapter(new MethodBuilderWellColorProvider()), isGxPPublishedMode);
             // These direction pairs are checked only when a method is loaded, not during editing.
-            MethodLoadCompatibilityChecker = new AggregateCompatibilityChecker(
+            MethodLoadCompatibilityChecker = new AggregateCompatibilityChecker(new Interfaces.ICompatibilityChecker[] {
                 new PositioningDirectionNotSupportedCompatibilityChecker( new System.Collections.Generic.Dictionary<PositioningDirection, PositioningDirection>()
                 {
                     //These are checkes that are only applicable for method load.
-                    { PositioningDirection.BetweenRail, PositioningDirection.AlongRail },
-                    { PositioningDirection.BetweenRowBetweenColumn,PositioningDirection.BetweenRowAlongColumn},
-                }));
+                    // (all four corner directions of this version are supported, so none is mapped)
+                }) });
         }
 
         /// <summary>

@@ -81,17 +81,17 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             {
                 newSupportedInstrumentTypeMethodTemplates.AddRange(new[]
                 {
-                    new InstrumentTypeMethodTemplate { InstrumentType = InstrumentType.TopCuser4Channels },
-                    new InstrumentTypeMethodTemplate {InstrumentType = InstrumentType.FlowCuser4Channels }
+                    new InstrumentTypeMethodTemplate { InstrumentType = InstrumentType.Solrato8K },
+                    new InstrumentTypeMethodTemplate {InstrumentType = InstrumentType.Solrato8KPlus }
                 });
             }
             else
             {
                 newSupportedInstrumentTypeMethodTemplates.AddRange(new[]
                 {
-                    new InstrumentTypeMethodTemplate { InstrumentType = InstrumentType.Insight8 },
-                    new InstrumentTypeMethodTemplate { InstrumentType = InstrumentType.Pro8 },
-                    new InstrumentTypeMethodTemplate { InstrumentType = InstrumentType.Classic8 }
+                    new InstrumentTypeMethodTemplate { InstrumentType = InstrumentType.Solrato1K },
+                    new InstrumentTypeMethodTemplate { InstrumentType = InstrumentType.Solrato1KPlus },
+                    new InstrumentTypeMethodTemplate { InstrumentType = InstrumentType.Solrato1SPlus }
                 });
             }
 
@@ -134,15 +134,11 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
             newMethod.ChannelSelections.AddRange(channelSelectionForAll);
 
-            // Group steps keep their channel selections; only executable steps get the full
-            // channel set.
+            // Every step gets the full channel set.
             foreach (AssayStep assayStep in newMethod.AllStepsRecursively())
             {
-                if (assayStep.AssayStepType != AssayStepType.Group)
-                {
-                    assayStep.ChannelSelections.Clear();
-                    assayStep.ChannelSelections.AddRange(channelSelectionForAll);
-                }
+                assayStep.ChannelSelections.Clear();
+                assayStep.ChannelSelections.AddRange(channelSelectionForAll);
             }
 
             UpdateCommandConcentrationUnitType(convertToInstrumentTypeFamily, newMethod);
@@ -176,33 +172,30 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                     continue;
                 }
 
-                if (CheckAndRemoveCommand(convertToInstrumentTypeFamily, CommandType.INeedleTip, assayStep))
+                if (CheckAndRemoveCommand(convertToInstrumentTypeFamily, CommandType.Poly, assayStep))
                 {
                     polyChanged = true;
                 }
 
-                if (CheckAndRemoveCommand(convertToInstrumentTypeFamily, CommandType.LegacyInjectAndEluteSplit, assayStep))
+                if (CheckAndRemoveCommand(convertToInstrumentTypeFamily, CommandType.InjectAndElute, assayStep))
                 {
                     injectAndEluteChanged = true;
                 }
 
-                if (CheckAndRemovePreWashFromCommandType(convertToInstrumentTypeFamily, CommandType.DualInject, assayStep))
+                if (CheckAndRemovePreWashFromCommandType(convertToInstrumentTypeFamily, CommandType.Dual, assayStep))
                 {
                     dualPrewashRemoved = true;
                 }
 
-                if (CheckAndRemovePreWashFromCommandType(convertToInstrumentTypeFamily, CommandType.ABAInject, assayStep))
+                if (CheckAndRemovePreWashFromCommandType(convertToInstrumentTypeFamily, CommandType.Aba, assayStep))
                 {
                     abaPrewashRemoved = true;
                 }
 
-                // Cycles are rebuilt from scratch, with one data row for each non-group step, so
+                // Cycles are rebuilt from scratch, with one data row for each step, so
                 // that cycle rows no longer refer to removed commands or old settings.
                 assayStep.RemoveAllCycles();
-                if (assayStep.AssayStepType != AssayStepType.Group)
-                {
-                    assayStep.AddCycleDataRow();
-                }
+                assayStep.AddCycleDataRow();
 
                 foreach (AssayStep childStep in assayStep.ChildSteps.ToList())
                 {
@@ -213,38 +206,28 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                         continue;
                     }
 
-                    if (CheckAndRemoveCommand(convertToInstrumentTypeFamily, CommandType.INeedleTip, childStep))
+                    if (CheckAndRemoveCommand(convertToInstrumentTypeFamily, CommandType.Poly, childStep))
                     {
                         polyChanged = true;
                     }
 
-                    if (CheckAndRemoveCommand(convertToInstrumentTypeFamily, CommandType.LegacyInjectAndEluteSplit, childStep))
+                    if (CheckAndRemoveCommand(convertToInstrumentTypeFamily, CommandType.InjectAndElute, childStep))
                     {
                         injectAndEluteChanged = true;
                     }
 
-                    if (CheckAndRemovePreWashFromCommandType(convertToInstrumentTypeFamily, CommandType.DualInject, childStep))
+                    if (CheckAndRemovePreWashFromCommandType(convertToInstrumentTypeFamily, CommandType.Dual, childStep))
                     {
                         dualPrewashRemoved = true;
                     }
 
-                    if (CheckAndRemovePreWashFromCommandType(convertToInstrumentTypeFamily, CommandType.ABAInject, childStep))
+                    if (CheckAndRemovePreWashFromCommandType(convertToInstrumentTypeFamily, CommandType.Aba, childStep))
                     {
                         abaPrewashRemoved = true;
                     }
 
                     childStep.RemoveAllCycles();
-                    if (childStep.AssayStepType != AssayStepType.Group)
-                    {
-                        childStep.AddCycleDataRow();
-                    }
-                }
-
-                // Time-based steps need their total cycle list regenerated after the cycles were
-                // reset.
-                if (assayStep.RecurrenceType == RecurrenceType.Timebased)
-                {
-                    assayStep.BuildTotalCycleList(true);
+                    childStep.AddCycleDataRow();
                 }
             }
 
@@ -327,15 +310,15 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 // Only when converting to Platform20: if every non-INeedleTip setting shares one
                 // unit, the INeedleTip setting takes that unit as well. If the units are mixed, or
                 // there are no other settings, nothing changes.
-                ConcentrationUnitSetting firstConcentrationSetting = newMethod.ConcentrationUnitSettings.FirstOrDefault(x => x.CommandType != CommandType.INeedleTip);
+                ConcentrationUnitSetting firstConcentrationSetting = newMethod.ConcentrationUnitSettings.FirstOrDefault(x => x.CommandType != CommandType.Poly);
 
                 if (firstConcentrationSetting != null)
                 {
                     // check if other concentration units are equal
-                    bool sameUnit = newMethod.ConcentrationUnitSettings.Where(x => x.CommandType != CommandType.INeedleTip).All(y => y.ConcentrationUnitType == firstConcentrationSetting.ConcentrationUnitType);
+                    bool sameUnit = newMethod.ConcentrationUnitSettings.Where(x => x.CommandType != CommandType.Poly).All(y => y.ConcentrationUnitType == firstConcentrationSetting.ConcentrationUnitType);
                     if (sameUnit)
                     {
-                        ConcentrationUnitSetting importConcentrationSetting = newMethod.ConcentrationUnitSettings.FirstOrDefault(x => x.CommandType == CommandType.INeedleTip);
+                        ConcentrationUnitSetting importConcentrationSetting = newMethod.ConcentrationUnitSettings.FirstOrDefault(x => x.CommandType == CommandType.Poly);
 
                         if (importConcentrationSetting != null)
                         {
@@ -440,10 +423,9 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             // Positioning is reset to fixed defaults, because the source layout and excluded
             // positions do not apply to the target hotel.
             newMethod.PositioningSettings.ExcludedPositions = new List<HotelPosition>();
-            newMethod.PositioningSettings.PositioningMode = PositioningMode.DistributeSeriesEvenly;
+            newMethod.PositioningSettings.PositioningMode = PositioningMode.AutoPosition;
             newMethod.PositioningSettings.PositionSeriesInDifferentRowsOrColumns = true;
             newMethod.PositioningSettings.PreventSplitOfConcentrationSeries = true;
-            newMethod.PositioningSettings.FullPlateStrategy = FullPlateStrategy.EnableFinalWashPosition;
             // Each plate position takes the rack type of the first rack id it allows. A position
             // with no allowed ids throws.
             var plateDefinitions = firstActiveConfiguration.SystemConfiguration.Capabilities.HotelCapabilities.TrayCapabilities
@@ -470,8 +452,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
         /// </summary>
         private static void UpdateAbaAndDualCommands(List<BaseCommand> allCommands, List<BaseCommand> oldAllCommands, InstrumentTypeFamily convertToInstrumentTypeFamily, List<string> messages)
         {
-            var abaCommands = allCommands.Where(x => x.CommandType == CommandType.ABAInject).ToList();
-            var dualCommands = allCommands.Where(x => x.CommandType == CommandType.DualInject).ToList();
+            var abaCommands = allCommands.Where(x => x.CommandType == CommandType.Aba).ToList();
+            var dualCommands = allCommands.Where(x => x.CommandType == CommandType.Dual).ToList();
 
             if (convertToInstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
@@ -481,19 +463,19 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 abaCommands.ForEach(x => { x.IsFixedFlankingFlowPathValue = false; });
                 dualCommands.ForEach(x => { x.IsFixedFlowPathValue = false; });
 
-                if (oldAllCommands.Where(x => x.CommandType == CommandType.ABAInject).Any(x => x.FlowPathValue.FlowCellsInOrder.Length == 1))
+                if (oldAllCommands.Where(x => x.CommandType == CommandType.Aba).Any(x => x.FlowPathValue.FlowCellsInOrder.Length == 1))
                 {
                     messages.Add("Flow path for injections A of A-B-A commands was changed to single flow cell.");
                 }
             }
             else
             {
-                if (oldAllCommands.Where(x => x.CommandType == CommandType.DualInject).Any(x => x.FlowPathValue.FlowCellsInOrder.Length != 2))
+                if (oldAllCommands.Where(x => x.CommandType == CommandType.Dual).Any(x => x.FlowPathValue.FlowCellsInOrder.Length != 2))
                 {
                     messages.Add("Flow path for Dual commands was changed to both flow cells.");
                 }
 
-                if (oldAllCommands.Where(x => x.CommandType == CommandType.ABAInject).Any(x => x.FlowPathValue.FlowCellsInOrder.Length == 1))
+                if (oldAllCommands.Where(x => x.CommandType == CommandType.Aba).Any(x => x.FlowPathValue.FlowCellsInOrder.Length == 1))
                 {
                     messages.Add("Flow path for injections A in A-B-A commands was changed to both flow cells.");
                 }

@@ -23,8 +23,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
         public MethodRunInjectionControlType ControlTypeFor( string name )
         {
-            // Every control reads as Buffer, even names never registered.
-            return MethodRunInjectionControlType.Buffer;
+            // Every control reads as BlankControl (buffer), even names never registered.
+            return MethodRunInjectionControlType.BlankControl;
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                     },
                     DialogImage.None) == DialogResponse.Ok)
             {
-                _method.PositioningSettings.PositioningMode = PositioningMode.AllowReposition;
+                _method.PositioningSettings.PositioningMode = PositioningMode.AutoPosition;
                 return true;
             }
             return false;
@@ -111,7 +111,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                     ErrorInfo errorInfo = errorInfos[0];
                     // The trays prompt is offered only when between 1 and 5 trays are defined. A
                     // value of 0 means auto-populate, which the dialog switches to.
-                    if (errorInfo.ErrorType == ErrorType.TooFewPositionsError && _method.PositioningSettings.DefinedNumberOfTrays < 6 && _method.PositioningSettings.DefinedNumberOfTrays > 0)
+                    if (errorInfo.ErrorType == ErrorType.OutOfPositions && _method.PositioningSettings.DefinedNumberOfTrays < 6 && _method.PositioningSettings.DefinedNumberOfTrays > 0)
                     {
                         // TooFewPositionsError and  hotel does not have all trays configured
                         if (AskUserTooFewPositionsAvailableChangeToAutoPopulate())
@@ -122,7 +122,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
                     // If the error is still present and repositioning is not yet allowed, the user
                     // is offered the switch to AllowReposition and one more full run.
-                    if (errorInfos.Count > 0 && _method.PositioningSettings.PositioningMode == PositioningMode.OnlyPositionUnmovingPositions)
+                    if (errorInfos.Count > 0 && _method.PositioningSettings.PositioningMode == PositioningMode.OnlyAutoPositionNewOrChangedRows)
                     {
                         // Failed to position all solutions, but not yet allowed to reposition
                         if (AskUserNoViablePositionsAvailablePerformAutoPositioning())
@@ -167,9 +167,9 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 step.BuildTotalCycleList(forceRebuildOfTotalCycleCollection);
             switch (_method.PositioningSettings.PositioningMode)
             {
-                case PositioningMode.AllowReposition:
+                case PositioningMode.AutoPosition:
                     return RunFullAutoPositioning();
-                case PositioningMode.OnlyPositionUnmovingPositions:
+                case PositioningMode.OnlyAutoPositionNewOrChangedRows:
                     return RunPartialPositioning();
                 default:
                     // Any other mode value is treated as a programming error.
@@ -220,7 +220,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                     toleranceMl: 0,
                     positionRowType: r.PositionRowType,
                     vials: r.Vials) { PositioningId = fakedRowsId--, Group = r.Group, Cycle = -1, SeriesId = null, InjectPosition = r.InjectPosition, LockedPosition = true, InCycleWithLockedPosition = r.InCycleWithLockedPosition, MixRatio = r.MixRatio, IsMix = r.IsMix })
-                .Select(r => new PositioningCycle(new[] { r }))
+                .Select(r => new PositioningCycle { Rows = { r } })
                 .Concat(cycleList)
                 .ToList();
 
@@ -295,7 +295,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                     {
                         int i = 0;
                         foreach (InjectPosition injectPosition in _method.Hotel.Trays[row.InjectPosition.HotelPosition.TrayIndex]
-                            .GetVialListFromPosition(row.InjectPosition.HotelPosition.RackIndex, row.InjectPosition.HotelPosition.Position, _needle)
+                            .GetVialListFromPosition(row.InjectPosition.HotelPosition.RackIndex, row.InjectPosition.HotelPosition.Position)
                             .Select(v => _method.Hotel.VialPosition(v)))
                         {
                             // Vials beyond the channel count are skipped, so a row with fewer
@@ -376,7 +376,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 PositioningRow previousNeedleWash = null;
                 // Start with mix well rows and end with deposition rows
                 foreach (ICommandPositionRow posRow in commandCycleData.PositionRows
-                    .OrderBy(r => r.PositionRowType != PositionRowType.MixWell)
+                    .OrderBy(r => r.PositionRowType != PositionRowType.MixPosition)
                     .ThenBy(r => r.PositionRowType == PositionRowType.Deposition)
                     .Where(rowFilter)
                     .ToList())
@@ -387,10 +387,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                     {
                         switch (positioningRow.PositionRowType)
                         {
-                            case PositionRowType.MixWell:
+                            case PositionRowType.MixPosition:
                                 previousMixRow = positioningRow;
                                 break;
-                            case PositionRowType.InjectionSolution:
+                            case PositionRowType.Injection:
                                 // The injection solution gets the remainder of the mix fraction. A
                                 // fraction of 30 gives the mix solution 30 and the injection
                                 // solution 70.
@@ -415,7 +415,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                         }
                     }
 
-                    if (positioningRow.PositionRowType == PositionRowType.NeedleWash)
+                    if (positioningRow.PositionRowType == PositionRowType.Wash)
                     {
                         previousNeedleWash = positioningRow;
                     }
@@ -489,22 +489,22 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                             PositioningGroup g = null;
                             switch (row.PositionRowType)
                             {
-                                case PositionRowType.InjectionSolution:
+                                case PositionRowType.Injection:
                                     g = row.Channels[0].Command.PositioningGroup;
                                     break;
                                 case PositionRowType.MixSolution:
                                     g = row.Channels[0].Command.MixSolutionGroup;
                                     break;
-                                case PositionRowType.MixWell:
+                                case PositionRowType.MixPosition:
                                     g = row.Channels[0].Command.MixWellGroup;
                                     break;
-                                case PositionRowType.PreDip:
+                                case PositionRowType.Predip:
                                     g = row.Channels[0].Command.PredipGroup;
                                     break;
-                                case PositionRowType.PreDipMixSolution:
+                                case PositionRowType.PredipMixSolution:
                                     g = row.Channels[0].Command.PredipMixSolutionGroup;
                                     break;
-                                case PositionRowType.FlankingSolution:
+                                case PositionRowType.FlankingInjection:
                                     // Flanking rows are assumed to come from an AbaCommand, and
                                     // the cast throws otherwise.
                                     var flankCommand = (AbaCommand)(object)row.Channels[0].Command;
@@ -544,22 +544,22 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                             PositioningGroup g = null;
                             switch (row.PositionRowType)
                             {
-                                case PositionRowType.InjectionSolution:
+                                case PositionRowType.Injection:
                                     g = row.Channels[0].Command.PositioningGroup;
                                     break;
                                 case PositionRowType.MixSolution:
                                     g = row.Channels[0].Command.MixSolutionGroup;
                                     break;
-                                case PositionRowType.MixWell:
+                                case PositionRowType.MixPosition:
                                     g = row.Channels[0].Command.MixWellGroup;
                                     break;
-                                case PositionRowType.PreDip:
+                                case PositionRowType.Predip:
                                     g = row.Channels[0].Command.PredipGroup;
                                     break;
-                                case PositionRowType.PreDipMixSolution:
+                                case PositionRowType.PredipMixSolution:
                                     g = row.Channels[0].Command.PredipMixSolutionGroup;
                                     break;
-                                case PositionRowType.FlankingSolution:
+                                case PositionRowType.FlankingInjection:
                                     var flankCommand = (AbaCommand)(object)row.Channels[0].Command;
                                     g = flankCommand.FlankingSolutionGroup;
                                     break;

@@ -157,11 +157,6 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 return "Mix not allowed";
             }
 
-            if (source.VialContent.PositionRowType == PositionRowType.ReturnPosition && !destination.SupportsReturn)
-            {
-                return "Return not allowed";
-            }
-
             if (Method.PositioningSettings.IsPositionExcluded(repositioning.Target.DefiningPosition))
             {
                 return "One or more destination positions are excluded";
@@ -254,8 +249,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 // positions of the row, so placement keeps them there.
                 foreach (var commandPositionRow in positionToPositionRows[request.Source.DefiningPosition])
                 {
-                    commandPositionRow.LockToPositions(
-                        request.Target.Positions.Select(pos => new InjectPosition(pos)).ToList());
+                    commandPositionRow.LockToPosition(new InjectPosition(request.Target.DefiningPosition));
                 }
             }
 
@@ -282,7 +276,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                         positionRow.PositionLocked = false;
                         // If positions are locked and the position is not poolable then we need to reset the solution position to allow
                         // the new position to be used elsewhere.
-                        if (Method.PositioningSettings.PositioningMode == PositioningMode.Locked)
+                        if (Method.PositioningSettings.PositioningMode == PositioningMode.OnlyAutoPositionNewOrChangedRows)
                         {
                             foreach (var channel in positionRow.Channels)
                             {

@@ -685,6 +685,10 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 		/// </summary>
 		public FlowPathValue FlowPathValue { get; set; }
 
+		public bool IsFixedFlowPathValue { get; set; }
+
+		public bool IsFixedFlankingFlowPathValue { get; set; }
+
 		/// <summary>
 		/// Gets or sets the flow path parts that cannot be chosen for this command.
 		/// </summary>

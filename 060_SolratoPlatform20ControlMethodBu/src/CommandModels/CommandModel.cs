@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.CommandModels
         private readonly AssayStep _assayStep;
         private readonly BaseCommand _commandDataModel;
         private readonly IPositioningGroupRetriever _positioningGroupRetriever;
-        private static HashSet<CommandType> CommandsSupportingMix { get; } = new HashSet<CommandType>{ CommandType.ULD, CommandType.Wash};
+        private static HashSet<CommandType> CommandsSupportingMix { get; } = new HashSet<CommandType>{ CommandType.Wash};
 
         public CommandModel(IFullParameterModel parameterModel, 
             Method method,
@@ -51,8 +51,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.CommandModels
             PositioningGroup = new PositioningGroupModel(commandDataModel, cmd => cmd.PositioningGroup);
 
             PositioningGroups = new CommandPositioningGroupModel(method, assayStep, commandDataModel, positioningGroupRetriever);
-            // The row type is fixed to WashInCycle for every command type.
-            VariableChanged = new VariableChangedModel(method, assayStep, commandDataModel, PositionRowType.WashInCycle, positioningGroupRetriever);
+            // The row type is fixed to Injection for every command type.
+            VariableChanged = new VariableChangedModel(method, assayStep, commandDataModel, PositionRowType.Injection, positioningGroupRetriever);
             ConcentrationUnitProvider = new ConcentrationUnitProvider(method, commandDataModel.CommandType);
         }
 

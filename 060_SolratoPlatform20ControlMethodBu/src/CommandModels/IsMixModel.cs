@@ -40,7 +40,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.CommandModels
                 // A variable mix solution has its cycle entries reset to match the new mix groups.
                 if (Command.IsMixSolutionVariable)
                 {
-                    Method.ResetSolutionForCommandoInCycles(Command, PositionRowType.MixSolutionInCycle);
+                    Method.ResetSolutionForCommandoInCycles(Command, PositionRowType.MixSolution);
                 }
             }
             else

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.CommandModels
             }
             else
             {
-                _variableChanged.ResetPositioningGroupToDefault(PositioningGroupType.UseRunningBuffer);
+                _variableChanged.ResetPositioningGroupToDefault(PositioningGroupType.Default);
             }
             // Cycles are refreshed before groups, so empty groups are removed after the cycles are
             // rebuilt.

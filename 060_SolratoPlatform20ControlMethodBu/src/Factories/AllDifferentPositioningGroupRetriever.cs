@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
             }
             while (parameters.Settings.HasGroup(groupName));
             return parameters.Settings.GetOrCreateGroup(groupName, false,
-                PositioningDirection.Columns, PositioningGroupType.Unspecified);
+                PositioningDirection.BottomLeft, PositioningGroupType.Default);
         }
     }
 }

@@ -223,7 +223,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
             {
                 case CommandType.Capture:
                     return new CaptureCommand(name, nameIdentifier);
-                case CommandType.CarryOver:
+                case CommandType.CarryOverControl:
                     return new CarryOverCommand(name, nameIdentifier);
                 case CommandType.Enhancement:
                     return new EnhancementCommand(name, nameIdentifier);
@@ -247,19 +247,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                     return new DualCommand(name, nameIdentifier);
                 case CommandType.EjectTray:
                     return new EjectTrayCommand(name, nameIdentifier);
-                case CommandType.InjectImmobilization:
-                    // The immobilization inject starts on flow cells 1 and 2 in that order.
-                    return InjectImmobilizationCommand.CreateDefaultInjectCommand(name, nameIdentifier,new FlowPathValue(new int[] { 1, 2 }));
-                case CommandType.InjectImmobilizationForTest:
-                    return InjectImmobilizationCommand.CreateDefaultLigandInjectCommandForTest(name, nameIdentifier, new FlowPathValue(new int[] { 1, 2 }));
-                case CommandType.WashImmobilization:
-                    return CommandWithTemplateCreator.CreateWashImmobilizationCommand(new WashCommandTemplate(name, 0, "", ""), nameIdentifier);
-                case CommandType.AimForImmobilization:
-                case CommandType.TestInject:
-                    // Both types produce the same ligand test inject command, built from a
-                    // template holding empty strings, zeros and false flags.
+                case CommandType.ImmobilizationLigandTestInjection:
+                    // Built from a template holding empty strings, zeros and false flags.
                     return CommandWithTemplateCreator.CreateLigandTestInjectCommand(new LigandTestInjectCommandTemplate(name, 0, "", "", 0, 0, false, false, 0, "", false, false, "", 0, 0, false, ""), nameIdentifier);
-                case CommandType.AimFor:
+                case CommandType.ImmobilizationLigandAimForInject:
                     return CommandWithTemplateCreator.CreateLigandAimForImmobilizationCommand(new LigandAimForCommandTemplate(name, 0, "", "", 0, 0, false, 0, "", false, 0), nameIdentifier);
                 case CommandType.Poly:
                     return new PolyCommand(name, nameIdentifier);

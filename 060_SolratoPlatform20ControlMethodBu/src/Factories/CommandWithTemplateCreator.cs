@@ -28,8 +28,9 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
 
             // The wash command starts with an empty flow path; CreateCommand in the immobilization
             // factory relies on this to keep wash commands off the step's flow path.
-            return new WashImmobilizationCommand(nameIdentifier, new FlowPathValue(Array.Empty<int>()))
+            return new WashImmobilizationCommand(commandTemplate.Name, nameIdentifier, CommandTypeImmobilization.Wash, FlowPathSelection.FlowCell1)
             {
+                FlowPathValue = new FlowPathValue(Array.Empty<int>()),
                 SolutionName = commandTemplate.Solution,
                 Comment = commandTemplate.Comment,
             };
@@ -139,10 +140,11 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
         {
             // No null check happens before commandTemplate.Name is read, so a null template fails
             // here rather than in the update method's null check.
-            var command = InjectImmobilizationCommand.CreateDefaultInjectCommand(
+            var command = new InjectImmobilizationCommand(
                 commandTemplate.Name,
                 nameIdentifier,
-                new FlowPathValue(new[] { 1 }));
+                CommandTypeImmobilization.Inject,
+                FlowPathSelection.FlowCell1) { FlowPathValue = new FlowPathValue(new[] { 1 }) };
             UpdateInjectImmobilizationCommand(command, commandTemplate);
             return command;
         }
@@ -159,10 +161,11 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
         {
             // As with the plain inject, the template name is read before any null check.
             var command =
-                InjectImmobilizationCommand.CreateDefaultInjectCommand(
+                new InjectImmobilizationCommand(
                     commandTemplate.Name,
                     nameIdentifier,
-                    new FlowPathValue(new[] { 1 }));
+                    CommandTypeImmobilization.LigandInject,
+                    FlowPathSelection.FlowCell1) { FlowPathValue = new FlowPathValue(new[] { 1 }) };
             UpdateInjectImmobilizationCommand(command, commandTemplate);
             return command;
         }
@@ -198,10 +201,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
 
             // Only a LigandInjectCommandTemplate yields a ligand inject command, and only that
             // kind is marked as having a variable solution.
-            command.CommandType = commandTemplate is LigandInjectCommandTemplate
-                                      ? CommandType.LigandInjectImmobilizationCommand
-                                      : CommandType.InjectCommand;
-            if (command.CommandType == CommandType.LigandInjectImmobilizationCommand)
+            command.CommandImmobilizationType = commandTemplate is LigandInjectCommandTemplate
+                                      ? CommandTypeImmobilization.LigandInject
+                                      : CommandTypeImmobilization.Inject;
+            if (command.CommandImmobilizationType == CommandTypeImmobilization.LigandInject)
             {
                 command.IsSolutionVariable = true;
             }

@@ -43,13 +43,13 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                 : CreateNew(parameters);
             // Every non-wash command that has any flow cells takes the step's flow path, which
             // replaces the flow cell 1 default set from templates.
-            if (command.CommandType != CommandType.WashImmobilizationCommand
+            if (!(command is WashImmobilizationCommand)
                 && command.FlowPathValue.FlowCellsInOrder.Any())
             {
                 // A cast is used here, so this line throws if a non-wash command is created for a
                 // step that is not an immobilization step.
                 var step = (AssayStepImmobilization)parameters.Step;
-                command.FlowPathValue = step.FlowPathValue;
+                command.FlowCellSelection = command.FlowPathSelectionToCommandFlowPath(step.FlowCellInUse);
             }
 
             // Groups are assigned after the flow path is settled, for both template-built and new
@@ -100,15 +100,14 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                                  + 1;
             switch (parameters.Type)
             {
-                case CommandType.InjectCommand:
-                    return InjectImmobilizationCommand.CreateDefaultInjectCommand(
+                case CommandType.Analyte:
+                    return new InjectImmobilizationCommand(
                         "Injection",
                         nameIdentifier,
-                        step.FlowPathValue);
-                case CommandType.WashImmobilizationCommand:
-                    // The wash command gets a zeroed flow path of the same length as the step's,
-                    // e.g. 4 cells give {0,0,0,0}, so it still has flow cells.
-                    return new WashImmobilizationCommand(nameIdentifier, new FlowPathValue(new int[step.FlowPathValue.FlowCellsInOrder.Length]));
+                        CommandTypeImmobilization.Inject,
+                        step.FlowCellInUse);
+                case CommandType.Wash:
+                    return new WashImmobilizationCommand("Wash", nameIdentifier, CommandTypeImmobilization.Wash, step.FlowCellInUse);
                 default:
                     throw new ArgumentException("Command type is not supported by this factory.");
             }

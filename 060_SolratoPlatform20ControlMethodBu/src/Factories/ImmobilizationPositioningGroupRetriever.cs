@@ -50,23 +50,22 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                     {
                         // Each ligand inject gets a fresh "Ligand" group and never reuses an
                         // existing one.
-                        case CommandType.LigandInjectImmobilizationCommand:
+                        case CommandType.Analyte when (command as BaseImmobilizationCommand)?.CommandImmobilizationType == CommandTypeImmobilization.LigandInject:
                             return settings.CreateNewGroupWithPrefix(
                                 "Ligand",
                                 false,
                                 AllGroupsPositioningDirection,
-                                PositioningGroupType.Ligand,
-                                VialAffinity.None);
+                                PositioningGroupType.Ligand);
                         // Ligand aim-for and test inject commands reuse a group only from other
                         // ligand solution groups.
-                        case CommandType.LigandAimForImmobilizationCommand:
-                        case CommandType.LigandTestInjectCommand:
+                        case CommandType.ImmobilizationLigandAimForInject:
+                        case CommandType.ImmobilizationLigandTestInjection:
                             return GetGroupForSolutionOrCreate(
                                 settings,
                                 command.SolutionName,
                                 parameters.Step,
-                                PositioningGroupType.LigandSolution,
-                                new[] { PositioningGroupType.LigandSolution });
+                                PositioningGroupType.Ligand,
+                                new[] { PositioningGroupType.Ligand });
                         default:
                             return GetGroupForSolutionOrCreate(
                                 settings,
@@ -75,7 +74,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                                 PositioningGroupsBusiness.GetGeneralPositioningGroupTypeForCommand(
                                     command,
                                     parameters.Step.AssayStepType),
-                                new[] { PositioningGroupType.General, PositioningGroupType.NewCycleGeneral });
+                                new[] { PositioningGroupType.General, PositioningGroupType.General });
                     }
 
                 case PositionGroupType.MixSolution:
@@ -86,15 +85,14 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                         PositioningGroupsBusiness.GetGeneralPositioningGroupTypeForCommand(
                             command,
                             parameters.Step.AssayStepType),
-                        new[] { PositioningGroupType.General, PositioningGroupType.NewCycleGeneral });
+                        new[] { PositioningGroupType.General, PositioningGroupType.General });
                 // Each mix well gets a new group of its own; see RequiresUniqueGroup.
                 case PositionGroupType.MixPosition:
                     return settings.CreateNewGroupWithPrefix(
                         "MixWell",
                         false,
                         AllGroupsPositioningDirection,
-                        PositioningGroupType.One,
-                        VialAffinity.None);
+                        PositioningGroupType.EmptyMix);
                 default:
                     throw new ArgumentException("Invalid group type for this position group retriever.");
             }
@@ -125,8 +123,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                 solution,
                 true,
                 AllGroupsPositioningDirection,
-                type,
-                VialAffinity.None);
+                type);
             result.GroupIndex = index;
             return result;
         }

@@ -38,9 +38,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
             command.IsMolecularWeightVariable = true;
             command.IsDilutionVariable = true;
 
-            // Only analysis and dock-only commands lose their dissociation time.
-            if (command.CommandType == CommandType.AnalysisCommand
-                || command.CommandType == CommandType.DockOnlyCommand)
+            // Only analysis commands lose their dissociation time.
+            if (command.CommandType == CommandType.Analyte)
             {
                 command.DissociationTime = 0;
             }

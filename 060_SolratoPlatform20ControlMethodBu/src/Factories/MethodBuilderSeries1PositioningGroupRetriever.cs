@@ -25,18 +25,15 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
         /// </summary>
         private static HashSet<CommandType> AnalyteLikeCommands { get; } = new HashSet<CommandType>
         {
-            CommandType.AnalyteInjection,
-            CommandType.Predip,
-            CommandType.DualCommand,
-            CommandType.AbaDilutionCurve,
-            CommandType.BufferInjection,
-            CommandType.ContactTime
+            CommandType.Analyte,
+            CommandType.Dual,
+            CommandType.Aba
         };
 
         /// <summary>
         /// Commands in this set are placed after the existing groups, not before them.
         /// </summary>
-        private static HashSet<CommandType> CommandsThatShouldBePositionedAfterLastCommand { get; } = new HashSet<CommandType> { CommandType.Comment };
+        private static HashSet<CommandType> CommandsThatShouldBePositionedAfterLastCommand { get; } = new HashSet<CommandType>();
 
         /// <summary>
         /// Steps whose commands are all placed in the reagent rack and share named groups instead
@@ -45,14 +42,13 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
         private static HashSet<AssayStepType> AssayStepsThatAreReagentRackExclusive { get; } = new HashSet<AssayStepType>
         {
             AssayStepType.Immobilization,
-            AssayStepType.Neutralization,
             AssayStepType.Conditioning
         };
 
         /// <summary>
         /// Commands in this set have no positioning group for any row type.
         /// </summary>
-        private static HashSet<CommandType> CommandsThatNeverHavePositioningGroup { get; } = new HashSet<CommandType> { CommandType.Stabilize };
+        private static HashSet<CommandType> CommandsThatNeverHavePositioningGroup { get; } = new HashSet<CommandType>();
 
         /// <inheritdoc />
         public PositioningGroup GetPositioningGroup(PositioningGroupParameters parameters)
@@ -66,16 +62,13 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
 
             var isFillingCommand = AssayStepsThatAreReagentRackExclusive.Contains(parameters.Step.AssayStepType);
             // This gives the same result as isFillingCommand || !analyteLike. Only analyte-like
-            // commands outside filling steps use PositioningDirection.First.
+            // commands outside filling steps use PositioningDirection.BottomLeft.
             var direction = AssayStepsThatAreReagentRackExclusive.Contains(parameters.Step.AssayStepType) || !AnalyteLikeCommands.Contains(parameters.Command.CommandType)
-                          ? PositioningDirection.GoToLeftTopAfterFullColumn
-                          : PositioningDirection.First;
+                          ? PositioningDirection.BottomRight
+                          : PositioningDirection.BottomLeft;
 
             var name = PositioningGroupsBusiness.GetDefaultGroupName(parameters.Command.CommandType);
             var prefix = PositioningGroupsBusiness.GetCommandTypeGroupPrefix(parameters.Command.CommandType);
-            var groupPosition = CommandsThatShouldBePositionedAfterLastCommand.Contains(parameters.Command.CommandType)
-                              ? GroupPosition.Last
-                              : GroupPosition.First;
 
             switch (parameters.RowType)
             {
@@ -85,7 +78,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                             MixSolution,
                             true,
                             direction,
-                            PositioningGroupType.Mixer);
+                            PositioningGroupType.MixWith);
                     }
 
                 case PositionGroupType.MixPosition:
@@ -94,7 +87,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                             MixPosition,
                             false,
                             direction,
-                            PositioningGroupType.MixReservoir);
+                            PositioningGroupType.EmptyMix);
                     }
 
                 case PositionGroupType.GeneralPredip:
@@ -107,8 +100,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                         return parameters.Settings.GetOrCreateGroup(
                             analyteLike ? prefix : name,
                             true,
-                            PositioningDirection.GoToLeftTopAfterFullColumn,
-                            PositioningGroupType.MethodBuilderPredip);
+                            PositioningDirection.BottomRight,
+                            PositioningGroupType.Predip);
                     }
 
                 case PositionGroupType.General:
@@ -116,7 +109,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                         var positioningGroupType = PositioningGroupsBusiness.GetGeneralPositioningGroupTypeForCommand(parameters.Command, parameters.Step.AssayStepType);
 
                         // Comments and analyte like commands outside of filling steps are positioned in their own solo group.
-                        var onSoloGroup = (parameters.Command.CommandType == CommandType.Comment || analyteLike) && !isFillingCommand;
+                        var onSoloGroup = analyteLike && !isFillingCommand;
 
                         if (onSoloGroup)
                         {
@@ -124,9 +117,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                                 prefix,
                                 false,
                                 direction,
-                                positioningGroupType,
-                                VialAffinity.Solo,
-                                groupPosition);
+                                positioningGroupType);
                         }
 
                         return parameters.Settings.GetOrCreateGroup(name, true, direction, positioningGroupType);
@@ -140,8 +131,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                         return parameters.Settings.GetOrCreateGroup(
                             isFillingCommand ? name : FlankingSolution,
                             true,
-                            PositioningDirection.GoToLeftTopAfterFullColumn,
-                            isFillingCommand ? PositioningGroupType.ImmobilizationReagents : PositioningGroupType.MethodBuilderFlankingSolution);
+                            PositioningDirection.BottomRight,
+                            isFillingCommand ? PositioningGroupType.ImmobilizationInjection : PositioningGroupType.AbaFlankingSolution);
                     }
 
                 case PositionGroupType.GeneralPolyPart:
@@ -154,16 +145,14 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                                 name,
                                 true,
                                 direction,
-                                PositioningGroupType.InjectionAssayStep,
-                                VialAffinity.Solo);
+                                PositioningGroupType.General);
                         }
 
                         return parameters.Settings.CreateNewGroupWithPrefix(
                             prefix,
                             false,
                             direction,
-                            PositioningGroupType.InjectionAssayStep,
-                            VialAffinity.Solo);
+                            PositioningGroupType.General);
                     }
 
                 case PositionGroupType.DepositionSolution:
@@ -172,7 +161,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                             DepositionPosition,
                             true,
                             direction,
-                            PositioningGroupType.ImmobilizationDeposition);
+                            PositioningGroupType.General);
                     }
 
                 case PositionGroupType.ElutionSolution:
@@ -181,7 +170,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                             ElutionPosition,
                             true,
                             direction,
-                            PositioningGroupType.ImmobilizationElution);
+                            PositioningGroupType.General);
                     }
 
                 case PositionGroupType.WashSolution:
@@ -198,7 +187,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                             ReturnPosition,
                             false,
                             direction,
-                            PositioningGroupType.ReturnToStartBuffer);
+                            PositioningGroupType.EmptyMix);
                     }
 
                 default:

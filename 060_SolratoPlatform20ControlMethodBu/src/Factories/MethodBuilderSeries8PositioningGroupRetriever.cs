@@ -20,45 +20,34 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
         /// </summary>
         private static HashSet<CommandType> DefaultGroupedGroupTypes { get; } = new HashSet<CommandType>
         {
-            CommandType.Prime,
-
             // For these commands the PositioningGroup is too unpredictable, so we allow regrouping
-            CommandType.Capture,
-            CommandType.FlowPath,
-            CommandType.GenericInjection,
-            CommandType.Pause
+            CommandType.Capture
         };
 
         /// <summary>
         /// Commands that fill from the first position. All other commands use
-        /// GoToLeftTopAfterFullColumn.
+        /// BottomRight.
         /// </summary>
         private static HashSet<CommandType> BottomLeftTypes { get; } = new HashSet<CommandType>
         {
-            CommandType.AbaDilutionCurve,
-            CommandType.AnalyteInjection,
-            CommandType.BufferInjection,
-            CommandType.Predip,
-            CommandType.DualCommand
+            CommandType.Aba,
+            CommandType.Analyte,
+            CommandType.Dual
         };
 
         private static HashSet<CommandType> PooledTypes { get; } = new HashSet<CommandType>
         {
-            CommandType.Prime,
-
             // For these commands the PositioningGroup is too unpredictable, so we allow regrouping
-            CommandType.Capture,
-            CommandType.FlowPath,
-            CommandType.GenericInjection
+            CommandType.Capture
         };
 
         /// <summary>
         /// Predip is in BottomLeftTypes, but its predip rows are forced to
-        /// GoToLeftTopAfterFullColumn.
+        /// BottomRight.
         /// </summary>
-        private static HashSet<CommandType> PredipAlwaysOnRightPlate { get; } = new HashSet<CommandType> { CommandType.Predip };
+        private static HashSet<CommandType> PredipAlwaysOnRightPlate { get; } = new HashSet<CommandType>();
 
-        private static HashSet<CommandType> CommandsThatNeverHavePositioningGroup { get; } = new HashSet<CommandType> { CommandType.Stabilize };
+        private static HashSet<CommandType> CommandsThatNeverHavePositioningGroup { get; } = new HashSet<CommandType>();
 
         /// <inheritdoc />
         public PositioningGroup GetPositioningGroup(PositioningGroupParameters parameters)
@@ -73,10 +62,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
             // off.
             var pooled = PooledTypes.Contains(parameters.Command.CommandType);
             var direction = BottomLeftTypes.Contains(parameters.Command.CommandType)
-                          ? PositioningDirection.First
-                          : PositioningDirection.GoToLeftTopAfterFullColumn;
+                          ? PositioningDirection.BottomLeft
+                          : PositioningDirection.BottomRight;
             var predipDirection = PredipAlwaysOnRightPlate.Contains(parameters.Command.CommandType)
-                          ? PositioningDirection.GoToLeftTopAfterFullColumn
+                          ? PositioningDirection.BottomRight
                           : direction;
 
             var name = PositioningGroupsBusiness.GetDefaultGroupName(parameters.Command.CommandType);
@@ -93,8 +82,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                         return parameters.Settings.GetOrCreateGroup(
                             MixSolution,
                             true,
-                            PositioningDirection.First,
-                            PositioningGroupType.Mixer);
+                            PositioningDirection.BottomLeft,
+                            PositioningGroupType.MixWith);
                     }
 
                 case PositionGroupType.MixPosition:
@@ -102,8 +91,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                         return parameters.Settings.GetOrCreateGroup(
                             MixPosition,
                             false,
-                            PositioningDirection.GoToLeftTopAfterFullColumn,
-                            PositioningGroupType.MixReservoir);
+                            PositioningDirection.BottomRight,
+                            PositioningGroupType.EmptyMix);
                     }
 
                 case PositionGroupType.GeneralPredip:
@@ -112,8 +101,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                         // General predip rows and mix-solution predip rows go to different group
                         // types, even though they share the same name rules.
                         var type = parameters.RowType == PositionGroupType.GeneralPredip
-                                 ? PositioningGroupType.MethodBuilderPredip
-                                 : PositioningGroupType.MethodBuilderPredipMixer;
+                                 ? PositioningGroupType.Predip
+                                 : PositioningGroupType.PredipMixSolution;
 
                         if (grouped)
                         {
@@ -121,16 +110,14 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                                 name,
                                 true,
                                 predipDirection,
-                                type,
-                                VialAffinity.Solo);
+                                type);
                         }
 
                         return parameters.Settings.CreateNewGroupWithPrefix(
                             prefix,
                             true,
                             predipDirection,
-                            type,
-                            VialAffinity.Solo);
+                            type);
                     }
 
                 case PositionGroupType.General:
@@ -143,8 +130,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                                 direction,
                                 PositioningGroupsBusiness.GetGeneralPositioningGroupTypeForCommand(
                                     parameters.Command,
-                                    parameters.Step.AssayStepType),
-                                VialAffinity.Solo);
+                                    parameters.Step.AssayStepType));
                         }
 
                         return parameters.Settings.CreateNewGroupWithPrefix(
@@ -153,8 +139,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                             direction,
                             PositioningGroupsBusiness.GetGeneralPositioningGroupTypeForCommand(
                                 parameters.Command,
-                                parameters.Step.AssayStepType),
-                            VialAffinity.Solo);
+                                parameters.Step.AssayStepType));
                     }
 
                 case PositionGroupType.FlankingSolution:
@@ -165,8 +150,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                         return parameters.Settings.GetOrCreateGroup(
                             "FlankingSolutionGroup",
                             true,
-                            PositioningDirection.GoToLeftTopAfterFullColumn,
-                            PositioningGroupType.MethodBuilderFlankingSolution);
+                            PositioningDirection.BottomRight,
+                            PositioningGroupType.AbaFlankingSolution);
                     }
 
                 default:

@@ -19,12 +19,11 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                 return WellColor.WhiteBrush;
             }
 
-            // A booked well whose channel is unused is light gray when it belongs to the
-            // unused-position group and dark gray otherwise. Control colours never apply to such a
-            // well.
+            // A booked well whose channel is unused takes the default colour. Control colours never
+            // apply to such a well.
             if (!vial.VialContent.IsChannelUsed)
             {
-                return vial.Group?.GroupType == PositioningGroupType.MethodBuilderUnusedPosition ? WellColor.LightGray : WellColor.DarkGray;
+                return WellColor.DefaultWellColor;
             }
 
             switch (controlType)
@@ -33,8 +32,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                     return WellColor.PositiveControlWellColor;
                 case MethodRunInjectionControlType.NegativeControl:
                     return WellColor.NegativeControlWellColor;
-                case MethodRunInjectionControlType.GlobalControl:
-                    return WellColor.GlobalControl;
+                case MethodRunInjectionControlType.BlankControl:
+                    return WellColor.BlankWellColor;
                 default:
                     // Any other control type takes the colour of the well's group.
                     return WellColoring.ColorFor(vial.Group);

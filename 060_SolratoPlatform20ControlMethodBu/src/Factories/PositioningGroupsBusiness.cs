@@ -49,57 +49,22 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
         {
             switch (command.CommandType)
             {
-                case CommandType.AnalyteInjection:
-                    // Analyte injections change group type by step. Regeneration and MethodBased
-                    // steps each get their own extra-wash type.
-                    if (assayStepType == AssayStepType.Regeneration)
-                    {
-                        return PositioningGroupType.MethodBuilderExtraWashContactTimeByRegenration;
-                    }
-
-                    if (assayStepType == AssayStepType.MethodBased)
-                    {
-                        return PositioningGroupType.MethodBuilderExtraWashContactTimeAnalysis;
-                    }
-
-                    return PositioningGroupType.MethodBuilderAnalyteCommands;
+                case CommandType.Analyte:
+                    return PositioningGroupType.Analyte;
 
                 case CommandType.Capture:
-                    return PositioningGroupType.MethodBuilderCaptureCommands;
-                case CommandType.BufferTransfer:
-                    return PositioningGroupType.MethodBuilderBufferTransferCommands;
-                case CommandType.GenericInjection:
-                    return PositioningGroupType.MethodBuilderGenericInjectionCommands;
-                case CommandType.BufferInjection:
-                    return PositioningGroupType.MethodBuilderBufferInjectionCommands;
-                case CommandType.FlowPath:
-                    return PositioningGroupType.MethodBuilderFlowpathCommands;
-                case CommandType.Predip:
-                    return PositioningGroupType.MethodBuilderPredipCommands;
-                case CommandType.Pause:
-                    return PositioningGroupType.MethodBuilderPause;
-                case CommandType.Prime:
-                    return PositioningGroupType.Wash;
-                case CommandType.AbaDilutionCurve:
-                    return PositioningGroupType.ImmobilizationReagents;
-                case CommandType.DualCommand:
+                    return PositioningGroupType.Capture;
+                case CommandType.Aba:
+                    return PositioningGroupType.AbaSolution;
+                case CommandType.Dual:
                     // A DualCommand that is not a DualPartCommand, or whose part is not Surface1,
                     // falls to the second dual-injection type.
-                    return (command as DualPartCommand)?.InjectionPart == InjectionPart.Surface1 ?
-                           PositioningGroupType.MethodBuilderDualInjection1 :
-                           PositioningGroupType.MethodBuilderDualInjection2;
-                case CommandType.BarcodeScan:
-                    return PositioningGroupType.MethodBuilderReagentLoading;
-                case CommandType.Startup:
-                case CommandType.Shutdown:
-                    return PositioningGroupType.MethodBuilderStartupShutdown;
-                case CommandType.ContactTime:
-                    return PositioningGroupType.MethodBuilderContactTime;
-                case CommandType.Comment:
-                    return PositioningGroupType.MethodBuilderComment;
+                    return (command as DualPartCommand)?.InjectionPart == InjectionPart.A ?
+                           PositioningGroupType.DualA :
+                           PositioningGroupType.DualB;
                 default:
-                    // Command types not listed here, such as Stabilize, get Undefined.
-                    return PositioningGroupType.Undefined;
+                    // Command types not listed here get Default.
+                    return PositioningGroupType.Default;
             }
         }
     }

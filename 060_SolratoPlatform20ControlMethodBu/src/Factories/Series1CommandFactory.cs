@@ -25,12 +25,12 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
         {
             var index = parameters.Index;
 
-            // AbaDilutionCurve and DualCommand are built directly with their own constructors.
+            // Aba and Dual are built directly with their own constructors.
             // Every other type goes through CommandFactory.
-            BaseCommand command = parameters.Type == CommandType.AbaDilutionCurve ?
-                new AbaCommand(string.Empty, index, false) :
-                parameters.Type == CommandType.DualCommand ?
-                    (BaseCommand)new DualCommand(string.Empty, index, false) :
+            BaseCommand command = parameters.Type == CommandType.Aba ?
+                new AbaCommand(string.Empty, index) :
+                parameters.Type == CommandType.Dual ?
+                    (BaseCommand)new DualCommand(string.Empty, index) :
                     CommandFactory.CreateCommand(parameters.Type, string.Empty, index);
 
             var method = parameters.Method;
@@ -41,10 +41,6 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                     // The default flow path for a capture depends on the method's flow cells and
                     // on the commands already in the step's cycle template.
                     command.FlowPathValue = CommandFactory.CreateCaptureDefaultFlowPathValue(method.UseFlowCells, method.ReferenceFlowCells, step.CycleTemplate.CommandList);
-                    break;
-                case CommandType.Prime:
-                    // Prime keeps whatever flow path the command was created with. No method flow
-                    // cells are applied.
                     break;
                 default:
                     // A fresh array is passed, so the command does not hold the method's

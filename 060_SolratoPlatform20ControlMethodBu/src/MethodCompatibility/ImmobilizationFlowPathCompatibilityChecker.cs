@@ -32,17 +32,32 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.MethodCompatibility
 				var serialFlowCellAssaySteps = immMethod.AllStepsRecursively()
 					.OfType<AssayStepImmobilization>()
 					.Where(q => !_immobilizationFlowPaths.All(y => y.ImmobilizationFlowPathSelections
-						.Any(z => z.NormalFlowPath.SequenceEqual(q.FlowPathValue.FlowCellsInOrder))))
+						.Any(z => z.NormalFlowPath.SequenceEqual(FlowCellsInOrder(q.FlowCellInUse)))))
 					.ToList();
 
 				if (serialFlowCellAssaySteps.Any())
 				{
 					// Only the first offending step's flow cells are named in the error.
-					errors.Add("Serial addressing of flow cells " + string.Join(",", serialFlowCellAssaySteps.First().FlowPathValue.FlowCellsInOrder));
+					errors.Add("Serial addressing of flow cells " + string.Join(",", FlowCellsInOrder(serialFlowCellAssaySteps.First().FlowCellInUse)));
 				}
 			}
 
 			return errors;
+		}
+
+		/// <summary>
+		/// The flow cells a step's selection flows through, in order (as the commands' flow path map reads it).
+		/// </summary>
+		private static int[] FlowCellsInOrder(FlowPathSelection selection)
+		{
+			switch (selection)
+			{
+				case FlowPathSelection.FlowCell1: return new[] { 1 };
+				case FlowPathSelection.FlowCell2: return new[] { 2 };
+				case FlowPathSelection.BothInSeries:
+				case FlowPathSelection.FlowCell2ActivateDeactivateInFlowCell1: return new[] { 1, 2 };
+				default: return new int[0];
+			}
 		}
 	}
 }

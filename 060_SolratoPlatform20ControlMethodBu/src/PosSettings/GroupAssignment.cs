@@ -48,6 +48,6 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
 
         public static NullGroupColorProvider Instance { get; } = new NullGroupColorProvider();
 
-        public Control.Common.Components.Microplate.WellColor GetColorFor(PositioningGroup group) => Control.Common.Components.Microplate.WellColor.UnusedWhite;
+        public Control.Common.Components.Microplate.WellColor GetColorFor(PositioningGroup group) => Control.Common.Components.Microplate.WellColor.WhiteBrush;
     }
 }

@@ -66,11 +66,6 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
                 case PositionGroupType.ReturnPosition:
                     return "Target position for ";
                 case PositionGroupType.General:
-                    if (commandType == CommandType.Dilution)
-                    {
-                         return "Analyte solution for ";
-                    }
-
                     return "";
                 default:
                     return "";
@@ -105,16 +100,16 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
         private IEnumerable<MethodRunInjectionControlType> AllControlTypes { get; }
         public WellColor DefaultColor { get; }
         /// <summary>
-        /// The default colour is shown when no control types are given, or when Sample is among
+        /// The default colour is shown when no control types are given, or when None is among
         /// them.
         /// </summary>
         public bool ShowDefault => AllControlTypes.Any() == false ||
-                                   AllControlTypes.Contains(MethodRunInjectionControlType.Sample);
+                                   AllControlTypes.Contains(MethodRunInjectionControlType.None);
         /// <summary>
-        /// Sample is left out here because ShowDefault already stands for it.
+        /// None is left out here because ShowDefault already stands for it.
         /// </summary>
         public IEnumerable<MethodRunInjectionControlType> ControlTypes => AllControlTypes.Where(
-            c => c != MethodRunInjectionControlType.Sample);
+            c => c != MethodRunInjectionControlType.None);
 
         public override bool Equals(object obj)
         {
@@ -122,8 +117,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
         }
 
         /// <summary>
-        /// Equality compares DefaultColor and the non-Sample control types in order. Two values
-        /// that differ only in whether Sample is present compare equal, even though their
+        /// Equality compares DefaultColor and the non-None control types in order. Two values
+        /// that differ only in whether None is present compare equal, even though their
         /// ShowDefault may differ.
         /// </summary>
         public bool Equals(GroupColors other)

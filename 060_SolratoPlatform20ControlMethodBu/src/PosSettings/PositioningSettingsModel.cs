@@ -32,10 +32,11 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
                 .WithListener(OnValueChange);
 
             // The getter reads MaximizeTrayUsage, but the setter writes FullPlateStrategy, where
-            // true maps to Fill and false to CycleBalance.
+            // true maps to ContinueWithOtherPlateInSameTray and false to
+            // ContinueWithSamePlatePositionInNextTray.
             MaximizeUsage = RepositoryValue.Create(settings,
                 s => s.MaximizeTrayUsage,
-                (s, v) => s.FullPlateStrategy = v ? FullPlateStrategy.Fill : FullPlateStrategy.CycleBalance)
+                (s, v) => s.FullPlateStrategy = v ? FullPlateStrategy.ContinueWithOtherPlateInSameTray : FullPlateStrategy.ContinueWithSamePlatePositionInNextTray)
                 .WithListener(OnValueChange);
 
             VialRowDirection = RepositoryValue.Create(settings,
@@ -57,7 +58,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
 
             // MethodType is decided once here, so a method that is an ImmobilizationMethod is
             // treated as Immobilization for the whole life of this model.
-            MethodType = method is ImmobilizationMethod ? MethodType.Immobilization : MethodType.Analyte;
+            MethodType = method is ImmobilizationMethod ? MethodType.Immobilization : MethodType.MethodBuilder;
             // This value is created after the other fields are set and listens through
             // OnNumberOfTraysChanged rather than OnValueChange, so a tray count change first
             // unlocks positions beyond the chosen number of trays and then reruns positioning.
@@ -352,10 +353,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
         {
             var used = new HashSet<PositionRowType>();
 
-            if (arg.Command.PositioningGroup == group) used.Add(PositionRowType.Vial);
+            if (arg.Command.PositioningGroup == group) used.Add(PositionRowType.Injection);
             if (arg.Command.MixSolutionGroup == group) used.Add(PositionRowType.MixSolution);
             if (arg.Command.MixWellGroup == group) used.Add(PositionRowType.MixPosition);
-            if (arg.Command.PredipMixSolutionGroup == group) used.Add(PositionRowType.MixSolutionPredip);
+            if (arg.Command.PredipMixSolutionGroup == group) used.Add(PositionRowType.PredipMixSolution);
             if (arg.Command.PredipGroup == group) used.Add(PositionRowType.Predip);
 
             return arg.PositionRows.Where(r => used.Contains(r.PositionRowType));
@@ -365,18 +366,18 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
         {
             var map = new Dictionary<PositionGroupType, PositioningGroupType>
             {
-                { PositionGroupType.MixPosition, PositioningGroupType.Mix },
-                { PositionGroupType.ReturnPosition, PositioningGroupType.Return },
+                { PositionGroupType.MixPosition, PositioningGroupType.EmptyMix },
+                { PositionGroupType.ReturnPosition, PositioningGroupType.EmptyMix },
             };
 
             // The new group inherits pooling only if the parent both allows and enables it.
-            // Subgroup types other than mix or return positions become Other.
+            // Subgroup types other than mix or return positions become UserCreated.
             var group = Settings.CreateNewGroupWithPrefix("User Created Group",
                 subgroup.ParentGroup.PoolingAllowed && subgroup.ParentGroup.PoolingEnabled,
                 subgroup.ParentGroup.PositioningDirection,
-                map.TryGetValue(subgroup.GroupType, out var a) ? a : PositioningGroupType.Other,
-                subgroup.ParentGroup.VialAffinity
+                map.TryGetValue(subgroup.GroupType, out var a) ? a : PositioningGroupType.UserCreated
                 );
+            group.VialAffinity = subgroup.ParentGroup.VialAffinity;
 
             subgroup.SetNewGroup(group);
         }
@@ -401,10 +402,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
 
             var result = Method.RowsUsingVials(positions.Select(a => new InjectPosition(a)));
 
-            // In OnPlateOnly mode, unlocking also clears the solution positions of every channel,
+            // In OnlyAutoPositionNewOrChangedRows mode, unlocking also clears the solution positions of every channel,
             // so the rows are placed from scratch. In other modes, the existing positions are kept
             // as a starting point.
-            if (Settings.PositioningMode == Solrato.Platform20.Common.Positioning.PositioningMode.OnPlateOnly)
+            if (Settings.PositioningMode == Solrato.Platform20.Common.Positioning.PositioningMode.OnlyAutoPositionNewOrChangedRows)
             {
                 foreach (var row in result)
                 {
@@ -429,10 +430,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
 
         public bool GroupHasTwoOrMoreLockedPositionsWithSameContent(PositioningGroup group)
         {
-            // Only locked rows in bottle One are counted, grouped by position. Each position
+            // Only locked rows on plates (Bottle None) are counted, grouped by position. Each position
             // contributes the content of its first row.
             var pos = Method.GetAllPositionRowsFromGroupWithoutVolume(group).Select(s => s.Item2).
-               Where(r => r.LockedPosition && r.InjectPosition.Bottle == Bottle.One).
+               Where(r => r.LockedPosition && r.InjectPosition.Bottle == Bottle.None).
                GroupBy(r => r.InjectPosition).ToList();
 
             var content = pos.Select(r => new RowContent(r.First().Vials)).ToList();
@@ -454,7 +455,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
             // InjectPosition is null-checked here before Bottle is read, and duplicate positions
             // are removed before unlocking.
             var lockedPositions = Method.GetAllPositionRowsFromGroupWithoutVolume(group).Select(s => s.Item2).
-                Where(r => r.LockedPosition && r.InjectPosition != null && r.InjectPosition.Bottle == Bottle.One).
+                Where(r => r.LockedPosition && r.InjectPosition != null && r.InjectPosition.Bottle == Bottle.None).
                 Select(pos => pos.InjectPosition.HotelPosition).Where(pos => pos != null).Distinct();
 
             return UnlockPositions(lockedPositions);

@@ -49,6 +49,8 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
 
         public string ChartCaption { get; set; }
 
+        public bool UseAsThumbnailOnly { get; set; }
+
         public bool ChartCaptionVisible { get; set; }
 
         public string CustomChartCaption { get; set; }

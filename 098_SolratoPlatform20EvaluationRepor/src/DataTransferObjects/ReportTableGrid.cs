@@ -47,6 +47,8 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
             }
         }
 
+        public void AddColumns(params ReportTableColumn[] columns) => AddColumns((IEnumerable<ReportTableColumn>)columns);
+
         /// <summary>
         /// The row must have exactly as many cells as there are columns at this moment, so add all
         /// columns before the rows.

@@ -1,41 +1,13 @@
 using System.IO;
 using System.Diagnostics.CodeAnalysis;
 
-using Solrato.Platform20.Common.Model.ProjectManagement;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
-using Solrato.Platform20.Framework.Common.DataSerialisingSupport;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ProcessingWrappers.Models;
-using Solrato.Platform20.Common.Report;
-using Solrato.Platform20.Common.ReportEngine;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Evaluation.EvaluationManagement.BindingPlot.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.BindingPlot.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.BindingPlot.ViewModels.Series;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Concentration.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Concentration.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Evaluation.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationCurve.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationCurve.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.KineticsAffinity.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.KineticsAffinity.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Plot.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Sensorgram.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Sensorgram.ViewModels.Data;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Sensorgram.ViewModels.Regions;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Sensorgram.ViewModels.Regions.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Sensorgram.ViewModels.RegionWrappers.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Sensorgram.ViewModels.RenderInfo;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Sensorgram.ViewModels.Sensorgram;
 using Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers;
-using Solrato.Platform20.Evaluation.EvaluationManagement.EpitopeBinning.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.KineticsAffinity.ViewModels.Plot;
 using Solrato.Platform20.Common;
-using Solrato.Platform20.Common.Rendering;
-using Solrato.Platform20.Common.ViewModels.Report;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models;
-using Solrato.Platform20.Evaluation.BinChart.ViewModels;
 
 namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService
 {

@@ -105,7 +105,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService
             {
                 case ExternalExportFormat.Json:
                     _logger.Info("Report data: Serializing to JSON.");
-                    // Without the isUseXml flag the serializer writes JSON. The same export root
+                    // Without the isXml flag the serializer writes JSON. The same export root
                     // feeds both formats, so the two outputs carry the same content.
                     serialized = new ExternalExportSerializer(evaluationExportRoot).SerializedExternalExportRoot;
                     _logger.Info("Report data: Finished serializing to JSON.");
@@ -113,7 +113,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService
 
                 case ExternalExportFormat.Xml:
                     _logger.Info("Report data: Serializing to XML.");
-                    serialized = new ExternalExportSerializer(evaluationExportRoot, isUseXml: true).SerializedExternalExportRoot;
+                    serialized = new ExternalExportSerializer(evaluationExportRoot, isXml: true).SerializedExternalExportRoot;
                     _logger.Info("Report data: Finished serializing to XML.");
                     break;
 

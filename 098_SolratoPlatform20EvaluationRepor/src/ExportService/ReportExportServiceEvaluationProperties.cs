@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService
             if (reportEvaluation != null && propertiesViewModel != null)
             {
                 var reportEvaluationProperties = new ReportEvaluationProperties();
-                ExportEvaluationDetails(propertiesViewModel.ShownItem, connectionStringParser, reportEvaluationProperties);
+                ExportEvaluationDetails((EvaluationPropertiesDetailsViewModel)propertiesViewModel.ShownItem, connectionStringParser, reportEvaluationProperties);
                 ExportRunDetails(propertiesViewModel.RunItems, reportEvaluationProperties);
                 // The properties object is attached only after both the evaluation details and the
                 // run details have been filled in.

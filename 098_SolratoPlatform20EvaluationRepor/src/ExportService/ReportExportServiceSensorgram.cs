@@ -84,8 +84,8 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService
 
         private static void AddGroupingInformation(SensorgramExportDataProvider exportDataProvider, ReportEvaluationItemBase reportEvalItem)
         {
-            reportEvalItem.DataGrouping = exportDataProvider.GroupingChoicesDisplayString;
-            if (exportDataProvider.GroupingMode == SensorgramCurveGroupingMode.ByName)
+            reportEvalItem.DataGrouping = exportDataProvider.GroupingModeDisplayString;
+            if (exportDataProvider.GroupingMode == SensorgramCurveGroupingMode.Custom)
             {
                 reportEvalItem.DataGrouping += ": " + exportDataProvider.GroupingChoicesDisplayString;
             }

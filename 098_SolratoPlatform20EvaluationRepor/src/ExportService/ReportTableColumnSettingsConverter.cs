@@ -14,17 +14,17 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService
         {
             switch (valueFormatType)
             {
-                case ValueFormatType.String:
+                case ValueFormatType.Text:
                     return new ReportTableColumnSettings(ReportTableColumnType.String, ReportNumberFormat.NotANumber);
-                case ValueFormatType.I:
-                case ValueFormatType.IInt:
-                case ValueFormatType.F0:
-                case ValueFormatType.F1:
-                case ValueFormatType.PlusF0:
-                case ValueFormatType.PlusF1:
-                case ValueFormatType.ES0:
-                case ValueFormatType.ES2:
-                case ValueFormatType.ES3:
+                                case ValueFormatType.NoRounding:
+                case ValueFormatType.NoDecimals:
+                case ValueFormatType.OneDecimal:
+                case ValueFormatType.TwoDecimals:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientific:
+                case ValueFormatType.ThreeDigitsAlwaysScientific:
+                case ValueFormatType.FourDigitsFixedPointOrScientific:
+                case ValueFormatType.TwoDigitsMaxTwoDecimalsAlwaysFixedPoint:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientificWithSymbol:
                     // The report number format is chosen by matching enum member names. Each
                     // numeric case listed here therefore needs a ReportNumberFormat member with
                     // the same name.

@@ -42,6 +42,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization
         /// </summary>
         public bool SetSameLigandForAllChannels { get; set; }
 
+        public List<AssayStepImmobilization> AssayStepImmobilizationAlternatives { get; set; } = new List<AssayStepImmobilization>();
+
         /// <summary>
         /// Create a new AssayStepImmobilization
         /// </summary>

@@ -117,6 +117,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization
 
         public CommandTypeImmobilization CommandImmobilizationType { get; set; }
 
+        public bool SupportsAlternativePath { get; set; }
+
 		public virtual string ReportPointDefinition { get; set; }
 
 		public Dictionary<FlowPathSelection, FlowCellSelectionType> FlowPathCommandPathMap { get; internal set; }

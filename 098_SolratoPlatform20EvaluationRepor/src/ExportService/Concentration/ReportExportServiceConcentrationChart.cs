@@ -131,7 +131,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Concentra
                  Unit = viewModel.Unit,
                  MaximumManual = viewModel.IsAutoScale ? double.NaN : viewModel.ManualMinMax.Max,
                  MinimumManual = viewModel.IsAutoScale ? double.NaN : viewModel.ManualMinMax.Min,
-                 TickLabelFormat = viewModel.MajorTickLabelProvider.UseIntegerTicksOnly ? ReportAxisTickLabelFormat.IntegerTicksOnly : ReportAxisTickLabelFormat.PowerOfTenFirstDigit,
+                 TickLabelFormat = viewModel.MajorTickLabelProvider.UseIntegerTicksOnly ? ReportAxisTickLabelFormat.Integer : ReportAxisTickLabelFormat.Scientific,
             };
         }
     }

@@ -114,12 +114,12 @@
 
                 switch (concentrationViewModel.CalibrationSettingsViewModel.CalibrationCurveType)
                 {
-                case CalibrationCurveType.RelativeResponse:
-                case CalibrationCurveType.RelativeResponseUnitC:
+                case CalibrationCurveType.Preceding:
+                case CalibrationCurveType.Average:
                     SetFittedCalibrationCurves(thumbnailGroup, bestChannelNormalizationMode, colorMap, isLogaritmic, reportChart);
                     break;
 
-                case CalibrationCurveType.PercentageOfControlResponse:
+                case CalibrationCurveType.Trends:
                     SetFittedTrendCurves(thumbnailGroup, bestChannelNormalizationMode, colorMap, isLogaritmic, reportChart);
                     break;
 
@@ -186,10 +186,10 @@
                     SetDataLabel(curveSourceColumn, point, reportCurve);
                 }
 
-                // In percentage-of-control mode the sample chart gets no fitted curves; in the
+                // In trends mode the sample chart gets no fitted curves; in the
                 // other modes it reuses the calibration fits, and the trend fits are not drawn
                 // here.
-                if (concentrationViewModel.CalibrationSettingsViewModel.CalibrationCurveType == CalibrationCurveType.PercentageOfControlResponse)
+                if (concentrationViewModel.CalibrationSettingsViewModel.CalibrationCurveType == CalibrationCurveType.Trends)
                     return;
 
                 var colorMap = concentrationViewModel.ColorMap;
@@ -253,17 +253,17 @@
 
                 switch (concentrationViewModel.CalibrationSettingsViewModel.CalibrationCurveType)
                 {
-                case CalibrationCurveType.RelativeResponse:
-                case CalibrationCurveType.RelativeResponseUnitC:
+                case CalibrationCurveType.Preceding:
+                case CalibrationCurveType.Average:
                     curveColor = CalibrationChartViewModel.PointColor(point, concentrationViewModel.ColorMap);
 
                     reportCurve.CurveColorRgb = ChartColors.GetBrushFromColor(curveColor).ToString();
                     calibrationPoint = CalibrationChartViewModel.ToCalibrationPoint(point, mode);
                     break;
 
-                // Percentage-of-control points use the black point colour and trend coordinates,
+                // Trend points use the black point colour and trend coordinates,
                 // not the calibration mapping.
-                case CalibrationCurveType.PercentageOfControlResponse:
+                case CalibrationCurveType.Trends:
                     curveColor = ConcentrationChartPoints.CreateBlackPoints(point);
 
                     reportCurve.CurveColorRgb = ChartColors.GetBrushFromColor(curveColor).ToString();

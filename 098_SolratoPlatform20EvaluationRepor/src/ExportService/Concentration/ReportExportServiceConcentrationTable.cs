@@ -72,7 +72,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Concentra
                   if (value is TableConcentrationValue tableConcentrationValue)
                   {
                      // Values that are out of range keep their number and get a range symbol.
-                     // Normal and estimated values get an empty symbol.
+                     // Equal-to and unavailable values get an empty symbol.
                      reportTableCellValue = new ReportTableCellValueDoubleWithSymbol(tableConcentrationValue.NumericValue(), ConvertToSymbol(tableConcentrationValue.ValueType));
                   }
                   else
@@ -84,7 +84,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Concentra
                }
                catch (Exception exception)
                {
-                  reportRow.AddCell(ReportExportServiceTableHelper.CreateCellValue(exception.Message));
+                  reportRow.AddCell(ReportExportServiceTableHelper.CreateCellValue(exception.Message, ValueFormatType.Text));
                   ExceptionManager.Instance.LogException(exception);
                }
             }
@@ -96,20 +96,20 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Concentra
       }
 
       /// <summary>
-      /// LowerThanRange maps to "&gt;" and HigherThanRange maps to "&lt;". Any other enum value
+      /// LessThan maps to "&lt;" and GreaterThan maps to "&gt;". Any other enum value
       /// throws, and that exception is caught per cell by the caller.
       /// </summary>
       private static string ConvertToSymbol(ConcentrationValueType valueType)
       {
          switch (valueType)
          {
-            case ConcentrationValueType.Normal:
-            case ConcentrationValueType.Estimated:
+            case ConcentrationValueType.EqualTo:
+            case ConcentrationValueType.NotAvailable:
                return string.Empty;
-            case ConcentrationValueType.LowerThanRange:
-               return ">";
-            case ConcentrationValueType.HigherThanRange:
+            case ConcentrationValueType.LessThan:
                return "<";
+            case ConcentrationValueType.GreaterThan:
+               return ">";
             default:
                throw new ArgumentOutOfRangeException(nameof(valueType), valueType, null);
          }

@@ -4,23 +4,17 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Evaluation.BinChart;
-using Solrato.Platform20.Evaluation.BinChart.Representations;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness;
+using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Table;
-using Solrato.Platform20.Evaluation.EvaluationManagement.AntibodyMapping.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.AntibodyMapping.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
-using Solrato.Platform20.Evaluation.EvaluationManagement.HeatMap.Models;
-using Solrato.Platform20.Evaluation.EvaluationManagement.HeatMap.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 using Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers;
-using Solrato.Platform20.Evaluation.ReportDataExport.Utilities;
-using Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Thumbnails;
 
 namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.EpitopeBinning
 {

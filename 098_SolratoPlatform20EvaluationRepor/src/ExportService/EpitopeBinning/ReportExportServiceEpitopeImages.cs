@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.EpitopeBi
             heatMapViewModel.ShowCellMark = true;
             heatMapViewModel.ShowSelectSelfVsSelf = false;
             epitopeBinningViewModel.Model.BinChartModel.LegendPlacementLocation =
-                LegendPlacementLocation.TopCenter;
+                LegendPlacementLocation.Top;
 
             Range initialTopAxisRange = heatMapViewModel.TopAxis.CurrentMinMax;
             Range initialLeftAxisRange = heatMapViewModel.LeftAxis.CurrentMinMax;
@@ -160,7 +160,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.EpitopeBi
 
         private static void AddAntibodyNumberMapData(ReportCurveGroup reportCurveGroup, EpitopeBinningModel epitopeBinningModel, IReportExportServiceImageHelper imageHelper)
         {
-            if (epitopeBinningModel.AntibodyNameModel.NameSetting == AntibodyNameSetting.Numbered)
+            if (epitopeBinningModel.AntibodyNameModel.NameSetting == AntibodyNameSetting.ShortName)
             {
                 List<AntibodyShortAndFullName> antibodyShortAndFullNames = new List<AntibodyShortAndFullName>();
                 foreach (AntibodyData antibodyData in epitopeBinningModel.EpitopeBinningResultsProvider.GetResults().AllAntibodyData)

@@ -12,6 +12,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewMod
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 using Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers;
+using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 
 namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.EpitopeBinning
 {
@@ -46,7 +47,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.EpitopeBi
                     SensorgramChartModel sensorgramChartModel = epitopeBinningModel.
                         EpitopeBinningSensorgramModel.SensorgramChartModel;
 
-                    CurveGroupNameSystemCaptionProvider translation = CurveGroupNameSystemCaptionProvider.
+                    SystemCaptionProvider translation = CurveGroupNameSystemCaptionProvider.
                         SystemCaptionProvider(reportCurves, epitopeBinningModel.GroupingModel);
 
                     ReportChart reportChart = ReportExportServiceSensorgramCurveHelper.CreateReportChartWithCurves(

@@ -7,7 +7,6 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 using Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers;
-using Solrato.Platform20.Evaluation.ReportDataExport.Utilities;
 
 namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.EpitopeBinning
 {

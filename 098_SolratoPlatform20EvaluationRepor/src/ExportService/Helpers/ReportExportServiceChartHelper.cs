@@ -52,7 +52,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
         internal static ReportAxisSetting CreateReportAxisSettingThumbnail(ThumbnailAxisSettingsViewModel thumbnailAxisSettings)
         {
             var pointMinMax = thumbnailAxisSettings.CurrentMinMax();
-            var isAutoScale = thumbnailAxisSettings.ScaleMode == ScaleMode.Automatic;
+            var isAutoScale = thumbnailAxisSettings.ScaleMode == ScaleMode.Individual;
 
             return new ReportAxisSetting
             {

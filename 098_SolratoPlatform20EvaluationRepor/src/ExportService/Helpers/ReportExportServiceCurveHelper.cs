@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
 
                 case IInjectionModelDual dualInject:
                     NamedSubInjectionType selectedInjection = PreferredNamedSubInjection(selectedSubInjectionType);
-                    ISubInjection subInjection = dualInject.SubInjectionData(selectedInjection);
+                    ISubInjectionDataDual subInjection = dualInject.SubInjectionData(selectedInjection);
                     return subInjection.ControlType.ToString();
 
                 default:
@@ -81,7 +81,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
 
                 case IInjectionModelDual dualInject:
                     NamedSubInjectionType selectedInjection = PreferredNamedSubInjection(selectedSubInjectionType);
-                    ISubInjection subInjection = dualInject.SubInjectionData(selectedInjection);
+                    ISubInjectionDataDual subInjection = dualInject.SubInjectionData(selectedInjection);
                     return subInjection.IsPositiveOrNegativeControlInject;
 
                 default:
@@ -92,9 +92,9 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
 
         private static NamedSubInjectionType PreferredNamedSubInjection(NamedSubInjectionType selectedNamedSubInjection)
         {
-            // If the 'no injection selected' entry is seleted, use 'Selected analyte injection'
-            return selectedNamedSubInjection == NamedSubInjectionType.NoInjectionSelected ?
-                NamedSubInjectionType.SelectedAnalyte :
+            // With no sub injection selected, use the last one of the dual injection (B), as poly injections do
+            return selectedNamedSubInjection == NamedSubInjectionType.None ?
+                NamedSubInjectionType.B :
                 selectedNamedSubInjection;
         }
 

@@ -173,7 +173,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
                 if (start != null)
                     yield return start;
 
-                var stop = CreateReportInjection(InjectionEvent.Stop, curveModel, injectionType, xyValues);
+                var stop = CreateReportInjection(InjectionEvent.End, curveModel, injectionType, xyValues);
                 if (stop != null)
                     yield return stop;
 
@@ -218,7 +218,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
             {
                 case InjectionEvent.Start:
                     return injections.InjectionStartTime(injectionType);
-                case InjectionEvent.Stop:
+                case InjectionEvent.End:
                     return injections.InjectionStopTime(injectionType);
                 case InjectionEvent.DissociationEnd:
                     return injections.InjectionDissociationEndTime(injectionType);

@@ -25,17 +25,17 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
         {
             switch (type)
             {
-                case ValueFormatType.String:
-                case ValueFormatType.KineticsLigandName:
+                case ValueFormatType.Text:
                     // A null value gives a text cell holding null, not an empty string.
                     return new ReportTableCellValueText(value?.ToString());
-                case ValueFormatType.TwoDecimalFloat:
-                case ValueFormatType.FloatNoDecimalDigits:
-                case ValueFormatType.TwoSignifant:
-                case ValueFormatType.ThreeSignificantTrimmingZeros:
-                case ValueFormatType.SixSignificantDigitsWithTrailingZeros:
-                case ValueFormatType.ConcentrationLimitOfDetectionFormatting:
-                case ValueFormatType.ConcentrationFormatWrapper:
+                                case ValueFormatType.NoRounding:
+                case ValueFormatType.OneDecimal:
+                case ValueFormatType.TwoDecimals:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientific:
+                case ValueFormatType.ThreeDigitsAlwaysScientific:
+                case ValueFormatType.FourDigitsFixedPointOrScientific:
+                case ValueFormatType.TwoDigitsMaxTwoDecimalsAlwaysFixedPoint:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientificWithSymbol:
                     // Short values stay whole-number cells even under decimal formats.
                     if (value is Int16 shortValue)
                     {
@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
                     // Any other value must be a boxed double or null for this cast to work; other
                     // types throw InvalidCastException.
                     return new ReportTableCellValueDouble((double?) value);
-                case ValueFormatType.Integer:
+                case ValueFormatType.NoDecimals:
                     if (value is Int16 shortVal)
                     {
                         return new ReportTableCellValueInt(shortVal);
@@ -133,7 +133,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
                         // A failing cell becomes a text cell holding the exception message, so the
                         // row keeps one cell per column and the remaining cells and rows are still
                         // exported.
-                        row.AddCell(CreateCellValue(e.Message, ValueFormatType.String));
+                        row.AddCell(CreateCellValue(e.Message, ValueFormatType.Text));
                         Common.ExceptionManagement.ExceptionManager.Instance.LogException(e);
                     }
                 }

@@ -39,9 +39,9 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             VisibleAcceptanceState initialVisAccState = kineticsAffinityViewModel.DashboardResultTableViewModel.VisibleAcceptanceState;
             // This value always differs from the initial state; it is set first both on entry and
             // on restore so the following assignment is a real change of state.
-            VisibleAcceptanceState visAccStateShowingAll = initialVisAccState == VisibleAcceptanceState.ShowAll
-                ? VisibleAcceptanceState.ShowOnlyPasses
-                : VisibleAcceptanceState.ShowAll;
+            VisibleAcceptanceState visAccStateShowingAll = initialVisAccState == VisibleAcceptanceState.All
+                ? VisibleAcceptanceState.Accepted
+                : VisibleAcceptanceState.All;
 
             // Captured before any state is changed so the finally block can restore selection for
             // every series, hidden ones included.
@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
                 model.SeriesModelProvider.AlwaysIgnoreClassifications = true;
                 kineticsAffinityViewModel.DashboardResultTableViewModel.VisibleAcceptanceState =
                     visAccStateShowingAll;
-                kineticsAffinityViewModel.DashboardResultTableViewModel.VisibleAcceptanceState = VisibleAcceptanceState.ShowAllSeries;
+                kineticsAffinityViewModel.DashboardResultTableViewModel.VisibleAcceptanceState = VisibleAcceptanceState.All;
                 model.MarkerModel.IsCurveMarkersFromGlobalAssignment = true;
                 ReportEvaluationItemKineticsAffinity kinAffReportData = CreateKinAffReportData(itemName, model);
                 reportEvaluation.AddEvalItem(kinAffReportData);
@@ -142,7 +142,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             // escapes ExportEvaluation after the finally block restores the view.
             switch (kineticsAffinityViewModel.DashboardThumbnailsViewModel.KineticsThumbnailsViewModel.ThumbnailType)
             {
-                case ThumbnailType.SampleCurve:
+                case ThumbnailType.Kinetics:
                     var dataExportResult =
                         ReportExportServiceKineticsAffinitySampleCurve.AddSampleCurveDataToReportData(
                             kineticsAffinityViewModel,

@@ -41,8 +41,8 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
 
                 foreach (var series in visibleSortedSeries)
                 {
-                    // Concentration series have no affinity chart, so they add no group at all.
-                    if (series.KineticsAffinityPurpose == KineticsAffinityPurpose.Concentration)
+                    // Kinetics-only series have no affinity chart, so they add no group at all.
+                    if (series.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics)
                         continue;
 
                     // Unlike the sample export, an empty group key is kept as is here and not
@@ -160,8 +160,8 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
         {
             switch (shape)
             {
-                case ChartCurveShape.Dashed: return "Dash";
-                case ChartCurveShape.DashedDot: return "DashDot";
+                case ChartCurveShape.MediumDistanceDashed: return "Dash";
+                case ChartCurveShape.LargeDistanceDashed: return "DashDot";
                 default: return "Solid";
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Solrato.Platform20.Common.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
@@ -96,8 +95,8 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
         }
 
         /// <summary>
-        /// Small thumbnails carry only the group name and Large ones the full detailed caption.
-        /// Medium sets neither, and an unknown size throws.
+        /// Small thumbnails carry only the group name and Detailed ones the full detailed caption.
+        /// Standard sets neither, and an unknown size throws.
         /// </summary>
         private static void SetThumbnailCaption(ReportChart reportChart, IDetailedThumbnailViewModel detailedThumbnailViewModel, ThumbnailSize thumbnailSize)
         {
@@ -106,10 +105,10 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
                 case ThumbnailSize.Small:
                     reportChart.ThumbnailCaption = detailedThumbnailViewModel.GroupName;
                     break;
-                case ThumbnailSize.Large:
+                case ThumbnailSize.Detailed:
                     reportChart.ThumbnailCaptionDetailed = CreateDetailedReportThumbnailCaption(detailedThumbnailViewModel);
                     break;
-                case ThumbnailSize.Medium:
+                case ThumbnailSize.Standard:
                     // intentionally ignored.
                     break;
                 default:

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
         internal static (ReportChart ReportChart, CurveKeyToLegendKeyMap CurveKeyToLegendKeyMap) CreateReportChart(
             KineticsAffinityViewModel kineticsAffinityViewModel,
             SeriesModel series,
-            IEnumerable<IKinCurveModel> curveModels,
+            IEnumerable<ICurveModel> curveModels,
             ReportChartType chartType,
             ChartSettingsViewModel chartSettingsViewModel,
             ChartCaptionModel chartCaptionModel,
@@ -44,7 +44,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             SetThumbnailAxesAndCaption(kineticsAffinityViewModel, series, reportChart);
             // The legend map is produced as a by-product of building the legend, so it exists only
             // after this call.
-            var curveKeyToLegendKeyMap = SetLegendBox(chartSettingsViewModel, kineticsAffinityViewModel.ColorByViewModel, curveModels, reportChart);
+            var curveKeyToLegendKeyMap = SetLegendBox(chartSettingsViewModel, kineticsAffinityViewModel.DashboardThumbnailsViewModel, curveModels, reportChart);
 
             return (reportChart, curveKeyToLegendKeyMap);
         }
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
 
         /// <summary>
         /// The thumbnail size decides which caption is filled: Small sets only the group name,
-        /// Medium sets none, Large sets the detailed caption. Any other value throws, so adding a
+        /// Standard sets none, Detailed sets the detailed caption. Any other value throws, so adding a
         /// size means adding a case here.
         /// </summary>
         private static void SetThumbnailCaption(
@@ -106,9 +106,9 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
                 case ThumbnailSize.Small:
                     reportChart.ThumbnailCaption = detailedThumbnailViewModel.GroupName;
                     break;
-                case ThumbnailSize.Medium:
+                case ThumbnailSize.Standard:
                     break;
-                case ThumbnailSize.Large:
+                case ThumbnailSize.Detailed:
                     reportChart.ThumbnailCaptionDetailed = CreateDetailedReportThumbnailCaption(detailedThumbnailViewModel);
                     break;
                 default:
@@ -156,14 +156,22 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
         /// </summary>
         private static CurveKeyToLegendKeyMap SetLegendBox(
             ChartSettingsViewModel viewModel,
-            ColorByViewModel colorByViewModel,
-            IEnumerable<IKinCurveModel> curves,
+            DashboardThumbnailsViewModel thumbnailsViewModel,
+            IEnumerable<ICurveModel> curves,
             ReportChart reportChart)
         {
-            var colorByLegend = new ColorByLegend(colorByViewModel);
-            var curveEnumerable = curves.ToList();
-            var legendViewModel = colorByLegend.CreateLegendItems(curveEnumerable.Select(c => c.CurveModel).ToList());
-            var curveKeyToLegendKeyDictionary = colorByLegend.CurveKeyToLegendKeyMap;
+            // Kinetics curves are coloured by the thumbnails' curve colour map, so the legend and
+            // its curve-to-legend keys come from there.
+            var legendViewModel = new LegendViewModel
+            {
+                Title = DashboardThumbnailsViewModel.LegendTitle(),
+                LegendItems = thumbnailsViewModel.LegendItemsForCurves(curves)
+            };
+            var curveKeyToLegendKeyDictionary = new CurveKeyToLegendKeyMap();
+            foreach (var entry in thumbnailsViewModel.CurveKeyToLegendKeyDictionary)
+            {
+                curveKeyToLegendKeyDictionary.SetCurveKeyToLegendKeyMapping(entry.Key, entry.Value);
+            }
 
             // The legend placement is mapped by enum name, so ReportLegendBoxPlacement must mirror
             // the names of the view model's placement values.

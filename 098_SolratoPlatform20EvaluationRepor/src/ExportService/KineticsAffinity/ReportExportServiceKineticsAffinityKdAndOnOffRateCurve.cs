@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Solrato.Platform20.Common.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.ColorBy;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;

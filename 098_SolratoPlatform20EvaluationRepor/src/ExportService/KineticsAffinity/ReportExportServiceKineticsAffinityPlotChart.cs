@@ -4,7 +4,6 @@ using System.Linq;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.Resources.Styles;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.ColorBy;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Configurations;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation;
@@ -14,6 +13,7 @@ using Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 
 namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsAffinity
 {
@@ -44,14 +44,11 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             // The legend map has to be built from the same points that are added below, so that
             // each point can find its legend key.
             var (reportChart, curveKeyToLegendKeyDictionary) = CreateAffinityReportChart(kineticsAffinityViewModel, series, curveModels);
-            var markerProvider = kineticsAffinityModel.MarkerProvider;
-            var isShownCurveMarkers = kineticsAffinityModel.IsCurveMarkersShown;
-            AddAffinityCurves(affinitySampleCurves, curveKeyToLegendKeyDictionary, kineticsAffinityModel.VariableAndResponseInjectionProvider, markerProvider,
-                isShownCurveMarkers, reportChart);
+            AddAffinityCurves(affinitySampleCurves, curveKeyToLegendKeyDictionary, kineticsAffinityModel.VariableAndResponseInjectionProvider, reportChart);
             AddAffinityFitCurves(series, isLogarithmicScale, seriesViewModel, reportChart, kineticsAffinityModel.ThumbnailSettings.ExtrapolateAffinityCurves, kineticsAffinityModel.ThumbnailSettings.ShowRmaxExpectedAndExtraCurves);
             AddBoundaryLines(kineticsAffinityViewModel, isLogarithmicScale, seriesViewModel, reportChart);
 
-            if (seriesViewModel.Model.KineticsAffinityPurpose == KineticsAffinityPurpose.Concentration)
+            if (seriesViewModel.Model.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics)
             {
                 reportChart.UseAsThumbnailOnly = true;
             }
@@ -65,7 +62,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
         private static (ReportChart ReportChart, CurveKeyToLegendKeyMap CurveKeyToLegendKeyMap) CreateAffinityReportChart(
             KineticsAffinityViewModel kineticsAffinityViewModel,
             SeriesModel series,
-            IEnumerable<IKinCurveModel> curveModels)
+            IEnumerable<ICurveModel> curveModels)
         {
             var kineticsAffinityModel = kineticsAffinityViewModel.Model;
             var chartType = ReportChartType.Scatter;
@@ -81,11 +78,11 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
         /// <summary>
         /// Add curves to report data
         /// </summary>
-        private static void AddAffinityCurves(List<IChartPoint> affinitySampleCurves, CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider, IMarkerProvider markerProvider, bool isShownCurveMarkers, ReportChart reportChart)
+        private static void AddAffinityCurves(List<IChartPoint> affinitySampleCurves, CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider, ReportChart reportChart)
         {
             foreach (var curve in affinitySampleCurves)
             {
-                var reportCurve = CreateAffinityCurve(curveKeyToLegendKeyDictionary, curve, variableAndResponseInjectionProvider, markerProvider, isShownCurveMarkers);
+                var reportCurve = CreateAffinityCurve(curveKeyToLegendKeyDictionary, curve, variableAndResponseInjectionProvider);
                 reportChart.Curves.Add(reportCurve);
             }
         }
@@ -94,14 +91,14 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
         /// Each affinity point becomes its own single-point curve run, with one X and one Y value,
         /// keyed by the curve it was measured on.
         /// </summary>
-        private static ReportCurveRun CreateAffinityCurve(CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary, IChartPoint curve, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider, IMarkerProvider markerProvider, bool isShownCurveMarkers)
+        private static ReportCurveRun CreateAffinityCurve(CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary, IChartPoint curve, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider)
         {
             var curveRun = new ReportCurveRun();
             var affinityPointViewModel = (AffinityPointViewModel)curve;
             var curveModelKey = affinityPointViewModel.Curve.CurveKey;
             curveRun.CurveKey = curveModelKey.AsString();
 
-            ReportExportServiceCurveHelper.SetCurveMetadata(curveRun, affinityPointViewModel.Curve.CurveModel, variableAndResponseInjectionProvider, markerProvider, isShownCurveMarkers);
+            ReportExportServiceCurveHelper.SetCurveMetadata(curveRun, affinityPointViewModel.Curve, variableAndResponseInjectionProvider);
             curveRun.CurveColorRgb = curve.Color.ToString();
             curveRun.XValues.Add(affinityPointViewModel.Point.X);
             curveRun.YValues.Add(affinityPointViewModel.Point.Y);
@@ -131,9 +128,9 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
         {
             switch (shape)
             {
-                case ChartCurveShape.LinearFixedPixelWidth:
+                case ChartCurveShape.MediumDistanceDashed:
                     return "Dash";
-                case ChartCurveShape.Dotted:
+                case ChartCurveShape.LargeDistanceDashed:
                     return "DashDot";
                 default:
                     return "Solid";
@@ -179,7 +176,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
                 return;
             }
 
-            var xArray = FitModelAffinity.CreateXArray(series.SampleCurves, series.MarkerProvider, isLogarithmicScale, extrapolateAffinityCurves);
+            var xArray = FitModelAffinity.CreateXArray(series.SampleCurves, isLogarithmicScale, extrapolateAffinityCurves);
             if (xArray == null)
             {
                 return;

@@ -144,10 +144,10 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
 
             ReportExportServiceCurveHelper.CopyXyValuesToReportCurve(curveModel.XyValues, reportCurve);
 
-            // Only steady-state purposes get affinity range points; for other purposes
+            // Only purposes with affinity get affinity range points; for other purposes
             // ReportPoints stays as the report curve sets it.
-            if (kineticsAffinityPurpose == KineticsAffinityPurpose.SteadyState ||
-                kineticsAffinityPurpose == KineticsAffinityPurpose.SteadyStateHighCapacity)
+            if (kineticsAffinityPurpose == KineticsAffinityPurpose.Affinity ||
+                kineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity)
             {
                 reportCurve.ReportPoints = CreateAffinityRangeReportPoints(series, curveModel);
                 reportCurve.IsReportPointsVisible = true;

@@ -13,6 +13,7 @@ using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 using Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 
 namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsAffinity
 {
@@ -28,7 +29,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             // Curves are read through the series view model so the excluded-data and marker
             // settings of the model decide which sample curves appear.
             var curveViewModels = GetKineticsCurveViewModels(seriesViewModel, kineticsAffinityModel);
-            var curveModels = curveViewModels.Select(curveViewModel => curveViewModel.KinCurve);
+            var curveModels = curveViewModels.Select(curveViewModel => (ICurveModel)curveViewModel.Curve);
             // The legend map is built from the same curve models that are exported below, so every
             // exported curve can find its legend key.
             var (reportChart, curveKeyToLegendKeyDictionary) = CreateSampleReportChart(kineticsAffinityViewModel, series, curveModels);
@@ -39,7 +40,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             return reportChart;
         }
 
-        private static (ReportChart chart, CurveKeyToLegendKeyMap map) CreateSampleReportChart(KineticsAffinityViewModel kineticsAffinityViewModel, SeriesModel series, IEnumerable<IKinCurveModel> curveModels)
+        private static (ReportChart chart, CurveKeyToLegendKeyMap map) CreateSampleReportChart(KineticsAffinityViewModel kineticsAffinityViewModel, SeriesModel series, IEnumerable<ICurveModel> curveModels)
         {
             var model = kineticsAffinityViewModel.Model;
             var chartSettingsViewModel = kineticsAffinityViewModel.DashboardSensorgramsViewModel.SamplesChartSettingsViewModel;
@@ -72,20 +73,20 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary,
             VariableAndResponseInjectionProvider variableAndResponseInjectionProvider, bool isShownCurveMarkers)
         {
-            var curve = curveViewModel.KinCurve;
+            var curve = curveViewModel.Curve;
             var reportCurve = new ReportCurveRun
             {
                 CurveKey = curve.CurveKey.AsString(),
             };
 
-            ReportExportServiceCurveHelper.SetCurveMetadata(reportCurve, curve.CurveModel, variableAndResponseInjectionProvider, series.MarkerProvider, isShownCurveMarkers);
+            ReportExportServiceCurveHelper.SetCurveMetadata(reportCurve, curve, variableAndResponseInjectionProvider);
             reportCurve.CurveColorRgb = curveViewModel.Color.ToString();
-            ReportExportServiceCurveHelper.CopyXyValuesToReportCurve(curve.CurveModel.XyValues, reportCurve);
+            ReportExportServiceCurveHelper.CopyXyValuesToReportCurve(curve.XyValues, reportCurve);
 
-            // Only Affinity and Steady series carry affinity ranges; other purposes export the
+            // Only Affinity and KineticsAffinity series carry affinity ranges; other purposes export the
             // curve without range markers.
             if (series.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity ||
-                series.KineticsAffinityPurpose == KineticsAffinityPurpose.Steady)
+                series.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity)
             {
                 reportCurve.ReportPoints = CreateAffinityRangeReportPoints(series, curve, variableAndResponseInjectionProvider);
                 reportCurve.IsReportPointsVisible = true;
@@ -105,7 +106,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             {
                 // All fits are taken, not just those of selected curves, because the report shows
                 // the whole series.
-                var fitCurvesInfo = seriesViewModel.GetFitsAndResidualCurves(isSelectedCurvesOnly: false);
+                var fitCurvesInfo = seriesViewModel.GetFitsAndResidualCurves(isLogarithmicScale: false);
                 foreach (var fitCurve in fitCurvesInfo.FitCurves)
                 {
                     var reportFit = CreatedFitReportCurve(fitCurve, curveViewModels);
@@ -129,22 +130,22 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             // Fit x values are taken from the first sample curve and clipped to the fit bounds.
             // For example, x values 0, 1, 2, 3 with bounds 1 to 2 give 1 and 2. First() throws
             // when there are no sample curves.
-            var xValues = curveViewModels.First().KinCurve.CurveModel.XyValues.XValues.Where(x => x >= minX && x <= maxX).ToArray();
+            var xValues = curveViewModels.First().Curve.XyValues.XValues.Where(x => x >= minX && x <= maxX).ToArray();
             double[] xValuesAsDouble = System.Array.ConvertAll(xValues, Convert.ToDouble);
             // The fit is evaluated at the sample x positions, so fit and sample points line up in
             // the report.
             var yValues = fitCurve.CalculateYValues(xValuesAsDouble);
 
-            reportFit.XValues = xValuesAsDouble.CopyDoubleArrayToList();
-            reportFit.YValues = yValues.CopyDoubleArrayToList();
+            reportFit.XValues = ReportExportServiceCurveHelper.CopyDoubleArrayToList(xValuesAsDouble);
+            reportFit.YValues = ReportExportServiceCurveHelper.CopyDoubleArrayToList(yValues);
             return reportFit;
         }
 
-        private static List<ReportReportPoint> CreateAffinityRangeReportPoints(SeriesModel series, IKinCurveModel curve, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider)
+        private static List<ReportReportPoint> CreateAffinityRangeReportPoints(SeriesModel series, KinCurveModel curve, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider)
         {
             // Each affinity range becomes one report point that holds its start, center and end
             // coordinates and its color.
-            var affinityRanges = AffinityRangeViewModel.CreateAffinityRanges(series.SelectedAffinityRange, curve, true, variableAndResponseInjectionProvider);
+            var affinityRanges = AffinityRangeViewModel.CreateAffinityRanges(series.AffinityRange, curve, true);
             var reportPoints = new List<ReportReportPoint>();
             foreach (var curveRange in affinityRanges)
             {

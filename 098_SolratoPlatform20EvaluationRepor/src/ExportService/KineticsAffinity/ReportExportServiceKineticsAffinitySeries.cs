@@ -40,13 +40,13 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
                         kineticsAffinityModel);
                     reportGroup.Charts.Add(reportChart);
 
-                    // && binds tighter than ||. So Concentration needs the
-                    // response-vs-concentration thumbnail, while Affinity and Steady always get
+                    // && binds tighter than ||. So Kinetics needs the
+                    // affinity thumbnail, while Affinity and KineticsAffinity always get
                     // the plot.
-                    if (series.KineticsAffinityPurpose == KineticsAffinityPurpose.Concentration &&
-                        kineticsAffinityModel.ThumbnailSettings.ThumbnailType == ThumbnailType.ResponseVsAnalyteConcentration ||
+                    if (series.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics &&
+                        kineticsAffinityModel.ThumbnailSettings.ThumbnailType == ThumbnailType.Affinity ||
                         series.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity ||
-                        series.KineticsAffinityPurpose == KineticsAffinityPurpose.Steady)
+                        series.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity)
                     {
                         reportChart = ReportExportServiceKineticsAffinityPlotChart.CreateAffinityChartWithCurves(kineticsAffinityViewModel, series, kineticsAffinityModel, isAffinityLogScale);
                         reportGroup.Charts.Add(reportChart);

@@ -120,12 +120,12 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
             Dictionary<string, int> groupKeyToNumberMap,
             List<string> groupKeyList,
             IEnumerable<SeriesModel> visibleSeries,
-            out List<AcceptanceState> acceptanceStatesPerRow)
+            out List<DataTransferObjects.AcceptanceState> acceptanceStatesPerRow)
         {
             bool isIndexExported = groupKeyToNumberMap != null;
 
             List<ReportTableRow> rows = new List<ReportTableRow>();
-            acceptanceStatesPerRow = new List<AcceptanceState>();
+            acceptanceStatesPerRow = new List<DataTransferObjects.AcceptanceState>();
 
             // Rows follow the result table's own column sorters, not the order of the series
             // passed in; the list is copied before the loop.
@@ -144,7 +144,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.KineticsA
                     row.AddCell(ReportExportServiceTableHelper.CreateCellValue(groupKeyToNumberMap[series.GroupKey], ValueFormatType.NoDecimals));
                 }
 
-                acceptanceStatesPerRow.Add(series.AcceptanceState);
+                acceptanceStatesPerRow.Add(series.AcceptanceState.MapByName<DataTransferObjects.AcceptanceState>());
 
                 foreach (var colGroup in columnGroups)
                 {

@@ -1,4 +1,5 @@
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
@@ -38,7 +39,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot
                 var reportDataExportResults = new List<ReportDataExportResult>();
 
                 // Curve grouping
-                var groupKeysInSortOrder = plotViewModel.ThumbnailListViewModel.Groups.Select(g => g.Group.GroupKey).ToList();
+                var groupKeysInSortOrder = plotViewModel.ThumbnailListViewModel.Groups.Select(g => ((CurveGroupViewModel) g).Group.GroupKey).ToList();
                 // The item is added to the evaluation before any section is filled, so a section
                 // failure still leaves a partially filled item in the report.
                 var reportEvaluationItemPlot = new ReportEvaluationItemPlot(itemName, plotViewModel.Model.GetType().Name, plotViewModel.Model.IsGxPPublishedProcedure);
@@ -74,13 +75,13 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot
          }      
         
         /// <summary>
-        /// In List mode the chosen grouping values are appended to the mode text, as "mode:
+        /// In Custom mode the chosen grouping values are appended to the mode text, as "mode:
         /// choices"; other modes use the mode text alone.
         /// </summary>
         private static void AddGroupingInformation(PlotViewModel viewModel, ReportEvaluationItemPlot plotReport)
         {
             plotReport.DataGrouping = viewModel.PlotGroupingViewModel.GroupingModeDisplayString;
-            if (viewModel.PlotGroupingViewModel.GroupingMode == PlotCurveGroupingMode.List)
+            if (viewModel.PlotGroupingViewModel.GroupingMode == PlotCurveGroupingMode.Custom)
             {
                 plotReport.DataGrouping += ": " + viewModel.PlotGroupingViewModel.GroupingChoicesDisplayString;
             }

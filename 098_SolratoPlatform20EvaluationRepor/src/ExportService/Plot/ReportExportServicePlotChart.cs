@@ -126,28 +126,24 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot
         }
 
         /// <summary>
-        /// Every decimal count and Auto map to Float; Scientific maps to NoLabels. A new
+        /// NoDecimals maps to Integer, always-scientific to NoLabels, every other number format to Float. A new
         /// ValueFormatType member throws until a case is added here.
         /// </summary>
         private static ReportAxisTickLabelFormat GetAxisTickLabelFormat(AxisViewModel axisSettingViewModel)
         {
             switch (axisSettingViewModel.ValueFormatType)
             {
-                case ValueFormatType.Scientific:
+                case ValueFormatType.ThreeDigitsAlwaysScientific:
                     return ReportAxisTickLabelFormat.NoLabels;
-                case ValueFormatType.OneDecimal:
-                    return ReportAxisTickLabelFormat.Float;
-                case ValueFormatType.TwoDecimals:
-                    return ReportAxisTickLabelFormat.Float;
-                case ValueFormatType.Integer:
+                case ValueFormatType.NoDecimals:
                     return ReportAxisTickLabelFormat.Integer;
-                case ValueFormatType.Auto:
-                    return ReportAxisTickLabelFormat.Float;
-                case ValueFormatType.ThreeDecimals:
-                    return ReportAxisTickLabelFormat.Float;
-                case ValueFormatType.FourDecimals:
-                    return ReportAxisTickLabelFormat.Float;
-                case ValueFormatType.FiveDecimals:
+                case ValueFormatType.NoRounding:
+                case ValueFormatType.OneDecimal:
+                case ValueFormatType.TwoDecimals:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientific:
+                case ValueFormatType.FourDigitsFixedPointOrScientific:
+                case ValueFormatType.TwoDigitsMaxTwoDecimalsAlwaysFixedPoint:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientificWithSymbol:
                     return ReportAxisTickLabelFormat.Float;
 
                 default:

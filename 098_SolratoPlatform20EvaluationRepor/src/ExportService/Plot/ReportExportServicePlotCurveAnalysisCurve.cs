@@ -10,6 +10,7 @@ using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.ColorBy;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
+using BrushesAndCommon = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 
 namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot
 {

@@ -8,7 +8,7 @@ using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TableColum
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.Ec50;
-using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.Pla;
+using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.PLA;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 
 namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot {
@@ -71,14 +71,14 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot {
             // Add columns
             var columns = new List<ReportTableColumn>
             {
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "",
-                    Name: "Group"),
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "",
-                    Name: "Control"),
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "",
-                    Name: "Sample"),
-                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                    Name: "Relative potency")
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "",
+                    header: "Group"),
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "",
+                    header: "Control"),
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "",
+                    header: "Sample"),
+                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                    header: "Relative potency")
             };
 
             // This condition and the one in the row loop must stay identical. Otherwise rows get
@@ -164,14 +164,14 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot {
             // Add columns
             var columns = new List<ReportTableColumn>
             {
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "", Name: Ec50SettingsTableRowViewModel.GroupHeader),
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "", Name: Ec50SettingsTableRowViewModel.CurveHeader),
-                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      Unit: "", Name: Ec50SettingsTableRowViewModel.Ec50Header),
-                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      Unit: "", Name: Ec50SettingsTableRowViewModel.LowerAsymptoteHeader),
-                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      Unit: "", Name: Ec50SettingsTableRowViewModel.UpperAsymptoteHeader),
-                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      Unit: "", Name: Ec50SettingsTableRowViewModel.HillCoefficientHeader),
-                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      Unit: "", Name: Ec50SettingsTableRowViewModel.Chi2Header),
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "", Name: Ec50SettingsTableRowViewModel.FunctionHeader)
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "", header: Ec50SettingsTableRowViewModel.GroupHeader),
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "", header: Ec50SettingsTableRowViewModel.CurveHeader),
+                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      topHeader: "", header: Ec50SettingsTableRowViewModel.Ec50Header),
+                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      topHeader: "", header: Ec50SettingsTableRowViewModel.LowerAsymptoteHeader),
+                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      topHeader: "", header: Ec50SettingsTableRowViewModel.UpperAsymptoteHeader),
+                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      topHeader: "", header: Ec50SettingsTableRowViewModel.HillCoefficientHeader),
+                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat,                      topHeader: "", header: Ec50SettingsTableRowViewModel.Chi2Header),
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "", header: Ec50SettingsTableRowViewModel.FunctionHeader)
             };
 
             if (model.AnyDetailedFitMessage)
@@ -234,46 +234,46 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot {
             // Add columns
             var columns = new List<ReportTableColumn>
             {
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "",
-                    Name: "Group"),
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "",
-                    Name: "Control"),
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "",
-                    Name: "Sample"),
-                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                    Name: "Relative potency")
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "",
+                    header: "Group"),
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "",
+                    header: "Control"),
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "",
+                    header: "Sample"),
+                new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                    header: "Relative potency")
             };
 
             // The confidence columns sit between relative potency and the fixed slope and R²
             // columns. The row loop adds its cells in the same place.
             if (model.AnyDetailedConfidenceInterval)
             {
-                columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                    Name: "95% confidence low"));
-                columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                    Name: "95% confidence high"));
+                columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                    header: "95% confidence low"));
+                columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                    header: "95% confidence high"));
             }
 
             // The slope and R² columns are always present, whatever the optional flags are.
-            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                Name: "Common slope"));
-            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                Name: "Common R\u00b2"));
-            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                Name: "Control slope"));
-            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                Name: "Sample slope"));
-            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                Name: "Control R\u00b2"));
-            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                Name: "Sample R\u00b2"));
-            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, Unit: "",
-                Name: "Slope ratio S/C"));
+            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                header: "Common slope"));
+            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                header: "Common R\u00b2"));
+            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                header: "Control slope"));
+            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                header: "Sample slope"));
+            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                header: "Control R\u00b2"));
+            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                header: "Sample R\u00b2"));
+            columns.Add(new ReportTableColumn(ReportTableColumnType.Number, DigitFormat, topHeader: "",
+                header: "Slope ratio S/C"));
 
             if (model.AnyDetailedFitMessage)
             {
                 columns.Add(new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber,
-                    Unit: "", Name: "Fit message"));
+                    topHeader: "", header: "Fit message"));
             }
 
             table.Grid.AddColumns(columns);
@@ -348,22 +348,22 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot {
             // Add columns
             var columns = new List<ReportTableColumn>
             {
-                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, Unit: "",
-                    Name: "Group"),
-                new ReportTableColumn(ReportTableColumnType.Number, ReportNumberFormat.OneDecimal, Unit: "",
-                    Name: "Low"),
-                new ReportTableColumn(ReportTableColumnType.Number, ReportNumberFormat.OneDecimal, Unit: "",
-                    Name: "High"),
-                new ReportTableColumn(ReportTableColumnType.Number, ReportNumberFormat.OneDecimal, Unit: "",
-                    Name: "Low (%)"),
-                new ReportTableColumn(ReportTableColumnType.Number, ReportNumberFormat.OneDecimal, Unit: "",
-                    Name: "High (%)")
+                new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber, topHeader: "",
+                    header: "Group"),
+                new ReportTableColumn(ReportTableColumnType.Number, ReportNumberFormat.OneDecimal, topHeader: "",
+                    header: "Low"),
+                new ReportTableColumn(ReportTableColumnType.Number, ReportNumberFormat.OneDecimal, topHeader: "",
+                    header: "High"),
+                new ReportTableColumn(ReportTableColumnType.Number, ReportNumberFormat.OneDecimal, topHeader: "",
+                    header: "Low (%)"),
+                new ReportTableColumn(ReportTableColumnType.Number, ReportNumberFormat.OneDecimal, topHeader: "",
+                    header: "High (%)")
             };
 
             if (model.AnyDetailedFitMessage)
             {
                 columns.Add(new ReportTableColumn(ReportTableColumnType.String, ReportNumberFormat.NotANumber,
-                    Unit: "", Name: "Fit message"));
+                    topHeader: "", header: "Fit message"));
             }
 
             table.Grid.AddColumns(columns);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.Collections;
-using Solrato.Platform20.Common.DataTypes;
 using Solrato.Platform20.Common.ExceptionManagement;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models;
 using Solrato.Platform20.Evaluation.PlotPresentation.Utilities;
@@ -113,7 +112,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot
                     }
                     catch (Exception ex)
                     {
-                        reportTableRow.AddCell(ReportExportServiceTableHelper.CreateCellValue(ex.Message, ValueFormatType.String));
+                        reportTableRow.AddCell(ReportExportServiceTableHelper.CreateCellValue(ex.Message, ValueFormatType.Text));
                         ExceptionManager.Instance.LogException(ex);
                     }
                 }
