@@ -73,15 +73,20 @@ namespace Solrato.Tests.InstrumentSimulator
                 // The firmware the manager started outlives it here (named events do not cross processes
                 // under Mono), and the host cannot end while a thread waits on it: end it by its path.
                 // Its monitor may still start it again while the manager's own stop (up to 5 s) runs out.
+                // It ends once none has been seen for 3 s after the first 8 s.
                 var watch = Stopwatch.StartNew();
-                while (watch.ElapsedMilliseconds < 8000)
+                var lastSeen = 0L;
+                while (watch.ElapsedMilliseconds < 8000 || watch.ElapsedMilliseconds - lastSeen < 3000)
                 {
                     foreach (var process in Directory.GetDirectories("/proc"))
                     {
                         try
                         {
                             if (File.ReadAllText(Path.Combine(process, "cmdline")).Contains(folder))
+                            {
+                                lastSeen = watch.ElapsedMilliseconds;
                                 Process.GetProcessById(int.Parse(Path.GetFileName(process))).Kill();
+                            }
                         }
                         catch (Exception)
                         {
