@@ -97,7 +97,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models
 
                     // The two Rmax range messages carry Arguments and are built from them. Every
                     // other predict type uses the fixed text from EvaluationTemplateMessageTexts.
-                    if (messageModel.MessageType == EvaluationTemplateMessageType.PredictExpectedRmaxPossibleConcentrationRangesFound || messageModel.MessageType == EvaluationTemplateMessageType.PredictExpectedRmaxPossibleConcentrationRangesIncomplete)
+                    if (messageModel.MessageType == EvaluationTemplateMessageType.ExpectedRmaxControlsNotAvailable || messageModel.MessageType == EvaluationTemplateMessageType.ExpectedRmaxSamplesNotAvailable)
                     {
                         message.Append(ExpectedRmaxMessageBuilder.BuildExpectedRmaxMessage(ClassifierMessageConverter.ToClassifierMessage(messageModel.MessageType), messageModel.Arguments));
                     }
@@ -153,8 +153,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models
             // goes to the run list.
             var messageItems = messageModels
                 .ToLookup(m => m.ItemName)
-                .Where(l => l.Any(m => m.MessageType == EvaluationTemplateMessageType.ServiceError))
-                .ToLookup(g => g.Any(m=> m.MessageType == EvaluationTemplateMessageType.PredictModelMissing));
+                .Where(l => l.Any(m => m.MessageType == EvaluationTemplateMessageType.EvaluationItemNotCreated))
+                .ToLookup(g => g.Any(m=> m.MessageType == EvaluationTemplateMessageType.PredictionModelVersionNotAvailable));
 
             // A lookup returns an empty sequence for a missing key, so either list may be empty
             // without any check here.

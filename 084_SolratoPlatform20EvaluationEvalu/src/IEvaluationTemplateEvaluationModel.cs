@@ -1,5 +1,4 @@
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity;
-using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationDataMetric;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Providers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;

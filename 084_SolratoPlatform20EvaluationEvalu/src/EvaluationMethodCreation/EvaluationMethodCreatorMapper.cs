@@ -65,8 +65,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.Evaluati
         {
             // Prepare the RunPropertiesEditor evaluation item because it contains the sensorgram types which are needed by other evaluation items
             EvaluationPropertiesMethodCreatorMapper.PrepareMethod(evaluationTemplateModel.VariableEditorModel.ChipSpotEdits,
-                                                                  settings.EvaluationPropertiesGroupId,
-                                                                  settings.UseSensorgramTypeSettings);
+                                                                  settings.EvaluationPropertiesGroupId);
 
             // Prepare the VariableEditor evaluation item because it is a special component as it is a singleton and it contains variables which can be used by items
             VariableEditorMethodCreatorMapper.PrepareMethod(evaluationTemplateModel.VariableEditorModel, settings.UseCustomDefinedColumns);

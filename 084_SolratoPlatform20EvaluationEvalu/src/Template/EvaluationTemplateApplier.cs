@@ -62,7 +62,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.Template
             bool isMoreThanOneCurveSelected = evaluationModel.Entity.RunOrder?.Count > 1;
             VariableEditorTemplateApplier.Apply(templateModel.VariableEditorModel,
                                                 evaluationModel.Entity.VariableEditEntity,
-                                                isMoreThanOneCurveSelected,
                                                 logger);
 
             SolventCorrectionTemplateApplier.Apply(templateModel.SolventCorrectionModel,
@@ -203,7 +202,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.Template
                 if (!evaluationModel.EvaluationItemModelFactory.IsEpitopeBinningItemEnabled)
                 {
                     logger.ItemName = epitopeBinningTemplateModel.Name;
-                    logger.Add(EvaluationTemplateMessageType.ItemNotSupported);
+                    logger.Add(EvaluationTemplateMessageType.EvaluationItemNotCreated);
                     return;
                 }
 
@@ -225,12 +224,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.Template
         }
 
         /// <summary>
-        /// Logs ItemNotSupported under the logger's current ItemName, which this method does not
+        /// Logs EvaluationItemNotCreated under the logger's current ItemName, which this method does not
         /// set, then removes the item from the evaluation.
         /// </summary>
         private static void RemoveItem(IEvaluationTemplateEvaluationModel evaluationModel, IEvaluationTemplateLogger logger, EvaluationItemModel evaluationSensorgramModel)
         {
-            logger.Add(EvaluationTemplateMessageType.ItemNotSupported);
+            logger.Add(EvaluationTemplateMessageType.EvaluationItemNotCreated);
             evaluationModel.RemoveItem(evaluationSensorgramModel);
         }
     }

@@ -109,8 +109,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.Template
             VariableEditorViewModel.InitializeShownColumnsEntity(
                                                 _model.CreateVariablesModel(_variablesModelCallback, _model.GxPFeature),
                                                 _dialogService,
-                                                _model.GxPFeature,
-                                                _model.AllowAutomaticAdditionOfVariableEditorColumns);
+                                                _model.GxPFeature);
         }
 
         public async Task ApplyEvaluationMethodStep1VariableEditorFinished()
