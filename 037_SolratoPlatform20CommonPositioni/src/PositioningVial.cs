@@ -70,6 +70,11 @@ namespace Solrato.Platform20.Common.Positioning
         public bool IsChannelUsed { get; set; }
 
         /// <summary>
+        /// Unit of Concentration, set by the command that fills the vial; not a DataMember and not part of equality.
+        /// </summary>
+        public ConcentrationUnit ConcentrationUnit { get; set; }
+
+        /// <summary>
         /// Returns a new vial; this instance is not changed.
         /// </summary>
         public PositioningVial WithConcentration(PositioningValue<double?> concentration)

@@ -1355,6 +1355,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 
                 if ((IsDilutionVariable || Dilution != null))
                     positioningVial = positioningVial.WithDilution(commandChannelCycleData.Dilution);
+
+                // The unit of this command type, as the method's unit settings give it (M when none).
+                positioningVial.ConcentrationUnit = method.ConcentrationUnitSettings.FirstOrDefault(s => s.CommandType == CommandType)?.ConcentrationUnitType ?? ConcentrationUnit.M;
             }
 
             return positioningVial;

@@ -77,7 +77,7 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
 
       public bool GxPPublishedMode { get; }
 
-      public bool IsReagentBottleAvailable => _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.FlowBased);
+      public bool IsReagentBottleAvailable => _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato8Needle);
 
       public HotelEditorViewModel(Method method, IEnumerable<RackDefinition> availableRackDefinitions,
          IPlateViewModelFactory plateFactory,   IPositioningHandler positioningHandler,
@@ -515,11 +515,11 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
                         sb.Append("\t" + vial.VialContent.Solution);
                         // Same Empty/Full substitution as the tooltip, so the export matches what
                         // the user sees.
-                        if (vial.VialContent.PositionRowType == PositionRowType.Mix || vial.VialContent.PositionRowType == PositionRowType.Return)
+                        if (vial.VialContent.PositionRowType == PositionRowType.Mix || vial.VialContent.PositionRowType == PositionRowType.ReturnPosition)
                         {
                            sb.Append("\tEmpty");
                         }
-                        else if (vial.VialContent.PositionRowType == PositionRowType.Empty || vial.VialContent.PositionRowType == PositionRowType.Wash)
+                        else if (vial.VialContent.PositionRowType == PositionRowType.Wash)
                         {
                            sb.Append("\tFull");
                         }

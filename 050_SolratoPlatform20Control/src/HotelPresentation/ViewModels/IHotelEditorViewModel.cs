@@ -1,12 +1,7 @@
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Positioning;
-using Solrato.Platform20.Common.Positioning.LocalTrayItemProperties;
 using Solrato.Platform20.Common.Selection;
-using Solrato.Platform20.Control.Common.Components.CanonicalMicroscale;
 using Solrato.Platform20.Control.Common.Components.Microplate;
-using Solrato.Platform20.Control.Common.Context;
-using Solrato.Platform20.Control.Common.SecuritySupport;
-using Solrato.Platform20.Control.Sample;
 using System.Windows;
 
 namespace Solrato.Platform20.Control.HotelPresentation.ViewModels

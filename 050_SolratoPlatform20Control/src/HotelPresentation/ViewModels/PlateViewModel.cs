@@ -150,12 +150,12 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
 
                 _method.PositioningSettings.IncludePositions(positionToBeIncluded);
 
-                if (_method.PositioningSettings.PositioningMode == PositioningMode.ByCommand)
+                if (_method.PositioningSettings.PositioningMode == PositioningMode.AutoPosition)
                 {
                     // In by-command mode every position of the old plate counts as affected, as if
                     // the new plate had no positions, so all rows using this plate are unlocked
                     // and their solution positions cleared.
-                    var affectedPositionsByCommandMode = PositioningOperations.GetAllDefiningPositionsInSourceNotPresentInTarget(oldRack, new Rack(RackDefinition.NoneDefinition), vial => true)
+                    var affectedPositionsByCommandMode = PositioningOperations.GetAllDefiningPositionsInSourceNotPresentInTarget(oldRack, new Rack(new RackDefinition()), vial => true)
                         .Select(pos => new InjectPosition(new HotelPosition(_rackPosition, pos)))
                         .ToList();
                     UnlockPositions(_method.RowsUsingVials(affectedPositionsByCommandMode));
@@ -187,10 +187,10 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
 
         public bool ShowMicroplateView => !Plate.RackDefinition.IsNoneRackDefinition;
         /// <summary>
-        /// Tip carriers are drawn at 185 and other plates at 215; the text box is 35 narrower,
-        /// which gives 150 or 180.
+        /// Plates are drawn at 215 (this version's rack types have no tip carrier, drawn at 185);
+        /// the text box is 35 narrower, which gives 180.
         /// </summary>
-        public int MicroplateSize => Plate.RackDefinition.RackType == RackType.TipCarrier ? 185 : 215;
+        public int MicroplateSize => 215;
         public int MicroplateTextBoxSize => MicroplateSize - 35;
 
         public string SelectedMicroplateTypeName => Plate.RackDefinition.Name;
@@ -344,7 +344,7 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
                 row.PositionLocked = false;
                 // Solution positions are cleared only in by-command mode; in other modes only the
                 // manual lock is removed.
-                if (_method.PositioningSettings.PositioningMode == PositioningMode.ByCommand)
+                if (_method.PositioningSettings.PositioningMode == PositioningMode.AutoPosition)
                 {
                     foreach (var cycleData in row.Channels)
                     {

@@ -5,7 +5,6 @@ using System.Windows.Controls.Primitives;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Common.Positioning.RackPositions;
-using Solrato.Platform20.Control.HotelPresentation.Views;
 
 namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
 {

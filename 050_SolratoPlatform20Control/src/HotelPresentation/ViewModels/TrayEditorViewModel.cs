@@ -130,10 +130,9 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
             TrayIndex = trayIndex;
             _hotelEditorViewModel = hotelEditorViewModel;
 
-            // Plate index i is cast to Sides, so the tray's position order must match the Sides
-            // values; each plate is offered only the rack definitions its position capability
-            // allows.
-            Plates = tray.Select((p, i) => new PlateViewModel(method, tray, plateFactory, trayIndex, (Sides)i, availableRackDefinitions
+            // Plate index i is the position index in the tray; each plate is offered only the rack
+            // definitions its position capability allows.
+            Plates = tray.Select((p, i) => new PlateViewModel(method, tray, plateFactory, trayIndex, i, availableRackDefinitions
                     .Where(rackId => trayCapabilities.GetPlatePositionCapabilities(i).IsAllowed(rackId.FileNameWithoutExtension))
                     .ToList(), positioningHandler, dialogService, hotelEditorViewModel, gxPPublishedMode, isGxPmode))
                 .ToList();

@@ -54,9 +54,8 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
             int trayIndex, bool gxPPublishedMode, bool isGxPmode)
         {
 
-            // Each plate's side comes from its position index cast to Sides, so position order
-            // must match the Sides values.
-            Plates = tray.Select((p, i) => new PlateViewModel(method, tray, plateFactory, trayIndex, (Sides)i, gxPPublishedMode, isGxPmode))
+            // Each plate's index in the tray is its position index (0 left, 1 right).
+            Plates = tray.Select((p, i) => new PlateViewModel(method, tray, plateFactory, trayIndex, i, gxPPublishedMode, isGxPmode))
                 .ToList();
 
         }

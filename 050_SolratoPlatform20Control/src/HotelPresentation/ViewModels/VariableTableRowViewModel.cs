@@ -3,13 +3,7 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Common.PropertyChangedSupport;
-using Solrato.Platform20.Control.Common.Disable;
 using Solrato.Platform20.Control.Common;
-using Solrato.Platform20.Control.CommandsBusiness.CommandViewModels.CommandPositionViewModels.PositionViewModels;
-using Solrato.Platform20.Control.CommandsBusiness.CommandViewModels.CommandPositionViewModels;
-using Solrato.Platform20.Control.CommandsBusiness.Common;
-using Solrato.Platform20.Control.MethodBuilderBusiness.HotelPresentation;
-using Solrato.Platform20.Control.MethodBuilderBusiness.Presentation;
 using Solrato.Platform20.Control.MethodBuilderBusiness;
 using System.Linq;
 
@@ -147,18 +141,18 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
 
             // The lock on the cycle data columns row is released before the name changes, but only
             // if that position is locked in more than one place.
-            UnlockRowIfNecessary(0, command, PositionRowType.CycleDataColumns);
+            UnlockRowIfNecessary(0, command, PositionRowType.Injection);
             // The pre-dip row is only released when editing cycle data columns of a command that
             // uses a pre-dip position.
-            if (command.UsePredipPosition && positionRowType == PositionRowType.CycleDataColumns)
+            if (command.UsePredipPosition && positionRowType == PositionRowType.Injection)
             {
-                UnlockRowIfNecessary(0, command, PositionRowType.PreDipPositions);
+                UnlockRowIfNecessary(0, command, PositionRowType.Predip);
             }
             // The cycle text row belongs to the pre-dip mix solution and is only released when
             // editing cycle data rows.
-            if (command.UsePredipMixSolutionPosition && positionRowType == PositionRowType.CycleDataRows)
+            if (command.UsePredipMixSolutionPosition && positionRowType == PositionRowType.MixSolution)
             {
-                UnlockRowIfNecessary(0, command, PositionRowType.CycleText);
+                UnlockRowIfNecessary(0, command, PositionRowType.PredipMixSolution);
             }
 
             ChannelData(0, command, positionRowType).SolutionName = value;

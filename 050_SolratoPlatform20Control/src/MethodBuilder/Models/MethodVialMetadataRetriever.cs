@@ -44,15 +44,14 @@ namespace Solrato.Platform20.Control.MethodBuilder.Models
 
       public string GetTooltip(Vial vial)
       {
-         // Mix and Return rows show "Empty" and Empty and Wash rows show "Full", in place of a
+         // Mix and Return rows show "Empty" and Wash rows show "Full", in place of a
          // volume; -1 makes ContentToolTip leave out the number.
          switch (vial.VialContent.PositionRowType)
          {
             case PositionRowType.Mix:
-            case PositionRowType.Return:
+            case PositionRowType.ReturnPosition:
                return vial.IsBooked ? ContentToolTip.Create(vial.VialContent, -1, "Empty") : null;
 
-            case PositionRowType.Empty:
             case PositionRowType.Wash:
                return vial.IsBooked ? ContentToolTip.Create(vial.VialContent, -1, "Full") : null;
 
@@ -74,7 +73,7 @@ namespace Solrato.Platform20.Control.MethodBuilder.Models
 
       public bool IsReturnPosition(Vial vial)
       {
-         return vial.VialContent.PositionRowType == PositionRowType.Return;
+         return vial.VialContent.PositionRowType == PositionRowType.ReturnPosition;
       }
    }
 }

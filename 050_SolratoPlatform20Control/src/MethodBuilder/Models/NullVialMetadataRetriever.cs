@@ -12,7 +12,7 @@ namespace Solrato.Platform20.Control.MethodBuilder.Models
    {
       public WellColor GetColor(Vial vial, RackPosition rackPosition)
       {
-         return WellColor.Default;
+         return WellColor.DefaultWellColor;
       }
 
       public string GetTooltip(Vial vial)
