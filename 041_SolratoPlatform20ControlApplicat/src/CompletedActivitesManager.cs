@@ -125,11 +125,11 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             // service-mode flags.
             if (instrumentActivityParametersMethodRun != null)
             {
-                runType = service.GetRunType(type, instrumentActivityParametersMethodRun.MethodTemplate.Name, instrumentActivityParametersMethodRun.MethodTemplate.IsServiceModeRequiredToRun, instrumentActivityParametersMethodRun.MethodTemplate.IsServiceModeRequiredToView, instrumentActivityParametersMethodRun.MethodTemplate.Description);
+                runType = service.GetRunType(type, instrumentActivityParametersMethodRun.MethodTemplate.Name, instrumentActivityParametersMethodRun.MethodTemplate.IsServiceModeRequiredToRun, instrumentActivityParametersMethodRun.MethodTemplate.Description);
             }
             else
             {
-                runType = service.GetRunType(type, "", false, false, "");
+                runType = service.GetRunType(type, "", false, "");
             }
 
             ActivityHistory activityHistory = new ActivityHistory
@@ -227,18 +227,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement
                         {
                             _activity.State = AsMultiStepRunState(multiStepRequest.MultiStepState);
                             _activity.StopDate = multiStepRequest.MultiStepActivityReadyTimestamp;
-
-                            // The chip taken at creation is the old chip; after an exchange, the
-                            // current chip read for the instrument becomes NewChip.
-                            if (_activityRequest.ActionType == RunTypeEnumeration.ExchangeChip)
-                            {
-                                //If this is a chip exchange, we need to set the NewChip in this activity
-                                Chip newChip = _service.GetCurrentChipForInstrument(_activity.Instrument.InstrumentId, _activity.Instrument.Version);
-                                if (newChip != null)
-                                {
-                                    _activity.NewChip = newChip;
-                                }
-                            }
                         }
                     }
                 }
@@ -263,47 +251,42 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 
             private static RunState AsSingleStepRunState(InstrumentActivityRequestState state)
             {
-                // Pending maps to Queued; cancel or pause requests still count as Running;
-                // Canceled, Failed and Unknown all map to Failed; any other value maps to New.
+                // Ready to be sent maps to Unstarted; aborting still counts as Running;
+                // Aborted and Failed map to Failed; any other value maps to None.
                 switch (state)
                 {
-                    case InstrumentActivityRequestState.Pending:
-                        return RunState.Queued;
+                    case InstrumentActivityRequestState.ReadyToBeSent:
+                        return RunState.Unstarted;
                     case InstrumentActivityRequestState.Running:
-                    case InstrumentActivityRequestState.CancelRequested:
-                    case InstrumentActivityRequestState.PausedRequested:
+                    case InstrumentActivityRequestState.Aborting:
                         return RunState.Running;
-                    case InstrumentActivityRequestState.Complete:
-                        return RunState.Completed;
-                    case InstrumentActivityRequestState.Canceled:
+                    case InstrumentActivityRequestState.Completed:
+                        return RunState.Ready;
+                    case InstrumentActivityRequestState.Aborted:
                     case InstrumentActivityRequestState.Failed:
-                    case InstrumentActivityRequestState.Unknown:
                         return RunState.Failed;
                     default:
-                        return RunState.New;
+                        return RunState.None;
                 }
             }
 
             private static RunState AsMultiStepRunState(MultiStepActivityState state)
             {
-                // Every preparation stage maps to Queued, and only RunCancelled maps to Failed;
-                // any state not listed maps to New.
+                // The not-yet-started state maps to Unstarted, and only Aborted maps to Failed;
+                // any state not listed maps to None.
                 switch (state)
                 {
-                    case MultiStepActivityState.Queued:
-                    case MultiStepActivityState.StepsBeingPrepared:
-                    case MultiStepActivityState.StepsPrepared:
-                        return RunState.Queued;
+                    case MultiStepActivityState.FirstActionNotStarted:
+                        return RunState.Unstarted;
                     case MultiStepActivityState.Running:
-                    case MultiStepActivityState.RunCancelRequested:
-                    case MultiStepActivityState.RunPausedRequested:
+                    case MultiStepActivityState.Aborting:
                         return RunState.Running;
                     case MultiStepActivityState.Completed:
-                        return RunState.Completed;
-                    case MultiStepActivityState.RunCancelled:
+                        return RunState.Ready;
+                    case MultiStepActivityState.Aborted:
                         return RunState.Failed;
                     default:
-                        return RunState.New;
+                        return RunState.None;
                 }
             }
 

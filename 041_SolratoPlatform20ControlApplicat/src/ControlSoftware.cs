@@ -20,6 +20,7 @@ using Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManagemen
 using Solrato.Platform20.Control.GriffinServices;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.Defines;
+using ConnectionState = Solrato.Platform20.Control.Interfaces.Defines.ConnectionState;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrumentActivity;
 using Solrato.Platform20.Control.Interfaces.EventArgsMethodRun;
@@ -44,12 +45,12 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         /// these states is disposed after its ready event, and only then is its completion reported
         /// to the completed-activities manager.
         /// </summary>
-        readonly InstrumentActivityQueue.InstrumentActivityRequestState[]  _singleStepActivityCompleteStates    = new[] { InstrumentActivityQueue.InstrumentActivityRequestState.Completed, InstrumentActivityQueue.InstrumentActivityRequestState.Failed, InstrumentActivityQueue.InstrumentActivityRequestState.Aborted, InstrumentActivityQueue.InstrumentActivityRequestState.Removed };
+        readonly InstrumentActivityQueue.InstrumentActivityRequestState[]  _singleStepActivityCompleteStates    = new[] { InstrumentActivityQueue.InstrumentActivityRequestState.Completed, InstrumentActivityQueue.InstrumentActivityRequestState.Failed, InstrumentActivityQueue.InstrumentActivityRequestState.Aborted };
         /// <summary>
         /// Multi-step states after which a tool counts as finished. A tool in any other state stays
         /// open when one of its steps reports ready, so no completion is recorded yet.
         /// </summary>
-        readonly InstrumentActivityQueue.MultiStepActivityState[]           _multiStepActivityCompleteStates = new[] { InstrumentActivityQueue.MultiStepActivityState.Cancelled, InstrumentActivityQueue.MultiStepActivityState.Failed, InstrumentActivityQueue.MultiStepActivityState.Completed };
+        readonly InstrumentActivityQueue.MultiStepActivityState[]           _multiStepActivityCompleteStates = new[] { InstrumentActivityQueue.MultiStepActivityState.Aborted, InstrumentActivityQueue.MultiStepActivityState.Failed, InstrumentActivityQueue.MultiStepActivityState.Completed };
 	    private readonly SolratoSessionInfo _session;
 	    private readonly IReadOnlyCollection<IMdlPrerunner> _prerunners;
 
@@ -78,6 +79,42 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 		private IDialogService DialogService { get; }
 		private IGriffinServiceHost GriffinServiceHost { get; }
 
+        public ControlSoftware(ILogHandler logHandler, IDialogService dialogService, IInstrument instrument,
+            IInstrumentCallbackEvents instrumentCallbackEvents, IInstrumentActivityStarter instrumentActivityStarter,
+            IInstrumentInstantActivityStarter instrumentInstantActivityStarter, AssayManager assayManager,
+            SolratoSessionInfo session, IServiceFactory serviceFactory, IGriffinServiceHost griffinServiceHost,
+            IReadOnlyCollection<IMdlPrerunner> prerunners)
+        {
+            Logger = logHandler.GetLogger(GetType());
+            DialogService = dialogService;
+            Instrument = instrument;
+            InstrumentCallbackEvents = instrumentCallbackEvents;
+            InstrumentActivityStarter = instrumentActivityStarter;
+            AssayManager = assayManager;
+            _session = session;
+            _prerunners = prerunners;
+            CurrentUiDispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+
+            RunManager = new InstrumentActivityManager(this, logHandler, instrumentCallbackEvents, instrumentActivityStarter, dialogService);
+            RunManagerInstantActivities = new InstrumentInstantActivityManager(instrumentInstantActivityStarter, dialogService);
+            CompletedActivitiesManager = new CompletedActivitesManager(serviceFactory, session.User);
+
+            // The default simulator, the one on the network port and USB are offered for connecting.
+            InstrumentAddress defaultSimulatorInstrumentAddress = InstrumentAddress.Simulator;
+            AvailableInstruments = new List<Instrument>
+            {
+                new Instrument("Instrument Simulator", "The locally running instrument simulator", defaultSimulatorInstrumentAddress.ToString()),
+                new Instrument("USB", "The instrument connected by USB", InstrumentAddress.USB.ToString()),
+            };
+            AddAvailableSimulatorOnPortIfNotPresent(defaultSimulatorInstrumentAddress, InstrumentAddress.DefaultNetworkPortNumber);
+            Instruments = new Dictionary<string, IInstrument>();
+
+            SetupInstrumentEvents();
+
+            GriffinServiceHost = griffinServiceHost;
+            GriffinServiceHost.Initialize(this);
+        }
+
         /// <summary>
         /// Adds a simulator entry for the given port unless its address matches the default
         /// simulator address, ignoring case, so the default is not listed twice.
@@ -99,7 +136,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 		private InstrumentInstantActivityManager RunManagerInstantActivities { get; }
         private CompletedActivitesManager CompletedActivitiesManager { get; }
 
-		public bool IsServiceMode => _serviceModeLevel == ServiceModeLevel.Simulation || _serviceModeLevel == ServiceModeLevel.DeviceSimulation;
+		public bool IsServiceMode => _serviceModeLevel == ServiceModeLevel.Service || _serviceModeLevel == ServiceModeLevel.Internal;
 
 		public List<Instrument> AvailableInstruments { get; }
 
@@ -155,7 +192,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 
                 // Any level above Disabled turns the instrument's service mode on. IsServiceMode
                 // is stricter and counts only Simulation and DeviceSimulation.
-                Instrument.EnableServiceMode(_serviceModeLevel > ServiceModeLevel.Disabled);
+                Instrument.EnableServiceMode(_serviceModeLevel > ServiceModeLevel.None);
             }
         }
 
@@ -284,7 +321,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         /// </summary>
         public bool CheckConnect(string address)
 		{
-            if((ConnectionState.Disconnected == ConnectionState || ConnectionState.Error == ConnectionState) 
+            if((ConnectionState.NotConnected == ConnectionState || ConnectionState.Faulted == ConnectionState) 
                 && address != null && GetInstrument(address) != null)
             {
                 return true;
@@ -371,8 +408,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         /// </summary>
         private bool CheckStartStandby(string days)
         {
-            if (ConnectionState.Connected == Instrument.ConnectionState 
-                && ChipState.None == Instrument.ChipState)
+            if (ConnectionState.Online == Instrument.ConnectionState 
+                && ChipState.Undefined == Instrument.ChipState)
             {
                 if (days != null)
                 {
@@ -395,7 +432,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         {
             InstrumentActivityQueue.InstrumentActivityRequestResult result = new InstrumentActivityQueue.InstrumentActivityRequestResult()
                 {
-                    Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed
+                    Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error
                 };
 
             // Days defaults to 0 and is replaced only when the value parses. A null days value
@@ -423,9 +460,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 
         private bool CheckStopStandby()
         {
-            if (ConnectionState.Connected == ConnectionState)
+            if (ConnectionState.Online == ConnectionState)
             {
-                if (Instrument.StandbyState == StandbyState.Running || Instrument.StandbyState == StandbyState.Paused)
+                if (Instrument.StandbyState == StandbyState.Running)
                 {
                     return true;
                 }
@@ -450,7 +487,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             // This failed result is never returned; the manager's result always is.
             InstrumentActivityQueue.InstrumentActivityRequestResult result = new InstrumentActivityQueue.InstrumentActivityRequestResult()
             {
-                    Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed
+                    Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error
                 };
             InstrumentActivityQueue.InstrumentActivityParametersEnableStandby parameters = new InstrumentActivityQueue.InstrumentActivityParametersEnableStandby(enable);
 
@@ -650,7 +687,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 	        // folder. Cancelling the dialog returns false without writing anything.
 	        if (method.Folder == null)
 	        {
-                if (AssayManager.SaveMethodDialog(method, controlService, ServiceMode != ServiceModeLevel.Disabled))
+                if (AssayManager.SaveMethodDialog(method, controlService, ServiceMode != ServiceModeLevel.None))
 	            {
 	                // Creation fields are set only for a method without an id. A method that has
 	                // an id but no folder keeps its creator and creation date.
@@ -731,7 +768,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             {
                 return DialogService.ShowMessageBox("The method for this run has not been saved or contains unsaved changes. Do you want to save the method before removing it?", new[]
                     {
-                        new DialogCommandButtonViewModel("_Save", DialogResponse.Save, secondaryCommand:true),
+                        new DialogCommandButtonViewModel("_Save", DialogResponse.Save),
                         new DialogCommandButtonViewModel("_Don't save", DialogResponse.DoNotSave),
                         new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true)
 		            },DialogImage.Exclamation);
@@ -750,7 +787,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             // A connected instrument does the prerun itself. Offline, each prerunner is tried in
             // order, and the first result without errors wins. Otherwise the last prerunner's
             // result is returned. With no prerunners, the result is null.
-            if (Instrument.ConnectionState == ConnectionState.Connected)
+            if (Instrument.ConnectionState == ConnectionState.Online)
             {
                 return Instrument.Prerun(methodText, preRunSetup);
             }
@@ -802,7 +839,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             {
                 return new InstrumentActivityQueue.InstrumentActivityRequestResult
                     {
-                        Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Aborted
+                        Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Canceled
                     };
             }
 
@@ -810,7 +847,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             {
                 return new InstrumentActivityQueue.InstrumentActivityRequestResult
                     {
-                        Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Aborted
+                        Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Canceled
                     };
             }
             
@@ -863,7 +900,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
                     // User does not wish to start this activity
                     return new InstrumentActivityQueue.InstrumentActivityRequestResult
                         {
-                            Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Aborted
+                            Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Canceled
                         };
                 }
 
@@ -871,7 +908,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 
                 var parameters = new InstrumentActivityQueue.InstrumentActivityParametersMethodRun()
                 {
-                    MethodRunType = InstrumentActivityQueue.MethodRunType.ToolMethodRun,
+                    MethodRunType = InstrumentActivityQueue.MethodRunType.Tool,
                     MdlMethod = mdlMethod,
                     MethodTemplate = method,
                     RunId = runId,
@@ -907,7 +944,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         {
             InstrumentActivityQueue.InstrumentActivityRequestResult result = new InstrumentActivityQueue.InstrumentActivityRequestResult()
             {
-                Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed
+                Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error
             };
 
             // Tool and chip-change steps can be started only inside an existing multi-step item.
@@ -925,7 +962,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             }
             else
             {
-                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed;
+                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "Failed to add the run to the current tool since the tool cannot be found.";
                 result.ErrorTextDetailed = "InstrumentActivityManager.StartToolStepMethod: Failed to find the selected multi-step item.";
             }
@@ -967,7 +1004,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         {
             return new InstrumentActivityQueue.InstrumentActivityRequestResult()
             {
-                Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed,
+                Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error,
                 ErrorText = errorText,
                 ErrorTextDetailed = errorDetails
             };
@@ -979,7 +1016,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             // not keep references to entities loaded through it.
             using (var controlService = new ControlService(_session.Database.ConnectionString))
             {
-                return AssayManager.SaveRunDialog(run, controlService, ServiceMode != ServiceModeLevel.Disabled);
+                return AssayManager.SaveRunDialog(run, controlService, ServiceMode != ServiceModeLevel.None);
             }
         }
            
@@ -1084,7 +1121,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         {
             InstrumentActivityQueue.InstrumentActivityRequestResult result = new InstrumentActivityQueue.InstrumentActivityRequestResult()
             {
-                Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed
+                Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error
             };
 
             InstrumentActivityQueue.InstrumentActivityQueuedRequestMultiStep multiStepItem =
@@ -1108,7 +1145,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             }
             else
             {
-                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed;
+                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "Failed to add the dock to the current step since the activity cannot be found.";
                 result.ErrorTextDetailed = "InstrumentActivityManager.StartChipChangeDock: Failed to find the selected multi-step item.";
             }
@@ -1120,7 +1157,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         {
             InstrumentActivityQueue.InstrumentActivityRequestResult result = new InstrumentActivityQueue.InstrumentActivityRequestResult()
             {
-                Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed
+                Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error
             };
 
             InstrumentActivityQueue.InstrumentActivityQueuedRequestMultiStep multiStepItem =
@@ -1137,7 +1174,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             }
             else
             {
-                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed;
+                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "Failed to add the un-dock to the current step since the activity cannot be found.";
                 result.ErrorTextDetailed = "InstrumentActivityManager.StartChipChangeUnDock: Failed to find the selected multi-step item.";
             }
@@ -1188,7 +1225,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             {
                 result.ErrorText = "Failed to retrieve instrument activity.";
                 result.ErrorTextDetailed = "ControlSoftware.MultiStepActivityAborted: Failed to find given instrument activity in the list.";
-                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed;
+                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error;
             }
 
             return result;
@@ -1219,7 +1256,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             {
                 result.ErrorText = "Failed to retrieve instrument activity.";
                 result.ErrorTextDetailed = "ControlSoftware.MultiStepActivityAborted: Failed to find given instrument activity in the list.";
-                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed;
+                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error;
             }
 
             return result;
@@ -1249,7 +1286,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             {
                 result.ErrorText = "Failed to retrieve instrument activity.";
                 result.ErrorTextDetailed = "ControlSoftware.MultiStepActivityAborted: Failed to find given instrument activity in the list.";
-                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Failed;
+                result.Result = InstrumentActivityQueue.InstrumentActivityRequestResult.ResultType.Error;
             }
 
             return result;
@@ -1574,14 +1611,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 
         public BufferPosition GetDefaultBufferPositionForActivity(Guid requestId)
         {
-            // With a fixed buffer kit there is no position to choose. Otherwise an activity's own
-            // default position is used, falling back to the instrument's current buffer position.
-            if (Buffer.SelectorOption == BufferSelectorOption.FixedBufferKit)
-            {
-                return BufferPosition.NoValue;
-            }
+            // An activity's own default position is used, falling back to the instrument's
+            // current buffer position.
             BufferPosition activityPosition = RunManager.GetDefaultBufferPositionForActivity(requestId);
-            if (activityPosition != BufferPosition.NoValue)
+            if (activityPosition != BufferPosition.None)
             {
                 return activityPosition;
             }
@@ -1748,10 +1781,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             }
             else if (listItem is InstrumentActivityQueue.InstrumentActivityQueuedRequestImmobilizationCheckpoint)
             {
-                if (listItem.State != InstrumentActivityQueue.InstrumentActivityRequestState.Removed)
-                {
-                    CompletedActivitiesManager.MultiStepActivityCompleted();
-                }
+                CompletedActivitiesManager.MultiStepActivityCompleted();
             }
             else if (_singleStepActivityCompleteStates.Contains(listItem.State))
             {
@@ -1791,10 +1821,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 
         void Instrument_InstrumentServiceModeChanged(object sender, Interfaces.EventArgsInstrument.InstrumentServiceModeChangedEventArgs e)
         {
-            // The instrument reports only on or off, so enabled maps to Simulation, and a finer
+            // The instrument reports only on or off, so enabled maps to Service, and a finer
             // level set here is replaced. This goes through the ServiceMode setter, which sends
             // EnableServiceMode back to the instrument.
-            ServiceMode = e.ServiceModeEnabled ? ServiceModeLevel.Simulation : ServiceModeLevel.Disabled;
+            ServiceMode = e.ServiceModeEnabled ? ServiceModeLevel.Service : ServiceModeLevel.None;
         }
 
         internal void Instrument_ActivityListItemRemovedOnRequest(object sender, InstrumentActivityRemovedEventArgs args)
@@ -1851,7 +1881,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
             // On Reorder, the instrument cleared its list so the item could be moved. The move is
             // applied locally only when the client data is the expected type. The reordered event
             // and full refresh are raised only when the manager confirms the move.
-            if (args.Reason == InstrumentActivityListClearReason.Reorder)
+            if (args.Reason == InstrumentActivityListClearReason.ClearedByClient)
             {
                 var data = args.ClientData as InstrumentActivityListClearedOnReorderClientData;
 
@@ -1867,7 +1897,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement
                     OnAllInstrumentActivitiesUpdated();
                 }
             }
-            else if (args.Reason == InstrumentActivityListClearReason.ForcedAbort)
+            else if (args.Reason == InstrumentActivityListClearReason.ActivityAborted)
             {
                 // Mark all pending activities as requiring user interaction
                 RunManager.SetAllPendingActivitiesToStateUserInteractionRequired(null);

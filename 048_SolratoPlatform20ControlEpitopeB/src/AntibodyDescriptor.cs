@@ -8,7 +8,7 @@ namespace Solrato.Platform20.Control.EpitopeBinning
     /// </summary>
     public class AntibodyDescriptor
     {
-        public AntibodyDescriptor(string name, double? molecularWeight, double? dilution, double? concentration, List<CustomVariableDescriptor> customVariableDescriptors)
+        public AntibodyDescriptor(string name, double? molecularWeight = null, double? dilution = null, double? concentration = null, List<CustomVariableDescriptor> customVariableDescriptors = null)
         {
             this.Name = name;
             this.MolecularWeight = molecularWeight;

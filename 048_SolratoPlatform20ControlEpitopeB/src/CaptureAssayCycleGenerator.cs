@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Control.EpitopeBinning
             Guid leftPlate;
             // && binds tighter than ||, so VaryPrimaryByCycle always lays primaries along the
             // rows, while Optimized does so only when the helper prefers it.
-            if (parameters.CycleGenerationType == CycleGenerationType.Optimized && BinningHelpers.PrimaryIsMoreSuitableForFullRow(primaryCount, secondaryCount) || parameters.CycleGenerationType == CycleGenerationType.VaryPrimaryByCycle)
+            if (parameters.CycleGenerationType == CycleGenerationType.Optimize && BinningHelpers.PrimaryIsMoreSuitableForFullRow(primaryCount, secondaryCount) || parameters.CycleGenerationType == CycleGenerationType.VaryPrimaryByCycle)
             {
                 PlaceRows(epitopeAssay, parameters.PrimaryAntibodies, primaryCommandId, parameters.SecondaryAntibodies, secondaryCommandId, parameters.CycleGenerationType);
                 // The antibody set passed first to PlaceRows is the one whose command gets
@@ -105,22 +105,22 @@ namespace Solrato.Platform20.Control.EpitopeBinning
                 {
                     if (command.PositioningGroup != null)
                     {
-                        command.PositioningGroup.PositioningDirection = PositioningDirection.Horizontal;
+                        command.PositioningGroup.PositioningDirection = PositioningDirection.TopLeft;
                     }
 
                     if (command.MixSolutionGroup != null)
                     {
-                        command.MixSolutionGroup.PositioningDirection = PositioningDirection.Horizontal;
+                        command.MixSolutionGroup.PositioningDirection = PositioningDirection.TopLeft;
                     }
 
                     if (command.PredipMixSolutionGroup != null)
                     {
-                        command.PredipMixSolutionGroup.PositioningDirection = PositioningDirection.Horizontal;
+                        command.PredipMixSolutionGroup.PositioningDirection = PositioningDirection.TopLeft;
                     }
 
                     if (command.PredipGroup != null)
                     {
-                        command.PredipGroup.PositioningDirection = PositioningDirection.Horizontal;
+                        command.PredipGroup.PositioningDirection = PositioningDirection.TopLeft;
                     }
 
                     // A group shared by a left-plate command and another command takes whichever
@@ -130,22 +130,22 @@ namespace Solrato.Platform20.Control.EpitopeBinning
 
                 if (command.PositioningGroup != null)
                 {
-                    command.PositioningGroup.PositioningDirection = PositioningDirection.Vertical;
+                    command.PositioningGroup.PositioningDirection = PositioningDirection.TopRight;
                 }
 
                 if (command.MixSolutionGroup != null)
                 {
-                    command.MixSolutionGroup.PositioningDirection = PositioningDirection.Vertical;
+                    command.MixSolutionGroup.PositioningDirection = PositioningDirection.TopRight;
                 }
 
                 if (command.PredipMixSolutionGroup != null)
                 {
-                    command.PredipMixSolutionGroup.PositioningDirection = PositioningDirection.Vertical;
+                    command.PredipMixSolutionGroup.PositioningDirection = PositioningDirection.TopRight;
                 }
 
                 if (command.PredipGroup != null)
                 {
-                    command.PredipGroup.PositioningDirection = PositioningDirection.Vertical;
+                    command.PredipGroup.PositioningDirection = PositioningDirection.TopRight;
                 }
             }
         }
@@ -303,7 +303,7 @@ namespace Solrato.Platform20.Control.EpitopeBinning
             // has a real antibody pair.
             PlaceRows(epitopeAssay, primaryAntibodies, primaryCommandId, secondaryAntibodies, secondaryCommandId, channels, secondaryCyclesPerFullPrimaryRow, 0);
 
-            if (generationType == CycleGenerationType.Optimized)
+            if (generationType == CycleGenerationType.Optimize)
             {
                 // Group as many partial rows together as possible
                 // To do so will require a secondary pass with a different antibody on some of the channels
@@ -346,8 +346,8 @@ namespace Solrato.Platform20.Control.EpitopeBinning
                         var primaryDescriptor = hasAntibodies ? primaryAntibodies[primaryIdx] : bufferAntibodyDescriptor;
                         var secondaryDescriptor = hasAntibodies ? secondaryAntibodies[secondaryIdx] : bufferAntibodyDescriptor;
 
-                        var primaryData = cycle.GetChannelData(primaryCommandId, PositionRowType.MicroTiterPlate6Sector, channel);
-                        var secondaryData = cycle.GetChannelData(secondaryCommandId, PositionRowType.MicroTiterPlate6Sector, channel);
+                        var primaryData = cycle.GetChannelData(primaryCommandId, PositionRowType.Injection, channel);
+                        var secondaryData = cycle.GetChannelData(secondaryCommandId, PositionRowType.Injection, channel);
 
                         BinningHelpers.SetChannelData(primaryData, primaryDescriptor);
                         BinningHelpers.SetChannelData(secondaryData, secondaryDescriptor);
@@ -387,8 +387,8 @@ namespace Solrato.Platform20.Control.EpitopeBinning
                 // (for example the fifth of 5 channels with stride 2) stay buffer.
                 foreach (var channel in channels)
                 {
-                    BinningHelpers.SetChannelData(cycle.GetChannelData(primaryCommandId, PositionRowType.MicroTiterPlate6Sector, channel), bufferAntibodyDescriptor);
-                    BinningHelpers.SetChannelData(cycle.GetChannelData(secondaryCommandId, PositionRowType.MicroTiterPlate6Sector, channel), bufferAntibodyDescriptor);
+                    BinningHelpers.SetChannelData(cycle.GetChannelData(primaryCommandId, PositionRowType.Injection, channel), bufferAntibodyDescriptor);
+                    BinningHelpers.SetChannelData(cycle.GetChannelData(secondaryCommandId, PositionRowType.Injection, channel), bufferAntibodyDescriptor);
                 }
 
                 for (var rowCycleIdx = 0; rowCycleIdx < primaryPerCycle; ++rowCycleIdx)
@@ -412,8 +412,8 @@ namespace Solrato.Platform20.Control.EpitopeBinning
                             var primaryDescriptor = hasAntibodies ? primaryAntibodies[primaryIdx] : bufferAntibodyDescriptor;
                             var secondaryDescriptor = hasAntibodies ? secondaryAntibodies[secondaryIdx] : bufferAntibodyDescriptor;
 
-                            var primaryData = cycle.GetChannelData(primaryCommandId, PositionRowType.MicroTiterPlate6Sector, channel);
-                            var secondaryData = cycle.GetChannelData(secondaryCommandId, PositionRowType.MicroTiterPlate6Sector, channel);
+                            var primaryData = cycle.GetChannelData(primaryCommandId, PositionRowType.Injection, channel);
+                            var secondaryData = cycle.GetChannelData(secondaryCommandId, PositionRowType.Injection, channel);
 
                             BinningHelpers.SetChannelData(primaryData, primaryDescriptor);
                             BinningHelpers.SetChannelData(secondaryData, secondaryDescriptor);

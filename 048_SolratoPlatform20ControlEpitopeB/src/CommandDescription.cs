@@ -8,7 +8,7 @@ namespace Solrato.Platform20.Control.EpitopeBinning
     /// </summary>
     public class CommandDescription
     {
-        public CommandDescription(CommandType type, bool? isSolutionVariable, params CommandDescription[] childCommands)
+        public CommandDescription(CommandType type, bool? isSolutionVariable = null, params CommandDescription[] childCommands)
         {
             this.CommandType = type;
             this.IsSolutionVariable = isSolutionVariable;

@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Control.EpitopeBinning {
         /// The index goes straight into CycleRunCollection, so it must be a valid position in that
         /// collection.
         /// </summary>
-        public EpitopeAssayCycle GetCycle(int cycle) => new EpitopeAssayCycle(_step.CycleRunCollection[cycle]);
+        public EpitopeAssayCycle GetCycle(int cycle) => new EpitopeAssayCycle(_step.CycleRunCollection.CycleInstanceList[cycle]);
 
         public BaseCommand GetCommand(Guid id) => GetAllCommands().First(c => c.UniqueId == id);
 

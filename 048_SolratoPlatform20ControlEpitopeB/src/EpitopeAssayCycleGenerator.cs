@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
+using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.MethodBuilderModel;
 
 namespace Solrato.Platform20.Control.EpitopeBinning {
@@ -25,34 +26,34 @@ namespace Solrato.Platform20.Control.EpitopeBinning {
         /// </summary>
         private AssayStepCommandValidator CapturePremixValidator { get; } = new AssayStepCommandValidator()
                                                                        .ContainsOrdered(
-                                                                            new CommandDescription(CommandType.Injection,
+                                                                            new CommandDescription(CommandType.Capture,
                                                                                                    true),
                                                                             new CommandDescription(
-                                                                                CommandType.CaptureAntigenMixedSample,
+                                                                                CommandType.Analyte,
                                                                                 true))
                                                                        .IsNotWithinStep();
 
         private AssayStepCommandValidator CaptureSandwichValidator { get; } = new AssayStepCommandValidator()
                                                                         .ContainsOrdered(
                                                                              new CommandDescription(
-                                                                                 CommandType.Injection, true),
+                                                                                 CommandType.Capture, true),
                                                                              new CommandDescription(
-                                                                                 CommandType.CaptureAntigenMixedSample,
+                                                                                 CommandType.Analyte,
                                                                                  false),
                                                                              new CommandDescription(
-                                                                                 CommandType.CaptureAntigenMixedSample,
+                                                                                 CommandType.Analyte,
                                                                                  true))
                                                                         .IsNotWithinStep();
 
         private AssayStepCommandValidator CaptureTandemValidator { get; } = new AssayStepCommandValidator()
                                                                       .ContainsOrdered(
                                                                            new CommandDescription(
-                                                                               CommandType.Injection, false),
+                                                                               CommandType.Capture, false),
                                                                            new CommandDescription(
-                                                                               CommandType.CaptureAntigenMixedSample,
+                                                                               CommandType.Analyte,
                                                                                true),
                                                                            new CommandDescription(
-                                                                               CommandType.CaptureAntigenMixedSample,
+                                                                               CommandType.Analyte,
                                                                                true))
                                                                       .IsNotWithinStep();
 
@@ -60,35 +61,35 @@ namespace Solrato.Platform20.Control.EpitopeBinning {
                                                                              .ContainsOrdered(
                                                                                   new CommandDescription(
                                                                                       CommandType
-                                                                                          .CaptureAntigenMixedSample,
+                                                                                          .Analyte,
                                                                                       true))
-                                                                             .DoesNotContain(CommandType.Injection)
+                                                                             .DoesNotContain(CommandType.Capture)
                                                                              .IsNotWithinStep();
 
         private AssayStepCommandValidator PreImmobilizedSandwichValidator { get; } = new AssayStepCommandValidator()
                                                                               .ContainsOrdered(
                                                                                    new CommandDescription(
                                                                                        CommandType
-                                                                                           .CaptureAntigenMixedSample,
+                                                                                           .Analyte,
                                                                                        false),
                                                                                    new CommandDescription(
                                                                                        CommandType
-                                                                                           .CaptureAntigenMixedSample,
+                                                                                           .Analyte,
                                                                                        true))
-                                                                              .DoesNotContain(CommandType.Injection)
+                                                                              .DoesNotContain(CommandType.Capture)
                                                                               .IsNotWithinStep();
 
         private AssayStepCommandValidator PreImmobilizedTandemValidator { get; } = new AssayStepCommandValidator()
                                                                              .ContainsOrdered(
                                                                                   new CommandDescription(
                                                                                       CommandType
-                                                                                          .CaptureAntigenMixedSample,
+                                                                                          .Analyte,
                                                                                       true),
                                                                                   new CommandDescription(
                                                                                       CommandType
-                                                                                          .CaptureAntigenMixedSample,
+                                                                                          .Analyte,
                                                                                       true))
-                                                                             .DoesNotContain(CommandType.Injection)
+                                                                             .DoesNotContain(CommandType.Capture)
                                                                              .IsNotWithinStep();
 
         /// <summary>
@@ -99,18 +100,18 @@ namespace Solrato.Platform20.Control.EpitopeBinning {
         public AssayStepCommandValidator CaptureDualTandemValidator { get; } = new AssayStepCommandValidator()
                                                                          .ContainsOrdered(
                                                                               new CommandDescription(
-                                                                                  CommandType.Injection,
+                                                                                  CommandType.Capture,
                                                                                   false),
                                                                               new CommandDescription(
-                                                                                  CommandType.MultiCycleLoop,
+                                                                                  CommandType.Dual,
                                                                                   childCommands: new[] {
                                                                                       new CommandDescription(
                                                                                           CommandType
-                                                                                              .MultiCycleLoop,
+                                                                                              .Dual,
                                                                                           true),
                                                                                       new CommandDescription(
                                                                                           CommandType
-                                                                                              .MultiCycleLoop,
+                                                                                              .Dual,
                                                                                           true),
                                                                                   }))
                                                                          .IsNotWithinStep();
@@ -118,18 +119,18 @@ namespace Solrato.Platform20.Control.EpitopeBinning {
         public AssayStepCommandValidator CaptureDualSandwichValidator { get; } = new AssayStepCommandValidator()
                                                                           .ContainsOrdered(
                                                                                new CommandDescription(
-                                                                                   CommandType.Injection,
+                                                                                   CommandType.Capture,
                                                                                    true),
                                                                                new CommandDescription(
-                                                                                   CommandType.MultiCycleLoop,
+                                                                                   CommandType.Dual,
                                                                                    childCommands: new[] {
                                                                                        new CommandDescription(
                                                                                            CommandType
-                                                                                               .MultiCycleLoop,
+                                                                                               .Dual,
                                                                                            false),
                                                                                        new CommandDescription(
                                                                                            CommandType
-                                                                                               .MultiCycleLoop,
+                                                                                               .Dual,
                                                                                            true),
                                                                                    }))
                                                                           .IsNotWithinStep();
@@ -137,31 +138,31 @@ namespace Solrato.Platform20.Control.EpitopeBinning {
         public AssayStepCommandValidator PreImmobilizedDualTandemValidator { get; } = new AssayStepCommandValidator()
                                                                                 .ContainsOrdered(
                                                                                      new CommandDescription(
-                                                                                         CommandType.MultiCycleLoop,
+                                                                                         CommandType.Dual,
                                                                                          childCommands: new[] {
                                                                                              new CommandDescription(
                                                                                                  CommandType
-                                                                                                     .MultiCycleLoop,
+                                                                                                     .Dual,
                                                                                                  true),
                                                                                              new CommandDescription(
                                                                                                  CommandType
-                                                                                                     .MultiCycleLoop,
+                                                                                                     .Dual,
                                                                                                  true),
                                                                                          }))
                                                                                 .DoesNotContain(
-                                                                                     CommandType.Injection)
+                                                                                     CommandType.Capture)
                                                                                 .IsNotWithinStep();
 
         public AssayStepCommandValidator PreImmobilizedDualSandwichValidator { get; } =
             new AssayStepCommandValidator()
                 .ContainsOrdered(
                      new CommandDescription(
-                         CommandType.MultiCycleLoop,
+                         CommandType.Dual,
                          childCommands: new[] {
-                             new CommandDescription(CommandType.MultiCycleLoop, false),
-                             new CommandDescription(CommandType.MultiCycleLoop, true),
+                             new CommandDescription(CommandType.Dual, false),
+                             new CommandDescription(CommandType.Dual, true),
                          }))
-                .DoesNotContain(CommandType.Injection)
+                .DoesNotContain(CommandType.Capture)
                 .IsNotWithinStep();
 
         /// <summary>
@@ -173,9 +174,9 @@ namespace Solrato.Platform20.Control.EpitopeBinning {
             // The first fixed-solution buffer injection of each kind is taken as regeneration;
             // GetNth presumably returns null when none exists, and that null is then passed on.
             var antigenRegenId =
-                GetCommandId(step, CommandType.CaptureAntigenBufferInjection, false, 1);
+                GetCommandId(step, CommandType.General, false, 1);
             var antibodyRegenId =
-                GetCommandId(step, CommandType.CaptureAntibodyBufferInjection, false, 1);
+                GetCommandId(step, CommandType.Regeneration, false, 1);
             Guid? antigenId;
             Guid? secondAntibodyId;
             Guid? firstAntibodyId;
@@ -348,7 +349,7 @@ namespace Solrato.Platform20.Control.EpitopeBinning {
 
                     foreach (var channel in channelsLists[i])
                         BinningHelpers.SetChannelData(
-                            cycle.GetChannelData(secondaryCommandId, PositionRowType.RunningBufferSampleCo, channel),
+                            cycle.GetChannelData(secondaryCommandId, PositionRowType.Injection, channel),
                             antibody);
                 }
             }

@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             // Table and first-inject-channel parameters are both read from cycle 0, and the inject
             // channel is numbered 1.
             var cycleContext = commandParameterContext.CycleContext(0);
-            var injectFirstChannelContext = cycleContext.ChannelContext(PositionRowType.Inject, 1);
+            var injectFirstChannelContext = cycleContext.ChannelContext(PositionRowType.Injection, 1);
             TableParameterModels = new ParameterModelsFactory(cycleContext, parameterMaxLengthProvider);
             InjectFirstChannelModels = new ParameterModelsFactory(injectFirstChannelContext, parameterMaxLengthProvider);
 
@@ -220,7 +220,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             // RackAtPosition is looked up one above RackIndex, so rack positions here are
             // one-based.
             var rack = tray.RackAtPosition[injectPosition.HotelPosition.RackIndex + 1];
-            var dead = rack.RackDefinition.CreateRack().GetVial(injectPosition.HotelPosition.Position).MinVolume;
+            var dead = new Rack(rack.RackDefinition).GetVial(injectPosition.HotelPosition.Position).MinVolume;
             // The cast to int truncates the fraction rather than rounding it.
             var vialVolume = dead + (int) positioningRow.Volume.DoubleValue;
             return vialVolume;
@@ -241,7 +241,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             var injectPosition = commandPositionRow.Channels[0].SolutionPosition;
             var tray = LocalTrays[injectPosition.HotelPosition.TrayIndex];
             var rack = tray.RackAtPosition[injectPosition.HotelPosition.RackIndex + 1];
-            return rack.RackDefinition.CreateRack().GetVial(injectPosition.HotelPosition.Position).MaxVolume;
+            return new Rack(rack.RackDefinition).GetVial(injectPosition.HotelPosition.Position).MaxVolume;
         }
 
         public void Dispose()

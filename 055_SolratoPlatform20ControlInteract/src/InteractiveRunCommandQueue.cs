@@ -158,9 +158,8 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
         {
             lock (Lock)
             {
-                var cmd = _interactiveRunCommandFactory.CreateCommand(new CommandCreationParameters(Method, Step, type));
-                Step.CycleTemplate.CommandList.Add(cmd);
-                IdHandler.UpdateAllCommandNameIdentifier(Step.CycleTemplate.CommandList);
+                var cmd = _interactiveRunCommandFactory.CreateCommand(new CommandCreationParameters(Method, Step, type, -1, null));
+                Step.CycleTemplate.AddCommandAtPosition(cmd, Step.CycleTemplate.CommandList.Count, true);
 
                 foreach (CycleInstance cycleInstances in Step.CycleRunCollection.CycleInstanceList)
                 {
@@ -168,7 +167,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
                 }
 
                 // Dock commands get no tube position, so they are not placed by the positioner.
-                if (type != (CommandType)CommandId.DockNeedleCommand)
+                if (type != CommandType.EjectTray)
                 {
                     var defaultPosition = Positioner.GetDefaultPosition(cmd.UniqueId);
                     Positioner.Reposition(cmd.UniqueId, defaultPosition);
@@ -223,7 +222,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
                 copyOfCommand.NameIdentifier = 0;
 
                 var count = Step.CycleTemplate.CommandList.Count;
-                Step.AddCommandAtPosition(copyOfCommand, count);
+                Step.AddCommandAtPosition(copyOfCommand, count, true);
 
                 // get original command channels with position
                 var fromChannels = Step.CycleRunCollection.FirstOrDefault()?.CycleDataRow.CommandCycleDataList
@@ -487,14 +486,14 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
                     if (nextItem.TryChangeState(CommandState.ReadyToRun, CommandState.Running))
                     {
                         // if this is a docking command and the following command is ready to run, set it back to not ready to run.
-                        if (nextItem.Command.CommandType == (CommandType)CommandId.DockNeedleCommand &&
+                        if (nextItem.Command.CommandType == CommandType.EjectTray &&
                             Items.Count > _nextPositionToRun + 1)
                         {
                             // The item after a dock command is forced back to NotReadyToRun, so
                             // the following non-dock command cannot be booked on the next pass
                             // while the dock is still in progress.
                             var nextBakingCommand = Items[_nextPositionToRun + 1];
-                            if (nextBakingCommand.Command.CommandType != (CommandType)CommandId.DockNeedleCommand &&
+                            if (nextBakingCommand.Command.CommandType != CommandType.EjectTray &&
                                 nextBakingCommand.QueueState.CurrentState == CommandState.ReadyToRun)
                             {
                                 nextBakingCommand.TryChangeState(CommandState.ReadyToRun, CommandState.NotReadyToRun);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
+using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.MdlGeneration;
@@ -133,7 +134,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             if (generalCommand != null)
             {
                 // Only the channels of the first reagent row of the cycle data are used.
-                mdl = GenerateMdl(generalCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.ReagentRow).Channels, concentrationUnitSettings);
+                mdl = GenerateMdl(generalCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.Injection).Channels, concentrationUnitSettings);
                 // TrayIndex is zero-based but ChangeTray numbers from 1, so index 0 becomes
                 // "ChangeTray 1".
                 return GenerateChangeTray(leftPlateName, rightPlateName, position.TrayIndex + 1) + mdl;
@@ -141,13 +142,13 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             var analyteCommand = command as AnalyteCommand;
             if (analyteCommand != null)
             {
-                mdl = GenerateMdl(analyteCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.ReagentRow).Channels, concentrationUnitSettings);
+                mdl = GenerateMdl(analyteCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.Injection).Channels, concentrationUnitSettings);
                 return GenerateChangeTray(leftPlateName, rightPlateName, position.TrayIndex + 1) + mdl;
             }
             var regenerationCommand = command as RegenerationCommand;
             if (regenerationCommand != null)
             {
-                mdl = GenerateMdl(regenerationCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.ReagentRow).Channels);
+                mdl = GenerateMdl(regenerationCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.Injection).Channels);
                 return GenerateChangeTray(leftPlateName, rightPlateName, position.TrayIndex + 1) + mdl;
             }
             var ejectTrayCommand = command as EjectTrayCommand;
@@ -158,13 +159,13 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             var enhancementCommand = command as EnhancementCommand;
             if (enhancementCommand != null)
             {
-                mdl = GenerateMdl(enhancementCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.ReagentRow).Channels, concentrationUnitSettings);
+                mdl = GenerateMdl(enhancementCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.Injection).Channels, concentrationUnitSettings);
                 return GenerateChangeTray(leftPlateName, rightPlateName, position.TrayIndex + 1) + mdl;
             }
             var captureCommand = command as CaptureCommand;
             if (captureCommand != null)
             {
-                mdl = GenerateMdl(captureCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.ReagentRow).Channels, concentrationUnitSettings);
+                mdl = GenerateMdl(captureCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.Injection).Channels, concentrationUnitSettings);
                 return GenerateChangeTray(leftPlateName, rightPlateName, position.TrayIndex + 1) + mdl;
             }
             var washCommand = command as WashCommand;
@@ -174,7 +175,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
                 // tray change and no channel data.
                 if (position != null)
                 {
-                    mdl = GenerateMdl(washCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.ReagentRow).Channels);
+                    mdl = GenerateMdl(washCommand, position, commandCycleData.GetFirstRowOfType(PositionRowType.Injection).Channels);
                     return GenerateChangeTray(leftPlateName, rightPlateName, position.TrayIndex + 1) + mdl;
                 }
                 return GenerateMdl(washCommand, null, null);

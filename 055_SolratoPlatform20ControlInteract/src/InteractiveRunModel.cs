@@ -8,10 +8,7 @@ using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.DAL.Entity.Models;
 using Solrato.Platform20.Common.Positioning.RackPositions;
 using ParameterModel = Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterModel;
-using MethodBuilderModelRackDefinitions = Solrato.Platform20.Control.MethodBuilderModel.RackDefinitions;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions.Positioning;
-using Solrato.Platform20.Control.CommandsBusiness.Truth.Positioning;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using MethodBuilderConfiguration = Solrato.Platform20.Control.MethodBuilderModel.MethodBuilderConfiguration;
@@ -26,8 +23,6 @@ using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.CycleSelector;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
 using Solrato.Platform20.Common.FeatureManagement;
-using Solrato.Platform20.Common.MethodBuilderModel.BaseClasses.Command.CommandPositions;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Models;
 using System.Linq.Expressions;
 using System.Globalization;
 
@@ -159,21 +154,21 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
                     {
                         _isStartNewCycle = false;
                         _isStartNewCopyCycle = false;
-                        changedType = CycleChangedType.NewCycle;
+                        changedType = CycleChangedType.NewCycleStarted;
                     }
                     else if (IsStepRunning(_currentCycleAssayStep))
                     {
                         _runningInBackgroundCycleAssayStep = _currentCycleAssayStep;
-                        changedType = CycleChangedType.EnterBackgroundCycle;
+                        changedType = CycleChangedType.FromRunningCycle;
                     }
                     else if (IsStepRunning(value))
                     {
                         _runningInBackgroundCycleAssayStep = null;
-                        changedType = CycleChangedType.ResumeBackgroundCycle;
+                        changedType = CycleChangedType.ToRunningCycle;
                     }
                     else
                     {
-                        changedType = CycleChangedType.SelectCycle;
+                        changedType = CycleChangedType.BetweenNonRunningCycles;
                     }
                     _currentCycleAssayStep = value;
                     CycleChangedEventArgs args = new CycleChangedEventArgs(changedType);
@@ -492,8 +487,8 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
                     mt.Features.Add(new FeatureMethodTemplate { Value = fcsv });
                 }
 
-                // Crash reporting is always recorded, whatever features the method uses.
-                mt.Features.Add(new FeatureMethodTemplate { Value = FeatureControlSoftwareValue.FEATURE_CRASH_REPORTING });
+                // The base feature is always recorded, whatever features the method uses.
+                mt.Features.Add(new FeatureMethodTemplate { Value = FeatureControlSoftwareValue.Base });
 
                 _runMethodTemplateProvider.SetMethodTemplate(run, mt);
             }
@@ -527,7 +522,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
                 // when there are no steps; for example, with steps numbered 1, 2 and 5 the new one
                 // is 6.
                 int newCycleNumber = Method.AssaySteps.Any() ? Method.AssaySteps.Max(x => x.NameIdentifier) + 1 : 1;
-                AssayStep newAssayStep = new AssayStep(Method.ChannelSelections, AssayStepType.Cycle, newCycleNumber);
+                AssayStep newAssayStep = new AssayStep(Method.ChannelSelections, AssayStepType.General, newCycleNumber);
                 Method.AssaySteps.AddStep(cycleId, newAssayStep);
                 CurrentCycleAssayStep = newAssayStep;
             }
@@ -576,7 +571,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
 
         private AssayStep CreateNewAssayStep()
         {
-            AssayStep assayStep = Method.AssaySteps.AddStep(Method, AssayStepType.Cycle, Method.ChannelSelections);
+            AssayStep assayStep = Method.AssaySteps.AddStep(Method, AssayStepType.General, Method.ChannelSelections);
             return assayStep;
         }
 
@@ -585,7 +580,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             AssayStep assayStep = CurrentCycleAssayStep.Clone(Method.AssaySteps);
             // Inject-distinct commands are not carried into the copy; they are removed before the
             // cycle data row is built, so the new row has no entries for them.
-            List<BaseCommand> injectDistinctCommands= assayStep.CycleTemplate.CommandList.Where(c=>c.CommandType== CommandType.InjectDistinctCommand).ToList();
+            List<BaseCommand> injectDistinctCommands= assayStep.CycleTemplate.CommandList.Where(c=>c.CommandType== CommandType.EjectTray).ToList();
             foreach (BaseCommand command in injectDistinctCommands)
             {
                 assayStep.CycleTemplate.RemoveCommand(command, false);

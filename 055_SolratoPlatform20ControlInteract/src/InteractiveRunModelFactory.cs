@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
 			bool isReadOnly)
 		{
 			// The parameter model gets an empty name and a NullControlsHandler, so control-type
-			// queries always answer Automatic here.
+			// queries always answer None here.
 			var parameterModel = new ParameterModel(string.Empty, method, configuration.MethodBuilderInstrumentConfiguration.CommandParameterDefiner, new NullControlsHandler());
 			var positioningHandler =
 				new PositioningHandler(method, dialogService, new InteractiveRunPositioner(capabilities.Needles), capabilities.Needles, configuration.MethodBuilderInstrumentConfiguration.VolumeCalculator, configuration.MethodBuilderInstrumentConfiguration.MethodBuilderSeriesFinder);

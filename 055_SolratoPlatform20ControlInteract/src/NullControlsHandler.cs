@@ -11,7 +11,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
 
 		public MethodRunInjectionControlType ControlTypeFor(string name)
 		{
-			return MethodRunInjectionControlType.Automatic;
+			return MethodRunInjectionControlType.None;
 		}
 
 		public bool IsGxpPublishedMode()

@@ -145,7 +145,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ControlChart
         /// <param name="min">minimum yaxis scale</param>
         /// <param name="max">maxium yaxis scale</param>
         /// <param name="setAutoScaleMode">True to enable Autoscale</param>
-        public void AutoScaleTo(double min, double max, bool setAutoScaleMode)
+        public void AutoScaleTo(double min, double max, bool setAutoScaleMode = true)
         {
             CurrentMinMax = new MinMaxRange(min, max);
             ManualMinMax = new MinMaxRange(min, max);
@@ -221,7 +221,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ControlChart
             {
                 return 0.ToString(_culture);
             }
-            return Common.Formatting.Formatter.AsScientific(value, 3);
+            return Solrato.Platform20.Common.Formatting.Formatter.AsScientific(value, 3);
         }
 
         /// <inheritdoc />

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue.Queue;
 
 namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManagement
 {
@@ -72,8 +71,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                             // These replace the constructor parameters, so the next
                             // StartInstrumentActivity docks with this chip.
                             _parameters = incomingParameters;
-                            listItem.State = InstrumentActivityRequestState.Started;
-                            result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                            listItem.State = InstrumentActivityRequestState.Running;
+                            result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         }
                     }
                     else

@@ -1,7 +1,6 @@
 using System;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue.Queue;
 
 namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManagement
 {
@@ -51,11 +50,11 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         {
             // Sets the item state without any null check, and a cast to the wrong type throws to
             // the caller.
-            listItem.State = InstrumentActivityRequestState.Started;
+            listItem.State = InstrumentActivityRequestState.Running;
             _parameters = (InstrumentActivityParametersImmobilizationCheckpoint)additionalParams;
             // Returns a fresh result and ignores the one passed in, so any values the caller set
             // on that result are dropped.
-            return new InstrumentActivityRequestResult { RequestId = listItem.RequestId, Result = InstrumentActivityRequestResult.ResultType.Ok };
+            return new InstrumentActivityRequestResult { RequestId = listItem.RequestId, Result = InstrumentActivityRequestResult.ResultType.Success };
         }
 
         /// <inheritdoc />

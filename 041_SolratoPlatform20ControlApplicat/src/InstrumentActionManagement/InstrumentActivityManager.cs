@@ -149,9 +149,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         {
             var queueListItem = new InstrumentActivityQueuedRequestMultiStep(
                 instrumentActivityName,
-                MultiStepActivityType.Tool,
+                MultiStepActivityType.ToolDriver,
                 toolId,
-                RunTypeEnumeration.RegularToolRun,
+                RunTypeEnumeration.ToolDriver,
                 new ToolDriverQueueManager(null, new RuntimeAndConsumptionToolDriverProvider()),
                 multiStepDriverCallback);
 
@@ -171,9 +171,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         {
             var queueListItem = new InstrumentActivityQueuedRequestMultiStep(
                 instrumentActivityName,
-                MultiStepActivityType.ChipChange,
+                MultiStepActivityType.ChangeChip,
                 string.Empty,
-                RunTypeEnumeration.RegularToolRun,
+                RunTypeEnumeration.ToolDriver,
                 new ChangeChipQueueManager(new ToolDriverQueueManager(null, new RuntimeAndConsumptionChipChangeProvider())),
                 multiStepDriverCallback);
 
@@ -203,14 +203,14 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                 var listItemQueueManagerBackup = listItem.QueueManager;
                 var multiStepDriverCallBackUp = listItem.MultiStepDriverCallback;
 
-                listItem.ActionType = RunTypeEnumeration.SeparateRunCycle;
+                listItem.ActionType = RunTypeEnumeration.ToolDriver;
                 listItem.State = InstrumentActivityRequestState.ReadyToBeSent;
 
                 listItem.QueueManager = new ToolDriverQueueManager(parameters, new RuntimeAndConsumptionToolDriverProvider());
 
                 result = SendListItemToInstrument(listItem, result);
 
-                if (result.Result == InstrumentActivityRequestResult.ResultType.Failure)
+                if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     listItem.ActionType = listItemRunningTypeBackup;
                     listItem.State = listItemPreviousStateBackup;
@@ -222,7 +222,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             }
             else
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+                result.Result = InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "Failed to add the run to the current tool.";
                 result.ErrorTextDetailed = $"{nameof(InstrumentActivityManager)}.{nameof(StartToolStepMethod)}: Failed to find the selected multi-step item.";
             }
@@ -252,7 +252,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
                 result = SendListItemToInstrument(listItem, result);
 
-                if (result.Result == InstrumentActivityRequestResult.ResultType.Failure)
+                if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     listItem.ActionType = listItemRunningTypeBackup;
                     listItem.State = listItemPreviousStateBackup;
@@ -264,7 +264,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             }
             else
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+                result.Result = InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "Failed to add the run to the current chip change step.";
                 result.ErrorTextDetailed = $"{nameof(InstrumentActivityManager)}.{nameof(StartChipChangeStepDock)}: Failed to find the selected multi-step item.";
             }
@@ -290,7 +290,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                 listItem.QueueManager = new ChangeChipQueueManager(new UnDockChipQueueManager(new RuntimeAndConsumptionChipChangeProvider()));
                 result = SendListItemToInstrument(listItem, result);
 
-                if (result.Result == InstrumentActivityRequestResult.ResultType.Failure)
+                if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     listItem.ActionType = listItemRunningTypeBackup;
                     listItem.State = listItemPreviousStateBackup;
@@ -302,7 +302,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             }
             else
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+                result.Result = InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "Failed to add the run to the current chip change step.";
                 result.ErrorTextDetailed = $"{nameof(InstrumentActivityManager)}.{nameof(StartChipChangeStepUnDock)}: Failed to find the selected multi-step item.";
             }
@@ -377,26 +377,23 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         //
         private static RunTypeEnumeration MethodRunTypeOf(MethodRunType methodRunType)
         {
-            var runType = RunTypeEnumeration.RegularSingleCycleRun;
+            var runType = RunTypeEnumeration.NotDefined;
             switch (methodRunType)
             {
-                case MethodRunType.Cycle:
-                    runType = RunTypeEnumeration.RegularSingleCycleRun;
+                case MethodRunType.Mdl:
+                    runType = RunTypeEnumeration.Mdl;
                     break;
-                case MethodRunType.MultiCycle:
-                    runType = RunTypeEnumeration.MultiCycleRun;
+                case MethodRunType.Immobilization:
+                    runType = RunTypeEnumeration.Immobilization;
                     break;
-                case MethodRunType.EditedRun:
-                    runType = RunTypeEnumeration.EditedRun;
+                case MethodRunType.MethodBuilder:
+                    runType = RunTypeEnumeration.MethodBuilder;
                     break;
-                case MethodRunType.SingleCycle:
-                    runType = RunTypeEnumeration.SeparateRunCycle;
+                case MethodRunType.Tool:
+                    runType = RunTypeEnumeration.ToolDriver;
                     break;
-                case MethodRunType.CustomRun:
-                    runType = RunTypeEnumeration.CustomRun;
-                    break;
-                case MethodRunType.CompositeRun:
-                    runType = RunTypeEnumeration.CompositeRun;
+                case MethodRunType.InteractiveRun:
+                    runType = RunTypeEnumeration.InteractiveRun;
                     break;
             }
 
@@ -456,7 +453,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private InstrumentActivityRequestResult AddRequestToQueueAndProcess(IInstrumentActivityQueuedRequest listItem)
         {
-            var result = new InstrumentActivityRequestResult { Result = InstrumentActivityRequestResult.ResultType.Failure };
+            var result = new InstrumentActivityRequestResult { Result = InstrumentActivityRequestResult.ResultType.Error };
 
             lock (_instrumentActivityQueuedList)
             {
@@ -476,7 +473,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             result.RequestId = listItem.RequestId;
             result = SendListItemToInstrument(listItem, result);
 
-            if (result.Result == InstrumentActivityRequestResult.ResultType.Failure)
+            if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
             {
                 lock (_instrumentActivityQueuedList)
                 {
@@ -492,7 +489,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         //
         private InstrumentActivityRequestResult ProcessInstantRequestRemoveListItem(IInstrumentActivityQueuedRequest listItem)
         {
-            var result = new InstrumentActivityRequestResult { Result = InstrumentActivityRequestResult.ResultType.Failure };
+            var result = new InstrumentActivityRequestResult { Result = InstrumentActivityRequestResult.ResultType.Error };
             if (listItem != null)
             {
                 // Remove directly if the list item hasn't been sent to the instrument layer yet.
@@ -534,7 +531,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                 {
                     // An instrument activity has been sent to the instrument layer. Send a request to abort it.
                     var instrumentActivityInstantRequest =
-                        new InstrumentActivityInstantRequest(InstrumentActivityInstantRequest.InstrumentRequestType.Remove);
+                        new InstrumentActivityInstantRequest(InstrumentActivityInstantRequest.InstrumentRequestType.RemoveInstrumentActivityFromList);
                     var removeRequestParameters =
                         new InstrumentActivityParametersRemoveAction(listItem.RequestId, false, false, false);
 
@@ -639,7 +636,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         public InstrumentActivityRequestResult ProcessInstantRequestReorderInstrumentActivityToIndex(IInstrumentActivityQueuedRequest listItemToMove, int newIndex)
         {
-            var result = new InstrumentActivityRequestResult { Result = InstrumentActivityRequestResult.ResultType.Failure };
+            var result = new InstrumentActivityRequestResult { Result = InstrumentActivityRequestResult.ResultType.Error };
             // A reorder never changes the list directly. The list is first cleared on the
             // instrument side, and the actual move happens in HandleInstrumentActivityMoveToIndex
             // when the reply comes back.
@@ -707,7 +704,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         {
             bool result;
             var instantRequest =
-                new InstrumentActivityInstantRequest(InstrumentActivityInstantRequest.InstrumentRequestType.ClearList);
+                new InstrumentActivityInstantRequest(InstrumentActivityInstantRequest.InstrumentRequestType.ClearListOnReorder);
             try
             {
                 var clientData =
@@ -742,7 +739,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private InstrumentActivityRequestResult UpdateInstrumentActivityInList(Guid requestId, object additionalParams)
         {
-            var result = new InstrumentActivityRequestResult { Result = InstrumentActivityRequestResult.ResultType.Failure };
+            var result = new InstrumentActivityRequestResult { Result = InstrumentActivityRequestResult.ResultType.Error };
             var instrumentActivityListItemUpdated = false;
 
             var listItem = GetInstrumentActivityListItem(requestId);
@@ -751,8 +748,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                 // Only items that are waiting for user input or are blocked can be completed.
                 // Items in any other state, and ids that are not found, produce the "failed to
                 // locate" error.
-                if (listItem.State == InstrumentActivityRequestState.UserInputRequired ||
-                    listItem.State == InstrumentActivityRequestState.Blocked)
+                if (listItem.State == InstrumentActivityRequestState.UserActionRequired ||
+                    listItem.State == InstrumentActivityRequestState.QueueBlocked)
                 {
                     instrumentActivityListItemUpdated = true;
 
@@ -765,11 +762,11 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                         result = SendListItemToInstrument(listItem, result);
 
                         // If sending failed, reset request to user input required mode.
-                        if (result.Result == InstrumentActivityRequestResult.ResultType.Failure)
+                        if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
                         {
                             // A failed send returns the item to UserInputRequired, so the user has
                             // to confirm it again instead of it being sent automatically.
-                            listItem.State = InstrumentActivityRequestState.UserInputRequired;
+                            listItem.State = InstrumentActivityRequestState.UserActionRequired;
                         }
                     }
                 }
@@ -809,18 +806,15 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             // If there are any blocking item in the queue get the index for this list item.
             // A blocking item has either one of the following states:
             // - InstrumentActivityQueuedRequest item: UserInputRequired, Blocked
-            // - InstrumentActivityQueuedRequestMultiStep item: Preparing, WaitingForUserInput, Run, Buffering, Aborting, ProcessingUserInput.
+            // - InstrumentActivityQueuedRequestMultiStep item: UserInputRequired, Running, AbortingWashing.
             var currentInstrumentListItem = _instrumentActivityQueuedList.FirstOrDefault(
                 s => (s is InstrumentActivityQueuedRequest && (
-                          s.State == InstrumentActivityRequestState.UserInputRequired ||
-                          s.State == InstrumentActivityRequestState.Blocked)) ||
+                          s.State == InstrumentActivityRequestState.UserActionRequired ||
+                          s.State == InstrumentActivityRequestState.QueueBlocked)) ||
                      (s is InstrumentActivityQueuedRequestMultiStep && (
-                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.PreparingMethodActivityStep ||
-                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.WaitingForUserInput ||
-                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.RunMethodActivityStep ||
-                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.BufferingMovingBranchSample ||
-                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.AbortingMethodActivityStep ||
-                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.ProcessingUserInput)));
+                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.UserInputRequired ||
+                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.Running ||
+                          ((InstrumentActivityQueuedRequestMultiStep)s).MultiStepState == MultiStepActivityState.AbortingWashing)));
             if (currentInstrumentListItem != null)
             {
                 blockingItemIdx = _instrumentActivityQueuedList.IndexOf(currentInstrumentListItem);
@@ -906,7 +900,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             //
             // Check previous entry in the list
             // An entry can only be started if it is the first pending entry in the list
-            result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+            result.Result = InstrumentActivityRequestResult.ResultType.Error;
             bool previousItemReadyOrFirstItem;
             var previousListItem = GetPreviousListItem(listItem);
             // An item may go to the instrument only if it is first in the list or the item before
@@ -960,24 +954,24 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             catch (DatabaseLostConnectionException)
             {
                 // This is a fatal error. Revert the state in the queue and propagate the error.
-                listItem.State = InstrumentActivityRequestState.UserInputRequired;
+                listItem.State = InstrumentActivityRequestState.UserActionRequired;
                 throw;
             }
             catch (DatabaseUpdateFailedNotUniqueNameException databaseUpdateFailedNotUniqueNameException)
             {
-                listItem.State = InstrumentActivityRequestState.UserInputRequired;
+                listItem.State = InstrumentActivityRequestState.UserActionRequired;
                 KnownExceptionHandler.HandleException(databaseUpdateFailedNotUniqueNameException, _dialogService);
                 result.ErrorText = result.ErrorTextDetailed = "Name already exists.";
             }
             catch (ChipIsDockedInOtherInstrumentException) 
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+                result.Result = InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "Chip selected for docking is connected to another instrument.";
                 result.ErrorTextDetailed = result.ErrorText;
             }
             catch (Exception e)
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+                result.Result = InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = string.Format(CultureInfo.CurrentCulture, "Failed to send instrument activity request to instrument");
                 result.ErrorTextDetailed = string.Format(CultureInfo.CurrentCulture, "{0}.{1}: Failed to send the following instrument activity to the instrument:{2}{3}{4}{5}{6}{7}{8}{9}",
                     nameof(InstrumentActivityManager),
@@ -1014,7 +1008,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                     return;
                 }
 
-                if (listItem.MultiStepType == MultiStepActivityType.Tool)
+                if (listItem.MultiStepType == MultiStepActivityType.ToolDriver)
                 {
                     listItem.ToolTrayPosition = trayPosition;
                     return;
@@ -1022,8 +1016,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
                 _logger.Error(
                     FormattableString.Invariant(
-                        $"->{nameof(InstrumentActivityManager)}.{nameof(UpdateTrayPositionUsedFromTool)}(id={requestId}, trayPosition={trayPosition}) - Bad type: {listItem.Name}, " +
-                        $"MultiStep={listItem.MultiStepAction}, Type={listItem.MultiStepType}"));
+                        $"->{nameof(InstrumentActivityManager)}.{nameof(UpdateTrayPositionUsedFromTool)}(id={requestId}, trayPosition={trayPosition}) - Bad type: {listItem.Name}, MultiStep={listItem.MultiStepAction}, Type={listItem.MultiStepType}"));
             }
         }
 
@@ -1062,13 +1055,13 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             for (var idx = GetInstrumentActivityListIndex(currentActivity) - 1; idx >= 0; idx--)
             {
                 currentActivity = _instrumentActivityQueuedList[idx];
-                if (currentActivity.BufferPosition != BufferPosition.Undefined)
+                if (currentActivity.BufferPosition != BufferPosition.None)
                 {
                     return currentActivity.BufferPosition;
                 }
             }
 
-            return BufferPosition.Undefined;
+            return BufferPosition.None;
         }
 
         /// <summary>
@@ -1095,7 +1088,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             {
                 if (item != null)
                 {
-                    if (item.State == InstrumentActivityRequestState.SentToInstrument)
+                    if (item.State == InstrumentActivityRequestState.RequestSentToInstrument)
                     {
                         item.State = InstrumentActivityRequestState.ReadyToBeSent;
                     }
@@ -1110,10 +1103,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         {
             switch (updateReason)
             {
-                case InstrumentActivityUpdateReason.Paused:
+                case InstrumentActivityUpdateReason.ProgressCountdownPaused:
                     listItem.ActivityPaused = true;
                     break;
-                case InstrumentActivityUpdateReason.Resumed:
+                case InstrumentActivityUpdateReason.ProgressCountdownResumed:
                     listItem.ActivityPaused = false;
                     break;
             }
@@ -1128,7 +1121,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             switch (currentActivityState)
             {
                 case InstrumentActivityState.Running:
-                case InstrumentActivityState.RunningSubMethod:
                     // Running sets StartedTimestamp, while terminal states set ReadyTimestamp. The
                     // multi-step state is updated alongside so that both state fields stay in
                     // step.
@@ -1138,41 +1130,20 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                     var runMethodItem = listItem as InstrumentActivityQueuedRequestMultiStep;
                     if (runMethodItem != null)
                     {
-                        runMethodItem.MultiStepState = MultiStepActivityState.RunMethodActivityStep;
+                        runMethodItem.MultiStepState = MultiStepActivityState.Running;
                     }
                     break;
-                case InstrumentActivityState.BufferingMovingBranchSamples:
-                    listItem.State = InstrumentActivityRequestState.BufferingMovingBranchSamples;
-
-                    var bufferingMovingBranchSamplesItem = listItem as InstrumentActivityQueuedRequestMultiStep;
-                    if (bufferingMovingBranchSamplesItem != null)
-                    {
-                        bufferingMovingBranchSamplesItem.MultiStepState = MultiStepActivityState.BufferingMovingBranchSample;
-                    }
-                    break;
-                case InstrumentActivityState.Wash:
-                    listItem.State = InstrumentActivityRequestState.AbortingRun;
+                case InstrumentActivityState.AbortingWashing:
+                    listItem.State = InstrumentActivityRequestState.AbortingWashing;
 
                     var washItem = listItem as InstrumentActivityQueuedRequestMultiStep;
                     if (washItem != null)
                     {
-                        washItem.MultiStepState = MultiStepActivityState.AbortingMethodActivityStep;
+                        washItem.MultiStepState = MultiStepActivityState.AbortingWashing;
                     }
 
                     _logger.Info("Washing after abort...");
 
-                    break;
-                // A completed wash after an abort counts as stopped by the user. The multi-step
-                // item then waits in ProcessingUserInput, which is a blocking state in
-                // SendNextListItemToInstrument.
-                case InstrumentActivityState.WashCompleted:
-                    listItem.State = InstrumentActivityRequestState.StoppedByUser;
-
-                    var washCompletedItem = listItem as InstrumentActivityQueuedRequestMultiStep;
-                    if (washCompletedItem != null)
-                    {
-                        washCompletedItem.MultiStepState = MultiStepActivityState.ProcessingUserInput;
-                    }
                     break;
                 case InstrumentActivityState.Failed:
                     listItem.State = InstrumentActivityRequestState.Failed;
@@ -1199,7 +1170,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
                     break;
                 case InstrumentActivityState.Ready:
-                    listItem.State = InstrumentActivityRequestState.Ready;
+                    listItem.State = InstrumentActivityRequestState.Completed;
                     listItem.ReadyTimestamp = DateTimeOffset.Now;
 
                     // Complete a multi-step item.
@@ -1209,7 +1180,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                         // A ready multi-step step does not complete the whole item. It moves to
                         // WaitingForUserInput, which keeps the rest of the queue blocked until the
                         // next step or completion.
-                        multiStepItem.MultiStepState = MultiStepActivityState.WaitingForUserInput;
+                        multiStepItem.MultiStepState = MultiStepActivityState.UserInputRequired;
                     }
                     else
                     {
@@ -1230,8 +1201,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                     _logger.Info($"'{listItem?.Name ?? "null"}' Aborted");
 
                     break;
-                case InstrumentActivityState.Blocked:
-                    listItem.State = InstrumentActivityRequestState.Blocked;
+                case InstrumentActivityState.QueueBlocked:
+                    listItem.State = InstrumentActivityRequestState.QueueBlocked;
                     listItem.ReadyTimestamp = DateTimeOffset.Now;
 
                     if (listItem.InstrumentActivity.Error != null)
@@ -1243,8 +1214,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                     _logger.Info("Queue blocked");
 
                     break;
-                case InstrumentActivityState.Resumed:
-                    listItem.State = InstrumentActivityRequestState.Resumed;
+                case InstrumentActivityState.QueueResumed:
+                    listItem.State = InstrumentActivityRequestState.QueueResumed;
                     listItem.ReadyTimestamp = DateTimeOffset.Now;
 
                     if (listItem.InstrumentActivity.Error != null)
@@ -1257,7 +1228,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
                     break;
                 case InstrumentActivityState.Stopped:
-                    listItem.State = InstrumentActivityRequestState.Stopped;
+                    listItem.State = InstrumentActivityRequestState.QueueStopped;
                     listItem.ReadyTimestamp = DateTimeOffset.Now;
 
                     if (listItem.InstrumentActivity.Error != null)
@@ -1493,7 +1464,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             }
             else
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+                result.Result = InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "The selected item is not a multi-step item.";
                 result.ErrorTextDetailed = $"{nameof(InstrumentActivityManager)}.{nameof(HandleMultiStepItemAborted)}: Failed to find the selected multi-step item.";
             }
@@ -1517,7 +1488,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             }
             else
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+                result.Result = InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "The selected item is not a multi-step item.";
                 result.ErrorTextDetailed = $"{nameof(InstrumentActivityManager)}.{nameof(HandleMultiStepItemFailed)}: Failed to find the selected multi-step item.";
             }
@@ -1530,7 +1501,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             var result = new InstrumentActivityRequestResult();
             if (listItem != null)
             {
-                SetMultiStepActivityReadyAndRemove(listItem, MultiStepActivityState.Complete);
+                SetMultiStepActivityReadyAndRemove(listItem, MultiStepActivityState.Completed);
 
                 try
                 {
@@ -1552,7 +1523,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             }
             else
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+                result.Result = InstrumentActivityRequestResult.ResultType.Error;
                 result.ErrorText = "The selected item is not a multi-step item.";
                 result.ErrorTextDetailed = $"{nameof(InstrumentActivityManager)}.{nameof(HandleMultiStepItemCompleted)}: Failed to find the selected multi-step item.";
             }

@@ -94,27 +94,27 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         public InstrumentActivityRequestResult TurnSampleCompartmentLightOn()
         {
-            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.TurnSampleCompartmentLightOn, null);
+            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.TurnLightOn, null);
         }
 
         public InstrumentActivityRequestResult TurnSampleCompartmentLightOff()
         {
-            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.TurnSampleCompartmentLightOff, null);
+            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.TurnLightOff, null);
         }
         
         public InstrumentActivityRequestResult OpenHotelDoor()
         {
-            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.OpenHotelDoor, null);
+            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.OpenDoor, null);
         }
 
         public InstrumentActivityRequestResult LockHotelDoor()
         {
-            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.LockHotelDoor, null);
+            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.LockDoor, null);
         }
 
         public InstrumentActivityRequestResult UnlockHotelDoor()
         {
-            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.UnlockHotelDoor, null);
+            return ProcessInstantRequestGeneric(InstrumentActivityInstantRequest.InstrumentRequestType.UnlockDoor, null);
         }
 
         #endregion
@@ -159,49 +159,49 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                         break;
 
                     // Hotel door
-                    case InstrumentActivityInstantRequest.InstrumentRequestType.OpenHotelDoor:
+                    case InstrumentActivityInstantRequest.InstrumentRequestType.OpenDoor:
                         _instrumentInstantActivityStarter.OpenDoor(instrumentActivityInstantItem.RequestId);
-                        result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                        result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         break;
 
-                    case InstrumentActivityInstantRequest.InstrumentRequestType.TurnSampleCompartmentLightOn:
+                    case InstrumentActivityInstantRequest.InstrumentRequestType.TurnLightOn:
                         _instrumentInstantActivityStarter.TurnLightOn(instrumentActivityInstantItem.RequestId);
-                        result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                        result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         break;
 
-                    case InstrumentActivityInstantRequest.InstrumentRequestType.TurnSampleCompartmentLightOff:
+                    case InstrumentActivityInstantRequest.InstrumentRequestType.TurnLightOff:
                         _instrumentInstantActivityStarter.TurnLightOff(instrumentActivityInstantItem.RequestId);
-                        result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                        result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         break;
 
                     case InstrumentActivityInstantRequest.InstrumentRequestType.OpenChipHatch:
                         _instrumentInstantActivityStarter.OpenChipHatch(instrumentActivityInstantItem.RequestId);
-                        result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                        result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         break;
 
-                    case InstrumentActivityInstantRequest.InstrumentRequestType.LockHotelDoor:
+                    case InstrumentActivityInstantRequest.InstrumentRequestType.LockDoor:
                         _instrumentInstantActivityStarter.LockDoor(instrumentActivityInstantItem.RequestId); 
-                        result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                        result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         break;
 
-                    case InstrumentActivityInstantRequest.InstrumentRequestType.UnlockHotelDoor:
+                    case InstrumentActivityInstantRequest.InstrumentRequestType.UnlockDoor:
                         _instrumentInstantActivityStarter.UnlockDoor(instrumentActivityInstantItem.RequestId);
-                        result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                        result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         break;
                     // Ok is also set here after the helper returns. The helper already sets Ok, so
                     // this line changes nothing.
                     case InstrumentActivityInstantRequest.InstrumentRequestType.EnableStandby:
                         SendRequestEnableStandby((InstrumentActivityParametersEnableStandby)requestParams, instrumentActivityInstantItem.RequestId, result);
-                        result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                        result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         break;
                         
                 }
 
                 // Only a successful send marks the item Sent and gives the id to the caller.
                 // Otherwise the caller gets no RequestId and nothing stays tracked.
-                if (result.Result == InstrumentActivityRequestResult.ResultType.Ok)
+                if (result.Result == InstrumentActivityRequestResult.ResultType.Success)
                 {
-                    instrumentActivityInstantItem.State = InstrumentActivityInstantRequest.InstrumentActivityRequestState.Sent;
+                    instrumentActivityInstantItem.State = InstrumentActivityInstantRequest.InstrumentActivityRequestState.RequestSentToInstrument;
                     result.RequestId = instrumentActivityInstantItem.RequestId;
                 }
                 else
@@ -232,7 +232,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             // Request the abort from the instrument.
             _instrumentInstantActivityStarter.Abort(requestId, abortParameters);
 
-            result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+            result.Result = InstrumentActivityRequestResult.ResultType.Success;
         }
 
         private void SendRequestStopStandby(Guid requestId, InstrumentActivityRequestResult result)
@@ -240,7 +240,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             // Request the standby mode to stop from the instrument.
             _instrumentInstantActivityStarter.StopStandby(requestId);
 
-            result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+            result.Result = InstrumentActivityRequestResult.ResultType.Success;
         }
 
         /// <summary>
@@ -254,14 +254,14 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                 // Request the standby mode from the instrument.
                 _instrumentInstantActivityStarter.StartStandby(requestId, standbyParameters);
 
-                result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                result.Result = InstrumentActivityRequestResult.ResultType.Success;
             }
         }
 
         private void SendRequestEnableStandby(InstrumentActivityParametersEnableStandby standbyParams, Guid requestId, InstrumentActivityRequestResult result)
         {
             _instrumentInstantActivityStarter.EnableStandby(requestId, standbyParams);
-            result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+            result.Result = InstrumentActivityRequestResult.ResultType.Success;
         }
 
 
@@ -274,7 +274,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             bool isParamsValid = (standbyParameters != null) && (standbyParameters.Days >= 0);
             if (isParamsValid)
             {
-                result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                result.Result = InstrumentActivityRequestResult.ResultType.Success;
             }
             else
             {

@@ -67,10 +67,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                         {
                             ((InstrumentActivityParametersMethodRun)parameters).SetRackTrays(rackTrays.Select((IRackTray rackTray) => { return rackTray.Clone(); })
                             .ToList());
-                            // The item becomes Queued only after its trays are set, so it is never
+                            // The item becomes ReadyToBeSent only after its trays are set, so it is never
                             // queued without a tray selection.
-                            listItem.State = InstrumentActivityRequestState.Queued;
-                            result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                            listItem.State = InstrumentActivityRequestState.ReadyToBeSent;
+                            result.Result = InstrumentActivityRequestResult.ResultType.Success;
                         }
                     }
                 }

@@ -1,7 +1,7 @@
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.Control.Interfaces.Sensorgram;
+using Defines = Solrato.Platform20.Control.Interfaces.Defines;
 using System;
 
 namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManagement
@@ -120,29 +120,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
             if (controlSoftware == null || activity == null || controlSoftware.RuntimeAndConsumption == null)
             {
                 return;
-            }
-
-            // Changing chip when chip state is none (such as restarting robot with chip)
-            if (controlSoftware.ChipState == Defines.ChipState.None)
-            {
-                var multiStepActivity = activity as InstrumentActivityQueuedRequestMultiStep;
-
-                if (multiStepActivity != null)
-                {
-                    if (multiStepActivity.MultiStepState == MultiStepActivityState.Undocking)
-                    {
-                        // This is only ever the first time you are queuing a chip change.
-                        multiStepActivity.RuntimeAndConsumptionEstimates = controlSoftware.RuntimeAndConsumption.GetDockEstimates();
-                    }
-                    else if (multiStepActivity.MultiStepState == MultiStepActivityState.Docking)
-                    {
-                        var dockEstimates = controlSoftware.RuntimeAndConsumption.GetDockEstimates();
-                        var undockEstimates = controlSoftware.RuntimeAndConsumption.GetUndockEstimates();
-
-                        // Add the run-times of un-dock and dock together
-                        multiStepActivity.RuntimeAndConsumptionEstimates.Runtime = dockEstimates.Runtime + undockEstimates.Runtime;
-                    }
-                }
             }
 
             // Changing chip when undocked.

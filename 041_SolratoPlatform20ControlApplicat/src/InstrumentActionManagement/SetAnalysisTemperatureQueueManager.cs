@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue.Queue;
 
 namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManagement
 {
@@ -66,8 +65,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                     // InvalidCastException, which the catch below reports.
                     var incomingTemperature = (int)additionalParams;
                     _parameters.Temperature = incomingTemperature;
-                    listItem.State = InstrumentActivityRequestState.Started;
-                    result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+                    listItem.State = InstrumentActivityRequestState.Running;
+                    result.Result = InstrumentActivityRequestResult.ResultType.Success;
                 }
 
                 // This only fires if the caller passed in a result already marked Error; a null

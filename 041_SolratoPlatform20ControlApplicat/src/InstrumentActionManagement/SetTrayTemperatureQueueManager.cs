@@ -3,7 +3,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
     using System;
     using Solrato.Platform20.Control.Interfaces;
     using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-    using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue.Queue;
 
     /// <summary>
     /// Set the tray temperature.

@@ -4,7 +4,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 {
     using Solrato.Platform20.Control.Interfaces;
     using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-    using Solrato.Platform20.Control.Interfaces.Sensorgram;
 
     /// <summary>
     /// Queue manager for undocking; it needs no parameters, so every parameter and callback getter
@@ -51,10 +50,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         /// </summary>
         public InstrumentActivityRequestResult CompleteQueuedInstrumentActivity(IControlSoftware controlSoftware, IInstrumentActivityQueuedRequest listItem, object additionalParams, InstrumentActivityRequestResult result)
         {
-            result.Result = InstrumentActivityRequestResult.ResultType.Ok;
+            result.Result = InstrumentActivityRequestResult.ResultType.Success;
             // listItem is used without a null check, so a null item throws a
             // NullReferenceException to the caller.
-            listItem.State = InstrumentActivityRequestState.Started;
+            listItem.State = InstrumentActivityRequestState.Running;
 
             return result;
         }

@@ -21,25 +21,25 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models
         {
             switch (curveType)
             {
-                case CurveType.SENSORGRAM:
+                case CurveType.Sensorgram:
                     return CurveTypeSensorgramDisplayName;
 
-                case CurveType.SENSORGRAM_REF_SUBTRACTED:
+                case CurveType.SensorgramReferenceSubtracted:
                     return CurveTypeSensorgramRefSubDisplayName;
 
-                case CurveType.SENSORGRAM_OTHER:
+                case CurveType.SensorgramOther:
                     return CurveTypeSensorgramOtherDisplayName;
 
-                case CurveType.TEMPERATURE:
+                case CurveType.Temperature:
                     return CurveTypeTemperatureDisplayName;
 
-                case CurveType.RMIN:
+                case CurveType.Rmin:
                     return CurveTypeRminDisplayName;
 
-                case CurveType.GENERIC:
+                case CurveType.Generic:
                     return CurveTypeGenericDisplayName;
 
-                case CurveType.DIP:
+                case CurveType.Dip:
                     return CurveTypeDipDisplayName;
 
                 // Any unlisted value, including none, maps to "None".

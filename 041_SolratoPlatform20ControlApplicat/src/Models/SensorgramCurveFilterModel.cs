@@ -143,26 +143,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models
 
             // Get selected raw data flow cells
             List<Curve> flowCellIncluded = new List<Curve>();
-            flowCellIncluded.AddRange(result.Where(curve => curve.CurveType == CurveType.Active && filterIncluded.Contains(ComposeFlowCellFilterItem(curve.Spot.FlowCell))));
-            // Flow cells of the picked active curves, used below to limit which reference curves
-            // are added.
-            short[] includedFlowCells = flowCellIncluded.Where(curve => curve.CurveType == CurveType.Active).Select(curve => curve.Spot.FlowCell).ToArray();
-
-			flowCellIncluded.AddRange(result.Where(curve => curve.CurveType == CurveType.RefSub && referenceSubtractedFilterIncluded.Contains(ComposeFlowCellReferenceSubtractedFilterItem(curve.CurveName))));
+            flowCellIncluded.AddRange(result.Where(curve => curve.CurveType == CurveType.Sensorgram && filterIncluded.Contains(ComposeFlowCellFilterItem(curve.Spot.FlowCell))));
+			flowCellIncluded.AddRange(result.Where(curve => curve.CurveType == CurveType.SensorgramReferenceSubtracted && referenceSubtractedFilterIncluded.Contains(ComposeFlowCellReferenceSubtractedFilterItem(curve.CurveName))));
 			
-            if (filterIncluded.Contains(SensorgramType.Raw.ToDisplayName()))
-            {
-                // With no active flow cell picked, every reference curve is added rather than
-                // none.
-                if(includedFlowCells.Any())
-                {
-					flowCellIncluded.AddRange(result.Where(curve => curve.CurveType == CurveType.Reference && includedFlowCells.Contains(curve.Spot.FlowCell)));
-                }
-                else
-                {
-					flowCellIncluded.AddRange(result.Where(curve => curve.CurveType == CurveType.Reference));
-                }
-            }
 			return flowCellIncluded;
         }  
 

@@ -366,7 +366,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 case CurveType.Sensorgram:
                     groupName = Resources.CurveTypeSensorgram;
                     break;
-                case CurveType.ReferenceSubtracted:
+                case CurveType.SensorgramReferenceSubtracted:
                     groupName = Resources.CurveTypeSensorgramReferenceSubtracted;
                     break;
                 case CurveType.SensorgramOther:

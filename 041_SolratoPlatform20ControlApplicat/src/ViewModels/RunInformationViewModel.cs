@@ -23,6 +23,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
     using Solrato.Platform20.DAL.Data.Service;
     using Solrato.Platform20.DAL.Entity.Interfaces;
     using Solrato.Platform20.DAL.Entity.Models;
+    using Run = Solrato.Platform20.DAL.Entity.Models.Run;
 
     /// <summary>
     /// View model for one run's properties panel. It is printable through ToFlowDocumentBlock and
@@ -717,12 +718,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             get
             {
                 // && binds tighter than ||, so service mode is required only for immobilization
-                // and KD runs. Ligand binding and method runs can always open their method when
-                // RunType is set.
+                // runs. MDL runs can always open their method when RunType is set.
                 return this.Model != null && this.Model.RunType != null &&
-                    ((this.Model.RunType.ApplicationType == RunTypeEnumeration.ImmobilizationRun || this.Model.RunType.ApplicationType == RunTypeEnumeration.KDRun) && this.IsServiceMode ||
-                    this.Model.RunType.ApplicationType == RunTypeEnumeration.LigandBindingRun ||
-                    this.Model.RunType.ApplicationType == RunTypeEnumeration.MethodRun);
+                    (this.Model.RunType.ApplicationType == RunTypeEnumeration.Immobilization && this.IsServiceMode ||
+                    this.Model.RunType.ApplicationType == RunTypeEnumeration.Mdl);
             }
         }
 
@@ -758,7 +757,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
         /// <value>
         ///   <c>true</c> if this instance is tool; otherwise, <c>false</c>.
         /// </value>
-        public bool IsTool => this.Model != null && (this.Model.RunType.ApplicationType == RunTypeEnumeration.SmartStart);
+        public bool IsTool => this.Model != null && (this.Model.RunType.ApplicationType == RunTypeEnumeration.ToolDriver);
 
         /// <summary>
         /// Gets a value indicating whether [display method].
@@ -783,9 +782,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 
         /// <summary>
         /// True when Model is null, so trays can be filled before a run is assigned. With a model,
-        /// trays show only while the run is running and is not a manual profiling run.
+        /// trays show only while the run is running.
         /// </summary>
-        public bool DisplayTrayPositions => this.Model == null || (this.Model.State == DAL.Entity.Models.RunState.Running && this.Model.RunType.ApplicationType != RunTypeEnumeration.ManualProfiling);
+        public bool DisplayTrayPositions => this.Model == null || this.Model.State == DAL.Entity.Models.RunState.Running;
 
         /// <summary>
         /// Also true when TraysInRun is null, which it is after Dispose.
@@ -828,10 +827,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             {
                 // The command's CanExecute already checks installation, but this repeats it
                 // because the state can change between CanExecute and execution.
-                if (this._navigator.IsAnotherApplicationInstalled(SolratoInsightApplicationType.Eval))
+                if (this._navigator.IsAnotherApplicationInstalled(SolratoInsightApplicationType.Evaluation))
                 {
                     // Eval opens on the one-cycle view of this run, identified by RunId.
-                    this._navigator.StartAnotherApplication(SolratoInsightApplicationType.Eval, NavigationTarget.OneCycleView, this.Model.RunId);
+                    this._navigator.StartAnotherApplication(SolratoInsightApplicationType.Evaluation, NavigationTarget.OneCycleView, this.Model.RunId);
                 }
                 else
                 {
@@ -856,7 +855,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 return false;
             }
 
-            return this._navigator.IsAnotherApplicationInstalled(SolratoInsightApplicationType.Eval);
+            return this._navigator.IsAnotherApplicationInstalled(SolratoInsightApplicationType.Evaluation);
         }
 
         /// <summary>
@@ -943,7 +942,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 
                 // The connection is disposed before the modal dialog opens, so it is not held
                 // while the dialog is shown.
-                using (var service = new ControlService(this._session.Database.ConnectionString))
+                using (var service = new ActionHistoryService(this._session.Database.ConnectionString, true))
                 {
                     immobilizationActivityHistories = service.GetImmobilizationActivityHistoriesByChipId(this.Model.Chip.ChipId);
                 }
@@ -1033,7 +1032,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 RunByUserNameHeader = this.RunByUserNameHeader, 
                 RunByUserIdHeader = this.RunByUserIdHeader, 
                 InstrumentIdHeader = this.InstrumentIdHeader, 
-                InstrumentTypeHeader = this.InstrumentTypeHeader, 
                 ChipNameHeader = this.ChipNameHeader, 
                 MethodNameHeader = this.MethodNameHeader, 
                 PublishedNameHeader = this.PublishedNameHeader, 
@@ -1051,7 +1049,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 RunStopDate = this.RunStopDate, 
                 RunByUserName = this.RunByUserName, 
                 RunByUserId = this.RunByUserId, 
-                InstrumentType = this.InstrumentType, 
                 InstrumentId = this.InstrumentId, 
                 ChipName = this.ChipName, 
                 IsPublished = this.IsPublished,

@@ -30,6 +30,7 @@ using Solrato.Platform20.Control.Interfaces.CycleSelector;
 using Solrato.Platform20.Control.Interfaces.EventArgsMethodRun;
 using Solrato.Platform20.DAL.Entity.DataGenerators;
 using Solrato.Platform20.DAL.Entity.Models;
+using ResponseReading = Solrato.Platform20.Control.Chart.ViewModels.ResponseReading;
 
 namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 {
@@ -471,7 +472,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             {
                 if (_showLegend == value) return;
                 _showLegend = value;
-                ChartViewModel.Legend.Position = value ? ChartLegendPosition.InsideTopLeft : ChartLegendPosition.None;
+                ChartViewModel.Legend.Position = value ? ChartLegendPosition.Left : ChartLegendPosition.Hidden;
             }
         }
 
@@ -513,7 +514,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 
         public VerticalSplitMode CycleAndResponseTablesSplitMode => new VerticalSplitMode(ShowCycleEvents, ShowResponseReadings);
 
-        public bool IsServiceMode => ControlSoftware.ServiceMode == ServiceModeLevel.Expert || ControlSoftware.ServiceMode == ServiceModeLevel.Beginner;
+        public bool IsServiceMode => ControlSoftware.ServiceMode == ServiceModeLevel.Service || ControlSoftware.ServiceMode == ServiceModeLevel.Internal;
 
         public bool IsWaitingForStableTemperature
         {
@@ -634,7 +635,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             _showLegend = true;
 
 
-            ChartViewModel.Legend.Position = ChartLegendPosition.InsideTopLeft;
+            ChartViewModel.Legend.Position = ChartLegendPosition.Left;
             _showCommandSequence = true;
             _showSensorgram = true;
 
@@ -650,7 +651,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             // For a saved run, the sensorgram filter is shown except for the named single-channel
             // types. For a live run, it is shown when there is no instrument or the instrument has
             // more than one channel.
-            bool showSensorgramOnCurveFilter = model != null ? model.Instrument.Type != InstrumentType.SolratoS200 && model.Instrument.Type != InstrumentType.Solrato4000 &&  model.Instrument.Type != InstrumentType.SolratoT200 : ControlSoftware.Instrument == null || ControlSoftware.Instrument.MaxChannels > 1;
+            bool showSensorgramOnCurveFilter = model != null ? model.Instrument.Type != InstrumentType.SolratoS200 &&  model.Instrument.Type != InstrumentType.SolratoT200 : ControlSoftware.Instrument == null || ControlSoftware.Instrument.MaxChannels > 1;
             SensorgramCurveFilter = new SensorgramCurveFilterViewModel(showSensorgramOnCurveFilter);
 
             NonSensorgramCurveFilter = new NonSensorgramCurveFilterViewModel();
@@ -1030,7 +1031,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 Logger.Debug("BurstNotification " + args.Reason);
             }
 
-            if (args.Reason == MethodBurstReason.DataPointsResponse)
+            if (args.Reason == MethodBurstReason.Ready)
             {
                 // The lock state is read before the incremental update so it can be set again
                 // afterwards, keeping a locked ruler pinned to the newest data.
@@ -1493,7 +1494,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 ? curve.YValues.Last()  // Last measured value
                 : YValueAt(curve, ChartViewModel.ResponseRuler.ReadingPosition);
             // The text shows one decimal; the raw value travels alongside it for later use.
-            return new ResponseReading(y.WithDecimals(1), 14, y, curve.Color);
+            return new ResponseReading(Solrato.Platform20.Common.Formatting.Formatter.WithDecimals(y, 1), 14, y, curve.Color);
         }
 
         public static double YValueAt(IXyCurve curve, double xValue)

@@ -209,7 +209,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
         /// </summary>
         protected void OpenInWordpad()
         {
-            string directoryPath = Path.Combine(ProgramData.Folders.ControlSoftware(), "Rtf");
+            string directoryPath = Path.Combine(Solrato.Platform20.Common.ProgramData.Folders.ControlSoftware(), "Rtf");
 
             if (!Directory.Exists(directoryPath))
             {

@@ -83,9 +83,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                     CurrentResultViewModel = CurrentResultModel;
                     RunResultHeader = "Immobilization result";
                     break;
-                case RunTypeEnumeration.Dip:
-                case RunTypeEnumeration.HotelMaster:
-                case RunTypeEnumeration.Tool:
+                case RunTypeEnumeration.ToolDriver:
                     string userDataFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
                                                                    "Solrato",
                                                                    "WebBrowserUserData");

@@ -488,34 +488,17 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
         {
             get
             {
-                bool bResult = false;
-                // A missing model, run type or run data counts as no result.
-                if (this.Model != null && this.Model.RunType != null && this.Model.RunData != null)
-                {
-                    // Only the four kinetics and affinity application types can report results.
-                    // Any other type returns false even when RunData is present.
-                    if (this.Model.RunType.ApplicationType == RunTypeEnumeration.KineticsAffinity ||
-                        this.Model.RunType.ApplicationType == RunTypeEnumeration.SingleCycleKinetic ||
-                        this.Model.RunType.ApplicationType == RunTypeEnumeration.MultiCycleKinetic ||
-                        this.Model.RunType.ApplicationType == RunTypeEnumeration.EndPointAffinity)
-                    {
-                        // An empty RunData string counts the same as null.
-                        if (!string.IsNullOrEmpty(this.Model.RunData))
-                        {
-                            bResult = true;
-                        }
-                    }
-                }
-
-                return bResult;
+                // Only the four kinetics and affinity application types reported results; this
+                // version has none of those run types.
+                return false;
             }
         }
 
         /// <summary>
-        /// Both the Engineering and Service levels count as service mode. Any other level hides the
+        /// Both the Internal and Service levels count as service mode. Any other level hides the
         /// service-only views.
         /// </summary>
-        public bool IsServiceMode => ControlSoftware.ServiceMode == ServiceModeLevel.Engineering ||
+        public bool IsServiceMode => ControlSoftware.ServiceMode == ServiceModeLevel.Internal ||
                                      ControlSoftware.ServiceMode == ServiceModeLevel.Service;
 
         /// <summary>

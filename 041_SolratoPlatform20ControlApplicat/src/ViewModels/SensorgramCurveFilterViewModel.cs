@@ -322,9 +322,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 }
             }
 
-            // Assay-run curves always start included; otherwise the curve's own IsUsed flag
-            // decides.
-            var isUsed = curve.Cycle.Run?.RunType?.ApplicationType == RunTypeEnumeration.AssayRun || curve.IsUsed;
+            // The curve's own IsUsed flag decides.
+            var isUsed = curve.IsUsed;
             var channelFilterSectionItemViewModel = new CurveFilterSectionItemViewModel(new CurveFilterSectionItemModel(curve.Spot.FlowChannel.ToString(CultureInfo.CurrentCulture), isUsed));
             // With a single channel the item is built but never added, which keeps the hidden
             // section empty.
@@ -365,7 +364,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 SensorgramTypeFilter.AddFilterSectionItem(flowCurveFilterSectionItemViewModel);
             }
 
-            if (curve.IsSensorgramCurve() && curve.CurveType == CurveType.ReferenceSubtracted)
+            if (curve.IsSensorgramCurve() && curve.CurveType == CurveType.SensorgramReferenceSubtracted)
             {
                 var referenceSubtractedName = SensorgramCurveFilterModel.ComposeFlowCellReferenceSubtractedFilterItem(curve.CurveName);
 
@@ -377,7 +376,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 }
             }
 
-            if (curve.IsSensorgramCurve() && (curve.CurveType == CurveType.Raw))
+            if (curve.IsSensorgramCurve() && (curve.CurveType == CurveType.Sensorgram))
             {
                 if (!SensorgramTypeFilter.FilterSectionItems.Any(curveFilterSectionItemViewModel =>
                         curveFilterSectionItemViewModel.DisplayName.Equals(SensorgramTypeExtensions.ToDisplayName(SensorgramType.Raw))))

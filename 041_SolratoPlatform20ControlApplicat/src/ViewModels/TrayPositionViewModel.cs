@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 
         private void SetInitTrayPosition()
         {
-            var loadedTray = LoadedAutosamplerTray.Unknown;
+            var loadedTray = LoadedAutosamplerTray.Undefined;
             if (_controlSoftware != null)
             {
                 loadedTray = _controlSoftware.LoadedTray;
@@ -99,9 +99,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
         {
             get
             {
-                return _run != null && _run.RunType != null &&
-                    ((_run.RunType.ApplicationType == RunTypeEnumeration.AssayRun) ||
-                    (_run.RunType.ApplicationType == RunTypeEnumeration.ScoutingRun));
+                // Only assay and scouting runs showed the small tray view; this version has
+                // neither run type.
+                return false;
             }
         }
 
@@ -110,8 +110,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             get
             {
                 return _run != null && _run.RunType != null &&
-                    ((_run.RunType.ApplicationType == RunTypeEnumeration.MethodBuilderRun) ||
-                     (_run.RunType.ApplicationType == RunTypeEnumeration.MethodLibraryRun));
+                    (_run.RunType.ApplicationType == RunTypeEnumeration.MethodBuilder);
             }
         }
 
@@ -139,48 +138,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                     return null;
                 }
 
-                // Only assay and scouting runs get a tray view; other run types fall through to
-                // null.
-                if ((_run.RunType.ApplicationType == RunTypeEnumeration.AssayRun) || (_run.RunType.ApplicationType == RunTypeEnumeration.ScoutingRun))
-                {
-                    if (_method.Hotel.Trays == null)
-                    {
-                        return null;
-                    }
-
-                    if (_method.Hotel.Trays.Count == 0)
-                    {
-                        return null;
-                    }
-
-                    // The matching tray is found by shelf number, not index; each tray is cast to
-                    // RackTray, so another tray type would throw here.
-                    var tray = _method.Hotel.Trays.FirstOrDefault(t => ((RackTray)t).TrayPositionInHotel == _trayInfoMdl.TrayPositionInHotel);
-
-                    if (tray != null)
-                    {
-                        var controlsHandler = new ControlsHandler(_method, false, new NullPositioningHandler());
-                        // A fresh read-only tray view is built on every get, with no drag and
-                        // drop, selection or positioning handlers.
-                        var trayViewModel = new TrayViewModel(
-                            _method,
-                            tray,
-                            new PlateViewModelFactory(
-                                new MethodVialMetadataRetriever(
-                                    controlsHandler,
-                                    new MethodBuilderWellColorProvider(),
-                                    false),
-                                NoDragDropCallback.Instance,
-                                _method.ChannelSelections.Count == 8 ? MultiNeedle.SolratoSeries8Needles : MultiNeedle.SolratoSeries1Needles,
-                                NullSelectionHandler<HotelPosition>.Instance,
-                                VialStateExclusion.VialState,
-                                ExtraPlateOperations.Empty),
-                            _trayIndex,
-                            false,
-                            false);
-                        return trayViewModel;
-                    }
-                }
+                // Only assay and scouting runs got a tray view; this version has neither run type.
                 return null;
             }
         }
@@ -212,8 +170,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                     return null;
                 }
 
-                if ((_run.RunType.ApplicationType != RunTypeEnumeration.MethodBuilderRun) &&
-                    (_run.RunType.ApplicationType != RunTypeEnumeration.MethodLibraryRun))
+                if (_run.RunType.ApplicationType != RunTypeEnumeration.MethodBuilder)
                 {
                     return null;
                 }
@@ -246,8 +203,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 }
 
                 // Unlike LeftRackInfo, this does not check _run for null before reading its type.
-                if ((_run.RunType.ApplicationType != RunTypeEnumeration.MethodBuilderRun) &&
-                    (_run.RunType.ApplicationType != RunTypeEnumeration.MethodLibraryRun))
+                if (_run.RunType.ApplicationType != RunTypeEnumeration.MethodBuilder)
                 {
                     return null;
                 }

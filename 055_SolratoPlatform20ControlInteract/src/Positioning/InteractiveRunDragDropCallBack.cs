@@ -12,8 +12,8 @@ using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 namespace Solrato.Platform20.Control.InteractiveRunBusiness.Positioning
 {
 	/// <summary>
-	/// Drag-and-drop callback for plate positions in the interactive run; most injected
-	/// collaborators are stored but only the method is read here.
+	/// Drag-and-drop callback for plate positions in the interactive run; the positioning handler
+	/// is stored but not read here.
 	/// </summary>
 	public class InteractiveRunDragDropCallBack : IPlateDragDropCallback
 	{
@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness.Positioning
 		public bool CanStartDrag(PlateDragData potentialDrag)
 		{
 			// First() throws if a multiple-cycle step has an empty cycle run collection.
-			if (_method.AssaySteps.Where(assayStep => assayStep.ProgressionMode == AssayStepProgressMode.MultipleCycles)
+			if (_method.AssaySteps.Where(assayStep => assayStep.RecurrenceType == RecurrenceType.None)
 				.SelectMany(step => step.CycleRunCollection.First().CycleDataRow.CommandCycleDataList).FirstOrDefault() == null)
 			{
 				return false;
@@ -58,6 +58,16 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness.Positioning
 		public string CanBeDropped(PlateDragData drag, HotelPositionRow destinationPosition)
 		{
 			return null;
+		}
+
+		/// <summary>
+		/// Locks the command to the dropped row, then selects that row and revalidates the position text.
+		/// </summary>
+		public void Drop(PlateDragData drag, HotelPositionRow destinationPosition)
+		{
+			_positioner.Reposition(_commandIdentifier.Command, new InjectPosition(destinationPosition.DefiningPosition));
+			_selectionHandler.SetSelection(destinationPosition.Positions);
+			_positionAsTextViewModel.Revalidate();
 		}
 		#endregion
 	}

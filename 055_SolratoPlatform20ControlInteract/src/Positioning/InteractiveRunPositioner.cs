@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Solrato.Platform20.Common.Common;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
-using Solrato.Platform20.Common.MethodBuilderModel.Validator;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Common.Positioning.RackPositions;
@@ -47,7 +45,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness.Positioning
 			var firstPosition = commandPositionRow.Channels[0].SolutionPosition;
 			// lock the found position at once, otherwise it is possible that there is no position available for the next command in this cycle anymore because this command's 
 			// position is not yet locked and is thus providing itself as possible position
-			if (firstPosition != new InjectPosition(Bottle.NA))
+			if (firstPosition != new InjectPosition(Bottle.NoViablePosition))
 			{
 				commandPositionRow.LockToPosition(firstPosition);
 			}

@@ -213,7 +213,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness.Positioning
                         commandPositionRow.Channels[channelCounter].Command.CreatePositioningVial(
                             _method,
                             commandPositionRow.Channels[channelCounter],
-                            PositionRowType.Command);
+                            PositionRowType.Injection);
                     vialRow.Vials[channelCounter].Group = commandPositionRow.Channels[channelCounter].Command.PositioningGroup;
                     // Every vial in the row gets the same volume from the command model.
                     vialRow.Vials[channelCounter].Volume = _interactiveRunCommandModel.GetVolume();
@@ -225,7 +225,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness.Positioning
             {
                 // A position without a hotel position is reported as no trays available, and no
                 // vial is booked.
-                errorHandler.AddError(null, ErrorType.NoTraysAvailable);
+                errorHandler.AddError(null, ErrorType.OutOfPositions);
             }
 
             return errorHandler.ErrorList;

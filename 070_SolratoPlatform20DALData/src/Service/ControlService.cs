@@ -6,7 +6,7 @@ namespace Solrato.Platform20.DAL.Data.Service
     using System.Data.Entity;
     using System.Linq;
 
-    public class ControlService : IControlService, IDisposable
+    public partial class ControlService : IControlService, IDisposable
     {
         private DatabaseContext _context;
 

@@ -18,7 +18,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Dip
         public IReadOnlyList<int> YValues { get; set; }
         public DipDetectorReadModel DetectorRead { get; set; }
 
-        public DipCurveModel(Dip dip, DipDetectorReadModel detectorRead)
+        public DipCurveModel(global::Solrato.Platform20.DAL.Entity.Models.Dip dip, DipDetectorReadModel detectorRead)
         {
             DiodeRow = dip.DiodeRow;
             IsNormalized = dip.Normalized;

@@ -197,8 +197,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
                 Spot = new SpotModel(curve.Spot);
             }
             IsSensorgram = curve.CurveType == CurveType.Sensorgram
-                || curve.CurveType == CurveType.ControlApplicationData
-                || curve.CurveType == CurveType.CalibrationFree;
+                || curve.CurveType == CurveType.SensorgramReferenceSubtracted
+                || curve.CurveType == CurveType.SensorgramOther;
             AxisY = AxisModelProvider.GetAxisModel(curve.AxisTypeY?.Type, curve.AxisTypeY?.Unit);
             AxisX = AxisModelProvider.GetAxisModel(curve.AxisTypeX?.Type, curve.AxisTypeX?.Unit);
         }

@@ -8,13 +8,13 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
     {
         public static int CurveTypeOrder(CurveType curveType)
         {
-            // Sensorgram, ControlApplicationData and CalibrationFree come first, in that order;
+            // Sensorgram, SensorgramReferenceSubtracted and SensorgramOther come first, in that order;
             // all other types follow, ranked by numeric value plus 10.
             if (curveType == CurveType.Sensorgram)
                 return 1;
-            if (curveType == CurveType.ControlApplicationData)
+            if (curveType == CurveType.SensorgramReferenceSubtracted)
                 return 2;
-            if (curveType == CurveType.CalibrationFree)
+            if (curveType == CurveType.SensorgramOther)
                 return 3;
             return ((int)curveType) + 10;
         }

@@ -4,7 +4,6 @@ using System.Linq;
 using Solrato.Platform20.Common;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Common.Instrument;
-using Solrato.Platform20.Control.ApplicationManagement.Models.Template;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
@@ -39,58 +38,13 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
             var result = new List<InjectSegmentModel>();
             foreach (var injection in injections)
             {
-                // An indirect injection absorbs its later washes and any amine coupling with the
-                // same index into one segment, so those types are skipped as standalone segments
-                // below.
-                if (injection.InjectType == InjectionType.Indirect)
-                {
-                    // Wash1 may start exactly at the indirect stop time, while Wash2 and Wash3
-                    // must start strictly after it; the earliest matching start wins.
-                    var wash1 = injections.Where(x => x.InjectType == InjectionType.Wash1 && x.Index == injection.Index &&
-                                                      x.StartTime >= injection.StopTime).OrderBy(y => y.StartTime).FirstOrDefault();
-                    var wash2 = injections.Where(x => x.InjectType == InjectionType.Wash2 && x.Index == injection.Index &&
-                                                      x.StartTime > injection.StopTime).OrderBy(y => y.StartTime).FirstOrDefault();
-                    var wash3 = injections.Where(x => x.InjectType == InjectionType.Wash3 && x.Index == injection.Index &&
-                                                      x.StartTime > injection.StopTime).OrderBy(y => y.StartTime).FirstOrDefault();
-                    // Amine coupling is matched by index alone, with no time condition.
-                    var ami = injections.FirstOrDefault(x => x.InjectType == InjectionType.AmineCoupling && x.Index == injection.Index);
-                    var parts = new List<InjectSegmentPartModel>();
-                    parts.Add(new InjectSegmentPartModel(injection.Solution, injection.MixSolution, injection.MixFraction, injection.Concentration, injection.MolecularWeight, injection.InjectMetaDataCollection.ToList(), injection.InjectType));
-                    if (wash1 != null)
-                    {
-                        parts.Add(new InjectSegmentPartModel(wash1.Solution, wash1.MixSolution, wash1.MixFraction, wash1.Concentration, wash1.MolecularWeight, wash1.InjectMetaDataCollection.ToList(), wash1.InjectType));
-                    }
-                    if (wash2 != null)
-                    {
-                        parts.Add(new InjectSegmentPartModel(wash2.Solution, wash2.MixSolution, wash2.MixFraction, wash2.Concentration, wash2.MolecularWeight, wash2.InjectMetaDataCollection.ToList(), wash2.InjectType));
-                    }
-                    if (ami != null)
-                    {
-                        parts.Add(new InjectSegmentPartModel(ami.Solution, ami.MixSolution, ami.MixFraction, ami.Concentration, ami.MolecularWeight, ami.InjectMetaDataCollection.ToList(), ami.InjectType));
-                    }
-
-                    // The segment runs until the Wash3 stop time; if there is no Wash3 or it has
-                    // no stop time, it runs to the last X sample of the curve.
-                    result.Add(new InjectSegmentModel(
-                        injection.InjectType,
-                        injection.Index,
-                        injection.StartTime,
-                        wash3?.StopTime ?? values.XValues.Last(),
-                        parts,
-                        injection.DilutionFactor,
-                        injection.ConcentrationUnit
-                        ));
-                } else if (injection.InjectType != InjectionType.AmineCoupling && injection.InjectType != InjectionType.Wash3 &&
-                           injection.InjectType != InjectionType.Wash1 && injection.InjectType != InjectionType.Wash2)
-                {
-                    result.Add(new InjectSegmentModel(
-                        injection.InjectType,
-                        injection.Index,
-                        injection.StartTime,
-                        InjectEndTime(injection, values),
-                        GetPartInjectModels(injection, injections), injection.DilutionFactor, injection.ConcentrationUnit
-                    ));
-                }
+                result.Add(new InjectSegmentModel(
+                    injection.InjectType,
+                    injection.Index,
+                    injection.StartTime,
+                    InjectEndTime(injection, values),
+                    GetPartInjectModels(injection, injections), (float?)injection.DilutionFactor, injection.ConcentrationUnit
+                ));
             }
 
             return result;
@@ -101,8 +55,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
             var partsList = new List<InjectSegmentPartModel>();
             // Sample injections list every injection that shares their index, themselves included,
             // ordered by record id; any other type lists only itself.
-            if(injection.InjectType == InjectionType.SampleInject || injection.InjectType == InjectionType.SampleInjectLoad ||
-                injection.InjectType == InjectionType.SampleInjectDual)
+            if(injection.InjectType == InjectionType.Analyte || injection.InjectType == InjectionType.Dual)
             {
                 var insItem = injections.Where(x => x.Index == injection.Index)
                     .OrderBy(x => x.InjectDataId);
@@ -150,7 +103,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
         {
             // For a sample injection the segment ends at ReadyTime when it is positive, and the
             // stop time is ignored; otherwise the last X sample is used.
-            if (injectData.InjectType == InjectionType.SampleInject)
+            if (injectData.InjectType == InjectionType.Analyte)
             {
                 if (injectData.ReadyTime > 0)
                 {
@@ -196,7 +149,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
         public static string CreateInjectName(InjectionType injectType, int pulseIndex, bool forDissociation)
         {
             string injectionTypeShortDescription = InjectionTypeFormatter.Format(injectType);
-            if (injectType == InjectionType.SampleInject || injectType == InjectionType.SampleInjectLoad || injectType == InjectionType.SampleInjectDual)
+            if (injectType == InjectionType.Analyte || injectType == InjectionType.Dual)
             {
                 if (forDissociation)
                 {
@@ -206,7 +159,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
                 // gives " (B)". Past 26 pulses this runs into non-letter characters.
                 injectionTypeShortDescription += " (" + (char)(pulseIndex + 64) + ")";
                 return injectionTypeShortDescription;
-            } else if (injectType == InjectionType.ContactCapture && !forDissociation)
+            } else if (injectType == InjectionType.Capture && !forDissociation)
             {
                 injectionTypeShortDescription += string.Format(CultureInfo.CurrentCulture, " {0}", pulseIndex);
             }

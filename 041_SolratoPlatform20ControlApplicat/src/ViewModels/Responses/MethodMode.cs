@@ -7,5 +7,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Responses
     {
         AlreadySaved,
         NotYetSaved,
+        Review,
+        Run,
+        RunProtocol,
     }
 }

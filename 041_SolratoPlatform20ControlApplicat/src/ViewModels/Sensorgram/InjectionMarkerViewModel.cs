@@ -18,7 +18,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
 
         public Brush Color { get; } = ChartColors.InjectionMarker;
 
-        public ChartPointShape Shape { get; } = ChartPointShape.UpArrow;
+        public ChartPointShape Shape { get; } = ChartPointShape.InjectionMarker;
 
         public IChartLabel Label { get; } = NoLabel.NoLabelInstance;
 

@@ -58,10 +58,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
             {
                 switch (injectionType)
                 {
-                    // For multi-cycle kinetics, part 0 is reported as the flanking solution and
+                    // For an ABA injection, part 0 is reported as the flanking solution and
                     // carries the concentration, while part 1 supplies the solution and molecular
                     // weight.
-                    case InjectionType.MultiCycleKinetics:
+                    case InjectionType.Aba:
                         if (!string.IsNullOrEmpty(injectSegmentPartModels[0]?.Solution))
                         {
                             sb.AppendLine($"Flanking solution: {injectSegmentPartModels[0].Solution}");
@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
                         }
                         if (injectSegmentPartModels[0]?.Concentration != null)
                         {
-                            sb.AppendLine($"Concentration: {injectSegmentPartModels[0].Concentration.Value.ToString(CultureInfo.CurrentCulture)} {ConcentrationFormatter.TypeToString(concentrationUnitType)}");
+                            sb.AppendLine($"Concentration: {injectSegmentPartModels[0].Concentration.Value.ToString(CultureInfo.CurrentCulture)} {ConcentrationFormatter.TypeToString((Solrato.Platform20.Common.Positioning.ConcentrationUnit)concentrationUnitType)}");
                         }
 
                         if (injectSegmentPartModels.Count > 1)
@@ -101,7 +101,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
                         }
 
                         break;
-                    case InjectionType.SpecificityTest:
                     case InjectionType.Regeneration:
                         // Parts are labelled with letters starting from code 65, so the first part
                         // is A, the second B, and so on, with a blank line after each part.
@@ -114,7 +113,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
                             }
                             if (injectSegment?.Concentration != null)
                             {
-                                sb.AppendLine($"Concentration {Convert.ToChar(index)}: {injectSegment.Concentration.Value.ToString(CultureInfo.CurrentCulture)} {ConcentrationFormatter.TypeToString(concentrationUnitType)}");
+                                sb.AppendLine($"Concentration {Convert.ToChar(index)}: {injectSegment.Concentration.Value.ToString(CultureInfo.CurrentCulture)} {ConcentrationFormatter.TypeToString((Solrato.Platform20.Common.Positioning.ConcentrationUnit)concentrationUnitType)}");
                             }
                             if (injectSegment?.MolecularWeight != null)
                             {
@@ -123,30 +122,6 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
 
                             sb.AppendLine();
                             index++;
-                        }
-
-                        break;
-                    case InjectionType.MTP:
-                        // First throws when no part has the MTP inject type, while the wash,
-                        // elution and deposition parts are optional.
-                        sb.AppendLine($"Solution: {injectSegmentPartModels.First(x => x.InjectType == InjectionType.MTP).Solution}");
-                        InjectSegmentPartModel mtpWash = injectSegmentPartModels.FirstOrDefault(x => x.InjectType == InjectionType.MTPWash);
-                        if (mtpWash != null)
-                        {
-                            sb.AppendLine($"Wash solution: {mtpWash.Solution}");
-                        }
-
-                        InjectSegmentPartModel mtpElution =
-                            injectSegmentPartModels.FirstOrDefault(x => x.InjectType == InjectionType.MTPElution);
-                        if (mtpElution != null)
-                        {
-                            sb.AppendLine($"Eluent solution: {mtpElution.Solution}");
-                        }
-
-                        InjectSegmentPartModel inbetweenSample = injectSegmentPartModels.FirstOrDefault(x => x.InjectType == InjectionType.InBetweenSample);
-                        if (inbetweenSample != null)
-                        {
-                            sb.AppendLine($"Deposition solution: {inbetweenSample.Solution}");
                         }
 
                         break;
@@ -166,7 +141,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
 
                         if (injectSegmentPartModels[0]?.Concentration != null)
                         {
-                            sb.AppendLine($"Concentration: {injectSegmentPartModels[0].Concentration.Value.ToString(CultureInfo.CurrentCulture)} {ConcentrationFormatter.TypeToString(concentrationUnitType)}");
+                            sb.AppendLine($"Concentration: {injectSegmentPartModels[0].Concentration.Value.ToString(CultureInfo.CurrentCulture)} {ConcentrationFormatter.TypeToString((Solrato.Platform20.Common.Positioning.ConcentrationUnit)concentrationUnitType)}");
                         }
 
                         if (injectSegmentPartModels[0]?.MolecularWeight != null)
@@ -198,12 +173,12 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
         {
             // String values are shown as they are stored; any value type other than String or
             // Number gives an empty text.
-            if (injectMetaData.ValueType == InjectMetaDataValueType.String)
+            if (injectMetaData.ValueType == InjectMetaData.InjectMetadataTypes.String)
             {
                 return injectMetaData.Value;
             }
 
-            if (injectMetaData.ValueType == InjectMetaDataValueType.Number)
+            if (injectMetaData.ValueType == InjectMetaData.InjectMetadataTypes.Number)
             {
                 // in case a number is formatted for instance dependend on decimal point convention (1.2 vs. 1,2)
                 //  it can be that '1.2' is formatted as '1,2' and tried to be converted. Therefore we use InvariantCulture here:

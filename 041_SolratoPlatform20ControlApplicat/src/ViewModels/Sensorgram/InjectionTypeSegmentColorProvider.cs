@@ -31,42 +31,23 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
 
         private static WellColor GetColorForGroup(InjectionType injectionType)
         {
-            // Several types share a colour: Manual, General and ReferenceInjection are orange,
-            // MixAndRange and SlopeAnalysis are Green1, and MultiCycleKinetics and SpecificityTest
-            // are Blue1.
             switch (injectionType)
             {
-                case InjectionType.Manual:
-                    return WellColor.Orange;
-                case InjectionType.KineticsAndAffinity:
-                    return WellColor.Green2;
+                case InjectionType.Analyte:
+                    return WellColor.AnalyteWellColor;
                 case InjectionType.General:
-                    return WellColor.Orange;
-                case InjectionType.LongContactTime:
-                    return WellColor.Blue2;
-                case InjectionType.Extended:
-                    return WellColor.Red;
-                case InjectionType.MixAndRange:
-                    return WellColor.Green1;
-                case InjectionType.SlopeAnalysis:
-                    return WellColor.Green1;
+                    return WellColor.GeneralWellColor;
                 case InjectionType.Capture:
-                    return WellColor.Purple;
-                case InjectionType.ExtraWash:
-                    return WellColor.Red2;
+                    return WellColor.CaptureWellColor;
+                case InjectionType.Wash:
+                    return WellColor.WashWellColor;
                 case InjectionType.Enhancement:
-                    return WellColor.Gray;
+                    return WellColor.EnhancementWellColor;
                 case InjectionType.Dual:
-                    return WellColor.Brown;
-                case InjectionType.MultiCycleKinetics:
-                    return WellColor.Blue1;
-                case InjectionType.ReferenceInjection:
-                    return WellColor.Orange;
-                case InjectionType.SpecificityTest:
-                    return WellColor.Blue1;
+                    return WellColor.DefaultWellColor;
                 case InjectionType.Regeneration:
-                    return WellColor.Yellow;
-                // A type that is not listed here, for example MTP, throws instead of falling back
+                    return WellColor.RegenerationWellColor;
+                // A type that is not listed here, for example Aba, throws instead of falling back
                 // to a default colour.
                 default:
                     throw new ArgumentOutOfRangeException(nameof(injectionType), injectionType, null);

@@ -9,6 +9,7 @@ using Solrato.Platform20.Common.Resources.Helpers;
 using Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram;
 using Solrato.Platform20.Control.Common.Components.Microplate;
 using Solrato.Platform20.Control.MethodBuilderModel.PosSettings;
+using InjectionType = Solrato.Platform20.DAL.Entity.Models.InjectionType;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
@@ -17,10 +18,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
     {
         private static readonly HashSet<CommandType> CommandsWithoutInjection = new HashSet<CommandType>
         {
-            CommandType.STOP,
-            CommandType.FLOW_RATE,
-            CommandType.POST_DOCKING_WIZARD,
-            CommandType.USER_DEFINED
+            CommandType.Wait
         };
 
         public MethodSegmentColorProvider(Method method, IGroupColorProvider colorProvider)
@@ -40,7 +38,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
             var step = Method.AllStepsRecursively().FirstOrDefault(s => s.Name == curve.Curve.Cycle.StepName);
             if (step == null)
             {
-                return ResourceFinder.GetBrush(WellColor.Empty.ToString());
+                return ResourceFinder.GetBrush(WellColor.DefaultWellColor.ToString());
             }
 
             var injectSegmentList = injectionsInjectSegments.ToList();
@@ -87,7 +85,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
                 // Immobilization injections are counted by distinct InjectIndex, so several
                 // segments sharing one index count once; with none recorded the command takes no
                 // slot.
-                return injectionsInjectSegments.Where(x => x.InjectType == InjectionType.LigandImmobilization).Select(x => x.InjectIndex).Distinct().Count();
+                return injectionsInjectSegments.Where(x => x.InjectType == InjectionType.Ligand).Select(x => x.InjectIndex).Distinct().Count();
             }
 
             return 1;

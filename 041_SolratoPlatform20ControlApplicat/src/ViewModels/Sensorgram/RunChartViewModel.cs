@@ -130,15 +130,15 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
             // The left axis is built with isYAxis false and the bottom axis with isYAxis true.
             // Keep the flags as they are unless the meaning of ChartAxisViewModel's flag is
             // checked.
-            _leftScaleAxis = new ChartAxisViewModel(isYAxis: false) {Visible = true};
+            _leftScaleAxis = new ChartAxisViewModel(integersOnly: false) {Visible = true};
             LeftAxis = _leftScaleAxis;
-            _bottomScaleAxis = new ChartAxisViewModel(isYAxis: true) {Visible = true };
+            _bottomScaleAxis = new ChartAxisViewModel(integersOnly: true) {Visible = true };
             BottomAxis = _bottomScaleAxis;
-            RightAxis = new ChartAxisViewModel(isYAxis: false) {Visible = false};
+            RightAxis = new ChartAxisViewModel(integersOnly: false) {Visible = false};
             Legend = new ControlChartLegendViewModel
             {
                 Orientation = Orientation.Vertical,
-                Position = ChartLegendPosition.RightPane,
+                Position = ChartLegendPosition.Right,
                 Items = new List<ILegendItem>()
             };
 
@@ -402,7 +402,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
 
         public void UpdateCycleEventMarkers(List<CycleEvent> cycleEvents, bool append, bool isServiceMode)
         {
-            var c = BrushesAndCommon.ChartColors.CycleEventMarker;
+            var c = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon.ChartColors.CycleEventMarker;
             var events = new List<IChartEvent>();
 
             // When appending, the existing ticks are kept and the new ones are added after them.
