@@ -14,11 +14,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
 
         public static Curve CreateCurve(CurveType curveType, string curveKey)
         {
-            // Only concentration curves require a key; the parameterless overload passes null and
-            // therefore works only for affinity curves.
-            if (curveKey == null && curveType == CurveType.ConcentrationCurve)
+            // Only sensorgram curves require a key; the parameterless overload passes null and
+            // therefore works only for general curves.
+            if (curveKey == null && curveType == CurveType.Sensorgram)
             {
-                throw new ArgumentNullException(nameof(curveKey), $"CurveKey must be given for the curve type {nameof(CurveType.ConcentrationCurve)}.");
+                throw new ArgumentNullException(nameof(curveKey), $"CurveKey must be given for the curve type {nameof(CurveType.Sensorgram)}.");
             }
 
             var curve = new Curve
@@ -32,10 +32,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
             // curve type needs a case here.
             switch (curveType)
             {
-                case CurveType.AffinityCurve: // curve has no sensorgram properties
+                case CurveType.General: // curve has no sensorgram properties
                     break;
-                case CurveType.ConcentrationCurve:
-                    // Concentration curves carry sensorgram properties; affinity curves leave them
+                case CurveType.Sensorgram:
+                    // Sensorgram curves carry sensorgram properties; general curves leave them
                     // null.
                     curve.SensorgramProperties = new SensorgramProperties();
                     break;

@@ -28,6 +28,7 @@ using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels;
+using EvaluationData = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationData;
 
 // ReSharper disable once InconsistentNaming
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
@@ -258,7 +259,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
 
         private static DataFormatInformation CreateDataFormatInformation(int dataFormatVersion, string softwareName)
         {
-            var appVersion = ApplicationInfo.CurrentApplication.Info.Version;
+            var appVersion = Common.ApplicationInfo.CurrentApplication.Info.Version;
             return new DataFormatInformation
             {
                 DataFormatVersion = dataFormatVersion,
@@ -374,6 +375,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
                     result = ExportServiceSensorgram.ExportEvaluation(
                         evaluationItemViewModel.ModelBase.Name,
                         evaluationItemSensorgram.ExportDataProvider,
+                        evaluationItemSensorgram.EvalItemSettingsPanelViewModel.SettingItemViewModels,
                         evaluationData,
                         isExcludeChartData);
                     results.Add(result);

@@ -22,8 +22,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
                                                                                             a => new AuditTrailEvaluationVersion
                                                                                             {
                                                                                                 EvaluationVersionNumber = a.EvaluationVersionNumber,
-                                                                                                HasUnsavedChanges = a.IsUnsavedDraftVersion,
-                                                                                                Status = a.Status,
+                                                                                                HasUnsavedChanges = a.IsDraftVersion,
+                                                                                                Status = a.IsDraftVersion ? "Unsaved" : "Saved",
                                                                                                 ModifiedDate = DateToStringConverter.ToIso8601WithUtcOffset(a.ModifiedDate),
                                                                                                 ModifiedByFullName = a.ModifiedByFullName,
                                                                                                 ModifiedByIdentityName = a.ModifiedByIdentityName,

@@ -6,7 +6,6 @@ using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Converters;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvalProperties;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.MethodSummary;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 
@@ -89,7 +88,6 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
             return new EvaluationInfo
             {
                 Name = detailsViewModel.EvaluationName,
-                EvaluationId = detailsViewModel.EvaluationId,
                 Version = detailsViewModel.EvaluationVersion,
                 Status = detailsViewModel.EvaluationStatus,
                 DatabaseServerName = connectionStringParser.ServerName,
@@ -295,18 +293,13 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
 
         static ChipFlowCellChannel CreateFlowCellChannel(int channelNumber, EvaluationPropertiesChannelPropertiesViewModel channelProperties)
         {
-            // A channel that is disabled, excluded, or has no selected curve type gets the default
-            // sensorgram type. Otherwise the curve type text is parsed to CurveTypeOption and
-            // mapped to FlowCellSensorgramType by enum member name, so both enums must share
-            // member names.
+            // A channel that is disabled or excluded gets the default sensorgram type. Otherwise
+            // the CurveTypeOption is mapped to FlowCellSensorgramType by enum member name, so both
+            // enums must share member names.
             var sensorgramType =
                 !channelProperties.ChannelIsEnabled || !channelProperties.IncludeIsChecked
                     ? default(FlowCellSensorgramType)
-                    : string.IsNullOrEmpty(channelProperties.SelectedCurveType)
-                        ? default(FlowCellSensorgramType)
-                        : EnumHelper.MapByName<FlowCellSensorgramType>(
-                            EnumDataConverter.ParseEnum<CurveTypeOption>(
-                                channelProperties.SelectedCurveType));
+                    : EnumHelper.MapByName<FlowCellSensorgramType>(channelProperties.SelectedCurveType);
 
             return new ChipFlowCellChannel
             {

@@ -9,6 +9,7 @@ using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using InsightEvaluationDataTransferObjects = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects;
+using EvaluationData = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationData;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
 {
@@ -51,7 +52,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
                 runCurve.RunId = curve.CurveOrigin.RunId;
                 runCurve.RunNumber = curve.CurveOrigin.RunNumber;
                 runCurve.CycleNumber = curve.Cycle.CycleNumber;
-                runCurve.FlowChannel = curve.CurveOrigin.FlowChannel.ToFlowChannelNumber();
+                runCurve.FlowChannel = curve.CurveOrigin.FlowChannel;
 
                 // Injections stay unset for a curve with no injection models rather than becoming
                 // an empty list, so consumers must handle a missing list.
@@ -221,7 +222,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
             }
 
             //sub injections
-            var subInjections = injectionModel.SubInjections(SubInjectionFilter.AllSubInjections)
+            var subInjections = injectionModel.SubInjections(SubInjectionFilter.All)
                 .Cast<InjectDataDataModel>()
                 .Select((subInjection, index) => new RunCurveSubInjection
                 {
@@ -265,6 +266,19 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
                 , Concentration = DoubleBase64Factory.CreateNullableDoubleBase64(subInjectionDataDualAndPoly.Concentration)
                 , MolecularWeight = DoubleBase64Factory.CreateNullableDoubleBase64(subInjectionDataDualAndPoly.MolecularWeight)
                 , Plate = CreatePlate(subInjectionDataDualAndPoly.PlateIdentity, subInjectionDataDualAndPoly.Position)
+            };
+        }
+
+        private static RunCurveSubInjectionDataDualAndPoly CreateRunCurveSubInjectionDataDualAndPoly(ISubInjectionDataDual subInjectionDataDual)
+        {
+            return new RunCurveSubInjectionDataDualAndPoly
+            {
+                Solution = subInjectionDataDual.Solution
+                , ControlType = EnumDataConverter.ToEnumData(EnumHelper.MapByName<InsightEvaluationDataTransferObjects.ControlDataModelType>(subInjectionDataDual.ControlType))
+                , ContactTime = subInjectionDataDual.ContactTime
+                , Concentration = DoubleBase64Factory.CreateNullableDoubleBase64(subInjectionDataDual.Concentration)
+                , MolecularWeight = DoubleBase64Factory.CreateNullableDoubleBase64(subInjectionDataDual.MolecularWeight)
+                , Plate = CreatePlate(subInjectionDataDual.PlateIdentity, subInjectionDataDual.Position)
             };
         }
 

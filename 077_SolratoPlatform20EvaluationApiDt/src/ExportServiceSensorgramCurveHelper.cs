@@ -15,6 +15,8 @@ using Alignments = Solrato.Platform20.Evaluation.EvaluationManagement.Sensorgram
 using Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
 using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram;
+using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers;
+using CurveType = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Curves.CurveType;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
 {

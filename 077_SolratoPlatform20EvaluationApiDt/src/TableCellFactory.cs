@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
         {
             return new TableCellValue
             {
-                ValueType = EnumDataConverter.ToEnumData(TableCellValueType.ValueText),
+                ValueType = EnumDataConverter.ToEnumData(TableCellValueType.Text),
                 ValueText = new TableCellValueText(value)
             };
         }
@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
         {
             return new TableCellValue
             {
-                ValueType = EnumDataConverter.ToEnumData(TableCellValueType.ValueInt),
+                ValueType = EnumDataConverter.ToEnumData(TableCellValueType.Integer),
                 ValueInt = new TableCellValueInt(value)
             };
         }
@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
         {
             return new TableCellValue
             {
-                ValueType = EnumDataConverter.ToEnumData(TableCellValueType.ValueDouble),
+                ValueType = EnumDataConverter.ToEnumData(TableCellValueType.Double),
                 ValueDouble = TableCellValueDouble.CreateApiTableCellValueDouble(value)
             };
         }
@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
 
             return new TableCellValue
             {
-                ValueType = EnumDataConverter.ToEnumData(TableCellValueType.ValueDoubleWithSymbol),
+                ValueType = EnumDataConverter.ToEnumData(TableCellValueType.DoubleWithSymbol),
                 ValueDoubleWithSymbol = 
                     TableCellValueDoubleWithSymbol.CreateApiTableCellValueDoubleWithSymbol(convertToDoubleKeepPrecision, symbol)
             };

@@ -35,17 +35,17 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
         {
             switch (valueFormatType)
             {
-                case ValueFormatType.String:
+                case ValueFormatType.Text:
                     return new TableColumnSettings(TableColumnType.String, NumberFormat.NotANumber);
-                case ValueFormatType.Integer:
-                case ValueFormatType.Double0:
-                case ValueFormatType.Double1:
-                case ValueFormatType.Double2:
-                case ValueFormatType.Double3:
-                case ValueFormatType.Double4:
-                case ValueFormatType.Scientific2:
-                case ValueFormatType.Scientific3:
-                case ValueFormatType.Scientific4:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientific:
+                case ValueFormatType.ThreeDigitsAlwaysScientific:
+                case ValueFormatType.NoDecimals:
+                case ValueFormatType.OneDecimal:
+                case ValueFormatType.TwoDecimals:
+                case ValueFormatType.NoRounding:
+                case ValueFormatType.FourDigitsFixedPointOrScientific:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientificWithSymbol:
+                case ValueFormatType.TwoDigitsMaxTwoDecimalsAlwaysFixedPoint:
                     // The number format is matched by enum member name, so each listed case needs
                     // a NumberFormat member with the same name.
                     return new TableColumnSettings(TableColumnType.Number, valueFormatType.MapByName<NumberFormat>());

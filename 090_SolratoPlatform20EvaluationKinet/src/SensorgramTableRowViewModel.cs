@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         private string _assignedCurveMarkerNames;
         public KinCurveModel Model { get; private set; }
 
-        internal SensorgramTableRowViewModel(KinCurveModel model)
+        public SensorgramTableRowViewModel(KinCurveModel model)
         {
             Model = model;
             _excluded = CreateExcluded();

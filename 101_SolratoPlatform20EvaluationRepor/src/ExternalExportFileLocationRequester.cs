@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.ViewModels;
+using Solrato.Platform20.Evaluation.ReportDataExport.ExportService;
 
 namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
 {
@@ -47,10 +48,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
             _fileFilterOrderedList = new List<FileFilterData>
             {
                 new FileFilterData(fileFilterLatestVersion, ExternalExportFormat.Json, FileExtensionJson),
-                new FileFilterData(fileFilterLatestAllDataVersion, ExternalExportFormat.JsonIncludingRunData, FileExtensionJson),
-                new FileFilterData(fileFilterLatestNoChartVersion, ExternalExportFormat.JsonExcludingChartData, FileExtensionJson),
-                new FileFilterData(fileFilterJsonVersion235, ExternalExportFormat.JsonPreviousFormat, FileExtensionJson),
-                new FileFilterData(fileFilterXmlVersion235, ExternalExportFormat.XmlPreviousFormat, FileExtensionXml)
+                new FileFilterData(fileFilterLatestAllDataVersion, ExternalExportFormat.Json, FileExtensionJson),
+                new FileFilterData(fileFilterLatestNoChartVersion, ExternalExportFormat.Json, FileExtensionJson),
+                new FileFilterData(fileFilterJsonVersion235, ExternalExportFormat.Json, FileExtensionJson),
+                new FileFilterData(fileFilterXmlVersion235, ExternalExportFormat.Xml, FileExtensionXml)
             };
         }
 
@@ -123,9 +124,9 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
 
         private string AddExtensionToFileName(string fileName, ExternalExportFormat exportFormat)
         {
-            // Single expects exactly one filter per format; a format listed twice or missing would
-            // throw here.
-            string fileExtension = _fileFilterOrderedList.Single(f => f.ExternalExportFormat == exportFormat).FileExtension;
+            // Several filters share a format (all JSON filters are Json), so the first one gives the
+            // extension; a missing format would throw here.
+            string fileExtension = _fileFilterOrderedList.First(f => f.ExternalExportFormat == exportFormat).FileExtension;
             // Compared case-insensitively so "Report.JSON" does not become "Report.JSON.json".
             if (string.Equals(Path.GetExtension(fileName), fileExtension, System.StringComparison.OrdinalIgnoreCase) == false)
             {

@@ -40,11 +40,11 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
             private SelectionState CurrentTableRowSelectionState()
             {
                 // With no tables, All is true and the state reports AllSelected.
-                if (Tables.All(t => t.CurrentSelectionState() == SelectionState.AllSelected))
-                    return SelectionState.AllSelected;
-                if (Tables.All(t => t.CurrentSelectionState() == SelectionState.NoneSelected))
-                    return SelectionState.NoneSelected;
-                return SelectionState.DifferInAtLeatOneTableBetweenAllAndNonSelected;
+                if (Tables.All(t => t.CurrentSelectionState() == SelectionState.All))
+                    return SelectionState.All;
+                if (Tables.All(t => t.CurrentSelectionState() == SelectionState.None))
+                    return SelectionState.None;
+                return SelectionState.Some;
             }
 
             private void SelectAllTableRows()

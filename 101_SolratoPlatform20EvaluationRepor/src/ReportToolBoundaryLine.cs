@@ -55,15 +55,15 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
             switch (dashstyles)
             {
                 case "Dash":
-                    return ChartCurveShape.PlainDash;
+                    return ChartCurveShape.MediumDistanceDashed;
                 case "DashDot":
-                    return ChartCurveShape.DashDot;
+                    return ChartCurveShape.LargeDistanceDashed;
                 // This name is not a DashStyles property, so the five-argument constructor never
                 // reaches this case.
                 case "SolidWithMarker":
-                    return ChartCurveShape.PlainStrongPoint;
+                    return ChartCurveShape.LineWithMarker;
             }
-            return ChartCurveShape.Automatic;
+            return ChartCurveShape.Line;
         }
 
         public void PositionUpdated()

@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
         /// tooltip and web color come from the injection.
         /// </summary>
         public ReportToolChartPoint(ReportInjection p)
-            : this(new Point(p.X, p.Y), ReportToolBusiness.Models.ColorConverter.WpfBrushFromWeb(p.ColorRgb), ChartPointShape.Reference, null, p.Tooltip)
+            : this(new Point(p.X, p.Y), ReportToolBusiness.Models.ColorConverter.WpfBrushFromWeb(p.ColorRgb), ChartPointShape.InjectionMarker, null, p.Tooltip)
         {
 
         }

@@ -6,7 +6,6 @@ using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
-using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Sensorgram;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 using Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PresentationExport;
@@ -208,14 +207,14 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
             {
                 // LeftCurve keeps all of the group's charts. The other modes keep one chart type
                 // only. An unknown mode throws.
-                case KineticsAffinityThumbnailMode.LeftCurve:
+                case KineticsAffinityThumbnailMode.None:
                     charts = groupSettings.Group.Charts;
                     break;
-                case KineticsAffinityThumbnailMode.FittedCurve:
-                    charts = groupSettings.Group.Charts.Where(c => c.ChartType == ReportChartType.RegularXYChart);
+                case KineticsAffinityThumbnailMode.Sensorgrams:
+                    charts = groupSettings.Group.Charts.Where(c => c.ChartType == ReportChartType.Line);
                     break;
                 case KineticsAffinityThumbnailMode.Plots:
-                    charts = groupSettings.Group.Charts.Where(c => c.ChartType == ReportChartType.FlatXAxis);
+                    charts = groupSettings.Group.Charts.Where(c => c.ChartType == ReportChartType.Scatter);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(kineticsAffinityThumbnailMode),
@@ -265,10 +264,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
 
             switch (chart.ChartType)
             {
-                case ReportChartType.RegularXYChart:
+                case ReportChartType.Line:
                     chart.Curves.ForEach(c => AddCurve(vm, c, thumbnail, export));
                     break;
-                case ReportChartType.FlatXAxis:
+                case ReportChartType.Scatter:
                     // A flat-X chart has one point per curve, with no lines. When the item shows
                     // its kinetics/affinity thumbnails as plots, the point shapes come from
                     // PointShapeResolver in affinity mode.
@@ -307,7 +306,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
             var point = new Point(c.XValues[0], rightAxis ? c.YRightValues[0] : c.YValues[0]);
             var shape = PointShapeResolver.ShapeForCurve(c, isAffinityItem, rightAxis);
             var color = PointShapeResolver.BrushForCurve(c);
-            return new ReportToolChartPoint(point, color, shape, label);
+            return new ReportToolChartPoint(point, color, shape, label, null);
         }
 
         private void AddCurve(ThumbnailChartViewModel vm, ReportCurve c, bool thumbnail, bool export)
@@ -434,10 +433,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
             {
                 // AutoScale keeps the axis's existing tick label provider. Unknown formats also
                 // leave it unchanged.
-                case ReportAxisTickLabelFormat.None:
+                case ReportAxisTickLabelFormat.NoLabels:
                     axis.MajorTickLabelProvider = new NoTickLabels();
                     break;
-                case ReportAxisTickLabelFormat.AutoScale:
+                case ReportAxisTickLabelFormat.Float:
                     break;
                 case ReportAxisTickLabelFormat.Integer:
                     axis.MajorTickLabelProvider = new IntegerMajorTickLabelProvider();

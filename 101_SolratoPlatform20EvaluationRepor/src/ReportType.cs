@@ -34,8 +34,8 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
         /// leading dot.
         /// </summary>
         public static ReportType PowerPoint = new ReportType(
-            ReportToolReportType.PowerPoint, EvaluationItemType.CompiledReport, "Export to presentation", "Export to presentation", HelpPages.Evaluation_ReportTool_ExportToPresentation, "PowerPoint presentation|*.pptx", "pptx");
+            ReportToolReportType.PowerPoint, EvaluationItemType.ReportTool, "Export to presentation", "Export to presentation", HelpPages.Evaluation_ReportTool_ExportToPresentation, "PowerPoint presentation|*.pptx", "pptx");
         public static ReportType PDF = new ReportType(
-            ReportToolReportType.Pdf, EvaluationItemType.CompiledReportPdf, "Export to PDF", "Export to PDF", HelpPages.Evaluation_ReportTool_ExportToPDF, "Portable document format|*.pdf", "pdf");
+            ReportToolReportType.PortableDocumentFormat, EvaluationItemType.ReportToolPdf, "Export to PDF", "Export to PDF", HelpPages.Evaluation_ReportTool_ExportToPDF, "Portable document format|*.pdf", "pdf");
     }
 }

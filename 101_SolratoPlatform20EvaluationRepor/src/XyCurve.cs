@@ -45,25 +45,25 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
 
             var defaultDashStyle = typeof(DashStyles).GetProperties().FirstOrDefault(s => s.Name != c.DashStyles);
             
-            if (c.IsVisibleMarkers && c.Markers?.Any() == true)
+            if (c.Markers?.Any() == true)
             {
                 Shape = excluded
-                    ? ChartCurveShape.NotRegressedWithMarker
-                    : ChartCurveShape.RegressedWithMarker;
+                    ? ChartCurveShape.LineExcludedWithMarker
+                    : ChartCurveShape.LineWithMarker;
             }
             else
             {
-                Shape = excluded ? ChartCurveShape.NotRegressed : ChartCurveShape.Regressed;
+                Shape = excluded ? ChartCurveShape.LineExcluded : ChartCurveShape.Line;
             }
 
             // These assignments write back into the ReportCurve passed in, so the caller's object
             // changes too.
-            if (Shape == ChartCurveShape.RegressedWithMarker)
+            if (Shape == ChartCurveShape.LineWithMarker)
             {
                 c.DashStyles = "SolidWithMarker";
             }
             
-            if (Shape == ChartCurveShape.NotRegressed)
+            if (Shape == ChartCurveShape.LineExcluded)
             {
                 c.DashStyles = "Dash";
             }

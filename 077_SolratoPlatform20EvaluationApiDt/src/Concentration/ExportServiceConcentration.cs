@@ -6,7 +6,6 @@ using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models;
 using Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Table;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CalibrationCurveFittingSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
@@ -19,6 +18,7 @@ using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Converters;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationItems;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings.Concentration;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Tables;
+using EvaluationItemType = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationItems.EvaluationItemType;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentration
 {
@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
 
                 // Pending result updates are read before the global-assignment flag is set, and
                 // the value is stored in the item as its background-update state.
-                var isAnyUpdatedBackround = concentrationViewModel.HasPendingResultUpdates(null);
+                var isAnyUpdatedBackround = concentrationViewModel.HasPendingResultUpdates;
                 // For the duration of the export, curve markers come from the global assignment.
                 // The finally block always resets this flag, including when an exception is
                 // thrown.
@@ -112,7 +112,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
         {
             var chart = new Chart()
             {
-                DisplayProperties = { ChartType = EnumDataConverter.ToEnumData(ChartType.Plot), ChartKey = "Sample" }
+                DisplayProperties = { ChartType = EnumDataConverter.ToEnumData(ChartType.Scatter), ChartKey = "Sample" }
             };
 
             SetChartAxisAndLegendAndCaption(concentrationViewModel.DashboardPlotsViewModel.SampleChartSettingsViewModel.SettingsViewModel,
@@ -128,7 +128,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
         {
             var chart = new Chart()
             {
-                DisplayProperties = { ChartType = EnumDataConverter.ToEnumData(ChartType.Plot), ChartKey = "ControlSample" }
+                DisplayProperties = { ChartType = EnumDataConverter.ToEnumData(ChartType.Scatter), ChartKey = "ControlSample" }
             };
 
             SetChartAxisAndLegendAndCaption(concentrationViewModel.DashboardPlotsViewModel.ControlSampleChartSettingsViewModel.SettingsViewModel,
@@ -144,7 +144,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
         {
             var chart = new Chart()
             {
-                DisplayProperties = { ChartType = EnumDataConverter.ToEnumData(ChartType.Plot), ChartKey = "Calibration" }
+                DisplayProperties = { ChartType = EnumDataConverter.ToEnumData(ChartType.Scatter), ChartKey = "Calibration" }
             };
 
             SetChartAxisAndLegendAndCaption(concentrationViewModel.DashboardPlotsViewModel.CalibrationChartSettingsViewModel.SettingsViewModel,
@@ -219,11 +219,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
         {
             switch (scaleMode)
             {
-                case ScaleMode.AutoScale:
-                    return AxisScaleMode.AutoScale;
+                case ScaleMode.Individual:
+                    return AxisScaleMode.ThumbnailsIndividual;
 
-                case ScaleMode.ScaleByData:
-                    return AxisScaleMode.DataScale;
+                case ScaleMode.Same:
+                    return AxisScaleMode.ThumbnailsSame;
 
                 case ScaleMode.Manual:
                     throw new ArgumentOutOfRangeException("scaleMode", scaleMode,
@@ -250,7 +250,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
                 Unit = axis.Unit,
                 MaximumManual = DoubleBase64Factory.CreateDoubleBase64(isAutoScale ? Double.NaN : axis.ManualMinMax.Max),
                 MinimumManual = DoubleBase64Factory.CreateDoubleBase64(isAutoScale ? Double.NaN : axis.ManualMinMax.Min),
-                TickLabelFormat = axis.MajorTickLabelProvider.UseIntegerTicksOnly ? EnumDataConverter.ToEnumData(AxisTickLabelFormat.Integer) : EnumDataConverter.ToEnumData(AxisTickLabelFormat.FourSignificantDigits)
+                TickLabelFormat = axis.MajorTickLabelProvider.UseIntegerTicksOnly ? EnumDataConverter.ToEnumData(AxisTickLabelFormat.Integer) : EnumDataConverter.ToEnumData(AxisTickLabelFormat.Float)
             };
         }
 
@@ -260,8 +260,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
             // When no data label is selected, DataLabelContentSelection is left unset.
             if (dataLabelsModel.Selected != null)
             {
-                var columnDisplayNames = new ConcentrationColumnDisplayNames(
-                    concentrationViewModel.Model, concentrationViewModel.ConcentrationUnitDisplayNameProvider);
+                var columnDisplayNames = new ConcentrationColumnDisplayNames(concentrationViewModel.Model);
                 chart.DisplayProperties.DataLabelContentSelection =
                     columnDisplayNames.FindDataLabelsText(dataLabelsModel.Selected.Source);
             }

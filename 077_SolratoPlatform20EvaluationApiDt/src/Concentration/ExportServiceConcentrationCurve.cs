@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
             Chart calibrationChart = ExportServiceConcentrationChart.CreateCalibrationChart(concentrationViewModel, model, thumbnailViewModel, thumbnailGroup);
             // The marker provider comes from the model and is passed on for calibration point
             // metadata.
-            SetCalibrationChartCurves(concentrationViewModel, thumbnailGroup, model.MarkerProvider, calibrationChart);
+            SetCalibrationChartCurves(concentrationViewModel, thumbnailGroup, new MarkerProvider(model.MarkerModel), calibrationChart);
             curveGroup.Charts.Add(calibrationChart);
 
             // control sample chart
@@ -91,7 +91,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
       {
         // Each point becomes its own default curve keyed by its curve key, carrying a single x/y
         // value.
-        var curve = CurveFactory.CreateCurve(CurveType.Default, point.CurveKey.AsString());
+        var curve = CurveFactory.CreateCurve(CurveType.General, point.CurveKey.AsString());
         chart.Curves.Add(curve);
 
         ExportServiceCurveHelper.SetCurveMetadata(curve, point.Curve, model.VariableAndResponseInjectionProvider, markerProvider);
@@ -108,12 +108,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
       // whole export as a failed result.
       switch (concentrationViewModel.CalibrationSettingsViewModel.CalibrationCurveType)
       {
-        case CalibrationCurveType.ThreePolElogY:
-        case CalibrationCurveType.FivePolElogY:
+        case CalibrationCurveType.Preceding:
+        case CalibrationCurveType.Average:
           SetFittedCalibrationCurves(thumbnailGroup, mode, colorMap, isLogarithmic, chart);
           break;
 
-        case CalibrationCurveType.Linear:
+        case CalibrationCurveType.Trends:
           SetFittedTrendCurves(thumbnailGroup, mode, colorMap, isLogarithmic, chart);
           break;
 
@@ -150,10 +150,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
       CurveSourceColumnModel dataLabel = model.ControlSampleChart.DataLabels.Selected;
       foreach (var point in controlSamplePoints)
       {
-        var curve = CurveFactory.CreateCurve(CurveType.Default, point.CurveKey.AsString());
+        var curve = CurveFactory.CreateCurve(CurveType.General, point.CurveKey.AsString());
         chart.Curves.Add(curve);
 
-        ExportServiceCurveHelper.SetCurveMetadata(curve, point.Curve, model.VariableAndResponseInjectionProvider, model.MarkerProvider);
+        ExportServiceCurveHelper.SetCurveMetadata(curve, point.Curve, model.VariableAndResponseInjectionProvider, new MarkerProvider(model.MarkerModel));
 
         SetControlSampleColorAndXyValues(point, mode, curve);
 
@@ -176,10 +176,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
       CurveSourceColumnModel dataLabel = model.SampleChart.DataLabels.Selected;
       foreach (var point in samplePoints)
       {
-        var curve = CurveFactory.CreateCurve(CurveType.Default, point.CurveKey.AsString());
+        var curve = CurveFactory.CreateCurve(CurveType.General, point.CurveKey.AsString());
         chart.Curves.Add(curve);
 
-        ExportServiceCurveHelper.SetCurveMetadata(curve, point.Curve, model.VariableAndResponseInjectionProvider, model.MarkerProvider);
+        ExportServiceCurveHelper.SetCurveMetadata(curve, point.Curve, model.VariableAndResponseInjectionProvider, new MarkerProvider(model.MarkerModel));
 
         SetSampleColorAndXyValues(point, mode, curve);
 
@@ -187,7 +187,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
       }
 
       // no fitted curves with linear calibration
-      if (concentrationViewModel.CalibrationSettingsViewModel.CalibrationCurveType == CalibrationCurveType.Linear)
+      if (concentrationViewModel.CalibrationSettingsViewModel.CalibrationCurveType == CalibrationCurveType.Trends)
       {
         return;
       }
@@ -233,7 +233,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
       {
         // Every fitted curve in a group gets the same source key, built from the group key only,
         // so fitted curves of one group are told apart by colour and legend key.
-        var curve = CurveFactory.CreateCurve(CurveType.Fit, FitCurveSourceKeyProvider.CreateGroupSourceKeyForFitCurve(groupKey));
+        var curve = CurveFactory.CreateCurve(CurveType.General, FitCurveSourceKeyProvider.CreateGroupSourceKeyForFitCurve(groupKey));
         chart.FittedCurves.Add(curve);
         
         // Fitted curves are sampled at 100 x values across the curve's data bounds, log-spaced
@@ -264,14 +264,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
       // coordinates, linear uses black points and trend coordinates.
       switch (concentrationViewModel.CalibrationSettingsViewModel.CalibrationCurveType)
       {
-        case CalibrationCurveType.ThreePolElogY:
-        case CalibrationCurveType.FivePolElogY:
+        case CalibrationCurveType.Preceding:
+        case CalibrationCurveType.Average:
           ChartColor chartColor = CalibrationChartViewModel.PointColor(point, concentrationViewModel.ColorMap);
           curve.DisplayProperties.CurveColorRgb = ChartColors.GetBrushFromColor(chartColor).ToString();
           calibrationPoint = CalibrationChartViewModel.ToCalibrationPoint(point, mode);
           break;
 
-        case CalibrationCurveType.Linear:
+        case CalibrationCurveType.Trends:
           ChartColor pointColor = ConcentrationChartPoints.CreateBlackPoints(point);
           curve.DisplayProperties.CurveColorRgb = ChartColors.GetBrushFromColor(pointColor).ToString();
           calibrationPoint = TrendChartViewModel.ToTrendPoint(point, mode);

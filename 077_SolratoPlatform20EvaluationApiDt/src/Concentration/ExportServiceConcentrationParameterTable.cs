@@ -1,6 +1,5 @@
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationItems;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Tables;
-using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Module;
 using Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.FitParameters;
 using System;
@@ -41,13 +40,13 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
         {
             // Cells are added in the same order as these columns, so adding or moving a column
             // needs the same change in the row loop.
-            tableGrid.AddColumns(
-                new TableColumn(TableColumnType.Integer, NumberFormat.IntegerValue, "", "Calibration curve"),
-                new TableColumn(TableColumnType.Double, NumberFormat.FullPrecisionValue, "", "Rhi"),
-                new TableColumn(TableColumnType.Double, NumberFormat.FullPrecisionValue, "", "Rlo"),
-                new TableColumn(TableColumnType.Double, NumberFormat.FullPrecisionValue, "", "A1"),
-                new TableColumn(TableColumnType.Double, NumberFormat.FullPrecisionValue, "", "A2"),
-                new TableColumn(TableColumnType.Double, NumberFormat.FullPrecisionValue, "", "Chi²"));
+            tableGrid.AddColumns(new[] {
+                new TableColumn(TableColumnType.Number, NumberFormat.NoDecimals, "", "Calibration curve"),
+                new TableColumn(TableColumnType.Number, NumberFormat.NoRounding, "", "Rhi"),
+                new TableColumn(TableColumnType.Number, NumberFormat.NoRounding, "", "Rlo"),
+                new TableColumn(TableColumnType.Number, NumberFormat.NoRounding, "", "A1"),
+                new TableColumn(TableColumnType.Number, NumberFormat.NoRounding, "", "A2"),
+                new TableColumn(TableColumnType.Number, NumberFormat.NoRounding, "", "Chi²") });
 
             foreach (var row in fourParameterFitTableViewModel.Rows)
             {
@@ -72,11 +71,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
         private static EvaluationExportResult AddLinearFitTable(LinearFitTableViewModel linearFitTableViewModel, TableGrid tableGrid)
         {
             // Cells below must follow this column order: curve number, slope, intercept, R².
-            tableGrid.AddColumns(
-                new TableColumn(TableColumnType.Integer, NumberFormat.IntegerValue, "", "Calibration curve"),
-                new TableColumn(TableColumnType.Double, NumberFormat.FullPrecisionValue, "", "Slope"),
-                new TableColumn(TableColumnType.Double, NumberFormat.FullPrecisionValue, "", "Intercept"),
-                new TableColumn(TableColumnType.Double, NumberFormat.FullPrecisionValue, "", "R²"));
+            tableGrid.AddColumns(new[] {
+                new TableColumn(TableColumnType.Number, NumberFormat.NoDecimals, "", "Calibration curve"),
+                new TableColumn(TableColumnType.Number, NumberFormat.NoRounding, "", "Slope"),
+                new TableColumn(TableColumnType.Number, NumberFormat.NoRounding, "", "Intercept"),
+                new TableColumn(TableColumnType.Number, NumberFormat.NoRounding, "", "R²") });
 
             foreach (var row in linearFitTableViewModel.Rows)
             {

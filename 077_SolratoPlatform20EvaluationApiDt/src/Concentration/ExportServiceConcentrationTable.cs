@@ -5,7 +5,6 @@ using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationItems
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Tables;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers;
-using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Module;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models;
 using Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table;
 using Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels;
@@ -114,20 +113,20 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Concentratio
         }
 
         /// <summary>
-        /// Value and ToleranceBox get no symbol; any value type not listed here throws, and the
+        /// EqualTo and NotAvailable get no symbol; any value type not listed here throws, and the
         /// per-cell handler turns that into an error cell.
         /// </summary>
         private static string ConvertToSymbol(ConcentrationValueType valueType)
         {
             switch (valueType)
             {
-                case ConcentrationValueType.Value:
-                case ConcentrationValueType.ToleranceBox:
+                case ConcentrationValueType.EqualTo:
+                case ConcentrationValueType.NotAvailable:
                     return string.Empty;
                 case ConcentrationValueType.LessThan:
-                    return ">";
-                case ConcentrationValueType.GreaterThan:
                     return "<";
+                case ConcentrationValueType.GreaterThan:
+                    return ">";
                 default:
                     throw new ArgumentOutOfRangeException(nameof(valueType), valueType, null);
             }

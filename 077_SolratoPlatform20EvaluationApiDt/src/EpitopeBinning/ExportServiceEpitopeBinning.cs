@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EpitopeBinni
 
 				// Read before the export starts, so the item records whether results were still
 				// pending at the moment of export.
-				bool hasPendingChanges = epitopeBinningViewModel.Model.HasPendingResultUpdates();
+				bool hasPendingChanges = epitopeBinningViewModel.Model.HasPendingResultUpdates;
 
 				// While set, curve markers come from the global assignment; this stays on for the
 				// whole export and is cleared in the finally block.
@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EpitopeBinni
 
 				// The curve data follows the order of the thumbnail list groups, not the order
 				// held by the grouping model.
-				var curveGroupOrder = epitopeBinningViewModel.ThumbnailListViewModel.Groups.Select(g => g.Group.GroupKey).ToList();
+				var curveGroupOrder = epitopeBinningViewModel.ThumbnailListViewModel.Groups.Select(g => ((EvaluationManagement.CurveGrouping.ViewModels.CurveGroupViewModel)g).Group.GroupKey).ToList();
 				var curveGroupModels = SortCurveGroups(epitopeBinningViewModel.Model.GroupingModel.CurveGroups.ToList(),curveGroupOrder);
 
 				EvaluationItem evalItem = EvaluationItemFactory.CreateEvaluationItem(EvaluationItemType.EpitopeBinning, itemName, epitopeBinningViewModel.Model.IsGxPPublishedProcedure, hasPendingChanges);
@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EpitopeBinni
 				                                                                                         UseSecondAntibodyInfoFrom = viewModel.EpitopeBinningInjectionsViewModel.SelectedSecondaryAntibody.ToString()
 			                                                                                         };
 
-			var alignmentsViewModel = viewModel.EpitopeBinningAlignmentsViewModel;
+			var alignmentsViewModel = (EpitopeBinningAlignmentsViewModel)viewModel.DashboardSensorgramsViewModel.SensorgramChartViewModel.AlignmentsViewModel;
 			evalItem.EvaluationItemTypeSpecific.EpitopeBinning.Settings.Alignment = ExportServiceAlignmentHelper.GetEpitopeAlignment(alignmentsViewModel);
 
 			evalItem.EvaluationItemTypeSpecific.EpitopeBinning.Settings.SensorgramSubtraction = ExportServiceSensorgramSubtractionHelper.GetSensorgramSubtraction(viewModel.Model.EpitopeBinningCurveSubtractionModel, viewModel.CurveSubtractionViewModel);
@@ -115,18 +115,17 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EpitopeBinni
 			evalItem.EvaluationItemTypeSpecific.EpitopeBinning.Settings.HeatMap = ExportServiceHeatMapAndBinChartSettingsHelper.GetHeatMapSettings(viewModel.Model.HeatMapModel);
 			evalItem.EvaluationItemTypeSpecific.EpitopeBinning.Settings.BinChart = ExportServiceHeatMapAndBinChartSettingsHelper.GetBinChartSettings(viewModel.Model.BinChartModel, viewModel.Model.BinChartMetadataProvider);
 
-		    AddCurveGroupSettings(evalItem, viewModel.Model.EpitopeBinningSensorgramModel);
+		    AddCurveGroupSettings(evalItem, viewModel.Model.EpitopeBinningSensorgramModel, viewModel.Model.GroupingModel.CurveGroups);
 		}
 
         /// <summary>
         /// Writes one boundary line set per curve group of the sensorgram model, in that model's
         /// order.
         /// </summary>
-        private static void AddCurveGroupSettings(EvaluationItem evalItem, EpitopeBinningBusinessSensorgram.IEpitopeBinningSensorgramModel epitopeBinningSensorgram)
+        private static void AddCurveGroupSettings(EvaluationItem evalItem, EpitopeBinningBusinessSensorgram.IEpitopeBinningSensorgramModel epitopeBinningSensorgram, IEnumerable<CurveGroupModel> curveGroupModels)
         {
             // The cast throws if the model is some other implementation of the interface.
             var sensorgramModel = (EpitopeBinningBusinessSensorgram.EpitopeBinningSensorgramModel) epitopeBinningSensorgram;
-            var curveGroupModels = sensorgramModel.CurveGroups;
             var curveGroupSettings = new List<CurveGroupSetting>();
             foreach (var curveGroup in curveGroupModels)
             {

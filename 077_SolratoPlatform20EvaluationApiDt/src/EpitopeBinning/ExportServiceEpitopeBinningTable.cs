@@ -35,14 +35,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EpitopeBinni
 			{
 				var curveGroupModels = viewModel.Model.GroupingModel.CurveGroups.ToList();
 
-	            IMarkerProvider markerProvider = viewModel.Model.MarkerProvider;
+	            IMarkerProvider markerProvider = new MarkerProvider(viewModel.Model.MarkerModel);
 
 				Table epitopeBinningTable = new Table(EpitopeBinningTableName);
 				// The table is added to the item before it is filled, so a failure partway leaves
 				// a partial table in the export.
 				evalItem.Tables.Add(epitopeBinningTable);
 				
-				EpitopeBinningColumnDisplayNames columnDisplayProvider = new EpitopeBinningColumnDisplayNames(viewModel.ConcentrationUnitDisplayNameProvider, viewModel.CurveProvider);
+				EpitopeBinningColumnDisplayNames columnDisplayProvider = new EpitopeBinningColumnDisplayNames(EvaluationManagement.Common.EnumDisplayNames.ConcentrationUnitFor(curveGroupModels.SelectMany(g => g.AllCurves)));
 
 				List<TableColumn> tableColumns = new List<TableColumn>();
 				var curvePointSources = (GetCurvePointSources(viewModel)).ToList();

@@ -52,7 +52,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EpitopeBinni
                     // dashboard shows.
                     List<ICurveModel> curveModels = epitopeBinningModel.GuiState.IsExcludedDataShown
                         ? curveGroup.Curves.ToList()
-                        : curveGroup.Curves.Where(c => epitopeBinningModel.MarkerProvider.Included(c)).ToList();
+                        : curveGroup.Curves.Where(c => new MarkerProvider(epitopeBinningModel.MarkerModel).Included(c)).ToList();
 
                     SensorgramChartViewModel sensorgramChartViewModel = epitopeBinningViewModel.DashboardSensorgramsViewModel.SensorgramChartViewModel;
                     // The injection provider is built with a null argument, and the same settings
@@ -66,8 +66,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EpitopeBinni
                     {
                         Chart chart = ExportServiceSensorgramCurveHelper.CreateChartWithCurves(epitopeBinningViewModel.ColorByViewModel,
                         curveGroup, sensorgramChartModel, curveModels, sensorgramChartViewModel,
-                        systemProvidedCaption, epitopeBinningViewModel.ThumbnailListViewModel, injectionProvider,
-                        epitopeBinningViewModel.MarkerProvider);
+                        systemProvidedCaption, (EvaluationManagement.Thumbnails.ViewModels.SingleChartThumbnailListViewModel)epitopeBinningViewModel.ThumbnailListViewModel, injectionProvider,
+                        new MarkerProvider(epitopeBinningViewModel.Model.MarkerModel));
 
                         // Boundaries and measurement ranges are added to the chart after it has
                         // been created, because both are attached to the chart and its curves.

@@ -10,6 +10,8 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustment.A
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustment.BlankSubtraction;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointAdjustment;
+using BlankSubtractionType = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankSubtractionType;
+using FitType = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.FitType;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
 {
@@ -46,10 +48,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 BlankSubtractionSettingsItem settings = new BlankSubtractionSettingsItem
                 {
                     Channel = row.Channel,
-                    SensorgramType = ExportServiceCurveHelper.MapSensorgramTypeEnum(row.SensorgramType).ToEnumData(),
                     Ligand = row.Ligand,
                     SubtractionType = EnumHelper.MapByName<BlankSubtractionType>(row.SelectedSubtractionType).ToEnumData(),
-                    FlowCell = row.FlowCell.ToDisplayName()
+                    FlowCell = EvaluationManagement.DataModels.FlowCellTypeExtensions.ToDisplayName(row.FlowCell)
                 };
 
                 // A row without a selected blank still gets exported, with Blank left unset.
@@ -109,9 +110,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 AdjustmentForControlsSettings settings = new AdjustmentForControlsSettings
                 {
                     Channel = row.Channel,
-                    SensorgramType = ExportServiceCurveHelper.MapSensorgramTypeEnum(row.SensorgramType).ToEnumData(),
                     Ligand = row.Ligand,
-                    FlowCell = row.FlowCell.ToDisplayName(),
+                    FlowCell = EvaluationManagement.DataModels.FlowCellTypeExtensions.ToDisplayName(row.FlowCell),
 
                     ReportPoint = row.SelectedReportPoint,
                     PositiveControl = positiveControlSettings,
@@ -139,7 +139,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 AdjustmentForControl adjustmentForControl = new AdjustmentForControl
                 {
                     Channel = row.Channel,
-                    FlowCell = row.FlowCell.ToDisplayName(),
+                    FlowCell = EvaluationManagement.DataModels.FlowCellTypeExtensions.ToDisplayName(row.FlowCell),
                     Ligand = row.Ligand,
                     ReportPoint = row.SelectedReportPoint
                 };
@@ -171,18 +171,18 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (reportPointControlType)
             {
-                case ReportPointControlType.CapturedMolecularWeightPositiveControl:
-                    return PositiveControlType.MolecularWeight;
-                case ReportPointControlType.CaptureLevelControl:
+                case ReportPointControlType.Sample:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for positive control selections.");
-                case ReportPointControlType.CaptureMaximumLigandRatioPositiveControl:
+                case ReportPointControlType.PositiveControl:
+                    return PositiveControlType.PositiveControl;
+                case ReportPointControlType.NegativeControl:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for positive control selections.");
-                case ReportPointControlType.RMax:
+                case ReportPointControlType.Blank:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for positive control selections.");
-                case ReportPointControlType.RmaxControlPositiveControl:
+                case ReportPointControlType.Conc0:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for positive control selections.");
-                case ReportPointControlType.Response:
-                    return PositiveControlType.Response;
+                case ReportPointControlType.None:
+                    return PositiveControlType.None;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, null);
             }
@@ -192,18 +192,18 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (reportPointControlType)
             {
-                case ReportPointControlType.CapturedMolecularWeightPositiveControl:
+                case ReportPointControlType.Sample:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for negative control selections.");
-                case ReportPointControlType.CaptureLevelControl:
+                case ReportPointControlType.PositiveControl:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for negative control selections.");
-                case ReportPointControlType.CaptureMaximumLigandRatioPositiveControl:
-                    return NegativeControlType.CaptureMaximumLigandRatioPositiveControl;
-                case ReportPointControlType.RMax:
+                case ReportPointControlType.NegativeControl:
+                    return NegativeControlType.NegativeControl;
+                case ReportPointControlType.Blank:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for negative control selections.");
-                case ReportPointControlType.RmaxControlPositiveControl:
-                    return NegativeControlType.RmaxControlPositiveControl;
-                case ReportPointControlType.Response:
-                    return NegativeControlType.Response;
+                case ReportPointControlType.Conc0:
+                    return NegativeControlType.SampleWithZeroConcentration;
+                case ReportPointControlType.None:
+                    return NegativeControlType.None;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, null);
             }
@@ -213,17 +213,17 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (reportPointControlType)
             {
-                case ReportPointControlType.CapturedMolecularWeightPositiveControl:
+                case ReportPointControlType.Sample:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for blank control selections.");
-                case ReportPointControlType.CaptureLevelControl:
+                case ReportPointControlType.PositiveControl:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for blank control selections.");
-                case ReportPointControlType.CaptureMaximumLigandRatioPositiveControl:
-                    return BlankControlType.CaptureMaximumLigandRatioPositiveControl;
-                case ReportPointControlType.RMax:
-                    return BlankControlType.RMax;
-                case ReportPointControlType.RmaxControlPositiveControl:
-                    return BlankControlType.RmaxControlPositiveControl;
-                case ReportPointControlType.Response:
+                case ReportPointControlType.NegativeControl:
+                    return BlankControlType.NegativeControl;
+                case ReportPointControlType.Blank:
+                    return BlankControlType.Blank;
+                case ReportPointControlType.Conc0:
+                    return BlankControlType.SampleWithZeroConcentration;
+                case ReportPointControlType.None:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, "Value not handled for blank control selections.");
                 default:
                     throw new ArgumentOutOfRangeException(nameof(reportPointControlType), reportPointControlType, null);

@@ -95,7 +95,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         /// </summary>
         private static AlignmentType GetAlignmentType(AlignmentViewModel alignmentViewModel)
         {
-            AlignmentType calculatedAlignment = AlignmentType.None;
+            AlignmentType calculatedAlignment = AlignmentType.NoAlignment;
 
             if (alignmentViewModel != null)
             {
@@ -107,7 +107,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
 
         private static AlignmentType GetNormalizationAlignmentType(NormalizeAlignmentViewModel alignmentViewModel, bool useNormalizeAlignment)
         {
-            AlignmentType calculatedAlignment = AlignmentType.None;
+            AlignmentType calculatedAlignment = AlignmentType.NoAlignment;
 
             if (alignmentViewModel != null)
             {
@@ -118,7 +118,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             // selected type.
             if (useNormalizeAlignment == false)
             {
-                calculatedAlignment = AlignmentType.None;
+                calculatedAlignment = AlignmentType.NoAlignment;
             }
 
             return calculatedAlignment;

@@ -5,6 +5,7 @@ using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings.Plot;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;
 using AxisType = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings.Plot.AxisType;
+using DistributionOrder = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings.Plot.DistributionOrder;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
 {
@@ -34,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                     axisSettings.XAxis.ReportPoint = axisSettingsViewModel.BottomAxisViewModel.ReportPointSelection.SelectedReportPoint.Name;
                     axisSettings.XAxis.ResponseType = axisSettingsViewModel.BottomAxisViewModel.SelectedResponseType.MapByName<AxisResponseType>().ToEnumData();
                     break;
-                case AxisSource.BlockInformation:
+                case AxisSource.TableColumn:
                     // First throws InvalidOperationException if no column view model matches the
                     // selected column, so the selected column must be one of ColumnViewModels.
                     axisSettings.XAxis.Variable = axisSettingsViewModel.BottomAxisViewModel.ColumnViewModels
@@ -42,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                     break;
                 // The expected response distribution is accepted only for the bottom axis; the
                 // left and right axes throw for it.
-                case AxisSource.ExpectedResponseDistribution:
+                case AxisSource.Combined:
                     axisSettings.XAxis.DistributionOrder =
                         axisSettingsViewModel.BottomAxisViewModel.SelectedDistribution.MapByName<DistributionOrder>().ToEnumData();
                     break;
@@ -59,7 +60,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                     axisSettings.YAxis.ReportPoint = axisSettingsViewModel.LeftAxisViewModel.ReportPointSelection.SelectedReportPoint.Name;
                     axisSettings.YAxis.ResponseType = axisSettingsViewModel.LeftAxisViewModel.SelectedResponseType.MapByName<AxisResponseType>().ToEnumData();
                     break;
-                case AxisSource.BlockInformation:
+                case AxisSource.TableColumn:
                     axisSettings.YAxis.Variable = axisSettingsViewModel.LeftAxisViewModel.ColumnViewModels
                         .First(c => c.Column.Equals(axisSettingsViewModel.LeftAxisViewModel.SelectedColumn)).Name;
                     break;
@@ -79,7 +80,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                         axisSettings.RightYAxis.ReportPoint = axisSettingsViewModel.RightAxisViewModel.ReportPointSelection.SelectedReportPoint.Name;
                         axisSettings.RightYAxis.ResponseType = axisSettingsViewModel.RightAxisViewModel.SelectedResponseType.MapByName<AxisResponseType>().ToEnumData();
                         break;
-                    case AxisSource.BlockInformation:
+                    case AxisSource.TableColumn:
                         axisSettings.RightYAxis.Variable = axisSettingsViewModel.RightAxisViewModel.ColumnViewModels
                             .First(c => c.Column.Equals(axisSettingsViewModel.RightAxisViewModel.SelectedColumn)).Name;
                         break;
@@ -100,11 +101,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             switch (axisSource)
             {
                 case AxisSource.ReportPoint:
-                    return AxisType.Response;
-                case AxisSource.BlockInformation:
-                    return AxisType.BlockVariable;
-                case AxisSource.ExpectedResponseDistribution:
-                    return AxisType.ExpectedResponseDistribution;
+                    return AxisType.ReportPoint;
+                case AxisSource.TableColumn:
+                    return AxisType.Variable;
+                case AxisSource.Combined:
+                    return AxisType.Distributed;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(axisSource), axisSource, "Unhandled enum value.");
             }

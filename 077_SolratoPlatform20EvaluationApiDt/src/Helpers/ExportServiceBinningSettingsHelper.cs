@@ -40,12 +40,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (epitopeBinningTreatUncertainAsOption)
             {
-                case EpitopeBinningTreatUncertainAsOption.Skip:
-                    return BinUncertain.Skip;
-                case EpitopeBinningTreatUncertainAsOption.Bind:
-                    return BinUncertain.Bind;
-                case EpitopeBinningTreatUncertainAsOption.DoNotBind:
-                    return BinUncertain.DoNotBind;
+                case EpitopeBinningTreatUncertainAsOption.Uncertain:
+                    return BinUncertain.Separately;
+                case EpitopeBinningTreatUncertainAsOption.Blocking:
+                    return BinUncertain.AsBlocking;
+                case EpitopeBinningTreatUncertainAsOption.NonBlocking:
+                    return BinUncertain.AsNonBlocking;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(epitopeBinningTreatUncertainAsOption),
                         epitopeBinningTreatUncertainAsOption, null);
@@ -64,13 +64,16 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             {
                 // Distinct relies on the equality of BinChartConnectionModel, so identical
                 // connections within a group are exported only once.
-                var connections = BinChartModel.GetConnections(model.ResultMapper.GetResults(@group)).Distinct();
+                model.ResultMapper.UpdateResults(new[] { @group }, false);
+                var connections = BinChartModel.GetConnections(model.ResultMapper.ResultProvider.GetResults()).Distinct();
                 epitopeBinningCurveGroups.Add(new EpitopeBinningCurveGroup
                 {
                     GroupKey = group.GroupKey,
                     BinConnections = GetBinConnections(connections)
                 });
             }
+            // The per-group binning above replaced the mapper's results; restore them for the selected groups.
+            model.ResultMapper.UpdateResults();
 
             return epitopeBinningCurveGroups;
         }
@@ -104,10 +107,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (direction)
             {
-                case BinChartDirection.AToB:
-                    return global::Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.CurveGroups.EpitopeBinning.BinDirection.AToB;
-                case BinChartDirection.BToA:
-                    return global::Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.CurveGroups.EpitopeBinning.BinDirection.BToA;
+                case BinChartDirection.OneWay:
+                    return global::Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.CurveGroups.EpitopeBinning.BinDirection.UniDirectional;
+                case BinChartDirection.TwoWay:
+                    return global::Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.CurveGroups.EpitopeBinning.BinDirection.BiDirectional;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(direction), direction, null);
             }
@@ -119,9 +122,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             switch (binChartWeight)
             {
                 case BinChartWeight.Weak:
-                    return global::Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.CurveGroups.EpitopeBinning.BinWeight.Weak;
+                    return global::Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.CurveGroups.EpitopeBinning.BinWeight.Uncertain;
                 case BinChartWeight.Strong:
-                    return global::Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.CurveGroups.EpitopeBinning.BinWeight.Strong;
+                    return global::Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.CurveGroups.EpitopeBinning.BinWeight.Blocking;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(binChartWeight), binChartWeight, null);
             }

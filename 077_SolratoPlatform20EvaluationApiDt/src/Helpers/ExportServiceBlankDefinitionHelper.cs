@@ -2,6 +2,7 @@ using System;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Converters;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.BlankDefinitionFinding;
+using BlankDefinitionSearchScope = Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.BlankDefinitionFinding.BlankDefinitionSearchScope;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
 {
@@ -25,14 +26,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (blankDefinitionSearchScope)
             {
-                case BlankDefinitionSearchScope.UpToProcessStep:
-                    return Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankDefinitionSearchScope.UpToTheSelectedProcessingStep;
-                case BlankDefinitionSearchScope.PreviousSteps:
-                    return Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankDefinitionSearchScope.AnywhereInTheDownstreamProcessingStages;
-                case BlankDefinitionSearchScope.AllSteps:
-                    return Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankDefinitionSearchScope.AnywhereInTheEntireProcessingHistory;
-                case BlankDefinitionSearchScope.AllRuns:
-                    return Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankDefinitionSearchScope.AcrossTheEntireExperiment;
+                case BlankDefinitionSearchScope.Preceding:
+                    return Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankDefinitionSearchScope.Preceding;
+                case BlankDefinitionSearchScope.Following:
+                    return Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankDefinitionSearchScope.Following;
+                case BlankDefinitionSearchScope.Nearest:
+                    return Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankDefinitionSearchScope.Nearest;
+                case BlankDefinitionSearchScope.AverageOfNearest:
+                    return Insight.Api.Current.Evaluation.DataTransferObjects.Settings.BlankDefinitionSearchScope.MedianOfNearest;
                 // A scope value added later that has no case here makes the export throw.
                 default:
                     throw new ArgumentOutOfRangeException(nameof(blankDefinitionSearchScope), blankDefinitionSearchScope, null);

@@ -32,22 +32,22 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
 
         /// <summary>
         /// Maps each view-model mode to the export enum by hand, so a mode added on one side only
-        /// ends in the default branch. Note that StatisticBased becomes StatisticsBased on export.
+        /// ends in the default branch. 
         /// </summary>
         private static BoundariesMode MapBoundariesMode(Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode boundariesMode)
         {
             switch (boundariesMode)
             {
-                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.ControlBased:
-                    return BoundariesMode.ControlBased;
-                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.BindingLevel:
-                    return BoundariesMode.BindingLevel;
-                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.Manual:
-                    return BoundariesMode.Manual;
-                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.RankingTable:
-                    return BoundariesMode.RankingTable;
-                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.StatisticBased:
-                    return BoundariesMode.StatisticsBased;
+                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.CutOffControlBased:
+                    return BoundariesMode.ControlBasedCutOff;
+                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.CutOffBindingLevelScreen:
+                    return BoundariesMode.BindingLevelScreenCutOff;
+                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.CutOffManual:
+                    return BoundariesMode.ManualCutOff;
+                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.Ranking:
+                    return BoundariesMode.Ranking;
+                case Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.BoundariesMode.None:
+                    return BoundariesMode.None;
                 default:
                     // An unmapped mode stops the export here instead of writing a wrong boundaries
                     // mode.
@@ -72,8 +72,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 var controlBasedCutOffSetting = new ControlBasedCutOffSettings
                 {
                     GroupKey = controlBasedCutOff.GroupName,
-                    Response = controlBasedCutOff.Response.CreateNullableDoubleBase64(),
-                    NoOfSD = controlBasedCutOff.StandardDeviation.CreateNullableDoubleBase64(),
+                    Response = DoubleBase64Factory.CreateNullableDoubleBase64(controlBasedCutOff.Response),
+                    NoOfSD = DoubleBase64Factory.CreateNullableDoubleBase64(controlBasedCutOff.StandardDeviation),
                     Control = controlBasedCutOff.SelectedControl
                 };
                 controlBasedCutOffSettings.Add(controlBasedCutOffSetting);
@@ -100,8 +100,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 var bindingLevelScreenCutOffSetting = new BindingLevelScreenCutOffSettings
                 {
                     GroupKey = bindingLevelCutOff.GroupName,
-                    Response = bindingLevelCutOff.Response.CreateNullableDoubleBase64(),
-                    PercentageAbove = bindingLevelCutOff.BindingLevel.CreateNullableDoubleBase64(),
+                    Response = DoubleBase64Factory.CreateNullableDoubleBase64(bindingLevelCutOff.Response),
+                    PercentageAbove = DoubleBase64Factory.CreateNullableDoubleBase64(bindingLevelCutOff.BindingLevel),
                     PercentageAboveWithoutBindingBehavior = bindingLevelCutOff.DisplayedPercentWithoutBindingBehaviorMarkerAboveCutOff,
                 };
                 bindingLevelScreenCutOffSettings.Add(bindingLevelScreenCutOffSetting);
@@ -126,7 +126,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 var manualCutOffSetting = new ManualCutOffSettings
                 {
                     GroupKey = manualCutOff.GroupName,
-                    Response = manualCutOff.Response.CreateNullableDoubleBase64(),
+                    Response = DoubleBase64Factory.CreateNullableDoubleBase64(manualCutOff.Response),
                 };
                 manualCutOffSettings.Add(manualCutOffSetting);
             }
@@ -196,7 +196,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 // RankingLevels is the only thing that matches a level to its ranking column.
                 foreach (KeyValuePair<Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.Ranking, IGroupBoundary> rankingValuePair in boundariesSettings.Rankings(group))
                 {
-                    NullableDoubleBase64 level = rankingValuePair.Value.Response.CreateNullableDoubleBase64();
+                    NullableDoubleBase64 level = DoubleBase64Factory.CreateNullableDoubleBase64(rankingValuePair.Value.Response);
                     rankingLevels.Add(level);
                 }
 

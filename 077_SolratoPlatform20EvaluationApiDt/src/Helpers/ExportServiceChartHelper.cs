@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 AxisScaleMode = EnumHelper.MapByName<AxisScaleMode>(axisScale.ScalingMode).ToEnumData(),
                 MinimumManual = DoubleBase64Factory.CreateDoubleBase64(axisScale.IsAutoScale ? double.NaN : axisScale.Scale.Min), // Compatibility for importing Curves in Insight Desktop v6.0 to v6.0.3
                 MaximumManual = DoubleBase64Factory.CreateDoubleBase64(axisScale.IsAutoScale ? double.NaN : axisScale.Scale.Max), // Compatibility for importing Curves in Insight Desktop v6.0 to v6.0.3
-                TickLabelFormat = AxisTickLabelFormat.Standard.ToEnumData() // Used by Sensitivity
+                TickLabelFormat = AxisTickLabelFormat.Float.ToEnumData() // Used by Sensitivity
             };
         }
 
@@ -57,7 +57,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         internal static AxisSetting CreateAxisSettingThumbnail(ThumbnailAxisSettingsViewModel thumbnailAxisSettings)
         {
             PointMinMax pointMinMax = thumbnailAxisSettings.CurrentMinMax();
-            bool isAutoScale = thumbnailAxisSettings.ScaleMode == ScaleMode.Auto;
+            bool isAutoScale = thumbnailAxisSettings.ScaleMode == ScaleMode.Individual;
             AxisScaleMode thumbNailAxisScaleMode = GetThumbnailScaleMode(thumbnailAxisSettings.ScaleMode);
 
             return new AxisSetting
@@ -71,7 +71,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 AxisScaleMode = thumbNailAxisScaleMode.ToEnumData(),
                 MinimumManual = DoubleBase64Factory.CreateDoubleBase64(isAutoScale ? double.NaN : pointMinMax.MinimumValue), // Compatibility for importing Curves in Insight Desktop v6.0 to v6.0.3
                 MaximumManual = DoubleBase64Factory.CreateDoubleBase64(isAutoScale ? double.NaN : pointMinMax.MaximumValue), // Compatibility for importing Curves in Insight Desktop v6.0 to v6.0.3
-                TickLabelFormat = AxisTickLabelFormat.Standard.ToEnumData() // Used by Sensitivity
+                TickLabelFormat = AxisTickLabelFormat.Float.ToEnumData() // Used by Sensitivity
             };
         }
 
@@ -83,12 +83,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (thumbnailScaleMode)
             {
-                case ScaleMode.Auto:
-                    return AxisScaleMode.FullCurve; // For thumbnails automatic means always show full curve, so the axis scale mode is canceled by IsAutoScale
-                case ScaleMode.Active:
-                    return AxisScaleMode.DataMinMax; // For thumbnails active means always show active area
+                case ScaleMode.Individual:
+                    return AxisScaleMode.ThumbnailsIndividual; // For thumbnails automatic means always show full curve, so the axis scale mode is canceled by IsAutoScale
+                case ScaleMode.Same:
+                    return AxisScaleMode.ThumbnailsSame; // For thumbnails active means always show active area
                 case ScaleMode.Manual:
-                    return AxisScaleMode.AxisManual; // For thumbnails manual means always show manual area
+                    return AxisScaleMode.ThumbnailsManual; // For thumbnails manual means always show manual area
                 default:
                     throw new ArgumentOutOfRangeException(nameof(thumbnailScaleMode), thumbnailScaleMode, null);
             }

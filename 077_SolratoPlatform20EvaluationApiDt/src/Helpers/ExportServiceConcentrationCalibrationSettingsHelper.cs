@@ -40,10 +40,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (measuredValueType)
             {
-                case MeasuredValueType.Rmax:
-                    return CalibrationResponseType.Rmax;
-                case MeasuredValueType.Magnitude:
-                    return CalibrationResponseType.Magnitude;
+                case MeasuredValueType.RelativeResponse:
+                    return CalibrationResponseType.Relative;
+                case MeasuredValueType.Slope:
+                    return CalibrationResponseType.Slope;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(measuredValueType));
             }
@@ -53,13 +53,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (calibrationCurveType)
             {
-                case CalibrationCurveType.Linear:
-                    return CalibrationCurve.Linear;
-                // The internal name Point2Point is exported as PointToPoint.
-                case CalibrationCurveType.Point2Point:
-                    return CalibrationCurve.PointToPoint;
-                case CalibrationCurveType.HyperbolicFit:
-                    return CalibrationCurve.HyperbolicFit;
+                case CalibrationCurveType.Preceding:
+                    return CalibrationCurve.Preceding;
+                case CalibrationCurveType.Average:
+                    return CalibrationCurve.Average;
+                case CalibrationCurveType.Trends:
+                    return CalibrationCurve.CalibrationTrends;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(calibrationCurveType));
             }
@@ -72,10 +71,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (calibrationExpressionType)
             {
-                case CalibrationExpressionType.Full:
-                    return FittingFunction.Full;
-                case CalibrationExpressionType.Compact:
-                    return FittingFunction.Compact;
+                case CalibrationExpressionType.FourParameter:
+                    return FittingFunction.FourParameter;
+                case CalibrationExpressionType.LinearRegression:
+                    return FittingFunction.Linear;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(calibrationExpressionType));
             }

@@ -73,11 +73,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             switch (normalizationType)
             {
                 case NormalizationType.None:
-                    return FitMode.None;
-                case NormalizationType.Vmax:
-                    return FitMode.Vmax;
-                case NormalizationType.VmaxPercent:
-                    return FitMode.VmaxPercent;
+                    return FitMode.OriginalData;
+                case NormalizationType.Normalized:
+                    return FitMode.NormalizedData;
+                case NormalizationType.Restricted:
+                    return FitMode.RestrictedFit;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(normalizationType), normalizationType, null);
             }
@@ -92,12 +92,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (relativePotencyType)
             {
-                case RelativePotencyType.ReferenceSampleRatio:
-                    return ResultTableCalculationType.ReferenceSampleRatio;
-                case RelativePotencyType.ImplicitPlaRatio:
-                    return ResultTableCalculationType.ImplicitPlaRatio;
-                case RelativePotencyType.ExplicitPlaRatio:
-                    return ResultTableCalculationType.ExplicitPlaRatio;
+                case RelativePotencyType.Factor:
+                    return ResultTableCalculationType.Ratio;
+                case RelativePotencyType.Logarithmic:
+                    return ResultTableCalculationType.Logarithmic;
+                case RelativePotencyType.FactorPercent:
+                    return ResultTableCalculationType.RatioPercentage;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(relativePotencyType), relativePotencyType, null);
             }

@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             var props = apiCurve.SensorgramProperties;
             props.RunNumber = curve.CurveOrigin.RunNumber;
             props.CycleNumber = curve.CurveOrigin.CycleNumber;
-            props.FlowChannel = curve.CurveOrigin.FlowChannel.ToFlowChannelNumber();
+            props.FlowChannel = curve.CurveOrigin.FlowChannel;
             props.SensorgramType = CreateSensorgramType(curve.CurveOrigin);
             // MapByName relies on the step purpose names matching between the two enums.
             props.AnalysisStepPurpose = EnumDataConverter.ToEnumData(EnumHelper.MapByName<StepPurposeDataModelType>(curve.CurveOrigin.AnalysisStepPurpose));
@@ -42,8 +42,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         }
 
         /// <summary>
-        /// Flow cell fields depend on the sensorgram type: ContactTime sets none, Active sets only
-        /// the active cell, Reference sets only the reference cell, and Individual and IndividualQ1
+        /// Flow cell fields depend on the sensorgram type: None sets none, Act sets only
+        /// the active cell, Ref sets only the reference cell, and RefSub and Corr
         /// set both from the subtracted pair.
         /// </summary>
         internal static SensorgramType CreateSensorgramType(CurveOrigin curve)
@@ -58,17 +58,17 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
 
             switch(sensorgramType)
             {
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.ContactTime:
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.None:
                     break;
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Active:
-                    apiSensorgramType.ActiveFlowCell = flowCell.ToSingle();
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Act:
+                    apiSensorgramType.ActiveFlowCell = (short)flowCell.ToFlowCellNumber();
                     break;
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Reference:
-                    apiSensorgramType.ReferenceFlowCell = flowCell.ToSingle();
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Ref:
+                    apiSensorgramType.ReferenceFlowCell = (short)flowCell.ToFlowCellNumber();
                     break;
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Individual:
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.IndividualQ1:
-                    var (activeFlowCell, referenceFlowCell) = flowCell.ToSubtracted();
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.RefSub:
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Corr:
+                    var (activeFlowCell, referenceFlowCell) = ToSubtracted(flowCell);
                     apiSensorgramType.ActiveFlowCell = activeFlowCell;
                     apiSensorgramType.ReferenceFlowCell = referenceFlowCell;
                     break;
@@ -81,20 +81,41 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             return apiSensorgramType;
         }
 
+        /// <summary>
+        /// Splits a subtracted flow cell pair into its active and reference cell numbers; the
+        /// reverse of FlowCellTypeExtensions.ConvertToSubtracted.
+        /// </summary>
+        private static (short Active, short Reference) ToSubtracted(FlowCellType flowCell)
+        {
+            switch (flowCell)
+            {
+                case FlowCellType.TwoSubtractedWithOne:
+                    return (2, 1);
+                case FlowCellType.ThreeSubtractedWithOne:
+                    return (3, 1);
+                case FlowCellType.FourSubtractedWithOne:
+                    return (4, 1);
+                case FlowCellType.FourSubtractedWithThree:
+                    return (4, 3);
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(flowCell), flowCell, null);
+            }
+        }
+
         internal static SensorgramTypeEnum MapSensorgramTypeEnum(EvaluationManagement.DataModels.SensorgramType curveOriginSensorgramType)
         {
             switch (curveOriginSensorgramType)
             {
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.ContactTime:
-                    return SensorgramTypeEnum.ContactTime;
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Active:
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.None:
+                    return SensorgramTypeEnum.None;
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Act:
                     return SensorgramTypeEnum.Active;
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Reference:
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Ref:
                     return SensorgramTypeEnum.Reference;
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Individual:
-                    return SensorgramTypeEnum.Individual;
-                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.IndividualQ1:
-                    return SensorgramTypeEnum.IndividualQ1;
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.RefSub:
+                    return SensorgramTypeEnum.ReferenceSubtracted;
+                case Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.SensorgramType.Corr:
+                    return SensorgramTypeEnum.SolventCorrected;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(curveOriginSensorgramType), curveOriginSensorgramType, null);
             }
@@ -109,7 +130,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             var variableInjection = variableAndResponseInjectionProvider.VariableInjection(curve.Injections);
             if (variableInjection == null)
             {
-                return ControlDataModelType.NoInjection;
+                return ControlDataModelType.NotApplicable;
             }
 
             // Read only after a variable injection is found, because only the dual and poly
@@ -150,12 +171,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         }
 
         /// <summary>
-        /// With no sub-injection selected (None), Response is used, so dual and poly curves always
+        /// With no sub-injection selected (None), the first (A) is used, so dual and poly curves always
         /// resolve to a concrete sub-injection.
         /// </summary>
         private static NamedSubInjectionType PreferredNamedSubInjection(NamedSubInjectionType selectedNamedSubInjection)
         {
-            return selectedNamedSubInjection == NamedSubInjectionType.None ? NamedSubInjectionType.Response : selectedNamedSubInjection;
+            return selectedNamedSubInjection == NamedSubInjectionType.None ? NamedSubInjectionType.A : selectedNamedSubInjection;
         }
 
         /// <summary>

@@ -34,10 +34,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (epitopeBinningCurveGroupingMode)
             {
-                case EpitopeBinningBusiness.Models.EpitopeBinningCurveGroupingMode.RunCurveDataStatusDisplayString:
-                    return DataTransferObjects.Settings.EpitopeBinning.EpitopeBinningCurveGroupingMode.RunCurveDataStatusDisplayString;
-                case EpitopeBinningBusiness.Models.EpitopeBinningCurveGroupingMode.Run:
-                    return DataTransferObjects.Settings.EpitopeBinning.EpitopeBinningCurveGroupingMode.Run;
+                case EpitopeBinningBusiness.Models.EpitopeBinningCurveGroupingMode.Default:
+                    return DataTransferObjects.Settings.EpitopeBinning.EpitopeBinningCurveGroupingMode.Default;
+                case EpitopeBinningBusiness.Models.EpitopeBinningCurveGroupingMode.AllCurves:
+                    return DataTransferObjects.Settings.EpitopeBinning.EpitopeBinningCurveGroupingMode.AllTogether;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(epitopeBinningCurveGroupingMode), epitopeBinningCurveGroupingMode, null);
             }
@@ -58,10 +58,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (kineticGroupingMode)
             {
-                case KineticsAffinityBusiness.Settings.KineticGroupingMode.Sensorgram:
-                    return DataTransferObjects.Settings.KineticsAffinity.KineticGroupingMode.Sensorgram;
-                case KineticsAffinityBusiness.Settings.KineticGroupingMode.Concentration:
-                    return DataTransferObjects.Settings.KineticsAffinity.KineticGroupingMode.Concentration;
+                case KineticsAffinityBusiness.Settings.KineticGroupingMode.Serial:
+                    return DataTransferObjects.Settings.KineticsAffinity.KineticGroupingMode.Serial;
+                case KineticsAffinityBusiness.Settings.KineticGroupingMode.Parallel:
+                    return DataTransferObjects.Settings.KineticsAffinity.KineticGroupingMode.Parallel2D;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(kineticGroupingMode), kineticGroupingMode, null);
             }
@@ -103,16 +103,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (plotCurveGroupingMode)
             {
-                case PlotBusiness.Models.PlotCurveGroupingMode.FitVariable:
-                    return DataTransferObjects.Settings.Plot.PlotCurveGroupingMode.FitVariable;
-                case PlotBusiness.Models.PlotCurveGroupingMode.FitResult:
-                    return DataTransferObjects.Settings.Plot.PlotCurveGroupingMode.FitResult;
-                case PlotBusiness.Models.PlotCurveGroupingMode.Fit:
-                    return DataTransferObjects.Settings.Plot.PlotCurveGroupingMode.Fit;
+                case PlotBusiness.Models.PlotCurveGroupingMode.Channel:
+                    return DataTransferObjects.Settings.Plot.PlotCurveGroupingMode.Channel;
+                case PlotBusiness.Models.PlotCurveGroupingMode.AllCurves:
+                    return DataTransferObjects.Settings.Plot.PlotCurveGroupingMode.AllTogether;
+                case PlotBusiness.Models.PlotCurveGroupingMode.ChannelByChannel:
+                    return DataTransferObjects.Settings.Plot.PlotCurveGroupingMode.ChannelVsChannel;
                 case PlotBusiness.Models.PlotCurveGroupingMode.Custom:
                     return DataTransferObjects.Settings.Plot.PlotCurveGroupingMode.Custom;
-                case PlotBusiness.Models.PlotCurveGroupingMode.Sensorgram:
-                    return DataTransferObjects.Settings.Plot.PlotCurveGroupingMode.Sensorgram;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(plotCurveGroupingMode), plotCurveGroupingMode, null);
             }
@@ -150,16 +148,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (sensorgramCurveGroupingMode)
             {
-                case SensorgramBusiness.Models.SensorgramCurveGroupingMode.FitVariable:
-                    return DataTransferObjects.Settings.Sensorgram.SensorgramCurveGroupingMode.FitVariable;
-                case SensorgramBusiness.Models.SensorgramCurveGroupingMode.FitResult:
-                    return DataTransferObjects.Settings.Sensorgram.SensorgramCurveGroupingMode.FitResult;
-                case SensorgramBusiness.Models.SensorgramCurveGroupingMode.Fit:
-                    return DataTransferObjects.Settings.Sensorgram.SensorgramCurveGroupingMode.Fit;
+                case SensorgramBusiness.Models.SensorgramCurveGroupingMode.Channel:
+                    return DataTransferObjects.Settings.Sensorgram.SensorgramCurveGroupingMode.Channel;
+                case SensorgramBusiness.Models.SensorgramCurveGroupingMode.Cycle:
+                    return DataTransferObjects.Settings.Sensorgram.SensorgramCurveGroupingMode.Cycle;
+                case SensorgramBusiness.Models.SensorgramCurveGroupingMode.None:
+                    return DataTransferObjects.Settings.Sensorgram.SensorgramCurveGroupingMode.NoGrouping;
                 case SensorgramBusiness.Models.SensorgramCurveGroupingMode.Custom:
                     return DataTransferObjects.Settings.Sensorgram.SensorgramCurveGroupingMode.Custom;
-                case SensorgramBusiness.Models.SensorgramCurveGroupingMode.Sensorgram:
-                    return DataTransferObjects.Settings.Sensorgram.SensorgramCurveGroupingMode.Sensorgram;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(sensorgramCurveGroupingMode), sensorgramCurveGroupingMode, null);
             }

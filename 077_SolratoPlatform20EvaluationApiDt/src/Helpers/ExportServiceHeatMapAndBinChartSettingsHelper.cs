@@ -29,8 +29,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 CellContents =
                     new EpitopeBinningColumnViewModel(
                         model.MetadataProvider.Selected,
-                        EmptyConcentrationUnitDisplayNameProvider.Instance,
-                        null,
+                        string.Empty,
                         null).Name
             };
         }
@@ -44,10 +43,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (heatMapSortingType)
             {
-                case HeatMapSortingType.NoSorting:
-                    return ApiSettings.HeatMapSortingType.NoSorting;
-                case HeatMapSortingType.SortByAntibodyCapturingOrder:
-                    return ApiSettings.HeatMapSortingType.SortByAntibodyCapturingOrder;
+                case HeatMapSortingType.None:
+                    return ApiSettings.HeatMapSortingType.ByCycle;
+                case HeatMapSortingType.GroupByBin:
+                    return ApiSettings.HeatMapSortingType.ByBin;
                 default:
                     // Throwing stops the export instead of writing a sorting value the API cannot
                     // read.
@@ -62,10 +61,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (heatMapFilterType)
             {
-                case HeatMapFilterType.NoFiltering:
-                    return ApiSettings.HeatMapFilterType.NoFiltering;
-                case HeatMapFilterType.FilterByAnalysesWithSameMetadataValues:
-                    return ApiSettings.HeatMapFilterType.FilterByAnalysesWithSameMetadataValues;
+                case HeatMapFilterType.None:
+                    return ApiSettings.HeatMapFilterType.None;
+                case HeatMapFilterType.RemoveEmptyRowsAndColumns:
+                    return ApiSettings.HeatMapFilterType.RemoveEmpty;
                 default:
                     throw new ArgumentOutOfRangeException("heatMapFilterType", heatMapFilterType, null);
             }
@@ -85,8 +84,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                 LegendPlacement = ApiConverter.EnumDataConverter.ToEnumData(EnumHelper.MapByName<Insight.Api.Current.Evaluation.DataTransferObjects.Charts.LegendBoxPlacement>(model.LegendPlacementLocation)),
                 TagBy = new EpitopeBinningColumnViewModel(
                         binChartMetadataProvider.SelectedMetadataSource,
-                        EmptyConcentrationUnitDisplayNameProvider.Instance,
-                        null,
+                        string.Empty,
                         null).Name
             };
         }

@@ -24,14 +24,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         /// </summary>
         public static ApiDto.PredictionModelSettings GetBinderPredictionModelSettings(MachineLearningSettingsViewModel machineLearningSettingsViewModel)
         {
-            if (machineLearningSettingsViewModel.MachineLearningMode == Platform20.Evaluation.EvaluationManagement.MachineLearning.ViewModel.UseMachineLearningMode.Off)
+            if (machineLearningSettingsViewModel.MachineLearningMode == Platform20.Evaluation.EvaluationManagement.MachineLearning.ViewModel.UseMachineLearningMode.No)
             {
                 return null;
             }
             return new ApiDto.PredictionModelSettings
             {
                 PredictionModelName = machineLearningSettingsViewModel.PredictionModelName,
-                PredictionModelVersion = machineLearningSettingsViewModel.PredictionModelVersionText
+                PredictionModelVersion = machineLearningSettingsViewModel.ModelVersion.ToString(System.Globalization.CultureInfo.InvariantCulture)
             };
         }
 
@@ -42,10 +42,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (useMachineLearningMode)
             {
-                case UseMachineLearningMode.Off:
-                    return ApiDto.PredictionMode.Off;
-                case UseMachineLearningMode.Specific:
-                    return ApiDto.PredictionMode.Specific;
+                case UseMachineLearningMode.No:
+                    return ApiDto.PredictionMode.None;
+                case UseMachineLearningMode.Yes:
+                    return ApiDto.PredictionMode.UsePrediction;
                 default:
                     throw new System.ArgumentOutOfRangeException("useMachineLearningMode", useMachineLearningMode, null);
             }

@@ -16,7 +16,6 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             return new ApiDto.RemoveRangeSettings()
             {
                 RemoveRangeInSelectedGroupsWithMatchingCycle = sensorgramChartRangesViewModel.MatchCycle,
-                RemoveRangeInSelectedGroupsWithMatchingFlowCell = sensorgramChartRangesViewModel.MatchFlowCell,
                 RemoveRangeInSelectedGroupsWithMatchingChannel = sensorgramChartRangesViewModel.MatchChannel,
                 RemoveRangesAtStartAndEndOfInjections = sensorgramChartRangesViewModel.RemoveRangeAroundInject
             };
@@ -30,7 +29,6 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             return new ApiDto.RemoveRangeSettings()
             {
                 RemoveRangeInSelectedGroupsWithMatchingCycle = sampleChartRanges.MatchCycle,
-                RemoveRangeInSelectedGroupsWithMatchingFlowCell = sampleChartRanges.MatchFlowCell,
                 RemoveRangeInSelectedGroupsWithMatchingChannel = sampleChartRanges.MatchChannel,
                 RemoveRangesAtStartAndEndOfInjections = sampleChartRanges.RemoveRangeAroundInject
             };

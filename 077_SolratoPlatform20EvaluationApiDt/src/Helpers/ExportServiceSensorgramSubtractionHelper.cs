@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             // SubtractCycle stay unset.
             switch (curveSubtractionViewModel.CurveSubtractionMode)
             {
-                case CurveSubtractionMode.Blank:
+                case CurveSubtractionMode.SubtractBlankDefinition:
                     // Blank is left null when no blank definition is selected, while the search
                     // scope is read unconditionally, so a scope selection must exist in Blank
                     // mode.
@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                         Injection = curveSubtractionViewModel.SelectedBlankInjectionChoice.DisplayName
                     };
                     break;
-                case CurveSubtractionMode.Cycle:
+                case CurveSubtractionMode.SubtractCycle:
                     // The cycle number comes from the model, but its display string comes from the
                     // view model; both must refer to the same selection.
                     result.SubtractCycle = new SubtractCycle
@@ -56,8 +56,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                     };
                     break;
                 // These modes carry no detail, only the SubtractionType set above.
-                case CurveSubtractionMode.None:
-                case CurveSubtractionMode.MultiCycleKinetics:
+                case CurveSubtractionMode.NoSubtraction:
                     break;
                 default:
                     // Any mode added to CurveSubtractionMode must be handled here and in
@@ -82,7 +81,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
 
             switch (curveSubtractionViewModel.CurveSubtractionMode)
             {
-                case CurveSubtractionMode.Blank:
+                case CurveSubtractionMode.SubtractBlankDefinition:
                     result.SubtractBlank = new SubtractBlank
                     {
                         Blank = (curveSubtractionViewModel.BlankSubtractionViewModel.SelectedBlankDefinitionChoiceViewModel != null) ? GetBlankEnumData(curveSubtractionViewModel.BlankSubtractionViewModel) : null,
@@ -92,15 +91,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                         BlankSearchScopeDisplayString = curveSubtractionViewModel.BlankSubtractionViewModel.SelectedBlankDefinitionSearchScopeViewModel.DisplayName
                     };
                     break;
-                case CurveSubtractionMode.Cycle:
+                case CurveSubtractionMode.SubtractCycle:
                     result.SubtractCycle = new SubtractCycle
                     {
                         Cycle = curveSubtractionModel.CycleSubtractionModel.SelectedSubtractionCycle.CycleNumber,
                         CycleDisplayString = curveSubtractionViewModel.SelectedCycleChoice.DisplayName
                     };
                     break;
-                case CurveSubtractionMode.None:
-                case CurveSubtractionMode.MultiCycleKinetics:
+                case CurveSubtractionMode.NoSubtraction:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(curveSubtractionViewModel.CurveSubtractionMode));
@@ -128,14 +126,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (curveSubtractionMode)
             {
-                case CurveSubtractionMode.None:
-                    return SensorgramSubtractionType.None;
-                case CurveSubtractionMode.Blank:
-                    return SensorgramSubtractionType.Blank;
-                case CurveSubtractionMode.Cycle:
-                    return SensorgramSubtractionType.Cycle;
-                case CurveSubtractionMode.MultiCycleKinetics:
-                    return SensorgramSubtractionType.MultiCycleKinetics;
+                case CurveSubtractionMode.NoSubtraction:
+                    return SensorgramSubtractionType.NoSubtraction;
+                case CurveSubtractionMode.SubtractBlankDefinition:
+                    return SensorgramSubtractionType.SubtractBlank;
+                case CurveSubtractionMode.SubtractCycle:
+                    return SensorgramSubtractionType.SubtractCycle;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(curveSubtractionMode), curveSubtractionMode, null);
             }

@@ -20,19 +20,19 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
         {
             switch (type)
             {
-                case ValueFormatType.String:
-                case ValueFormatType.Category:
+                case ValueFormatType.Text:
                     return TableCellFactory.CreateCellValue(value?.ToString());
-                case ValueFormatType.Decimal:
-                case ValueFormatType.TwoDigitsAfterDot:
-                case ValueFormatType.FourDigitsAfterDot:
-                case ValueFormatType.AdaptiveToCurveModelConvertToRUValue:
-                case ValueFormatType.RuRateValue:
-                case ValueFormatType.LogRateParameter:
-                case ValueFormatType.TraceDriftValue:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientific:
+                case ValueFormatType.ThreeDigitsAlwaysScientific:
+                case ValueFormatType.OneDecimal:
+                case ValueFormatType.TwoDecimals:
+                case ValueFormatType.NoRounding:
+                case ValueFormatType.FourDigitsFixedPointOrScientific:
+                case ValueFormatType.ThreeDigitsFixedPointOrScientificWithSymbol:
+                case ValueFormatType.TwoDigitsMaxTwoDecimalsAlwaysFixedPoint:
                     return GetCellValueForDecimal(value);
-               // Interger is the enum member's name as spelled.
-               case ValueFormatType.Interger:
+               // Whole numbers.
+               case ValueFormatType.NoDecimals:
                     return GetCellValueForInterger(value);
                 default:
                     throw new ArgumentOutOfRangeException(nameof(type), type, null);
@@ -108,7 +108,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
                     {
                         // A failing cell is replaced with the exception message as text so the row
                         // keeps one cell per column and the remaining cells are still filled.
-                        tableRow.AddCell(CreateCellValue(e.Message, ValueFormatType.String));
+                        tableRow.AddCell(CreateCellValue(e.Message, ValueFormatType.Text));
                         ExceptionManager.Instance.LogException(e);
                     }
                 }

@@ -16,6 +16,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using EvaluationItemType = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationItems.EvaluationItemType;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
+using EvaluationData = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationData;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffinity
 {
@@ -31,8 +32,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 			VisibleAcceptanceState originalVisibleAcceptanceState = kineticsAffinityViewModel.DashboardResultTableViewModel.VisibleAcceptanceState;
 
 			//choose a state that will make hidden acceptance tokens visible for export at the end of the evaluation codecell.
-			VisibleAcceptanceState toggledVisibleAcceptanceState = originalVisibleAcceptanceState == VisibleAcceptanceState.AcceptedOnly
-				? VisibleAcceptanceState.InAndRejected : VisibleAcceptanceState.AcceptedOnly;
+			VisibleAcceptanceState toggledVisibleAcceptanceState = originalVisibleAcceptanceState == VisibleAcceptanceState.Accepted
+				? VisibleAcceptanceState.Rejected : VisibleAcceptanceState.Accepted;
 
 			// The series list and the selection are captured before the try block so the finally
 			// block can restore the selection whatever path the export takes.
@@ -59,11 +60,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 				// set, so the change handling also runs when the original state was already
 				// Unfiltered.
 				kineticsAffinityViewModel.DashboardResultTableViewModel.VisibleAcceptanceState = toggledVisibleAcceptanceState;
-				kineticsAffinityViewModel.DashboardResultTableViewModel.VisibleAcceptanceState = VisibleAcceptanceState.Unfiltered;
+				kineticsAffinityViewModel.DashboardResultTableViewModel.VisibleAcceptanceState = VisibleAcceptanceState.All;
 				
 				// This is read after the filters are switched to Unfiltered, so the flag reflects
 				// the series set being exported.
-				var hasPendingResultUpdates = model.HasPendingResultUpdates();
+				var hasPendingResultUpdates = model.HasPendingResultUpdates;
 
 				// Curve markers come from the global assignment during the export and are switched
 				// back off in the finally block.
@@ -174,7 +175,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 			evalItem.EvaluationItemTypeSpecific.KineticsAffinity.Settings.ShowRejectedSeries = viewModel.AcceptanceStateSettingsViewModel.ShowRejected;
 
 			// Show affinity range for all series settings
-			evalItem.EvaluationItemTypeSpecific.KineticsAffinity.Settings.ShowAffinityRangeForAllSeries = viewModel.FitModelsViewModel.AffinityRangeAllSeriesSettingsViewModel.IsVisible;
+			evalItem.EvaluationItemTypeSpecific.KineticsAffinity.Settings.ShowAffinityRangeForAllSeries = viewModel.Model.AffinityRangeAllSeriesSettingsModel.IsAffinityRangeVisible;
 
 			// Curve Group codecell settings
 			evalItem.EvaluationItemTypeSpecific.KineticsAffinity.Settings.CurveGroupSettings = ExportServiceKineticsAffinitySeries.AddCurveGroupSettings(sortedSeriesList, evalItem);
@@ -247,10 +248,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 		{
 			switch (thumbnailType)
 			{
-				case ThumbnailType.SensorGram:
-					return ThumbnailMode.SensorGram;
-				case ThumbnailType.KineticsPlotPValue:
-					return ThumbnailMode.KineticsPlotPValue;
+				case ThumbnailType.Kinetics:
+					return ThumbnailMode.Sensorgrams;
+				case ThumbnailType.Affinity:
+					return ThumbnailMode.Plots;
 				default:
 					throw new ArgumentOutOfRangeException("thumbnailType", thumbnailType, null);
 			}
@@ -325,11 +326,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 			// back to three significant digits in scientific notation.
 			switch (format)
 			{
-				case ParameterFormat.OneDecimal:
-				case ParameterFormat.BellCored:
+				case ParameterFormat.Time:
+				case ParameterFormat.Response:
 					return Formatter.WithOneDecimal(value);
 
-				case ParameterFormat.ThreeSig:
+				case ParameterFormat.User:
 					// ThreeSig casts to float before formatting, so the value keeps only
 					// single-precision digits.
 					return Formatter.WithNoRounding((float)value);

@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
         /// models, so callers can assign legend keys to curves consistent with the legend box.
         /// </summary>
         internal static (Chart chart, CurveKeyToLegendKeyMap curveKeyToLegendKeyMap) CreateChart(KineticsAffinityViewModel kineticsAffinityViewModel, SeriesModel series,
-            IEnumerable<string> hiddenSeriesGroupKeys, IEnumerable<IKinCurveModel> curveModels, ChartType chartType, ChartSettingsViewModel chartSettingsViewModel,
+            IEnumerable<string> hiddenSeriesGroupKeys, IEnumerable<EvaluationManagement.CurveLogic.ICurveModel> curveModels, ChartType chartType, ChartSettingsViewModel chartSettingsViewModel,
             ChartCaptionModel chartCaptionModel, string systemCaption)
         {
             var chart = new Chart();
@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             // A series whose group key is in hiddenSeriesGroupKeys gets placeholder thumbnail
             // details instead of the dashboard's real ones.
             SetThumbnailAxesAndCaption(kineticsAffinityViewModel, series, hiddenSeriesGroupKeys, chart);
-            var curveKeyToLegendKeyMap = SetLegendBox(chartSettingsViewModel, kineticsAffinityViewModel.ColorByViewModel, curveModels, chart);
+            var curveKeyToLegendKeyMap = SetLegendBox(chartSettingsViewModel, kineticsAffinityViewModel.DashboardThumbnailsViewModel, curveModels, chart);
             return (chart, curveKeyToLegendKeyMap);
         }
 
@@ -83,11 +83,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 
         private static void SetThumbnailCaption(Thumbnail thumbnail, IDetailedThumbnailViewModel detailedThumbnailViewModel, ThumbnailSize thumbnailSize)
         {
-            // Only one caption form is set per size: Tiny gets the plain group name, Detailed the
+            // Only one caption form is set per size: Standard gets the plain group name, Detailed the
             // full caption, Small none at all.
             switch (thumbnailSize)
             {
-                case ThumbnailSize.Tiny:
+                case ThumbnailSize.Standard:
                     thumbnail.Caption = detailedThumbnailViewModel.GroupName;
                     break;
                 case ThumbnailSize.Small:
@@ -145,14 +145,17 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
         /// Builds legend items from the wrapped curve models and returns the map that the
         /// ColorByLegend filled while creating them.
         /// </summary>
-        private static CurveKeyToLegendKeyMap SetLegendBox(ChartSettingsViewModel viewModel, ColorByViewModel colorByViewModel, IEnumerable<IKinCurveModel> curves, Chart chart)
+        private static CurveKeyToLegendKeyMap SetLegendBox(ChartSettingsViewModel viewModel, DashboardThumbnailsViewModel thumbnailsViewModel, IEnumerable<EvaluationManagement.CurveLogic.ICurveModel> curves, Chart chart)
         {
-            var legends = new ColorByLegend(colorByViewModel);
-            // Materialized once so the curve models are enumerated a single time.
-            var curveModels = curves.ToList();
-            var innerLegends = legends.CreateLegendItems(curveModels.Select(c => c.CurveModel).ToList());
-            // Read after CreateLegendItems, since the map is populated by that call.
-            var curveKeyToLegendKeyMap = legends.CurveKeyToLegendKeyMap;
+            // Kinetics curves are coloured by the thumbnails' curve colour map, so the legend and
+            // its curve-to-legend keys come from there.
+            var innerLegends = new EvaluationManagement.EvaluationChart.LegendViewModel { Title = DashboardThumbnailsViewModel.LegendTitle(), LegendItems = thumbnailsViewModel.LegendItemsForCurves(curves) };
+            // Read after LegendItemsForCurves, since the map is populated by that call.
+            var curveKeyToLegendKeyMap = new CurveKeyToLegendKeyMap();
+            foreach (var entry in thumbnailsViewModel.CurveKeyToLegendKeyDictionary)
+            {
+                curveKeyToLegendKeyMap.SetCurveKeyToLegendKeyMapping(entry.Key, entry.Value);
+            }
             // Legend placement is mapped by enum member name, so both enums must keep matching
             // names.
             var legendBoxPlacement = EnumHelper.MapByName<LegendBoxPlacement>(viewModel.LegendPlacement);
@@ -177,7 +180,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
                 Sample = postfix;
                 Curve = postfix;
                 Temperature = postfix;
-                ResultStatus = EvaluationManagement.Thumbnails.ViewModels.ResultStatusType.Normal;
+                ResultStatus = EvaluationManagement.Thumbnails.ViewModels.ResultStatusType.None;
                 ChartViewModel = null;
                 Parameters = new System.Collections.ObjectModel.ObservableCollection<IParameterDetail>();
                 Parameters2 = new System.Collections.ObjectModel.ObservableCollection<IParameterDetail>();

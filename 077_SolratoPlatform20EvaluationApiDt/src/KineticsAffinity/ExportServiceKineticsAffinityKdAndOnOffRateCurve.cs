@@ -40,7 +40,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
                 var chartPoints = kineticsVm.Points.Where(p => p.Visible).ToList();
                 // Both axes use exponent-and-mantissa tick labels on this map.
                 var g = CreateOnOffRateOrKdPlotCurveGroup(kineticsVm.ChartSettings, chartCaption, OnOffRateModel.OnOffRateChartSystemCaption(), chartPoints,
-                    AxisTickLabelFormat.ExponentAndMantissa, AxisTickLabelFormat.ExponentAndMantissa, kineticsVm.Legend, kineticsVm.GroupKeyToLegendKeyMap,
+                    AxisTickLabelFormat.Scientific, AxisTickLabelFormat.Scientific, kineticsVm.Legend, kineticsVm.GroupKeyToLegendKeyMap,
                     kineticsVm.DataLabels, isExcludeChartData);
                 evalItem.EvaluationItemTypeSpecific.KineticsAffinity.OnOffRateCurveGroup = g;
             }
@@ -68,8 +68,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
                 var chartPoints = kdVm.Points.Where(p => p.Visible).ToList();
                 // Unlike the on/off-rate map, the X axis uses floating tick labels here and the Y
                 // axis exponent and mantissa.
-                var g = CreateOnOffRateOrKdPlotCurveGroup(kdVm.ChartSettings, chartCaption, OnOffRateModel.KdChartSystemCaption(), chartPoints, AxisTickLabelFormat.Floating,
-                    AxisTickLabelFormat.ExponentAndMantissa, kdVm.Legend, kdVm.GroupKeyToLegendKeyMap, kdVm.DataLabels, isExcludeChartData);
+                var g = CreateOnOffRateOrKdPlotCurveGroup(kdVm.ChartSettings, chartCaption, OnOffRateModel.KdChartSystemCaption(), chartPoints, AxisTickLabelFormat.Float,
+                    AxisTickLabelFormat.Scientific, kdVm.Legend, kdVm.GroupKeyToLegendKeyMap, kdVm.DataLabels, isExcludeChartData);
                 evalItem.EvaluationItemTypeSpecific.KineticsAffinity.KdCurveGroup = g;
             }
             catch (Exception e)
@@ -104,7 +104,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             }
 
             var chart = new Chart();
-            chart.DisplayProperties.ChartType = EnumDataConverter.ToEnumData(ChartType.Cartesian);
+            chart.DisplayProperties.ChartType = EnumDataConverter.ToEnumData(ChartType.Scatter);
             curveGroup.Charts.Add(chart);
             ExportServiceChartHelper.SetAxisSettings(chartSettingsViewModel, chart);
             // Set after SetAxisSettings so the fixed tick formats replace whatever it set for
@@ -125,7 +125,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
                 // key are kept.
                 var groupKey = OnOffRateViewModelBase.GroupKeyOfChartPoint(chartPoint);
                 var curveKey = KdOrOnOffRateCurveKeyToken.KdOrOnOffRateCurveGroupKey + groupKey;
-                var curve = CurveFactory.CreateCurve(CurveType.Unknown, curveKey);
+                var curve = CurveFactory.CreateCurve(CurveType.General, curveKey);
                 var series = OnOffRateViewModelBase.SeriesOfChartPoint(chartPoint);
                 curve.Markers = series.AssignedCurveMarkerNames.ToList();
                 // A hidden point label is exported as null, not as its text.
@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             // With nothing selected, the chart's data label content selection is not set.
             if (dataLabelsViewModel.Selected != null)
             {
-                chart.DisplayProperties.DataLabelContentSelection = DataLabelsViewModel.FindDataLabelsText(dataLabelsViewModel.Selected);
+                chart.DisplayProperties.DataLabelContentSelection = dataLabelsViewModel.AvailableSelections.FirstOrDefault(a => Equals(a.Source, dataLabelsViewModel.Selected))?.Text;
             }
         }
     }

@@ -4,12 +4,8 @@ using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Curves;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationItems;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.Resources.Styles;
-using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Charts;
-using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Common;
-using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Curves;
 using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.ColorBy;
-using Solrato.Platform20.Evaluation.EvaluationManagement.CurveAreaThumbnailControl;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation;
@@ -43,13 +39,13 @@ internal class ExportServiceKineticsAffinityPlotChart
         var affinitySampleCurves = seriesViewModel.AffinitySampleCurves(kineticsAffinityModel.IsExcludedDataShown, kineticsAffinityModel.IsCurveMarkersShown);
         // The cast assumes every affinity sample curve is an AffinityPointViewModel; any other
         // IChartPoint throws an InvalidCastException here.
-        IEnumerable<IKinCurveModel> curveModels = affinitySampleCurves.Select(a => ((Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.AffinityPointViewModel)a).Curve);
+        IEnumerable<ICurveModel> curveModels = affinitySampleCurves.Select(a => ((Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.AffinityPointViewModel)a).Curve);
         // The chart must be created before the curves are added, because the curve key to legend
         // key map it returns is needed for every measured point.
         var chartWithKeyMap = CreateAffinityChart(kineticsAffinityViewModel, series, hiddenSeriesGroupKeys, curveModels);
         var chart = chartWithKeyMap.chart;
         var curveKeyToLegendKeyDictionary = chartWithKeyMap.curveKeyToLegendKeyDictionary;
-        var markerProvider = kineticsAffinityModel.MarkerProvider;
+        var markerProvider = new MarkerProvider(kineticsAffinityModel.MarkerModel);
         // Measured points go in first, then fitted curves, then boundary lines; each step only
         // appends to its own collection on the chart.
         AddAffinityCurves(affinitySampleCurves, curveKeyToLegendKeyDictionary, kineticsAffinityModel.VariableAndResponseInjectionProvider, markerProvider, chart);
@@ -57,12 +53,6 @@ internal class ExportServiceKineticsAffinityPlotChart
         // passed on as the flag that shows expected Rmax and extra curves.
         AddAffinityFitCurves(series, isLogarithmicScale, isIncludeGuidingCurves, seriesViewModel, chart);
         AddBoundaryLines(kineticsAffinityViewModel, isLogarithmicScale, isIncludeGuidingCurves, seriesViewModel, chart);
-        // Only thumbnail-purpose series mark the chart as thumbnail-only; all others keep the
-        // default display property.
-        if (seriesViewModel.Model.KineticsAffinityPurpose == KineticsAffinityPurpose.Thumbnail)
-        {
-            chart.DisplayProperties.IsUseAsThumbnailOnly = true;
-        }
         return chart;
     }
 
@@ -75,14 +65,14 @@ internal class ExportServiceKineticsAffinityPlotChart
 
     private static (Chart chart, CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary) CreateAffinityChart(
         Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.KineticsAffinityViewModel kineticsAffinityViewModel,
-        SeriesModel series, IEnumerable<string> hiddenSeriesGroupKeys, IEnumerable<IKinCurveModel> curveModels)
+        SeriesModel series, IEnumerable<string> hiddenSeriesGroupKeys, IEnumerable<ICurveModel> curveModels)
     {
         var kinData = kineticsAffinityViewModel.Model;
         var chartSettingsViewModel = kineticsAffinityViewModel.DashboardSensorgramsViewModel.AffinityChartSettingsViewModel;
         var captionModel = kinData.AffinityChartCaptionModel;
         var systemCaption = kinData.CreateAffinitySystemCaption(series);
         return ExportServiceKineticsAffinityChartHelper.CreateChart(kineticsAffinityViewModel, series, hiddenSeriesGroupKeys, curveModels,
-            ChartType.EvaluationCurveAffinity, chartSettingsViewModel, captionModel, systemCaption);
+            ChartType.Scatter, chartSettingsViewModel, captionModel, systemCaption);
     }
 
     private static void AddAffinityCurves(List<IChartPoint> affinitySampleCurves, CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary,
@@ -105,8 +95,8 @@ internal class ExportServiceKineticsAffinityPlotChart
         var point = (Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.AffinityPointViewModel)curve;
 
         var curveKey = point.Curve.CurveKey;
-        var affinityCurve = CurveFactory.CreateCurve(CurveType.EvaluationCurve, curveKey.AsString());
-        ExportServiceCurveHelper.SetCurveMetadata(affinityCurve, point.Curve.CurveModel, variableAndResponseInjectionProvider, markerProvider);
+        var affinityCurve = CurveFactory.CreateCurve(CurveType.General, curveKey.AsString());
+        ExportServiceCurveHelper.SetCurveMetadata(affinityCurve, point.Curve, variableAndResponseInjectionProvider, markerProvider);
 
         // The color comes from the chart point rather than the curve model, so the exported color
         // matches the point as drawn.
@@ -143,10 +133,10 @@ internal class ExportServiceKineticsAffinityPlotChart
     {
         switch (shape)
         {
-            case ChartCurveShape.Solid:
+            case ChartCurveShape.Line:
                 return DashStyles.Solid;
-            case ChartCurveShape.Dot:
-                return DashStyles.Dot;
+            case ChartCurveShape.MediumDistanceDashed:
+                return DashStyles.Dash;
         }
 
         return DashStyles.Dash;
@@ -154,13 +144,12 @@ internal class ExportServiceKineticsAffinityPlotChart
 
     private static Curve CreateFitCurve(SeriesModel series, bool isLogarithmicScale, ICalculatedCurve fitCurve, bool extrapolateAffinityCurves, DashStyles dashStyle)
     {
-        // Only the two known view model types supply a source key; for any other ICalculatedCurve
-        // the key passed to the factory is null.
-        var sourceKey = (fitCurve as Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.FitCurveViewModel)?.SourceKey ?? (fitCurve as OppositeRmaxFitSettingCurveViewModel)?.SourceKey;
+        // The fit curve's tooltip serves as its key.
+        var sourceKey = fitCurve.Tooltip;
 
-        var curve = CurveFactory.CreateCurve(CurveType.FittedCurve, sourceKey);
+        var curve = CurveFactory.CreateCurve(CurveType.General, sourceKey);
         // Every fit curve gets the same fixed fit color, whatever the color of its sample curves.
-        var brush = BrushesAndCommon.ChartColors.GetBrushFromColor(PresentationConstants.FitColor);
+        var brush = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon.ChartColors.GetBrushFromColor(PresentationConstants.FitColor);
         curve.DisplayProperties.CurveColorRgb = brush.ToString();
         curve.DisplayProperties.DashStyle = EnumDataConverter.ToEnumData(dashStyle);
         AddFitCurveDataPoints(series, isLogarithmicScale, curve, extrapolateAffinityCurves, fitCurve);
@@ -178,7 +167,7 @@ internal class ExportServiceKineticsAffinityPlotChart
         }
         // X values come from the sample curves of the whole series, not from the fit curve, so
         // every fit curve in the series shares the same X grid.
-        var xVariableValues = FitModelAffinity.CreateXArray(series.SampleCurves, series.MarkerProvider, isLogarithmicScale, extrapolateAffinityCurves);
+        var xVariableValues = FitModelAffinity.CreateXArray(series.SampleCurves, isLogarithmicScale, extrapolateAffinityCurves);
         if (xVariableValues == null)
         {
             return;

@@ -2,7 +2,6 @@ using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationItems
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Tables;
 using Solrato.Platform20.Common.ExceptionManagement;
 using Solrato.Platform20.Common.Resources.Components;
-using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Common;
 using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
@@ -39,7 +38,7 @@ internal class ExportServiceKineticsAffinityResultTable
 
             if (isMlMode)
             {
-                tableColumns.Add(new TableColumn(TableColumnType.String, NumberFormat.Number, "Group"));
+                tableColumns.Add(new TableColumn(TableColumnType.String, NumberFormat.NotANumber, "Group"));
             }
 
             var sortedSeriesList = sortedSeries.ToList();
@@ -122,7 +121,7 @@ internal class ExportServiceKineticsAffinityResultTable
             {
                 // Every series group key must be in the map in machine learning mode, or a
                 // KeyNotFoundException ends the whole table export.
-                tableRow.AddCell(ExportServiceTableHelper.CreateCellValue(groupKeyToNumberMap[curveSeries.GroupKey], ValueFormatType.IntegerMachineLearning));
+                tableRow.AddCell(ExportServiceTableHelper.CreateCellValue(groupKeyToNumberMap[curveSeries.GroupKey], ValueFormatType.NoDecimals));
             }
 
             foreach (var columnGroup in columnGroups)
@@ -141,7 +140,7 @@ internal class ExportServiceKineticsAffinityResultTable
                     }
                     catch (Exception inner)
                     {
-                        tableRow.AddCell(ExportServiceTableHelper.CreateCellValue(inner.Message, ValueFormatType.NonAppendingString));
+                        tableRow.AddCell(ExportServiceTableHelper.CreateCellValue(inner.Message, ValueFormatType.Text));
                         ExceptionManager.Instance.LogException(inner);
                     }
                 }

@@ -6,6 +6,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffinity
 {
@@ -24,7 +25,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
       // The column list is taken once, so the header and every row's cells use the same column
       // order.
       List<SampleTableColumnViewModel> sampleTableColumns = viewModel.DashboardFitDetailsViewModel.SampleTable.Columns.ToList();
-      table.Grid.Columns = sampleTableColumns.Select(GetColumn).ToList();
+      SensorgramTableRowViewModel firstRow = seriesModelList.SelectMany(s => FindSampleCurvesToShow(viewModel.Model, s, concentrationUnitDisplayNameProvider)).FirstOrDefault();
+      table.Grid.Columns = sampleTableColumns.Select(c => GetColumn(c, firstRow)).ToList();
 
       foreach (SeriesModel seriesModel in seriesModelList)
       {
@@ -52,13 +54,13 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
       return table;
     }
 
-    private static TableColumn GetColumn(SampleTableColumnViewModel column)
+    private static TableColumn GetColumn(SampleTableColumnViewModel column, SensorgramTableRowViewModel firstRow)
     {
-      // Numeric columns are exported in rounded exponential format. All other columns are exported
-      // as text in standard format.
-      return column.IsNumeric
-        ? new TableColumn(Insight.Api.Current.Evaluation.DataTransferObjects.Tables.TableColumnType.Numeric, Insight.Api.Current.Evaluation.DataTransferObjects.Tables.NumberFormat.ExponentialRounded, column.HeadingText)
-        : new TableColumn(Insight.Api.Current.Evaluation.DataTransferObjects.Tables.TableColumnType.Text, Insight.Api.Current.Evaluation.DataTransferObjects.Tables.NumberFormat.Standard, column.HeadingText);
+      // Numeric columns (those whose cell for the first shown row is numeric) are exported in
+      // rounded exponential format. All other columns are exported as text in standard format.
+      return firstRow != null && ((DefaultDataGridCellViewModel)column.ValueFor(firstRow)).IsNumeric
+        ? new TableColumn(Insight.Api.Current.Evaluation.DataTransferObjects.Tables.TableColumnType.Number, Insight.Api.Current.Evaluation.DataTransferObjects.Tables.NumberFormat.ThreeDigitsAlwaysScientific, column.HeadingText)
+        : new TableColumn(Insight.Api.Current.Evaluation.DataTransferObjects.Tables.TableColumnType.String, Insight.Api.Current.Evaluation.DataTransferObjects.Tables.NumberFormat.ThreeDigitsFixedPointOrScientific, column.HeadingText);
     }
 
     private static TableCellValue GetCell(SampleTableColumnViewModel column, SensorgramTableRowViewModel row)
@@ -66,17 +68,16 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
       // Temperature columns are matched by heading text, case-insensitively, and read straight
       // from the curve origin instead of the displayed cell.
       if (column.HeadingText.ToUpperInvariant().Contains("TEMPERATURE"))
-        return ExportServiceTableHelper.CreateCellValue(row.Model.CurveModel.CurveOrigin.Temperature, Evaluation.EvaluationManagement.Common.ValueFormatType.Exponential);
+        return ExportServiceTableHelper.CreateCellValue(row.Model.CurveOrigin.Temperature, Evaluation.EvaluationManagement.Common.ValueFormatType.ThreeDigitsAlwaysScientific);
 
       // The cast assumes each column returns a DefaultDataGridCellViewModel for a row; any other
       // cell type throws InvalidCastException.
       DefaultDataGridCellViewModel cell = (DefaultDataGridCellViewModel)column.ValueFor(row);
-      // A numeric cell exports its raw value when one exists; otherwise it falls back to the
-      // displayed text.
-      if (cell.IsNumeric)
-        if (column.OriginalValueFor(row) is NumericCell numericCell)
-          return numericCell.NumericValue.HasValue ? ExportServiceTableHelper.CreateCellValue(numericCell.NumericValue, Evaluation.EvaluationManagement.Common.ValueFormatType.Exponential) : ExportServiceTableHelper.CreateCellValue(cell.Value);
-      return ExportServiceTableHelper.CreateCellValue(cell.Value);
+      // A numeric cell exports its value as a number when its text parses; otherwise it falls back
+      // to the displayed text.
+      if (cell.IsNumeric && double.TryParse(cell.Value?.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out double numericValue))
+        return ExportServiceTableHelper.CreateCellValue(numericValue, Evaluation.EvaluationManagement.Common.ValueFormatType.ThreeDigitsAlwaysScientific);
+      return TableCellFactory.CreateCellValue(cell.Value?.ToString());
     }
 
     private static IEnumerable<SensorgramTableRowViewModel> FindSampleCurvesToShow(KineticsAffinityModel model, SeriesModel seriesModel, IConcentrationUnitDisplayNameProvider concentrationUnitDisplayNameProvider)
@@ -85,11 +86,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
       // marker provider marks as included do, matching what the chart shows.
       if (model.IsExcludedDataShown)
       {
-        return seriesModel.SampleCurves.Select(m => new SensorgramTableRowViewModel(m, model.MarkerProvider, concentrationUnitDisplayNameProvider, model.VariableAndResponseInjectionProvider));
+        return seriesModel.SampleCurves.Select(m => new SensorgramTableRowViewModel(m));
       }
 
-      return seriesModel.SampleCurves.Where(c => model.MarkerProvider.Included(c.CurveKey))
-        .Select(m => new SensorgramTableRowViewModel(m, model.MarkerProvider, concentrationUnitDisplayNameProvider, model.VariableAndResponseInjectionProvider));
+      return seriesModel.SampleCurves.Where(c => new MarkerProvider(model.MarkerModel).Included(c.CurveKey))
+        .Select(m => new SensorgramTableRowViewModel(m));
     }
   }
 }

@@ -37,10 +37,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
       // The same curve view models feed the chart creation, the sample curves and the fit curves,
       // so all three see one filtered set of curves.
       List<KineticsCurveViewModel> curveViewModels = GetKineticsCurveViewModels(seriesViewModel, kineticsAffinityModel);
-      IEnumerable<IKinCurveModel> curveModels = curveViewModels.Select(curveViewModel => curveViewModel.KinCurve);
+      IEnumerable<ICurveModel> curveModels = curveViewModels.Select(curveViewModel => (ICurveModel)curveViewModel.Curve);
       (Chart chart, CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary) = CreateSampleChart(kineticsAffinityViewModel, series, hiddenSeriesGroupKeys, curveModels);
 
-      AddSampleCurves(curveViewModels, series, curveKeyToLegendKeyDictionary, kineticsAffinityModel.VariableAndResponseInjectionProvider, chart);
+      AddSampleCurves(curveViewModels, series, curveKeyToLegendKeyDictionary, kineticsAffinityModel.VariableAndResponseInjectionProvider, new MarkerProvider(kineticsAffinityModel.MarkerModel), chart);
 
       AddFitCurves(seriesViewModel, curveViewModels, chart);
 
@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 
     private static (Chart chart, CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary) CreateSampleChart(
       KineticsAffinityViewModel kineticsAffinityViewModel, SeriesModel series, IEnumerable<string> hiddenSeriesGroupKeys,
-      IEnumerable<IKinCurveModel> curveModels)
+      IEnumerable<ICurveModel> curveModels)
     {
       KineticsAffinityModel model = kineticsAffinityViewModel.Model;
       ChartSettingsViewModel chartSettingsViewModel = kineticsAffinityViewModel.DashboardSensorgramsViewModel.SamplesChartSettingsViewModel;
@@ -57,7 +57,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
       ChartCaptionModel captionModel = model.SamplesChartCaptionModel;
       string defaultSystemCaption = model.CreateSamplesSystemCaption(series);
       return ExportServiceKineticsAffinityChartHelper.CreateChart(kineticsAffinityViewModel, series,
-        hiddenSeriesGroupKeys, curveModels, ChartType.Sensorgram, chartSettingsViewModel, captionModel, defaultSystemCaption);
+        hiddenSeriesGroupKeys, curveModels, ChartType.Line, chartSettingsViewModel, captionModel, defaultSystemCaption);
     }
 
     private static List<KineticsCurveViewModel> GetKineticsCurveViewModels(
@@ -72,27 +72,27 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
     private static void AddSampleCurves(
       List<KineticsCurveViewModel> curveViewModels, SeriesModel series,
       CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider,
-      Chart chart)
+      IMarkerProvider markerProvider, Chart chart)
     {
       foreach (KineticsCurveViewModel kinCurveViewModel in curveViewModels)
       {
-        Curve curve = CreateSampleCurve(kinCurveViewModel, series, curveKeyToLegendKeyDictionary, variableAndResponseInjectionProvider);
+        Curve curve = CreateSampleCurve(kinCurveViewModel, series, curveKeyToLegendKeyDictionary, variableAndResponseInjectionProvider, markerProvider);
         chart.Curves.Add(curve);
       }
     }
 
     private static Curve CreateSampleCurve(KineticsCurveViewModel curveViewModel, SeriesModel series,
-      CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider)
+      CurveKeyToLegendKeyMap curveKeyToLegendKeyDictionary, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider, IMarkerProvider markerProvider)
     {
-      IKinCurveModel kinCurveModel = curveViewModel.KinCurve;
+      KinCurveModel kinCurveModel = curveViewModel.Curve;
       // The curve key string is the id of the exported curve and the key used for its legend
       // lookup below.
       Curve curve = CurveFactory.CreateCurve(CurveType.Sensorgram, kinCurveModel.CurveKey.AsString());
-      ExportServiceCurveHelper.SetCurveMetadata(curve, kinCurveModel.CurveModel, variableAndResponseInjectionProvider, series.MarkerProvider);
+      ExportServiceCurveHelper.SetCurveMetadata(curve, kinCurveModel, variableAndResponseInjectionProvider, markerProvider);
       // CurveColorRgb should come after SetCurveMetadata because SetCurveMetadata overwrites the value.
       curve.DisplayProperties.CurveColorRgb = curveViewModel.Color.ToString();
 
-      ExportServiceCurveHelper.CopyXyValuesToApiCurve(kinCurveModel.CurveModel.XyValues, curve);
+      ExportServiceCurveHelper.CopyXyValuesToApiCurve(kinCurveModel.XyValues, curve);
 
       // In the Classic UI, kinetics sensorgram curves has an affinity  curve range.
       if (series.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics || series.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity)
@@ -123,13 +123,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 
     private static Curve CreatedFitCurve(ICalculatedCurve fitCurve, IEnumerable<KineticsCurveViewModel> curveViewModels)
     {
-      // Only FitCurveViewModel carries a SourceKey; for any other ICalculatedCurve the key passed
-      // on is null.
-      string calculationDefinitionKey = (fitCurve as FitCurveViewModel)?.SourceKey;
-      Curve fitApiCurve = CurveFactory.CreateCurve(CurveType.Fit, calculationDefinitionKey);
+      // The fit curve's tooltip serves as its key.
+      string calculationDefinitionKey = fitCurve.Tooltip;
+      Curve fitApiCurve = CurveFactory.CreateCurve(CurveType.General, calculationDefinitionKey);
       // All fit curves share the single fit color, unlike sample curves, which keep their own
       // colors.
-      System.Windows.Media.SolidColorBrush color = BrushesAndCommon.ChartColors.GetBrushFromColor(PresentationConstants.FitColor);
+      System.Windows.Media.SolidColorBrush color = Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon.ChartColors.GetBrushFromColor(PresentationConstants.FitColor);
       fitApiCurve.DisplayProperties.CurveColorRgb = color.ToString();
 
       double minX = fitCurve.CurveDataBounds.MinX;
@@ -139,7 +138,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
       // fit's bounds, so the exported fit lines up with measured points. For example, with bounds
       // 10 to 20 and X values 5, 10, 15, 25, the points 10 and 15 are kept. An empty curve list
       // makes First() throw.
-      float[] xFloatValues = curveViewModels.First().KinCurve.CurveModel.XyValues.XValues.Where(x => x >= minX && x <= maxX).ToArray();
+      float[] xFloatValues = curveViewModels.First().Curve.XyValues.XValues.Where(x => x >= minX && x <= maxX).ToArray();
       double[] xDoubleValues = System.Array.ConvertAll(xFloatValues, System.Convert.ToDouble);
       double[] yValues = fitCurve.CalculateYValues(xDoubleValues);
 
@@ -149,10 +148,10 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
       return fitApiCurve;
     }
 
-    private static List<MeasurementRange> CreateAffinityRanges(SeriesModel series, IKinCurveModel curve, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider)
+    private static List<MeasurementRange> CreateAffinityRanges(SeriesModel series, KinCurveModel curve, VariableAndResponseInjectionProvider variableAndResponseInjectionProvider)
     {
       // Sample series use the currently selected affinity range that is stored in the series model.
-      IEnumerable<ICurveRange> ranges = AffinityRangeViewModel.CreateAffinityRanges(series.SelectedAffinityRange, curve, true, variableAndResponseInjectionProvider);
+      IEnumerable<ICurveRange> ranges = AffinityRangeViewModel.CreateAffinityRanges(series.AffinityRange, curve, true);
       List<MeasurementRange> measurementRanges = new List<MeasurementRange>();
 
       foreach (ICurveRange range in ranges)

@@ -28,6 +28,7 @@ using BlankDefinitionSearchScope = Solrato.Platform20.Evaluation.EvaluationManag
 using CurveGroupSetting = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Settings.KineticsAffinity.CurveGroupSetting;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Curves;
+using AcceptanceState = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.AcceptanceState;
 
 #endregion
 
@@ -80,9 +81,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
                         // kinetics only when the thumbnails are set to kinetics/affinity. The
                         // samples chart always comes first in Charts.
                         if ((series.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics &&
-                             kineticsAffinityModel.ThumbnailSettings.ThumbnailType == ThumbnailType.KineticsAffinity) ||
-                            series.KineticsAffinityPurpose == KineticsAffinityPurpose.SteadyStateAffinity ||
-                            series.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAndSteadyStateAffinity)
+                             kineticsAffinityModel.ThumbnailSettings.ThumbnailType == ThumbnailType.Affinity) ||
+                            series.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity ||
+                            series.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity)
                         {
                             // plots Chart
                             var chartPlotsAffinityData = ExportServiceKineticsAffinityPlotChart.CreateAffinityChartWithCurves(kineticsAffinityViewModel, series, hiddenKeysList, kineticsAffinityModel, isXAffinityLogScale, isIncludeGuidingCurves);
@@ -129,8 +130,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 
                 // Constant Rmax settings apply only when the series has an affinity part and its
                 // fit model uses constant Rmax.
-                var isAffinityMode = series.KineticsAffinityPurpose == KineticsAffinityPurpose.SteadyStateAffinity ||
-                            series.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAndSteadyStateAffinity;
+                var isAffinityMode = series.KineticsAffinityPurpose == KineticsAffinityPurpose.Affinity ||
+                            series.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity;
                 if (isAffinityMode && series.HasConstantRmaxFitModel())
                 {
                     var constantRmaxSettings = new ConstantRmaxSettings()
@@ -150,9 +151,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
                     curveGroupSetting.AffinityFitModel = new AffinityFitModel()
                     {
                         Model = series.CurrentFitModelAffinity.Settings.Name,
-                        CalculateResponseAtPositionTime = series.SelectedAffinityRange.RelativeTime,
-                        CalculateResponseAtPosition = EnumHelper.MapByName<RelativePosition>(series.SelectedAffinityRange.RelativePosition).ToEnumData(),
-                        CalculateResponseAtPositionWindow = series.SelectedAffinityRange.Window,
+                        CalculateResponseAtPositionTime = series.AffinityRange.RelativeTime,
+                        CalculateResponseAtPosition = EnumHelper.MapByName<RelativePosition>(series.AffinityRange.RelativePosition).ToEnumData(),
+                        CalculateResponseAtPositionWindow = series.AffinityRange.Window,
                         InitialValues = new List<FitParameter>()
                     };
 
@@ -170,7 +171,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 
                 // create the kinetics model.
                 var isKineticsMode = series.KineticsAffinityPurpose == KineticsAffinityPurpose.Kinetics ||
-                                     series.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAndSteadyStateAffinity;
+                                     series.KineticsAffinityPurpose == KineticsAffinityPurpose.KineticsAffinity;
                 var kineticsTemplateParameters = series.CurrentFitModelKinetics.Settings.TemplateParameters;
                 // The kinetics model is omitted for pure affinity series and for templates without
                 // parameters. It can still end up with no initial values if only concentration and
@@ -229,12 +230,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
         {
             switch (parameterfit)
             {
-                case ParameterFitPublic.Local:
-                    return ParameterFit.Local;
-                case ParameterFitPublic.Global:
-                    return ParameterFit.Global;
-                case ParameterFitPublic.Drifting:
-                    return ParameterFit.Drifting;
+                case ParameterFitPublic.FitLocal:
+                    return ParameterFit.FitLocal;
+                case ParameterFitPublic.FitGlobal:
+                    return ParameterFit.FitGlobal;
+                case ParameterFitPublic.Fixed:
+                    return ParameterFit.Constant;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(parameterfit), parameterfit, null);
             }
@@ -250,9 +251,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             {
                 case KineticsAffinityPurpose.Kinetics:
                     return KineticsAffinityMode.Kinetics;
-                case KineticsAffinityPurpose.KineticsAndSteadyStateAffinity:
-                    return KineticsAffinityMode.KineticsAndAffinity;
-                case KineticsAffinityPurpose.SteadyStateAffinity:
+                case KineticsAffinityPurpose.KineticsAffinity:
+                    return KineticsAffinityMode.Both;
+                case KineticsAffinityPurpose.Affinity:
                     return KineticsAffinityMode.Affinity;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(kineticsAffinityPurpose), kineticsAffinityPurpose, null);
@@ -272,7 +273,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             };
 
             // Not BlankCurveSamples
-            if (series.BlankSubtractionSettings.BlankSubtractionMode == KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.UseOtherBlanks)
+            if (series.BlankSubtractionSettings.BlankSubtractionMode == KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.SubtractBlanksInSearchScope)
             {
                 BlankDefinitionSearchScope blankSearchScope = series.BlankSubtractionSettings.BlankSubtractionSettings.SelectedBlankDefinitionSearchScope;
 
@@ -294,11 +295,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
         {
             switch (blankSubtractionMode)
             {
-                case KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.NoBlanks:
-                    return BlankSubtractionMode.NoBlanks;
-                case KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.BlankCurveSamples:
-                    return BlankSubtractionMode.BlankCurveSamples;
-                case KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.UseOtherBlanks:
+                case KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.NoSubtraction:
+                    return BlankSubtractionMode.NoSubtraction;
+                case KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.SubtractSameSolutionBlanks:
+                    return BlankSubtractionMode.UseBlanksWithinSameSeries;
+                case KineticsAffinityBusiness.BlankSubtraction.BlankSubtractionMode.SubtractBlanksInSearchScope:
                     return BlankSubtractionMode.UseOtherBlanks;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(blankSubtractionMode), blankSubtractionMode, null);
@@ -307,7 +308,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 
         public static string GetQualityControlMessage(QualityControlMessage message)
         {
-            return QualityControlMessageTexts.GetText(message);
+            // The item view model holds the message text; the status does not affect it.
+            return new QualityControlItemViewModel(QualityControlResultStatus.None, message).Text;
         }
 
         public static EvaluationExportResult AddSpecificGroupData(KineticsAffinityViewModel kineticsAffinityViewModel
@@ -448,7 +450,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
                 {
                     parametersAndValues.Add(new ParameterAndValue(templateParameter.NameAndUnit, parameterValue));
                 }
-                var parameterTValue = fitModel.GetGlobalParameterValue(templateParameter.Name, FittedParameterType.TValue);
+                var parameterTValue = fitModel.GetGlobalParameterValue(templateParameter.Name, FittedParameterType.Tvalue);
                 if (parameterTValue != null)
                 {
                     parametersAndValues.Add(new ParameterAndValue("T(" + templateParameter.Name + ")", parameterTValue));
@@ -471,11 +473,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
         {
             var curveFitResults = new List<CurveFitResult>();
 
-            foreach (var curveModel in fitModel.AllIncludedSampleCurves)
+            foreach (var curveModel in fitModel.Series.AllIncludedSampleCurves)
             {
                 var curveFitResult = new CurveFitResult
                 {
-                    CurveId = string.Format(NumberFormatInfo.CurrentInfo, "#{0}: {1}", curveModel.CurveModel.CurveOrigin.CycleNumber, CurveIdentifierStringProvider.CurveName(curveModel.CurveModel))
+                    CurveId = string.Format(NumberFormatInfo.CurrentInfo, "#{0}: {1}", curveModel.CurveOrigin.CycleNumber, CurveIdentifierStringProvider.CurveName(curveModel))
                 };
                 var parametersAndValues = new List<ParameterAndValue>();
 
@@ -486,7 +488,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
                     // GetSeriesParameters.
                     if (!fitModel.HasSameValueForAllCurves(templateParameter))
                     {
-                        if (templateParameter.Injection != ParameterInjection.None)
+                        if (templateParameter.Injection != ParameterInjection.Always)
                         {
                             // Injection concentrations (like Conc1...9)
                             var concentrations = new List<double?>();
@@ -546,7 +548,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             return curveFitResults;
         }
 
-        private static List<ParameterAndValue> GetParametersAndValues(FitModel fitModel, IKinCurveModel curve, TemplateParameterItem templateParameterItem, string parameterName)
+        private static List<ParameterAndValue> GetParametersAndValues(FitModel fitModel, KinCurveModel curve, TemplateParameterItem templateParameterItem, string parameterName)
         {
             var parametersAndValues = new List<ParameterAndValue>();
 
@@ -569,7 +571,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             return parametersAndValues;
         }
 
-        private static double? GetParameter(FitModel fitModel, IKinCurveModel curve, string parameterName)
+        private static double? GetParameter(FitModel fitModel, KinCurveModel curve, string parameterName)
         {
             var fittedParameterItem = fitModel.Results.GetParameter(curve.CurveKey.AsString(), parameterName);
             return fittedParameterItem?.Value;
@@ -583,14 +585,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
         {
             switch (qualityControlResultStatus)
             {
-                case QualityControlResultStatus.Caution:
-                    return QualityControlSeverity.Caution;
-                case QualityControlResultStatus.Bad:
-                    return QualityControlSeverity.Bad;
-                case QualityControlResultStatus.Warning:
-                    return QualityControlSeverity.Warning;
-                case QualityControlResultStatus.Good:
-                    return QualityControlSeverity.Good;
+                case QualityControlResultStatus.Blue:
+                    return QualityControlSeverity.RecommendationAndGray;
+                case QualityControlResultStatus.Red:
+                    return QualityControlSeverity.FailAndRed;
+                case QualityControlResultStatus.Yellow:
+                    return QualityControlSeverity.WarningAndOrange;
+                case QualityControlResultStatus.Green:
+                    return QualityControlSeverity.PassAndGreen;
                 case QualityControlResultStatus.None:
                     return QualityControlSeverity.None;
                 default:

@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
 
             // Read before anything is changed, so the item records the pending state as it was
             // when the export was called.
-            var hasPendingResults = plotViewModel.HasPendingResultUpdates();
+            var hasPendingResults = plotViewModel.HasPendingResultUpdates;
 
             // The following is required as this information (data within the set is being modified within this method) is somehow embedded in the viewmodel, 
             // meaning it is inherently ok to modify the model and then rely on the UI to redraw and store this change.
@@ -59,7 +59,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             var result = new List<EvaluationExportResult>();
             // The thumbnail list gives the group order shown to the user; the table and curve data
             // are exported in that order.
-            var groupKeysInSortOrder = plotViewModel.ThumbnailListViewModel.Groups.Select(g => g.Group.GroupKey).ToList();
+            var groupKeysInSortOrder = plotViewModel.ThumbnailListViewModel.Groups.Select(g => ((EvaluationManagement.CurveGrouping.ViewModels.CurveGroupViewModel)g).Group.GroupKey).ToList();
             var evaluationItem = EvaluationItemFactory.CreateEvaluationItem(EvaluationItemType.Plot, itemName,
                                                                             plotViewModel.Model.IsGxPPublishedProcedure,
                                                                             hasPendingResults);

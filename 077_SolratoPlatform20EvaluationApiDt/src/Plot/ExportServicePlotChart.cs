@@ -37,7 +37,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             {
                 DisplayProperties =
                 {
-                    ChartType = EnumDataConverter.ToEnumData(Insight.Api.Current.Evaluation.DataTransferObjects.Charts.ChartType.XYScatter)
+                    ChartType = EnumDataConverter.ToEnumData(Insight.Api.Current.Evaluation.DataTransferObjects.Charts.ChartType.Scatter)
                 }
             };
 
@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             // for the captions and points, so excluded curves can still have legend entries.
             curveKeyToLegendKeyMap = SetChartLegendBox(plotViewModel, colorByViewModel, group, chart);
 
-            SetDataLabelContentSelection(plotViewModel.PlotCurvePointSourceDisplayNames, plotModel.DataLabels, chart);
+            SetDataLabelContentSelection(new PlotCurvePointSourceDisplayNames(EnumDisplayNames.ConcentrationUnitFor(plotCurveModels), plotModel.ReportPointAdjustmentModel.AssignedAdjustmentResponseType), plotModel.DataLabels, chart);
 
             return chart;
         }
@@ -164,29 +164,29 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
         {
             switch (axisSettingViewModel.ValueFormatType)
             {
-                case ValueFormatType.Significant:
-                    return AxisTickLabelFormat.Significant;
+                case ValueFormatType.ThreeDigitsFixedPointOrScientific:
+                    return AxisTickLabelFormat.Float;
 
-                case ValueFormatType.Exponent:
-                    return AxisTickLabelFormat.Exponent;
+                case ValueFormatType.ThreeDigitsAlwaysScientific:
+                    return AxisTickLabelFormat.Scientific;
 
-                case ValueFormatType.TwoDecimal:
-                    return AxisTickLabelFormat.TwoDecimal;
+                case ValueFormatType.TwoDecimals:
+                    return AxisTickLabelFormat.Float;
 
-                case ValueFormatType.Decimal:
-                    return AxisTickLabelFormat.TwoDecimal;
+                case ValueFormatType.NoDecimals:
+                    return AxisTickLabelFormat.Float;
 
-                case ValueFormatType.FourDecimals:
-                    return AxisTickLabelFormat.TwoDecimal;
+                case ValueFormatType.FourDigitsFixedPointOrScientific:
+                    return AxisTickLabelFormat.Float;
 
-                case ValueFormatType.ThreeDecimals:
-                    return AxisTickLabelFormat.TwoDecimal;
+                case ValueFormatType.ThreeDigitsFixedPointOrScientificWithSymbol:
+                    return AxisTickLabelFormat.Float;
 
-                case ValueFormatType.EightDecimals:
-                    return AxisTickLabelFormat.TwoDecimal;
+                case ValueFormatType.NoRounding:
+                    return AxisTickLabelFormat.Float;
 
                 case ValueFormatType.OneDecimal:
-                    return AxisTickLabelFormat.TwoDecimal;
+                    return AxisTickLabelFormat.Float;
 
                 default:
                     throw new ArgumentOutOfRangeException("axisSettingViewModel", "Unhandled ValueFormatType value.");

@@ -71,7 +71,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             // before the chart data, captions, points and data labels are built.
             var curvesToShow = plotModel.IsExcludedDataShown
                 ? group.PlotCurves.ToList()
-                : group.PlotCurves.Where(c => plotModel.MarkerProvider.Included(c)).ToList();
+                : group.PlotCurves.Where(c => new MarkerProvider(plotModel.MarkerModel).Included(c)).ToList();
 
             ColorByViewModel colorByViewModel = plotViewModel.ColorByViewModel;
             PlotChartData plotChartData = CreatePlotChartData(plotViewModel, plotModel, colorByViewModel, curvesToShow);
@@ -88,7 +88,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             AddCutOffAndRankingBoundaries(plotViewModel, group, chart);
 
             AddPlotCurves(curvesToShow, colorByViewModel, plotChartData, 
-                          curveKeyToLegendKeyMap, plotModel.MarkerProvider, chart);
+                          curveKeyToLegendKeyMap, new MarkerProvider(plotModel.MarkerModel), chart);
 
             // The X-axis log flag is taken from the chart settings model, not from the view model
             // used for the exported axis settings.
@@ -103,7 +103,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             AxisSettingsViewModel axisSettingsViewModel = plotViewModel.AxisSettingsViewModel;
 
             var plotChartDataCreator = new PlotChartDataCreator(plotModel, colorByViewModel, axisSettingsViewModel,
-                new CurveTooltip(plotModel.CurveTooltipInjectionDataProvider, plotModel.MarkerProvider));
+                new CurveTooltip(plotModel.CurveTooltipInjectionDataProvider));
             return plotChartDataCreator.CreateChartData(plotCurveModels);
         }
 
@@ -129,7 +129,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
                                              CurveKeyToLegendKeyMap curveKeyToLegendKeyMap, PlotCurveModel curve,
                                              IMarkerProvider markerProvider)
         {
-            Curve apiCurve = CurveFactory.CreateCurve(CurveType.XYScatter, curve.CurveKey.AsString());
+            Curve apiCurve = CurveFactory.CreateCurve(CurveType.General, curve.CurveKey.AsString());
 
             ExportServiceCurveHelper.SetCurveMetadata(apiCurve, curve, curve.VariableAndResponseInjectionProvider, markerProvider);
 

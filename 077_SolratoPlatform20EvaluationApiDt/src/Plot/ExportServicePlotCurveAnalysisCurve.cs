@@ -11,7 +11,7 @@ using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using System.Linq;
-using CurveFactory = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Converters.CurveFactory;
+using CurveFactory = Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.CurveFactory;
 
 namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
 {
@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
         {
             // Off returns early and draws no fitted curves, but AddCurveAnalysisCurves still adds
             // the PLA limit lines afterwards.
-            if (model.CurveAnalysisMode == CurveAnalysisMode.Off)
+            if (model.CurveAnalysisMode == CurveAnalysisMode.None)
             {
                 return;
             }
@@ -85,12 +85,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             }
         }
 
-        private static void AddCurve(Chart chart, ICurveAnalysisCurve curveModel, bool logarithmic, bool useCommonSlope, ColorByViewModel colorByViewModel, string groupKey)
+        private static void AddCurve(Chart chart, CurveAnalysisCurveModelBase curveModel, bool logarithmic, bool useCommonSlope, ColorByViewModel colorByViewModel, string groupKey)
         {
             AddCurve(chart, curveModel, logarithmic, useCommonSlope, GetCurveColorFromKey(colorByViewModel, curveModel.DataCurves), true, groupKey);
         }
 
-        private static void AddCurve(Chart chart, ICurveAnalysisCurve curveModel, bool logarithmic,
+        private static void AddCurve(Chart chart, CurveAnalysisCurveModelBase curveModel, bool logarithmic,
             bool useCommonSlope, string color, bool limitXToMinMaxY, string groupKey)
         {
             var xMin = curveModel.XRange(useCommonSlope)[0];
@@ -109,13 +109,13 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             }
             // Evaluated after any trimming, so the y values always pair one-to-one with the x
             // values that remain.
-            var yArray = curveModel.Evaluator(useCommonSlope).Evaluate(xArray).ToArray();
+            var yArray = (useCommonSlope ? curveModel.EvaluateWithCommonSlope(xArray) : curveModel.Evaluate(xArray)).ToArray();
 
             // A curve with no evaluated points is never added, so an empty evaluation leaves the
             // chart without that curve rather than with an empty one.
             if (yArray.Any())
             {
-                var curve = CurveFactory.CreateCurve(CurveType.L2FittedCurve, FitCurveSourceKeyProvider.CreateGroupSourceKeyForFitCurve(groupKey));
+                var curve = CurveFactory.CreateCurve(CurveType.General, FitCurveSourceKeyProvider.CreateGroupSourceKeyForFitCurve(groupKey));
                 // The curve is attached to the chart before its values are filled in; both point
                 // lists receive the same count, as yArray was produced from xArray.
                 chart.FittedCurves.Add(curve);

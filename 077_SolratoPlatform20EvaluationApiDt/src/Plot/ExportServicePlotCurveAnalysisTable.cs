@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
         /// <summary>
         /// Gets the digit format.
         /// </summary>
-        private static NumberFormat DigitFormat => NumberFormat.DefaultSignificant;
+        private static NumberFormat DigitFormat => NumberFormat.ThreeDigitsFixedPointOrScientific;
 
         /// <summary>
         /// The add Ec50 result table.
@@ -63,9 +63,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             // Add columns
             var columns = new List<TableColumn>
             {
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, "Group"),
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, "Control"),
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, "Sample"),
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, "Group"),
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, "Control"),
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, "Sample"),
                 new TableColumn(TableColumnType.Number, DigitFormat, string.Empty, "Relative potency")
             };
 
@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
 
             if (model.AnyDetailedFitMessage)
             {
-                columns.Add(new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, "Fit message"));
+                columns.Add(new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, "Fit message"));
             }
 
             table.Grid.AddColumns(columns);
@@ -146,8 +146,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             // Add columns
             var columns = new List<TableColumn>
             {
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, Ec50SettingsTableRowViewModel.GroupHeader),
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, Ec50SettingsTableRowViewModel.CurveHeader),
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, Ec50SettingsTableRowViewModel.GroupHeader),
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, Ec50SettingsTableRowViewModel.CurveHeader),
                 new TableColumn(
                     TableColumnType.Number,
                     DigitFormat,
@@ -173,12 +173,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
                     DigitFormat,
                     string.Empty,
                     Ec50SettingsTableRowViewModel.Chi2Header),
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, Ec50SettingsTableRowViewModel.FunctionHeader)
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, Ec50SettingsTableRowViewModel.FunctionHeader)
             };
 
             if (model.AnyDetailedFitMessage)
             {
-                columns.Add(new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, Ec50SettingsTableRowViewModel.FitMessageHeader));
+                columns.Add(new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, Ec50SettingsTableRowViewModel.FitMessageHeader));
             }
 
             table.Grid.AddColumns(columns);
@@ -235,9 +235,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             // Add columns
             var columns = new List<TableColumn>
             {
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, "Group"),
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, "Control"),
-                new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, "Sample"),
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, "Group"),
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, "Control"),
+                new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, "Sample"),
                 new TableColumn(TableColumnType.Number, DigitFormat, string.Empty, "Relative potency")
             };
 
@@ -257,7 +257,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
 
             if (model.AnyDetailedFitMessage)
             {
-                columns.Add(new TableColumn(TableColumnType.String, NumberFormat.Default, string.Empty, "Fit message"));
+                columns.Add(new TableColumn(TableColumnType.String, NumberFormat.ThreeDigitsFixedPointOrScientific, string.Empty, "Fit message"));
             }
 
             table.Grid.AddColumns(columns);

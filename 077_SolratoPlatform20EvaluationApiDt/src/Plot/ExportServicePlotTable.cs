@@ -16,7 +16,6 @@ using Solrato.Platform20.Evaluation.PlotBusiness.Models;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.Utilities;
 using ExportServiceSensorgramTable = Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram.ExportServiceSensorgramTable;
-using ITableColumn = Solrato.Platform20.Evaluation.EvaluationManagement.Table.ITableColumn;
 using TableColumn = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Tables.TableColumn;
 using Table = Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Tables.Table;
 
@@ -44,12 +43,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
 
                 var adjustmentResponseType = viewModel.Model.ReportPointAdjustmentModel.AssignedAdjustmentResponseType;
 
-                // Run ids are taken only from curves that will actually be exported, so headings
-                // cover exactly the runs present in the rows.
-                var curveRunIds = CurvesToExport(viewModel, sortedCurveGroups).Select(c => c.CurveModel.CurveOrigin.RunId)
-                    .Distinct().ToList();
+                // The concentration unit is taken only from curves that will actually be exported.
                 var sensorgramCurvePointSourceDisplayName =
-                    new PlotCurvePointSourceDisplayNames(adjustmentResponseType, viewModel.ConcentrationUnitDisplayNameProvider, curveRunIds);
+                    new PlotCurvePointSourceDisplayNames(EnumDisplayNames.ConcentrationUnitFor(CurvesToExport(viewModel, sortedCurveGroups).Select(c => c.CurveModel)), adjustmentResponseType);
 
                 var allColumns = new List<TableColumn>();
                 var curvePointSources = GetCurvePointSources(viewModel).ToList();
@@ -159,7 +155,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
         {
             var exportItems = new List<ExportServiceSensorgramTable.CurveWithGroupKey>();
             
-            var markerProvider = ((EvaluationItemModel)viewModel.Model).MarkerProvider;
+            var markerProvider = new MarkerProvider(((EvaluationItemModel)viewModel.Model).MarkerModel);
 
             foreach (var curveGroup in sortedCurveGroups)
             {

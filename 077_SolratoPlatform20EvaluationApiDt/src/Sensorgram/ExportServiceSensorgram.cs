@@ -20,6 +20,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
         /// </summary>
         internal static EvaluationExportResult ExportEvaluation(string itemName, 
             SensorgramExportDataProvider exportDataProvider,
+            IEnumerable<EvaluationManagement.EvalItemSettingsPanel.ISettingsPanelItemViewModel> settingItems,
             EvaluationData evaluationData,
             bool isExcludeChartData)
         {
@@ -37,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
                 var sensorgramModel = exportDataProvider.SensorgramModel;
                 // Pending updates are read before the marker flag changes below, so the flag does
                 // not affect this value.
-                var hasPendingResultUpdates = sensorgramModel.HasPendingResultUpdates();
+                var hasPendingResultUpdates = sensorgramModel.HasPendingResultUpdates;
                 // Markers are taken from the global assignment only while the export runs; the
                 // finally block always turns this off again, even if an exception is thrown.
                 exportDataProvider.SensorgramModel.MarkerModel.IsCurveMarkersFromGlobalAssignment = true;
@@ -51,7 +52,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
                     EvaluationItemType.Sensorgram, itemName, sensorgramModel.IsGxPPublishedProcedure, hasPendingResultUpdates);
                 evaluationData.AddEvalItem(evalItem);
                 
-                AddSettings(exportDataProvider, evalItem);
+                AddSettings(exportDataProvider, settingItems, evalItem);
 
                 // This replaces the item's Settings with the selection settings; the sensorgram
                 // settings live in the type-specific part set just before.
@@ -80,12 +81,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
         /// Fills the sensorgram-specific settings from the current view models; a new settings
         /// object is created on each call.
         /// </summary>
-        private static void AddSettings(SensorgramExportDataProvider exportDataProvider, EvaluationItem evalItem)
+        private static void AddSettings(SensorgramExportDataProvider exportDataProvider, IEnumerable<EvaluationManagement.EvalItemSettingsPanel.ISettingsPanelItemViewModel> settingItems, EvaluationItem evalItem)
         {
             evalItem.EvaluationItemTypeSpecific.Sensorgram.Settings = new SensorgramSettings();
 
             evalItem.EvaluationItemTypeSpecific.Sensorgram.Settings.InjectionAssignment =
-                ExportServiceInjectAssignmentHelper.GetInjectAssignmentSettings(exportDataProvider.InjectionsViewModel);
+                ExportServiceInjectAssignmentHelper.GetInjectAssignmentSettings(settingItems.OfType<EvaluationManagement.CurveInjection.ViewModels.InjectionsViewModel>().First());
 
             evalItem.EvaluationItemTypeSpecific.Sensorgram.Settings.Alignment =
                 ExportServiceAlignmentHelper.GetSensorgramAlignment(exportDataProvider.SensorgramChartViewModel.AlignmentsViewModel);
@@ -93,14 +94,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
             evalItem.EvaluationItemTypeSpecific.Sensorgram.Settings.SensorgramSubtraction =
                 ExportServiceSensorgramSubtractionHelper.GetSensorgramSubtraction(
                     exportDataProvider.SensorgramModel.CurveSubtractionModel,
-                    exportDataProvider.SensorgramCurveSubtractionViewModel);
+                    settingItems.OfType<SensorgramPresentation.ViewModels.CurveSubtraction.SensorgramCurveSubtractionViewModel>().First());
 
             evalItem.EvaluationItemTypeSpecific.Sensorgram.Settings.DataGrouping =
                 ExportServiceDataGroupingHelper.GetDataGrouping(
                     exportDataProvider.GroupingMode, exportDataProvider.GroupingChoicesDisplayString);
 
             evalItem.EvaluationItemTypeSpecific.Sensorgram.Settings.ColorBy =
-                exportDataProvider.SelectedColorByChoice;
+                settingItems.OfType<EvaluationManagement.ChartSettings.ColorBy.ColorByViewModel>().First().SelectedColorByChoice.DisplayName;
 
             evalItem.EvaluationItemTypeSpecific.Sensorgram.Settings.RemoveRange =
                 ExportServiceRemoveRangeSettingsHelper.GetRemoveRangeSettings(

@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
             {
                 DisplayProperties =
                 {
-                    ChartType = EnumDataConverter.ToEnumData(ChartType.JalviRo)
+                    ChartType = EnumDataConverter.ToEnumData(ChartType.Line)
                 }
             };
 
@@ -106,11 +106,11 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
         internal static ReportPointsVisibility GetReportPointsVisibility(bool isReportPointsVisible,
             bool isReportPointLabelsVisible)
         {
-            var reportPointsVisibility = ReportPointsVisibility.NotVisible;
+            var reportPointsVisibility = ReportPointsVisibility.Hidden;
 
             if (!isReportPointsVisible && !isReportPointLabelsVisible)
             {
-                reportPointsVisibility = ReportPointsVisibility.NotVisible;
+                reportPointsVisibility = ReportPointsVisibility.Hidden;
             }
 
             // Labels without points is not a valid combination, so it throws.
@@ -121,12 +121,12 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
 
             if (isReportPointsVisible && !isReportPointLabelsVisible)
             {
-                reportPointsVisibility = ReportPointsVisibility.NotVisibleLabels;
+                reportPointsVisibility = ReportPointsVisibility.ReportPoints;
             }
 
             if (isReportPointsVisible && isReportPointLabelsVisible)
             {
-                reportPointsVisibility = ReportPointsVisibility.Visible;
+                reportPointsVisibility = ReportPointsVisibility.ReportPointsWithLabels;
             }
 
             return reportPointsVisibility;

@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
                         var curveModels =
                             exportDataProvider.SensorgramModel.GuiState.IsExcludedDataShown
                                 ? curveGroupModel.Curves.ToList()
-                                : curveGroupModel.Curves.Where(c => sensorgramModel.MarkerProvider.Included(c)).ToList();
+                                : curveGroupModel.Curves.Where(c => new MarkerProvider(sensorgramModel.MarkerModel).Included(c)).ToList();
 
                         var sensorgramChartViewModel = exportDataProvider.SensorgramChartViewModel;
                         // The caption is built from the same filtered curves, so it matches what
@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
                                 captionProvider(),
                                 exportDataProvider.ThumbnailListViewModel,
                                 sensorgramModel.VariableAndResponseInjectionProvider,
-                                exportDataProvider.SensorgramModel.MarkerProvider);
+                                new MarkerProvider(exportDataProvider.SensorgramModel.MarkerModel));
 
                         curveGroup.Charts.Add(chart);
                     }

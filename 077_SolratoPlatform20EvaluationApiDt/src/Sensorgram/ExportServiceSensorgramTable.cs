@@ -31,12 +31,9 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
 
             // Only curves passing the excluded-data and marker filter are used, both for the run
             // list and for the rows, so headers and rows describe the same curves.
-            var curvesToExport = CurvesToExport(exportDataProvider.IsExcludedDataShown, sortedCurveGroups, exportDataProvider.SensorgramModel.MarkerProvider);
+            var curvesToExport = CurvesToExport(exportDataProvider.IsExcludedDataShown, sortedCurveGroups, new MarkerProvider(exportDataProvider.SensorgramModel.MarkerModel));
 
-            // Run ids are made distinct so the display names are built once per run, however many
-            // curves share it.
-            var runIdList = curvesToExport.Select(c => c.CurveModel.CurveOrigin.RunId).Distinct().ToList();
-            var pointSourceDisplayNames = new SensorgramCurvePointSourceDisplayNames(exportDataProvider.ConcentrationUnitDisplayNameProvider, runIdList);
+            var pointSourceDisplayNames = new SensorgramCurvePointSourceDisplayNames(EvaluationManagement.Common.EnumDisplayNames.ConcentrationUnitFor(curvesToExport.Select(c => c.CurveModel)));
             var columns = new List<TableColumn>();
             // Materialized once because the same sources define the columns and each row's cells;
             // both must follow the same order.
@@ -71,6 +68,13 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Sensorgram
       /// Column order follows the table model's current columns, so the export matches what the
       /// table shows.
       /// </summary>
+      private static List<CurveWithGroupKey> CurvesToExport(bool isExcludedDataShown, IEnumerable<CurveGroupModel> sortedCurveGroups, MarkerProvider markerProvider)
+      {
+         // Excluded curves are dropped unless the view currently shows excluded data.
+         return sortedCurveGroups.SelectMany(g => (isExcludedDataShown ? g.Curves : g.Curves.Where(c => markerProvider.Included(c)))
+            .Select(c => new CurveWithGroupKey(c, g.GroupKey))).ToList();
+      }
+
       private static IEnumerable<ICurvePointSource> GetCurvePointSources(SensorgramExportDataProvider exportDataProvider)
       {
          return exportDataProvider.SensorgramModel.SensorgramTableModel.CurrentColumns

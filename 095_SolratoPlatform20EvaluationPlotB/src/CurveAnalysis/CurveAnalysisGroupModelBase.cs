@@ -23,6 +23,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis
         protected RelativePotencyType RelativePotencyType { get; private set; }
         public CurveAnalysisMissingData MissingData { get; }
         public virtual string Name => "";
+        public string GroupKey => _curveGroupModel.GroupKey;
 
         protected LimitRange MinMax
         {

@@ -27,6 +27,8 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
       public string ModifiedByIdentityName { get; set; }
 
       public string Description { get; set; }
+      public string Status { get; set; }
+      public bool HasUnsavedChanges { get; set; }
 
       public List<ReportAuditTrailEntry> AuditTrailEntries { get; set; }
       #endregion

@@ -33,6 +33,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
 
         [DataMember]
         public bool IsGxPEvaluation { get; set; }
+        public bool HasUnsavedChanges { get; set; }
 
         [DataMember]
         public ReportAuditTrail AuditTrail { get; set; }

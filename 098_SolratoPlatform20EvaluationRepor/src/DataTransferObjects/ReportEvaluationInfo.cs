@@ -26,5 +26,6 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
         public string SoftwareName { get; set; }
 
         public ReportPublishedProcedureInfo PublishedProcedureInfo { get; set; }
+        public string Status { get; set; }
     }
 }

@@ -12,5 +12,6 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
         public List<ReportEvaluationRunInfo> EvaluationRunInfos { get; set; }
 
         public List<ReportDetailedRunInfo> DetailedRunInfos { get; set; }
+        public List<ReportEvaluationAppliedSignatureInfo> EvaluationAppliedSignatures { get; set; } = new List<ReportEvaluationAppliedSignatureInfo>();
     }
 }

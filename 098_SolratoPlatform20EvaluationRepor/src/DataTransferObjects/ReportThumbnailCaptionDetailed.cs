@@ -21,5 +21,6 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
         public List<ThumbnailCaptionParameter> Parameters1 { get; set; }
 
         public List<ThumbnailCaptionParameter> Parameters2 { get; set; }
+        public string Title { get; set; }
     }
 }

@@ -11,9 +11,9 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export
             // Each call returns a new exporter, so no exporter state is shared between exports.
             switch (documentType)
             {
-                case ReportToolReportType.PowerPointPresentation:
+                case ReportToolReportType.PowerPoint:
                     return new PresentationExport.PresentationExporter();
-                case ReportToolReportType.PdfDocument:
+                case ReportToolReportType.PortableDocumentFormat:
                     return new PdfExport.PdfExporter();
                 default:
                     // Any report type not listed above fails here, before any output is written.

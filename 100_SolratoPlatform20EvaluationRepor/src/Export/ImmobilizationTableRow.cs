@@ -25,8 +25,8 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export
         /// <summary>
         /// Molecular weight and level are both shown to four significant figures.
         /// </summary>
-        internal string MolecularWeight => ValueFormatter.Format(_flowCellChannel.LigandMolecularWeight, ValueFormatType.SignificantFigures4);
-        internal string Level => ValueFormatter.Format(_flowCellChannel.LigandLevel, ValueFormatType.SignificantFigures4);
+        internal string MolecularWeight => ValueFormatter.Format(_flowCellChannel.LigandMolecularWeight, ValueFormatType.FourDigitsFixedPointOrScientific);
+        internal string Level => ValueFormatter.Format(_flowCellChannel.LigandLevel, ValueFormatType.FourDigitsFixedPointOrScientific);
 
         internal string RunName => _flowCellChannel.ImmobilizationRunName;
 

@@ -90,7 +90,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export
         public bool Is250SeriesLimitExceeded()
         {
             // Only presentations have the series limit, so other report types always pass.
-            if (_reportType != ReportToolReportType.PowerPointPresentation)
+            if (_reportType != ReportToolReportType.PowerPoint)
                 return false;
 
             return new PresentationExport.LargePresentationChecker().Is250SeriesLimitExceeded(_reportEvaluation, Settings);

@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export
 
         public static bool IsCellNumeric(ReportTableCellValue cell, ReportTableColumn column)
         {
-            return (cell is ReportTableCellValueDoubleWithSymbol) || (column.ColumnType == ReportTableColumnType.Numeric);
+            return (cell is ReportTableCellValueDoubleWithSymbol) || (column.ColumnType == ReportTableColumnType.Number);
         }
 
         private static ValueFormatType NumberFormat(ReportTableCellValue cell, ReportNumberFormat numberFormat)
@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export
             // column's number format.
             if (cell is ReportTableCellValueDoubleWithSymbol)
             {
-                return ValueFormatType.SignificantFigures3;
+                return ValueFormatType.ThreeDigitsFixedPointOrScientificWithSymbol;
             }
 
             // Maps by enum member name, so ReportNumberFormat and ValueFormatType names must stay

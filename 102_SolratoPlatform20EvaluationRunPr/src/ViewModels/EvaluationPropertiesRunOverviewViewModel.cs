@@ -44,6 +44,7 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
         /// The number of a single run.
         /// </summary>
         public int RunNumber => _runData.RunNumber;
+        public Guid RunId => _runData.RunId;
 
         /// <summary>
         /// The description (or name) of a method run.

@@ -7,7 +7,6 @@ using System.Linq;
 using Solrato.Platform20.Common.Formatting;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects.MethodSummary;
-using Solrato.Platform20.Evaluation.ReportToolBusiness.Format;
 using PdfExporter.API;
 
 namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExport
@@ -145,7 +144,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
                 // The column widths add up to 182 mm, the full render width.
                 List<PdfTableColumn> cols = new List<float> {25, 40, 25, 25, commentsWidth}.Select(w => new PdfTableColumn(w)).ToList();
                 // Row 0 is the header, so data row r maps to rows[r − 1].
-                _doc.Append(new PdfTable(cols, rows.Count + 1, (r, c) => EvaluationAppliedSignatureInfo(r, c, rows)), 1, headerRepeat: 1);
+                _doc.Append(new PdfTable(cols, rows.Count + 1, (r, c) => EvaluationAppliedSignatureInfo(r, c, rows)), 1);
                 AppendPageBreakIfNeeded();
             }
             _doc.Append(new PdfEmptyLine());
@@ -157,11 +156,11 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
             {
                 switch (col)
                 {
-                    case 0: return new PdfTableCell("Signature", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 1: return new PdfTableCell("User", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 2: return new PdfTableCell("Date", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 3: return new PdfTableCell("Decision", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 4: return new PdfTableCell("Comment", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
+                    case 0: return new PdfTableCell("Signature", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 1: return new PdfTableCell("User", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 2: return new PdfTableCell("Date", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 3: return new PdfTableCell("Decision", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 4: return new PdfTableCell("Comment", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
                 }
             }
             // Even rows are tinted. Because row 0 is the header, the first data row is white.
@@ -187,10 +186,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
             Func<int, int, PdfTableCell> propertyTable = (row, col) => new PdfTableCell(col == 0 ? properties[row].Name : properties[row].Value,
                                                                                          FontName, 9, FontStyle.Regular,
                                                                                          TextColor, Color.White,
-                                                                                         TableCellHorizontalAlign.LEFT, TableCellVerticalAlign.TOP);
+                                                                                         TableCellVerticalAlign.Top);
             // There is no header row. Each row is a name and value pair, split 91 + 91 = 182 mm.
             var t = new PdfTable(cols, properties.Count(), propertyTable);
-            _doc.Append(t, headerRepeat: 1);
+            _doc.Append(t);
             _doc.Append(new PdfEmptyLine());
         }
 
@@ -215,20 +214,20 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
             // of 10.
             var flowCellColumnWidth = singleChannel ? 16 : 10;
 
-            tableColumns.AddRowHeaderColumn("Flow cell", flowCellColumnWidth, r => r.FlowCell, TableCellHorizontalAlign.CENTER);
+            tableColumns.AddRowHeaderColumn("Flow cell", flowCellColumnWidth, r => r.FlowCell, TableCellHorizontalAlign.Center);
 
             if (!singleChannel)
             {
-                tableColumns.AddRowHeaderColumn("Ch", 10, r => r.Channel, TableCellHorizontalAlign.CENTER);
+                tableColumns.AddRowHeaderColumn("Ch", 10, r => r.Channel, TableCellHorizontalAlign.Center);
             }
 
-            tableColumns.AddAvailableWidthColumn("Sensorgram type", r => r.SensorgramType, TableCellHorizontalAlign.CENTER);
-            tableColumns.AddAvailableWidthColumn("Ligand", r => r.Ligand, TableCellHorizontalAlign.CENTER);
-            tableColumns.AddColumn("MW (Da)", 16, r => r.MolecularWeight, TableCellHorizontalAlign.RIGHT);
-            tableColumns.AddColumn("Level (RU)", 16, r => r.Level, TableCellHorizontalAlign.RIGHT);
-            tableColumns.AddColumn("Run name", 48, r => r.RunName, TableCellHorizontalAlign.CENTER);
+            tableColumns.AddAvailableWidthColumn("Sensorgram type", r => r.SensorgramType, TableCellHorizontalAlign.Center);
+            tableColumns.AddAvailableWidthColumn("Ligand", r => r.Ligand, TableCellHorizontalAlign.Center);
+            tableColumns.AddColumn("MW (Da)", 16, r => r.MolecularWeight, TableCellHorizontalAlign.Right);
+            tableColumns.AddColumn("Level (RU)", 16, r => r.Level, TableCellHorizontalAlign.Right);
+            tableColumns.AddColumn("Run name", 48, r => r.RunName, TableCellHorizontalAlign.Center);
             // The timestamp header comes from the first flow cell and is used for every row.
-            tableColumns.AddColumn(flowCells[0].FlowCellChannelsTimestampHeaderText, 32, r => r.TimeStamp, TableCellHorizontalAlign.CENTER);
+            tableColumns.AddColumn(flowCells[0].FlowCellChannelsTimestampHeaderText, 32, r => r.TimeStamp, TableCellHorizontalAlign.Center);
 
             var cols = tableColumns.Columns.Select(c => new PdfTableColumn(c.Width)).ToList();
 
@@ -267,12 +266,12 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
 
         private static PdfTableCell CreateTableCell(string text, Color backgroundColor, TableCellHorizontalAlign horizontalAlign)
         {
-            return new PdfTableCell(text, FontName, 9, FontStyle.Regular, TextColor, backgroundColor, horizontalAlign);
+            return new PdfTableCell(text, FontName, 9, FontStyle.Regular, TextColor, backgroundColor);
         }
 
         private static PdfTableCell CreateTableHeaderCell(string text, TableCellHorizontalAlign horizontalAlign)
         {
-            return new PdfTableCell(text, FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign);
+            return new PdfTableCell(text, FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
         }
 
         private void AppendMethodInfo(int i)
@@ -287,10 +286,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
 
             _doc.Append(new PdfEmptyLine());
 
-            foreach (AssayStepSummary assayStepSummary in detailedRunInfo.RunMethodSummary.AssayStepSummaries)
+            foreach (var assayStepSummary in detailedRunInfo.RunMethodSummary.AssayStepSummaries)
             {
                 // A cycle count, when present, prefixes the step name; for example, "3 Startup".
-                var header = assayStepSummary.NumberOfCycles.HasValue ? assayStepSummary.NumberOfCycles + " " : "";
+                var header = assayStepSummary.NumberOfCycles + " ";
                 _doc.Append(new PdfParagraph(header + assayStepSummary.Name, FontName, 10, FontStyle.Bold, TextColor));
                 _doc.Append(new PdfEmptyLine());
                 foreach (var commandSummary in assayStepSummary.Commands)
@@ -329,12 +328,12 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
             {
                 switch (col)
                 {
-                    case 0: return new PdfTableCell("Version", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 1: return new PdfTableCell("Status", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 2: return new PdfTableCell("Date", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 3: return new PdfTableCell("Name", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 4: return new PdfTableCell("Changes", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
-                    case 5: return new PdfTableCell("Version comment", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
+                    case 0: return new PdfTableCell("Version", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 1: return new PdfTableCell("Status", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 2: return new PdfTableCell("Date", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 3: return new PdfTableCell("Name", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 4: return new PdfTableCell("Changes", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+                    case 5: return new PdfTableCell("Version comment", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
                 }
             }
             Color rowBackground = row % 2 == 0 ? TableBg1Color : Color.White;
@@ -348,7 +347,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
                 case 2: return new PdfTableCell(ExportFormatting.FormatDateAndTime(item.ModifiedDate), FontName, 9, FontStyle.Regular, Color.Black, rowBackground);
                 case 3: return new PdfTableCell(ExportFormatting.FormatNameAndId(item.ModifiedByFullName, item.ModifiedByIdentityName), FontName, 9, FontStyle.Regular, Color.Black, rowBackground);
                 case 4: return new PdfTableCell(item.AuditTrailEntries.Count == 0 ? "No logged changes" : string.Join(", ", item.AuditTrailEntries.Select(e => e.Action)), FontName, 9, FontStyle.Regular, Color.Black, rowBackground);
-                case 5: return new PdfTableCell(item.VersionComment, FontName, 9, FontStyle.Regular, Color.Black, rowBackground);
+                case 5: return new PdfTableCell(item.Description, FontName, 9, FontStyle.Regular, Color.Black, rowBackground);
                 default: return new PdfTableCell("", FontName, 9, FontStyle.Regular, Color.Black, rowBackground);
             }
         }
@@ -541,7 +540,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
                     }
                     // A legend image is drawn separately only when the legend is not already at
                     // the bottom of the chart image and there is at least one legend entry.
-                    var hasLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.BottomOfChart && chart.LegendBox.Legends.Count() > 0;
+                    var hasLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Bottom && chart.LegendBox.Legends.Count() > 0;
                     float chartImageWidth = isConcentration ? RenderWidth * 2 / 3 : RenderWidth;
                     int chartImageHeight = isConcentration ? 65 : 100;
                     _doc.AppendCentered(new PdfParagraph(chart.ChartCaption, FontName, 10, FontStyle.Regular, HeaderColor));
@@ -624,7 +623,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
                         isFirstChart = false;
                     }
 
-                    var hasLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.BottomOfChart;
+                    var hasLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Bottom;
                     float chartImageWidth = RenderWidth;
                     int chartImageHeight = 100;
                     _doc.AppendCentered(new PdfParagraph(chart.ChartCaption, FontName, 10, FontStyle.Regular, HeaderColor));
@@ -697,7 +696,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
                     }
 
 
-                    var hasLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.BottomOfChart;
+                    var hasLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Bottom;
                     float chartImageWidth = RenderWidth;
                     int chartImageHeight = 100;
                     _doc.AppendCentered(new PdfParagraph(chart.ChartCaption, FontName, 10, FontStyle.Regular, HeaderColor));
@@ -911,7 +910,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
                         // The row offset is chunk index times 30, matching the chunk size above.
                         // For example, the third chunk numbers its rows from 61 on.
                         PdfTableCell Row(int r, int c) => RowData(r, c, rows, cols, cache*30, dataTable);
-                        _doc.Append(new PdfTable(colWidths, rows.Count + 1, Row), headerRepeat: 1);
+                        _doc.Append(new PdfTable(colWidths, rows.Count + 1, Row));
                         first = false;
                     }
                     rowChunkIndex++;
@@ -959,7 +958,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
         {
             if (col == 0 && row == 0)
             {
-                return new PdfTableCell("#", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
+                return new PdfTableCell("#", FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
             }
             Color rowBackground = row % 2 == 0 ? TableBg1Color : Color.White;
 
@@ -969,7 +968,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
             // selected or chunked list. Tables that are not kinetics/affinity tables get None.
             AcceptanceState acceptanceState = acceptanceStates != null && row != 0 ?
                                                     acceptanceStates[dataTable.Grid.Rows.IndexOf(rows[row - 1])] :
-                                                    AcceptanceState.None;
+                                                    AcceptanceState.Undecided;
 
             FontStyle fontStyle = AcceptanceStateFontStyle(acceptanceState);
             Color textColor = AcceptanceStateColor(acceptanceState);
@@ -978,15 +977,15 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
             {
                 // The displayed number is 1-based within the chunk plus the chunk offset. It is
                 // styled with the row's acceptance state.
-                return new PdfTableCell((row + rowOffset).ToString(CultureInfo.CurrentCulture), FontName, 9, fontStyle, textColor, rowBackground, horizontalAlign: TableCellHorizontalAlign.CENTER);
+                return new PdfTableCell((row + rowOffset).ToString(CultureInfo.CurrentCulture), FontName, 9, fontStyle, textColor, rowBackground);
             }
             var theCol = cols[col - 1];
             var originalColIndex = dataTable.Grid.Columns.IndexOf(theCol);
             if (row == 0)
             {
-                return new PdfTableCell((theCol.TopHeader + " " + theCol.Header), FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: TableCellHorizontalAlign.CENTER);
+                return new PdfTableCell((theCol.TopHeader + " " + theCol.Header), FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
             }
-            return new PdfTableCell(TableCellFormatter.Format(rows[row - 1].RowCells[originalColIndex], theCol), FontName, 9, fontStyle, textColor, rowBackground, horizontalAlign: TableCellHorizontalAlign.CENTER);
+            return new PdfTableCell(TableCellFormatter.Format(rows[row - 1].RowCells[originalColIndex], theCol), FontName, 9, fontStyle, textColor, rowBackground);
         }
 
         /// <summary>

@@ -153,7 +153,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 
 	        switch (chart.ChartType)
 	        {
-	            case ReportChartType.CurveChart:
+	            case ReportChartType.Line:
 	                var report_points = 0;
 
 	                series += chart.Curves.Count;
@@ -186,7 +186,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 
 	                break;
 
-	            case ReportChartType.WellPlateChart:
+	            case ReportChartType.Scatter:
 	                series += 2; // We certainly have event markers and steady state
 	                // A well plate chart always adds this fixed 34 on top of its fitted curves and
 	                // boundary lines, whatever its content.

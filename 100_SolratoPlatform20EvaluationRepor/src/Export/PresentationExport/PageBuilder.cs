@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 			// The modified-by line is right-aligned in a box 27 units narrower than the title, so
 			// it ends short of the right margin.
 			slide.Append(new RectangularShape(new Rectangle(margin, 490, textWidth - 27, 14))
-				.WithContent(new PresentationParagraph(TextAlign.RIGHT)
+				.WithContent(new PresentationParagraph(TextAlign.Right)
 					.Append("MODIFIED BY: ", PageBuilder.FontCoverRegular)
 					.Append(this._reportEvaluation.EvaluationProperties.EvaluationInfo.ModifiedBy.ToUpper(CultureInfo.CurrentCulture), PageBuilder.FontCoverBold)));
 		}
@@ -149,11 +149,11 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 
 			List<ITableShapeColumn<ReportEvaluationAppliedSignatureInfo>> columns = new List<ITableShapeColumn<ReportEvaluationAppliedSignatureInfo>>
 			{
-				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Signature", 60, r => r.Purpose, TextAlign.LEFT, TextAlign.LEFT, false),
-				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Name", 120, r => ExportFormatting.FormatNameAndIdentity(r.SignedByUserFullName, r.SignedByUserIdentityName), TextAlign.LEFT, TextAlign.LEFT, false),
-				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Date", 90, r => ExportFormatting.FormatDateAndTime(r.SignatureDate), TextAlign.LEFT, TextAlign.LEFT, false),
-				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Decision", 80, r => r.Decision, TextAlign.LEFT, TextAlign.LEFT, false),
-				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Comment", 322, r => r.Comment, TextAlign.LEFT, TextAlign.LEFT, false)
+				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Signature", 60, r => r.Purpose, TextAlign.Left, TextAlign.Left, false),
+				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Name", 120, r => ExportFormatting.FormatNameAndIdentity(r.SignedByUserFullName, r.SignedByUserIdentityName), TextAlign.Left, TextAlign.Left, false),
+				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Date", 90, r => ExportFormatting.FormatDateAndTime(r.SignatureDate), TextAlign.Left, TextAlign.Left, false),
+				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Decision", 80, r => r.Decision, TextAlign.Left, TextAlign.Left, false),
+				new CommonTableColumn<ReportEvaluationAppliedSignatureInfo>("Comment", 322, r => r.Comment, TextAlign.Left, TextAlign.Left, false)
 			};
 			appliedSignatures = this._reportEvaluation.EvaluationProperties.EvaluationAppliedSignatures;
 			slide.Append(new TableShape<ReportEvaluationAppliedSignatureInfo>(PageBuilder.Margin, PageBuilder.TopMargin, columns, appliedSignatures, 35, 28));
@@ -255,16 +255,16 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 			IPresentationSlide slide = this.AddTitledSlide("RUN " + (runIndex + 1) + " - METHOD SUMMARY");
 			slide.Append(this.ShadowRect(new Rectangle(PageBuilder.Margin, 112, this._doc.SlideExtent.Width - 48, this._doc.SlideExtent.Height - 112 - PageBuilder.Margin), PageBuilder.UpperPropertyAreaColor));
 			int y = 122;
-			foreach (Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects.MethodSummary.AssayStepSummary assayStep in runInfo.RunMethodSummary.AssayStepSummaries)
+			foreach (var assayStep in runInfo.RunMethodSummary.AssayStepSummaries)
 			{
 				// A cycle count, when present, is written in front of the step name.
-				string stepText = assayStep.NumberOfCycles.HasValue ? assayStep.NumberOfCycles.ToString() + " " : "";
+				string stepText = assayStep.NumberOfCycles.ToString() + " ";
 				slide.Append(new RectangularShape(new Rectangle(34, y, this._doc.SlideExtent.Width - 48 - PageBuilder.PropertyRowHeight, 15))
 					.WithContent(new PresentationParagraph().Append(stepText + assayStep.Name, PageBuilder.FontHeader)));
 				// Each step heading advances y by one header line plus 5, each command by a header
 				// line and a content line plus 5, and each step ends with 5 more.
 				y += PageBuilder.FontHeader.FontSize + 5;
-				foreach (Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects.MethodSummary.CommandSummary command in assayStep.Commands)
+				foreach (var command in assayStep.Commands)
 				{
 					slide.Append(new RectangularShape(new Rectangle(44, y, this._doc.SlideExtent.Width - 48 - PageBuilder.PropertyRowHeight, 15))
 						.WithContent(new PresentationParagraph().Append(command.CommandName, PageBuilder.FontHeader)));
@@ -288,14 +288,14 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 
 			List<ITableShapeColumn<ReportAuditTrailEvaluationVersion>> columns = new List<ITableShapeColumn<ReportAuditTrailEvaluationVersion>>
 			{
-				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Version", 45, r => r.EvaluationVersionNumber> -1 ? Formatter.FormatInteger(r.EvaluationVersionNumber) : string.Empty, TextAlign.LEFT, TextAlign.LEFT, false),
-				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Status", 55, r => r.HasUnsavedChanges ? "Unsaved" : r.Status, TextAlign.LEFT, TextAlign.LEFT, false),
-				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Date", 60, r => this.FormatDate(r.ModifiedDate), TextAlign.LEFT, TextAlign.LEFT, false),
-				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Name", 100, r => ExportFormatting.FormatNameAndId(r.ModifiedByFullName, r.ModifiedByIdentityName), TextAlign.LEFT, TextAlign.LEFT, false),
+				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Version", 45, r => r.EvaluationVersionNumber> -1 ? Formatter.FormatInteger(r.EvaluationVersionNumber) : string.Empty, TextAlign.Left, TextAlign.Left, false),
+				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Status", 55, r => r.HasUnsavedChanges ? "Unsaved" : r.Status, TextAlign.Left, TextAlign.Left, false),
+				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Date", 60, r => this.FormatDate(r.ModifiedDate), TextAlign.Left, TextAlign.Left, false),
+				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Name", 100, r => ExportFormatting.FormatNameAndId(r.ModifiedByFullName, r.ModifiedByIdentityName), TextAlign.Left, TextAlign.Left, false),
 				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Changes", 220, (r =>
 					r.AuditTrailEntries.Count != 0 ? string.Join(
-					", ", r.AuditTrailEntries.Select(e => e.Action)): "No logged changes"), TextAlign.LEFT, TextAlign.LEFT, false),
-				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Version comment", 195, r => r.VersionComment.ToString(), TextAlign.LEFT, TextAlign.LEFT, false)
+					", ", r.AuditTrailEntries.Select(e => e.Action)): "No logged changes"), TextAlign.Left, TextAlign.Left, false),
+				new CommonTableColumn<ReportAuditTrailEvaluationVersion>("Version comment", 195, r => r.Description.ToString(), TextAlign.Left, TextAlign.Left, false)
 			};
 
 			List<ReportAuditTrailEvaluationVersion> evaluationVersions = this._reportEvaluation.AuditTrail.AuditTrailEvaluationVersions;
@@ -351,7 +351,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 			slide.Append(new RectangularShape(new Rectangle(PageBuilder.Margin, 231, 567, 77))
 				.WithContent(new PresentationParagraph()
 					.Append(text, PageBuilder.FontSeparator),
-					TextBoxAlign.CENTER
+					TextBoxAlign.Center
 				)
 			);
 		}
@@ -431,14 +431,14 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 								}
 								string text = groupSettings[groupIndex].Group.MultiThumbnailCaption;
 								slide.Append(new RectangularShape(new Rectangle(imageRect.Left, imageRect.Top + imageRect.Height - font.FontSize, imageRect.Width, font.FontSize))
-									.WithContent(new PresentationParagraph(isConcentration ? TextAlign.CENTER : TextAlign.LEFT).Append(text, font)));
+									.WithContent(new PresentationParagraph(isConcentration ? TextAlign.Center : TextAlign.Left).Append(text, font)));
 							}
 							else
 							{
 								// For affinity thumbnails this requires exactly one binning chart
 								// in the group; Single throws otherwise. Other items use the first
 								// chart.
-								ReportChart chart = isAffinityThumbnailType ? charts.Single(c => c.ChartType == ReportChartType.BINNING) : charts.First();
+								ReportChart chart = isAffinityThumbnailType ? charts.Single(c => c.ChartType == ReportChartType.Scatter) : charts.First();
 								ReportThumbnailCaptionDetailed thumbnailCaption = chart.ThumbnailCaptionDetailed;
 								int captionBottom;
 								if (thumbnailCaption != null)
@@ -497,15 +497,15 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 									captionBottom = captionBottom - 18;
 								}
 								int statusDimension = 14;
-								if (groupSettings[groupIndex].Group.AcceptanceState != ReportAcceptanceState.NONE)
+								if (groupSettings[groupIndex].Group.AcceptanceState != ReportAcceptanceState.Undecided)
 								{
 									// The acceptance mark is a single letter at the right edge of
 									// the status row: A in green for accepted, R in red otherwise.
 									Rectangle statusBox = new Rectangle(imageRect.Left + imageRect.Width - statusDimension, captionBottom, statusDimension, statusDimension);
-									TextDescription font = new TextDescription(FontName, 12, groupSettings[groupIndex].Group.AcceptanceState == ReportAcceptanceState.ACCEPTED ? Color.Green : Color.Red, FontStyle.Bold);
-									slide.Append(new RectangularShape(statusBox).WithContent(new PresentationParagraph(TextAlign.CENTER).Append(groupSettings[groupIndex].Group.AcceptanceState == ReportAcceptanceState.ACCEPTED ? "A" : "R", font)));
+									TextDescription font = new TextDescription(FontName, 12, groupSettings[groupIndex].Group.AcceptanceState == ReportAcceptanceState.Accepted ? Color.Green : Color.Red, FontStyle.Bold);
+									slide.Append(new RectangularShape(statusBox).WithContent(new PresentationParagraph(TextAlign.Center).Append(groupSettings[groupIndex].Group.AcceptanceState == ReportAcceptanceState.Accepted ? "A" : "R", font)));
 								}
-								if (chart.ThumbnailResultStatus != ReportResultStatusType.NONE)
+								if (chart.ThumbnailResultStatus != ReportResultStatusType.None)
 								{
 									// The result-status icon is placed one property row in from
 									// the left edge.
@@ -536,10 +536,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 		{
 			const double headerWidthPercentage = 0.45;
 			slide.Append(new RectangularShape(new Rectangle(x, y, (int)(w * headerWidthPercentage), h))
-				.WithContent(new PresentationParagraph(TextAlign.LEFT)
+				.WithContent(new PresentationParagraph(TextAlign.Left)
 					.Append(header, PageBuilder.FontDetailHeader)));
 			slide.Append(new RectangularShape(new Rectangle(x + w / 3, y, (int)(w * (1 - headerWidthPercentage)), h))
-				.WithContent(new PresentationParagraph(TextAlign.LEFT)
+				.WithContent(new PresentationParagraph(TextAlign.Left)
 					.Append(value, PageBuilder.FontDetail)));
 
 		}
@@ -561,7 +561,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 				{
 					// A separate legend block is drawn only when the placement is not BELOW_CHART
 					// and the chart has at least one legend.
-					bool lowerLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.BELOW_CHART && chart.LegendBox.Legends.Count > 0;
+					bool lowerLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Bottom && chart.LegendBox.Legends.Count > 0;
 					Rectangle chartArea = lowerLegend ? lowerPropertyArea : area;
 					// The group caption, when present, is placed in front of the chart caption,
 					// separated by a colon.
@@ -577,7 +577,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 						// positions are passed as indices into the unfiltered settings groups and
 						// the filtered chart list.
 						using (Stream stream = this._model.ChartImage(chartArea.Width * 15 / 10, chartArea.Height * 15 / 10, item.Name,
-							itemSettings.Groups.IndexOf(groupSettings), charts.IndexOf(chart), isWest: false, isEast: false))
+							itemSettings.Groups.IndexOf(groupSettings), charts.IndexOf(chart), isOnOffRateChart: false, isKdChart: false))
 						{
 							ImageReference imageReference = slide.CreateImageReference(stream);
 							slide.Append(new ImageShape(chartArea, imageReference));
@@ -593,7 +593,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 						int lineHeight = 2;
 						Rectangle legendText = new Rectangle(PageBuilder.Margin, area.Y + area.Height - lowerHeight, area.Width, lowerHeight);
 						slide.Append(new RectangularShape(legendText)
-						  .WithContent(new PresentationParagraph(TextAlign.CENTER)
+						  .WithContent(new PresentationParagraph(TextAlign.Center)
 							  .Append("Color by :" + chart.LegendBox.Title, PageBuilder.FontContent)));
 						int lineTop = legendText.Y + PageBuilder.FontContent.FontSize + lineHeight;
 						int lineStartWidth = 10;
@@ -648,7 +648,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 					{
 						// Kd charts take the lower-legend layout whenever the placement is not
 						// BELOW_CHART, without checking whether any legends exist.
-						bool lowerLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.BELOW_CHART;
+						bool lowerLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Bottom;
 						Rectangle chartArea = lowerLegend ? lowerPropertyArea : area;
 						string chartCaption = string.IsNullOrEmpty(curveGroup.MultiThumbnailCaption) ? chart.ChartCaption : curveGroup.MultiThumbnailCaption + ": " + chart.ChartCaption;
 						IPresentationSlide slide = this.AddTitledItemSlide(chartCaption, item.Name);
@@ -661,7 +661,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 							// Kd charts are requested with group index 0 and isEast set.
 							// On/off-rate charts use isWest instead.
 							using (Stream stream = this._model.ChartImage(chartArea.Width * 15 / 10, chartArea.Height * 15 / 10, item.Name,
-								   0, curveGroup.Charts.IndexOf(chart), isWest: false, isEast: true))
+								   0, curveGroup.Charts.IndexOf(chart), isOnOffRateChart: false, isKdChart: true))
 							{
 								ImageReference imageReference = slide.CreateImageReference(stream);
 								slide.Append(new ImageShape(chartArea, imageReference));
@@ -677,7 +677,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 							int lineHeight = 2;
 							Rectangle legendText = new Rectangle(PageBuilder.Margin, area.Y + area.Height - lowerHeight, area.Width, lowerHeight);
 							slide.Append(new RectangularShape(legendText)
-							  .WithContent(new PresentationParagraph(TextAlign.CENTER)
+							  .WithContent(new PresentationParagraph(TextAlign.Center)
 								  .Append("Color by :" + chart.LegendBox.Title, PageBuilder.FontContent)));
 							int lineTop = legendText.Y + PageBuilder.FontContent.FontSize + lineHeight;
 							int lineStartWidth = 10;
@@ -722,7 +722,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 					SelectableChartModel chartSettings = itemSettings.OnOffRateChart;
 					foreach (ReportChart chart in curveGroup.Charts)
 					{
-						bool lowerLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.BELOW_CHART;
+						bool lowerLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Bottom;
 						Rectangle chartArea = lowerLegend ? lowerPropertyArea : area;
 						string chartCaption = string.IsNullOrEmpty(curveGroup.MultiThumbnailCaption) ? chart.ChartCaption : curveGroup.MultiThumbnailCaption + ": " + chart.ChartCaption;
 						IPresentationSlide slide = this.AddTitledItemSlide(chartCaption, item.Name);
@@ -733,7 +733,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 						if (PageBuilder.Is250SeriesExceeded(chart))
 						{
 							using (Stream stream = this._model.ChartImage(chartArea.Width * 15 / 10, chartArea.Height * 15 / 10, item.Name,
-								0, curveGroup.Charts.IndexOf(chart), isWest: true, isEast: false))
+								0, curveGroup.Charts.IndexOf(chart), isOnOffRateChart: true, isKdChart: false))
 							{
 								ImageReference imageReference = slide.CreateImageReference(stream);
 								slide.Append(new ImageShape(chartArea, imageReference));
@@ -748,7 +748,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 							int lineHeight = 2;
 							Rectangle legendText = new Rectangle(PageBuilder.Margin, area.Y + area.Height - lowerHeight, area.Width, lowerHeight);
 							slide.Append(new RectangularShape(legendText)
-							  .WithContent(new PresentationParagraph(TextAlign.CENTER)
+							  .WithContent(new PresentationParagraph(TextAlign.Center)
 								  .Append("Color by :" + chart.LegendBox.Title, PageBuilder.FontContent)));
 							int lineTop = legendText.Y + PageBuilder.FontContent.FontSize + lineHeight;
 							int lineStartWidth = 10;
@@ -819,7 +819,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 			}
 			switch (chart.ChartType)
 			{
-				case ReportChartType.SENSORGRAM:
+				case ReportChartType.Line:
 				{
 					foreach (ReportCurve curve in chart.Curves)
 					{
@@ -831,8 +831,8 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 							if (!thumbnail && sensorgram.IsInjectionsVisible)
 							{
 								plotPoints.AddRange(sensorgram.Injections.Select(i =>
-									new ChartPlotPoints(i.X, i.Y, images.ImageIndex(ChartPointShape.Diamond,
-										System.Windows.Media.Colors.Black))));
+									new ChartPlotPoints(i.X, i.Y, images.ImageIndex(ChartPointShape.InjectionMarker,
+										System.Windows.Media.Colors.Black), "")));
 							}
 
 							if (sensorgram.EpitopeBinning != null)
@@ -840,7 +840,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 								series.Add(new ChartSeries(
 									new List<double> { sensorgram.EpitopeBinning.StartPointX, sensorgram.EpitopeBinning.CenterPointX, sensorgram.EpitopeBinning.EndPointX },
 									new List<double> { sensorgram.EpitopeBinning.StartPointY, sensorgram.EpitopeBinning.CenterPointY, sensorgram.EpitopeBinning.EndPointY },
-									Color.Black, ChartSeriesShape.SOLIDLINE_WITH_NORMALMARKERSTARTEND)
+									Color.Black, ChartSeriesShape.Line)
 								);
 							}
 						}
@@ -883,7 +883,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 						PageBuilder.ChartAxis(thumbnail ? chart.XAxisSettingThumbnail : chart.XAxisSetting, thumbnail, thumbnailCaption), series, plotPoints, images.GetImages(this._model),
 						boundaries);
 				}
-				case ReportChartType.BINNING:
+				case ReportChartType.Scatter:
 				{
 					foreach (ReportCurve curve in chart.Curves)
 					{
@@ -956,8 +956,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 			string label = thumbnail
 				? thumbnailCaption
 				: axisSetting.Label + (string.IsNullOrWhiteSpace(axisSetting.Unit) ? "" : " (" + axisSetting.Unit + ")");
-			return new ChartAxis(label, axisSetting.IsLogarithmic, axisSetting.TickLabelFormat == ReportAxisTickLabelFormat.SCIENTIFIC,
-				axisSetting.IsAutoScale, axisSetting.MinimumManual, axisSetting.MaximumManual);
+			return new ChartAxis(label, axisSetting.IsLogarithmic, axisSetting.TickLabelFormat == ReportAxisTickLabelFormat.Scientific);
 		}
 
 		private void AddImageSlides(ReportEvaluationItemBase item, ReportToolSettingItem itemSettings)
@@ -1059,7 +1058,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 
 			public PresentationParagraph CellContent(ReportTableRow row)
 			{
-				return new PresentationParagraph(TextAlign.CENTER)
+				return new PresentationParagraph(TextAlign.Center)
 					.Append(
 						TableCellFormatter.Format(row.RowCells[this._index], this._column),
 						this.FindFont(row)
@@ -1077,8 +1076,8 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 				// through. Any other state uses the plain cell font.
 				return this._acceptanceState(row) switch
 				{
-					AcceptanceState.ACCEPTED => TableColumn.FontTableAccepted,
-					AcceptanceState.REJECTED => TableColumn.FontTableRejected,
+					AcceptanceState.Accepted => TableColumn.FontTableAccepted,
+					AcceptanceState.Rejected => TableColumn.FontTableRejected,
 					_ => TableColumn.FontTableCell
 				};
 			}
@@ -1090,7 +1089,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 
 			public PresentationParagraph HeaderContent()
 			{
-				return new PresentationParagraph(TextAlign.CENTER)
+				return new PresentationParagraph(TextAlign.Center)
 					.Append(
 						this._column.TopHeader + "\n" + this._column.Header,
 						TableColumn.FontTableHeader
@@ -1194,7 +1193,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 				// dropped. The acceptance lookup finds the row's position in the full grid with
 				// IndexOf, because the states list is indexed by grid row, not by filtered row.
 				List<ITableShapeColumn<ReportTableRow>> columns = dataTable.Grid.Columns
-					.Select((c, i) => new PageBuilder.TableColumn(c, i, r => acceptanceStates == null ? AcceptanceState.NONE : acceptanceStates[dataTable.Grid.Rows.IndexOf(r)]))
+					.Select((c, i) => new PageBuilder.TableColumn(c, i, r => acceptanceStates == null ? AcceptanceState.Undecided : acceptanceStates[dataTable.Grid.Rows.IndexOf(r)]))
 					.Where((c, i) => table.IsColumnSelected(i))
 					.Cast<ITableShapeColumn<ReportTableRow>>()
 					.ToList();
@@ -1232,7 +1231,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 			// The item name sits in the same rectangle as the shared footer. It is left-aligned so
 			// that it does not overlap the right-aligned date and evaluation name.
 			slide.Append(new RectangularShape(new Rectangle(28, this._doc.SlideExtent.Height - Margin, 672, 30))
-				.WithContent(new PresentationParagraph(TextAlign.LEFT)
+				.WithContent(new PresentationParagraph(TextAlign.Left)
 					.Append(itemName, PageBuilder.FontFooter)));
 			return slide;
 		}
@@ -1285,7 +1284,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 		private RectangularShape CreateFooter(string text)
 		{
 			return new RectangularShape(new Rectangle(28, this._doc.SlideExtent.Height - Margin, 672, 30))
-					.WithContent(new PresentationParagraph(TextAlign.RIGHT)
+					.WithContent(new PresentationParagraph(TextAlign.Right)
 						.Append(ExportFormatting.FormatDate(DateTime.Now) + " - " + text, PageBuilder.FontFooter)
 					);
 		}
