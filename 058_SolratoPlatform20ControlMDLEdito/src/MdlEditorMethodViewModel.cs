@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
             // This sets an initial tooltip before any CanExecute check runs. It does not cover the
             // offline case, which only CheckAddToRunQueue reports.
             NavigationViewModel.StartButtonTooltip = _controlSoftware.CurrentRunningInstrumentActivity != null
-                                                     && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.Interactive
+                                                     && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.InteractiveRun
                                                      ? "Cannot send to queue while an interactive run is ongoing"
                                                      : "Add method to Activity queue";
 
@@ -153,12 +153,12 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
             // The tooltip is refreshed on every CanExecute query, so it stays current once the
             // instrument is back online.
             NavigationViewModel.StartButtonTooltip = _controlSoftware.CurrentRunningInstrumentActivity != null
-                                                     && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.Interactive
+                                                     && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.InteractiveRun
                                                      ? "Cannot send to queue while an interactive run is ongoing"
                                                      : "Add method to Activity queue";
 
             if (_controlSoftware.CurrentRunningInstrumentActivity != null
-                && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.Interactive)
+                && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.InteractiveRun)
             {
                 return false;
             }

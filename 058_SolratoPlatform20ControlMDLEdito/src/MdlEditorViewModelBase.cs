@@ -144,7 +144,7 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
             if (data.ContainsErrors)
             {
                 var userMessage = "Prerun failed";
-                if (data.PrerunErrorTypes.HasFlag(MdlPrerunErrorTypes.Buffer))
+                if (data.PrerunErrorTypes.HasFlag(MdlPrerunErrorTypes.TooManyTraysHaveBeenUsed))
                 {
                     userMessage = "Too many tray positions have been used in the sample hotel.";
                 }
@@ -222,7 +222,7 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
                 }
 
                 var qp = new QueueRunMethodParameters(
-                    MethodRunType.MdlEditor,
+                    MethodRunType.Mdl,
                     null,
                     "MDL method run",
                     moveTrays,
@@ -236,7 +236,7 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
                 var result = ControlSoftware.AddMethodRunToQueue(qp);
                 // The buffer position can be set only after a successful enqueue, because it needs
                 // the new request id. Success raises the started event and then closes the editor.
-                if (result.Result == InstrumentActivityRequestResult.ResultType.Ok)
+                if (result.Result == InstrumentActivityRequestResult.ResultType.Success)
                 {
                     var activity = ControlSoftware.GetInstrumentActivity(result.RequestId);
                     if (activity != null)
@@ -250,7 +250,7 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
 
                 // Only this failure type is reported to the user. Any other non-Ok result returns
                 // silently with the editor still open.
-                if (result.Result == InstrumentActivityRequestResult.ResultType.InstrumentAlreadyConnected)
+                if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     DialogService.ShowMessageBoxError(result.ErrorText);
                 }
@@ -329,7 +329,7 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
                     new DialogCommandButtonViewModel("_Save", DialogResponse.Save, false, true),
                     new DialogCommandButtonViewModel("_Don't save", DialogResponse.DontSave),
                     new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true)
-                }))
+                }, DialogImage.Question))
                 {
                     case DialogResponse.Cancel:
                         return false; //do not close

@@ -355,6 +355,18 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
         }
 
         /// <summary>
+        /// Replaces the MDL code with the text of a file the user picks; cancelling keeps the code.
+        /// </summary>
+        private void OpenFromFile()
+        {
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "MDL files (*.mdl)|*.mdl|All files (*.*)|*.*", DefaultExt = ".mdl", Title = "Open from file" };
+            if (dialog.ShowDialog() == true)
+            {
+                MdlCode = System.IO.File.ReadAllText(dialog.FileName);
+            }
+        }
+
+        /// <summary>
         /// Gets the name of the Step.
         /// </summary>
         /// <value>The name.</value>

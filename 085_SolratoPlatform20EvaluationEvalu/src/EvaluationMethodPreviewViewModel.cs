@@ -208,8 +208,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.
             // included group.
             EvaluationProperties =
                 new EvaluationPropertiesPreviewViewModel(CreateChipSpotPreviewViewModels(),
-                    isReadOnly,
-                    useSensorgramTypeSettings,
                     this);
 
             viewModels.Add(EvaluationProperties);
@@ -224,9 +222,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.
 
             var variableEditorColumnsPreviewViewModels = CreateVariableEditorColumnsPreviewViewModels(EvaluationTemplateModel.VariableEditorModel);
             VariableEditor = new VariableEditorPreviewViewModel(
-                variableEditorColumnsPreviewViewModels,
-                isReadOnly,
-                variableEditorColumnsPreviewViewModels.Any(),this);
+                EvaluationTemplateModel.VariableEditorModel,
+                _previewDataGridRowsFactory,this);
 
             viewModels.Add(VariableEditor);
 
@@ -240,8 +237,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.
                 EvaluationTemplateModel.ExportModel,
                 itemIdNameDictionary,
                 _previewDataGridRowsFactory,this));
-            viewModels.Add(new ReportToolPreviewViewModel(EvaluationTemplateModel.PowerPointExportModel.MethodPreview, MethodItemType.PowerPoint, _previewDataGridRowsFactory, this));
-            viewModels.Add(new ReportToolPreviewViewModel(EvaluationTemplateModel.PortableDocumentFormatExportModel.MethodPreview, MethodItemType.Pdf, _previewDataGridRowsFactory, this));
+            viewModels.Add(new ReportToolPreviewViewModel(EvaluationTemplateModel.PowerPointExportModel.MethodPreview, MethodItemType.ExportToPresentation, _previewDataGridRowsFactory, this));
+            viewModels.Add(new ReportToolPreviewViewModel(EvaluationTemplateModel.PortableDocumentFormatExportModel.MethodPreview, MethodItemType.ExportToPdf, _previewDataGridRowsFactory, this));
 
             return viewModels;
         }
@@ -256,7 +253,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.
 
             var chipSpotGroupPreviewViewModels = runGroups
                 .Select((g, i) => new ChipSpotGroupPreviewViewModel(
-                    CreateChipSpotGroupTemplateModel(g.ToList()), 1 + i, runGroups.Count)).ToList();
+                    CreateChipSpotGroupTemplateModel(g.ToList()))).ToList();
 
             // The first group starts included so that a sensorgram type is chosen by default.
             if (chipSpotGroupPreviewViewModels.Any())

@@ -31,7 +31,7 @@ using Solrato.Platform20.Evaluation.ReportDataExport.ExportService;
 using Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.Models;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models;
 using Solrato.Platform20.Evaluation.VariableEditor.Models;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationItemFactory;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodCreation;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodDialog;
@@ -512,7 +512,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
             {
                 if (dataProvider.CreateAvailableInjectionTypesAndSubInjections()
                     .Select(i => i.InjectionTypeAndSubInjection.InjectionType)
-                    .Any(injType => injType == InjectionDataModelType.SaturationPulse))
+                    .Any(injType => injType == InjectionDataModelType.Dual))
                 {
                     usedFeatures.Add(new InjectionFeature(InjectionFeatureValue.Dual));
                 }
@@ -527,7 +527,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
             // Definitions that are not marked as used are ignored, even if their injection type is
             // saturation pulse.
             return reportPointDefinitionsModel.ReportPointDefinitions
-                .Any(rpd => rpd.InjectionType == InjectionDataModelType.SaturationPulse && rpd.IsUsed);
+                .Any(rpd => rpd.InjectionType == InjectionDataModelType.Dual && rpd.IsUsed);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Solrato.Common.Resources.Languages.Localization;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Manager;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models

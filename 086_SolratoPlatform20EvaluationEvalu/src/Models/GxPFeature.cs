@@ -28,15 +28,15 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
             {
                 if (!isGxPEvaluation && !isGxPEvaluationItem)
                 {
-                    LockState = GxPLockState.GxPLockable;
+                    LockState = GxPLockState.Lockable;
                 }
                 if (isGxPEvaluation && !isGxPEvaluationItem)
                 {
-                    LockState = GxPLockState.GxPUnLocked;
+                    LockState = GxPLockState.None;
                 }
                 if (isGxPEvaluation && isGxPEvaluationItem)
                 {
-                    LockState = GxPLockState.GxPLocked;
+                    LockState = GxPLockState.Locked;
                 }
                 // An item flagged GxP inside a non-GxP evaluation is rejected rather than given a
                 // state.
@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
                 // state.
                 if (!isGxPEvaluation && !isGxPEvaluationItem)
                 {
-                    LockState = GxPLockState.GxPUnLocked;
+                    LockState = GxPLockState.None;
                 }
                 else
                 {
@@ -73,13 +73,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
             if (isGxPMode)
             {
                 // In GxP mode an evaluation is locked if already GxP, otherwise still lockable.
-                LockState = isGxPEvaluation ? GxPLockState.GxPLocked : GxPLockState.GxPLockable;
+                LockState = isGxPEvaluation ? GxPLockState.Locked : GxPLockState.Lockable;
             }
             else
             {
                 if (!isGxPEvaluation)
                 {
-                    LockState = GxPLockState.GxPUnLocked;
+                    LockState = GxPLockState.None;
                 }
                 else
                 {
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
         /// </summary>
         public static GxPFeature CreateNonGxPFeature()
         {
-            return new GxPFeature(GxPLockState.GxPUnLocked);
+            return new GxPFeature(GxPLockState.None);
         }
 
         /// <summary>
@@ -109,8 +109,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
         /// <summary>
         /// Locked counts as lockable; only the unlocked state reports false.
         /// </summary>
-        public bool IsLockable => LockState == GxPLockState.GxPLockable || LockState == GxPLockState.GxPLocked;
+        public bool IsLockable => LockState == GxPLockState.Lockable || LockState == GxPLockState.Locked;
 
-        public bool IsLocked => LockState == GxPLockState.GxPLocked;
+        public bool IsLocked => LockState == GxPLockState.Locked;
     }
 }

@@ -1,7 +1,7 @@
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.VariableEdit;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
+using static Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.VariableEdit;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Features;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
         public VariableEditorModelFactory(IFeatureManager featureManager, IAuditTrailLogger auditTrailLogger)
         {
             _auditTrailLogger = auditTrailLogger;
-            _rMaxStepPurposeAvailable = featureManager.IsAvailableFeature(VariableEditorFeatureValue.RmaxControl);
+            _rMaxStepPurposeAvailable = featureManager.IsAvailableFeature(VariableEditorFeatureValue.RMaxControl);
             _calibrationStepPurposeAvailable = featureManager.IsAvailableFeature(VariableEditorFeatureValue.Calibration);
             _channelNormalizationStepPurposeAvailable = featureManager.IsAvailableFeature(VariableEditorFeatureValue.ChannelNormalization);
         }
@@ -50,19 +50,19 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
         /// </summary>
         private IEnumerable<StepPurposeDataModelType> AvailableStepPurposes(VariableEdits variableEdits)
         {
-            yield return StepPurposeDataModelType.NotAssigned;
-            yield return StepPurposeDataModelType.HeaderZeroDissociation;
-            yield return StepPurposeDataModelType.InjectionBlank;
-            yield return StepPurposeDataModelType.Sample;
+            yield return StepPurposeDataModelType.None;
+            yield return StepPurposeDataModelType.Startup;
+            yield return StepPurposeDataModelType.SolventCorrection;
+            yield return StepPurposeDataModelType.Analysis;
             // A purpose whose feature is unavailable is still offered if an editable curve already
             // uses it, so existing assignments stay selectable.
             if (IsRMaxControlAvailableOrUsed(variableEdits))
             {
                 yield return StepPurposeDataModelType.RmaxControl;
             }
-            yield return StepPurposeDataModelType.System;
-            yield return StepPurposeDataModelType.HeaderSystem;
-            yield return StepPurposeDataModelType.Method;
+            yield return StepPurposeDataModelType.Conditioning;
+            yield return StepPurposeDataModelType.General;
+            yield return StepPurposeDataModelType.Immobilization;
 
             if (IsCalibrationAvailableOrUsed(variableEdits))
             {

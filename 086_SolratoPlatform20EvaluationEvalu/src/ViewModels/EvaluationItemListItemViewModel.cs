@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 			get => _name;
 			set =>
 				SetViewModelStringProperty(value, out _name, () => Name, v => { _name = value; },
-					v => _validationEvaluationItemName.Validate(EvaluationItemModel, v));
+					v => _validationEvaluationItemName.Validate(EvaluationItemModel, v), true, true);
 		}
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 	        _isButtonActive = evaluationItemModel.IsActive;
 
             // Matched on the exact runtime type, so a subclass of these view models leaves
-            // EvaluationItemType at its default. For kinetics, only the Fast, Screening and Full
+            // EvaluationItemType at its default. For kinetics, only the Kinetics, Affinity and KineticsAffinity
             // purposes are accepted; any other purpose throws.
             var viewModelType = evaluationItemViewModel.GetType();
 
@@ -254,14 +254,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 		    {
 		        switch (((KineticsAffinityViewModel) evaluationItemViewModel).KineticsAffinityPurpose)
 		        {
-		            case KineticsAffinityPurpose.Fast:
-		                EvaluationItemType = EvaluationItemType.KineticsFast;
+		            case KineticsAffinityPurpose.Kinetics:
+		                EvaluationItemType = EvaluationItemType.Kinetic;
 		                break;
-		            case KineticsAffinityPurpose.Screening:
-		                EvaluationItemType = EvaluationItemType.KineticsScreening;
+		            case KineticsAffinityPurpose.Affinity:
+		                EvaluationItemType = EvaluationItemType.Affinity;
 		                break;
-		            case KineticsAffinityPurpose.Full:
-		                EvaluationItemType = EvaluationItemType.KineticsFull;
+		            case KineticsAffinityPurpose.KineticsAffinity:
+		                EvaluationItemType = EvaluationItemType.KineticsAndAffinity;
 		                break;
 		            default:
 		                throw new ArgumentOutOfRangeException(nameof(evaluationItemViewModel), "Purpose out of range.");
@@ -271,7 +271,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 		    if (viewModelType == typeof(EpitopeBinningPresentation.ViewModel.EpitopeBinningViewModel))
 		        EvaluationItemType = EvaluationItemType.EpitopeBinning;
 		    if (viewModelType == typeof(ConcentrationPresentation.ViewModels.ConcentrationViewModel))
-		        EvaluationItemType = EvaluationItemType.QuantitativeAnalysis;
+		        EvaluationItemType = EvaluationItemType.Concentration;
 
 
 

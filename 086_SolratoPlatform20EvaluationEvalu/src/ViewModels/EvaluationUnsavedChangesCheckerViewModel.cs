@@ -2,6 +2,7 @@ using System;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 {
@@ -9,7 +10,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
     /// Checks the workspace's unsaved-change and pending-update state before a GxP export and warns
     /// with a single-button dialog when export must not proceed.
     /// </summary>
-    public class EvaluationUnsavedChangesCheckerViewModel : Common.PropertyChangedSupport.PropertyChangedNotifier
+    public class EvaluationUnsavedChangesCheckerViewModel : Common.PropertyChangedSupport.PropertyChangedNotifier, IEvaluationUnsavedChangesCheckerViewModel
     {
         private readonly IEvaluationUnsavedChangesChecker _evaluationUnsavedChangesChecker;
         private readonly IDialogService _dialogService;
@@ -19,6 +20,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
             _evaluationUnsavedChangesChecker = evaluationUnsavedChangesChecker;
             _dialogService = dialogService;
         }
+
+        public IEvaluationUnsavedChangesChecker Model => _evaluationUnsavedChangesChecker;
+
+        bool IEvaluationUnsavedChangesCheckerViewModel.HasUnsavedChangesThatTheUserWantsToSave() => HasUnsavedChangesCheckAndDisplayMessage();
 
         /// <summary>
         /// Returns true, after showing a warning, when result updates still await review. The

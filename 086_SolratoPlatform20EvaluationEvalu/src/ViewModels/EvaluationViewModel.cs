@@ -23,11 +23,13 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Tasks;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.AuditTrail;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationMethodDialog;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool;
+using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Template;
 using Solrato.Platform20.Evaluation.MarkerDefinitionsEditor.ViewModels;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.PredictionModelsEditor.ViewModels;
@@ -38,11 +40,12 @@ using Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels;
 using Solrato.Platform20.Evaluation.VariableEditor.ViewModels;
 using Solrato.Platform20.Evaluation.VariableEditor.Models;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Export.Interfaces;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 {
     public sealed class EvaluationViewModel : ValidatingViewModel,
-                                              EvaluationExport.IEvaluationExportCallback,
+                                              IEvaluationExportCallback,
                                               IShowEvaluationToolCallback,
                                               IEvaluationPropertiesCallback,
                                               IReportPointDefinitionsEditorViewModelCallback,
@@ -615,8 +618,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
             // "Continue" discards the edits and returns false.
             bool wasCancelPressed = DialogService.ShowMessageBox(
                     $"{TempItems[0].Name} has unsaved changes that will be lost.",
-                    new DialogCommandButtonViewModel("C_ontinue and lose changes", DialogResponse.Yes),
-                    new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, isCancelButton: true),
+                    new[] { new DialogCommandButtonViewModel("C_ontinue and lose changes", DialogResponse.Yes),
+                    new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, isCancel: true) },
                     DialogImage.Question) ==
                 DialogResponse.Cancel;
 
@@ -679,27 +682,27 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
             switch (type)
             {
                 case EvaluationToolType.EvaluationProperties:
-                    return EvaluationItemType.EvaluationProperties;
+                    return EvaluationItemType.Properties;
                 case EvaluationToolType.Variables:
-                    return EvaluationItemType.Variables;
+                    return EvaluationItemType.VariableTable;
                 case EvaluationToolType.SolventCorrection:
                     return EvaluationItemType.SolventCorrection;
                 case EvaluationToolType.EvaluationMethod:
-                    return EvaluationItemType.EvaluationMethods;
+                    return EvaluationItemType.CreateMethod;
                 case EvaluationToolType.CurveMarkerDefinitions:
-                    return EvaluationItemType.CurveMarkerDefinitions;
+                    return EvaluationItemType.CurveMarkerDefinition;
                 case EvaluationToolType.ReportPointDefinitions:
-                    return EvaluationItemType.ReportPointDefinitions;
+                    return EvaluationItemType.ReportPoints;
                 case EvaluationToolType.EvaluationExport:
-                    return EvaluationItemType.EvaluationExport;
+                    return EvaluationItemType.Export;
                 case EvaluationToolType.ReportTool:
                     return EvaluationItemType.ReportTool;
                 case EvaluationToolType.ReportToolPdf:
                     return EvaluationItemType.ReportToolPdf;
                 case EvaluationToolType.ShowAuditTrail:
-                    return EvaluationItemType.ShowAuditTrail;
+                    return EvaluationItemType.AuditTrail;
                 case EvaluationToolType.EvaluationExportXmlOrJson:
-                    return EvaluationItemType.EvaluationExportXmlOrJson;
+                    return EvaluationItemType.ExportXmlOrJson;
                 case EvaluationToolType.PredictionModels:
                     return EvaluationItemType.PredictionModels;
                 default:
@@ -1118,7 +1121,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
                     items,
                     wasEvaluationPerformedOnGxpPublishedMethod,
                     Model.SolventCorrectionModel.SolventCorrectionPerformed);
-                Model.ExportModel.UpdateAccordingTo(tmpModel);
+                EvaluationExportModelUpdater.Update(Model.ExportModel, tmpModel);
             }
         }
 
@@ -1165,8 +1168,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 
             DialogResponse dialogResponse = DialogService.ShowMessageBox(
                 message,
-                new DialogCommandButtonViewModel(confirmationButtonText, DialogResponse.Yes, isDefaultButton: true),
-                new DialogCommandButtonViewModel(cancelButtonText, DialogResponse.No, isCancelButton: true),
+                new[] { new DialogCommandButtonViewModel(confirmationButtonText, DialogResponse.Yes, isDefault: true),
+                new DialogCommandButtonViewModel(cancelButtonText, DialogResponse.No, isCancel: true) },
                 DialogImage.Warning);
 
             // Any other response leaves IsConfirmed as it was.
@@ -1225,8 +1228,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 
             DialogResponse dialogResponse = DialogService.ShowMessageBox(
                 message,
-                new DialogCommandButtonViewModel(confirmationButtonText, DialogResponse.Yes),
-                new DialogCommandButtonViewModel(cancelButtonText, DialogResponse.No, isCancelButton: true, isDefaultButton: true),
+                new[] { new DialogCommandButtonViewModel(confirmationButtonText, DialogResponse.Yes),
+                new DialogCommandButtonViewModel(cancelButtonText, DialogResponse.No, isCancel: true, isDefault: true) },
                 DialogImage.Question);
 
             return dialogResponse == DialogResponse.Yes;
@@ -1304,9 +1307,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
         {
             // Dialogs in the evaluation items are locked only while an export, audit trail,
             // procedure or report tool is active. Any other tool, or deactivation, unlocks them.
-            bool lockDialogs = sender.IsActive && (sender.EvaluationItemType == EvaluationItemType.EvaluationExport ||
-                                   sender.EvaluationItemType == EvaluationItemType.ShowAuditTrail ||
-                                   sender.EvaluationItemType == EvaluationItemType.EvaluationMethods ||
+            bool lockDialogs = sender.IsActive && (sender.EvaluationItemType == EvaluationItemType.Export ||
+                                   sender.EvaluationItemType == EvaluationItemType.AuditTrail ||
+                                   sender.EvaluationItemType == EvaluationItemType.CreateMethod ||
                                    sender.EvaluationItemType == EvaluationItemType.ReportTool ||
                                    sender.EvaluationItemType == EvaluationItemType.ReportToolPdf);
             
@@ -1382,7 +1385,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 
         public void SetCurrentHelpContext()
         {
-            _help.CurrentContext(FindHelpTopic());
+            _help.CurrentContext = new HelpTopicContext(FindHelpTopic());
         }
 
         /// <summary>

@@ -79,22 +79,22 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 
             var createReportPointDefinitionsCommand = CreateNewEvaluationItemCommand(EvaluationToolType.ReportPointDefinitions, "Open report point editor");
             CreateReportPointsItemViewModel = new CreateNewItemViewModel(createReportPointDefinitionsCommand,
-                EvaluationItemType.ReportPointDefinition,
+                EvaluationItemType.ReportPoints,
                 Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Report_points_Title);
 
             var createVariablesCommand = CreateNewEvaluationItemCommand(EvaluationToolType.Variables, "Open variable editor");
             CreateVariablesItemViewModel = new CreateNewItemViewModel(createVariablesCommand,
-                EvaluationItemType.VariableDefinition,
+                EvaluationItemType.VariableTable,
                 Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Variables_Title);
 
             var createEvaluationPropertiesCommand = CreateNewEvaluationItemCommand(EvaluationToolType.EvaluationProperties, "Open evaluation properties");
             CreateEvaluationPropertiesItemViewModel = new CreateNewItemViewModel(createEvaluationPropertiesCommand,
-                EvaluationItemType.RunPropertiesDefinition,
+                EvaluationItemType.Properties,
                 Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Evaluation_properties_Title);
 
             var createCurveMarkerDefinitionsCommand = CreateNewEvaluationItemCommand(EvaluationToolType.CurveMarkerDefinitions, "Open curve marker definitions");
             CreateCurveMarkersItemViewModel = new CreateNewItemViewModel(createCurveMarkerDefinitionsCommand,
-                EvaluationItemType.MarkerDefinition,
+                EvaluationItemType.CurveMarkerDefinition,
                 Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Curve_markers_Title);
 
             // While any run is running, the export tile gets a null command. This applies to the
@@ -106,7 +106,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 
             var evaluationExportToXmlOrJsonCommand = Model.IsAnyRunRunning ? null : CreateNewEvaluationItemCommand(EvaluationToolType.EvaluationExportXmlOrJson, "Exporting evaluation to " + Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Export_JSON_or_XML);
             CreateExportToXmlOrJsonViewModel = new CreateNewItemViewModel(evaluationExportToXmlOrJsonCommand,
-                EvaluationItemType.ExportToXmlOrJson,
+                EvaluationItemType.ExportXmlOrJson,
                 Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Export_JSON_or_XML);
 
             var reportToolCommand = Model.IsAnyRunRunning ? null : CreateNewEvaluationItemCommand(EvaluationToolType.ReportTool, "Preparing export");
@@ -129,7 +129,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
             var createShowAuditTrailCommand = CreateNewEvaluationItemCommand(EvaluationToolType.ShowAuditTrail,
                 "Show audit trail");
             CreateShowAuditTrailItemViewModel = new CreateNewItemViewModel(createShowAuditTrailCommand,
-                EvaluationItemType.ShowAuditTrail,
+                EvaluationItemType.AuditTrail,
                 Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Show_audit_Title);
 
             // These tiles bypass CreateNewEvaluationItemCommand. They create an evaluation item
@@ -222,19 +222,19 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
             {
                 Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.Kinetics);
             }), progressService, "Open kinetics"),
-                EvaluationItemType.KineticsEvaluation, "Kinetics");
+                EvaluationItemType.Kinetic, "Kinetics");
 
             CreateAffinityItemViewModel = new CreateNewItemViewModel(new ProgressShowingCommand(new DelegateCommand(() =>
             {
                 Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.Affinity);
             }), progressService, "Open affinity"),
-                EvaluationItemType.AffinityEvaluation, "Affinity");
+                EvaluationItemType.Affinity, "Affinity");
 
             CreateKineticAndAffinityItemViewModel = new CreateNewItemViewModel(new ProgressShowingCommand(new DelegateCommand(() =>
             {
-                Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.Combined);
+                Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.KineticsAffinity);
             }), progressService, "Open kinetics and affinity"),
-                EvaluationItemType.KineticsAffinityCombined, "Kinetics and affinity");
+                EvaluationItemType.KineticsAndAffinity, "Kinetics and affinity");
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Views
 				case EvaluationItemType.Affinity:
 					return Application.Current.TryFindResource("AffinityLg");
 
-				case EvaluationItemType.Kinetics:
+				case EvaluationItemType.Kinetic:
 					return Application.Current.TryFindResource("KineticsIconLg");
 
 				case EvaluationItemType.KineticsAndAffinity:
@@ -50,13 +50,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Views
 				case EvaluationItemType.VariableTable:
 					return Application.Current.TryFindResource("VariableTableLg");
 
-				case EvaluationItemType.ExportExcel:
+				case EvaluationItemType.Export:
 					return Application.Current.TryFindResource("ExportToExcell");
 
-				case EvaluationItemType.ExportPowerPoint:
+				case EvaluationItemType.ReportTool:
 					return Application.Current.TryFindResource("ExportToPowerPoint");
 
-				case EvaluationItemType.ExportPdf:
+				case EvaluationItemType.ReportToolPdf:
 					return Application.Current.TryFindResource("ExportToPdf");
 
 				case EvaluationItemType.ReportPoints:
@@ -65,16 +65,16 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Views
 				case EvaluationItemType.SolventCorrection:
 					return Application.Current.TryFindResource("SolventCorrectionIconLg");
 
-				case EvaluationItemType.SettingsAndProperties:
+				case EvaluationItemType.Properties:
 					return Application.Current.TryFindResource("SettingsAndPropertiesIconLg");
 
-				case EvaluationItemType.CurveMarkers:
+				case EvaluationItemType.CurveMarkerDefinition:
 					return Application.Current.TryFindResource("CurveMarkersIconLg");
 
 				case EvaluationItemType.AuditTrail:
 					return Application.Current.TryFindResource("AuditTrailIcon");
 
-				case EvaluationItemType.ExportXml:
+				case EvaluationItemType.ExportXmlOrJson:
 					return Application.Current.TryFindResource("ExportToXml");
 
 				case EvaluationItemType.PredictionModels:

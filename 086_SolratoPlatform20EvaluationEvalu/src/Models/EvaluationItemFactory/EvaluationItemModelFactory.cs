@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationIte
             _markerModelFactory = markerModelFactory;
             // The feature flag is read once here, so the injection assignments provider keeps the
             // value it had when the factory was built.
-            var isInjectionAssignmentsFeatureEnabled = featureManager.IsAvailableFeature(InjectionFeatureValue.Fc1K203T08);
+            var isInjectionAssignmentsFeatureEnabled = featureManager.IsAvailableFeature(InjectionFeatureValue.Dual);
             var runCurvesProvider = new RunCurvesProvider(evaluationData);
             _injectionAssignmentsProvider = new InjectionAssignmentsProvider(runCurvesProvider, isInjectionAssignmentsFeatureEnabled);
             // Assignments are computed before the provider is registered with the updater, so
@@ -118,17 +118,17 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationIte
         /// <summary>
         /// Gets whether it is possible to add a prediction models item.
         /// </summary>
-        public bool IsPredictionModelsItemAvailable => FeatureManager.IsAvailableFeature(MachineLearningFeatureValue.AbDesk834);
+        public bool IsPredictionModelsItemAvailable => FeatureManager.IsAvailableFeature(MachineLearningFeatureValue.PredictionModelsEditor);
 
         /// <summary>
         /// Gets whether it is possible to add a concentration item.
         /// </summary>
-        public bool IsConcentrationItemAvailable => FeatureManager.IsAvailableFeature(ConcentrationFeatureValue.FeatureList20);
+        public bool IsConcentrationItemAvailable => FeatureManager.IsAvailableFeature(ConcentrationFeatureValue.EvaluationItem);
 
         /// <summary>
         /// Gets whether it is possible to add an epitope binning item.
         /// </summary>
-        public bool IsEpitopeBinningItemAvailable => FeatureManager.IsAvailableFeature(EpitopeBinningFeatureValue.CsfBiantyn42Sw13);
+        public bool IsEpitopeBinningItemAvailable => FeatureManager.IsAvailableFeature(EpitopeBinningFeatureValue.EvaluationItem);
 
         /// <summary>
         /// Separate from IsEpitopeBinningItemAvailable: the feature can be available while the
@@ -219,7 +219,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationIte
         {
             switch (defaultPurpose)
             {
-                case KineticsAffinityPurpose.KineticsAndAffinity:
+                case KineticsAffinityPurpose.KineticsAffinity:
                     return "Kinetics and affinity";
                 case KineticsAffinityPurpose.Kinetics:
                     return "Kinetics";

@@ -4,7 +4,7 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefinition;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models.Template;
 using Solrato.Platform20.Evaluation.SensorgramBusiness.Models.Template;

@@ -29,10 +29,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool
             // instance.
             switch (documentType)
             {
-                case ReportToolReportType.Powerpoint:
+                case ReportToolReportType.PowerPoint:
                     return new PresentationExporter();
 
-                case ReportToolReportType.Pdf:
+                case ReportToolReportType.PortableDocumentFormat:
                     return new PdfExporter();
             }
 

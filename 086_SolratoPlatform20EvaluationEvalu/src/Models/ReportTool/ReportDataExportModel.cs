@@ -63,7 +63,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool
         /// </summary>
         public bool Is250SeriesLimitExceeded()
         {
-            if (_reportType != ReportToolReportType.Pdf)
+            if (_reportType != ReportToolReportType.PortableDocumentFormat)
             {
                 return false; // 250 limit only applies for PDF prints
             }

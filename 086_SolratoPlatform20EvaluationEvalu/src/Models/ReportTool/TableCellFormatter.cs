@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool
 
         public static bool IsCellNumeric(ReportTableCellValue cell, ReportTableColumn column)
         {
-            return (cell is ReportTableCellValueDoubleWithSymbol) || column.ColumnType == ReportTableColumnType.ColumnTypeNumeric;
+            return (cell is ReportTableCellValueDoubleWithSymbol) || column.ColumnType == ReportTableColumnType.Number;
         }
 
         private static ValueFormatType NumberFormat(ReportTableCellValue cell, ReportNumberFormat numberFormat)
@@ -44,7 +44,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool
             // says.
             if (cell is ReportTableCellValueDoubleWithSymbol)
             {
-                return ValueFormatType.SignificantDigits;
+                return ValueFormatType.ThreeDigitsFixedPointOrScientific;
             }
             // The report format maps to the formatter type by enum member name, so both enums must
             // keep matching names.

@@ -2,7 +2,7 @@ using System;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template;
 using Solrato.Platform20.Evaluation.SensorgramBusiness.Models;
 using Solrato.Platform20.Evaluation.SensorgramBusiness.Models.Template;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
@@ -186,7 +186,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template
                     // ItemName stays set on the logger afterwards and is stamped on every message
                     // added later until it is changed.
                     logger.ItemName = epitopeBinningTemplateModel.Name;
-                    logger.Add(EvaluationTemplateMessageType.ItemNotLoaded);
+                    logger.Add(EvaluationTemplateMessageType.EvaluationItemNotCreated);
                     return;
                 }
 
@@ -216,7 +216,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template
         /// </summary>
         private static void RemoveItem(EvaluationModel evaluationModel, IEvaluationTemplateLogger logger, EvaluationItemModel evaluationSensorgramModel)
         {
-            logger.Add(EvaluationTemplateMessageType.ItemNotLoaded);
+            logger.Add(EvaluationTemplateMessageType.EvaluationItemNotCreated);
             evaluationModel.RemoveItem(evaluationSensorgramModel);
         }
     }

@@ -7,7 +7,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template
     using Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models.Template;
     using Solrato.Platform20.Evaluation.VariableEditor.Models.Template;
     using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity;
-    using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template;
+    using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template;
 
     /// <summary>
     /// File to convert Evaluation models into template model entity and vice versa.

@@ -5,7 +5,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template
     using Solrato.Platform20.Evaluation.ReportDataExport.Template;
     using Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models.Template;
     using Solrato.Platform20.Evaluation.VariableEditor.Models.Template;
-    using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template;
+    using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template;
 
     using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 

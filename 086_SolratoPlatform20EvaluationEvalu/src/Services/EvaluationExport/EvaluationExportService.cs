@@ -8,7 +8,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;

@@ -12,7 +12,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.Table;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Common.ExceptionManagement;
 using Solrato.Platform20.Common.JalviRo.Api.Legend;
-using Solrato.Platform20.Common.Resources.Localization;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterface;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel;
@@ -28,7 +27,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table.Models;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport

@@ -6,7 +6,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModel
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportImage;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.Table;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport
 {

@@ -7,7 +7,7 @@ using Solrato.Platform20.Common.Resources.Components;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportImage;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.Table;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;

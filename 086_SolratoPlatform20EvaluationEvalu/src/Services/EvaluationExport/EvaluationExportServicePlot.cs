@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Common.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
@@ -14,7 +13,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustment;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table.Models;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.EC50;
@@ -24,7 +23,6 @@ using Solrato.Platform20.Evaluation.PlotPresentation.Utilities;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.Ec50;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysis.PLA;
-using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.MachineLearning;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport
 {

@@ -9,9 +9,8 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Table;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.SensorgramBusiness.Models;
-using Solrato.Platform20.Evaluation.SensorgramPresentation.Services;
 using Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport

@@ -3,7 +3,7 @@ using System.Linq;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportImage;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.Table;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Template;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels.Template;

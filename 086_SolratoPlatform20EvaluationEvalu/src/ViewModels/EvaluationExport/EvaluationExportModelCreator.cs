@@ -5,7 +5,7 @@ using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels;

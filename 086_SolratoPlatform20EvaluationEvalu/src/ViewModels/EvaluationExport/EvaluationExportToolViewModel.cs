@@ -9,9 +9,13 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels;
+using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Export;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Export.Interfaces;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport
 {

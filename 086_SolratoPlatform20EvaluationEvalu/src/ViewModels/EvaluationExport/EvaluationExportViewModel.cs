@@ -15,7 +15,7 @@ using Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Export.DataModels.ReportPointTable;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport;
 using Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Solrato.Platform20.Common.PropertyChangedSupport;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport
 {

@@ -4,10 +4,10 @@ using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPoints;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Session;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodDialog;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Export.Interfaces;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationMethodDialog
 {
@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Evaluatio
             EvaluationMethodDialogModel model,
             IEvaluationExportCallback exportCallback,
             IGxPFeature gxPFeature)
-            : base("Create evaluation method", EvaluationItemType.EvaluationMethodDialogSettings, gxPFeature)
+            : base("Create evaluation method", EvaluationItemType.CreateMethod, gxPFeature)
         {
             Model = model;
             ExportCallback = exportCallback;

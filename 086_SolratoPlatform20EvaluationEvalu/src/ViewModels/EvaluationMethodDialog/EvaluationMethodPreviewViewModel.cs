@@ -8,7 +8,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefinition;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodCreation;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodDialog;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport.Template;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels.Template;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool.Template;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models.Template;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels.Template;
@@ -216,13 +216,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Evaluatio
 
             items.Add(new ReportToolPreviewViewModel(
                 EvaluationTemplateModel.PowerPointExportModel.MethodPreview,
-                MethodItemType.ReportExportPowerPoint,
+                MethodItemType.ExportToPresentation,
                 _previewDataGridRowsFactory,
                 this));
 
             items.Add(new ReportToolPreviewViewModel(
                 EvaluationTemplateModel.PortableDocumentFormatExportModel.MethodPreview,
-                MethodItemType.ReportExportPdf,
+                MethodItemType.ExportToPdf,
                 _previewDataGridRowsFactory,
                 this));
 

@@ -12,13 +12,16 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
     /// </summary>
     public static class ExternalExportFileLocationRequester
     {
+        private const string FileExtensionJson = ".json";
+        private const string FileExtensionXml = ".xml";
+
         public static ExternalExportFileLocation RequestExternalExportFileLocation(IDialogService dialogService, string fileName)
         {
             // The filter order defines the indices used below: 1 is JSON and 2 is XML. The
             // dialog's filter index is 1-based.
             var filter = "JSON file|*.json|" +
                          $"XML file|*.xml";
-            var selectedFileFilterIndex = GetSelectedFileFilterIndex(dialogService, ReportDataExportService.FileExtensionXml);
+            var selectedFileFilterIndex = GetSelectedFileFilterIndex(dialogService, FileExtensionXml);
             const string title = "Export evaluation to JSON or XML";
 
             bool validInputForFile = true;
@@ -43,13 +46,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
                         // The extension is forced to match the selected filter, so "run.xml" saved
                         // with the JSON filter becomes "run.xml.json".
                         case 1:
-                            dialogService.DefaultExtensionForXmlOrJsonExport = ReportDataExportService.FileExtensionJson;
-                            fileName = AddExtensionToFileName(fileName, ReportDataExportService.FileExtensionJson);
+                            dialogService.DefaultExtensionForXmlOrJsonExport = FileExtensionJson;
+                            fileName = AddExtensionToFileName(fileName, FileExtensionJson);
                             validFileExtension = IsOkToSaveFile(dialogService, fileName);
                             break;
                         case 2:
-                            dialogService.DefaultExtensionForXmlOrJsonExport = ReportDataExportService.FileExtensionXml;
-                            fileName = AddExtensionToFileName(fileName, ReportDataExportService.FileExtensionXml);
+                            dialogService.DefaultExtensionForXmlOrJsonExport = FileExtensionXml;
+                            fileName = AddExtensionToFileName(fileName, FileExtensionXml);
                             validFileExtension = IsOkToSaveFile(dialogService, fileName);
                             break;
                     }

@@ -16,6 +16,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services;
 
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using Solrato.Platform20.Evaluation.ReportDataExport.ExportService;

@@ -57,9 +57,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             switch (dashstyles)
             {
                 case "Dash":
-                    return ChartCurveShape.Dash;
+                    return ChartCurveShape.MediumDistanceDashed;
                 case "DashDot":
-                    return ChartCurveShape.DashDot;
+                    return ChartCurveShape.LargeDistanceDashed;
                 default:
                     return ChartCurveShape.Line;
             }

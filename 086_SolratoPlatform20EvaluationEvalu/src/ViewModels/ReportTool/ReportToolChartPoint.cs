@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
         /// </summary>
         public ReportToolChartPoint(ReportInjection p) : this(
             new Point(p.X, p.Y), 
-            Models.ReportTool.ColorConverter.WpfBrushFromWeb(p.ColorRgb), ChartPointShape.FilledCircle, null, p.Tooltip)
+            Models.ReportTool.ColorConverter.WpfBrushFromWeb(p.ColorRgb), ChartPointShape.InjectionMarker, null, p.Tooltip)
         {
         }
 

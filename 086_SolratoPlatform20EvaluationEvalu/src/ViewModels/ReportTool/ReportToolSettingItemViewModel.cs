@@ -150,10 +150,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
 
             switch (chart.ChartType)
             {
-                case ReportChartType.XY:
+                case ReportChartType.Line:
                     chart.Curves.ForEach(c => AddCurve(vm, c, thumbnail, export));
                     break;
-                case ReportChartType.SENSOGRAM:
+                case ReportChartType.Scatter:
                     // Each sensogram curve gives one point on the left axis. Right-axis points are
                     // added only when the right axis is active.
                     vm.LeftPoints = chart.Curves.Select(c => CreateReportToolChartPoint(c, thumbnail, export, _item.IsAffinityItem, false)).ToList<IChartPoint>();
@@ -191,7 +191,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             var position = new Point(c.XValues[0], rightAxis ? c.YRightValues[0] : c.YValues[0]);
             var shape = PointShapeResolver.ShapeForCurve(c, isAffinityItem, rightAxis);
             var fill = PointShapeResolver.BrushForCurve(c);
-            return new ReportToolChartPoint(position, fill, shape, chartPointLabel);
+            return new ReportToolChartPoint(position, fill, shape, chartPointLabel, null);
         }
 
         private void AddCurve(ThumbnailChartViewModel vm, ReportCurve c, bool thumbnail, bool export)
@@ -302,7 +302,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             switch (settings.TickLabelFormat)
             {
 
-                case ReportAxisTickLabelFormat.NoTickLabels:
+                case ReportAxisTickLabelFormat.NoLabels:
                     axis.MajorTickLabelProvider = new NoTickLabels();
                     break;
                 case ReportAxisTickLabelFormat.Integer:
@@ -312,7 +312,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
                     axis.MajorTickLabelProvider = new ScientificTickLabelProvider();
                     break;
                 // Auto keeps the axis's default tick label provider.
-                case ReportAxisTickLabelFormat.Auto:
+                case ReportAxisTickLabelFormat.Float:
                 default:
                     break;
             }

@@ -117,7 +117,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             // Only the columns visible at construction are shown; later changes are applied by
             // UpdateVisibleColumns.
             Columns = new ObservableCollection<ICellMappingColumn>(_allColumns.Where(c => c.Visible));
-            RowColumnMapping = CellViewModel;
+            RowColumnMapping = new DynamicDataGridMappedValueHandler(CellViewModel);
         }
 
         private IDynamicDataGridCellViewModel CellViewModel(object col, object row)

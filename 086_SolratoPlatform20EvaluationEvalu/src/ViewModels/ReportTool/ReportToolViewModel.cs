@@ -14,14 +14,10 @@ using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Controllers;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.MVPService;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationExport;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Settings;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Export;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
@@ -172,7 +168,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
 
             // Locking applies only to PDF reports; presentation exports are never lockable or
             // locked.
-            Settings = new ReportToolSettingsViewModel(_reportDataExportModel.Settings, IsLockable && ReportType.Type == ReportToolReportType.Pdf, IsLocked && ReportType.Type == ReportToolReportType.Pdf);
+            Settings = new ReportToolSettingsViewModel(_reportDataExportModel.Settings, IsLockable && ReportType.Type == ReportToolReportType.PortableDocumentFormat, IsLocked && ReportType.Type == ReportToolReportType.PortableDocumentFormat);
         }
 
         protected override void OnIsActiveChanged()
@@ -224,8 +220,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             {
                 if (DialogService.ShowMessageBox(
                         "Large amount of data selected for export. The presentation creation can take several minutes or fail depending on available computer memory.",
-                        new DialogCommandButtonViewModel("Export", DialogResponse.Yes, false, true),
-                        new DialogCommandButtonViewModel("Cancel", DialogResponse.No, true, false),
+                        new[] { new DialogCommandButtonViewModel("Export", DialogResponse.Yes, false, true),
+                        new DialogCommandButtonViewModel("Cancel", DialogResponse.No, true, false) },
                         DialogImage.Warning) != DialogResponse.Yes) return;
             }
 
@@ -233,8 +229,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             {
                 if (DialogService.ShowMessageBox(
                         "Some\u00A0presentation\u00A0applications\u00A0support\u00A0maximum\u00A0250\u00A0curves\u00A0per\u00A0chart.",
-                        new DialogCommandButtonViewModel("Export", DialogResponse.Yes, false, true),
-                        new DialogCommandButtonViewModel("Cancel", DialogResponse.No, true, false),
+                        new[] { new DialogCommandButtonViewModel("Export", DialogResponse.Yes, false, true),
+                        new DialogCommandButtonViewModel("Cancel", DialogResponse.No, true, false) },
                         DialogImage.Warning) != DialogResponse.Yes) return;
             }
 
@@ -358,8 +354,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
                 "Evaluation exported to {0}. Would you like to open the file?" ,
                 absoluteExportFileName);
             var dialogResult = DialogService.ShowMessageBox(question,
-                new DialogCommandButtonViewModel("_Open", DialogResponse.OK, false, true),
-                new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true, false), DialogImage.Warning);
+                new[] { new DialogCommandButtonViewModel("_Open", DialogResponse.OK, false, true),
+                new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true, false) }, DialogImage.Warning);
             if (dialogResult == DialogResponse.OK)
             {
                 // Opens the file through the shell, using the program associated with its
@@ -431,7 +427,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
 
         public static ReportType PowerPoint =
             new ReportType(ReportToolReportType.PowerPoint,
-                EvaluationItemType.PpExport,
+                EvaluationItemType.ReportTool,
                 "Export to presentation",
                 "Export to presentation",
                 "GUID-400EF2CF-1C5D-4B52-AA76-E9AF541EF3E4.html",
@@ -439,8 +435,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
                 "pptx");
 
         public static ReportType PDF =
-            new ReportType(ReportToolReportType.Pdf,
-                EvaluationItemType.PdfExport,
+            new ReportType(ReportToolReportType.PortableDocumentFormat,
+                EvaluationItemType.ReportToolPdf,
                 "Export to PDF",
                 "Export to PDF",
                 "GUID-65D923D5-6EBE-4164-9871-CC6DA21CC458.html",

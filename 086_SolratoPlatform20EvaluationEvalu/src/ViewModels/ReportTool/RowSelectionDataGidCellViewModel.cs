@@ -34,6 +34,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             }
         }
 
+        public string AutomationId { get; } = DynamicDataGridCellAutomationIdFactory.Create();
+
         public bool IsLockable => _row.IsLockable;
 
         public bool IsLocked => _row.IsLocked;

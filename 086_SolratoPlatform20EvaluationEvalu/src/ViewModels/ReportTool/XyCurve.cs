@@ -6,7 +6,6 @@ using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ChartConfiguration;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 
@@ -38,7 +37,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
 
             if (c.Markers != null && c.Markers.Any())
             {
-                Shape = excluded ? ChartCurveShape.LineMarkerExcluded : ChartCurveShape.LineMarker;
+                Shape = excluded ? ChartCurveShape.LineExcludedWithMarker : ChartCurveShape.LineWithMarker;
             }
             else
             {
@@ -77,9 +76,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             switch (dashStyles)
             {
                 case "Dash":
-                    return ChartCurveShape.LineDash;
+                    return ChartCurveShape.MediumDistanceDashed;
                 case "DashDot":
-                    return ChartCurveShape.LineDashDot;
+                    return ChartCurveShape.LargeDistanceDashed;
                 default:
                     return ChartCurveShape.Line;
             }

@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Template
         }
 
         /// <summary>
-        /// Shows nothing only when no item is missing and no ResultDataAvailable message is
+        /// Shows nothing only when no item is missing and no PredictionNotPerformedForAll message is
         /// present. Otherwise the general heading always comes first, then the run section, then
         /// the prediction model section, then the result data text, with a blank line between
         /// sections.
@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Template
         {
             var (missingRunParts, predictionModel) = NotCreatedItems(messageModels);
 
-            var noErrors = messageModels.All(m => m.MessageType != EvaluationTemplateMessageType.ResultDataAvailable);
+            var noErrors = messageModels.All(m => m.MessageType != EvaluationTemplateMessageType.PredictionNotPerformedForAll);
 
             if (!missingRunParts.Any() && !predictionModel.Any() && noErrors)
                 return;
@@ -68,17 +68,17 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Template
                     stringBuilder.Append(System.Environment.NewLine + System.Environment.NewLine);
 
                 stringBuilder.Append(EvaluationTemplateMessageTexts.GetText(EvaluationTemplateMessageType
-                    .ResultDataAvailable));
+                    .PredictionNotPerformedForAll));
 
 
-                // Added only if some message is of type EvaluationMethodRun, and only below the
+                // Added only if some message is of type ExpectedRmaxNotAvailable, and only below the
                 // result data text.
-                if (!messageModels.All(m => m.MessageType != EvaluationTemplateMessageType.EvaluationMethodRun))
+                if (!messageModels.All(m => m.MessageType != EvaluationTemplateMessageType.ExpectedRmaxNotAvailable))
                 {
                     stringBuilder.Append(System.Environment.NewLine + System.Environment.NewLine);
 
                     stringBuilder.Append(EvaluationTemplateMessageTexts.GetText(EvaluationTemplateMessageType
-                        .EvaluationMethodRun));
+                        .ExpectedRmaxNotAvailable));
                 }
             }
             
@@ -88,7 +88,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Template
 
         /// <summary>
         /// Writes one comma separated entry per reason to both the audit trail and the log. Unlike
-        /// the dialog, ResultDataAvailable messages are not logged.
+        /// the dialog, PredictionNotPerformedForAll messages are not logged.
         /// </summary>
         public void LogMessagesToAuditTrail(IReadOnlyCollection<EvaluationTemplateMessageModel> messageModels, IAuditTrailLogger auditTrailLogger)
         {
@@ -109,10 +109,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Template
         }
 
         /// <summary>
-        /// Only items with at least one RunPartMissing message count as not created. Such items are
-        /// then split by whether they also have a PredictionModel message. For example, item A with
-        /// RunPartMissing alone goes to missingRunParts; item B with RunPartMissing and
-        /// PredictionModel goes to predictionModel; item C with only PredictionModel goes to
+        /// Only items with at least one EvaluationItemNotCreated message count as not created. Such items are
+        /// then split by whether they also have a PredictionModelVersionNotAvailable message. For example, item A with
+        /// EvaluationItemNotCreated alone goes to missingRunParts; item B with EvaluationItemNotCreated and
+        /// PredictionModelVersionNotAvailable goes to predictionModel; item C with only PredictionModelVersionNotAvailable goes to
         /// neither. Grouping by name lists each item once.
         /// </summary>
         private static (IReadOnlyCollection<string> missingRunParts, IReadOnlyCollection<string> predictionModel)
@@ -120,8 +120,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Template
         {
             var missingItems = messageModels
                 .ToLookup(m => m.ItemName)
-                .Where(l => l.Any(m => m.MessageType == EvaluationTemplateMessageType.RunPartMissing))
-                .ToLookup(g => g.Any(m => m.MessageType == EvaluationTemplateMessageType.PredictionModel));
+                .Where(l => l.Any(m => m.MessageType == EvaluationTemplateMessageType.EvaluationItemNotCreated))
+                .ToLookup(g => g.Any(m => m.MessageType == EvaluationTemplateMessageType.PredictionModelVersionNotAvailable));
             return (missingItems[false].Select(m => m.Key).ToList(), missingItems[true].Select(m => m.Key).ToList());
         }
     }

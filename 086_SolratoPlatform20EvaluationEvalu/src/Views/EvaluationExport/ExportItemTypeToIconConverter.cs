@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Views.EvaluationExport
 {
@@ -49,7 +49,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Views.EvaluationExpo
 
                 // Unknown and any kind added to the enum later without a case here both get the
                 // generic cloud icon.
-                case ExportItemType.Unknown:
                 default:
                     return Application.Current.TryFindResource("CloudIconSm");
             }

@@ -19,10 +19,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Views.EvaluationMeth
 			// another enum type also throws there.
 			switch ((MethodItemType) value)
 			{
-				case MethodItemType.ReportPoints:
+				case MethodItemType.ReportPoint:
 					return Application.Current.TryFindResource("ReportPointsIconLg");
 
-				case MethodItemType.Replicate:
+				case MethodItemType.SolventCorrection:
 					// Replicate shares the solvent correction icon because it has no resource key
 					// of its own.
 					return Application.Current.TryFindResource("SolventCorrectionIconSm");
@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Views.EvaluationMeth
 				case MethodItemType.Sensorgram:
 					return Application.Current.TryFindResource("SensorgramIconSm");
 
-				case MethodItemType.KineticsAndAffinity:
+				case MethodItemType.KineticsAffinity:
 					return Application.Current.TryFindResource("KineticsAndAffinityIconSm");
 
 				case MethodItemType.Kinetics:
@@ -45,22 +45,22 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Views.EvaluationMeth
 				case MethodItemType.Concentration:
 					return Application.Current.TryFindResource("ConcentrationIcon");
 
-				case MethodItemType.SettingsAndProperties:
+				case MethodItemType.Properties:
 					return Application.Current.TryFindResource("SettingsAndPropertiesIconSm");
 
-				case MethodItemType.VariableTable:
+				case MethodItemType.VariableEditor:
 					return Application.Current.TryFindResource("VariableTableSm");
 
-				case MethodItemType.CurveMarkers:
+				case MethodItemType.Marker:
 					return Application.Current.TryFindResource("CurveMarkersIconLg");
 
-				case MethodItemType.ExportExcel:
+				case MethodItemType.ExportToSpreadsheet:
 					return Application.Current.TryFindResource("ExportToExcell");
 
-				case MethodItemType.ExportPowerPoint:
+				case MethodItemType.ExportToPresentation:
 					return Application.Current.TryFindResource("ExportToPowerPoint");
 
-				case MethodItemType.ExportPdf:
+				case MethodItemType.ExportToPdf:
 					return Application.Current.TryFindResource("ExportToPdf");
 
 				case MethodItemType.EpitopeBinning:

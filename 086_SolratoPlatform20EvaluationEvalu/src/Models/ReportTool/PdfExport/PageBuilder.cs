@@ -1,6 +1,7 @@
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
+using AcceptanceState = Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects.AcceptanceState;
 using PdfExporter.API;
 using System;
 using System.Collections.Generic;
@@ -305,10 +306,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pd
                     return new PdfTableCell(channel.Ligand, FontName, 9, FontStyle.Regular, TextColor,
                         row % 2 == 0 ? TableBg1Color : Color.White);
                 case 3:
-                    return new PdfTableCell(ValueFormatter.Format(channel.LigandMolecularWeight), FontName, 9, FontStyle.Regular,
+                    return new PdfTableCell(ValueFormatter.Format(channel.LigandMolecularWeight, ValueFormatType.NoRounding), FontName, 9, FontStyle.Regular,
                         TextColor, row % 2 == 0 ? TableBg1Color : Color.White);
                 case 4:
-                    return new PdfTableCell(ValueFormatter.Format(channel.LigandLevel), FontName, 9, FontStyle.Regular,
+                    return new PdfTableCell(ValueFormatter.Format(channel.LigandLevel, ValueFormatType.NoRounding), FontName, 9, FontStyle.Regular,
                         TextColor, row % 2 == 0 ? TableBg1Color : Color.White);
                 case 5:
                     return new PdfTableCell(channel.ImmobilizationRunName, FontName, 9, FontStyle.Regular, TextColor,
@@ -346,9 +347,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pd
                     // The offset indents command lines under their assay step by the same 10 units
                     // used as the immobilization row height.
                     _doc.Append(new PdfParagraph(commandSummary.CommandName, FontName, 9, FontStyle.Bold, TextColor), 
-                        offset: new Offset(ImmobilizationTableRowHeight));
+                        offset: new Offset(ImmobilizationTableRowHeight, 0));
                     _doc.Append(new PdfParagraph(string.Join(", ", commandSummary.Values), FontName, 9, FontStyle.Regular, TextColor), 
-                        offset: new Offset(ImmobilizationTableRowHeight));
+                        offset: new Offset(ImmobilizationTableRowHeight, 0));
                     _doc.Append(new PdfEmptyLine());
                 }
             }
@@ -605,7 +606,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pd
                         _doc.Append(new PdfEmptyLine());
                     }
 
-                    var drawLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.None &&
+                    var drawLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Hidden &&
                                      chart.LegendBox.Legends.Count() > 0;
 
                     // Concentration charts use two thirds of the width: 182 × 2 / 3 ≈ 121.3 mm.
@@ -693,7 +694,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pd
                             firstCaption = false;
                         }
 
-                        var drawLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.None;
+                        var drawLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Hidden;
 
                         var chartWidth = RenderWidth;
                         const int chartHeight = 100;
@@ -773,7 +774,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pd
                             firstCaption = false;
                         }
 
-                        var drawLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.None;
+                        var drawLegend = chart.LegendBoxPlacement != ReportLegendBoxPlacement.Hidden;
 
                         var chartWidth = RenderWidth;
                         const int chartHeight = 100;
@@ -1064,7 +1065,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pd
             // back through IndexOf in the full grid before the lookup.
             var cellAcceptanceStates = (dataTable as ReportTableKineticsAffinity)?.AcceptanceStates;
             var acceptanceState = cellAcceptanceStates == null || row == 0
-                ? AcceptanceState.None
+                ? AcceptanceState.Undecided
                 : cellAcceptanceStates[dataTable.Grid.Rows.IndexOf(rows[row - 1])];
 
             // Accepted rows are shown bold green and rejected rows struck out in red, including

@@ -10,6 +10,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
+using AcceptanceState = Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects.AcceptanceState;
 using Color = System.Windows.Media.Color;
 using Colors = System.Windows.Media.Colors;
 
@@ -155,7 +156,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
       Rectangle lowerRect = new Rectangle(Margin, 289, areaWidth, 222);
       slide.Append(ShadowRect(lowerRect, LowerPropertyAreaColor));
       slide.Append(new RectangularShape(new Rectangle(PropertyMargin, 290, 648, PropertyRowHeight))
-        .WithContent(PropertyParagraph("RUN NAMES: ", ""), TextBoxAlign.LeftTop));
+        .WithContent(PropertyParagraph("RUN NAMES: ", ""), TextBoxAlign.Top));
 
       int padding = 18;
       const int columnCount = 3;
@@ -233,7 +234,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
       slide.Append(ShadowRect(new Rectangle(Margin, 339, areaWidth, 141), LowerPropertyAreaColor));
 
       slide.Append(new RectangularShape(new Rectangle(PropertyMargin, 356, 648, PropertyRowHeight))
-        .WithContent(PropertyParagraph("CHIP INFORMATION", ""), TextBoxAlign.LeftTop));
+        .WithContent(PropertyParagraph("CHIP INFORMATION", ""), TextBoxAlign.Top));
 
       int lowerBlockStart = 386;
       ParagraphList(slide, PropertyMargin, lowerBlockStart, _doc.SlideExtent.Width - 72, PropertyRowHeight, _model.ChipPropertiesToShow(runIndex).Select(p => new PresentationParagraph().Append(p.Name + ": " + p.Value, FontProperty)));
@@ -248,7 +249,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
       foreach (ReportChipFlowCell flowCell in _reportEvaluation.EvaluationProperties.DetailedRunInfos[runIndex].ChipFlowCells) {
         IPresentationSlide slide = AddTitledSlide("RUN " + (runIndex + 1) + " - IMMOBILIZATION RESULTS");
         slide.Append(new RectangularShape(new Rectangle(PropertyMargin, 90, 200, 30))
-          .WithContent(new PresentationParagraph().Append(flowCell.FlowCellName, FontSubTitle), TextBoxAlign.LeftTop));
+          .WithContent(new PresentationParagraph().Append(flowCell.FlowCellName, FontSubTitle), TextBoxAlign.Top));
 
         int rowHeaderWidth = 100;
         List<ITableShapeColumn<Immobilization8KTableRow>> columns = new List<ITableShapeColumn<Immobilization8KTableRow>> { new CommonTableColumn<Immobilization8KTableRow>("", rowHeaderWidth, r => r.RowHeader, TextAlign.Center, TextAlign.Center, true) };
@@ -264,8 +265,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
         List<Immobilization8KTableRow> rows = new List<Immobilization8KTableRow> {
           new Immobilization8KTableRow("Sensorgram type", channel => flowCell.FlowCellChannels.First(c => c.ChannelNumber == channel).SensorgramType),
           new Immobilization8KTableRow("Ligand", channel => flowCell.FlowCellChannels.First(c => c.ChannelNumber == channel).Ligand),
-          new Immobilization8KTableRow("MW (Da)", channel => flowCell.FlowCellChannels.First(c => c.ChannelNumber == channel).LigandMolecularWeight.Format(ValueFormatType.NoLimitation)),
-          new Immobilization8KTableRow("Level (RU)", channel => flowCell.FlowCellChannels.First(c => c.ChannelNumber == channel).LigandLevel.Format(ValueFormatType.NoLimitation)),
+          new Immobilization8KTableRow("MW (Da)", channel => ValueFormatter.Format(flowCell.FlowCellChannels.First(c => c.ChannelNumber == channel).LigandMolecularWeight, ValueFormatType.NoRounding)),
+          new Immobilization8KTableRow("Level (RU)", channel => ValueFormatter.Format(flowCell.FlowCellChannels.First(c => c.ChannelNumber == channel).LigandLevel, ValueFormatType.NoRounding)),
           new Immobilization8KTableRow("Run name", channel => flowCell.FlowCellChannels.First(c => c.ChannelNumber == channel).ImmobilizationRunName),
           new Immobilization8KTableRow(flowCell.FlowCellChannelsTimestampHeaderText, channel => FormatDate(flowCell.FlowCellChannels.First(c => c.ChannelNumber == channel).Timestamp))
         };
@@ -296,8 +297,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
       List<ImmobilizationS200TableRow> rows = new List<ImmobilizationS200TableRow> {
         new ImmobilizationS200TableRow("Sensorgram type", index => flowCells[index].FlowCellChannels[0].SensorgramType),
         new ImmobilizationS200TableRow("Ligand", index => flowCells[index].FlowCellChannels[0].Ligand),
-        new ImmobilizationS200TableRow("MW (Da)", index => flowCells[index].FlowCellChannels[0].LigandMolecularWeight.Format(ValueFormatType.NoLimitation)),
-        new ImmobilizationS200TableRow("Level (RU)", index => flowCells[index].FlowCellChannels[0].LigandLevel.Format(ValueFormatType.NoLimitation)),
+        new ImmobilizationS200TableRow("MW (Da)", index => ValueFormatter.Format(flowCells[index].FlowCellChannels[0].LigandMolecularWeight, ValueFormatType.NoRounding)),
+        new ImmobilizationS200TableRow("Level (RU)", index => ValueFormatter.Format(flowCells[index].FlowCellChannels[0].LigandLevel, ValueFormatType.NoRounding)),
         new ImmobilizationS200TableRow("Run name", index => flowCells[index].FlowCellChannels[0].ImmobilizationRunName),
         new ImmobilizationS200TableRow(flowCells[0].FlowCellChannelsTimestampHeaderText, index => FormatDate(flowCells[index].FlowCellChannels[0].Timestamp))
       };
@@ -407,7 +408,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
     private void AddSeparatorSlide(string text) {
       IPresentationSlide slide = _doc.AddSlide(LowerPropertyAreaColor);
       slide.Append(new RectangularShape(new Rectangle(0, 231, 567, 77)).WithFillColor(UpperPropertyAreaColor).WithDropShadow(new ShadowEffect(50800, 38100, 5400000)));
-      slide.Append(new RectangularShape(new Rectangle(Margin, 231, 567, 77)).WithContent(new PresentationParagraph().Append(text, FontSeparator), TextBoxAlign.MiddleCenter));
+      slide.Append(new RectangularShape(new Rectangle(Margin, 231, 567, 77)).WithContent(new PresentationParagraph().Append(text, FontSeparator), TextBoxAlign.Center));
     }
 
     /// <summary>
@@ -539,10 +540,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
                 // Status flags
                 int flagSize = 14;
                 // Acceptance flag at the right edge: A in green for pass, R in red otherwise.
-                if (groups[index].Group.AcceptanceState != ReportAcceptanceState.NotDefined) {
+                if (groups[index].Group.AcceptanceState != ReportAcceptanceState.Undecided) {
                   Rectangle statusArea = new Rectangle(extent.Left + extent.Width - flagSize, detailsY, flagSize, flagSize);
-                  TextDescription flagDescription = new TextDescription(FontName, 12, groups[index].Group.AcceptanceState == ReportAcceptanceState.Pass ? System.Drawing.Color.Green : System.Drawing.Color.Red, System.Drawing.FontStyle.Bold);
-                  slide.Append(new RectangularShape(statusArea).WithContent(new PresentationParagraph(TextAlign.Center).Append(groups[index].Group.AcceptanceState == ReportAcceptanceState.Pass ? "A" : "R", flagDescription)));
+                  TextDescription flagDescription = new TextDescription(FontName, 12, groups[index].Group.AcceptanceState == ReportAcceptanceState.Accepted ? System.Drawing.Color.Green : System.Drawing.Color.Red, System.Drawing.FontStyle.Bold);
+                  slide.Append(new RectangularShape(statusArea).WithContent(new PresentationParagraph(TextAlign.Center).Append(groups[index].Group.AcceptanceState == ReportAcceptanceState.Accepted ? "A" : "R", flagDescription)));
                 }
 
                 // Result status icon sits near the left edge on the same line as the acceptance
@@ -814,19 +815,19 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
       }
 
       switch (chart.ChartType) {
-        case ReportChartType.XY:
+        case ReportChartType.Line:
           foreach (ReportCurve c in chart.Curves) {
             series.Add(ChartSeries(c));
             ReportCurveRunSensorgram cs = c as ReportCurveRunSensorgram;
             if (cs != null) {
               if (!thumbnail && cs.IsInjectionsVisible) {
                 // Injection markers share one image per shape and colour through the image list.
-                plotPoints.AddRange(cs.Injections.Select(i => new ChartPlotPoints(i.X, i.Y, images.ImageIndex(ChartPointShape.x, Colors.Black), "")));
+                plotPoints.AddRange(cs.Injections.Select(i => new ChartPlotPoints(i.X, i.Y, images.ImageIndex(ChartPointShape.InjectionMarker, Colors.Black), "")));
               }
 
               if (cs.EpitopeBinning != null) {
                 // Epitope binning is drawn as a black three-point series: start, centre and end.
-                series.Add(new ChartSeries(new List<double> { cs.EpitopeBinning.StartPointX, cs.EpitopeBinning.CenterPointX, cs.EpitopeBinning.EndPointX }, new List<double> { cs.EpitopeBinning.StartPointY, cs.EpitopeBinning.CenterPointY, cs.EpitopeBinning.EndPointY }, System.Drawing.Color.Black));
+                series.Add(new ChartSeries(new List<double> { cs.EpitopeBinning.StartPointX, cs.EpitopeBinning.CenterPointX, cs.EpitopeBinning.EndPointX }, new List<double> { cs.EpitopeBinning.StartPointY, cs.EpitopeBinning.CenterPointY, cs.EpitopeBinning.EndPointY }, System.Drawing.Color.Black, ChartSeriesShape.Line));
               }
             }
 
@@ -841,10 +842,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
                 // Labels point at the centre coordinate of each report point: index i * 4 + 1 in
                 // the flattened list, for example 1, 5, 9.
                 List<ChartSeriesLabel> labels = run.ReportPoints.Select((rp, i) => new ChartSeriesLabel(rp.Label, i * 4 + 1)).ToList();
-                series.Add(new ChartSeries(reportPointX, reportPointY, System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B), ChartSeriesShape.Cross, labels));
+                series.Add(new ChartSeries(reportPointX, reportPointY, System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B), ChartSeriesShape.HighLighted, labels));
               }
               else {
-                series.Add(new ChartSeries(reportPointX, reportPointY, System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B), ChartSeriesShape.Cross));
+                series.Add(new ChartSeries(reportPointX, reportPointY, System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B), ChartSeriesShape.HighLighted));
               }
             }
           }
@@ -856,7 +857,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
           return new ChartShape(chartExtent, ChartAxis(chart.YAxisSetting, thumbnail), ChartAxis(chart.XAxisSetting, thumbnail, thumbnailCaption), series, plotPoints, images.GetImages(_model), chartBoundaries);
         // Polar charts use only the first value of each curve as a single plotted point; curves
         // whose point is NaN are left out.
-        case ReportChartType.Polar:
+        case ReportChartType.Scatter:
           foreach (ReportCurve curve in chart.Curves) {
             double x = curve.XValues[0];
             double y = curve.YValues[0];
@@ -1007,7 +1008,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
         // Column indexes are the data column positions before filtering, so cell lookup still
         // finds the right cell; the acceptance state is found by the row's position in the full
         // grid.
-        List<ITableShapeColumn<ReportTableRow>> columns = dataTable.Grid.Columns.Select((c, i) => new TableColumn(c, i, r => acceptanceStates == null ? AcceptanceState.NotDefined : acceptanceStates[dataTable.Grid.Rows.IndexOf(r)])).Cast<ITableShapeColumn<ReportTableRow>>().Where((c, i) => table.IsColumnSelected(i)).ToList();
+        List<ITableShapeColumn<ReportTableRow>> columns = dataTable.Grid.Columns.Select((c, i) => new TableColumn(c, i, r => acceptanceStates == null ? AcceptanceState.Undecided : acceptanceStates[dataTable.Grid.Rows.IndexOf(r)])).Cast<ITableShapeColumn<ReportTableRow>>().Where((c, i) => table.IsColumnSelected(i)).ToList();
         foreach (List<ReportTableRow> group in Split(rows, rowsPerTable)) {
           IPresentationSlide slide = AddTitledItemSlide(table.Name.ToUpper(), item.Name);
           slide.Append(new TableShape<ReportTableRow>(Margin, TopMargin, columns, group, columnWidths, rowHeight));
@@ -1085,8 +1086,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pr
         }
 
         switch (_acceptanceState(row)) {
-          case AcceptanceState.Pass: return FontTableAccepted;
-          case AcceptanceState.Fail: return FontTableRejected;
+          case AcceptanceState.Accepted: return FontTableAccepted;
+          case AcceptanceState.Rejected: return FontTableRejected;
           default: return FontTableCell;
         }
       }

@@ -4,8 +4,8 @@ using System.Globalization;
 using System.Linq;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
+using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.Template;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport.Template
 {

@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
 
         private static string CreateName(MethodItemType methodItemType)
         {
-            return methodItemType == MethodItemType.ReportToolPresentationSettings
+            return methodItemType == MethodItemType.ExportToPresentation
                 ? "Export to presentation"
                 : "Export to PDF";
         }
