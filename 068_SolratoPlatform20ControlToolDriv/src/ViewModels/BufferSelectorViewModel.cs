@@ -43,22 +43,22 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
             get
             {
                 // Maps the installed selector hardware to the layout the view offers. An unlisted
-                // option falls through to six buffers.
+                // option falls through to all four buffers.
                 switch (_controlSoftware.Buffer.SelectorOption)
                 {
-                    case BufferSelectorOption.SixBottleSys:
-                        return BufferSelectionConfiguration.SixBuffers;
+                    case BufferSelectorOption.Abcd:
+                        return BufferSelectionConfiguration.ABCD;
                         
-                    case BufferSelectorOption.FourDock:
-                        return BufferSelectionConfiguration.FourBuffers;
+                    case BufferSelectorOption.Abc:
+                        return BufferSelectionConfiguration.ABC;
                         
-                    case BufferSelectorOption.TwoDock:
-                        return BufferSelectionConfiguration.TwoBuffers;
-                    case BufferSelectorOption.TwoDockLL:
-                        return BufferSelectionConfiguration.LowerLeftBuffer;
+                    case BufferSelectorOption.Ab:
+                        return BufferSelectionConfiguration.AB;
+                    case BufferSelectorOption.A:
+                        return BufferSelectionConfiguration.A;
                 }
                 // Reached for any selector option outside the four cases above.
-                return BufferSelectionConfiguration.SixBuffers;
+                return BufferSelectionConfiguration.ABCD;
             }
         }
 
@@ -82,21 +82,21 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
         #region Methods
 
         /// <summary>
-        /// Only positions 1 to 4 are accepted. Any other value throws, so a model holding a fifth
-        /// or sixth bottle fails the getter even under a six-buffer layout.
+        /// Only positions 1 to 4 are accepted. Any other value throws, so a model holding None
+        /// fails the getter.
         /// </summary>
         private static BufferSelection TranslateFromBufferPosition(BufferPosition modelBufferPosition)
         {
             switch (modelBufferPosition)
             {
-                case BufferPosition.Buffer1:
-                    return BufferSelection.Buffer1;
-                case BufferPosition.Buffer2:
-                    return BufferSelection.Buffer2;
-                case BufferPosition.Buffer3:
-                    return BufferSelection.Buffer3;
-                case BufferPosition.Buffer4:
-                    return BufferSelection.Buffer4;
+                case BufferPosition.A:
+                    return BufferSelection.A;
+                case BufferPosition.B:
+                    return BufferSelection.B;
+                case BufferPosition.C:
+                    return BufferSelection.C;
+                case BufferPosition.D:
+                    return BufferSelection.D;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(modelBufferPosition), modelBufferPosition, null);
             }
@@ -110,14 +110,14 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
         {
             switch (value)
             {
-                case BufferSelection.Buffer1:
-                    return BufferPosition.Buffer1;
-                case BufferSelection.Buffer2:
-                    return BufferPosition.Buffer2;
-                case BufferSelection.Buffer3:
-                    return BufferPosition.Buffer3;
-                case BufferSelection.Buffer4:
-                    return BufferPosition.Buffer4;
+                case BufferSelection.A:
+                    return BufferPosition.A;
+                case BufferSelection.B:
+                    return BufferPosition.B;
+                case BufferSelection.C:
+                    return BufferPosition.C;
+                case BufferSelection.D:
+                    return BufferPosition.D;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }

@@ -12,7 +12,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 	using Solrato.Platform20.Control.Interfaces;
 	using Solrato.Platform20.Common.Validation;
 	using Solrato.Platform20.Control.ToolDriver.Models;
-	using static Solrato.Platform20.Control.Interfaces.InstrumentDataMonitor;
+	using Solrato.Platform20.Control.Interfaces.InstrumentDataMonitor;
 
 	/// <summary>
 	/// Class PageBaseViewModel
@@ -374,9 +374,9 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 		{
 			get
 			{
-				// Requires both a control-software selector option other than NoSelection and
+				// Requires both a control-software selector option other than None and
 				// model support.
-				return _controlSoftware.Buffer.SelectorOption != BufferSelectorOption.NoSelection && Model.SupportBufferSelection;
+				return _controlSoftware.Buffer.SelectorOption != BufferSelectorOption.None && Model.SupportBufferSelection;
 			}
 		}
 

@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 			if (preRun.ContainsErrors)
 			{
 				_dialogService.ShowMessageBoxError("The method prerun failed. Please check your input as a first measure. If that does not help, please call service and ask them to check the tool configuration file.");
-				result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+				result.Result = InstrumentActivityRequestResult.ResultType.Error;
 			}
 			else
 			{
@@ -86,7 +86,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 			// The page model sees the outcome whether the failure came from the prerun or from the
 			// start request.
 			Model.RunResultType = result.Result;
-			if (result.Result == InstrumentActivityRequestResult.ResultType.Failure)
+			if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
 			{
 				// On failure no activity event will match this request, so the handlers are
 				// dropped at once rather than left attached.
@@ -239,7 +239,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 				RemoveCurrentNotification();
 				// add user input required notification to notification manager
 				// but only if user has not gone back to the root page
-				if (e.Activity.State == InstrumentActivityState.StoppedRequiringInteraction &&
+				if (e.Activity.State == InstrumentActivityState.Stopped &&
 					!(_stateContext.CurrentPageBase is RunPage))
 				{
 					CreateUserInputRequiredNotification();

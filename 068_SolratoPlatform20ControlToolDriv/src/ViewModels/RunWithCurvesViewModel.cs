@@ -60,7 +60,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 			if (ControlSoftware.PreRunMethod(startCurveRunEventArgs.MdlCode).ContainsErrors)
 			{
 				DialogService.ShowMessageBoxError("The method prerun failed. Please check your input as a first measure. If that does not help, please call service and ask them to check the tool configuration file.");
-				result.Result = InstrumentActivityRequestResult.ResultType.Failure;
+				result.Result = InstrumentActivityRequestResult.ResultType.Error;
 			}
 			else
 			{
@@ -92,7 +92,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 					startCurveRunEventArgs.StateContext.RunName, _methodTemplate, Guid.Empty,
 					null, this, false, false, startCurveRunEventArgs.AllowStartWithoutChip, startCurveRunEventArgs.StateContext.RuntimePredictor, startCurveRunEventArgs.StateContext.AdditionalRunDescription);
 
-				if (result.Result == InstrumentActivityRequestResult.ResultType.Failure)
+				if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
 				{
 					DialogService.ShowMessageBoxError(result.ErrorText);
 				}

@@ -10,13 +10,13 @@ using Solrato.Platform20.Common.Notifications;
 using Solrato.Platform20.Common.Positioning.RackPositions;
 using Solrato.Platform20.Common.Resources.Components.Masthead;
 using Solrato.Platform20.Common.SecurityManagement;
+using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
 using Solrato.Platform20.Control.ApplicationManagement;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrumentActivity;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
-using Solrato.Platform20.Control.Interfaces.MultiSystem.Needles.Data;
 using Solrato.Platform20.Control.Interfaces.MultiSystem.Tool.Data;
 using Solrato.Platform20.Control.Interfaces.Navigation;
 using Solrato.Platform20.Control.ToolDriver.Models;
@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
             IPipelineStage<RackDefinitions> rackDefinitions,
             IPipelineStage<FullSystemConfiguration> systemConfiguration,
             IRunMethodTemplateProvider runMethodTemplateProvider)
-            : base(null, logHandler)
+            : base(null, CreateServiceLocator(dialogService, logHandler))
         {
             LogHandler = logHandler;
 
@@ -263,7 +263,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 
             // Completion is automatic only for a completed activity on a run page when no user
             // confirmation is required. Otherwise closing is left to the user.
-            if (e.Activity.State == InstrumentActivityState.Completed && !userConfirmationBeforeClose)
+            if (e.Activity.State == InstrumentActivityState.Ready && !userConfirmationBeforeClose)
             {
                 if (currentToolDriverNavigationStepViewModel.Content is RunPageViewModel ||
                     currentToolDriverNavigationStepViewModel.Content is RunWithCurvesViewModel)
@@ -314,12 +314,20 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
         /// Builds a maintenance template from the tool data. The single service-mode flag controls
         /// both running and viewing.
         /// </summary>
+        private static IServiceLocator CreateServiceLocator(IDialogService dialogService, ILogHandler logHandler)
+        {
+            var serviceLocator = new InjectableServiceLocator();
+            serviceLocator.Add(dialogService);
+            serviceLocator.Add(logHandler);
+            return serviceLocator;
+        }
+
         internal static MethodTemplate GetMethodTemplate(ToolData toolData)
         {
             var methodTemplate = new MethodTemplate
             {
                 Name = toolData.Id,
-                MethodTemplateType = MethodTemplateType.Maintenance,
+                MethodTemplateType = MethodTemplateType.Tool,
                 Description = toolData.ToolInformationData.Name,
                 Definition = toolData.OriginalFileContent,
                 IsServiceModeRequiredToRun = toolData.ToolPresentationData.IsServiceModeRequired,

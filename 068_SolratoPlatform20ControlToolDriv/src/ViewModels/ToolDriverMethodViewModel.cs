@@ -9,15 +9,12 @@ using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Print;
 using Solrato.Platform20.Common.Resources.Components.Masthead;
-using Solrato.Platform20.Common.Resources.Tools.Icons;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
 using Solrato.Platform20.Control.ApplicationManagement;
 using Solrato.Platform20.Control.Common.Dialogs;
-using Solrato.Platform20.Control.Common.Model.Enums;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.ToolDriver.Models;
-using Solrato.Platform20.Control.ToolDriver.States;
 using Solrato.Platform20.Control.ToolDriverPresentation.Factory;
 using Solrato.Platform20.DAL.Entity.Models;
 
@@ -44,7 +41,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
         {
             // True only for the two Solrato service levels. It is false while the control
             // software is null, which includes after disposal.
-            get { return _controlSoftware?.ServiceMode == ServiceModeLevel.Solrato || _controlSoftware?.ServiceMode == ServiceModeLevel.SolratoAndSupport; }
+            get { return _controlSoftware?.ServiceMode == ServiceModeLevel.Service || _controlSoftware?.ServiceMode == ServiceModeLevel.Internal; }
         }
 
         private IDialogService DialogService { get; }
@@ -60,6 +57,49 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
         private SolratoSessionInfo Session { get; }
 
         public INavigator Navigator { get; }
+
+        /// <summary>
+        /// Builds the tool's model for this request, the state context on the tool's first page
+        /// and the navigation steps of the tool's page sequence.
+        /// </summary>
+        public ToolDriverMethodViewModel(Solrato.Platform20.Control.Interfaces.MultiSystem.Tool.Data.ToolData toolData, MethodTemplate methodTemplate, Guid toolRequestId, IControlSoftware controlSoftware,
+            Solrato.Platform20.Control.Interfaces.Navigation.IMainNavigationControl mainNavigationControl, Solrato.Platform20.Common.Notifications.NotificationManager notificationManager, ToolDriverManager toolDriverManager,
+            CommonViewModelManager commonViewModelManager, IZoomControl zoom, IDialogService dialogService, Solrato.Platform20.Common.Logging.ILogHandler logHandler,
+            AssayManager assayManager, SolratoSessionInfo session, INavigator navigator, Solrato.Platform20.Common.Positioning.RackPositions.RackDefinitions rackDefinitions,
+            Solrato.Platform20.Common.Positioning.RackPositions.MultiNeedle needles, IRunMethodTemplateProvider runMethodTemplateProvider)
+            : base(methodTemplate, mainNavigationControl)
+        {
+            _currentToolRequestId = toolRequestId;
+            _controlSoftware = controlSoftware;
+            _notificationManager = notificationManager;
+            _toolDriverManager = toolDriverManager;
+            _runMethodTemplateProvider = runMethodTemplateProvider;
+            ControlSoftware = controlSoftware;
+            CommonViewModelManager = commonViewModelManager;
+            Zoom = zoom;
+            DialogService = dialogService;
+            LogHandler = logHandler;
+            AssayManager = assayManager;
+            Session = session;
+            Navigator = navigator;
+            _pageViewModelFactory = new PageViewModelFactory(rackDefinitions, controlSoftware, dialogService, logHandler);
+
+            ToolDriverModel = new ToolDriverModel(toolData, toolRequestId, controlSoftware.Buffer.SelectorOption, 0,
+                controlSoftware.GetDefaultBufferPositionForActivity(toolRequestId), logHandler, controlSoftware.InstrumentType);
+            DisplayName = ToolDriverModel.Name;
+
+            var firstPage = ToolDriverModel.PageTable[ToolDriverModel.PageTable.Keys.First(key => key.StartsWith(ToolDriverModel.CurrentPageSequence, StringComparison.OrdinalIgnoreCase))].FirstOrDefault();
+            StateContext = new ToolDriver.Factory.StateContext(ToolDriverModel, firstPage, _pageViewModelFactory.RackDefinitionList, needles, null, controlSoftware, dialogService);
+            StateContext.RunStateEventHandler += RunReadyEventHandler;
+            _controlSoftware.ServiceModeChanged += ControlSoftwareOnServiceModeChanged;
+
+            ShowNextStepCommand = new Solrato.Platform20.Common.Commands.DelegateCommand(ShowNextStep, CheckShowNextStep);
+            ShowPreviousStepCommand = new Solrato.Platform20.Common.Commands.DelegateCommand(ShowPreviousStep, CheckShowPreviousStep);
+            ShowCloseCommand = new Solrato.Platform20.Common.Commands.DelegateCommand(ClosePages);
+            ShowAllMdlCommand = new Solrato.Platform20.Common.Commands.DelegateCommand(ShowAllMdlCode);
+
+            InitializeNavigationPages();
+        }
 
         /// <summary>
         /// Rebuilds the steps after the current options page. Pages from the earlier selection are
@@ -118,7 +158,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
             if (CurrentStep.Content.Model is RunPage)
             {
                 // A run page unlocks Next only after its run reaches Completed.
-                if (StateContext.CurrentRunState == RunState.Completed)
+                if (StateContext.CurrentRunState == RunState.Ready)
                 {
                     return true;
                 }
@@ -434,7 +474,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
             bool isRunPage = CurrentStep.Content is RunPageViewModel;
             // Moves on automatically when a run completes on a plain run page that is not the last
             // step. Run-with-curves pages and the final step stay where they are.
-            if (StateContext.CurrentRunState == RunState.Completed && isRunPage && CurrentStep.Index < NavigationSteps.Count)
+            if (StateContext.CurrentRunState == RunState.Ready && isRunPage && CurrentStep.Index < NavigationSteps.Count)
             {
                 LastRunStep = CurrentStep;
                 ShowNextStep();

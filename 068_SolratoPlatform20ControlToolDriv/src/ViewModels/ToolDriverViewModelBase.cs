@@ -9,7 +9,6 @@ using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Control.Common.GxP;
 using Solrato.Platform20.Control.Interfaces.Navigation;
 using Solrato.Platform20.Control.ToolDriver.Factory;
-using Solrato.Platform20.Control.ToolDriver.Helper;
 using Solrato.Platform20.Control.ToolDriver.Models;
 
 namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels

@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
             {
                 throw new System.ArgumentNullException(nameof(rackDefinition));
             }
-            var rack = rackDefinition.CreateRack();
+            var rack = new Rack(rackDefinition);
             var position = rack.GetVial(positionRows.First().Position.Position);
             // Volumes are summed over every row at the position. When the total is above zero, the
             // vial's minimum volume is added, so rows of 20 and 30 with a minimum of 10 show "60".

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
 
         public GenericPlateViewModel Microplate { get { return _microplate; } }
 
-        public int MicroplateTextBoxSize => MicroplateSize - 35;
+        public int MicroplateTextBoxSize => Microplate?.MicroplateTextBoxSize ?? 0;
 
         /// <summary>
         /// A plate counts as used only when at least one rack type can be selected for it.
@@ -38,12 +38,12 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
         public bool IsPlateUsed => AvailableMicroplateTypes != null && AvailableMicroplateTypes.Count > 0;
 
         /// <summary>
-        /// Uses the first rack type that is not None and falls back to Microplate; this word is
+        /// Uses the first rack type that is not None and falls back to Sample; this word is
         /// used in the error message.
         /// </summary>
-        private RackType RackType => AvailableMicroplateTypes.FirstOrDefault(r => r.RackType != RackType.None)?.RackType ?? RackType.Microplate;
+        private RackType RackType => AvailableMicroplateTypes.FirstOrDefault(r => r.RackType != RackType.None)?.RackType ?? RackType.Sample;
 
-        private string PlateTypeName => RackType == RackType.Microplate ? "plate" : "rack";
+        private string PlateTypeName => RackType == RackType.Sample ? "plate" : "rack";
 
         public string AutomationId => $"ToolDriver.Plate{_plateIndex+1}";
 

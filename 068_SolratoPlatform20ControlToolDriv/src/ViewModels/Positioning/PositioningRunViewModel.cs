@@ -16,7 +16,6 @@ using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.ToolDriver.Models;
 using Solrato.Platform20.Control.ToolDriver.Positioning;
 using Solrato.Platform20.Control.ToolDriverPresentation.Views;
-using Viking.TypedExpressions;
 
 namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioning
 {
@@ -27,7 +26,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
     /// </summary>
     public class PositioningRunViewModel : PageBaseViewModel, IPrintable, IToolPositioningCallback
     {
-        private readonly IEnumerable<Common.Positioning.RackPositions.RackDefinition> _rackTypes;
+        private readonly IEnumerable<RackDefinition> _rackTypes;
         private string _selectedTrayName;
         private readonly IDialogService _dialogService;
         private bool _disposed;
@@ -74,7 +73,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
 
                 // The microplate types chosen on both plates are carried over, so switching
                 // shelves keeps the user's plate types instead of resetting them.
-                var previouslySelectedMicroplateTypes = new List<Common.Positioning.RackPositions.RackDefinition>
+                var previouslySelectedMicroplateTypes = new List<RackDefinition>
                 {
                   Trays[0].Plates[0].SelectedMicroplateType,
                   Trays[0].Plates[1].SelectedMicroplateType
@@ -101,7 +100,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
 
         public bool IsServiceMode
         {
-            get { return _controlSoftware.ServiceMode == ServiceModeLevel.Service || _controlSoftware.ServiceMode == ServiceModeLevel.Expert; }
+            get { return _controlSoftware.ServiceMode == ServiceModeLevel.Service || _controlSoftware.ServiceMode == ServiceModeLevel.Internal; }
         }
 
         public bool HasMultipleTrays
@@ -115,7 +114,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
                 return _controlSoftware?.Instrument?.MaxChannels == 1;
             }
         }
-        public PositioningRunViewModel(ToolDriver.Models.PositioningPage model, IEnumerable<Common.Positioning.RackPositions.RackDefinition> rackTypes, IControlSoftware controlSoftware,
+        public PositioningRunViewModel(ToolDriver.Models.PositioningPage model, IEnumerable<RackDefinition> rackTypes, IControlSoftware controlSoftware,
                                        IDialogService dialogService) : base(model, controlSoftware)
         {
             _controlSoftware.ServiceModeChanged += ServiceModeChanged;
@@ -315,7 +314,8 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
             }
             
             // Every used position must exist in the new rack before the volumes are checked.
-            if (!usedPositionsOnRack.All(newRackDefinition.HasDefiningVial))
+            var definingPositions = new Rack(newRackDefinition).PositioningDefiningVials.Select(v => v.Position).ToList();
+            if (!usedPositionsOnRack.All(definingPositions.Contains))
             {
                 return false;
             }
@@ -339,12 +339,12 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
             HotelPosition vialPosition;
             int volumeToAdd;
             var rack = new Rack(newRackDefinition);
-            Vial newVial = new Vial();
+            Vial newVial;
             foreach (var (key, value) in previousVolumesPerVial)
             {
                 vialPosition = key;
                 volumeToAdd = value;
-                if (!rack.TryGetVial(vialPosition.Position, out newVial))
+                if (!rack.TryGetVial(vialPosition.Position.ToString(), out newVial))
                 {
                     return false;
                 }
@@ -396,7 +396,9 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
                 // The widest row sets the column count; only 8 adds columns 2 to 8, so any other
                 // width above 1 gets header cells without data cells.
                 int maxNumberOfChannels = plateTableViewModel.RowsViewModel.Rows.Aggregate(0,(a, r) => Math.Max(a, r.NumberOfChannels ));
-                var plateNameParagraph = PrintFactory.GetNewParagraph(bold: true, underline:true);
+                var plateNameParagraph = PrintFactory.GetNewParagraph();
+                plateNameParagraph.FontWeight = FontWeights.Bold;
+                plateNameParagraph.TextDecorations = TextDecorations.Underline;
                 plateNameParagraph.Inlines.Add(plateTableViewModel.PlateName);
 
                 var plateNameRow = new TableRow();

@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
     {
         public List<PlateViewModel> Plates { get; }
 
-        public TrayViewModel(ToolDriver.Models.PositioningPage modelPositioningPage, IPlateViewModelFactory plateFactory, int trayIndex, IEnumerable<Common.Positioning.RackPositions.RackDefinition> rackTypes, PositioningRunViewModel positioningRunViewModel, IList<Common.Positioning.RackPositions.RackDefinition> selectedMicroplateTypes = null)
+        public TrayViewModel(ToolDriver.Models.PositioningPage modelPositioningPage, IPlateViewModelFactory plateFactory, int trayIndex, IEnumerable<RackDefinition> rackTypes, PositioningRunViewModel positioningRunViewModel, IList<RackDefinition> selectedMicroplateTypes = null)
         {
             // A missing list or a short list gives null for that plate, meaning no previous type
             // is carried over.
@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
             var selectedMicroplateType2 = selectedMicroplateTypes != null && selectedMicroplateTypes.Count > 1 ? selectedMicroplateTypes[1] : null;
 
             // Listed once so the two filters below do not enumerate the source twice.
-            var rackTypesList = rackTypes as IList<Common.Positioning.RackPositions.RackDefinition> ?? rackTypes.ToList();
+            var rackTypesList = rackTypes as IList<RackDefinition> ?? rackTypes.ToList();
 
             // Supported rack names match definition file names ignoring case; each plate offers
             // only its own rack's supported types.
