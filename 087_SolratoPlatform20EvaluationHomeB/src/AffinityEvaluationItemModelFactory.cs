@@ -1,5 +1,4 @@
 using ExpRmaxCalcInterfaces = Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCalculation.Interfaces;
-using IEvaluationItemModelFactory = Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings.IEvaluationItemModelFactory;
 
 namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 {

@@ -27,7 +27,6 @@ using Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.EvaluationMe
 using Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.EvaluationMethodDialog;
 using Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.Template;
 using Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactory;
-using Solrato.Platform20.Evaluation.PlotBusiness.Model.Marker.Manager;
 using Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.Models;
 using Solrato.Platform20.Evaluation.ReportDataExport.ExportService;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models;
@@ -227,7 +226,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 
 		public ReportPointTableFactory CreateExportReportPointTableFactory()
 		{
-			return new ReportPointTableFactory(CreateEvaluationSortedCurveProvider(), _dataProvider.SingleRunAndChannelChecker, ConcentrationUnitDisplayNameProvider);
+			return new ReportPointTableFactory(CreateEvaluationSortedCurveProvider().SortedCurves);
 		}
 
 		public EvaluationSortedCurveProvider CreateEvaluationSortedCurveProvider()
@@ -373,7 +372,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 				return;
 			}
 
-			MarkerManager.RemoveMarkerModelAndDispose(evaluationItemModel.MarkerModel);
+			MarkerManager.RemoveMarkerModel(evaluationItemModel.MarkerModel);
 			CurveFilterManager.Remove(evaluationItemModel.Id);
 		}
 
@@ -386,7 +385,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 				if (Children[i] == evaluationItemModel)
 				{
 					RemoveChildAt(i);
-					MarkerManager.RemoveMarkerModelAndDispose(evaluationItemModel.MarkerModel);
+					MarkerManager.RemoveMarkerModel(evaluationItemModel.MarkerModel);
 
 					LogAddRemoveEvalItem(evaluationItemModel, false, true);
 				}
@@ -434,12 +433,9 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 			return message;
 		}
 
-		/// <summary>
-		/// Passing null asks each item about all of its results.
-		/// </summary>
 		public bool HasPendingResultUpdates
 		{
-			get { return EvaluationItemModels.Any(i => i.HasPendingResultUpdates(null)); }
+			get { return EvaluationItemModels.Any(i => i.HasPendingResultUpdates); }
 		}
 
 		/// <summary>
@@ -586,7 +582,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 
 			if (IsDualInjectionUsedInAnyReportPointDefinition(reportPointDefinitionsModel))
 			{
-				features.Add(new InjectionFeature(InjectionFeatureValue.DualInjection));
+				features.Add(new InjectionFeature(InjectionFeatureValue.Dual));
 			}
 
 			return features;
@@ -607,9 +603,9 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 
 			InjectionDataModelType[] injectionDataModelTypes = dataProvider.CreateAvailableInjectionTypesAndSubInjections().Select(i => i.InjectionTypeAndSubInjection.InjectionType).ToArray();
 
-			if (injectionDataModelTypes.Any(injType => injType == InjectionDataModelType.Mutual))
+			if (injectionDataModelTypes.Any(injType => injType == InjectionDataModelType.Dual))
 			{
-				features.Add(new InjectionFeature(InjectionFeatureValue.DualInjection));
+				features.Add(new InjectionFeature(InjectionFeatureValue.Dual));
 			}
 
 			return features;
@@ -617,7 +613,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 
 		private static bool IsDualInjectionUsedInAnyReportPointDefinition(ReportPointDefinitionsModel reportPointDefinitionsModel)
 		{
-			return reportPointDefinitionsModel.ReportPointDefinitions.Any(rpd => rpd.InjectionType == InjectionDataModelType.Mutual && rpd.IsUsed);
+			return reportPointDefinitionsModel.ReportPointDefinitions.Any(rpd => rpd.InjectionType == InjectionDataModelType.Dual && rpd.IsUsed);
 		}
 
 		/// <summary>
@@ -644,8 +640,8 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 			// run is not among the run metadata.
 			var isLegacyFamilyTypeMap = _dataProvider.EvaluationPropertiesDataProvider.RunMetadataModels.ToDictionary(r => r.RunId, r => r.InstrumentType.IsLegacy1NeedleFamilyType());
 			// True only when a curve comes from a legacy one-needle family run and has an
-			// injection with a solvent control type.
-			return _dataProvider.CurveProvider.IncludedCurves.Any(c => isLegacyFamilyTypeMap[c.CurveOrigin.RunId] && c.InjectionModels.Any(i => i.IsAnyControlTypeFromTypePattern(ControlDataModelType.Solvent)));
+			// injection of a solvent correction type.
+			return _dataProvider.CurveProvider.IncludedCurves.Any(c => isLegacyFamilyTypeMap[c.CurveOrigin.RunId] && c.InjectionModels.Any(i => i.InjectionType == InjectionDataModelType.SolventCorrectionClassic || i.InjectionType == InjectionDataModelType.SolventCorrectionStepwise));
 		}
 
 		/// <summary>
@@ -657,24 +653,24 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 		}
 
 		/// <summary>
-		/// Solvent correction is applied with the current curve filters, and the step returns
+		/// Solvent correction is performed, marking curves outside the correction range, and the step returns
 		/// false.
 		/// </summary>
 		public bool ApplyEvaluationMethodStep2SolventCorrection()
 		{
-			SolventCorrectionModel.ApplySolventCorrection(CurveFilterManager);
+			SolventCorrectionModel.PerformSolventCorrection(SolventCorrectionMarkerMode.MarkCurvesOutsideCorrectionRange);
 			return false;
 		}
 
 		/// <summary>
-		/// Items are processed one at a time, in child order. Each item's sequence finishes before
-		/// the next one starts, and all of them share the current template logger.
+		/// Item models here build no template sequence of their own (their view models do), so each
+		/// item runs the empty sequence.
 		/// </summary>
 		public async Task ApplyEvaluationMethodStep3EvaluationItems()
 		{
 			foreach (EvaluationItemModel evaluationItemModel in EvaluationItemModels)
 			{
-				await evaluationItemModel.CreateEvaluationTemplateSequence(EvaluationTemplateLogger).Run();
+				await EmptyEvaluationTemplateSequence.Instance.Run();
 			}
 		}
 

@@ -25,11 +25,11 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
             {
                 if (!isGxPEvaluation && !isGxPEvaluationItem)
                 {
-                    LockState = GxPLockState.Unlocked;
+                    LockState = GxPLockState.Lockable;
                 }
                 if (isGxPEvaluation && !isGxPEvaluationItem)
                 {
-                    LockState = GxPLockState.NotLockable;
+                    LockState = GxPLockState.None;
                 }
                 if (isGxPEvaluation && isGxPEvaluationItem)
                 {
@@ -45,7 +45,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
                 // Outside GxP mode, any GxP flag throws, so only NotLockable can result here.
                 if (!isGxPEvaluation && !isGxPEvaluationItem)
                 {
-                    LockState = GxPLockState.NotLockable;
+                    LockState = GxPLockState.None;
                 }
                 else
                 {
@@ -67,13 +67,13 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
         {
             if (isGxPMode)
             {
-                LockState = isGxPEvaluation ? GxPLockState.Locked : GxPLockState.Unlocked;
+                LockState = isGxPEvaluation ? GxPLockState.Locked : GxPLockState.Lockable;
             }
             else
             {
                 if (!isGxPEvaluation)
                 {
-                    LockState = GxPLockState.NotLockable;
+                    LockState = GxPLockState.None;
                 }
                 else
                 {
@@ -84,7 +84,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 
         public static GxPFeature CreateNonGxPFeature()
         {
-            return new GxPFeature(GxPLockState.NotLockable);
+            return new GxPFeature(GxPLockState.None);
         }
 
         private GxPFeature(GxPLockState lockState)
@@ -99,7 +99,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
         /// </summary>
         public bool IsLockable
         {
-            get { return LockState == GxPLockState.Unlocked || LockState == GxPLockState.Locked; }
+            get { return LockState == GxPLockState.Lockable || LockState == GxPLockState.Locked; }
         }
 
         public bool IsLocked

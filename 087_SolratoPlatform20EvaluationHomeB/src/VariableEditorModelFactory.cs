@@ -1,6 +1,6 @@
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.VariableEdit;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Providers;
-using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
+using static Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.CycleDataModel;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.VariableEdit;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Features;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
     /// </summary>
     public class VariableEditorModelFactory
     {
-        private readonly IAuditTrailLogger _auditTrailLogger;
+        private readonly EvaluationManagement.AuditTrail.IAuditTrailLogger _auditTrailLogger;
         private readonly bool _isSingleChannel;
         private readonly bool _rMaxStepPurposeAvailable;
         private readonly bool _calibrationStepPurposeAvailable;
@@ -25,9 +25,9 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
 
         public VariableEditorModelFactory(IFeatureManager featureManager, IAuditTrailLogger auditTrailLogger, bool isSingleChannel)
         {
-            _auditTrailLogger = auditTrailLogger;
+            _auditTrailLogger = new AuditTrailLoggerAdapter(auditTrailLogger);
             _isSingleChannel = isSingleChannel;
-            _rMaxStepPurposeAvailable = featureManager.IsAvailableFeature(VariableEditorFeatureValue.RMax);
+            _rMaxStepPurposeAvailable = featureManager.IsAvailableFeature(VariableEditorFeatureValue.RMaxControl);
             _calibrationStepPurposeAvailable = featureManager.IsAvailableFeature(VariableEditorFeatureValue.Calibration);
             // Channel normalization is never feature-enabled for single-channel data, though it
             // can still be listed if curves already use it.
@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
         internal VariableEditor.Models.VariablesModel Create(VariableEdits variableEdits, VariableEditEntity variableEditEntity, IVariablesModelCallback callback, IGxPFeature gxPFeature)
         {
             var availableStepPurposes = AvailableStepPurposes(variableEdits).ToList();
-            return new VariableEditor.Models.VariablesModel(variableEdits, variableEditEntity, availableStepPurposes, callback, gxPFeature, _auditTrailLogger, _isSingleChannel);
+            return new VariableEditor.Models.VariablesModel(variableEdits, variableEditEntity, availableStepPurposes, callback, gxPFeature, _auditTrailLogger);
         }
 
         /// <summary>
@@ -51,14 +51,14 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
         /// </summary>
         private IEnumerable<StepPurposeDataModelType> AvailableStepPurposes(VariableEdits variableEdits)
         {
-            yield return StepPurposeDataModelType.ConcentrationSeries;
-            yield return StepPurposeDataModelType.Solvent;
-            yield return StepPurposeDataModelType.BufferSeries;
-            yield return StepPurposeDataModelType.Screening;
-            if (IsRMaxControlAvailableOrUsed(variableEdits)) yield return StepPurposeDataModelType.RMax;
-            yield return StepPurposeDataModelType.Regeneration;
+            yield return StepPurposeDataModelType.None;
+            yield return StepPurposeDataModelType.Startup;
+            yield return StepPurposeDataModelType.SolventCorrection;
+            yield return StepPurposeDataModelType.Analysis;
+            if (IsRMaxControlAvailableOrUsed(variableEdits)) yield return StepPurposeDataModelType.RmaxControl;
+            yield return StepPurposeDataModelType.Conditioning;
             yield return StepPurposeDataModelType.Immobilization;
-            yield return StepPurposeDataModelType.DMSO;
+            yield return StepPurposeDataModelType.General;
             if (IsCalibrationAvailableOrUsed(variableEdits)) yield return StepPurposeDataModelType.Calibration;
             if (IsChannelNormalizationAvailableOrUsed(variableEdits)) yield return StepPurposeDataModelType.ChannelNormalization;
         }
@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models
             if (_rMaxStepPurposeAvailable)
                 return true;
 
-            return IsStepPurposeUsed(variableEdits, StepPurposeDataModelType.RMax);
+            return IsStepPurposeUsed(variableEdits, StepPurposeDataModelType.RmaxControl);
         }
 
         private bool IsCalibrationAvailableOrUsed(VariableEdits variableEdits)

@@ -22,6 +22,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments;
 using Solrato.Platform20.Evaluation.EvaluationManagement.InjectionAssignments.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item.DataProviders;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Interfaces;
+using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerAssignment;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Manager;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
@@ -47,10 +48,11 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
         private readonly IDespiker _despiker;
         private readonly bool _isGxPMode;
         private readonly bool _isGxPEvaluation;
-        private readonly IAuditTrailLogger _auditTrailLogger;
+        private readonly EvaluationManagement.AuditTrail.IAuditTrailLogger _auditTrailLogger;
         private readonly IAffinityEvaluationItemModelFactory _affinityEvaluationItemModelFactory;
         private readonly IMachineLearningForEvaluationItemDataManager _machineLearningForEvaluationDataManager;
         private readonly IIntelligentAnalysisDebugConfiguration _intelligentAnalysisDebugConfiguration;
+        private readonly IMachineLearningConfiguration _machineLearningConfiguration;
         private readonly IXyValuesBeforeDespikingProvider _xyValuesBeforeDespikingProvider;
         private readonly IClassificationInfoProvider _classificationInfoProvider;
         private readonly IConcentrationUnitProvider _concentrationUnitProvider;
@@ -94,13 +96,11 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
             // Feature availability is read once here and fixed into the injection assignments
             // provider, so a licence change after construction does not alter which assignments it
             // produces.
-            var isKineticsFeaturesAvailable = featureManager.IsAvailableFeature(InjectionFeatureValue.Kinetics);
-            var isAffinityFeaturesAvailable = featureManager.IsAvailableFeature(InjectionFeatureValue.Affinity);
+            var isDualInjectionFeatureAvailable = featureManager.IsAvailableFeature(InjectionFeatureValue.Dual);
             // One run curves provider is shared by the standard and the epitope binning assignment
             // providers, so both read the same runs from the evaluation data.
             var runCurvesProvider = new RunCurvesProvider(evaluationData);
-            _injectionAssignmentsProvider = new InjectionAssignmentsProvider(runCurvesProvider, isKineticsFeaturesAvailable,
-                isAffinityFeaturesAvailable);
+            _injectionAssignmentsProvider = new InjectionAssignmentsProvider(runCurvesProvider, isDualInjectionFeatureAvailable);
             // Assignments are computed before the provider is registered with the updater, so
             // items created right after construction already see current assignments.
             _injectionAssignmentsProvider.UpdateInjectionAssignments();
@@ -119,13 +119,14 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
             _despiker = despiker;
             _isGxPMode = isGxPMode;
             _isGxPEvaluation = isGxPEvaluation;
-            _auditTrailLogger = auditTrailLogger;
+            _auditTrailLogger = new AuditTrailLoggerAdapter(auditTrailLogger);
             // The affinity factory receives this instance before the remaining fields are
             // assigned. It must not call back into this factory from its constructor, or it would
             // find those fields still null.
             _affinityEvaluationItemModelFactory = new AffinityEvaluationItemModelFactory(this);
             _machineLearningForEvaluationDataManager = machineLearningForEvaluationDataManager;
             _intelligentAnalysisDebugConfiguration = intelligentAnalysisDebugConfiguration;
+            _machineLearningConfiguration = new MachineLearningConfiguration(intelligentAnalysisDebugConfiguration.AutoExportTrainPredict, intelligentAnalysisDebugConfiguration.DistinctDistanceToTrainingDataProbabilities);
             _xyValuesBeforeDespikingProvider = xyValuesBeforeDespikingProvider;
             _classificationInfoProvider = classificationInfoProvider;
 
@@ -144,11 +145,11 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
         /// used with the loaded data is reported separately by IsEpitopeBinningItemEnabled.
         /// </summary>
         public bool IsPredictionModelsItemAvailable
-            => FeatureManager.IsAvailableFeature(MachineLearningFeatureValue.Prediction_Models);
+            => FeatureManager.IsAvailableFeature(MachineLearningFeatureValue.PredictionModelsEditor);
 
-        public bool IsConcentrationItemAvailable => FeatureManager.IsAvailableFeature(ConcentrationFeatureValue.Unknown);
+        public bool IsConcentrationItemAvailable => FeatureManager.IsAvailableFeature(ConcentrationFeatureValue.EvaluationItem);
 
-        public bool IsEpitopeBinningItemAvailable => FeatureManager.IsAvailableFeature(EpitopeBinningFeatureValue.Sequential);
+        public bool IsEpitopeBinningItemAvailable => FeatureManager.IsAvailableFeature(EpitopeBinningFeatureValue.EvaluationItem);
 
         /// <summary>
         /// True only when the runs in the evaluation data suit epitope binning. This is independent
@@ -167,8 +168,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
             {
                 var model = EpitopeBinningModelFactory.CreateEpitopeBinningModelWithDefaultValues(EvaluationData,
                     _epitopeBinningInjectionAssignmentsProvider, CurveFilterManager, _markerModelFactory,
-                    ReportPointGenerator, _despiker, gxPFeature, _auditTrailLogger, _concentrationUnitProvider,
-                    _concentrationUnitDisplayNameProvider, _xyValuesBeforeDespikingProvider);
+                    ReportPointGenerator, _despiker, gxPFeature, _auditTrailLogger);
                 Callback.AddNewEvaluationItem(model, "Epitope binning");
                 return model;
             }
@@ -176,7 +176,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
             {
                 var model = ConcentrationModelFactory.CreateConcentrationModelWithDefaultValues(EvaluationData,
                     CurveFilterManager, _injectionAssignmentsProvider, _markerModelFactory, gxPFeature,
-                    _auditTrailLogger, _concentrationUnitProvider, _concentrationUnitDisplayNameProvider);
+                    _auditTrailLogger);
                 Callback.AddNewEvaluationItem(model, "Concentration");
                 return model;
             }
@@ -184,8 +184,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
             {
                 var model = SensorgramModelFactory.CreateSensorgramModelWithDefaultValues(EvaluationData,
                     _injectionAssignmentsProvider, CurveFilterManager,
-                    _markerModelFactory, FeatureManager, ReportPointGenerator, _despiker, gxPFeature, _auditTrailLogger,
-                    _concentrationUnitProvider, _concentrationUnitDisplayNameProvider, _xyValuesBeforeDespikingProvider);
+                    _markerModelFactory, FeatureManager, ReportPointGenerator, _despiker, gxPFeature, _auditTrailLogger);
                 Callback.AddNewEvaluationItem(model, "Sensorgram");
                 return model;
             }
@@ -203,9 +202,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
                     CurveFilterManager, FeatureManager,
                     _markerModelFactory, gxPFeature, _auditTrailLogger,
                     _machineLearningForEvaluationDataManager, ReportPointGenerator, _despiker,
-                    _intelligentAnalysisDebugConfiguration, _serviceModeManager, _concentrationUnitProvider,
-                    _concentrationUnitDisplayNameProvider, _xyValuesBeforeDespikingProvider,
-                    _classificationInfoProvider);
+                    _machineLearningConfiguration);
                 Callback.AddNewEvaluationItem(model, "Plot");
                 return model;
             }
@@ -225,9 +222,9 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
             var model = KineticsAffinityModelFactory.KineticsAffinityModelWithDefaultValues(kineticsAffinityPurpose,
                 EvaluationData, _injectionAssignmentsProvider,
                 CurveFilterManager, _markerModelFactory, FitModelCreator, _despiker, gxPFeature, _auditTrailLogger,
-                _concentrationUnitProvider, _concentrationUnitDisplayNameProvider, _affinityEvaluationItemModelFactory,
-                _machineLearningForEvaluationDataManager, _intelligentAnalysisDebugConfiguration,
-                isAffinityRmaxControlModel: false, FeatureManager, _classificationInfoProvider);
+                _affinityEvaluationItemModelFactory,
+                _machineLearningForEvaluationDataManager, _machineLearningConfiguration,
+                createForRmaxControl: false, FeatureManager);
             var defaultName = ToText(kineticsAffinityPurpose);
             Callback.AddNewEvaluationItem(model, defaultName);
             return model;
@@ -243,10 +240,10 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
                 KineticsAffinityPurpose.Affinity,
                 EvaluationData, _injectionAssignmentsProvider,
                 CurveFilterManager, _markerModelFactory, FitModelCreator, _despiker, GxPFeature.CreateNonGxPFeature(),
-                _auditTrailLogger, _concentrationUnitProvider, _concentrationUnitDisplayNameProvider,
+                _auditTrailLogger,
                 _affinityEvaluationItemModelFactory,
-                _machineLearningForEvaluationDataManager, _intelligentAnalysisDebugConfiguration,
-                isAffinityRmaxControlModel: true, FeatureManager, _classificationInfoProvider);
+                _machineLearningForEvaluationDataManager, _machineLearningConfiguration,
+                createForRmaxControl: true, FeatureManager);
             return model;
         }
 
@@ -263,7 +260,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
         {
             switch (defaultPurpose)
             {
-                case KineticsAffinityPurpose.KineticsAndAffinity:
+                case KineticsAffinityPurpose.KineticsAffinity:
                     return "Kinetics and affinity";
                 case KineticsAffinityPurpose.Kinetics:
                     return "Kinetics";
@@ -290,36 +287,32 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
                 case ConcentrationEntity concentrationEntity:
                     return ConcentrationModelFactory.CreateConcentrationModelFromEntity(EvaluationData,
                         _injectionAssignmentsProvider, CurveFilterManager, concentrationEntity, _markerModelFactory,
-                        gxPFeature, _auditTrailLogger, _concentrationUnitProvider, _concentrationUnitDisplayNameProvider);
+                        gxPFeature, _auditTrailLogger);
                 case SensorgramEntity sensorgramEntity:
                     return SensorgramModelFactory.CreateSensorgramModelFromEntity(EvaluationData,
                         _injectionAssignmentsProvider, CurveFilterManager, sensorgramEntity, _markerModelFactory,
-                        FeatureManager, ReportPointGenerator, _despiker, gxPFeature, _auditTrailLogger,
-                        _concentrationUnitProvider, _concentrationUnitDisplayNameProvider, _xyValuesBeforeDespikingProvider);
+                        FeatureManager, ReportPointGenerator, _despiker, gxPFeature, _auditTrailLogger);
                 // Saved kinetics entities are always restored as ordinary items, never as Rmax
                 // control models.
                 case KineticsEntity kineticsEntity:
                     return KineticsAffinityModelFactory.KineticsAffinityModelFromEntity(EvaluationData,
                         _injectionAssignmentsProvider, CurveFilterManager, kineticsEntity, _markerModelFactory,
-                        FitModelCreator, _despiker, gxPFeature, _auditTrailLogger, _concentrationUnitProvider,
-                        _concentrationUnitDisplayNameProvider, _affinityEvaluationItemModelFactory,
-                        _machineLearningForEvaluationDataManager, _intelligentAnalysisDebugConfiguration,
-                        isAffinityRmaxControlModel: false, FeatureManager, _classificationInfoProvider);
+                        FitModelCreator, _despiker, gxPFeature, _auditTrailLogger,
+                        _affinityEvaluationItemModelFactory,
+                        _machineLearningForEvaluationDataManager, _machineLearningConfiguration,
+                        createForRmaxControl: false, FeatureManager);
                 case PlotEntity plotEntity:
                     return PlotModelFactory.CreatePlotModelFromEntity(CurveFilterManager, FeatureManager,
                         EvaluationData, _injectionAssignmentsProvider, plotEntity, _markerModelFactory,
                         gxPFeature, _auditTrailLogger, _machineLearningForEvaluationDataManager,
                         ReportPointGenerator,
-                        _despiker, _intelligentAnalysisDebugConfiguration, _serviceModeManager,
-                        _concentrationUnitProvider, _concentrationUnitDisplayNameProvider, _xyValuesBeforeDespikingProvider,
-                        _classificationInfoProvider);
+                        _despiker, _machineLearningConfiguration);
                 // Restoring uses the epitope binning provider even when it is not valid, because
                 // validity only controls its registration with the updater.
                 case EpitopeBinningEntity epitopeBinningEntity:
                     return EpitopeBinningModelFactory.CreateEpitopeBinningModelFromEntity(EvaluationData,
                         _epitopeBinningInjectionAssignmentsProvider, CurveFilterManager, epitopeBinningEntity,
-                        _markerModelFactory, ReportPointGenerator, _despiker, gxPFeature, _auditTrailLogger,
-                        _concentrationUnitProvider, _concentrationUnitDisplayNameProvider, _xyValuesBeforeDespikingProvider);
+                        _markerModelFactory, ReportPointGenerator, _despiker, gxPFeature, _auditTrailLogger);
                 default:
                     throw new InvalidOperationException();
             }

@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Evaluation.HomeBusiness.Models.EvaluationItemFactor
             }
 
             var markerAssignmentModel = new MarkerAssignmentsModel(markerAssignmentsEntity);
-            return  _markerManager.NewMarkerModel(markerModelOwner, markerAssignmentModel, _curveRelationships, true);
+            return  _markerManager.NewMarkerModel(markerModelOwner, markerAssignmentModel, _curveRelationships);
         }
     }
 }
