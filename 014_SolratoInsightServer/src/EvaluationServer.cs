@@ -1,4 +1,3 @@
-using Solrato.Area3.Utility.Common;
 using Solrato.Automation.Api;
 using Solrato.Automation.Api.Plugin;
 using Solrato.Automation.Api.Plugin.Assay;
@@ -75,7 +74,7 @@ namespace Solrato.Insight.Server
             _exceptionHandler = new ExceptionHandler();
             // The client version reports this application's version together with the current
             // database version, both as seen at construction time.
-            Security = new SolratoSecurity(configuration.DatabaseConnectionString, configuration.LicenseServerAddress, new ClientVersion(ApplicationInfo.CurrentApplication.Info.Version, DatabaseContext.CurrentDatabaseVersion, ClientType.AutomationApi, true));
+            Security = new SolratoSecurity(configuration.DatabaseConnectionString, configuration.LicenseServerAddress, new ClientVersion(ApplicationInfo.CurrentApplication.Info.Version, DatabaseContext.CurrentDatabaseVersion, ClientType.Evaluation, true));
         }
 
         /// <summary>
@@ -91,7 +90,7 @@ namespace Solrato.Insight.Server
 
         /// <summary>
         /// Sets up two files in the expanded log folder. evaluation_common.log takes INFO and
-        /// above, and evaluation_error.log takes only ERROR and above, because OFF is the upper
+        /// above, and evaluation_error.log takes only ERROR and above, because All is the upper
         /// bound in both filters.
         /// </summary>
         private static void SwitchLogManager(InsightServerConfiguration configuration)
@@ -100,12 +99,12 @@ namespace Solrato.Insight.Server
             LogManager.SetSingletonLogManagerForTest(new InsightServerLogManager(
                     new FilterLogger(
                         new RollingFileLogger(Path.Combine(logsDir, "evaluation_common.log")),
-                        LogLevel.INFO,
-                        LogLevel.OFF),
+                        LogLevel.Info,
+                        LogLevel.All),
                     new FilterLogger(
                         new RollingFileLogger(Path.Combine(logsDir, "evaluation_error.log")),
-                        LogLevel.ERROR,
-                        LogLevel.OFF)));
+                        LogLevel.Error,
+                        LogLevel.All)));
         }
 
         /// <summary>
@@ -129,7 +128,7 @@ namespace Solrato.Insight.Server
             catch (SolratoSessionException e)
             {
                 _logger.Error(e);
-                return new GetEvaluationDataResponse { Status = EvaluationRequestResult.SessionError, Error = "Required eLicenses may be invalid, expired, or eLicense server is currently unavailable. Request will not be answered." };
+                return new GetEvaluationDataResponse { Status = EvaluationRequestResult.Error, Error = "Required eLicenses may be invalid, expired, or eLicense server is currently unavailable. Request will not be answered." };
             }
             catch (Exception e)
             {

@@ -32,7 +32,7 @@ namespace Solrato.Insight.Server
             return level >= Min && level <= Max;
         }
 
-        public void Log(string message, LogLevel level = LogLevel.INFO)
+        public void Log(string message, LogLevel level = LogLevel.Info)
         {
             if (IsLevelEnabled(level))
             {

@@ -9,7 +9,6 @@ using Solrato.Insight.Server.ApiPlugin.Evaluation;
 using Solrato.Insight.Server.Configuration;
 using Solrato.Insight.Server.HttpPlugin;
 using Solrato.Insight.Server.Observability;
-using Solrato.Platform20.AssayManagement.Data;
 using Solrato.Platform20.Common;
 using Solrato.Platform20.Common.Concurrency;
 using Solrato.Platform20.Common.Extensions;
@@ -18,6 +17,7 @@ using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.SecurityManagement.Authentication;
 using Solrato.Platform20.Common.SecurityManagement.Models;
 using Solrato.Platform20.DAL.Entity.Models;
+using ApplicationInfo = Solrato.Platform20.Common.ApplicationInfo;
 
 namespace Solrato.Insight.Server
 {
@@ -84,24 +84,24 @@ namespace Solrato.Insight.Server
             var databaseConfig = TryGetDatabaseConfiguration(configuration.DatabaseConnectionString);
             var maximumTokenValidTime = configuration.MaximumTokenValidTime;
 
-            Logger.Log("", LogLevel.LogAlways);
-            Logger.Log("", LogLevel.LogAlways);
-            Logger.Log("#########################################################", LogLevel.LogAlways);
-            Logger.Log($"### Starting new Solrato Insight API Server session", LogLevel.LogAlways);
-            Logger.Log($"### Version: {ApplicationInfo.CurrentApplication.Info.Version}", LogLevel.LogAlways);
-            Logger.Log($"### Server User: {Environment.UserDomainName}\\{Environment.UserName}", LogLevel.LogAlways);
-            Logger.Log($"### License server: {configuration.LicenseServerAddress}", LogLevel.LogAlways);
+            Logger.Log("", LogLevel.Fatal);
+            Logger.Log("", LogLevel.Fatal);
+            Logger.Log("#########################################################", LogLevel.Fatal);
+            Logger.Log($"### Starting new Solrato Insight API Server session", LogLevel.Fatal);
+            Logger.Log($"### Version: {ApplicationInfo.CurrentApplication.Info.Version}", LogLevel.Fatal);
+            Logger.Log($"### Server User: {Environment.UserDomainName}\\{Environment.UserName}", LogLevel.Fatal);
+            Logger.Log($"### License server: {configuration.LicenseServerAddress}", LogLevel.Fatal);
             if (databaseConfig == null)
             {
-                Logger.Log($"### Database: <Invalid connection string>", LogLevel.LogAlways);
+                Logger.Log($"### Database: <Invalid connection string>", LogLevel.Fatal);
             }
             else
             {
-                Logger.Log($"### Database: {databaseConfig.ServerName} - [{databaseConfig.DatabaseName}]", LogLevel.LogAlways);
+                Logger.Log($"### Database: {databaseConfig.ServerName} - [{databaseConfig.DatabaseName}]", LogLevel.Fatal);
             }
 
-            Logger.Log($"### Maximum token lifetime: {maximumTokenValidTime}", LogLevel.LogAlways);
-            Logger.Log($"#########################################################", LogLevel.LogAlways);
+            Logger.Log($"### Maximum token lifetime: {maximumTokenValidTime}", LogLevel.Fatal);
+            Logger.Log($"#########################################################", LogLevel.Fatal);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace Solrato.Insight.Server
             // Any parse failure becomes null, so callers must check for null rather than catch.
             try
             {
-                return DatabaseConnectionSettings.FromConnectionString("Alias", "System.Data.SqlClient", DatabaseAuthenticationType.SqlServerAuthentication, databaseConnectionString);
+                return DatabaseConnectionSettings.FromConnectionString("Alias", "System.Data.SqlClient", DatabaseAuthenticationType.SqlAuthentication, databaseConnectionString);
             }
             catch (Exception)
             {
@@ -126,11 +126,11 @@ namespace Solrato.Insight.Server
             var checkOutResult = ecosystem.Licensing.TryConnectAndCheckOutLicenses(new LicenseConfiguration(Configuration.LicenseServerAddress, new[] { SolratoLicense.DataIntegration }));
             if (checkOutResult)
             {
-                Logger.Log("Licenses successfully checked out", LogLevel.LogAlways);
+                Logger.Log("Licenses successfully checked out", LogLevel.Fatal);
             }
             else
             {
-                Logger.Log(checkOutResult.Error.CreateErrorMessage(Configuration.LicenseServerAddress), LogLevel.LogAlways);
+                Logger.Log(checkOutResult.Error.CreateErrorMessage(Configuration.LicenseServerAddress), LogLevel.Fatal);
 
                 // Throws, so the return below is only reached after a successful checkout.
                 LogStartupFailureAndThrow();
@@ -145,7 +145,7 @@ namespace Solrato.Insight.Server
         private void LogStartupFailureAndThrow()
         {
             var errorString = $"Failed to start server due to faulty configuration or issues with licensing or database. See prior log messages for details.";
-            Logger.Log(errorString, LogLevel.LogAlways);
+            Logger.Log(errorString, LogLevel.Fatal);
             Logger.Dispose();
             Dispose();
 
@@ -200,13 +200,13 @@ namespace Solrato.Insight.Server
                 licenseResult = ecosystem.Licensing.TestConnectionAndLicenseAvailability(new LicenseConfiguration(Configuration.LicenseServerAddress, new List<SolratoLicense> { SolratoLicense.DataIntegration }));
                 if (!licenseResult.IsSuccessful)
                 {
-                    Logger.Log($"Licensing issue: {licenseResult.CreateErrorMessage(Configuration.LicenseServerAddress)}", LogLevel.LogAlways);
+                    Logger.Log($"Licensing issue: {licenseResult.CreateErrorMessage(Configuration.LicenseServerAddress)}", LogLevel.Fatal);
                 }
             }
             catch (Exception ex)
             {
                 licenseResult = new LicenseConnectionTestResult(ex.GetMessageIncludingInnerExceptionMessages());
-                Logger.Log($"Licensing issue: {ex.GetMessageIncludingInnerExceptionMessages()}", LogLevel.LogAlways);
+                Logger.Log($"Licensing issue: {ex.GetMessageIncludingInnerExceptionMessages()}", LogLevel.Fatal);
             }
 
             var hasRequiredRoles = true;
@@ -217,7 +217,7 @@ namespace Solrato.Insight.Server
                 var databaseSettings = TryGetDatabaseConfiguration(Configuration.DatabaseConnectionString);
                 if (databaseSettings == null)
                 {
-                    Logger.Log("Failed database connection: Invalid connection string. Please review the connection string in the configuration app.", LogLevel.LogAlways);
+                    Logger.Log("Failed database connection: Invalid connection string. Please review the connection string in the configuration app.", LogLevel.Fatal);
 
                     // An unparseable connection string ends validation early, so the role checks
                     // are skipped, but the license result has already been logged.
@@ -228,7 +228,7 @@ namespace Solrato.Insight.Server
                 databaseConnectSuccess = databaseResult.IsSuccess;
                 if (!databaseResult.IsSuccess)
                 {
-                    Logger.Log($"Failed database connection: {databaseResult.Exception.SourceException.GetMessageIncludingInnerExceptionMessages()}", LogLevel.LogAlways);
+                    Logger.Log($"Failed database connection: {databaseResult.Exception.SourceException.GetMessageIncludingInnerExceptionMessages()}", LogLevel.Fatal);
                 }
 
                 // Null roles leave hasRequiredRoles true; in that case the connection result alone
@@ -242,17 +242,17 @@ namespace Solrato.Insight.Server
                     if (!rolesList.Contains("SolratoAPIServerRunner"))
                     {
                         hasRequiredRoles = false;
-                        Logger.Log("Database user role: User don't have role SolratoAPIServerRunner mapped to the database login.", LogLevel.LogAlways);
+                        Logger.Log("Database user role: User don't have role SolratoAPIServerRunner mapped to the database login.", LogLevel.Fatal);
                     }
                     if (!Role.NonGxpRoles.Any(rolesList.Contains))
                     {
                         hasRequiredRoles = false;
-                        Logger.Log($"Database user role: User must have at least one of the following roles mapped: [{string.Join(", ", Role.NonGxpRoles)}].", LogLevel.LogAlways);
+                        Logger.Log($"Database user role: User must have at least one of the following roles mapped: [{string.Join(", ", Role.NonGxpRoles)}].", LogLevel.Fatal);
                     }
                     if (!Role.GxpRoles.Any(rolesList.Contains))
                     {
                         hasRequiredRoles = false;
-                        Logger.Log($"Database user role: User must have at least one of the following roles mapped: [{string.Join(", ", Role.GxpRoles)}].", LogLevel.LogAlways);
+                        Logger.Log($"Database user role: User must have at least one of the following roles mapped: [{string.Join(", ", Role.GxpRoles)}].", LogLevel.Fatal);
                     }
                 }
             }
@@ -260,7 +260,7 @@ namespace Solrato.Insight.Server
             {
                 hasRequiredRoles = false;
                 databaseConnectSuccess = false;
-                Logger.Log($"Failed database connection: {ex.GetMessageIncludingInnerExceptionMessages()}", LogLevel.LogAlways);
+                Logger.Log($"Failed database connection: {ex.GetMessageIncludingInnerExceptionMessages()}", LogLevel.Fatal);
             }
 
             // Startup needs all three conditions. Any exception in the database block clears both
@@ -280,7 +280,7 @@ namespace Solrato.Insight.Server
             DatabaseAuthenticationResult dbAuthenticationResult = null;
             for (int repetition = 0; repetition < retryCount; repetition++)
             {
-                dbAuthenticationResult = ecosystem.Database.TryConnectToDatabase(new ClientVersion(appVersion, dbUpdateVersion, ClientType.Server, true), dbConnectionSettings, SecurityHandler.CredentialsOfCurrentUser());
+                dbAuthenticationResult = ecosystem.Database.TryConnectToDatabase(new ClientVersion(appVersion, dbUpdateVersion, ClientType.Default, true), dbConnectionSettings, SecurityHandler.CredentialsOfCurrentUser());
                 // A remote or long-running server fails at once, with no wait.
                 if (dbAuthenticationResult.IsSuccess || !shouldWaitForSqlStartup)
                 {
@@ -288,7 +288,7 @@ namespace Solrato.Insight.Server
                 }
 
                 // Just restarted when SQL Server is installed. Wait for a while and try again.
-                Logger.Log($"Failed to connect to local database (attempt {repetition + 1}/{retryCount}) after server restart, giving SQL Server {SecondsToWaitForSqlStartup} seconds to start up before retrying again...", LogLevel.LogAlways);
+                Logger.Log($"Failed to connect to local database (attempt {repetition + 1}/{retryCount}) after server restart, giving SQL Server {SecondsToWaitForSqlStartup} seconds to start up before retrying again...", LogLevel.Fatal);
                 Thread.Sleep(TimeSpan.FromSeconds(SecondsToWaitForSqlStartup));
             }
 
@@ -316,15 +316,15 @@ namespace Solrato.Insight.Server
         /// </summary>
         private List<ServerProtocol<ISolratoEvaluation>> LoadProtocols(string pluginsDirectory, ISolratoEvaluation evaluation, ObservabilityManager apiLogManager)
         {
-            Logger.Log("Initial startup successful!", LogLevel.LogAlways);
-            Logger.Log("Loading protocols and initiating operations, see protocol logs for more info", LogLevel.LogAlways);
+            Logger.Log("Initial startup successful!", LogLevel.Fatal);
+            Logger.Log("Loading protocols and initiating operations, see protocol logs for more info", LogLevel.Fatal);
 
             // This instance is only used for its Name, which becomes the log subfolder:
             // <LogFolder>\<Name>\solrato_insight_api_http_protocol_log.log.
             var httpProtocol = new InsightServerHttpProtocol();
             return new List<ServerProtocol<ISolratoEvaluation>>
             {
-                new ServerProtocol<ISolratoEvaluation>(new InsightServerHttpProtocol(), evaluation, apiLogManager, new ServerProtocolParameters(null, Configuration.ProtocolFolder, new RollingFileLogger(Path.Combine(Environment.ExpandEnvironmentVariables(Configuration.LogFolder), httpProtocol.Name, ProtocolLogFileName)), Configuration.MaximumTokenValidTime, AvailableEndpoints.Actions | AvailableEndpoints.History))
+                new ServerProtocol<ISolratoEvaluation>(new InsightServerHttpProtocol(), evaluation, apiLogManager, new ServerProtocolParameters(null, Configuration.ProtocolFolder, new RollingFileLogger(Path.Combine(Environment.ExpandEnvironmentVariables(Configuration.LogFolder), httpProtocol.Name, ProtocolLogFileName)), Configuration.MaximumTokenValidTime, AvailableEndpoints.Functional | AvailableEndpoints.Observability))
             };
         }
 
@@ -385,7 +385,7 @@ namespace Solrato.Insight.Server
                     }
                     catch (Exception ex)
                     {
-                        Logger.Log($"Exception when disposing protocol {protocol.Name}:{Environment.NewLine}{ex.GetMessageIncludingInnerExceptionMessages()}", LogLevel.LogAlways);
+                        Logger.Log($"Exception when disposing protocol {protocol.Name}:{Environment.NewLine}{ex.GetMessageIncludingInnerExceptionMessages()}", LogLevel.Fatal);
                     }
                 }
             }

@@ -47,42 +47,42 @@ namespace Solrato.Insight.Server
 
             private ILogger CommonLog { get; }
 
-            public bool IsDebugEnabled => CommonLog.IsLevelEnabled(LogLevel.DEBUG);
+            public bool IsDebugEnabled => CommonLog.IsLevelEnabled(LogLevel.Debug);
 
-            public bool IsInfoEnabled => CommonLog.IsLevelEnabled(LogLevel.INFO);
+            public bool IsInfoEnabled => CommonLog.IsLevelEnabled(LogLevel.Info);
 
-            public bool IsWarnEnabled => CommonLog.IsLevelEnabled(LogLevel.WARN);
+            public bool IsWarnEnabled => CommonLog.IsLevelEnabled(LogLevel.Warning);
 
-            public bool IsErrorEnabled => CommonLog.IsLevelEnabled(LogLevel.ERROR);
+            public bool IsErrorEnabled => CommonLog.IsLevelEnabled(LogLevel.Error);
 
             /// <summary>
-            /// Fatal corresponds to EMERGENCY.
+            /// Fatal corresponds to LogLevel.Fatal.
             /// </summary>
-            public bool IsFatalEnabled => CommonLog.IsLevelEnabled(LogLevel.EMERGENCY);
+            public bool IsFatalEnabled => CommonLog.IsLevelEnabled(LogLevel.Fatal);
 
             public void Debug(object message)
             {
-                Log(CommonLog, message, LogLevel.DEBUG);
+                Log(CommonLog, message, LogLevel.Debug);
             }
 
             public void Info(object message)
             {
-                Log(CommonLog, message, LogLevel.INFO);
+                Log(CommonLog, message, LogLevel.Info);
             }
 
             public void Warn(object message)
             {
-                Log(CommonLog, message, LogLevel.WARN);
+                Log(CommonLog, message, LogLevel.Warning);
             }
 
             public void Error(object message)
             {
-                Log(CommonLog, message, LogLevel.ERROR);
+                Log(CommonLog, message, LogLevel.Error);
             }
 
             public void Fatal(object message)
             {
-                Log(CommonLog, message, LogLevel.EMERGENCY);
+                Log(CommonLog, message, LogLevel.Fatal);
             }
 
             private static void Log(ILogger log, object message, LogLevel level)

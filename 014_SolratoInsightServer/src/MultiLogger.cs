@@ -31,7 +31,7 @@ namespace Solrato.Insight.Server
             return false;
         }
 
-        public void Log(string message, LogLevel level = LogLevel.INFO)
+        public void Log(string message, LogLevel level = LogLevel.Info)
         {
             foreach (var logger in Loggers)
             {

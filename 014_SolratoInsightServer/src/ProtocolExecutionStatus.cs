@@ -1,6 +1,5 @@
 using System;
 
-using ApiEventLogType = Solrato.Insight.Api.Current.ApiEventLogType;
 
 namespace Solrato.Insight.Server
 {

@@ -56,7 +56,7 @@ namespace Solrato.Insight.Server
 
         private LogFile CurrentLogFile { get; set; }
 
-        public void Log(string message, LogLevel level = LogLevel.INFO)
+        public void Log(string message, LogLevel level = LogLevel.Info)
         {
             if (DisposedFlag.IsSet)
             {

@@ -67,7 +67,7 @@ namespace Solrato.Insight.Server
                     return status;
                 }
 
-                Logger.Log($"Protocol '{Name}' Initialized", LogLevel.CRIT);
+                Logger.Log($"Protocol '{Name}' Initialized", LogLevel.Fatal);
 
                 status = await RunAsync();
                 return status;
@@ -76,7 +76,7 @@ namespace Solrato.Insight.Server
             {
                 Logger.Log(
                     $"[RUNTIME ERROR]: {exception.GetMessageIncludingInnerExceptionMessages()}{Environment.NewLine}{exception.StackTrace}",
-                    LogLevel.FATAL);
+                    LogLevel.Fatal);
                 return new ProtocolExecutionStatus(Protocol.Name, ProtocolStatus.RuntimeError, exception);
             }
         }
@@ -92,14 +92,14 @@ namespace Solrato.Insight.Server
             }
             catch (OperationCanceledException)
             {
-                Logger.Log("Orderly shutdown requested by server", LogLevel.CRIT);
+                Logger.Log("Orderly shutdown requested by server", LogLevel.Fatal);
                 return ProtocolExecutionStatus.OrderlyShutdown(Protocol.Name);
             }
             catch (Exception exception)
             {
                 Logger.Log(
                     $"[RUNTIME ERROR]: {exception.GetMessageIncludingInnerExceptionMessages()}{Environment.NewLine}{exception.StackTrace}",
-                    LogLevel.FATAL);
+                    LogLevel.Fatal);
                 return new ProtocolExecutionStatus(Protocol.Name, ProtocolStatus.RuntimeError, exception);
             }
         }
@@ -115,7 +115,7 @@ namespace Solrato.Insight.Server
             {
                 Logger.Log(
                     $"[INITIALIZATION ERROR]: {exception.GetMessageIncludingInnerExceptionMessages()}{Environment.NewLine}{exception.StackTrace}",
-                    LogLevel.FATAL);
+                    LogLevel.Fatal);
                 return new ProtocolExecutionStatus(Protocol.Name, ProtocolStatus.InitializationError, exception);
             }
         }
@@ -126,7 +126,7 @@ namespace Solrato.Insight.Server
             // Dispose cancels it.
             if (message is {})
             {
-                Logger.Log($"[FATAL ERROR]: {message}", LogLevel.FATAL);
+                Logger.Log($"[FATAL ERROR]: {message}", LogLevel.Fatal);
                 // TrySetResult keeps the first outcome; a later Dispose cannot turn a reported
                 // error into an orderly shutdown.
                 ProtocolExecutionResult.TrySetResult(

@@ -50,13 +50,13 @@ namespace Solrato.Insight.Server
             var licenseResult = new SolratoSystemTester().TestLicenseServerConnection(new LicenseConfiguration(LicenseServerAddress, new SolratoLicense[] { SolratoLicense.DataIntegration }));
             if (!licenseResult)
             {
-                logger.Log("License Server Issue - " + licenseResult.ErrorMessage, LogLevel.LogAlways);
+                logger.Log("License Server Issue - " + licenseResult.ErrorMessage, LogLevel.Fatal);
             }
 
             var dbResult = SolratoSystemTester.TestDatabaseConnection(ConnectionString, ClientVersionModel);
             if (!dbResult)
             {
-                logger.Log("Database Issue - " + dbResult.ErrorMessage, LogLevel.LogAlways);
+                logger.Log("Database Issue - " + dbResult.ErrorMessage, LogLevel.Fatal);
             }
 
             // True only if both the license server and the database test succeed.

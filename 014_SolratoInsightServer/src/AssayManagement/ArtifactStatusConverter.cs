@@ -25,11 +25,11 @@ namespace Solrato.Insight.Server.AssayManagement
 
         private static Dictionary<ArtifactStatus, RegulatedEvaluationStatus> _artifactStatusMap = new Dictionary<ArtifactStatus, RegulatedEvaluationStatus>()
         {
-            { ArtifactStatus.DRAFT, RegulatedEvaluationStatus.DRAFT },
-            { ArtifactStatus.PENDING_RELEASE, RegulatedEvaluationStatus.PENDING_RELEASE },
-            { ArtifactStatus.RELEASED, RegulatedEvaluationStatus.RELEASED },
-            { ArtifactStatus.SUPERSEDED, RegulatedEvaluationStatus.SUPERSEDED },
-            { ArtifactStatus.ARCHIVED, RegulatedEvaluationStatus.ARCHIVED },
+            { ArtifactStatus.None, RegulatedEvaluationStatus.NotApplicable },
+            { ArtifactStatus.Draft, RegulatedEvaluationStatus.Draft },
+            { ArtifactStatus.PendingSignature, RegulatedEvaluationStatus.PendingSignature },
+            { ArtifactStatus.Released, RegulatedEvaluationStatus.Released },
+            { ArtifactStatus.Rejected, RegulatedEvaluationStatus.Rejected },
         };
     }
 }

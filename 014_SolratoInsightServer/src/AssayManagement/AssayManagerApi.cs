@@ -19,6 +19,7 @@ using Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers;
 using Solrato.Platform20.DAL.Entity.Models;
 using SearchItemType = Solrato.Platform20.Common.AssayManagement.Business.AssayManager.SearchItemType;
 using Version = Solrato.Insight.Api.Current.Assay.Version;
+using PublishedProcedure = Solrato.Platform20.DAL.Entity.Models.PublishedProcedure;
 
 namespace Solrato.Insight.Server.AssayManagement
 {
@@ -109,7 +110,7 @@ namespace Solrato.Insight.Server.AssayManagement
             else if (item is RunBrowseDataDal runItem)
             {
                 // HasValue is the same test IsRunFromPublishedProcedure uses, so GxP details
-                // appear exactly for items typed RunFromRegulatedProcedure.
+                // appear exactly for items typed RegulatedRun.
                 if (runItem.PublishedProcedureId.HasValue)
                 {
                     var info = new GxPInformation()
@@ -190,7 +191,7 @@ namespace Solrato.Insight.Server.AssayManagement
 
             if (from.RunMethod)
             {
-                result.Add(SearchItemType.RunMethod);
+                result.Add(SearchItemType.Method);
             }
 
             if (from.Evaluation)
@@ -229,7 +230,7 @@ namespace Solrato.Insight.Server.AssayManagement
             switch (from)
             {
                 case RunBrowseDataDal _:
-                    return IsRunFromPublishedProcedure(from) ? AssayItemType.RunFromRegulatedProcedure : AssayItemType.Run;
+                    return IsRunFromPublishedProcedure(from) ? AssayItemType.RegulatedRun : AssayItemType.Run;
                 case EvaluationBrowseDataDal _:
                     return IsRegulatedEvaluation(from) ? AssayItemType.RegulatedEvaluation : AssayItemType.Evaluation;
                 case RunMethodBrowseDataDal _:
@@ -298,7 +299,7 @@ namespace Solrato.Insight.Server.AssayManagement
                     var predicates = PredicateBuilder.MakePredicates(searchParameters, InstrumentTypeFamilies.AllInstrumentTypes);
                     var reader = new SearchReader(db);
                     var items = reader.GetSearchResults(
-                        PagedListSortColumnDal.Date,
+                        PagedListSortColumnDal.ModifiedDate,
                         true,
                         predicates.RunPredicate,
                         predicates.MethodPredicate,
@@ -345,7 +346,7 @@ namespace Solrato.Insight.Server.AssayManagement
                     var predicates = PredicateBuilder.MakePredicates(searchParameters, InstrumentTypeFamilies.AllInstrumentTypes);
                     var reader = new SearchReader(db);
                     var items = reader.GetSearchResults(
-                        PagedListSortColumnDal.Date,
+                        PagedListSortColumnDal.ModifiedDate,
                         true,
                         predicates.RunPredicate,
                         predicates.MethodPredicate,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Linq;
 using Solrato.Platform20.Common.AssayManagement.Interfaces;
 using Solrato.Platform20.DAL.Entity.Models;
@@ -17,11 +18,13 @@ namespace Solrato.Insight.Server.AssayManagement
     {
         public GxpDataContext(DatabaseContext databaseContext)
         {
+            Context = databaseContext;
             PublishedProcedureService = new PublishedProcedureService(databaseContext);
             RegulatedEvaluationService = new RegulatedEvaluationStatusReader(databaseContext);
             ProcedureVersionService = new PublishedProcedureVersionStatusService(databaseContext);
         }
 
+        private DatabaseContext Context { get; }
         private PublishedProcedureService PublishedProcedureService { get; }
         private RegulatedEvaluationStatusReader RegulatedEvaluationService { get; }
         private PublishedProcedureVersionStatusService ProcedureVersionService { get; }
@@ -38,11 +41,21 @@ namespace Solrato.Insight.Server.AssayManagement
                 return;
             }
 
-            Procedures = PublishedProcedureService.GetAllProcedures().ToDictionary(proc => proc.PublishedProcedureId);
+            Procedures = GetAllProcedures().ToDictionary(proc => proc.PublishedProcedureId);
             foreach (var kvp in Procedures)
             {
                 ProcedureVersionService.SetPublishedVersionStatus(kvp.Value.PublishedVersions);
             }
+        }
+
+        /// <summary>
+        /// Lazy loading is off, so the folders (for the procedure path) and the versions with
+        /// their creators are loaded into the context together with the procedures.
+        /// </summary>
+        private IEnumerable<PublishedProcedure> GetAllProcedures()
+        {
+            Context.PublishedFolders.Load();
+            return Context.PublishedProcedures.Include(p => p.PublishedVersions.Select(v => v.CreatedBy)).ToList();
         }
 
         public PublishedProcedure GetProcedure(Guid procedureId)

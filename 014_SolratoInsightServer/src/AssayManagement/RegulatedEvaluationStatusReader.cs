@@ -29,7 +29,7 @@ namespace Solrato.Insight.Server.AssayManagement
         public ArtifactStatus ArtifactStatus(IBrowseDataItemDal browseDataItem)
         {
             // The database item is mapped to the common browse model before its status is read.
-            return _artifactSignatureDataProvider.ArtifactStatus(BrowseDataMapper.MapBrowseDataItem(browseDataItem));
+            return _artifactSignatureDataProvider.ArtifactStatus(BrowseDataMapper.MapBrowseDataItem(new PagedList<IBrowseDataItemDal> { TotalCount = 1, Entities = { browseDataItem } }).Entities[0]);
         }
 
         public void Dispose()

@@ -40,7 +40,7 @@ namespace Solrato.Insight.Server.AssayManagement
             var searchParameters = new SearchParameters
             {
                 TypeFilter = AssayItemTypesConverter.ToListOfSearchItemType(request.ItemTypes),
-                GxPItemsMode = GxPItemsMode.AllItems,
+                GxPItemsMode = GxPItemsMode.BothNormalAndGxP,
             };
 
             // An inverted date range is reported as an error, but the dates are still applied
@@ -81,9 +81,8 @@ namespace Solrato.Insight.Server.AssayManagement
             {
                 var type = GetSearchParameterType(parameter.ParameterType);
 
-                // Standard-specifier terms go into ParameterGuids; every other type goes into
-                // Parameters.
-                if (type == SearchParameterType.SpecifierStandard)
+                // Guid terms go into ParameterGuids; every other type goes into Parameters.
+                if (type == SearchParameterType.Guid)
                 {
                     AddParameter(searchParameters.ParameterGuids, parameter, type);
                 }
@@ -102,24 +101,22 @@ namespace Solrato.Insight.Server.AssayManagement
             {
                 case ParameterType.Name:
                     return SearchParameterType.Name;
-                case ParameterType.Label:
-                    return SearchParameterType.Label;
                 case ParameterType.Description:
                     return SearchParameterType.Description;
-                case ParameterType.Comment:
-                    return SearchParameterType.Note;
-                case ParameterType.AssayStep:
-                    return SearchParameterType.AssayStep;
-                case ParameterType.DataSourceName:
-                    return SearchParameterType.DataSourceName;
-                case ParameterType.CapturedBy:
-                    return SearchParameterType.CapturedBy;
-                case ParameterType.SpecifierStandard:
-                    return SearchParameterType.SpecifierStandard;
-                case ParameterType.Default:
-                // Default and any value not listed here search all fields.
+                case ParameterType.Ligand:
+                    return SearchParameterType.Ligand;
+                case ParameterType.Solution:
+                    return SearchParameterType.Solution;
+                case ParameterType.PublishedProcedure:
+                    return SearchParameterType.PublishedProcedure;
+                case ParameterType.Guid:
+                    return SearchParameterType.Guid;
+                case ParameterType.CustomVariableName:
+                    return SearchParameterType.CustomVariableName;
+                case ParameterType.CustomVariableValue:
+                    return SearchParameterType.CustomVariableValue;
                 default:
-                    return SearchParameterType.All;
+                    return SearchParameterType.None;
             }
         }
 

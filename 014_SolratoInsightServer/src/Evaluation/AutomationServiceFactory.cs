@@ -21,6 +21,7 @@ using Solrato.Platform20.Evaluation.ReportDataExport.ExportService;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using ReportEvaluationExportRoot = Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects.EvaluationExportRoot;
+using EvaluationData = Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.EvaluationData;
 
 namespace Solrato.Insight.Server.Evaluation
 {

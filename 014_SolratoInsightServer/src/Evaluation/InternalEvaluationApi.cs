@@ -53,7 +53,7 @@ namespace Solrato.Insight.Server.Evaluation
         private AutomationServiceFactory ServiceFactory { get; }
 
         /// <summary>
-        /// Returns a response with Status EvaluationNotFound and an Error text for every failure,
+        /// Returns a response with Status Error and an Error text for every failure,
         /// including export failures, not only for lookups that miss.
         /// </summary>
         public GetEvaluationDataResponse OpenEvaluationAndGetDataTransferObjects(GetEvaluationDataRequest request)
@@ -300,7 +300,7 @@ namespace Solrato.Insight.Server.Evaluation
             e => e.RunId == runId;
 
         private static GetEvaluationDataResponse CreateGetEvaluationError(string message) =>
-            new GetEvaluationDataResponse { Status = EvaluationRequestResult.EvaluationNotFound, Error = message };
+            new GetEvaluationDataResponse { Status = EvaluationRequestResult.Error, Error = message };
 
         private static GetRunDataResponse CreateGetRunError(string message) =>
             new GetRunDataResponse { Success = false, Error = message };

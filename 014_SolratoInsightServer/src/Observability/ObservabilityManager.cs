@@ -6,6 +6,7 @@ using Solrato.Automation.Framework;
 using Solrato.Insight.Api.Current.Observability;
 using Solrato.Insight.Server.ApiPlugin.Observability;
 using Solrato.Platform20.Common;
+using ApplicationInfo = Solrato.Platform20.Common.ApplicationInfo;
 
 namespace Solrato.Insight.Server.Observability
 {
@@ -21,7 +22,7 @@ namespace Solrato.Insight.Server.Observability
             // Built once, so every heartbeat returns the same status and version object.
             HeartbeatStatus = new HeartbeatResponse
             {
-                ServerStatus = ServerHealthStatus.Normal,
+                ServerStatus = ServerHealthStatus.Running,
                 Version = ApplicationInfo.CurrentApplication.Info.Version.ToString()
             };
             // Environment variables such as %ProgramData% are expanded once here; a null folder

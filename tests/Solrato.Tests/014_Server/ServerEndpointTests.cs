@@ -1,0 +1,190 @@
+#if PART_014_BUILT
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Solrato.Automation.Api;
+using Solrato.Insight.Api.Current.Assay;
+using Solrato.Insight.Api.Current.Evaluation;
+using Solrato.Insight.Api.Current.Observability;
+using Solrato.Insight.Server;
+using Solrato.Insight.Server.ApiPlugin;
+using Solrato.Insight.Server.Configuration;
+using Solrato.Insight.Server.HttpPlugin;
+using Solrato.Insight.Server.Observability;
+using Xunit;
+
+namespace Solrato.Tests.Server
+{
+    /// <summary>
+    /// EvaluationServer switches the process's app config and log manager, so these tests run alone.
+    /// </summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public sealed class ServerCollection : ICollectionFixture<ServerEndpointTests.Server>
+    {
+        public const string Name = "014 Insight server";
+    }
+
+    /// <summary>
+    /// The HTTP protocol initialized as InsightServer does it, with the server's own EvaluationServer and
+    /// ObservabilityManager, on a loopback port; no Windows sign-in, no SQL Server and a refusing licence server.
+    /// The claim-guarded jobs are called through the same invokers their controllers call.
+    /// </summary>
+    [Collection(ServerCollection.Name)]
+    public sealed class ServerEndpointTests
+    {
+        private readonly Server _server;
+
+        public ServerEndpointTests(Server server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public async Task Root_AnswersWithWelcomePage()
+        {
+            var response = await _server.Client.GetAsync("");
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("A Solrato Insight API Server is running here.", await response.Content.ReadAsStringAsync());
+        }
+
+        [Fact]
+        public async Task GetToken_WithoutWindowsSignIn_IsRefused()
+        {
+            var response = await _server.Client.PostAsync("v1/Authenticate/GetToken",
+                new StringContent("{\"UserName\":\"DOMAIN\\\\alice\",\"Password\":\"secret\",\"RequestedMinimumLifetime\":\"01:00:00\"}",
+                    Encoding.UTF8, "application/json"));
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.False((bool)JObject.Parse(await response.Content.ReadAsStringAsync())["CredentialsWereAccepted"]);
+        }
+
+        [Fact]
+        public async Task Heartbeat_ReportsRunningWithVersion()
+        {
+            var result = await Invoke(_server.Observability.GetHeartbeat, new ObservabilityRequest());
+
+            Assert.Equal(ServerHealthStatus.Running, result.ServerStatus);
+            Assert.Equal(Platform20.Common.ApplicationInfo.CurrentApplication.Info.Version.ToString(), result.Version);
+        }
+
+        [Fact]
+        public async Task LogContent_ReturnsServerLogAndReportsMissingFiles()
+        {
+            File.WriteAllText(Path.Combine(_server.Folder, InsightServer.InsightServerLogFileName), "server log line");
+
+            var result = await Invoke(_server.Observability.GetLogFilesContent, new ObservabilityRequest());
+
+            Assert.True(result.ServerLog.Success);
+            Assert.Equal("server log line", result.ServerLog.LogFileContent);
+            Assert.False(result.Success);
+        }
+
+        [Fact]
+        public async Task SearchAssayItem_WithoutSqlServer_ReportsError()
+        {
+            var token = _server.Evaluation.AssayManager.SearchAssay.Invoke(new AssaySearchRequest { SearchParameters = new List<SearchRequestParameter>() });
+
+            Assert.Equal(InvocationStatus.ReportedError, await token.WaitForCompletionAsync());
+            Assert.False(string.IsNullOrEmpty(token.Error.Message));
+        }
+
+        [Fact]
+        public async Task SearchAssayTree_WithoutSqlServer_ReportsError()
+        {
+            var token = _server.Evaluation.AssayManager.SearchAssayTree.Invoke(new AssayTreeSearchRequest
+            {
+                SearchParameters = new AssaySearchRequest { SearchParameters = new List<SearchRequestParameter>() },
+            });
+
+            Assert.Equal(InvocationStatus.ReportedError, await token.WaitForCompletionAsync());
+            Assert.False(string.IsNullOrEmpty(token.Error.Message));
+        }
+
+        [Fact]
+        public async Task ResultsEvaluation_LicenceRefused_AnswersSessionError()
+        {
+            var result = await Invoke(_server.Evaluation.GetEvaluationData, new GetEvaluationDataRequest { EvaluationId = Guid.NewGuid() });
+
+            Assert.Equal(EvaluationRequestResult.Error, result.Status);
+            Assert.Contains("eLicenses", result.Error);
+        }
+
+        [Fact]
+        public async Task ResultsRun_LicenceRefused_AnswersFailure()
+        {
+            var result = await Invoke(_server.Evaluation.GetRunData, new GetRunDataRequest { RunId = Guid.NewGuid() });
+
+            Assert.False(result.Success);
+            Assert.Contains("eLicenses", result.Error);
+        }
+
+        private static async Task<TResult> Invoke<TParameter, TResult>(IFunctionInvocator<TParameter, TResult> invocator, TParameter parameter)
+        {
+            var token = invocator.Invoke(parameter);
+            Assert.Equal(InvocationStatus.Completed, await token.WaitForCompletionAsync());
+            return token.Result;
+        }
+
+        public sealed class Server : IDisposable
+        {
+            private readonly InsightServerHttpProtocol _protocol = new InsightServerHttpProtocol();
+            private readonly RollingFileLogger _protocolLogger;
+
+            public Server()
+            {
+                Folder = Path.Combine(Path.GetTempPath(), "solrato-server-" + Guid.NewGuid().ToString("N"));
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                var uri = new Uri($"http://127.0.0.1:{port}/");
+
+                var configurationFolder = Path.Combine(Folder, "Protocols", "Http");
+                Directory.CreateDirectory(configurationFolder);
+                File.WriteAllText(Path.Combine(configurationFolder, InsightServerHttpProtocol.ConfigurationFileName),
+                    new HttpProtocolConfiguration(uri, Path.Combine(Folder, "Tokens")).GetPersistenceString());
+
+                var configuration = new InsightServerConfiguration("127.0.0.1",
+                    "Data Source=127.0.0.1,1;Initial Catalog=Solrato Insight Database;User ID=sa;Password=none;Connect Timeout=3",
+                    Folder, Folder, TimeSpan.FromHours(1));
+                Evaluation = new EvaluationServer(configuration);
+                Observability = new ObservabilityManager(configuration.LogFolder);
+                _protocolLogger = new RollingFileLogger(Path.Combine(Folder, _protocol.Name, InsightServer.ProtocolLogFileName));
+                _protocol.Initialize(Evaluation, Observability,
+                    new ServerProtocolParameters(null, Folder, _protocolLogger, configuration.MaximumTokenValidTime, AvailableEndpoints.Functional | AvailableEndpoints.Observability));
+                Client = new HttpClient { BaseAddress = uri, Timeout = TimeSpan.FromSeconds(30) };
+            }
+
+            public string Folder { get; }
+
+            public EvaluationServer Evaluation { get; }
+
+            public ObservabilityManager Observability { get; }
+
+            public HttpClient Client { get; }
+
+            public void Dispose()
+            {
+                Client.Dispose();
+                _protocol.Dispose();
+                _protocolLogger.Dispose();
+                try
+                {
+                    Directory.Delete(Folder, true);
+                }
+                catch (IOException)
+                {
+                    // The evaluation log files stay open for the process's lifetime.
+                }
+            }
+        }
+    }
+}
+#endif
