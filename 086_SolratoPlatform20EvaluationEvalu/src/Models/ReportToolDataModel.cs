@@ -2,6 +2,7 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.ReportTool;
 using Solrato.Platform20.Evaluation.ReportDataExport.ExportService;
 using Solrato.Platform20.Evaluation.ReportDataExport.Template;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
 {
@@ -9,7 +10,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models
     /// View over one report export of the entity, chosen by report type; all reads and writes go
     /// straight to that entity export.
     /// </summary>
-    public class ReportToolDataModel
+    public class ReportToolDataModel : IReportToolDataModelForExportModel
     {
         private readonly EvaluationEntity _entity;
 

@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             var evaluationModel = loadedEvaluationAndTemplate.EvaluationModel;
             var evaluationTemplateModel = loadedEvaluationAndTemplate.EvaluationTemplateModel;
             // Listeners are notified before the feature check, so the model counts as loaded even
-            // when the result is MissingFeature.
+            // when the result is UnavailableFeaturesUsed.
             _callback.EvaluationModelLoaded(evaluationModel);
             // The checker has to know the template before the feature check runs, because it
             // reports the template's features as the second owner.
@@ -54,10 +54,10 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
                 _evaluationMethodFeatureChecker.SetEvaluationTemplateForNextUsedFeaturesRequest(evaluationTemplateModel);
                 // The audit logger is returned even on failure, so the caller can log the rejected
                 // load.
-                return new LoadEvaluationResponse(LoadEvaluationResult.MissingFeature, evaluationModel.AuditTrailLogger);
+                return new LoadEvaluationResponse(LoadEvaluationResult.UnavailableFeaturesUsed, evaluationModel.AuditTrailLogger);
             }
 
-            return new LoadEvaluationResponse(LoadEvaluationResult.Ok, evaluationModel.AuditTrailLogger);
+            return new LoadEvaluationResponse(LoadEvaluationResult.OK, evaluationModel.AuditTrailLogger);
         }
 
         [SuppressMessage("ReSharper", "InvertIf")]

@@ -123,7 +123,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             if (sensorgramTemplateModel.SensorgramChartModel.AlignmentsModel.UseYNormalization)
             {
                 // Sensorgram without injection marks (with normalized Y values)
-                usedFeatures.Add(new SensorgramFeature(SensorgramFeatureValue.HideInjectionMarks));
+                usedFeatures.Add(new SensorgramFeature(SensorgramFeatureValue.Normalization));
             }
             
             usedFeatures.AddRange(GetUsedDualInjectionFeaturesFromInjectionAssignment(
@@ -141,19 +141,19 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
         {
             var usedFeatures = new List<Feature>();
 
-            if (plotTemplateModel.GroupingMode == PlotCurveGroupingMode.GroupBySeries)
+            if (plotTemplateModel.GroupingMode == PlotCurveGroupingMode.ChannelByChannel)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.GroupBySeries));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.GroupingChannelVsChannel));
             }
             if (plotTemplateModel.ReportPointAdjustmentModel.BlankSubtractionModel.UseAdjustments)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BlankSubtraction));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.AdjustmentsBlankSubtraction));
             }
-            if (plotTemplateModel.BoundariesSettings.BoundariesMode == BoundariesMode.PValue)
+            if (plotTemplateModel.BoundariesSettings.BoundariesMode == BoundariesMode.CutOffBindingLevelScreen)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.PValueBoundaries));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BoundariesBindingLevelScreenCutOff));
             }
-            if (plotTemplateModel.CurveAnalysisModel.CurveAnalysisMode != CurveAnalysisMode.NoAnalysis)
+            if (plotTemplateModel.CurveAnalysisModel.CurveAnalysisMode != CurveAnalysisMode.None)
             {
                 usedFeatures.Add(new PlotFeature(PlotFeatureValue.CurveAnalysis));
             }
@@ -162,22 +162,22 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             if (plotTemplateModel.BlsMachineLearningModel.ShowGhostCurves ||
                 plotTemplateModel.BlsMachineLearningModel.ShowReferenceCurves)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BlsMachineLearningGhostAndReferenceCurves));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.ReferenceAndTypicalFragmentProfileCurves));
             }
             if (plotTemplateModel.BlsMachineLearningModel.MachineLearningSettingsTemplateModel.UseMachineLearning)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BlsMachineLearningPredictedState));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BinderPrediction));
             }
             // The machine learning API feature depends on a machine learning curve source column
             // being present, independent of whether predictions are switched on.
             if (plotTemplateModel.ColumnsModel.Columns.Any(c =>
                 c is DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot.BlsMachineLearning.BlsMachineLearningCurveSourceEntity))
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BlsMachineLearningApi));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BinderPredictionColumns));
             }
             if (plotTemplateModel.GuiState.ClassificationGuiState.IsVisible)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.ClassificationGuiStateVisible));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.ClassificationPanel));
             }
 
             usedFeatures.AddRange(GetUsedDualInjectionFeaturesFromInjectionAssignment(
@@ -303,20 +303,20 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
                 kineticsAffinityTemplateModel.ThumbnailSettings.ExtrapolateAffinityCurves)
             {
                 usedFeatures.Add(new KineticsAffinityFeature(
-                    KineticsAffinityFeatureValue.ExtrapolateAffinityCurves));
+                    KineticsAffinityFeatureValue.ExtrapolatedCurves));
             }
             if (kineticsAffinityTemplateModel.ShowRmaxExpectedAndExtraCurves ||
                 kineticsAffinityTemplateModel.ThumbnailSettings.ShowRmaxExpectedAndExtraCurves)
             {
                 usedFeatures.Add(new KineticsAffinityFeature(
-                    KineticsAffinityFeatureValue.ShowRmaxExpectedAndExtraCurves));
+                    KineticsAffinityFeatureValue.ExpectedRmaxCurves));
             }
             // Any acceptance state visibility other than Nothing counts as showing the acceptance
             // state.
-            if (kineticsAffinityTemplateModel.VisibleAcceptanceState != VisibleAcceptanceState.Nothing)
+            if (kineticsAffinityTemplateModel.VisibleAcceptanceState != VisibleAcceptanceState.All)
             {
                 usedFeatures.Add(new KineticsAffinityFeature(
-                    KineticsAffinityFeatureValue.ShowAcceptanceState));
+                    KineticsAffinityFeatureValue.QualityPrediction));
             }
             
             return usedFeatures;
@@ -329,19 +329,19 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             if (kineticsAffinityTemplateModel.MachineLearningSettings.UseMachineLearning)
             {
                 usedFeatures.Add(new KineticsAffinityFeature(
-                    KineticsAffinityFeatureValue.KineticsAffinityMachineLearningPredictedState));
+                    KineticsAffinityFeatureValue.ClassificationPanel));
             }
             if (kineticsAffinityTemplateModel.GuiState.ClassificationGuiState.IsVisible)
             {
                 usedFeatures.Add(new KineticsAffinityFeature(
-                    KineticsAffinityFeatureValue.ClassificationGuiStateVisible));
+                    KineticsAffinityFeatureValue.QualityPredictionColumns));
             }
             // The API feature depends on a machine learning result column being chosen in the
             // result table. It does not require predictions to be switched on.
             if (kineticsAffinityTemplateModel.ResultTable.ChosenColumns.OfType<MachineLearningResultColumn>().Any())
             {
                 usedFeatures.Add(new KineticsAffinityFeature(
-                    KineticsAffinityFeatureValue.KineticsAffinityMachineLearningApi));
+                    KineticsAffinityFeatureValue.QualityPredictionColumns));
             }
             
             return usedFeatures;
@@ -352,7 +352,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             var usedFeatures = new List<Feature>();
             
             // A concentration item always needs its item feature, regardless of its settings.
-            usedFeatures.Add(new ConcentrationFeature(ConcentrationFeatureValue.ConcentrationEstimationItem));
+            usedFeatures.Add(new ConcentrationFeature(ConcentrationFeatureValue.EvaluationItem));
             usedFeatures.AddRange(GetUsedDualInjectionFeaturesFromInjectionAssignment(
                 concentrationTemplateModel.VariableAndResponseInjections));
 
@@ -368,7 +368,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             var usedFeatures = new List<Feature>();
 
             usedFeatures.Add(new EpitopeBinningFeature(
-                Solrato.Platform20.Evaluation.EvaluationManagement.Features.EpitopeBinningFeatureValue.EpitopeBinningItem));
+                Solrato.Platform20.Evaluation.EvaluationManagement.Features.EpitopeBinningFeatureValue.EvaluationItem));
 
             return usedFeatures;
         }
@@ -379,13 +379,13 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             var usedFeatures = new List<Feature>();
 
             const Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.InjectionDataModelType usedInjectionDataModelType =
-                Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.InjectionDataModelType.DualInjection;
+                Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.InjectionDataModelType.Dual;
 
             // either the variable injection or the response injection could possibly be the dual injection
             if (variableAndResponseInjectionsModel.VariableInjection.InjectionType == usedInjectionDataModelType ||
                 variableAndResponseInjectionsModel.ResponseInjection.InjectionType == usedInjectionDataModelType)
             {
-                usedFeatures.Add(new InjectionFeature(InjectionFeatureValue.DualInjection));
+                usedFeatures.Add(new InjectionFeature(InjectionFeatureValue.Dual));
             }
             
             return usedFeatures;

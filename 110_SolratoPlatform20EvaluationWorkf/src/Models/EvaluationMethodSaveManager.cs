@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodCreation;

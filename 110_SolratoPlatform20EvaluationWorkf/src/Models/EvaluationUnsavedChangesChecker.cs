@@ -1,5 +1,6 @@
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models;
+using IPendingResultStatusProvider = Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.IPendingResultStatusProvider;
 
 namespace Solrato.Platform20.Evaluation.Workflow.Models
 {
@@ -21,17 +22,17 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             _pendingResultStatusProvider = pendingResultStatusProvider;
         }
 
-        public bool HasUnsavedChanges => _evaluationDataManager.HasUnsavedChanges();
+        public bool HasUnsavedChangesIgnoreReportExportSettings => _evaluationDataManager.HasUnsavedChanges();
 
-        public bool HasUnsavedEvaluationVersion => HasUnsavedChanges || HasDraftVersion;
+        public bool HasUnsavedEvaluationVersion => HasUnsavedChangesIgnoreReportExportSettings || HasDraftVersion;
 
         /// <summary>
         /// A null status provider counts as no pending updates, so the checker works without one.
         /// </summary>
         public PendingResultUpdatesStatus PendingResultUpdatesPreventingExportStatus =>
             _pendingResultStatusProvider != null && _pendingResultStatusProvider.HasPendingResultUpdates
-                ? PendingResultUpdatesStatus.PendingUpdatesExists
-                : PendingResultUpdatesStatus.NoPendingUpdates;
+                ? PendingResultUpdatesStatus.PendingResultUpdates
+                : PendingResultUpdatesStatus.None;
 
         /// <summary>
         /// Outside a GxP published procedure this always reports saved, so unsaved work never
@@ -43,18 +44,18 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             get
             {
                 if (_isGxpPublishedProcedure == false)
-                    return UnsavedChangesStatus.EvaluationSaved;
+                    return UnsavedChangesStatus.None;
 
-                if (HasUnsavedChanges)
+                if (HasUnsavedChangesIgnoreReportExportSettings)
                     return UnsavedChangesStatus.UnsavedChanges;
 
                 if (HasDraftVersion)
-                    return UnsavedChangesStatus.DraftVersion;
+                    return UnsavedChangesStatus.UnsavedVersionChanges;
 
-                return UnsavedChangesStatus.EvaluationSaved;
+                return UnsavedChangesStatus.None;
             }
         }
 
-        private bool HasDraftVersion => _evaluationDataManager.HasDraftVersion;
+        public bool HasDraftVersion => _evaluationDataManager.HasDraftVersion;
     }
 }

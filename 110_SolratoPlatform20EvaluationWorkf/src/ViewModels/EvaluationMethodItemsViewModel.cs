@@ -7,6 +7,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels {
     using System.Linq.Expressions;
 
     using Common.AssayManagement.Business;
+    using Common.AssayManagement.Business.AssayManager;
     using Common.AssayManagement.Enums;
     using Common.AssayManagement.Models;
     using Common.AssayManagement.Models.BrowseData;
@@ -14,7 +15,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels {
     using Common.Commands;
     using Common.DialogService;
     using Common.Services;
-    using Common.SecurityManagement.Authentication;
+    using Common.SecurityManagement;
 
     using Models;
 
@@ -35,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels {
                 AssayManager assayManager,
                 IDialogService dialogService,
                 IProgressService progressService,
-                ISecurityHandler securityHandler,
+                SolratoSessionInfo securityHandler,
                 bool enableDoubleClickOpen,
                 IEvaluationMethodSelectionCallback evaluationMethodSelectionCallback,
                 PredefinedMethodFileSaver methodSaver,
@@ -57,7 +58,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels {
             FolderItemsGridViewModel.ShowExtraColumns = false;
             FolderItemsGridViewModel.VersionVisible = false;
 
-            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ModifiedOn;
+            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ModifiedDate;
             FolderItemsGridViewModel.SortColumnName = "Date modified";
             FolderItemsGridViewModel.IsAscending = false;
             PreviewCommand = new DelegateCommand(PreviewEvaluationTemplate);
@@ -106,8 +107,8 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels {
             base.FolderItems = new List<FolderItemViewModel>();
             // Descriptions are read-only only for a GxP administrator who holds neither the user
             // nor the developer role. Any of those two extra roles makes them editable again.
-            var readOnly = this.SecurityHandler.IsUserInRole("SolratoGxPadministrator") && !this.SecurityHandler.IsUserInRole("SolratoGxPuser") &&
-                !this.SecurityHandler.IsUserInRole("SolratoGxPdeveloper");
+            var readOnly = this.SecurityHandler.HasRole("SolratoGxPadministrator") && !this.SecurityHandler.HasRole("SolratoGxPuser") &&
+                !this.SecurityHandler.HasRole("SolratoGxPdeveloper");
             foreach (EvaluationMethodBrowseData item in evalMethods.Entities) {
                 FolderItemViewModel folderItem = null;
                 // A view model already in SelectedItems is reused instead of rebuilt. This keeps
@@ -132,18 +133,18 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels {
 
                     folderItem.AddAction(new ActionViewModel(
                         "Export",
-                        ActionType.ItemOperation,
+                        ActionType.Export,
                         new DelegateCommand(() => { FolderItemExporter.ExportToFile(folderItem); })));
 
                     folderItem.AddAction(new ActionViewModel(
                         "Preview",
-                        ActionType.Info,
+                        ActionType.Preview,
                         PreviewCommand));
 
 
                     folderItem.AddAction(new ActionViewModel(
                         "Remove",
-                        ActionType.DestructiveAction,
+                        ActionType.Remove,
                         new DelegateCommand(this.DeleteSelectedItem)));
                 }
 

@@ -1,12 +1,12 @@
 using System;
 
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Evaluation.Workflow.Business;
 
 using JetBrains.Annotations;
 
@@ -25,12 +25,12 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
 		public EvaluationSearchItemsViewModel([NotNull] AssayManager assayManager,
 			[NotNull] IDialogService dialogService,
 			[NotNull] IProgressService progressService,
-			[NotNull] ISecurityHandler securityHandler,
+			[NotNull] SolratoSessionInfo securityHandler,
 			[NotNull] SearchViewModel searchViewModel, 
 			[NotNull] FolderTreeViewModel folderTreeViewModel,
 			SearchItemType typeToOpen,
 			[NotNull] IEvaluationSearchCallback evaluationSearchCallback)
-			: base(assayManager, dialogService, progressService, securityHandler, true, searchViewModel, folderTreeViewModel, RowSelectionMode.SingleRow )
+			: base(assayManager, dialogService, progressService, securityHandler, true, searchViewModel, folderTreeViewModel, RowSelectionMode.Single )
 		{
 			_typeToOpen = typeToOpen;
 			_evaluationSearchCallback = evaluationSearchCallback;
@@ -53,11 +53,11 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
 			}
 			if (browseData is EvaluationBrowseData)
 			{
-				return SearchItemType.EvaluationResult;
+				return SearchItemType.Evaluation;
 			}
 			if (browseData is RunMethodBrowseData)
 			{
-				return SearchItemType.RunMethod;
+				return SearchItemType.Method;
 			}
 			if (browseData is EvaluationMethodBrowseData)
 			{

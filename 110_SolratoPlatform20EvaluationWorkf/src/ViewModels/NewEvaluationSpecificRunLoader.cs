@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.SecurityManagement;
 
@@ -14,7 +15,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
     {
         internal static FolderItemViewModel LoadRunInFolderItemViewModel(Guid runId, AssayManager assayManager, SelectRunsViewModel selectRunsViewModel, out Common.AssayManagement.Models.BrowseData.RunBrowseData runBrowseData)
         {
-            var run = assayManager.GetRun(runId);
+            var run = assayManager.RunReader.GetRun(runId);
             // runBrowseData is assigned before the null check, so callers get null in it whenever
             // null is returned.
             runBrowseData = run;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.Commands;
@@ -10,11 +11,10 @@ using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.GxP;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.PredefinedEvaluationMethod;
-using Solrato.Platform20.Evaluation.EvaluationManagement.PredefinedEvaluationMethod.Runs;
 using Solrato.Platform20.Evaluation.Workflow.Models;
 
 namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
       AssayManager assayManager, 
       IDialogService dialogService,
       IProgressService progressService,
-      ISecurityHandler securityHandler,
+      SolratoSessionInfo securityHandler,
       IServiceModeManager serviceModeManager,
       PredefinedMethodFileSaver methodSaver,
       PredefinedMethodFileReader methodFileReader,
@@ -111,8 +111,8 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
     /// Hidden in OnlyGxPItems mode and whenever a regulated run is picked, since no user method
     /// applies in either case.
     /// </summary>
-    public bool IsSelectedEvaluationMethodPanelVisible { get { return _gxPItemsMode != GxPItemsMode.OnlyGxPItems && !IsAnyGxPRunSelected; } }
-    public bool IsSelectEvaluationMethodNavigationVisible { get { return _gxPItemsMode != GxPItemsMode.OnlyGxPItems; } }
+    public bool IsSelectedEvaluationMethodPanelVisible { get { return _gxPItemsMode != GxPItemsMode.GxpOnly && !IsAnyGxPRunSelected; } }
+    public bool IsSelectEvaluationMethodNavigationVisible { get { return _gxPItemsMode != GxPItemsMode.GxpOnly; } }
     public bool IsSelectEvaluationMethodNavigationEnabled { get { return IsRunSelected && !IsAnyGxPRunSelected; } }
 
     public CreationStep CreationStep 
@@ -382,22 +382,22 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
       var alerts = new List<AlertPanelViewModel>();
       if (!_selection.AreSelectedRunsFromSimilarInstrumentTypes)
       {
-        alerts.Add(new AlertPanelViewModel("Mixed instrument types cannot be co-evaluated"));
+        alerts.Add(new AlertPanelViewModel("Mixed instrument types cannot be co-evaluated", AlertSeverity.High));
       }
       if (!_selection.AreSelectedRunsFromSamePublishedProcedure)
       {
-        alerts.Add(new AlertPanelViewModel("Regulated runs from different procedures or procedure revisions cannot be co-evaluated."));
+        alerts.Add(new AlertPanelViewModel("Regulated runs from different procedures or procedure revisions cannot be co-evaluated.", AlertSeverity.High));
       }
       if (!_selection.AreSelectedRunsAllOrNoneGxPRuns)
       {
-        alerts.Add(new AlertPanelViewModel("Regulated runs cannot be co-evaluated with other run types."));
+        alerts.Add(new AlertPanelViewModel("Regulated runs cannot be co-evaluated with other run types.", AlertSeverity.High));
       }
 
-      // The warning is a hint, not a block: it uses Warning severity and OpenRuns does not check
+      // The warning is a hint, not a block: it uses Medium severity and OpenRuns does not check
       // it.
       if (SholdWarnForPredefinedMethods())
       {
-        alerts.Add(new AlertPanelViewModel("Predefined methods might not be fully applicable to runs imported from .blr files", AlertSeverity.Warning));
+        alerts.Add(new AlertPanelViewModel("Predefined methods might not be fully applicable to runs imported from .blr files", AlertSeverity.Medium));
       }
       InfoPanelViewModel.Alerts = alerts;
     }

@@ -1,6 +1,7 @@
 using System;
 using Solrato.Platform20.Common.AssayManagement;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
@@ -8,7 +9,7 @@ using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 
@@ -113,7 +114,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         public OpenEvaluationViewModel(AssayManager assayManager,
             IDialogService dialogService,
             IProgressService progressService,
-            ISecurityHandler securityHandler,
+            SolratoSessionInfo securityHandler,
             IServiceModeManager serviceModeManager,
             IHelpManager help,
             IRefreshTreeCallback refreshTreeCallback,
@@ -123,13 +124,13 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             _help = help;
             // Only evaluations are searched on this screen; runs, methods and evaluation methods
             // are switched off.
-            SearchViewModel = new SearchViewModel(assayManager, this, gxPItemsMode, securityHandler.IsGxP) { SearchEvaluations = true, SearchRuns = false, SearchMethods = false, SearchEvaluationMethods = false };
+            SearchViewModel = new SearchViewModel(assayManager, this, gxPItemsMode, securityHandler.User.HasGxPRole) { SearchEvaluations = true, SearchRuns = false, SearchMethods = false, SearchEvaluationMethods = false };
             FolderTreeViewModel = new FolderTreeViewModel(new FolderTreeService(assayManager), refreshTreeCallback);
             // The items view model and the search items view model share one folder tree instance,
             // so both follow the same selected folder.
             EvaluationsItemsViewModel = new EvaluationItemsViewModel(assayManager, dialogService, progressService, securityHandler, true, gxPItemsMode, FolderTreeViewModel);
             EvaluationsItemsViewModel.ShowHistoryChanged += ShowHistoryChanged;
-            SearchItemsViewModel = new EvaluationSearchItemsViewModel(assayManager, dialogService, progressService, securityHandler, SearchViewModel, FolderTreeViewModel, SearchItemType.Evaluations, this);
+            SearchItemsViewModel = new EvaluationSearchItemsViewModel(assayManager, dialogService, progressService, securityHandler, SearchViewModel, FolderTreeViewModel, SearchItemType.Evaluation, this);
             FolderTreeViewModel.SelectedFolderChanged += SelectedFolderChanged;
             FolderTreeViewModel.ReloadSelectedFolder += ReloadSelectedFolderEventHandler;
             _serviceModeManager.ServiceModeChanged += ServiceModeChanged;
@@ -265,15 +266,15 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             FolderTreeViewModel.RefreshTreeAndFolderItems();
         }
 
-        private string FindHelpTopic()
+        private IHelpContext FindHelpTopic()
         {
             // The version history view and the folder view have separate help topics.
-            return IsShowVersionHistory ? "GUID-4ABD903D-CB6B-42F0-9851-2E744DBB2F01.html" : "GUID-3A4B6102-75D3-4209-A599-8325C9B360BF.html";
+            return IsShowVersionHistory ? (IHelpContext)new GxPHelpContext(HelpPages.GxP_VersionHistory) : new EvaluationHelpContext(HelpPages.Evaluation_OpenEvaluation);
         }
 
         public void SetCurrentHelpContext()
         {
-            _help.CurrentContext(FindHelpTopic());
+            _help.CurrentContext = FindHelpTopic();
         }
 
         public void Reset()

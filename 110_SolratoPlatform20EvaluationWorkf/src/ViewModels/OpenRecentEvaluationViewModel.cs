@@ -2,13 +2,14 @@ using System;
 using System.Linq;
 using Solrato.Platform20.Common.AssayManagement;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 
@@ -102,7 +103,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         public OpenRecentEvaluationViewModel(AssayManager assayManager,
             IDialogService dialogService,
             IProgressService progressService,
-            ISecurityHandler securityHandler,
+            SolratoSessionInfo securityHandler,
             IServiceModeManager serviceModeManager,
             IHelpManager help,
             IRefreshTreeCallback refreshTreeCallback,
@@ -110,14 +111,14 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         {
             // Reads the user id once at construction; later refreshes filter by this user even if
             // the signed-in user changes.
-            _currentUserId = securityHandler.CurrentUser.UserId;
+            _currentUserId = securityHandler.User.UserId;
             _serviceModeManager = serviceModeManager;
             _help = help;
-            SearchViewModel = new SearchViewModel(assayManager, this, gxPItemsMode, securityHandler.IsGxP) { SearchEvaluations = true, SearchRuns = false, SearchMethods = false, SearchEvaluationMethods = false };
+            SearchViewModel = new SearchViewModel(assayManager, this, gxPItemsMode, securityHandler.User.HasGxPRole) { SearchEvaluations = true, SearchRuns = false, SearchMethods = false, SearchEvaluationMethods = false };
             FolderTreeViewModel = new FolderTreeViewModel(new FolderTreeService(assayManager), refreshTreeCallback);
             EvaluationsItemsViewModel = new EvaluationItemsViewModel(assayManager, dialogService, progressService, securityHandler, true, gxPItemsMode, FolderTreeViewModel);
             EvaluationsItemsViewModel.ShowHistoryChanged += ShowHistoryChanged;
-            SearchItemsViewModel = new EvaluationSearchItemsViewModel(assayManager, dialogService, progressService, securityHandler, SearchViewModel, FolderTreeViewModel, SearchItemType.Evaluations, this);
+            SearchItemsViewModel = new EvaluationSearchItemsViewModel(assayManager, dialogService, progressService, securityHandler, SearchViewModel, FolderTreeViewModel, SearchItemType.Evaluation, this);
             FolderTreeViewModel.SelectedFolderChanged += SelectedFolderChanged;
             FolderTreeViewModel.ReloadSelectedFolder += ReloadSelectedFolderEventHandler;
             _serviceModeManager.ServiceModeChanged += ServiceModeChanged;
@@ -264,15 +265,15 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             FolderTreeViewModel.RefreshTreeAndFolderItems();
         }
 
-        private string FindHelpTopic()
+        private IHelpContext FindHelpTopic()
         {
             // The version history view and the folder view have separate help topics.
-            return IsShowVersionHistory ? "GUID-4ABD903D-CB6B-42F0-9851-2E744DBB2F01.html" : "GUID-3A4B6102-75D3-4209-A599-8325C9B360BF.html";
+            return IsShowVersionHistory ? (IHelpContext)new GxPHelpContext(HelpPages.GxP_VersionHistory) : new EvaluationHelpContext(HelpPages.OpenRecentEvaluation);
         }
 
         public void SetCurrentHelpContext()
         {
-            _help.CurrentContext(FindHelpTopic());
+            _help.CurrentContext = FindHelpTopic();
         }
 
         public void Reset()

@@ -2,13 +2,14 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Enums;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 
 namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
@@ -30,7 +31,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         private bool _isHandlingSelectedItemsInCurrentFolderChanged;
 
         public RunBrowseViewModel(CreateNewEvaluationSelection selection, AssayManager assayManager, IDialogService dialogService,
-                                  IProgressService progressService, ISecurityHandler securityHandler, IRunBrowseViewModelCallback callback, GxPItemsMode gxPItemsMode,
+                                  IProgressService progressService, SolratoSessionInfo securityHandler, IRunBrowseViewModelCallback callback, GxPItemsMode gxPItemsMode,
                                   FolderTreeViewModel folderTreeViewModel) :
             base(assayManager, dialogService, progressService, securityHandler, false, folderTreeViewModel)
         {
@@ -48,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             FolderItemsGridViewModel.TypeVisible = true;
             FolderItemsGridViewModel.ShowExtraColumns = false;
             FolderItemsGridViewModel.VersionVisible = false;
-            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ModifiedOn;
+            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ModifiedDate;
             FolderItemsGridViewModel.SortColumnName = "Modified On";
             FolderItemsGridViewModel.IsAscending = false;
             InfoPanelViewModel = new InfoPanelViewModel("Selected runs in order");
@@ -59,7 +60,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         {
             var openItemCommand = new DelegateCommand(HandleRunDataGridDoubleClickCommand);
             var removeItemCommand = new DelegateCommand(DeleteSelectedItem);
-            return new FolderItemsGridViewModel(this, FolderItemsModel, RowSelectionMode.All, openItemCommand, removeItemCommand);
+            return new FolderItemsGridViewModel(this, FolderItemsModel, RowSelectionMode.Extended, openItemCommand, removeItemCommand);
         }
 
         public InfoPanelViewModel SelectedEvaluationTemplateInfoPanelViewModel { get; private set; }
@@ -191,8 +192,8 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             FolderItems = new List<FolderItemViewModel>();
             // Counts as GxP administrator only when holding that role without the user or
             // developer roles.
-            bool isGxPAdmin = SecurityHandler.IsUserInRole("SolratoGxPadministrator") && !SecurityHandler.IsUserInRole("SolratoGxPuser") &&
-                              !SecurityHandler.IsUserInRole("SolratoGxPdeveloper");
+            bool isGxPAdmin = SecurityHandler.HasRole("SolratoGxPadministrator") && !SecurityHandler.HasRole("SolratoGxPuser") &&
+                              !SecurityHandler.HasRole("SolratoGxPdeveloper");
 
             foreach (RunBrowseData run in runs.Entities)
             {
@@ -223,7 +224,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
                     (
                         run,
                         FolderPath,
-                        new InfoPanelItemSettings(isPinsVisible: true, isAllowCheck: false),
+                        new InfoPanelItemSettings(isPinsVisible: true, isVersionCommentVisible: false),
                         _createNewEvaluationSelection,
                         this,
                         isGxPEditFieldsLocked,
@@ -233,8 +234,8 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
 
                 // Visible only in service mode.
                 folderItem.AddAction(new ServiceActionViewModel("Export blr", new DelegateCommand(() => FolderItemExporter.ExportToBlrFile(folderItem)), IsServiceMode));
-                folderItem.AddAction(new ActionViewModel("Export", ActionType.Normal, new DelegateCommand(() => FolderItemExporter.ExportToFile(folderItem))));
-                folderItem.AddAction(new ActionViewModel("Remove", ActionType.Dangerous, new DelegateCommand(DeleteSelectedItem)));
+                folderItem.AddAction(new ActionViewModel("Export", ActionType.Export, new DelegateCommand(() => FolderItemExporter.ExportToFile(folderItem))));
+                folderItem.AddAction(new ActionViewModel("Remove", ActionType.Remove, new DelegateCommand(DeleteSelectedItem)));
 
                 FolderItems.Add(folderItem);
             }

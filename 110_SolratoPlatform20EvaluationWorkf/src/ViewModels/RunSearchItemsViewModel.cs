@@ -2,10 +2,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Linq.Expressions;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Enums;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 
 namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
@@ -22,9 +23,9 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         private bool _isHandlingSelectedItemsInCurrentFolderChanged;
 
         public RunSearchItemsViewModel(CreateNewEvaluationSelection selection, AssayManager assayManager,
-                                       IDialogService dialogService, IProgressService progressService, ISecurityHandler securityHandler,
+                                       IDialogService dialogService, IProgressService progressService, SolratoSessionInfo securityHandler,
                                        SearchViewModel searchViewModel, FolderTreeViewModel folderTreeViewModel, IEvaluationSearchCallback evaluationSearchCallback, IRunBrowseViewModelCallback callback) :
-            base(assayManager, dialogService, progressService, securityHandler, true, searchViewModel, folderTreeViewModel, RowSelectionMode.All)
+            base(assayManager, dialogService, progressService, securityHandler, true, searchViewModel, folderTreeViewModel, RowSelectionMode.Extended)
         {
             _selection = selection;
             _evaluationSearchCallback = evaluationSearchCallback;

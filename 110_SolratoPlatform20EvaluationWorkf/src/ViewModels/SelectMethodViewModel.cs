@@ -2,12 +2,13 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Evaluation.EvaluationManagement;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
@@ -36,7 +37,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             AssayManager assayManager,
             IDialogService dialogService,
             IProgressService progressService,
-            ISecurityHandler securityHandler,
+            SolratoSessionInfo securityHandler,
             IServiceModeManager serviceModeManager,
             PredefinedMethodFileSaver methodSaver,
             PredefinedMethodFileReader methodReader,
@@ -54,7 +55,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
 
             // Search is limited to evaluation methods; evaluations, runs and plain methods are
             // excluded.
-            SearchViewModel = new SearchViewModel(assayManager, this, gxPItemsMode, securityHandler.IsGxP)
+            SearchViewModel = new SearchViewModel(assayManager, this, gxPItemsMode, securityHandler.User.HasGxPRole)
             {
                 SearchEvaluationMethods = true,
                 SearchEvaluations = false,

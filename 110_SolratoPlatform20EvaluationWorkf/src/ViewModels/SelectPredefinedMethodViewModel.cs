@@ -144,6 +144,12 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             RaisePropertyChanged(() => MethodsInSelectedFolder);
         }
 
+        void IDirectorySelectionCallback.FoldersUpdated()
+        {
+            MethodsInSelectedFolder = new List<PredefinedMethodInfoViewModel>();
+            RaisePropertyChanged(() => MethodsInSelectedFolder);
+        }
+
         #endregion
     }
 }

@@ -1,15 +1,14 @@
 using System;
 using System.Windows.Input;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.Resources.Components.Pagination;
-using Solrato.Platform20.Common.Resources.Resources.Commands;
-using Solrato.Platform20.Common.Resources.Resources.Items;
-using Solrato.Platform20.Common.SecurityManagement.Authentication;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Common.ViewModels;
@@ -66,7 +65,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             AssayManager assayManager,
             IDialogService dialogService,
             IProgressService progressService,
-            ISecurityHandler securityHandler,
+            SolratoSessionInfo securityHandler,
             IServiceModeManager serviceModeManager,
             IRunBrowseViewModelCallback runBrowseViewModelCallback,
             IRefreshTreeCallback refreshTreeCallback,
@@ -86,7 +85,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             _featureManager = featureManager;
             // The search is limited to runs; evaluations, methods and evaluation methods are
             // switched off.
-            SearchViewModel = new SearchViewModel(assayManager, this, gxPItemsMode, securityHandler.IsGxP)
+            SearchViewModel = new SearchViewModel(assayManager, this, gxPItemsMode, securityHandler.User.HasGxPRole)
             {
                 SearchRuns = true,
                 SearchEvaluations = false,

@@ -123,12 +123,12 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         /// </summary>
         private async void CreatePredefinedPredictionModelsFile()
         {
-            // One model file is asked for per application type, except UnSpecified; adding an enum
+            // One model file is asked for per application type, except Default; adding an enum
             // value adds another dialog.
             List<MachineLearningPredictionModelApplicationType> machineLearningPredictionModelTypes = ((MachineLearningPredictionModelApplicationType[])Enum.GetValues(
                                                                                                            typeof(MachineLearningPredictionModelApplicationType))
                                                                                                        )
-                                                                                                        .Where(t => t != MachineLearningPredictionModelApplicationType.UnSpecified)
+                                                                                                        .Where(t => t != MachineLearningPredictionModelApplicationType.Default)
                                                                                                         .ToList();
             var predictionModelsFileNameMap = new Dictionary<MachineLearningPredictionModelApplicationType, string>();
 

@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.
     /// Maps each saved analysis template to its preview view model, one factory method per template
     /// type.
     /// </summary>
-    internal static class EvaluationMethodViewModelCreator
+    public static class EvaluationMethodViewModelCreator
     {
         /// <summary>
         /// Dispatch is by runtime type; a template of any other type throws ArgumentException

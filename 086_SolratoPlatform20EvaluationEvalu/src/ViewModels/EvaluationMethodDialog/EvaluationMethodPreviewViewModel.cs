@@ -17,6 +17,7 @@ using Solrato.Platform20.Evaluation.VariableEditor.ViewModels.Template;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using EvaluationMethodViewModelCreator = Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.EvaluationMethodDialog.EvaluationMethodViewModelCreator;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationMethodDialog
 {

@@ -6,7 +6,7 @@ using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool
 {

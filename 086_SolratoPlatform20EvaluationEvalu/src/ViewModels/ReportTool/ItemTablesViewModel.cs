@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 
 using Solrato.Platform20.Common.PropertyChangedSupport;
 
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 
 // ReSharper disable once CheckNamespace
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool

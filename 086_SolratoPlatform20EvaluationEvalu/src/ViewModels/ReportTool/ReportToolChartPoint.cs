@@ -3,7 +3,7 @@ using System.Windows.Media;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool
@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
         /// </summary>
         public ReportToolChartPoint(ReportInjection p) : this(
             new Point(p.X, p.Y), 
-            Models.ReportTool.ColorConverter.WpfBrushFromWeb(p.ColorRgb), ChartPointShape.InjectionMarker, null, p.Tooltip)
+            ReportToolBusiness.Models.ColorConverter.WpfBrushFromWeb(p.ColorRgb), ChartPointShape.InjectionMarker, null, p.Tooltip)
         {
         }
 

@@ -5,7 +5,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportImage;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.Views;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.PropertyChangedSupport;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool
 {

@@ -8,10 +8,10 @@ using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationChart;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.PresentationExport;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PresentationExport;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
-using ColorConverter = Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.ColorConverter;
+using ColorConverter = Solrato.Platform20.Evaluation.ReportToolBusiness.Models.ColorConverter;
 using Point = System.Windows.Point;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool
@@ -156,12 +156,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
                 case ReportChartType.Scatter:
                     // Each sensogram curve gives one point on the left axis. Right-axis points are
                     // added only when the right axis is active.
-                    vm.LeftPoints = chart.Curves.Select(c => CreateReportToolChartPoint(c, thumbnail, export, _item.IsAffinityItem, false)).ToList<IChartPoint>();
+                    vm.LeftPoints = chart.Curves.Select(c => CreateReportToolChartPoint(c, thumbnail, export, _item.KineticsAffinityThumbnailMode == KineticsAffinityThumbnailMode.Plots, false)).ToList<IChartPoint>();
                     if (chart.YRightAxisIsActive)
                     {
                         vm.IsRightPointsVisible = true;
                         InitAxis(vm.RightAxis, chart.YRightAxisSetting, export, thumbnail);
-                        vm.RightPoints = chart.Curves.Select(c => CreateReportToolChartPoint(c, thumbnail, export, _item.IsAffinityItem, true)).ToList<IChartPoint>();
+                        vm.RightPoints = chart.Curves.Select(c => CreateReportToolChartPoint(c, thumbnail, export, _item.KineticsAffinityThumbnailMode == KineticsAffinityThumbnailMode.Plots, true)).ToList<IChartPoint>();
                     }
                     break;
             }

@@ -4,8 +4,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool
 {
@@ -17,7 +18,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
     public class ReportToolSettingTableColumnViewModel : Common.PropertyChangedSupport.PropertyChangedNotifier,
         ICellMappingColumn
     {
-        private readonly global::Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.ReportToolTable _table;
+        private readonly ReportToolTable _table;
         private readonly int _columnIndex;
 
         public string MajorHeadingText => _table.MajorHeading(_columnIndex);
@@ -26,7 +27,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
 
         public bool Visible => _table.IsColumnSelected(_columnIndex);
 
-        public ReportToolSettingTableColumnViewModel(global::Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.ReportToolTable table, int columnIndex)
+        public ReportToolSettingTableColumnViewModel(ReportToolTable table, int columnIndex)
         {
             _table = table;
             _columnIndex = columnIndex;
@@ -50,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
     /// </summary>
     public class ReportToolSettingTableRowViewModel : Common.PropertyChangedSupport.PropertyChangedNotifier
     {
-        private readonly global::Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.ReportToolTable _table;
+        private readonly ReportToolTable _table;
         private readonly ConnectedProperties _parentSelection;
 
         public int RowIndex { get; }
@@ -59,7 +60,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
 
         public bool IsLocked { get; }
 
-        public AcceptanceState AcceptanceState => _table.AcceptanceState(RowIndex);
+        public AcceptanceState AcceptanceState => _table.AcceptanceState(RowIndex).MapByName<AcceptanceState>();
 
         public bool Selected
         {
@@ -73,7 +74,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             }
         }
 
-        public ReportToolSettingTableRowViewModel(global::Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.ReportToolTable table, int rowIndex,
+        public ReportToolSettingTableRowViewModel(ReportToolTable table, int rowIndex,
             ConnectedProperties parentSelection, bool isLockable, bool isLocked)
         {
             _table = table;
@@ -93,7 +94,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
     /// </summary>
     public class ReportToolSettingTableViewModel : Common.PropertyChangedSupport.PropertyChangedNotifier
     {
-        private readonly Models.ReportTool.ReportToolTable _table;
+        private readonly ReportToolTable _table;
         private readonly List<ICellMappingColumn> _allColumns;
 
         public string Name => _table.Name;
@@ -102,7 +103,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
         public ObservableCollection<ICellMappingColumn> Columns { get; }
         public DynamicDataGridMappedValueHandler RowColumnMapping { get; }
 
-        public ReportToolSettingTableViewModel(Models.ReportTool.ReportToolTable table, ConnectedProperties parentSelection,
+        public ReportToolSettingTableViewModel(ReportToolTable table, ConnectedProperties parentSelection,
             bool isLockable, bool isLocked)
         {
             _table = table;

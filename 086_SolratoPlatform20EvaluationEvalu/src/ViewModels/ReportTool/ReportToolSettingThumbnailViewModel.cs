@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels;
 using EnumConverter = Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter;
 using ResultStatusType = Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewModels.ResultStatusType;
@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
     /// </summary>
     public class ReportToolSettingThumbnailViewModel : Common.PropertyChangedSupport.PropertyChangedNotifier, ISelectable
     {
-        private readonly global::Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.SelectableItemModel _thumbnail;
+        private readonly SelectableItemModel _thumbnail;
         private readonly ConnectedProperties _parentSelection;
 
         public bool Selected

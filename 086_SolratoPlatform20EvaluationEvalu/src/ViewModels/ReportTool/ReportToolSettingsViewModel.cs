@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.PropertyChangedSupport;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool
 {

@@ -6,7 +6,7 @@ using Solrato.Platform20.Common.JalviRo.Api;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Styles.BrushesAndCommon;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePresentation;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool;
+using Solrato.Platform20.Evaluation.ReportToolBusiness.Models;
 using Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool
@@ -57,7 +57,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             }
             else
             {
-                Color = Models.ReportTool.ColorConverter.WpfBrushFromWeb(c.CurveColorRgb);
+                Color = ReportToolBusiness.Models.ColorConverter.WpfBrushFromWeb(c.CurveColorRgb);
             }
         }
 

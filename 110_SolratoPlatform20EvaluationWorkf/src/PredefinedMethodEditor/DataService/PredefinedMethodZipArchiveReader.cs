@@ -52,5 +52,9 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.DataServ
         public void FolderSelected(List<string> files)
         {
         }
+
+        public void FoldersUpdated()
+        {
+        }
     }
 }

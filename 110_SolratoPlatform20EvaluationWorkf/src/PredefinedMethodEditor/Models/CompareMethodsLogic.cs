@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
             // These item types belong to the method structure rather than being eval-items, so
             // they are excluded from every move. The same list is repeated in ValidAdd,
             // ValidDelete and ValidReplace, so all four checks must be kept in step.
-            if ((moveItem == MethodItemType.RunProperties) || (moveItem == MethodItemType.ReportPointDefinitions) || (moveItem == MethodItemType.Variable) || (moveItem == MethodItemType.SolventCorrection) || (moveItem == MethodItemType.Configuration) || (moveItem == MethodItemType.Sensorgram) || (moveItem == MethodItemType.Concentration) || (moveItem == MethodItemType.EpitopeBinning))
+            if ((moveItem == MethodItemType.Properties) || (moveItem == MethodItemType.ReportPoint) || (moveItem == MethodItemType.VariableEditor) || (moveItem == MethodItemType.SolventCorrection) || (moveItem == MethodItemType.Marker) || (moveItem == MethodItemType.Sensorgram) || (moveItem == MethodItemType.Concentration) || (moveItem == MethodItemType.EpitopeBinning))
             {
                 ShowMessage("Only eval-items can be moved", dialogService, DialogImage.Warning);
                 return false;
@@ -139,8 +139,8 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
             // neighbour above maps to export index 2. This offset must stay in step with the
             // export model's layout, or the wrong export entries get swapped.
             int exportItemIndex = itemIndex + 2;
-            Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template.EvaluationExportBaseTemplateModel tmpUp = flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex];
-            Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template.EvaluationExportBaseTemplateModel tmpDown = flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex - 1];
+            SpreadsheetExportBusiness.Models.Template.EvaluationExportBaseTemplateModel tmpUp = flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex];
+            SpreadsheetExportBusiness.Models.Template.EvaluationExportBaseTemplateModel tmpDown = flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex - 1];
 
             // The two slots are cleared before they are refilled. Both originals were captured in
             // tmpUp and tmpDown beforehand, so nothing is lost between the writes.
@@ -207,8 +207,8 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
             // Uses the same offset of two between eval and export indexes. The selected item maps
             // to export index itemIndex + 2, and the item below it maps to itemIndex + 3.
             int exportItemIndex = itemIndex + 2;
-            Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template.EvaluationExportBaseTemplateModel tmpDown = flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex];
-            Evaluation.EvaluationWorkspace.Models.EvaluationExport.Template.EvaluationExportBaseTemplateModel tmpUp = flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex + 1];
+            SpreadsheetExportBusiness.Models.Template.EvaluationExportBaseTemplateModel tmpDown = flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex];
+            SpreadsheetExportBusiness.Models.Template.EvaluationExportBaseTemplateModel tmpUp = flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex + 1];
 
             flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex] = null;
             flatTreeItem.EvaluationTemplateModel.ExportModel.ExportItems[exportItemIndex + 1] = null;
@@ -239,7 +239,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
                 return false;
             }
 
-            if ((addFrom == MethodItemType.RunProperties) || (addFrom == MethodItemType.ReportPointDefinitions) || (addFrom == MethodItemType.Variable) || (addFrom == MethodItemType.SolventCorrection) || (addFrom == MethodItemType.Configuration) || (addFrom == MethodItemType.Sensorgram) || (addFrom == MethodItemType.Concentration) || (addFrom == MethodItemType.EpitopeBinning))
+            if ((addFrom == MethodItemType.Properties) || (addFrom == MethodItemType.ReportPoint) || (addFrom == MethodItemType.VariableEditor) || (addFrom == MethodItemType.SolventCorrection) || (addFrom == MethodItemType.Marker) || (addFrom == MethodItemType.Sensorgram) || (addFrom == MethodItemType.Concentration) || (addFrom == MethodItemType.EpitopeBinning))
             {
                 ShowMessage("Only eval-items can be added", dialogService, DialogImage.Warning);
                 return false;
@@ -317,7 +317,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
                 return false;
             }
 
-            if ((deleteItem == MethodItemType.RunProperties) || (deleteItem == MethodItemType.ReportPointDefinitions) || (deleteItem == MethodItemType.Variable) || (deleteItem == MethodItemType.SolventCorrection) || (deleteItem == MethodItemType.Configuration) || (deleteItem == MethodItemType.Sensorgram) || (deleteItem == MethodItemType.Concentration) || (deleteItem == MethodItemType.EpitopeBinning))
+            if ((deleteItem == MethodItemType.Properties) || (deleteItem == MethodItemType.ReportPoint) || (deleteItem == MethodItemType.VariableEditor) || (deleteItem == MethodItemType.SolventCorrection) || (deleteItem == MethodItemType.Marker) || (deleteItem == MethodItemType.Sensorgram) || (deleteItem == MethodItemType.Concentration) || (deleteItem == MethodItemType.EpitopeBinning))
             {
                 ShowMessage("Only eval-items can be deleted", dialogService, DialogImage.Warning);
                 return false;
@@ -397,7 +397,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
                 return false;
             }
 
-            if ((selectedLeft == MethodItemType.RunProperties) || (selectedLeft == MethodItemType.ReportPointDefinitions) || (selectedLeft == MethodItemType.Variable) || (selectedLeft == MethodItemType.SolventCorrection) || (selectedLeft == MethodItemType.Configuration) || (selectedLeft == MethodItemType.Sensorgram) || (selectedLeft == MethodItemType.Concentration) || (selectedLeft == MethodItemType.EpitopeBinning))
+            if ((selectedLeft == MethodItemType.Properties) || (selectedLeft == MethodItemType.ReportPoint) || (selectedLeft == MethodItemType.VariableEditor) || (selectedLeft == MethodItemType.SolventCorrection) || (selectedLeft == MethodItemType.Marker) || (selectedLeft == MethodItemType.Sensorgram) || (selectedLeft == MethodItemType.Concentration) || (selectedLeft == MethodItemType.EpitopeBinning))
             {
                 ShowMessage("Only eval-items can be used to replace", dialogService, DialogImage.Warning);
                 return false;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.Resources.Components.ZipTreeView;
-using Solrato.Platform20.Common.Resources.Components.ZipTreeView.ZipTreeViewDataService;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodDialog;
 using Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.DataService;
 using Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models.DataModels;

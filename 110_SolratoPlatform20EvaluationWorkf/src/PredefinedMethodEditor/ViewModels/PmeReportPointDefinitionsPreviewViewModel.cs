@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.ViewMode
         public PmeReportPointDefinitionsPreviewViewModel(
             IReadOnlyCollection<ReportPointDefinitionModel> model,
             IEvaluationMethodItemViewModelCallback callback)
-            : base($"{NameConstant}: {PassThroughNonNull(model).Count(r => r.IsUsed).ToString(CultureInfo.CurrentCulture)}", MethodItemType.ExpandedFromMethod, callback)
+            : base($"{NameConstant}: {PassThroughNonNull(model).Count(r => r.IsUsed).ToString(CultureInfo.CurrentCulture)}", MethodItemType.ReportPoint, callback)
         {
             // Unreachable for null in practice, since PassThroughNonNull has already thrown; kept
             // as the body's own guard.

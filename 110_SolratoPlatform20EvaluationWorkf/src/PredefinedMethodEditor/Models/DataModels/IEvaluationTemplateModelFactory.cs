@@ -1,4 +1,3 @@
-using Solrato.Platform20.Evaluation.EvaluationManagement.Data;
 using Solrato.Platform20.Evaluation.EvaluationManagement.PredefinedEvaluationMethod;
 using Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.DataService;
 

@@ -9,7 +9,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.ViewModel;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationExport.Template;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels.Template;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationMethodDialog;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool.Template;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.Template;
