@@ -102,7 +102,7 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models {
             FitModelSettingsUpdater.UpdateFitModelSettingsDependingOnAvailableFeatures(fitModelCreator, evaluationEntity.Children.OfType<KineticsEntity>());
 
             CurveFilterManager curveFilterManager = new CurveFilterManager();
-            MarkerTemplatesModel markerTemplatesModel = new MarkerTemplatesModel(DataManager.CreateMarkerTemplates());
+            MarkerTemplatesModel markerTemplatesModel = new MarkerTemplatesModel(DataManager.MarkerTemplates);
         
             // An evaluation stored without marker definitions takes them from the last used marker
             // template. The definitions are written back onto the entity before the definitions
@@ -134,22 +134,22 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models {
             // One audit trail logger is created per loaded evaluation and shared by the variable
             // editor, the items, solvent correction and the model, so they all log to the same
             // place.
-            IAuditTrailLogger auditTrailLogger = new AuditTrailLoggerFactory(isGxPEvaluation).LoggerInstance;
-            IAuditTrailProvider auditTrailModel = new AuditTrailModel(DataManager, auditTrailLogger);
+            var auditTrailLogger = new EvaluationAuditTrailLogger(isGxPEvaluation);
+            IAuditTrailProvider auditTrailModel = new EvaluationAuditTrailModel(DataManager, auditTrailLogger);
 
             var evaluationData = DataManager.EvaluationData;
             VariableEditorModelFactory variableEditorFactory = new VariableEditorModelFactory(FeatureManager, auditTrailLogger, evaluationData.IsSingleChannel);
 
             EvaluationExportModel evaluationExportModel = new EvaluationExportModel(evaluationEntity.EvaluationExport);
 
-            bool isInjectionFeatureAvailable = FeatureManager.IsAvailableFeature(InjectionFeatureValue.InjectionFeature);
+            bool isInjectionFeatureAvailable = FeatureManager.IsAvailableFeature(InjectionFeatureValue.Dual);
             // ReportPointGenerator may be null. In that case the editor and the method creator
             // receive null definitions.
             ReportPointDefinitionsEditorModel reportPointDefinitionsEditorModel = new ReportPointDefinitionsEditorModel(new ReportPointDefinitionsEditorDataProvider(evaluationData), ReportPointGenerator?.ReportPointDefinitions, isInjectionFeatureAvailable);
 
-            // Two report tool models, one for the item report and one for the evaluation report,
-            // are built over the same entity.
-            ReportToolDataModel[] reportToolDataModels = new[] { new ReportToolDataModel(ReportToolReportType.ITEM_REPORT, evaluationEntity), new ReportToolDataModel(ReportToolReportType.EVALUATION_REPORT, evaluationEntity) };
+            // Two report tool models, one for PowerPoint and one for PDF output, are built over the
+            // same entity.
+            ReportToolDataModel[] reportToolDataModels = new[] { new ReportToolDataModel(ReportToolReportType.PowerPoint, evaluationEntity), new ReportToolDataModel(ReportToolReportType.PortableDocumentFormat, evaluationEntity) };
 
             EvaluationModel evaluationModel = CreateEvaluationModel(evaluationEntity, markerManager, evaluationData, curveFilterManager, fitModelCreator, isGxPEvaluation, auditTrailLogger, markerTemplatesModel, evaluationUnsavedChangesChecker, reportPointDefinitionsEditorModel, variableEditorFactory, evaluationMethodCreator, evaluationExportModel, reportToolDataModels, auditTrailModel, _machineLearningForEvaluationDataManager, _intelligentAnalysisDebugConfiguration,
                 _xyValuesBeforeDespikingProvider, _classificationInfoProvider);
@@ -268,12 +268,11 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models {
         public static SolventCorrectionModel CreateSolventCorrection(EvaluationData evaluationData,
             ICurveRelationships curveRelationships, IDespiker despiker, SolventCorrectionEntity solventCorrectionEntity,
             MarkerManager markerManager, IAuditTrailLogger auditTrailLogger) {
-            SolventCorrectionModel solventCorrectionModel = new SolventCorrectionModel(new SolventCorrectionDataProvider(evaluationData), curveRelationships, despiker, solventCorrectionEntity, markerManager,
-                auditTrailLogger, evaluationData.XyValuesBeforeDespikingModifier);
+            SolventCorrectionModel solventCorrectionModel = new SolventCorrectionModel(new SolventCorrectionDataProvider(evaluationData), curveRelationships, despiker, solventCorrectionEntity, markerManager);
             // A correction stored as already performed is recomputed on load with its markers
             // disabled. A model with no performed correction is returned untouched.
             if (solventCorrectionModel.SolventCorrectionPerformed) {
-                solventCorrectionModel.PerformSolventCorrection(SolventCorrectionMarkerMode.DISABLE_MARKERS, false);
+                solventCorrectionModel.PerformSolventCorrection(SolventCorrectionMarkerMode.NeverMarkCurves);
             }
             
             return solventCorrectionModel;

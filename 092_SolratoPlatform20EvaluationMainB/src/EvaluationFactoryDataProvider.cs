@@ -33,9 +33,8 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
             var chipEditsProvider = new ChipEditsProvider(runCurvesProvider, new ChipEditsUpdater(chipEditsCallbackHandler, injectionAssignmentsUpdater));
 
             var dataEditsProvider = new DataEditsProvider(evaluationData);
-            var runInjectionTypeOriginalConcentrationUnitProvider = new RunInjectionTypeOriginalConcentrationUnitProvider(evaluationData);
 
-            var variableEditsProvider = new VariableEditsProvider(runCurvesProvider, runInjectionTypeOriginalConcentrationUnitProvider, dataEditsProvider, injectionAssignmentsUpdater);
+            var variableEditsProvider = new VariableEditsProvider(runCurvesProvider, dataEditsProvider, injectionAssignmentsUpdater);
 
             return new EvaluationFactoryDataProvider(runStatusProvider, chipEditsProvider, variableEditsProvider);
         }

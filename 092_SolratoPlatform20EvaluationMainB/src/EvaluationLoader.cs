@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity;
-using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethod;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefinition;
 using Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.EvaluationMethodDialog;
@@ -59,10 +58,10 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
                 _evaluationMethodFeatureChecker.SetEvaluationTemplateForNextUsedFeaturesRequest(evaluationTemplateModel);
                 // Both results carry the model's audit trail logger, so the caller can log whether
                 // or not loading is accepted.
-                return new LoadEvaluationResponse(LoadEvaluationResult.UnsupportedFeaturesUsed, evaluationModel.AuditTrailLogger);
+                return new LoadEvaluationResponse(LoadEvaluationResult.UnavailableFeaturesUsed, (EvaluationManagement.AuditTrail.IAuditTrailLogger)evaluationModel.AuditTrailLogger);
             }
 
-            return new LoadEvaluationResponse(LoadEvaluationResult.Success, evaluationModel.AuditTrailLogger);
+            return new LoadEvaluationResponse(LoadEvaluationResult.OK, (EvaluationManagement.AuditTrail.IAuditTrailLogger)evaluationModel.AuditTrailLogger);
         }
 
         /// <summary>

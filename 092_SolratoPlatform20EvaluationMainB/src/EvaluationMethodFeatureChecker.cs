@@ -101,7 +101,7 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
                     usedFeatures.AddRange(GetUsedConcentrationFeatures(concentrationTemplateModel));
                 }
 
-                // Any epitope binning item counts as using the coverage plot, whatever its
+                // Any epitope binning item counts as using the epitope binning item feature, whatever its
                 // settings are.
                 if (null != evaluationTemplateModel as EpitopeBinningTemplateModel)
                 {
@@ -130,7 +130,7 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
 
             if (sensorgramTemplateModel.SensorgramChartModel.AlignmentsModel.UseYNormalization)
             {
-                usedFeatures.Add(new SensorgramFeature(SensorgramFeatureValue.CURVE_NORMALIZATION));
+                usedFeatures.Add(new SensorgramFeature(SensorgramFeatureValue.Normalization));
             }
 
             usedFeatures.AddRange(GetUsedDualInjectionFeaturesFromInjectionAssignment(sensorgramTemplateModel.VariableAndResponseInjections));
@@ -142,50 +142,50 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
         {
             var usedFeatures = new List<Feature>();
 
-            if (PlotCurveGroupingMode.Custom == plotTemplateModel.GroupingMode)
+            if (PlotCurveGroupingMode.ChannelByChannel == plotTemplateModel.GroupingMode)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.CUSTOM_GROUPING));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.GroupingChannelVsChannel));
             }
 
             if (plotTemplateModel.ReportPointAdjustmentModel.BlankSubtractionModel.UseAdjustments)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.ADJUSTMENTS));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.AdjustmentsBlankSubtraction));
             }
 
-            if (BoundariesMode.Indexes == plotTemplateModel.BoundariesSettings.BoundariesMode)
+            if (BoundariesMode.CutOffBindingLevelScreen == plotTemplateModel.BoundariesSettings.BoundariesMode)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.CUTOFF_RANKING));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BoundariesBindingLevelScreenCutOff));
             }
 
-            // Every curve analysis mode other than Basic counts as the advanced feature.
-            if (CurveAnalysisMode.Basic != plotTemplateModel.CurveAnalysisModel.CurveAnalysisMode)
+            // Every curve analysis mode other than None counts as using curve analysis.
+            if (CurveAnalysisMode.None != plotTemplateModel.CurveAnalysisModel.CurveAnalysisMode)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.ADVANCED_CURVE_ANALYSIS));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.CurveAnalysis));
             }
 
             // Showing either ghost curves or reference curves counts as the same ghost curve
             // feature.
             if (plotTemplateModel.BlsMachineLearningModel.ShowGhostCurves || plotTemplateModel.BlsMachineLearningModel.ShowReferenceCurves)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.MACHINE_LEARNING_GHOST_CURVES));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.ReferenceAndTypicalFragmentProfileCurves));
             }
 
             if (plotTemplateModel.BlsMachineLearningModel.MachineLearningSettingsTemplateModel.UseMachineLearning)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.MACHINE_LEARNING_PREDICTION));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BinderPrediction));
             }
 
             // matching learning curve feature
             if (plotTemplateModel.ColumnsModel.Columns.Any(c => c is BlsMachineLearningCurveSourceEntity))
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.MACHINE_LEARNING_MATCHING_LEARNING_CURVE));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.BinderPredictionColumns));
             }
 
             // Classification is counted from the GUI state: it only has to be visible, not
             // applied.
             if (plotTemplateModel.GuiState.ClassificationGuiState.IsVisible)
             {
-                usedFeatures.Add(new PlotFeature(PlotFeatureValue.CLASSIFICATION));
+                usedFeatures.Add(new PlotFeature(PlotFeatureValue.ClassificationPanel));
             }
 
             usedFeatures.AddRange(GetUsedDualInjectionFeaturesFromInjectionAssignment(plotTemplateModel.VariableAndResponseInjections));
@@ -298,19 +298,19 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
             if (kineticsAffinityTemplateModel.ExtrapolateAffinityCurves ||
                 kineticsAffinityTemplateModel.ThumbnailSettings.ExtrapolateAffinityCurves)
             {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.EXTRAPOLATE_AFFINITY_CURVES));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ExtrapolatedCurves));
             }
 
             if (kineticsAffinityTemplateModel.ShowRmaxExpectedAndExtraCurves ||
                 kineticsAffinityTemplateModel.ThumbnailSettings.ShowRmaxExpectedAndExtraCurves)
             {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.SHOW_RMAX_EXPECTED_AND_EXTRA_CURVES));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ExpectedRmaxCurves));
             }
 
-            // Any acceptance state other than Unassigned counts as using acceptance states.
-            if (VisibleAcceptanceState.Unassigned != kineticsAffinityTemplateModel.VisibleAcceptanceState)
+            // Any acceptance state other than All counts as using quality prediction.
+            if (VisibleAcceptanceState.All != kineticsAffinityTemplateModel.VisibleAcceptanceState)
             {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ACCEPTANCE_STATES));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.QualityPrediction));
             }
 
             return usedFeatures;
@@ -322,19 +322,19 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
 
             if (kineticsAffinityTemplateModel.MachineLearningSettings.UseMachineLearning)
             {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.MACHINE_LEARNING_PREDICTION));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.ClassificationPanel));
             }
 
             if (kineticsAffinityTemplateModel.GuiState.ClassificationGuiState.IsVisible)
             {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.CLASSIFICATION));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.QualityPredictionColumns));
             }
 
             // The feature is counted only when a machine learning column is among the chosen
             // result table columns, not when such a column is merely available.
             if (kineticsAffinityTemplateModel.ResultTable.ChosenColumns.OfType<MachineLearningResultColumn>().Any())
             {
-                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.MACHINE_LEARNING_RESULT_COLUMNS));
+                usedFeatures.Add(new KineticsAffinityFeature(KineticsAffinityFeatureValue.QualityPredictionColumns));
             }
 
             return usedFeatures;
@@ -342,9 +342,9 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
 
         private static IEnumerable<Feature> GetUsedConcentrationFeatures(ConcentrationTemplateModel concentrationTemplateModel)
         {
-            // Any concentration item always uses the concentration curve feature, whatever its
+            // Any concentration item always uses the concentration item feature, whatever its
             // settings are.
-            var usedFeatures = new List<Feature> { new ConcentrationFeature(ConcentrationFeatureValue.CONCENTRATION_CURVE) };
+            var usedFeatures = new List<Feature> { new ConcentrationFeature(ConcentrationFeatureValue.EvaluationItem) };
             usedFeatures.AddRange(GetUsedDualInjectionFeaturesFromInjectionAssignment(concentrationTemplateModel.VariableAndResponseInjections));
             return usedFeatures;
         }
@@ -353,22 +353,22 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models
         {
             return new List<Feature>
             {
-                new EpitopeBinningFeature(EpitopeBinningFeatureValue.COVERAGE_PLOT)
+                new EpitopeBinningFeature(EpitopeBinningFeatureValue.EvaluationItem)
             };
         }
 
         /// <summary>
-        /// A variable parameter on either the variable injection or the response injection is
+        /// A dual injection as either the variable injection or the response injection is
         /// enough. Neither injection may be null.
         /// </summary>
         private static IEnumerable<Feature> GetUsedDualInjectionFeaturesFromInjectionAssignment(VariableAndResponseInjectionsTemplateModel variableAndResponseInjectionsModel)
         {
             var usedFeatures = new List<Feature>();
 
-            if (variableAndResponseInjectionsModel.VariableInjection.InjectionType == InjectionDataModelType.InjectionVariableParameter
-                || variableAndResponseInjectionsModel.ResponseInjection.InjectionType == InjectionDataModelType.InjectionVariableParameter)
+            if (variableAndResponseInjectionsModel.VariableInjection.InjectionType == InjectionDataModelType.Dual
+                || variableAndResponseInjectionsModel.ResponseInjection.InjectionType == InjectionDataModelType.Dual)
             {
-                usedFeatures.Add(new InjectionFeature(InjectionFeatureValue.INJECTION_VARIABLE_PARAMETER));
+                usedFeatures.Add(new InjectionFeature(InjectionFeatureValue.Dual));
             }
 
             return usedFeatures;

@@ -20,7 +20,7 @@ public class EvaluationUnsavedChangesChecker : IEvaluationUnsavedChangesChecker
         _pendingResultStatusProvider = pendingResultStatusProvider;
     }
 
-    public bool HasUnsavedChangesIgnoreReportExportSettings => _evaluationDataManager.HasUnsavedChangesIgnoreReportExportSettings();
+    public bool HasUnsavedChangesIgnoreReportExportSettings => _evaluationDataManager.HasUnsavedChanges();
 
     public bool HasDraftVersion => _evaluationDataManager.HasDraftVersion;
 
@@ -30,8 +30,8 @@ public class EvaluationUnsavedChangesChecker : IEvaluationUnsavedChangesChecker
         {
             // A null provider counts as having nothing pending, so export is not held back.
             if (_pendingResultStatusProvider != null && _pendingResultStatusProvider.HasPendingResultUpdates)
-                return PendingResultUpdatesStatus.HasPendingResultUpdatesStatus;
-            return PendingResultUpdatesStatus.NoNeedForWaitingForComputationOfCharts;
+                return PendingResultUpdatesStatus.PendingResultUpdates;
+            return PendingResultUpdatesStatus.None;
         }
     }
 
@@ -42,12 +42,12 @@ public class EvaluationUnsavedChangesChecker : IEvaluationUnsavedChangesChecker
             // Outside a GxP published procedure unsaved changes never block export, whatever the
             // data manager reports.
             if (!_isGxpPublishedProcedure)
-                return UnsavedChangesStatus.NoUnsavedChanges;
+                return UnsavedChangesStatus.None;
             // Unsaved edits are checked before the draft flag, so an edited draft reports unsaved
             // changes rather than IsDraftVersion.
             if (HasUnsavedChangesIgnoreReportExportSettings)
-                return UnsavedChangesStatus.HasUnsavedChangesIgnoreReportExportSettings;
-            return HasDraftVersion ? UnsavedChangesStatus.IsDraftVersion : UnsavedChangesStatus.NoUnsavedChanges;
+                return UnsavedChangesStatus.UnsavedChanges;
+            return HasDraftVersion ? UnsavedChangesStatus.UnsavedVersionChanges : UnsavedChangesStatus.None;
         }
     }
 }

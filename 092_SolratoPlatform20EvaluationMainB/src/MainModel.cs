@@ -27,7 +27,7 @@ public class MainModel : ItemModelBase, IFeatureLicenseNameProvider, IEvaluation
 
     public string EvaluationDescription => DataManager.EvaluationDescription;
 
-    public string EvaluationDraftVersionComment => DataManager.EvaluationDraftVersionComment;
+    public string EvaluationDraftVersionComment => null; // this version's data manager keeps no draft comment
 
     public Guid EvaluationId => DataManager.EvaluationId;
 
@@ -153,13 +153,13 @@ public class MainModel : ItemModelBase, IFeatureLicenseNameProvider, IEvaluation
     public bool Save(string draftVersionComment)
     {
         // Always returns true, so failure surfaces only as an exception from the data manager.
-        DataManager.Save(draftVersionComment);
+        DataManager.Save();
         return true;
     }
 
     public bool SaveVersion(string versionComment, string signatureComment)
     {
-        DataManager.SaveVersion(versionComment, signatureComment);
+        DataManager.SaveVersion(versionComment);
         return true;
     }
 
@@ -167,13 +167,13 @@ public class MainModel : ItemModelBase, IFeatureLicenseNameProvider, IEvaluation
     {
         // Expects a non-null location, such as the one GetEvaluationLocation returns after a
         // successful dialog.
-        DataManager.SaveAs(evaluationLocation.Name, evaluationLocation.FolderId, evaluationLocation.Description, draftVersionComment);
+        DataManager.SaveAs(evaluationLocation.Name, evaluationLocation.FolderId, evaluationLocation.Description);
         return true;
     }
 
     public bool SaveVersionAs(EvaluationLocation evaluationLocation, string versionComment, string signatureComment)
     {
-        DataManager.SaveVersionAs(evaluationLocation.Name, evaluationLocation.FolderId, evaluationLocation.Description, versionComment, signatureComment);
+        DataManager.SaveVersionAs(evaluationLocation.Name, evaluationLocation.FolderId, evaluationLocation.Description, versionComment);
         return true;
     }
 
