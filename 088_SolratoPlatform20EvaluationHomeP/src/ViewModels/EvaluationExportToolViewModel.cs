@@ -5,18 +5,17 @@ using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
+using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Export;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Export.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPoint;
 using Solrato.Platform20.Evaluation.HomeBusiness.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels;
 using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
-using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models.ExportReport;
 using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services;
 using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels;
 
@@ -121,7 +120,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                 viewModel,
                 null,
                 Model.SolventCorrectionModel.SolventCorrectionPerformed,
-                _navigator,
+                null, // this version takes a security handler here, which this screen does not have
                 null,
                 Model.GxPFeature);
 
@@ -142,7 +141,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                 Model.CreateExportReportPointTableFactory(),
                 new EvaluationExportAuditTrailCreator(
                     Model.IsGxPPublishedProcedure,
-                    Model.AuditTrailProvider,
+                    (EvaluationManagement.AuditTrail.IAuditTrailProvider)Model.AuditTrailProvider,
                     Model.GxPFeature),
                 SolventCorrectionViewModel,
                 _evaluationUnsavedChangesChecker,

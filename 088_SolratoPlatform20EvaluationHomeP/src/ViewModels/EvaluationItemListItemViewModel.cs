@@ -49,12 +49,12 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels {
       get => _name;
 
       set => SetViewModelStringProperty(
-        v: value,
-        validatedBackingField: out _name,
-        propertyDescriptor: () => Name,
-        assignValueToBackingField: v => _name = value,
-        validationFunction: v => _validationEvaluationItemName.Validate(EvaluationItemModel, v),
-        updateValueOnLostFocus: true);
+        value,
+        out _name,
+        () => Name,
+        v => _name = value,
+        v => _validationEvaluationItemName.Validate(EvaluationItemModel, v),
+        true, false); // this version's signature: shallValidate, trimValueSatToModel (no lost-focus flag)
     }
 
     public bool Renaming {
@@ -206,7 +206,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels {
     }
 
     public void UpdateStatusForPendingResultUpdates(IEnumerable<IKey> changedCurves) {
-      HasPendingResultUpdates = EvaluationItemViewModel.HasPendingResultUpdates(changedCurves);
+      HasPendingResultUpdates = EvaluationItemViewModel.HasPendingResultUpdates; // this version's item tracks this itself, without the changed curves
     }
 
     public EvaluationItemListItemViewModel(EvaluationViewModel evaluationViewModel, EvaluationItemModel evaluationItemModel, EvaluationItemViewModel evaluationItemViewModel, ValidationEvaluationItemName validationEvaluationItemName, IProgressService progressService, IAuditTrailLogger auditTrailLogger, IDialogService dialogService) {
@@ -233,13 +233,13 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels {
       if(type == typeof(KineticsAffinityPresentation.ViewModels.KineticsAffinityViewModel)) {
         switch(((KineticsAffinityPresentation.ViewModels.KineticsAffinityViewModel)evaluationItemViewModel).KineticsAffinityPurpose) {
           case KineticsAffinityPurpose.Kinetics:
-            EvaluationItemType = EvaluationItemType.KineticsAssessment;
+            EvaluationItemType = EvaluationItemType.Kinetic;
             break;
           case KineticsAffinityPurpose.Affinity:
-            EvaluationItemType = EvaluationItemType.AffinityAssessment;
+            EvaluationItemType = EvaluationItemType.Affinity;
             break;
-          case KineticsAffinityPurpose.EpitopeBinningMapping:
-            EvaluationItemType = EvaluationItemType.EpitopeBinningMapping;
+          case KineticsAffinityPurpose.KineticsAffinity:
+            EvaluationItemType = EvaluationItemType.KineticsAndAffinity;
             break;
           default:
             throw new ArgumentOutOfRangeException(nameof(evaluationItemViewModel), "Purpose out of range.");

@@ -38,18 +38,19 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels {
     }
 
     public EvaluationItemViewModel CreateEvaluationItemViewModel(EvaluationItemModel model) {
+      // Only Plot (096) takes the service-mode manager and unit-name provider in this version's constructors.
       // Exact type match, so a subclass of a listed model falls through to the exception.
       var type = model.GetType();
       if(type == typeof(EpitopeBinningModel))
-        return new EpitopeBinningViewModel((EpitopeBinningModel)model, DialogService, Help, _concentrationUnitDisplayNameProvider);
+        return new EpitopeBinningViewModel((EpitopeBinningModel)model, DialogService, Help);
       if(type == typeof(ConcentrationModel))
-        return new ConcentrationViewModel((ConcentrationModel)model, DialogService, Help, _concentrationUnitDisplayNameProvider);
+        return new ConcentrationViewModel((ConcentrationModel)model, DialogService, Help);
       if(type == typeof(SensorgramModel))
-        return new SensorgramViewModel((SensorgramModel)model, DialogService, Help, _serviceModeManager, _concentrationUnitDisplayNameProvider);
+        return new SensorgramViewModel((SensorgramModel)model, DialogService, Help);
       if(type == typeof(PlotModel))
         return new PlotViewModel((PlotModel)model, ProgressService, DialogService, Help, _serviceModeManager, _concentrationUnitDisplayNameProvider);
       if(type == typeof(KineticsAffinityModel))
-        return new KineticsAffinityViewModel((KineticsAffinityModel)model, ProgressService, DialogService, Help, _concentrationUnitDisplayNameProvider, _serviceModeManager);
+        return new KineticsAffinityViewModel((KineticsAffinityModel)model, ProgressService, DialogService, Help);
 
       // Reached for any model type not listed above; a new item type needs a branch here.
       throw new InvalidOperationException();

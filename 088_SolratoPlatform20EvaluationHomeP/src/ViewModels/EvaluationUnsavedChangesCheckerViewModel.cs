@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels {
     /// appears.
     /// </summary>
     public virtual bool HasUnsavedChangesThatTheUserWantsToSave() {
-      return _evaluationUnsavedChangesChecker.UnsavedChangesPreventingGxPExportStatus == UnsavedChangesStatus.Unsaved &&
+      return _evaluationUnsavedChangesChecker.UnsavedChangesPreventingGxPExportStatus == UnsavedChangesStatus.UnsavedChanges &&
              !DoesUserWantToExportWithUnsavedChanges();
     }
 
@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels {
       switch(_evaluationUnsavedChangesChecker.PendingResultUpdatesPreventingExportStatus) {
         case PendingResultUpdatesStatus.None:
           return null;
-        case PendingResultUpdatesStatus.Pending:
+        case PendingResultUpdatesStatus.PendingResultUpdates:
           const string pendingResultUpdatesMessage = "Please review evaluation items with pending result updates before exporting.";
           return pendingResultUpdatesMessage;
         default:

@@ -9,19 +9,15 @@ using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.ViewModels;
-using Solrato.Platform20.Common.ViewModels.Commands;
 using Solrato.Platform20.Evaluation.EvaluationManagement;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Providers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Common.Status;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Export.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Item.Sensorgram.Models;
-using Solrato.Platform20.Evaluation.HomeBusiness.Interfaces;
 using Solrato.Platform20.Evaluation.HomeBusiness.Models;
 using Solrato.Platform20.Evaluation.MarkerDefinitionsEditor.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models;
@@ -158,6 +154,8 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 
         private VariableEditorViewModel _variableEditorViewModel;
 
+        private VariablesModel _methodVariablesModel; // model of the editor opened by an evaluation method (step 1)
+
         private readonly ValidationEvaluationItemName _validationEvaluationItemName;
 
         public bool IsInitialized
@@ -285,7 +283,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             EvaluationUnsavedChangesCheckerViewModel evaluationUnsavedChangesCheckerViewModel, IServiceModeManager serviceModeManager)
         {
             _logger = LogManager.Instance.GetLogger(GetType());
-            _loggerWithMemoryInfo = new LoggerWithMemoryInfo(_logger, exceptionHandler);
+            _loggerWithMemoryInfo = new LoggerWithMemoryInfo(_logger);
 
             _help = help;
             _session = session;
@@ -441,7 +439,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                 // therefore reach this editor instance and not the design-mode editor held in
                 // _variableEditorViewModel.
                 var variableEditorViewModel =
-                    new VariableEditorViewModel(Model.CreateVariablesModel(variablesModelCallbackConnector, Model.GxPFeature), VariableEditorMode.InitialVariableSetup, DialogService, Model.GxPFeature, false);
+                    new VariableEditorViewModel(_methodVariablesModel = Model.CreateVariablesModel(variablesModelCallbackConnector, Model.GxPFeature), DialogService, Model.GxPFeature); // this version's editor takes no mode
                 variablesModelCallbackConnector.AssignViewModel(variableEditorViewModel);
                 variableEditorViewModel.IsActive = true;
                 variableEditorViewModel.CloseRequested += VariableEditorViewModel_CloseRequestedFromEvaluationMethod;
@@ -504,7 +502,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
         /// </summary>
         private async Task CloseVariableEditorFromEvaluationMethod(VariableEditorViewModel variableEditorViewModel)
         {
-            if (variableEditorViewModel.WasChangesApplied())
+            if (_methodVariablesModel.WasChangesApplied())
             {
                 UpdateAfterVariableChange();
             }
@@ -592,7 +590,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                 .Select(v => v.EvaluationItemViewModel)
             )
             {
-                await helper.CreateEvaluationTemplateSequence(Model.EvaluationTemplateLogger).Run();
+                await helper.ApplyEvaluationMethod(Model.EvaluationTemplateLogger); // this version's items run their own template sequence here
             }
         }
 
@@ -645,7 +643,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                     CreateEvaluationExport();
                     break;
                 case EvaluationToolType.ReportTool:
-                    CreateReportTool(EvaluationItemType.ReportToolMS);
+                    CreateReportTool(EvaluationItemType.ReportTool);
                     break;
                 case EvaluationToolType.ReportToolPdf:
                     CreateReportTool(EvaluationItemType.ReportToolPdf);
@@ -675,10 +673,10 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
         private void SynchronizeMarkersExceptExclude(EvaluationItemType evaluationItemType, bool isAtCreateTool)
         {
             if (evaluationItemType != EvaluationItemType.AuditTrail
-                && evaluationItemType != EvaluationItemType.EvaluationExport
-                && evaluationItemType != EvaluationItemType.ReportToolMS
+                && evaluationItemType != EvaluationItemType.Export
+                && evaluationItemType != EvaluationItemType.ReportTool
                 && evaluationItemType != EvaluationItemType.ReportToolPdf
-                && evaluationItemType != EvaluationItemType.EvaluationExportXmlOrJson)
+                && evaluationItemType != EvaluationItemType.ExportXmlOrJson)
             {
                 return;
             }
@@ -687,7 +685,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             // At create tool, but export tools are created at activating.
             if (isAtCreateTool)
             {
-                mustExecute = evaluationItemType == EvaluationItemType.EvaluationExportXmlOrJson;
+                mustExecute = evaluationItemType == EvaluationItemType.ExportXmlOrJson;
             }
             if (!mustExecute)
             {
@@ -699,7 +697,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                 // Each item is synchronised in its own synchronous dispatcher call. This works
                 // both from background threads and on the UI thread.
                 _myDispatcher.Invoke(new Action(() => {
-                    itemViewModel.SynchronizeMarkersExceptExclude();
+                    itemViewModel.UpdateResultsForExternalChanges(); // this version's item sync: markers with global, pending changes applied (as on focus)
                 }));
             }
         }
@@ -810,27 +808,27 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             switch (type)
             {
                 case EvaluationToolType.EvaluationProperties:
-                    return EvaluationItemType.EvaluationProperties;
+                    return EvaluationItemType.Properties;
                 case EvaluationToolType.ReportPointDefinitions:
-                    return EvaluationItemType.ReportPointDefinitions;
+                    return EvaluationItemType.ReportPoints;
                 case EvaluationToolType.Variables:
-                    return EvaluationItemType.Variables;
+                    return EvaluationItemType.VariableTable;
                 case EvaluationToolType.SolventCorrection:
                     return EvaluationItemType.SolventCorrection;
                 case EvaluationToolType.EvaluationMethod:
-                    return EvaluationItemType.EvaluationMethod;
+                    return EvaluationItemType.CreateMethod;
                 case EvaluationToolType.CurveMarkerDefinitions:
-                    return EvaluationItemType.CurveMarkerDefinitions;
+                    return EvaluationItemType.CurveMarkerDefinition;
                 case EvaluationToolType.EvaluationExport:
-                    return EvaluationItemType.EvaluationExport;
+                    return EvaluationItemType.Export;
                 case EvaluationToolType.ReportTool:
-                    return EvaluationItemType.ReportToolMS;
+                    return EvaluationItemType.ReportTool;
                 case EvaluationToolType.ReportToolPdf:
                     return EvaluationItemType.ReportToolPdf;
                 case EvaluationToolType.ShowAuditTrail:
                     return EvaluationItemType.AuditTrail;
                 case EvaluationToolType.EvaluationExportXmlOrJson:
-                    return EvaluationItemType.EvaluationExportXmlOrJson;
+                    return EvaluationItemType.ExportXmlOrJson;
                 case EvaluationToolType.PredictionModels:
                     return EvaluationItemType.PredictionModels;
                 default:
@@ -842,7 +840,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
         {
             var reportPointDefinitionsEditorViewModel = new ReportPointDefinitionsEditorViewModel(
                 Model.ReportPointDefinitionsEditorModel,
-                Model.SolventCorrectionModel.SolventCorrectionPerformed, DialogService, this, Model.GxPFeature, _serviceModeManager);
+                Model.SolventCorrectionModel.SolventCorrectionPerformed, DialogService, this, Model.GxPFeature);
             _myDispatcher.Invoke(new Action(() =>
             {
                 // A lambda that captures the view model is subscribed here. Removing the tool
@@ -852,9 +850,9 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             }));
         }
 
-        void IReportPointDefinitionsEditorViewModelCallback.ReportPointEditsCommitted(IReadOnlyCollection<ReportPointNameEditModel> reportPointNameEdits)
+        void IReportPointDefinitionsEditorViewModelCallback.ReportPointEditsCommitted()
         {
-            UpdateAfterReportPointDefinitionEdits(reportPointNameEdits);
+            UpdateAfterReportPointDefinitionEdits();
         }
 
         /// <summary>
@@ -864,7 +862,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
         private void CreateVariables()
         {
             var variablesModel = Model.CreateVariablesModel(this, Model.GxPFeature);
-            _variableEditorViewModel = new VariableEditorViewModel(variablesModel, VariableEditorMode.DesignEditingMode, DialogService, Model.GxPFeature, false);
+            _variableEditorViewModel = new VariableEditorViewModel(variablesModel, DialogService, Model.GxPFeature);
             OverridableDispatcher.Invoke(new Action(() =>
             {
                 _variableEditorViewModel.CloseRequested += (s, a) =>
@@ -893,7 +891,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                 Model.EvaluationPropertiesDataProvider, Model.ChipEditsProvider, Model.IsGxPPublishedProcedure, this);
 
             _evaluationPropertiesViewModel = new EvaluationPropertiesViewModel(evaluationPropertiesModel, DialogService,
-                Model.SolventCorrectionModel.SolventCorrectionPerformed, _navigator, this, Model.GxPFeature);
+                Model.SolventCorrectionModel.SolventCorrectionPerformed, null, this, Model.GxPFeature); // no security handler reaches this screen
 
             _myDispatcher.Invoke(new Action(() =>
             {
@@ -951,9 +949,9 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             }));
         }
 
-        public void SolventCorrectionReportPointEdited(IReadOnlyCollection<ReportPointNameEditModel> reportPointNameEdits)
+        public void SolventCorrectionReportPointEdited()
         {
-            UpdateAfterReportPointDefinitionEdits(reportPointNameEdits);
+            UpdateAfterReportPointDefinitionEdits();
         }
 
         /// <summary>
@@ -997,7 +995,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
         private void CreateReportTool(EvaluationItemType evaluationItemType)
         {
             // Any type other than ReportToolMS produces a PDF report.
-            var reportType = evaluationItemType == EvaluationItemType.ReportToolMS
+            var reportType = evaluationItemType == EvaluationItemType.ReportTool
                 ? ReportType.PowerPoint
                 : ReportType.PDF;
             _myDispatcher.Invoke(new Action(() =>
@@ -1026,7 +1024,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 
         private void CreateAuditTrail()
         {
-            IAuditTrailProvider auditTrailProvider = Model.AuditTrailProvider;
+            var auditTrailProvider = (EvaluationManagement.AuditTrail.IAuditTrailProvider)Model.AuditTrailProvider; // the model (092) implements both versions of the interface
             var auditTrailViewModel = new AuditTrailViewModel(auditTrailProvider, Model.GxPFeature);
 
             _myDispatcher.Invoke(new Action(() =>
@@ -1142,7 +1140,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             Model.UpdateSolventCorrection();
         }
 
-        private void UpdateAfterReportPointDefinitionEdits(IReadOnlyCollection<ReportPointNameEditModel> reportPointNameEdits)
+        private void UpdateAfterReportPointDefinitionEdits()
         {
             // The changed report points might affect the curve type, and then
             // the existing Curve Filters are no longer valid
@@ -1154,8 +1152,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                 //Report point definition edits need to be applied to the model of every evaluation item.
                 evaluationItemListItemViewModel.EvaluationItemViewModel.SetHasPendingReportPointEditUpdates();
 
-                //Report point definition name edits by reporter additions or removals need to be applied (scales, keys, etc.)
-                evaluationItemListItemViewModel.EvaluationItemViewModel.ApplyReportPointNameEditUpdates(reportPointNameEdits);
+                // Name edits (scales, keys) are not reported by this version's report point editors.
             }
         }
 
@@ -1380,22 +1377,15 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 
         public void IsActiveChanged(EvaluationToolViewModelBase sender)
         {
-            // Item models are prepared before the method tool is shown, so the method is built
-            // from their current state.
-            if (sender.IsActive && sender.EvaluationItemType == EvaluationItemType.EvaluationMethod)
-            {
-                foreach (var itemModel in EvaluationItems.Select(vm => vm.EvaluationItemModel))
-                {
-                    itemModel.UpdateBeforeCreateMethod();
-                }
-            }
+            // This version's item models need no preparation before the method tool is shown
+            // (the other version's UpdateBeforeCreateMethod has no counterpart here).
             // Item dialogs are locked while a tool that reads the evaluation is active, and
             // unlocked on any other change, including deactivation.
             var isExportingTool = sender.IsActive &&
-                                  (sender.EvaluationItemType == EvaluationItemType.EvaluationExport
+                                  (sender.EvaluationItemType == EvaluationItemType.Export
                                    || sender.EvaluationItemType == EvaluationItemType.AuditTrail
-                                   || sender.EvaluationItemType == EvaluationItemType.EvaluationMethod
-                                   || sender.EvaluationItemType == EvaluationItemType.ReportToolMS
+                                   || sender.EvaluationItemType == EvaluationItemType.CreateMethod
+                                   || sender.EvaluationItemType == EvaluationItemType.ReportTool
                                    || sender.EvaluationItemType == EvaluationItemType.ReportToolPdf);
 
             foreach (var evaluationItemViewModel in EvaluationItems)
@@ -1491,7 +1481,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             {
                 // The kinetics or affinity view model's own topic is used when it has one;
                 // otherwise the kinetics page is used.
-                return new EvaluationHelpContext((_shownItem as KineticsAffinityViewModel)?.HelpTopic ?? HelpPages.Kinetics);
+                return new EvaluationHelpContext(HelpPages.Kinetics); // this version's HelpTopic is a page file name, which EvaluationHelpContext does not take
             }
             if (EvaluationItemViewModelHandler.IsConcentrationItem(_shownItem))
             {

@@ -21,6 +21,8 @@ using Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels;
+using ApplicationInfo = Solrato.Platform20.Common.ApplicationInfo;
+using EvaluationExportResult = Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EvaluationExportResult;
 
 namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 {
@@ -89,7 +91,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             PropertiesViewModel = new EvaluationPropertiesViewModel(evaluationPropertiesModel,
                 null, // Dialog service not used since it's for export
                 EvaluationModel.SolventCorrectionModel.SolventCorrectionPerformed,
-                _navigator, null, EvaluationModel.GxPFeature); // Not callback, since we only will use it for export
+                null, null, EvaluationModel.GxPFeature); // no security handler here; Not callback, since we only will use it for export
 
             // Both export services get the same snapshot list of item view models. Items added to
             // EvaluationItems after this call are not exported until Initialize runs again.
@@ -125,10 +127,9 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 
             // Illegal file name characters are removed from the evaluation name, so it can be
             // offered as the default file name in the save dialog.
-            var evaluationFileNameWithLegalCharactersOnly = new FileNameCleaner().NameWithLegalCharactersOnly(_evaluationName);
-            // The dialog offers the JSON/XML family of formats, with Json23 passed as the second
-            // format argument.
-            return new ExternalExportFileLocationRequester(ExternalExportFormat.JsonOrXml, ExternalExportFormat.Json23).RequestExternalExportFileLocation(DialogService,
+            var evaluationFileNameWithLegalCharactersOnly = SpreadsheetExportPresentation.ViewModels.EvaluationExportViewModel.CleanFileName(_evaluationName);
+            // The dialog captions name the latest (API) and the previous (report data) format versions.
+            return new ExternalExportFileLocationRequester(Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvaluationData.DataFormatVersion, ReportDataExport.DataTransferObjects.ReportEvaluation.DataFormatVersion).RequestExternalExportFileLocation(DialogService,
                 evaluationFileNameWithLegalCharactersOnly);
         }
 
@@ -189,18 +190,17 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
                 if (IsPreviousFormat(externalExportFormat)) {
                     var reportDataExportFileFormat = GetPreviousExportFileFormat(externalExportFormat);
 
-                    reportDataExportResult = _reportDataExportService.ExportEvaluationToXmlOrJsonFile(EvaluationModel.EvaluationPropertiesDataProvider.EvaluationMetadata.Name, 
-                        EvaluationModel.IsGxPPublishedProcedure, hasDraftVersion, hasUnsavedChanges, ProgressService, EvaluationModel.AuditTrailProvider, reportDataExportFileFormat,
-                        absoluteExportFileName);
+                    // This version's service returns the text (without draft/unsaved flags); it is written here.
+                    var evaluationForExternalExport = _reportDataExportService.GetEvaluationForExternalExportAsXmlOrJson(EvaluationModel.EvaluationPropertiesDataProvider.EvaluationMetadata.Name,
+                        EvaluationModel.IsGxPPublishedProcedure, ProgressService, (EvaluationManagement.AuditTrail.IAuditTrailProvider)EvaluationModel.AuditTrailProvider, externalExportFormat);
+                    File.WriteAllText(absoluteExportFileName, reportDataExportFileFormat == ReportDataExportFileFormat.Xml ? evaluationForExternalExport.ReportDataXml : evaluationForExternalExport.ReportDataJson);
+                    reportDataExportResult = evaluationForExternalExport.Result;
                 } else {
                     string productName = ApplicationInfo.CurrentApplication.Info.ProductName;
-                    // Only one of these flags can be true. For any other format neither is set.
-                    var fileContentTypeJson = externalExportFormat == ExternalExportFormat.Json;
-                    var fileContentTypeXml = externalExportFormat == ExternalExportFormat.Xml;
 
                     reportDataExportResult = MapEvaluationExportResultToReportDataExportResult(_apiDtoCreator.ExportEvaluationToJsonFile(EvaluationModel.EvaluationPropertiesDataProvider.EvaluationMetadata.Name,
                         EvaluationModel.IsGxPPublishedProcedure, hasDraftVersion, hasUnsavedChanges, EvaluationModel.HasPendingResultUpdates, ProgressService, EvaluationModel.AuditTrailProvider, 
-                        fileContentTypeJson, fileContentTypeXml,
+                        false, false, // include run data, exclude chart data: the requester (101) offers only plain JSON as latest format
                         productName, absoluteExportFileName));
                 }
 
@@ -221,17 +221,14 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
         }
         
         /// <summary>
-        /// Json23 and Xml23 are the previous formats. Excel is listed so that it is routed as not
-        /// previous, and any other value throws.
+        /// Xml is the previous format (the only XML the requester offers); Json is the latest, and
+        /// any other value throws.
         /// </summary>
         private static bool IsPreviousFormat(ExternalExportFormat externalExportFormat) {
             switch (externalExportFormat) {
-                case ExternalExportFormat.Excel:
                 case ExternalExportFormat.Json:
-                case ExternalExportFormat.Xml:
                     return false;
-                case ExternalExportFormat.Xml23:
-                case ExternalExportFormat.Json23:
+                case ExternalExportFormat.Xml: // the requester (101) offers XML only in the previous format
                     return true;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(externalExportFormat), externalExportFormat, null);
@@ -240,14 +237,12 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 
 
         /// <summary>
-        /// The "23" suffix is removed here to choose the older file format. This must only be
-        /// called after IsPreviousFormat has returned true, or it throws.
+        /// Chooses the older file format. This must only be called after IsPreviousFormat has
+        /// returned true, or it throws.
         /// </summary>
         private static ReportDataExportFileFormat GetPreviousExportFileFormat(ExternalExportFormat externalExportFormat) {
             switch (externalExportFormat) {
-                case ExternalExportFormat.Json23:
-                    return ReportDataExportFileFormat.Json;
-                case ExternalExportFormat.Xml23:
+                case ExternalExportFormat.Xml:
                     return ReportDataExportFileFormat.Xml;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(externalExportFormat), "Only the previous version of Json or Xml is handled.");

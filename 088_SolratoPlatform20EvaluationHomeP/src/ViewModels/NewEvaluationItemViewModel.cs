@@ -67,13 +67,13 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             var showAdministratorTools = user.HasRole("SolratoGxPadministrator") && !user.HasRole("SolratoGxPuser") && !user.HasRole("SolratoGxPdeveloper");
 
             var createReportPoints = CreateNewEvaluationItemCommand(EvaluationToolType.ReportPointDefinitions, "Open report point editor");
-            CreateReportPointsItemViewModel = new CreateNewItemViewModel(createReportPoints, EvaluationItemType.ReportPointDefinition, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Report_points_Title);
+            CreateReportPointsItemViewModel = new CreateNewItemViewModel(createReportPoints, EvaluationItemType.ReportPoints, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Report_points_Title);
 
             var createVariables = CreateNewEvaluationItemCommand(EvaluationToolType.Variables, "Open variable editor");
-            CreateVariablesItemViewModel = new CreateNewItemViewModel(createVariables, EvaluationItemType.Variable, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Variables_Title);
+            CreateVariablesItemViewModel = new CreateNewItemViewModel(createVariables, EvaluationItemType.VariableTable, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Variables_Title);
 
             var createEvaluationProperties = CreateNewEvaluationItemCommand(EvaluationToolType.EvaluationProperties, "Open evaluation properties");
-            CreateEvaluationPropertiesItemViewModel = new CreateNewItemViewModel(createEvaluationProperties, EvaluationItemType.EvaluationProperties, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Evaluation_properties_Title);
+            CreateEvaluationPropertiesItemViewModel = new CreateNewItemViewModel(createEvaluationProperties, EvaluationItemType.Properties, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Evaluation_properties_Title);
 
             var createEditCurveMarkers = CreateNewEvaluationItemCommand(EvaluationToolType.CurveMarkerDefinitions, "Open curve marker definitions");
             CreateEditCurveMarkersItemViewModel = new CreateNewItemViewModel(createEditCurveMarkers, EvaluationItemType.CurveMarkerDefinition, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Curve_markers_Title);
@@ -81,18 +81,18 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             // While any run is running, export tiles get a null command. This is read once at
             // construction, so a run starting or ending later does not change these tiles.
             var createExport = Model.IsAnyRunRunning ? null : CreateNewEvaluationItemCommand(EvaluationToolType.EvaluationExport, "Open export evaluation");
-            CreateExportItemViewModel = new CreateNewItemViewModel(createExport, EvaluationItemType.EvaluationExport, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Export_Title);
+            CreateExportItemViewModel = new CreateNewItemViewModel(createExport, EvaluationItemType.Export, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Export_Title);
 
             // The progress text reuses the tile's resource title so the two stay the same in every
             // language.
             var createReportExportToXmlOrJson = Model.IsAnyRunRunning ? null : CreateNewEvaluationItemCommand(EvaluationToolType.EvaluationExportXmlOrJson, "Exporting evaluation to " + Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Export_JSON_or_XML);
-            CreateExportToXmlOrJsonViewModel = new CreateNewItemViewModel(createReportExportToXmlOrJson, EvaluationItemType.EvaluationExportXmlOrJson, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Export_JSON_or_XML);
+            CreateExportToXmlOrJsonViewModel = new CreateNewItemViewModel(createReportExportToXmlOrJson, EvaluationItemType.ExportXmlOrJson, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_Export_JSON_or_XML);
 
             var createReportExport = Model.IsAnyRunRunning ? null : CreateNewEvaluationItemCommand(EvaluationToolType.ReportTool, "Preparing export");
-            CreateReportExportItemViewModel = new CreateNewItemViewModel(createReportExport, EvaluationItemType.EvaluationReportExport, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_ReportTool_Title);
+            CreateReportExportItemViewModel = new CreateNewItemViewModel(createReportExport, EvaluationItemType.ReportTool, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_ReportTool_Title);
 
             var createReportExportPdf = Model.IsAnyRunRunning ? null : CreateNewEvaluationItemCommand(EvaluationToolType.ReportToolPdf, "Preparing export");
-            CreateReportExportPdfItemViewModel = new CreateNewItemViewModel(createReportExportPdf, EvaluationItemType.EvaluationReportExportPdf, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_ReportToolPdf_Title);
+            CreateReportExportPdfItemViewModel = new CreateNewItemViewModel(createReportExportPdf, EvaluationItemType.ReportToolPdf, Resources.NewEvaluationItemViewModel_NewEvaluationItemViewModel_ReportToolPdf_Title);
 
             // Pure administrators get no create-method command; the tile is built with a null
             // command rather than omitted.
@@ -168,13 +168,13 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             var createPlot = new ProgressShowingCommand(new DelegateCommand(() => Model.CreateEvaluationItemModel(typeof(PlotModel))), progressService, "Open plot", "");
             CreatePlotItemViewModel = new CreateNewItemViewModel(createPlot, EvaluationItemType.Plot, "Plot");
 
-            var createKinetic = new ProgressShowingCommand(new DelegateCommand(() => Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.KineticsOnly)), progressService, "Open kinetics", "");
-            CreateKineticItemViewModel = new CreateNewItemViewModel(createKinetic, EvaluationItemType.Kinetics, "Kinetics");
+            var createKinetic = new ProgressShowingCommand(new DelegateCommand(() => Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.Kinetics)), progressService, "Open kinetics", "");
+            CreateKineticItemViewModel = new CreateNewItemViewModel(createKinetic, EvaluationItemType.Kinetic, "Kinetics");
 
-            var createAffinity = new ProgressShowingCommand(new DelegateCommand(() => Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.AffinityOnly)), progressService, "Open affinity", "");
+            var createAffinity = new ProgressShowingCommand(new DelegateCommand(() => Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.Affinity)), progressService, "Open affinity", "");
             CreateAffinityItemViewModel = new CreateNewItemViewModel(createAffinity, EvaluationItemType.Affinity, "Affinity");
 
-            var createKineticAndAffinity = new ProgressShowingCommand(new DelegateCommand(() => Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.KineticsAndAffinity)), progressService, "Open kinetics and affinity", "");
+            var createKineticAndAffinity = new ProgressShowingCommand(new DelegateCommand(() => Model.CreateKineticsAffinityEvaluationItemModel(KineticsAffinityPurpose.KineticsAffinity)), progressService, "Open kinetics and affinity", "");
             CreateKineticAndAffinityItemViewModel = new CreateNewItemViewModel(createKineticAndAffinity, EvaluationItemType.KineticsAndAffinity, "Kinetics and affinity");
         }
 

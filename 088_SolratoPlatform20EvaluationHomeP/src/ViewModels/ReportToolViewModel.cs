@@ -139,7 +139,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             // The view model only display results. It must not be possible to modify anything, therefore dialog service null and no callback.
             PropertiesViewModel = new EvaluationPropertiesViewModel(model, null,
                 EvaluationModel.SolventCorrectionModel.SolventCorrectionPerformed,
-                _navigator, null, EvaluationModel.GxPFeature);
+                null, null, EvaluationModel.GxPFeature); // no security handler here
 
             var reportDataExportService = new ReportDataExportService(EvaluationItems.Select(e => e.EvaluationItemViewModel).ToList(),
                 _connectionStringParser, PropertiesViewModel,
@@ -152,8 +152,8 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             evaluationName += unsaved
                 ? " (unsaved changes)"
                 : unsavedChangesWithDraft ? " (draft)" : string.Empty;
-            var reportData = reportDataExportService.CreateReportData(evaluationName, EvaluationModel.IsGxPPublishedProcedure, 
-                unsavedChangesWithDraft, unsaved,  ProgressService, EvaluationModel.AuditTrailProvider);
+            var reportData = reportDataExportService.CreateReportData(evaluationName, EvaluationModel.IsGxPPublishedProcedure, // this version takes no draft/unsaved flags; the name carries them
+                ProgressService, (EvaluationManagement.AuditTrail.IAuditTrailProvider)EvaluationModel.AuditTrailProvider);
 
             var reportToolDataModel = EvaluationModel.GetReportToolDataModel(ReportType.Type);
             _reportDataExportModel = new ReportDataExportModel(_user.DisplayName, reportToolDataModel, EvaluationModel.IsGxPMode && EvaluationModel.IsGxPPublishedProcedure, ReportType.Type, reportData,
@@ -161,8 +161,8 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 
             // Locking options only apply to PDF reports; for other report types both flags are
             // false.
-            Settings = new ReportToolSettingsViewModel(_reportDataExportModel.Settings, IsLockable && ReportType.Type == ReportToolReportType.Pdf,
-                IsLocked && ReportType.Type == ReportToolReportType.Pdf);
+            Settings = new ReportToolSettingsViewModel(_reportDataExportModel.Settings, IsLockable && ReportType.Type == ReportToolReportType.PortableDocumentFormat,
+                IsLocked && ReportType.Type == ReportToolReportType.PortableDocumentFormat);
         }
 
         protected override void OnIsActiveChanged()
@@ -215,7 +215,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 
             // The suggested file name is the evaluation name with illegal file name characters
             // removed; the dialog may replace it via ref.
-            var documentName = new FileNameCleaner().NameWithLegalCharactersOnly(_evaluationName);
+            var documentName = SpreadsheetExportPresentation.ViewModels.EvaluationExportViewModel.CleanFileName(_evaluationName);
             var absoluteExportFileName = DialogService.ShowSaveToFileDialog(ref documentName, ReportType.FileFilter, ReportType.FileExtension, "Export evaluation", null);
             // Captured on the calling UI thread so that the export can later marshal dialogs back
             // to it.
@@ -235,7 +235,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
         /// </summary>
         private bool IsExportCancelledBecauseOfLargeData()
         {
-            if (ReportType.Type == ReportToolReportType.Evaluation)
+            if (ReportType.Type == ReportToolReportType.PowerPoint) // the presentation report
             {
                 if (_reportDataExportModel.IsLargeDataLimitExceeded())
                 {

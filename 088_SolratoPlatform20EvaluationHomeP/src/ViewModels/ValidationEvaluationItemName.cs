@@ -1,6 +1,6 @@
 using System;
 using Solrato.Platform20.Common.Validation;
-using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Providers;
+using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item.DataProviders;
 using System.Linq;
 

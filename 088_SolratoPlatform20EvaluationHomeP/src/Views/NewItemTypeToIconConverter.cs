@@ -40,33 +40,33 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.Views
                     return Application.Current.TryFindResource("PlotLg");
                 case EvaluationItemType.Affinity:
                     return Application.Current.TryFindResource("AffinityLg");
-                case EvaluationItemType.Kinetics:
+                case EvaluationItemType.Kinetic:
                     return Application.Current.TryFindResource("KineticsIconLg");
                 case EvaluationItemType.KineticsAndAffinity:
                     return Application.Current.TryFindResource("KineticsAndAffinityIconLg");
-                case EvaluationItemType.Method:
+                case EvaluationItemType.CreateMethod:
                     return Application.Current.TryFindResource("CreateMethodLg");
                 case EvaluationItemType.VariableTable:
                     return Application.Current.TryFindResource("VariableTableLg");
                 case EvaluationItemType.Export:
                     return Application.Current.TryFindResource("ExportToExcell");
-                case EvaluationItemType.PowerPoint:
+                case EvaluationItemType.ReportTool:
                     return Application.Current.TryFindResource("ExportToPowerPoint");
-                case EvaluationItemType.Pdf:
+                case EvaluationItemType.ReportToolPdf:
                     return Application.Current.TryFindResource("ExportToPdf");
-                case EvaluationItemType.ReportPointsEditor:
+                case EvaluationItemType.ReportPoints:
                     return Application.Current.TryFindResource("ReportPointsIconLg");
                 case EvaluationItemType.SolventCorrection:
                     return Application.Current.TryFindResource("SolventCorrectionIconLg");
-                case EvaluationItemType.Property:
+                case EvaluationItemType.Properties:
                     return Application.Current.TryFindResource("SettingsAndPropertiesIconLg");
-                case EvaluationItemType.MarkerDefinitonEditor:
+                case EvaluationItemType.CurveMarkerDefinition:
                     return Application.Current.TryFindResource("CurveMarkersIconLg");
                 case EvaluationItemType.AuditTrail:
                     return Application.Current.TryFindResource("AuditTrailIcon");
-                case EvaluationItemType.XmlExport:
+                case EvaluationItemType.ExportXmlOrJson:
                     return Application.Current.TryFindResource("ExportToXml");
-                case EvaluationItemType.PredictionModel:
+                case EvaluationItemType.PredictionModels:
                     return Application.Current.TryFindResource("PredictionModelsIcon");
                 // Any item type without its own case, including values added to the enum later,
                 // falls back to this generic icon.
