@@ -50,8 +50,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
 					() => Name,
 					v => Model.Name = v,
 					v => Model.VerifySolutionName().Validate(v),
-					mandatory: true,
-					trim: true);
+					shallValidate: true,
+					trimValueSatToModel: true);
 
 				// The callback is optional and may still be unset, for example while the
 				// constructor assigns Name.
@@ -134,7 +134,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
 		/// </summary>
 		public bool IsAny6FlowCellsCommandSelected =>
 			IsAnyCommandSelected &&
-			ActiveConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.S600);
+			ActiveConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato8Needle);
 
 		public static int MaxTextFieldLength => 50;
 

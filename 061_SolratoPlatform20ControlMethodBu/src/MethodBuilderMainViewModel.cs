@@ -20,9 +20,7 @@ using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Common.Positioning.RackPositions;
 using Solrato.Platform20.Common.Print;
 using Solrato.Platform20.Common.Resources.Components.NavigationView;
-using Solrato.Platform20.Common.Resources.Enums;
 using Solrato.Platform20.Common.Resources.Exceptions;
-using Solrato.Platform20.Common.Resources.Services;
 using Solrato.Platform20.Common.Selection;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.SecurityManagement;
@@ -56,6 +54,7 @@ using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
 using ExternalDataImportModel = Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport.ExternalDataImportModel;
 using InstrumentType = Solrato.Platform20.DAL.Entity.Models.InstrumentType;
+using RackType = Solrato.Platform20.Common.Positioning.RackPositions.RackType;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
 {
@@ -122,8 +121,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
 
         private PlateLayoutViewModel _plateLayoutViewModel;
 
-        private bool IsServiceMode => _controlSoftware.ServiceMode == ServiceModeLevel.Level3
-                                   || _controlSoftware.ServiceMode == ServiceModeLevel.Level2;
+        private bool IsServiceMode => _controlSoftware.ServiceMode == ServiceModeLevel.Internal
+                                   || _controlSoftware.ServiceMode == ServiceModeLevel.Service;
 
         public object SelectedStepViewModel => NavigationViewModel?.ActiveStep.StepViewModel;
 
@@ -208,10 +207,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
 
             // The hotel is sized for the largest tray capacity among the included configurations,
             // so it can hold any of them.
-            Method?.CreateHotel(_rackDefinitions, activeConfigurations.Included.Max(x => x.SystemConfiguration.Capabilities.HotelCapabilities.MaxTraysInInstrumentAtOneTime));
+            Method?.CreateHotel(_rackDefinitions);
             // More than one channel selection puts the method in the 8 family; otherwise it is the
             // 1 family. This family decides the title suffix and the view models' series flag.
-            _instrumentTypeFamily = Method.ChannelSelections.Count > 1 ? InstrumentTypeFamily.InstrumentType8 : InstrumentTypeFamily.InstrumentType1;
+            _instrumentTypeFamily = Method.ChannelSelections.Count > 1 ? InstrumentTypeFamily.Solrato8Needle : InstrumentTypeFamily.Solrato1Needle;
             if (model != null)
             {                
                 DisplayName           = model.Name;                
@@ -244,11 +243,11 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
         {
             bool isInInCompatibleReadOnlyMode = gxpInfo.MethodViewShouldBeGxpRestricted;
             string methodFamilyText = "";
-            if (_instrumentTypeFamily is  InstrumentTypeFamily.InstrumentType1)
+            if (_instrumentTypeFamily is  InstrumentTypeFamily.Solrato1Needle)
             {
                 methodFamilyText = " - 1 Series"; 
             }
-            if (_instrumentTypeFamily is  InstrumentTypeFamily.InstrumentType8)
+            if (_instrumentTypeFamily is  InstrumentTypeFamily.Solrato8Needle)
             {
                 methodFamilyText = " - 8 Series"; 
             }
@@ -262,24 +261,24 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             MethodDefinition = new MethodViewModel(Method, MethodBuilderMethodModel, positioningSettingsViewModel, ActiveConfigurations,
                 ModularizationFactory.AvailableAssayStepsInMethodBuilder(replicateInstrumentConfiguration.SupportedAssayStepTypes),
                 ModularizationFactory.AvailableInjectionTypesAnalyteCommand(), ModularizationFactory.AvailableCommandTypesInMethodBuilder(replicateInstrumentConfiguration.SupportedCommands), _flowPathProvider, MethodBuilderMethodModel.ControlSolutionHandler,
-                ModularizationFactory.IsDilutionSupported(),  _instrumentTypeFamily == InstrumentTypeFamily.InstrumentType1,isGxPMode, isInInCompatibleReadOnlyMode);
+                ModularizationFactory.IsDilutionSupported(),  _instrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle,isGxPMode, isInInCompatibleReadOnlyMode);
 
             // The last argument is passed as true unless the view is restricted and the flow cells
             // are locked. Step 2 receives the opposite condition.
-            NavigationViewModel.Steps.Add(new NavigationStepViewModel("1. Method definition", "MethodBuilder.Navigation.MethodDefinition", MethodDefinition, !isInInCompatibleReadOnlyMode || !Method.IsGxPLockedFlowCells));
+            NavigationViewModel.Steps.Add(new NavigationStepViewModel("1. Method definition", "MethodBuilder.Navigation.MethodDefinition", MethodDefinition, !isInInCompatibleReadOnlyMode || !Method.IsGxPLockedChannels));
 
             bool isSeries1 = MethodTemplate.SupportedInstrumentTypes.Any(i => i.InstrumentType.IsSeries1InstrumentType());
 
             EnterVariablesViewModel = new EnterVariablesViewModel(MethodBuilderMethodModel, Method, ActiveConfigurations.ValidRackDefinitions, _dialogService, ActiveConfigurations,
                                                                   isGxPMode, isInInCompatibleReadOnlyMode, ModularizationFactory.IsEpitopeBinningSetupSupported() && !isSeries1, this);
-            NavigationViewModel.Steps.Add(new NavigationStepViewModel("2. Variables and positioning", "MethodBuilder.Navigation.VariablesAndPositioning", EnterVariablesViewModel, isInInCompatibleReadOnlyMode && Method.IsGxPLockedFlowCells));
+            NavigationViewModel.Steps.Add(new NavigationStepViewModel("2. Variables and positioning", "MethodBuilder.Navigation.VariablesAndPositioning", EnterVariablesViewModel, isInInCompatibleReadOnlyMode && Method.IsGxPLockedChannels));
 
             _cycleRunListStep = new
                 CycleRunListViewModel(Method,
-                                      ActiveConfigurations.Included.Any(item => item.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato8Pro
+                                      ActiveConfigurations.Included.Any(item => item.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato8KPlus
 
-                                                                             || item.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato8BuCe
-                                                                             || item.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato1Pro));
+                                                                             || item.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato8K
+                                                                             || item.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato1KPlus));
             NavigationViewModel.Steps.Add(new NavigationStepViewModel("3. Cycle overview", "MethodBuilder.Navigation.CycleOverview", _cycleRunListStep));
 
             MethodBuilderWellColorProvider methodBuilderWellColorProvider = new MethodBuilderWellColorProvider();
@@ -287,10 +286,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
                 new MethodVialMetadataRetriever(MethodBuilderMethodModel.ControlSolutionHandler, methodBuilderWellColorProvider, IsGxpPublishedMode);
             PlateViewModelFactory solutionHotelViewModelFactory = new PlateViewModelFactory(sourceHotelVialMetadataRetriever, NoDragDropCallback.Instance,
                                                                                             ActiveConfigurations.Included.First().SystemConfiguration.Capabilities.Needles, NullSelectionHandler<HotelPosition>.Instance, 
-                                                                                            VialStateExclusion.ContainsSampleOrSolution, ExtraPlateOperations.None);
+                                                                                            VialStateExclusion.ExcludeLocking, ExtraPlateOperations.None);
             PlateViewModelFactory sampleHotelViewModelFactory = new PlateViewModelFactory(sourceHotelVialMetadataRetriever, NoDragDropCallback.Instance,
                                                                                           ActiveConfigurations.Included.First().SystemConfiguration.Capabilities.Needles, NullSelectionHandler<HotelPosition>.Instance,
-                                                                                          VialStateExclusion.ContainsSampleOrSolution, ExtraPlateOperations.None);
+                                                                                          VialStateExclusion.ExcludeLocking, ExtraPlateOperations.None);
             _plateLayoutViewModel =
                 new PlateLayoutViewModel(Method, MethodBuilderMethodModel.PositioningHandler, solutionHotelViewModelFactory, sampleHotelViewModelFactory, methodBuilderWellColorProvider, ActiveConfigurations,
                                         isInInCompatibleReadOnlyMode, isGxPMode, _dialogService);
@@ -300,7 +299,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             // The start button is shown only to users allowed to run from this method. Whether it
             // is enabled comes from CheckAddToRunQueue.
             NavigationViewModel.ShowStartButton    = gxpInfo.UserCanRunFromMethod;
-            NavigationViewModel.StartButtonTooltip = _controlSoftware.CurrentRunningInstrumentActivity != null && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.Interactive
+            NavigationViewModel.StartButtonTooltip = _controlSoftware.CurrentRunningInstrumentActivity != null && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.InteractiveRun
                                                          ? "Cannot send to queue while an interactive run is ongoing"
                                                          : "Add method to Activity queue";
             if (!gxpInfo.MethodViewShouldBeGxpRestricted)
@@ -310,7 +309,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
                                                                                                     Level2NavigationActionButtonType.SaveAs, SaveAsCommand));
 
                 _convertButtonViewModel = new NavigationToolBarButtonViewModel("Convert method", "Convert method",
-                                                                               Level2NavigationActionButtonType.ConvertMethod,
+                                                                               Level2NavigationActionButtonType.Convert,
                                                                                ConvertCommand);
                 NavigationViewModel.ToolBarItemsSecondGroup.Add(_convertButtonViewModel);
             }
@@ -394,14 +393,35 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             return result;
         }
 
+        /// <summary>
+        /// Shows the epitope binning setup for the given step in place of the method builder.
+        /// </summary>
+        public void EpitopeBinningSetup(Method method, AssayStep assayStep)
+        {
+            List<RackDefinition> plates = AvailablePlates();
+            ShownItem = new EpitopeBinningSetupViewModel(method, assayStep, MethodBuilderMethodModel.CreateAssayStepControl(assayStep.TransientUniqueId), this,
+                                                         _dialogService, IsGxpPublishedMode, plates, plates, new ControlSoftwareChipProviderAdapter(_controlSoftware));
+        }
+
+        /// <summary>
+        /// Sample plates and mixed sample and reagent plates.
+        /// </summary>
+        private List<RackDefinition> AvailablePlates()
+        {
+            return _rackDefinitions.AvailableRackDefinitions(RackType.Sample).Concat(_rackDefinitions.AvailableRackDefinitions(RackType.SampleAndReagent)).ToList();
+        }
+
         private ExternalDataImportViewModel GetExternalDataImportViewModel(IImportAssayStep importAssayStep)
         {
-            int maxTrayCount = ActiveConfigurations.Included.Max(configuration => configuration.SystemConfiguration.Capabilities.HotelCapabilities.MaxTraysInInstrumentAtOneTime);
+            // The import model of this version works on the step itself: it is the step whose
+            // template holds the import step's top-level commands.
+            List<BaseCommand> templateCommands = importAssayStep.TemplateCommandList.ToList();
+            List<BaseCommand> commands = templateCommands.Where(c => !templateCommands.Any(p => p.ChildCommands.Contains(c))).ToList();
+            AssayStep assayStep = Method.AllStepsRecursively().First(s => s.CycleTemplate.CommandList.SequenceEqual(commands));
 
-            MultiNeedle multiNeedle = ActiveConfigurations.Included.First().SystemConfiguration.Capabilities.Needles;
             ExternalDataImportViewModel viewModel = new(
-                new ExternalDataImportModel(importAssayStep, _rackDefinitions.AvailableRackDefinitions(RackType.Plate96, RackType.MixedPlate), Method.Hotel,
-                                            Method.PositioningSettings.DefinedNumberOfTrays, IsLockedChannels(), Method.RunningBuffer, Method, maxTrayCount, multiNeedle), this,
+                new ExternalDataImportModel(commands, assayStep, AvailablePlates(), Method.Hotel,
+                                            Method.PositioningSettings.DefinedNumberOfTrays, IsLockedChannels(), Method.RunningBuffer, Method), this,
                 new SystemClipboard(), _dialogService, IsGxpPublishedMode, Method.ConcentrationUnitSettings);
             return viewModel;
         }
@@ -474,7 +494,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             {
                 switch (stepItem.Content)
                 {
-                    case AssayStepViewModel assayStepViewModel:
+                    case MethodEditor.AssayStepViewModel assayStepViewModel:
                     {
                         foreach (var baseCommandViewModel in assayStepViewModel.CommandForms)
                         {
@@ -775,7 +795,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
         {
             MethodTemplate.Definition = PersistHandler.Persist(Method);
             string conversionInfo = null;
-            MethodTemplate convertedMethodTemplate = MethodBuilderMethodModel.MethodFamilyConverter?.ConvertMethodTemplate(MethodTemplate, ref conversionInfo);
+            MethodTemplate convertedMethodTemplate = MethodBuilderMethodModel.MethodFamilyConverter?.ConvertMethodTemplate(MethodTemplate, out conversionInfo);
             MainNavigationControl.OpenMethod(convertedMethodTemplate, true);
             if (!string.IsNullOrEmpty(conversionInfo))
             {
@@ -854,7 +874,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
         /// </summary>
         private bool PrerunMdl(string mdlString, out string errorMessage, out MdlMethodData mdlMethodData)
         {
-            if (_controlSoftware.Instrument.ConnectionState == ConnectionState.Connected
+            if (_controlSoftware.Instrument.ConnectionState == ConnectionState.Online
                 && ActiveConfigurations.ContainsInstrumentType(_controlSoftware.Instrument.CurrentInstrument.Type))
             {
                 return PrerunMdlInConnectedInstrumentConfiguration(mdlString, out errorMessage, out mdlMethodData);
@@ -979,10 +999,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
 
             // The tooltip is reset to the default before the final interactive-run check, so a
             // reason left over from an earlier failed check does not persist.
-            NavigationViewModel.StartButtonTooltip = _controlSoftware.CurrentRunningInstrumentActivity != null && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.Interactive
+            NavigationViewModel.StartButtonTooltip = _controlSoftware.CurrentRunningInstrumentActivity != null && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.InteractiveRun
                                                          ? "Cannot send to queue while an interactive run is ongoing"
                                                          : "Add method to Activity queue";
-            if (_controlSoftware.CurrentRunningInstrumentActivity != null && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.Interactive)
+            if (_controlSoftware.CurrentRunningInstrumentActivity != null && _controlSoftware.CurrentRunningInstrumentActivity.ActionType == RunTypeEnumeration.InteractiveRun)
             {
                 return false;
             }
@@ -1047,7 +1067,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             // Operator precedence groups this as (Solrato8Pro or T200, and over 60 hours) or over
             // 72 hours. So the two named types are warned above 60 hours and every other type only
             // above 72 hours. For example, 65 hours prompts on a T200 but not on a Solrato1Pro.
-            if ((instrumentType == InstrumentType.Solrato8Pro || instrumentType == InstrumentType.T200) && durationInHours > 60
+            if ((instrumentType == InstrumentType.Solrato8KPlus || instrumentType == InstrumentType.SolratoT200) && durationInHours > 60
                 || durationInHours > 72)
             {
                 if (_dialogService.ShowMessageBoxOkCancel("This run duration exceeds instrument specifications. There is a risk of run failure or difficulties in saving and/or opening the data using Solrato Insight software. Do you want to continue?") != DialogResponse.OK)
@@ -1068,7 +1088,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
                                                      ? publishedProcedureService.GetPublishedProcedureId(_publishedVersionId.Value, _publishedVersionNumber)
                                                      : null;
                     bool isActiveVersion = publishedProcedureId.HasValue
-                                           && publishedProcedureService.GetActivePublishedVersion(publishedProcedureId.Value, versionStatusService)?.VersionNumber == _publishedVersionNumber;
+                                           && publishedProcedureService.GetActivePublishedVersion(publishedProcedureId.Value)?.VersionNumber == _publishedVersionNumber;
                     if (!isActiveVersion)
                     {
                         using (ControlService controlService = new ControlService(_session.Database.ConnectionString))
@@ -1090,14 +1110,14 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             // leaves the screen open.
             switch (requestResult.Result)
             {
-                case InstrumentActivityRequestResult.ResultType.RequestOk:
+                case InstrumentActivityRequestResult.ResultType.Success:
                 {
                     OnRaiseStartedEvent();
                     Close();
                     break;
                 }
 
-                case InstrumentActivityRequestResult.ResultType.RequestError:
+                case InstrumentActivityRequestResult.ResultType.Error:
                 {
                     _dialogService.ShowMessageBoxError(requestResult.ErrorText);
                     break;

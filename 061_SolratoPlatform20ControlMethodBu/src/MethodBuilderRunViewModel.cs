@@ -14,7 +14,6 @@ using Solrato.Platform20.Control.Interfaces.Navigation;
 using Solrato.Platform20.DAL.Entity.Models;
 using Solrato.Platform20.Control.Interfaces.InteractiveRun;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Control.Common.ViewModels.Interfaces; 
 using Solrato.Platform20.Common.GxP.ViewModels;
 using Solrato.Platform20.Common.Services; 
 using Solrato.Platform20.Control.Interfaces.CycleSelector;

@@ -40,9 +40,9 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             ControlTypes = new ObservableCollection<ControlTypeViewModel>
             {
                 new ControlTypeViewModel("Not a control", MethodRunInjectionControlType.None),
-                new ControlTypeViewModel("Positive control", MethodRunInjectionControlType.Positive),
-                new ControlTypeViewModel("Negative control", MethodRunInjectionControlType.Negative),
-                new ControlTypeViewModel("Blank",MethodRunInjectionControlType.Blank)
+                new ControlTypeViewModel("Positive control", MethodRunInjectionControlType.PositiveControl),
+                new ControlTypeViewModel("Negative control", MethodRunInjectionControlType.NegativeControl),
+                new ControlTypeViewModel("Blank",MethodRunInjectionControlType.BlankControl)
             };
 
             foreach (var controlType in ControlTypes)

@@ -1,7 +1,6 @@
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.Resources.DragAndDrop;
-using Solrato.Platform20.Control.Common.ViewModels.Interfaces; 
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -190,6 +189,18 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             // Children is raised explicitly for bindings that watch the property instead of the
             // collection.
             RaisePropertyChanged(() => Children);
+        }
+
+        /// <summary>
+        /// Adds this step as the last child of the given parent step.
+        /// </summary>
+        internal void AddChildStep(StepQueueItemViewModel parent)
+        {
+            if (parent.Children.Contains(this))
+                return;
+
+            parent.Children.Add(this);
+            parent.RaisePropertyChanged(() => parent.Children);
         }
 
         #endregion methods

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.PropertyChangedSupport;
-using Solrato.Platform20.Control.MethodBuilderBusiness.Models;
 using Solrato.Platform20.Control.MethodBuilderPresentation.Properties;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleRunList

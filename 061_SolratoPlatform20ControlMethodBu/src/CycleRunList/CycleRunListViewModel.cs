@@ -26,23 +26,23 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
 
         private static readonly ReadOnlyCollection<CommandType> DefaultCommandPrioOrder = new List<CommandType>
         {
-            CommandType.SampleCommand,
+            CommandType.Analyte,
             CommandType.SingleCycleKinetics,
-            CommandType.AbaCommand,
-            CommandType.StartSignalCommand
+            CommandType.Aba,
+            CommandType.General
         }.AsReadOnly();
 
         public static readonly IReadOnlyList<CommandType> CommandsWithControls = new List<CommandType>
         {
-            CommandType.BufferSolutionCommand,
-            CommandType.SampleCommand,
-            CommandType.SanitizeNeedleCommand,
-            CommandType.StartSignalCommand,
+            CommandType.Capture,
+            CommandType.Analyte,
+            CommandType.Enhancement,
+            CommandType.General,
             CommandType.SingleCycleKinetics,
-            CommandType.AbaCommand,
-            CommandType.DualCommand,
-            CommandType.PolyCommand,
-            CommandType.InjectAndEluteCommand
+            CommandType.Aba,
+            CommandType.Dual,
+            CommandType.Poly,
+            CommandType.InjectAndElute
         }.AsReadOnly();
 
         private Method Model { get; }
@@ -465,13 +465,13 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
 
             switch (commandType)
             {
-                case CommandType.DualCommand:
+                case CommandType.Dual:
                     return this.CreateDualColumns(command, commandType, commands);
-                case CommandType.AbaCommand:
+                case CommandType.Aba:
                     return CreateAbaColumns(command, commandType, commands);
-                case CommandType.PolyCommand:
+                case CommandType.Poly:
                     return CreatePolyColumns(command, commandType, commands);
-                case CommandType.InjectAndEluteCommand:
+                case CommandType.InjectAndElute:
                     return CreateInjectAndEluteColumns(command, commandType, commands);
                 default:
                     return CreateDefaultColumns(command, commandType, commands);
@@ -557,7 +557,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
                         command,
                         true,
                         childIndex,
-                        (cmd, row) => FindContactTime(FindPositionRow(cmd, PositionRowType.BindExecution))));
+                        (cmd, row) => FindContactTime(FindPositionRow(cmd, PositionRowType.Injection))));
             }
 
             if (baseCommands.Any(x => x.ChildCommands[childIndex].UsePredipPosition))
@@ -642,13 +642,13 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
             if (commands.Any(c => c.IsContactTimeVariable)) { commandGroup.Items.Add(CreateContactTimeColumnChoice(command)); }
             commandGroup.Items.Add(CreatePositionColumnChoice(command, 0, false, null));
             commandGroup.Items.Add(CreateSolutionColumnChoice(command, ParameterIds.AnalyteSolution.DisplayName, isControlSolution, null));
-            commandGroup.Items.Add(TextColumnChoice(ParameterIds.WashPositionIae.DisplayName, command, null, (cmd, row) => FindSolutionPosition(cmd, PositionRowType.InjectionWash, 0, row)));
-            commandGroup.Items.Add(TextColumnChoice(ParameterIds.WashSolutionIae.DisplayName, command, null, (cmd, row) => FindSolutionName(cmd, PositionRowType.InjectionWash, row)));
+            commandGroup.Items.Add(TextColumnChoice(ParameterIds.WashPositionIae.DisplayName, command, null, (cmd, row) => FindSolutionPosition(cmd, PositionRowType.Wash, 0, row)));
+            commandGroup.Items.Add(TextColumnChoice(ParameterIds.WashSolutionIae.DisplayName, command, null, (cmd, row) => FindSolutionName(cmd, PositionRowType.Wash, row)));
             commandGroup.Items.Add(TextColumnChoice(ParameterIds.ElutionPosition.DisplayName, command, null, (cmd, row) => FindSolutionPosition(cmd, PositionRowType.Elution, 0, row)));
             commandGroup.Items.Add(TextColumnChoice(ParameterIds.ElutionSolution.DisplayName, command, null, (cmd, row) => FindSolutionName(cmd, PositionRowType.Elution, row)));
             commandGroup.Items.Add(TextColumnChoice(ParameterIds.DepositionPosition.DisplayName, command, null, (cmd, row) => FindSolutionPosition(cmd, PositionRowType.Deposition, 0, row)));
             commandGroup.Items.Add(TextColumnChoice(ParameterIds.DepositionSolution.DisplayName, command, null, (cmd, row) => FindSolutionName(cmd, PositionRowType.Deposition, row)));
-            commandGroup.Items.Add(TextColumnChoice(ParameterIds.RecoveryPosition.DisplayName, command, null, (cmd, row) => FindSolutionPosition(cmd, PositionRowType.Recovery, 0, row)));
+            commandGroup.Items.Add(TextColumnChoice(ParameterIds.RecoveryPosition.DisplayName, command, null, (cmd, row) => FindSolutionPosition(cmd, PositionRowType.ReturnPosition, 0, row)));
 
             // Deposition volume and incubation columns are added once per variable command, so
             // several same-named variable commands produce duplicate choices with the same key.
@@ -854,8 +854,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
             return
                 Model.AllStepsRecursively()
                     .SelectMany(step => step.CycleTemplate.CommandList)
-                    .Where(c => c.CommandType != CommandType.PowerControlCommand)
-                    .Where(c => c.CommandType != CommandType.WaitCommand)
+                    .Where(c => c.CommandType != CommandType.EjectTray)
+                    .Where(c => c.CommandType != CommandType.Wait)
                     .Where(c => !c.UseRunningBuffer);
         }
 
@@ -891,7 +891,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
             }
  
             var c = TextColumnChoice(IndexedName(headerName, index, multiple), command, childCommandCycleDataIndex,
-                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.BindExecution, index, row));
+                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.Injection, index, row));
             c.IsDefaultColumn = true;
             return c;
         }
@@ -899,7 +899,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private CycleRunListColumnChoice CreatePositionColumnChoice(string command, int index, string positionName, int? childCommandCycleDataIndex)
         {
             var c = TextColumnChoice(positionName, command, childCommandCycleDataIndex,
-                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.BindExecution, index, row));
+                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.Injection, index, row));
             c.IsDefaultColumn = true;
             return c;
         }
@@ -907,19 +907,19 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private CycleRunListColumnChoice CreatePredipPositionColumnChoice(string command, int index, bool multiple)
         {
             return TextColumnChoice(IndexedName(ParameterIds.PositionPredip.DisplayName, index, multiple), command, null,
-                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.PreDipplot, index, row));
+                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.Predip, index, row));
         }
 
         private CycleRunListColumnChoice CreatePredipPositionColumnChoice(string command, string positionName, int? childCommandCycleDataIndex)
         {
             return TextColumnChoice(positionName, command, childCommandCycleDataIndex,
-                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.PreDipplot, 0, row));
+                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.Predip, 0, row));
         }
 
         private CycleRunListColumnChoice CreatePredipMixSolutionPositionColumnChoice(string command, int index, bool multiple)
         {
             return TextColumnChoice(IndexedName(ParameterIds.PositionPredipMixSolution.DisplayName, index, multiple), command, null,
-                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.PredipMix, index, row));
+                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.PredipMixSolution, index, row));
         }
 
         private CycleRunListColumnChoice CreateSolutionColumnChoice(string command, string name, bool isControlSolution, int? childCommandCycleDataIndex)
@@ -927,14 +927,14 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
             if (isControlSolution)
             {
                 var c = SolutionWithControlColumnChoice(name, command, childCommandCycleDataIndex,
-                                                        (cmd, row) => FindSolutionName(cmd, PositionRowType.BindExecution, row),
-                                                        (cmd, row) => FindControlType(cmd, PositionRowType.BindExecution, row));
+                                                        (cmd, row) => FindSolutionName(cmd, PositionRowType.Injection, row),
+                                                        (cmd, row) => FindControlType(cmd, PositionRowType.Injection, row));
                 c.IsDefaultColumn = true;
                 return c;
             }
 
             var defaultColumn = TextColumnChoice(name, command, childCommandCycleDataIndex,
-                                                 (cmd, row) => FindSolutionName(cmd, PositionRowType.BindExecution, row));
+                                                 (cmd, row) => FindSolutionName(cmd, PositionRowType.Injection, row));
             defaultColumn.IsDefaultColumn = true;
             return defaultColumn;
         }
@@ -942,7 +942,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private CycleRunListColumnChoice CreateCustomVariableColumnChoice(string command, string name, int? childCommandCycledIndex)
         {
             var customVariableColumn = TextColumnChoice(name, command, childCommandCycledIndex,
-                                                 (cmd, row) => FindCustomVariableValue(cmd, PositionRowType.BindExecution, row, name));
+                                                 (cmd, row) => FindCustomVariableValue(cmd, PositionRowType.Injection, row, name));
             customVariableColumn.IsDefaultColumn = false;
             return customVariableColumn;
         }
@@ -958,7 +958,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
             var column = NumberColumnChoice(concentrationName, columnKey, command, false, childCommandCycleDataIndex,
                 (cmd, row) =>
                 {
-                    var channelData = FindChannelCycleData(cmd, PositionRowType.BindExecution, index, row);
+                    var channelData = FindChannelCycleData(cmd, PositionRowType.Injection, index, row);
                     // A fixed, non-variable concentration is taken from the command itself, and a
                     // variable one from the channel's cycle data. A missing row gives null, which
                     // shows as an empty cell.
@@ -1005,7 +1005,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private static CycleRunListColumnChoice CreateFlowRateColumnChoice(string command, int? childCommandCycleDataIndex)
         {
             return IntegerColumnChoice(ParameterIds.FlowRate.DisplayNameWithOutUnit, command, true, childCommandCycleDataIndex,
-                (cmd, row) => FindFlowRate(FindPositionRow(cmd, PositionRowType.BindExecution)));
+                (cmd, row) => FindFlowRate(FindPositionRow(cmd, PositionRowType.Injection)));
         }
 
         private static int FindFlowRate(ICommandPositionRow row)
@@ -1018,7 +1018,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private static CycleRunListColumnChoice CreateDissociationTimeColumnChoice(string command, string name, int? childCommandCycledIndex)
         {
             return IntegerColumnChoice(name, command, true, childCommandCycledIndex, 
-                (cmd, row) => FindDissociationTime(FindPositionRow(cmd, PositionRowType.BindExecution)));
+                (cmd, row) => FindDissociationTime(FindPositionRow(cmd, PositionRowType.Injection)));
         }
 
         private static int FindDissociationTime(ICommandPositionRow row)
@@ -1029,7 +1029,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private static CycleRunListColumnChoice CreateContactTimeColumnChoice(string command)
         {
             return IntegerColumnChoice(ParameterIds.ContactTime.DisplayNameWithOutUnit, command, true, null,
-                (cmd, row) => FindContactTime(FindPositionRow(cmd, PositionRowType.BindExecution)));
+                (cmd, row) => FindContactTime(FindPositionRow(cmd, PositionRowType.Injection)));
         }
 
         private static int FindContactTime(ICommandPositionRow row)
@@ -1040,7 +1040,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private static CycleRunListColumnChoice CreateFlankingContactTimeColumnChoice(string command)
         {
             return IntegerColumnChoice(ParameterIds.PreAnalyteContactTime.DisplayNameWithOutUnit, command, true, null,
-                (cmd, row) => FindFlankingContactTime(FindPositionRow(cmd, PositionRowType.FlankingBindExecution)));
+                (cmd, row) => FindFlankingContactTime(FindPositionRow(cmd, PositionRowType.FlankingInjection)));
         }
 
         private static int FindFlankingContactTime(ICommandPositionRow row)
@@ -1051,7 +1051,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private CycleRunListColumnChoice CreateFlankingPositionColumnChoice(string command)
         {
             return TextColumnChoice(ParameterIds.FlankingPosition.DisplayNameWithOutUnit, command, null, 
-                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.FlankingBindExecution, 0, row));
+                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.FlankingInjection, 0, row));
         }
 
         private CycleRunListColumnChoice CreateMixPositionColumnChoice(string command)
@@ -1063,25 +1063,25 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
         private CycleRunListColumnChoice CreateMixPositionWithColumnChoice(string command)
         {
             return TextColumnChoice(ParameterIds.PositionMixSolution.DisplayName, command, null, 
-                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.MixWith, 0, row));
+                (cmd, row) => FindSolutionPosition(cmd, PositionRowType.MixSolution, 0, row));
         }
 
         private static CycleRunListColumnChoice CreateMixSolutionColumnChoice(string command)
         {
             return TextColumnChoice(ParameterIds.MixSolution.DisplayName, command, null, 
-                (cmd, row) => FindSolutionName(cmd, PositionRowType.MixWith, row));
+                (cmd, row) => FindSolutionName(cmd, PositionRowType.MixSolution, row));
         }
 
         private static CycleRunListColumnChoice CreateMixFractionColumnChoice(string command)
         {
             return IntegerColumnChoice(ParameterIds.MixFraction.DisplayNameWithOutUnit, command, true, null,
-                (cmd, row) => FindPositionRow(cmd, PositionRowType.BindExecution).MixFraction);
+                (cmd, row) => FindPositionRow(cmd, PositionRowType.Injection).MixFraction);
         }
 
         private static CycleRunListColumnChoice CreateSolutionFlankingColumnChoice(string command)
         {
             return TextColumnChoice(ParameterIds.FlankingSolution.DisplayName, command, null,
-                (cmd, row) => FindSolutionName(cmd, PositionRowType.FlankingBindExecution, row));
+                (cmd, row) => FindSolutionName(cmd, PositionRowType.FlankingInjection, row));
         }
 
         private static CycleRunListColumnChoice CreateIncubationTimeColumnChoice(string command, int? childCommandCycleDataIndex)
@@ -1226,7 +1226,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
 
         private static ICommandChannelCycleData FindChannelCycleData(CommandCycleData command, CycleRowViewModel row)
         {
-            return FindChannelCycleData(command, PositionRowType.BindExecution, 0, row);
+            return FindChannelCycleData(command, PositionRowType.Injection, 0, row);
         }
 
         private static ICommandChannelCycleData FindChannelCycleData(CommandCycleData command, PositionRowType type, int index, CycleRowViewModel row)

@@ -119,7 +119,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                 // Cycle -1 keys are step-level and left out. Only per-cycle errors of this step
                 // count, plus position errors on any row of the step.
                 IEnumerable<ValidationError> errors = ParameterModel.GetValidationErrors(k => k.AssayStep == _step.TransientUniqueId && k.Cycle != -1);
-                bool anyPositionError = _step.AllPositionRowsInStep.Any(r => r.ErrorInformation != null);
+                bool anyPositionError = _step.CycleRunCollection.SelectMany(c => c.CycleDataRow.TotalCommandCycleDataList()).SelectMany(d => d.PositionRows).Any(r => r.ErrorInformation != null);
                 // Non-short-circuit OR, but both operands are already evaluated, so the result
                 // equals ||.
                 return errors.Any() | anyPositionError;
@@ -216,7 +216,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 
             // The scan starts at the last index and only strictly lower indices replace it. If
             // every valid selected cycle is at the last index, or none is found, the result is 0.
-            int lowestIndex = _step.CycleRunCollection.Count - 1;
+            int lowestIndex = _step.CycleRunCollection.CycleInstanceList.Count - 1;
             int lowestCycleId = 0;
             foreach (CycleIdentifier identifier in _selectionHandler.CurrentSelection)
             {
@@ -225,7 +225,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                     continue;
                 }
 
-                int index = _step.CycleRunCollection.IndexOf(cycle);
+                int index = _step.CycleRunCollection.CycleInstanceList.IndexOf(cycle);
                 if (index >= lowestIndex)
                 {
                     continue;
@@ -255,7 +255,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                 {
                     continue;
                 }
-                int index = _step.CycleRunCollection.IndexOf(cycle);
+                int index = _step.CycleRunCollection.CycleInstanceList.IndexOf(cycle);
                 if (index <= highestIndex)
                 {
                     continue;
@@ -301,7 +301,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                     return;
                 }
 
-                int cycleIndex = _step.CycleRunCollection.IndexOf(cycleInstance);
+                int cycleIndex = _step.CycleRunCollection.CycleInstanceList.IndexOf(cycleInstance);
                 firstRemovedIndex = cycleIndex;
                 AssayStepController.RemoveCycles(new[] { cycleInstance.InstanceId });
 
@@ -315,19 +315,19 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             CyclesUpdated();
             _positioningHandler.RunPositioning(false, true);
 
-            if (_step.CycleRunCollection.Count == 0)
+            if (_step.CycleRunCollection.CycleInstanceList.Count == 0)
             {
                 return;
             }
 
             // When the removed cycle was last, the previous cycle is selected instead. For
             // example, with 3 cycles left and index 3, index 2 is selected.
-            if (firstRemovedIndex > 0 && _step.CycleRunCollection.Count == firstRemovedIndex)
+            if (firstRemovedIndex > 0 && _step.CycleRunCollection.CycleInstanceList.Count == firstRemovedIndex)
             {
                 firstRemovedIndex -= 1;
             }
 
-            List<VariableTableRowViewModel> rowsToSelect = Rows.Where(r => r.CycleInstance?.Equals(_step.CycleRunCollection[firstRemovedIndex]) == true).ToList();
+            List<VariableTableRowViewModel> rowsToSelect = Rows.Where(r => r.CycleInstance?.Equals(_step.CycleRunCollection.CycleInstanceList[firstRemovedIndex]) == true).ToList();
             _selectionHandler.SetSelection(rowsToSelect.Select(r => new CycleIdentifier(_step.TransientUniqueId, r.CycleInstance.InstanceId)));
             RowToShow = rowsToSelect.First();
         }
@@ -345,7 +345,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             // Only cycles of this step are moved.
             List<CycleIdentifier> itemsToMove = _selectionHandler.CurrentSelection.Where(s => s.AssayStepId == _step.TransientUniqueId).ToList();
             //Iterate in reversed order
-            if (direction == AssayStepCycleRunCollection.MoveDirection.Right)
+            if (direction == AssayStepCycleRunCollection.MoveDirection.Down)
             {
                 // When moving right, the rightmost cycles go first so they do not block the ones
                 // behind them.
@@ -385,7 +385,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             IEnumerable<VariableTableRowViewModel> rowsToSelect = Rows.Where(r => r.CycleInstance != null && cycleInstanceId.Contains(r.CycleInstance.InstanceId));
             _selectionHandler.SetSelection(rowsToSelect.Select(r => new CycleIdentifier(_step.TransientUniqueId, r.CycleInstance.InstanceId)));
             // The row shown is the leading one in the move direction.
-            RowToShow = direction == AssayStepCycleRunCollection.MoveDirection.Left ? rowsToSelect.First() : rowsToSelect.Last();
+            RowToShow = direction == AssayStepCycleRunCollection.MoveDirection.Up ? rowsToSelect.First() : rowsToSelect.Last();
         }
 
         private void CyclesUpdated()
@@ -597,7 +597,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         private IEnumerable<ParameterDescriptor> GetShownParameterDescriptors()
         {
             // Position columns are shown only with the extra columns and for per-cycle steps.
-            bool showPositioningColumn = _settings.ShowMoreColumns && _step.RecurrenceType == RecurrenceType.PerCycle;
+            bool showPositioningColumn = _settings.ShowMoreColumns && _step.RecurrenceType == RecurrenceType.None;
             return ParameterModel.GetParameterDescriptorsForStep(_step.TransientUniqueId).Where(descriptor => (descriptor.IsCurrentlyVariable && descriptor.IsCurrentlyUsed) || (_settings.ShowMoreColumns && descriptor.IsCurrentlyUsed && (descriptor.IsParameterOfType<SolutionAndControl>() || descriptor.Identifier.ParameterId == ParameterIds.Solution || descriptor.Identifier.ParameterId == ParameterIds.WashSolutionIae || descriptor.Identifier.ParameterId == ParameterIds.ElutionSolution || descriptor.Identifier.ParameterId == ParameterIds.DepositionSolution)))
                 .Where(descriptor => showPositioningColumn || !descriptor.IsParameterOfType<InjectPosition>());
         }
@@ -644,7 +644,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 
             // Cycle-level parameters get a per-cycle wrapper. Other levels use the base factory as
             // is.
-            return descriptor.Level == ParameterLevel.Cycle ? new PerCycleCellFactory(factory) : factory;
+            return descriptor.Level == ParameterLevel.PerCycle ? new PerCycleCellFactory(factory) : factory;
         }
 
         private ICellFactory CreateFactory(ParameterDescriptor descriptor)
@@ -678,10 +678,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         {
             switch (descriptor.Hint)
             {
-                case ParameterTypeHint.String: return new StringCellFactory(descriptor, ErrorProcessor);
-                case ParameterTypeHint.Double:
-                case ParameterTypeHint.Concentration:
-                case ParameterTypeHint.Time: return new DoubleCellFactory(descriptor, ErrorProcessor);
+                case ParameterTypeHint.None: return new StringCellFactory(descriptor, ErrorProcessor);
+                case ParameterTypeHint.FloatingPoint:
+                case ParameterTypeHint.FloatingPointScientific:
+                case ParameterTypeHint.FloatingPointScientificNegative: return new DoubleCellFactory(descriptor, ErrorProcessor);
                 case ParameterTypeHint.Integer: return new IntegerCellFactory(descriptor, ErrorProcessor);
                 // Any other hint throws, which stops the whole column build.
                 default: throw new ArgumentException("Missing hint");

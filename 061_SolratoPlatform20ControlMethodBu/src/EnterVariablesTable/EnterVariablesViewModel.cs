@@ -5,40 +5,27 @@ using System.Linq.Expressions;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.CommarkConversion;
-using Solrato.Platform20.Common.MethodBuilderModel.VariableExpressions;
-using Solrato.Platform20.Common.MethodBuilderModel.VariableExpressions.Processing;
-using Solrato.Platform20.Common.Patterns.MVVM;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Common.Validation.ValidationErrors;
 using Solrato.Platform20.Common.Validation;
-using Solrato.Platform20.Control.CommandMdlGeneration.CommarkConversion;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
-using Solrato.Platform20.Control.CommandsPresentation.Highlights;
 using Solrato.Platform20.Control.Common;
-using Solrato.Platform20.Control.CommandsPresentation.MethodSettings;
+using Solrato.Platform20.Control.HotelPresentation.Models;
 using Solrato.Platform20.Control.HotelPresentation.ViewModels;
+using Solrato.Platform20.Control.Common.Components.Microplate;
+using Solrato.Platform20.Control.MethodBuilder.Models;
+using Solrato.Platform20.Control.MethodBuilderModel.Factories;
+using Solrato.Platform20.Common.Positioning;
+using Solrato.Platform20.Common.Positioning.RackPositions;
 using Solrato.Platform20.Control.MethodBuilderModel;
-using Solrato.Platform20.Control.MethodBuilderModel.CommarkConversion;
 using Solrato.Platform20.Control.MethodBuilderModel.ImportExport;
-using Solrato.Platform20.Control.MethodBuilderModel.PlateLayoutValidation;
 using Solrato.Platform20.Control.MethodBuilderModel.PosSettings;
-using Solrato.Platform20.Control.MethodBuilderModel.StepQueueHandling;
 using Solrato.Platform20.Control.MethodBuilderPresentation.Properties;
-using Solrato.Platform20.Control.MethodBuilderPresentation.Services;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.PositioningSettings;
-using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Highlights;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor;
-using Solrato.Platform20.Control.EpitopeBinning.ViewModels;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
-using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.RegardsTo;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Commands;
-using Solrato.Platform20.Data.Models.GxP;
-using Solrato.Platform20.Control.CommandsBusiness.Framework.Commands.ResultParameters.Results.Transformations;
-using Solrato.Platform20.Control.MethodBuilderModel.CommarkConversion.ChannelOperations;
-using Solrato.Platform20.Common.MethodBuilderModel.VariableExpressions.VariableValidation;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable
 {
@@ -72,6 +59,72 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 
         public static string InsertCycleAboveToolTipText => "Insert cycle above";
         public static string RemoveSelectedCycleToolTipText => "Remove selected cycles";
+
+        public EnterVariablesViewModel(MethodBuilderMethod methodBuilderMethod, Method model, RackDefinitions rackDefinitions, IDialogService dialogService,
+                                       ActiveConfigurations activeConfigurations, bool isGxPMode, bool isGxPPublished, bool isEpitopeBinningSetupSupported,
+                                       IDataImport importDataCallback)
+        {
+            MethodBuilderMethod = methodBuilderMethod;
+            Model = model;
+            _dialogService = dialogService;
+            _activeConfigurations = activeConfigurations;
+            _isGxPMode = isGxPMode;
+            _isGxPPublished = isGxPPublished;
+            IsEpitopeBinningSetupSupported = isEpitopeBinningSetupSupported;
+            _importDataCallback = importDataCallback;
+            _showExcludeChannelMessage = true;
+
+            _settings = new EnterVariablesSettings(this);
+            _settings.ShowPositionChanged += SettingsOnShowPositionChanged;
+
+            _positioningHandler = methodBuilderMethod.PositioningHandler;
+            _positioningHandler.PositioningUpdated += OnPositioningChanged;
+
+            // The hotel editor lets wells be dragged and picked, like the immobilization editor.
+            MultiNeedle needles = activeConfigurations.Included.First().SystemConfiguration.Capabilities.Needles;
+            var plateFactory = new PlateViewModelFactory(
+                new MethodVialMetadataRetriever(methodBuilderMethod.ControlSolutionHandler, new MethodBuilderWellColorProvider(), isGxPPublished),
+                new MethodPlateDragDropCallback(model, _positioningHandler, methodBuilderMethod.HotelSelectionHandler, isGxPPublished, needles),
+                needles,
+                methodBuilderMethod.HotelSelectionHandler,
+                VialStateExclusion.IncludeAllStates,
+                ExtraPlateOperations.None);
+            HotelViewModel = new HotelEditorViewModel(model, rackDefinitions.AvailableRackDefinitions(RackType.Sample), plateFactory, _positioningHandler, dialogService,
+                                                      methodBuilderMethod.HotelSelectionHandler, activeConfigurations, isGxPPublished, isGxPMode);
+            HotelViewModel.UpdateTrays();
+
+            IViewModelFactories viewModelFactories = activeConfigurations.All.First().ViewModelFactories;
+            var positioningViewModelContext = new PositioningViewModelContext(methodBuilderMethod.PositioningSettings, dialogService);
+            PositioningSettingsViewModel = new NewPositioningSettingsViewModel(
+                methodBuilderMethod.PositioningSettings,
+                viewModelFactories.GeneralPositioningSettingsFactory.CreateViewModel(positioningViewModelContext),
+                viewModelFactories.GroupPositioningHeaderSettingsFactory.CreateViewModel(positioningViewModelContext),
+                viewModelFactories.GroupPositioningSettingsFactory,
+                dialogService);
+
+            ChannelUses = model.ChannelSelections
+                               .Select(c => new UsedChannelViewModel(c.ChannelNumber, model, _positioningHandler, this, model.IsGxPLockedChannels, isGxPMode, isGxPPublished))
+                               .ToList();
+            LockChannelsCommand   = new DelegateCommand(LockChannels);
+            UnlockChannelsCommand = new DelegateCommand(UnlockChannels);
+
+            ImportFromFileCommand      = new DelegateCommand(ImportFromFile, AssayStepIsSelected);
+            ImportFromClipboardCommand = new DelegateCommand(ImportFromClipboard, AssayStepIsSelected);
+            EpitopeBinningSetupCommand = new DelegateCommand(EpitopeBinningSetup, AssayStepIsSelected);
+
+            AddCycleBeforeCommand  = new DelegateCommand(AddCycleBefore, CanAddCycleBefore);
+            AddCycleCommand        = new DelegateCommand(AddCycle, CanAddCycle);
+            RemoveCyclesCommand    = new DelegateCommand(RemoveSelectedCycles, CanRemoveCycle);
+            RemoveAllCyclesCommand = new DelegateCommand(RemoveAllCycles, CanRemoveAllCycles);
+            MoveCycleUpCommand     = new DelegateCommand(MoveCycleUp, CanMoveCycleUp);
+            MoveCycleDownCommand   = new DelegateCommand(MoveCycleDown, CanMoveCycleDown);
+
+            methodBuilderMethod.CycleSelectionHandler.SelectionChanged += CycleSelectionChanged;
+
+            // Refresh replaces this queue with one holding the method's steps.
+            StepQueueViewModel = new StepQueueViewModel(_isGxPMode, _isGxPPublished, this);
+            Refresh();
+        }
 
         /// <summary>
         /// The setter re-raises every derived GxP flag, because each one reads
@@ -119,7 +172,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 
 		public MethodBuilderMethod MethodBuilderMethod { get; }
 
-		public bool IsChannelSelectionAvailable => _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.SolratoCm);
+		public bool IsChannelSelectionAvailable => _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato1Needle);
 
 		Method Model { get; }
 
@@ -507,7 +560,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 			foreach (var step in StepQueueViewModel.StepQueueItems)
 			{
 				if (step.Content is AssayStepViewModel stepContent &&
-					stepContent.Model.AssayStepType == AssayStepType.Sample)
+					stepContent.Model.AssayStepType == AssayStepType.Analysis)
 				{
 					step.IsSelected = true;
 					return;
@@ -516,7 +569,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 			foreach (var step in StepQueueViewModel.StepQueueItems)
 			{
 				if (step.Content is AssayStepViewModel stepContent &&
-					stepContent.Model.AssayStepType == AssayStepType.Cycle)
+					stepContent.Model.AssayStepType == AssayStepType.ConcentrationAnalysis)
 				{
 					step.IsSelected = true;
 					return;
@@ -540,7 +593,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 		{
 			foreach (var assayStep in Model.AssaySteps)
 			{
-				if (assayStep.AssayStepType == AssayStepType.RunTemp)
+				if (assayStep.AssayStepType == AssayStepType.SetTemperature)
 				{
 					var setTemperaturesViewModel = new SetTemperaturesViewModel(_isGxPMode, _isGxPPublished,
 						(AssayStepTemperatures)assayStep, Model, _activeConfigurations.GetValidTempsConfiguration, null);

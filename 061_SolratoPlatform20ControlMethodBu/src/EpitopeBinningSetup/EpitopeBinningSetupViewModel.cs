@@ -20,7 +20,6 @@ using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
 using Solrato.Platform20.Control.MethodBuilderModel;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.ExternalDataImport;
-using Solrato.Platform20.DAL.Data.Constants.Method;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EpitopeBinningSetup
 {
@@ -47,6 +46,54 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
         private bool                                         _removeExistingCycles;
         private RackDefinition                               _selectedRackDefinitionLeft;
         private RackDefinition                               _selectedRackDefinitionRight;
+
+        /// <summary>
+        /// Number of antibody rows offered in each table.
+        /// </summary>
+        private const int NumberOfAntibodyRows = 96;
+
+        public EpitopeBinningSetupViewModel(Method method, AssayStep assayStep, IAssayStepModel assayStepModel, IExternalDataImportNavigation navigation,
+                                            IDialogService dialogService, bool isGxpPublishedMode, List<RackDefinition> availableRackDefinitionsLeft,
+                                            List<RackDefinition> availableRackDefinitionsRight, IChipProvider chipProvider)
+        {
+            _method             = method;
+            _assayStep          = assayStep;
+            _assayStepModel     = assayStepModel;
+            _navigation         = navigation;
+            _dialogService      = dialogService;
+            _isGxpPublishedMode = isGxpPublishedMode;
+            ChipProvider        = chipProvider;
+            _cycleGenerator     = new EpitopeAssayCycleGenerator(new PreImmobilizedAssayCycleGenerator(), new CaptureAssayCycleGenerator());
+
+            AvailableRackDefinitionsLeft  = availableRackDefinitionsLeft;
+            AvailableRackDefinitionsRight = availableRackDefinitionsRight;
+            // The current plates of the first tray are preselected when they are offered.
+            PositioningTray firstTray = method.Hotel.Trays.FirstOrDefault();
+            _selectedRackDefinitionLeft  = AvailableRackDefinitionsLeft.FirstOrDefault(r => r.FileNameWithoutExtension == firstTray?[0].RackDefinition.FileNameWithoutExtension) ?? AvailableRackDefinitionsLeft.FirstOrDefault();
+            _selectedRackDefinitionRight = AvailableRackDefinitionsRight.FirstOrDefault(r => r.FileNameWithoutExtension == firstTray?[1].RackDefinition.FileNameWithoutExtension) ?? AvailableRackDefinitionsRight.FirstOrDefault();
+
+            CancelCommand           = new DelegateCommand(CancelWork);
+            TransferToMethodCommand = new DelegateCommand(TransferToMethod, PossibleTransferToMethod);
+
+            FirstColumns          = new ObservableCollection<ColumnViewModel>();
+            SecondColumns         = new ObservableCollection<ColumnViewModel>();
+            FirstAntibodies       = new ObservableCollection<AntibodyRow>();
+            SecondAntibodies      = new ObservableCollection<AntibodyRow>();
+            FirstCellDataMapping  = new DynamicDataGridMappedValueHandler(CreateCellFirst);
+            SecondCellDataMapping = new DynamicDataGridMappedValueHandler(CreateCellSecond);
+            UpdateAntibodyRows(NumberOfAntibodyRows);
+
+            FirstCommands  = BuildCommandViewModels(assayStep, true);
+            SecondCommands = BuildCommandViewModels(assayStep, false);
+
+            // The commands the step layout suggests are preselected; without a first antibody
+            // command the first antibody is taken as immobilized on the chip.
+            InitialEpitopeAssayGuess = _cycleGenerator.GiveBestGuessForCommands(assayStep);
+            SelectedSecondCommand = SecondCommands.FirstOrDefault(c => c.UniqueId == InitialEpitopeAssayGuess.Second);
+            SelectedFirstCommand  = InitialEpitopeAssayGuess.First.HasValue
+                                        ? FirstCommands.FirstOrDefault(c => c.UniqueId == InitialEpitopeAssayGuess.First)
+                                        : FirstCommands.FirstOrDefault(c => c.Name == ColumnNameImmobilizedValues);
+        }
 
         public List<RackDefinition> AvailableRackDefinitionsLeft { get; }
         public List<RackDefinition> AvailableRackDefinitionsRight { get; }
@@ -107,7 +154,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
             // choice; any other command unlocks it without resetting the current type.
             if (_selectedFirstCommand != null && _selectedFirstCommand.Name == ColumnNameImmobilizedValues)
             {
-                CycleGenerationType = CycleGenerationType.Parameter_CycleWithAnalyte;
+                CycleGenerationType = CycleGenerationType.VaryPrimaryByChannel;
                 RaisePropertyChanged(() => CycleGenerationType);
                 AllCycleGenerationTypeAllowed = false;
             }
@@ -148,7 +195,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
                 // variables give text cells, all other value types numeric cells.
                 foreach (var customVariable in _selectedFirstCommand.CustomVariables)
                 {
-                    FirstColumns.Add(new ColumnViewModel(customVariable.Name, customVariable.ValueType == VariableValueType.String ? ColumnType.StringType : ColumnType.NumericType, true));
+                    FirstColumns.Add(new ColumnViewModel(customVariable.Name, customVariable.ValueType == VariableValueType.Text ? ColumnType.StringType : ColumnType.NumericType, true));
                 }
             }
 
@@ -207,7 +254,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
 
                 foreach (var customVariable in _selectedSecondCommand.CustomVariables)
                 {
-                    SecondColumns.Add(new ColumnViewModel(customVariable.Name, customVariable.ValueType == VariableValueType.String ? ColumnType.StringType : ColumnType.NumericType, true));
+                    SecondColumns.Add(new ColumnViewModel(customVariable.Name, customVariable.ValueType == VariableValueType.Text ? ColumnType.StringType : ColumnType.NumericType, true));
                 }
             }
 
@@ -552,7 +599,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
             for ( var num = 0; num < _method.Hotel.Trays.Count; num++ )
             {
                 PositioningTray positioningTray = _method.Hotel.Trays[num];
-                if (positioningTray[0].RackDefinition.PositionCount > SelectedRackDefinitionLeft.PositionCount && AnyLocked384Position(positioningTray[0]))
+                if (positioningTray[0].RackDefinition.VialsCount > SelectedRackDefinitionLeft.VialsCount && AnyLocked384Position(positioningTray[0]))
                 {
                     list.Add( new PlateInformation
                     {
@@ -562,7 +609,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
                     } );
                 }
 
-                if (positioningTray[1].RackDefinition.PositionCount > SelectedRackDefinitionRight.PositionCount && AnyLocked384Position(positioningTray[1]))
+                if (positioningTray[1].RackDefinition.VialsCount > SelectedRackDefinitionRight.VialsCount && AnyLocked384Position(positioningTray[1]))
                 {
                     list.Add( new PlateInformation
                     {

@@ -65,7 +65,7 @@ public class NumericCellViewModel : ValidationBase, IDynamicDataGridCellViewMode
                     v =>
                     {
                         return _command.ConcentrationValidationLimits().ValidateNullable(v);
-                    }, appendNaieNotation: true);
+                    }, shallValidate: true);
             }
             else if (_columnName == "Dilution")
             {
@@ -76,7 +76,7 @@ public class NumericCellViewModel : ValidationBase, IDynamicDataGridCellViewMode
                     v =>
                     {
                         return _command.DilutionValidationLimits().ValidateNullable(v);
-                    }, appendNaieNotation: true);
+                    }, shallValidate: true);
             }
             else if (_columnName == "Molecular weight")
             {
@@ -87,7 +87,7 @@ public class NumericCellViewModel : ValidationBase, IDynamicDataGridCellViewMode
                     v =>
                     {
                         return _command.MolecularWeightValidationLimits().ValidateNullable(v);
-                    }, appendNaieNotation: true);
+                    }, shallValidate: true);
             }
             else
             {
@@ -99,7 +99,7 @@ public class NumericCellViewModel : ValidationBase, IDynamicDataGridCellViewMode
                     v =>
                     {
                         return BaseCommand.UserDefinedNumericValueValidationLimits().ValidateNullable(v);
-                    }, appendNaieNotation: true);
+                    }, shallValidate: true);
             }
         }
     }

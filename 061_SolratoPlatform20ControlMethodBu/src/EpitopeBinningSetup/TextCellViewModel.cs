@@ -68,8 +68,8 @@ public class TextCellViewModel : ValidationBase, IDynamicDataGridCellViewModel
                     _antibodyRow.SetValue(_columnName, value);
                 },
                 v => BaseCommand.UserDefinedTextValueValidationLimits().Validate(v),
-                editItemOnSet: true,
-                formatMagicCharacters: true);
+                shallValidate: true,
+                trimValueSatToModel: false);
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Linq.Expressions;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
-using Solrato.Platform20.Common.Resources.Components.StringInputBox;
+using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateLayout;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.ExportConcentrationTable {
     /// <summary>

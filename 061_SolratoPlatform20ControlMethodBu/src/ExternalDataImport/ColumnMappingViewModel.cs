@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
         /// </summary>
         public static ColumnMappingViewModel Position(string name, string id, PositionRowType positionRowType, int injectionNumber, int numberOfChannels, int poolingGroupIndex)
         {
-            return new PositionColumnMappingViewModel(new PositionColumnMapping(positionRowType, numberOfChannels, injectionNumber, name, id, poolingGroupIndex));
+            return new PositionColumnMappingViewModel(new PositionColumnMapping(positionRowType, injectionNumber, name));
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 
         public static ColumnMappingViewModel PredefinedVariable(string name, string id, string alternativeName, CommandCycleDataMapping mapping, bool ignoreInPooling)
         {
-            return new PredefinedVariableColumnMappingViewModel(new PredefinedVariableColumnMapping(mapping, name, id, alternativeName, ignoreInPooling));
+            return new PredefinedVariableColumnMappingViewModel(new PredefinedVariableColumnMapping(mapping, name));
         }
 
         /// <summary>
@@ -65,12 +65,12 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
         /// </summary>
         public static ColumnMappingViewModel SolutionVariable(string name, string id, string alternativeName, CommandCycleDataMapping mapping, CommandCycleDataMapping noDataMapping, int poolingGroupIndex)
         {
-            return new PredefinedVariableColumnMappingViewModel(new SolutionColumnMapping(mapping, noDataMapping, name, id, poolingGroupIndex, alternativeName));
+            return new PredefinedVariableColumnMappingViewModel(new SolutionColumnMapping(mapping, noDataMapping, name));
         }
 
         public static ColumnMappingViewModel ConcentrationVariable(string name, string id, string alternativeName, int injectionNumber)
         {
-            return new ConcentrationVariableColumnMappingViewModel(new ConcentrationColumnMapping(injectionNumber, name, id, alternativeName));
+            return new ConcentrationVariableColumnMappingViewModel(new ConcentrationColumnMapping(injectionNumber, name));
         }
 
         #region Inner Types
@@ -87,7 +87,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
         private class DisabledColumnMappingViewModel : ColumnMappingViewModel
         {
             public DisabledColumnMappingViewModel(string name, string id)
-                : base(new IgnoredColumnMapping(name, id))
+                : base(new IgnoredColumnMapping(name))
             {
                 Disabled = true;
             }
@@ -102,7 +102,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
             }
 
             public PlateIdColumnMappingViewModel(string displayName, string id, string alternativeName)
-                : base(new PlateIdColumnMapping(displayName, id, alternativeName))
+                : base(new PlateIdColumnMapping())
             {
                 IsPlateId = true;
             }

@@ -85,7 +85,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
             {
                 // With exactly one channel the title also names racks. Any other channel count,
                 // including zero, gives "Plate selection".
-                return _model.NumberOfChannels != 1 ? "Plate selection" : "Plate/rack selections";
+                return _model.NumberOfUsedChannels != 1 ? "Plate selection" : "Plate/rack selections";
             }
         }
 
@@ -343,7 +343,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 
         protected static string GetDecimalCharacterForCurrentCulture()
         {
-            return CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator == "," ? ExternalDataImportDecimalCharacter.Comma.ToString() : ExternalDataImportDecimalCharacter.Period.ToString();
+            return CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator == "," ? ExternalDataImportDecimalCharacter.Comma.ToString() : ExternalDataImportDecimalCharacter.Dot.ToString();
         }
 
         public ExternalDataImportModel Model

@@ -7,7 +7,6 @@ using System.Text;
 using Solrato.Platform20.Common.Clipboard;
 using Solrato.Platform20.Common.DataImport;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.Exceptions;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport;
@@ -369,10 +368,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
                     // index counts only enabled columns, so the cell is taken by its place among
                     // enabled columns, not among all columns.
                     var cell = Model.DataRows()[0].Cells[index];
-                    if (cell.IsHeaderCell && !string.IsNullOrEmpty(cell.CommandId))
+                    if (cell.IsHeaderCell && !string.IsNullOrEmpty(cell.Value))
                     {
                         // A match on Id is tried first, then the part name with comment.
-                        var command = Model.Commands.FirstOrDefault(x => CompareCommand(x.Id, cell.CommandId)) ?? Model.Commands.FirstOrDefault(x => CompareCommand(x.PartNameWithComment, cell.CommandId));
+                        var command = Model.Commands.FirstOrDefault(x => CompareCommand(x.Id, cell.Value)) ?? Model.Commands.FirstOrDefault(x => CompareCommand(x.PartNameWithComment, cell.Value));
 
                         if (command != null)
                         {
@@ -381,9 +380,9 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
                     }
 
                     // Matches are tried in order: Id, then DisplayName, then AlternativeName.
-                    var mapping = column.ColumnMappings.FirstOrDefault(x => CompareColumnMapping(x.Mapping.Id, column.MappingId))
+                    var mapping = column.ColumnMappings.FirstOrDefault(x => CompareColumnMapping(x.Mapping.DisplayName, column.MappingId))
                                   ?? column.ColumnMappings.FirstOrDefault(x => CompareColumnMapping(x.Mapping.DisplayName, column.MappingId))
-                                  ?? column.ColumnMappings.FirstOrDefault(x => CompareColumnMapping(x.Mapping.AlternativeName, column.MappingId));
+                                  ?? column.ColumnMappings.FirstOrDefault(x => CompareColumnMapping(x.Mapping.DisplayName, column.MappingId));
                     
                     
                     // A mapping is skipped if it is disabled, or if another enabled column of the

@@ -104,27 +104,24 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
                         " for command {0}.", error.Command.Name);
                 switch (error.ValidationErrorType)
                 {
-                    case ColumnValidationErrorType.MappingMissing:
+                    case ColumnValidationErrorType.NoMappingSelected:
                         errorMessage.AppendLine("You must match at least one import column with a command variable.");
                         break;
-                    case ColumnValidationErrorType.PositionMissing:
+                    case ColumnValidationErrorType.MissingPositionColumn:
                         errorMessage.AppendLine("Missing position information for at least one row" + commandPart +
                             " Make sure all rows with plate id also has a position column.");
                         break;
-                    case ColumnValidationErrorType.PlateIdMissing:
+                    case ColumnValidationErrorType.MissingPlateIdColumn:
                         errorMessage.AppendLine("Missing plate id information for at least one row" + commandPart +
                             " If plate id is defined for one command, it must also be defined for other commands that import positions.");
                         break;
-                    case ColumnValidationErrorType.DuplicateMappingName:
+                    case ColumnValidationErrorType.MappingSelectedMoreThanOnce:
                         errorMessage.AppendLine(string.Format(CultureInfo.CurrentCulture,
                             "Variable {0} has been selected more than once" + commandPart, error.Value));
                         break;
-                    case ColumnValidationErrorType.DuplicatedCustomVariableName:
+                    case ColumnValidationErrorType.CustomMappingWithSameNameMoreThanOnce:
                         errorMessage.AppendLine(string.Format(CultureInfo.CurrentCulture,
                             "Custom variable with name {0} has been selected more than once" + commandPart, error.Value));
-                        break;
-                    case ColumnValidationErrorType.MultiplePositionsForCommand:
-                        errorMessage.AppendLine("Position can only be defined for one command.");
                         break;
                 }
             }

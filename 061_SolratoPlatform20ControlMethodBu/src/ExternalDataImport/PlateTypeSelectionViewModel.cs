@@ -20,9 +20,11 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
    {
       private readonly int _maxNumberOfTrays;
       private const int MaxPlatesPerTray = 2;
+      // Method.CreateHotel builds a hotel of six trays.
+      private const int HotelTrayCount = 6;
 
       private readonly ExternalDataImportViewModel _parent;
-      private readonly Common.MethodBuilderModel.Models.ExternalDataImport.ExternalDataImportModel _model;
+      private readonly Platform20.Common.MethodBuilderModel.Models.ExternalDataImport.ExternalDataImportModel _model;
       private bool _alreadyAskedUsedToSetAutoPopulateTrays;
       private string _validationMessage;
 
@@ -40,17 +42,17 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
       public string PlateIdHeader
       {
          // On a single-channel instrument a plate id can also stand for a rack.
-         get { return _model.NumberOfChannels == 1 ? "Plate/rack id" : "Plate id"; }
+         get { return _model.NumberOfUsedChannels == 1 ? "Plate/rack id" : "Plate id"; }
       }
 
       public bool IsPlateIdColumnVisible { get; private set; }
       public ObservableCollection<PlateRowViewModel> Plates { get; private set; }
 
-      public PlateTypeSelectionViewModel(ExternalDataImportViewModel parent, Common.MethodBuilderModel.Models.ExternalDataImport.ExternalDataImportModel model)
+      public PlateTypeSelectionViewModel(ExternalDataImportViewModel parent, Platform20.Common.MethodBuilderModel.Models.ExternalDataImport.ExternalDataImportModel model)
       {
          _parent = parent;
          _model = model;
-         _maxNumberOfTrays = model.MaxNumberOfTrays;
+         _maxNumberOfTrays = HotelTrayCount;
          if (model.PlateIds().Count > 0)
          {
             CreatePlates();
@@ -241,8 +243,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
          // Plate index 0 is the first slot of each tray, so this first check only considers the
          // largest plate per tray before the second slots are counted.
          var plates = Plates.Where(p => p.SelectedPlateLocation.PlateIndex == 0).ToList();
-         var availableVials = plates.Sum(p => MaxUsablePositionsInPlate(p.SelectedType.VialCount));
-         var cout96WellPlate = plates.Count(p => p.SelectedType.VialCount == 96);
+         var availableVials = plates.Sum(p => MaxUsablePositionsInPlate(p.SelectedType.VialsCount));
+         var cout96WellPlate = plates.Count(p => p.SelectedType.VialsCount == 96);
          // The switch is only offered while some plate is still a 96 plate. If every plate is
          // already 384 there is nothing to change, even when space runs short.
          if (availableVials < rowsSelectedForImport && cout96WellPlate > 0)
@@ -259,8 +261,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
             return true;
          }
          //if not fitting check the second tray/rack
-         availableVials = Plates.Sum(p => MaxUsablePositionsInPlate(p.SelectedType.VialCount));
-         cout96WellPlate = Plates.Count(p => p.SelectedType.VialCount == 96);
+         availableVials = Plates.Sum(p => MaxUsablePositionsInPlate(p.SelectedType.VialsCount));
+         cout96WellPlate = Plates.Count(p => p.SelectedType.VialsCount == 96);
          if (availableVials < rowsSelectedForImport + notImportedPositionCount && cout96WellPlate > 0)
          {
             return true;
@@ -273,14 +275,14 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
          var rowsSelectedForImport = _model.RowsSelectedForImport().Count; ;
          var notImportedPositionCount = _model.NotImportedPositionCount() * rowsSelectedForImport;
          var plates = Plates.Where(p => p.SelectedPlateLocation.PlateIndex == 0).ToList();
-         var currentlyAvailableVials = plates.Sum(p => MaxUsablePositionsInPlate(p.SelectedType.VialCount));
+         var currentlyAvailableVials = plates.Sum(p => MaxUsablePositionsInPlate(p.SelectedType.VialsCount));
          // First slots are converted first. Second slots are only converted if the first slots,
          // once switched, still cannot hold the rows plus the not-imported reservation.
          if (currentlyAvailableVials < rowsSelectedForImport + notImportedPositionCount)
          {
             SwitchTo384PlatesAsNeeded(plates, currentlyAvailableVials, rowsSelectedForImport);
 
-            currentlyAvailableVials = Plates.Sum(p => MaxUsablePositionsInPlate(p.SelectedType.VialCount));
+            currentlyAvailableVials = Plates.Sum(p => MaxUsablePositionsInPlate(p.SelectedType.VialsCount));
             if (currentlyAvailableVials < rowsSelectedForImport + notImportedPositionCount)
             {
                SwitchTo384PlatesAsNeeded(Plates, currentlyAvailableVials, rowsSelectedForImport);
@@ -290,14 +292,14 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
          void SwitchTo384PlatesAsNeeded(IEnumerable<PlateRowViewModel> platesToUpdate, int currentlyAvailableVials, int fitNumberOfRows)
          {
             RackDefinition platetype384 = _model.Default384WellMicroplateType();
-            foreach (var plate in platesToUpdate.Where(p => p.SelectedType.VialCount == 96)
+            foreach (var plate in platesToUpdate.Where(p => p.SelectedType.VialsCount == 96)
                .OrderBy(p => p.SelectedPlateLocation.PlateIndex * 10 + p.SelectedPlateLocation.TrayIndex))
             {
                // The available count is adjusted for each converted plate. The loop does not stop
                // early, so every 96 plate in the passed set is switched.
-               currentlyAvailableVials -= MaxUsablePositionsInPlate(plate.SelectedType.VialCount);
+               currentlyAvailableVials -= MaxUsablePositionsInPlate(plate.SelectedType.VialsCount);
                plate.SetSelectedPlateType(platetype384);
-               currentlyAvailableVials += MaxUsablePositionsInPlate(plate.SelectedType.VialCount);
+               currentlyAvailableVials += MaxUsablePositionsInPlate(plate.SelectedType.VialsCount);
             }
          }
       }
@@ -478,7 +480,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 
       private int MaxUsablePositionsInPlate(int plateSize)
       {
-         if (_model.NumberOfChannels == 1)
+         if (_model.NumberOfUsedChannels == 1)
          {
             return plateSize;
          }
@@ -580,7 +582,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 
          // Single-channel instruments group the plates by the rows that share them. Other
          // instruments assign locations per plate id column.
-         if (_model.NumberOfChannels == 1)
+         if (_model.NumberOfUsedChannels == 1)
          {
             SetupPlateLocationsForSpecifiedPlateIds1K(plates);
          }
@@ -650,7 +652,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 
       internal List<RackDefinition> AvilablePlateTypes(string id, bool hasSpecifiedId, int? plateIndex)
       {
-         return _model.LegalPlateTypes(id, hasSpecifiedId, plateIndex).ToList();
+         return _model.LegalPlateTypes(id).ToList();
       }
 
       internal List<PlateLocationSelection> PlateLocations(string plateId)
@@ -658,7 +660,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
          int numberOfVariantsPerTray;
          //if we are importing a scom file from a 2k instrument to a 1k instrument
          //then the reagent plates can not be used (1k has no reagent position)
-         if (plateId != null && _model.NumberOfChannels == 1 && !_model.CanBePlacedInReagentRack(plateId))
+         if (plateId != null && _model.NumberOfUsedChannels == 1 && !_model.LegalPlateTypes(plateId).Any(r => r.RackType == RackType.Reagent || r.RackType == RackType.SampleAndReagent))
          {
             numberOfVariantsPerTray = 1;
          }

@@ -12,12 +12,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 	using Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport;
 	using Solrato.Platform20.Common.Positioning;
 	using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
-	using Solrato.Platform20.Common.Resources.Components.WPFHelpers;
 	using Solrato.Platform20.Common.Services;
 	using Solrato.Platform20.Common.Validation;
 	using Solrato.Platform20.Control.Common.Formatters;
 	using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
-	using Solrato.Platform20.Control.MethodBuilderPresentation.PresentationModel;
 	using Solrato.Platform20.Control.MethodBuilderPresentation.Properties;
 
 	#endregion
@@ -73,7 +71,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 					return "Included";
 				}
 
-				return _column.MappingId;
+				return _column.MappingDisplayName;
 			}
 		}
 
@@ -600,7 +598,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 			{
 				yield return ColumnMappingViewModel.Separator;
 			
-				if (_dataImportModel.NumberOfChannels == 1)
+				if (_dataImportModel.NumberOfUsedChannels == 1)
 				{
 					if (!(command is DualCommand || command is PolyCommand))
 					{
@@ -640,28 +638,28 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 					{
 						if (!(command is DualCommand || command is PolyCommand))
 						{
-							yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfChannels, injectNumber, ParameterIds.Position.DisplayName + " " + injectNumber.ToString(CultureInfo.InvariantCulture), ParameterIds.Position.Id + injectNumber.ToString(CultureInfo.InvariantCulture), 0);
+							yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfUsedChannels, injectNumber, ParameterIds.Position.DisplayName + " " + injectNumber.ToString(CultureInfo.InvariantCulture), ParameterIds.Position.Id + injectNumber.ToString(CultureInfo.InvariantCulture), 0);
 						}
 					}
 				}
-				else if (command.CommandType == CommandType.FragmentBindingAndConcentrationQualification)
+				else if (command.CommandType == CommandType.Dual)
 				{
-					yield return PositionMapping(_column, PositionRowType.ReferenceFlowChannel, _dataImportModel.NumberOfChannels, 1, ParameterIds.FlankingPosition.DisplayName, ParameterIds.FlankingPosition.Id, 0);
-					yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfChannels, 1, ParameterIds.AnalytePositionB.DisplayName, ParameterIds.AnalytePositionB.Id, 0);
+					yield return PositionMapping(_column, PositionRowType.FlankingInjection, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.FlankingPosition.DisplayName, ParameterIds.FlankingPosition.Id, 0);
+					yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.AnalytePositionB.DisplayName, ParameterIds.AnalytePositionB.Id, 0);
 				}
 				else if (command is InjectAndEluteCommand)
 				{
-					yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfChannels, 1, ParameterIds.Position.DisplayName, ParameterIds.Position.Id, 0);
-					yield return PositionMapping(_column, PositionRowType.Wash, _dataImportModel.NumberOfChannels, 1, ParameterIds.WashPositionIae.DisplayName, ParameterIds.WashPositionIae.Id, 1);
-					yield return PositionMapping(_column, PositionRowType.Elution, _dataImportModel.NumberOfChannels, 1, ParameterIds.ElutionPosition.DisplayName, ParameterIds.ElutionPosition.Id, 2);
-					yield return PositionMapping(_column, PositionRowType.Deposition, _dataImportModel.NumberOfChannels, 1, ParameterIds.DepositionPosition.DisplayName, ParameterIds.DepositionPosition.Id, 3);
-					yield return PositionMapping(_column, PositionRowType.Recovery, _dataImportModel.NumberOfChannels, 1, ParameterIds.RecoveryPosition.DisplayName, ParameterIds.RecoveryPosition.Id, 0);
+					yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.Position.DisplayName, ParameterIds.Position.Id, 0);
+					yield return PositionMapping(_column, PositionRowType.Wash, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.WashPositionIae.DisplayName, ParameterIds.WashPositionIae.Id, 1);
+					yield return PositionMapping(_column, PositionRowType.Elution, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.ElutionPosition.DisplayName, ParameterIds.ElutionPosition.Id, 2);
+					yield return PositionMapping(_column, PositionRowType.Deposition, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.DepositionPosition.DisplayName, ParameterIds.DepositionPosition.Id, 3);
+					yield return PositionMapping(_column, PositionRowType.ReturnPosition, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.RecoveryPosition.DisplayName, ParameterIds.RecoveryPosition.Id, 0);
 				}
 				else
 				{
 					if (!(command is DualCommand || command is PolyCommand))
 					{
-						yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfChannels, 1, ParameterIds.Position.Id, ParameterIds.Position.Id, 0);
+						yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.Position.Id, ParameterIds.Position.Id, 0);
 					}
 				}
 			}
@@ -679,12 +677,12 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 
 				if (command.IsSolutionFlankingVariable)
 				{
-					yield return SolutionMapping(_column, PositionRowType.ReferenceFlowChannel, ParameterIds.FlankingSolution.DisplayName, ParameterIds.FlankingSolution.Id, ParameterIds.FlankingSolution.AlternativeName, 0);
+					yield return SolutionMapping(_column, PositionRowType.FlankingInjection, ParameterIds.FlankingSolution.DisplayName, ParameterIds.FlankingSolution.Id, ParameterIds.FlankingSolution.AlternativeName, 0);
 				}
 
 				if (command.IsFlankingContactTimeVariable)
 				{
-					yield return ContactTimeMapping(_column, PositionRowType.ReferenceFlowChannel, ParameterIds.PreAnalyteContactTime.DisplayNameWithOutUnit, ParameterIds.PreAnalyteContactTime.Id);
+					yield return ContactTimeMapping(_column, PositionRowType.FlankingInjection, ParameterIds.PreAnalyteContactTime.DisplayNameWithOutUnit, ParameterIds.PreAnalyteContactTime.Id);
 				}
 
 				if (command.IsSolutionVariable)
@@ -767,14 +765,14 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 						// both come from the same ConcentrationsPerCycle value.
 						for (var injectNumber = 1; injectNumber <= numberOfConcentrations; injectNumber++)
 						{
-							yield return PositionMapping(_column, PositionRowType.Predip, _dataImportModel.NumberOfChannels, injectNumber, ParameterIds.PositionPredip.DisplayName + " " + injectNumber.ToString(CultureInfo.InvariantCulture), ParameterIds.PositionPredip.Id + injectNumber.ToString(CultureInfo.InvariantCulture), 0);
+							yield return PositionMapping(_column, PositionRowType.Predip, _dataImportModel.NumberOfUsedChannels, injectNumber, ParameterIds.PositionPredip.DisplayName + " " + injectNumber.ToString(CultureInfo.InvariantCulture), ParameterIds.PositionPredip.Id + injectNumber.ToString(CultureInfo.InvariantCulture), 0);
 						}
 					}
 					else
 					{
-						yield return (command.CommandType == CommandType.FragmentBindingAndConcentrationQualification) ? 
-                                        PositionMapping(_column, PositionRowType.Predip, _dataImportModel.NumberOfChannels, 1, ParameterIds.PositionPredip.DisplayName + " A", ParameterIds.PositionPredip.Id, 0) :
-                                        PositionMapping(_column, PositionRowType.Predip, _dataImportModel.NumberOfChannels, 1, ParameterIds.PositionPredip.DisplayName, ParameterIds.PositionPredip.Id, 0);
+						yield return (command.CommandType == CommandType.Dual) ? 
+                                        PositionMapping(_column, PositionRowType.Predip, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.PositionPredip.DisplayName + " A", ParameterIds.PositionPredip.Id, 0) :
+                                        PositionMapping(_column, PositionRowType.Predip, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.PositionPredip.DisplayName, ParameterIds.PositionPredip.Id, 0);
 					}
 				}
 
@@ -782,8 +780,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 				{
 					if (withinStepCommand == false)
 					{
-						yield return PositionMapping(_column, PositionRowType.Mixing, _dataImportModel.NumberOfChannels, 1, ParameterIds.PositionMixSolution.DisplayName, ParameterIds.PositionMixSolution.Id, 0);
-						yield return PositionMapping(_column, PositionRowType.Fraction, _dataImportModel.NumberOfChannels, 1, ParameterIds.PositionMix.DisplayName, ParameterIds.PositionMix.Id, 0);
+						yield return PositionMapping(_column, PositionRowType.MixSolution, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.PositionMixSolution.DisplayName, ParameterIds.PositionMixSolution.Id, 0);
+						yield return PositionMapping(_column, PositionRowType.MixPosition, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.PositionMix.DisplayName, ParameterIds.PositionMix.Id, 0);
 					}
 
 					if (command.IsMixSolutionVariable)
@@ -798,7 +796,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 
 					if (command.UsePredipMixSolutionPosition && withinStepCommand == false)
 					{
-						yield return PositionMapping(_column, PositionRowType.PredipMixSolution, _dataImportModel.NumberOfChannels, 1, ParameterIds.PositionPredipMixSolution.DisplayName, ParameterIds.PositionPredipMixSolution.Id, 0);
+						yield return PositionMapping(_column, PositionRowType.PredipMixSolution, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.PositionPredipMixSolution.DisplayName, ParameterIds.PositionPredipMixSolution.Id, 0);
 					}
 				}
 
@@ -954,7 +952,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 							}
 						}
 					},
-					forImportSheet: true);
+					ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);
@@ -988,7 +986,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 							}
 						}
 					},
-					forImportSheet: true);
+					ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);
@@ -1025,7 +1023,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 							}
 						}
 					},
-					forImportSheet: true);
+					ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);
@@ -1046,7 +1044,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 			{
 				return ColumnMappingViewModel.PredefinedVariable(columnName, columnId, alternativeName,
 					(d, commandCycleData, channelNumber) => commandCycleData.PositionRows.First(r => r.PositionRowType == PositionRowType.Sample).Channels.First(c => c.ChannelNumber == channelNumber).MolecularWeight = d.NullableDoubleValue,
-					forImportSheet: false);
+					ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);
@@ -1065,7 +1063,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 			{
 				return ColumnMappingViewModel.PredefinedVariable(columnName, columnId, columnName,
 					(d, commandCycleData, channelNumber) => commandCycleData.PositionRows.First(r => r.PositionRowType == PositionRowType.Sample).Channels.First(c => c.ChannelNumber == channelNumber).Dilution = d.NullableDoubleValue,
-					forImportSheet: false);
+					ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);
@@ -1091,7 +1089,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 							}
 						}
 					},
-					forImportSheet: true);
+					ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);
@@ -1112,7 +1110,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 
 			// String variables accept any text, so only numeric variables need the column to hold
 			// numbers or blanks.
-			if (customVariable.ValueType == VariableValueType.String || isValidData)
+			if (customVariable.ValueType == VariableValueType.Text || isValidData)
 			{
 				return ColumnMappingViewModel.CustomVariable(variableName);
 			}
@@ -1194,7 +1192,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 							row.MixFraction = d.IntegerValue;
 						}
 					},
-					forImportSheet: false);
+					ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);
@@ -1214,9 +1212,9 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 				return ColumnMappingViewModel.PredefinedVariable(columnName, columnId, columnName, 
 					(d, commandCycleData, channelNumber) =>
 				{
-					var channelData = commandCycleData.PositionRows.First(r => r.PositionRowType == PositionRowType.Mixing).Channels.First(ch => ch.ChannelNumber == channelNumber);
+					var channelData = commandCycleData.PositionRows.First(r => r.PositionRowType == PositionRowType.MixSolution).Channels.First(ch => ch.ChannelNumber == channelNumber);
 					channelData.SolutionName = channelData.IsChannelUsed ? d.Value : _dataImportModel.RunningBuffer;
-				}, forImportSheet: false);
+				}, ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);
@@ -1249,7 +1247,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 							}
 						}
 					},
-					forImportSheet: true);
+					ignoreInPooling: false);
 			}
 
 			return ColumnMappingViewModel.DisabledMapping(columnName, columnId);

@@ -7,7 +7,6 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
-using Solrato.Platform20.Control.MethodBuilderBusiness.Commands;
 using Solrato.Platform20.Control.MethodBuilderModel;
 using Solrato.Platform20.Control.MethodBuilderModel.CommandInterfaces;
 using Solrato.Platform20.Control.MethodBuilderModel.CommandModels;
@@ -70,7 +69,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 		public IList<AssayStepTypeViewModel> PurposeAssayStepTypes
 		{
 			// The purpose list is the full type list without LoadActivityScreening.
-			get { return AssayStepTypes.Where(t => t.AssayStepType != AssayStepType.LoadActivityScreening).ToList(); }
+			get { return AssayStepTypes.Where(t => t.AssayStepType != AssayStepType.SetTemperature).ToList(); }
 		}
 
 		public AssayStepTypeViewModel SelectedType
@@ -119,7 +118,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 					// The model's recurrence type comes from both flags. Used with every-X-cycles
 					// gives OnEveryCycles, used without it gives OnceForEachRecurrence, and not
 					// used gives None.
-					Model.RecurrenceType = IsRepetitionEveryXCycles ? RecurrenceType.OnEveryCycles : RecurrenceType.OnceForEachRecurrence;
+					Model.RecurrenceType = IsRepetitionEveryXCycles ? RecurrenceType.Every : RecurrenceType.Distribute;
 				}
 				else
 				{
@@ -158,7 +157,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 				// stays None.
 				if (IsRepetitionUsed)
 				{
-					Model.RecurrenceType = value ? RecurrenceType.OnEveryCycles : RecurrenceType.OnceForEachRecurrence;
+					Model.RecurrenceType = value ? RecurrenceType.Every : RecurrenceType.Distribute;
 				}
 
 				RaisePropertyChanged(() => IsRepetitionEveryXCycles);
@@ -396,7 +395,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 			if (model.RecurrenceType != RecurrenceType.None)
 			{
 				_isRepetitionUsed = true;
-				_isRepetitionEveryXCycles = (model.RecurrenceType == RecurrenceType.OnEveryCycles);
+				_isRepetitionEveryXCycles = (model.RecurrenceType == RecurrenceType.Every);
 			}
 			else
 			{
@@ -430,7 +429,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
 			// The Sprint instrument family gets the six-flow-cell path view; every other
 			// configuration gets the two-cell view.
-			if (activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Sprint))
+			if (activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato8Needle))
 			{
 				this.FlowPathViewModel = new FlowPathWith6FlowCellsViewModel(CreateAvailableCommandTypeViewModels(availableCommandTypes), _commandsContainer, true, isGxPMode, isGxPPublished, this);
 			}
@@ -451,15 +450,15 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
 			// Menu order is three groups split by separators. Types missing from
 			// availableCommandTypes are left out.
-			var polyCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Sample, availableCommandTypes);
+			var polyCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Analyte, availableCommandTypes);
 			if (polyCommandTypeViewModel != null) commandTypeViewModels.Add(polyCommandTypeViewModel);
-			polyCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.InjectionAndCapture, availableCommandTypes);
+			polyCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Capture, availableCommandTypes);
 			if (polyCommandTypeViewModel != null) commandTypeViewModels.Add(polyCommandTypeViewModel);
 			polyCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Regeneration, availableCommandTypes);
 			if (polyCommandTypeViewModel != null) commandTypeViewModels.Add(polyCommandTypeViewModel);
 			polyCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Wash, availableCommandTypes);
 			if (polyCommandTypeViewModel != null) commandTypeViewModels.Add(polyCommandTypeViewModel);
-			polyCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.PolyCommand, availableCommandTypes, this._polyCommandDisabledTooltip);
+			polyCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Poly, availableCommandTypes, this._polyCommandDisabledTooltip);
 			if (polyCommandTypeViewModel != null)
 			{
 				commandTypeViewModels.Add(polyCommandTypeViewModel);
@@ -475,22 +474,22 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
 			commandTypeViewModels.Add(CommandTypeViewModel.CreateSeparator());
 
-			var sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Calibration, availableCommandTypes);
+			var sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.SingleCycleKinetics, availableCommandTypes);
 			if (sampleCommandTypeViewModel != null) commandTypeViewModels.Add(sampleCommandTypeViewModel);
-			sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.ActiveMake, availableCommandTypes);
+			sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Aba, availableCommandTypes);
 			if (sampleCommandTypeViewModel != null) commandTypeViewModels.Add(sampleCommandTypeViewModel);
-			sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.LongFlow, availableCommandTypes);
+			sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Dual, availableCommandTypes);
 			if (sampleCommandTypeViewModel != null) commandTypeViewModels.Add(sampleCommandTypeViewModel);
-			sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Condition, availableCommandTypes);
+			sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Enhancement, availableCommandTypes);
 			if (sampleCommandTypeViewModel != null) commandTypeViewModels.Add(sampleCommandTypeViewModel);
-			sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.SetBaselineDrift, availableCommandTypes);
+			sampleCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.General, availableCommandTypes);
 			if (sampleCommandTypeViewModel != null) commandTypeViewModels.Add(sampleCommandTypeViewModel);
 
 			commandTypeViewModels.Add(CommandTypeViewModel.CreateSeparator());
 
-			var loadCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.StabilityRead, availableCommandTypes);
+			var loadCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.SolventCorrectionClassic, availableCommandTypes);
 			if (loadCommandTypeViewModel != null) commandTypeViewModels.Add(loadCommandTypeViewModel);
-			loadCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Instruction, availableCommandTypes);
+			loadCommandTypeViewModel = CreateCommandTypeViewModel(CommandType.Wait, availableCommandTypes);
 			if (loadCommandTypeViewModel != null) commandTypeViewModels.Add(loadCommandTypeViewModel);
 
 			return commandTypeViewModels;

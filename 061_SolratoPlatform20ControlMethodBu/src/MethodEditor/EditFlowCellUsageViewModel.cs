@@ -94,7 +94,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 		public void UpdateViewModel(Method model)
 		{
 			// Must be set first, because the lock checks that follow read this value.
-			_isGxPLockedFlowCells = model.IsGxPLockedFlowCells;
+			_isGxPLockedFlowCells = model.IsGxPLockedChannels;
 			UpdateSelectedUseFlowCells(model);
 			UpdateFlowCellAvailability(model);
 			UpdateReferenceFlowCellsAndSelectedReferenceFlowCell(model.UseFlowCells, model.ReferenceFlowCells);
@@ -137,8 +137,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
 		private void UpdateFlowCellAvailability(Method model)
 		{
-			bool modelHasAnyPolyCommand = model.HasAnyPolyCommand;
-			bool modelHasGlcCommands = model.AllCommands().Any(command => command.CommandType == CommandType.GetGlycanCaptureLibrary);
+			bool modelHasAnyPolyCommand = model.AllCommands().Any(command => command.CommandType == CommandType.Poly);
+			bool modelHasGlcCommands = model.AllCommands().Any(command => command.CommandType == CommandType.InjectAndElute);
 			foreach (var flowCellsViewModel in UseFlowCellsViewModels)
 			{
 				// A single flow cell is not allowed when the method contains poly commands or

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Input;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
-using Solrato.Platform20.Common.Patterns.Observable;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Control.Common;
@@ -59,14 +58,14 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
         /// </summary>
         private void UnlockFlowCellUsage()
         {
-            _model.IsGxPLockedFlowCells = false;
+            _model.IsGxPLockedChannels = false;
             RaisePropertyChanged(() => IsGxPLockingAvailable);
             RaisePropertyChanged(() => IsGxPUnlockingAvailable);
         }
 
         private void LockFlowCellUsage()
         {
-            _model.IsGxPLockedFlowCells = true;
+            _model.IsGxPLockedChannels = true;
             RaisePropertyChanged(() => IsGxPLockingAvailable);
             RaisePropertyChanged(() => IsGxPUnlockingAvailable);
         }
@@ -75,19 +74,19 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
         public ICommand UnlockFlowCellUsageCommand { get; }
 
-        private bool Is1SeriesMode => _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato1000);
+        private bool Is1SeriesMode => _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato1Needle);
 
         /// <summary>
         /// Locking is offered only for an unlocked, unpublished method in regulated mode on a
         /// 1000-family configuration.
         /// </summary>
-        public bool IsGxPLockingAvailable => !_model.IsGxPLockedFlowCells && IsGxPMode && !IsGxPPublished && Is1SeriesMode;
+        public bool IsGxPLockingAvailable => !_model.IsGxPLockedChannels && IsGxPMode && !IsGxPPublished && Is1SeriesMode;
 
         /// <summary>
         /// Unlike locking, unlocking availability ignores publication; publication only disables it
         /// through IsGxPUnlockEnabled.
         /// </summary>
-        public bool IsGxPUnlockingAvailable => _model.IsGxPLockedFlowCells && IsGxPMode && Is1SeriesMode;
+        public bool IsGxPUnlockingAvailable => _model.IsGxPLockedChannels && IsGxPMode && Is1SeriesMode;
 
         public bool IsGxPUnlockEnabled => !IsGxPPublished;
 
@@ -109,8 +108,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
         /// would support it.
         /// </summary>
         public bool IsUseFlowCellSupported => 
-            !_activeConfigurations.ContainsInstrumentType(InstrumentType.Solrato3000) 
-            && !_activeConfigurations.ContainsInstrumentType(InstrumentType.Solrato2000);
+            !_activeConfigurations.ContainsInstrumentType(InstrumentType.SolratoT200) 
+            && !_activeConfigurations.ContainsInstrumentType(InstrumentType.SolratoT100);
 
         public IList<DataCollectionRateViewModel> DataCollectionRates { get; }
 
@@ -137,7 +136,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
                 // running-buffer rule before the model is written.
                 SetViewModelStringProperty(value, out _runningBuffer, () => RunningBuffer,
                     v => _model.RunningBuffer = v,
-                    v => _model.VerifyRunningBuffer().Validate(v));
+                    v => _model.VerifyRunningBuffer().Validate(v), true, false);
             }
         }
 
@@ -149,10 +148,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
                 // On Sprint-family configurations, PolyCommand unit settings are left out of the
                 // summary.
-                if (_activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Sprint))
+                if (_activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato8Needle))
                 {
                     types = _model.ConcentrationUnitSettings
-                        .Where(x => x.CommandType != CommandType.PolyCommand)
+                        .Where(x => x.CommandType != CommandType.Poly)
                         .Select(s => s.ConcentrationUnitType)
                         .Distinct()
                         .ToList();

@@ -16,7 +16,6 @@ using Solrato.Platform20.Control.MethodBuilderModel.PosSettings;
 using Solrato.Platform20.Control.MethodBuilderPresentation.Models;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor.CommandSupport;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor.CommandViewModels;
-using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor.CommandViewModels.SpecialCommandViewModel.Poly;
 using InjectionType = Solrato.Platform20.Common.MethodBuilderModel.Models.InjectionType;
 using ParameterIds = Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.ParameterIds;
 
@@ -154,8 +153,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
                 case CommandType.Enhancement:
                     form = new CommandEnhancementViewModel(formContext, commandCommentViewModel);
                     break;
-                case CommandType.AnalyteInjection:
-                case CommandType.BufferInjection:
+                case CommandType.Analyte:
+                case CommandType.General:
                     // Analyte and buffer injections share one form, receiving the same injection
                     // type list and dilution flag.
                     form = new CommandAnalyteViewModel(formContext, commandCommentViewModel, _injectionTypes.Select(vm => vm.InjectionType).ToList(), _isDilutionSupported);
@@ -163,13 +162,13 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
                 case CommandType.Regeneration:
                     form = new CommandRegenerationViewModel(formContext, commandCommentViewModel);
                     break;
-                case CommandType.CarryOverRegeneration:
+                case CommandType.CarryOverControl:
                     form = new CommandCarryOverControlViewModel(formContext, commandCommentViewModel);
                     break;
-                case CommandType.WaitCommand:
+                case CommandType.Wait:
                     form = new CommandWaitViewModel(formContext, commandCommentViewModel);
                     break;
-                case CommandType.SolventCorrection:
+                case CommandType.SolventCorrectionClassic:
                     form = new CommandSolventCorrectionViewModel(formContext, commandCommentViewModel);
                     break;
                 case CommandType.Wash:
@@ -178,16 +177,16 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
                         commandCommentViewModel,
                         new UseRunningBufferModel(commandModel.VariableChanged, _cycleControl));
                     break;
-                case CommandType.Kinetics:
+                case CommandType.SingleCycleKinetics:
                     form = new CommandSingleCycleKineticsViewModel(formContext, commandCommentViewModel);
                     break;
-                case CommandType.DualInjectCommand:
+                case CommandType.Dual:
                     form = new CommandDualInjectViewModel(formContext, commandCommentViewModel, _isPreWashSupported);
                     break;
-                case CommandType.ProteinAnalyteCommand:
+                case CommandType.Aba:
                     form = new CommandAbaViewModel(formContext, commandCommentViewModel, _isPreWashSupported);
                     break;
-                case CommandType.PolyCommand:
+                case CommandType.Poly:
                     // Poly commands are given a fixed range of 3 to 5.
                     form = new CommandPolyViewModel(formContext, new Range<int>(3,5), commandCommentViewModel);
                     break;
@@ -228,7 +227,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             // Solvent correction commands can never be copied or removed, and no command can while
             // the method is locked; the flag is fixed at creation and not recomputed on later lock
             // changes.
-            var isActive = !_lockState.IsLocked && commandType != CommandType.SolventCorrection;
+            var isActive = !_lockState.IsLocked && commandType != CommandType.SolventCorrectionClassic;
 
             return new TieCommandViewModel(commandNameViewModel,
                 commandTypeNameParameter,
@@ -238,7 +237,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
                 errors,
                 copyRemoveCallback,
                 commandSelectionSynchronizer,
-                new EmptyWarningStatusProvider())
+                new EmptyWarningStatusProvider(), !isActive)
             {
                 IsRemoveAvailable = isActive,
                 IsCopyAvailable = isActive

@@ -8,7 +8,6 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
-using Solrato.Platform20.Control.CommandsBusiness.MethodBuilding.Results;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
@@ -18,8 +17,6 @@ using Solrato.Platform20.Control.MethodBuilderModel.FlowCellUpdater;
 using Solrato.Platform20.Control.MethodBuilderModel.Factories;
 using Solrato.Platform20.Control.MethodBuilderModel.PosSettings;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.PositioningSettings;
-using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.InjectionSegments.InjectAndElute;
-using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.StepQueueViewModel;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor
 {
@@ -229,20 +226,20 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
         public IList<ConcentrationUnitTypeViewModel> ConcentrationUnitTypes { get; } = new ReadOnlyCollection
             <ConcentrationUnitTypeViewModel>(new List<ConcentrationUnitTypeViewModel>
             {
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.MicroMolar),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.MilliMolar),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.NanoMolar),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.PicoMolar),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.NanoGramPerMilliL),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.MicroGramPerMilliL),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.MilliGramPerMilliL),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.Percentage),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.KiloUnitPerL),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.MilliUnitPerL),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.MicroUnitPerL),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.Times),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.MilliGramPerL),
-                new ConcentrationUnitTypeViewModel(ConcentrationUnit.MicroGramPerL)
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.uM),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.mM),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.nM),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.pM),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.ng_per_ml),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.ug_per_ml),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.mg_per_ml),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.Percent),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.Unit),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.M),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.pg_per_ml),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.vp_per_ml),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.g_per_l),
+                new ConcentrationUnitTypeViewModel(ConcentrationUnit.cells_per_ml)
             });
 
         /// <summary>
@@ -380,7 +377,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
         {
             // The factory gets the new provider before commands are remapped and forms refreshed.
             // Forms created from now on then use the new paths as well.
-            var allCommands = Model.AllCommands();
+            var allCommands = Model.AllCommands().ToList();
             var newFlowPathProvider = CreateCurrentFlowPathProvider(flowPathProvider, newUseFlowCells);
             MethodBuilderCommandViewModelFactory.FlowPathProvider = newFlowPathProvider;
             UpdateCommandFlowCells(oldUseFlowCells, oldReferenceFlowCells, newUseFlowCells,
@@ -614,9 +611,9 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             // starts out with one level command.
             var modelStep = Model.AssaySteps.AddStep(Model, type, Model.ChannelSelections);
             AssayStepViewModel assayStepViewModel = AssayStepViewModelConstruction(modelStep, MethodBuilderMethod.CreateAssayStepControl(modelStep.TransientUniqueId));
-            if (type == AssayStepType.Binding)
+            if (type == AssayStepType.Analysis)
             {
-                assayStepViewModel.AddNewCommand(CommandType.LevelCommand);
+                assayStepViewModel.AddNewCommand(CommandType.Analyte);
             }
             AddAssayStepEventHandlers(assayStepViewModel);
             return assayStepViewModel;
@@ -640,10 +637,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             var commandTypeWithConcentrationList = new List<CommandTypeWithConcentrationViewModel>();
             // When an instrument of the Sierra family is configured, level commands are left out
             // of the concentration unit list.
-            bool isConfiguredForConductivityDetection = _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Sierra);
+            bool isConfiguredForConductivityDetection = _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.None);
             foreach (var concentrationUnitSetting in Model.ConcentrationUnitSettings)
             {
-                if (concentrationUnitSetting.CommandType == CommandType.LevelCommand && isConfiguredForConductivityDetection)
+                if (concentrationUnitSetting.CommandType == CommandType.Analyte && isConfiguredForConductivityDetection)
                 {
                     continue;
                 }
@@ -675,7 +672,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             foreach (var step in StepQueueViewModel.StepQueueItems)
             {
                 var assayStepViewModel = step.Content as AssayStepViewModel;
-                if (assayStepViewModel != null && assayStepViewModel.SelectedType.AssayStepType == AssayStepType.RunControl)
+                if (assayStepViewModel != null && assayStepViewModel.SelectedType.AssayStepType == AssayStepType.RmaxControl)
                 {
                     step.IsSelected = true;
 
@@ -690,7 +687,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             foreach (var step in StepQueueViewModel.StepQueueItems)
             {
                 var assayStepViewModel = step.Content as AssayStepViewModel;
-                if (assayStepViewModel != null && assayStepViewModel.SelectedType.AssayStepType == AssayStepType.InjectionSets)
+                if (assayStepViewModel != null && assayStepViewModel.SelectedType.AssayStepType == AssayStepType.Analysis)
                 {
                     step.IsSelected = true;
 

@@ -100,7 +100,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
             IsMix = factory.CreateIsMix(ParameterIds.IsMix, "Mix");
 
-            IsMixSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsMixSolutionVariable, PositionRowType.MixVariable);
+            IsMixSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsMixSolutionVariable, PositionRowType.MixSolution);
             MixSolution = factory.CreateSolution(ParameterIds.MixSolution);
             factory.LinkIsVariable(IsMixSolutionVariable, MixSolution);
 

@@ -1,5 +1,7 @@
+using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
+using System.Linq.Expressions;
 using Solrato.Platform20.Common.MethodBuilder.Configuration;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Validation;
@@ -48,7 +50,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             get => _sampleCompartmentTemperature;
             set
             {
-                SetViewModelNullableIntProperty(value, ref _sampleCompartmentTemperature, () => SampleCompartmentTemperature, v => Model.SampleCompartmentTemperature = v, v => VerifySampleCompartmentTemperature().ValidateNullableNullNotAllowed(v));
+                SetViewModelNullableIntProperty(value, ref _sampleCompartmentTemperature, () => SampleCompartmentTemperature, v => Model.SampleCompartmentTemperature = v, v => VerifySampleCompartmentTemperature().Validate(v));
                 // The sample compartment value is raised as Comment1 here, but Comment1 returns
                 // AnalysisTemperature. The two setters each raise the other's comment.
                 RaisePropertyChanged(() => Comment1);
@@ -68,11 +70,24 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             get => _analysisTemperature;
             set
             {
-                SetViewModelNullableIntProperty(value, ref _analysisTemperature, () => AnalysisTemperature, v => Model.FlowCellTemperature = v, v => VerifyFlowCellTemperature().ValidateNullableNullNotAllowed(v));
+                SetViewModelNullableIntProperty(value, ref _analysisTemperature, () => AnalysisTemperature, v => Model.FlowCellTemperature = v, v => VerifyFlowCellTemperature().Validate(v));
                 RaisePropertyChanged(() => Comment2);
                 StepContentItemViewModelCallback?.CommentsChanged();
                 _methodBuilderMethod?.UpdateCompatibility();
             }
+        }
+
+        /// <summary>
+        /// Keeps the text as typed, validates it and writes it to the model as a whole number;
+        /// text that is no whole number gives null.
+        /// </summary>
+        private void SetViewModelNullableIntProperty(string newValue, ref string viewModelVariable, Expression<Func<string>> viewModelProperty,
+                                                     Action<int?> modelSetProperty, Func<string, DoubleValidationResult> validationLimits)
+        {
+            viewModelVariable = newValue;
+            HandleDoubleValidation(viewModelProperty, validationLimits(newValue));
+            modelSetProperty(int.TryParse(newValue, NumberStyles.Integer, CultureInfo.CurrentCulture, out var parsed) ? parsed : (int?)null);
+            RaisePropertyChanged(viewModelProperty);
         }
 
         private ValidationDouble VerifyFlowCellTemperature()

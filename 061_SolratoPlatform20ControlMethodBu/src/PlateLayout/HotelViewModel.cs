@@ -374,7 +374,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
 
                         // Reconditioning and empty positions are written as "Empty", and wash and
                         // buffer positions as "Full", in place of a numeric volume.
-                        if (vial.VialContent.PositionRowType == PositionRowType.Reconditioning || vial.VialContent.PositionRowType == PositionRowType.Empty)
+                        if (vial.VialContent.PositionRowType == PositionRowType.Wash || vial.VialContent is EmptyPositioningVial)
                         {
                             stringBuilder.Append("\t" + "Empty");
                         }

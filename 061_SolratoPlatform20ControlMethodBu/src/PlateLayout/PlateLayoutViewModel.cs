@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using Solrato.Platform20.Common.CommonHelperAndExtensions;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
@@ -156,7 +155,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
         public PlateLayoutViewModel(Method method, IPositioningHandler positioningHandler, IPlateViewModelFactory plateFactory, IPlateViewModelFactory printPlateFactory, IWellColorProvider wellColors, ActiveConfigurations activeConfigurations, bool isGxPPublishedMode, bool isGxPMode, IDialogService dialogService)
         {
             _method = method;
-            _plateLayoutVariableSettings = method.PlateLayoutVariableSettings;
+            _plateLayoutVariableSettings = new PlateLayoutVariableSettings(); // Method (036) holds no PlateLayoutVariableSettings in this version
             _positioningHandler = positioningHandler;
             _wellColors = wellColors ?? throw new ArgumentNullException(nameof(wellColors));
             _activeConfigurations = activeConfigurations;
@@ -353,13 +352,13 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                 {
                     if (columnViewModel.Heading.Equals("Solution", StringComparison.OrdinalIgnoreCase))
                     {
-                        row.Cells.Add(PrintFactory.GetNewCell(columnViewModel.ValueFor(rowViewModel).Value, 12,  1 + 2));
+                        row.Cells.Add(PrintFactory.GetNewCell(((CycleRunListCellViewModel)columnViewModel.ValueFor(rowViewModel)).Value, 12,  1 + 2));
                     }
                     else
                     {
                         // Numeric columns are right-aligned so their digits line up; all other
                         // columns are left-aligned.
-                        row.Cells.Add(PrintFactory.GetNewCell(columnViewModel.ValueFor(rowViewModel).Value, 12, columnViewModel.IsNumeric ? System.Windows.TextAlignment.Right : System.Windows.TextAlignment.Left));
+                        row.Cells.Add(PrintFactory.GetNewCell(((CycleRunListCellViewModel)columnViewModel.ValueFor(rowViewModel)).Value, 12, columnViewModel.IsNumeric ? System.Windows.TextAlignment.Right : System.Windows.TextAlignment.Left));
                     }
                 }
 
@@ -596,7 +595,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                     _waterBottleVolume));
             }
 
-            if (_activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.S200))
+            if (_activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato1Needle))
             {
                 bottles.Add(!HotelViewModel.ReagentBottleViewModel.IsEmpty
                     ? new BottleViewModel("Reagent bottle", _method.Hotel.CustomReagentFlask.Content.Solution,

@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                 // it is a mix position. The colour provider is consulted only for used channels.
                 if (!vial.VialContent.IsChannelUsed)
                 {
-                    wellColor = vial.Group.GroupType == PositioningGroupType.Mix || vial.Group.GroupType == PositioningGroupType.CustomMix ? WellColor.NonUsedMix : WellColor.NonUsedReagent;
+                    wellColor = vial.Group.GroupType == PositioningGroupType.MixWith || vial.Group.GroupType == PositioningGroupType.EmptyMix ? WellColor.MixPositionWellColor : WellColor.WhiteBrush;
                 }
                 else
                 {

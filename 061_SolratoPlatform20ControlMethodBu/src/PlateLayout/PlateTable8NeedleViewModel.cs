@@ -27,19 +27,19 @@ public sealed class PlateTable8NeedleViewModel : PlateTableViewModelBase
     private readonly IDialogService _dialogService;
     private readonly bool _includePositioningControls;
     private readonly IRepositioner _repositioner;
-    private readonly HotelViewModel _hotelViewModel;
+    private readonly EnterVariablesTable.Columns.HotelViewModel _hotelViewModel;
     /// <summary>
     /// A rack with 12 positions gives each channel one plate column; any other count gives each
     /// channel two columns, so channel 1 covers A and B.
     /// </summary>
-    public string Channel1PlateColumns => Rack.PositionCount != 12 ? "A B" : "A";
-    public string Channel2PlateColumns => Rack.PositionCount != 12 ? "C D" : "B";
-    public string Channel3PlateColumns => Rack.PositionCount != 12 ? "E F" : "C";
-    public string Channel4PlateColumns => Rack.PositionCount != 12 ? "G H" : "D";
-    public string Channel5PlateColumns => Rack.PositionCount != 12 ? "I J" : "E";
-    public string Channel6PlateColumns => Rack.PositionCount != 12 ? "K L" : "F";
-    public string Channel7PlateColumns => Rack.PositionCount != 12 ? "M N" : "G";
-    public string Channel8PlateColumns => Rack.PositionCount != 12 ? "O P" : "H";
+    public string Channel1PlateColumns => Rack.RackDefinition.VialsCount / Rack.RackDefinition.RowCount != 12 ? "A B" : "A";
+    public string Channel2PlateColumns => Rack.RackDefinition.VialsCount / Rack.RackDefinition.RowCount != 12 ? "C D" : "B";
+    public string Channel3PlateColumns => Rack.RackDefinition.VialsCount / Rack.RackDefinition.RowCount != 12 ? "E F" : "C";
+    public string Channel4PlateColumns => Rack.RackDefinition.VialsCount / Rack.RackDefinition.RowCount != 12 ? "G H" : "D";
+    public string Channel5PlateColumns => Rack.RackDefinition.VialsCount / Rack.RackDefinition.RowCount != 12 ? "I J" : "E";
+    public string Channel6PlateColumns => Rack.RackDefinition.VialsCount / Rack.RackDefinition.RowCount != 12 ? "K L" : "F";
+    public string Channel7PlateColumns => Rack.RackDefinition.VialsCount / Rack.RackDefinition.RowCount != 12 ? "M N" : "G";
+    public string Channel8PlateColumns => Rack.RackDefinition.VialsCount / Rack.RackDefinition.RowCount != 12 ? "O P" : "H";
 
     public string Channel1PlateColumnsHeader => Channel1PlateColumns + " Channel 1";
     public string Channel2PlateColumnsHeader => Channel2PlateColumns + " Channel 2";
@@ -53,7 +53,7 @@ public sealed class PlateTable8NeedleViewModel : PlateTableViewModelBase
     public List<PlateTableRow8NeedleViewModel> Rows { get; private set; }
 
     public PlateTable8NeedleViewModel(Method method, Rack rack, bool includePositioningControls, IRepositioner repositioner,
-        HotelViewModel hotelViewModel,
+        EnterVariablesTable.Columns.HotelViewModel hotelViewModel,
         MethodBuilderMethod methodBuilderMethod,
         IWellColorProvider wellColorProvider,
         IDialogService dialogService)
@@ -109,7 +109,7 @@ public sealed class PlateTable8NeedleViewModel : PlateTableViewModelBase
     {
         // The leftmost cell is shown pink whenever channel 1 is unused, whatever the well color of
         // the vial.
-        var leftmostPositionWellColor = !Method.IsChannelUsed(1) ? WellColor.Pink : GetWellColor(row.DefiningVial);
+        var leftmostPositionWellColor = !Method.IsChannelUsed(1) ? WellColor.WhiteBrush : GetWellColor(row.DefiningVial);
         PlateTableRow8NeedleViewModel annualViewModel;
         // Only booked rows get a positioning cell, and only when positioning controls were
         // requested. All other rows use the plain row type.
@@ -119,12 +119,12 @@ public sealed class PlateTable8NeedleViewModel : PlateTableViewModelBase
             annualViewModel = new PlateTablePositioningRow8NeedleViewModel(new PositionCellViewModel(
                     new Control.CommandsBusiness.Framework.Parameters.SimpleParameter<InjectPosition>(default, new HotelPosition(rackPositionNumber, row.DefiningPosition), Validators.NoValidation<InjectPosition>()), _hotelViewModel,
                     _repositioner, new GxpLockFlags(), _methodBuilderMethod.Method.PositioningSettings, true, true, _dialogService))
-                { Position = row.DefiningPosition.ToString(), RowIndex = row.DefiningPosition.Row, VialPosition = row.DefiningPosition, Volume = GetVolumeText(row.DefiningVial), IsBooked = row.DefiningVial.IsBooked, LeftmostPositionWellColor = leftmostPositionWellColor, IsMixPosition = row.DefiningVial.Group.GroupType == PositioningGroupType.ConicalMixPlate };
+                { Position = row.DefiningPosition.ToString(), RowIndex = row.DefiningPosition.Row, VialPosition = row.DefiningPosition, Volume = GetVolumeText(row.DefiningVial), IsBooked = row.DefiningVial.IsBooked, LeftmostPositionWellColor = leftmostPositionWellColor, IsMixPosition = row.DefiningVial.Group.GroupType == PositioningGroupType.MixWith };
         }
         else
         {
             annualViewModel = new PlateTableRow8NeedleViewModel {
-                Position = row.DefiningPosition.ToString(), RowIndex = row.DefiningPosition.Row, VialPosition = row.DefiningPosition, Volume = GetVolumeText(row.DefiningVial), IsBooked = row.DefiningVial.IsBooked, LeftmostPositionWellColor = leftmostPositionWellColor, IsMixPosition = row.DefiningVial.Group.GroupType == PositioningGroupType.ConicalMixPlate
+                Position = row.DefiningPosition.ToString(), RowIndex = row.DefiningPosition.Row, VialPosition = row.DefiningPosition, Volume = GetVolumeText(row.DefiningVial), IsBooked = row.DefiningVial.IsBooked, LeftmostPositionWellColor = leftmostPositionWellColor, IsMixPosition = row.DefiningVial.Group.GroupType == PositioningGroupType.MixWith
                 };
         }
 
@@ -140,15 +140,19 @@ public sealed class PlateTable8NeedleViewModel : PlateTableViewModelBase
     /// </summary>
     public static string GetVolumeText(Vial vial)
     {
+        if (vial.VialContent is EmptyPositioningVial)
+        {
+            return "Empty";
+        }
+
         switch (vial.VialContent.PositionRowType)
         {
-            case PositionRowType.Empty:
             case PositionRowType.Wash:
             {
                 return "Empty";
             }
-            case PositionRowType.Rinsing:
-            case PositionRowType.Setup:
+            case PositionRowType.Buffer:
+            case PositionRowType.Diluent:
             {
                 return "Full";
             }

@@ -58,7 +58,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
             // Solutions that have no entry in ControlTypeSolutions are coloured as Sample. If a
             // solution has several entries, the first one wins.
             var controlType = Method.ControlTypeSolutions.FirstOrDefault(t => t.Solution == vial.VialContent.Solution)?.ControlType ??
-                              MethodRunInjectionControlType.Sample;
+                              MethodRunInjectionControlType.None;
             return WellColorProvider.GetColor(vial, controlType);
         }
 
@@ -91,13 +91,13 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
             IRepositioner repositioner, IWellColorProvider wellColorProvider, IDialogService dialogService) {
             // Needle capabilities come from the first included configuration only, so this throws
             // if no configuration is included.
-            var hotelViewModel = new HotelViewModel(method.Hotel, activeConfigurations.Included.First().SystemConfiguration.Capabilities.Needles,
+            var hotelViewModel = new EnterVariablesTable.Columns.HotelViewModel(method.Hotel, activeConfigurations.Included.First().SystemConfiguration.Capabilities.Needles,
                 method.PositioningSettings);
             // When any active configuration belongs to the Solrato8xx family, every rack of a
             // tray with booked vials gets an eight-needle table. The per-rack booking check and
             // the plate-size rules below do not apply in that case. Tables that end up with no
             // rows are dropped instead.
-            if (activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato8xx)) {
+            if (activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato8Needle)) {
                 return new List<PlateTableViewModelBase>(method.Hotel.Trays.Where(t => t.ContainsAnyBookedVials())
                     .SelectMany(t => t)
                     .Select(p => new PlateTable8NeedleViewModel(method, p, includePositioningControls, repositioner, hotelViewModel,
@@ -118,9 +118,9 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                                 // in the returned list.
                                 plates.Add(new PlateTable384Plate1NeedleViewModel(method, rack, wellColorProvider, plateLayoutViewModel, 0));
                                 plates.Add(new PlateTable384Plate1NeedleViewModel(method, rack, wellColorProvider, plateLayoutViewModel, 1));
-                            } else if (rack.VialCount == 43) {
+                            } else if (rack.RackDefinition.VialsCount == 43) {
                                 plates.Add(new PlateTableReagentPlateA1NeedleViewModel(method, rack, wellColorProvider, plateLayoutViewModel));
-                            } else if (rack.VialCount == 21) {
+                            } else if (rack.RackDefinition.VialsCount == 21) {
                                 plates.Add(new PlateTableReagentPlateB1NeedleViewModel(method, rack, wellColorProvider, plateLayoutViewModel));
                             }
                         }

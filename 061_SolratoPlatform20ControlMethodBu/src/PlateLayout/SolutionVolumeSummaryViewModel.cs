@@ -1,3 +1,4 @@
+using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.Comparer;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Positioning;
@@ -6,6 +7,7 @@ using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
 using Solrato.Platform20.Control.Common.Formatters;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleRunList;
+using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.ExportConcentrationTable;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -98,7 +100,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
 
             foreach (var column in columnNames)
             {
-                Columns.Add(new SolutionVolumeSummaryColumnViewModel(column.Name, column.ValueType != PositioningValueType.Text, FindVariableValue));
+                Columns.Add(new SolutionVolumeSummaryColumnViewModel(column.Name, column.ValueType != (int)VariableValueType.Text, FindVariableValue));
             }
 
             Columns.Add(new SolutionVolumeSummaryColumnViewModel("Number of wells",
@@ -116,7 +118,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                 return new CycleRunListCellViewModel("-", isNumeric);
             }
 
-            if (value.ValueType == PositioningValueType.Text)
+            if (value.ValueType == (int)VariableValueType.Text)
             {
                 // Text variables are shown as they stand; any other value type is read as a
                 // nullable double.
@@ -177,7 +179,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
             var summaryMap = new Dictionary<PositioningVial, SolutionVolumeSummaryRowViewModel>();
             // Empty positions, waste bottles, unbooked vials and vials whose channel is unused are
             // left out.
-            foreach (var vial in from rack in racks from vial in rack.Vials where vial.VialContent.PositionRowType != PositionRowType.EmptyPosition && vial.IsBooked && vial.VialContent.IsChannelUsed && vial.VialContent.PositionRowType != PositionRowType.WasteBottle && vial.IsBooked && vial.VialContent.IsChannelUsed select vial)
+            foreach (var vial in from rack in racks from vial in rack.Vials where !(vial.VialContent is EmptyPositioningVial) && vial.IsBooked && vial.VialContent.IsChannelUsed && vial.IsBooked && vial.VialContent.IsChannelUsed select vial)
             {
                 if (!summaryMap.TryGetValue(vial.VialContent, out var summaryRow))
                 {
@@ -204,7 +206,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
         /// </summary>
         private static int GetUsedVialVolume(Vial vial)
         {
-            return vial.VialContent.PositionRowType == PositionRowType.SituationalFluid || vial.VialContent.PositionRowType == PositionRowType.ReferenceSolution ? vial.MaxVolume : vial.Volume;
+            return vial.VialContent.PositionRowType == PositionRowType.Buffer || vial.VialContent.PositionRowType == PositionRowType.Diluent ? vial.MaxVolume : vial.Volume;
         }
         /// <summary>
         /// A new list is assigned rather than edited in place, so a change notice always carries a
@@ -215,7 +217,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
             var sortedVals = new List<SolutionVolumeSummaryRowViewModel>();
             switch (sortOrder)
             {
-                case TotalVolumeGridSortOrder.SolutionThenAmount:
+                case TotalVolumeGridSortOrder.Solution:
                     // Ties on solution name fall to concentration, molecular weight and dilution
                     // so rows keep a stable order; the volume is largest first.
                     sortedVals.AddRange(SolutionVolumeSummaryRows
@@ -226,7 +228,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                         .ThenByDescending(y => y.TotalVolume)
                         .ToList());
                     break;
-                case TotalVolumeGridSortOrder.AmountThenSolution:
+                case TotalVolumeGridSortOrder.Volume:
                     sortedVals.AddRange(SolutionVolumeSummaryRows
                         .OrderByDescending(y => y.TotalVolume)
                         .ThenBy(x => x.Solution, NaturalSortComparer.Default)
@@ -235,7 +237,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                         .ThenBy(x => x.PositioningVialKey.Dilution)
                         .ToList());
                     break;
-                case TotalVolumeGridSortOrder.NumberOfWellsThenSolution:
+                case TotalVolumeGridSortOrder.Wells:
                     sortedVals.AddRange(SolutionVolumeSummaryRows
                         .OrderByDescending(y => y.NumberOfWells)
                         .ThenBy(x => x.Solution, NaturalSortComparer.Default)

@@ -1,9 +1,9 @@
+using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Solrato.Platform20.Control.Common.Formatters;
-using Solrato.Platform20.Control.MethodBuilderModel.ViewModels;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Resources;
 using Solrato.Platform20.Common.Positioning.RackPositions;
@@ -61,7 +61,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                 // must also be non-empty, and double variables must also be non-null.
                 foreach (PositioningVialVariable variable in _vial.VialContent.Variables)
                 {
-                    if (variable.ValueType == PositioningVialVariableValueType.Text)
+                    if (variable.ValueType == (int)VariableValueType.Text)
                     {
                         if (includedCustomVariables.Any(data =>
                                 data.Name == variable.Name && !string.IsNullOrEmpty((string)variable.Value)))
@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                         }
                     }
 
-                    if (variable.ValueType == PositioningVialVariableValueType.Double)
+                    if (variable.ValueType == (int)VariableValueType.Numeric)
                     {
                         if (includedCustomVariables.Any(data =>
                                 data.Name == variable.Name && variable.Value != null))
@@ -90,7 +90,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
 
         public string Solution => _vial.VialContent.Solution;
 
-        public bool IsMixPosition => _vial.Group.GroupType == PositioningGroupType.Mix || _vial.Group.GroupType == PositioningGroupType.CustomMix;
+        public bool IsMixPosition => _vial.Group.GroupType == PositioningGroupType.MixWith || _vial.Group.GroupType == PositioningGroupType.EmptyMix;
 
         public string Content
         {

@@ -1,5 +1,6 @@
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateLayout;
 
+using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -66,12 +67,12 @@ public class TableRowWell8NeedleViewModel : PropertyChangedNotifier
         // non-empty string value; string ones need a value that is not null.
         foreach (var variable in _vial.VialContent.Variables)
         {
-            if (variable.ValueType == PositioningVialVariableType.Numeric &&
+            if (variable.ValueType == (int)VariableValueType.Numeric &&
                 includedData.Any(data => data.Name == variable.Name && !string.IsNullOrEmpty((string)variable.Value)))
             {
                 content += $"{variable.Name} {variable.Value}" + Environment.NewLine;
             }
-            if (variable.ValueType == PositioningVialVariableType.String &&
+            if (variable.ValueType == (int)VariableValueType.Text &&
                 includedData.Any(data => data.Name == variable.Name && variable.Value != null))
             {
                 content += $"{variable.Name} {variable.Value}" + Environment.NewLine;

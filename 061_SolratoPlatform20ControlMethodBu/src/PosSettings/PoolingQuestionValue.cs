@@ -59,7 +59,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
             {
                 case PositioningActionResult.Success:
                     break;
-                case PositioningActionResult.LockedStepError:
+                case PositioningActionResult.GxPRelatedIssues:
                     DialogService.ShowMessageBoxInfo(
                         "Failed to unlock positions because one or more positions are part of a locked step");
                     break;

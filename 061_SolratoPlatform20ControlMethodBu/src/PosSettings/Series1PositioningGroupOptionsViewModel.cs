@@ -33,16 +33,16 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
                                  // prime groups, so the choice starts disabled for those.
                                  IsEnabled = positioningGroupModel.Group.GroupType
                                              != PositioningGroupType.Wash
-                                             && positioningGroupModel.Group.GroupType != PositioningGroupType.Prime
-                                             && positioningGroupModel.PositioningDirection.GetValue() == PositioningDirection.Fill
+                                             && positioningGroupModel.Group.GroupType != PositioningGroupType.Predip
+                                             && positioningGroupModel.PositioningDirection.GetValue() == PositioningDirection.BottomRight
             };
 
             // The listener keeps the vial size choice in step with later plate changes made
             // through this selector.
             PlateViewModel = new PlateSelectionViewModel(
                 positioningGroupModel.PositioningDirection.WithListener(PlateChanged),
-                RackType.Microplate,
-                RackType.VialRack);
+                RackType.Plate,
+                RackType.Rack);
 
             ShowPooling = positioningGroupModel.Group.PoolingEnabled;
         }
@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
         {
             // Only the direction is checked here; a wash or prime group disabled in the
             // constructor becomes enabled again if the direction changes to Fill.
-            VialSizeViewModel.IsEnabled = obj == PositioningDirection.Fill;
+            VialSizeViewModel.IsEnabled = obj == PositioningDirection.BottomRight;
         }
 
         public TextButtonsChoiceViewModel<bool> PoolingViewModel { get; }

@@ -56,14 +56,14 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
         /// </summary>
         public bool IsHorizontalPositioningSelected
         {
-            get { return MethodWidePositioningSettingsModel.VialRowDirection.GetValue() == PositioningVialRowDirection.Horizontal; }
+            get { return MethodWidePositioningSettingsModel.VialRowDirection.GetValue() == PositioningVialRowDirection.Row; }
             // Setting Horizontal to true passes false, which selects Horizontal.
             set { SetVialRowDirection(!value); }
         }
 
         public bool IsVerticalPositioningSelected
         {
-            get { return MethodWidePositioningSettingsModel.VialRowDirection.GetValue() == PositioningVialRowDirection.Vertical; }
+            get { return MethodWidePositioningSettingsModel.VialRowDirection.GetValue() == PositioningVialRowDirection.Column; }
             set { SetVialRowDirection(value); }
         }
 
@@ -92,7 +92,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
         /// </summary>
         public bool ShowSeriesOptions
         {
-            get { return MethodWidePositioningSettingsModel.MethodType == MethodType.Series1Screening; }
+            get { return MethodWidePositioningSettingsModel.MethodType == MethodType.MethodBuilder; }
         }
 
         /// <summary>
@@ -163,11 +163,11 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
         {
             if (isVertical)
             {
-                MethodWidePositioningSettingsModel.VialRowDirection.SetValue(PositioningVialRowDirection.Vertical);
+                MethodWidePositioningSettingsModel.VialRowDirection.SetValue(PositioningVialRowDirection.Column);
             }
             else
             {
-                MethodWidePositioningSettingsModel.VialRowDirection.SetValue(PositioningVialRowDirection.Horizontal);
+                MethodWidePositioningSettingsModel.VialRowDirection.SetValue(PositioningVialRowDirection.Row);
             }
 
             PropertyChanger.RaisePropertyChanged(nameof(IsVerticalPositioningSelected));
@@ -179,7 +179,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
         /// </summary>
         private void HandleActionResult(PositioningActionResult result, string message)
         {
-            if (result == PositioningActionResult.ActionApplied)
+            if (result == PositioningActionResult.Success)
             {
                 return;
             }

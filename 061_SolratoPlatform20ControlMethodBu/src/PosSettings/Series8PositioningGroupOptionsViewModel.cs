@@ -22,8 +22,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
             // Both rack options are Microplate, so no vial rack can be picked here.
             PlateViewModel = new PlateSelectionViewModel(
                 positioningGroupModel.PositioningDirection,
-                RackType.Microplate,
-                RackType.Microplate);
+                RackType.Plate,
+                RackType.Plate);
 
             // Pooling is shown only when the group allows it.
             ShowPooling = positioningGroupModel.Group.PoolingEnabled;

@@ -91,7 +91,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
         /// </summary>
         public bool ShowSeriesOptions
         {
-            get { return MethodPositioningSettingsModel.MethodType == MethodType.Series1Screening; }
+            get { return MethodPositioningSettingsModel.MethodType == MethodType.MethodBuilder; }
         }
 
         public string ExcludeButtonText
@@ -152,7 +152,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
         /// </summary>
         private void HandleActionResult(PositioningActionResult result, string message)
         {
-            if (result == PositioningActionResult.ActionApplied)
+            if (result == PositioningActionResult.Success)
             {
                 return;
             }

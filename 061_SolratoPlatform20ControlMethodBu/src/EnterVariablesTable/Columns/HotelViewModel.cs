@@ -8,6 +8,8 @@ using Solrato.Platform20.Common.Positioning.RackPositions;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.Columns
 {
+    using PositioningSettings = Solrato.Platform20.Common.Positioning.PositioningSettings;
+
     /// <summary>
     /// Popup state for choosing a position on one tray.
     /// </summary>

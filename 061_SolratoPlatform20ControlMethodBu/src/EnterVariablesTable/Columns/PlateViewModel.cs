@@ -11,6 +11,8 @@ using Solrato.Platform20.Control.MethodBuilder.Models;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.Columns
 {
+    using PositioningSettings = Solrato.Platform20.Common.Positioning.PositioningSettings;
+
     /// <summary>
     /// Shows one rack of a tray as a microplate in which vials are only pickable, never booked or
     /// dragged.
@@ -33,8 +35,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         /// <summary>
         /// Any rack other than 96 vials uses the 24-well layout.
         /// </summary>
-        public MicroplateLayout MicroplateLayout => _rack.VialCount == 96 ? MicroplateLayout.Plate96Wells : MicroplateLayout.Plate24Wells;
-        public int MicroplateSize => _rackType == RackType.CR4_24 ? 185 : 215;
+        public MicroplateLayout MicroplateLayout => _rack.RackDefinition.VialsCount == 96 ? MicroplateLayout.Wells96 : MicroplateLayout.Wells384;
+        public int MicroplateSize => _rackType == RackType.Reagent ? 185 : 215;
 
         public IEnumerable<IMicroplateRowViewModel> Rows { get; }
 
@@ -48,7 +50,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             // Must run before the plate is built so excluded vials are drawn that way.
             ClearRackAndHandleExcluded(position, positioningSettings);
             
-            Microplate = new GenericPlateViewModel(new PlateVialFactory(new NullVialMetadataRetriever(), needles, VialStateExclusion.NoExclusion)
+            Microplate = new GenericPlateViewModel(new PlateVialFactory(new NullVialMetadataRetriever(), needles, VialStateExclusion.IncludeAllStates)
                     .FromRack(_rack, position),
                 _rack.RackDefinition.RackTexts.Select(PlateText.FromRackText), 
                 GenericPlateViewModel.StandardMicroplateSize,
@@ -90,7 +92,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             // Redone on each update, since settings or the live rack may have changed since
             // construction.
             ClearRackAndHandleExcluded(_position, _positioningSettings);
-            Microplate.UpdatePlate(new PlateVialFactory(new NullVialMetadataRetriever(), _needles, VialStateExclusion.NoExclusion)
+            Microplate.UpdatePlate(new PlateVialFactory(new NullVialMetadataRetriever(), _needles, VialStateExclusion.IncludeAllStates)
                 .FromRack(_rack, _position));
         }
 

@@ -45,12 +45,12 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 
                 // Otherwise the row is read once and cached. A null from the row is not cached, so
                 // it is asked again on the next read.
-                return _value ?? (_value = Row.Solution(Command, PositionRowType.Solution));
+                return _value ?? (_value = Row.Solution(Command, PositionRowType.Injection));
             }
             // Writes go through validation against the command's name limits and are pushed back
             // to the row with Row.UpdateSolution.
             set => SetViewModelStringProperty(value, out _value, () => Value,
-                v => Row.UpdateSolution(Command, PositionRowType.Solution, v),
+                v => Row.UpdateSolution(Command, PositionRowType.Injection, v),
                 v => Command.SolutionNameValidationLimits().Validate(v), true, true);
         }
 

@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             _controlsHandler = controlsHandler;
             // Reads the row directly because the Value getter would depend on subclass state that
             // is not set up yet during construction.
-            _selectedControlType = _controlsHandler.ControlTypeFor(row.Solution(command, PositionRowType.Solution));
+            _selectedControlType = _controlsHandler.ControlTypeFor(row.Solution(command, PositionRowType.Injection));
             ControlTypeSelectorViewModel = new ControlSelectorViewModel(this, _selectedControlType,lockingState);
         }
 
@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                 base.Value = value;
                 // The control type is looked up from the row's stored solution, which the base
                 // setter has just updated.
-                SelectedControlType = _controlsHandler.ControlTypeFor(Row.Solution(Command, PositionRowType.Solution));
+                SelectedControlType = _controlsHandler.ControlTypeFor(Row.Solution(Command, PositionRowType.Injection));
                 if (ControlTypeSelectorViewModel != null)
                 {
                     ControlTypeSelectorViewModel.SelectedControlType = SelectedControlType;
@@ -95,7 +95,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         public override void ContentRefreshed()
         {
             base.ContentRefreshed();
-            SelectedControlType = _controlsHandler.ControlTypeFor(Row.Solution(Command, PositionRowType.Solution));
+            SelectedControlType = _controlsHandler.ControlTypeFor(Row.Solution(Command, PositionRowType.Injection));
             // Uses the field, which the SelectedControlType setter has just assigned.
             ControlTypeSelectorViewModel.Update(_selectedControlType);
         }
@@ -104,7 +104,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         {
             // A blank solution always gets None, whatever type was picked. For example, a
             // whitespace-only name with a chosen type still stores None.
-            _controlsHandler.ChangeControl(Row.Solution(Command, PositionRowType.Solution), string.IsNullOrWhiteSpace(Row.Solution(Command, PositionRowType.Solution)) ? MethodRunInjectionControlType.None : type);
+            _controlsHandler.ChangeControl(Row.Solution(Command, PositionRowType.Injection), string.IsNullOrWhiteSpace(Row.Solution(Command, PositionRowType.Injection)) ? MethodRunInjectionControlType.None : type);
             // Positioning runs again so the new control type shows up in the row.
             Row.RunPositioning(false);
         }

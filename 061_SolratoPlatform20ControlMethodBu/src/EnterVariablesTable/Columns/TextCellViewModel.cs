@@ -84,8 +84,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         /// </summary>
         public virtual void GxPStateUpdated(Common.GxP.GxpLockFlags flags)
         {
-            IsGxPMarkedForLocking = flags.HasFlag(Common.GxP.GxpLockFlags.IsMarkedForLocking);
-            IsGxPLocked = flags.HasFlag(Common.GxP.GxpLockFlags.IsLocked);
+            IsGxPMarkedForLocking = flags.HasFlag(Common.GxP.GxpLockFlags.MarkedForLocking);
+            IsGxPLocked = flags.HasFlag(Common.GxP.GxpLockFlags.Locked);
         }
 
         public virtual void Revalidate()

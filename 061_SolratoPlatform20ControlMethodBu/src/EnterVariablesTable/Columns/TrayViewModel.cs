@@ -7,6 +7,8 @@ using Solrato.Platform20.Common.Positioning.RackPositions;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.Columns
 {
+    using PositioningSettings = Solrato.Platform20.Common.Positioning.PositioningSettings;
+
     /// <summary>
     /// One hotel tray with exactly two plates, rack slots 0 and 1.
     /// </summary>

@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             var parameter = parameters.GetParameter(key, "");
             // ExplicitlySignedDouble allows both a negative value and an exponent. Concentration
             // allows only an exponent.
-            return parameters.Register(key, new DoubleCellViewModel(parameter, ErrorProcessor, 50, parameters.GxpState, showEditIndication, ParameterDescriptor.Hint == ParameterTypeHint.ExplicitlySignedDouble, ParameterDescriptor.Hint == ParameterTypeHint.Concentration || ParameterDescriptor.Hint == ParameterTypeHint.ExplicitlySignedDouble));
+            return parameters.Register(key, new DoubleCellViewModel(parameter, ErrorProcessor, 50, parameters.GxpState, showEditIndication, ParameterDescriptor.Hint == ParameterTypeHint.FloatingPointScientificNegative, ParameterDescriptor.Hint == ParameterTypeHint.FloatingPointScientific || ParameterDescriptor.Hint == ParameterTypeHint.FloatingPointScientificNegative));
         }
     }
 }

@@ -8,6 +8,8 @@ using Solrato.Platform20.Control.MethodBuilderModel;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.Generic;
 
+using PositioningSettings = Solrato.Platform20.Common.Positioning.PositioningSettings;
+
 /// <summary>
 /// Public for test
 /// </summary>

@@ -17,6 +17,8 @@ using Solrato.Platform20.Control.MethodBuilderModel;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.Generic;
 
+using PositioningSettings = Solrato.Platform20.Common.Positioning.PositioningSettings;
+
 /// <summary>
 /// View model for a position cell.
 /// </summary>
@@ -73,7 +75,7 @@ public sealed class PositionCellViewModel : IEnterVariablesCellViewModel, IPosit
         Gxp = new GxPProperties(gxpState, PropertyChanger);
         SelectPositionViewModel = new SelectPositionViewModel();
 
-        _availableTrays = PropertyChanger.CreateProperty(new List<TraySelectionViewModel>(), "AvailableTrays");
+        _availableTrays = PropertyChanger.CreateProperty<IList<TraySelectionViewModel>>(new List<TraySelectionViewModel>(), "AvailableTrays");
         // This runs after PositioningSettings, Hotel and HasBottle are assigned, because building
         // the list reads all three.
         CreateAvailableTraysList();
@@ -382,7 +384,7 @@ public sealed class PositionCellViewModel : IEnterVariablesCellViewModel, IPosit
         Hotel.SelectorDelegate = this;
         // This goes through the hotel rather than SelectPosition directly, using the same
         // selector-delegate route as a tray pick.
-        Hotel.SelectPosition(new InjectPosition(Bottle.ReagentBottleVirtualPosition));
+        Hotel.SelectPosition(new InjectPosition(Solrato.Platform20.Common.Positioning.Positions.Bottle.CustomReagent));
         // Revalidates at once, unlike a tray pick.
         Revalidate();
     }

@@ -158,7 +158,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             // An invalid solution can only carry the Solution control type, whatever the user
             // picked.
             var invalidSolution = Parameter.Get().Solution;
-            var invalid = invalidSolution.IsValid ? type : MethodRunInjectionControlType.Solution;
+            var invalid = invalidSolution.IsValid ? type : MethodRunInjectionControlType.None;
 
             ControlsHandler.ChangeControl(SolutionName, invalid);
             ControlTypeSelectorViewModel.Update(invalid);

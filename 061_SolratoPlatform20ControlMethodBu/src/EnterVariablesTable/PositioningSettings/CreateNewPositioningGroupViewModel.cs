@@ -26,10 +26,10 @@ public sealed class CreateNewPositioningGroupViewModel :
                                    throw new ArgumentNullException(nameof(positioningSettingsModel));
 
         Refreshable = refreshable ?? throw new ArgumentNullException(nameof(refreshable));
-        ColorIndicator = new GroupColorIndicatorViewModel(WellColor.Empty, false);
+        ColorIndicator = new GroupColorIndicatorViewModel(WellColor.DefaultWellColor, false);
         // Placeholder subgroup with no parent group and drag disabled, only so the area can show a
         // row that forwards drops here.
-        FakedSubModel = new NewPositioningGroupSubViewModel(new PositioningSubgroupModel(new SettableValue<PositioningGroup?>(null), PositionGroupType.Sample, string.Empty, string.Empty, CommandType.Positioning), false, this);
+        FakedSubModel = new NewPositioningGroupSubViewModel(new PositioningSubgroupModel(new SettableValue<PositioningGroup?>(null), PositionGroupType.General, string.Empty, string.Empty, CommandType.Default), false, this);
 
 
         PropertyChanger = new PropertyChangedModule(this);

@@ -40,11 +40,11 @@ public sealed class NewPositioningGroupViewModel : System.ComponentModel.INotify
         // CanExecute asks the model each time, so RaiseCanExecuteChanged must follow any reorder
         // for the buttons to update.
         MoveUpCommand = new DelegateCommand(
-            () => MoveGroupAndRefresh(positioningGroupModel.MoveGroupUp),
+            () => MoveGroupAndRefresh(positioningGroupModel.MoveUp),
             () => positioningGroupModel.GetAvailableMoves().HasFlag(MovesPossible.Up));
 
         MoveDownCommand = new DelegateCommand(
-            () => MoveGroupAndRefresh(positioningGroupModel.MoveGroupDown),
+            () => MoveGroupAndRefresh(positioningGroupModel.MoveDown),
             () => positioningGroupModel.GetAvailableMoves().HasFlag(MovesPossible.Down));
 
         PropertyChanger = new PropertyChangedModule(this);
@@ -67,9 +67,9 @@ public sealed class NewPositioningGroupViewModel : System.ComponentModel.INotify
     /// </summary>
     private static Dictionary<MethodRunInjectionControlType, WellColor> _controlToWellColor { get; } = new Dictionary<MethodRunInjectionControlType, WellColor>
     {
-        {MethodRunInjectionControlType.Negative, WellColor.ControlNegative},
-        {MethodRunInjectionControlType.Neutral, WellColor.ControlNeutral},
-        {MethodRunInjectionControlType.Positive, WellColor.ControlPositive}
+        {MethodRunInjectionControlType.NegativeControl, WellColor.NegativeControlWellColor},
+        {MethodRunInjectionControlType.BlankControl, WellColor.BlankWellColor},
+        {MethodRunInjectionControlType.PositiveControl, WellColor.PositiveControlWellColor}
     };
 
     public event PropertyChangedEventHandler? PropertyChanged
@@ -145,8 +145,8 @@ public sealed class NewPositioningGroupViewModel : System.ComponentModel.INotify
     }
 
     private bool IsMixOrReturnPosition() =>
-        PositioningGroupModel.Group.GroupType == PositioningGroupType.RestorePositioning ||
-        PositioningGroupModel.Group.GroupType == PositioningGroupType.Mix;
+        PositioningGroupModel.Group.GroupType == PositioningGroupType.EmptyMix ||
+        PositioningGroupModel.Group.GroupType == PositioningGroupType.MixWith;
 
     private void MoveGroupAndRefresh(Func<MovesPossible> moveAction)
     {

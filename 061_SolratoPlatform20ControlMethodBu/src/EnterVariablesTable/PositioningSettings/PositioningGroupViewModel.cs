@@ -133,28 +133,28 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         private IEnumerable<SubgroupViewModel> SubgroupViewModels(AssayStep step)
         {
             foreach (var command in step.CycleTemplate.CommandList.Where(c => c.PredipGroup == Group))
-                yield return new SubgroupViewModel(command, PositionRowType.Predip);
+                yield return new SubgroupViewModel(step, command, PositionRowType.Predip, _positioningSettingsViewModel);
 
             foreach (var command in step.CycleTemplate.CommandList.Where(c => c.PredipMixSolutionGroup == Group))
-                yield return new SubgroupViewModel(command, PositionRowType.MixSolutionInPredipStandard);
+                yield return new SubgroupViewModel(step, command, PositionRowType.PredipMixSolution, _positioningSettingsViewModel);
 
             foreach (var command in step.CycleTemplate.CommandList.Where(c => c.MixSolutionGroup == Group))
-                yield return new SubgroupViewModel(command, PositionRowType.MixSolution);
+                yield return new SubgroupViewModel(step, command, PositionRowType.MixSolution, _positioningSettingsViewModel);
 
             foreach (var command in step.CycleTemplate.CommandList.Where(c => c.MixWellGroup == Group))
-                yield return new SubgroupViewModel(command, PositionRowType.MixDilutionInPlate);
+                yield return new SubgroupViewModel(step, command, PositionRowType.MixPosition, _positioningSettingsViewModel);
 
             // Only aba commands carry a flanking solution group, so the type check must precede
             // the cast.
             foreach (var command in step.CycleTemplate.CommandList
-                         .Where(c => c.CommandType == CommandType.abaCommand)
+                         .Where(c => c.CommandType == CommandType.Aba)
                          .Where(c => ((AbaCommand)c).FlankingSolutionGroup == Group))
             {
-                yield return new SubgroupViewModel(command, PositionRowType.FlankingSolution);
+                yield return new SubgroupViewModel(step, command, PositionRowType.FlankingInjection, _positioningSettingsViewModel);
             }
 
             foreach (var command in step.CycleTemplate.CommandList.Where(c => c.PositioningGroup == Group))
-                yield return new SubgroupViewModel(command, PositionRowType.Normal);
+                yield return new SubgroupViewModel(step, command, PositionRowType.Injection, _positioningSettingsViewModel);
         }
 
         public void UpdateGroups()
@@ -175,11 +175,11 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             if (firstElement != null)
             {
                 // only drop within the same target type (plate or solution)
-                return (firstElement.RowType == PositionRowType.MixDilutionInPlate) == (subgroupDragViewModel.RowType == PositionRowType.MixDilutionInPlate);
+                return (firstElement.RowType == PositionRowType.MixPosition) == (subgroupDragViewModel.RowType == PositionRowType.MixPosition);
             }
 
             // allow to drop anything in an empty group, except for a plate mix dilution
-            return subgroupDragViewModel.RowType != PositionRowType.MixDilutionInPlate;
+            return subgroupDragViewModel.RowType != PositionRowType.MixPosition;
         }
 
         public void DragEnter(object dragViewModel)
@@ -197,7 +197,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             if (!(dragViewModel is SubgroupViewModel subgroupViewModel)) return;
 
             SubgroupViewModel firstElement = Subgroups.FirstOrDefault();
-            if (firstElement != null && (firstElement.RowType == PositionRowType.MixDilutionInPlate) != (subgroupViewModel.RowType == PositionRowType.MixDilutionInPlate)) return;
+            if (firstElement != null && (firstElement.RowType == PositionRowType.MixPosition) != (subgroupViewModel.RowType == PositionRowType.MixPosition)) return;
 
             _positioningSettingsViewModel.MoveCommandToGroup(subgroupViewModel.Command, Group, subgroupViewModel.RowType);
         }

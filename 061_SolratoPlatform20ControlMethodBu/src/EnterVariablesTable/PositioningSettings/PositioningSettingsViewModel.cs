@@ -10,6 +10,8 @@ using Solrato.Platform20.Control.Common;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.PositioningSettings
 {
+    using PositioningSettings = Solrato.Platform20.Common.Positioning.PositioningSettings;
+
     /// <summary>
     /// Editor for the method's positioning settings: group list, tray count, full-plate strategy
     /// and automatic mode; every change reruns positioning.
@@ -44,10 +46,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         /// </summary>
         public bool AutoRepositionOnManualRepositioning
         {
-            get => _method.PositioningSettings.PositioningMode == PositioningMode.Automatic;
+            get => _method.PositioningSettings.PositioningMode == PositioningMode.AutoPosition;
             set
             {
-                _method.PositioningSettings.PositioningMode = value ? PositioningMode.Automatic : PositioningMode.Manual;
+                _method.PositioningSettings.PositioningMode = value ? PositioningMode.AutoPosition : PositioningMode.OnlyAutoPositionNewOrChangedRows;
                 _positioningHandler.RunPositioning();
                 RaisePropertyChanged(() => AutoRepositionOnManualRepositioning);
             }
@@ -201,16 +203,16 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                 case PositionRowType.Predip:
                     group = _method.PositioningSettings.CreateGroup("CreatedFromCommandDragging", subgroup.Command.PredipGroup.PoolingAllowed, subgroup.Command.PredipGroup.PositioningDirection, PositioningGroupType.Predip);
                     break;
-                case PositionRowType.MixSolutionInPredipStandard:
+                case PositionRowType.PredipMixSolution:
                     group = _method.PositioningSettings.CreateGroup("CreatedFromCommandDragging", subgroup.Command.PredipMixSolutionGroup.PoolingAllowed, subgroup.Command.PredipMixSolutionGroup.PositioningDirection, PositioningGroupType.Predip);
                     break;
-                case PositionRowType.MixDilutionInPlate:
-                    group = _method.PositioningSettings.CreateGroup("CreatedFromCommandDragging", false, subgroup.Command.MixWellGroup.PositioningDirection, PositioningGroupType.Mix);
+                case PositionRowType.MixPosition:
+                    group = _method.PositioningSettings.CreateGroup("CreatedFromCommandDragging", false, subgroup.Command.MixWellGroup.PositioningDirection, PositioningGroupType.MixWith);
                     break;
                 case PositionRowType.MixSolution:
                     group = _method.PositioningSettings.CreateGroup("CreatedFromCommandDragging", subgroup.Command.MixSolutionGroup.PoolingAllowed, subgroup.Command.MixSolutionGroup.PositioningDirection, PositioningGroupType.Predip);
                     break;
-                case PositionRowType.FlankingSolution:
+                case PositionRowType.FlankingInjection:
                     group = _method.PositioningSettings.CreateGroup("CreatedFromCommandDragging", ((AbaCommand) subgroup.Command).FlankingSolutionGroup.PoolingAllowed, ((AbaCommand) subgroup.Command).FlankingSolutionGroup.PositioningDirection, PositioningGroupType.Predip);
                     break;
                 default:
@@ -234,11 +236,11 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                     groupToRemoveFrom = command.PredipGroup;
                     command.PredipGroup = group;
                     break;
-                case PositionRowType.MixSolutionInPredipStandard:
+                case PositionRowType.PredipMixSolution:
                     groupToRemoveFrom = command.PredipMixSolutionGroup;
                     command.PredipMixSolutionGroup = group;
                     break;
-                case PositionRowType.MixDilutionInPlate:
+                case PositionRowType.MixPosition:
                     groupToRemoveFrom = command.MixWellGroup;
                     command.MixWellGroup = group;
                     break;
@@ -246,7 +248,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                     groupToRemoveFrom = command.MixSolutionGroup;
                     command.MixSolutionGroup = group;
                     break;
-                case PositionRowType.FlankingSolution:
+                case PositionRowType.FlankingInjection:
                     var abaCommand = (AbaCommand) command;
                     groupToRemoveFrom = abaCommand.FlankingSolutionGroup;
                     abaCommand.FlankingSolutionGroup = group;
@@ -272,7 +274,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         {
             var isEmpty = _method.AllStepsRecursively().Select(s => s.CycleTemplate)
                 .SelectMany(c => c.FetchCommandsAndChildCommands()).All(c =>
-                    c.PositioningGroup != group && (!c.IsMix || (c.MixWellGroup != group && c.MixSolutionGroup != group)) && (!c.UsePredipPosition || c.PredipGroup != group) && (c.CommandType != CommandType.abaCommand || ((AbaCommand)c).FlankingSolutionGroup != group));
+                    c.PositioningGroup != group && (!c.IsMix || (c.MixWellGroup != group && c.MixSolutionGroup != group)) && (!c.UsePredipPosition || c.PredipGroup != group) && (c.CommandType != CommandType.Aba || ((AbaCommand)c).FlankingSolutionGroup != group));
             if (isEmpty)
             {
                 _method.PositioningSettings.Groups.Remove(group);

@@ -45,8 +45,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             // Mix-well rows form one compatibility class and every other row type forms the other,
             // so a mix-well subgroup can be dropped only onto a mix-well row, and any non-mix-well
             // subgroup onto any non-mix-well row.
-            var rigthPosition = RowType == Positioning.PositionRowType.MixWells;
-            var dragPosition = subgroupViewModel.RowType == Positioning.PositionRowType.MixWells;
+            var rigthPosition = RowType == Positioning.PositionRowType.MixPosition;
+            var dragPosition = subgroupViewModel.RowType == Positioning.PositionRowType.MixPosition;
 
             return (dragPosition && rigthPosition) || (!dragPosition && !rigthPosition);
         }
@@ -64,8 +64,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
 
             // The same compatibility check as in IsValidDropTarget is repeated here, because a
             // drop can arrive without that check having been honoured.
-            var dragPosition = subgroupViewModel.RowType == Positioning.PositionRowType.MixWells;
-            var rigthPosition = RowType == Positioning.PositionRowType.MixWells;
+            var dragPosition = subgroupViewModel.RowType == Positioning.PositionRowType.MixPosition;
+            var rigthPosition = RowType == Positioning.PositionRowType.MixPosition;
 
             if (dragPosition != rigthPosition)
                 return;
@@ -76,23 +76,23 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             // one. The dragged command moves into it while keeping its own row type.
             switch (RowType)
             {
-                case Positioning.PositionRowType.MixWells:
+                case Positioning.PositionRowType.MixPosition:
                     positioningGroup = Command.MixWellGroup;
                     break;
 
-                case Positioning.PositionRowType.MixSolutions:
+                case Positioning.PositionRowType.MixSolution:
                     positioningGroup = Command.MixSolutionGroup;
                     break;
 
-                case Positioning.PositionRowType.Predils:
+                case Positioning.PositionRowType.Predip:
                     positioningGroup = Command.PredipGroup;
                     break;
 
-                case Positioning.PositionRowType.PredilMixSolutions:
+                case Positioning.PositionRowType.PredipMixSolution:
                     positioningGroup = Command.PredipMixSolutionGroup;
                     break;
 
-                case Positioning.PositionRowType.FlankingSolutions:
+                case Positioning.PositionRowType.FlankingInjection:
                     // This cast throws if a FlankingSolutions row is built for a command that is
                     // not an AbaCommand.
                     positioningGroup = ((AbaCommand) Command).FlankingSolutionGroup;

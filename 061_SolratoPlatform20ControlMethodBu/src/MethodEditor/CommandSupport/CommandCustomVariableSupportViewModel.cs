@@ -136,7 +136,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
     /// </summary>
     private void AddCustomVariable()
     {
-      var id = ModelUpdater.AddCustomVariable(CommandIdentifier.AssayStep, CommandIdentifier.Command, string.Empty, VariableValueType.String);
+      var id = ModelUpdater.AddCustomVariable(CommandIdentifier.AssayStep, CommandIdentifier.Command, string.Empty, VariableValueType.Text);
       var viewModel = new CustomVariableViewModel(Model.CustomVariables.First(c => c.Id == id), Model, this, _lockingState.IsLocked, _lockingState.IsLockable);
       viewModel.DeleteHandler += DeleteCustomVariableHandler;
       CustomVariables.Add(viewModel);

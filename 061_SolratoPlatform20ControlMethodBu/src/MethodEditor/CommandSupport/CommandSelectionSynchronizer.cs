@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
         {
             tieCommand.RowSpan = 1;
             tieCommand.CornerRadius = "5";
-            tieCommand.Opacity = 0.0;
+            tieCommand.Opacity = 0;
         }
       // Deselection needs no action; only a newly selected command clears the others.
       if (!tieCommand.IsSelected)

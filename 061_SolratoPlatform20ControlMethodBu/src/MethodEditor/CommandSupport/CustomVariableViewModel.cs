@@ -130,8 +130,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
       // Only String and Double can be chosen.
       AvailableVariableTypes = new List<VariableValueType>
       {
-        VariableValueType.String,
-        VariableValueType.Double,
+        VariableValueType.Text,
+        VariableValueType.Numeric,
       };
 
       DeleteCommand = new DelegateCommand(() => DeleteHandler?.Invoke(this, EventArgs.Empty));
@@ -155,7 +155,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
     {
       switch (valueType)
       {
-        case VariableValueType.Double:
+        case VariableValueType.Numeric:
           // Double starts with no value; every other type starts with an empty string.
           return null;
 

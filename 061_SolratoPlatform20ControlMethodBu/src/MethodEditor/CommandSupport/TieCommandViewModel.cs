@@ -8,8 +8,6 @@ using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsPresentation.Commands;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
-using Solrato.Platform20.Control.MethodBuilderBusiness.Commands.Commands.Operations;
-using Solrato.Platform20.Control.MethodBuilderBusiness.Model.Framework;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor.CommandSupport
 {

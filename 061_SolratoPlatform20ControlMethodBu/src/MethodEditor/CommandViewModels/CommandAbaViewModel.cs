@@ -58,7 +58,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             var factory = context.ViewModelFactory;
             // The flanking solution and its is-variable flag are linked, so toggling the flag
             // affects the solution entry.
-            IsFlankingSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsFlankingSolutionVariable, PositionRowType.FlankingVariable);
+            IsFlankingSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsFlankingSolutionVariable, PositionRowType.FlankingInjection);
             FlankingSolution = factory.CreateSolution(ParameterIds.FlankingSolution);
             factory.LinkIsVariable(IsFlankingSolutionVariable, FlankingSolution);
 
@@ -70,10 +70,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
                 factory.CreateIsVariableAndInteger(ParameterIds.IsPostAnalyteContactTimeVariable,
                     ParameterIds.PostAnalyteContactTime, "s");
 
-            UsePredip = factory.CreatePredip(ParameterIds.UsePredipPosition, PositionGroupType.Predip, "Predip");
+            UsePredip = factory.CreatePredip(ParameterIds.UsePredipPosition, PositionGroupType.GeneralPredip, "Predip");
 
             // Analyte command
-            IsSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Variable);
+            IsSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Injection);
             // Only the analyte solution offers control-sample selection. The flanking solution is
             // a plain solution.
             Solution = factory.CreateSolutionWithControlSelection(ParameterIds.AnalyteSolutionB);

@@ -90,11 +90,11 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             CommandLevelFactory factory = context.ViewModelFactory;
 
             //Concentration
-            UsePredip = factory.CreatePredip(ParameterIds.UsePredipPosition, PositionGroupType.SamplePlatePosition, "Predip");
+            UsePredip = factory.CreatePredip(ParameterIds.UsePredipPosition, PositionGroupType.GeneralPredip, "Predip");
 
             // Concentration is built in three steps here (flag, value, link), while the other
             // numbers use CreateIsVariableAndDouble or CreateIsVariableAndInteger.
-            IsConcentrationVariable = factory.CreateBoolean(ParameterIds.IsConcentrationVariable, null);
+            IsConcentrationVariable = factory.CreateBoolean(ParameterIds.IsConcentrationVariable);
             Concentration = factory.CreateConcentration(ParameterIds.Concentration);
             factory.LinkIsVariable(IsConcentrationVariable, Concentration);
 
@@ -106,7 +106,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
                 EnumFormatter.TypeToString(typeof(InjectionType), t.ToString()))), OnInjectionTypeChanged);
 
             //Solution Concentration
-            IsSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.VialsAndTower);
+            IsSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Injection);
             // The solution is paired with its IsSolutionVariable flag below in the same way as the
             // numeric values.
             Solution = factory.CreateSolutionWithControlSelection(ParameterIds.Solution);

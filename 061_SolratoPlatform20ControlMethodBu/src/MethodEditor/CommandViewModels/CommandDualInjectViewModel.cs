@@ -117,13 +117,13 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
             // The ids come from injectionIndex, so index 0 and index 1 map to separate parameters
             // in the shared parameter set.
-            IsSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsSolutionVariableNumber(injectionIndex), PositionRowType.VialsAndTower);
+            IsSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsSolutionVariableNumber(injectionIndex), PositionRowType.Injection);
             Solution = factory.CreateSolutionWithControlSelection(ParameterIds.SolutionNumber(injectionIndex));
             factory.LinkIsVariable(IsSolutionVariable, Solution);
 
             (IsContactTimeVariable, ContactTime) = factory.CreateIsVariableAndInteger(ParameterIds.IsContactTimeVariableNumber(injectionIndex), ParameterIds.ContactTimeNumber(injectionIndex), "s");
 
-            IsConcentrationVariable = factory.CreateBoolean(ParameterIds.IsConcentrationVariableNumber(injectionIndex), null);
+            IsConcentrationVariable = factory.CreateBoolean(ParameterIds.IsConcentrationVariableNumber(injectionIndex));
             // Unlike the other values, the concentration id comes from ConcentrationLetter rather
             // than a ...Number method.
             Concentration = factory.CreateConcentration(ParameterIds.ConcentrationLetter(injectionIndex));
@@ -135,7 +135,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             // The predip position id is the same for both injections. Only the label differs: 65
             // is the character 'A', so index 0 gives "Predip for A" and index 1 gives "Predip for
             // B".
-            Predip = factory.CreatePredip(ParameterIds.UsePredipPosition, PositionGroupType.SamplePlatePosition, $"Predip for {(char)((char)65 + injectionIndex)}");
+            Predip = factory.CreatePredip(ParameterIds.UsePredipPosition, PositionGroupType.GeneralPredip, $"Predip for {(char)((char)65 + injectionIndex)}");
         }
     }
 

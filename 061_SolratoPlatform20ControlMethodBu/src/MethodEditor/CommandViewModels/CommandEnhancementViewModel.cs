@@ -47,31 +47,31 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             CommandLevelFactory factory = context.ViewModelFactory;
 
             //Predip
-            UsePredip = factory.CreatePredip(ParameterIds.UsePredipPosition, PositionGroupType.SamplePlatePosition, "Predip");
+            UsePredip = factory.CreatePredip(ParameterIds.UsePredipPosition, PositionGroupType.GeneralPredip, "Predip");
 
-            IsSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.VialsAndTower);
+            IsSolutionVariable = factory.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Injection);
             Solution = factory.CreateSolutionWithControlSelection(ParameterIds.Solution);
             factory.LinkIsVariable(IsSolutionVariable, Solution);
 
             //Concentration
-            IsConcentrationVariable = factory.CreateBoolean(ParameterIds.IsConcentrationVariable, null);
+            IsConcentrationVariable = factory.CreateBoolean(ParameterIds.IsConcentrationVariable);
             // The flag must exist before LinkIsVariable pairs it with this value. Keep that order
             // for every pair below.
             Concentration = factory.CreateConcentration(ParameterIds.Concentration);
             factory.LinkIsVariable(IsConcentrationVariable, Concentration);
 
             //Kinetics
-            IsContactTimeVariable = factory.CreateBoolean(ParameterIds.IsContactTimeVariable, null);
+            IsContactTimeVariable = factory.CreateBoolean(ParameterIds.IsContactTimeVariable);
             // Contact time and flow rate are integers, while molecular weight uses CreateDouble,
             // the same types the analyte step uses.
             ContactTime = factory.CreateInteger(ParameterIds.ContactTime, "s");
             factory.LinkIsVariable(IsContactTimeVariable, ContactTime);
 
-            IsFlowRateVariable = factory.CreateBoolean(ParameterIds.IsFlowRateVariable, null);
+            IsFlowRateVariable = factory.CreateBoolean(ParameterIds.IsFlowRateVariable);
             FlowRate = factory.CreateInteger(ParameterIds.FlowRate, "µl/min");
             factory.LinkIsVariable(IsFlowRateVariable, FlowRate);
 
-            IsMolecularWeightVariable = factory.CreateBoolean(ParameterIds.IsMolecularWeightVariable, null);
+            IsMolecularWeightVariable = factory.CreateBoolean(ParameterIds.IsMolecularWeightVariable);
             MolecularWeight = factory.CreateDouble(ParameterIds.MolecularWeight, "Da");
             factory.LinkIsVariable(IsMolecularWeightVariable, MolecularWeight);
 

@@ -1,3 +1,4 @@
+using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
@@ -42,30 +43,30 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             // Every parameter is created through the context's factory, so the parameter ids given
             // here decide which stored values these view models edit.
             var f = context.ViewModelFactory;
-            IsSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsSolutionVariable, Common.Positioning.PositionRowType.Analyte);
+            IsSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Injection);
             Solution = f.CreateSolutionWithControlSelection(ParameterIds.AnalyteSolution);
             f.LinkIsVariable(IsSolutionVariable, Solution);
             // A null second argument, used for flags with no position row type; the solution flags
             // pass a row type instead.
-            IsConcentrationVariable = f.CreateBoolean(ParameterIds.IsConcentrationVariable, null);
+            IsConcentrationVariable = f.CreateBoolean(ParameterIds.IsConcentrationVariable);
             Concentration = f.CreateConcentration(ParameterIds.Concentration);
             f.LinkIsVariable(IsConcentrationVariable, Concentration);
             (IsContactTimeVariable, ContactTime) = f.CreateIsVariableAndInteger(ParameterIds.IsContactTimeVariable, ParameterIds.ContactTime, "s");
             (IsFlowRateVariable, FlowRate) = f.CreateIsVariableAndInteger(ParameterIds.IsFlowRateVariable, ParameterIds.FlowRate, "µl/min");
             // The wash, elution and deposition flags each pass a different position row type, so
             // their positions are tracked separately from the analyte.
-            IsWashSolutionIaeVariable = f.CreateBooleanSolution(ParameterIds.IsWashSolutionIaeVariable, Common.Positioning.PositionRowType.IndividualAnalyteElutions);
+            IsWashSolutionIaeVariable = f.CreateBooleanSolution(ParameterIds.IsWashSolutionIaeVariable, PositionRowType.Wash);
             WashSolutionIae = f.CreateSolution(ParameterIds.WashSolutionIae);
             f.LinkIsVariable(IsWashSolutionIaeVariable, WashSolutionIae);
-            IsElutionSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsElutionSolutionVariable, Common.Positioning.PositionRowType.NextElution);
+            IsElutionSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsElutionSolutionVariable, PositionRowType.Elution);
             ElutionSolution = f.CreateSolution(ParameterIds.ElutionSolution);
             f.LinkIsVariable(IsElutionSolutionVariable, ElutionSolution);
-            IsDepositionSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsDepositionSolutionVariable, Common.Positioning.PositionRowType.Deposition);
+            IsDepositionSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsDepositionSolutionVariable, PositionRowType.Deposition);
             DepositionSolution = f.CreateSolution(ParameterIds.DepositionSolution);
             f.LinkIsVariable(IsDepositionSolutionVariable, DepositionSolution);
             (IsDepositionVolumeVariable, DepositionVolume) = f.CreateIsVariableAndInteger(ParameterIds.IsDepositionVolumeVariable, ParameterIds.DepositionVolume, "µl");
             (IsIncubationTimeVariable, IncubationTime) = f.CreateIsVariableAndInteger(ParameterIds.IsIncubationTimeVariable, ParameterIds.IncubationTime, "s");
-            IsRepetitionsVariable = f.CreateBoolean(ParameterIds.IsRepetitionsVariable, null);
+            IsRepetitionsVariable = f.CreateBoolean(ParameterIds.IsRepetitionsVariable);
             // Choices are 1 to 10, since Enumerable.Range(1, 10) yields ten values starting at 1;
             // a change triggers RefreshCycles on the context.
             Repetitions = f.CreateComboBox(ParameterIds.Repetitions, Enumerable.Range(1, 10), _ => context.RefreshCycles());

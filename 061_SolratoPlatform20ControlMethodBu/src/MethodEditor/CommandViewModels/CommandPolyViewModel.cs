@@ -1,3 +1,4 @@
+using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform16.Common.Validation.DefaultRanges;
 using Solrato.Platform20.Common.PropertyChangedSupport;
 using Solrato.Platform20.Common.Validation;
@@ -45,11 +46,11 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             this.CustomVariables = context.CustomVariables;
             this.FlowPath = context.FlowPathCommandViewModel;
             var f = context.ViewModelFactory;
-            IsDissociationVariable = f.CreateBoolean(ParameterIds.IsDissociationTimeVariable, null);
+            IsDissociationVariable = f.CreateBoolean(ParameterIds.IsDissociationTimeVariable);
             DissociationTime = f.CreateInteger(ParameterIds.DissociationTime, "s");
             f.LinkIsVariable(IsDissociationVariable, DissociationTime);
 
-            IsFlowRateVariable = f.CreateBoolean(ParameterIds.IsFlowRateVariable, null);
+            IsFlowRateVariable = f.CreateBoolean(ParameterIds.IsFlowRateVariable);
             FlowRate = f.CreateInteger(ParameterIds.FlowRate, "µl/min");
             f.LinkIsVariable(IsFlowRateVariable, FlowRate);
 
@@ -121,21 +122,21 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             InjectName = $"Injection {(char)('A' + injectionIndex)}";
 
             var f = context.ViewModelFactory;
-            IsSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsSolutionVariableNumber(injectionIndex), Common.Positioning.PositionRowType.Analyte);
+            IsSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsSolutionVariableNumber(injectionIndex), PositionRowType.Injection);
             Solution = f.CreateSolutionWithControlSelection(ParameterIds.SolutionNumber(injectionIndex));
             f.LinkIsVariable(IsSolutionVariable, Solution);
 
-            IsContactTimeVariable = f.CreateBoolean(ParameterIds.IsContactTimeVariableNumber(injectionIndex), null);
+            IsContactTimeVariable = f.CreateBoolean(ParameterIds.IsContactTimeVariableNumber(injectionIndex));
             ContactTime = f.CreateInteger(ParameterIds.ContactTimeNumber(injectionIndex), "s");
             f.LinkIsVariable(IsContactTimeVariable, ContactTime);
 
-            IsConcentrationVariable = f.CreateBoolean(ParameterIds.IsConcentrationVariableNumber(injectionIndex), null);
+            IsConcentrationVariable = f.CreateBoolean(ParameterIds.IsConcentrationVariableNumber(injectionIndex));
             // This id comes from ConcentrationLetter, while the other ids in this tab use the
             // Number helpers.
             Concentration = f.CreateConcentration(ParameterIds.ConcentrationLetter(injectionIndex));
             f.LinkIsVariable(IsConcentrationVariable, Concentration);
 
-            IsMolecularWeightVariable = f.CreateBoolean(ParameterIds.IsMolecularWeightNumber(injectionIndex), null);
+            IsMolecularWeightVariable = f.CreateBoolean(ParameterIds.IsMolecularWeightNumber(injectionIndex));
             MolecularWeight = f.CreateDouble(ParameterIds.MolecularWeightNumber(injectionIndex), "Da");
             f.LinkIsVariable(IsMolecularWeightVariable, MolecularWeight);
 

@@ -1,3 +1,4 @@
+using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
@@ -31,20 +32,20 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             var f = context.ViewModelFactory;
             // Predip is tied to the Predip position group, so switching it on reserves a position
             // in that group.
-            UsePredip = f.CreatePredip(ParameterIds.UsePredipPosition, MethodBuilderModel.Factories.PositionGroupType.Predip, "Predip");
-            IsSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsSolutionVariable, Common.Positioning.PositionRowType.Analyte);
+            UsePredip = f.CreatePredip(ParameterIds.UsePredipPosition, MethodBuilderModel.Factories.PositionGroupType.GeneralPredip, "Predip");
+            IsSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Injection);
             Solution = f.CreateSolutionWithControlSelection(ParameterIds.Solution);
             f.LinkIsVariable(IsSolutionVariable, Solution);
 
-            IsContactTimeVariable = f.CreateBoolean(ParameterIds.IsContactTimeVariable, null);
+            IsContactTimeVariable = f.CreateBoolean(ParameterIds.IsContactTimeVariable);
             ContactTime = f.CreateInteger(ParameterIds.ContactTime, "s");
             f.LinkIsVariable(IsContactTimeVariable, ContactTime);
 
-            IsFlowRateVariable = f.CreateBoolean(ParameterIds.IsFlowRateVariable, null);
+            IsFlowRateVariable = f.CreateBoolean(ParameterIds.IsFlowRateVariable);
             FlowRate = f.CreateInteger(ParameterIds.FlowRate, "µl/min");
             f.LinkIsVariable(IsFlowRateVariable, FlowRate);
 
-            IsHighViscosity = f.CreateBoolean(ParameterIds.HighViscousity, null);
+            IsHighViscosity = f.CreateBoolean(ParameterIds.HighViscousity);
             // Set after creation, so this label replaces any text given by the factory.
             IsHighViscosity.Text = "High viscosity solution";
             // The router is registered as its own revalidator for the viscosity key, so toggling

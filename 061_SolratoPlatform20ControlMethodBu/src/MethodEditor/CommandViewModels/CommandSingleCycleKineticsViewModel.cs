@@ -1,3 +1,4 @@
+using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels;
 using Solrato.Platform20.Control.MethodBuilderPresentation.Models;
@@ -5,7 +6,6 @@ using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEdit
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
 using System;
 using System.Linq;
-using Solrato.Platform20.Control.Common.Components.CommandTie.UI;
 
 namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor.CommandViewModels
 {
@@ -41,14 +41,14 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
             var f = context.ViewModelFactory;
             // Predip is tied to the Predip position group, so switching it on reserves a position
             // in that group.
-            UsePredip = f.CreatePredip(ParameterIds.UsePredipPosition, MethodBuilderModel.Factories.PositionGroupType.Predip, "Predip");
+            UsePredip = f.CreatePredip(ParameterIds.UsePredipPosition, MethodBuilderModel.Factories.PositionGroupType.GeneralPredip, "Predip");
             // Choices are 2 to 9, since Enumerable.Range(2, 8) yields eight values starting at 2;
             // a change triggers RefreshCycles because the count affects the cycles.
             ConcentrationsPerCycle = f.CreateComboBox(ParameterIds.ConcentrationsPerCycle, Enumerable.Range(2, 8), _ => context.RefreshCycles());
             
             // The solution flag carries the Analyte row type, so the solution is placed as an
             // analyte.
-            IsSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsSolutionVariable, Common.Positioning.PositionRowType.Analyte);
+            IsSolutionVariable = f.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Injection);
             Solution = f.CreateSolutionWithControlSelection(ParameterIds.Solution);
             f.LinkIsVariable(IsSolutionVariable, Solution);
 

@@ -29,7 +29,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
       // constructor.
       Comment = commandCommentViewModel ?? throw new ArgumentNullException("commandCommentViewModel");
 
-      IsSolutionVariable = commandLevelFactory.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Reservoir);
+      IsSolutionVariable = commandLevelFactory.CreateBooleanSolution(ParameterIds.IsSolutionVariable, PositionRowType.Wash);
       Solution = commandLevelFactory.CreateSolution(ParameterIds.Solution);
       // IsSolutionVariable drives whether Solution is treated as a variable, so both must exist
       // before they are linked.

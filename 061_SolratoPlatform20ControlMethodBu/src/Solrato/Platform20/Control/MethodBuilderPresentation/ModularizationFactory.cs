@@ -2,6 +2,7 @@ using Solrato.Platform20.Common.AssayManagement.Enums;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.DAL.Entity.Models;
+using InjectionType = Solrato.Platform20.Common.MethodBuilderModel.Models.InjectionType;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -21,7 +22,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation
 		}
 
 		/// <summary>
-		/// Keeps the input order; only the two feature-gated command types can be dropped, every
+		/// Keeps the input order; only the feature-gated dual command type can be dropped, every
 		/// other type passes through unchanged.
 		/// </summary>
 		public List<CommandType> AvailableCommandTypesInMethodBuilder(IEnumerable<CommandType> supportedCommands)
@@ -31,14 +32,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation
 			{
 				switch (commandType)
 				{
-					case CommandType.ScheduleResponsePoint:
-						if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.MethodBuilderBasedScheduleResponsePoint))
-						{
-							commandTypes.Add(commandType);
-						}
-						break;
-					case CommandType.ReturnToPreviousHeadState:
-						if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.MethodBuilderBasedReturnToPreviousHeadState))
+					case CommandType.Dual:
+						if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.DualCommand))
 						{
 							commandTypes.Add(commandType);
 						}
@@ -60,30 +55,32 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation
 			var supportedSet = supportedSteps.ToHashSet();
 			var steps = new List<AssayStepType>();
 
-			AddIfSupported(steps, AssayStepType.Initialization, supportedSet);
+			AddIfSupported(steps, AssayStepType.SetTemperature, supportedSet);
 			AddIfSupported(steps, AssayStepType.Conditioning, supportedSet);
+			AddIfSupported(steps, AssayStepType.Immobilization, supportedSet);
 
-			// Ligand is offered only when both the feature is licensed and the step is supported.
-			if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.MethodBuilderBasedImmobilizationSetup))
+			// Rmax control is offered only when both the feature is licensed and the step is supported.
+			if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.RMaxControl))
 			{
-				AddIfSupported(steps, AssayStepType.Ligand, supportedSet);
+				AddIfSupported(steps, AssayStepType.RmaxControl, supportedSet);
 			}
 
-			if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.MethodBuilderBasedSurfacePreparation))
+			if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.Calibration))
 			{
-				AddIfSupported(steps, AssayStepType.SurfacePreparation, supportedSet);
+				AddIfSupported(steps, AssayStepType.Calibration, supportedSet);
 			}
 
 			AddIfSupported(steps, AssayStepType.Startup, supportedSet);
-			AddIfSupported(steps, AssayStepType.Kinetics, supportedSet);
+			AddIfSupported(steps, AssayStepType.SolventCorrection, supportedSet);
+			AddIfSupported(steps, AssayStepType.Analysis, supportedSet);
 
-			if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.MethodBuilderBasedEpitopeBinning))
+			if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.ChannelNormalization))
 			{
-				AddIfSupported(steps, AssayStepType.Binning, supportedSet);
+				AddIfSupported(steps, AssayStepType.ChannelNormalization, supportedSet);
 			}
 
-			AddIfSupported(steps, AssayStepType.Affinity, supportedSet);
-			AddIfSupported(steps, AssayStepType.Shutdown, supportedSet);
+			AddIfSupported(steps, AssayStepType.ConcentrationAnalysis, supportedSet);
+			AddIfSupported(steps, AssayStepType.General, supportedSet);
 
 			return steps;
 		}
@@ -97,18 +94,18 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation
 		}
 
 		/// <summary>
-		/// Standard and Dilution are always offered; Series only with the multi-cycle kinetics
-		/// feature.
+		/// High performance and low sample consumption are always offered; clean screen only with
+		/// the clean screen feature.
 		/// </summary>
 		public IList<InjectionType> AvailableInjectionTypesAnalyteCommand()
 		{
 			var injectionTypes = new List<InjectionType>();
-			injectionTypes.Add(InjectionType.Standard);
-			injectionTypes.Add(InjectionType.Dilution);
+			injectionTypes.Add(InjectionType.HighPerformance);
+			injectionTypes.Add(InjectionType.LowSampleConsumption);
 
-			if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.MethodBuilderBasedMultiCycleKinetics))
+			if (FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.CleanScreen))
 			{
-				injectionTypes.Add(InjectionType.Series);
+				injectionTypes.Add(InjectionType.CleanScreen);
 			}
 
 			return injectionTypes;
@@ -116,12 +113,12 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation
 
 		public bool IsDilutionSupported()
 		{
-			return FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.DilutionSeriesInSimpleUi);
+			return FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.Dilution);
 		}
 
 		public bool IsEpitopeBinningSetupSupported()
 		{
-			return FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.MethodBuilderBasedEpitopeBinningSetup);
+			return FeatureManager.IsAvailableFeature(MethodBuilderFeatureValue.EpitopeBinningSetup);
 		}
 
 		/// <summary>

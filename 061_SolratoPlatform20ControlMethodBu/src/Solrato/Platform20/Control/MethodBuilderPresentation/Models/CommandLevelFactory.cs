@@ -7,6 +7,7 @@ using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.ParameterModels;
 using Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels;
 using Solrato.Platform20.Control.MethodBuilderModel.CommandModels;
+using Solrato.Platform20.Control.MethodBuilderModel.Factories;
 using Solrato.Platform20.Control.MethodBuilderModel.CommandInterfaces;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Common.Resources.Components.Selection;
@@ -112,6 +113,27 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.Models
             var model = new BooleanParameterModel(parameter.WithReaction(onValueChange.OnValueChange));
             var viewModel = ViewModelFactory.CreateBooleanParameter(model);
             AllControls.Add(viewModel);
+            return viewModel;
+        }
+
+        /// <summary>
+        /// Mix check box; toggling it sets up or removes the command's mix groups.
+        /// </summary>
+        public BooleanParameterViewModel CreateIsMix(string parameterId, string text)
+        {
+            var viewModel = CreateBoolean(parameterId, ValueChanges.IsMixChange);
+            viewModel.Text = text;
+            return viewModel;
+        }
+
+        /// <summary>
+        /// Check box for a predip position; toggling it gives the command a predip group of the
+        /// given type, or takes it away.
+        /// </summary>
+        public BooleanParameterViewModel CreatePredip(string parameterId, PositionGroupType predipType, string text)
+        {
+            var viewModel = CreateBoolean(parameterId, ValueChanges.PredipChange(predipType));
+            viewModel.Text = text;
             return viewModel;
         }
 

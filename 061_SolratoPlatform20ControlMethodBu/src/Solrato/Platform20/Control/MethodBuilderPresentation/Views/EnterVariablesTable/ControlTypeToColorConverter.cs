@@ -18,12 +18,12 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.Views.EnterVariab
 			// null.
 			switch ((MethodRunInjectionControlType)value)
 			{
-				case MethodRunInjectionControlType.System:
+				case MethodRunInjectionControlType.BlankControl:
 					// TryFindResource returns null rather than throwing when the key is not found.
 					return Application.Current.TryFindResource("ControlTypeBlank");
-				case MethodRunInjectionControlType.Negative:
+				case MethodRunInjectionControlType.NegativeControl:
 					return Application.Current.TryFindResource("ControlTypeNegative");
-				case MethodRunInjectionControlType.Positive:
+				case MethodRunInjectionControlType.PositiveControl:
 					return Application.Current.TryFindResource("ControlTypePositive");
 				case MethodRunInjectionControlType.None:
 					return Application.Current.TryFindResource("WhiteBrush");
