@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.AssayManagement.Models;
+using BrowseData = Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Evaluation.EvaluationManagement.PredefinedEvaluationMethod;
 
 namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels

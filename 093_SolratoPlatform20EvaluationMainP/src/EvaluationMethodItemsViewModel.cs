@@ -53,10 +53,9 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
             FolderItemsGridViewModel.ShowExtraColumns = false;
             // Newest first: the list starts sorted by modification date, descending.
-            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ModifiedOn;
+            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ModifiedDate;
             FolderItemsGridViewModel.SortColumnName = "Date modified";
             FolderItemsGridViewModel.IsAscending = false;
-            IsActionColumnVisible = true;
             PreviewCommand = new DelegateCommand(PreviewEvaluationTemplate);
         }
 
@@ -78,7 +77,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             // IsAscending is passed but no sort column is, so the page order here depends only on
             // direction.
             var evalMethods = FolderItemsModel.GetPagedEvaluationTemplateByFolderId(keepPage, PaginationViewModel.ShownPage, PaginationViewModel.PageSize, FolderItemsGridViewModel.IsAscending, SelectedFolderId);
-            PaginationViewModel.SetTotalItems(evalMethods.TotalItemIds, keepPage);
+            PaginationViewModel.SetTotalNumberOfItems(evalMethods.TotalCount, keepPage);
             NumberOfItems = evalMethods.TotalCount;
             BuildFolderItems(evalMethods);
 
@@ -93,11 +92,11 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             FolderItems = new List<FolderItemViewModel>();
             // A user holding only the GxP administrator role, without the user or developer role,
             // gets a read-only description and no pin editing.
-            var pinServiceOnly = Session.HasRole("SolratoGxPadministrator") &&
-                              !Session.HasRole("SolratoGxPuser") &&
-                              !Session.HasRole("SolratoGxPdeveloper");
+            var pinServiceOnly = SecurityHandler.HasRole("SolratoGxPadministrator") &&
+                              !SecurityHandler.HasRole("SolratoGxPuser") &&
+                              !SecurityHandler.HasRole("SolratoGxPdeveloper");
 
-            foreach (var itemViewModel in evalMethods.Items.Select(method => (EvaluationMethodBrowseData)method))
+            foreach (var itemViewModel in evalMethods.Entities.Select(method => (EvaluationMethodBrowseData)method))
             {
                 // A row already in SelectedItems is reused, so its pin state and actions survive a
                 // reload instead of being rebuilt.
@@ -109,14 +108,14 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                     folderItem = FolderItemViewModel.CreateFolderItemViewModelForSingleItemInfoPanelWithPinsAndDynamicDescriptionEdit(itemViewModel, FolderPath, !pinServiceOnly, "Description cannot be changed by a GxP Administrator", this);
                     // The IsServiceMode value is read once here, so the action's visibility
                     // reflects the mode at the time the row was built.
-                    folderItem.AddServiceAction(new ServiceActionViewModel("Save as predefined",
+                    folderItem.AddAction(new ServiceActionViewModel("Save as predefined",
                                                     new DelegateCommand(new Action(() => SaveAsPredefined(folderItem))),
                                                     IsServiceMode));
 
-                    folderItem.AddAction(new ActionViewModel("Export", ActionType.NormalAction,
+                    folderItem.AddAction(new ActionViewModel("Export", ActionType.Export,
                         new DelegateCommand(new Action(() => FolderItemExporter.ExportToFile(folderItem)))));
-                    folderItem.AddAction(new ActionViewModel("Preview", ActionType.PreviewAction, PreviewCommand));
-                    folderItem.AddAction(new ActionViewModel("Remove", ActionType.DisruptiveAction,
+                    folderItem.AddAction(new ActionViewModel("Preview", ActionType.Preview, PreviewCommand));
+                    folderItem.AddAction(new ActionViewModel("Remove", ActionType.Remove,
                         new DelegateCommand(DeleteSelectedItem)));
                 }
                 FolderItems.Add(folderItem);
@@ -241,9 +240,8 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
         {
             var doubleClickCommand = new DelegateCommand(HandleEvaluationMethodDataGridDoubleClickCommand);
             var deleteCommand = new DelegateCommand(DeleteSelectedItem);
-            return new FolderItemsGridViewModel(this, FolderItemsModel, RowSelectionMode.Both,
-                doubleClickCommand, deleteCommand, AssayManager?.InstrumentTypeFilterSettings,
-                () => IsServiceMode);
+            return new FolderItemsGridViewModel(this, FolderItemsModel, RowSelectionMode.Extended,
+                doubleClickCommand, deleteCommand);
         }
 
         private void HandleEvaluationMethodDataGridDoubleClickCommand()

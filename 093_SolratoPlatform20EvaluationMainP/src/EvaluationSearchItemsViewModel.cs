@@ -29,7 +29,6 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
         {
             _typeToOpen = typeToOpen;
             _evaluationSearchCallback = evaluationSearchCallback;
-            IsActionColumnVisible = true;
         }
 
         protected override void OpenSelectedItem()
@@ -59,7 +58,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
             if (browseData is RunMethodBrowseData)
             {
-                return SearchItemType.RunMethod;
+                return SearchItemType.Method;
             }
 
             if (browseData is EvaluationMethodBrowseData)

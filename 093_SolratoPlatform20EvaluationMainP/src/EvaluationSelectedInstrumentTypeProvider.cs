@@ -18,9 +18,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
         /// </summary>
         private static readonly IReadOnlyCollection<InstrumentType?> InHouseInstrumentTypes = new InstrumentType?[]
         {
-            null,
-            InstrumentType.SolratoAB,
-            InstrumentType.SolratoTAEdge
+            null
         };
 
         private readonly CreateNewEvaluationSelection _selection;

@@ -21,7 +21,6 @@ using Solrato.Platform20.Common.ExceptionManagement;
 using Solrato.Platform20.Common.GxP.Models;
 using Solrato.Platform20.Common.GxP.ViewModels;
 using Solrato.Platform20.Common.GxP.ViewModels.ArtifactSignatures.Signing;
-using Solrato.Platform20.Common.GxP.ViewModels.AuditTrail;
 using Solrato.Platform20.Common.GxP.ViewModels.VersionHistory;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.Logging;
@@ -35,7 +34,6 @@ using Solrato.Platform20.Evaluation.HomeBusiness.Models;
 using Solrato.Platform20.Evaluation.HomePresentation.ViewModels;
 using Solrato.Platform20.Evaluation.MainBusiness.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Models;
-using Solrato.Platform20.Evaluation.MainPresentation.Views;
 using Solrato.Platform20.Evaluation.EvaluationMethodBusiness.Models.EvaluationMethodCreation;
 using Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.EvaluationMethodDialog;
 using Solrato.Platform20.Common.FeatureManagement;
@@ -97,7 +95,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 		public MainViewModel(MainModel model, ZoomViewModel zoom, IProgressService progressService, IDialogService dialogService, SolratoSessionInfo session, INavigator navigator, IExceptionHandler exceptionHandler, AssayManager assayManager, IHelpManager help, IServiceModeManager serviceModeManager, IFeatureManager featureManager, IResultDetailsProvider resultDetailsProvider, IMachineLearningForServiceModeDataManager machineLearningDataManager, bool isMachineLearningServiceModeMenuVisible)
 		{
 			ILogger logger = LogManager.Instance.GetLogger(GetType());
-			_loggerWithMemoryInfo = new LoggerWithMemoryInfo(logger, exceptionHandler);
+			_loggerWithMemoryInfo = new LoggerWithMemoryInfo(logger);
 
 			_model = model;
 			_progressService = progressService;
@@ -129,7 +127,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 			// without a check, so its visibility binding must use the same condition.
 			if (IsGxPUserVisible)
 			{
-				_gxPUsersViewModel = new UsersViewModel(progressService);
+				_gxPUsersViewModel = new UsersViewModel(session.Database.ConnectionString);
 			}
 
 			// These folder events are removed in Dispose. Without that, the assay manager would
@@ -185,13 +183,13 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 		{
 			if (!_model.IsGxPMode)
 			{
-				return GxPItemsMode.AllItems;
+				return GxPItemsMode.BothNormalAndGxP;
 			}
 			bool isDeveloper = _securityHandler.HasRole("SolratoGxPdeveloper");
 			bool isAdministrator = _securityHandler.HasRole("SolratoGxPadministrator");
 			bool isUser = _securityHandler.HasRole("SolratoGxPuser");
-			return isDeveloper || isAdministrator ? GxPItemsMode.AllItems :
-				isUser ? GxPItemsMode.AllItemsShowingWhenAnotherVersionIsPublished : GxPItemsMode.AllItems;
+			return isDeveloper || isAdministrator ? GxPItemsMode.BothNormalAndGxP :
+				isUser ? GxPItemsMode.BothNormalAndGxP : GxPItemsMode.BothNormalAndGxP;
 		}
 
 		public bool IsNewEvaluationVisible => !IsGxpAdministratorOnly;
@@ -656,7 +654,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
 		private bool GetEvaluationVersionComments(bool isSaveVersion, ref string versionComment, ref string signatureComment)
 		{
-			IEnumerable<AuditTrailLogEntryModel> auditTrailEntries = _model.EvaluationModel.AuditTrailLogger.AuditTrailEntries;
+			IEnumerable<AuditTrailLogEntryModel> auditTrailEntries = _model.EvaluationModel.AuditTrailLogger.AuditTrailEntries.Select(e => new AuditTrailLogEntryModel(e.Action));
 			// The dialog edits dialogModel. The ref parameters are overwritten only when it
 			// returns true, so after a cancel the caller's values stay unchanged.
 			var dialogModel = new SaveWithAuditTrailModel(isSaveVersion, IsSigningEnabled, versionComment, auditTrailEntries);
@@ -1077,7 +1075,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 		async void IOpenItemCallback.PreviewMethod(PredefinedEvaluationMethodFile evaluationMethod)
 		{
 			var result = await ShowProgressDialog(() => Task.Run(() => _model.PreviewPredefinedEvaluationMethod(evaluationMethod)), "Opening", evaluationMethod.Name);
-			if (result == OpenResult.Success)
+			if (result == OpenResult.OK)
 			{
 				ShowDialog(new EvaluationMethodPreviewDialogViewModel(_model.EvaluationMethodPreviewModel, ModalDialogCloseCommand));
 			}
@@ -1086,20 +1084,16 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 		private async Task PreviewMethod(EvaluationMethodBrowseData evaluationMethod)
 		{
 			OpenResult result = await ShowProgressDialog(() => Task.Run(() => _model.PreviewEvaluationMethod(evaluationMethod.Id)), "Opening", evaluationMethod.Name);
-			if (result == OpenResult.Success)
+			if (result == OpenResult.OK)
 			{
 				ShowDialog(new EvaluationMethodPreviewDialogViewModel(_model.EvaluationMethodPreviewModel, ModalDialogCloseCommand));
-			}
-			else if (result == OpenResult.CouldNotBeOpenedBecauseItHasBeenDeleted)
-			{
-				_dialogService.ShowMessageBoxWarning("Failed to open the evaluation method because it has been deleted");
 			}
 		}
 
 		private async Task PreviewPublishedVersionEvaluationMethod(Guid publishedVersionId, int version)
 		{
 			OpenResult result = await ShowProgressDialog(() => Task.Run(() => _model.PreviewPublishedEvaluationMethod(publishedVersionId, version)), "Opening", "Evaluation method from procedure revision");
-			if (result == OpenResult.Success)
+			if (result == OpenResult.OK)
 			{
 				ShowDialog(new EvaluationMethodPreviewDialogViewModel(_model.EvaluationMethodPreviewModel, ModalDialogCloseCommand, new PublishedEvaluationMethodSaveAsManager(publishedVersionId, version, _model.EvaluationMethodPreviewModel.Name, this)));
 			}
@@ -1116,7 +1110,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 			_loggerWithMemoryInfo.Info("Opening runs with evaluation method " + logMessage);
 			OpenResult m = await ShowProgressDialog(async () => { return await Task.Run(openRunsFunction); }, "Opening",
 				openMessage);
-			if (m == OpenResult.Success)
+			if (m == OpenResult.OK)
 			{
 				await RunOpened();
 			}
@@ -1132,36 +1126,29 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 		{
 			switch (openResult)
 			{
-				case OpenResult.DeviceModelNotSupported:
+				case OpenResult.NoCurves:
 					ShowError("The run contains no curves that the evaluation software currently supports.");
 					break;
-				case OpenResult.NoSensorgramCurves:
+				case OpenResult.NoSensorgrams:
 					ShowError("The run contains no sensorgrams that the evaluation software currently supports.");
 					break;
-				case OpenResult.InvalidFile:
+				case OpenResult.UnrecognizedFormat:
 					ShowError("The file cannot be opened. Unrecognized format.");
 					break;
-				case OpenResult.UnsupportedFileVersion:
+				case OpenResult.IncompatibleFormat:
 					ShowError("The file cannot be opened. It is not a result file of a supported version.");
 					break;
-				case OpenResult.UnsupportedInstrument:
+				case OpenResult.IncompatibleInstrument:
 					ShowError("The file cannot be opened. It was not created by a supported instrument.");
 					break;
-				case OpenResult.FeatureLicenseInvalid:
+				case OpenResult.UnavailableFeaturesUsed:
 					ShowError(_model.GetMissingLicensesForFeaturesMessage("This evaluation uses features from unavailable extensions. Please enable the extensions listed below to open the evaluation."));
 					break;
-				case OpenResult.CreatedInNewerVersion:
+				case OpenResult.VersionNotSupported:
 					ShowError(string.Format(CultureInfo.CurrentCulture, "Unable to open the evaluation ‘{0}’ because it has been generated by a newer software version." +
 					                                                    Environment.NewLine +
 					                                                    "Please update your software to version {1} to open the evaluation.",
 						itemName, createdInVersion));
-					break;
-				case OpenResult.ServiceModeAvailabilityMismatch:
-					ShowError("Evaluations of runs from mixed instrument series can only be opened in service mode.");
-					break;
-				case OpenResult.CouldNotBeOpenedBecauseItHasBeenDeleted:
-					ShowError("Failed to open the evaluation because it has been deleted by another user." + Environment.NewLine +
-					          "The workspace will now be refreshed.");
 					break;
 			}
 		}
@@ -1213,19 +1200,13 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 			OpenResult m = await ShowProgressDialog(() => Task.Run(() => isOldEvaluationVersion ? _model.OpenEvaluationVersion(evaluation.Id, versionNumber) : _model.OpenEvaluation(evaluation.Id)),
 				"Opening",
 				evaluation.Name);
-			if (m == OpenResult.Success)
+			if (m == OpenResult.OK)
 			{
 				EvaluationOpened();
 			}
 			else
 			{
 				OpenResultErrorHandler(m, evaluation.Name, evaluation.SoftwareName + " " + evaluation.SoftwareVersion);
-				// A deleted evaluation is still listed in the tree, so the tree is rebuilt to
-				// remove it.
-				if (m == OpenResult.CouldNotBeOpenedBecauseItHasBeenDeleted)
-				{
-					_openEvaluationViewModel.FolderTreeViewModel.UpdateAndInvalidateTree();
-				}
 			}
 		}
 
@@ -1348,7 +1329,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
 		public void OpenProcedureFolder(Guid folderId)
 		{
-			if (!_manageProcedureViewModel.FolderTreeViewModel.FolderExists(folderId))
+			if (!_manageProcedureViewModel.FolderTreeViewModel.GetFoldersFlattened.Any(f => f.FolderItem.FolderId == folderId))
 			{
 				_dialogService.ShowMessageBoxWarning("Failed to open the folder because it has been deleted");
 				return;
@@ -1364,10 +1345,10 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 			// Search is cleared so that the folder tree, rather than earlier search results,
 			// decides what is listed.
 			_openEvaluationViewModel.SearchViewModel.IsSearchActive = false;
-			_openEvaluationViewModel.RemoveSearchResults();
+			((ISearchCallback)_openEvaluationViewModel).RemoveSearchResults();
 			MainNavigationItemSelection = MainNavigationItemSelection.OpenEvaluationStep;
 			SelectedViewModel = _openEvaluationViewModel;
-			if (!_openEvaluationViewModel.FolderTreeViewModel.FolderExists(folderId))
+			if (!_openEvaluationViewModel.FolderTreeViewModel.GetFoldersFlattened.Any(f => f.FolderItem.FolderId == folderId))
 			{
 				_dialogService.ShowMessageBoxWarning("Failed to open the folder because it has been deleted");
 				return;
@@ -1397,30 +1378,28 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 			_openEvaluationViewModel.ShowVersionHistory();
 		}
 
-		private async void ShowProcedureRevisionHistory(Guid procedureId)
+		private void ShowProcedureRevisionHistory(Guid procedureId)
 		{
 			SelectedViewModel = _manageProcedureViewModel;
-			await _manageProcedureViewModel.SelectProcedure(procedureId);
-			if (_manageProcedureViewModel.SelectedPublishedProcedure != null)
-			{
-				_manageProcedureViewModel.CreateVersionHistory(_manageProcedureViewModel.SelectedPublishedProcedure.PublishedProcedureModel);
-			}
-			else
+			SelectProcedureById(procedureId);
+			if (_manageProcedureViewModel.SelectedPublishedProcedure == null)
 			{
 				_dialogService.ShowMessageBoxWarning("Failed to open the procedure because it has been deleted");
 			}
 		}
 
-		public async void SelectProcedure(Guid procedureId)
+		public void SelectProcedure(Guid procedureId)
 		{
 			SelectedViewModel = _manageProcedureViewModel;
-			// Any revision history left over from an earlier navigation is cleared, so that only
-			// the newly selected procedure is shown.
-			if (_manageProcedureViewModel.RevisionHistory != null)
-			{
-				_manageProcedureViewModel.RevisionHistory = null;
-			}
-			await _manageProcedureViewModel.SelectProcedure(procedureId);
+			SelectProcedureById(procedureId);
+		}
+
+		/// <summary>
+		/// Selects the procedure among those listed; its revision history shows while it is selected.
+		/// </summary>
+		private void SelectProcedureById(Guid procedureId)
+		{
+			_manageProcedureViewModel.SelectedPublishedProcedure = _manageProcedureViewModel.PublishedProcedures?.FirstOrDefault(p => p.PublishedProcedureModel.PublishedProcedureId == procedureId);
 		}
 
 		public async void ShowEvaluationMethod(Guid publishedProcedureId, int version)
@@ -1431,26 +1410,22 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 		public async void ShowEvaluationMethod(Guid evaluationMethodId)
 		{
 			OpenResult result = await ShowProgressDialog(() => Task.Run(() => _model.PreviewEvaluationMethod(evaluationMethodId)), "Opening", "Evaluation method");
-			if (result == OpenResult.Success)
+			if (result == OpenResult.OK)
 			{
 				ShowDialog(new EvaluationMethodPreviewDialogViewModel(_model.EvaluationMethodPreviewModel, ModalDialogCloseCommand));
-			}
-			else if (result == OpenResult.CouldNotBeOpenedBecauseItHasBeenDeleted)
-			{
-				_dialogService.ShowMessageBoxWarning("Failed to open the evaluation method because it has been deleted");
 			}
 		}
 
 		public void ShowRunMethod(Guid publishedProcedureId, int version)
 		{
-			_navigator.StartAnotherApplication(SolratoInsightApplicationType.Runs, NavigationTarget.RunsMethodRevision, publishedProcedureId, version);
+			_navigator.StartAnotherApplication(SolratoInsightApplicationType.Control, NavigationTarget.RunsMethodRevision, publishedProcedureId, version);
 		}
 
 		public void ShowRunMethod(Guid runId)
 		{
 			// Version 0 is passed with a run id where the other overload passes a procedure
 			// version.
-			_navigator.StartAnotherApplication(SolratoInsightApplicationType.Runs, NavigationTarget.RunsMethodRevision, runId, 0);
+			_navigator.StartAnotherApplication(SolratoInsightApplicationType.Control, NavigationTarget.RunsMethodRevision, runId, 0);
 		}
 
 		public void PropagateTreeRefresh()

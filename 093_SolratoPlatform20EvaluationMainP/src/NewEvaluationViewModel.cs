@@ -92,9 +92,9 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
         public bool IsSelectRunCommandAvailable => CreationStep == CreationStep.SelectMethod && !IsOpenCommandAvailable;
 
-        public bool IsSelectedEvaluationMethodPanelVisible => _gxPItemsMode != GxPItemsMode.OnlyGxP && !IsAnyGxPRunSelected;
+        public bool IsSelectedEvaluationMethodPanelVisible => _gxPItemsMode != GxPItemsMode.GxpOnly && !IsAnyGxPRunSelected;
 
-        public bool IsSelectEvaluationMethodNavigationVisible => _gxPItemsMode != GxPItemsMode.OnlyGxP;
+        public bool IsSelectEvaluationMethodNavigationVisible => _gxPItemsMode != GxPItemsMode.GxpOnly;
 
         public bool IsSelectEvaluationMethodNavigationEnabled => IsRunSelected && !IsAnyGxPRunSelected;
 
@@ -370,15 +370,15 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             var alertPanelViewModels = new System.Collections.Generic.List<AlertPanelViewModel>();
             if (!_serviceModeManager.IsServiceMode && !_selection.AreSelectedRunsFromSimilarInstrumentTypes)
             {
-                alertPanelViewModels.Add(new AlertPanelViewModel("Mixed instrument series cannot be co-evaluated"));
+                alertPanelViewModels.Add(new AlertPanelViewModel("Mixed instrument series cannot be co-evaluated", AlertSeverity.High));
             }
             if (!_selection.AreSelectedRunsFromSamePublishedProcedure)
             {
-                alertPanelViewModels.Add(new AlertPanelViewModel("Regulated runs from different procedures or procedure revisions cannot be co-evaluated."));
+                alertPanelViewModels.Add(new AlertPanelViewModel("Regulated runs from different procedures or procedure revisions cannot be co-evaluated.", AlertSeverity.High));
             }
             if (!_selection.AreSelectedRunsAllOrNoneGxPRuns)
             {
-                alertPanelViewModels.Add(new AlertPanelViewModel("Regulated runs cannot be co-evaluated with other run types."));
+                alertPanelViewModels.Add(new AlertPanelViewModel("Regulated runs cannot be co-evaluated with other run types.", AlertSeverity.High));
             }
 
             InfoPanelViewModel.Alerts = alertPanelViewModels;
@@ -432,11 +432,11 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
         {
             if (_selectedViewModel is SelectRunsViewModel)
             {
-                _selectRunsViewModel.FolderTreeViewModel.UpdateAndInvalidateTree();
+                _selectRunsViewModel.FolderTreeViewModel.RefreshTreeAndFolderItems();
             }
             else
             {
-                _selectMethodViewModel.FolderTreeViewModel.UpdateAndInvalidateTree();
+                _selectMethodViewModel.FolderTreeViewModel.RefreshTreeAndFolderItems();
             }
         }
 

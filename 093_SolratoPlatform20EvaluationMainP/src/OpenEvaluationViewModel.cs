@@ -171,7 +171,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             _serviceModeManager.ServiceModeChanged += ServiceModeChanged;
             // This subscription is static. Without the removal in Dispose, the type would keep
             // this instance alive after the screen closes.
-            FolderItemsViewModelBase.SelectionChangedExt += SelectedItemChanged;
+            EvaluationsItemsViewModel.SelectedItemChanged += SelectedItemChanged;
 
             OpenSelected = new DelegateCommand(OpenEvaluation, CanOpenSelected);
 
@@ -224,15 +224,15 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
         {
             return new HistoryVersionDetailsAndSignaturesViewModel(
                                     CreateHistoryVersionDetails(v),
-                                    EvaluationsItemsViewModel
-                                    .GetAppliedSignatures(v)
+                                    _assayManager.ArtifactSignatureDataProvider
+                                    .AppliedSignatures(v)
                                     .ToList());
         }
 
         private List<DetailItem> CreateHistoryVersionDetails(EvaluationBrowseData v)
         {
             var action = new DetailAction(
-                                    () => { EvaluationsItemsViewModel.OpenEvaluationVersion(v); },
+                                    () => { EvaluationsItemsViewModel.OpenEvaluation(v); },
                                     "Open evaluation version",
                                     "Opens version " + v.EvaluationVersion + " of the evaluation in the evaluation software");
 
@@ -241,12 +241,12 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                 new DetailItem("Version comment", v.Comment),
                 new DetailItem("Status", v.ArtifactStatus.ToDisplayString()),
                 new DetailItem("Version", v.EvaluationVersion.ToString(), action),
-                new DetailItem("Date modified", v.ModifiedDate == null ? "" : v.ModifiedDate.Value.FormatDateWithoutSeconds()),
+                new DetailItem("Date modified", v.ModifiedDate == null ? "" : Formatter.FormatDateWithoutSeconds(v.ModifiedDate.Value)),
                 new DetailItem("Modified by", v.ModifiedByUserName + " (" + v.ModifiedByUserIdentityName + ")" ),
                 new DetailItem("Software name", v.SoftwareName),
                 new DetailItem("Software version", v.SoftwareVersion),
-                new DetailItem("Date created", v.CreatedDate.FormatDateWithoutSeconds()),
-                new DetailItem("Created by", v.CreatedByUserName + " (" + v.CreatedByUserIdentityName + ")"),
+                new DetailItem("Date created", Formatter.FormatDateWithoutSeconds(v.CreatedDate)),
+                new DetailItem("Created by", v.CreatedByUserName),
             };
         }
 
@@ -423,7 +423,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
         public void RefreshData()
         {
-            FolderTreeViewModel.UpdateAndInvalidateTree();
+            FolderTreeViewModel.RefreshTreeAndFolderItems();
         }
 
         private IHelpContext FindHelpContext()
@@ -464,7 +464,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                 _serviceModeManager.ServiceModeChanged -= ServiceModeChanged;
                 FolderTreeViewModel.SelectedFolderChanged -= SelectedFolderChanged;
                 FolderTreeViewModel.ReloadSelectedFolder -= ReloadSelectedFolderEventHandler;
-                FolderItemsViewModelBase.SelectionChangedExt -= SelectedItemChanged;
+                EvaluationsItemsViewModel.SelectedItemChanged -= SelectedItemChanged;
 
                 FolderTreeViewModel.Dispose();
 
@@ -472,7 +472,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
                 if (_folderTreeService != null)
                 {
-                    _folderTreeService.Dispose();
+                    (_folderTreeService as IDisposable)?.Dispose();
                     _folderTreeService = null;
                 }
             }

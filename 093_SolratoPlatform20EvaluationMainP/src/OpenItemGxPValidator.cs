@@ -38,10 +38,10 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             else
             {
                 // In GxP mode, a user holding only the GxP user role may open a batch only if
-                // every run is regulated, an assay tool or a template. A single other run rejects
+                // every run is regulated (this version has no tool or template run types). A single other run rejects
                 // them all. An empty list passes.
                 if (IsBelvitraUserAndNotDeveloperNorAdministrator &&
-                    !runs.All(r => r.IsGxPRun || r.RunType == RunTypeBrowseData.AssayTool || r.RunType == RunTypeBrowseData.Template))
+                    !runs.All(r => r.IsGxPRun))
                 {
                     _dialogService.ShowMessageBoxInfo("A user with a GxP user role may only open regulated or tool runs.");
                     return false;

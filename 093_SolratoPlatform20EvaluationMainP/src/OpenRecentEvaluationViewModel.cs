@@ -2,20 +2,14 @@ using System;
 using System.Linq;
 using System.Windows;
 using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
-using Solrato.Platform20.Common.AssayManagement.Exceptions;
-using Solrato.Platform20.Common.AssayManagement.Extensions;
 using Solrato.Platform20.Common.AssayManagement.Models;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
-using Solrato.Platform20.Common.AssayManagement.Query;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.Exceptions;
 using Solrato.Platform20.Common.GxP;
-using Solrato.Platform20.Common.GxP.Configuration;
 using Solrato.Platform20.Common.GxP.Models;
 using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Configuration.Preferences;
-using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Persistence;
 using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Signing;
 using Solrato.Platform20.Common.GxP.ViewModels;
 using Solrato.Platform20.Common.Help;
@@ -24,15 +18,7 @@ using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Common.ViewModels;
-using Solrato.Platform20.Evaluation.Business.Common.Exceptions;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Exceptions;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Extensions;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Governance;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Models.EvaluationDomainModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Models.Persistence;
-using Solrato.Platform20.Resources.CommonResources;
-using Solrato.Platform20.Resources.EvaluationResources;
 
 namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 {
@@ -143,7 +129,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             // History visibility changes the help page, so the help context is refreshed whenever
             // it toggles.
             EvaluationsItemsViewModel.ShowHistoryChanged += ShowHistoryChanged;
-            SearchItemsViewModel = new EvaluationSearchItemsViewModel(assayManager, dialogService, progressService, session, SearchViewModel, FolderTreeViewModel, SearchItemType.Undefined, this);
+            SearchItemsViewModel = new EvaluationSearchItemsViewModel(assayManager, dialogService, progressService, session, SearchViewModel, FolderTreeViewModel, SearchItemType.Evaluation, this);
 
             FolderTreeViewModel.SelectedFolderChanged += SelectedFolderChanged;
             FolderTreeViewModel.ReloadSelectedFolder += ReloadSelectedFolderEventHandler;
@@ -294,7 +280,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             SearchViewModel.SelectedUsers.Add(currentUserSearchViewModel);
 
             SearchViewModel.Search();
-            FolderTreeViewModel.UpdateAndInvalidateTree();
+            FolderTreeViewModel.RefreshTreeAndFolderItems();
         }
 
         /// <summary>
@@ -345,7 +331,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                 // The service field is nulled after disposal so it cannot be disposed twice.
                 if (_folderTreeService != null)
                 {
-                    _folderTreeService.Dispose();
+                    (_folderTreeService as IDisposable)?.Dispose();
                     _folderTreeService = null;
                 }
             }

@@ -10,7 +10,6 @@ using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
-using Solrato.Platform20.Resources.EvaluationResources;
 
 namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 {
@@ -51,19 +50,17 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             FolderItemsGridViewModel.ShowExtraColumns = false;
 
             // The newest modified runs are shown first by default.
-            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.Modified;
+            FolderItemsGridViewModel.SortColumn = PagedListSortColumn.ModifiedDate;
             FolderItemsGridViewModel.SortColumnName = "Modified On";
             FolderItemsGridViewModel.IsAscending = false;
 
             InfoPanelViewModel = new InfoPanelViewModel("Selected runs in order");
             SelectedEvaluationTemplateInfoPanelViewModel = new InfoPanelViewModel("Selected evaluation method");
-
-            IsActionColumnVisible = true;
         }
 
         private FolderItemsGridViewModel CreateRunItemsGridViewModel()
         {
-            return new FolderItemsGridViewModel(this, FolderItemsModel, RowSelectionMode.Multiple, new DelegateCommand(HandleRunDataGridDoubleClickCommand), new DelegateCommand(this.DeleteSelectedItem), this.AssayManager?.InstrumentTypeFilterSettings, () => IsServiceMode);
+            return new FolderItemsGridViewModel(this, FolderItemsModel, RowSelectionMode.Extended, new DelegateCommand(HandleRunDataGridDoubleClickCommand), new DelegateCommand(this.DeleteSelectedItem));
         }
 
         public InfoPanelViewModel SelectedEvaluationTemplateInfoPanelViewModel { get; private set; }
@@ -171,7 +168,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             var runsPagedList = FolderItemsModel.GetPagedRunsByFolderId(keepPage, PaginationViewModel.ShownPage,
                 PaginationViewModel.PageSize, FolderItemsGridViewModel.IsAscending, SelectedFolderId, IsServiceMode, _gxPItemsMode);
 
-            PaginationViewModel.SetTotalItems(runsPagedList.TotalItemIds, keepPage);
+            PaginationViewModel.SetTotalNumberOfItems(runsPagedList.TotalCount, keepPage);
             NumberOfItems = runsPagedList.TotalCount;
 
             BuildFolderItems(runsPagedList);
@@ -184,9 +181,9 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
         private void BuildFolderItems(RunItemsPagedList runs)
         {
             FolderItems = new List<FolderItemViewModel>();
-            var isGxPAdministratorOnly = Session.HasRole("SolratoGxPadministrator") && (!Session.HasRole("SolratoGxPuser") && !Session.HasRole("SolratoGxPdeveloper"));
+            var isGxPAdministratorOnly = SecurityHandler.HasRole("SolratoGxPadministrator") && (!SecurityHandler.HasRole("SolratoGxPuser") && !SecurityHandler.HasRole("SolratoGxPdeveloper"));
 
-            foreach (var folderItem in runs.Items)
+            foreach (var folderItem in runs.Entities)
             {
                 FolderItemViewModel folderItemViewModel = null;
                 // Reuses the existing view model of an already selected run, so its pin state,
@@ -214,14 +211,14 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
                     if (IsServiceMode)
                     {
-                        folderItemViewModel.AddServiceAction(
+                        folderItemViewModel.AddAction(
                             new ServiceActionViewModel("Export blr",
                                 new DelegateCommand(() => { FolderItemExporter.ExportToBlrFile(folderItemViewModel); }), IsServiceMode));
                     }
-                    folderItemViewModel.AddAction(new ActionViewModel("Export", ActionType.Generic,
+                    folderItemViewModel.AddAction(new ActionViewModel("Export", ActionType.Export,
                         new DelegateCommand(() => { FolderItemExporter.ExportToFile(folderItemViewModel); })));
 
-                    folderItemViewModel.AddAction(new ActionViewModel("Remove", ActionType.GenericDelete,
+                    folderItemViewModel.AddAction(new ActionViewModel("Remove", ActionType.Remove,
                                     new DelegateCommand(this.DeleteSelectedItem)));
                 }
                 FolderItems.Add(folderItemViewModel);

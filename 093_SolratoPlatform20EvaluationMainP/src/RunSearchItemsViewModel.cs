@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             FolderTreeViewModel folderTreeViewModel,
             IEvaluationSearchCallback evaluationSearchCallback,
             IRunBrowseViewModelCallback callback)
-            : base(assayManager, dialogService, progressService, session, true, searchViewModel, folderTreeViewModel, RowSelectionMode.MultiSelect)
+            : base(assayManager, dialogService, progressService, session, true, searchViewModel, folderTreeViewModel, RowSelectionMode.Extended)
         {
             _selection = selection;
             _evaluationSearchCallback = evaluationSearchCallback;

@@ -157,7 +157,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
         /// <summary>
         /// Starts as an empty secure string, so the setter's comparison never reads a null field.
         /// </summary>
-        private System.Security.SecureString _password = "".StringToSecureString();
+        private System.Security.SecureString _password = SecureStringTranslator.StringToSecureString("");
 
         public System.Security.SecureString Password
         {
@@ -169,7 +169,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             {
                 // Equal contents are ignored so bindings that pass the same password again raise
                 // no change; the comparison turns both values into plain strings.
-                if (string.Equals(_password.SecureStringToString(), value.SecureStringToString(), StringComparison.Ordinal))
+                if (string.Equals(SecureStringTranslator.SecureStringToString(_password), SecureStringTranslator.SecureStringToString(value), StringComparison.Ordinal))
                 {
                     return;
                 }

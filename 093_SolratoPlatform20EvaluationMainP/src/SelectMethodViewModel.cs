@@ -5,7 +5,6 @@ using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.GxP;
-using Solrato.Platform20.Common.Resources.Resources;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.Validation;
@@ -163,7 +162,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             EvaluationsItemsViewModel = new EvaluationMethodItemsViewModel(
                 selection, assayManager, dialogService, progressService, session, true, evaluationMethodSelectionCallback, methodSaver, FolderTreeViewModel);
 
-            SearchItemsViewModel = new EvaluationSearchItemsViewModel(assayManager, dialogService, progressService, session, SearchViewModel, FolderTreeViewModel, SearchItemType.UserDefined, this);
+            SearchItemsViewModel = new EvaluationSearchItemsViewModel(assayManager, dialogService, progressService, session, SearchViewModel, FolderTreeViewModel, SearchItemType.EvaluationMethod, this);
 
             // These handlers hold this object alive from longer-lived sources, so Dispose removes
             // them.
@@ -317,7 +316,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                 // Nulled after disposing so it is never disposed twice.
                 if (_folderTreeService != null)
                 {
-                    _folderTreeService.Dispose();
+                    (_folderTreeService as IDisposable)?.Dispose();
                     _folderTreeService = null;
                 }
             }

@@ -342,7 +342,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                 // Nulled after disposal so it is disposed only once.
                 if (_folderTreeService != null)
                 {
-                    _folderTreeService.Dispose();
+                    (_folderTreeService as IDisposable)?.Dispose();
                     _folderTreeService = null;
                 }
             }
