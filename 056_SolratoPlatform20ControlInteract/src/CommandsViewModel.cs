@@ -15,12 +15,12 @@ using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
 using Solrato.Platform20.Control.InteractiveRunBusiness;
-using Solrato.Platform20.Control.InteractiveRunPresentation.CommandViewModels;
 using Solrato.Platform20.Control.MethodBuilderModel.CommandModels;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEditor.CommandSupport;
 using Solrato.Platform20.DAL.Entity.Models;
+using InjectionType = Solrato.Platform20.Common.MethodBuilderModel.Models.InjectionType;
 
 #endregion
 
@@ -121,7 +121,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
                 new CommandTypeViewModel("Capture",
                     new DelegateCommand(() => { AddNewCommand(CommandType.Capture); })),
                 new CommandTypeViewModel("Enhancement",
-                    new DelegateCommand(() => { AddNewCommand(CommandType.Combined); })),
+                    new DelegateCommand(() => { AddNewCommand(CommandType.Enhancement); })),
                 new CommandTypeViewModel("Regeneration",
                     new DelegateCommand(() => { AddNewCommand(CommandType.Regeneration); })),
                 new CommandTypeViewModel("General",
@@ -129,7 +129,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
                 new CommandTypeViewModel("Wash",
                     new DelegateCommand(() => { AddNewCommand(CommandType.Wash); })),
                 new CommandTypeViewModel("Eject tray",
-                    new DelegateCommand(() => { AddNewCommand(CommandType.EjectPlateHolder); }))
+                    new DelegateCommand(() => { AddNewCommand(CommandType.EjectTray); }))
             };
 
             _commandsContainer = new CommandsContainer<IInteractiveRunCommand>(new List<IInteractiveRunCommand>());
@@ -141,12 +141,10 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             _runningCycleInBackgroundCommandsContainer =
                 new CommandsContainer<IInteractiveRunCommand>(new List<IInteractiveRunCommand>());
 
-            // T100 and T100_US instruments use the two-flow-cell path view; every other instrument
+            // T100 instruments use the two-flow-cell path view; every other instrument
             // type uses the six-flow-cell view.
             if (interactiveRunModel.MethodBuilderConfiguration.SystemConfiguration.InstrumentTypeEnum ==
-                InstrumentType.T100 ||
-                interactiveRunModel.MethodBuilderConfiguration.SystemConfiguration.InstrumentTypeEnum ==
-                InstrumentType.T100_US)
+                InstrumentType.SolratoT100)
             {
                 FlowPathViewModel = new FlowPathWith2FlowCellsViewModel(availableCommands, _commandsContainer, true,
                     false, false, this);
@@ -174,7 +172,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
         /// Add, drag-drop and add-cycle controls are enabled only while the viewed step is the
         /// running one. Commands of any other cycle are created read-only.
         /// </summary>
-        private void UpdateAtCycleChanged(CycleSelector.CycleChangedType cycleChangedType)
+        private void UpdateAtCycleChanged(Interfaces.CycleSelector.CycleChangedType cycleChangedType)
         {
             CloseSettings();
             bool isCreateCommandAsReadOnly = true;
@@ -191,9 +189,9 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
 
                 switch (cycleChangedType)
                 {
-                    case CycleSelector.CycleChangedType.AnotherCycle:
+                    case Interfaces.CycleSelector.CycleChangedType.BetweenNonRunningCycles:
                         break;
-                    case CycleSelector.CycleChangedType.RunningCycle:
+                    case Interfaces.CycleSelector.CycleChangedType.FromRunningCycle:
                     {
                         // The running cycle's view models are moved aside so they keep getting
                         // state and progress updates while another cycle is shown.
@@ -208,7 +206,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
                     // Returning to the running cycle restores the saved view models instead of
                     // rebuilding them from the template, so their state, progress and selection
                     // are kept. The early return skips the rebuild below.
-                    case CycleSelector.CycleChangedType.BackFromAnotherCycle:
+                    case Interfaces.CycleSelector.CycleChangedType.ToRunningCycle:
                     {
                         _commandsContainer.ClearCommands();
                         foreach (var command in _runningCycleInBackgroundCommandsContainer.Commands)
@@ -221,7 +219,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
                     }
                     // A new cycle starts empty; the background copy is dropped as well, so queue
                     // events look only at the new cycle.
-                    case CycleSelector.CycleChangedType.NewCycle:
+                    case Interfaces.CycleSelector.CycleChangedType.NewCycleStarted:
                     {
                         _runningCycleInBackgroundCommandsContainer.ClearCommands();
                         _commandsContainer.ClearCommands();
@@ -303,7 +301,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
 
             interactiveRunCommand.TieCommand.IsSelected = true;
 
-            if (commandType == CommandType.EjectPlateHolder)
+            if (commandType == CommandType.EjectTray)
             {
                 interactiveRunCommand.CommandForm.SetReadyToStart();
             }
@@ -341,7 +339,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
 
         #region IFlowPathViewModelCallback
 
-        public void CycleChanged(CycleSelector.CycleChangedType cycleChangedType)
+        public void CycleChanged(Interfaces.CycleSelector.CycleChangedType cycleChangedType)
         {
             UpdateAtCycleChanged(cycleChangedType);
         }
@@ -555,7 +553,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             copyInteractiveRunCommand.TieCommand.IsSelected = true;
             ((IRevalidator)copyCommandModel.ValidationRouter).Revalidate();
 
-            if (commandType == CommandType.EjectPlateHolder)
+            if (commandType == CommandType.EjectTray)
             {
                 copyInteractiveRunCommand.CommandForm.SetReadyToStart();
             }
@@ -610,12 +608,12 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
 
             switch (newState)
             {
-                case CommandState.ReadyToStart:
+                case CommandState.NotReadyToRun:
                     interactiveRunCommand.SetPropertiedForEditMode();
                     command.TieCommand.IsSelected = true;
                     command.TieCommand.IsMovable = true;
                     break;
-                case CommandState.Pending:
+                case CommandState.ReadyToRun:
                     command.TieCommand.IsMovable = true;
                     break;
                 // A running command can no longer be removed or moved.
@@ -628,13 +626,13 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
                     break;
                 // The progress timer is stopped before setting 100, so a late tick cannot
                 // overwrite the final value.
-                case CommandState.Finished:
+                case CommandState.Completed:
                     StopProgressTimer();
                     command.TieCommand.State = newState.ToString();
                     command.TieCommand.IsMovable = false;
                     command.TieCommand.Progress = 100;
                     break;
-                case CommandState.Aborted:
+                case CommandState.CycleTooLong:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Solrato.Platform20.Common.Commands;
-using Solrato.Platform20.Common.Miscellaneous;
 using Solrato.Platform20.Common.Patterns.Values;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
@@ -16,12 +15,15 @@ using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.Microplate;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
-using Solrato.Platform20.Control.CommandsPresentation.DisplayViews;
+using Solrato.Platform20.Control.CommandsBusiness.ParameterModels;
 using Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels;
+using Solrato.Platform20.Control.HotelPresentation.Models;
 using Solrato.Platform20.Control.HotelPresentation.ViewModels;
-using Solrato.Platform20.Control.HotelPresentation.Views.TrayViews;
 using Solrato.Platform20.Control.InteractiveRunBusiness;
 using Solrato.Platform20.Control.InteractiveRunBusiness.Positioning;
+using Solrato.Platform20.Control.MethodBuilder.Models;
+using Solrato.Platform20.Control.MethodBuilderModel;
+using Solrato.Platform20.Control.MethodBuilderModel.Factories;
 
 namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
 {
@@ -119,6 +121,46 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
         public string VolumeLabel { get; }
 
         public ICommand ToggleTrayViewCommand { get; }
+
+        public HotelPositionViewModel(InteractiveRunCommandModel interactiveRunCommandModel,
+            InteractiveRunModel interactiveRunModel,
+            IParameter<InjectPosition> injectPositionParameter,
+            bool isReadOnly)
+        {
+            _intractiveRunCommandModel = interactiveRunCommandModel;
+            _positioner = interactiveRunModel.CyclePositioner;
+            var hotel = interactiveRunModel.Method.Hotel;
+            var needles = interactiveRunModel.InstrumentCapabilities.Needles;
+            var hotelPosition = injectPositionParameter.Get().HotelPosition;
+
+            _selectionHandler = new SelectionHandler<HotelPosition>();
+            var plateFactory = new PlateViewModelFactory(
+                new MethodVialMetadataRetriever(new NullControlsHandler(false), new MethodBuilderWellColorProvider(), false),
+                NoDragDropCallback.Instance, needles, _selectionHandler, VialStateExclusion.IncludeAllStates, ExtraPlateOperations.None);
+            _hotelTraysViewModel = new HotelTraysViewModel(interactiveRunModel.Method,
+                interactiveRunCommandModel.LocalTrays,
+                interactiveRunModel.RackDefinitions.AvailableRackDefinitions(RackType.Sample),
+                interactiveRunCommandModel.PositioningHandler,
+                interactiveRunModel.DialogService,
+                plateFactory,
+                interactiveRunModel.InstrumentCapabilities.HotelCapabilities.TrayCapabilities.FirstOrDefault());
+
+            Trays = hotel.Trays.Select((tray, index) => new TraySelection($"Tray {index + 1}", index + 1)).ToList();
+            _trayIndex = new SettableValue<int>((hotelPosition?.TrayIndex ?? 0) + 1).WithListener(OnTrayIndexUpdated);
+            _rackIndex = hotelPosition?.RackIndex ?? 0;
+            TrayEditorViewModel = _hotelTraysViewModel.GetTrayViewModel(_trayIndex.GetValue() - 1);
+
+            PositionAsTextViewModel = new StringParameterViewModel(
+                new StringParameterModel(new PositionParameter(injectPositionParameter, _trayIndex, hotel, needles,
+                    interactiveRunCommandModel.PositioningHandler), 10),
+                new LockState(), "PositionAsText");
+            PositionAsTextViewModel.PropertyChanged += PositionAsTextViewModelChanged;
+
+            PositionLabel = "Position";
+            VolumeLabel = "Volume";
+            ToggleTrayViewCommand = new DelegateCommand(ToggleTrayView);
+            _isEnabled = !isReadOnly;
+        }
 
         private void PositionAsTextViewModelChanged(object sender, PropertyChangedEventArgs e)
         {

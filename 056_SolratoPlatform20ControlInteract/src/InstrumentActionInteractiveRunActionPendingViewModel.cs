@@ -176,10 +176,10 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             //Add concentration unit settings for command types that uses a concentration unit
             _method.ConcentrationUnitSettings = new List<ConcentrationUnitSetting>
             {
-                new ConcentrationUnitSetting(ConcentrationUnit.nM) {CommandType = CommandType.AmineCoupling},
-                new ConcentrationUnitSetting(ConcentrationUnit.nM) {CommandType = CommandType.StabilityScreening},
-                new ConcentrationUnitSetting(ConcentrationUnit.nM) {CommandType = CommandType.Kinetic},
-                new ConcentrationUnitSetting(ConcentrationUnit.nM) {CommandType = CommandType.KineticSingle},
+                new ConcentrationUnitSetting(ConcentrationUnit.nM) {CommandType = CommandType.Capture},
+                new ConcentrationUnitSetting(ConcentrationUnit.nM) {CommandType = CommandType.Enhancement},
+                new ConcentrationUnitSetting(ConcentrationUnit.nM) {CommandType = CommandType.Analyte},
+                new ConcentrationUnitSetting(ConcentrationUnit.nM) {CommandType = CommandType.General},
             };
 
             foreach (var concentrationUnitSetting in _method.ConcentrationUnitSettings)
@@ -205,17 +205,17 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             // Values outside A to D fall back to position A rather than throwing.
             switch (defaultBufferPosition)
             {
-                case BufferPosition.BufferPositionA: return BufferSelection.BufferPositionA;
-                case BufferPosition.BufferPositionB: return BufferSelection.BufferPositionB;
-                case BufferPosition.BufferPositionC: return BufferSelection.BufferPositionC;
-                case BufferPosition.BufferPositionD: return BufferSelection.BufferPositionD;
-                default: return BufferSelection.BufferPositionA;
+                case BufferPosition.A: return BufferSelection.A;
+                case BufferPosition.B: return BufferSelection.B;
+                case BufferPosition.C: return BufferSelection.C;
+                case BufferPosition.D: return BufferSelection.D;
+                default: return BufferSelection.A;
             }
         }
 
         private bool IsOkToStart()
         {
-            var stateOk = _instrumentActivityListItem.State == InstrumentActivityRequestState.Chosen;
+            var stateOk = _instrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired;
             // At least one of the two plate views must show a microplate.
             var plateAdded = TrayEditorViewModel.LeftPlate.ShowMicroplateView || TrayEditorViewModel.RightPlate.ShowMicroplateView;
             // Flow cell mode needs a real flow path chosen, not the "Select" placeholder; channel
@@ -327,7 +327,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             // The tray list passed here is always empty; plates reach the queue through the
             // method's Hotel.
             var result = _controlSoftware.CompleteMethodRunWithUserInput(_instrumentActivityListItem.RequestId, new List<IRackTray>());
-            if (result.Result)
+            if (result.Result == InstrumentActivityRequestResult.ResultType.Success)
             {
                 // Nothing to do here anymore. Instrument activity queue should do all the work...
             }
@@ -340,11 +340,11 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
         {
             switch (bufferSelection)
             {
-                case BufferSelection.BufferPositionA: return BufferPosition.BufferPositionA;
-                case BufferSelection.BufferPositionB: return BufferPosition.BufferPositionB;
-                case BufferSelection.BufferPositionC: return BufferPosition.BufferPositionC;
-                case BufferSelection.BufferPositionD: return BufferPosition.BufferPositionD;
-                default: return BufferPosition.BufferPositionA;
+                case BufferSelection.A: return BufferPosition.A;
+                case BufferSelection.B: return BufferPosition.B;
+                case BufferSelection.C: return BufferPosition.C;
+                case BufferSelection.D: return BufferPosition.D;
+                default: return BufferPosition.A;
             }
         }
 
@@ -399,7 +399,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             using (var controlService = new ControlService(_assayManager.GetSecurityHandlerConnectionString()))
             {
                 // Ask user for run name:
-                var okResult = _assayManager.SaveRunDialog(run, controlService, _controlSoftware.ServiceMode != ServiceMode.Disabled);
+                var okResult = _assayManager.SaveRunDialog(run, controlService, _controlSoftware.ServiceMode != ServiceModeLevel.None);
                 if (okResult == false)
                 {
                     return false; //No run name was set
@@ -440,11 +440,11 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
         {
             switch (bufferSelectorOption)
             {
-                case BufferSelectorOption.BufferPositionA: return BufferSelectionConfiguration.BufferPositionA;
-                case BufferSelectorOption.BufferPositionB: return BufferSelectionConfiguration.BufferPositionB;
-                case BufferSelectorOption.BufferPositionC: return BufferSelectionConfiguration.BufferPositionC;
-                case BufferSelectorOption.BufferPositionD: return BufferSelectionConfiguration.BufferPositionD;
-                default: return BufferSelectionConfiguration.BufferPositionA;
+                case BufferSelectorOption.A: return BufferSelectionConfiguration.A;
+                case BufferSelectorOption.Ab: return BufferSelectionConfiguration.AB;
+                case BufferSelectorOption.Abc: return BufferSelectionConfiguration.ABC;
+                case BufferSelectorOption.Abcd: return BufferSelectionConfiguration.ABCD;
+                default: return BufferSelectionConfiguration.A;
             }
         }
 

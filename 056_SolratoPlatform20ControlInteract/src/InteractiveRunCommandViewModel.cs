@@ -121,7 +121,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
         /// <summary>
         /// Eject plate commands have no settings form, so selecting one opens no settings panel.
         /// </summary>
-        public bool HasCommandForm => this.CommandModel.CommandType != CommandType.EjectPlate;
+        public bool HasCommandForm => this.CommandModel.CommandType != CommandType.EjectTray;
 
         public ICommandCommentViewModel CommandCommentViewModel { get; }
 

@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             ICommandCommentViewModel commandCommentViewModel;
             // Eject plate has no form, so it gets a null comment view model in place of an
             // editable comment.
-            if (commandType == CommandType.EjectPlate)
+            if (commandType == CommandType.EjectTray)
             {
                 ICommandCommentViewModel nullCommentSection = new NullCommandCommentViewModel();
                 commandCommentViewModel = nullCommentSection;
@@ -68,21 +68,21 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
 
             InteractiveRunCommandViewModel viewModel;
             switch (commandType) {
-                case CommandType.BindAnalyte:
-                case CommandType.WashAnalyte:
+                case CommandType.Analyte:
+                case CommandType.General:
                     viewModel = new AnalyteCommandViewModel(
                         interactiveRunCommandModel, interactiveRunModel,
                         interactiveRunCommandViewModelCallback, flowPathCommandViewModelCallback,
                         flowPathProvider, _availableInjectionTypesAnalyteCommandViewModels, commandCommentViewModel, isReadOnly);
                     break;
-                case CommandType.Regenerate:
+                case CommandType.Regeneration:
                     viewModel = new RegenerationCommandViewModel(
                         interactiveRunCommandModel, interactiveRunModel,
                         interactiveRunCommandViewModelCallback, flowPathCommandViewModelCallback,
                         flowPathProvider, commandCommentViewModel, isReadOnly);
                     break;
                 case CommandType.Capture:
-                case CommandType.ActivationCommand:
+                case CommandType.Enhancement:
                     viewModel = new CaptureCommandViewModel(
                         interactiveRunCommandModel, interactiveRunModel,
                         interactiveRunCommandViewModelCallback, flowPathCommandViewModelCallback,
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
                         interactiveRunCommandModel, interactiveRunModel,
                         interactiveRunCommandViewModelCallback, commandCommentViewModel, isReadOnly);
                     break;
-                case CommandType.EjectPlate:
+                case CommandType.EjectTray:
                     viewModel = new EjectTrayCommandViewModel(interactiveRunCommandModel,
                         interactiveRunCommandViewModelCallback, commandCommentViewModel, isReadOnly);
                     break;

@@ -14,7 +14,6 @@ using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEdit
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
 using Solrato.Platform20.Control.Common.Components.Microplate;
-using Solrato.Platform20.Control.Common.ViewModels;
 
 namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.CommandViewModels
 {
@@ -39,9 +38,9 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 			IReadOnlyCollection<InjectionTypeViewModel> injectionTypes,
             ICommandCommentViewModel commandCommentViewModel,
             bool isReadOnly)
-			: base(interactiveRunCommandModel.CommandType == CommandType.TitrationCycleSearch
-                    ? WellColor.Orange
-                    : WellColor.Blue,
+			: base(interactiveRunCommandModel.CommandType == CommandType.General
+                    ? WellColor.GeneralWellColor
+                    : WellColor.AnalyteWellColor,
 				  LockState.UnlockedUnlockable,
 				  flowPathProvider,
 				  interactiveRunCommandModel.FlowPathModel,
@@ -57,7 +56,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 				new ParameterViewModelsFactory
 					(interactiveRunCommandModel.ValidationRouter,
 					LockState.UnlockedUnlockable,
-					new NullControlsHandler());
+					new NullControlsHandler(false));
 
 			// Table cells take their models from the per-channel table parameters, not from the
 			// single-value fields created below.

@@ -12,7 +12,6 @@ using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.MethodEdit
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
 using Solrato.Platform20.Control.Common.Components.Microplate;
-using Solrato.Platform20.Control.Common.ViewModels;
 
 namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.CommandViewModels
 {
@@ -31,7 +30,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 			FlowPathProvider flowPathProvider,
 			ICommandCommentViewModel commandCommentViewModel,
 			bool isReadOnly)
-			: base(interactiveRunCommandModel.CommandType == CommandType.Activation ? WellColor.Magenta : WellColor.Red,
+			: base(interactiveRunCommandModel.CommandType == CommandType.Enhancement ? WellColor.EnhancementWellColor : WellColor.CaptureWellColor,
 				LockState.UnlockedUnlockable,
 				flowPathProvider,
 				interactiveRunCommandModel.FlowPathModel,
@@ -48,7 +47,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 				new ParameterViewModelsFactory
 					(interactiveRunCommandModel.ValidationRouter,
 						LockState.UnlockedUnlockable,
-						new NullControlsHandler());
+						new NullControlsHandler(false));
 			// Cells read per-channel values from the table parameter models, while the fields
 			// below edit the first channel only.
 			ParameterCellFactory parameterCellFactory =

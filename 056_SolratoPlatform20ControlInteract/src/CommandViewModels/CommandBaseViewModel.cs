@@ -2,12 +2,8 @@ using System;
 using System.Windows;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
-using Solrato.Platform20.Control.Common.ViewModels;
-using Solrato.Platform20.Control.CommandsBusiness.ParameterModels.Validations;
-using Solrato.Platform20.Control.CommandsBusiness.ParameterModels.Validations.ValidationErrors;
 using Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels;
 using Solrato.Platform20.Control.InteractiveRunBusiness;
-using Solrato.Platform20.Control.InteractiveRunBusiness.BK;
 using Solrato.Platform20.Control.MethodBuilderModel.CommandInterfaces;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels;
 

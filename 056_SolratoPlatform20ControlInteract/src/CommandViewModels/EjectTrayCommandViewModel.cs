@@ -1,6 +1,5 @@
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
-using Solrato.Platform20.Control.Common.ViewModels;
 using Solrato.Platform20.Control.InteractiveRunBusiness;
 
 namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.CommandViewModels
@@ -16,7 +15,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
             IInteractiveRunCommandViewModelCallback interactiveRunCommandCallback,
             ICommandCommentViewModel commandCommentViewModel,
             bool isReadOnly)
-            : base(Common.Components.Microplate.WellColor.Black,
+            : base(Common.Components.Microplate.WellColor.DefaultWellColor,
 				  LockState.UnlockedUnlockable,
 				  null,
 				  interactiveRunCommandModel.FlowPathModel,

@@ -2,7 +2,6 @@ using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
 using Solrato.Platform20.Control.Common.Components.Microplate;
-using Solrato.Platform20.Control.Common.ViewModels;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.CommandsBusiness.ParameterModels;
 using Solrato.Platform20.Control.CommandsPresentation.ParameterViewModels;
@@ -29,7 +28,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
             FlowPathProvider flowPathProvider,
             ICommandCommentViewModel commandCommentViewModel,
             bool isReadOnly)
-            : base(WellColor.Purple,
+            : base(WellColor.RegenerationWellColor,
                   LockState.UnlockedUnlockable,
                   flowPathProvider,
                   interactiveRunCommandModel.FlowPathModel,
@@ -49,7 +48,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
                 new ParameterViewModelsFactory
                     (interactiveRunCommandModel.ValidationRouter,
                     LockState.UnlockedUnlockable,
-                   new NullControlsHandler());
+                   new NullControlsHandler(false));
             ParameterCellFactory parameterCellFactory =
                 new ParameterCellFactory
                     (interactiveRunCommandModel.TableParameterModels,

@@ -12,7 +12,6 @@ using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels;
 using Solrato.Platform20.Control.MethodBuilderModel;
 using Solrato.Platform20.Control.Common.Components.CommandTie.ViewModels;
 using Solrato.Platform20.Control.Common.Components.Microplate;
-using Solrato.Platform20.Control.Common.Components.Microplate.Models;
 
 namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.CommandViewModels
 {
@@ -50,7 +49,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 		public WashCommandViewModel(InteractiveRunCommandModel interactiveRunCommandModel,
 			InteractiveRunModel interactiveRunModel, IInteractiveRunCommandViewModelCallback interactiveRunCommandCallback,
 			ICommandCommentViewModel commandCommentViewModel, bool isReadOnly)
-			: base(WellColor.Yellow, default(LockState), null, interactiveRunCommandModel.FlowPathModel,
+			: base(WellColor.WashWellColor, default(LockState), null, interactiveRunCommandModel.FlowPathModel,
 				interactiveRunCommandModel, null, interactiveRunCommandCallback, commandCommentViewModel, isReadOnly)
 		{
 			_interactiveRunModel = interactiveRunModel;
@@ -95,7 +94,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 				new TableRowDescriptor<SolutionParameterModel>("Solution",
 					ParameterIds.Solution,
 					useRunningBufferParameter.Transform(value => !value, value => !value),
-					new InjectRowIdentifier(PositionRowType.INJECT))
+					new InjectRowIdentifier(PositionRowType.Injector))
 			};
 
 			TableViewModel = new InteractiveRunTableViewModel(interactiveRunCommandModel.ValidationRouter,
