@@ -8,7 +8,6 @@ using Solrato.Platform20.Common.Positioning.Positions;
 using Solrato.Platform20.Common.Positioning.RackPositions;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Control.Common;
-using Solrato.Platform20.Control.CommandsBusiness.Framework.Lookup;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.MethodBuilderBusiness;
 using Solrato.Platform20.Control.MethodBuilderModel;
@@ -58,9 +57,9 @@ namespace Solrato.Platform20.Control.Immobilization.Business
             VialRow vialRow = _method.Hotel[fromPosition.HotelPosition.GetRackPosition()].GetVialRow(fromPosition.HotelPosition.Position, _multiNeedle);
             // The row takes its lock state from the defining vial and carries the content of every
             // vial in the row, in row order.
-            var positioningRow = new PositioningRow(vialRow.DefiningVial.IsLocked, 0, PositionRowType.VIAL, vialRow.Vials.Select(v => v.VialContent));
-            positioningRow.IsMix = vialRow.DefiningVial.Group.GroupType == PositioningGroupType.MIXEDLIQUID;
-            if (fromPosition.IsBottle && fromPosition.Bottle == Bottle.NONE)
+            var positioningRow = new PositioningRow(vialRow.DefiningVial.IsLocked, 0, PositionRowType.Injection, vialRow.Vials.Select(v => v.VialContent));
+            positioningRow.IsMix = vialRow.DefiningVial.Group.GroupType == PositioningGroupType.MixWith;
+            if (fromPosition.IsBottle && fromPosition.Bottle == Bottle.None)
             {
                 // The message converts to a RepositioningError carrying this text.
                 return "Not positioned not possible to position in bottle.";

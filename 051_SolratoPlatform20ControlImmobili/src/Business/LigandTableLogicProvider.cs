@@ -5,6 +5,7 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.Common;
+using Solrato.Platform20.Control.Immobilization.Models;
 using Solrato.Platform20.Control.Immobilization.ViewModels;
 using Solrato.Platform20.Control.MethodBuilderModel.Factories;
 
@@ -58,11 +59,11 @@ namespace Solrato.Platform20.Control.Immobilization.Business
             InstrumentTypeFamily = instrumentTypeFamily;
 
             // Only T200 and S200 are supported; any other family throws.
-            if (InstrumentTypeFamily == InstrumentTypeFamily.T200)
+            if (InstrumentTypeFamily == InstrumentTypeFamily.Solrato8Needle)
             {
                 CreateLigandObjectList(2, 8);
             }
-            else if (InstrumentTypeFamily == InstrumentTypeFamily.S200)
+            else if (InstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
                 CreateLigandObjectList(6, 1);
             }
@@ -157,8 +158,8 @@ namespace Solrato.Platform20.Control.Immobilization.Business
 
             // Any missing command, total row or channel makes the result null, and so does a
             // channel of another type because of the "as" cast.
-            var totalCommandCycleData = assayStep.CycleRunCollection.CycleInstanceList.First().CycleDataRow.TotalCommandCycleDataList().FirstOrDefault(x => x.Command.CommandType == commandTypeImmobilization)?
-                .PositionRows.FirstOrDefault(x => x.PositionRowType == PositionRowType.TotalRow)?
+            var totalCommandCycleData = assayStep.CycleRunCollection.CycleInstanceList.First().CycleDataRow.TotalCommandCycleDataList().FirstOrDefault(x => LigandCommand.Is(x.Command, commandTypeImmobilization))?
+                .PositionRows.FirstOrDefault(x => x.PositionRowType == PositionRowType.Injection)?
                 .Channels.FirstOrDefault(c => c.ChannelNumber == channelNumber);
 
             var commandChannelCycleData = totalCommandCycleData as CommandChannelCycleData;
@@ -168,12 +169,12 @@ namespace Solrato.Platform20.Control.Immobilization.Business
 
         private CommandType[] GetCommandTypeImmobilization(AssayStepImmobilization assayStep)
         {
-            if (assayStep.ImmobilizationStepType == ImmobilizationStepType.Immobilization)
+            if (assayStep.ImmobilizationStepType == ImmobilizationStepType.ContactTime)
             {
-                return new[] { CommandType.Immobilization };
+                return new[] { CommandType.Analyte };
             }
 
-            return new[] { CommandType.ContinuousFlowImmobilizeLigand, CommandType.ContinuousFlowInjectAndImmobilize };
+            return new[] { CommandType.ImmobilizationLigandTestInjection, CommandType.ImmobilizationLigandAimForInject };
         }
 
         #region Public Function
@@ -302,7 +303,7 @@ namespace Solrato.Platform20.Control.Immobilization.Business
             // Passing false clears every ligand's molecular weight, and the call also raises the
             // update event.
             SetShowMolecularWeight(_isMolecularWeight);
-            if (InstrumentTypeFamily == InstrumentTypeFamily.S200)
+            if (InstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
                 // S200 cycles copy ligand values to all cells by default.
                 SetCopyToAllForCycle(cycleId, true);

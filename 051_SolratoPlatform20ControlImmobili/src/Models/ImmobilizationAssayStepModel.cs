@@ -3,6 +3,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
+using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters;
 using Solrato.Platform20.Control.Immobilization.Properties;
 using Solrato.Platform20.Control.MethodBuilderModel;
@@ -176,15 +177,15 @@ namespace Solrato.Platform20.Control.Immobilization.Models
         /// </summary>
         private static CommandType[] GetLigandCommandType(ImmobilizationStepType type)
         {
-            if (type != ImmobilizationStepType.LigandTest) return new[] { CommandType.LigandAimForIm, CommandType.LigandInject };
+            if (type != ImmobilizationStepType.Default) return new[] { CommandType.ImmobilizationLigandAimForInject, CommandType.Analyte };
 
-            return new[] { CommandType.LigTestInject };
+            return new[] { CommandType.ImmobilizationLigandTestInjection };
         }
 
         private static BaseCommand GetLigandCommand(AssayStepImmobilization assayStep)
         {
             return assayStep.CycleTemplate.CommandList.First(x =>
-                x.CommandType == CommandType.LigTestInject || x.CommandType == CommandType.LigandAimForIm);
+                x.CommandType == CommandType.ImmobilizationLigandTestInjection || x.CommandType == CommandType.ImmobilizationLigandAimForInject);
         }
 
         /// <summary>
@@ -197,8 +198,8 @@ namespace Solrato.Platform20.Control.Immobilization.Models
             return
                 assayStep.CycleRunCollection.CycleInstanceList.First()
                     .CycleDataRow.TotalCommandCycleDataList()
-                    .Where(x => commandTypeImmobilization.Contains(x.Command.CommandType))
-                    .Select(x => x.GetFirstRowOfType(Common.Positioning.PositionRowType.InjectionStart))
+                    .Where(x => commandTypeImmobilization.Any(t => LigandCommand.Is(x.Command, t)))
+                    .Select(x => x.GetFirstRowOfType(PositionRowType.Injection))
                     .Select(x => x.Channels.FirstOrDefault(c => c.ChannelNumber == channelNumber)).Cast<CommandChannelCycleData>();
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.AssayManagement.Enums;
+using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
 using Solrato.Platform20.Common.Positioning;
@@ -15,7 +16,6 @@ using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
 using Solrato.Platform20.Control.Interfaces.MultiSystem.Immobilization;
 using Solrato.Platform20.Control.MethodBuilderModel;
-using Solrato.Platform20.Control.MethodBuilderModel.Enums;
 using Solrato.Platform20.DAL.Entity.Models;
 using CommandIdentifier = Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters.CommandIdentifier;
 
@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Control.Immobilization.Models
 
         public AssayStepTemperatures AddTemperatureStep()
         {
-            var step = Method.AssaySteps.AddStep(Method, AssayStepType.Temperatures, Method.ChannelSelections);
+            var step = Method.AssaySteps.AddStep(Method, AssayStepType.SetTemperature, Method.ChannelSelections);
             ParameterModel.AddAssayStep(step.TransientUniqueId);
             return step as AssayStepTemperatures;
         }
@@ -86,48 +86,35 @@ namespace Solrato.Platform20.Control.Immobilization.Models
                                             MethodTemplate.SupportedInstrumentTypes.First().InstrumentType
                                                 .IsSeries8InstrumentType();
 
-        public ImmobilizationMethodModel(MethodTemplate methodTemplate, IInstrument instrument,
-            Hotel hotel, ImmobilizationChemistryConfiguration immobilizationChemistryConfiguration,
-            List<IChipType> chipList, IEnumerable<MethodDefinitionType> allMethodType,
-            IEnumerable<int> selectableFlowCells)
+        public ImmobilizationMethodModel(MethodTemplate methodTemplate,
+            ImmobilizationChemistryConfiguration immobilizationChemistryConfiguration, ImmobilizationMethod method,
+            IEnumerable<IChipType> chipList, RackDefinitions rackDefinitions, string dockedChip,
+            IInstrument instrument, ILogHandler logHandler, ActiveConfigurations activeConfigurations,
+            LigandTableLogicProvider ligandTableLogicProvider, bool isGxpPublishedMode,
+            MethodBuilderMethod methodBuilderMethod)
         {
             ImmobilizationChemistryConfiguration = immobilizationChemistryConfiguration;
-            // Chips must be built before the chip id is written to Method below. This runs before
-            // MethodTemplate is set, so the chip filter cannot depend on it.
             InitializeChip(chipList);
             MethodTemplate = methodTemplate;
 
-            // Restores the saved definition from the template. The handler throws
-            // InvalidOperationException when Definition or DefinitionVersion is missing or has the
-            // wrong type. A new method is created only when Restore returns null.
-            Method = PersistHandler.Throw<InvalidOperationException>()
-                         .IfDataIsMissing("Definition", x => x.Definition)
-                         .IfDataIsMissing("DefinitionVersion", x => x.DefinitionVersion)
-                         .IfDataTypeIsInvalid("Definition", x => x.DefinitionVersion,
-                             UseCases.ImmobilizationMethodModel)
-                         .Restore<ImmobilizationMethod>(methodTemplate) ??
-                     new ImmobilizationMethod(Is8NeedleFamilyType);
-
-            ParameterModel = ParameterModel.Create(Method);
+            // The editor has already restored the method from the template and built the
+            // method builder (parameters, positioning) on it.
+            Method = method;
+            MethodBuilderMethod = methodBuilderMethod;
+            ParameterModel = methodBuilderMethod.ParameterModel;
+            ActiveConfigurations = activeConfigurations;
             Instrument = instrument;
-            Hotel = hotel;
+            Hotel = method.Hotel;
 
-            _ligandTableLogicProvider =
-                new LigandTableLogicProvider(this, selectableFlowCells, (ushort)Hotel.MaxRacksToHarvest);
-            // This line expects SelectedChip to be already set. Nothing in this constructor sets
-            // it, so it relies on an earlier assignment.
-            Method.StoredChip = SelectedChip.Id;
-            // Channel selections are always rebuilt from the instrument, overwriting any restored
-            // ones. Channels start unused only on Sx103 layers.
-            Method.ChannelSelections = instrument.GetFlowCells()
-                .ConvertAll(x => new ChannelSelection(x.Id, instrument.Capabilities.LayerType != LayerType.Sx103));
-            if (string.IsNullOrEmpty(Method.StoreInSubdirectory))
-            {
-                Method.StoreInSubdirectory = methodTemplate.SubDirectory;
-            }
-            // The command factory is created last. Steps created or copied before this point would
-            // get a null factory.
-            _commandFactory = CommandFactory.Create(Method, allMethodType);
+            _ligandTableLogicProvider = ligandTableLogicProvider;
+            // Immobilization commands come from the guiding instrument's immobilization factory.
+            _commandFactory = activeConfigurations.GuidingConfiguration.MethodBuilderInstrumentConfiguration
+                .CommandFactories.ImmobilizationConfiguration;
+        }
+
+        public T GetStep<T>(Guid assayStepId) where T : AssayStep
+        {
+            return Method.AssaySteps.TryGetStepWithId(assayStepId, out var assayStep) ? assayStep as T : null;
         }
 
         /// <summary>
@@ -252,8 +239,8 @@ namespace Solrato.Platform20.Control.Immobilization.Models
                 from commandCycleData in cycleInstance.CycleDataRow.TotalCommandCycleDataList()
                 from positionRow in commandCycleData.PositionRows
                 from commandChannelData in positionRow.Channels
-                where ((BaseImmobilizationCommand)commandCycleData.Command).CommandType ==
-                      CommandType.PrepareSurface
+                where LigandCommand.Is((BaseImmobilizationCommand)commandCycleData.Command,
+                      CommandType.Analyte)
                 select commandChannelData)
             {
                 commandChannelCycleData.MolecularWeight = null;
@@ -275,11 +262,11 @@ namespace Solrato.Platform20.Control.Immobilization.Models
 
             // ActiveConfigurations is a public field that this class never sets. It must be
             // assigned before any step is added or copied.
-            var configuration = FlowPathHelper.GetCurrentImmobilizationFlowPath(ActiveConfigurations.Included);
+            var configuration = FlowPathHelper.GetCurrentImmobilizationFlowPath(ActiveConfigurations.Included).Value;
 
             // Series8 ignores the occupied-cell heuristic below. Among paths of the right length
             // whose cells are all selectable, a single-cell path on cell 2 sorts first.
-            if (_ligandTableLogicProvider.InstrumentTypeFamily == InstrumentTypeFamily.Series8)
+            if (_ligandTableLogicProvider.InstrumentTypeFamily == InstrumentTypeFamily.Solrato8Needle)
             {
                 return configuration.ImmobilizationFlowPathSelections
                     .OrderByDescending(i => i.NormalFlowPath.Count == 1 && i.NormalFlowPath.First() == 2)
@@ -492,7 +479,7 @@ namespace Solrato.Platform20.Control.Immobilization.Models
 
         public bool AnyNotTemperatureStepExist()
         {
-            return Method.AssaySteps.Any(x => x.AssayStepType != AssayStepType.Temperatures);
+            return Method.AssaySteps.Any(x => x.AssayStepType != AssayStepType.SetTemperature);
         }
 
     }

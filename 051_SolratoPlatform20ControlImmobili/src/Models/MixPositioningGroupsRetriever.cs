@@ -27,9 +27,9 @@ namespace Solrato.Platform20.Control.Immobilization.Models
         {
             // An Injection row type can never be Ligand or Sample, so isSampleOrLigand alone
             // decides this test.
-            var isSampleOrLigand = parameters.RowType == PositionGroupType.Ligand || parameters.RowType == PositionGroupType.Sample;
+            var isSampleOrLigand = parameters.RowType == PositionGroupType.General;
             var command = parameters.Command;
-            if (parameters.RowType != PositionGroupType.Injection && command.PositioningGroup != null && isSampleOrLigand)
+            if (parameters.RowType != PositionGroupType.MixPosition && command.PositioningGroup != null && isSampleOrLigand)
             {
                 var positioningGroups = this.Settings.Groups.ToList();
                 var group = this.Retriever.GetPositioningGroup(parameters);

@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Control.Immobilization.Services
 
 			// Materialised once because the sequence is searched up to seven times.
 			var configurations = includedConfigurations.ToList();
-			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.T100)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
+			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.SolratoT100)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
 			
 			// A matching type with a non-null path list always returns here, even if the list is
 			// empty, giving null without trying later types.
@@ -29,42 +29,42 @@ namespace Solrato.Platform20.Control.Immobilization.Services
 				return paths.FirstOrDefault();
 			}
 
-			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.T200)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
+			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.SolratoT200)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
 
 			if (paths != null)
 			{
 				return paths.FirstOrDefault();
 			}
 
-			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.HC1000m)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
+			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato1K)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
 
 			if (paths != null)
 			{
 				return paths.FirstOrDefault();
 			}
 
-			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.S200)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
+			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.SolratoS200)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
 
 			if (paths != null)
 			{
 				return paths.FirstOrDefault();
 			}
 
-			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.S800)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
+			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato8K)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
 
 			if (paths != null)
 			{
 				return paths.FirstOrDefault();
 			}
 
-			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.S600)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
+			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato8KPlus)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
 
 			if (paths != null)
 			{
 				return paths.FirstOrDefault();
 			}
 
-			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.S300)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
+			paths = configurations.FirstOrDefault(x => x.SystemConfiguration.InstrumentTypeEnum == InstrumentType.Solrato1SPlus)?.SystemConfiguration.Capabilities.FlowSystemCapabilities.ImmobilizationFlowPaths;
 
 			if (paths != null)
 			{

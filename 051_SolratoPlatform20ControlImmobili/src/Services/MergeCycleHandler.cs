@@ -1,6 +1,7 @@
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
 using Solrato.Platform20.Common.Positioning;
+using Solrato.Platform20.Control.Immobilization.Models;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -180,7 +181,7 @@ namespace Solrato.Platform20.Control.Immobilization.Services
         {
             return (from cycle in cycleKey.CycleRunCollection
                     from commandCycleData in cycle.CycleDataRow.TotalCommandCycleDataList()
-                    where commandCycleData.Command.CommandType == CommandType.Injection
+                    where LigandCommand.Is(commandCycleData.Command, CommandType.Analyte)
                     from positionRow in commandCycleData.PositionRows
                     where positionRow.PositionRowType == PositionRowType.Injection
                     from channel in positionRow.Channels

@@ -52,7 +52,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 IsBooked = true,
             };
 
-            var commandColor = WellColorProvider.GetColor(vial, MethodRunInjectionControlType.CycleData);
+            var commandColor = WellColorProvider.GetColor(vial, MethodRunInjectionControlType.None);
             return commandColor;
         }
     }

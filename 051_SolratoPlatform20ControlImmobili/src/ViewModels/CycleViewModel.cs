@@ -117,7 +117,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 bool ligandInjectChanged = false;
                 var injectCommand = AssayStep.CycleTemplate.CommandList
                     .OfType<BaseImmobilizationCommand>()
-                    .FirstOrDefault(x => x.CommandType == CommandType.LigandInject || x.CommandType == CommandType.TestInject);
+                    .FirstOrDefault(x => LigandCommand.Is(x, CommandType.Analyte) || x.CommandType == CommandType.ImmobilizationLigandTestInjection);
                 if (injectCommand != null && _selectedFlowPathSelectionImmobilizationViewModel != null)
                 {
                     FlowPathValue currentSelection = injectCommand.FlowPathValue;
@@ -176,8 +176,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                     command.CommandForm.IsCustomMethod = value;
 
                     bool isInjectOnly =
-                        command.CommandForm.CommandType != CommandType.LigandInject &&
-                        command.CommandForm.CommandType != CommandType.TestInject &&
+                        !LigandCommand.Is(command.CommandForm.Model, CommandType.Analyte) &&
+                        command.CommandForm.CommandType != CommandType.ImmobilizationLigandTestInjection &&
                         value;
                     command.TieCommand.IsRemoveAvailable = isInjectOnly;
                     command.TieCommand.IsCopyAvailable = isInjectOnly;
@@ -204,8 +204,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                     () => Name,
                     v => AssayStep.Name = v,
                     v => AssayStep.VerifyAssayStepName().Validate(v),
-                    setProperty: true,
-                    raisePropertyChanged: true);
+                    true,
+                    true);
 
                 foreach (var alternative in AssayStep.AssayStepImmobilizationAlternatives)
                 {
@@ -234,7 +234,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         {
             get
             {
-                if (AssayStep.ImmobilizationStepType == ImmobilizationStepType.LigandCapture)
+                if (AssayStep.ImmobilizationStepType == ImmobilizationStepType.AimFor)
                 {
                     if (!AssayStep.CycleTemplate.CommandList.Any())
                     {
@@ -243,7 +243,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                     return AimForAllowedType.AimForAllowed;
                 }
 
-                var ligandAimSteps = AssayStep.AssayStepImmobilizationAlternatives.FindAll(x => x.ImmobilizationStepType == ImmobilizationStepType.LigandCapture);
+                var ligandAimSteps = AssayStep.AssayStepImmobilizationAlternatives.FindAll(x => x.ImmobilizationStepType == ImmobilizationStepType.AimFor);
                 if (ligandAimSteps.Count == 0)
                 {
                     return AimForAllowedType.AimForDefinitionIsNotAvailable;
@@ -325,7 +325,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
 
         public IImmobilizationAssayStepModel AssayStepModel { get; }
 
-        private bool Is1SeriesMode => _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.SolratoX100);
+        private bool Is1SeriesMode => _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato1Needle);
 
         public ICommand LockFlowCellUsageCommand { get; }
 
@@ -414,8 +414,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             var addCommands =
                 new List<CommandTypeViewModel>
                 {
-                    new CommandTypeViewModel(CommandTypeToString(CommandType.Inject),
-                        new DelegateCommand(() => AddNewCommand(CommandType.Inject))),
+                    new CommandTypeViewModel(CommandTypeToString(CommandType.Analyte),
+                        new DelegateCommand(() => AddNewCommand(CommandType.Analyte))),
                     new CommandTypeViewModel(CommandTypeToString(CommandType.Wash),
                         new DelegateCommand(() => AddNewCommand(CommandType.Wash)))
                 };
@@ -430,9 +430,9 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 this);
             List<IImmobilizationCommand> commandViewModels = CreateCommandList();
             _commandsContainer = new CommandsContainer<IImmobilizationCommand>(commandViewModels);
-            commandViewModels.First(command => command.CommandForm.CommandType == CommandType.LigandInject || command.CommandForm.CommandType == CommandType.TestInject).TieCommand.IsSelected = true;
+            commandViewModels.First(command => LigandCommand.Is(command.CommandForm.Model, CommandType.Analyte) || command.CommandForm.CommandType == CommandType.ImmobilizationLigandTestInjection).TieCommand.IsSelected = true;
 
-            if (_ligandTableLogicProvider.InstrumentTypeFamily == InstrumentTypeFamily.SolratoX100)
+            if (_ligandTableLogicProvider.InstrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
                 LigandTableViewModel = new LigandTableWith6FlowCellsViewModel(
                     assayStep,
@@ -508,7 +508,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             if (logicLigandObjects.Any(ligand => ligand.CycleId == _cycleId))
             {
                 CycleInstance cycleInstance = AssayStep.CycleRunCollection.CycleInstanceList.First();
-                List<CommandCycleData> commandCycleDatas = cycleInstance.CycleDataRow.TotalCommandCycleDataList().Where(x => commandTypeImmobilization.Contains(x.Command.CommandType)).ToList();
+                List<CommandCycleData> commandCycleDatas = cycleInstance.CycleDataRow.TotalCommandCycleDataList().Where(x => commandTypeImmobilization.Any(t => LigandCommand.Is(x.Command, t))).ToList();
                 foreach (CommandCycleData commandCycleData in commandCycleDatas)
                 {
                     commandCycleData.Command.IsMolecularWeightVariable = isMolecularWeightVariable;
@@ -526,8 +526,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         private static CommandType[] GetCommandTypeImmobilization(AssayStepImmobilization assayStep)
         {
             return assayStep.ImmobilizationStepType == ImmobilizationStepType.ContactTime
-                ? new[] { CommandType.LigandInject }
-                : new[] { CommandType.TestInject, CommandType.LigandAimFor };
+                ? new[] { CommandType.Analyte }
+                : new[] { CommandType.ImmobilizationLigandTestInjection, CommandType.ImmobilizationLigandAimForInject };
         }
 
 
@@ -550,7 +550,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         {
             switch (type)
             {
-                case CommandType.Inject:
+                case CommandType.Analyte:
                     return "Injection";
                 case CommandType.Wash:
                     return "Wash";
@@ -574,7 +574,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                     CreateCommandViewModel(injectCommandModel));
             }
             _commandsContainer.Commands.First(command =>
-                new[] { CommandType.LigandInject, CommandType.TestInject }.Contains(command.CommandForm.CommandType)).TieCommand.IsSelected = true;
+                LigandCommand.Is(command.CommandForm.Model, CommandType.Analyte) || command.CommandForm.CommandType == CommandType.ImmobilizationLigandTestInjection).TieCommand.IsSelected = true;
         }
 
         protected override void Dispose(bool disposing)
@@ -602,12 +602,12 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         {
             if (!assayStep.CycleRunCollection.CycleInstanceList.Any())
             {
-                return new CommandChannelCycleData(CommandFactory.CreateCommand(commandTypeImmobilization), channelNumber);
+                return new CommandChannelCycleData(CommandFactory.CreateCommand(commandTypeImmobilization, "", 0), channelNumber, "");
             }
 
-            CommandCycleData injectCommandCycleData = assayStep.CycleRunCollection.CycleInstanceList.First().CycleDataRow.TotalCommandCycleDataList().FirstOrDefault(x => ((BaseImmobilizationCommand)x.Command).CommandType == commandTypeImmobilization);
+            CommandCycleData injectCommandCycleData = assayStep.CycleRunCollection.CycleInstanceList.First().CycleDataRow.TotalCommandCycleDataList().FirstOrDefault(x => LigandCommand.Is((BaseImmobilizationCommand)x.Command, commandTypeImmobilization));
 
-            return injectCommandCycleData?.PositionRows.FirstOrDefault(x => x.PositionRowType == PositionRowType.ConcentrationSolution)?.Channels.
+            return injectCommandCycleData?.PositionRows.FirstOrDefault(x => x.PositionRowType == PositionRowType.Injection)?.Channels.
                 FirstOrDefault(c => c.ChannelNumber == channelNumber) as CommandChannelCycleData;
         }
 
@@ -729,9 +729,9 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 return;
 
             var senderFlowPathCommand = Commands.FirstOrDefault(command => command.CommandForm.FlowPathViewModel == sender);
-            if ((senderFlowPathCommand != null && senderFlowPathCommand.CommandForm.CommandType == CommandType.LigandInject) || (senderFlowPathCommand != null && senderFlowPathCommand.CommandForm.CommandType == CommandType.TestInject))
+            if ((senderFlowPathCommand != null && LigandCommand.Is(senderFlowPathCommand.CommandForm.Model, CommandType.Analyte)) || (senderFlowPathCommand != null && senderFlowPathCommand.CommandForm.CommandType == CommandType.ImmobilizationLigandTestInjection))
             {
-                var ligandInjectCommand = AssayStep.CycleTemplate.CommandList.OfType<BaseImmobilizationCommand>().First(x => x.CommandType == CommandType.LigandInject || x.CommandType == CommandType.TestInject);
+                var ligandInjectCommand = AssayStep.CycleTemplate.CommandList.OfType<BaseImmobilizationCommand>().First(x => LigandCommand.Is(x, CommandType.Analyte) || x.CommandType == CommandType.ImmobilizationLigandTestInjection);
 
                 _ligandTableLogicProvider.SetSelectedFlowCellsOnLigand(
                     _cycleId, ligandInjectCommand.FlowPathValue.FlowCellsInOrder.ToList(),
@@ -839,7 +839,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
 
         private FlowPathProvider CreateCurrentFlowPathProvider(int[] availableFlowCells, bool isSingleSelect)
         {
-            var immobilizationFlowPath = FlowPathHelper.GetCurrentImmobilizationFlowPath(_activeConfigurations.Included);
+            var immobilizationFlowPath = FlowPathHelper.GetCurrentImmobilizationFlowPath(_activeConfigurations.Included).Value;
             var flowPathSelection = immobilizationFlowPath.ImmobilizationFlowPathSelections.First(x => x.NormalFlowPath.SequenceEqual(availableFlowCells));
 
             FlowPathProvider flowPathProvider;
@@ -880,7 +880,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         private List<FlowPathSelectionImmobilizationViewModel> GetFlowPathSelections()
         {
             var instrumentFlowPath = FlowPathHelper.GetCurrentImmobilizationFlowPath(
-                _activeConfigurations.Included);
+                _activeConfigurations.Included).Value;
             var selectableFlowCells = _ligandTableLogicProvider.SelectableFlowCells(_cycleId);
 
             int index = 0;
@@ -891,7 +891,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 if (flowPathSelection.NormalFlowPath.All(i => selectableFlowCells.Contains(i)))
                 {
                     bool isSelectable =
-                        AssayStep.ImmobilizationStepType != ImmobilizationStepType.LigandCapture ||
+                        AssayStep.ImmobilizationStepType != ImmobilizationStepType.AimFor ||
                         flowPathSelection.IsAimForSupported;
 
                     string tooltip = null;
@@ -936,7 +936,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         {
             var flowPathModelStrategy = new FlowPathModel(immobilizationCommand);
 
-            bool isImmobilizationX = _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.SolratoSX);
+            bool isImmobilizationX = _activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato8Needle);
 
             IImmobilizationCommand immobilizationCommandViewModel = _commandViewModelFactory.CreateImmobilizationCommand(
                 immobilizationCommand,

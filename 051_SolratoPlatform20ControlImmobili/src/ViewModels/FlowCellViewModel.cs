@@ -122,7 +122,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                     // ignoreTrimming keeps leading and trailing spaces in the ligand name as
                     // typed.
                     SetViewModelStringProperty(value, out _ligand, () => Ligand, v => { _ligand = v; },
-                    v => _validationString.Validate(value), ignoreTrimming: true);
+                    v => _validationString.Validate(value), true, false);
 
                     // Model-driven updates must not write back, or the table update would trigger
                     // itself again.

@@ -80,9 +80,9 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
 
             // Copy and remove are offered only in custom mode while unlocked, and never for ligand
             // removal or aim-for injections.
-            bool isEnabled = !_lockState.IsLocked && immobilizationCommand.CommandType != CommandType.LigandRemovalInjection && immobilizationCommand.CommandType != CommandType.ImmobilizationDetectionLigandAimForInjection && isCustomMode;
+            bool isEnabled = !_lockState.IsLocked && !LigandCommand.Is(immobilizationCommand, CommandType.Analyte) && immobilizationCommand.CommandType != CommandType.ImmobilizationLigandAimForInject && isCustomMode;
             var commandViewModel = new TieCommandViewModel(nameViewModel, commandTypeName, _lockState, flowPathCommandViewModel, commandCommentViewModel,
-                commandParameterErrors, copyRemoveCallback, commandSelectionSynchronizer, new EmptyWarningStatusProvider()) { IsRemoveAvailable = isEnabled, IsCopyAvailable = isEnabled };           
+                commandParameterErrors, copyRemoveCallback, commandSelectionSynchronizer, new EmptyWarningStatusProvider(), _lockState.IsLocked) { IsRemoveAvailable = isEnabled, IsCopyAvailable = isEnabled };           
 
             // Must run after the tie command exists, since the comment selection provider refers
             // back to it.
@@ -113,16 +113,16 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
 
             switch (immobilizationCommand.CommandType)
             {
-                case CommandType.LigandInjection:
+                case CommandType.Analyte when !LigandCommand.Is(immobilizationCommand, CommandType.Analyte):
                     return new CommandInjectViewModel(commandParameterContext, parameterModelsFactory, parameterViewModelsFactory, immobilizationCommand, flowPathCommandViewModel, commandCommentViewModel,
                         commandPositioningGroupModel, nameViewModel, isCustomMode, _lockState, validationRouter, commandColorProvider);
-                case CommandType.LigandRemovalInjection:
+                case CommandType.Analyte:
                     return new CommandLigandViewModel(commandParameterContext, parameterModelsFactory, parameterViewModelsFactory, immobilizationCommand, flowPathCommandViewModel,
                         commandCommentViewModel, commandPositioningGroupModel, isCustomMode, _lockState, validationRouter, commandColorProvider);
-                case CommandType.ProteinWash:
+                case CommandType.Wash:
                     return new CommandWashViewModel(parameterModelsFactory, parameterViewModelsFactory, immobilizationCommand, flowPathCommandViewModel, commandCommentViewModel,
                         commandPositioningGroupModel, nameViewModel, isCustomMode, _lockState, validationRouter, commandColorProvider);
-                case CommandType.ImmobilizationDetectionLigandAimForInjection:
+                case CommandType.ImmobilizationLigandAimForInject:
                     // The cast assumes an aim-for command type always carries a
                     // LigandAimForImmobilizationCommand; any other object throws
                     // InvalidCastException.
@@ -131,7 +131,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                     return new CommandLigandAimForViewModel(commandParameterContext, parameterModelsFactory, parameterViewModelsFactory, immobilizationCommand, flowPathCommandViewModel, commandCommentViewModel,
                         commandPositioningGroupModel, isCustomMode, is8NeedleFamily, aimForCommandCalculationModel, _lockState, validationRouter, cycleViewModelCallback, commandColorProvider);
 
-                case CommandType.ImmobilizationDetectionLigandTestInjection:
+                case CommandType.ImmobilizationLigandTestInjection:
                     return new CommandLigandTestInjectViewModel(assayStep, commandParameterContext, parameterModelsFactory, parameterViewModelsFactory, immobilizationCommand, flowPathCommandViewModel,
                         commandCommentViewModel, commandPositioningGroupModel, isCustomMode, _lockState, validationRouter, commandColorProvider);
             }

@@ -13,6 +13,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
     using Solrato.Platform20.Common.Print;
     using Solrato.Platform20.Common.Resources.Components.NavigationView;
     using Solrato.Platform20.Common.Selection;
+    using Solrato.Platform20.Common.SecurityManagement;
     using Solrato.Platform20.Common.Validation;
     using Solrato.Platform20.Common.ViewModels;
     using Solrato.Platform20.Control.Common;
@@ -123,8 +124,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         private InstrumentTypeFamily _instrumentTypeFamily;
         private LigandTableLogicProvider _ligandTableLogicProvider { get; }
 
-        private bool IsServiceMode => _controlSoftware.ServiceMode == ServiceModeLevel.InstrumentApplication ||
-                                      _controlSoftware.ServiceMode == ServiceModeLevel.InstrumentService;
+        private bool IsServiceMode => _controlSoftware.ServiceMode == ServiceModeLevel.Internal ||
+                                      _controlSoftware.ServiceMode == ServiceModeLevel.Service;
 
         /// <summary>
         /// Gets the navigation view model.
@@ -195,7 +196,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             // Exactly two flow cells selects the 8 series family; any other count, including zero,
             // falls back to the 1 series family. This choice drives the ligand table logic and the
             // navigation title.
-            _instrumentTypeFamily = _flowPathProvider.FlowCells.Count() == 2 ? InstrumentTypeFamily.B8000Series : InstrumentTypeFamily.T200Series;
+            _instrumentTypeFamily = _flowPathProvider.FlowCells.Count() == 2 ? InstrumentTypeFamily.Solrato8Needle : InstrumentTypeFamily.Solrato1Needle;
 
             //Setup connection between set ligand tables and ligand runner
             _ligandTableLogicProvider = new LigandTableLogicProvider(_instrumentTypeFamily, method);
@@ -222,7 +223,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
 
             // A fresh editor starts as new; step validation and positioning refresh only act while
             // the state stays IsNewI.
-            CurrentRunState = RunState.IsNewI;
+            CurrentRunState = RunState.Unstarted;
 
             // These subscriptions are removed in Dispose; adding another event here needs a
             // matching unsubscription there or the instrument keeps this view model alive.
@@ -323,12 +324,12 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             // Stays empty if the family is neither series, leaving the plain title.
             var chipType = string.Empty;
 
-            if (_instrumentTypeFamily == InstrumentTypeFamily.T200Series)
+            if (_instrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle)
             {
                 chipType = " - 1 Series";
             }
 
-            if (_instrumentTypeFamily == InstrumentTypeFamily.B8000Series)
+            if (_instrumentTypeFamily == InstrumentTypeFamily.Solrato8Needle)
             {
                 chipType = " - 8 Series";
             }
@@ -373,8 +374,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 immobilizationMethodDragDropCallback,
                 ActiveConfigurations.Included.First().SystemConfiguration.Capabilities.Needles,
                 ImmobilizationMethodModel.MethodBuilderMethod.HotelSelectionHandler,
-                VialStateExclusion.OmitUnsupportedVials,
-                ExtraPlateOperations.ReadOnly);
+                VialStateExclusion.ExcludeLocking,
+                ExtraPlateOperations.None);
 
             var sampleTransferMethodVialMetadataProvider = new MethodVialMetadataRetriever(new NullControlsHandler(IsGxpPublishedMode), _wellColorProvider, IsGxpPublishedMode);
             // The sample transfer plate has no drag and drop or hotel selection and shows excluded
@@ -384,8 +385,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 NoDragDropCallback.Instance,
                 ActiveConfigurations.Included.First().SystemConfiguration.Capabilities.Needles,
                 NullSelectionHandler<HotelPosition>.Instance,
-                VialStateExclusion.DisplayExcludedVialsAsUnsupported,
-                ExtraPlateOperations.CanExtractButNotAdd);
+                VialStateExclusion.IncludeAllStates,
+                ExtraPlateOperations.RectangleSelection);
 
             ImmobilizationMethodViewModel = new ImmobilizationMethodViewModel(
                 Model,
@@ -483,7 +484,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             _exportPositionsViewModel = new NavigationToolBarButtonViewModel(
                 "Export positions",
                 "Export positions to text file",
-                Level2NavigationActionButtonType.ExportPositionsToText,
+                Level2NavigationActionButtonType.ExportPositions,
                 ExportPositionsCommand)
             {
                 IsVisible = false
@@ -498,7 +499,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 "Prerun",
                 Level2NavigationActionButtonType.Prerun,
                 PrerunCommand,
-                isInsideInstrumentServiceMenuButton: true)
+                isServiceButton: true)
             {
                 IsVisible = ServiceModeButtonVisible
             };
@@ -510,7 +511,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 "ViewMdl",
                 Level2NavigationActionButtonType.ViewMdl,
                 ShowMdlCommand,
-                isInsideInstrumentServiceMenuButton: true)
+                isServiceButton: true)
             {
                 IsVisible = ServiceModeButtonVisible
             };
@@ -531,7 +532,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         /// instrument service mode. This differs from UpdateServiceButtonsVisibility, which always
         /// requires the positioning step.
         /// </summary>
-        private bool ServiceModeButtonVisible => (SelectedNavigationStepViewModel is ImmobilizationPositioningViewModel && _controlSoftware.ServiceMode == ServiceModeLevel.InstrumentApplication)|| _controlSoftware.ServiceMode == ServiceModeLevel.InstrumentService;
+        private bool ServiceModeButtonVisible => (SelectedNavigationStepViewModel is ImmobilizationPositioningViewModel && _controlSoftware.ServiceMode == ServiceModeLevel.Internal)|| _controlSoftware.ServiceMode == ServiceModeLevel.Service;
 
         /// <summary>
         /// Gets or sets the immobilization method model.
@@ -755,7 +756,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         {
             // Leaving for the positioning step on a new run merges cycles first; a failed merge
             // blocks the step change.
-            if (toStep.StepViewModel.GetType() == typeof(ImmobilizationPositioningViewModel) && CurrentRunState == RunState.IsNewI)
+            if (toStep.StepViewModel.GetType() == typeof(ImmobilizationPositioningViewModel) && CurrentRunState == RunState.Unstarted)
             {
                 return ImmobilizationMethodViewModel.MergeCyclesIfPossible();
             }
@@ -780,7 +781,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 return true;
             }
 
-            if (CurrentRunState == RunState.IsRunningI || CurrentRunState == RunState.IsCompleteI)
+            if (CurrentRunState == RunState.Running || CurrentRunState == RunState.Ready)
             {
                 return false;
             }
@@ -802,7 +803,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             }
 
             // Closing is blocked only while running; a completed run can be closed.
-            bool enabled = CurrentRunState != RunState.IsRunningI;
+            bool enabled = CurrentRunState != RunState.Running;
 
             return enabled;
         }
@@ -833,7 +834,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             // Cycle instances and settings are refreshed before positioning runs, so placement
             // uses the current method; estimates come last because they need the positioned
             // method.
-            if (SelectedNavigationStepViewModel.GetType() == typeof(ImmobilizationPositioningViewModel) && CurrentRunState == RunState.IsNewI)
+            if (SelectedNavigationStepViewModel.GetType() == typeof(ImmobilizationPositioningViewModel) && CurrentRunState == RunState.Unstarted)
             {
                 ImmobilizationMethodModel.RefreshCycleInstances();
                 ImmobilizationMethodViewModel.PositioningSettingsViewModel.Refresh();
@@ -1096,7 +1097,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                         // Only the version that is currently active may be queued; an older or
                         // retired version is rejected.
                         if (!publishedProcedureId.HasValue ||
-                            readerService.GetActivePublishedVersion(publishedProcedureId.Value, stateService)?.VersionNumber != _publishedVersionNumber)
+                            readerService.GetActivePublishedVersion(publishedProcedureId.Value)?.VersionNumber != _publishedVersionNumber)
                         {
                             using (var controlService = new ControlService(_session.Database.ConnectionString))
                             {
@@ -1133,7 +1134,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 string mdlCode = this.GetMdlCodeFromMethod;
 
                 var runMethodParameters = new QueueRunMethodParameters(
-                    MethodRunType.TemplateMethod,
+                    MethodRunType.Immobilization,
                     ImmobilizationMethodModel.Method,
                     IsGxpPublishedMode ? "Regulated run" : "Immobilization run",
                     false,
@@ -1150,14 +1151,14 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 // On success the editor marks itself running and closes; on failure it stays open
                 // and shows the error. Any other result type does nothing.
                 InstrumentActivityRequestResult result = ControlSoftware.AddMethodRunToQueue(runMethodParameters);
-                if (result.Result == InstrumentActivityRequestResult.ResultType.Ok)
+                if (result.Result == InstrumentActivityRequestResult.ResultType.Success)
                 {
-                    CurrentRunState = RunState.IsRunningI;
+                    CurrentRunState = RunState.Running;
                     OnRaiseStartedEvent();
                     Close();
                 }
 
-                if (result.Result == InstrumentActivityRequestResult.ResultType.Failed)
+                if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     _dialogService.ShowMessageBoxError(result.ErrorText);
                 }

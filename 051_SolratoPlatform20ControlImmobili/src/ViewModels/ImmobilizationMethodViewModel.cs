@@ -68,8 +68,6 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels {
 
             _ligandTableLogicProvider = immobilizationMethodModel.LigandTableLogicProvider;
 
-            RunMethodCommand = new DelegateCommand(RunMethod, () => true);
-
             ImmobilizationMethodModel = immobilizationMethodModel;
 
             PositioningSettingsViewModel = positioningSettingsViewModel;
@@ -139,10 +137,10 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels {
             {
                 // The fallback list is the step's own type followed by one entry per alternative,
                 // mapping AimForLigand to AimedCoupling and everything else to Coupling.
-                supportedMethodTypes = new List<MethodType> { assayStepImmobilization.ImmobilizationStepType == MethodBuilderImmobilizationStepType.Coupling ? MethodType.Coupling : MethodType.AimedCoupling };
+                supportedMethodTypes = new List<MethodType> { assayStepImmobilization.ImmobilizationStepType == MethodBuilderImmobilizationStepType.ContactTime ? MethodType.ContactTime : MethodType.AimFor };
                 foreach (var step in assayStepImmobilization.AssayStepImmobilizationAlternatives)
                 {
-                    supportedMethodTypes.Add(step.ImmobilizationStepType == MethodBuilderImmobilizationStepType.AimForLigand ? MethodType.AimedCoupling : MethodType.Coupling);
+                    supportedMethodTypes.Add(step.ImmobilizationStepType == MethodBuilderImmobilizationStepType.AimFor ? MethodType.AimFor : MethodType.ContactTime);
                 }
             }
             // The ligand table registers the cycle before the view model is built, because
@@ -285,8 +283,6 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels {
         }
 
         public ImmobilizationMethodModel ImmobilizationMethodModel { get; set; }
-
-        public DelegateCommand RunMethodCommand { get; }
 
         public bool IsEnabled
         {
@@ -680,11 +676,11 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels {
 
             // A copied aim-for-ligand step on a flow path without aim-for support is switched to
             // coupling, and the user is told which flow cell caused it.
-            if (copyOfStep.ImmobilizationStepType == MethodBuilderImmobilizationStepType.AimForLigand && !flowPathSelectionImmobilizationViewModel.IsAimForSupported)
+            if (copyOfStep.ImmobilizationStepType == MethodBuilderImmobilizationStepType.AimFor && !flowPathSelectionImmobilizationViewModel.IsAimForSupported)
             {
                 if (newStep.Content is CycleViewModel viewModel)
                 {
-                    viewModel.HowToImmobilizeSelection = MethodBuilderImmobilizationStepType.Coupling;
+                    viewModel.HowToImmobilizeSelection = MethodBuilderImmobilizationStepType.ContactTime;
                     string nameOfFlowCell = viewModel.SelectedFlowPathSelectionImmobilizationViewModel.DisplayName;
                     _dialogService.ShowMessageBoxInfo("Immobilization procedure was changed from Aim for ligand level to Specify contact time. Aim for ligand level is not possible to use with flow cell " + nameOfFlowCell + ".");
                 }
@@ -702,6 +698,11 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels {
             // The same indexes are applied to the method's step list, so the method order always
             // mirrors the queue order.
             ImmobilizationMethodModel.Method.AssaySteps.Move(fromIndex, toIndex);
+        }
+
+        public void ChildStepMoved(int fromIndex, int toIndex, StepQueueItemViewModel stepQueueItemViewModel)
+        {
+            // The immobilization queue holds cycles and temperature steps only, none with child steps.
         }
 
         public void StepRemoved(IStepQueueItemContentViewModel step)

@@ -58,7 +58,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             UpdateRunData(run, results);
             UpdateChipInformation(run, results);
             // Don't need any user interaction
-            return StartMethodActivityProcessorState.CompletedWithoutUserAction;
+            return StartMethodActivityProcessorState.ChipUpdated;
         }
 
         /// <summary>
@@ -217,13 +217,13 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         /// <returns>bool</returns>
         private static bool IsLigandAimForTestInjectionFail(Result result)
         {
-            if (result.AimForResultType == AimForResultType.PassedPreRun ||
-                result.AimForResultType == AimForResultType.PassedSubsequentRun)
+            if (result.AimForResultType == AimForResultType.PreConcentrationTooSlow ||
+                result.AimForResultType == AimForResultType.PreConcentrationTooFast)
             {
                 // This matches only the placeholder that BuildResults creates for an AimFor cycle
                 // without injections. Real injection results carry a ligand name or a flow, so
                 // they are not filtered here.
-                if (result.State == ChipSpotState.OpenForManualImmobilization && string.IsNullOrEmpty(result.Ligand) &&
+                if (result.State == ChipSpotState.Unused && string.IsNullOrEmpty(result.Ligand) &&
                     result.ContactTime == 0 && result.Flow == 0)
                 {
                     return true;
@@ -272,7 +272,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                         Flow = 0,
                         CycleType = cycle.StepName,
                         Ligand = string.Empty,
-                        State = ChipSpotState.OpenForManualImmobilization,
+                        State = ChipSpotState.Unused,
                         ImmobilizationDate = run.CreateDate,
                         StepType = stepType,
                         GuidingFlowCell = guidingFlowCell,
@@ -324,7 +324,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                                 Flow = result.Flow,
                                 CycleType = result.CycleType,
                                 Ligand = "Blank immobilization",
-                                State = ChipSpotState.BlankImmobilized,
+                                State = ChipSpotState.ActivatedDeactivated,
                                 ImmobilizationDate = run.CreateDate,
                                 StepType = stepType,
                                 GuidingFlowCell = guidingFlowCell,
@@ -354,11 +354,11 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         /// <returns>Step Type</returns>
         private static StepType GetStepTypeAndAimForData(Cycle cycle, out int guidingFlowCell, out int guidingChannel, out int targetLevel, out AimForResultType aimForResultType)
         {
-            var stepType = StepType.Unknown;
+            var stepType = StepType.Default;
             guidingFlowCell = 0;
             guidingChannel = 0;
             targetLevel = 0;
-            aimForResultType = AimForResultType.Undefined;
+            aimForResultType = AimForResultType.Default;
 
             var metaData = cycle.CycleMetaDataCollection.FirstOrDefault(x => x.Key == "StepType");
 
@@ -385,32 +385,32 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                         : 0;
 
                     // These checks are not exclusive. When several of these events occur in one
-                    // cycle, the last matching check wins, so a failure event overrides a pass
-                    // event. For example, events 97 and 100 together yield
-                    // FailedMinimumFunctionalLevel.
+                    // cycle, the last matching check wins, so a later event overrides an earlier
+                    // one. For example, events 97 and 100 together yield
+                    // AimForOutOfLigand.
                     if (cycle.CycleEvents.Any(x => x.EventId == 96))
                     {
-                        aimForResultType = AimForResultType.PassedSubsequentRun;
+                        aimForResultType = AimForResultType.PreConcentrationTooSlow;
                     }
                     if (cycle.CycleEvents.Any(x => x.EventId == 97))
                     {
-                        aimForResultType = AimForResultType.PassedPreRun;
+                        aimForResultType = AimForResultType.PreConcentrationTooFast;
                     }
                     if (cycle.CycleEvents.Any(x => x.EventId == 99))
                     {
-                        aimForResultType = AimForResultType.FailedCalculatedLevel;
+                        aimForResultType = AimForResultType.AimForTargetLevelReached;
                     }
                     if (cycle.CycleEvents.Any(x => x.EventId == 100))
                     {
-                        aimForResultType = AimForResultType.FailedMinimumFunctionalLevel;
+                        aimForResultType = AimForResultType.AimForOutOfLigand;
                     }
                     if (cycle.CycleEvents.Any(x => x.EventId == 101))
                     {
-                        aimForResultType = AimForResultType.FailedMaximumFunctionalLevel;
+                        aimForResultType = AimForResultType.AimForMaxNoPulses;
                     }
                     if (cycle.CycleEvents.Any(x => x.EventId == 102))
                     {
-                        aimForResultType = AimForResultType.FailedPipelineNotFinished;
+                        aimForResultType = AimForResultType.AimForResponseDecrease;
                     }
                 }
 
@@ -429,7 +429,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             // Each sample curve contributes at most its first Inject entry. The curve-type test
             // sits inside the predicate, so curves of other types yield null and are then dropped.
             return (from curve in cycle.Curves
-                    select curve.InjectDataCollection.FirstOrDefault(x => x.InjectType == InjectionType.Inject && curve.CurveType == CurveType.SampleCurve)
+                    select curve.InjectDataCollection.FirstOrDefault(x => x.InjectType == InjectionType.Ligand && curve.CurveType == CurveType.Sensorgram)
                         into ligandInjectData
                         where ligandInjectData != null
                         orderby ligandInjectData.Curve.Spot.FlowChannel, ligandInjectData.Curve.Spot.FlowCell
@@ -444,7 +444,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         private static List<short> GetFlowCells(Cycle cycle)
         {
             var spots = (from curve in cycle.Curves
-                         where curve.InjectDataCollection.Count > 0 && curve.CurveType == CurveType.SampleCurve
+                         where curve.InjectDataCollection.Count > 0 && curve.CurveType == CurveType.Sensorgram
                          select curve.Spot.FlowCell).ToList();
 
             // A flow cell can appear on several channels, so duplicate flow cell numbers are
@@ -505,20 +505,17 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             // mark it as not immobilized.
             switch (run.State)
             {
-                case RunState.Finished:
-                    result.State = ChipSpotState.Immobilized;
+                case RunState.Ready:
+                    result.State = ChipSpotState.Active;
                     break;
-                case RunState.DeviceFailure:
-                    result.State = ChipSpotState.OpenForManualImmobilization;
+                case RunState.Failed:
+                    result.State = ChipSpotState.Unused;
                     break;
                 case RunState.Aborted:
-                    result.State = ChipSpotState.OpenForManualImmobilization;
-                    break;
-                case RunState.Aborting:
-                    result.State = ChipSpotState.NotImmobilized;
+                    result.State = ChipSpotState.Unused;
                     break;
                 default:
-                    result.State = ChipSpotState.NotImmobilized;
+                    result.State = ChipSpotState.None;
                     break;
             }
 

@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             ILogHandler logHandler,
             IRunMethodTemplateProvider runMethodTemplateProvider,
             ISaveService saveService,
-            Common.MethodBuilderModel.Models.Method method)
+            global::Solrato.Platform20.Common.MethodBuilderModel.Models.Method method)
             : base(model, controlService, mainNavigationControl, mdlGenerator, assayManager, controlSoftware, dialogService, logHandler)
         {
             // The base only receives the model as TModel, so the run is kept here as well for the

@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         protected override bool CheckSave()
         {
             // Save and Save As stay disabled unless the run is still in the Defined state.
-            return CurrentRunState == RunState.Defined;
+            return CurrentRunState == RunState.Unstarted;
         }
 
         protected override void Save()
@@ -264,7 +264,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
 
             // The tray limit error is reported on its own and ends the check before any syntax
             // errors are listed.
-            if(prerunResult.PrerunErrorTypes.HasFlag(MdlPrerunErrorTypes.MaxNumberTrayPositionsAlreadyUsed))
+            if(prerunResult.PrerunErrorTypes.HasFlag(MdlPrerunErrorTypes.TooManyTraysHaveBeenUsed))
             {
                 DialogService.ShowMessageBoxError("Too many tray positions have been used in the sample hotel.");
                 return false;
@@ -306,7 +306,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             // The connected instrument is used only when it is connected with a licensed run and
             // its type is one of the active configurations; otherwise every included configuration
             // is tried.
-            if(ControlSoftware.Instrument.ConnectionState != ConnectionState.ConnectedWithLicencedRun || !activeConfigurations.ContainsInstrumentType(ControlSoftware.Instrument.CurrentInstrument.Type))
+            if(ControlSoftware.Instrument.ConnectionState != ConnectionState.Online || !activeConfigurations.ContainsInstrumentType(ControlSoftware.Instrument.CurrentInstrument.Type))
             {
                 return PrerunMdlInAllIncludedConfigurations(mdlString, activeConfigurations);
             }
@@ -412,8 +412,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         {
             foreach (ChipSpot spot in ControlSoftware.CurrentChip.ChipSpots)
             {
-                if ((spot.State == ChipSpotState.DockHasSpot) ||
-                    (spot.State == ChipSpotState.MethodHasSpot))
+                if ((spot.State == ChipSpotState.Active) ||
+                    (spot.State == ChipSpotState.Reference))
                 {
                     int flowChannel = spot.Spot.FlowChannel;
                     int flowCell = spot.Spot.FlowCell;

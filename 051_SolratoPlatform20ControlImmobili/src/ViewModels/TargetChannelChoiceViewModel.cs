@@ -1,4 +1,3 @@
-using Solrato.Platform20.Common.Localization;
 using Solrato.Platform20.Control.Immobilization.Models;
 
 namespace Solrato.Platform20.Control.Immobilization.ViewModels

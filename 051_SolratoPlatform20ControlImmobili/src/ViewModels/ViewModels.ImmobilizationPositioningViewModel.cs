@@ -102,7 +102,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
 
                 // An error counts at any of three levels: the hotel as a whole, a single step, or
                 // a single position row inside a step.
-                if (Model.Method.Hotel.GlobalPositioningError != null || steps.Any(assayStep => assayStep.PositioningError != null) || steps.SelectMany(s => s.AllPositionRowsInStep).Any(r => r.ErrorInformation != null)) return true;
+                if (Model.Method.Hotel.GlobalPositioningError != null || steps.Any(assayStep => assayStep.PositioningError != null) || steps.SelectMany(s => s.CycleRunCollection.SelectMany(c => c.CycleDataRow.TotalCommandCycleDataList()).SelectMany(d => d.PositionRows)).Any(r => r.ErrorInformation != null)) return true;
                 return false;
             }
         }
@@ -238,7 +238,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         {
             // Two used racks with the same name make the selection ambiguous. In that case
             // SelectedPlates is cleared and the name error is raised instead.
-            var platesWithSameName = _methodBuilderMethod.Method.Hotel.UsedRacks().Select(p => p.Name).GroupBy(x => x).Where(x => x.Count() > 1).Any();
+            var platesWithSameName = _methodBuilderMethod.Method.Hotel.PlateNamesUsedPlates().GroupBy(x => x).Where(x => x.Count() > 1).Any();
             IsPlateNameError = platesWithSameName;
             if (IsPlateNameError)
             {
@@ -283,7 +283,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             }
             // The reagent bottle is listed only when a Future-family instrument is among the
             // active configurations.
-            if (_activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Future))
+            if (_activeConfigurations.ContainsInstrumentTypeFamily(InstrumentTypeFamily.Solrato8Needle))
             {
                 bottles.Add(new EditableReagentBottleViewModel("Reagent bottle", new ReagentBottle8K(Model.Method, _positioningHandler, _isGxPpublished, _dialogService, _activeConfigurations.Included.First().SystemConfiguration.Capabilities.Needles)));
             }
@@ -336,7 +336,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             {
                 methodSection.Blocks.Add(GetBottlesFlowDocBlock());
                 methodSection.Blocks.Add(GetPlatesFlowDocBlock());
-                methodSection.Blocks.Add(PlateTableViewModelBase.GetPlateTables(_plates, showCommandNumbers: true, showPositionNumbers: true));
+                methodSection.Blocks.Add(PlateTableViewModelBase.GetPlateTables(_plates, true, true));
             }
             else
             {

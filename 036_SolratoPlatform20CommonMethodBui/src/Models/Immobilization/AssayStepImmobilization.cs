@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization
     /// This class represent an immobilization assay step
     /// </summary>
     [DataContractAttribute(Name = "AssayStepImmobilization")]
-    public class AssayStepImmobilization : AssayStep
+    public partial class AssayStepImmobilization : AssayStep
     {
         /// <summary>
         /// Setting this value pushes the flow path to every command in the template.

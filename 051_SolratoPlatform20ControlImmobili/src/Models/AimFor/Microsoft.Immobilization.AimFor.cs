@@ -32,19 +32,19 @@ namespace Solrato.Platform20.Control.Immobilization.Models.AimFor
 
             _logEventDictionary = new Dictionary<AimForReadyReasons, string>
                                       {
-                                          {AimForReadyReasons.HasReachedTargetLevel, "LogEvent 99"},
-                                          {AimForReadyReasons.LigandVolumeTooLow, "LogEvent 100"},
-                                          {AimForReadyReasons.MaxPulseCountExceeded, "LogEvent 101"},
-                                          {AimForReadyReasons.ResponseDecreaseAfterPulse, "LogEvent 102"},
+                                          {AimForReadyReasons.TargetLevelReached, "LogEvent 99"},
+                                          {AimForReadyReasons.OutOfLigand, "LogEvent 100"},
+                                          {AimForReadyReasons.MaxNoPulses, "LogEvent 101"},
+                                          {AimForReadyReasons.ResponseDecrease, "LogEvent 102"},
                                       };
 
             // Only the OK entry gets the first volume appended to it, giving text such as
             // "LogEvent 98 -pv12".
             _logPreConcEventDictionary = new Dictionary<PreConcentrationResult, string>
                                              {
-                                                 {PreConcentrationResult.BindingTooSlow, "LogEvent 96"},
-                                                 {PreConcentrationResult.BindingTooFast, "LogEvent 97"},
-                                                 {PreConcentrationResult.OK, "LogEvent 98 -pv"},
+                                                 {PreConcentrationResult.TooSlow, "LogEvent 96"},
+                                                 {PreConcentrationResult.TooFast, "LogEvent 97"},
+                                                 {PreConcentrationResult.Successful, "LogEvent 98 -pv"},
                                              };
         }
 
@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Control.Immobilization.Models.AimFor
 
             // On a failed evaluation the shared info is left untouched, so an earlier stored
             // volume and flag stay as they were.
-            if (preConcResult != PreConcentrationResult.OK)
+            if (preConcResult != PreConcentrationResult.Successful)
             {
                 return new ValueTuple<string, PreConcentrationResult>(_logPreConcEventDictionary[preConcResult],
                                                                  preConcResult);
@@ -317,26 +317,26 @@ namespace Solrato.Platform20.Control.Immobilization.Models.AimFor
             {
                 Log("MaxPulseCount=" + _configuration.MaxPulseCount);
                 Log("Maximum number of pulses reached, Ready");
-                return new ValueTuple<int, AimForReadyReasons>(0, AimForReadyReasons.MaxPulseCountExceeded);
+                return new ValueTuple<int, AimForReadyReasons>(0, AimForReadyReasons.MaxNoPulses);
             }
             if (TargetLevelReached(reportPoint))
             {
                 Log("rp.AbsResp=" + ToString(reportPoint.AbsoluteResponse) + "  Baseline=" + ToString(_baselineResponse));
                 Log("AcceptedTargetLevelDiff=" + ToString(_configuration.AcceptedTargetLevelDifference) + " TargetLevel=" + ToString(_targetLevel));
                 Log("Reached target level, Ready");
-                return new ValueTuple<int, AimForReadyReasons>(0, AimForReadyReasons.HasReachedTargetLevel);
+                return new ValueTuple<int, AimForReadyReasons>(0, AimForReadyReasons.TargetLevelReached);
             }
             if (ResponseDecrease(reportPoint))
             {
                 Log("rp.AbsResp=" + ToString(reportPoint.AbsoluteResponse) + "  LastResponse=" + ToString(_lastResponse));
                 Log("Last pulse gave a response decrease, Ready");
-                return new ValueTuple<int, AimForReadyReasons>(0, AimForReadyReasons.ResponseDecreaseAfterPulse);
+                return new ValueTuple<int, AimForReadyReasons>(0, AimForReadyReasons.ResponseDecrease);
             }
             if (IsRemainingVolumeTooSmall)
             {
                 Log("RemainingLigandVol=" + _remainingLigandVolume);
                 Log("Dispenser syringe is empty, Ready");
-                return new ValueTuple<int, AimForReadyReasons>(0, AimForReadyReasons.LigandVolumeTooLow);
+                return new ValueTuple<int, AimForReadyReasons>(0, AimForReadyReasons.OutOfLigand);
             }
             double lastRespInc = reportPoint.AbsoluteResponse - _lastResponse;
             double currentRespInc = reportPoint.AbsoluteResponse - _baselineResponse;
@@ -469,10 +469,10 @@ namespace Solrato.Platform20.Control.Immobilization.Models.AimFor
             if (IsBindingLevelTooFast(reportPoints))
             {
                 Log("Binding too fast");
-                return new ValueTuple<int, PreConcentrationResult>(firstVol, PreConcentrationResult.BindingTooFast);
+                return new ValueTuple<int, PreConcentrationResult>(firstVol, PreConcentrationResult.TooFast);
             }
 
-            var preConcResult = PreConcentrationResult.OK;
+            var preConcResult = PreConcentrationResult.Successful;
 
             if (IsLevelEnough(reportPoints.First(), reportPoints.Last()))
             {
@@ -500,7 +500,7 @@ namespace Solrato.Platform20.Control.Immobilization.Models.AimFor
                 else
                 {
                     Log("Binding too slow");
-                    preConcResult = PreConcentrationResult.BindingTooSlow;
+                    preConcResult = PreConcentrationResult.TooSlow;
                 }
             }
 

@@ -119,8 +119,8 @@ public abstract class ImmobilizationCommandViewModel : IImmobilizationCommandFor
     {
         if (Model.IsMix)
         {
-            Model.MixSolutionGroup = PositioningGroups.GetPositioningGroup(PositionGroupType.Solution);
-            Model.MixWellGroup = PositioningGroups.GetPositioningGroup(PositionGroupType.Temperature);
+            Model.MixSolutionGroup = PositioningGroups.GetPositioningGroup(PositionGroupType.MixSolution);
+            Model.MixWellGroup = PositioningGroups.GetPositioningGroup(PositionGroupType.MixPosition);
         }
         else
         {

@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels.CommandViewModels
         {
             // The wash takes its source position from the first child's group only while the wash
             // is on. Turning it off clears that group.
-            LigandTestInjectSurfaceWashCommand.PositioningGroup = IsUseSurfaceWash ? PositioningGroups.ForChildCommand(0).GetPositioningGroup(PositionGroupType.Source) : null;
+            LigandTestInjectSurfaceWashCommand.PositioningGroup = IsUseSurfaceWash ? PositioningGroups.ForChildCommand(0).GetPositioningGroup(PositionGroupType.General) : null;
         }
 
         public CommandLigandTestInjectViewModel(AssayStepImmobilization assayStep,
@@ -149,7 +149,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels.CommandViewModels
             // is turned on.
             if (useSurfaceWash && LigandTestInjectSurfaceWashCommand.PositioningGroup == null)
             {
-                LigandTestInjectSurfaceWashCommand.PositioningGroup = PositioningGroups.ForChildCommand(0).GetPositioningGroup(PositionGroupType.Source);
+                LigandTestInjectSurfaceWashCommand.PositioningGroup = PositioningGroups.ForChildCommand(0).GetPositioningGroup(PositionGroupType.General);
             }
             // Cycle instances are rebuilt from the current channel selections because enabling or
             // disabling the wash changes the commands a cycle holds.
