@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.Models
             var filename = ConfigurationManager.AppSettings.Get("PredefinedFittingModelsFilename");
             // A missing app setting gives null. Path.Combine then returns the install directory
             // alone. An absolute setting value replaces the directory altogether.
-            return Path.Combine(installationLocation, filename);
+            return Path.Combine(installationLocation, filename ?? string.Empty);
         }
     }
 }

@@ -1,10 +1,14 @@
 using System.Diagnostics.CodeAnalysis;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.FeatureManagement;
+using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Configuration.Preferences;
+using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Signing;
+using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Interfaces;
 using Solrato.Platform20.Evaluation.Services;
-using Solrato.Platform20.Evaluation.Workflow.Models;
+using Solrato.Platform20.Evaluation.MainBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.Models
 {
@@ -26,7 +30,8 @@ namespace Solrato.Platform20.Evaluation.Models
             bool isDataIntegrationMode,
             IMachineLearningForEvaluationItemDataManager machineLearningForEvaluationDataManager,
             IMachineLearningForPredictionModelsEditorDataManager machineLearningForPredictionModelsEditorDataManager,
-            IMachineLearningConfiguration machineLearningConfiguration)
+            IIntelligentAnalysisDebugConfiguration intelligentAnalysisDebugConfiguration, IServiceModeManager serviceModeManager,
+            SigningModel signingModel, SignaturesPreferencesModel signaturesPreferencesModel)
         {
             // A single feature checker is shared by the save manager, the main model and the
             // loader, so all three apply the same method feature checks.
@@ -36,13 +41,14 @@ namespace Solrato.Platform20.Evaluation.Models
             var evaluationMethodSaveManager = new EvaluationMethodSaveManager(assayManager, dataManager, featureManager,
                 evaluationMethodFeatureChecker);
             var mainModel = new MainModel(dataManager, evaluationMethodSaveManager, assayManager, featureManager,
-                evaluationMethodFeatureChecker, isGxPMode);
+                evaluationMethodFeatureChecker, signingModel, signaturesPreferencesModel, isGxPMode);
 
             // The main model is passed twice because the loader takes it for two separate
             // parameters.
             var evaluationLoader = new EvaluationLoader(
                 new EvaluationFactory(dataManager, reportPointGenerator, despiker, curveRelationships,
-                    evaluationMethodSaveManager, featureManager, isGxPMode, isDataIntegrationMode, machineLearningForEvaluationDataManager, machineLearningForPredictionModelsEditorDataManager, machineLearningConfiguration), 
+                    evaluationMethodSaveManager, featureManager, isGxPMode, isDataIntegrationMode, machineLearningForEvaluationDataManager, machineLearningForPredictionModelsEditorDataManager,
+                    intelligentAnalysisDebugConfiguration, serviceModeManager, new XyValuesBeforeDespikingModifier(), null), 
                 featureManager,
                 mainModel,
                 mainModel,

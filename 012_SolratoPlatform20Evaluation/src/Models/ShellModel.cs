@@ -1,4 +1,4 @@
-using Solrato.Platform20.Evaluation.Workflow.Models;
+using Solrato.Platform20.Evaluation.MainBusiness.Models;
 
 namespace Solrato.Platform20.Evaluation.Models
 {

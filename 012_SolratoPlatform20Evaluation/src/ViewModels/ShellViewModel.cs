@@ -7,7 +7,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using Solrato.Platform20.Common.ActionHistory.Interfaces;
 using Solrato.Platform20.Common.AssayManagement.Business;
+using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.ExceptionManagement;
@@ -23,6 +25,7 @@ using Solrato.Platform20.Common.Resources.Components.NotificationView;
 using Solrato.Platform20.Common.Resources.Components.ProgressView;
 using Solrato.Platform20.Common.Resources.Components.ServicePassword;
 using Solrato.Platform20.Common.Services;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.SecurityManagement.Authentication;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
 using Solrato.Platform20.Common.SecurityManagement.Obfuscation;
@@ -30,6 +33,7 @@ using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.Models;
+using Solrato.Platform20.Evaluation.MainPresentation.ViewModels;
 using Solrato.Platform20.Evaluation.Workflow.ViewModels;
 
 namespace Solrato.Platform20.Evaluation.ViewModels
@@ -88,7 +92,7 @@ namespace Solrato.Platform20.Evaluation.ViewModels
             IExceptionHandler exceptionHandler, AssayManager assayManager, IServiceModeManager serviceModeManager,
             IHelpManager helpManager, ILogHandler logHandler, IFeatureManager featureManager,
             IApplicationLicenseManager licenseManager, IMachineLearningForServiceModeDataManager machineLearningDataManager,
-            bool isMachineLearningServiceModeMenuVisible)
+            bool isMachineLearningServiceModeMenuVisible, SolratoSessionInfo session, IResultDetailsProvider resultDetailsProvider)
         {
             Zoom = new ZoomViewModel();
             _logger = logHandler.GetLogger(GetType());
@@ -120,20 +124,20 @@ namespace Solrato.Platform20.Evaluation.ViewModels
             QueryCloseApplicationCommand = new DelegateCommand(() => { }, CheckCloseApplication);
 
             _notificationManager = new NotificationManager();
-            _notificationsViewModel = new NotificationsViewModel(_notificationManager);
+            _notificationsViewModel = new NotificationsViewModel(_notificationManager, null);
 
             var user = GetUser();
             const string software = "Insight Evaluation Software";
             
             var gxpRoles = GetGxPRoles();
 
-            MastheadViewModel = new MastheadViewModel(software, user, gxpRoles, ShowHelpCommand,
-                CreateShowSystemReportDialogCommand(), ShowAboutCommand, new DelegateCommand(() => { }), _notificationsViewModel);
+            MastheadViewModel = new MastheadViewModel(software, user, gxpRoles, ShowHelpCommand, null, null, null,
+                CreateShowSystemReportDialogCommand(), ShowAboutCommand, new DelegateCommand(() => { }), _notificationsViewModel, false, false);
             MastheadViewModel.ZoomValueChanged += ZoomValueChanged;
 
-            MainViewModel = new MainViewModel(Model.MainModel, progressService, dialogService,
-                securityHandler, exceptionHandler, assayManager, helpManager, serviceModeManager, featureManager, 
-                machineLearningDataManager, isMachineLearningServiceModeMenuVisible);
+            MainViewModel = new MainViewModel(Model.MainModel, Zoom, progressService, dialogService,
+                session, securityHandler.Navigator, exceptionHandler, assayManager, helpManager, serviceModeManager, featureManager, 
+                resultDetailsProvider, machineLearningDataManager, isMachineLearningServiceModeMenuVisible);
             
             // Must come after MastheadViewModel and MainViewModel are built, because
             // OpenRunFromControl subscribes MainViewModel to the navigator.
@@ -163,7 +167,7 @@ namespace Solrato.Platform20.Evaluation.ViewModels
         private void OpenRunFromControl()
         {
             // Subscribe before opening, so that the Open calls below reach MainViewModel.
-            SecurityHandler.Navigator.OpenFolderItem += MainViewModel.CrossApplicationsOpenItem;
+            SecurityHandler.Navigator.OpenFolderItem += MainViewModel.NavigationWithinAndCrossApplicationOpenItem;
 
             string[] args = Environment.GetCommandLineArgs();
 
@@ -191,7 +195,7 @@ namespace Solrato.Platform20.Evaluation.ViewModels
                 {
                     // Null arguments and an empty string open the report dialog with no exception
                     // attached.
-                    var viewModel = new ErrorReportViewModel(DialogService, null, null, string.Empty);
+                    var viewModel = new ErrorReportViewModel(DialogService, null, string.Empty);
                     DialogService.ShowModalDialog(viewModel);
                 });
 
@@ -275,9 +279,7 @@ namespace Solrato.Platform20.Evaluation.ViewModels
 
         private void ShowAboutDialog()
         {
-            // License.NONE entries are left out of the list shown in the about box.
-            var licesnses = _licenseManager.CheckedOutLicenses().Where(name => name != License.NONE)
-                .Select(x => x.ToDisplayString());
+            var licesnses = _licenseManager.CheckedOutLicenses().Select(x => x.ToDisplayString());
 
             var viewModel = new AboutBoxViewModel(
                 "Solrato Insight Evaluation Software",
@@ -288,7 +290,7 @@ namespace Solrato.Platform20.Evaluation.ViewModels
                 ConnectionStringObfuscator.ObfuscatePasswordInConnectionString(SecurityHandler.DatabaseConnectionString),
                 SecurityHandler.CurrentUser.Name,
                 "pack://application:,,,/Solrato.Insight.Evaluation;component/Resources/EvaluationIcon.ico",
-                !Properties.Settings.Default.HideLicenseAgreementOnStartup, licesnses);
+                false, !Properties.Settings.Default.HideLicenseAgreementOnStartup, licesnses);
             DialogService.ShowModalDialog(viewModel);
         }
 
