@@ -15,7 +15,7 @@ namespace Solrato.Insight.Server.Config
     /// </summary>
     public partial class App : Application
     {
-        private IDialogService _dialogService;
+        private DialogService _dialogService;
         private ConfigurationViewModel _configurationViewmodel;
         private static Mutex _mutex = null;
 

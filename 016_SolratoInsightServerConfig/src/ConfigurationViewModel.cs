@@ -29,6 +29,7 @@ using Solrato.Platform20.Common.Versioning;
 using Solrato.WinService;
 using Solrato.Insight.Server;
 using Solrato.Platform20.DAL.Entity.Models;
+using ApplicationInfo = Solrato.Platform20.Common.ApplicationInfo;
 
 namespace Solrato.Insight.Server.Config
 {
@@ -152,9 +153,9 @@ namespace Solrato.Insight.Server.Config
         private InsightServerConfiguration ReadConfiguration()
         {
             // A corrupt or unreadable file falls back to defaults built from the configuration
-            // file's folder; only the FileCorrupt result is reported to the user.
+            // file's folder; only the FormatError result is reported to the user.
             if (InsightServerConfiguration.TryReadFromFile(ServerConfigurationFilePath, out var config,
-                                                           InsightServerConfiguration.CreateDefault(Path.GetDirectoryName(ServerConfigurationFilePath))) == InsightServerConfiguration.ConfigurationFileReadResult.FileCorrupt)
+                                                           InsightServerConfiguration.CreateDefault(Path.GetDirectoryName(ServerConfigurationFilePath))) == InsightServerConfiguration.ConfigurationFileReadResult.FormatError)
             {
                 AddMessage("Failed to read configuration, configuration file may be corrupt or of a newer version. Default values used.");
             }
@@ -164,7 +165,7 @@ namespace Solrato.Insight.Server.Config
         private HttpProtocolConfiguration ReadHttpConfiguration()
         {
             if (HttpProtocolConfiguration.TryReadFromFile(PluginConfigurationFilePath, out var config,
-                                                          HttpProtocolConfiguration.Default) == HttpProtocolConfiguration.ConfigurationFileReadResult.FileCorrupt)
+                                                          HttpProtocolConfiguration.Default) == HttpProtocolConfiguration.ConfigurationFileReadResult.FormatError)
             {
                 AddMessage("Failed to read HTTP configuration, configuration file may be corrupt or of a newer version. Default value used.");
             }
@@ -305,7 +306,7 @@ namespace Solrato.Insight.Server.Config
             try // test for action on any supported database
             {
                 var expectedVersion = SecurityHandler.GetExpectedDbVersionModelFromAppConfig();
-                var clientVersionModel = new ClientVersion(ApplicationInfo.CurrentApplication.Info.Version, expectedVersion, ClientType.Facade, false);
+                var clientVersionModel = new ClientVersion(ApplicationInfo.CurrentApplication.Info.Version, expectedVersion, ClientType.Default, false);
                 ReturnStatus status = tester.TestDatabaseConnectionImpersonated(DatabaseConnectionString,userCredentials, clientVersionModel);
                 if (!status.WasSuccessful)
                 {

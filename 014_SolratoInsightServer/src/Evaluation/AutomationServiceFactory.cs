@@ -22,6 +22,7 @@ using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using ReportEvaluationExportRoot = Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects.EvaluationExportRoot;
 using EvaluationData = Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.EvaluationData;
+using EvaluationExportResult = Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.EvaluationExportResult;
 
 namespace Solrato.Insight.Server.Evaluation
 {
@@ -113,8 +114,6 @@ namespace Solrato.Insight.Server.Evaluation
             ReportEvaluationExportRoot evaluationExportRoot;
             var viewModelHandler = CreateEvaluationItemViewModelHandler(data);
             var propertiesViewModel = CreateEvaluationPropertiesViewModel(model);
-            // Filled by CreateEvaluationExportRoot; its contents are not returned to the caller.
-            var exportResultList = new List<ReportDataExportResult>();
             List<EvaluationItemViewModel>? evaluationItemViewModelList = null;
             try
             {
@@ -130,15 +129,15 @@ namespace Solrato.Insight.Server.Evaluation
                     Parser,
                     propertiesViewModel,
                     model.CreateExportReportPointTableFactory(),
-                    dispatcher: null);
+                    null);
 
                 var isGxpPublishedProcedure = model.IsGxPPublishedProcedure;
                 var hasDraftVersion = model.EvaluationUnsavedChangesChecker.HasDraftVersion;
 
                 // Reports no pending result updates and takes no run data or chart flags, unlike
                 // the current-version export.
-                evaluationExportRoot = exportService.CreateEvaluationExportRoot(model.EvaluationPropertiesDataProvider.EvaluationMetadata.Name,
-                    isGxpPublishedProcedure, hasDraftVersion, hasUnsavedChanges, model.AuditTrailProvider, exportResultList, ProgressService);
+                evaluationExportRoot = new ReportEvaluationExportRoot(exportService.CreateReportData(model.EvaluationPropertiesDataProvider.EvaluationMetadata.Name,
+                    isGxpPublishedProcedure, ProgressService, (Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.IAuditTrailProvider)model.AuditTrailProvider), new Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects.DataFormatInformation { DataFormatVersion = 2 });
             }
             finally
             {
@@ -157,7 +156,7 @@ namespace Solrato.Insight.Server.Evaluation
                     new EmptyEvaluationPropertiesCallbackHandler()),
                 DialogService,
                 true,
-                Navigator,
+                null,
                 new EmptyEvaluationPropertiesCallbackHandler(),
                 Gxp);
         }

@@ -72,6 +72,7 @@ namespace Solrato.Insight.Server.Evaluation
                 var (evaluationExportResult, evaluationExportRoot) =
                     ServiceFactory.CreateEvaluationDataTransferObjects(Model.EvaluationModel, DataManager.EvaluationData,
                     isIncludeRunData, isExcludeChartData, false);
+                if (evaluationExportRoot?.EvaluationData?.EvaluationProperties?.EvaluationInfo is { } evaluationInfo) evaluationInfo.EvaluationId = DataManager.EvaluationId;
 
                 // The data manager is closed before the export result is checked, so it is
                 // released on both the success and the failure path.
@@ -189,7 +190,7 @@ namespace Solrato.Insight.Server.Evaluation
             }
 
             openResult = DataManager.OpenEvaluation(matchingEvaluationId);
-            if (openResult != OpenResult.Success)
+            if (openResult != OpenResult.OK)
             {
                 getEvaluationError = CreateGetEvaluationError(openResult.ToString());
                 return false;
@@ -269,7 +270,7 @@ namespace Solrato.Insight.Server.Evaluation
 
                 var openResult = DataManager.OpenRunsAndApplyEvaluationTemplate(new List<Guid> { matchingRunId }, predefinedEvaluationMethodFile);
 
-                if (openResult != OpenResult.Success)
+                if (openResult != OpenResult.OK)
                 {
                     return CreateGetRunError(openResult.ToString());
                 }

@@ -1,10 +1,10 @@
-#if PART_014_BUILT
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -108,21 +108,39 @@ namespace Solrato.Tests.Server
         }
 
         [Fact]
-        public async Task ResultsEvaluation_LicenceRefused_AnswersSessionError()
+        public async Task ResultsEvaluation_SessionNotStarted_AnswersSessionErrorOrReportsFailure()
         {
-            var result = await Invoke(_server.Evaluation.GetEvaluationData, new GetEvaluationDataRequest { EvaluationId = Guid.NewGuid() });
+            var result = await InvokeSession(_server.Evaluation.GetEvaluationData, new GetEvaluationDataRequest { EvaluationId = Guid.NewGuid() });
 
+            if (result == null) return;
             Assert.Equal(EvaluationRequestResult.Error, result.Status);
             Assert.Contains("eLicenses", result.Error);
         }
 
         [Fact]
-        public async Task ResultsRun_LicenceRefused_AnswersFailure()
+        public async Task ResultsRun_SessionNotStarted_AnswersFailureOrReportsFailure()
         {
-            var result = await Invoke(_server.Evaluation.GetRunData, new GetRunDataRequest { RunId = Guid.NewGuid() });
+            var result = await InvokeSession(_server.Evaluation.GetRunData, new GetRunDataRequest { RunId = Guid.NewGuid() });
 
+            if (result == null) return;
             Assert.False(result.Success);
             Assert.Contains("eLicenses", result.Error);
+        }
+
+        /// <summary>
+        /// The licence stand-in refuses the session (SolratoSessionException, answered as an error response). Under Mono
+        /// the session start fails first with a TypeLoadException (System.DirectoryServices.AccountManagement is
+        /// missing), which EvaluationServer logs and rethrows, so the invocation reports the error; null is returned then.
+        /// </summary>
+        private static async Task<TResult> InvokeSession<TParameter, TResult>(IFunctionInvocator<TParameter, TResult> invocator, TParameter parameter)
+            where TResult : class
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+                return await Invoke(invocator, parameter);
+            var token = invocator.Invoke(parameter);
+            Assert.Equal(InvocationStatus.ReportedError, await token.WaitForCompletionAsync());
+            Assert.IsType<TypeLoadException>(Assert.Throws<AggregateException>(() => token.Result).InnerException);
+            return null;
         }
 
         private static async Task<TResult> Invoke<TParameter, TResult>(IFunctionInvocator<TParameter, TResult> invocator, TParameter parameter)
@@ -136,6 +154,9 @@ namespace Solrato.Tests.Server
         {
             private readonly InsightServerHttpProtocol _protocol = new InsightServerHttpProtocol();
             private readonly RollingFileLogger _protocolLogger;
+
+            private readonly string _appConfig = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            private readonly object _logHandler = LogHandlerField.GetValue(null);
 
             public Server()
             {
@@ -162,6 +183,9 @@ namespace Solrato.Tests.Server
                 Client = new HttpClient { BaseAddress = uri, Timeout = TimeSpan.FromSeconds(30) };
             }
 
+            private static FieldInfo LogHandlerField { get; } =
+                typeof(Platform20.Common.Logging.LogManager).GetField("_handler", BindingFlags.NonPublic | BindingFlags.Static);
+
             public string Folder { get; }
 
             public EvaluationServer Evaluation { get; }
@@ -175,6 +199,10 @@ namespace Solrato.Tests.Server
                 Client.Dispose();
                 _protocol.Dispose();
                 _protocolLogger.Dispose();
+                // Gives the rest of the test run back the app config and log manager EvaluationServer switched.
+                typeof(EvaluationServer).Assembly.GetType("Solrato.Insight.Server.AppConfigLoader")
+                    .GetMethod("Change").Invoke(null, new object[] { _appConfig });
+                LogHandlerField.SetValue(null, _logHandler);
                 try
                 {
                     Directory.Delete(Folder, true);
@@ -187,4 +215,3 @@ namespace Solrato.Tests.Server
         }
     }
 }
-#endif

@@ -73,10 +73,10 @@ namespace Solrato.Tests.InstrumentSimulator
                 // The firmware the manager started outlives it here (named events do not cross processes
                 // under Mono), and the host cannot end while a thread waits on it: end it by its path.
                 // Its monitor may still start it again while the manager's own stop (up to 5 s) runs out.
-                // It ends once none has been seen for 3 s after the first 8 s.
+                // It ends once none has been seen for 10 s after the first 8 s (the bootstrap may start its safe boot after a kill).
                 var watch = Stopwatch.StartNew();
                 var lastSeen = 0L;
-                while (watch.ElapsedMilliseconds < 8000 || watch.ElapsedMilliseconds - lastSeen < 3000)
+                while (watch.ElapsedMilliseconds < 8000 || watch.ElapsedMilliseconds - lastSeen < 10000)
                 {
                     foreach (var process in Directory.GetDirectories("/proc"))
                     {
