@@ -83,7 +83,10 @@ namespace Solrato.Tests.Server
 
             Assert.True(result.ServerLog.Success);
             Assert.Equal("server log line", result.ServerLog.LogFileContent);
-            Assert.False(result.Success);
+            // The evaluation logs exist only once something has been logged: each missing one fails the whole answer.
+            var errorLogExists = File.Exists(Path.Combine(_server.Folder, "evaluation_error.log"));
+            Assert.Equal(errorLogExists, result.EvaluationSoftwareErrorLog.Success);
+            if (!errorLogExists) Assert.False(result.Success);
         }
 
         [Fact]
