@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
     /// View model for the pending interactive run: it collects the rate, the flow cells or
     /// channels, the buffer and the units, then hands the method to the queued request.
     /// </summary>
-    public class InstrumentActionInteractiveRunActionPendingViewModel : PropertyChangedNotifier, IEditConcentrationUnitsViewModelCallback, IBufferSelectorViewModelCallback, ICallbackInstrumentActionInteractiveRunActionPendingViewModel
+    public partial class InstrumentActionInteractiveRunActionPendingViewModel : PropertyChangedNotifier, IEditConcentrationUnitsViewModelCallback, IBufferSelectorViewModelCallback, ICallbackInstrumentActionInteractiveRunActionPendingViewModel
     {
         private readonly IControlSoftware _controlSoftware;
         private readonly AssayManager _assayManager;        

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ItemTypeHelpe
                     return ActionListItemType.SetAnalysisTemperature;
                 case RunTypeEnumeration.SetTrayTemperature:
                     return ActionListItemType.SetTrayTemperature;
-                case RunTypeEnumeration.ChangeChip:
+                case RunTypeEnumeration.DockChip: case RunTypeEnumeration.UndockChip:
                     return ActionListItemType.ChangeChip;
                 case RunTypeEnumeration.ImmobilizationCheckpoint:
                     return ActionListItemType.ImmobilizationCheckpoint;

@@ -18,6 +18,8 @@ namespace Solrato.Platform20.DAL.Data.Service
     /// </remarks>
     public interface IControlService : IDisposable
     {
+        List<ActivityHistory> GetImmobilizationActivityHistoriesByChipId(Guid chipId);
+
         /// <summary>
         /// Gets all instrument axis types.
         /// </summary>

@@ -3,10 +3,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
     using System.Collections.ObjectModel;
     using System.Globalization;
     using System.Linq;
-    using Common.Commands;
-    using Common.DialogService;
-    using Common.Formatting;
-    using Common.Validation;
+    using Solrato.Platform20.Common.Commands;
+    using Solrato.Platform20.Common.DialogService;
+    using Solrato.Platform20.Common.Formatting;
+    using Solrato.Platform20.Common.Validation;
     using DAL.Entity.Models;
     using Interfaces;
     using Interfaces.Defines;
@@ -263,8 +263,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
         {
             get
             {
-                return IsDock && (_instrumentActivity.MultiStepState == MultiStepActivityState.WaitingForUserInput ||
-                                  _instrumentActivity.MultiStepState == MultiStepActivityState.NotStarted ||
+                return IsDock && (_instrumentActivity.MultiStepState == MultiStepActivityState.UserInputRequired ||
+                                  _instrumentActivity.MultiStepState == MultiStepActivityState.FirstActionNotStarted ||
                                   _instrumentActivity.MultiStepState == MultiStepActivityState.Aborted);
             }
         }
@@ -297,7 +297,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
 
         private bool ValidateConnectionAndChipState(bool dock)
         {
-            if (_controlSoftware.ConnectionState != ConnectionState.Connected)
+            if (_controlSoftware.ConnectionState != ConnectionState.Online)
             {
                 _dialogService.ShowMessageBoxError("You are not connected to the instrument. Please get connected before attempting to dock chip.");
                 return false;
@@ -305,7 +305,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
 
             // Docking needs an ejected chip. A docked chip is reported as unknown, and any other
             // state as undefined.
-            if (dock && _controlSoftware.ChipState != ChipState.Ejected)
+            if (dock && _controlSoftware.ChipState != ChipState.Undocked)
             {
                 if (_controlSoftware.ChipState == ChipState.Docked)
                 {
@@ -344,7 +344,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
             {
                 // SelectedType is non-null here only because the command requires _inputOkType. A
                 // direct call with no type selected throws.
-                result = _controlSoftware.StartChipChangeStepDock(_instrumentActivity.RequestId, SelectedType.Id, Id, LotNumber);
+                result = _controlSoftware.StartChipChangeStepDock(_instrumentActivity.RequestId, SelectedType.Id, Id, LotNumber, null);
             }
             else
             {

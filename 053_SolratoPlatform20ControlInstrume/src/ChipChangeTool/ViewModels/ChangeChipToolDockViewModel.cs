@@ -199,7 +199,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
                 // IsInputAllowed is computed from the activity state and has no setter, so every
                 // update of this request must raise its change notification.
                 RaisePropertyChanged(() => IsInputAllowed);
-                if (_instrumentActivity.State == InstrumentActivityRequestState.WaitWash)
+                if (_instrumentActivity.State == InstrumentActivityRequestState.ChangingAllSolutions)
                     CurrentActionText = "Changing all solutions...";
             }
         }

@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
         {
             // Undocking is shown when a chip is known or the chip state is anything but Missing;
             // the dock screen appears only when both say there is no chip.
-            if (_controlSoftware.CurrentChip != null || _controlSoftware.ChipState != ChipState.Missing)
+            if (_controlSoftware.CurrentChip != null || _controlSoftware.ChipState != ChipState.Undocked)
             {
                 CurrentWorkspaceViewModel = _undockViewModel;
             }
@@ -191,7 +191,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
                 {
                     // Error and Aborted are checked before the action type, so a failed or aborted
                     // dock or undock never counts as a completed step.
-                    if (args.Activity.State==InstrumentActivityState.Error)
+                    if (args.Activity.State==InstrumentActivityState.Failed)
                     {
                         HandleActionFailed();
                     }

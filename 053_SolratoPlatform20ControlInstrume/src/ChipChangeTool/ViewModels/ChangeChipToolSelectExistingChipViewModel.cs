@@ -151,8 +151,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
         /// The list may be used only while the multistep activity is Ready or Idle.
         /// </summary>
         public bool IsAvailableChipsEnabled =>
-            _instrumentActivity.MultiStepState == MultiStepActivityState.Ready ||
-            _instrumentActivity.MultiStepState == MultiStepActivityState.Idle;
+            _instrumentActivity.MultiStepState == MultiStepActivityState.FirstActionNotStarted ||
+            _instrumentActivity.MultiStepState == MultiStepActivityState.UserInputRequired;
 
         private void DockChip()
         {
@@ -162,7 +162,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
 
                 // A request that was not started shows its error text; otherwise the command and
                 // list are disabled through refreshed state.
-                if (requestResult.Result == InstrumentActivityRequestResult.ResultType.ActivityNotStarted)
+                if (requestResult.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     _dialogService.ShowMessageBoxError(requestResult.ErrorText);
                 }
@@ -213,7 +213,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
             // presumably to limit chips to matching ones.
             var chips = _controlSoftware?.Instrument?.CurrentInstrument?.Ifc?.Spots != null ? 
                 _runService.GetPagedChips(skipItems, ItemsOnEachPage, _controlSoftware?.Instrument?.CurrentInstrument?.Ifc?.Spots.Count) :
-                _runService.GetPagedChips(skipItems, ItemsOnEachPage);
+                _runService.GetPagedChips(skipItems, ItemsOnEachPage, null);
 
             foreach (var chip in chips.Items)
             {

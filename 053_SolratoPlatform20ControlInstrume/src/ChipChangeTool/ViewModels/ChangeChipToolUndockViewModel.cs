@@ -105,8 +105,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
                 RemoveCurrentNotification();
 
                 // if the undock activity has stopped, the user has to act before docking
-                if (_instrumentActivity.ActionType == RunTypeEnumeration.ChipUndock 
-                    && _instrumentActivity.State == InstrumentActivityRequestState.Stopped)
+                if (_instrumentActivity.ActionType == RunTypeEnumeration.UndockChip 
+                    && _instrumentActivity.State == InstrumentActivityRequestState.UserActionRequired)
                 {
                     CreateUserInputRequiredNotification();
                 }
@@ -126,10 +126,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.ChipChangeToo
             {
                 // Once docking starts the user has acted, so the pending alert is marked confirmed
                 // rather than removed.
-                case RunTypeEnumeration.ChipDock:
+                case RunTypeEnumeration.DockChip:
                     SetCurrentNotificationConfirmed();
                     break;
-                case RunTypeEnumeration.ChipUndock:
+                case RunTypeEnumeration.UndockChip:
                     CurrentActionText = "Undocking chip...";
                     break;
                 default:

@@ -1,10 +1,7 @@
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.Control.Interfaces.InteractiveRun.Models.Parameters;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Useline.Parameters;
-using Solrato.Platform20.DAL.Entity.Models.Useline.RunCommands;
 using System;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionAddActivity.InstrumentActionHandlers
@@ -25,12 +22,12 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         {
             // Requires a connected instrument; _controlSoftware.Instrument is used without a null
             // check.
-            var method = new Method(_controlSoftware.Instrument.MaxChannels);
+            var method = new Method();
             var methodTemplate = new MethodTemplate()
             {
                 Name = string.Empty,
                 Description = string.Empty,
-                MethodTemplateType = MethodTemplateType.InteractiveRun,
+                MethodTemplateType = MethodTemplateType.Other,
                 IsServiceModeRequiredToRun = false,
                 IsServiceModeRequiredToView = false,
                 Definition = PersistHandler.Persist(method)

@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             {
                 ToolIdDesorb or ToolIdDesorbSeries1 => ReminderToolType.Desorb,
                 ToolIdDesorbAndSanitize or ToolIdDesorbAndSanitizeSeries1 => ReminderToolType.DesorbAndSanitize,
-                _ => ReminderToolType.None,
+                _ => ReminderToolType.Unknown,
             };
         }
 

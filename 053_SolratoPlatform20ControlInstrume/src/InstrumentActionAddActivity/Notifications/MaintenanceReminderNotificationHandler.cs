@@ -1,8 +1,6 @@
 using System;
 
 using Solrato.Platform20.Common.Notifications;
-using Solrato.Platform20.Common.Utilities;
-using Solrato.Platform20.Control.Interfaces.InstrumentActionAddActivity;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityAddItem;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionAddActivity.Notifications

@@ -1,7 +1,6 @@
 using System;
 
 using Solrato.Platform20.Common.Notifications;
-using Solrato.Platform20.Common.Utilities;
 using Solrato.Platform20.Control.Interfaces.Defines;
 using Solrato.Platform20.Control.Interfaces.EventArgsNotifications;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityAddItem;
@@ -141,7 +140,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                     case NotificationLevel.Reminder:
                         // Only the reminder level falls back to the default heading; alerts and
                         // errors keep a possibly empty heading.
-                        var reminderHandler = new MaintenanceReminderNotificationHandler(ReminderToolType.None, null, args.Id, 
+                        var reminderHandler = new MaintenanceReminderNotificationHandler(ReminderToolType.Unknown, null, args.Id, 
                             string.IsNullOrWhiteSpace(heading) ? ReminderHeading : heading, text, IgnoreReminder, CloseReminder);
                         _autoNotifications.AddOrReplaceNotification(args.Id, reminderHandler);
 
@@ -152,15 +151,15 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                         break;
 
                     case NotificationLevel.Alert:
-                        var alertHandler = new MaintenanceReminderNotificationHandler(ReminderToolType.None, null, args.Id, heading, text, IgnoreReminder, CloseReminder);
+                        var alertHandler = new MaintenanceReminderNotificationHandler(ReminderToolType.Unknown, null, args.Id, heading, text, IgnoreReminder, CloseReminder);
                         _autoNotifications.AddOrReplaceNotification(args.Id, alertHandler);
 
                         var alertButton = args.CanBeIgnored ? "Ignore" : string.Empty;
                         _notificationManager.AddNotificationAlert(alertHandler, false, null, alertButton);
                         break;
 
-                    case NotificationLevel.Error:
-                        var errorHandler = new MaintenanceReminderNotificationHandler(ReminderToolType.None, null, args.Id, heading, text, IgnoreReminder, CloseReminder);
+                    case NotificationLevel.Malfunction:
+                        var errorHandler = new MaintenanceReminderNotificationHandler(ReminderToolType.Unknown, null, args.Id, heading, text, IgnoreReminder, CloseReminder);
                         _autoNotifications.AddOrReplaceNotification(args.Id, errorHandler);
 
                         var errorButton = args.CanBeIgnored ? "Ignore" : string.Empty;

@@ -117,7 +117,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         public bool IsServiceMode
         {
             // Only the HighLevel and WithPipettor levels count as service mode.
-            get { return _controlSoftware.ServiceMode == ServiceModeLevel.HighLevel || _controlSoftware.ServiceMode == ServiceModeLevel.WithPipettor; }
+            get { return _controlSoftware.ServiceMode == ServiceModeLevel.Service || _controlSoftware.ServiceMode == ServiceModeLevel.Internal; }
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                                             {
                                                 {ToolPresentationCategory.Service, _serviceToolsUnsorted},
                                                 {ToolPresentationCategory.Maintenance, _maintenanceToolsUnsorted},
-                                                {ToolPresentationCategory.SystemSetUp, _systemSetupToolsUnfiltered}
+                                                {ToolPresentationCategory.SystemSetup, _systemSetupToolsUnfiltered}
                                             };
 
             // Gives SystemSetupTools a list before the first Init; the other public lists stay
@@ -302,7 +302,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
             // The checkpoint is offered only when the feature is available; a feature change takes
             // effect on the next Init.
-            if (_featureManager.IsAvailableFeature(ControlActionFeatureValue.ControlActionEntry))
+            if (_featureManager.IsAvailableFeature(ControlActionFeatureValue.ImmobilizationCheckpoint))
             {
                 tool = _instrumentActionAddItemViewModelFactory.CreateInstrumentActionAddItemViewModel(InstrumentActionAddItem.InstrumentActionAddType.ImmobilizationCheckpoint, "Immobilization checkpoint", "Adds an immobilization checkpoint to the activity queue.", 300, "ImmobilizationCheckpointIcon");
                 _systemSetupToolsUnfiltered.Add(tool);
@@ -325,7 +325,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             var methods = new List<InstrumentActionAddItemViewModel>();
 
             // Methods are not filtered by buffer option; their order is the insertion order here.
-            if (_featureManager.IsAvailableFeature(ControlActionFeatureValue.InteractiveRunEntry))
+            if (_featureManager.IsAvailableFeature(ControlActionFeatureValue.InteractiveRun))
             {
                 methods.Add(_instrumentActionAddItemViewModelFactory.CreateInstrumentActionAddItemViewModel(InstrumentActionAddItem.InstrumentActionAddType.InteractiveRun, "Interactive run", "Starts an interactive run", 10, "InteractiveRunIconSm"));
             }

@@ -75,7 +75,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 new InstrumentActionParametersImmobilizationCheckpointStartAction(() =>
                 {
                     ImmobilizationCheckpointCalculator.UpdateFromBlocking(ImmobilizationCheckpoint, isStopped);
-                    return isStopped ? InstrumentActivityState.Failed : InstrumentActivityState.Started;
+                    return isStopped ? InstrumentActivityState.Failed : InstrumentActivityState.Running;
                 }));
             _controlSoftware.CompleteImmobilizationCheckpointWithUserInput(_instrumentActivityListItem.RequestId, action);
         }

@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             // A checkpoint with no spots never blocks, so its result is Passed.
             checkpoint.IsBlocking = checkpoint.Spots.Any(f => f.IsBlocking);
             checkpoint.Result = checkpoint.IsBlocking
-                ? ImmobilizationCheckpointResult.Alert
+                ? ImmobilizationCheckpointResult.Blocking
                 : ImmobilizationCheckpointResult.Passed;
         }
 

@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             Heading = heading;
             Description = description;
             InstrumentNotifications = instrumentNotifications;
-            UseConfirmationId = NotificationConfirmationId.Ok;
+            UseConfirmationId = NotificationConfirmationId.ActivityRequired;
             IsVisible = false;
         }
         #endregion

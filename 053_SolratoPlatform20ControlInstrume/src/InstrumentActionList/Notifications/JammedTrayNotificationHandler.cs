@@ -40,7 +40,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         public NotificationHandlingResult HandleNotification(Notification notification)
         {
             // Accepting sends Retry as the confirmation id.
-            _controlSoftware?.ConfirmNotification(InstrumentNotificationId, NotificationConfirmationId.Retry);
+            _controlSoftware?.ConfirmNotification(InstrumentNotificationId, NotificationConfirmationId.JammedTray);
 
             return new NotificationHandlingResult();
         }
@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         public void CancelNotification(Notification notification)
         {
             // Cancelling also goes through ConfirmNotification, but with Abort as the answer.
-            _controlSoftware?.ConfirmNotification(InstrumentNotificationId, NotificationConfirmationId.Abort);
+            _controlSoftware?.ConfirmNotification(InstrumentNotificationId, NotificationConfirmationId.JammedTray);
         }
 
 

@@ -286,7 +286,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 			if (args.IsVisible)
 			{
 				// Any rack type other than RackA is shown as "B".
-				var rackId = args.InsertRack == ReagentRackType.RackA ? "A" : "B";
+				var rackId = args.InsertRack == ReagentRackType.ReagA ? "A" : "B";
 				// Builds the position suffix from the shelf count. With 1 shelf there is no
 				// suffix. With 2 shelves it uses the name, for example " on upper shelf". With
 				// more it uses the number, for example " on shelf 3".
@@ -430,7 +430,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 					case StandbyReminderType.Idle:
 						_standbyNotificationHandler.PrepareIdleReminder();
 						break;
-					case StandbyReminderType.RestartBusyDevices:
+					case StandbyReminderType.Restart:
 						_standbyNotificationHandler.PrepareRestartReminder();
 						break;
 					case StandbyReminderType.Disabled:

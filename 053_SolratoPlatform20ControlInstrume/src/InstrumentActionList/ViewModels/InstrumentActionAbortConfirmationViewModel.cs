@@ -132,7 +132,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // Blocks the calling thread until the abort task completes; a faulted task
                 // surfaces as an AggregateException and the dialog then stays open.
                 var result = _controlSoftware.Abort(true).Result;
-                if (result == InstrumentActivityRequestResult.ResultType.Failure )
+                if (result == InstrumentActivityRequestResult.ResultType.Error )
                 {
                     _logger.Error(String.Format(CultureInfo.InvariantCulture, "Failed to abort abortable action: {0}.", _instrumentActivityListItem.Name));
                 }
@@ -153,7 +153,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             else
             {
                 var result = _controlSoftware.Abort(false).Result;
-                if (result == InstrumentActivityRequestResult.ResultType.Failure)
+                if (result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     _logger.Error("Failed to abort abortable action.");
                 }

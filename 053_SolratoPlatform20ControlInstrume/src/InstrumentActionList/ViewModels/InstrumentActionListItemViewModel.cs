@@ -16,11 +16,8 @@ using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
 using Solrato.Platform20.Control.Interfaces.Hotel;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.Control.Interfaces.Instruments;
 using Solrato.Platform20.Control.InstrumentControlPresentation.ItemTypeHelpers;
-using Solrato.Platform20.Control.InstrumentControlPresentation.Properties;
 using Solrato.Platform20.DAL.Entity.Models;
-using Resources = Solrato.Platform20.Control.InstrumentControlPresentation.Properties.Resources;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.ViewModels
 {
@@ -74,7 +71,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             else
             {
                 ActionListItemType = ItemTypeHelper.GetActionListItemType(_instrumentActivityListItem.ActionType, string.Empty,
-                    MultiStepActivityType.Sprint);
+                    MultiStepActivityType.ToolDriver);
             }
 
             ShelfStatusViewModels = new List<ShelfStatusViewModel>();
@@ -85,7 +82,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             // On Stratus the shelf list stays empty, so shelf updates do nothing and
             // ShowShelfStatus is always false. Every other type gets one entry per hotel tray,
             // numbered from 1.
-            if (_controlSoftware.Instrument.CurrentInstrument.Type != InstrumentType.Stratus)
+            if (_controlSoftware.Instrument.CurrentInstrument.Type != InstrumentType.SolratoEvaluation)
             {
                 for (var shelfNumber = 1; shelfNumber <= controlSoftware.Hotel.MaxTrays; shelfNumber++)
                 {
@@ -135,7 +132,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                         // Eight-needle instruments get their own usage values. Every other type
                         // falls back to the one-needle values.
                         if (_controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.Solrato8K ||
-                            _controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.Solrato8000)
+                            _controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.Solrato8KPlus)
                         {
                             if (t.SampleRack.IsUsed && t.ReagentRack.IsUsed)
                             {
@@ -556,7 +553,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         /// </summary>
         public bool ProgressBarRunningVisible =>
             (_instrumentActivityListItem.State == InstrumentActivityRequestState.Running ||
-             _instrumentActivityListItem.State == InstrumentActivityRequestState.RunningBetweenSteps) &&
+             _instrumentActivityListItem.State == InstrumentActivityRequestState.RequestSentToInstrument) &&
             !_instrumentActivityListItem.ActivityPaused;
 
         /// <summary>
@@ -564,11 +561,11 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         /// </summary>
         public bool ProgressBarAbortingVisible =>
             (_instrumentActivityListItem.State == InstrumentActivityRequestState.Aborting ||
-             _instrumentActivityListItem.State == InstrumentActivityRequestState.Washing);
+             _instrumentActivityListItem.State == InstrumentActivityRequestState.AbortingWashing);
 
         public bool ProgressBarPausedVisible =>
             (_instrumentActivityListItem.State == InstrumentActivityRequestState.Running ||
-             _instrumentActivityListItem.State == InstrumentActivityRequestState.RunningBetweenSteps) &&
+             _instrumentActivityListItem.State == InstrumentActivityRequestState.RequestSentToInstrument) &&
             _instrumentActivityListItem.ActivityPaused;
 
         public bool FastAction => _instrumentActivityListItem.FastAction;
@@ -599,7 +596,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         /// A BufferPosition of 0 means no bottle is assigned. The buffer is also hidden when the
         /// selector is OffToBypass.
         /// </summary>
-        public bool ShowBuffer => (_controlSoftware.Buffer.SelectorOption != BufferSelectorOption.OffToBypass)
+        public bool ShowBuffer => (_controlSoftware.Buffer.SelectorOption != BufferSelectorOption.None)
                                   && (_instrumentActivityListItem.BufferPosition != 0);
 
         /// <summary>
@@ -630,8 +627,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             var returnedState = string.Empty;
             switch (state)
             {
-                case InstrumentActivityRequestState.Pending:
-                case InstrumentActivityRequestState.CompletedError:
+                case InstrumentActivityRequestState.UserActionRequired:
+                case InstrumentActivityRequestState.Failed:
                     returnedState = "Action required";
                     break;
                 case InstrumentActivityRequestState.Running:
@@ -643,7 +640,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 case InstrumentActivityRequestState.Aborting:
                     returnedState = "Aborting";
                     break;
-                case InstrumentActivityRequestState.Washing:
+                case InstrumentActivityRequestState.AbortingWashing:
                     returnedState = "Washing";
                     break;
                 default:
@@ -663,9 +660,9 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             var returnedState = string.Empty;
             switch (multiStepState)
             {
-                case MultiStepActivityState.RunningStep:
-                case MultiStepActivityState.Step:
-                    if (runStepState == InstrumentActivityRequestState.Pending || runStepState == InstrumentActivityRequestState.Completed)
+                case MultiStepActivityState.Running:
+                case MultiStepActivityState.UserInputRequired:
+                    if (runStepState == InstrumentActivityRequestState.UserActionRequired || runStepState == InstrumentActivityRequestState.Completed)
                     {
                         returnedState = "Action required";
                     }
@@ -674,7 +671,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 case MultiStepActivityState.Aborting:
                     returnedState = "Aborting";
                     break;
-                case MultiStepActivityState.Washing:
+                case MultiStepActivityState.AbortingWashing:
                     returnedState = "Washing";
                     break;
                 default:
@@ -701,13 +698,13 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         {
             switch (status)
             {
-                case HotelShelfStatus.Used:
+                case HotelShelfStatus.Finished:
                     return ViewModels.ShelfStatus.Used;
-                case HotelShelfStatus.Running:
+                case HotelShelfStatus.Loaded:
                     return ViewModels.ShelfStatus.Running;
-                case HotelShelfStatus.Reserved:
+                case HotelShelfStatus.Pending:
                     return ViewModels.ShelfStatus.Reserved;
-                case HotelShelfStatus.AlertMedium:
+                case HotelShelfStatus.Alerted:
                     return ViewModels.ShelfStatus.AlertMedium;
                 default:
                     return ViewModels.ShelfStatus.NotUsed;

@@ -58,8 +58,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             {
                 if (!_instrumentActivityListItem.IsMethodSaved &&
                     (
-                        (_instrumentActivityListItem.ActionType == RunTypeEnumeration.RunMethod)||
-                        (_instrumentActivityListItem.ActionType == RunTypeEnumeration.MethodRunSinglePurpose)
+                        (_instrumentActivityListItem.ActionType == RunTypeEnumeration.MethodBuilder)||
+                        (_instrumentActivityListItem.ActionType == RunTypeEnumeration.InteractiveRun)
                     ))
                 {
                     // Check whether unsaved method run
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
                 // Regular method or saved method run
                 var removeRequest = _controlSoftware.RemoveInstrumentActivityFromList(_instrumentActivityListItem);
-                if (removeRequest.Result == InstrumentActivityRequestResult.ResultType.Failed)
+                if (removeRequest.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     _logger.Error(
                         string.Format(

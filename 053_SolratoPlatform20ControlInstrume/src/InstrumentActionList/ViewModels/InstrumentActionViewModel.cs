@@ -5,7 +5,6 @@ using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.MethodBuilder.Configuration;
-using Solrato.Platform20.Common.MethodBuilderModel.Methods;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
 using Solrato.Platform20.Common.Notifications;
@@ -17,7 +16,6 @@ using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Control.ApplicationManagement;
 using Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManagement;
-using Solrato.Platform20.Control.ApplicationManagement.ManagementDataProviders;
 using Solrato.Platform20.Control.ApplicationManagement.ViewModels;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityAddItem;
@@ -39,6 +37,7 @@ using Solrato.Platform20.Control.MethodBuilderModel;
 using Solrato.Platform20.Control.ToolDriverPresentation.ViewModels;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
+using InjectionType = Solrato.Platform20.Common.MethodBuilderModel.Models.InjectionType;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -408,15 +407,15 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             // States not listed here, such as finished states, leave the workspace empty.
             switch (SelectedInstrumentAction.InstrumentActivityListItem.State)
             {
-                case InstrumentActivityRequestState.Planned:
-                case InstrumentActivityRequestState.Undone:
-                case InstrumentActivityRequestState.Stopped:
+                case InstrumentActivityRequestState.ReadyToBeSent:
+                case InstrumentActivityRequestState.UserActionRequired:
+                case InstrumentActivityRequestState.QueueStopped:
                     DisplayWorkspaceViewForSelectedItemPending();
                     break;
-                case InstrumentActivityRequestState.Started:
+                case InstrumentActivityRequestState.Running:
                     DisplayWorkspaceViewForSelectedItemRunning();
                     break;
-                case InstrumentActivityRequestState.Blocking:
+                case InstrumentActivityRequestState.QueueBlocked:
                     DisplayWorkspaceViewForSelectedItemBlocking();
                     break;
             }
@@ -456,7 +455,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             {
                 switch (multiStepListItem.MultiStepType)
                 {
-                    case MultiStepActivityType.ToolDriverRunning:
+                    case MultiStepActivityType.ToolDriver:
                         {
                             // Tool driver multi-step activities reuse the view model that the tool
                             // driver manager already holds for this request. That manager is
@@ -464,7 +463,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                             viewModel = _toolDriverManager.GetCurrentlyStartedToolViewModel(multiStepListItem.RequestId, _mainNavigationControl, _notificationManager);
                             break;
                         }
-                    case MultiStepActivityType.ChipChange:
+                    case MultiStepActivityType.ChangeChip:
                         {
                             var unloadLoadChipViewModel = new ChangeChipToolMainViewModel(multiStepListItem,
                                 ControlSoftware, _dialogService, _notificationManager, _mainNavigationControl, _serviceFactory);
@@ -481,10 +480,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             {
                 switch (instrumentActivityListItem.ActionType)
                 {
-                    case RunTypeEnumeration.Run:
-                    case RunTypeEnumeration.StartUp:
-                    case RunTypeEnumeration.Immobilize:
-                    case RunTypeEnumeration.UserMethod:
+                    case RunTypeEnumeration.Mdl:
+                    case RunTypeEnumeration.MethodBuilder:
+                    case RunTypeEnumeration.Immobilization:
+                    case RunTypeEnumeration.Griffin:
                         {
                             Method method = null;
                             if (instrumentActivityListItem.QueueManager.GetInstrumentActivityParametersMethodRun() != null)
@@ -510,19 +509,19 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                                 _logHandler,
                                 new Interfaces.CycleSelector.CycleSelector(),
                                 null,
-                                isRunInstrument: instrumentActivityListItem.ActionType == RunTypeEnumeration.Immobilize,
+                                isInjectionControlSupported: instrumentActivityListItem.ActionType == RunTypeEnumeration.Immobilization,
                                 false,
                                 runMethodTemplateProvider: _runMethodTemplateProvider,
                                 DoNothingSaveService.SupportingSaving);
                             
-                            if (instrumentActivityListItem.ActionType == RunTypeEnumeration.Immobilize)
+                            if (instrumentActivityListItem.ActionType == RunTypeEnumeration.Immobilization)
                             {
                                 // For immobilization, the injection control stays visible unless
                                 // the first immobilization step is a stabilization step. When no
                                 // such step exists, immob is null, the comparison is true, and the
                                 // control is shown.
                                 var immob = method?.AssaySteps?.OfType<AssayStepImmobilization>().FirstOrDefault();
-                                runViewModel.RunOverlay.ShowInjectionControl = immob?.ImmobilizationStepType != ImmobilizationStepType.Stabilization;
+                                runViewModel.RunOverlay.ShowInjectionControl = immob?.ImmobilizationStepType != ImmobilizationStepType.AimFor;
                             }
 
                             // The method-run parameters are fetched again so the callback can be
@@ -545,17 +544,16 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                             viewModel = runViewModel;
                             break;
                         }
-                    case RunTypeEnumeration.ToolDriverRunning:
-                    case RunTypeEnumeration.FlushAndPriming:
-                    case RunTypeEnumeration.Blank:
-                    case RunTypeEnumeration.Wash:
-                    case RunTypeEnumeration.Cancel:
+                    case RunTypeEnumeration.ToolDriver:
+                    case RunTypeEnumeration.Prime:
+                    case RunTypeEnumeration.SetCurrentRackTray:
+                    case RunTypeEnumeration.ChangeBufferPosition:
                         {
                             viewModel = new InstrumentActionRunningViewModel(_logHandler, ControlSoftware, instrumentActivityListItem);
                             break;
                         }
                     // The help context is updated before the open-method workspace is built.
-                    case RunTypeEnumeration.OpenMethod:
+                    case RunTypeEnumeration.InteractiveRun:
                         SetSelectedHelpContent();
 
                         Method methodForOpenMethod = null;
@@ -737,7 +735,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             }
             // Open-method updates first update the interactive-run flag, even when the item is
             // about to be removed.
-            if (listItem.ActionType == RunTypeEnumeration.OpenMethod)
+            if (listItem.ActionType == RunTypeEnumeration.InteractiveRun)
             {
                 InteractiveRunChanged(listItem);
             }
@@ -753,22 +751,20 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
             switch (listItem.State)
             {
-                case InstrumentActivityRequestState.Planned:
-                case InstrumentActivityRequestState.Undone:
-                case InstrumentActivityRequestState.Stopped:
+                case InstrumentActivityRequestState.ReadyToBeSent:
+                case InstrumentActivityRequestState.UserActionRequired:
+                case InstrumentActivityRequestState.QueueStopped:
                     HandleInstrumentActionPending(listItem);
                     break;
-                case InstrumentActivityRequestState.Started:
+                case InstrumentActivityRequestState.Running:
                     HandleInstrumentActionRunning(listItem);
                     break;
-                case InstrumentActivityRequestState.Blocking:
+                case InstrumentActivityRequestState.QueueBlocked:
                     HandleInstrumentActionBlocking(listItem);
                     break;
                 case InstrumentActivityRequestState.Completed:
                 case InstrumentActivityRequestState.Aborted:
-                case InstrumentActivityRequestState.NotSuccess:
                 case InstrumentActivityRequestState.Failed:
-                case InstrumentActivityRequestState.Crashed:
                     HandleInstrumentActionReady(listItem);
                     break;
             }
@@ -783,7 +779,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
             // A failure notice is raised only for NotSuccess, and only when the item is still
             // listed. This avoids a notice for an item that is already gone.
-            if (listItem.State == InstrumentActivityRequestState.NotSuccess)
+            if (listItem.State == InstrumentActivityRequestState.Failed)
             {
                 if (InstrumentActionViewModelOf(listItem) != null)
                 {
@@ -894,10 +890,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
         private static void UpdateMethodRunViewWithTrayPositioning(InstrumentActionListItemViewModel listItemViewModel, IInstrumentActivityQueuedRequest listItem)
         {
-            if (listItem.ActionType == RunTypeEnumeration.Run ||
-                listItem.ActionType == RunTypeEnumeration.Immobilize ||
-                listItem.ActionType == RunTypeEnumeration.StartUp ||
-                listItem.ActionType == RunTypeEnumeration.UserMethod)
+            if (listItem.ActionType == RunTypeEnumeration.Mdl ||
+                listItem.ActionType == RunTypeEnumeration.Immobilization ||
+                listItem.ActionType == RunTypeEnumeration.MethodBuilder ||
+                listItem.ActionType == RunTypeEnumeration.Griffin)
             {
 
                 if (listItemViewModel == null)
@@ -1182,7 +1178,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             {
                 switch (multistepListItem.MultiStepType)
                 {
-                    case MultiStepActivityType.ToolDriverRunning:
+                    case MultiStepActivityType.ToolDriver:
                         {
                             var alternativeMultiStepViewModel =
                                 SelectedInstrumentAction.WorkspaceViewModelRunning as
@@ -1191,7 +1187,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                             CurrentWorkspaceViewModel = alternativeMultiStepViewModel;
                             break;
                         }
-                    case MultiStepActivityType.ChipChange:
+                    case MultiStepActivityType.ChangeChip:
                         {
                             var unloadLoadChipViewModel = SelectedInstrumentAction.WorkspaceViewModelRunning as ChangeChipToolMainViewModel;
 
@@ -1204,22 +1200,21 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             {
                 switch (SelectedInstrumentAction.InstrumentActivityListItem.ActionType)
                 {
-                    case RunTypeEnumeration.Run:
-                    case RunTypeEnumeration.StartUp:
-                    case RunTypeEnumeration.Immobilize:
-                    case RunTypeEnumeration.UserMethod:
+                    case RunTypeEnumeration.Mdl:
+                    case RunTypeEnumeration.MethodBuilder:
+                    case RunTypeEnumeration.Immobilization:
+                    case RunTypeEnumeration.Griffin:
                         var methodRunViewModel = SelectedInstrumentAction.WorkspaceViewModelRunning as RunViewModel;
 
                         CurrentWorkspaceViewModel = methodRunViewModel;
                         break;
-                    case RunTypeEnumeration.OpenMethod:
+                    case RunTypeEnumeration.InteractiveRun:
                         CurrentWorkspaceViewModel = SelectedInstrumentAction.WorkspaceViewModelRunning;
                         break;
-                    case RunTypeEnumeration.ToolDriverRunning:
-                    case RunTypeEnumeration.FlushAndPriming:
-                    case RunTypeEnumeration.Blank:
-                    case RunTypeEnumeration.Wash:
-                    case RunTypeEnumeration.Cancel:
+                    case RunTypeEnumeration.ToolDriver:
+                    case RunTypeEnumeration.Prime:
+                    case RunTypeEnumeration.SetCurrentRackTray:
+                    case RunTypeEnumeration.ChangeBufferPosition:
                         var toolDriverMethodViewModel =
                             SelectedInstrumentAction.WorkspaceViewModelRunning as InstrumentActionRunningViewModel;
 
@@ -1325,12 +1320,12 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 default:
                     return;
                 case InstrumentActivityRequestState.Completed:
-                case InstrumentActivityRequestState.NotSuccess:
+                case InstrumentActivityRequestState.Failed:
                 case InstrumentActivityRequestState.Aborted:
                     InteractiveRunActive = false;
                     RaisePropertyChanged(() => InteractiveRunActive);
                     return;
-                case InstrumentActivityRequestState.Started:
+                case InstrumentActivityRequestState.Running:
                     InteractiveRunActive = true;
                     RaisePropertyChanged(() => InteractiveRunActive);
                     return;
@@ -1591,7 +1586,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                  SelectedInstrumentAction.ActionListItemType == ActionListItemType.Immobilization))
             {
                 if (SelectedInstrumentAction.InstrumentActivityListItem is
-                    { State: InstrumentActivityRequestState.Started })
+                    { State: InstrumentActivityRequestState.Running })
                 {
                     helpPageType = HelpPages.InteractiveRunningRun;
                 }

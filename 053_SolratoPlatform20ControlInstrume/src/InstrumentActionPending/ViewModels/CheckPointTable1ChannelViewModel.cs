@@ -3,7 +3,6 @@ using Solrato.Platform20.Common.ActionHistory.ViewModels;
 using Solrato.Platform20.Common.Formatting;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Evaluation.Datapoints;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionPending.ViewModels
 {

@@ -99,10 +99,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 				{
 					switch (lastChangedLimit)
 					{
-						case LastChangedLimit.LowLimit:
+						case LastChangedLimit.Low:
 							flowCellElem.LowLimit = limit;
 							break;
-						case LastChangedLimit.HighLimit:
+						case LastChangedLimit.High:
 							flowCellElem.HighLimit = limit;
 							break;
 					}

@@ -7,7 +7,6 @@ using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.Validation;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
 using Solrato.Platform20.DAL.Entity.Models;
-using Solrato.Platform20.DAL.Entity.Models.Evaluation.Datapoints;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionPending.ViewModels
 {

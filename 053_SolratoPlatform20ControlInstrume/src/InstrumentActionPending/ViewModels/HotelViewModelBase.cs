@@ -82,7 +82,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 			var method = ControlSoftware.PreRunMethod(parameters.MdlMethod);
 			if(method?.DefinedTrays == null) return;
 
-			if(instrumentActivityListItem.State != InstrumentActivityRequestState.Pending) return;
+			if(instrumentActivityListItem.State != InstrumentActivityRequestState.UserActionRequired) return;
 
 			var trays = method.DefinedTrays.Where(t => t != null && t.IsUsed).ToList();
 			// The tray list is stored in the parameters before the request state is checked, so a
@@ -103,8 +103,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 				var rackTrayInHotel = trays[numberLoop++];
 				switch(instrumentActivityListItem.ActionType)
 				{
-					case RunTypeEnumeration.Run:
-					case RunTypeEnumeration.Hold:
+					case RunTypeEnumeration.MethodBuilder:
+					case RunTypeEnumeration.Immobilization:
 						// Hotel positions are 1-based, while Shelves is 0-based, which is why
 						// freePosition - 1 is used below; for example, position 3 goes into
 						// Shelves[2].
@@ -117,15 +117,14 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 							NoDragDropCallback.Instance,
 							ControlSoftware.Instrument.SystemConfiguration.Capabilities.Needles,
 							NullSelectionHandler<HotelPosition>.Instance,
-							VialStateExclusion.UsedVialsOnly,
-							ExtraPlateOperations.ConsiderInstrumentActionForLocation);
+							VialStateExclusion.ExcludeLocking,
+							ExtraPlateOperations.None);
 
 						Shelves[freePosition - 1].Content = new MethodTrayViewModel (rackTrayInHotel, plateViewModelFactory, instrumentActivityListItem);
 						break;
 
 					// Other action types leave the tray unplaced and its shelf unchanged.
-					case RunTypeEnumeration.Diagnostics:
-					case RunTypeEnumeration.BrightCalibration:
+					case RunTypeEnumeration.Mdl:
 						rackTrayInHotel.TrayPositionInHotel = freePosition;
 						Shelves[freePosition - 1].Content = new MdlTrayViewModel (rackTrayInHotel, instrumentActivityListItem);
 						break;

@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 			// A missing instrument is treated as eight-channel, so CurrentInstrument is only read
 			// when Instrument is set.
 			if (_controlSoftware.Instrument == null ||
-				(_controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.EightChannel || _controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.EightChannelPlus))
+				(_controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.Solrato8K || _controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.Solrato8KPlus))
 			{
 				// 8 Channels
 				CheckPointTableViewModel = new CheckPointTable8ChannelsViewModel(ImmobilizationCheckpoint, instrumentActivityListItem, this);
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 					ImmobilizationCheckpointCalculator.UpdateFromPending (ImmobilizationCheckpoint, ImmobilizationLevelProvider);
 					// A blocking checkpoint leaves the activity running; otherwise it finishes
 					// successfully right away.
-					return ImmobilizationCheckpoint.IsBlocking ? InstrumentActivityState.Executing : InstrumentActivityState.FinishedSuccessfully;
+					return ImmobilizationCheckpoint.IsBlocking ? InstrumentActivityState.Running : InstrumentActivityState.Ready;
 				}));		
 			_controlSoftware.CompleteImmobilizationCheckpointWithUserInput (_instrumentActivityListItem.RequestId, sessionParameters);
 			// Refreshed after completion because the request normally no longer needs user input,

@@ -15,7 +15,6 @@ using Solrato.Platform20.Common.Resources.Components.PopupWindowWithTextView;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.DAL.Data.Service;
-using Solrato.Platform20.DAL.Entity.Enumerations;
 using Solrato.Platform20.DAL.Entity.Models;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionPending.ViewModels
@@ -37,16 +36,16 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             {
                 switch (_controlSoftware.Buffer.SelectorOption)
                 {
-                    case BufferSelectorOption.Disabled:
-                        return BufferSelectionConfiguration.Disabled;
-                    case BufferSelectorOption.Series1Options:
-                        return BufferSelectionConfiguration.Series1Options;
-                    case BufferSelectorOption.SolratoS200Options:
-                        return BufferSelectionConfiguration.SolratoS200Options;
-                    case BufferSelectorOption.FlushingOnSolratoS200Options:
-                        return BufferSelectionConfiguration.FlushingOnSolratoS200Options;
+                    case BufferSelectorOption.None:
+                        return BufferSelectionConfiguration.A;
+                    case BufferSelectorOption.Abc:
+                        return BufferSelectionConfiguration.ABC;
+                    case BufferSelectorOption.Ab:
+                        return BufferSelectionConfiguration.AB;
+                    case BufferSelectorOption.Abcd:
+                        return BufferSelectionConfiguration.ABCD;
                     default:
-                        return BufferSelectionConfiguration.Disabled;
+                        return BufferSelectionConfiguration.A;
                 }
             }
         }
@@ -56,31 +55,31 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             {
                 switch (_methodBuilderRuntimePredictor.UseBufferPosition)
                 {
-                    case BufferPosition.Left:
-                        return BufferSelection.Left;
-                    case BufferPosition.Middle:
-                        return BufferSelection.Middle;
-                    case BufferPosition.Right:
-                        return BufferSelection.Right;
+                    case BufferPosition.A:
+                        return BufferSelection.A;
+                    case BufferPosition.B:
+                        return BufferSelection.B;
+                    case BufferPosition.C:
+                        return BufferSelection.C;
                     default:
-                        return BufferSelection.Disabled;
+                        return BufferSelection.D;
                 }
             }
             set
             {
                 switch (value)
                 {
-                    case BufferSelection.Disabled:
-                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.Disabled;
+                    case BufferSelection.D:
+                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.None;
                         break;
-                    case BufferSelection.Left:
-                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.Left;
+                    case BufferSelection.A:
+                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.A;
                         break;
-                    case BufferSelection.Middle:
-                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.Middle;
+                    case BufferSelection.B:
+                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.B;
                         break;
-                    case BufferSelection.Right:
-                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.Right;
+                    case BufferSelection.C:
+                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.C;
                         break;
                     default:
                         // Any value outside the four known selections is rejected before the
@@ -102,7 +101,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             // Right in the same order, with Disabled first in both. The cast offsets from
             // BufferPosition.Disabled, so if Disabled is 0 and Middle is 2, Middle maps to
             // Disabled + 2. Reordering either enum silently maps to the wrong bottle.
-            return BufferPosition.Disabled + (int)buffer;
+            return BufferPosition.A + (int)buffer;
         }
 
         public SecureString Password
@@ -124,9 +123,9 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             _assayManager = assayManager;
             _dialogService = dialogService;
 
-            IsSolratoSeries1 = _controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.SolratoSeries1;
+            IsSolratoSeries1 = _controlSoftware.Instrument.CurrentInstrument.Type.IsSeries1InstrumentType();
             ValidationViewModel = new PopupWindowWithTextViewModel(System.Windows.Controls.Primitives.PlacementMode.Right, false);
-            if (_controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.SolratoSeries1)
+            if (_controlSoftware.Instrument.CurrentInstrument.Type.IsSeries1InstrumentType())
             {
                 HotelViewModel = new SmallHotelViewModel(instrumentActivityListItem, controlSoftware, true);
             }
@@ -173,7 +172,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // "!BufferSelection" marker, and the request must not have started yet, so the
                 // bottle cannot be changed for a run already underway.
                 return InstrumentActivityListItem.QueueManager.GetInstrumentActivityParametersMethodRun().MdlMethod.Contains(@"!BufferSelection") &&
-                       InstrumentActivityListItem.State == InstrumentActivityRequestState.NotStarted;
+                       InstrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired;
             }
         }
 
@@ -300,7 +299,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // The last argument is true whenever the instrument is in any service mode.
                 // Returning false on cancel leaves the stored run name, description and folder
                 // unchanged.
-                if (!_assayManager.SaveRunDialog(runToSave, service, _controlSoftware.ServiceMode != ServiceMode.NotInService))
+                if (!_assayManager.SaveRunDialog(runToSave, service, _controlSoftware.ServiceMode != ServiceModeLevel.None))
                 {
                     return false;
                 }
@@ -370,9 +369,9 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 }
                 // Only plain runs and method or procedure edits show the template name; all other
                 // action types show "Unsaved".
-                if (InstrumentActivityListItem.ActionType != RunTypeEnumeration.Run && 
-                    InstrumentActivityListItem.ActionType != RunTypeEnumeration.MethodEdit &&
-                    InstrumentActivityListItem.ActionType != RunTypeEnumeration.ProcedureEdit)
+                if (InstrumentActivityListItem.ActionType != RunTypeEnumeration.Mdl && 
+                    InstrumentActivityListItem.ActionType != RunTypeEnumeration.MethodBuilder &&
+                    InstrumentActivityListItem.ActionType != RunTypeEnumeration.Griffin)
                 {
                     return methodName;
                 }
@@ -455,10 +454,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             get
             {
                 string details = string.Empty;
-                if ((InstrumentActivityListItem.ActionType == RunTypeEnumeration.ProcedureEdit) ||
-                    (InstrumentActivityListItem.ActionType == RunTypeEnumeration.MethodEdit) ||
-                    (InstrumentActivityListItem.ActionType == RunTypeEnumeration.Run) ||
-                    (InstrumentActivityListItem.ActionType == RunTypeEnumeration.Mps))
+                if ((InstrumentActivityListItem.ActionType == RunTypeEnumeration.Griffin) ||
+                    (InstrumentActivityListItem.ActionType == RunTypeEnumeration.MethodBuilder) ||
+                    (InstrumentActivityListItem.ActionType == RunTypeEnumeration.Mdl) ||
+                    (InstrumentActivityListItem.ActionType == RunTypeEnumeration.Immobilization))
                 {
                     var methodRun = InstrumentActivityListItem.QueueManager.GetInstrumentActivityParametersMethodRun();
                     if (methodRun == null)
@@ -533,7 +532,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         {
             // This CanExecute check also has side effects: it enables the password box only while
             // the request is not started, and clears any typed password once it has started.
-            IsPasswordEnabled = InstrumentActivityListItem.State == InstrumentActivityRequestState.NotStarted;
+            IsPasswordEnabled = InstrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired;
             RaisePropertyChanged(() => IsPasswordEnabled);
             if (!IsPasswordEnabled)
             {
@@ -544,7 +543,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             }
             // Published procedures also need a non-empty password before the command can run; the
             // password itself is only checked against Windows when the command executes.
-            return InstrumentActivityListItem.State == InstrumentActivityRequestState.NotStarted &&
+            return InstrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired &&
                    (!IsPublished || Password.Length > 0);
         }
 
@@ -552,7 +551,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         {
             // Checked again at execution time, because the request state may have changed since
             // CanExecute last ran.
-            if (InstrumentActivityListItem.State != InstrumentActivityRequestState.NotStarted)
+            if (InstrumentActivityListItem.State != InstrumentActivityRequestState.UserActionRequired)
             {
                 return;
             }
@@ -599,7 +598,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                         // Rack tray ids are 1-based while the hotel's tray list is 0-based, so
                         // tray id 1 updates Trays[0].
                         int id = InstrumentActivityParametersMethodRun.RackTrays[j].Id - 1;
-                        InstrumentActivityParametersMethodRun.MethodModel.Hotel.Trays[id].TrayPositionInHotel = InstrumentActivityParametersMethodRun.RackTrays[j].TrayPositionInHotel;
+                        ((Solrato.Platform20.Common.MethodBuilderModel.Models.Method)InstrumentActivityParametersMethodRun.MethodModel).Hotel.Trays[id].TrayPositionInHotel = InstrumentActivityParametersMethodRun.RackTrays[j].TrayPositionInHotel;
                     }
                 }
 

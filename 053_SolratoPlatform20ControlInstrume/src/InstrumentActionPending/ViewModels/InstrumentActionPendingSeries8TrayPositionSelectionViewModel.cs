@@ -12,7 +12,6 @@ using Solrato.Platform20.Common.Resources.Components.PopupWindowWithTextView;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Control.Common.Components.BufferSelector;
-using Solrato.Platform20.Control.Common.Extensions;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionPending.Models;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
@@ -48,16 +47,16 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // buffer-only layout.
                 switch (_controlSoftware.Buffer.SelectorOption)
                 {
-                    case BufferSelectorOption.BufferOnly:
-                        return BufferSelectionConfiguration.BufferOnly;
-                    case BufferSelectorOption.BufferAndWater:
-                        return BufferSelectionConfiguration.BufferAndWater;
-                    case BufferSelectorOption.BufferAndReagent:
-                        return BufferSelectionConfiguration.BufferAndReagent;
-                    case BufferSelectorOption.BufferReagentAndWater:
-                        return BufferSelectionConfiguration.BufferReagentAndWater;
+                    case BufferSelectorOption.A:
+                        return BufferSelectionConfiguration.A;
+                    case BufferSelectorOption.Ab:
+                        return BufferSelectionConfiguration.AB;
+                    case BufferSelectorOption.Abc:
+                        return BufferSelectionConfiguration.ABC;
+                    case BufferSelectorOption.Abcd:
+                        return BufferSelectionConfiguration.ABCD;
                     default:
-                        return BufferSelectionConfiguration.BufferOnly;
+                        return BufferSelectionConfiguration.A;
                 }
             }
         }
@@ -70,16 +69,16 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // BufferBottle for any position it does not recognise.
                 switch (_methodBuilderRuntimePredictor.UseBufferPosition)
                 {
-                    case BufferPosition.BufferBottle:
-                        return BufferSelection.BufferBottle;
-                    case BufferPosition.ReagentBottle:
-                        return BufferSelection.ReagentBottle;
-                    case BufferPosition.WaterBottle:
-                        return BufferSelection.WaterBottle;
-                    case BufferPosition.EmptyBottle:
-                        return BufferSelection.EmptyBottle;
+                    case BufferPosition.A:
+                        return BufferSelection.A;
+                    case BufferPosition.B:
+                        return BufferSelection.B;
+                    case BufferPosition.C:
+                        return BufferSelection.C;
+                    case BufferPosition.D:
+                        return BufferSelection.D;
                     default:
-                        return BufferSelection.BufferBottle;
+                        return BufferSelection.A;
                 }
             }
             set
@@ -88,17 +87,17 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // selections.
                 switch (value)
                 {
-                    case BufferSelection.BufferBottle:
-                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.BufferBottle;
+                    case BufferSelection.A:
+                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.A;
                         break;
-                    case BufferSelection.ReagentBottle:
-                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.ReagentBottle;
+                    case BufferSelection.B:
+                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.B;
                         break;
-                    case BufferSelection.WaterBottle:
-                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.WaterBottle;
+                    case BufferSelection.C:
+                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.C;
                         break;
-                    case BufferSelection.EmptyBottle:
-                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.EmptyBottle;
+                    case BufferSelection.D:
+                        _methodBuilderRuntimePredictor.UseBufferPosition = BufferPosition.D;
                         break;
                     default:
                         throw new ArgumentOutOfRangeException("value",value,null);
@@ -176,7 +175,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         
         public bool SupportBufferSelector
         {
-            get { return _controlSoftware.Buffer.SelectorOption != BufferSelectorOption.NoConfiguration; }
+            get { return _controlSoftware.Buffer.SelectorOption != BufferSelectorOption.None; }
         }
 
         public bool IsBufferSelectionAllowed
@@ -187,7 +186,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // "!BufferSelection" marker and the run has not started yet.
                 return
                     (InstrumentActivityListItem.QueueManager.GetInstrumentActivityParametersMethodRun().MdlMethod.Contains("!BufferSelection") &&
-                    InstrumentActivityListItem.State == InstrumentActivityRequestState.NotStarted);
+                    InstrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired);
             }
         }
 
@@ -335,7 +334,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             using (var controlService = new ControlService(_assayManager.GetSecurityHandlerConnectionString()))
             {
                 // The final argument is true whenever any service mode is active.
-                var ok = _assayManager.SaveRunDialog(dalRun,controlService,_controlSoftware.ServiceMode != ServiceModeType.Off);
+                var ok = _assayManager.SaveRunDialog(dalRun,controlService,_controlSoftware.ServiceMode != ServiceModeLevel.None);
                 if (ok)
                 {
                     // These values are copied back only after the dialog succeeds; the code treats
@@ -399,8 +398,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 {
                     return methodName;
                 }
-                if (!(InstrumentActivityListItem.ActionType == RunTypeEnumeration.SingleCycleKinetics || InstrumentActivityListItem.ActionType ==  RunTypeEnumeration.FullKinetics || 
-                     InstrumentActivityListItem.ActionType == RunTypeEnumeration.Fischer ))
+                if (!(InstrumentActivityListItem.ActionType == RunTypeEnumeration.MethodBuilder || InstrumentActivityListItem.ActionType ==  RunTypeEnumeration.Mdl || 
+                     InstrumentActivityListItem.ActionType == RunTypeEnumeration.Griffin ))
                 {
                     return methodName;
                 }
@@ -466,10 +465,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 var details = String.Empty;
                 switch (InstrumentActivityListItem.ActionType)
                 {
-                    case RunTypeEnumeration.SingleCycleKinetics:
-                    case RunTypeEnumeration.FullKinetics:
-                    case RunTypeEnumeration.Fischer:
-                    case RunTypeEnumeration.MethodQueue:
+                    case RunTypeEnumeration.MethodBuilder:
+                    case RunTypeEnumeration.Mdl:
+                    case RunTypeEnumeration.Griffin:
+                    case RunTypeEnumeration.Immobilization:
                         {
                             var runParameters = InstrumentActivityListItem.QueueManager.GetInstrumentActivityParametersMethodRun();
                             if (runParameters == null)
@@ -548,7 +547,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         public bool CanSendToInstrument()
         {
             
-            IsPasswordEnabled = (InstrumentActivityListItem.State == InstrumentActivityRequestState.NotStarted);
+            IsPasswordEnabled = (InstrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired);
             RaisePropertyChanged(() => IsPasswordEnabled);
             if (!IsPasswordEnabled)
             {
@@ -556,7 +555,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 _password = new SecureString();
                 RaisePropertyChanged(() => Password);
             }
-            return ((InstrumentActivityListItem.State == InstrumentActivityRequestState.NotStarted ) &&
+            return ((InstrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired ) &&
                     (!IsPublished || Password.Length > 0));
         }
 
@@ -567,7 +566,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         /// </summary>
         public void CreateRunAndSendToInstrument()
         {
-            if (InstrumentActivityListItem.State != InstrumentActivityRequestState.NotStarted)
+            if (InstrumentActivityListItem.State != InstrumentActivityRequestState.UserActionRequired)
             {
                 return;
             }
@@ -610,7 +609,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                     }
                 }
                 
-                if (result1.Result == InstrumentActivityRequestResult.ResultType.Failure)
+                if (result1.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
                     ValidationViewModel.HeaderText = (result1.ErrorText);
                     ValidationViewModel.IsOpen = true;

@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 string result = "Set flow cell temperature";
                 // Only SetRackPositionTemperature is treated as the sample compartment, and every
                 // other action type is titled as a flow cell action.
-                if (_instrumentActivityListItem.ActionType == RunTypeEnumeration.SetRackPositionTemperature)
+                if (_instrumentActivityListItem.ActionType == RunTypeEnumeration.SetTrayTemperature)
                 {
                     result = "Set sample compartment temperature";
                 }
@@ -84,7 +84,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // The text is kept as typed, while the parsed integer goes into
                 // TargetTemperatureInt, which is the value actually sent.
                 SetViewModelIntProperty(value, out _targetTemperatureString, () => TargetTemperature,
-                    v => TargetTemperatureInt = v, ValidateTemperature, selectText: true);
+                    v => TargetTemperatureInt = v, ValidateTemperature, shallValidate: true);
                 SendToInstrumentCommand.RaiseCanExecuteChanged();
             }
         }
@@ -98,7 +98,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         {
             get
             {
-                return (_instrumentActivityListItem.State == InstrumentActivityRequestState.NotStarted);
+                return (_instrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired);
             }
         }
 
@@ -113,14 +113,14 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         /// </summary>
         public bool CanSendToInstrument()
         {
-            return ((_instrumentActivityListItem.State == InstrumentActivityRequestState.NotStarted) &&
+            return ((_instrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired) &&
                     _tempValidationDouble.Validate(TargetTemperature).IsValid);
         }
 
         public void SendToInstrument()
         {
             InstrumentActivityRequestResult result;
-            if (_instrumentActivityListItem.ActionType == RunTypeEnumeration.SetRackPositionTemperature)
+            if (_instrumentActivityListItem.ActionType == RunTypeEnumeration.SetTrayTemperature)
             {
                 // The request's action type decides which temperature is set on the instrument,
                 // and it always sends the integer form of the input.
@@ -134,7 +134,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
             }
             // On failure the error is shown and the command state is left unchanged, so the
             // operator can try again.
-            if (result.Result == InstrumentActivityRequestResult.ResultType.Failure)
+            if (result.Result == InstrumentActivityRequestResult.ResultType.Error)
             {
                 _dialogService.ShowMessageBoxError(result.ErrorText);
                 return;

@@ -8,7 +8,6 @@ using Solrato.Platform20.Common.MethodBuilder.Configuration;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Control.Common.Components.Microplate;
-using Solrato.Platform20.Control.Common.Components.Microplate.Models.Data;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.Models;
 using Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels;
 using Solrato.Platform20.Control.Interfaces;
@@ -84,22 +83,22 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         private void ProcessUserInteractionViewModel()
         {
             if (_instrumentActivityListItem == null) return;
-            if (_instrumentActivityListItem.State != InstrumentActivityRequestState.CHECKED 
-                && _instrumentActivityListItem.State != InstrumentActivityRequestState.PENDING 
-                && _instrumentActivityListItem.State != InstrumentActivityRequestState.PAUSED) return;
+            if (_instrumentActivityListItem.State != InstrumentActivityRequestState.UserActionRequired 
+                && _instrumentActivityListItem.State != InstrumentActivityRequestState.ReadyToBeSent 
+                && _instrumentActivityListItem.State != InstrumentActivityRequestState.QueueStopped) return;
 
             switch (_instrumentActivityListItem.ActionType)
             {
-                case RunTypeEnumeration.InstrumentMethodRun:
-                case RunTypeEnumeration.CalibrationRun:
-                case RunTypeEnumeration.LongTermPerformanceTestRun:
-                case RunTypeEnumeration.LifetimeManagementRun:
+                case RunTypeEnumeration.Mdl:
+                case RunTypeEnumeration.MethodBuilder:
+                case RunTypeEnumeration.Immobilization:
+                case RunTypeEnumeration.Griffin:
                     CreateUserInteractionViewModelMethod();
                     break;
-                case RunTypeEnumeration.SetAnalysisTemperatureRun:
+                case RunTypeEnumeration.SetAnalysisTemperature:
                     CreateUserInteractionViewModelSetTemperature(TemperatureType.Analysis);
                     break;
-                case RunTypeEnumeration.SetTrayTemperatureRun:
+                case RunTypeEnumeration.SetTrayTemperature:
                     CreateUserInteractionViewModelSetTemperature(TemperatureType.Tray);
                     break;
                 case RunTypeEnumeration.InteractiveRun:
@@ -107,14 +106,9 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                     break;
                 // These run types have no pending panel, so they fall through without creating
                 // one.
-                case RunTypeEnumeration.CuvetteInspectionRun:
-                case RunTypeEnumeration.ExecuteQCMRun:
-                case RunTypeEnumeration.CheckCuvetteAtDock:
-                case RunTypeEnumeration.ImmobilizationHandshake:
-                case RunTypeEnumeration.ExecuteQCMRunSeq1K:
-                case RunTypeEnumeration.ExecuteQCMRunSeq1Hcl:
+                case RunTypeEnumeration.ToolDriver:
                     break;
-                case RunTypeEnumeration.CheckpointImmobilizationRun:
+                case RunTypeEnumeration.ImmobilizationCheckpoint:
                     CreateUserInteractionViewModelImmobilizationCheckpoint();
                     break;
             }
@@ -261,7 +255,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         /// <summary>
         /// Trays can be rearranged only while the request is CHECKED.
         /// </summary>
-        public bool TrayPositionEnabled { get { return _instrumentActivityListItem.State == InstrumentActivityRequestState.CHECKED; } }
+        public bool TrayPositionEnabled { get { return _instrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired; } }
         [CanBeNull]
         public HotelPresentation.ViewModels.TrayViewModel TrayViewModel { get; }
 
@@ -466,7 +460,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         /// <summary>
         /// Swapping needs two shelves and a request that is still CHECKED.
         /// </summary>
-        public bool CanSwitchPositions => InstrumentActivityListItem.State == InstrumentActivityRequestState.CHECKED && !_isSingleShelf;
+        public bool CanSwitchPositions => InstrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired && !_isSingleShelf;
 
         private void SwitchPositions()
         {

@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         {
             // A tray can be dragged only while the request is CHECKED and drag-and-drop is not
             // locked.
-            return _instrumentActivityListItem != null && _instrumentActivityListItem.State == InstrumentActivityRequestState.CHECKED && !IsDragAndDropLocked;
+            return _instrumentActivityListItem != null && _instrumentActivityListItem.State == InstrumentActivityRequestState.UserActionRequired && !IsDragAndDropLocked;
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.Defines;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.Control.Interfaces.IInstrumentAlert;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentStatusPanel.ViewModels
 {
@@ -134,7 +133,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
             // Blocks on the task's Result until the request finishes. Only the switched-off result
             // opens the failure popup; other results are not reported here.
             var resultType = _controlSoftware.StartStandby("0").Result;
-            if (resultType == InstrumentActivityRequestResult.ResultType.SystemSwtichedOffFromInstrumentSoftware)
+            if (resultType == InstrumentActivityRequestResult.ResultType.Error)
             {
                 ValidationViewModel.HeaderText = "Failed to start standby mode.";
                 ValidationViewModel.IsOpen = true;
@@ -145,7 +144,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
         {
             // Standby needs both a normal chip state and standby enabled, so both the chip and
             // standby events refresh this check.
-            return _controlSoftware.ChipState == ChipState.Normal && StandbyEnabled;
+            return _controlSoftware.ChipState == ChipState.Docked && StandbyEnabled;
         }
 
         private void AddControlSoftwareEventListners()

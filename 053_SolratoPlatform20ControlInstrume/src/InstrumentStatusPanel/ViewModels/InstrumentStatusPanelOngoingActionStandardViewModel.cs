@@ -8,7 +8,6 @@ using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrumentActivity;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.Control.Interfaces.WaitForTemperature;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentStatusPanel.ViewModels
 {
@@ -176,8 +175,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
                 var multiStepListItem = listItem as InstrumentActivityQueuedRequestMultiStep;
                 if (multiStepListItem != null)
                 {
-                    if (multiStepListItem.MultiStepState == MultiStepActivityState.WaitingForInput
-                     || multiStepListItem.MultiStepState == MultiStepActivityState.UserInputFinished)
+                    if (multiStepListItem.MultiStepState == MultiStepActivityState.UserInputRequired
+                     || multiStepListItem.MultiStepState == MultiStepActivityState.Running)
                     {
                         // While the temperature wait is active the wait message must stay in the
                         // header, so only the remembered activity is updated. If
@@ -197,29 +196,29 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
                         StatusHeader = string.Format(CultureInfo.CurrentCulture, "Aborting {0}...", multiStepListItem.Name);
                     }
 
-                    if (multiStepListItem.State == InstrumentActivityRequestState.Washing)
+                    if (multiStepListItem.State == InstrumentActivityRequestState.AbortingWashing)
                     {
                         StatusHeader = string.Format(CultureInfo.CurrentCulture, "Washing after abort of {0}...", multiStepListItem.Name);
                     }
 
-                    if (multiStepListItem.State == InstrumentActivityRequestState.ChangingSolutions)
+                    if (multiStepListItem.State == InstrumentActivityRequestState.ChangingAllSolutions)
                     {
                         StatusHeader = string.Format(CultureInfo.CurrentCulture, "Changing solutions after {0}...", multiStepListItem.Name);
                     }
 
-                    if (multiStepListItem.MultiStepState == MultiStepActivityState.WaitingForInput)
+                    if (multiStepListItem.MultiStepState == MultiStepActivityState.UserInputRequired)
                     {
                         StatusText = "Waiting for user input";
                     }
 
-                    if (multiStepListItem.MultiStepState == MultiStepActivityState.UserInputFinished)
+                    if (multiStepListItem.MultiStepState == MultiStepActivityState.Running)
                     {
                         StatusText = string.Empty;
                     }
 
                     // Done or Aborted ends tracking, so a later end of the temperature wait cannot
                     // show this activity as running again.
-                    if (multiStepListItem.MultiStepState == MultiStepActivityState.Done || multiStepListItem.MultiStepState == MultiStepActivityState.Aborted)
+                    if (multiStepListItem.MultiStepState == MultiStepActivityState.Completed || multiStepListItem.MultiStepState == MultiStepActivityState.Aborted)
                     {
                         StatusHeader = "Action completed";
                         StatusText = string.Empty;
@@ -252,12 +251,12 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
                         StatusHeader = string.Format(CultureInfo.CurrentCulture, "Aborting {0}...", listItem.Name);
                     }
 
-                    if (listItem.State == InstrumentActivityRequestState.Washing)
+                    if (listItem.State == InstrumentActivityRequestState.AbortingWashing)
                     {
                         StatusHeader = string.Format(CultureInfo.CurrentCulture, "Washing after abort of {0}...", listItem.Name);
                     }
 
-                    if (listItem.State == InstrumentActivityRequestState.ChangingSolutions)
+                    if (listItem.State == InstrumentActivityRequestState.ChangingAllSolutions)
                     {
                         StatusHeader = string.Format(CultureInfo.CurrentCulture, "Changing solutions after of {0}...", listItem.Name);
                     }

@@ -250,7 +250,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
         {
             // Blocks the calling thread on .Result until the request finishes. Only the Failed
             // result shows an error.
-            if (_controlSoftware.StartStandby("0").Result == InstrumentActivityRequestResult.ResultType.Failed)
+            if (_controlSoftware.StartStandby("0").Result == InstrumentActivityRequestResult.ResultType.Error)
             {
                 _dialogService.ShowMessageBoxError("Failed to restart standby mode.");
             }
@@ -263,7 +263,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
 
         private void StopStandby()
         {
-            if (_controlSoftware.StopStandby().Result == InstrumentActivityRequestResult.ResultType.Failed)
+            if (_controlSoftware.StopStandby().Result == InstrumentActivityRequestResult.ResultType.Error)
             {
                 _dialogService.ShowMessageBoxError("Failed to stop standby mode.");
             }
@@ -321,7 +321,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
                     {
                         return "Starting standby flow...";
                     }
-                    case Interfaces.Defines.StandbyState.Stopping:
+                    case Interfaces.Defines.StandbyState.Ending:
                     {
                         return "Stopping standby flow...";
                     }

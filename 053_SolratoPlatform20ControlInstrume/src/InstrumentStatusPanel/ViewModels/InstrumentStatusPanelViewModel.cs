@@ -11,11 +11,9 @@ using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.Instrument.Models;
-using Solrato.Platform20.Common.Loader;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.GxP;
 using Solrato.Platform20.Common.SecurityManagement;
-using Solrato.Platform20.Common.SecurityManagement.BusinessRules;
 using Solrato.Platform20.Common.Enumerations;
 using Solrato.Platform20.Common.Notifications;
 using Solrato.Platform20.Common.Formatting;
@@ -27,6 +25,8 @@ using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
 using Solrato.Platform20.Control.ApplicationManagement;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
+using ConnectionState = Solrato.Platform20.Control.Interfaces.Defines.ConnectionState;
+using Solrato.Platform20.Control.Interfaces.Navigation;
 
 namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentStatusPanel.ViewModels
 {
@@ -66,14 +66,14 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
 
             switch (option)
             {
-                case BufferSelectorOption.One:
-                    return position == BufferPosition.PositionA;
-                case BufferSelectorOption.Two:
-                    return position == BufferPosition.PositionA || position == BufferPosition.PositionB;
-                case BufferSelectorOption.Three:
-                    return position == BufferPosition.PositionA || position == BufferPosition.PositionB || position == BufferPosition.PositionC;
+                case BufferSelectorOption.A:
+                    return position == BufferPosition.A;
+                case BufferSelectorOption.Ab:
+                    return position == BufferPosition.A || position == BufferPosition.B;
+                case BufferSelectorOption.Abc:
+                    return position == BufferPosition.A || position == BufferPosition.B || position == BufferPosition.C;
                 // Four accepts every position, since None has already returned false above.
-                case BufferSelectorOption.Four:
+                case BufferSelectorOption.Abcd:
                     return true;
                 // Any option not listed here, including Default, makes every position unavailable.
                 default:
@@ -92,15 +92,15 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
             // The collection is rebuilt only when its shape does not match the option: four
             // entries A to D for any selector option, or one None entry for Default. If the shape
             // already fits, the existing view models are kept and only their status changes.
-            if (bufferModels.Count != 4 && option != BufferSelectorOption.Default)
+            if (bufferModels.Count != 4 && option != BufferSelectorOption.None)
             {
                 bufferModels.Clear();
-                foreach (var position in new[] { BufferPosition.PositionA, BufferPosition.PositionB, BufferPosition.PositionC, BufferPosition.PositionD })
+                foreach (var position in new[] { BufferPosition.A, BufferPosition.B, BufferPosition.C, BufferPosition.D })
                 {
                     bufferModels.Add(new BufferBottleStatusInfoViewModel(position));
                 }
             }
-            else if (bufferModels.Count != 1 && option == BufferSelectorOption.Default)
+            else if (bufferModels.Count != 1 && option == BufferSelectorOption.None)
             {
                 bufferModels.Clear();
                 bufferModels.Add(new BufferBottleStatusInfoViewModel(BufferPosition.None));
@@ -111,17 +111,17 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
             // always CurrentlyUsed.
             foreach (BufferBottleStatusInfoViewModel bufferModel in bufferModels)
             {
-                if (option == BufferSelectorOption.Default)
+                if (option == BufferSelectorOption.None)
                 {
-                    bufferModel.BufferBottleStatus = Common.Instrument.Models.BufferBottleStatus.CurrentlyUsed;
+                    bufferModel.BufferBottleStatus = BufferBottleStatus.CurrentlyUsed;
                 }
                 else if (IsBufferPositionAvailable(bufferModel.BufferPosition, option))
                 {
-                    bufferModel.BufferBottleStatus = bufferPosition == bufferModel.BufferPosition ? Common.Instrument.Models.BufferBottleStatus.PositionSelected : Common.Instrument.Models.BufferBottleStatus.Activated;
+                    bufferModel.BufferBottleStatus = bufferPosition == bufferModel.BufferPosition ? BufferBottleStatus.CurrentlyUsed : BufferBottleStatus.ActivatedNotCurrentlyUsed;
                 }
                 else
                 {
-                    bufferModel.BufferBottleStatus = Common.Instrument.Models.BufferBottleStatus.Inactivated;
+                    bufferModel.BufferBottleStatus = BufferBottleStatus.Inactivated;
                 }
             }
         }
@@ -130,6 +130,32 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
         /// Update the current buffer identifier.
         /// </summary>
         /// <param name="bufferName">The current name of the selected buffer.</param>
+        public InstrumentStatusPanelViewModel(IControlSoftware controlSoftware, IDialogService dialogService, ApplicationManager applicationManager,
+            NotificationManager notificationManager, IErrorReport errorReport, IServiceFactory serviceFactory)
+        {
+            _controlSoftware = controlSoftware;
+            _dialogService = dialogService;
+            _applicationManager = applicationManager;
+            _notificationManager = notificationManager;
+            _serviceFactory = serviceFactory;
+            _connectionStateFaultedNotificationHandler = new InstrumentConnectionStateNotificationHandler(string.Empty, string.Empty, errorReport);
+            _standbyOngoingStates = new[] { StandbyState.Starting, StandbyState.Running, StandbyState.Ending };
+            _statusStandardViewModel = new InstrumentStatusPanelOngoingActionStandardViewModel(controlSoftware);
+            _statusIdleViewModel = new InstrumentStatusPanelOngoingActionIdleViewModel(controlSoftware);
+            _statusStandbyViewModel = new InstrumentStatusPanelOngoingActionStandbyViewModel(controlSoftware, dialogService);
+            _currentOngoingActionStatusViewModel = _statusIdleViewModel;
+            ViewChipInfoCommand = new DelegateCommand(OpenChipInfo, CanOpenChipInfo);
+            OpenHotelDoorCommand = new DelegateCommand(OpenHotelDoor, CanOpenHotelDoor);
+            BufferBottleViewModels = new ObservableCollection<BufferBottleStatusInfoViewModel>();
+            UpdateBufferPositionState(BufferBottleViewModels, _controlSoftware.Buffer.Position, _controlSoftware.Buffer.SelectorOption);
+            UpdateBufferName(_controlSoftware.Buffer.RunningBufferName);
+
+            AddControlSoftwareEventListners();
+            HandleStandbyStateChanged();
+            HandleConnectionStateChanged();
+            UpdateAllControls();
+        }
+
         private void UpdateBufferName(string bufferName)
         {
             // Null or whitespace names become empty, so they compare equal in the setter and raise
@@ -164,22 +190,22 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
                 // States not listed here leave the text empty.
                 switch (_controlSoftware.ConnectionState)
                 {
-                    case ConnectionState.ConnectionSucceeded:
+                    case ConnectionState.Online:
                         retval = "Instrument online";
                         break;
                     case ConnectionState.NotConnected:
                         retval = "Instrument offline";
                         break;
-                    case ConnectionState.Disconnected:
+                    case ConnectionState.Offline:
                         retval = "No instrument connected";
                         break;
                     case ConnectionState.Initiating:
                         retval = "Initiating instrument...";
                         break;
-                    case ConnectionState.Connecting:
+                    case ConnectionState.Loading:
                         retval = "Loading instrument...";
                         break;
-                    case ConnectionState.ConnectionFaulted:
+                    case ConnectionState.Faulted:
                         retval = "Instrument connection failure";
                         break;
                 }
@@ -230,7 +256,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
         {
             // The actual temperature is shown with one decimal. The target is rounded to a whole
             // number in brackets.
-            get { return string.Format(CultureInfo.CurrentCulture, "{0}", _controlSoftware.Instrument.AnalysisTemperature.WithOneDecimal()); }
+            get { return string.Format(CultureInfo.CurrentCulture, "{0}", Formatter.WithOneDecimal(_controlSoftware.Instrument.AnalysisTemperature)); }
         }
 
         public string AnalysisTargetTemperature
@@ -241,7 +267,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
 
         public string TrayTemperature
         {
-            get { return string.Format(CultureInfo.CurrentCulture, "{0}", _controlSoftware.Instrument.TrayTemperature.WithOneDecimal()); }
+            get { return string.Format(CultureInfo.CurrentCulture, "{0}", Formatter.WithOneDecimal(_controlSoftware.Instrument.TrayTemperature)); }
         }
 
         public string TrayTargetTemperature
@@ -451,11 +477,11 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
             // The multi-step test must stay first. Its running states come from MultiStepState,
             // not from State.
             if (listItem is Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue.InstrumentActivityQueuedRequestMultiStep multiStepItem &&
-                (multiStepItem.MultiStepState == MultiStepActivityState.PauseProceedIssued ||
-                 multiStepItem.MultiStepState == MultiStepActivityState.PauseIssued ||
-                 multiStepItem.MultiStepState == MultiStepActivityState.ResumeIssued ||
-                 multiStepItem.MultiStepState == MultiStepActivityState.StartIssued ||
-                 multiStepItem.MultiStepState == MultiStepActivityState.StartQueued))
+                (multiStepItem.MultiStepState == MultiStepActivityState.Running ||
+                 multiStepItem.MultiStepState == MultiStepActivityState.UserInputRequired ||
+                 multiStepItem.MultiStepState == MultiStepActivityState.Aborting ||
+                 multiStepItem.MultiStepState == MultiStepActivityState.AbortingWashing ||
+                 multiStepItem.MultiStepState == MultiStepActivityState.ChangingAllSolutions))
             {
                 _currentlyRunningActivity = listItem;
                 CurrentOngoingActionStatusViewModel = _statusStandardViewModel;
@@ -463,10 +489,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
             }
 
             if (listItem is InstrumentActivityQueuedRequest &&
-                 (listItem.State == InstrumentActivityRequestState.Executing ||
-                 listItem.State == InstrumentActivityRequestState.BeingRequested ||
-                 listItem.State == InstrumentActivityRequestState.BeingCanceled ||
-                 listItem.State == InstrumentActivityRequestState.BeingReassigned))
+                 (listItem.State == InstrumentActivityRequestState.Running ||
+                 listItem.State == InstrumentActivityRequestState.RequestSentToInstrument ||
+                 listItem.State == InstrumentActivityRequestState.Aborting ||
+                 listItem.State == InstrumentActivityRequestState.AbortingWashing))
             {
                 _currentlyRunningActivity = listItem;
                 CurrentOngoingActionStatusViewModel = _statusStandardViewModel;
@@ -500,7 +526,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
             }
 
             Notification notification;
-            if (_controlSoftware.ConnectionState == ConnectionState.ConnectionFaulted)
+            if (_controlSoftware.ConnectionState == ConnectionState.Faulted)
             {
                 // Cancel before adding again so the heading and description reflect the latest
                 // initialization errors, not those of an earlier fault.
@@ -581,7 +607,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
             // Only a Faulted result is reported to the user. Other results are not acted on here.
             var request = _controlSoftware.OpenHotelDoor();
 
-            if (request.Result == InstrumentActivityRequestResult.ResultType.Faulted)
+            if (request.Result == InstrumentActivityRequestResult.ResultType.Error)
             {
                 _dialogService.ShowMessageBoxError("Failed to open the hotel door.");
             }
@@ -594,13 +620,13 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
 
         public void ChangeIllumination()
         {
-            InstrumentActivityQueuedRequest request =
+            InstrumentActivityRequestResult request =
                 _controlSoftware.SampleCompartmentLightOn ? _controlSoftware.TurnSampleCompartmentLightOff()
                                                                             : _controlSoftware.TurnSampleCompartmentLightOn();
 
             // Only a Faulted result shows an error. The property change raised by the caller then
             // shows whatever state the instrument reports.
-            if (request.Result == InstrumentActivityRequestResult.ResultType.Faulted)
+            if (request.Result == InstrumentActivityRequestResult.ResultType.Error)
             {
                 _dialogService.ShowMessageBoxError("Failed to change the illumination status.");
             }
