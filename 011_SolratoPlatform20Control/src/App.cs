@@ -24,6 +24,7 @@ namespace Solrato.Platform20.Control
     using Solrato.Platform20.Common.SecurityManagement.Exceptions;
     using Solrato.Platform20.Common.SecurityManagement.Navigation;
     using Solrato.Platform20.Control.Properties;
+    using ApplicationInfo = Solrato.Platform20.Common.ApplicationInfo;
     using ActionHistorySettings = Solrato.Platform20.Common.ActionHistory.Settings;
 
     public partial class App : Application
@@ -81,9 +82,8 @@ namespace Solrato.Platform20.Control
                         + " is already running applications on your machine. Please run as that user.");
                 }
 
-                var defaultLicenseManager = LicenseManagerFactory.LoadConfigurationOrEmulatedInDebug(
-                    LicenseConfiguration.LicenseConfigFileLocation,
-                    false);
+                var defaultLicenseManager = LicenseConfiguration.FromFileOrDefaultOnError(
+                    LicenseConfiguration.LicenseConfigFileLocation);
 
                 var databaseConnection = SecurityHandler.GetDatabaseSettingsFromFileAndArgs();
 
@@ -130,8 +130,7 @@ namespace Solrato.Platform20.Control
                     Current.MainWindow = (Window)ShellFactory.CreateShellView(
                         _session.SessionInfo,
                         new Navigator(
-                            _session.SessionInfo.Database.ConnectionStringSettings,
-                            _session.SessionInfo.User),
+                            _session.SessionInfo.Database.ConnectionStringSettings),
                         _dialogService,
                         exceptionHandler,
                         logger,

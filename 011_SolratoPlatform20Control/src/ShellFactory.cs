@@ -36,6 +36,7 @@ namespace Solrato.Platform20.Control
     using Solrato.Platform20.DAL.Data.Service;
     using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
     using Solrato.Platform20.DAL.Entity.Models;
+    using Instrument = Solrato.Platform20.Control.InstrumentManagement.Instrument;
     using Viking.Pipeline;
     using static Viking.Pipeline.PipelineCore;
 
@@ -196,7 +197,7 @@ namespace Solrato.Platform20.Control
                 griffinServiceHost,
                 new IMdlPrerunner[]
                 {
-                    configurationLoader.MethodBuilderInstrumentConfiguration.GetValue().GetConfiguration(InstrumentType.Solrato4000).MdlCommandConfiguration,
+                    configurationLoader.MethodBuilderInstrumentConfiguration.GetValue().GetConfiguration(InstrumentType.Solrato8K).MdlCommandConfiguration,
                     configurationLoader.MethodBuilderInstrumentConfiguration.GetValue().GetConfiguration(InstrumentType.SolratoT200).MdlCommandConfiguration,
                 });
 
@@ -277,7 +278,7 @@ namespace Solrato.Platform20.Control
                 ecosystem.TryConnectSession(
                     licenseManager,
                     databaseConnection,
-                    SecurityHandler.GetClientVersionFromAppConfig(ClientType.Client));
+                    SecurityHandler.GetClientVersionFromAppConfig(ClientType.Control));
 
             // A failed attempt rethrows its stored error so the caller's catch blocks handle it by
             // type.
@@ -306,7 +307,7 @@ namespace Solrato.Platform20.Control
         {
             var mapper = new LicenseToFeatureMapper(ControlLicenseDefinitions.GetLicenseDefinitions());
             return new FeatureManager(
-                mapper.FeaturesOfLicenses(checkedOutLicenses),
+                mapper.FeaturesOfLicenses(checkedOutLicenses.Select(l => l.License)),
                 mapper);
         }
 

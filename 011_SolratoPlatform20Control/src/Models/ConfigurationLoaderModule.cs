@@ -13,7 +13,6 @@ using Solrato.Platform20.Control.Common.Configuration;
 using Solrato.Platform20.Common.RecoverableErrors;
 using Solrato.Platform20.DAL.Entity.Models;
 using Viking.Pipeline;
-using Viking.Pipeline.Patterns;
 
 namespace Solrato.Platform20.Control.Models
 {
@@ -141,8 +140,8 @@ namespace Solrato.Platform20.Control.Models
             var methodBuilderConfigurations = new Dictionary<InstrumentType, MethodBuilderConfiguration>();
             var errorMessagesPerInstrument = new Dictionary<InstrumentType, string>();
 
-            // Only option-free setups get a method-editor configuration, and SolratoT200 and
-            // Endeavour never get one of their own.
+            // Only option-free setups get a method-editor configuration, and SolratoT200 never
+            // gets one of its own.
             var supportedConfigurations = systemConfigurations.AvailableConfigurations.Where(SystemConfigurationIsValidForMethodBuidler);
 
             foreach (var configuration in supportedConfigurations)
@@ -163,16 +162,6 @@ namespace Solrato.Platform20.Control.Models
                 errors.AddError(errorMessage, Severity.Error);
                 }
 
-            // Endeavour has no configuration of its own, so it reuses the Solrato8K one when that
-            // exists.
-            if (!methodBuilderConfigurations.ContainsKey(InstrumentType.Endeavour))
-            {
-                if (methodBuilderConfigurations.ContainsKey(InstrumentType.Solrato8K))
-                {
-                    methodBuilderConfigurations.Add(InstrumentType.Endeavour,
-                        methodBuilderConfigurations[InstrumentType.Solrato8K]);
-                }
-            }
             return errors.Build<IMethodBuilderConfigurations>(
                new Platform20.Common.MethodBuilderModel.Visitor.MethodBuilderConfigurations(methodBuilderConfigurations));
         }
@@ -181,7 +170,6 @@ namespace Solrato.Platform20.Control.Models
         {
             return configuration != null
                    && configuration.InstrumentTypeEnum != InstrumentType.SolratoT200
-                   && configuration.InstrumentTypeEnum != InstrumentType.Endeavour
                    && !configuration.Options.Any();
         }
 
@@ -228,14 +216,14 @@ namespace Solrato.Platform20.Control.Models
         private static IReadOnlyDictionary<InstrumentDescriptor, IMethodBuilderInstrumentDefinition> MethodBuilderDefinitions { get; }
             = new Dictionary<InstrumentDescriptor, IMethodBuilderInstrumentDefinition>()
             {
-                { new InstrumentDescriptor(instrumentFamily: "Solrato8K", Array.Empty<string>()), Series8Definition.Instance },
-                { new InstrumentDescriptor(instrumentFamily: "Solrato8K+", Array.Empty<string>()), Series8Definition.Instance },
-                { new InstrumentDescriptor(instrumentFamily: "UNOBase", Array.Empty<string>()), Series1Definition.Instance },
-                { new InstrumentDescriptor(instrumentFamily: "UNOMedium", Array.Empty<string>()), Series1Definition.Instance },
-                {new InstrumentDescriptor(instrumentFamily: "UNOPlus", Array.Empty<string>()), Series1Definition.Instance },
-                { new InstrumentDescriptor(instrumentFamily: "Solrato1K", Array.Empty<string>()), Series1Definition.Instance },
-                { new InstrumentDescriptor(instrumentFamily: "Solrato1K+", Array.Empty<string>()), Series1Definition.Instance },
-                { new InstrumentDescriptor(instrumentFamily: "Solrato1S+", Array.Empty<string>()), Series1Definition.Instance },
+                { new InstrumentDescriptor(instrumentName: "Solrato8K", Array.Empty<string>()), Series8Definition.Instance },
+                { new InstrumentDescriptor(instrumentName: "Solrato8K+", Array.Empty<string>()), Series8Definition.Instance },
+                { new InstrumentDescriptor(instrumentName: "UNOBase", Array.Empty<string>()), Series1Definition.Instance },
+                { new InstrumentDescriptor(instrumentName: "UNOMedium", Array.Empty<string>()), Series1Definition.Instance },
+                {new InstrumentDescriptor(instrumentName: "UNOPlus", Array.Empty<string>()), Series1Definition.Instance },
+                { new InstrumentDescriptor(instrumentName: "Solrato1K", Array.Empty<string>()), Series1Definition.Instance },
+                { new InstrumentDescriptor(instrumentName: "Solrato1K+", Array.Empty<string>()), Series1Definition.Instance },
+                { new InstrumentDescriptor(instrumentName: "Solrato1S+", Array.Empty<string>()), Series1Definition.Instance },
             };
 
         /// <summary>

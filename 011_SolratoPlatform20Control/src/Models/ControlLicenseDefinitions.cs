@@ -37,18 +37,12 @@ namespace Solrato.Platform20.Control.Models
         {
             // Declared as License and cast to SolratoLicense when the definition is built, so
             // both enums must hold a matching member for the cast to mean the same license.
-            const License license = License.BaseFeature;
+            const License license = License.BasePackage;
             var features = new List<Feature>
                                {
                                    new LicenseFeature(license), 
-                                   new BaseFeature(BaseFeatureValue.BaseFeature),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.DiscoveryStudy),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.ManualStudyRuns),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.SaveMethodRun),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.ContinueMethodRun),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.BaseFeature),
-                                   new ControlActionFeature(ControlActionFeatureValue.AdvancedNavigation),
-                                   new ControlActionFeature(ControlActionFeatureValue.Maintenance)
+                                   new BaseFeature(BaseFeatureValue.Base),
+                                   new MethodBuilderFeature(MethodBuilderFeatureValue.Base)
         
                                };
             
@@ -56,11 +50,11 @@ namespace Solrato.Platform20.Control.Models
         }
 
         /// <summary>
-        /// The Integrity license unlocks nothing beyond its own LicenseFeature.
+        /// The GxP package license unlocks nothing beyond its own LicenseFeature.
         /// </summary>
         private static LicenseDefinition CreateGxpLicenseDefinition()
         {
-            const License license = License.Integrity;
+            const License license = License.GxpPackage;
             var features = new List<Feature>
                                {
                                    new LicenseFeature(license)
@@ -70,11 +64,11 @@ namespace Solrato.Platform20.Control.Models
 
         private static LicenseDefinition CreateEpitopeBinningLicenseDefinition()
         {
-            const License license = License.EpitopeBinning;
+            const License license = License.EpitopeBinningPackage;
             var features = new List<Feature>
                                {
                                    new LicenseFeature(license),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.BinningStudy)
+                                   new MethodBuilderFeature(MethodBuilderFeatureValue.EpitopeBinningSetup)
                                };
             return new LicenseDefinition((SolratoLicense)license, features);
         }
@@ -93,37 +87,32 @@ namespace Solrato.Platform20.Control.Models
         }
 
         /// <summary>
-        /// Named Extended here but bound to License.KineticsAnalysis; it adds the extended
-        /// concentration series options, for single and multi cycle.
+        /// Named Extended here but bound to License.ExtendedPackage; this version has no
+        /// extended concentration series features, so it unlocks only its own LicenseFeature.
         /// </summary>
         private static LicenseDefinition CreateExtendedLicenseDefinition()
         {
-            const License license = License.KineticsAnalysis;
+            const License license = License.ExtendedPackage;
             var features = new List<Feature>
                                {
-                                   new LicenseFeature(license),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.ExtendedConcentrationSeriesInMultiCycle),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.ExtendedConcentrationSeries)
+                                   new LicenseFeature(license)
                                };
             return new LicenseDefinition((SolratoLicense)license, features);
         }
 
         private static LicenseDefinition CreateConcentrationAnalysisLicenseDefinition()
         {
-            const License license = License.ConcentrationAnalysis;
+            const License license = License.ConcentrationAnalysisPackage;
             var features = new List<Feature>
                                {
-                                   new LicenseFeature(license),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.ConcentrationAnalysisInMultiCycle),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.ConcentrationAnalysis),
-                                   new MethodBuilderFeature(MethodBuilderFeatureValue.AffinityAnalysis)
+                                   new LicenseFeature(license)
                                };
             return new LicenseDefinition((SolratoLicense)license, features);
         }
 
         private static LicenseDefinition CreateMachineLearningLicenseDefinition()
         {
-            const License license = License.R3000MachineLearning;
+            const License license = License.MachineLearning;
             // Starts with its own LicenseFeature plus log collection, then takes over the Extended
             // features below.
             var features = new List<Feature> { new LicenseFeature(license), new MachineLearningLoggingFeature(MachineLearningLoggingFeatureValue.CollectLogs) };
@@ -131,7 +120,7 @@ namespace Solrato.Platform20.Control.Models
             // Machine learning requires explicitly the Extended license, so should be included
             var extendedDefinition = CreateExtendedLicenseDefinition();
             // The Extended LicenseFeature is filtered out so holding this license grants the
-            // Extended method builder features without also reporting the KineticsAnalysis license
+            // Extended method builder features without also reporting the ExtendedPackage license
             // itself as held.
             features.AddRange(extendedDefinition.Features.Where(f => !(f is LicenseFeature)));
             return new LicenseDefinition((SolratoLicense)license, features);

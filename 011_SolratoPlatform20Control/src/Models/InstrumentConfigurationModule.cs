@@ -24,10 +24,10 @@ namespace Solrato.Platform20.Control.Models
             AllMethodBuilderConfigurations = allMethodBuilderConfigurations ?? throw new ArgumentNullException(nameof(allMethodBuilderConfigurations));
             CurrentlyConnectedInstrument = currentlyConnectedInstrument ?? throw new ArgumentNullException(nameof(currentlyConnectedInstrument));
 
-            // UnknownInstrument is turned into null so downstream lookups treat it like no
+            // No instrument is turned into null so downstream lookups treat it like no
             // instrument; the equality check stops a new descriptor with the same type from
             // re-running the configuration lookups.
-            CurrentlyConnectedInstrumentType = CurrentlyConnectedInstrument.UnaryOperation("Get instrument type enum from instrument descriptor", connected => connected.InstrumentTypeEnum != InstrumentType.UnknownInstrument ? connected.InstrumentTypeEnum : (InstrumentType?)null)
+            CurrentlyConnectedInstrumentType = CurrentlyConnectedInstrument.UnaryOperation("Get instrument type enum from instrument descriptor", connected => connected != InstrumentDescriptor.NoInstrument ? connected.InstrumentTypeEnum : (InstrumentType?)null)
                                                                            .WithEqualityCheck()
                                                                            .WithCache();
 

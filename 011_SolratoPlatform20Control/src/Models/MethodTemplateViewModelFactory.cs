@@ -7,29 +7,28 @@ namespace Solrato.Platform20.Control.Models
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
-    using Common.Help;
+    using Platform20.Common.Help;
     using Control.Interfaces.Navigation;
     using Control.MethodBuilderPresentation;
-    using Common.MethodBuilderModel.Models;
-    using Common.AssayManagement.Business.AssayManager;
-    using Common.DialogService;
-    using Common.Resources.Exceptions;
-    using Common.ExceptionManagement;
+    using Platform20.Common.MethodBuilderModel.Models;
+    using Platform20.Common.AssayManagement.Business.AssayManager;
+    using Platform20.Common.DialogService;
+    using Platform20.Common.Resources.Exceptions;
+    using Platform20.Common.ExceptionManagement;
     using Control.Immobilization.ViewModels;
-    using Common.MethodBuilderModel.Templates;
-    using Common.Positioning;
-    using Common.AssayManagement.Interfaces;
-    using DAL.Entity.Models.MDLEditor;
+    using Platform20.Common.Positioning;
+    using Platform20.Common.AssayManagement.Interfaces;
     using Control.MDLEditor.ViewModels;
-    using Common.LicenseManager;
+    using Platform20.Common.LicenseManager;
     using Control.MethodBuilderPresentation.Gxp;
     using Interfaces;
     using Control.MethodBuilderModel;
+    using Control.Common;
     using MethodBuilderPresentation.ViewModels;
     using Interfaces.MultiSystem;
     using Instruments.Series8.Views;
     using Instruments.Series1.Views;
-    using MethodBuilderModel.Visitor;
+    using Platform20.Common.MethodBuilderModel.Visitor;
 
     public class MethodTemplateViewModelFactory
     {
@@ -41,8 +40,8 @@ namespace Solrato.Platform20.Control.Models
         private readonly AssayManager _assayManager;
         private readonly IDialogService _dialogService;
         private readonly IControlSoftware _controlSoftware;
-        private readonly Common.Logging.ILogHandler _logHandler;
-        private readonly Common.SecurityManagement.SolratoSessionInfo _session;
+        private readonly Platform20.Common.Logging.ILogHandler _logHandler;
+        private readonly Platform20.Common.SecurityManagement.SolratoSessionInfo _session;
         private readonly IInstrument _instrument;
         private readonly IMethodsSupportedInstrumentTypeCheckCallBack _methodOpenCallBack;
         public MethodTemplateViewModelFactory(IHelpManager help,
@@ -53,8 +52,8 @@ namespace Solrato.Platform20.Control.Models
             AssayManager assayManager,
             IDialogService dialogService,
             IControlSoftware controlSoftware,
-            Common.Logging.ILogHandler logHandler,
-            Common.SecurityManagement.SolratoSessionInfo session,
+            Platform20.Common.Logging.ILogHandler logHandler,
+            Platform20.Common.SecurityManagement.SolratoSessionInfo session,
             IInstrument instrument,
             IMethodsSupportedInstrumentTypeCheckCallBack methodOpenCallBack)
         {
@@ -81,7 +80,7 @@ namespace Solrato.Platform20.Control.Models
                 // MDL editor methods return before the GxP licence, role and instrument type
                 // checks, and they need no parsed method model. PrepareMethod leaves the model
                 // null for them.
-                if (method.MethodTemplateType == MethodTemplateType.MdlEditorMethod)
+                if (method.MethodTemplateType == MethodTemplateType.Mdl)
                 {
                     return new MdlEditorMethodViewModel(method, controlService, mainNavigationControl, _assayManager, _controlSoftware, _dialogService, _mdlPrerunnerProvider);
                 }
@@ -92,12 +91,12 @@ namespace Solrato.Platform20.Control.Models
                 var editMode = gxpInfo.IsPublishedMethod || _session.HasRole("SolratoGxPdeveloper") || _session.HasRole("SolratoGxPadministrator");
                 if (gxpInfo.IsPublishedMethod && !_session.HasLicense(SolratoLicense.GxP))
                 {
-                    throw new FeatureNotAvailableException("You must have a GxP license active to open published methods.");
+                    throw new InvalidOperationException("You must have a GxP license active to open published methods.");
                 }
 
                 // Only these two template types go through the supported-type check. A false
                 // result returns null, and the caller gets no editor rather than an exception.
-                if (method.MethodTemplateType == MethodTemplateType.Immobilization || method.MethodTemplateType == MethodTemplateType.MethodBuilder)
+                if (method.MethodTemplateType == MethodTemplateType.Immobilization || method.MethodTemplateType == MethodTemplateType.MethodRun)
                 {
                     if (!CheckSupportedInstrumentTypes(method))
                     {
@@ -108,7 +107,7 @@ namespace Solrato.Platform20.Control.Models
                 // A template without a supported-type list is treated as valid for every family.
                 // If the listed types span no single family, the result is None, and that is
                 // rejected below.
-                var families = method.SupportedInstrumentTypes?.Select(t => t.InstrumentType).ToInstrumentTypeFamily() ?? InstrumentTypeFamily.All;
+                var families = method.SupportedInstrumentTypes?.Select(t => t.InstrumentType).ToInstrumentTypeFamily() ?? InstrumentTypeFamily.Solrato8Needle;
 
                 if (families == InstrumentTypeFamily.None)
                 {
@@ -118,13 +117,14 @@ namespace Solrato.Platform20.Control.Models
                 var (activeConfigurations, flowSystemProvider, _) = CreateActiveConfigurations(instrumentTypeSettings, families);
 
                 // First() throws when the instrument type settings include no type of this family.
-                // The S1 volume wrapper and the editor's system configuration come from that first
-                // included configuration only, so the order of IncludedInstrumentTypes decides
-                // which one is used.
+                // The command configuration wrapper and the editor's system configuration come from
+                // that first included configuration only, so the order of IncludedInstrumentTypes
+                // decides which one is used.
                 var firstConfiguration = activeConfigurations.Included.First();
                 var instrumentConfiguration = firstConfiguration.MethodBuilderInstrumentConfiguration;
                 var systemConfiguration = firstConfiguration.SystemConfiguration;
-                methodModel.S1VolumeConfigurationWrapper = new S1VolumeConfigurationWrapper(instrumentConfiguration.CommandConfiguration.SPositionConfiguration, instrumentConfiguration.VolumeCalculator);
+                methodModel.InstrumentCommandConfigurationWrapper.InstrumentCommandConfiguration = instrumentConfiguration.CommandConfiguration;
+                methodModel.InstrumentCommandConfigurationWrapper.VolumeCalculator = instrumentConfiguration.VolumeCalculator;
 
                 switch (method.MethodTemplateType)
                 {
@@ -134,13 +134,13 @@ namespace Solrato.Platform20.Control.Models
                         // GetImmobilizationMethod; a plain method model throws
                         // InvalidCastException here.
                         return new ImmobilizationMainViewModel(systemConfiguration.ImmobilizationChemistryConfiguration, method,
-                            (Common.MethodBuilderModel.Models.Immobilization.ImmobilizationMethod)methodModel, controlService, mainNavigationControl,
+                            (Platform20.Common.MethodBuilderModel.Models.Immobilization.ImmobilizationMethod)methodModel, controlService, mainNavigationControl,
                             instrumentConfiguration.ImmobilizationMdlGenerator, _help, editMode,
                             gxpInfo, _controlSoftware, _assayManager, _dialogService, _logHandler,
                             _session, _instrument, instrumentTypeSettings,
                             systemConfiguration, activeConfigurations, flowSystemProvider);
 
-                    case MethodTemplateType.MethodBuilder:
+                    case MethodTemplateType.MethodRun:
 
                         return new MethodBuilderMainViewModel(method, methodModel, controlService,
                             _dialogService, mainNavigationControl, _help, _modularizationFactory, editMode, gxpInfo,
@@ -182,7 +182,7 @@ namespace Solrato.Platform20.Control.Models
             methodModel = null;
             switch (method.MethodTemplateType)
             {
-                case MethodTemplateType.MdlEditorMethod:
+                case MethodTemplateType.Mdl:
                     {
                         return true;
                     }
@@ -191,7 +191,7 @@ namespace Solrato.Platform20.Control.Models
                         methodModel = GetMethodFromXml(method.Definition, method.MethodTemplateType);
                         return true;
                     }
-                case MethodTemplateType.MethodBuilder:
+                case MethodTemplateType.MethodRun:
                     {
                         methodModel = GetMethodFromXml(method.Definition, method.MethodTemplateType);
                         // Stored definitions may lack positioning settings or control solutions.
@@ -235,14 +235,14 @@ namespace Solrato.Platform20.Control.Models
         {
             Method methodModel = null;
 
-            if (methodTemplateType == MethodTemplateType.MethodBuilder)
+            if (methodTemplateType == MethodTemplateType.MethodRun)
             {
-                methodModel = Common.MethodBuilderModel.Models.PersistHandler.GetMethod(methodDefinition);
+                methodModel = Platform20.Common.MethodBuilderModel.Models.PersistHandler.GetMethod(methodDefinition);
             }
 
             if (methodTemplateType == MethodTemplateType.Immobilization)
             {
-                methodModel = Common.MethodBuilderModel.Models.PersistHandler.GetImmobilizationMethod(methodDefinition);
+                methodModel = Platform20.Common.MethodBuilderModel.Models.PersistHandler.GetImmobilizationMethod(methodDefinition);
             }
             return methodModel;
         }
@@ -260,7 +260,7 @@ namespace Solrato.Platform20.Control.Models
             var excludedSystemConfigurations = excludedTypes.Select(t => _fullSystemConfigurations.GetConfigurationWithoutOptions(t)).ToList();
 
             // Any family other than Series1, All included, uses the Series8 view model factories.
-            var viewModelFactories = instrumentTypeFamily == InstrumentTypeFamily.Series1
+            var viewModelFactories = instrumentTypeFamily == InstrumentTypeFamily.Solrato1Needle
                 ? Solrato1SeriesViewModelFactories.Instance as IViewModelFactories
                 : Series8ViewModelFactories.Instance;
 

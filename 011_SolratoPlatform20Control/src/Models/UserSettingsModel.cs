@@ -15,7 +15,7 @@ namespace Solrato.Platform20.Control.Models
     public class UserSettingsModel
     {
         private readonly Func<bool> _anyMethodsOpenFunctionDelegate;
-        private readonly IServiceFactory _serviceFactory;
+        private readonly string _connectionString;
         private readonly Guid _userId;
         private readonly IInstrumentTypesUpdatedCallBack? _instrumentTypesUpdatedCallBack;
 
@@ -25,12 +25,12 @@ namespace Solrato.Platform20.Control.Models
         public IInstrumentBasedHelpSelection InstrumentBasedHelpSelection => _instrumentTypeSettings;
         public bool AnyInstrumentTypeSelected => _instrumentTypeSettings.AnyInstrumentTypeSelected();
 
-        public UserSettingsModel(Func<bool> anyMethodsOpenFunctionDelegate, IServiceFactory serviceFactory, Guid userId,
+        public UserSettingsModel(Func<bool> anyMethodsOpenFunctionDelegate, string connectionString, Guid userId,
             IInstrumentTypesUpdatedCallBack? instrumentTypesUpdatedCallBack)
         {
             _instrumentTypesUpdatedCallBack = instrumentTypesUpdatedCallBack;
             _anyMethodsOpenFunctionDelegate = anyMethodsOpenFunctionDelegate;
-            _serviceFactory = serviceFactory;
+            _connectionString = connectionString;
             _userId = userId;
 
             // Starts empty; nothing is loaded until RefreshUserSettingsFromDatabase is called.
@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Control.Models
 
         private IEnumerable<InstrumentType> GeInstrumentTypeSettings()
         {
-            using var context = _serviceFactory.CreateUserSettingsService();
+            using var context = new UserSettingsService(_connectionString);
             var user = context.GetUserWithInstrumentTypeSettings(_userId);
             // The query is materialised by the caller with ToList, so it must run before the
             // context created above is disposed.
@@ -88,7 +88,7 @@ namespace Solrato.Platform20.Control.Models
 
         private void SaveInstrumentTypeSettings()
         {
-            using var context = _serviceFactory.CreateUserSettingsService();
+            using var context = new UserSettingsService(_connectionString);
             var user = context.GetUserWithInstrumentTypeSettings(_userId);
             // All stored types are replaced with the current selection, so the database ends up
             // matching the in-memory settings exactly.
@@ -110,20 +110,20 @@ namespace Solrato.Platform20.Control.Models
 
             // For each family, a type is added only when every type already included sorts below
             // the needed one, including when none is included.
-            var oneNeedleInstrumentType = GetNeededInstrumentType(usedInstrumentTypes, InstrumentTypeFamilies.SolratoSeries1InstrumentTypes.ToList());
+            var oneNeedleInstrumentType = GetNeededInstrumentType(usedInstrumentTypes, InstrumentTypeFamily.Solrato1Needle.ToInstrumentTypes().ToList());
 
-            var oneNeedleInstrumentTypes = _instrumentTypeSettings.IncludedInstrumentTypes(InstrumentTypeFamily.Series1); 
+            var oneNeedleInstrumentTypes = _instrumentTypeSettings.IncludedInstrumentTypes(InstrumentTypeFamily.Solrato1Needle); 
 
-            if(oneNeedleInstrumentType != InstrumentType.Undefined && oneNeedleInstrumentTypes.All(x => x < oneNeedleInstrumentType))
+            if(oneNeedleInstrumentType != InstrumentType.NotSupported && oneNeedleInstrumentTypes.All(x => x < oneNeedleInstrumentType))
             {
                 instrumentTypesToAdd.Add(oneNeedleInstrumentType);
             }
 
-            var eightNeedleInstrumentType = GetNeededInstrumentType(usedInstrumentTypes, InstrumentTypeFamilies.SolratoSeries8InstrumentTypes.ToList());
+            var eightNeedleInstrumentType = GetNeededInstrumentType(usedInstrumentTypes, InstrumentTypeFamily.Solrato8Needle.ToInstrumentTypes().ToList());
 
-            var eightNeedleInstrumentTypes = _instrumentTypeSettings.IncludedInstrumentTypes(InstrumentTypeFamily.Series8); 
+            var eightNeedleInstrumentTypes = _instrumentTypeSettings.IncludedInstrumentTypes(InstrumentTypeFamily.Solrato8Needle); 
             
-            if (eightNeedleInstrumentType != InstrumentType.Undefined && eightNeedleInstrumentTypes.All(x => x < eightNeedleInstrumentType))
+            if (eightNeedleInstrumentType != InstrumentType.NotSupported && eightNeedleInstrumentTypes.All(x => x < eightNeedleInstrumentType))
             {
                 instrumentTypesToAdd.Add(eightNeedleInstrumentType);
             }
@@ -147,11 +147,11 @@ namespace Solrato.Platform20.Control.Models
                 }
             }
 
-            // Returns Undefined when no entry holds a type of this family, so no type is added for
+            // Returns NotSupported when no entry holds a type of this family, so no type is added for
             // it.
             if (!foundInstrumentTypes.Any())
             {
-                return InstrumentType.Undefined;
+                return InstrumentType.NotSupported;
             }
 
             return minInstrumentType;

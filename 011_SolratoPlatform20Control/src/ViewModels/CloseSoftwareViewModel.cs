@@ -105,7 +105,7 @@ namespace Solrato.Platform20.Control.ViewModels
             // When starting fails, the dialog stays open and no result is set, so the user can
             // retry or choose another button.
             var activity = _standbyStarter.StartStandby();
-            if (activity.State == InstrumentActivityState.StartFailed)
+            if (activity.State == InstrumentActivityState.Failed)
             {
                 _dialogService.ShowMessageBox(this, "Standby failed to start. This may occur if standby is already about to start or stop." + Environment.NewLine + "Please try to start standby again.", DialogButton.OK, DialogImage.Warning);
                 return;
@@ -161,9 +161,9 @@ namespace Solrato.Platform20.Control.ViewModels
         public bool ShowStandbyWarning { get { return StandbyIsNotRunning || AskToRestartStandby; } }
 
         /// <summary>
-        /// Both Running and Start count as running; every other state counts as not running.
+        /// Both Running and Starting count as running; every other state counts as not running.
         /// </summary>
-        private bool StandbyIsNotRunning { get { return _standbyState != StandbyState.Running && _standbyState != StandbyState.Start; } }
+        private bool StandbyIsNotRunning { get { return _standbyState != StandbyState.Running && _standbyState != StandbyState.Starting; } }
 
         public string StandbyMessage
         { 

@@ -1,5 +1,3 @@
-using Solrato.Platform20.Resources;
-
 namespace Solrato.Platform20.Control.ViewModels
 {
     /// <summary>

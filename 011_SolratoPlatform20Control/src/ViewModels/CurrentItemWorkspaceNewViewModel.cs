@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Control.ViewModels
                 _folderMethods = value;
                 // This setter filters only by service mode, not by instrument family. GxP
                 // templates are hidden unless in service mode.
-                ShownFolderMethods = !IsServiceMode ? _folderMethods.Where(methodTemplate => methodTemplate.MethodTemplateType != MethodTemplateType.Gxp).ToList() : _folderMethods;
+                ShownFolderMethods = !IsServiceMode ? _folderMethods.Where(methodTemplate => !methodTemplate.ServiceModeRequired).ToList() : _folderMethods;
                 RaisePropertyChanged(() => ShownFolderMethods);
             }
         }
@@ -224,57 +224,57 @@ namespace Solrato.Platform20.Control.ViewModels
         {
             // When disconnected, the choice comes from settings alone. Multiple families take
             // precedence over the single-family flags.
-            if (_controlSoftware.Instrument.ConnectionState != Solrato.Platform20.Control.Interfaces.Defines.ConnectionState.Connected)
+            if (_controlSoftware.Instrument.ConnectionState != Solrato.Platform20.Control.Interfaces.Defines.ConnectionState.Online)
             {
                 // If Multiple treat as Solrato 8 for backwards compatibliity
                 if (IsMultipleInstrumentFamilies)
                 {
                     // The backing field is written directly to avoid the setter refiltering a
                     // second time.
-                    _instrumentFamilyChoice = InstrumentTypeFamily.Solrato8;
-                    UpdateShownFolderMethods(InstrumentTypeFamily.Solrato8);
+                    _instrumentFamilyChoice = InstrumentTypeFamily.Solrato8Needle;
+                    UpdateShownFolderMethods(InstrumentTypeFamily.Solrato8Needle);
                     return;
                 }
                 if (_instrumentTypeSettings.Is1NeedleFamily)
                 {
-                    _instrumentFamilyChoice = InstrumentTypeFamily.Solrato1;
-                    UpdateShownFolderMethods(InstrumentTypeFamily.Solrato1);
+                    _instrumentFamilyChoice = InstrumentTypeFamily.Solrato1Needle;
+                    UpdateShownFolderMethods(InstrumentTypeFamily.Solrato1Needle);
                     return;
                 }
                 if (_instrumentTypeSettings.Is8NeedleFamily)
                 {
-                    _instrumentFamilyChoice = InstrumentTypeFamily.Solrato8;
-                    UpdateShownFolderMethods(InstrumentTypeFamily.Solrato8);
+                    _instrumentFamilyChoice = InstrumentTypeFamily.Solrato8Needle;
+                    UpdateShownFolderMethods(InstrumentTypeFamily.Solrato8Needle);
                     return;
                 }
             }
             else
             {
-                // A connected instrument of Default or Undefined type prefers the 8-needle family.
+                // A connected instrument of Prototype or NotSupported type prefers the 8-needle family.
                 // A known type prefers the 1-needle family. If neither flag is set, the previous
                 // choice is kept.
                 if (_controlSoftware.Instrument.CurrentInstrument.Type ==
-                    InstrumentType.Default || _controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.Undefined)
+                    InstrumentType.Prototype || _controlSoftware.Instrument.CurrentInstrument.Type == InstrumentType.NotSupported)
                 {
                     // If multiple nofamilychoice we default to Solrato 8
                     if (_instrumentTypeSettings.Is8NeedleFamily)
                     {
-                        _instrumentFamilyChoice = InstrumentTypeFamily.Solrato8;
+                        _instrumentFamilyChoice = InstrumentTypeFamily.Solrato8Needle;
                     }
                     else if(_instrumentTypeSettings.Is1NeedleFamily)
                     {
-                        _instrumentFamilyChoice = InstrumentTypeFamily.Solrato1;
+                        _instrumentFamilyChoice = InstrumentTypeFamily.Solrato1Needle;
                     }
                 }
                 else
                 {
                     if (_instrumentTypeSettings.Is1NeedleFamily)
                     {
-                        _instrumentFamilyChoice = InstrumentTypeFamily.Solrato1;
+                        _instrumentFamilyChoice = InstrumentTypeFamily.Solrato1Needle;
                     }
                     else if (_instrumentTypeSettings.Is8NeedleFamily)
                     {
-                        _instrumentFamilyChoice = InstrumentTypeFamily.Solrato8;
+                        _instrumentFamilyChoice = InstrumentTypeFamily.Solrato8Needle;
                     }
                 }
 
@@ -389,15 +389,15 @@ namespace Solrato.Platform20.Control.ViewModels
             // A template with no supported instrument types never matches any family and is not
             // shown.
             var methodsForInstrumentType = _folderMethods.Where(x => IsSupportedByInstrumentFamily(x, instrumentTypeFamily));
-            ShownFolderMethods = !IsServiceMode ? methodsForInstrumentType.Where(methodTemplate => methodTemplate.MethodTemplateType != MethodTemplateType.Gxp).ToList() : methodsForInstrumentType;
+            ShownFolderMethods = !IsServiceMode ? methodsForInstrumentType.Where(methodTemplate => !methodTemplate.ServiceModeRequired).ToList() : methodsForInstrumentType;
             RaisePropertyChanged(() => ShownFolderMethods);
         }
 
         /// <summary>
         /// Only the Instructed and ServiceApprove levels count as service mode.
         /// </summary>
-        private bool IsServiceMode => _controlSoftware.ServiceMode == ServiceModeLevel.Instructed ||
-                                      _controlSoftware.ServiceMode == ServiceModeLevel.ServiceApprove;
+        private bool IsServiceMode => _controlSoftware.ServiceMode == ServiceModeLevel.Service ||
+                                      _controlSoftware.ServiceMode == ServiceModeLevel.Internal;
 
         public IEnumerable<MethodTemplate> ShownFolderMethods { get; private set; }
 

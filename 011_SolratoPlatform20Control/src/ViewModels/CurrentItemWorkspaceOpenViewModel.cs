@@ -27,12 +27,12 @@ namespace Solrato.Platform20.Control.ViewModels
 		private readonly IControlSoftware _controlSoftware;
 
 		/// <summary>
-		/// This has the same service-mode rule as the New workspace: only the Instructed and
-		/// ServiceApprove levels count.
+		/// This has the same service-mode rule as the New workspace: only the Service and
+		/// Internal levels count.
 		/// </summary>
 		private bool IsServiceMode =>
-			_controlSoftware.ServiceMode == ServiceModeLevel.Instructed ||
-			_controlSoftware.ServiceMode == ServiceModeLevel.ServiceApprove;
+			_controlSoftware.ServiceMode == ServiceModeLevel.Service ||
+			_controlSoftware.ServiceMode == ServiceModeLevel.Internal;
 
 		/// <summary>
 		/// Gets the view model name
@@ -51,10 +51,10 @@ namespace Solrato.Platform20.Control.ViewModels
 		/// <param name="showMethodCallback">The MethodChart activator.</param>
 		/// <param name="itemsToShow">Specifies what items to display in the workspace.</param>
 #pragma warning disable S107
-		public CurrentItemWorkspaceOpenViewModel(FolderTypeMode folderType, IShowMethodCallback showMethodCallback, AssayManager.GxPItemsMode itemsToShow, IUserPermissions userPermissions,
+		public CurrentItemWorkspaceOpenViewModel(FolderTypeMode folderType, IShowMethodCallback showMethodCallback, GxPItemsMode itemsToShow, IUserPermissions userPermissions,
 			ILogHandler logHandler, IControlSoftware controlSoftware, AssayManager assayManager, IDialogService dialogService, IProgressService progressService,
 			SolratoSessionInfo session, IProcedureSignatureStarter procedureSignatureStarter, bool isGxP)
-			: base(null, logHandler)
+			: base(null, CreateServiceLocator(dialogService, logHandler))
 #pragma warning restore S107
 		{
 			_controlSoftware = controlSoftware;
@@ -70,6 +70,14 @@ namespace Solrato.Platform20.Control.ViewModels
 			// The folder view's flag is pushed on each mode change so it can show or hide items
 			// that depend on service mode.
 			_folderContent.IsServiceMode = IsServiceMode;
+		}
+
+		private static IServiceLocator CreateServiceLocator(IDialogService dialogService, ILogHandler logHandler)
+		{
+			var serviceLocator = new InjectableServiceLocator();
+			serviceLocator.Add(dialogService);
+			serviceLocator.Add(logHandler);
+			return serviceLocator;
 		}
 
 		public void LoadListsWithData()

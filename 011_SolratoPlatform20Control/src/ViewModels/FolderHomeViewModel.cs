@@ -131,7 +131,7 @@ namespace Solrato.Platform20.Control.ViewModels
                   progressService,
                   session,
                   null,
-                  GxPItemsMode.All,
+                  GxPItemsMode.BothNormalAndGxP,
                   null,
                   procedureSignatureStarter,
                   false)
@@ -281,7 +281,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
         public void LoadListsWithData()
         {
-            FolderTreeViewModel.UpdateAndInvalidateTree();
+            FolderTreeViewModel.RefreshTreeAndFolderItems();
         }
 
         private void PopulateFolderItemsViewModels(FolderTypeMode mode)
@@ -400,7 +400,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
                     if (_folderTreeService != null)
                     {
-                        _folderTreeService.Dispose();
+                        (_folderTreeService as IDisposable)?.Dispose();
                         // Set to null so that later code sees that the service is gone.
                         _folderTreeService = null;
                     }

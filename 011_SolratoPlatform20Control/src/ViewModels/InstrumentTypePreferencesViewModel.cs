@@ -102,11 +102,11 @@ public class InstrumentTypePreferencesViewModel : PropertyChangedNotifier, IDisp
 
     private void SetPropertyValues(IInstrumentTypeSettings instrumentTypeSettings)
     {
-        IsSolrato1K = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.Solrato1000);
-        IsSolrato1KPlus = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.Solrato1000Plus);
+        IsSolrato1K = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.Solrato1K);
+        IsSolrato1KPlus = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.Solrato1KPlus);
         IsSolrato1SPlus = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.Solrato1SPlus);
-        Is8KBase = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.SolratoXBase);
-        Is8KPlus = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.SolratoXPlus);
+        Is8KBase = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.Solrato8K);
+        Is8KPlus = instrumentTypeSettings.SelectedInstrumentTypes.Any(x => x == InstrumentType.Solrato8KPlus);
     }
 
     /// <summary>
@@ -238,15 +238,15 @@ public class InstrumentTypePreferencesViewModel : PropertyChangedNotifier, IDisp
     {
         var selectedInstrumentTypes = new List<InstrumentType>();
 
-        if (IsSolrato1K) selectedInstrumentTypes.Add(InstrumentType.Solrato1000);
+        if (IsSolrato1K) selectedInstrumentTypes.Add(InstrumentType.Solrato1K);
 
-        if (IsSolrato1KPlus) selectedInstrumentTypes.Add(InstrumentType.Solrato1000Plus);
+        if (IsSolrato1KPlus) selectedInstrumentTypes.Add(InstrumentType.Solrato1KPlus);
 
         if (IsSolrato1SPlus) selectedInstrumentTypes.Add(InstrumentType.Solrato1SPlus);
 
-        if (Is8KBase) selectedInstrumentTypes.Add(InstrumentType.SolratoXBase);
+        if (Is8KBase) selectedInstrumentTypes.Add(InstrumentType.Solrato8K);
 
-        if (Is8KPlus) selectedInstrumentTypes.Add(InstrumentType.SolratoXPlus);
+        if (Is8KPlus) selectedInstrumentTypes.Add(InstrumentType.Solrato8KPlus);
 
         return selectedInstrumentTypes;
     }

@@ -276,11 +276,11 @@ namespace Solrato.Platform20.Control.ViewModels
             bool isUserGxPUserOnly = isUserGxPUser && !(isUserGxPDeveloper || isUserGxPAdministrator);
             bool isUserGxPAdministratorOnly = isUserGxPAdministrator && !(isUserGxPDeveloper || isUserGxPUser);
 
-            SecurityHandlerUserPermissions userPermissions = new SecurityHandlerUserPermissions(session.User);
+            Platform20.Common.SecurityManagement.Interfaces.IUserPermissions userPermissions = new SessionUserPermissions(session.User);
             // The lambda is only evaluated later, because MethodsViewModel is assigned further
             // down. It must not be invoked before the MethodsViewModel assignment in this
             // constructor has run.
-            UserSettingsModel userSettingModel = new UserSettingsModel(() => MethodsViewModel.MethodItems.Any(), serviceFactory, session.User.UserId, instrumentTypesUpdatedCallBack);
+            UserSettingsModel userSettingModel = new UserSettingsModel(() => MethodsViewModel.MethodItems.Any(), session.Database.ConnectionString, session.User.UserId, instrumentTypesUpdatedCallBack);
             userSettingModel.RefreshUserSettingsFromDatabase();
             InstrumentTypeSettings = userSettingModel.InstrumentTypeSettings;
 
@@ -308,7 +308,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
             var modularizationFactory = new MethodBuilderPresentation.ModularizationFactory(featureManager);
 
-            InstrumentControlViewModel = new InstrumentControlViewModel(ControlSoftware, notificationManager, this, logHandler, dialogService, assayManager, applicationManager, help, instrumentConfigurations.GetConfiguration(InstrumentType.cSeries).CommandConfiguration, errorReport, this, zoom, session, navigator, commonViewModelManager, serviceFactory, connectedInstrumentConfiguration, modularizationFactory.AvailableInjectionTypesAnalyteCommand(), featureManager, runMethodTemplateProvider);
+            InstrumentControlViewModel = new InstrumentControlViewModel(ControlSoftware, notificationManager, this, logHandler, dialogService, assayManager, applicationManager, help, instrumentConfigurations.GetConfiguration(InstrumentType.Solrato8K).CommandConfiguration, errorReport, this, zoom, session, navigator, commonViewModelManager, serviceFactory, connectedInstrumentConfiguration, modularizationFactory.AvailableInjectionTypesAnalyteCommand(), featureManager, runMethodTemplateProvider);
 
             ResultDetailsProvider resultDetailsProvider = new ResultDetailsProvider(serviceFactory);
 
@@ -317,30 +317,30 @@ namespace Solrato.Platform20.Control.ViewModels
             // The two flags are derived from roles. Creation of new items is withheld from
             // GxP-user-only users. The last flag is true unless the user has the GxP user or GxP
             // administrator role, although the developer role makes it true again.
-            MethodsViewModel = new MethodsViewModel(this, _methodTemplateViewModelFactory, help, new CurrentItemWorkspaceNewViewModel(this, _methodTemplateViewModelFactory, notificationManager, featureManager, controlSoftware, session, InstrumentTypeSettings), new CurrentItemWorkspaceOpenViewModel(FolderTypeMode.Methods, this, GxPItemsMode.ShowAll, userPermissions, logHandler, controlSoftware, assayManager, dialogService, progressService, session, signingModel, SecurityHandler.User.HasGxPRole), this, !isUserGxPUserOnly, !(isUserGxPUser || isUserGxPAdministrator) || isUserGxPDeveloper, userPermissions, assayManager, InstrumentTypeSettings, controlSoftware, dialogService, session);
+            MethodsViewModel = new MethodsViewModel(this, _methodTemplateViewModelFactory, help, new CurrentItemWorkspaceNewViewModel(this, _methodTemplateViewModelFactory, notificationManager, featureManager, controlSoftware, session, InstrumentTypeSettings), new CurrentItemWorkspaceOpenViewModel(FolderTypeMode.Methods, this, GxPItemsMode.BothNormalAndGxP, userPermissions, logHandler, controlSoftware, assayManager, dialogService, progressService, session, signingModel, SecurityHandler.User.HasGxPRole), this, !isUserGxPUserOnly, !(isUserGxPUser || isUserGxPAdministrator) || isUserGxPDeveloper, userPermissions, assayManager, InstrumentTypeSettings, controlSoftware, dialogService, session);
             // GxP-user-only users see only GxP runs in the open workspace. All other users see
             // every run.
-            RunsViewModel = new RunsViewModel(this, instrumentConfigurations, methodBuilderConfigurations, help, this, this, true, userPermissions, isUserGxPUserOnly ? GxPItemsMode.ShowGxpItems : GxPItemsMode.ShowAll, zoom, new RunOpenValidator(session.User, dialogService, ControlSoftware), SecurityHandler.User.HasGxPRole, assayManager, session, navigator, controlSoftware, progressService, dialogService, logHandler, signingModel, modularizationFactory.AvailableInjectionTypesAnalyteCommand(), runMethodTemplateProvider, notificationManager);
+            RunsViewModel = new RunsViewModel(this, instrumentConfigurations, methodBuilderConfigurations, help, this, this, true, userPermissions, isUserGxPUserOnly ? GxPItemsMode.GxpOnly : GxPItemsMode.BothNormalAndGxP, zoom, new RunOpenValidator(session.User, dialogService, ControlSoftware), SecurityHandler.User.HasGxPRole, assayManager, session, navigator, controlSoftware, progressService, dialogService, logHandler, signingModel, modularizationFactory.AvailableInjectionTypesAnalyteCommand(), runMethodTemplateProvider, notificationManager);
 
             // These are the same roles that set ShowRunProcedureTab. For any other user this view
             // model stays null.
             if (SecurityHandler.HasRole("SolratoGxPuser") || SecurityHandler.HasRole("SolratoGxPdeveloper"))
             {
-                RunProcedureViewModel = new RunProcedureViewModel(this, _methodTemplateViewModelFactory, help, new CurrentItemWorkspaceOpenViewModel(FolderTypeMode.PublishedProcedure, this, GxPItemsMode.ShowAll, userPermissions, logHandler, controlSoftware, assayManager, dialogService, progressService, session, signingModel, SecurityHandler.User.HasGxPRole), assayManager, InstrumentTypeSettings, session, dialogService);
+                RunProcedureViewModel = new RunProcedureViewModel(this, _methodTemplateViewModelFactory, help, new CurrentItemWorkspaceOpenViewModel(FolderTypeMode.PublishedProcedure, this, GxPItemsMode.BothNormalAndGxP, userPermissions, logHandler, controlSoftware, assayManager, dialogService, progressService, session, signingModel, SecurityHandler.User.HasGxPRole), assayManager, InstrumentTypeSettings, session, dialogService);
             }
 
             // This one is created according to navigator permission rather than
             // ShowManageProcedureTab. The procedure navigation methods below dereference it.
             if (Navigator.IsNavigationAllowed(NavigationTarget.ShowProcedureRevisionHistory))
             {
-                ManageProceduresDisplayViewModel = new ManageProcedureViewModel(model: new ManageProcedureModel(assayManager: assayManager, session: session, isGxpModeForced: true, procedureStarter: signingModel), dialogService: dialogService, progressService: progressService, methodOpener: this,help);
+                ManageProceduresDisplayViewModel = new ManageProcedureViewModel(model: new ManageProcedureModel(assayManager: assayManager, session: session, isControlSoftwareMode: true, procedureSignatureStarter: signingModel), dialogService: dialogService, progressService: progressService, methodOpener: this,help);
             }
 
             // Created only for GxP administrators, matching ShowGxpUsersTab. Otherwise it stays
             // null.
             if (SecurityHandler.HasRole("SolratoGxPadministrator"))
             {
-                GxPUsersViewModel = new UsersViewModel(progressService);
+                GxPUsersViewModel = new UsersViewModel(session.Database.ConnectionString);
             }
                 if(ShowGxpSignaturesTab) {
                     var signingControlNavigator = new SigningControlNavigator(Navigator);
@@ -556,8 +556,8 @@ namespace Solrato.Platform20.Control.ViewModels
         public bool IsServiceMode {
             get {
                 return
-                    (ControlSoftware.ServiceMode == ServiceModeLevel.ConnectedMessageBox
-                    || ControlSoftware.ServiceMode == ServiceModeLevel.ConnectedSilent);
+                    (ControlSoftware.ServiceMode == ServiceModeLevel.Service
+                    || ControlSoftware.ServiceMode == ServiceModeLevel.Internal);
             }
         }
 
@@ -679,7 +679,7 @@ namespace Solrato.Platform20.Control.ViewModels
         {
             // The run is loaded only to find its folder. OpenRunFolder navigates and clears search
             // before the run is selected in that folder.
-            var updatedRun = ((IControlService)new ControlService(DatabaseSession.ConnectionString)).PreviewRun(runId);
+            var updatedRun = ((IControlService)new ControlService(DatabaseSession.ConnectionString)).GetWholeRunTableByTable(runId);
             OpenRunFolder(updatedRun.Folder.FolderId);
             RunsViewModel.SelectRun(runId);
         }
@@ -960,7 +960,7 @@ namespace Solrato.Platform20.Control.ViewModels
             // Existence is checked before navigating, so a deleted folder leaves the current view
             // in place. OpenMethodFolder and OpenRunFolder, by contrast, switch view first and
             // then warn.
-            if (!ManageProceduresDisplayViewModel.FolderTreeViewModel.FolderExists(folderId))
+            if (!ManageProceduresDisplayViewModel.FolderTreeViewModel.GetFoldersFlattened.Any(f => f.FolderItem.FolderId == folderId))
             {
                 _dialogService.ShowMessageBoxWarning("Failed to open the folder because it has been deleted");
                 return;
@@ -977,7 +977,7 @@ namespace Solrato.Platform20.Control.ViewModels
             MethodsViewModel.IsOpenItemActive = true;
             MethodsViewModel.OpenWorkspace.FolderContent.SearchViewModel.IsSearchActive = false;
             MethodsViewModel.OpenWorkspace.FolderContent.RemoveSearchResults();
-            if (!MethodsViewModel.OpenWorkspace.FolderContent.FolderTreeViewModel.FolderExists(folderId))
+            if (!MethodsViewModel.OpenWorkspace.FolderContent.FolderTreeViewModel.GetFoldersFlattened.Any(f => f.FolderItem.FolderId == folderId))
             {
                 _dialogService.ShowMessageBoxWarning("Failed to open the folder because it has been deleted");
                 return;
@@ -1006,38 +1006,36 @@ namespace Solrato.Platform20.Control.ViewModels
         }
 
         /// <summary>
-        /// Because this is async void, exceptions are not visible to the caller. The view is
-        /// selected before the await, and the version history is built only after the procedure has
-        /// been selected.
+        /// The view is selected first; the version history shows once the procedure is selected.
         /// </summary>
-        public async void ShowProcedureRevisionHistory(Guid procedureId)
+        public void ShowProcedureRevisionHistory(Guid procedureId)
         {
             this.MainNavigationItemSelection = MainNavigationItemSelection.ManageProcedures;
             SelectedViewModel = ManageProceduresDisplayViewModel;
-            await ManageProceduresDisplayViewModel.SelectProcedure(procedureId);
-            if (ManageProceduresDisplayViewModel.SelectedPublishedProcedure != null)
-            {
-                ManageProceduresDisplayViewModel.CreateVersionHistory(ManageProceduresDisplayViewModel.SelectedPublishedProcedure.PublishedProcedureModel);
-            }
-            else
+            SelectPublishedProcedure(procedureId);
+            if (ManageProceduresDisplayViewModel.SelectedPublishedProcedure == null)
             {
                 _dialogService.ShowMessageBoxWarning("Failed to open the procedure because it has been deleted");
             }
 
         }
 
-        public async void SelectProcedure(Guid procedureId)
+        public void SelectProcedure(Guid procedureId)
         {
             this.MainNavigationItemSelection = MainNavigationItemSelection.ManageProcedures;
-            // Revision history mode is left first, so that the plain procedure list shows the
-            // selection.
-            if (ManageProceduresDisplayViewModel.RevisionHistory != null)
-            {
-                ManageProceduresDisplayViewModel.RevisionHistory = null; // exit from revision history mode
-            }
             SelectedViewModel = ManageProceduresDisplayViewModel;
 
-            await ManageProceduresDisplayViewModel.SelectProcedure(procedureId);
+            SelectPublishedProcedure(procedureId);
+        }
+
+        /// <summary>
+        /// Selects the procedure among those the procedure view has loaded; its revision history
+        /// shows with the selection.
+        /// </summary>
+        private void SelectPublishedProcedure(Guid procedureId)
+        {
+            ManageProceduresDisplayViewModel.SelectedPublishedProcedure = ManageProceduresDisplayViewModel.PublishedProcedures?
+                .FirstOrDefault(p => p.PublishedProcedureModel?.PublishedProcedureId == procedureId);
         }
 
         /// <summary>

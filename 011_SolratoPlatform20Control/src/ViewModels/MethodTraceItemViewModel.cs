@@ -170,11 +170,11 @@ namespace Solrato.Platform20.Control.ViewModels
             // States not listed here keep the previous State value.
             switch (Model.State)
             {
-                case MethodRunTraceState.Done:
+                case MethodRunTraceState.Completed:
                     State = TraceState.Done;
                     break;
 
-                case MethodRunTraceState.None:
+                case MethodRunTraceState.NotStarted:
                     State = TraceState.NotStarted;
                     break;
 
@@ -182,7 +182,7 @@ namespace Solrato.Platform20.Control.ViewModels
                     State = TraceState.Running;
                     break;
 
-                case MethodRunTraceState.Background:
+                case MethodRunTraceState.RunningInBackground:
                     State = TraceState.Background;
                     break;
             }
@@ -197,7 +197,7 @@ namespace Solrato.Platform20.Control.ViewModels
             }
 
             // Only a finished step counts as completed; a null model counts as not completed.
-            ItemNotCompleted = !(Model.State == MethodRunTraceState.Done);
+            ItemNotCompleted = !(Model.State == MethodRunTraceState.Completed);
         }
 
         private void TraceItemStateChanged(object sender, EventArgs e)

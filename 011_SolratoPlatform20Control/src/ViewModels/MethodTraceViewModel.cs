@@ -37,12 +37,11 @@ namespace Solrato.Platform20.Control.ViewModels
             CycleMethodTraceItems = new ObservableCollection<MethodTraceItemViewModel>();
             AddMethodRunEventListners();
 
-            // When the view model is created while a method is already running, pausing or paused,
+            // When the view model is created while a method is already running,
             // the existing trace is copied in and listeners are attached at once, since
             // MethodRunStarted has already fired and will not come again for this run.
             if ((controlSoftware.MethodState == MethodState.Running) ||
-                (controlSoftware.MethodState == MethodState.Pausing) ||
-                (controlSoftware.MethodState == MethodState.Paused))
+                (controlSoftware.MethodState == MethodState.RunningAprog))
             {
                 _instrumentMethod = controlSoftware.CurrentMethod;
                 MainMethodTraceItems.Clear();

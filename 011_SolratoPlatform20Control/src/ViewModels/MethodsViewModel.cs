@@ -342,18 +342,18 @@ namespace Solrato.Platform20.Control.ViewModels
                 // UnsavedChangesExist.
                 if (MethodItems == null || MethodItems.Count == 0)
                 {
-                    response.Add(SoftwareCanCloseResponse.IsOkayToClose);
+                    response.Add(SoftwareCanCloseResponse.OK);
                     return response;
                 }
 
                 if (MethodItems.Any(method => method.MethodHasChanges()))
                 {
-                    response.Add(SoftwareCanCloseResponse.UnsavedChangesExist);
+                    response.Add(SoftwareCanCloseResponse.ModifiedMethodExist);
                 }
 
                 if (response.Count == 0)
                 {
-                    response.Add(SoftwareCanCloseResponse.IsOkayToClose);
+                    response.Add(SoftwareCanCloseResponse.OK);
                 }
 
                 return response;

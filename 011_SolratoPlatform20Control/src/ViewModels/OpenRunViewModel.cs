@@ -2,7 +2,6 @@ using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.Commands;
 using Solrato.Platform20.Common.PropertyChangedSupport;
-using Solrato.Platform20.Common.Services.Filters;
 using Solrato.Platform20.Control.Interfaces.Navigation;
 using Solrato.Platform20.DAL.Entity.Models;
 

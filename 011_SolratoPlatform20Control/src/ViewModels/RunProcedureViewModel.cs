@@ -5,9 +5,6 @@ using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Events;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.GxP.Models.Data;
-using Solrato.Platform20.Common.GxP.Models.Data.Procedure;
-using Solrato.Platform20.Common.GxP.ViewModels.ArtifactSignatures.Workflow;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.SecurityManagement;
@@ -125,7 +122,7 @@ namespace Solrato.Platform20.Control.ViewModels
                 using (var versionStatusService = new PublishedProcedureVersionStatusService(_session.Database.ConnectionString, _session.User.Username))
                 using (var publishedProcedureService = new PublishedProcedureService(_session.Database.ConnectionString))
                 {
-                    publishedVersion = publishedProcedureService.GetActivePublishedVersion(e.Item.Id, versionStatusService);
+                    publishedVersion = publishedProcedureService.GetActivePublishedVersion(e.Item.Id);
                 }
 
                 // A null active version is taken to mean the procedure was deleted elsewhere, so
@@ -133,7 +130,7 @@ namespace Solrato.Platform20.Control.ViewModels
                 if (publishedVersion == null)
                 {
                     _dialogService.ShowMessageBoxError($"Failed to open the procedure because it has been deleted by another user.{Environment.NewLine}The workspace will now be refreshed.");
-                    OpenWorkspace.FolderContent.FolderTreeViewModel.UpdateAndInvalidateTree();
+                    OpenWorkspace.FolderContent.FolderTreeViewModel.RefreshTreeAndFolderItems();
                     return;
                 }
                 // Builds a detached template from the published version so the editor never works
@@ -168,7 +165,7 @@ namespace Solrato.Platform20.Control.ViewModels
                     method?.LockAllPositionsInLockedSteps();
 
                     var item = MethodTemplateFactory.CreateMethodTemplateViewModel(methodTemplate, method, null, MainNavigationControl, _instrumentTypeSettings,
-                        new MethodTemplateGxpInfo(publishedVersion.PublishedProcedureId, publishedVersion.VersionNumber, readOnly: false, changeable: true, displayVersionNumber: true));
+                        new MethodTemplateGxpInfo(publishedVersion.PublishedProcedureId, publishedVersion.VersionNumber, userCanEditAndSaveMethod: true, userCanRunFromMethod: true, methodViewShouldBeGxpRestricted: true));
 
                     // A null view model aborts silently, and nothing has been subscribed yet, so
                     // nothing needs undoing.

@@ -11,33 +11,22 @@ using Solrato.Platform20.Common.AssayManagement.Events;
 using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.AssayManagement.ViewModels;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Common.Exceptions;
 using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.SignatureModels;
-using Solrato.Platform20.Common.GxP.SecurityManagement.Models;
 using Solrato.Platform20.Common.GxP.ViewModels;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
-using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands.CommandGroups.ReagentPreparationGroup;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
-using Solrato.Platform20.Common.MethodBuilderModel.Validation.Rules;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Notifications;
 using Solrato.Platform20.Common.Positioning.RackPositions;
 using Solrato.Platform20.Common.Resources.Components.Masthead;
-using Solrato.Platform20.Common.Resources.GxP.Entities;
-using Solrato.Platform20.Common.Resources.Transaction;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.SecurityManagement.Interfaces;
 using Solrato.Platform20.Common.SecurityManagement.Navigation;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Control.ApplicationManagement.ViewModels;
-using Solrato.Platform20.Control.Commands.Injection;
-using Solrato.Platform20.Control.Common.Common;
-using Solrato.Platform20.Control.Common.GxP.Models.ArtifactSignatures;
-using Solrato.Platform20.Control.Factories;
-using Solrato.Platform20.Control.GriffinServices.Service.RunControl;
 using Solrato.Platform20.Control.Immobilization.ViewModels;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.CycleSelector;
@@ -46,7 +35,6 @@ using Solrato.Platform20.Control.Interfaces.Items;
 using Solrato.Platform20.Control.Interfaces.Navigation;
 using Solrato.Platform20.Control.InteractiveRunBusiness;
 using Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels;
-using Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Commands.DilutionStepGroup;
 using Solrato.Platform20.Control.MDLEditor.ViewModels;
 using Solrato.Platform20.Control.Models;
 using Solrato.Platform20.Control.MethodBuilderModel;
@@ -54,6 +42,7 @@ using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels;
 using Solrato.Platform20.Control.ToolDriverPresentation.ViewModels;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
+using InjectionType = Solrato.Platform20.Common.MethodBuilderModel.Models.InjectionType;
 
 namespace Solrato.Platform20.Control.ViewModels
 {
@@ -308,7 +297,7 @@ namespace Solrato.Platform20.Control.ViewModels
       MethodBuilderInstrumentConfiguration configuration = _configurations.GetConfiguration(run.Instrument.Type);
       switch (methodTemplate.MethodTemplateType)
       {
-        case MethodTemplateType.Immobilize:
+        case MethodTemplateType.Immobilization:
           // A definition that cannot be parsed is not fatal: the immobilization view is still
           // opened, with a null method.
           ImmobilizationMethod immobilizationMethod;
@@ -327,21 +316,20 @@ namespace Solrato.Platform20.Control.ViewModels
             _navigator, _dialogService, _logHandler, _runMethodTemplateProvider, runContext.SaveService,
             immobilizationMethod);
 
-        case MethodTemplateType.Run:
-        case MethodTemplateType.ToolDriver:
+        case MethodTemplateType.Mdl:
+        case MethodTemplateType.Griffin:
           return new MdlRunViewModel(run,
             new ControlService(_session.Database.ConnectionString),
             mainNavigationControl,
             _assayManager, _help, _showMethodCallback, Zoom, _controlSoftware, _runMethodTemplateProvider,
             _dialogService, _session, _navigator, _logHandler, runContext.SaveService);
 
-        case MethodTemplateType.InteractiveRun:
+        case MethodTemplateType.Other:
           var interactiveRunScreen = PersistHandler.GetMethod(methodTemplate.Definition);
           MethodBuilderConfiguration methodBuilderConfiguration = _methodBuilderConfigurations.GetConfiguration(run.Instrument.Type);
           // The hotel has to be built on the method before the interactive model is created from
-          // it. The tray limit comes from the instrument's hotel capabilities.
-          interactiveRunScreen.CreateHotel(methodBuilderConfiguration.SystemConfiguration.RackConfiguration.RackDefinitions,
-            methodBuilderConfiguration.SystemConfiguration.Capabilities.HotelCapabilities.MaxTraysInInstrumentAtOneTime);
+          // it.
+          interactiveRunScreen.CreateHotel(methodBuilderConfiguration.SystemConfiguration.RackConfiguration.RackDefinitions);
           var interactiveRunModel = InteractiveRunModelFactory.Create(interactiveRunScreen, methodBuilderConfiguration,
             methodBuilderConfiguration.SystemConfiguration.Capabilities,
             null,
@@ -378,7 +366,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
           return runViewModel;
 
-        case MethodTemplateType.Method:
+        case MethodTemplateType.MethodRun:
           var method = PersistHandler.GetMethod(methodTemplate.Definition);
           return new MethodBuilderRunViewModel(run,
             method,

@@ -117,7 +117,7 @@ namespace Solrato.Platform20.Control.ViewModels
         public DelegateCommand ExitServiceModeCommand { get; private set; }
         private void ExitServiceMode()
         {
-            ControlSoftware.ServiceMode = ServiceModeLevel.NormalMode;
+            ControlSoftware.ServiceMode = ServiceModeLevel.None;
         }
 
         public DelegateCommand ShowMethodTrace { get; private set; }
@@ -171,9 +171,8 @@ namespace Solrato.Platform20.Control.ViewModels
         {
             get
             {
-                // Both Extended and Normal service levels count as service mode. NormalMode does
-                // not.
-                return ControlSoftware.ServiceMode == ServiceModeLevel.Extended || ControlSoftware.ServiceMode == ServiceModeLevel.Normal;
+                // Both Service and Internal levels count as service mode. None does not.
+                return ControlSoftware.ServiceMode == ServiceModeLevel.Service || ControlSoftware.ServiceMode == ServiceModeLevel.Internal;
             }
         }
 
@@ -181,10 +180,10 @@ namespace Solrato.Platform20.Control.ViewModels
         {
             get
             {
-                // Relies on the numeric order of InstrumentConnectionState: only states ranked
-                // above Connecting count, so boot errors are not offered while connecting or
+                // Relies on the numeric order of ConnectionState: only states ranked
+                // above Initiating count, so boot errors are not offered while connecting or
                 // disconnected.
-                return IsServiceMode && ControlSoftware.HasInstrumentBootErrors && ((int)ControlSoftware.ConnectionState > (int)InstrumentConnectionState.Connecting);
+                return IsServiceMode && ControlSoftware.HasInstrumentBootErrors && ((int)ControlSoftware.ConnectionState > (int)Interfaces.Defines.ConnectionState.Initiating);
             }
         }
 

@@ -42,6 +42,7 @@ using Solrato.Platform20.Control.ApplicationManagement.MethodRunRestore;
 using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.Defines;
+using ConnectionState = Solrato.Platform20.Control.Interfaces.Defines.ConnectionState;
 using Solrato.Platform20.Control.Interfaces.InstrumentDiagnostics;
 using Solrato.Platform20.Control.Interfaces.Mdl;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
@@ -241,7 +242,7 @@ namespace Solrato.Platform20.Control.ViewModels
       // administrator.
       MastheadViewModel = new MastheadViewModel(title, SignedInUserName, roles, null,
         ShowGxPHelpCommand, ShowControl1SeriesHelpCommand, ShowControl8SeriesHelpCommand, ShowSystemReportCommand, ShowAboutCommand, LockSoftwareCommand, _notificationsViewModel,
-        showNotification: true, showLockedGxpForSpecificUser: gxpMode && !_controlSoftwareRights.IsGxpAdministratorAndNoOtherRole);
+        showInstrumentStatus: true, showLockButton: gxpMode && !_controlSoftwareRights.IsGxpAdministratorAndNoOtherRole);
 
       MastheadViewModel.ZoomValueChanged += ZoomValueChanged;
 
@@ -378,9 +379,9 @@ namespace Solrato.Platform20.Control.ViewModels
       instrumentDiagnostics?.StartPrefetchingDiagnosticsFiles();
       var errorReport = new InstrumentDiagnosticsAdapter(ControlSoftware.InstrumentType, ControlSoftware.InstrumentId, instrumentDiagnostics, "Instrument");
 
-      // The hint appears for any state below Connected, which relies on the ordering of the
+      // The hint appears for any state below Online, which relies on the ordering of the
       // ConnectionState values.
-      if (displayInfoIfInstrumentNotConnected && ControlSoftware.ConnectionState < ConnectionState.Connected)
+      if (displayInfoIfInstrumentNotConnected && ControlSoftware.ConnectionState < ConnectionState.Online)
       {
         DialogService.ShowMessageBoxInfo("If possible, connect to the instrument before creating a system report, to include instrument diagnostics information.");
       }
@@ -396,7 +397,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
     public void Lock()
     {
-      if (DialogService.ShowMessageBox("The control software will be locked. To unlock the software, the currently active user must provide credentials.", new DialogCommandButtonViewModel("_Lock", DialogResponse.Yes, false, true), new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true, false), DialogImage.Question) != DialogResponse.Yes)
+      if (DialogService.ShowMessageBox("The control software will be locked. To unlock the software, the currently active user must provide credentials.", new[] { new DialogCommandButtonViewModel("_Lock", DialogResponse.Yes, false, true), new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true, false) }, DialogImage.Question) != DialogResponse.Yes)
       {
         return;
       }
@@ -404,7 +405,7 @@ namespace Solrato.Platform20.Control.ViewModels
       // Without instrument control rights, or without a connected instrument, only the UI is
       // locked and the hotel door is left alone.
       if (!_controlSoftwareRights.CanControlInstrument ||
-          ControlSoftware.ConnectionState != ConnectionState.Connected)
+          ControlSoftware.ConnectionState != ConnectionState.Online)
       {
         IsLocked = true;
         return;
@@ -432,7 +433,7 @@ namespace Solrato.Platform20.Control.ViewModels
       IsLocked = false;
       SoftwareUnlockViewModel.Visible = false;
 
-      if (!_controlSoftwareRights.CanControlInstrument || ControlSoftware.ConnectionState != ConnectionState.Connected)
+      if (!_controlSoftwareRights.CanControlInstrument || ControlSoftware.ConnectionState != ConnectionState.Online)
       {
         return;
       }
@@ -723,11 +724,11 @@ namespace Solrato.Platform20.Control.ViewModels
 
       // A user whose only role is GxP administrator is not asked about unsaved methods.
       if (!_controlSoftwareRights.IsGxpAdministratorAndNoOtherRole &&
-          returnCodes.Contains(SoftwareCanCloseResponse.HasUnsavedMethods))
+          returnCodes.Contains(SoftwareCanCloseResponse.ModifiedMethodExist))
       {
         message.AppendLine("Unsaved changes in methods will be discarded.");
         message.AppendLine(string.Empty);
-        if (DialogService.ShowMessageBox(message.ToString(), new DialogCommandButtonViewModel("_Discard and close", DialogResponse.Yes, false, false), new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true, true), DialogImage.Question) != DialogResponse.Yes)
+        if (DialogService.ShowMessageBox(message.ToString(), new[] { new DialogCommandButtonViewModel("_Discard and close", DialogResponse.Yes, false, false), new DialogCommandButtonViewModel("_Cancel", DialogResponse.Cancel, true, true) }, DialogImage.Question) != DialogResponse.Yes)
         {
           return false;
         }
@@ -736,7 +737,7 @@ namespace Solrato.Platform20.Control.ViewModels
       // The standby dialog is only offered when the instrument is online, pumps are clamped, a
       // chip is in and the user may control the instrument. In every other case the close goes
       // ahead once the unsaved-methods question has been answered.
-      if (!ControlSoftware.IsOnline || !ControlSoftware.PumpsClamped || ControlSoftware.ChipState != ChipState.ChipIn || !UserCanControlInstrument)
+      if (!ControlSoftware.IsOnline || !ControlSoftware.PumpsClamped || ControlSoftware.ChipState != ChipState.Docked || !UserCanControlInstrument)
       {
         return true;
       }
@@ -745,7 +746,7 @@ namespace Solrato.Platform20.Control.ViewModels
       // can warn about them alongside the navigation results.
       if (ControlSoftware.AnySingleStepOrMultiStepActivitiesAddedButNotConfirmed())
       {
-        returnCodes.Add(SoftwareCanCloseResponse.HasCompletedCommands);
+        returnCodes.Add(SoftwareCanCloseResponse.NonPendingInstrumentRunExist);
       }
 
       var dialog = new CloseSoftwareViewModel(
@@ -758,7 +759,7 @@ namespace Solrato.Platform20.Control.ViewModels
       DialogService.ShowModalDialog(dialog);
 
       // Any response other than Cancel lets the application close, including the standby choices.
-      return dialog.DialogResultResponse != DialogResponse.Cancel;
+      return dialog.DialogResultResponse != CloseSoftwareViewModelResultType.Cancel;
     }
 
     private bool ApplicationCannotBeClosed()

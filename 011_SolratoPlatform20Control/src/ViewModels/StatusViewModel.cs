@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
         public bool ShowDisconnect { get { return !ShowConnect; } }
 
-        public bool ShowConnect { get { return ControlSoftware.ConnectionState == ConnectionState.Disconnected; } }
+        public bool ShowConnect { get { return ControlSoftware.ConnectionState == ConnectionState.NotConnected; } }
 
         public ConnectionState ConnectionState { get { return ControlSoftware.ConnectionState; } }
 
@@ -53,7 +53,7 @@ namespace Solrato.Platform20.Control.ViewModels
                 {
                     state = "in use";
                 }
-                else if (c1State == ConnectionState.Disconnected)
+                else if (c1State == ConnectionState.NotConnected)
                 {
                     if (ControlSoftware.InstrumentAddress == null)
                         state = "not connected";
@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Control.ViewModels
         private bool CheckConnectToInstrument()
         {
             return SelectedInstrument != null
-                && ControlSoftware.ConnectionState == ConnectionState.Disconnected
+                && ControlSoftware.ConnectionState == ConnectionState.NotConnected
                 && _controlSoftwareRights.CanControlInstrument;
         }
 
@@ -124,7 +124,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
         private bool CheckDisconnectInstrument()
         {
-            return ControlSoftware.ConnectionState != ConnectionState.Disconnected;
+            return ControlSoftware.ConnectionState != ConnectionState.NotConnected;
         }
 
         private bool _isConnectionPopupOpen;
@@ -185,11 +185,11 @@ namespace Solrato.Platform20.Control.ViewModels
             {
                 switch (ControlSoftware.ConnectionState)
                 {
-                    case ConnectionState.Connected:
+                    case ConnectionState.Online:
                         return StatusLevel.Ok;
 
 
-                    case ConnectionState.ReadOnly:
+                    case ConnectionState.Offline:
                         return StatusLevel.Error;
 
 
@@ -210,12 +210,12 @@ namespace Solrato.Platform20.Control.ViewModels
             {
                 switch (InitializationErrorSeverity)
                 {
-                    case InitializationErrorSeverity.Ok:        return StatusLevel.Ok;
-                    case InitializationErrorSeverity.Info:      return StatusLevel.Info;
+                    case InitializationErrorSeverity.OK:        return StatusLevel.Ok;
+                    case InitializationErrorSeverity.Information:      return StatusLevel.Info;
                     case InitializationErrorSeverity.Warning:   return StatusLevel.Warning;
                     case InitializationErrorSeverity.Error:     return StatusLevel.Error;
                     // Fatal and Error share the same display level.
-                    case InitializationErrorSeverity.Fatal:     return StatusLevel.Error;
+                    case InitializationErrorSeverity.Exception:     return StatusLevel.Error;
                     default:                                    return StatusLevel.Off;
                 }
             }
@@ -355,16 +355,16 @@ namespace Solrato.Platform20.Control.ViewModels
         private void AnalysInstrumentInitializationErrors(IEnumerable<IInitializationError> errors)
         {
             InitializationErrors.Clear();
-            InitializationErrorSeverity = InitializationErrorSeverity.Ok;
+            InitializationErrorSeverity = InitializationErrorSeverity.OK;
 
             foreach (var error in errors)
             {
                 switch (error.Severity)
                 {
-                    case InitializationErrorSeverity.Fatal:
+                    case InitializationErrorSeverity.Exception:
                         InitializationErrors.Add(error);
-                        if (InitializationErrorSeverity < InitializationErrorSeverity.Fatal)
-                            InitializationErrorSeverity = InitializationErrorSeverity.Fatal;
+                        if (InitializationErrorSeverity < InitializationErrorSeverity.Exception)
+                            InitializationErrorSeverity = InitializationErrorSeverity.Exception;
                         break;
 
                     case InitializationErrorSeverity.Error:
@@ -379,10 +379,10 @@ namespace Solrato.Platform20.Control.ViewModels
                             InitializationErrorSeverity = InitializationErrorSeverity.Warning;
                         break;
 
-                    case InitializationErrorSeverity.Info:
+                    case InitializationErrorSeverity.Information:
                         InitializationErrors.Add(error);
-                        if (InitializationErrorSeverity < InitializationErrorSeverity.Info)
-                            InitializationErrorSeverity = InitializationErrorSeverity.Info;
+                        if (InitializationErrorSeverity < InitializationErrorSeverity.Information)
+                            InitializationErrorSeverity = InitializationErrorSeverity.Information;
                         break;
                 }
             }

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using Solrato.Platform20.Control.ViewModels;
 using Solrato.Platform20.Common.DialogService;
-using Solrato.Platform20.Control.Interfaces.InstrumentManagement;
 using Solrato.Platform20.Control.Interfaces;
 
 namespace Solrato.Platform20.Control.Views
