@@ -4,7 +4,6 @@ using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrumentActivity;
 using Solrato.Platform20.Control.MethodRun;
 using Solrato.Platform20.Control.Interfaces;
-using Solrato.Platform20.Common.Common;
 
 namespace Solrato.Platform20.Control.InstrumentManagement
 {
@@ -58,7 +57,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                 // filled, not on each replacement.
                 if (_pendingAbortActivity == null)
                 {
-                    _actionUpdateEventRelayProcedure(InstrumentActivityUpdateReason.PendingActivity);
+                    _actionUpdateEventRelayProcedure(InstrumentActivityUpdateReason.None);
                 }
                 _pendingAbortActivity = abortActivity;
             }
@@ -98,7 +97,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
                 // Note that this method can report instrument export data errors, abort activity can still return instrument error:
                 _currentAbortActivity.RunActivityRootProcedure();
-                if (_currentAbortActivity.State == InstrumentActivityState.Error)
+                if (_currentAbortActivity.State == InstrumentActivityState.Failed)
                 {
                     // Error state is reported but does not stop the loop; later pending aborts
                     // still run.

@@ -179,11 +179,11 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                     return "Immobilization";
                 case MethodRunType.Mdl:
                     return "Mdl";
-                case MethodRunType.Method:
+                case MethodRunType.MethodBuilder:
                     return "Method";
                 case MethodRunType.InteractiveRun:
                     return "Interactive";
-                case MethodRunType.Service:
+                case MethodRunType.ServiceRun:
                     return "Service";
                 case MethodRunType.Tool:
                     return "Tool";

@@ -6,8 +6,6 @@ using System.Runtime.CompilerServices;
 using Solrato.Platform20.Common.Positioning.RackPositions;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.MethodRun;
-using Solrato.Platform20.Control.MethodRun.CellPath;
-using Solrato.Platform20.Control.MethodRun.FlowPath;
 using Solrato.Platform20.Control.MethodRun.RackHandling;
 
 using RP = Solrato.Platform20.Common.Positioning.RackPositions;

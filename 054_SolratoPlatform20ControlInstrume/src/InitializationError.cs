@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             Exception = exception;
             // ToString includes the exception type and stack trace, not only its message.
             Message = exception.ToString();
-            Severity = InitializationErrorSeverity.Critical;
+            Severity = InitializationErrorSeverity.Error;
         }
 
         public InitializationError(string message, InitializationErrorSeverity severity)
@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             if(message == null && exception != null)
                 Message = exception.Message;
             Action = action;
-            Severity = InitializationErrorSeverity.Critical;
+            Severity = InitializationErrorSeverity.Error;
         }
     }
 

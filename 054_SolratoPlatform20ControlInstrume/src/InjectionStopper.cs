@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Threading;
 
-using Solrato.Platform20.Common.Common;
 using Solrato.Platform20.Control.MethodRun;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.Interfaces;
@@ -139,7 +138,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             RelayEvent(InjectionChanged);
         }
 
-        internal void PrepareForRunType(Interfaces.InstrumentActivityQueue.MethodRunType runType)
+        internal void PrepareForRunType(Control.Interfaces.InstrumentActivityQueue.MethodRunType runType)
         {
             // State is reset first, so run types not listed get no stoppable injections and no
             // pause.
@@ -147,17 +146,17 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             _allowPause = false;
 
             // Method and Mdl runs allow stopping but never pausing.
-            if (runType == Interfaces.InstrumentActivityQueue.MethodRunType.Method ||
-                runType == Interfaces.InstrumentActivityQueue.MethodRunType.Mdl)
+            if (runType == Control.Interfaces.InstrumentActivityQueue.MethodRunType.MethodBuilder ||
+                runType == Control.Interfaces.InstrumentActivityQueue.MethodRunType.Mdl)
             {
                 _stoppableInjectionTypes.AddRange(InjectionStopManager.StoppableMethodBuilderInjectionTypes);
             }
-            else if (runType == Interfaces.InstrumentActivityQueue.MethodRunType.Immobilization) // Immobilization
+            else if (runType == Control.Interfaces.InstrumentActivityQueue.MethodRunType.Immobilization) // Immobilization
             {
                 _stoppableInjectionTypes.AddRange(InjectionStopManager.StoppableImmobilizationInjectionTypes);
                 _allowPause = true;
             }
-            else if (runType == Interfaces.InstrumentActivityQueue.MethodRunType.InteractiveRun) // Interactive
+            else if (runType == Control.Interfaces.InstrumentActivityQueue.MethodRunType.InteractiveRun) // Interactive
             {
                 _stoppableInjectionTypes.AddRange(InjectionStopManager.StoppableInteractiveRunInjectionTypes);
                 _allowPause = true;

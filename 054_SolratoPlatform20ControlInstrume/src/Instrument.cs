@@ -11,7 +11,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using Solrato.InstrumentCommunication;
-using Solrato.InstrumentCommunication.ExitCodes;
 using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.ExceptionManagement;
@@ -21,7 +20,6 @@ using Solrato.Platform20.Common.Positioning.RackPositions;
 using Solrato.Platform20.Common.Versioning;
 using Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguration;
 using Solrato.Platform20.Control.Interfaces;
-using Solrato.Platform20.Control.Interfaces.ActivityMonitoring;
 using Solrato.Platform20.Control.Interfaces.Converters;
 using Solrato.Platform20.Control.Interfaces.Defines;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
@@ -41,8 +39,7 @@ using Solrato.Platform20.Control.InstrumentManagement.Internals;
 using Solrato.Platform20.Control.InstrumentManagement.Mdl;
 using Solrato.Platform20.Control.InstrumentManagement.Properties;
 using Solrato.Platform20.Control.MethodRun;
-using Solrato.Platform20.Control.RTFReportGenerator;
-using Solrato.Platform20.DAL.Data.EntityUtilities.DataInstrumentHandlingUtilities;
+using Solrato.Platform20.Text.RTFReportGenerator;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity;
 using Solrato.Platform20.DAL.Entity.Models;
@@ -50,6 +47,8 @@ using Viking.Pipeline;
 using ActivityTimingConfiguration = Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguration.ActivityTimingConfiguration;
 using DalInstrument = Solrato.Platform20.DAL.Entity.Models.Instrument;
 using DalInstrumentType = Solrato.Platform20.DAL.Entity.Models.InstrumentType;
+using ConnectionState = Solrato.Platform20.Control.Interfaces.Defines.ConnectionState;
+using RunState = Solrato.Platform20.DAL.Entity.Models.RunState;
 
 namespace Solrato.Platform20.Control.InstrumentManagement
 {
@@ -181,7 +180,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
       private void OnConnectedInstrumentReagentStationChanged(RackDefinition rack)
       {
          // A null definition clears the reagent station instead of wrapping null.
-         var rackNullable = rack == null ? null : new Rack(rack);
+         var rackNullable = rack == null ? null : new Solrato.Platform20.Common.Positioning.RackPositions.Rack(rack);
 
          MethodHandler.ReagentStation = rackNullable;
       }
@@ -329,11 +328,11 @@ namespace Solrato.Platform20.Control.InstrumentManagement
          // initialization error exists. Informational errors do not count.
          get
          {
-            if (_connectionState == ConnectionState.Ready)
+            if (_connectionState == ConnectionState.Online)
             {
                return CheckInitializationErrors(InitializationErrors)
-                         ? ConnectionState.Ready
-                         : ConnectionState.ReadyWithWarnings;
+                         ? ConnectionState.Online
+                         : ConnectionState.Online;
             }
 
             return _connectionState;
@@ -345,7 +344,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
       /// initialization errors.
       /// </summary>
       public bool IsOnline =>
-         SystemInitiation != null && _connectionState == ConnectionState.Ready &&
+         SystemInitiation != null && _connectionState == ConnectionState.Online &&
          CheckInitializationErrors(InitializationErrors);
 
       public bool IsConnectionBlocked { get; private set; }
@@ -629,7 +628,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             await Task.Run(() => SetupInstrumentDefaultStatus(Address));
             InstrumentCommunicationManager.Instance.ClearStartupErrors(Address);
          }
-         catch (InstrumentCommunicationException e) when (e.Type == InstrumentCommunicationExceptionType.SafeBootMode)
+         catch (InstrumentCommunicationException e) when (e.Type == InstrumentCommunicationExitCodes.CannotClearSafeBootStartupError)
          {
             RunTimeError.ReportError("Instrument is in safe boot mode", e.ToExitCode());
          }
@@ -660,7 +659,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
       /// </summary>
       public IInstrumentActivity OpenChipHatch(Guid requestId)
       {
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             return null;
          }
@@ -678,7 +677,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
       public bool CheckDockChip()
       {
-         return ConnectionState == ConnectionState.Ready && ChipState == ChipState.Undocked;
+         return ConnectionState == ConnectionState.Online && ChipState == ChipState.Undocked;
       }
 
       public IInstrumentActivity DockChip(Guid requestId, InstrumentActivityParametersDockChip dockChipParameters)
@@ -688,7 +687,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             throw new ArgumentNullException(nameof(dockChipParameters));
          }
 
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -731,7 +730,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
          catch (Exception e)
          {
             ExceptionManager.Instance.LogException(e);
-            throw new InstrumentException(InstrumentExceptionType.DatabaseSaveFailed);
+            throw new InstrumentException(InstrumentExceptionType.InstrumentExitCode);
          }
 
          IInstrumentActivityInternals activity = ChipHandler.Dock(chip,
@@ -809,12 +808,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
       public bool CheckUndockChip()
       {
-         return ConnectionState == ConnectionState.Ready && ChipState == ChipState.Docked;
+         return ConnectionState == ConnectionState.Online && ChipState == ChipState.Docked;
       }
 
       public IInstrumentActivity UndockChip(Guid requestId)
       {
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -928,7 +927,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
       public IInstrumentActivity StartMethod(Guid requestId, InstrumentActivityParametersMethodRun methodRunParameters)
       {
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -985,9 +984,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement
          MethodRunType runType = methodRunParameters.MethodRunType;
          // Only Method, Maintenance and Wizard runs drive the shared progress timer. Other run
          // types get null and do not update the remaining-time properties through it.
-         ProgressFeeder progressFeeder = runType == MethodRunType.Method ||
-                                         runType == MethodRunType.Maintenance ||
-                                         runType == MethodRunType.Wizard
+         ProgressFeeder progressFeeder = runType == MethodRunType.MethodBuilder ||
+                                         runType == MethodRunType.Tool ||
+                                         runType == MethodRunType.Immobilization
                                             ? _activityProgressFeeder
                                             : null;
 
@@ -1042,7 +1041,6 @@ namespace Solrato.Platform20.Control.InstrumentManagement
          RunType runType = runService.GetRunType(runTypeEnumeration,
                                                  method.Name,
                                                  method.IsServiceModeRequiredToRun,
-                                                 method.IsServiceModeRequiredToView,
                                                  method.Description);
 
          var run = new Run
@@ -1085,7 +1083,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                       ModifiedDate = DateTimeOffset.Now,
                       RunType = new RunType
                                 {
-                                   ApplicationType = RunTypeEnumeration.Other,
+                                   ApplicationType = RunTypeEnumeration.NotDefined,
                                    TypeOfRun = method.Description
                                 },
                       UsedMdl = usedMdl
@@ -1106,7 +1104,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
       public void ClearInstrumentActivityList(object clientData)
       {
-         _instrumentActivityList.ClearInstrumentActivityList(InstrumentActivityListClearReason.ClearListOnRequest,
+         _instrumentActivityList.ClearInstrumentActivityList(InstrumentActivityListClearReason.ClearedByClient,
                                                              clientData);
       }
 
@@ -1179,7 +1177,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
       {
          if (!CheckAbort())
          {
-            throw new InstrumentException(InstrumentExceptionType.AbortNotAllowed);
+            throw new InstrumentException(InstrumentExceptionType.AbortDisabled);
          }
 
          if (IsAborting)
@@ -1189,7 +1187,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
          if (!_instrumentActivityList.IsAbortable())
          {
-            throw new InstrumentException(InstrumentExceptionType.ActivityNotAbortable);
+            throw new InstrumentException(InstrumentExceptionType.ActivityCannotBeAborted);
          }
 
          // The flag is raised before the abort starts. Further abort requests are then rejected
@@ -1354,7 +1352,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
       public IInstrumentActivity Prime(Guid requestId)
       {
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -1381,7 +1379,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                                                              state);
          _instrumentActivityList.AddToInstrumentActivityList(requestId, activity);
 
-         if (checkpoint.Result != ImmobilizationCheckpointResult.NotRun)
+         if (checkpoint.Result != ImmobilizationCheckpointResult.None)
          {
             parameters.Save(CurrentChip);
          }
@@ -1397,7 +1395,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             throw new ArgumentNullException(nameof(StartStandby));
          }
 
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -1413,7 +1411,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
       public IInstrumentActivity StopStandby(Guid requestId)
       {
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -1429,7 +1427,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
       public IInstrumentActivity KillStandby(Guid requestId)
       {
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -1450,7 +1448,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             throw new ArgumentNullException(nameof(standbyParameters));
          }
 
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -1472,7 +1470,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             throw new ArgumentNullException(nameof(setTemperatureParameters));
          }
 
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -1495,7 +1493,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             throw new ArgumentNullException(nameof(setTemperatureParameters));
          }
 
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -1518,7 +1516,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             throw new ArgumentNullException(nameof(changePositionParameter));
          }
 
-         if (ConnectionState != ConnectionState.Ready)
+         if (ConnectionState != ConnectionState.Online)
          {
             throw new InstrumentOfflineException();
          }
@@ -1677,7 +1675,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
       public bool IsExistingIfcInDatabaseOfADifferentIfcType(string manufactureCode)
       {
-         return !InstrumentService.IsExistingIfcInDatabaseOfTheSameIfcType(manufactureCode, IfcHandler.Ifc.IfcType);
+         var ifc = InstrumentService.GetIfcAndSpotsByManufactureCode(manufactureCode);
+         return ifc != null && ifc.IfcType != IfcHandler.Ifc.IfcType;
       }
 
       #endregion IFC database queries
@@ -2053,7 +2052,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
          _instrumentActivityList.StopBackgroundThread();
          _instrumentActivityList.ClearInstrumentActivityList(
-            InstrumentActivityListClearReason.ClearList, null);
+            InstrumentActivityListClearReason.ClearedByClient, null);
       }
 
       #endregion Service Functions
@@ -2109,7 +2108,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                   ConnectionInitializationErrors.Add(
                      new InitializationError(
                         Solrato.Platform20.Control.InstrumentManagement.Properties.Resources.DockedChipDoesNotMatchNewIFC,
-                        InitializationErrorSeverity.Informational));
+                        InitializationErrorSeverity.Information));
 
                   instrument.Chip = CreateNewChipVersion(chip, instrument);
                   saveNeeded = true;
@@ -2148,13 +2147,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                                                   string.Format(CultureInfo.CurrentCulture,
                                                                 Resources.ChipIdDoesNotExistInDatabase,
                                                                 ChipHandler.CurrentChipId), // Parameter {0} = ChipId
-                                                  InitializationErrorSeverity.Informational));
+                                                  InitializationErrorSeverity.Information));
 
             return true;
          }
 
          ConnectionInitializationErrors.Add(
-            new InitializationError(Resources.ChipStateDockedButNoChipId, InitializationErrorSeverity.Informational));
+            new InitializationError(Resources.ChipStateDockedButNoChipId, InitializationErrorSeverity.Information));
 
          ShowChipMustBeChangedNotification(InstrumentManagerExitCode.UnknownChipUndock);
          instrument.Chip = null;
@@ -2221,7 +2220,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
          if (!InstrumentTypeParser.TryParse(instrumentTypeString,
                                             out DalInstrumentType instrumentType))
          {
-            return DalInstrumentType.Unknown;
+            return DalInstrumentType.NotSupported;
          }
 
          return instrumentType;
@@ -2609,7 +2608,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
          RaiseEvent(IsAbortEnabledChanged);
          // The running activity also sends an update, so listeners see the abort state change.
          _instrumentActivityList.GetCurrentActivity()
-                                ?.SendInstrumentActivityUpdate(InstrumentActivityUpdateReason.IsAbortEnabledChanged);
+                                ?.SendInstrumentActivityUpdate(InstrumentActivityUpdateReason.AbortEnabledChanged);
       }
 
       private void OnInstrumentStateChanged()
@@ -2687,7 +2686,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
          RaiseEvent(InstrumentActivityUpdateDuringRun, args);
 
          // This reason also raises AbortStateChanged.
-         if (args.Reason == InstrumentActivityUpdateReason.IsAbortEnabledChanged)
+         if (args.Reason == InstrumentActivityUpdateReason.AbortEnabledChanged)
          {
             OnAbortStateChanged();
          }
@@ -3038,9 +3037,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
          switch (args.State)
          {
-            case ConnectionState.Disconnected:
+            case ConnectionState.NotConnected:
                StopInstrumentServices();
-               _connectionState = ConnectionState.Disconnected;
+               _connectionState = ConnectionState.NotConnected;
                OnConnectionStateChanged(args);
                OnIsOnlineChanged();
                OnCurrentInstrumentChanged();
@@ -3049,10 +3048,10 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                PowerSavePrevention(false);
                break;
 
-            case ConnectionState.ReadyWithWarnings:
+            case ConnectionState.Faulted:
                InstrumentState = InstrumentState.Idle;
                StopInstrumentServices();
-               _connectionState = ConnectionState.ReadyWithWarnings;
+               _connectionState = ConnectionState.Faulted;
                OnConnectionStateChanged(args);
                OnCurrentInstrumentChanged();
                OnCurrentChipChanged();
@@ -3060,37 +3059,37 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                PowerSavePrevention(false);
                break;
 
-            case ConnectionState.Connecting:
+            case ConnectionState.Offline:
                StopInstrumentServices();
-               _connectionState = ConnectionState.Connecting;
+               _connectionState = ConnectionState.Offline;
                OnConnectionStateChanged(args);
                PowerSavePrevention(false);
                break;
 
-            case ConnectionState.Initializing:
+            case ConnectionState.Initiating:
                InstrumentState = InstrumentState.Busy;
-               _connectionState = ConnectionState.Initializing;
+               _connectionState = ConnectionState.Initiating;
                OnConnectionStateChanged(args);
                break;
 
-            case ConnectionState.Verifying:
-               _connectionState = ConnectionState.Verifying;
+            case ConnectionState.Loading:
+               _connectionState = ConnectionState.Loading;
                OnConnectionStateChanged(args);
                break;
 
-            case ConnectionState.Ready:
+            case ConnectionState.Online:
                InstrumentState = InstrumentState.Idle;
                // Event listeners get ReadyWithWarnings while errors exist, but the field stores
                // Ready. The ConnectionState getter works out the downgrade again on each read.
                if (!CheckInitializationErrors(InitializationErrors))
                {
-                  args = new ConnectionStateChangedEventArgs(ConnectionState.ReadyWithWarnings,
+                  args = new ConnectionStateChangedEventArgs(ConnectionState.Online,
                                                              args.InstrumentAddress,
                                                              args.HasInstrumentBootErrors,
                                                              InitializationErrors);
                }
 
-               _connectionState = ConnectionState.Ready;
+               _connectionState = ConnectionState.Online;
                OnConnectionStateChanged(args);
                OnIsOnlineChanged();
                OnCurrentInstrumentChanged();
@@ -3135,13 +3134,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement
       {
          // While paused, the feeder calls a handler that does nothing, so the timing properties
          // stay frozen.
-         if (e.Reason == InstrumentActivityUpdateReason.Paused)
+         if (e.Reason == InstrumentActivityUpdateReason.ProgressCountdownPaused)
          {
             _activityProgressFeeder.SetPauseUpdateProcedure(UpdateActivityTimersDuringPause);
             _activityProgressFeeder.Pause();
          }
 
-         if (e.Reason == InstrumentActivityUpdateReason.Resumed)
+         if (e.Reason == InstrumentActivityUpdateReason.ProgressCountdownResumed)
          {
             _activityProgressFeeder.Continue();
          }
@@ -3167,7 +3166,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
          switch (args.Activity.State)
          {
-            case InstrumentActivityState.Completed:
+            case InstrumentActivityState.Ready:
                LogUsageReady(args.Activity.Name, args.Activity.State);
                break;
             case InstrumentActivityState.Failed:
@@ -3195,7 +3194,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
          // The standby countdown is shown as the remaining time only when the queue is idle and
          // time is left.
          if (_instrumentActivityList.IsIdle() &&
-             StandbyHandler.State == StandbyState.InStandby &&
+             StandbyHandler.State == StandbyState.Running &&
              StandbyHandler.RemainingTime > TimeSpan.Zero)
          {
             InstrumentActivityRemainingTime = StandbyHandler.RemainingTime;

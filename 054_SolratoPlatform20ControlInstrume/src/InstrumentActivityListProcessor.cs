@@ -6,6 +6,7 @@ using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrumentActivity;
+using InstrumentActivityQueue = Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
 
 namespace Solrato.Platform20.Control.InstrumentManagement
 {
@@ -131,7 +132,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
             if (runningActivity.IsAbortable)
             {
-                ClearInstrumentActivityList(InstrumentActivityListClearReason.Abort);
+                ClearInstrumentActivityList(InstrumentActivityListClearReason.ActivityAborted);
                 runningActivity.Abort(abortActivity);
             }
         }
@@ -435,7 +436,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             string error = (activity.Error == null) ? "" : ", error=" + activity.Error.ErrorCode;
 
-            return FormattableString.Invariant($"{LogPrefix}{procedureName}{message}, type={activity?.ActivityType ?? InstrumentActivityType.Unknown}, name={activity?.DisplayName ?? "null"}, id={activity?.RequestId ?? Guid.Empty}, state={activity?.State}{error}");
+            return FormattableString.Invariant($"{LogPrefix}{procedureName}{message}, type={activity?.ActivityType}, name={activity?.DisplayName ?? "null"}, id={activity?.RequestId ?? Guid.Empty}, state={activity?.State}{error}");
         }
 
         private void OnItemAdded(IInstrumentActivity activity)
@@ -467,7 +468,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             if (_logger.IsDebugEnabled) { _logger.Debug(DebugGetProcedureWithActivityData("OnItemRemovedOnRequest", activity) + FormattableString.Invariant($", removeMultistepActivityRunStep={removeMultistepActivityRunStep}")); }
 
-            ItemRemovedOnRequest?.Invoke(this, new InstrumentActivityRemovedEventArgs(InstrumentActivityRemovedEventArgs.ActivityRemoveType.Manually, false, requestId, activity, removeMultistepActivityRunStep));
+            ItemRemovedOnRequest?.Invoke(this, new InstrumentActivityRemovedEventArgs(InstrumentActivityRemovedEventArgs.ActivityRemoveType.RemovedOnRequest, false, requestId, activity, removeMultistepActivityRunStep));
         }
 
         private void OnActivityStarting(IInstrumentActivity activity)

@@ -10,12 +10,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement
     public class InstrumentBusyException : InstrumentException
     {
         public InstrumentBusyException()
-            : base(InstrumentExceptionType.Busy)
+            : base(InstrumentExceptionType.InstrumentBusy)
         {
         }
 
         public InstrumentBusyException(string message)
-            : base(message, InstrumentExceptionType.Busy)
+            : base(message, InstrumentExceptionType.InstrumentBusy)
         {
         }
     }

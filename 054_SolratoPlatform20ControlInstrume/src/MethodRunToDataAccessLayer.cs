@@ -13,62 +13,56 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         /// </summary>
         private static readonly Dictionary<MethodRunInjectType, InjectionType> MethodRunInjectTypeToInjectTypeMap = new Dictionary<MethodRunInjectType, InjectionType>
         {
-            { MethodRunInjectType.StartSystematicApproach, InjectionType.StartSystematicApproach },
-            { MethodRunInjectType.StartUserProgrammedLongSelfRegeneration, InjectionType.StartUserProgrammedLongSelfRegeneration },
-            { MethodRunInjectType.StartUserProgrammedShortSelfRegeneration, InjectionType.StartUserProgrammedShortSelfRegeneration },
-            { MethodRunInjectType.StartAssistedCapture, InjectionType.StartAssistedCapture },
-            { MethodRunInjectType.Inject, InjectionType.Inject },
-            { MethodRunInjectType.StartManualInject, InjectionType.StartManualInject },
-            { MethodRunInjectType.StartManualInjectWithCarryover, InjectionType.StartManualInjectWithCarryover },
-            { MethodRunInjectType.StartProgrammedInject, InjectionType.StartProgrammedInject },
-            { MethodRunInjectType.StartAutoInjectWithCarryover, InjectionType.StartAutoInjectWithCarryover },
-            { MethodRunInjectType.StartAutoInject, InjectionType.StartAutoInject },
-            { MethodRunInjectType.StartSystematicApproachWithCarryover, InjectionType.StartSystematicApproachWithCarryover },
-            { MethodRunInjectType.StartUserProgrammedLongSelfRegenerationWithCarryover, InjectionType.StartUserProgrammedLongSelfRegenerationWithCarryover },
-            { MethodRunInjectType.StartUserProgrammedShortSelfRegenerationWithCarryover, InjectionType.StartUserProgrammedShortSelfRegenerationWithCarryover },
-            { MethodRunInjectType.StartAssistedCaptureWithCarryover, InjectionType.StartAssistedCaptureWithCarryover },
-            { MethodRunInjectType.StartAutoInjectionRegeneration, InjectionType.StartAutoInjectionRegeneration },
-            { MethodRunInjectType.StartAutoInjectionRegenerationWithCarryover, InjectionType.StartAutoInjectionRegenerationWithCarryover },
-            { MethodRunInjectType.StartUserProgrammedCombinedRegeneration, InjectionType.StartUserProgrammedCombinedRegeneration },
-            { MethodRunInjectType.StartUserProgrammedCombinedRegenerationWithCarryover, InjectionType.StartUserProgrammedCombinedRegenerationWithCarryover },
-            { MethodRunInjectType.StartAutoInjectionCombinedRegeneration, InjectionType.StartAutoInjectionCombinedRegeneration }
+            { MethodRunInjectType.Capture, InjectionType.Capture },
+            { MethodRunInjectType.Analyte, InjectionType.Analyte },
+            { MethodRunInjectType.Enhancement, InjectionType.Enhancement },
+            { MethodRunInjectType.Regeneration, InjectionType.Regeneration },
+            { MethodRunInjectType.SingleCycleKinetics, InjectionType.SingleCycleKinetics },
+            { MethodRunInjectType.SolventCorrectionClassic, InjectionType.SolventCorrectionClassic },
+            { MethodRunInjectType.SolventCorrectionStepwise, InjectionType.SolventCorrectionStepwise },
+            { MethodRunInjectType.Wash, InjectionType.Wash },
+            { MethodRunInjectType.CarryOverControl, InjectionType.CarryOverControl },
+            { MethodRunInjectType.General, InjectionType.General },
+            { MethodRunInjectType.Aba, InjectionType.Aba },
+            { MethodRunInjectType.Ligand, InjectionType.Ligand },
+            { MethodRunInjectType.Dual, InjectionType.Dual }
         };
 
         /// <summary>
-        /// Inject types missing from the table become BlockedInject, so a new MethodRunInjectType
+        /// Inject types missing from the table become None, so a new MethodRunInjectType
         /// needs an entry here to be stored as itself.
         /// </summary>
         public static InjectionType ConvertInjectType(MethodRunInjectType injectType)
         {
-            return MethodRunInjectTypeToInjectTypeMap.TryGetValue(injectType, out var dalInjectType) ? dalInjectType : InjectionType.BlockedInject;
+            return MethodRunInjectTypeToInjectTypeMap.TryGetValue(injectType, out var dalInjectType) ? dalInjectType : InjectionType.None;
         }
 
         /// <summary>
-        /// Only the four listed flags carry over; any other MethodRunWarnings bits are dropped, and
+        /// Only the listed flags carry over; any other MethodRunWarnings bits are dropped, and
         /// a value with none of them gives None.
         /// </summary>
         public static WarningType ConvertWarningType(MethodRunWarnings warningType)
         {
             var newWarningType = WarningType.None;
 
-            if (warningType.HasFlag(MethodRunWarnings.FlowRateMax))
+            if (warningType.HasFlag(MethodRunWarnings.AirInCycle))
             {
-                newWarningType |= WarningType.FlowRateMax;
+                newWarningType |= WarningType.AirInCycle;
             }
 
-            if (warningType.HasFlag(MethodRunWarnings.Pressure))
+            if (warningType.HasFlag(MethodRunWarnings.AirInNeighbor))
             {
-                newWarningType |= WarningType.Pressure;
+                newWarningType |= WarningType.AirInNeighbor;
             }
 
-            if (warningType.HasFlag(MethodRunWarnings.Temperature))
+            if (warningType.HasFlag(MethodRunWarnings.AirInSensorgram))
             {
-                newWarningType |= WarningType.Temperature;
+                newWarningType |= WarningType.AirInSensorgram;
             }
 
-            if (warningType.HasFlag(MethodRunWarnings.Leakage))
+            if (warningType.HasFlag(MethodRunWarnings.UnstableTemp))
             {
-                newWarningType |= WarningType.Leakage;
+                newWarningType |= WarningType.UnstableTemp;
             }
 
             return newWarningType;
@@ -80,7 +74,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             {
                 MethodRunInjectionControlType.PositiveControl => ControlType.PositiveControl,
                 MethodRunInjectionControlType.NegativeControl => ControlType.NegativeControl,
-                MethodRunInjectionControlType.NoControl => ControlType.NoControl,
+                MethodRunInjectionControlType.BlankControl => ControlType.BlankControl,
                 _ => default(ControlType),
             };
         }
@@ -89,22 +83,19 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             return concentrationUnit switch
             {
+                MethodRunConcentrationUnit.uM => ConcentrationUnitType.uM,
+                MethodRunConcentrationUnit.ug_per_ml => ConcentrationUnitType.ug_per_ml,
+                MethodRunConcentrationUnit.g_per_l => ConcentrationUnitType.g_per_l,
+                MethodRunConcentrationUnit.ng_per_ml => ConcentrationUnitType.ng_per_ml,
+                MethodRunConcentrationUnit.mM => ConcentrationUnitType.mM,
+                MethodRunConcentrationUnit.nM => ConcentrationUnitType.nM,
+                MethodRunConcentrationUnit.mg_per_ml => ConcentrationUnitType.mg_per_ml,
+                MethodRunConcentrationUnit.M => ConcentrationUnitType.M,
+                MethodRunConcentrationUnit.pM => ConcentrationUnitType.pM,
+                MethodRunConcentrationUnit.pg_per_ml => ConcentrationUnitType.pg_per_ml,
+                MethodRunConcentrationUnit.Unit => ConcentrationUnitType.Unit,
                 MethodRunConcentrationUnit.Percent => ConcentrationUnitType.Percent,
-                MethodRunConcentrationUnit.Ng_per_ul => ConcentrationUnitType.Ng_per_ul,
-                MethodRunConcentrationUnit.Micro_g_per_ml => ConcentrationUnitType.Micro_g_per_ml,
-                MethodRunConcentrationUnit.Mg_per_L => ConcentrationUnitType.Mg_per_L,
-                MethodRunConcentrationUnit.Mg_per_ml => ConcentrationUnitType.Mg_per_ml,
-                MethodRunConcentrationUnit.Fmol_per_ul => ConcentrationUnitType.Fmol_per_ul,
-                MethodRunConcentrationUnit.Micro_mol_per_L => ConcentrationUnitType.Micro_mol_per_L,
-                MethodRunConcentrationUnit.Nmol_per_ul => ConcentrationUnitType.Nmol_per_ul,
-                MethodRunConcentrationUnit.Pgr_per_ul => ConcentrationUnitType.Pgr_per_ul,
-                MethodRunConcentrationUnit.Picomol_per_ul => ConcentrationUnitType.Picomol_per_ul,
-                MethodRunConcentrationUnit.RU => ConcentrationUnitType.RU,
-                MethodRunConcentrationUnit.Mol_per_ul => ConcentrationUnitType.Mol_per_ul,
-                MethodRunConcentrationUnit.Milli_mol_per_L => ConcentrationUnitType.Milli_mol_per_L,
-                MethodRunConcentrationUnit.FactorM => ConcentrationUnitType.FactorM,
-                MethodRunConcentrationUnit.Unknown => ConcentrationUnitType.Unknown,
-                _ => ConcentrationUnitType.Unknown,
+                _ => ConcentrationUnitType.None,
             };
         }
 
@@ -112,17 +103,16 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             return stepPurpose switch
             {
-                MethodRunStepPurpose.Standby => StepPurposeType.Standby,
-                MethodRunStepPurpose.Prime => StepPurposeType.Prime,
-                MethodRunStepPurpose.EvaluationSpike => StepPurposeType.EvaluationSpike,
-                MethodRunStepPurpose.Setup => StepPurposeType.Setup,
-                MethodRunStepPurpose.Finish => StepPurposeType.Finish,
-                MethodRunStepPurpose.Experimental => StepPurposeType.Experimental,
+                MethodRunStepPurpose.Startup => StepPurposeType.Startup,
+                MethodRunStepPurpose.Analysis => StepPurposeType.Analysis,
+                MethodRunStepPurpose.SolventCorrection => StepPurposeType.SolventCorrection,
+                MethodRunStepPurpose.RmaxControl => StepPurposeType.RmaxControl,
+                MethodRunStepPurpose.ChannelNormalization => StepPurposeType.ChannelNormalization,
+                MethodRunStepPurpose.Conditioning => StepPurposeType.Conditioning,
+                MethodRunStepPurpose.General => StepPurposeType.General,
+                MethodRunStepPurpose.Immobilization => StepPurposeType.Immobilization,
                 MethodRunStepPurpose.Calibration => StepPurposeType.Calibration,
-                MethodRunStepPurpose.SampleStabilization => StepPurposeType.SampleStabilization,
-                MethodRunStepPurpose.Wash => StepPurposeType.Wash,
-                MethodRunStepPurpose.Unspecified => StepPurposeType.Unspecified,
-                _ => StepPurposeType.Unspecified,
+                _ => StepPurposeType.None,
             };
         }
     }

@@ -94,14 +94,14 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             switch (@from)
             {
-                case MethodTraceState.OK:
-                    return MethodRunTraceState.OK;
-                case MethodTraceState.Error:
-                    return MethodRunTraceState.Error;
-                case MethodTraceState.RunTime:
-                    return MethodRunTraceState.RunTime;
+                case MethodTraceState.Completed:
+                    return MethodRunTraceState.Completed;
+                case MethodTraceState.RunningInBackground:
+                    return MethodRunTraceState.RunningInBackground;
+                case MethodTraceState.Running:
+                    return MethodRunTraceState.Running;
             }
-            return MethodRunTraceState.Todo;
+            return MethodRunTraceState.NotStarted;
         }
         //  TraceItem translation
         internal static MethodRunTraceItem TranslateMethodTraceItemToMethodRunTraceItem(MethodTraceItem @from)

@@ -74,21 +74,21 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             {
                 if (null == TrayRack)
                 {
-                    return Solrato.Platform20.Control.Interfaces.RackType.Unknown;
+                    return Solrato.Platform20.Control.Interfaces.RackType.Empty;
                 }
 
                 switch (TrayRack.RackType)
                 {
-                    case Solrato.Platform20.Common.Positioning.RackPositions.RackType.Combined:
-                        return Solrato.Platform20.Control.Interfaces.RackType.Combined;
+                    case Solrato.Platform20.Common.Positioning.RackPositions.RackType.SampleAndReagent:
+                        return Solrato.Platform20.Control.Interfaces.RackType.Sample;
                     case Solrato.Platform20.Common.Positioning.RackPositions.RackType.Reagent:
                     // Both reagent kinds map to the single Reagent type of the interface.
-                    case Solrato.Platform20.Common.Positioning.RackPositions.RackType.MdlReagent:
+                    case Solrato.Platform20.Common.Positioning.RackPositions.RackType.ReagentStation:
                         return Solrato.Platform20.Control.Interfaces.RackType.Reagent;
                     case Solrato.Platform20.Common.Positioning.RackPositions.RackType.Sample:
                         return Solrato.Platform20.Control.Interfaces.RackType.Sample;
                     default:    
-                        return Solrato.Platform20.Control.Interfaces.RackType.Unknown;
+                        return Solrato.Platform20.Control.Interfaces.RackType.Empty;
                 }
             }
         }
@@ -155,7 +155,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             { 
                 if (null != TrayRack)
                 {
-                    return TrayRack.VialCount;
+                    return TrayRack.Vials.Count;
                 }
 
                 return 0; 

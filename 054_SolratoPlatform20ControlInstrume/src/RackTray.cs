@@ -30,20 +30,20 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
             Id = id;
             Name = name;
-            // The reagent slot also accepts Sample and Unknown racks; only Combined or other types
+            // The reagent slot also accepts Sample and Empty racks; other types
             // are rejected.
             if ((null != reagentRack)&&
                 (RackType.Reagent!=reagentRack.Type)&&
                 (RackType.Sample!=reagentRack.Type)&&
-                (RackType.Unknown!=reagentRack.Type))
+                (RackType.Empty!=reagentRack.Type))
             {
                 throw new ArgumentException("Unknown Rack: Reagent - "+reagentRack.Type);
             }
             _racks[RackType.Reagent] = reagentRack;
-            // The sample slot accepts only Sample or Unknown racks, or null.
+            // The sample slot accepts only Sample or Empty racks, or null.
             if ((null != sampleRack)&&
                 (RackType.Sample!=sampleRack.Type)&&
-                (RackType.Unknown!=sampleRack.Type))
+                (RackType.Empty!=sampleRack.Type))
             {
                 throw new ArgumentException("Unknown Rack type: Sample - "+sampleRack.Type);
             }

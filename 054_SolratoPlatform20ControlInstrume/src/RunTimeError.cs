@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         public static void ReportError(string contextMessage, InstrumentManagerExitCode errorCode)
         {
             // OK is not an error, so nothing is reported.
-            if (InstrumentManagerExitCode.OK == errorCode)
+            if (InstrumentManagerExitCode.None == errorCode)
             {
                 return;
             }

@@ -266,8 +266,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
                     // The online event is also set on ConnectFailure, so the state is checked
                     // before treating the link as online.
-                    if (_connectionSupervisorCommunicationLink.ConnectionState == InstrumentCommunication.ConnectionState.ConnectFailure ||
-                        _connectionSupervisorCommunicationLink.ConnectionState == InstrumentCommunication.ConnectionState.Disconnected)
+                    if (_connectionSupervisorCommunicationLink.ConnectionState == InstrumentCommunication.ConnectionState.Failure ||
+                        _connectionSupervisorCommunicationLink.ConnectionState == InstrumentCommunication.ConnectionState.NotConnected)
                     {
                         if (Logger.IsDebugEnabled)
                         {
@@ -296,7 +296,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                     {
                         Logger.Debug("CT>Initiating...");
                     }
-                    OnConnectionStateChanged(ConnectionState.VerifyingSystem);
+                    OnConnectionStateChanged(ConnectionState.Initiating);
 
                     if (_verificationConfiguration != null)
                     {
@@ -364,7 +364,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                     }
                     FinishStartingInstrumentServices(new InstrumentProperties(_connectionSupervisorCommunicationLink.ConnectionData));
 
-                    OnConnectionStateChanged(ConnectionState.Connected, _lastConnectionStateChangedOnlineEventArgs, _initializationErrors);
+                    OnConnectionStateChanged(ConnectionState.Initiating, _lastConnectionStateChangedOnlineEventArgs, _initializationErrors);
                 }
                 else
                 {
@@ -373,9 +373,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                         Logger.Debug("CT>Verification failed");
                     }
                     // ConnectFailure is reported only for link states ordered at or after Idle.
-                    if (_connectionSupervisorCommunicationLink.ConnectionState >= InstrumentCommunication.ConnectionState.Idle)
+                    if (_connectionSupervisorCommunicationLink.ConnectionState >= InstrumentCommunication.ConnectionState.Online)
                     {
-                        OnConnectionStateChanged(ConnectionState.ConnectFailure, null, _initializationErrors);
+                        OnConnectionStateChanged(ConnectionState.Faulted, null, _initializationErrors);
                     }
                 }
 
@@ -411,7 +411,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                 Logger.Debug("CT>CT Offline");
             }
             // Reported as Disabled, which is sent on only when the device is blocked.
-            OnConnectionStateChanged(ConnectionState.Disabled, null, _initializationErrors);
+            OnConnectionStateChanged(ConnectionState.Offline, null, _initializationErrors);
             return false;
         }
 
@@ -446,7 +446,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                 InstrumentExitCodeDecoder.ConnectedInstrumentType = instrumentType;
                 // Checks the current error bag through the property, not the bag passed in, before
                 // adding startup exit code errors.
-                if(originalEventArgs.State == InstrumentCommunication.ConnectionState.ConnectFailure && InitializationErrors.Count == 0 && instrumentAddress !=null)
+                if(originalEventArgs.State == InstrumentCommunication.ConnectionState.Failure && InitializationErrors.Count == 0 && instrumentAddress !=null)
                 {
                     // There are no errors in the initialization errors.
                     // But there were startup exit codes issued.
@@ -493,7 +493,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
                         var error = new InitializationError(
                             InstrumentExitCodeDecoder.TryGetForSystemOrFallBackToDefault(exitCodeToParse, instrumentType).UserErrorMessage,
-                            _verificationConfiguration.TreatStartupErrorsAsWarnings ? InitializationErrorSeverity.Warning : InitializationErrorSeverity.Critical);
+                            _verificationConfiguration.TreatStartupErrorsAsWarnings ? InitializationErrorSeverity.Warning : InitializationErrorSeverity.Error);
                         initializationErrors.Add(error);
                         Logger.Error("Instrument startup exit code: " + exitCodeToParse);
                     }
@@ -503,7 +503,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                     if (InitializationErrors.Count == 0 && originalEventArgs.ConnectionData.StartupExitCodes.Length != 0 && !originalEventArgs.ConnectionData.IsSafeBoot)
                     {
                         InstrumentCommunicationManager.Instance.ClearStartupErrors(instrumentAddress);
-                        state = ConnectionState.Connected;
+                        state = ConnectionState.Initiating;
                     }
                 }
             }
@@ -511,12 +511,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             SystemConnectionStateChangedEventArgs connectionStateChangedEventArgs;
 
             // States ordered up to Disabled carry only the address and blocked flag, never errors.
-            if (state <= ConnectionState.Disabled)
+            if (state <= ConnectionState.Offline)
             {
                 connectionStateChangedEventArgs = new SystemConnectionStateChangedEventArgs
                     (state, instrumentAddress, _instrumentConnection?.IsDeviceBlocked ?? false);
                 // Disabled from an offline or link event is dropped unless the device is blocked.
-                if (state == ConnectionState.Disabled && !connectionStateChangedEventArgs.IsConnectionBlocked)
+                if (state == ConnectionState.Offline && !connectionStateChangedEventArgs.IsConnectionBlocked)
                     return; // Dont send ConnectionState.Disabled unless connection is blocked.
             }
             else if (initializationErrors != null && initializationErrors.Count > 0)
@@ -562,29 +562,29 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                         GotoNotConnectedState(e);
                         break;
 
-                    case InstrumentCommunication.ConnectionState.Disabled:
-                        OnConnectionStateChanged(ConnectionState.Disabled);
+                    case InstrumentCommunication.ConnectionState.Offline:
+                        OnConnectionStateChanged(ConnectionState.Offline);
                         _instrumentOnlineEvent.Reset();
                         _instrumentOfflineEvent.Set();
                         break;
 
-                    case InstrumentCommunication.ConnectionState.WaitingForInstrumentSystemInitiation:
-                        OnConnectionStateChanged(ConnectionState.VerifyingSystem, e, null);
+                    case InstrumentCommunication.ConnectionState.Initiating:
+                        OnConnectionStateChanged(ConnectionState.Initiating, e, null);
                         _instrumentOfflineEvent.Reset();
                         break;
                     // InstrumentSystemIsInitiated is reported as Idle; the link's own Idle only
                     // stores args and signals online.
-                    case InstrumentCommunication.ConnectionState.InstrumentSystemIsInitiated:
-                        OnConnectionStateChanged(ConnectionState.Idle, e, null);
+                    case InstrumentCommunication.ConnectionState.Loading:
+                        OnConnectionStateChanged(ConnectionState.Loading, e, null);
                         break;
 
-                    case InstrumentCommunication.ConnectionState.Idle:
+                    case InstrumentCommunication.ConnectionState.Online:
                         _lastConnectionStateChangedOnlineEventArgs = e;
                         _instrumentOnlineEvent.Set();
                         break;
 
-                    case InstrumentCommunication.ConnectionState.ConnectFailure:
-                        OnConnectionStateChanged(ConnectionState.ConnectFailure, e, null);
+                    case InstrumentCommunication.ConnectionState.Failure:
+                        OnConnectionStateChanged(ConnectionState.Faulted, e, null);
                         // Set so the connect thread wakes and sees the failure state instead of
                         // waiting forever.
                         _instrumentOnlineEvent.Set();
@@ -598,7 +598,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             {
                 // Only failures during system initiation are collected as initialization errors;
                 // others propagate to the raiser.
-                if (e.State == InstrumentCommunication.ConnectionState.WaitingForInstrumentSystemInitiation)
+                if (e.State == InstrumentCommunication.ConnectionState.Initiating)
                 {
                     _initializationErrors.Add(new InitializationError(ex));
                 }
@@ -613,12 +613,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             if (e.IsBlocked)
             {
-                OnConnectionStateChanged(ConnectionState.Disabled);
+                OnConnectionStateChanged(ConnectionState.Offline);
             }
         }
 
         internal bool IsConnected => _connectionSupervisorCommunicationLink != null && _connectionSupervisorCommunicationLink.IsConnected();
-        internal bool IsOnline => _connectionSupervisorCommunicationLink != null && _connectionSupervisorCommunicationLink.ConnectionState == InstrumentCommunication.ConnectionState.Idle;
+        internal bool IsOnline => _connectionSupervisorCommunicationLink != null && _connectionSupervisorCommunicationLink.ConnectionState == InstrumentCommunication.ConnectionState.Online;
 
         internal ConcurrentBag<IInitializationError> InitializationErrors => _initializationErrors;
 

@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                 if (!verificationConfiguration.AllowedInstrumentTypes.Contains(instrumentProperties.InstrumentType, StringComparer.OrdinalIgnoreCase))
                 {
                     status = false;
-                    initializationErrors.Add(new InitializationError(string.Format(CultureInfo.CurrentCulture, Properties.Resources.WrongInstrumentType, string.Join(", ", verificationConfiguration.AllowedInstrumentTypes), instrumentProperties.InstrumentType), InitializationErrorSeverity.Critical));
+                    initializationErrors.Add(new InitializationError(string.Format(CultureInfo.CurrentCulture, Properties.Resources.WrongInstrumentType, string.Join(", ", verificationConfiguration.AllowedInstrumentTypes), instrumentProperties.InstrumentType), InitializationErrorSeverity.Error));
                 }
                 // Any startup exit code text fails verification, even if every code in it is muted
                 // below.
@@ -114,7 +114,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
 
                     // All listed codes go into one error whose severity follows
                     // treatStartupErrosAsWarnings.
-                    initializationErrors.Add(new InitializationError(string.Format(CultureInfo.CurrentCulture, Properties.Resources.StartupExitCodes, errors), treatStartupErrosAsWarnings ? InitializationErrorSeverity.Warning : InitializationErrorSeverity.Critical));
+                    initializationErrors.Add(new InitializationError(string.Format(CultureInfo.CurrentCulture, Properties.Resources.StartupExitCodes, errors), treatStartupErrosAsWarnings ? InitializationErrorSeverity.Warning : InitializationErrorSeverity.Error));
                 }
             }
             catch (Exception ex)

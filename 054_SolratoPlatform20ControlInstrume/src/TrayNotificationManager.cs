@@ -1,3 +1,4 @@
+using Solrato.Platform20.Control.InstrumentManagement.Handlers;
 using Solrato.Platform20.Control.InstrumentManagement.Utilities;
 
 namespace Solrato.Platform20.Control.InstrumentManagement

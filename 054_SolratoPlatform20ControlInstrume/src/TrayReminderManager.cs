@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Control.Interfaces.Hotel;
 using Solrato.Platform20.Control.MethodRun;
+using Solrato.Platform20.Control.InstrumentManagement.Handlers;
 using Solrato.Platform20.Control.InstrumentManagement.Utilities;
 
 namespace Solrato.Platform20.Control.InstrumentManagement
@@ -42,7 +43,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             set
             {
                 // An Unknown value is ignored so the last known tray is kept.
-                if (value == LoadedAutosamplerTray.Unknown)
+                if (value == LoadedAutosamplerTray.Undefined)
                 {
                     return;
                 }
@@ -66,7 +67,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         /// Starts with two shelves all holding a tray, so no load reminders appear until real
         /// sensor state arrives.
         /// </summary>
-        private HotelShelves TrayOnShelf = new HotelShelves(shelfCount: 2, initialState: true);
+        private HotelShelves TrayOnShelf = new HotelShelves(shelfCount: 2) { [1] = true, [2] = true };
 
         public TrayReminderManager(IRackSensorStateMonitor rackSensorState)
         {
@@ -114,8 +115,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                 // The consumed tray's load reminder stays suppressed after the swap ends.
                 DisabledLoadReminder = _disabledLoadReminderAfterSwap;
 
-                if (_loadedTray != LoadedAutosamplerTray.Unknown &&
-                    _loadedTray != LoadedAutosamplerTray.NoTray)
+                if (_loadedTray != LoadedAutosamplerTray.Undefined &&
+                    _loadedTray != LoadedAutosamplerTray.None)
                 {
                     // During the swap the tray already on the autosampler is suppressed as well,
                     // but only until EndSwappingTray.
@@ -137,7 +138,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             // Closes the open reminders before clearing them, so the callback receives the set
             // that was shown.
-            _updateTrayReminderNotificationsCallback?.Invoke(open: false, CurrentReminders, TrayOnShelf.ShelfCount);
+            _updateTrayReminderNotificationsCallback?.Invoke(show: false, CurrentReminders, TrayOnShelf.ShelfCount);
             CurrentReminders = HotelTrayPendingUserActivities.None;
             // Disables further updates until the next BeginNewRun.
             IsRemindersEnabled = false;
@@ -205,7 +206,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             // Generate no remove reminders when swapping trays
             // Generate no remove reminders if no tray is currently loaded
-            if (IsSwappingTrays || LoadedTray == LoadedAutosamplerTray.NoTray || LoadedTray == LoadedAutosamplerTray.Unknown)
+            if (IsSwappingTrays || LoadedTray == LoadedAutosamplerTray.None || LoadedTray == LoadedAutosamplerTray.Undefined)
             {
                 return HotelTrayPendingUserActivities.None;
             }
@@ -307,8 +308,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             var newReminders = FindNewHotelTrayPendingReminders(previousReminders, CurrentReminders);
 
             // Removed reminders are closed before new ones are opened.
-            _updateTrayReminderNotificationsCallback(open: false, removedReminders, TrayOnShelf.ShelfCount);
-            _updateTrayReminderNotificationsCallback(open: true, newReminders, TrayOnShelf.ShelfCount);
+            _updateTrayReminderNotificationsCallback(show: false, removedReminders, TrayOnShelf.ShelfCount);
+            _updateTrayReminderNotificationsCallback(show: true, newReminders, TrayOnShelf.ShelfCount);
         }
 
         // Used for testing only: replaces key inputs with the state from the string
@@ -328,7 +329,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                 }
             }
 
-            if (loadedTray != LoadedAutosamplerTray.Unknown)
+            if (loadedTray != LoadedAutosamplerTray.Undefined)
             {
                 _loadedTray = loadedTray;
             }

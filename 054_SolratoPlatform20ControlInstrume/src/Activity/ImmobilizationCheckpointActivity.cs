@@ -66,12 +66,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
     public ImmobilizationCheckpointActivity(Guid requestId, Guid externalId, InstrumentActivityState finalState)
     {
       RequestId = requestId;
-      ActivityType = InstrumentActivityType.InstrumentLifeCycleActivityImmobilizationCheckpoint;
+      ActivityType = InstrumentActivityType.ImmobilizationCheckpoint;
       Name = ActivityType.ToString();
       DisplayName = "Immobilization checkpoint";
       Information = string.Empty;
       ExternalId = externalId;
-      State = InstrumentActivityState.Stored;
+      State = InstrumentActivityState.Ready;
       StateMessage = string.Empty;
       Error = null;
       Exception = null;
@@ -117,7 +117,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 
     public void RunActivityRootProcedure()
     {
-      State = InstrumentActivityState.Busy;
+      State = InstrumentActivityState.Running;
       // A frozen clone is passed so handlers see the Busy state even if they run after the state
       // moves on.
       var startedEventArgs = new InstrumentActivityStartedEventArgs(InstrumentActivityFrozen.CreateFrozenClone(this));

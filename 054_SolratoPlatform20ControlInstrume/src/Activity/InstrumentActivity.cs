@@ -8,6 +8,7 @@ using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.Defines;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrumentActivity;
 using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
+using ConnectionState = Solrato.Platform20.Control.Interfaces.Defines.ConnectionState;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 {
@@ -202,14 +203,14 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 			// if abort is successful then TMM closes the connection and we get this event twice
 			// we ignore the later event, the aborted state is overwritten after the activity is run in the
 			// finally block on the run activity method
-			if ((reason == InstrumentActivityUpdateReason.NotResponding) && (State == InstrumentActivityState.Aborting))
+			if ((reason == InstrumentActivityUpdateReason.None) && (State == InstrumentActivityState.Aborting))
 			{
-				State = InstrumentActivityState.AbortSucceeded;
+				State = InstrumentActivityState.Aborted;
 			}
 
-			if (reason == InstrumentActivityUpdateReason.AbortConnectionLost)
+			if (reason == InstrumentActivityUpdateReason.Aborting)
 			{
-				State = InstrumentActivityState.AbortFailed;
+				State = InstrumentActivityState.Failed;
 			}
 
 			_eventHelper.RaiseOrDispatchEvent(InstrumentActivityUpdate, new InstrumentActivityUpdateDuringRunEventArgs(this, reason));
@@ -223,14 +224,14 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 				// if it changed in the meantime.
 				_estimatedRuntimeAtPause = _estimatedRuntime;
 			}
-			OnInstrumentActivityUpdate(paused ? InstrumentActivityUpdateReason.Paused : InstrumentActivityUpdateReason.Resumed);
+			OnInstrumentActivityUpdate(paused ? InstrumentActivityUpdateReason.ProgressCountdownPaused : InstrumentActivityUpdateReason.ProgressCountdownResumed);
 			
 			// TimeSpan.Zero means nothing was saved, so a resume without an earlier pause sends no
 			// estimate update.
 			if ((!paused) && (_estimatedRuntimeAtPause != TimeSpan.Zero))
 			{	// resume so send any changes
 				EstimatedRuntime = _estimatedRuntimeAtPause;
-				OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.EstimatedRuntimeUpdate);
+				OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.EstimatedRuntimeChanged);
 			}
 		}
 
@@ -324,18 +325,18 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 				}
 				else
 				{
-					State = InstrumentActivityState.Error;
+					State = InstrumentActivityState.Failed;
 				}
 			}
 			catch (Exception exception)
 			{
 				// An Error set earlier by the activity is kept, so the first recorded error wins
 				// over the exception.
-				if (State != InstrumentActivityState.Error)
+				if (State != InstrumentActivityState.Failed)
 				{
 					Exception = exception;
 					Error = new InstrumentActivityError(InstrumentManagerExitCode.ExceptionEndingMethod, exception.Message);
-					State = InstrumentActivityState.Error;
+					State = InstrumentActivityState.Failed;
 				}
                 Logger.Error(exception);
             }
@@ -345,9 +346,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 				// states pass through unchanged.
 				if (State == InstrumentActivityState.Running)
 				{
-					State = InstrumentActivityState.Completed;
+					State = InstrumentActivityState.Ready;
 				}
-				if ((State == InstrumentActivityState.Aborting) || (State == InstrumentActivityState.AbortSucceeded))
+				if ((State == InstrumentActivityState.Aborting) || (State == InstrumentActivityState.Aborted))
                 {
                     State = InstrumentActivityState.Aborted;
                 }

@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 				{
 					Error = new InstrumentActivityError(exitCode);
 					Logger.Error(string.Format(CultureInfo.InvariantCulture, "{0} ({1}) Errorcode: {2} - {3}", TagName, commandLine, exitCode, Error.CreateErrorMessage()));
-					return InstrumentActivityState.Error;
+					return InstrumentActivityState.Failed;
 				}
 			}
 			else
@@ -116,7 +116,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 			{
 				ExceptionHandler.LogException(exception);
 				Exception = exception;
-				return InstrumentActivityState.Error;
+				return InstrumentActivityState.Failed;
 			}
 			return InstrumentActivityState.Running;
 		}
@@ -137,12 +137,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 				// Running from MainProcedure means every step succeeded, so it becomes Completed.
 				if (state == InstrumentActivityState.Running)
 				{
-					state = InstrumentActivityState.Completed;
+					state = InstrumentActivityState.Ready;
 				}
 			}
 			catch (Exception ex)
             {
-                state = InstrumentActivityState.Error;
+                state = InstrumentActivityState.Failed;
 				Exception = ex;
 				Error = new InstrumentActivityError(InstrumentManagerExitCode.InstrumentCommandActivityException, ex.Message);
 				ExceptionManager.Instance.LogException(ex);
@@ -170,7 +170,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 			State = InstrumentActivityState.Running;
 			var state = MainProcedureErrorCatcher();
 
-			if (state == InstrumentActivityState.Error)
+			if (state == InstrumentActivityState.Failed)
 			{			
 				// Any error triggers the instrument error-reset sequence through this activity's
 				// runner before the runner is disposed.

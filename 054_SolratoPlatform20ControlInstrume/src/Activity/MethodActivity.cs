@@ -35,6 +35,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
     using Solrato.Platform20.DAL.Data.Service;
     using Solrato.Platform20.DAL.Entity.DataGenerators;
     using Solrato.Platform20.DAL.Entity.Models;
+    using RunState = Solrato.Platform20.DAL.Entity.Models.RunState;
 
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Yet to refactor this class.")]
     internal class MethodActivity : InstrumentActivity, IInstrumentMethodActivity, IInstrumentActivityInternals, IMethodCallbackEventRaiser
@@ -105,7 +106,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 
         public bool SaveRun { get; set; }
 
-        private Rack ReagentStation { get; set; }
+        private Solrato.Platform20.Common.Positioning.RackPositions.Rack ReagentStation { get; set; }
 
         public List<Axistype> AxisTypeList { get; set; }
 
@@ -135,13 +136,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
         /// </summary>
         internal MethodActivity(InstrumentAddress address, MethodHandler methodHandler, IRunService runService, bool saveRun,
             CommandManager commandManager, Run run, IStartMethodActivityProcessor processor,
-            string mdlMethod, ISampleHotelHandler hotelHandler, List<IRackTray> rackTrays, Rack reagentStation,
+            string mdlMethod, ISampleHotelHandler hotelHandler, List<IRackTray> rackTrays, Solrato.Platform20.Common.Positioning.RackPositions.Rack reagentStation,
             IPumpVerification pumpVerification, IRuntimePredictor runtimePredictor, ProgressFeeder updateEstimatesFeeder,
             bool allowStartWithoutChip, string requiredChipType, string name, string displayName, ILogHandler logHandler,
             IWaitForTemperature waitForTemperature, IInstrument instrument, ModuleHandlerManager moduleHandlerManager,
             IInstrumentCommunicationFactory instrumentCommunicationFactory, IWaitForTemperatureInternals waitForTemperatureInternals, ICurrentState currentState,
             ToolDefinitions toolDefinitions, RackDefinitions rackDefinitions, IInteractiveRunCallback interactiveRunCallback)
-            : base(InstrumentActivityType.StartMethod, allowStartWithoutChip ? ActivityRequirements.ForcesLockAndCallback : ActivityRequirements.Requires, address, TimeSpan.Zero)
+            : base(InstrumentActivityType.MethodRun, allowStartWithoutChip ? ActivityRequirements.Online : ActivityRequirements.Docked, address, TimeSpan.Zero)
         {
             Logger = logHandler.GetLogger(GetType());
             // NoProcessing stands in for a missing processor, so CycleFinished and RunFinished can
@@ -178,7 +179,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
             {
                 // The run is marked Prepared, and saved if SaveRun is on, before the method is
                 // ever started.
-                run.State = RunState.Prepared;
+                run.State = RunState.Unstarted;
                 if (SaveRun)
                 {
                     RunService.Save();
@@ -302,7 +303,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 DisposeMethodRunManager();
                 if (State != InstrumentActivityState.Aborted)
                 {
-                    State = InstrumentActivityState.Error;
+                    State = InstrumentActivityState.Failed;
                 }
 
                 // Break the message pump
@@ -337,7 +338,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 chip.LastUseDate = DateTimeOffset.Now;
                 Run.Chip = chip;
             }
-            else if (_instrument.ChipState == ChipState.Locked)
+            else if (_instrument.ChipState == ChipState.Docked)
             {
                 throw new InstrumentErrorException(RunTimeError.CreateExitCode(InstrumentManagerExitCode.DockedChipHasNoChipInformation));
             }
@@ -373,7 +374,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
             State = InstrumentActivityState.Stopping;
             InternalState = InstrumentActivityState.Stopping;
 
-            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.StopPending);
+            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.Stopping);
         }
 
         /// <summary>
@@ -435,8 +436,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
             {
                 _threadDispatcher = null;
                 Error = new InstrumentActivityError(ExitCode.ConnectionLostError);
-                State = InstrumentActivityState.Error;
-                throw new InstrumentException(InstrumentExceptionType.ConnectionLost);
+                State = InstrumentActivityState.Failed;
+                throw new InstrumentException(InstrumentExceptionType.InstrumentOffline);
             }
 
             // Pending abort activities run after an abort while the instrument is online, or after
@@ -674,17 +675,17 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
             // The busy flag feeds CanAbortWhenNotAborting. The update lets clients refresh their
             // abort availability.
             _isHotelBusy = e.IsBusy;
-            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.StateChanged);
+            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.None);
         }
 
         private void _waitForTemperatureDetector_ReadyWaiting(object sender, EventArgs e)
         {
-            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.WaitForTemperatureStopped);
+            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.None);
         }
 
         private void _waitForTemperatureDetector_StartWaiting(object sender, EventArgs e)
         {
-            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.WaitForTemperatureStarted);
+            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.None);
         }
 
         /// <summary>
@@ -699,9 +700,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
         private void MethodRunManager_BurstNotification(object sender, BurstNotificationEventArgs e)
         {
             MethodBurstNotification?.Invoke(this,
-                new MethodBurstNotificationEventArgs(e.Reason == Control.MethodRun.EventArgs.BurstReason.PreDip ? MethodBurstReason.PreDip : MethodBurstReason.DipReady));
+                new MethodBurstNotificationEventArgs(e.Reason == Control.MethodRun.EventArgs.BurstReason.Started ? MethodBurstReason.Started : MethodBurstReason.Ready));
 
-            if (e.Reason == Control.MethodRun.EventArgs.BurstReason.DipReady)
+            if (e.Reason == Control.MethodRun.EventArgs.BurstReason.Ready)
             {
                 // On DipReady, client updates are paused until the client confirms through the
                 // handshake handler passed in the event.
@@ -729,7 +730,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 run.State = RunState.Running;
 
                 // The state change is signalled before the dates are set and the run is saved.
-                this.OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.StateChanged);
+                this.OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.None);
                 run.CreateDate = DateTimeOffset.Now;
                 run.ModifiedDate = DateTimeOffset.Now;
                 // The run counts as modified by the same user who created it.
@@ -803,7 +804,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
             }
             else
             {
-                item.ValueType = (byte)MetadataType.Float;
+                item.ValueType = (byte)MetadataType.Number;
                 // Numbers are written with invariant culture, so 1.5 is stored as "1.5" and never
                 // as "1,5".
                 item.Value = valuePair.NumericValue.ToString(CultureInfo.InvariantCulture);
@@ -864,7 +865,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 }
                 else
                 {
-                    item.ValueType = (byte)MetadataType.Float;
+                    item.ValueType = (byte)MetadataType.Number;
                     item.Value = keyValuePair.NumericValue.ToString(CultureInfo.InvariantCulture);
                 }
                 cycle.CycleMetaDataCollection.Add(item);
@@ -956,7 +957,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 CurveType = (CurveType)(short)args.CurveType,
                 CurveName = args.Name,
                 DiodeRow = (short)args.DiodeRow,
-                YType = args.YPrecision == DataPrecision.Integer ? typeof(int).FullName : typeof(float).FullName,
+                YType = args.YPrecision == DataPrecision.FixedPointInteger ? typeof(int).FullName : typeof(float).FullName,
                 YScale = (byte)args.YPrecisionScaleFactor,
                 IsUsed = args.IsUsed
             };
@@ -1069,7 +1070,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 }
                 else
                 {
-                    item.ValueType = (byte)MetadataType.Float;
+                    item.ValueType = (byte)MetadataType.Number;
                     item.Value = keyValuePair.NumericValue.ToString(CultureInfo.InvariantCulture);
                 }
                 curve.CurveMetaDataCollection.Add(item);
@@ -1401,7 +1402,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 }
                 else
                 {
-                    item.ValueType = (byte)MetadataType.Float;
+                    item.ValueType = (byte)MetadataType.Number;
                     if (!keyValuePair.IsNull)
                     {
                         item.Value = keyValuePair.NumericValue.ToString(CultureInfo.InvariantCulture);
@@ -1664,8 +1665,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                     }
                     else if (args.ExitCode.IsError || args.ExitCode.IsOffline)
                     {
-                        run.State = RunState.Error;
-                        finalActivityState = InstrumentActivityState.Error;
+                        run.State = RunState.Failed;
+                        finalActivityState = InstrumentActivityState.Failed;
                         Logger.Error("StartMethodActivity Exitcode: " + args.ExitCode.ToString());
                         if (args.ErrorMessage != null)
                         {
@@ -1686,12 +1687,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 {
                     run.State = RunState.Ready;
                     // A normal end after Stop is reported as Stopped, otherwise as Completed.
-                    finalActivityState = Stopped ? InstrumentActivityState.Stopped : InstrumentActivityState.Completed;
+                    finalActivityState = Stopped ? InstrumentActivityState.Stopped : InstrumentActivityState.Ready;
                 }
 
                 // Clients see the new run state before the processor runs and before the ready
                 // event.
-                OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.StateChanged);
+                OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.None);
 
                 var returnDataAccessRun = _processor.RunFinished(run);
                 MethodRunReady?.Invoke(this, new MethodRunReadyEventArgs(run, new InstrumentExitCode(args.ExitCode), RequestId));
@@ -1703,7 +1704,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 
                 // Only a processor that stored data in the data access layer triggers a reload of
                 // the current chip.
-                if (returnDataAccessRun == StartMethodActivityProcessorState.DataStoredInDataAccessLayer)
+                if (returnDataAccessRun == StartMethodActivityProcessorState.ChipUpdated)
                 {
                     _moduleHandlerManager.GetModuleHandler<ChipHandler>().RefreshCurrentChip();
                 }
@@ -1716,7 +1717,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
             }
             catch (Exception exception)
             {
-                finalActivityState = InstrumentActivityState.Error;
+                finalActivityState = InstrumentActivityState.Failed;
 
                 Exception = exception;
                 Error = new InstrumentActivityError(RunTimeError.CreateExitCode(InstrumentManagerExitCode.UnknownExceptionWhileFinishingMethod));
@@ -1735,7 +1736,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 _methodHandler.BufferNameHandler.IsRunningBufferDefinedInThisRun = false;
                 InternalState = finalActivityState;
                 State = finalActivityState;
-                if (finalActivityState == InstrumentActivityState.Error)
+                if (finalActivityState == InstrumentActivityState.Failed)
                 {
                     // The instrument is reset only when the run ends in Error.
                     ResetAfterInstrumentError();
@@ -1902,7 +1903,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                     chipSpot.Comments = "";
                     // A positive level marks the spot Immobilized. Zero or below marks it
                     // ImmobilizedData.
-                    chipSpot.State = immob.ImmobilizationLevel > 0 ? ChipSpotState.Immobilized : ChipSpotState.ImmobilizedData;
+                    chipSpot.State = immob.ImmobilizationLevel > 0 ? ChipSpotState.Active : ChipSpotState.ActivatedDeactivated;
                 }
             }
         }
@@ -2041,7 +2042,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
             /// </returns>
             public StartMethodActivityProcessorState RunFinished(Run run)
             {
-                return StartMethodActivityProcessorState.NoProcessing;
+                return StartMethodActivityProcessorState.None;
             }
         }
     }

@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.ErrorHandling
       _logger.Error($"{contextMessage} - {errorMessage}");
       // Each reported error is stored as an internal error, with the context on the first line and
       // the message on the next.
-      _initializationErrors.Add(new InitializationError(string.Format(CultureInfo.CurrentCulture, "{0}:\n{1}", contextMessage, errorMessage), InitializationErrorSeverity.InternalError));
+      _initializationErrors.Add(new InitializationError(string.Format(CultureInfo.CurrentCulture, "{0}:\n{1}", contextMessage, errorMessage), InitializationErrorSeverity.Exception));
     }
 
     public AbortRetry ReportErrorAndWaitForAbortOrRetry(string contextMessage, string errorMessage)

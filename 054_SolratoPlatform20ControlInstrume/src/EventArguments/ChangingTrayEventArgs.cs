@@ -9,15 +9,15 @@ namespace Solrato.Platform20.Control.InstrumentManagement.EventArguments
     public ChangingTrayReason Reason { get; private set; }
 
     /// <summary>
-    /// A tray event starts with either reason None or UnloadBegin; IsBusy holds for the same two
+    /// A tray event starts with either reason ChangeBegin or UnloadBegin; IsBusy holds for the same two
     /// reasons.
     /// </summary>
-    public bool IsStarting { get { return Reason == ChangingTrayReason.None || Reason == ChangingTrayReason.UnloadBegin; } }
+    public bool IsStarting { get { return Reason == ChangingTrayReason.ChangeBegin || Reason == ChangingTrayReason.UnloadBegin; } }
     /// <summary>
     /// Done means the change or the unload has finished.
     /// </summary>
     public bool IsDone { get { return Reason == ChangingTrayReason.ChangeEnd || Reason == ChangingTrayReason.UnloadEnd; } }
-    public bool IsBusy { get { return Reason == ChangingTrayReason.None || Reason == ChangingTrayReason.UnloadBegin; } }
+    public bool IsBusy { get { return Reason == ChangingTrayReason.ChangeBegin || Reason == ChangingTrayReason.UnloadBegin; } }
 
     public ChangingTrayEventArgs(ChangingTrayReason reason, int trayPositionId)
     {

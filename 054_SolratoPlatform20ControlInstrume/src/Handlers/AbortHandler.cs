@@ -97,13 +97,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             // Maps the activity's progress updates to abort states: the reset step first, then the
             // wash step.
-            if (e.Reason == InstrumentActivityUpdateReason.StartedAbortingInstrumentCommand)
+            if (e.Reason == InstrumentActivityUpdateReason.Aborting)
             {
-                State = AbortState.AbortResetAllReactivating;
+                State = AbortState.Resetting;
             }
-            if (e.Reason == InstrumentActivityUpdateReason.ReactivatingInstrumentCommand)
+            if (e.Reason == InstrumentActivityUpdateReason.AbortingReset)
             {
-                State = AbortState.AbortWashActivating;
+                State = AbortState.Washing;
             }
         }
 
@@ -221,7 +221,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                     Logger.Info(FormattableString.Invariant($"->Abort {nameof(MainProcedure)}"));
                 }
 
-                var state = InstrumentActivityState.IdleState;
+                var state = InstrumentActivityState.Unstarted;
 
                 try
                 {
@@ -239,25 +239,25 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 // The finalize step is queued after the stop and before the reset, so it runs even
                 // when the stop fails.
                 Dispatcher.BeginInvoke(_finalizeAbortPostActivity, this);
-                if (state == InstrumentActivityState.StopError)
+                if (state == InstrumentActivityState.Failed)
                 {
                     return state;
                 }
 
                 OnInstrumentActivityUpdate(
-                    InstrumentActivityUpdateReason.StartedAbortingInstrumentCommand);
+                    InstrumentActivityUpdateReason.Aborting);
 
                 state = RunInstrumentCommand(_ABORTRESET_COMMAND, _ABORTRESET_TIMEOUT);
                 // The wash runs only when asked for and when the reset reported Started; any other
                 // result is returned as is.
-                if (_wash && (state == InstrumentActivityState.Started))
+                if (_wash && (state == InstrumentActivityState.Running))
                 {
                     _isAbortable = true;
                     // Listeners are told the activity became abortable before the wash begins.
                     OnInstrumentActivityUpdate(
-                        InstrumentActivityUpdateReason.AbortableChanged);
+                        InstrumentActivityUpdateReason.AbortEnabledChanged);
                     OnInstrumentActivityUpdate(
-                        InstrumentActivityUpdateReason.ReactivatingInstrumentCommand);
+                        InstrumentActivityUpdateReason.AbortingReset);
                     state = RunInstrumentCommand(_ABORTWASH_COMMAND, _ABORTWASH_TIMEOUT);
                 }
 
@@ -279,11 +279,11 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             _currentAbortActivity = null;
             // Usage is logged only for a finished abort, so failed or aborted runs do not count
             // toward the runtime estimate.
-            if (args.Activity.State == InstrumentActivityState.Finished)
+            if (args.Activity.State == InstrumentActivityState.Ready)
             {
                 UsageHandler.LogUsageReady(args.Activity.Name, args.Activity.State);
             }
-            State = AbortState.NotAborting;
+            State = AbortState.Undefined;
             args.Activity.InstrumentActivityStarted -= action_InstrumentActivityStarted;
             args.Activity.InstrumentActivityUpdate -= action_InstrumentActivityUpdate;
             args.Activity.InstrumentActivityReady -= action_InstrumentActivityReady;

@@ -10,6 +10,10 @@ using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using IInstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentBackgroundRun;
+using IInstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentKeyValueMonitor;
+using InstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentBackgroundRun;
+using InstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentKeyValueMonitor;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {
@@ -160,7 +164,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             if (!e.ExitCode.IsAborted)
             {
-                _logger.Error(new InstrumentException(InstrumentExceptionType.BufferMonitorProblem, e.ExitCode));
+                _logger.Error(new InstrumentException(InstrumentExceptionType.MonitorBufferState, e.ExitCode));
                 RunTimeError.ReportError("Buffer state monitor", e.ExitCode);
 
                 // Even after a monitor failure the handler goes online with events enabled, so
@@ -244,7 +248,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         private readonly string _usePosition;
 
         public ChangeBufferPositionActivity(InstrumentAddress address, IInstrumentRun runner, UsageHandler usageHandler, BufferPosition usePosition, IExceptionHandler exceptionHandler)
-            : base(InstrumentActivityType.BufferChangePosition, ActivityRequirements.Online, address, "Change buffer position", runner, exceptionHandler)
+            : base(InstrumentActivityType.ChangeBufferPosition, ActivityRequirements.Online, address, "Change buffer position", runner, exceptionHandler)
 
         {
             // "A" is the fallback string passed to the converter.

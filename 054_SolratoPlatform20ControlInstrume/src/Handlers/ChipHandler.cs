@@ -13,6 +13,9 @@ using System;
 using System.Linq;
 using System.Threading;
 using EventArgs = System.EventArgs;
+using IInstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentKeyValueMonitor;
+using Solrato.Platform20.Control.InstrumentManagement.Activity;
+using InstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentKeyValueMonitor;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {
@@ -221,10 +224,10 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             switch (value.ToUpperInvariant())
             {
                 case "TRUE":
-                    State = ChipState.DockedGrip;
+                    State = ChipState.Docked;
                     break;
                 case "FALSE":
-                    State = ChipState.WithdrawnGrip;
+                    State = ChipState.Undocked;
                     break;
                 default:
                     State = ChipState.Undefined;
@@ -247,7 +250,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             if (!e.ExitCode.IsAborted)
             {
-                Logger.Error(new InstrumentException(InstrumentExceptionType.ChipMonitorProblem, e.ExitCode));
+                Logger.Error(new InstrumentException(InstrumentExceptionType.MonitorDockState, e.ExitCode));
                 RunTimeError.ReportError("Chip state monitor", e.ExitCode);
             }
         }
@@ -291,7 +294,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                     {
                         ChipSpotId = SequentialGuidGenerator.NewSequentialGuid(),
                         Spot = spot,
-                        State = ChipSpotState.Unknown
+                        State = ChipSpotState.None
                     };
                     chip.ChipSpots.Add(chipSpot);
                 }
@@ -335,7 +338,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             }
             catch (System.Data.DataException ex)
             {
-                Common.ExceptionManagement.ExceptionManager.Instance.LogException(ex);
+                Platform20.Common.ExceptionManagement.ExceptionManager.Instance.LogException(ex);
                 return InstrumentManagerExitCode.FailedToSaveChip;
             }
             // retrieve chip data for the run entity.
@@ -348,7 +351,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             }
             catch (System.Data.DataException ex)
             {
-                Common.ExceptionManagement.ExceptionManager.Instance.LogException(ex);
+                Platform20.Common.ExceptionManagement.ExceptionManager.Instance.LogException(ex);
                 return InstrumentManagerExitCode.FailedToSaveChip;
             }
 
@@ -392,7 +395,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
             // Waits up to 30 s for DockedGrip; the result is not checked, so a timeout still
             // refreshes and returns None.
-            InstrumentHelper.WaitForTarget(30000, () => instrument.ChipState, ChipState.DockedGrip);
+            InstrumentHelper.WaitForTarget(30000, () => instrument.ChipState, ChipState.Docked);
 
             RefreshCurrentChip();
             return InstrumentManagerExitCode.None;

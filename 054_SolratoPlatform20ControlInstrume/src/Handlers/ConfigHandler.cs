@@ -9,6 +9,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
     using Solrato.Platform20.Control.Interfaces;
     using Solrato.Platform20.Control.MethodRun.Instrument;
     using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
+    using IInstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentBackgroundRun;
+    using InstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentBackgroundRun;
 
     /// <summary>
     /// Keeps the instrument's configuration and status merged into one Environment dictionary,

@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             InstrumentPostActivity updateDatabasePostActivity,
             UsageHandler usageHandler,
             IExceptionHandler exceptionHandler, ILogHandler logHandler)
-            : base(InstrumentActivityType.Dock,
+            : base(InstrumentActivityType.DockChip,
                    ActivityRequirements.Undocked,
                    address,
                    "Dock chip",
@@ -127,7 +127,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                     // normally have been updated by the progress event.
                     // So we use the initial value.
                     EstimatedRuntime = this.initialEstimatedRuntime;
-                    OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.EstimatedTimeUpdated);
+                    OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.EstimatedRuntimeChanged);
                 }
 
                 Logger.Info(string.Format(CultureInfo.InvariantCulture, "Dock chip {0}", Chip.ChipType));
@@ -139,7 +139,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                     continue;
                 }
 
-                OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.DockingFailedDueToErrors);
+                OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.None);
 
                 repeat = false;
                 // Only these errors prompt the user; if the answer is not Retry, the activity ends
@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 if (IsNoCasetteLoadedOrHatchOpen(exitCode))
                 {
                     var abortAndRetryHandler = ChipHandler.ReportChipHatchOpenAndWaitForAbortOrRetry();
-                    OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.DockingFailedBecauseNoSensorChipWasDetected);
+                    OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.None);
                     if (abortAndRetryHandler == AbortRetry.Retry)
                     {
                         repeat = true;
@@ -160,21 +160,21 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                     return HandleInstrumentExitCode(cmd, exitCode);
                 }
 
-                return InstrumentActivityState.ActivityCancelled;
+                return InstrumentActivityState.Aborted;
             }
             while (repeat);
 
-            return InstrumentActivityState.Completed;
+            return InstrumentActivityState.Ready;
         }
 
         private InstrumentActivityState RunPostDockInstrumentSteps()
         {
             // From here on abort is allowed; during docking and saving it is refused.
             _isAbortable = true;
-            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.WaitingForColumnToStabilize);
+            OnInstrumentActivityUpdate(InstrumentActivityUpdateReason.None);
             if (_startStandby)
             {
-                return RunInstrumentCommand(StandbyHandler.GetStartStandbyInstrumentCommand(), CommandTimeout);
+                return RunInstrumentCommand(StandbyHandler.GetStartStandbyInstrumentCommand(0), CommandTimeout);
             }
 
             // Running, not Completed, tells MainProcedure the post-dock phase was entered.
@@ -192,41 +192,41 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             _isAbortable = false;
             if (!Handler.PumpVerification.VerifyPumpClamps(OnPauseStateChanged))
             {
-                return InstrumentActivityState.ActivityCancelled;
+                return InstrumentActivityState.Aborted;
             }
 
             InstrumentActivityState state = RunDockInstrumentSteps();
 
-            bool saveChipData = (state == InstrumentActivityState.Completed);
-            InstrumentActivityState saveChipDataState = InstrumentActivityState.Completed;
+            bool saveChipData = (state == InstrumentActivityState.Ready);
+            InstrumentActivityState saveChipDataState = InstrumentActivityState.Ready;
             if (saveChipData)
             {
                 string cmd = InstrumentCommands.SaveChipData(Chip);
                 state = RunInstrumentCommand(cmd, 60000);
                 // Waits up to 30 s for the handler to report ChipState.Ok before the database
                 // update.
-                InstrumentHelper.WaitForTarget(30000, () => { return Handler.State; }, Defines.ChipState.Ok);
+                InstrumentHelper.WaitForTarget(30000, () => { return Handler.State; }, Solrato.Platform20.Control.Interfaces.Defines.ChipState.Docked);
                 saveChipDataState = this.UpdateDatabase(_updateDatabasePostActivity);
             }
 
             // Captured before the post-dock steps overwrite state, so a failed save is never
             // masked by standby.
-            var saveWasCompleted = state == InstrumentActivityState.Completed;
-            if (state == InstrumentActivityState.Completed)
+            var saveWasCompleted = state == InstrumentActivityState.Ready;
+            if (state == InstrumentActivityState.Ready)
             {
                 state = RunPostDockInstrumentSteps();
             }
 
             if (saveWasCompleted)
             {
-                if (state == InstrumentActivityState.Completed)
+                if (state == InstrumentActivityState.Ready)
                 {
                     // A database failure surfaces only when the instrument steps succeeded; an
                     // instrument failure takes precedence.
                     state = saveChipDataState;
                 }
 
-                if (state == InstrumentActivityState.Completed)
+                if (state == InstrumentActivityState.Ready)
                 {
                     state = InstrumentActivityState.Running;
                 }

@@ -1,6 +1,5 @@
 using System;
 using Solrato.InstrumentCommunication;
-using Solrato.Platform20.Common.Classes;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
 using Solrato.Platform20.Control.InstrumentManagement.Internals;

@@ -16,15 +16,15 @@ using Solrato.Platform20.Control.MethodRun;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.MethodRun.RackHandling;
 using Solrato.Platform20.Control.MethodRun.RuntimeAndBuffer;
-using Solrato.Platform20.Common.Diagnostics;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.Positioning.RackPositions;
-using Res = Solrato.Platform20.Control.Interfaces.Resources.Res;
 using MethodState = Solrato.Platform20.Control.Interfaces.Defines.MethodState;
 using Convert = Solrato.Platform20.Control.Interfaces.Converters.BufferPositionConverter;
 using Viking.Pipeline;
+using EventArgsMethodRun = Solrato.Platform20.Control.Interfaces.EventArgsMethodRun;
+using TemperatureChanges = Solrato.Platform20.Control.Interfaces.TemperatureChanges;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {
@@ -196,7 +196,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 : new MethodRunManager();
         }
 
-        internal Rack ReagentStation
+        internal Solrato.Platform20.Common.Positioning.RackPositions.Rack ReagentStation
         {
             get => _reagentStation;
             set
@@ -212,7 +212,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         }
 
         private CommandManager _commandManager;
-        private Rack _reagentStation;
+        private Solrato.Platform20.Common.Positioning.RackPositions.Rack _reagentStation;
         private MethodState _state;
 
         internal MethodState State
@@ -267,10 +267,10 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         /// </summary>
         internal static MdlPrerunErrorTypes GeneratePrerunErrorFlags(RackManager rackManager, int maxShelfCount, int errorCount)
         {
-            MdlPrerunErrorTypes retFlags = MdlPrerunErrorTypes.empty;
+            MdlPrerunErrorTypes retFlags = MdlPrerunErrorTypes.Error;
             if (errorCount > 0)
             {
-                retFlags |= MdlPrerunErrorTypes.syntaxError;
+                retFlags |= MdlPrerunErrorTypes.Error;
             }
 
             int maxBookedVialShelf = 0;
@@ -286,7 +286,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
             if (maxBookedVialShelf > maxShelfCount)
             {
-                retFlags |= MdlPrerunErrorTypes.hotelTooSmall;
+                retFlags |= MdlPrerunErrorTypes.TooManyTraysHaveBeenUsed;
             }
 
             return retFlags;
@@ -298,7 +298,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             // before SetupAfterConnect.
             int maxShelfCount = _hotelHandler?.HotelShelfCount ?? 6;
             MdlMethod mdlMethod = MethodRunManager.LoadMethod(new System.IO.StringReader(method), initialPrerunState);
-            IEnumerable<MdlSyntaxError> mdlErrorMessages = mdlMethod.ErrorList.ToMdlSyntaxErrors();
+            IEnumerable<MdlSyntaxError> mdlErrorMessages = Utilities.MdlErrorMessageConverter.ToMdlSyntaxErrors(mdlMethod.ErrorList);
             EstimatesWithMetadata estimates = mdlMethod.RuntimeAndBufferEstimates;
             // The estimates field is copied into a new TemperatureChanges value so the
             // MdlMethodData holds only count, min and max.
@@ -418,7 +418,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             return _runType switch
             {
                 MethodRunType.Immobilization => method?.ContainsAnyOfTheseInjectionTypes(InjectionStopManager.StoppableImmobilizationInjectionTypes) ?? false,
-                MethodRunType.Method or MethodRunType.EasyMethod => method?.ContainsAnyOfTheseInjectionTypes(InjectionStopManager.StoppableMethodBuilderInjectionTypes) ?? false,
+                MethodRunType.MethodBuilder or MethodRunType.MethodBuilder => method?.ContainsAnyOfTheseInjectionTypes(InjectionStopManager.StoppableMethodBuilderInjectionTypes) ?? false,
                 _ => false
             };
         }

@@ -6,7 +6,6 @@ using System.Linq;
 using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
-using Solrato.Platform20.Common.Diagnostics;
 using Solrato.Platform20.Common.Logging;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers

@@ -251,7 +251,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 				{
 					// Waiting requires CreateAwaiter first; an unknown or already completed id
 					// throws rather than blocking.
-					throw new InstrumentException(InstrumentExceptionType.NoNotificationResponseAwaiter);
+					throw new InstrumentException(InstrumentExceptionType.NotificationConfirmationHandlerIsMissing);
 				}
 			}
 

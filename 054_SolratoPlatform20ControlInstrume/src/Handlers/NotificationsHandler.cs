@@ -10,9 +10,7 @@ using Solrato.Platform20.Common.Formatting;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.EventArgsNotifications;
-using Solrato.Platform20.Control.Interfaces.FluidicsRecovery;
 using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
-using Solrato.Platform20.Control.InstrumentManagement.Notifications;
 using Solrato.Platform20.Control.InstrumentManagement.Utilities;
 
 using Solrato.Platform20.Control.Interfaces.Defines;
@@ -183,7 +181,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             // Confirmation ids not listed below are registered as None.
             NotificationResponseCode responseCode = NotificationResponseCode.None;
-            if (confirmationId == NotificationConfirmationId.ConfirmJammedTray)
+            if (confirmationId == NotificationConfirmationId.JammedTray)
             {
                 responseCode = NotificationResponseCode.ConfirmJammedTray;
             }
@@ -191,7 +189,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             {
                 responseCode = NotificationResponseCode.OpenHotelDoor;
             }
-            else if (confirmationId == NotificationConfirmationId.ActivityRequiredConfirm)
+            else if (confirmationId == NotificationConfirmationId.ActivityRequired)
             {
                 responseCode = NotificationResponseCode.ActivityRequiredConfirm;
             }
@@ -210,10 +208,10 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
         private void RunInstrumentCommand(string command)
         {
-            ExitCode exitCode = ExitCode.Normal;
+            ExitCode exitCode = ExitCode.NoError;
             // 35000 ms is the timeout for the command. A user abort is not reported, because
             // nobody waits for the result of an ignore command.
-            if (!_runner.TryRunCommand(command, 35000, ref exitCode))
+            if (!_runner.TryRunCommand(command, 35000, out exitCode))
             {
                 if (exitCode.IsAborted)
                 {
@@ -255,7 +253,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 int shelfNumber = removeTrayFromShelf.ToShelfNumber();
                 RaiseEvent(RemoveTray,
                     new TrayPositionAutoNotificationEventArgs(_trayNotificationManager.GetId(removeTrayFromShelf),
-                        NotificationLevel.Action, show, shelfNumber, shelfCount, hasRemoveableTray),
+                        NotificationLevel.Alert, show, shelfNumber, shelfCount, hasRemoveableTray),
                     $"{traceShowHide}Remove tray from shelf {shelfNumber}");
             }
 
@@ -263,17 +261,17 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             {
                 int traceShelf = loadTrayActivity.ToShelfNumber();
 
-                RaiseEvent(LoadTray, new TrayPositionAutoNotificationEventArgs(_trayNotificationManager.GetId(loadTrayActivity), NotificationLevel.Action, show, traceShelf, shelfCount, hasRemoveableTray), $"{traceShowHide}Load tray into shelf {traceShelf}");
+                RaiseEvent(LoadTray, new TrayPositionAutoNotificationEventArgs(_trayNotificationManager.GetId(loadTrayActivity), NotificationLevel.Alert, show, traceShelf, shelfCount, hasRemoveableTray), $"{traceShowHide}Load tray into shelf {traceShelf}");
             }
 
             foreach (HotelTrayPendingUserActivities loadReagActivity in trayActivities.CurrentLoadReagentRackActivities())
             {
                 int shelfNumber = loadReagActivity.ToShelfNumber();
                 // A rack that does not use reagent A is reported as rack B.
-                ReagentRackType reagentRackType = loadReagActivity.UsesReagA() ? ReagentRackType.ReagentRackA : ReagentRackType.ReagentRackB;
+                ReagentRackType reagentRackType = loadReagActivity.UsesReagA() ? ReagentRackType.ReagA : ReagentRackType.ReagB;
 
                 RaiseEvent(InsertReagentRack,
-                    new InsertReagentRackAutoNotificationEventArgs(_trayNotificationManager.GetId(loadReagActivity), NotificationLevel.Action, show, shelfNumber, reagentRackType, shelfCount),
+                    new InsertReagentRackAutoNotificationEventArgs(_trayNotificationManager.GetId(loadReagActivity), NotificationLevel.Alert, show, shelfNumber, reagentRackType, shelfCount),
                     $"{traceShowHide}Load reagent rack {reagentRackType} on shelf {shelfNumber}");
             }
 
@@ -284,7 +282,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             {
                 RaiseEvent(CloseHotelDoor,
                     new AutoNotificationEventArgs(_trayNotificationManager.GetId(closeHotelDoor),
-                        NotificationLevel.Action, show), $"{traceShowHide}Close door");
+                        NotificationLevel.Alert, show), $"{traceShowHide}Close door");
             }
 
             HotelTrayPendingUserActivities jammedTrayActivity = HotelTrayPendingUserActivities.JammedTray;
@@ -304,8 +302,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 }
                 RaiseEvent(JammedTray,
                     new ConfirmationRequiredNotificationEventArgs(notificationId,
-                        NotificationLevel.Action, show,
-                        NotificationConfirmationId.ConfirmJammedTray,
+                        NotificationLevel.Alert, show,
+                        NotificationConfirmationId.JammedTray,
                         hasRemoveableTray),
                     $"{traceShowHide}Jammed tray");
             }
@@ -391,14 +389,14 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             {
                 int shelfNumber = removeTrayFromShelf.ToShelfNumber();
                 RaiseEvent(RemoveTrayReminder,
-                    new TrayPositionAutoNotificationEventArgs(_trayNotificationManager.GetId(removeTrayFromShelf), NotificationLevel.Action, show, shelfNumber, shelfCount, hasRemoveableTray),
+                    new TrayPositionAutoNotificationEventArgs(_trayNotificationManager.GetId(removeTrayFromShelf), NotificationLevel.Alert, show, shelfNumber, shelfCount, hasRemoveableTray),
                     $"{traceShowHide}Remove tray from shelf {shelfNumber} reminder");
             }
 
             foreach (HotelTrayPendingUserActivities loadReagActivity in pendingReminders.CurrentLoadReagentRackActivities())
             {
                 int shelfNumber = loadReagActivity.ToShelfNumber();
-                ReagentRackType reagentRackType = loadReagActivity.UsesReagA() ? ReagentRackType.ReagentRackA : ReagentRackType.ReagentRackB;
+                ReagentRackType reagentRackType = loadReagActivity.UsesReagA() ? ReagentRackType.ReagA : ReagentRackType.ReagB;
 
                 RaiseEvent(InsertReagentRack, new InsertReagentRackAutoNotificationEventArgs(_trayNotificationManager.GetId(loadReagActivity), NotificationLevel.Reminder, show, shelfNumber, reagentRackType, shelfCount), $"{traceShowHide}Load reagent rack {reagentRackType} on shelf {shelfNumber} reminder");
             }
@@ -417,9 +415,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             _standbyNotification.IsVisible = show;
             RaiseEvent(StandbyReminder,
                 new StandbyReminderNotificationEventArgs(_standbyNotification.Id, reminderType,
-                    (reminderType == StandbyReminderType.OvernightWarning)
+                    (reminderType == StandbyReminderType.Idle)
                         ? NotificationLevel.Reminder
-                        : NotificationLevel.Action, _standbyNotification.IsVisible)
+                        : NotificationLevel.Alert, _standbyNotification.IsVisible)
                 , traceShowHide);
         }
 
@@ -488,7 +486,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             // responses.
             Guid notificationId = _responseAwaiter.CreateAwaiter();
             RaiseEvent(ActivityRequiredConfirmAbort,
-                new ActivityRequiredConfirmAbortNotificationEventArgs(notificationId, NotificationLevel.Action, headline, message, true, NotificationConfirmationId.ActivityRequiredConfirm, hasRemovableTray),
+                new ActivityRequiredConfirmAbortNotificationEventArgs(notificationId, NotificationLevel.Alert, headline, message, true, NotificationConfirmationId.ActivityRequired, hasRemovableTray),
                 logMessage);
             // The awaiter is created before the event is raised, so a response that arrives before
             // the wait starts is not lost.
@@ -543,7 +541,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             string logMessage = string.Format(CultureInfo.InvariantCulture, "Error Detected: {0}:\n{1}", contextMessage, errorMessage);
             _logger.Error(logMessage);
 
-            RaiseEvent(ErrorDetected, new ErrorNotificationEventArgs(contextMessage, errorMessage, NotificationLevel.Error), logMessage);
+            RaiseEvent(ErrorDetected, new ErrorNotificationEventArgs(contextMessage, errorMessage, NotificationLevel.Malfunction), logMessage);
         }
 
         public AbortRetry ReportErrorAndWaitForAbortOrRetry(string contextMessage, string errorMessage)
@@ -554,7 +552,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             // As with the confirm case, the awaiter exists before the event goes out so an early
             // Retry or Abort is kept.
             Guid notificationId = _responseAwaiter.CreateAwaiter();
-            RaiseEvent(ErrorAbortRetry, new ErrorAbortRetryNotificationEventArgs(notificationId, contextMessage, errorMessage, NotificationLevel.Action), logMessage);
+            RaiseEvent(ErrorAbortRetry, new ErrorAbortRetryNotificationEventArgs(notificationId, contextMessage, errorMessage, NotificationLevel.Alert), logMessage);
             InstrumentHelper.DoEvents(); // to force the notification to be formatted and displayed
 
             NotificationResponseCode responseCode = _responseAwaiter.WaitForNotificationResponse(notificationId, System.Threading.Timeout.Infinite);
@@ -578,7 +576,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             string logMessage = string.Format(CultureInfo.InvariantCulture, "Reboot instrument");
             _logger.Info(logMessage);
-            RaiseEvent(RebootInstrument, new AutoNotificationEventArgs(_rebootInstrumentNotification.Id, NotificationLevel.Action, show), logMessage);
+            RaiseEvent(RebootInstrument, new AutoNotificationEventArgs(_rebootInstrumentNotification.Id, NotificationLevel.Alert, show), logMessage);
         }
 
         #endregion INotificationReporter members

@@ -2,17 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Solrato.InstrumentCommunication;
-using Solrato.Platform20.Common.NetPipeCommon;
-using Solrato.Platform20.Common.Utilities;
 using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
 using Solrato.Platform20.Control.InstrumentManagement.Properties;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.MethodRun.Instrument;
-using Solrato.Platform20.Control.MethodRun.Maintenance.Events;
-using Solrato.Platform20.Control.MethodRun.Result;
-using Solrato.Platform20.Control.MethodRun.Sample;
-using Solrato.Platform20.Control.Properties;
 using Solrato.Platform20.Common.Logging;
+using IInstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentKeyValueMonitor;
+using InstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentKeyValueMonitor;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {
@@ -125,10 +121,10 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 if (pauseStateChangedCallback != null)
                 pauseStateChangedCallback(true);
 
-                // Blocks until the user confirms or aborts; any answer but ConfirmYes ends with
+                // Blocks until the user confirms or aborts; any answer but Confirm ends with
                 // false.
                 var result = _notificationHandler.ReportActivityRequiredAndWaitForConfirmOrAbort("Fasten clamps", "Fasten both the outer gray and the inner blue clamps of the peristaltic pumps");
-                if (result == ConfirmResult.ConfirmYes)
+                if (result == ConfirmAbort.Confirm)
                 {
                     // A failed status write is reported but the method still returns true, because
                     // the user has confirmed the clamps by hand.

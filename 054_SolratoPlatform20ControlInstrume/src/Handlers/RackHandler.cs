@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Solrato.InstrumentCommunication;
-using Solrato.Platform20.Common.Utilities;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
 using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
 using Solrato.Platform20.Control.InstrumentManagement.Internals;
 using Solrato.Platform20.Common.Positioning.RackPositions;
-using Solrato.Platform20.Control.Error;
 using Solrato.Platform20.Control.InstrumentManagement.Properties;
 using Viking.Pipeline;
 

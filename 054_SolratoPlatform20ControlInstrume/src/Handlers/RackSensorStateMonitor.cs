@@ -4,6 +4,7 @@ using Solrato.InstrumentCommunication.EventArgs;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 
 using Solrato.Platform20.Common.Logging;
+using IInstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentKeyValueMonitor;
  
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers

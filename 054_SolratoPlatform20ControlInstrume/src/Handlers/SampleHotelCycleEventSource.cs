@@ -1,5 +1,4 @@
 using Solrato.Platform20.Control.MethodRun;
-using Solrato.Platform20.Control.MethodRun.Sample;
 using Solrato.Platform20.Control.MethodRun.Utils;
 using System;
 

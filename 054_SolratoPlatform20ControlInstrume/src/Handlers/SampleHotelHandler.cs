@@ -10,7 +10,6 @@ using Solrato.InstrumentCommunication;
 using Solrato.InstrumentCommunication.EventArgs;
 using Solrato.Platform20.Common.ExceptionManagement;
 using Solrato.Platform20.Common.Logging;
-using Solrato.Platform20.Control.Configuration.PlatformDefinitions.V2;
 using Solrato.Platform20.Control.InstrumentManagement.EventArguments;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
@@ -19,6 +18,10 @@ using Solrato.Platform20.Control.Interfaces.Hotel;
 using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
 using Solrato.Platform20.Control.MethodRun;
 using Solrato.Platform20.Control.MethodRun.Instrument;
+using IInstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentBackgroundRun;
+using IInstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentKeyValueMonitor;
+using InstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentBackgroundRun;
+using InstrumentKeyValueMonitor = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentKeyValueMonitor;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {
@@ -57,7 +60,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         public bool TrayOnUpperShelf { get; private set; }
         public bool TrayOnLowerShelf { get; private set; }
         public HotelShelves TrayOnShelf { get; private set; }
-        public LoadedAutosamplerTray LoadedTray => _traySwapper?.LoadedTray ?? LoadedAutosamplerTray.Unknown;
+        public LoadedAutosamplerTray LoadedTray => _traySwapper?.LoadedTray ?? LoadedAutosamplerTray.Undefined;
         public bool DoorLocked { get; private set; }
         public bool DoorOpen { get; private set; }
         public bool IsSampleCompartmentLightOn { get; private set; }
@@ -141,7 +144,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             }
             catch (Exception ex)
             {
-                LogException(new InstrumentBadDataException(ex.Message, InstrumentExceptionType.FormatError));
+                LogException(new InstrumentBadDataException(ex.Message, InstrumentExceptionType.BadDataFromInstrument));
             }
         }
 
@@ -210,9 +213,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             // TryParse also accepts numeric text that matches no named value; the IsDefined check
             // maps that case to Unknown.
-            var tray = Enum.TryParse<LoadedAutosamplerTray>(value, true, out var trayout) ? trayout : LoadedAutosamplerTray.Unknown;
+            var tray = Enum.TryParse<LoadedAutosamplerTray>(value, true, out var trayout) ? trayout : LoadedAutosamplerTray.Undefined;
 
-            return Enum.IsDefined(typeof(LoadedAutosamplerTray), tray) ? tray : LoadedAutosamplerTray.Unknown;
+            return Enum.IsDefined(typeof(LoadedAutosamplerTray), tray) ? tray : LoadedAutosamplerTray.Undefined;
         }
 
         private void DoorOpenChangedCycleEventCallback(bool isDoorOpen, int doorOpenTimeSeconds)
@@ -232,7 +235,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             ExitCode exitCode = ExitCode.NoError;
             // The command is sent only when a runner exists. A failed send is reported through
             // RunTimeError; a missing runner is skipped silently.
-            if (_cycleEventRunner?.TryRunCommand(commandText, 35000, ref exitCode) == false)
+            if (_cycleEventRunner?.TryRunCommand(commandText, 35000, out exitCode) == false)
             {
                 RunTimeError.ReportError("Log hotel event", exitCode);
             }
@@ -288,7 +291,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             }
             catch (Exception ex)
             {
-                LogException(new InstrumentBadDataException(ex.Message, InstrumentExceptionType.FormatError));
+                LogException(new InstrumentBadDataException(ex.Message, InstrumentExceptionType.BadDataFromInstrument));
             }
         }
 
@@ -296,7 +299,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             // Unparsable or undefined text is treated as no tray loaded.
             var valueEnum = TextToLoadedAutosamplerTray(valueText);
-            if (valueEnum == LoadedAutosamplerTray.Unknown)
+            if (valueEnum == LoadedAutosamplerTray.Undefined)
             {
                 valueEnum = LoadedAutosamplerTray.None;
             }
@@ -636,7 +639,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             }
 
             // Every completion that is not an abort is treated as a monitor failure and reported.
-            _logger.Error(new InstrumentException(InstrumentExceptionType.OtherInstrumentError, e.ExitCode));
+            _logger.Error(new InstrumentException(InstrumentExceptionType.InstrumentExitCode, e.ExitCode));
             RunTimeError.ReportError("Sample hotel monitor", e.ExitCode);
         }
 
@@ -765,7 +768,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
             // A known loaded tray, including None, means there is no jam to recover, so the method
             // reports success at once.
-            if (swapper.LoadedTray != LoadedAutosamplerTray.Unknown)
+            if (swapper.LoadedTray != LoadedAutosamplerTray.Undefined)
             {
                 return true;
             }
@@ -949,13 +952,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         bool IMethodHotelHandler.IsEnabled => IsDoorLockAvailable || _traySwapper.IsTraySensorsWorking;
 
         bool IMethodHotelHandler.IsTrayLoaded => LoadedAutosamplerTray != LoadedAutosamplerTray.None &&
-                                                 LoadedAutosamplerTray != LoadedAutosamplerTray.Unknown;
+                                                 LoadedAutosamplerTray != LoadedAutosamplerTray.Undefined;
 
         /// <summary>
         /// The enum value is used directly as the shelf position, and Unknown maps to 0.
         /// </summary>
         int IMethodHotelHandler.LoadedTrayPosition =>
-            LoadedAutosamplerTray != LoadedAutosamplerTray.Unknown
+            LoadedAutosamplerTray != LoadedAutosamplerTray.Undefined
                 ? (int)LoadedAutosamplerTray
                 : 0;
 

@@ -59,8 +59,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             {
                 // Set all used shelves to `WaitingForTray`
                 shelf.Status = shelvesOfInterest.Contains(shelf.ShelfNumber)
-                    ? HotelShelfStatus.WaitingForTray
-                    : HotelShelfStatus.Unused;
+                    ? HotelShelfStatus.Pending
+                    : HotelShelfStatus.NotUsed;
             }
 
             // -1 means no tray is current; the checks elsewhere test for values above zero.
@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             {
                 // Every shelf taking part in the run ends as loaded, whatever intermediate state
                 // it had.
-                if (shelf.Status != HotelShelfStatus.Unused)
+                if (shelf.Status != HotelShelfStatus.NotUsed)
                 {
                     shelf.Status = HotelShelfStatus.Loaded;
                 }
@@ -111,7 +111,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 }
                 else
                 {
-                    SetShelfStatus(currentTray, HotelShelfStatus.WaitingForTray);
+                    SetShelfStatus(currentTray, HotelShelfStatus.Pending);
                 }
             }
 
@@ -154,7 +154,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 // shelf.
                 _lastLoadedTrayFromShelf = (int)loadedTray;
                 var loadedShelf = states[_lastLoadedTrayFromShelf - 1];
-                loadedShelf.Status = HotelShelfStatus.InUse;
+                loadedShelf.Status = HotelShelfStatus.Loaded;
             }
             else if (_lastLoadedTrayFromShelf > 0 && !_usedShelves.Contains(_lastLoadedTrayFromShelf))
             {
@@ -170,7 +170,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 var shelf = states[pendingRemove.ToShelfNumber() - 1];
                 // Shelf numbers from pending activities are not range-checked; an out-of-range
                 // value throws.
-                shelf.Status = HotelShelfStatus.WaitingForUserAction;
+                shelf.Status = HotelShelfStatus.Alerted;
             }
 
             // Add queued loads
@@ -178,7 +178,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             {
                 // shelves with pending user activities are shown as waiting for the user
                 var shelf = states[pendingLoad.ToShelfNumber() - 1];
-                shelf.Status = HotelShelfStatus.WaitingForUserAction;
+                shelf.Status = HotelShelfStatus.Alerted;
             }
 
             return states;

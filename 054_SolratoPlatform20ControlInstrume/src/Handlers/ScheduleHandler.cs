@@ -9,6 +9,8 @@ using Solrato.Platform20.Control.InstrumentManagement.Interfaces;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Control.Interfaces.EventArgsNotifications;
+using IInstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentBackgroundRun;
+using InstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentBackgroundRun;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {

@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         #region Internal constructors
 
         internal SetAnalysisTemperatureActivity(InstrumentAddress address, TemperatureHandler temperatureHandler, IInstrumentRun runner, float targetTemperature, bool waitUntilTemperatureIsStable, UsageHandler usageHandler, IExceptionHandler exceptionHandler, ILogHandler logHandler)
-            : base(InstrumentActivityType.AnalysisTemperatureControl, ActivityRequirements.Online, address, "Set flow cell temperature", runner, exceptionHandler)
+            : base(InstrumentActivityType.SetAnalysisTemperature, ActivityRequirements.Online, address, "Set flow cell temperature", runner, exceptionHandler)
         {
             Logger = logHandler.GetLogger(GetType());
             if (waitUntilTemperatureIsStable)
@@ -65,19 +65,19 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
             // Execute start command
             var ret = RunInstrumentCommand("temp -g o " + _targetTemperature.ToString(CultureInfo.InvariantCulture), 300000);
-            if (ret == InstrumentActivityState.Completed)
+            if (ret == InstrumentActivityState.Ready)
             {
                 ret = RunInstrumentCommand(Definitions.LogUseOfAnalysisTemperatureCommand(_targetTemperature));
             }
 
             // Execute wait parameter
-            if (_waitUntilTemperatureIsStable && ret == InstrumentActivityState.Completed)
+            if (_waitUntilTemperatureIsStable && ret == InstrumentActivityState.Ready)
             {
                 // Allows up to 14400000 ms (four hours) for the temperature to settle.
                 ret = RunInstrumentCommand("temp o " + _targetTemperature.ToString(CultureInfo.InvariantCulture), 14400000);
             }
 
-            if (ret == InstrumentActivityState.Completed)
+            if (ret == InstrumentActivityState.Ready)
             {
                 // Waits up to 30000 ms for the status link to report the new target, so the
                 // handler's properties match before the activity ends.

@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         #region Internal constructors
 
         internal SetTrayTemperatureActivity(InstrumentAddress address, TemperatureHandler temperatureHandler, IInstrumentRun runner, float targetTemperature, bool waitUntilTemperatureIsStable, UsageHandler usageHandler, IExceptionHandler exceptionHandler, ILogHandler logHandler)
-            : base(InstrumentActivityType.TrayTemperatureControl, ActivityRequirements.Online, address, "Set sample compartment temperature", runner, exceptionHandler) 
+            : base(InstrumentActivityType.SetTrayTemperature, ActivityRequirements.Online, address, "Set sample compartment temperature", runner, exceptionHandler) 
         {
             Logger = logHandler.GetLogger(GetType());
             if (waitUntilTemperatureIsStable)
@@ -64,13 +64,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             var ret = RunInstrumentCommand("temp -g t " + _targetTemperature.ToString(CultureInfo.InvariantCulture), 300000);
 
             // Execute command waiting for temperature to become stable
-            if (_waitUntilTemperatureIsStable && ret == InstrumentActivityState.Completed)
+            if (_waitUntilTemperatureIsStable && ret == InstrumentActivityState.Ready)
             {
                 // Allows up to 14400000 ms (four hours) for the temperature to settle.
                 ret = RunInstrumentCommand("temp t " + _targetTemperature.ToString(CultureInfo.InvariantCulture), 14400000);
             }
 
-            if (ret == InstrumentActivityState.Completed)
+            if (ret == InstrumentActivityState.Ready)
             {
                 // Waits up to 30000 ms for the status link to report the new target before
                 // finishing.

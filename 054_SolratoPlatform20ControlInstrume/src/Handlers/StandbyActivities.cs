@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             IExceptionHandler exceptionHandler,
             ILogHandler logHandler)
             : base(
-                InstrumentActivityType.StandbyStart,
+                InstrumentActivityType.StartStandby,
                 ActivityRequirements.Docked,
                 address,
                 "Start Standby",
@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             IExceptionHandler exceptionHandler,
             ILogHandler logHandler)
             : base(
-                InstrumentActivityType.StandbyStop,
+                InstrumentActivityType.StopStandby,
                 ActivityRequirements.Docked,
                 address,
                 "Stop Standby",
@@ -101,7 +101,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             IExceptionHandler exceptionHandler,
             ILogHandler logHandler)
             : base(
-                InstrumentActivityType.StandbyKill,
+                InstrumentActivityType.KillStandby,
                 ActivityRequirements.Docked,
                 address,
                 "Kill Standby",
@@ -137,7 +137,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             IExceptionHandler exceptionHandler,
             ILogHandler logHandler)
             : base(
-                InstrumentActivityType.StandbyEnable,
+                InstrumentActivityType.EnableStandby,
                 ActivityRequirements.Online,
                 address,
                 "Enable Standby",
@@ -182,7 +182,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             IExceptionHandler exceptionHandler,
             ILogHandler logHandler)
             : base(
-                InstrumentActivityType.StandbyPrime,
+                InstrumentActivityType.Prime,
                 ActivityRequirements.Docked,
                 address,
                 "Prime",

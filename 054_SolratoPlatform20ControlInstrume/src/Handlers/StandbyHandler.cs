@@ -17,6 +17,7 @@ using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
 using Solrato.Platform20.Control.Interfaces.EventArgsNotifications;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.MethodRun.Utils;
+using MultiSystem = Solrato.Platform20.Control.Interfaces.MultiSystem;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {
@@ -214,7 +215,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             StoppedByUser = stoppedByUser;
             // Returns null while Holding, so callers must handle having no activity to run.
-            return State == StandbyState.Holding
+            return State == StandbyState.Running
                 ? null
                 : new StopStandbyActivity(Address, new InstrumentRun(Address), UsageHandler, _exceptionHandler, _logHandler);
         }
@@ -222,7 +223,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         internal IInstrumentActivityInternals KillStandby(bool stoppedByUser)
         {
             StoppedByUser = stoppedByUser;
-            return State == StandbyState.Holding
+            return State == StandbyState.Running
                 ? null
                 : new KillStandbyActivity(Address, new InstrumentRun(Address), UsageHandler, _exceptionHandler, _logHandler);
         }
@@ -311,7 +312,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         private void CheckIfItIsTimeForStandbyIdleReminder()
         {
             var isStandbyRunning = State == StandbyState.Starting
-                || State == StandbyState.Running || State == StandbyState.Started;
+                || State == StandbyState.Running || State == StandbyState.Running;
             var chipState = _chipHandler?.State ?? ChipState.Undefined;
             if (_logger.IsDebugEnabled)
             {
@@ -422,7 +423,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                     }
                     else if (statusOutput.Value.Equals("Holding", StringComparison.OrdinalIgnoreCase))
                     {
-                        State = StandbyState.Holding;
+                        State = StandbyState.Running;
                     }
                     else
                     {

@@ -7,7 +7,7 @@ using Solrato.Platform20.Control.InstrumentManagement.Activity;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.MethodRun.Utils;
-using Solrato.Platform20.Control.Resources;
+using IInstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentBackgroundRun;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {

@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         internal UndockChipActivity(InstrumentAddress address, ChipHandler handler,
                                     IInstrumentRun runner, InstrumentPostActivity updateDatabaseAfterUndockPostActivity, UsageHandler usageHandler,
                                     IExceptionHandler exceptionHandler, ILogHandler logHandler)
-            : base(InstrumentActivityType.Undock,
+            : base(InstrumentActivityType.UndockChip,
                    ActivityRequirements.Docked,
                    address,
                    "Undock Chip",
@@ -54,12 +54,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             if (!Handler.PumpVerification.VerifyPumpClamps(OnPauseStateChanged))
             {
-                return InstrumentActivityState.ActivityCancelled;
+                return InstrumentActivityState.Aborted;
             }
 
             Logger.Info("UnDock chip");
             InstrumentActivityState state = RunInstrumentCommand("sequence -q undock.seq", _COMMAND_TIMEOUT);
-            if (state != InstrumentActivityState.Completed)
+            if (state != InstrumentActivityState.Ready)
             {
                 return state;
             }
@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                                     "StatusFile ",
                                     string.Join("= ", "ChipId", "ChipType", "ChipName", "ChipLotNr"));
             state = RunInstrumentCommand(cmd);
-            if (state != InstrumentActivityState.Completed)
+            if (state != InstrumentActivityState.Ready)
             {
                 return state;
             }
@@ -83,7 +83,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             state = UpdateDatabase(_updateDatabaseAfterUndockPostActivity);
             // Waits up to 30 s for the handler to see an empty chip slot; the result does not
             // change the returned state.
-            InstrumentHelper.WaitForTarget(30000, () => { return Handler.State; }, Defines.ChipState.Empty);
+            InstrumentHelper.WaitForTarget(30000, () => { return Handler.State; }, Solrato.Platform20.Control.Interfaces.Defines.ChipState.Undocked);
             return state;
         }
     }

@@ -17,14 +17,15 @@ using Solrato.Platform20.Control.InstrumentManagement.Utilities;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentDataMonitor;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
-using Solrato.Platform20.Control.Interfaces.Properties;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.MethodRun.Utils;
-using Solrato.Platform20.Common.Configuration;
 using Viking.Pipeline;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.Collections;
 using static System.FormattableString;
+using InstrumentCommandConfiguration = Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguration;
+using Solrato.Platform20.Control.InstrumentManagement.Internals;
+using InstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.InstrumentBackgroundRun;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 {
@@ -79,7 +80,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         {
             using (InstrumentLink link = new InstrumentLink())
             {
-                link.ConnectAndWaitUntilOnline(address);
+                link.ConnectAndWaitUntilOnline(address, 35000);
                 PrepareInstrumentBackups(link.ConnectionData.InstrumentId);
             }
         }
@@ -586,7 +587,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 UsageLog.Add(name, new LogItem(name));
             }
 
-            if (state == InstrumentActivityState.Complete)
+            if (state == InstrumentActivityState.Ready)
             {
                 UsageLog[name].ReadyDate = DateTime.Now;
                 UsageLog[name].ReadyCount++;
@@ -598,8 +599,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 IncreaseInstrumentUsageCounter(name + ".SuccessCount");
             }
             else if (state == InstrumentActivityState.Aborted || state == InstrumentActivityState.Aborting ||
-                     state == InstrumentActivityState.FailAborted || state == InstrumentActivityState.FailAborting ||
-                     state == InstrumentActivityState.Offline)
+                     state == InstrumentActivityState.Aborted || state == InstrumentActivityState.Aborting ||
+                     state == InstrumentActivityState.Failed)
             {
                 IncreaseInstrumentUsageCounter(name + ".AbortCount");
             }
@@ -809,7 +810,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
             // Commands are dropped, not queued, while the link is below Online, so counters
             // changed during that time never reach the instrument.
-            if (link.ConnectionState < ExecutableState.Online)
+            if (link.ConnectionState < InstrumentCommunication.ConnectionState.Online)
             {
                 return;
             }

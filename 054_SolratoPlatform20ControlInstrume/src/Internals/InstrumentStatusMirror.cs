@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Internals
                                                                         {"String", StatusDataType.String},
                                                                         {"Integer", StatusDataType.Integer},
                                                                         {"Hexadecimal", StatusDataType.Hexadecimal},
-                                                                        {"UInt", StatusDataType.UnsignedInteger},
+                                                                        {"UInt", StatusDataType.UInt},
                                                                         {"Boolean", StatusDataType.Boolean},
                                                                         {"Double", StatusDataType.Double},
                                                                         {"ExitCode", StatusDataType.ExitCode}

@@ -16,10 +16,10 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Mdl
       public MdlPrerunner(CommandManager configuration, int maxTrays, RackDefinition reagentStation, RackDefinitions rackDefinitions)
       {
          MaxTrays           = maxTrays;
-         MethodRunManager   = new MethodRunManager(configuration, rackDefinitions);
-         MethodRunManager.RackManager.ReagentStation = new Rack(reagentStation);
+         MethodRunManager   = new MethodRunManager(configuration, rackDefinitions, null);
+         MethodRunManager.RackManager.ReagentStation = new Solrato.Platform20.Common.Positioning.RackPositions.Rack(reagentStation);
          // Prerun results are cached, at most 15 entries for one minute each.
-         PrerunCache        = new PrerunCache(UncachedPrerunMethod, cacheCapacity: 15, cacheExpirationTimeSpan : TimeSpan.FromMinutes(1));
+         PrerunCache        = new PrerunCache(UncachedPrerunMethod, maxCacheSize: 15, maxAge : TimeSpan.FromMinutes(1));
       }
 
       private int               MaxTrays           { get; }
@@ -41,19 +41,19 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Mdl
          MdlMethodData mdlMethodData = new MdlMethodData
          (
             errorList:              errorListList,
-            resultData:             mdlMethod.IsResultDataGenerated(),
-            trayPositionUsed:       mdlMethod.IsAnyTrayPositionsUsed(),
-            runTime:                TimeSpan.FromSeconds(methodRuntimeAndBuf.Runtime),
-            methodBuffer:           methodRuntimeAndBuf.Buffer,
-            methodWater:            methodRuntimeAndBuf.Water,
-            methodReagent:          methodRuntimeAndBuf.Reagent,
-            trays:                  HotelAdaptor.FromMethodRunRackManager(mdlMethod.RackManager, maxShelfCount),
-            bufferPositionSetting:  BufferPositionConverter.FromChar(mdlMethod.BufferPosition),
-            bufferPosNameSetting:   methodRuntimeAndBuf.BufferName,
-            methodWaterName:        methodRuntimeAndBuf.WaterName,
-            methodReagentName:      methodRuntimeAndBuf.ReagentName,
-            methodTemperature:      temperatureChanges ,
-            soldPrerunErrors:       GeneratePrerunErrorFlags(mdlMethod.RackManager, maxShelfCount, errorListList.Count)
+            isResultsGenerated:             mdlMethod.IsResultDataGenerated(),
+            isAnyTrayPositionsUsed:       mdlMethod.IsAnyTrayPositionsUsed(),
+            estimatedRuntime:              TimeSpan.FromSeconds(methodRuntimeAndBuf.Runtime),
+            estimatedBufferConsumption:           methodRuntimeAndBuf.Buffer,
+            waterConsumption:            methodRuntimeAndBuf.Water,
+            reagentConsumption:          methodRuntimeAndBuf.Reagent,
+            definedTrays:                  HotelAdaptor.FromMethodRunRackManager(mdlMethod.RackManager, maxShelfCount),
+            bufferPosition:  BufferPositionConverter.FromChar(mdlMethod.BufferPosition),
+            bufferName:   methodRuntimeAndBuf.BufferName,
+            waterName:        methodRuntimeAndBuf.WaterName,
+            reagentName:      methodRuntimeAndBuf.ReagentName,
+            temperatureChanges:      temperatureChanges ,
+            prerunErrorTypes:       GeneratePrerunErrorFlags(mdlMethod.RackManager, maxShelfCount, errorListList.Count)
          );
 
          return mdlMethodData;
@@ -69,7 +69,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Mdl
 
          if (errorCount > 0)
          {
-            prerunErrors |= MdlPrerunErrorTypes.Errors;
+            prerunErrors |= MdlPrerunErrorTypes.Error;
          }
 
          var maxUsedShelf = 0;
@@ -85,7 +85,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Mdl
 
          if (maxUsedShelf > maxShelfCount)
          {
-            prerunErrors |= MdlPrerunErrorTypes.HotelOverflow;
+            prerunErrors |= MdlPrerunErrorTypes.TooManyTraysHaveBeenUsed;
          }
 
          return prerunErrors;
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Mdl
 
       public MdlMethodData Prerun(string mdl)
       {
-         return PrerunCache.Prerun(mdl);
+         return PrerunCache.Prerun(mdl, null);
       }
 
       public MdlMethodData Prerun(string mdl,MdlPrerunSetup prerunSetup)

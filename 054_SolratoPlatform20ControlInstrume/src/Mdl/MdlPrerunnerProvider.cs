@@ -16,7 +16,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Mdl
       /// Only keys with no options are offered, and T200 is excluded.
       /// </summary>
       public IEnumerable<string> AvailableInstrumentKeys => _fullSystemConfigurationsPipelineStage.GetValue().AvailableInstrumentKeys
-                                                                                                   .Where(k => !k.Options.Any() && k.InstrumentTypeEnum != InstrumentType.T200 )
+                                                                                                   .Where(k => !k.Options.Any() && k.InstrumentTypeEnum != InstrumentType.SolratoT200 )
                                                                                                    .Select(c => c.ToString());
 
       public IMdlPrerunner GetMdlPrerunner(string instrumentKey)

@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                 // are needed.
                 await callback.StartMdlCommandsAsync(mdlCommands);
 
-                if (result != AimForReadyReasons.AimForTargetLevelNotReady)
+                if (result != AimForReadyReasons.None)
                 {
                     callback.ExitCommand();
                     return;
@@ -94,7 +94,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 
                     await callback.StartMdlCommandsAsync(mdlCommands);
 
-                    if (result != AimForReadyReasons.AimForTargetLevelNotReady)
+                    if (result != AimForReadyReasons.None)
                     {
                         callback.ExitCommand();
                         return;
@@ -120,7 +120,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
         internal static System.Collections.Generic.IEnumerable<ReportPoint> GetReportPoints(Run runData, int cycle, int channel, int flowCell)
         {
             var cycleRunData = runData.Cycles.FirstOrDefault(c => c.CycleNumber == cycle);
-            return cycleRunData?.Curves.FirstOrDefault(c=> c.Spot.FlowChannel == channel && c.Spot.FlowCell == flowCell && c.CurveType == CurveType.SinglePulse)?.ReportPoints;
+            return cycleRunData?.Curves.FirstOrDefault(c=> c.Spot.FlowChannel == channel && c.Spot.FlowCell == flowCell && c.CurveType == CurveType.Sensorgram)?.ReportPoints;
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 
             var exitCode = _moduleHandlerManager.GetModuleHandler<ChipHandler>()
               .DockChipFromMethod(runService, runData, filePath, ifcId, ifcSystem);
-            if(exitCode != InstrumentManagerExitCode.Completed)
+            if(exitCode != InstrumentManagerExitCode.None)
             {
                 // The handler's non-Completed exit code is passed on as the instrument sub-code.
                 callback.ExitCommand(65100, (uint)exitCode);

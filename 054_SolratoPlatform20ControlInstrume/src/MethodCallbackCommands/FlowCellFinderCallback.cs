@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                 try
                 {
                     // Search for the spots that differ from water response for each flowcell
-                    var flowCellFinder = new FlowCellFinder(runData.Cycles.Last().Curves.Where(c => c.CurveType == CurveType.Absolute && c.ReportPoints != null).SelectMany(c => c.ReportPoints));
+                    var flowCellFinder = new FlowCellFinder(runData.Cycles.Last().Curves.Where(c => c.CurveType == CurveType.Sensorgram && c.ReportPoints != null).SelectMany(c => c.ReportPoints));
 
                     var oldRows = flowCellFinder.GetCurrentRows();
                     var newRows = flowCellFinder.CalculateNewRows(callback);

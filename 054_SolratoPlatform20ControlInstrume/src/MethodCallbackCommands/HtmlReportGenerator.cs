@@ -62,7 +62,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
         {
             try
             {
-                var report = new HtmlReport("", templateFile);
+                var report = new HtmlReport("", templateFile, null);
 
                 var generateFinalReport = report.GenerateFinalReportHtml(evaluator, new ReportTemplateLog());
                 var reportResult = ResultItemToReportFolderConverter.Convert(evaluator.Results);

@@ -61,13 +61,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
         {
             switch (reason)
             {
-                case InstrumentActivityUpdateReason.AbortEnableChanged:
+                case InstrumentActivityUpdateReason.AbortEnabledChanged:
                     _runHandler?.OnAbortEnabledChanged(_instrument?.IsAbortEnabled ?? false);
                     break;
-                case InstrumentActivityUpdateReason.CountdownStarted:
+                case InstrumentActivityUpdateReason.ProgressCountdownResumed:
                     _runHandler?.OnProgressCountdownChanged(true);
                     break;
-                case InstrumentActivityUpdateReason.CountdownStopped:
+                case InstrumentActivityUpdateReason.ProgressCountdownPaused:
                     _runHandler?.OnProgressCountdownChanged(false);
                     break;
             }

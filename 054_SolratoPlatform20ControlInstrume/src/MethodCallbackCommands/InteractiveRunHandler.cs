@@ -82,7 +82,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
         {
             if (_instrumentCallback.IsAlive)
             {
-                _instrumentCallback.ExitCommand(HowToExit.NormalShutdown);
+                _instrumentCallback.ExitCommand(HowToExit.ExitMethod);
                 _instrumentCallback.UnexpectedExit -= OnInstrumentUnexpectedExit;
             }
             _cancellationTokenSource.Cancel();
@@ -170,7 +170,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                 // The LogEvent command is sent before shutdown, and only while the instrument
                 // callback is alive.
                 await _instrumentCallback.StartMdlCommandsAsync("LogEvent 130");
-                _instrumentCallback.ExitCommand(HowToExit.NormalShutdown);
+                _instrumentCallback.ExitCommand(HowToExit.ExitMethod);
                 _instrumentCallback.UnexpectedExit -= OnInstrumentUnexpectedExit;
             }
             _cancellationTokenSource.Cancel();

@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             using (var run = new InstrumentCommunication.InstrumentRun(instrument.Address))
             {
                 const string messageCommand = "Echo %E{ChangeIfc}";
-                var success = run.TryRunCommand(messageCommand, messageId, ref exitCode, ref echoResult);
+                var success = run.TryRunCommand(messageCommand, messageId, out exitCode, out echoResult);
 
                 // If the command itself fails, execution goes on to verify and add the ifc anyway.
                 if (success && !echoResult.Equals("True", StringComparison.OrdinalIgnoreCase))
@@ -81,7 +81,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             var save = false;
             // save comes back true only when something was added that needs storing.
             var exitState = ifcHandler.VerifyAndIfNecessaryAddCurrentInstrumentIfc(instrumentService, instrumentEntity, out _, ref save, null);
-            if (exitState != InstrumentManagerExitCode.NoError)
+            if (exitState != InstrumentManagerExitCode.None)
             {
                 // Do not continue, because verify and add the ifc in database is failed ({0})
                 callback.ExitCommand(65100, (uint)exitState);

@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                 var reportPoints = AimForCallback.GetReportPoints(runData, cycleNumber, flowChannel, flowCell);
 
                 var newMdlCommands = string.Empty;
-                var result = PreConcentrationResult.NoAction;
+                var result = PreConcentrationResult.Successful;
                 try
                 {
                     (newMdlCommands, result) = _aimForTargetLevel.PreConcentration(targetLevel, concentrationDilutionSteps, reportPoints);
@@ -79,7 +79,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                 var mdlCommands = newMdlCommands;
                 // For any result other than NoAction, the generated commands are replaced by the
                 // step command, with a leading newline.
-                if (result != PreConcentrationResult.NoAction)
+                if (result != PreConcentrationResult.Successful)
                 {
                     mdlCommands = "\n" + stepsInConcentrationDilution;
                 }
@@ -88,16 +88,16 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                 await callback.StartMdlCommandsAsync(mdlCommands);
 
                 // NoAction exits normally; any other result blocks the run with a message.
-                if (result == PreConcentrationResult.NoAction)
+                if (result == PreConcentrationResult.Successful)
                 {
                     // No more steps to run
                     callback.ExitCommand();
                 }
 
                 // success stop the run here
-                if (result != PreConcentrationResult.NoAction)
+                if (result != PreConcentrationResult.Successful)
                 {
-                    callback.ExitCommand(HowToExit.RunBlockedWithMessage);
+                    callback.ExitCommand(HowToExit.ExitMethod);
                 }
             }
             catch (Exception e)

@@ -146,7 +146,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 		{
 			if (!_applicationDataItems.ContainsKey(applicationDataStreamName))
 			{
-				return new Token(ExpressionEvaluatorExceptionType.GeneralStringRelatedException,
+				return new Token(ExpressionEvaluatorExceptionType.InvalidParameterValue,
 					"Could not find data stream '" + applicationDataStreamName + "'");
 			}
 
@@ -207,7 +207,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 
 			// A cycle number that is out of range throws here, while the Token overload returns an
 			// error token instead.
-			throw new RtfReportException(RtfReportExceptionType.Badvalueswereused);
+			throw new RtfReportException(RtfReportExceptionType.InvalidCycleNumber);
 		}
 
 		public Token GetCycleEventParameter(ExpressionEvaluator caller, TokenArray parameterArray)
@@ -270,7 +270,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 				}
 				else
 				{
-					return new Token(ExpressionEvaluatorExceptionType.GeneralStringRelatedException,
+					return new Token(ExpressionEvaluatorExceptionType.InvalidParameterValue,
 						"Invalid cycle event parameter '" + parameterValue + "'");
 				}
 			}
@@ -288,7 +288,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 			// Check that cycle number is valid.
 			if (cycle < 1 || cycle > _cycleEventLogs.Count)
 			{
-				throw new RtfReportException(RtfReportExceptionType.Badvalueswereused);
+				throw new RtfReportException(RtfReportExceptionType.InvalidCycleNumber);
 			}
 
 			return ((CycleEventLog)_cycleEventLogs[cycle - 1]).GetEventParameter(eventId, eventIndex, parameterId);
@@ -518,7 +518,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 				return new Token((int)cycleEventId);
 			}
 
-			token.MarkError(ExpressionEvaluatorExceptionType.GeneralStringRelatedException,
+			token.MarkError(ExpressionEvaluatorExceptionType.InvalidParameterValue,
 				"Invalid cycle event id '" + cycleEventIdString + "'");
 			return token.GetErrorToken();
 		}
@@ -529,7 +529,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 			if (cycle < 1 || cycle > _cycleEventLogs.Count)
 			{
 				return new Token(
-					ExpressionEvaluatorExceptionType.GeneralStringRelatedException,
+					ExpressionEvaluatorExceptionType.InvalidParameterValue,
                     "Invalid cycle number " + cycle.ToString(CultureInfo.InvariantCulture));
 			}
 
@@ -595,7 +595,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 			if (cycle < 1 || cycle > _cycleEventLogs.Count)
 			{
 				return new Token(
-					ExpressionEvaluatorExceptionType.GeneralStringRelatedException,
+					ExpressionEvaluatorExceptionType.InvalidParameterValue,
                     "Invalid cycle number " + cycle.ToString(CultureInfo.InvariantCulture));
 			}
 

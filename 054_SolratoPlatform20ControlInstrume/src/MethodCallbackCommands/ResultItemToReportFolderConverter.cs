@@ -14,10 +14,10 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
 			var type = source.Value.DataType;
 			switch (type)
 			{
-				case TokenDataTypes.Number:
+				case TokenDataTypes.NumericData:
 					return new ReportValue(source.Name, source.Value.GetNumber(NumberFormatInfo.InvariantInfo));
 
-				case TokenDataTypes.Boolean:
+				case TokenDataTypes.BooleanData:
 					return new ReportValue(source.Name, source.Value.GetBoolean());
 
 				default:

@@ -33,14 +33,14 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
         {
             if (callback.Arguments.Count != 1)
             {
-                callback.ExitCommand(65100, (uint) MethodCallbackFehlerfallen.ArgumentListISInvalid);
+                callback.ExitCommand(65100, (uint) InstrumentManagerExitCode.CallbackTextFileArgumentCount);
                 return;
             }
 
             string filename = callback.Arguments[0];
             if (!File.Exists(filename))
             {
-                callback.ExitCommand(65100, (uint) MethodCallbackFehlerfallen.FileDoesNotExist);
+                callback.ExitCommand(65100, (uint) InstrumentManagerExitCode.CallbackTextFileNotFound);
                 return;
             }
 
@@ -68,7 +68,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                                 : 1;
 
                         if (TryAccessRPoint(runData, rpoint, channel, flowCell)) continue;
-                        callback.ExitCommand(65100, (uint)MethodCallbackFehlerfallen.UnknownReportPointOperation);
+                        callback.ExitCommand(65100, (uint)InstrumentManagerExitCode.CallbackTextFileRPointAccess);
                         return;
                     }
                     // #END runs the commands collected so far and starts a new batch. Lines after
@@ -107,7 +107,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             }
 
             // Call ExitCommand to return to the calling callback.
-            callback.ExitCommand(HowToExit.AllFine);
+            callback.ExitCommand(HowToExit.ExitCommand);
         }
 
         private bool TryAccessRPoint(Run runData, string name, int ch, int fc)

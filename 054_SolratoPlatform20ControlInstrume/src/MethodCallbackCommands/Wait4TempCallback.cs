@@ -4,9 +4,7 @@ using System.Threading;
 using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Control.InstrumentManagement.Internals;
-using Solrato.Platform20.Control.InstrumentManagement.Logging;
 using Solrato.Platform20.Control.MethodRun;
-using Solrato.Platform20.Control.MethodRun.CustomMethodCommands;
 using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Models;
 
@@ -49,14 +47,14 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
          // More than one argument is rejected before any instrument command is run.
          if (_callback.Arguments.Count > 1)
          {
-            callback.ExitCommand((ushort)InstrumentManagerExitCode.InternalError, (ushort)ErrorDetail.PrepareForProccessAndWash_TooManyArgument);
+            callback.ExitCommand(65100, (uint)InstrumentManagerExitCode.CallbackWait4TempInvalidNumberOfArguments);
             return;
          }
          // Invariant culture so a setpoint like "37.5" parses the same on every locale; a failed
          // parse exits without touching the instrument.
          if (_callback.Arguments.Count == 1 && !double.TryParse(_callback.Arguments[0], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out targetTemp))
          {
-            callback.ExitCommand((ushort)InstrumentManagerExitCode.InternalError, (ushort)ErrorDetail.PrepareForProccessAndWash_TemperatureIsNotANumber);
+            callback.ExitCommand(65100, (uint)InstrumentManagerExitCode.CallbackWait4TempCouldNotParseTemperature);
             return;
          }
 
@@ -74,7 +72,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                runner.TryRunCommand("Status TempOpticsTarget", 35000, out var getTargetExitCode, out var getTargetOutput);
                if (!double.TryParse(getTargetOutput.Substring(getTargetOutput.IndexOf('=') + 1), NumberStyles.Float, NumberFormatInfo.InvariantInfo, out targetTemp))
                {
-                  callback.ExitCommand((ushort)InstrumentManagerExitCode.InternalError, (ushort)ErrorDetail.PrepareForProccessAndWash_BadAnalysisTemperature);
+                  callback.ExitCommand(65100, (uint)InstrumentManagerExitCode.CallbackWait4TempInvalidTemperature);
                   return;
                }
             }
@@ -98,7 +96,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                // Only reached when the check ran without error and did not answer "Go"; the
                // setpoint is sent with -g and standby starts, sharing the exit code so later
                // checks see this result.
-               runner.TryRunCommand($"{setTargetTemperatureCommand} -g\nSTANDBY S", 180000, ref temperatureCheckExitcode);
+               runner.TryRunCommand($"{setTargetTemperatureCommand} -g\nSTANDBY S", 180000, out temperatureCheckExitcode);
             }
             if (temperatureCheckExitcode.IsAborted)
             {
@@ -108,7 +106,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             if (temperatureCheckExitcode.IsError)
             {
                RunTimeError.ReportError("Set temperature", temperatureCheckExitcode);
-               callback.ExitCommand((ushort)InstrumentManagerExitCode.InternalError, (ushort)ErrorDetail.PrepareForProccessAndWash_StandbyMalfunction);
+               callback.ExitCommand(65100, (uint)InstrumentManagerExitCode.CallbackWait4TempFailed);
                return;
             }
 
@@ -120,7 +118,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             waitForTemperatureInternals.FireStartWaitingForTemperature(ignoreWaitForTemperatureHandler.Ignore);
             // This blocks for up to 24 hours (86400000 ms) until the temperature is reached, a
             // kill aborts it, or it times out.
-            runner.TryRunCommand(setTargetTemperatureCommand, 86400000, ref temperatureCheckExitcode);
+            runner.TryRunCommand(setTargetTemperatureCommand, 86400000, out temperatureCheckExitcode);
             cts.Cancel();
 
             // If Ignore was pressed then the temperature check was aborted.
@@ -156,7 +154,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             ExitCode standbyExitCode = default;
             // Standby is ended even after an ignore or a failed wait, so the instrument is not
             // left in standby.
-            runner.TryRunCommand($"{usageLogEndCommand}\nSTANDBY E", 1200000, ref standbyExitCode);
+            runner.TryRunCommand($"{usageLogEndCommand}\nSTANDBY E", 1200000, out standbyExitCode);
             waitForTemperatureInternals.FireReadyWaitingForTemperature();
             if (standbyExitCode.IsConnectionLost)
             {
@@ -180,7 +178,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             }
             if (errorOccurred)
             {
-               callback.ExitCommand((ushort)InstrumentManagerExitCode.InternalError, (ushort)ErrorDetail.PrepareForProccessAndWash_StandbyMalfunction);
+               callback.ExitCommand(65100, (uint)InstrumentManagerExitCode.CallbackWait4TempFailed);
                return;
             }
 

@@ -5,6 +5,7 @@ using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.InstrumentManagement.Internals;
+using IInstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentBackgroundRun;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Monitors
 {

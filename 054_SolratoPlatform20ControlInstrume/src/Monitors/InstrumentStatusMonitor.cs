@@ -5,6 +5,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Solrato.Platform20.Control.InstrumentManagement.Internals;
+using IInstrumentBackgroundRun = Solrato.Platform20.Control.MethodRun.Instrument.IInstrumentBackgroundRun;
 
 namespace Solrato.Platform20.Control.InstrumentManagement.Monitors
 {

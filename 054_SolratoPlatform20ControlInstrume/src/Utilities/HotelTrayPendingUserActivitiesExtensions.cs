@@ -195,7 +195,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Utilities
             return -1;
         }
 
-        public static HotelTrayPendingUserActivities ShelfNumberToLoadTrayActivity(int shelfNumber)
+        public static HotelTrayPendingUserActivities ShelfNumberToLoadTrayActivity(this int shelfNumber)
         {
             // Valid shelves are 1 to 6, matching the six array entries. Anything else throws
             // instead of indexing out of range.
@@ -206,7 +206,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Utilities
             return _allLoadActivities[shelfNumber - 1];
         }
 
-        public static HotelTrayPendingUserActivities ShelfNumberToRemoveTrayActivity(int shelfNumber)
+        public static HotelTrayPendingUserActivities ShelfNumberToRemoveTrayActivity(this int shelfNumber)
         {
             if (shelfNumber < 1 || shelfNumber > 6)
             {
