@@ -1,4 +1,3 @@
-using Solrato.Platform20.Common.AssayStepModel.Models;
 using Solrato.Platform20.Common.Extensions;
 using Solrato.Platform20.Common.MethodBuilder.Configuration;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
@@ -10,7 +9,6 @@ using Solrato.Platform20.Control.Configuration.AssemblyConfiguration;
 using Solrato.Platform20.Control.InstrumentManagement.Mdl;
 using Solrato.Platform20.Control.Interfaces.MultiSystem;
 using Solrato.Platform20.Control.Interfaces.Mdl;
-using Solrato.Platform20.Control.Interfaces.Mdl.Methods;
 using Solrato.Platform20.Control.MdlGeneration.Commands;
 using Solrato.Platform20.Control.MethodBuilderModel;
 using Solrato.Platform20.Control.MethodBuilderModel.Factories;
@@ -99,9 +97,7 @@ namespace Solrato.Platform20.Control.Instruments.Series8
         new Series8PlateHelper(),
         SeriesFinder.CreateDefault(),
         SeriesFinder.CreateDefault(),
-        EnumExtensions.GetValues<CommandType>().Except(
-          new[] { CommandType.GtsXmlTransform })
-          .Except(new[] { CommandType.GtsXmlTransformWithArgument }),
+        EnumExtensions.GetValues<CommandType>(),
         EnumExtensions.GetValues<AssayStepType>()
       );
 

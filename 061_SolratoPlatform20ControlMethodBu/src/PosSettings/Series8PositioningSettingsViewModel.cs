@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
     /// Method-wide positioning settings for Series 8, with a tray count choice and the same exclude
     /// or lock actions as Series 1.
     /// </summary>
-    public sealed class Series8PositioningSettingsViewModel : INotifyPropertyChanged, IRefreshable
+    public sealed partial class Series8PositioningSettingsViewModel : INotifyPropertyChanged, IRefreshable
     {
         private const string ExcludeText = "Exclude selected positions";
         private const string LockText = "Lock selected positions";
