@@ -22,7 +22,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
   /// </summary>
   public sealed class ErrorReporterFactory
   {
-    public ErrorReporterFactory(Hotel hotel, IEnumerable<PositioningRow> rows)
+    public ErrorReporterFactory(Hotel hotel, IEnumerable<Platform20.Common.Positioning.PositioningRow> rows)
     {
       Hotel = hotel ?? throw new ArgumentNullException(nameof(hotel));
       // The rows are copied, so later changes to the source sequence are not seen.
@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
     }
 
     private Hotel Hotel { get; }
-    private IEnumerable<PositioningRow> Rows { get; }
+    private IEnumerable<Platform20.Common.Positioning.PositioningRow> Rows { get; }
 
     public ErrorReporter Create()
     {
@@ -63,24 +63,29 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
     /// </summary>
     public const int NoRowId = int.MinValue;
     
-    public ErrorReporter(ErrorHandler handler, IEnumerable<PositioningRow> rows)
+    public ErrorReporter(ErrorHandler handler, IEnumerable<Platform20.Common.Positioning.PositioningRow> rows)
     {
       Handler = handler ?? throw new ArgumentNullException(nameof(handler));
       // ToDictionary throws on duplicate PositioningIds, and Add throws if a real row already uses
       // NoRowId.
       RowById = rows.ToDictionary(row => row.PositioningId);
-      RowById.Add(NoRowId, new PositioningRow(0){ PositioningId = NoRowId});
+      RowById.Add(NoRowId, new Platform20.Common.Positioning.PositioningRow(0){ PositioningId = NoRowId});
     }
 
     private ErrorHandler Handler { get; }
-    private Dictionary<int, PositioningRow> RowById { get; }
+    private Dictionary<int, Platform20.Common.Positioning.PositioningRow> RowById { get; }
     public IEnumerable<ErrorInfo> AllReportedErrors => Handler.ErrorList;
     public bool HasErrors => Handler.ErrorList.Count > 0;
 
     public void ReportError(int positioningId, ErrorType type)
     {
       // Throws KeyNotFoundException for an id that is not among the rows or NoRowId.
+      var reported = Handler.ErrorList.Count;
       Handler.AddError(RowById[positioningId], type);
+      for (var i = reported; i < Handler.ErrorList.Count; i++)
+      {
+        Handler.ErrorList[i].SetRowId(positioningId);
+      }
     }
 
     public bool RowHasError(int positioningId)

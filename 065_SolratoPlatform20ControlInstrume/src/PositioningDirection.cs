@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
 
         public IEnumerable<PositioningWellGroup> GetWellsInDirection(IEnumerable<PositioningWellGroup> groups)
         {
-            if (WellGroupDirection == Direction.Forward)
+            if (WellGroupDirection == Direction.Ascending)
             {
                 return groups;
             }

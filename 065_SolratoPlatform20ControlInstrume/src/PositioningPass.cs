@@ -140,11 +140,11 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                 return null;
             }
 
-            if (earlierError.ErrorType == ErrorType.NotEnoughContainerSpace)
+            if (earlierError.ErrorType == ErrorType.OutOfPositions)
             {
                 // A space shortage is reported again as a missing cycle configuration for the same
                 // row, and that new entry is returned.
-                singleCycleErrors.ReportError(earlierError.RowId, ErrorType.CouldNotFindCycleConfiguration);
+                singleCycleErrors.ReportError(earlierError.RowId(), ErrorType.CycleNotPlaceable);
                 earlierError = singleCycleErrors.AllReportedErrors.Last();
             }
 
@@ -200,7 +200,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                     if (!tray.TryGetGroup(row.Position, out _))
                     {
                         // No well group for the extra locked row is in the same tray
-                        errorReporter.ReportError(row.Id, ErrorType.AllPreconfPositionsInSameTray);
+                        errorReporter.ReportError(row.Id, ErrorType.CannotSplitCycles);
                     }
                 }
             }
@@ -232,7 +232,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                 {
                     // int.MinValue is used as the row id because the error belongs to no single
                     // row.
-                    return errorReporter.ReportErrorAndReturnFalse(int.MinValue, ErrorType.CouldNotFindCycleConfiguration);
+                    return errorReporter.ReportErrorAndReturnFalse(int.MinValue, ErrorType.CycleNotPlaceable);
                 }
             }
 
@@ -288,7 +288,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                 // A mix row with no candidate well group cannot be placed at all.
                 if (!wellGroupsInPrioOrder.Any())
                 {
-                    return errorReporter.ReportErrorAndReturnFalse(row.Id, ErrorType.PharcoVialInstallation);
+                    return errorReporter.ReportErrorAndReturnFalse(row.Id, ErrorType.MixNotSupportedInPlate);
                 }
 
                 // Checked up front against the largest mix volume, so a row that fits no group
@@ -296,7 +296,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                 if (wellGroupsInPrioOrder.Max(g => g.MaxMixVolume) < volume)
                 {
                     // The mix vial group has no vial that can hold the volume.
-                    return errorReporter.ReportErrorAndReturnFalse(row.Id, ErrorType.MixTubesNotEnough);
+                    return errorReporter.ReportErrorAndReturnFalse(row.Id, ErrorType.TooLargeMixVolume);
                 }
             }
 
@@ -325,7 +325,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                 ? false
                 : errorReporter.ReportErrorAndReturnFalse(
                     row.Id,
-                    row.IsMixWellRow ? ErrorType.PharcoVialInstallation : row.IsReturnWellRow ? ErrorType.AllReturnWellsAreTaken : row.IsInCycleWithLockedRow ? ErrorType.NeedAddVialInCycleWithChangeBuffer : ErrorType.NotEnoughContainerSpace);
+                    row.IsMixWellRow ? ErrorType.MixNotSupportedInPlate : row.IsReturnWellRow ? ErrorType.OutOfPositions : row.IsInCycleWithLockedRow ? ErrorType.UnableToPlaceUnlockedRowInLockedCycle : ErrorType.OutOfPositions);
         }
 
        private static Func<PositioningWellGroup, bool> RequireSpecificDeadVolume(int volume)

@@ -69,7 +69,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                 // volume instead of throwing.
                 if (errorReporter.RowHasError(MixRow.Id))
                 {
-                    errorReporter.ReportError(Id, ErrorType.RowWasMarkedMixedButMixHasNoMix);
+                    errorReporter.ReportError(Id, ErrorType.MixError);
                     return _volume;
                 }
                 throw new InvalidOperationException("Attempted to position a mix solution before positioning its mix well. This is will cause problems when calculating volumes.");
@@ -130,17 +130,17 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
         {
             if (a == b)
             {
-                return ErrorType.None;
+                return ErrorType.NoError;
             }
 
             if (a.Group != b.Group)
             {
-                return ErrorType.DifferentWellGroups;
+                return ErrorType.LockCannotPool;
             }
 
             if (a.Content != b.Content)
             {
-                return ErrorType.DifferentContent;
+                return ErrorType.LockCannotPool;
             }
             // Without pooling, two distinct rows can share only when both are locked to a
             // position.
@@ -148,7 +148,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
             {
                 if (!a.HasLockedPosition || !b.HasLockedPosition)
                 {
-                    return ErrorType.UsedDifferentVials;
+                    return ErrorType.LockCannotPool;
                 }
             }
             // Two locked rows in one well form a pool, which mix and return wells cannot join.
@@ -156,18 +156,18 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
             {
                 if (a.IsMixWellRow || b.IsMixWellRow)
                 {
-                    return ErrorType.MixWellsAndPoolsCantBeCombined;
+                    return ErrorType.LockCannotPool;
                 }
             }
             if (a.HasLockedPosition && b.HasLockedPosition)
             {
                 if (a.IsReturnWellRow || b.IsReturnWellRow)
                 {
-                    return ErrorType.ReturnWellsAndPoolsCantBeCombined;
+                    return ErrorType.LockCannotPool;
                 }
             }
 
-            return ErrorType.None;
+            return ErrorType.NoError;
         }
 
         public int CompareTo(PositioningRow other)

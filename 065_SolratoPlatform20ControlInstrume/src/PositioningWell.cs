@@ -110,12 +110,12 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
             // A locked mix or return row needs an empty well, or one holding only faked rows.
             if (row.IsForMixWell && (row.IsForLockedPosition && !this.IsEmpty && !this.HasOnlyFakedRows))
             {
-                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.MixWellsAndPoolsCantBeCombined);
+                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.LockCannotPool);
             }
 
             if (row.IsForReturnWell && (row.IsForLockedPosition && !this.IsEmpty && !this.HasOnlyFakedRows))
             {
-                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.ReturnWellsAndPoolsCantBeCombined);
+                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.LockCannotPool);
             }
 
             // For unlocked rows a shortfall only rejects this well so another can be tried; only
@@ -126,7 +126,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                 {
                     return false;
                 }
-                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.SolutionVolumeTooBig);
+                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.TooLargeVolume);
             }
 
             if (row.IsForMixWell && (this.AvailableMixVolume < row.Volume))
@@ -138,18 +138,18 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
 
                 // A zero mix capacity is reported as a position that cannot mix rather than as too
                 // much volume.
-                return errorReporter.ReportErrorAndReturnFalse(row.RowId, this.SupportsMix ? ErrorType.MixSolutionVolumeTooBig : ErrorType.CantMixInThisInjectPosition );
+                return errorReporter.ReportErrorAndReturnFalse(row.RowId, this.SupportsMix ? ErrorType.TooLargeMixVolume : ErrorType.MixNotSupportedInPlate );
             }
 
             if (row.IsForReturnWell && !this.SupportsReturn)
             {
-                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.CantReturnToThisLocation);
+                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.RowNotPlaceable);
             }
             // Requires DepositionRow to be linked, and its volume may depend on its own mix row
             // already being placed.
             if (row.IsForReturnWell && row.Row.DepositionRow.GetVolume(errorReporter) - DepositionOverheadVolume < this.DeadVolume)
             {
-                return (row.IsForLockedPosition && errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.DepositionSolutionVolumeTooSmallForReturn));
+                return (row.IsForLockedPosition && errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.LockTooLittleVolume));
             }
             // A return well may use its dead volume as well, since it is compared against
             // AvailableVolume plus DeadVolume.
@@ -159,7 +159,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
                 {
                     return false;
                 }
-                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.ReturnWellTooFull);
+                return errorReporter.ReportErrorAndReturnFalse(row.RowId, ErrorType.TooLargeVolume);
             }
             // An empty well needs no pooling check.
             if (this.IsEmpty)
@@ -168,7 +168,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
             }
 
             var errorType = PositioningRow.CanPoolRows(this.GuidingRow, row.Row);
-            if (errorType == ErrorType.None)
+            if (errorType == ErrorType.NoError)
             {
                 return true;
             }

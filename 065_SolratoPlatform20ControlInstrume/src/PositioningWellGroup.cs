@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
         /// Sentinel returned when no booked well can be moved; callers compare against it by
         /// reference, so it must stay a single shared instance.
         /// </summary>
-        private static PositioningWell NoWellFoundForMinimumPrio { get; } = new PositioningWell(1, 1, 0, hasOnlyFakedRows: true);
+        private static PositioningWell NoWellFoundForMinimumPrio { get; } = new PositioningWell(1, 1, 0, supportsReturn: true);
 
         /// <summary>
         /// Null means stale; every change to the booked wells resets it so the next read

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Solrato.Platform20.Common.Collections.EnumerableHelpers;
 
 namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
 {

@@ -5,10 +5,10 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
     public struct VariableValue : IEquatable<VariableValue>
     {
         public VariableValue(double? value)
-            : this(VariableType.Numeric, value) { }
+            : this(VariableType.Number, value) { }
 
         public VariableValue(string value)
-            : this(VariableType.Text, value) { }
+            : this(VariableType.String, value) { }
 
         public VariableValue(VariableType type, object value)
         {

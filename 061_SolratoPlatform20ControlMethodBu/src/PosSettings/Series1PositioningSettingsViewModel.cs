@@ -17,7 +17,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSet
     /// Method-wide positioning settings for Series 1: vial row direction, series options and
     /// exclude or lock actions on the selected positions.
     /// </summary>
-    public sealed class Series1PositioningSettingsViewModel : INotifyPropertyChanged, IRefreshable
+    public sealed partial class Series1PositioningSettingsViewModel : INotifyPropertyChanged, IRefreshable
     {
         private const string ExcludeText = "Exclude selected positions";
         private const string LockText = "Lock selected positions";

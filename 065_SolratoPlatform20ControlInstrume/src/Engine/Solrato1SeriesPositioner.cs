@@ -8,6 +8,8 @@ using System.Linq;
 
 namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
 {
+    using Common = Solrato.Platform20.Common;
+    using Solrato.Platform20.Control.Instruments.Series1.Positioning.PositioningPasses;
     public sealed class Solrato1SeriesPositioner : IPositioner
     {
 
@@ -106,7 +108,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
                 // settings is shared with the caller, so the strategy is changed only for this run
                 // and then put back. If RunPositioningPasses throws, the override stays in place.
                 var strategyOfCopy = settings.FullPlateStrategy;
-                settings.FullPlateStrategy = FullPlateStrategy.AllowMaximizeDistribution;
+                settings.FullPlateStrategy = FullPlateStrategy.ContinueWithOtherPlateInSameTray;
                 remainingErrors = RunPositioningPasses(cycles, hotel, settings, internalHotel, passes, errorReporterFactory, optimizer, false);
                 settings.FullPlateStrategy = strategyOfCopy;
             }
@@ -117,7 +119,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
                 internalHotel.ForEach(t => t.Clear());
 
                 var strategyOfCopy = settings.FullPlateStrategy;
-                settings.FullPlateStrategy = FullPlateStrategy.AllowMaximizeDistribution;
+                settings.FullPlateStrategy = FullPlateStrategy.ContinueWithOtherPlateInSameTray;
                 remainingErrors = RunPositioningPasses(cycles, hotel, settings, internalHotel, passes, errorReporterFactory, optimizer, true);
                 settings.FullPlateStrategy = strategyOfCopy;
             }
@@ -241,7 +243,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
             Func<Vial, int> majorAxis = v => v.Column;
             Func<Vial, int> minorAxis = v => v.Row;
 
-            if (settings.VialRowDirection == PositioningVialRowDirection.ColumnPrio)
+            if (settings.VialRowDirection == PositioningVialRowDirection.Column)
             {
                 majorAxis = v => v.Row;
                 minorAxis = v => v.Column;
@@ -263,9 +265,9 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
                                 .Where(vial => !settings.IsPositionExcluded(new HotelPosition(i, j, vial.Position)))
                                 .GroupBy(v => v.VialType)
                                 .Select(g => new WellGroupings(g.Key.Name, GetVialCapabilities(g.Key),
-                                    p.RackType == RackType.SmallVolume ? WellGroupingPositioningBehavior.IgnorePassSpecificFilterAndPrio : WellGroupingPositioningBehavior.UsePassSpecificFilterAndPrio,
+                                    WellGroupingPositioningBehavior.UsePassSpecificFilterAndPrio,
                                     Enumerable.Empty<WellGroupings>(),
-                                    p.RackType == RackType.SmallVolume ? CreateWellGroups(i, j, g, v => v.Column, v => v.Row) : CreateWellGroups(i, j, g, majorAxis, minorAxis))),
+                                    CreateWellGroups(i, j, g, majorAxis, minorAxis))),
                             Enumerable.Empty<PositioningWellGroup>())),
                         Enumerable.Empty<PositioningWellGroup>()))
                 .ToList();
@@ -275,14 +277,10 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
 
         private static WellGroupingCapabilities GetVialCapabilities(VialType type)
         {
-            var caps = WellGroupingCapabilities.None;
+            var caps = WellGroupingCapabilities.AllowsReturn;
             if (type.IsMixSupported)
             {
                 caps = caps | WellGroupingCapabilities.AllowsMix;
-            }
-            if (type.IsReturnSupported)
-            {
-                caps = caps | WellGroupingCapabilities.AllowsReturn;
             }
             return caps;
         }
@@ -294,7 +292,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
             return g.GroupBy(majorAxis)
                 .Select(vs => vs.OrderBy(minorAxis))
                 .Select(vs => new PositioningWellGroup(
-                    vs.Select(v => new PositioningWell(v.MaxVolume, v.MinVolume, v.MixMaxVolume, v.SupportsReturn)),
+                    vs.Select(v => new PositioningWell(v.MaxVolume, v.MinVolume, v.MixMaxVolume, true)),
                     vs.Select(v => new InjectPosition(new HotelPosition(i, j, v.Position)))));
         }
 
@@ -327,7 +325,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
             // copy excluded positions
             foreach (var position in settings.ExcludedPositions)
             {
-                if (hotel.TryGetVial(position, out var vial))
+                if (hotel.GetVial(position) is Vial vial)
                 {
                     vial.Group = dummyGroup;
                     vial.IsExcluded = true;
@@ -342,7 +340,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
         private static List<ErrorInfo> MarkErrors(Dictionary<int, Common.Positioning.PositioningRow> rows, List<ErrorInfo> errors)
         {
             // Warnings and None are dropped. Only real errors are attached to rows and returned.
-            errors = errors.Where(err => err.ErrorType != ErrorType.Warning && err.ErrorType != ErrorType.None).ToList();
+            errors = errors.Where(err => err.ErrorType != ErrorType.NoError).ToList();
             var globalError = errors.LastOrDefault();
             // The default message carries the global error's text. With no errors it reports an
             // unknown failure.
@@ -356,7 +354,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
 
             foreach (var error in errors)
             {
-                if (rows.TryGetValue(error.RowId, out var row))
+                if (rows.TryGetValue(error.RowId(), out var row))
                 {
                     row.Error = error;
                 }
@@ -366,7 +364,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
             // of the reversed list). Rows in cycles with no error get the default error below.
             foreach (var error in errors)
             {
-                if (rows.TryGetValue(error.RowId, out var row) && errorsPerCycle.TryGetValue(row.Cycle, out var rowsInCycle))
+                if (rows.TryGetValue(error.RowId(), out var row) && errorsPerCycle.TryGetValue(row.Cycle, out var rowsInCycle))
                 {
                     foreach (var rowInCycle in rowsInCycle)
                     {
@@ -458,7 +456,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
                     {
                         var vial = positioningRow.Vials[i];
 
-                        var hotelVial = hotel.GetVial(hotel.GetRack(rp).GetHotelPositionRow(hp.Position, Needles, rp).Positions[i]);
+                        var hotelVial = hotel.GetVial(hotel[rp].GetHotelPositionRow(hp.Position, Needles, rp).Positions[i]);
                         hotelVial.IsBooked = true;
                         hotelVial.IsEmpty = false;
                         // OR is used so a vial locked by an earlier row sharing it stays locked.
@@ -491,7 +489,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
                     groups.Add(row.Group, new PositioningRowGroup(
                         settings.GetGroupOrder(row.Group),
                         GetDirections(row.Group.PositioningDirection),
-                        row.Group.GroupType == PositioningGroupType.Conical ? WellGroupingCapabilities.AllowsMix : (row.Group.GroupType == PositioningGroupType.DMSOWashChannel1Loop1 ? WellGroupingCapabilities.AllowsReturn : WellGroupingCapabilities.None),
+                        row.Group.GroupType == PositioningGroupType.EmptyMix ? WellGroupingCapabilities.AllowsMix : WellGroupingCapabilities.None,
                         row.Group.PoolingEnabled && row.Group.PoolingAllowed,
                         GetVialAffinities(settings, row.Group, hotel, includeAllVialTypes),
                         GetPlateAffinity(settings, row.Group.PositioningDirection).Concat(trayNames)
@@ -503,9 +501,8 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
 
         private static IEnumerable<string> GetVialAffinities(PositioningSettings settings, PositioningGroup group, Hotel hotel, bool includeAllVialTypes)
         {
-            var mustSupportMix = group.GroupType == PositioningGroupType.Conical;
-            var mustSupportReturn = group.GroupType == PositioningGroupType.DMSOWashChannel1Loop1;
-            if (group.VialAffinity == VialAffinity.HighestVolume)
+            var mustSupportMix = group.GroupType == PositioningGroupType.EmptyMix;
+            if (group.VialAffinity == VialAffinity.Large)
             {
                 // HighestVolume ignores plate order and includeAllVialTypes. Without
                 // MaximizeTrayUsage, only the largest vial type of each plate counts.
@@ -519,13 +516,13 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
             }
 
             var vialsOrVialsWithSpace = hotel.Trays.SelectMany(t => t.Select((p, i) => (Name: PlatePosition(i + 1), Rack: p)));
-            var orderedVials = group.VialAffinity == VialAffinity.PreferTubeLowerThan5Ml
+            var orderedVials = group.VialAffinity == VialAffinity.Small
                 ? vialsOrVialsWithSpace.SelectMany(p => p.Rack.Vials.Select(v => v.VialType).Distinct()
-                    .Where(v => !mustSupportMix || v.IsMixSupported).Where(v => !mustSupportReturn || v.IsReturnSupported)
+                    .Where(v => !mustSupportMix || v.IsMixSupported)
                     .Select(vialType => (Name: p.Name, VialType: vialType))
                     .OrderBy(v => v.VialType.MaxVolume))
                 : vialsOrVialsWithSpace.SelectMany(p => p.Rack.Vials.Select(v => v.VialType).Distinct()
-                    .Where(v => !mustSupportMix || v.IsMixSupported).Where(v => !mustSupportReturn || v.IsReturnSupported)
+                    .Where(v => !mustSupportMix || v.IsMixSupported)
                     .Select(vialType => (Name: p.Name, VialType: vialType))
                     .OrderByDescending(v => v.VialType.MaxVolume));
 
@@ -562,7 +559,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
         {
             // LeftToRight and TopToBottom prefer Plate1. The other directions prefer Plate2.
             // MaximizeTrayUsage adds the other plate as a second choice.
-            var rightSide = dir == Common.Positioning.PositioningDirection.LeftToRight || dir == Common.Positioning.PositioningDirection.TopToBottom;
+            var rightSide = dir == Common.Positioning.PositioningDirection.BottomLeft || dir == Common.Positioning.PositioningDirection.TopLeft;
 
             if (settings.MaximizeTrayUsage)
             {
@@ -582,7 +579,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
             var major = Direction.Ascending;
             // The major axis is always ascending. Only TopToBottom and RightToLeft make the minor
             // axis ascending.
-            var minor = dir == Common.Positioning.PositioningDirection.TopToBottom || dir == Common.Positioning.PositioningDirection.RightToLeft ? Direction.Ascending : Direction.Descending;
+            var minor = dir == Common.Positioning.PositioningDirection.TopLeft || dir == Common.Positioning.PositioningDirection.TopRight ? Direction.Ascending : Direction.Descending;
             return new PositioningDirection(major, minor);
         }
 
@@ -635,7 +632,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
                     ClearTraysAndCycles(trays, cycles, errorReporterfactory);
                 }
                 var newReporter = errorReporterfactory.Create();
-                newReporter.ReportError(Int32.MinValue, ErrorType.AcquireWellGroupSelectionAlgoFailure);
+                newReporter.ReportError(Int32.MinValue, ErrorType.UnknownError);
                 return newReporter;
             }
         }

@@ -2,7 +2,6 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Positioning
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Solrato.Platform20.Common.Positioning;
 
     public sealed class GroupExclusivityPass : IPositioningPass
     {

@@ -1,4 +1,3 @@
-#if PART_011_BUILT
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -71,4 +70,3 @@ namespace Solrato.Tests.ControlApp
         }
     }
 }
-#endif

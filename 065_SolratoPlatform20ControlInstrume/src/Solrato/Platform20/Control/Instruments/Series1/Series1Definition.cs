@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1
       // in ascending direction.
       var configurations = new PositioningGroupConfiguration(
         new MethodBuilderSeries1PositioningGroupRetriever(),
-        new ImmobilizationPositioningGroupRetriever(PositioningDirection.Asc));
+        new ImmobilizationPositioningGroupRetriever(PositioningDirection.TopLeft));
 
       // The command factories reuse the matching group configuration from configurations, so both
       // must be created from the same object.
@@ -109,7 +109,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1
         SeriesFinder.CreateDefault(),
         new AddAllInSameAssayStepToSameSeries(),
         supportedCommandTypes,
-        EnumExtensions.GetValues<AssayStepType>().Except(new[] { AssayStepType.Priming }));
+        EnumExtensions.GetValues<AssayStepType>());
 
       // Any errors collected while reading the command configuration travel with the built
       // configuration.

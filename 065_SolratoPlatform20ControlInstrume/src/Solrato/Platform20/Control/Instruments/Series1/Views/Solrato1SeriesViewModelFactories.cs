@@ -4,7 +4,6 @@ using Solrato.Platform20.Common.Resources.Dynamic;
 using Solrato.Platform20.Control.MethodBuilderModel;
 using Solrato.Platform20.Control.MethodBuilderModel.PosSettings;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PosSettings;
-using Solrato.Platform20.Control.MethodBuilderPresentation.Views.PosSettings;
 
 namespace Solrato.Platform20.Control.Instruments.Series1.Views
 {
