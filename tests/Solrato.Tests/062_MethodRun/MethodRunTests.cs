@@ -281,7 +281,7 @@ namespace Solrato.Tests.MethodRun
                 listener.Start();
                 var port = ((IPEndPoint)listener.LocalEndpoint).Port;
                 listener.Stop();
-                _process = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Instrument.exe"), "-a127.0.0.1:" + port)
+                _process = Process.Start(new ProcessStartInfo(Path.Combine(Path.GetDirectoryName(typeof(MethodRunTests).Assembly.Location), "Instrument.exe"), "-a127.0.0.1:" + port)
                 {
                     WorkingDirectory = _folder,
                     UseShellExecute = false,

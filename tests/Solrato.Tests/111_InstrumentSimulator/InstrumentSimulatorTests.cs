@@ -18,7 +18,7 @@ namespace Solrato.Tests.InstrumentSimulator
 {
     public class InstrumentSimulatorTests
     {
-        private static readonly string OutputFolder = AppDomain.CurrentDomain.BaseDirectory;
+        private static readonly string OutputFolder = Path.GetDirectoryName(typeof(InstrumentSimulatorTests).Assembly.Location);
 
         private static int FreePort()
         {
@@ -52,7 +52,9 @@ namespace Solrato.Tests.InstrumentSimulator
         public void ManagerInstallsAndStartsTheFirmwareAndMirrorsItsStatus()
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            var domain = AppDomain.CreateDomain("InstrumentSimulator", null, AppDomain.CurrentDomain.SetupInformation);
+            var setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ApplicationBase = OutputFolder;
+            var domain = AppDomain.CreateDomain("InstrumentSimulator", null, setup);
             try
             {
                 // As in the simulator's own process, the program that started sits beside the
