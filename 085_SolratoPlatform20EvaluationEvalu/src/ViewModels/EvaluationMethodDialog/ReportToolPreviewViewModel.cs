@@ -11,7 +11,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.
         public ReportToolMethodPreviewModel Model { get; set; }
         public IEnumerable<IPreviewDataGridRow> Rows { get; }
 
-        internal ReportToolPreviewViewModel(ReportToolMethodPreviewModel model, MethodItemType methodItemType, PreviewDataGridRowsFactory previewDataGridRowsFactory, IEvaluationMethodItemViewModelCallback callback)
+        public ReportToolPreviewViewModel(ReportToolMethodPreviewModel model, MethodItemType methodItemType, PreviewDataGridRowsFactory previewDataGridRowsFactory, IEvaluationMethodItemViewModelCallback callback)
             : base(CreateName(methodItemType), methodItemType, callback)
         {
             Model = model;

@@ -9,7 +9,6 @@ using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodC
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.EvaluationMethodDialog;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template;
 using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels.Template;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool.Template;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models.Template;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels.Template;
 using Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels.Template;
@@ -18,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvaluationMethodViewModelCreator = Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.EvaluationMethodDialog.EvaluationMethodViewModelCreator;
+using ReportToolPreviewViewModel = Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.EvaluationMethodDialog.ReportToolPreviewViewModel;
 
 namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationMethodDialog
 {

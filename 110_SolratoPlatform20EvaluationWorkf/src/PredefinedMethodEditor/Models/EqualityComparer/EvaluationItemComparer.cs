@@ -11,7 +11,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.ViewModel;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.Template;
 using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels.Template;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationMethodDialog;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportTool.Template;
+using ReportToolPreviewViewModel = Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.EvaluationMethodDialog.ReportToolPreviewViewModel;
 using Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.Template;
 using Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Template;
 using Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels;
