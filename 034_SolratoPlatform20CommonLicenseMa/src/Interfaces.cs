@@ -2,6 +2,25 @@ using System.Collections.Generic;
 
 namespace Solrato.Platform20.Common.LicenseManager
 {
+#if REPEATED_DEFINITION
+    #region Enums
+    /// <summary>
+    /// Adding a member requires entries in the emulator's key tables and in both converter maps, or
+    /// lookups there throw or return null.
+    /// </summary>
+    public enum License
+    {
+        BasePackage,
+        ExtendedPackage,
+        ConcentrationAnalysisPackage,
+        GxpPackage,
+        EpitopeBinningPackage,
+        DataIntegration,
+        MachineLearning
+    }
+    #endregion
+#endif
+
     #region Interfaces
     public interface ILogonLicenseManager
     {

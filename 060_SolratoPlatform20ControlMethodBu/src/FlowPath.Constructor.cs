@@ -1,5 +1,3 @@
-using System;
-
 namespace Solrato.Platform20.Control.MethodBuilderModel
 {
     /// <summary>
@@ -12,7 +10,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
         /// </summary>
         public FlowPath(int[] flowCellsInOrder)
         {
-            FlowCellsInOrder = (int[])(flowCellsInOrder ?? throw new ArgumentNullException(nameof(flowCellsInOrder))).Clone();
+            FlowCellsInOrder = (int[])flowCellsInOrder.Clone();
         }
     }
 }

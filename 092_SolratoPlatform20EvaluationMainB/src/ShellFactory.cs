@@ -118,7 +118,7 @@ namespace Solrato.Platform20.Evaluation
         /// The evaluation licence-to-feature definitions of this version are not part of the program,
         /// so no optional evaluation feature is unlocked by the checked-out licences.
         /// </summary>
-        private static IFeatureManager CreateFeatureManager(IEnumerable<SolratoLicense> checkedOutLicenses)
+        public static IFeatureManager CreateFeatureManager(IEnumerable<SolratoLicense> checkedOutLicenses)
         {
             var mapper = new LicenseToFeatureMapper(new LicenseDefinitions());
             return new FeatureManager(mapper.FeaturesOfLicenses(checkedOutLicenses.Select(l => l.License)), mapper);

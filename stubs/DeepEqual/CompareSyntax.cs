@@ -26,11 +26,6 @@ namespace DeepEqual.Syntax
             return IgnoreProperty(property);
         }
 
-        public CompareSyntax<TActual, TExpected> IgnoreDestinationProperty(Expression<Func<TExpected, object>> property)
-        {
-            return IgnoreProperty(property);
-        }
-
         public CompareSyntax<TActual, TExpected> IgnoreProperty<T>(Expression<Func<T, object>> property)
         {
             var body = property.Body is UnaryExpression unary ? unary.Operand : property.Body;

@@ -10,7 +10,7 @@ namespace Solrato.Platform20.Control.Models
     /// </summary>
     internal static class ControlHelpInstrumentSelector
     {
-        internal static HelpInstrumentSeriesTypes GetInstrumentSeries(InstrumentType instrumentType)
+        internal static HelpInstrumentSeriesTypes GetInstrumentSeries(this InstrumentType instrumentType)
         {
             // Every type that is not Series1 maps to Series2.
             if (InstrumentTypeExtensions.IsSeries1InstrumentType(instrumentType))

@@ -13,7 +13,6 @@ using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Configuration.Pref
 using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Signing;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.LicenseManager;
-using Solrato.Platform20.Common.LicenseManager.LicenseMapping;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.SecurityManagement.Models;
@@ -81,11 +80,7 @@ namespace Solrato.Platform20.Evaluation.Models
                 ? new SignaturesPreferencesModel(artifactSignaturesDataManager, session.User)
                 : SignaturesPreferencesModel.CreateAsUnavailable();
 
-            // The evaluation licence-to-feature definitions of this version are not in the program
-            // (EvaluationLicenseDefinitions names another version's licences), so no optional
-            // feature is unlocked by the checked-out licences.
-            var mapper = new LicenseToFeatureMapper(new LicenseDefinitions());
-            var featureManager = new FeatureManager(mapper.FeaturesOfLicenses(session.Licenses.Licenses.Select(l => l.License)), mapper);
+            var featureManager = Evaluation.ShellFactory.CreateFeatureManager(session.Licenses.Licenses);
 
             var reportPointGenerator = new ReportPointGenerator();
             var despiker = DespikerConfigurationReader.CreateDespiker();

@@ -56,7 +56,6 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         /// </summary>
         public static IEnumerable<Tuple<ICommandPositionRow, PositioningRow>> GetAllPositionRowsFromGroupWithoutVolume(this Method method, PositioningGroup group)
         {
-            var noVolume = new NoVolumeCalculator();
             foreach (var step in method.AllStepsRecursively())
             {
                 foreach (var cycle in step.TotalCycleRunCollection)
@@ -65,7 +64,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                     {
                         foreach (var row in cycleData.PositionRows)
                         {
-                            var positioningRow = row.Channels[0].Command.CreatePositioningRow(method, new CommandVolumeCalculationParameters(cycleData, row), noVolume);
+                            var positioningRow = row.Channels[0].Command.CreatePositioningRow(method, new CommandVolumeCalculationParameters(cycleData, row), NoInjectVolumeCalculator.Instance);
                             if (!ReferenceEquals(positioningRow.Group, group))
                             {
                                 continue;
@@ -77,13 +76,6 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                     }
                 }
             }
-        }
-
-        private sealed class NoVolumeCalculator : IInjectVolumeCalculator
-        {
-            public double GetVolume(BaseCommand command, CommandVolumeCalculationParameters parameters) => 0;
-
-            public double GetS1Volume(BaseCommand command, CommandVolumeCalculationParameters parameters) => 0;
         }
     }
 }

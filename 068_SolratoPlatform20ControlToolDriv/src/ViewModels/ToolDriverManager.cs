@@ -310,10 +310,6 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
             }
         }
 
-        /// <summary>
-        /// Builds a maintenance template from the tool data. The single service-mode flag controls
-        /// both running and viewing.
-        /// </summary>
         private static IServiceLocator CreateServiceLocator(IDialogService dialogService, ILogHandler logHandler)
         {
             var serviceLocator = new InjectableServiceLocator();
@@ -322,6 +318,10 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
             return serviceLocator;
         }
 
+        /// <summary>
+        /// Builds a maintenance template from the tool data. The single service-mode flag controls
+        /// both running and viewing.
+        /// </summary>
         internal static MethodTemplate GetMethodTemplate(ToolData toolData)
         {
             var methodTemplate = new MethodTemplate

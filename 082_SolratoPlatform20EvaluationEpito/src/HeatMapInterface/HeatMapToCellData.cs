@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterf
     }
 
     /// <summary>
-    /// The mode is fixed to BlockingType, which BlockingTypeColorPalette requires.
+    /// The mode is fixed to BlockingCharacteristics, which BlockingTypeColorPalette requires.
     /// </summary>
     private HeatMapColorByExtractor ColorExtractor { get; } = new HeatMapColorByExtractor {Mode = HeatMapColorByMode.BlockingCharacteristics};
 
@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterf
     {
       IHeatMapCellData cellData = Source.GetCellData(x, y);
       IHeatMapDataSource source = Source;
-      // The reverse pairing may be absent. In that case it counts as Undefined in the comparison
+      // The reverse pairing may be absent. In that case it counts as NoData in the comparison
       // below.
       IHeatMapCellData partnerCellData = source.GetCellData(cellData.Interaction.InteractionIdentifier.Reversed);
       Interaction current = cellData.Interaction;
@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.HeatMapInterf
       }
 
       // A triangle marks a cell whose blocking differs from its reverse pairing. A missing partner
-      // matches only when this cell is also Undefined.
+      // matches only when this cell is also NoData.
       if(current.Blocking != (partnerCellData?.Interaction?.Blocking ?? EpitopeBinningBlockResponse.NoData))
       {
         mark = mark | CellMarkingTypes.TriangleInCorner;

@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointA
                     return false;
                 }
 
-                // Adjustments apply only to a curve-based axis not showing molecular response and
+                // Adjustments apply only to a report-point axis not showing the adjusted response and
                 // with a report point selected; the result then depends on that point having an
                 // injection.
                 if (PlotModel?.LeftAxis?.AxisSource == AxisSource.ReportPoint &&

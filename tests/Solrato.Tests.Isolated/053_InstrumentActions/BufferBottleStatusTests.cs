@@ -1,12 +1,7 @@
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.Models;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentStatusPanel.ViewModels;
-using Solrato.Platform20.Control.InstrumentControlPresentation.ItemTypeHelpers;
 using Solrato.Platform20.Control.Interfaces;
-using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
-using Solrato.Platform20.DAL.Entity.Models;
 using Xunit;
 
 namespace Solrato.Tests.InstrumentActions

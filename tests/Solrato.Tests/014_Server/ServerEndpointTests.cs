@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
@@ -164,10 +163,7 @@ namespace Solrato.Tests.Server
             public Server()
             {
                 Folder = Path.Combine(Path.GetTempPath(), "solrato-server-" + Guid.NewGuid().ToString("N"));
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                var port = TestHelpers.FreePort();
                 var uri = new Uri($"http://127.0.0.1:{port}/");
 
                 var configurationFolder = Path.Combine(Folder, "Protocols", "Http");

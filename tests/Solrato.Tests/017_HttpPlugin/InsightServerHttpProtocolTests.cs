@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -86,10 +85,7 @@ namespace Solrato.Tests.HttpPlugin
 
             public Server()
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                var port = TestHelpers.FreePort();
                 var uri = new Uri($"http://127.0.0.1:{port}/");
 
                 var configurationFolder = Path.Combine(_folder, "Protocols", "Http");

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.Models;
-using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentStatusPanel.ViewModels;
 using Solrato.Platform20.Control.InstrumentControlPresentation.ItemTypeHelpers;
 using Solrato.Platform20.Control.Interfaces;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
@@ -13,8 +11,7 @@ namespace Solrato.Tests.InstrumentActions
 {
     /// <summary>
     /// Rules the control software's instrument actions (053) rest on: the immobilization
-    /// checkpoint's blocking decision, the status panel's buffer bottles, and the list type of a
-    /// chip dock or undock step.
+    /// checkpoint's blocking decision and the list type of a chip dock or undock step.
     /// </summary>
     public class InstrumentActionRulesTests
     {

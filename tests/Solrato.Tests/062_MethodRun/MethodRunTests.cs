@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using System.Windows.Threading;
 using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Control.MethodRun;
 using Solrato.Platform20.Control.MethodRun.DataProcessing;
@@ -15,6 +10,7 @@ using Solrato.Platform20.Control.MethodRun.Exceptions;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.MethodRun.SignalProcessing;
 using Xunit;
+using static Solrato.Tests.TestHelpers;
 
 namespace Solrato.Tests.MethodRun
 {
@@ -66,21 +62,6 @@ namespace Solrato.Tests.MethodRun
             var links = Enumerable.Range(0, 8).Select(i => new InstrumentLink(false)).ToArray();
             return new RunContext(manager, manager, method, links[0], links[1], links[2], links[3], links[4], links[5], links[6], links[7],
                 new MethodDataProcessor(manager, method)) { CurrentCommandBlock = method.Main };
-        }
-
-        private static bool RunDispatcherUntil(Func<bool> condition, int timeoutMilliseconds)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (watch.ElapsedMilliseconds > timeoutMilliseconds)
-                    return false;
-                var frame = new DispatcherFrame();
-                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
-                Dispatcher.PushFrame(frame);
-                Thread.Sleep(20);
-            }
-            return true;
         }
 
         [Fact]
@@ -265,39 +246,6 @@ namespace Solrato.Tests.MethodRun
                 Assert.True(getter.TryGetValue("HotelShelfCount", out int shelves));
                 Assert.Equal(12, shelves);
                 Assert.Throws<InstrumentErrorException>(() => getter.RunCommand("Status NotAKey", 10000));
-            }
-        }
-
-        /// <summary>The firmware stand-in (Instrument.exe) as the instrument, in a folder of its own.</summary>
-        private sealed class FirmwareProcess : IDisposable
-        {
-            private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            private readonly Process _process;
-
-            public FirmwareProcess()
-            {
-                Directory.CreateDirectory(_folder);
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                _process = Process.Start(new ProcessStartInfo(Path.Combine(Path.GetDirectoryName(typeof(MethodRunTests).Assembly.Location), "Instrument.exe"), "-a127.0.0.1:" + port)
-                {
-                    WorkingDirectory = _folder,
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true,
-                });
-                _process.StandardOutput.ReadLine(); // listening
-                Address = InstrumentAddress.SimulatorOnPort(port);
-            }
-
-            public InstrumentAddress Address { get; }
-
-            public void Dispose()
-            {
-                _process.Kill();
-                _process.WaitForExit();
-                Directory.Delete(_folder, true);
             }
         }
     }

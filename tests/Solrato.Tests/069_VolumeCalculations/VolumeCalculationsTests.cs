@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Solrato.Platform20.Common.MethodBuilder.Configuration;
 using Solrato.Platform20.Common.MethodBuilderModel;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
-using Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguration;
 using Solrato.Platform20.Control.VolumeCalculations;
 using Xunit;
 
@@ -19,80 +17,9 @@ namespace Solrato.Tests.VolumeCalculations
     /// </summary>
     public class VolumeCalculationsTests
     {
-        private const string CmdIni = @"[SampleHighPerformance]
-OVERHEADPREDIP=5
-OVERHEADINJECTION=10
-PRM3=INT 10 500
-PRM4=INT 1 100
-PRM5=INT 0 3600
-10HZDISSTIME=INT 0 1800
-[SampleLowConsumption]
-OVERHEADINJECTION=2
-PRM3=INT 2 350
-PRM4=INT 1 30
-PRM5=INT 0 3600
-10HZDISSTIME=INT 0 1800
-[CleanScreenInjection]
-PRM2=INT 10 500
-PRM3=INT 1 100
-PRM4=INT 0 3600
-10HZDISSTIME=INT 0 1800
-[Ligand]
-PRM2=INT 1 10000
-PRM3=INT 1 100
-[TTMix]
-OVERHEADMIXSAMPLE=4
-OVERHEADMIXWITH=3
-OVERHEADMIXPOS=6
-PRM6=INT 20 200
-PRM7=REAL 0.1 10
-[TTMixWait]
-PRM1=INT 0 600
-[Capture]
-PRM3=INT 1 1000
-PRM4=INT 1 100
-[Enhancement]
-PRM3=INT 1 1000
-PRM4=INT 1 100
-[Regeneration]
-PRM3=INT 1 1000
-PRM4=INT 1 100
-[RegenerationHighViscosity]
-PRM3=INT 1 500
-PRM4=INT 1 30
-[FirstSeqKInject]
-PRM3=INT 1 1000
-PRM4=INT 1 100
-PRM5=INT 0 3600
-10HZDISSTIME=INT 0 1800
-[WashPos]
-OVERHEADINJECTION=8
-[WAIT]
-PRM1=INT 1 86400
-[Temp]
-PRM1=REAL 4 45
-[TempTray]
-PRM1=REAL 4 40
-[FLOW]
-METHODBUILDERLIMIT1=INT 1 100
-[InjPulsePrep]
-AIMFORVOLUME=50
-[InjPulse]
-AIMFORTARGETRANGE=REAL 1 50000
-[ChangeAll Formulas]
-Time=300
-[SPosition]
-VOLUME=InjectionVolume+5
-DEADVOLUME=20
-ROUNDINGFACTOR=10
-";
-
-        private static IInstrumentCommandConfiguration Configuration() =>
-            InstrumentCommandConfigurationReader.FromText(new[] { CmdIni }).Read();
-
         private static (Method method, AssayStep step, IInjectVolumeCalculator calculator) MethodWithStep()
         {
-            var configuration = Configuration();
+            var configuration = TestHelpers.CommandConfiguration();
             var calculator = new Series1InjectVolumeCalculator(configuration);
             var method = new Method();
             method.InstrumentCommandConfigurationWrapper = new InstrumentCommandConfigurationWrapper

@@ -108,7 +108,7 @@ namespace Solrato.Tests.Concentration
 
         /// <summary>
         /// Three standards are too few for four parameters; with four the fit reaches the native
-        /// Bmath3 library, whose absence ends as a calculation error. Either way the unknown gets no
+        /// Bmath3 library, whose stand-in fails, ending as a calculation error. Either way the unknown gets no
         /// concentration.
         /// </summary>
         [Theory]
@@ -218,15 +218,6 @@ namespace Solrato.Tests.Concentration
             public bool Fit(double[] xArray, double[] yArray) => _line.Fit(xArray, yArray);
         }
 
-        private sealed class IncludedMarkers : Markers
-        {
-            public IncludedMarkers() : base(null, null)
-            {
-            }
-
-            public override bool Excluded => false;
-        }
-
         private sealed class Injection : IInjectionModelCommon
         {
             public Injection(float? nanoMolar, float? dilution, ControlDataModelType controlType)
@@ -271,15 +262,6 @@ namespace Solrato.Tests.Concentration
             public bool IsPositiveOrNegativeControlInject => IsPositiveControlInject || IsNegativeControlInject;
             public bool IsBlankControlInject => ControlType == ControlDataModelType.BlankControl;
             public bool IsSampleInject => ControlType == ControlDataModelType.None;
-        }
-
-        private sealed class SingleRun : IRunDataModelDataProvider
-        {
-            public bool IsSingleRun() => true;
-
-            public int CumulativeStartCycleNumber(int runIndex) => 1;
-
-            public ConcentrationUnitDataModelType ConcentrationUnit(Guid runId, ConcentrationUnitDataModelType orginalValue) => orginalValue;
         }
     }
 }

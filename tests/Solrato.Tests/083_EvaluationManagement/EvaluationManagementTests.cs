@@ -319,15 +319,6 @@ namespace Solrato.Tests.EvaluationManagement
             public List<double> Concentrations { get; set; }
         }
 
-        private sealed class SingleRun : IRunDataModelDataProvider
-        {
-            public bool IsSingleRun() => true;
-
-            public int CumulativeStartCycleNumber(int runIndex) => 1;
-
-            public ConcentrationUnitDataModelType ConcentrationUnit(Guid runId, ConcentrationUnitDataModelType orginalValue) => orginalValue;
-        }
-
         private sealed class TestCurve : ICurveModel
         {
             public TestCurve(IKey key, CurveOrigin origin)

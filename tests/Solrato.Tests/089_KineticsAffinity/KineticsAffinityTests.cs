@@ -261,14 +261,5 @@ namespace Solrato.Tests.KineticsAffinity
             public ConcentrationUnitDataModelType ConcentrationUnitDataModel => ConcentrationUnitDataModelType.nM;
             public CycleDataModel.StepPurposeDataModelType StepPurpose => CycleDataModel.StepPurposeDataModelType.Analysis;
         }
-
-        private sealed class SingleRun : IRunDataModelDataProvider
-        {
-            public bool IsSingleRun() => true;
-
-            public int CumulativeStartCycleNumber(int runIndex) => 1;
-
-            public ConcentrationUnitDataModelType ConcentrationUnit(Guid runId, ConcentrationUnitDataModelType orginalValue) => orginalValue;
-        }
     }
 }

@@ -5,11 +5,11 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.MarkerAssignment;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Manager;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerAssignment;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerDefinitions;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
+using Solrato.Platform20.Evaluation.HomeBusiness.Models;
 using Solrato.Platform20.Evaluation.MarkerDefinitionsEditor.ViewModels;
 using Xunit;
 
@@ -35,7 +35,7 @@ namespace Solrato.Tests.MarkerDefinitionsEditor
         void IMarkerDefinitionsEditorViewModelCallback.MarkerDefinitionEditsCommitted() => _commits++;
 
         private MarkerDefinitionsEditDialogViewModel Editor() =>
-            new MarkerDefinitionsEditDialogViewModel(_manager, new MarkerTemplatesModel(null), new MarkerTemplatesModel(null), (IDialogService)null, this, new Unlocked());
+            new MarkerDefinitionsEditDialogViewModel(_manager, new MarkerTemplatesModel(null), new MarkerTemplatesModel(null), (IDialogService)null, this, GxPFeature.CreateNonGxPFeature());
 
         private IEnumerable<string> CommittedNames => _committed.MarkerDefinitionsByType(MarkerDefinitionType.CurveMarker).Select(m => m.Name);
 
@@ -83,13 +83,6 @@ namespace Solrato.Tests.MarkerDefinitionsEditor
             Assert.Empty(CommittedNames);
             Assert.Equal(0, _commits);
             Assert.False(_manager.IsEditing);
-        }
-
-        private sealed class Unlocked : IGxPFeature
-        {
-            public GxPLockState LockState => default(GxPLockState);
-            public bool IsLockable => false;
-            public bool IsLocked => false;
         }
     }
 

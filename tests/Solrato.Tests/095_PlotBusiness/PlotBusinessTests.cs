@@ -240,15 +240,6 @@ namespace Solrato.Tests.PlotBusiness
             public Markers Markers { get; } = new IncludedMarkers();
         }
 
-        private sealed class IncludedMarkers : Markers
-        {
-            public IncludedMarkers() : base(null, null)
-            {
-            }
-
-            public override bool Excluded => false;
-        }
-
         private sealed class Injection : IInjectionModelCommon
         {
             public Injection(ControlDataModelType controlType, string solution)
@@ -292,15 +283,6 @@ namespace Solrato.Tests.PlotBusiness
             public bool IsPositiveOrNegativeControlInject => IsPositiveControlInject || IsNegativeControlInject;
             public bool IsBlankControlInject => ControlType == ControlDataModelType.BlankControl;
             public bool IsSampleInject => ControlType == ControlDataModelType.None;
-        }
-
-        private sealed class SingleRun : IRunDataModelDataProvider
-        {
-            public bool IsSingleRun() => true;
-
-            public int CumulativeStartCycleNumber(int runIndex) => 1;
-
-            public ConcentrationUnitDataModelType ConcentrationUnit(Guid runId, ConcentrationUnitDataModelType orginalValue) => orginalValue;
         }
     }
 }

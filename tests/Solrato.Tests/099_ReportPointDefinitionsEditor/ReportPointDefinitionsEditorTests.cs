@@ -1,8 +1,8 @@
 using System.Linq;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
-using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefinition;
+using Solrato.Platform20.Evaluation.HomeBusiness.Models;
 using Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.Models;
 using Solrato.Platform20.Evaluation.ReportPointDefinitionsEditor.ViewModels;
 using Solrato.Tests.MarkerDefinitionsEditor;
@@ -32,7 +32,7 @@ namespace Solrato.Tests.ReportPointDefinitionsEditor
         void IReportPointDefinitionsEditorViewModelCallback.ReportPointEditsCommitted() => _commits++;
 
         private ReportPointDefinitionsEditorViewModel Editor() =>
-            new ReportPointDefinitionsEditorViewModel(new ReportPointDefinitionsEditorModel(_data.Instance, _definitions, false), false, null, this, new Unlocked());
+            new ReportPointDefinitionsEditorViewModel(new ReportPointDefinitionsEditorModel(_data.Instance, _definitions, false), false, null, this, GxPFeature.CreateNonGxPFeature());
 
         [Fact]
         public void NewDefinition_IsValidated_AddedAndCommittedOnApply()
@@ -79,13 +79,6 @@ namespace Solrato.Tests.ReportPointDefinitionsEditor
             var added = _definitions.GetReportPointDefinition("Cycle start");
             Assert.Equal(InjectionDataModelType.None, added.InjectionType);
             Assert.Equal(RelativePosition.AfterStart, added.RelativePosition);
-        }
-
-        private sealed class Unlocked : IGxPFeature
-        {
-            public GxPLockState LockState => default(GxPLockState);
-            public bool IsLockable => false;
-            public bool IsLocked => false;
         }
     }
 }

@@ -157,14 +157,5 @@ namespace Solrato.Tests.SensorgramBusiness
             public GxPInjectLocks GxPInjectLocks(int subInjectIndex) => null;
             public string InjectionName => InjectionType + " 1";
         }
-
-        private sealed class SingleRun : IRunDataModelDataProvider
-        {
-            public bool IsSingleRun() => true;
-
-            public int CumulativeStartCycleNumber(int runIndex) => 1;
-
-            public ConcentrationUnitDataModelType ConcentrationUnit(Guid runId, ConcentrationUnitDataModelType orginalValue) => orginalValue;
-        }
     }
 }

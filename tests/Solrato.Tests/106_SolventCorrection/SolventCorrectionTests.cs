@@ -18,7 +18,7 @@ namespace Solrato.Tests.SolventCorrection
         /// A calibration curve pairs each solvent-level point's reference response (x) with its
         /// reference-subtracted response (y), in ascending x; points lacking either response are
         /// left out. Fewer than three points give no fit, so a sample cannot be corrected. (With
-        /// three or more the quadratic fit runs in native Bmath3, absent on this host.)
+        /// three or more the quadratic fit runs in native Bmath3, here a stand-in that computes nothing.)
         /// </summary>
         [Theory]
         [InlineData(2)]
@@ -104,15 +104,6 @@ namespace Solrato.Tests.SolventCorrection
             public IUserDefinedVariable UserDefinedVariable(string key) => null;
             public GxPInjectLocks GxPInjectLocks(int subInjectIndex) => null;
             public string InjectionName => "Solvent correction 1";
-        }
-
-        private sealed class SingleRun : IRunDataModelDataProvider
-        {
-            public bool IsSingleRun() => true;
-
-            public int CumulativeStartCycleNumber(int runIndex) => 1;
-
-            public ConcentrationUnitDataModelType ConcentrationUnit(Guid runId, ConcentrationUnitDataModelType orginalValue) => orginalValue;
         }
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Threading;
 using InstrumentSimulator;
@@ -11,6 +9,7 @@ using InstrumentSimulator.ErrorSimulation;
 using InstrumentSimulator.Model;
 using Solrato.InstrumentCommunication;
 using Xunit;
+using static Solrato.Tests.TestHelpers;
 using KeyValueMonitor = InstrumentSimulator.InstrumentKeyValueMonitor;
 using SimulatorSettings = InstrumentSimulator.Properties.Settings;
 
@@ -19,34 +18,6 @@ namespace Solrato.Tests.InstrumentSimulator
     public class InstrumentSimulatorTests
     {
         private static readonly string OutputFolder = Path.GetDirectoryName(typeof(InstrumentSimulatorTests).Assembly.Location);
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        /// <summary>
-        /// The simulator's link and monitors answer through this thread's dispatcher, which a test
-        /// thread has to run itself.
-        /// </summary>
-        private static bool RunDispatcherUntil(Func<bool> condition, int timeoutMilliseconds)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (watch.ElapsedMilliseconds > timeoutMilliseconds)
-                    return false;
-                var frame = new DispatcherFrame();
-                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
-                Dispatcher.PushFrame(frame);
-                Thread.Sleep(50);
-            }
-            return true;
-        }
 
         [Fact]
         public void ManagerInstallsAndStartsTheFirmwareAndMirrorsItsStatus()
@@ -154,36 +125,6 @@ namespace Solrato.Tests.InstrumentSimulator
                     Assert.True(RunDispatcherUntil(() => updates == 3, 20000));
                     Assert.Equal(new[] { "hotel false", "compartment true", "hotel true" }, values);
                 }
-            }
-        }
-
-        /// <summary>The firmware stand-in as the instrument, in a folder of its own.</summary>
-        private sealed class FirmwareProcess : IDisposable
-        {
-            private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            private readonly Process _process;
-
-            public FirmwareProcess()
-            {
-                Directory.CreateDirectory(_folder);
-                var port = FreePort();
-                _process = Process.Start(new ProcessStartInfo(Path.Combine(OutputFolder, "Instrument.exe"), "-a127.0.0.1:" + port)
-                {
-                    WorkingDirectory = _folder,
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true,
-                });
-                _process.StandardOutput.ReadLine(); // listening
-                Address = InstrumentAddress.SimulatorOnPort(port);
-            }
-
-            public InstrumentAddress Address { get; }
-
-            public void Dispose()
-            {
-                _process.Kill();
-                _process.WaitForExit();
-                Directory.Delete(_folder, true);
             }
         }
 

@@ -11,6 +11,8 @@ namespace Solrato.Automation.Framework
     {
         public FunctionInvoker(Identifier identifier, Func<TParameter, TResult> function)
         {
+            // Throws InvalidCastException when the identifier is not a FunctionIdentifier of these
+            // exact types.
             Identifier = (FunctionIdentifier<TParameter, TResult>)identifier;
             Function = function ?? throw new ArgumentNullException(nameof(function));
         }

@@ -27,6 +27,9 @@ namespace Solrato.Automation.Framework
         private ConcurrentDictionary<IValueStreamListenerToken, StreamListenerModule<TValue>> ListenerQueues { get; }
 
         public Identifier Identifier { get; }
+        /// <summary>
+        /// Throws InvalidCastException if the identifier is not a ValueStreamIdentitfier of TValue.
+        /// </summary>
         ValueStreamIdentitfier<TValue> IValueStream<TValue>.Identifier => (ValueStreamIdentitfier<TValue>)Identifier;
 
         public event ValueStreamClosedHandler<TValue> OnClose;

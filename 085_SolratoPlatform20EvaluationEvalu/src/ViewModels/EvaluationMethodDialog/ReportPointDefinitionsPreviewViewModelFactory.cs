@@ -8,7 +8,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.
     /// <summary>
     /// Default factory: a new ReportPointDefinitionsPreviewViewModel over the given definitions and callback.
     /// </summary>
-    internal class ReportPointDefinitionsPreviewViewModelFactory : IReportPointDefinitionsPreviewViewModelFactory
+    public class ReportPointDefinitionsPreviewViewModelFactory : IReportPointDefinitionsPreviewViewModelFactory
     {
         public EvaluationMethodItemViewModel CreateReportPointDefinitionsPreviewViewModel(IReadOnlyCollection<ReportPointDefinitionModel> reportPointDefinitionModels, IEvaluationMethodItemViewModelCallback callback)
         {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefinition;
-using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.EvaluationMethodDialog;
+using Solrato.Platform20.Evaluation.EvaluationMethodPresentation.ViewModels.EvaluationMethodDialog;
 
 namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.ViewModels
 {

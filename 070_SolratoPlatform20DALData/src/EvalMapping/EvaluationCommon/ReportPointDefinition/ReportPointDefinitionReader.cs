@@ -61,7 +61,7 @@ namespace Solrato.Platform20.DAL.Data.EvalMapping.EvaluationCommon.ReportPointDe
 			reportPointDefinition.InjectionType = (InjectionTypeDal)Enum.Parse(typeof(InjectionTypeDal), (string)element.Attribute(InjectionTypeAttribute), true);
 
 			var namedSubInjectionAttribute = element.Attribute(NamedSubInjectionAttribute);
-			// An absent namedSubInjection means Default.
+			// An absent namedSubInjection means None.
 			reportPointDefinition.NamedSubInjection = namedSubInjectionAttribute == null ? NamedSubInjectionTypeDal.None : (NamedSubInjectionTypeDal)Enum.Parse(typeof(NamedSubInjectionTypeDal), (string)namedSubInjectionAttribute, true);
 
 			reportPointDefinition.RelativePositionDal = (RelativePositionDal)Enum.Parse(typeof(RelativePositionDal), (string)element.Attribute(RelativePositionAttribute), true);

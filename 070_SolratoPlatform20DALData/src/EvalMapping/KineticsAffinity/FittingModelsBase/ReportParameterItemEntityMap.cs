@@ -40,7 +40,7 @@ namespace Solrato.Platform20.DAL.Data.EvalMapping.KineticsAffinity.FittingModels
 
             var regetFormat = element.Element(NodeFormat);
 
-            // If Format is absent, it defaults to double_. A present but unknown value throws, and
+            // If Format is absent, it defaults to Unknown. A present but unknown value throws, and
             // the match is case-sensitive.
             Entity.Format = regetFormat == null ? ParameterFormat.Unknown : (ParameterFormat)Enum.Parse(typeof(ParameterFormat), (string)regetFormat);
             Entity.Expression = (string)element.Element(NodeExpression);
