@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using System.Windows.Threading;
 using Solrato.InstrumentCommunication;
 using InstrumentSimulator.Model;
 
@@ -14,6 +15,12 @@ namespace InstrumentSimulator
     internal partial class Main : Form
     {
         private readonly SimulatorManager _simulatorManager;
+
+        /// <summary>
+        /// Runs the queue of this thread's WPF Dispatcher, through which the link and monitors raise
+        /// their events: under Mono the WinForms message loop does not serve it.
+        /// </summary>
+        private readonly Timer _dispatcherTimer = new Timer { Interval = 50 };
 
         /// <summary>
         /// The registered message ids; -1 where the system registers no window messages (no user32,
@@ -43,6 +50,8 @@ namespace InstrumentSimulator
                 settings.CloseChipHatchAutomatically, settings.ShowSimulatorConsoleWindow);
             _simulatorManager.StateUpdated += SimulatorManager_StateUpdated;
             UpdateUI(_simulatorManager.Model);
+            _dispatcherTimer.Tick += DispatcherTimer_Tick;
+            _dispatcherTimer.Start();
         }
 
         protected override void WndProc(ref Message m)
@@ -60,8 +69,19 @@ namespace InstrumentSimulator
             base.WndProc(ref m);
         }
 
+        /// <summary>
+        /// Pushes a frame that runs the queued operations and ends with a Background-priority one.
+        /// </summary>
+        private void DispatcherTimer_Tick(object sender, EventArgs e)
+        {
+            var frame = new DispatcherFrame();
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
+            Dispatcher.PushFrame(frame);
+        }
+
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            _dispatcherTimer.Dispose();
             _simulatorManager.Dispose();
             Properties.Settings.Default.Save();
             base.OnFormClosed(e);

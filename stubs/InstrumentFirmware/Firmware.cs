@@ -53,6 +53,8 @@ namespace InstrumentFirmware
                 { "SimSensorgram", Entry(99, SimSensorgram) },
                 { "Wait", Entry(100, Wait) },
                 { "Sequence", Entry(101, Sequence) },
+                { "Shell", Entry(102, Shell) },
+                { "Echo", Entry(103, Echo) },
             };
         }
 
@@ -556,6 +558,20 @@ namespace InstrumentFirmware
         {
             var file = Path.Combine(_root, Unquote(c.Words.FirstOrDefault() ?? ""));
             return File.Exists(file) ? RunScript(File.ReadAllLines(file), c.Output, c.Token) : c.Id + Missing;
+        }
+
+        /// <summary>
+        /// "shell -x &lt;command line&gt;", as the terminal sends a typed line: runs the rest of its line
+        /// (after its options) as a command line and answers with that line's exit code.
+        /// </summary>
+        private string Shell(Command c) =>
+            RunScript(new[] { string.Join(" ", c.Args.SkipWhile(a => a.StartsWith("-"))) }, c.Output, c.Token);
+
+        /// <summary>Writes its words (quotes dropped) as one line, each %S{key} replaced by that status value.</summary>
+        private string Echo(Command c)
+        {
+            c.Output(Regex.Replace(string.Join(" ", c.Args.Select(Unquote)), @"%S\{([^}]*)\}", m => GetStatus(m.Groups[1].Value) ?? ""));
+            return "0";
         }
 
         private static void ReadIni(string file, Action<string, string, string> add)

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Solrato.InstrumentCommunication;
 using Solrato.InstrumentTerminal;
 using Solrato.InstrumentTerminal.AutoComplete;
@@ -174,6 +176,23 @@ namespace Solrato.Tests.InstrumentTerminal
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void TypedLineAsTheTerminalWrapsItAnswersThroughTheFirmwareShell()
+        {
+            using (var firmware = new FirmwareProcess())
+            using (var link = new InstrumentLink(false))
+            {
+                link.ConnectAndWaitUntilOnline(firmware.Address, 10000);
+                var terminal = FormatterServices.GetUninitializedObject(typeof(TerminalForm));
+                GC.SuppressFinalize(terminal);
+                var line = (string)typeof(TerminalForm).GetMethod("BuildTerminalShellCommandLine", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(terminal, new object[] { link, "Status VersionProduct" });
+
+                Assert.True(link.TryRunCommand(line, 10000, out _, out var output));
+                Assert.Equal("VersionProduct=1.0.0.1", output);
             }
         }
     }
