@@ -115,12 +115,11 @@ namespace Solrato.Platform20.Evaluation
         }
 
         /// <summary>
-        /// The evaluation licence-to-feature definitions of this version are not part of the program,
-        /// so no optional evaluation feature is unlocked by the checked-out licences.
+        /// Maps the checked-out licences to their features through the evaluation licence definitions.
         /// </summary>
         public static IFeatureManager CreateFeatureManager(IEnumerable<SolratoLicense> checkedOutLicenses)
         {
-            var mapper = new LicenseToFeatureMapper(new LicenseDefinitions());
+            var mapper = new LicenseToFeatureMapper(Models.EvaluationLicenseDefinitions.CreateLicenseDefinitions());
             return new FeatureManager(mapper.FeaturesOfLicenses(checkedOutLicenses.Select(l => l.License)), mapper);
         }
 
