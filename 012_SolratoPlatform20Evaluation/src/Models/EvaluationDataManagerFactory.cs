@@ -34,9 +34,9 @@ namespace Solrato.Platform20.Evaluation.Models
             // resolves the same way whatever the launch location.
             var installationLocation = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).FullName;
             var filename = ConfigurationManager.AppSettings.Get("PredefinedFittingModelsFilename");
-            // A missing app setting gives null. Path.Combine then returns the install directory
-            // alone. An absolute setting value replaces the directory altogether.
-            return Path.Combine(installationLocation, filename ?? string.Empty);
+            // A missing app setting gives null, and Path.Combine then throws ArgumentNullException.
+            // An absolute setting value replaces the directory altogether.
+            return Path.Combine(installationLocation, filename);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Common.GateKeeper;
 using Solrato.Platform20.Common.ActionHistory.ViewModels;
 using Solrato.Platform20.Common.ApplicationInfo;
 using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
@@ -13,9 +14,11 @@ using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Configuration.Pref
 using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures.Signing;
 using Solrato.Platform20.Common.Help;
 using Solrato.Platform20.Common.LicenseManager;
+using Solrato.Platform20.Common.LicenseManager.ApplicationDependent;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.SecurityManagement.Models;
+using Solrato.Platform20.Common.SecurityManagement.ViewModels;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.DAL.Data;
 using Solrato.Platform20.DAL.Data.MachineLearningService;
@@ -62,6 +65,9 @@ namespace Solrato.Platform20.Evaluation.Models
         {
             var connectionString = session.Database.ConnectionString;
             var securityHandler = SecurityHandler.CreateSecurityHandler(session.Database.ConnectionStringSettings, session.User.Roles.ToList());
+            // Logs the session's user on (CurrentUser), whom the data manager names when runs and
+            // evaluations are opened and saved.
+            securityHandler.LogOnUser(new ExclusiveClientVersionUpdateConfirmationDialog(dialogService), ClientType.Evaluation);
             var progressService = new ProgressService();
             var serviceModeManager = new ServiceModeManager();
             var isGxPMode = session.HasLicense(SolratoLicense.GxP);
@@ -102,9 +108,14 @@ namespace Solrato.Platform20.Evaluation.Models
             var machineLearningDataManager = new MachineLearningForServiceModeDataManager(new MachineLearningForServiceModeServiceFactory(), securityHandler,
                 new MachineLearningForPredefinedPredictionModelsDataManager(Stream.Null, securityHandler, logHandler));
 
+            // The About box lists the licences the session checked out.
+            var licenseSource = session.Licenses.LicenseSource;
+            var licenseManager = new CheckedOutLicenseManager(new GateKeeper(LicenseManagerFactory.LicenseTypeFromSource(licenseSource), licenseSource),
+                licenseSource, new EvaluationFeatureToLicenseConverter(), session.Licenses.Licenses.Select(l => l.AsLicenseManagerFeature()));
+
             return new ShellViewModel(new ShellModel(mainModel), dataManager, progressService, dialogService, securityHandler,
                 exceptionHandler, assayManager, serviceModeManager, new HelpManager(null), logHandler, featureManager,
-                new NullLicenseManager(), machineLearningDataManager, session.HasLicense(SolratoLicense.IntelligentAnalysis),
+                licenseManager, machineLearningDataManager, session.HasLicense(SolratoLicense.IntelligentAnalysis),
                 session, new ResultDetailsProvider(new ServiceFactory(connectionString)));
         }
     }
