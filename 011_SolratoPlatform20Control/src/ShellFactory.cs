@@ -195,11 +195,12 @@ namespace Solrato.Platform20.Control
                 session,
                 serviceFactory,
                 griffinServiceHost,
-                new IMdlPrerunner[]
-                {
-                    configurationLoader.MethodBuilderInstrumentConfiguration.GetValue().GetConfiguration(InstrumentType.Solrato8K).MdlCommandConfiguration,
-                    configurationLoader.MethodBuilderInstrumentConfiguration.GetValue().GetConfiguration(InstrumentType.SolratoT200).MdlCommandConfiguration,
-                });
+                // Only instrument types the loader built a method builder configuration for (it
+                // builds none for SolratoT200) give a prerunner.
+                new[] { InstrumentType.Solrato8K, InstrumentType.SolratoT200 }
+                    .Where(configurationLoader.MethodBuilderConfiguration.GetValue().HasConfigurationForInstrument)
+                    .Select(instrumentType => configurationLoader.MethodBuilderInstrumentConfiguration.GetValue().GetConfiguration(instrumentType).MdlCommandConfiguration)
+                    .ToArray());
 
             var commonViewModelManager = new CommonViewModelManager();
 

@@ -34,6 +34,32 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
         public IEnumerable<ChannelSelection> Channels { get; }
         public Guid CommandUniqueId { get; }
         public CommandType CommandType { get; }
+        public InjectRowIdentifier InjectRow { get; }
+
+        /// <summary>
+        /// The row of the first inject as 044's command definitions declare it: Analyte on Task,
+        /// Capture (through Enhancement's definition) and Enhancement on Samples, Regeneration on
+        /// Common, Wash on Injector, EjectTray on ColumnCleaning.
+        /// </summary>
+        private static PositionRowType InjectRowOf(CommandType commandType)
+        {
+            switch (commandType)
+            {
+                case CommandType.Analyte:
+                    return PositionRowType.Task;
+                case CommandType.Capture:
+                case CommandType.Enhancement:
+                    return PositionRowType.Samples;
+                case CommandType.Regeneration:
+                    return PositionRowType.Common;
+                case CommandType.Wash:
+                    return PositionRowType.Injector;
+                case CommandType.EjectTray:
+                    return PositionRowType.ColumnCleaning;
+                default:
+                    throw new ArgumentException("Command type not yet supported", nameof(commandType));
+            }
+        }
 
         public InteractiveRunCommandModel(
             IParameterModel parameterModel,
@@ -62,9 +88,11 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             CommandParameterModels = new ParameterModelsFactory(commandParameterContext, parameterMaxLengthProvider);
             
             // Table and first-inject-channel parameters are both read from cycle 0, and the inject
-            // channel is numbered 1.
+            // channel is numbered 1. The inject row is the one the command type's definition
+            // declares its injection parameters on.
+            InjectRow = InjectRowOf(commandType);
             var cycleContext = commandParameterContext.CycleContext(0);
-            var injectFirstChannelContext = cycleContext.ChannelContext(PositionRowType.Injection, 1);
+            var injectFirstChannelContext = cycleContext.ChannelContext(InjectRow, 1);
             TableParameterModels = new ParameterModelsFactory(cycleContext, parameterMaxLengthProvider);
             InjectFirstChannelModels = new ParameterModelsFactory(injectFirstChannelContext, parameterMaxLengthProvider);
 

@@ -488,9 +488,24 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
         {
             get
             {
-                // Only the four kinetics and affinity application types reported results; this
-                // version has none of those run types.
-                return false;
+                bool bResult = false;
+                // A missing model, run type or run data counts as no result.
+                if (this.Model != null && this.Model.RunType != null && this.Model.RunData != null)
+                {
+                    // Only the application types RunResultViewModel shows a result for can report
+                    // results. Any other type returns false even when RunData is present.
+                    if (this.Model.RunType.ApplicationType == RunTypeEnumeration.Immobilization ||
+                        this.Model.RunType.ApplicationType == RunTypeEnumeration.ToolDriver)
+                    {
+                        // An empty RunData string counts the same as null.
+                        if (!string.IsNullOrEmpty(this.Model.RunData))
+                        {
+                            bResult = true;
+                        }
+                    }
+                }
+
+                return bResult;
             }
         }
 

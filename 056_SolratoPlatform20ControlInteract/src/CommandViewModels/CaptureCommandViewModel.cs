@@ -99,20 +99,20 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 							("Solution",
 							ParameterIds.Solution,
 							repository.GetParameter<bool>(ParameterIds.IsSolutionVariable),
-							new InjectRowIdentifier()),
+							interactiveRunCommandModel.InjectRow),
 
 						new TableRowDescriptor<DoubleParameterModel>
 							("Concentration (" + concentrationUnitDisplayNameProvider.UnitDisplayName + ")",
 							ParameterIds.Concentration,
 							repository.GetParameter<bool>(ParameterIds.IsConcentrationVariable),
-							new InjectRowIdentifier(),
+							interactiveRunCommandModel.InjectRow,
 							NumberRowHint.AllowScientific),
 
 						new TableRowDescriptor<DoubleParameterModel>
 							("MW (Da)",
 							ParameterIds.MolecularWeight,
 							repository.GetParameter<bool>(ParameterIds.IsMolecularWeightVariable),
-							new InjectRowIdentifier())
+							interactiveRunCommandModel.InjectRow)
 					},
 					interactiveRunCommandModel.Channels,
 					parameterCellFactory,

@@ -83,7 +83,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
                             ("Solution",
                             ParameterIds.Solution,
                             repository.GetParameter<bool>(ParameterIds.IsSolutionVariable),
-                            new InjectRowIdentifier()),
+                            interactiveRunCommandModel.InjectRow),
                     },
                     interactiveRunCommandModel.Channels,
                     parameterCellFactory,
