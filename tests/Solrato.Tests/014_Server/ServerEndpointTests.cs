@@ -53,6 +53,28 @@ namespace Solrato.Tests.Server
             Assert.Contains("A Solrato Insight API Server is running here.", await response.Content.ReadAsStringAsync());
         }
 
+        /// <summary>
+        /// The document includes the XML comments files from the application base, beside 018's exe; the test host's
+        /// own base is elsewhere, so the server answers it from a domain based on the test output.
+        /// </summary>
+        [Fact]
+        public void SwaggerDocument_ListsV1Routes()
+        {
+            var setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ApplicationBase = Path.GetDirectoryName(typeof(ServerEndpointTests).Assembly.Location);
+            // The domain is not unloaded: under Mono, unloading it while the test host ends can crash the host.
+            var probe = (SwaggerProbe)AppDomain.CreateDomain("Swagger", null, setup)
+                .CreateInstanceAndUnwrap(typeof(SwaggerProbe).Assembly.FullName, typeof(SwaggerProbe).FullName);
+
+            var answer = probe.Get("swagger/docs/v1");
+
+            Assert.Equal("OK", answer[0]);
+            var document = JObject.Parse(answer[1]);
+            Assert.Equal("2.0", (string)document["swagger"]);
+            Assert.NotNull(document["paths"]["/v1/Results/Evaluation"]);
+            Assert.NotNull(document["paths"]["/v1/Authenticate/GetToken"]);
+        }
+
         [Fact]
         public async Task GetToken_WithoutWindowsSignIn_IsRefused()
         {
@@ -150,6 +172,18 @@ namespace Solrato.Tests.Server
             var token = invocator.Invoke(parameter);
             Assert.Equal(InvocationStatus.Completed, await token.WaitForCompletionAsync());
             return token.Result;
+        }
+
+        public sealed class SwaggerProbe : MarshalByRefObject
+        {
+            public string[] Get(string path)
+            {
+                using (var server = new Server())
+                {
+                    var response = server.Client.GetAsync(path).Result;
+                    return new[] { response.StatusCode.ToString(), response.Content.ReadAsStringAsync().Result };
+                }
+            }
         }
 
         public sealed class Server : IDisposable
