@@ -73,7 +73,9 @@ namespace Solrato.Platform20.Evaluation
                 new EvaluationTemplateDataManager(evaluationLoaderConnector, reportPointGenerator, securityHandler, progressService),
                 new EvaluationServiceFactory(), evaluationLoaderConnector, reportPointGenerator, despiker, progressService, securityHandler,
                 curveRelationships, new SimpleGxPToNonGxPEvaluationEntityMapper(), GetPredefinedFittingModelsFilename(),
-                featureManager.IsAvailableFeature(EvaluationManagement.Features.InjectionFeatureValue.Dual));
+                featureManager.IsAvailableFeature(EvaluationManagement.Features.InjectionFeatureValue.Dual),
+                new EvaluationArtifactSignatureProvider(new ArtifactSignatureDataProvider(new ArtifactSignaturesDataManager(
+                    new ArtifactSignatureService(sessionInfo.Database.ConnectionString, sessionInfo.User.Username)))));
 
             var evaluationMethodFeatureChecker = new EvaluationMethodFeatureChecker(reportPointGenerator);
             var evaluationMethodSaveManager = new EvaluationMethodSaveManager(assayManager, dataManager, featureManager, evaluationMethodFeatureChecker);

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Solrato.Platform20.Common.AssayManagement.Interfaces;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.Resources.Exceptions;
 using Solrato.Platform20.Common.Services;
@@ -54,12 +55,14 @@ namespace Solrato.Platform20.Evaluation.Services
 			"Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling",
 			Justification =
 					"The EvaluationDataManager is providing access to the complete evaluation and hence has a lot of dependencies.")]
-	public class EvaluationDataManager : IEvaluationDataManager, IAuditTrailDataProvider, IDisposable, IEvaluationChangedNotifier, IEvaluationSaveStatusProvider
+	public class EvaluationDataManager : IEvaluationDataManager, IAuditTrailDataProvider, IDisposable, IEvaluationChangedNotifier, IEvaluationSaveStatusProvider,
+		IEvaluationMetaDataArtifactStatusProvider, IAppliedSignaturesProvider
 	{
 		private readonly object _lock = new object();
 		private readonly IEvaluationServiceFactory _evaluationServiceFactory;
 
 		private readonly bool _isDualInjectionFeatureAvailable;
+		private readonly EvaluationArtifactSignatureProvider _artifactSignatureProvider;
 
 		public EvaluationDataManager(
 				EvaluationTemplateDataManager evaluationTemplateDataManager,
@@ -72,7 +75,8 @@ namespace Solrato.Platform20.Evaluation.Services
 				ICurveRelationships curveRelationships,
 				IEvaluationEntityMapper gxpToNonGxpMapper,
 				string predefinedFittingModelsFileName,
-				bool isDualInjectionFeatureAvailable)
+				bool isDualInjectionFeatureAvailable,
+				EvaluationArtifactSignatureProvider artifactSignatureProvider)
 		{
 			_evaluationTemplateDataManager = evaluationTemplateDataManager;
 			_evaluationServiceFactory = evaluationServiceFactory;
@@ -87,6 +91,7 @@ namespace Solrato.Platform20.Evaluation.Services
 			CurveRelationships = curveRelationships;
 			GxpToNonGxpMapper = gxpToNonGxpMapper;
 			PredefinedFittingModelsFileName = predefinedFittingModelsFileName;
+			_artifactSignatureProvider = artifactSignatureProvider;
 		}
 
 		/// <summary>
@@ -654,6 +659,23 @@ namespace Solrato.Platform20.Evaluation.Services
         }
 
         /// <summary>
+        /// The status of the open evaluation version, read when asked.
+        /// </summary>
+        public string ArtifactStatus()
+        {
+            return _artifactSignatureProvider.ArtifactStatus(Evaluation.EvaluationId, Evaluation.IsNewUnsavedEvaluation ? (int?)null : Evaluation.VersionNumber,
+                Evaluation.IsDraftVersion, Evaluation.IsGxPMode);
+        }
+
+        /// <summary>
+        /// The signatures applied to the open evaluation version, read when asked.
+        /// </summary>
+        public IEnumerable<AppliedSignature> GetAppliedSignatures()
+        {
+            return _artifactSignatureProvider.AppliedSignatures(Evaluation.EvaluationId, Evaluation.VersionNumber);
+        }
+
+        /// <summary>
         /// Determines whether this instance has unsaved changes.
         /// </summary>
         /// <returns>Returns if the current evaluation has unsaved changes.</returns>
@@ -717,6 +739,8 @@ namespace Solrato.Platform20.Evaluation.Services
 	        evaluationMetadata.SolratoUserCreatedBy = Evaluation.SolratoUserCreatedBy;
 	        evaluationMetadata.SoftwareName = Evaluation.Version?.ProductName;
 	        evaluationMetadata.SoftwareVersion = Evaluation.Version?.SoftwareVersion;
+	        evaluationMetadata.ArtifactStatusProvider = this;
+	        evaluationMetadata.AppliedSignaturesProvider = this;
         }
 
 		[System.Diagnostics.CodeAnalysis.SuppressMessage(
@@ -874,6 +898,8 @@ namespace Solrato.Platform20.Evaluation.Services
 					_evaluationTemplateDataManager.Dispose();
 					_evaluationTemplateDataManager = null;
 				}
+
+				_artifactSignatureProvider?.Dispose();
 			}
 		}
 

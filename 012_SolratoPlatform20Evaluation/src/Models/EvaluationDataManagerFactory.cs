@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using Solrato.Platform20.Common.GxP.Models.ArtifactSignatures;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Common.SecurityManagement.Authentication;
 using Solrato.Platform20.DAL.Data.Service;
@@ -25,7 +26,9 @@ namespace Solrato.Platform20.Evaluation.Models
             var serviceFactory = new EvaluationServiceFactory();
             return new EvaluationDataManager(templateDataManager, serviceFactory, 
                 evaluationLoader, reportPointGenerator, despiker, progressService, 
-                securityHandler, curveRelationships, gxpToNonGxpMapper, GetPredefinedFittingModelsFilename(), isDualInjectionFeatureAvailable);
+                securityHandler, curveRelationships, gxpToNonGxpMapper, GetPredefinedFittingModelsFilename(), isDualInjectionFeatureAvailable,
+                new EvaluationArtifactSignatureProvider(new ArtifactSignatureDataProvider(new ArtifactSignaturesDataManager(
+                    new ArtifactSignatureService(securityHandler.DatabaseConnectionString, securityHandler.CurrentUser.Name)))));
         }
 
         private static string GetPredefinedFittingModelsFilename()

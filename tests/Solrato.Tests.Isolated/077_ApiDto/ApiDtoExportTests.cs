@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.EvalProperties;
+using Solrato.Platform20.Common.AssayManagement.Interfaces;
+using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.Services;
+using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.Enums;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.VariableEdit;
 using Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService;
+using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.Providers;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels.VariableEdit;
@@ -14,17 +19,20 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item.DataProviders;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
+using Solrato.Platform20.Evaluation.Services;
 using Xunit;
 
 namespace Solrato.Tests.ApiDto
 {
     public class ApiDtoExportTests
     {
-        private sealed class Fakes : IEvaluationPropertiesDataProvider, IRunCurvesProvider, IChipEditsCallback, IEvaluationPropertiesModelCallback, IEvaluationSortedCurveProvider
+        private sealed class Fakes : IEvaluationPropertiesDataProvider, IRunCurvesProvider, IChipEditsCallback, IEvaluationPropertiesModelCallback, IEvaluationSortedCurveProvider,
+            IAuditTrailProvider
         {
-            public EvaluationMetadata EvaluationMetadata => null;
-            public PublishedVersionModel PublishedVersionModel => null;
-            public IEnumerable<RunMetadataModel> RunMetadataModels { get; set; }
+            public IEnumerable<AuditTrailEvaluationVersionModel> AuditTrail => Enumerable.Empty<AuditTrailEvaluationVersionModel>();
+            public EvaluationMetadata EvaluationMetadata { get; set; }
+            public PublishedVersionModel PublishedVersionModel { get; set; }
+            public IEnumerable<RunMetadataModel> RunMetadataModels { get; set; } = Enumerable.Empty<RunMetadataModel>();
             public IEnumerable<ICurveDataModel> SortedCurves => Enumerable.Empty<ICurveDataModel>();
             public IEnumerable<EditableCurveDataModel> CurvesFromRuns() => Enumerable.Empty<EditableCurveDataModel>();
             public IEnumerable<EditableCurveDataModel> IncludedRunCurves() => Enumerable.Empty<EditableCurveDataModel>();
@@ -66,5 +74,55 @@ namespace Solrato.Tests.ApiDto
                 Assert.Equal(new[] { FlowCellSensorgramType.NotUsedInRun.ToString(), FlowCellSensorgramType.NotUsedInRun.ToString() }, types);
             }
         }
+
+        private sealed class SignatureData : IArtifactSignatureDataProvider
+        {
+            public EvaluationBrowseData Asked { get; private set; }
+
+            public ArtifactStatus ArtifactStatus(IBrowseDataItem browseDataItem)
+            {
+                Asked = (EvaluationBrowseData)browseDataItem;
+                return Platform20.Common.AssayManagement.Interfaces.ArtifactStatus.PendingSignature;
+            }
+
+            public IEnumerable<AppliedSignature> AppliedSignatures(IBrowseDataItem browseDataItem) =>
+                new[] { new AppliedSignature { Purpose = "Review", Decision = "Approved", SignedByUserFullName = "Alice" } };
+
+            public void Dispose() { }
+        }
+
+        /// <summary>
+        /// The data manager fills the evaluation's metadata with its status and applied signatures (opening an
+        /// evaluation needs SQL Server, so the open version and its data are set as the open does), and the export of
+        /// a regulated evaluation lists them.
+        /// </summary>
+        [Fact]
+        public void GetEvaluationForApiAccess_ListsStatusAndAppliedSignaturesOfTheOpenVersion()
+        {
+            var signatureData = new SignatureData();
+            var manager = new EvaluationDataManager(null, null, null, null, null, new ProgressService(), null, null, null, "", false,
+                new EvaluationArtifactSignatureProvider(signatureData));
+            var evaluation = new Platform20.DAL.Entity.Models.Evaluation { EvaluationId = Guid.NewGuid(), Name = "E", IsGxpMode = true };
+            evaluation.EvaluationDataVersions.Add(new Platform20.DAL.Entity.Models.EvaluationDataVersion { VersionNumber = 3 });
+            SetOpen(manager, "Evaluation", new EvaluationVersionModel(evaluation));
+            SetOpen(manager, "EvaluationData", new EvaluationData(null, null, null, null, manager));
+            typeof(EvaluationDataManager).GetMethod("UpdateEvaluationMetadata", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
+
+            var fakes = new Fakes { EvaluationMetadata = manager.EvaluationData.EvaluationMetadata, PublishedVersionModel = PublishedVersionModel.CreateNotAvailable() };
+            var model = new EvaluationPropertiesModel(fakes, new ChipEditsProvider(fakes, new ChipEditsUpdater(fakes, null)), false, fakes);
+            using (var service = new EvaluationExportService(new List<EvaluationItemViewModel>(), new ConnectionStringParser("Data Source=localhost;Initial Catalog=db"),
+                       new EvaluationPropertiesViewModel(model, null, false, null, null, null), fakes, null))
+            {
+                var properties = service.GetEvaluationForApiAccess("E", true, false, false, false, fakes, false, true, new ProgressService()).Item2.EvaluationData.EvaluationProperties;
+
+                Assert.Equal("Pending signature", properties.EvaluationInfo.Status);
+                Assert.Equal("Alice", properties.RegulatedEvaluationProperties.EvaluationAppliedSignatures.Single().SignedByUserFullName);
+                var asked = signatureData.Asked;
+                Assert.Equal((evaluation.EvaluationId, (int?)3, false, true), (asked.EvaluationId, asked.EvaluationVersion, asked.IsDraftVersion, asked.IsGxPEvaluation));
+            }
+        }
+
+        private static void SetOpen(EvaluationDataManager manager, string property, object value) =>
+            typeof(EvaluationDataManager).GetProperty(property, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(manager, value);
     }
 }

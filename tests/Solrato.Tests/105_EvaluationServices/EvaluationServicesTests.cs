@@ -41,7 +41,7 @@ namespace Solrato.Tests.EvaluationServices
         private static EvaluationDataManager CreateManager()
         {
             return new EvaluationDataManager(null, new EvaluationServiceFactory(), null, new ReportPointGenerator(), null,
-                new ProgressService(), new TestSecurityHandler(), null, null, string.Empty, false);
+                new ProgressService(), new TestSecurityHandler(), null, null, string.Empty, false, null);
         }
 
         // EvaluationDataManager's own unsaved-changes comparison: saved definition against the current entity.
