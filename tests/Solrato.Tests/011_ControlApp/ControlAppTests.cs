@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using Solrato.Platform20.Common.LicenseManager;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Control;
+using Solrato.Platform20.Control.Configuration.AssemblyConfiguration;
+using Solrato.Platform20.Control.MdlGeneration.Commands;
 using Solrato.Platform20.Control.Common.Configuration;
 using Solrato.Platform20.Control.Models;
 using Solrato.Platform20.DAL.Entity.Models;
@@ -66,6 +69,50 @@ namespace Solrato.Tests.ControlApp
             finally
             {
                 Directory.Delete(optionDirectory, true);
+            }
+        }
+
+        // The shipped files give what the method builder configurations are built from: both
+        // instruments (Series 8 and Series 1) with command definitions the run engine accepts, the
+        // system-agnostic settings, and 043's mode rows (MdlGenerator's defaults). Under Mono the
+        // build itself then stops at the series' view model factories, which hold WPF types.
+        [Fact]
+        public void ConfigurationLoader_WithTheShippedFiles_ReadsBothSeriesAndTheirSettings()
+        {
+            var loader = LoadShippedConfiguration();
+
+            var setups = loader.InstrumentConfiguration.GetValue();
+            Assert.Equal(new[] { InstrumentType.Solrato8K, InstrumentType.Solrato1K }, setups.AvailableInstrumentKeys.Select(k => k.InstrumentTypeEnum).OrderBy(t => t).ToArray());
+            Assert.All(setups.AvailableConfigurations, c => Assert.True(c.CommandConfiguration.IsValid));
+            Assert.Contains("Solrato8K", loader.SystemAgnosticConfiguration.GetValue().SystemVerificationConfiguration.AllowedInstrumentTypes);
+            var modes = AssemblyConfig.GetConfiguration(typeof(MdlGenerator).Assembly);
+            Assert.Equal(MdlGenerator.DefaultMethodBuilderModeSettings.Values, modes.Get<NameValueCollection>("Aprog").AllKeys.Select(k => MdlGenerator.DefaultMethodBuilderModeSettings[k]));
+            Assert.Equal("MODE -d0.1 -f0.1 -k0 -w0.5", modes.Get<NameValueCollection>("AprogInteractiveRun")["ModeTenHertz"]);
+        }
+
+        /// <summary>
+        /// The loader as ShellFactory joins it, on the files shipped beside the exe (read as
+        /// ShellFactory.ReadInstrumentDefinitions does; the test host's exe lies elsewhere); the
+        /// instrument definitions name their folders relative to the working folder, the exe's.
+        /// </summary>
+        private static ConfigurationLoaderModule LoadShippedConfiguration()
+        {
+            var previous = Environment.CurrentDirectory;
+            var exeFolder = Path.GetDirectoryName(typeof(ControlAppTests).Assembly.Location);
+            Environment.CurrentDirectory = exeFolder;
+            try
+            {
+                var loader = new ConfigurationLoaderModule(
+                    FileFinder.FindAllFilesInDirectories(new[] { "system" }, "instrument.ini", SearchOption.AllDirectories)
+                        .Select(file => InstrumentDefinition.FromIniFile(new StringReader(File.ReadAllText(file)))).ToList().AsEnumerable().AsPipelineConstant(),
+                    Enumerable.Empty<OptionDefinition>().AsPipelineConstant(),
+                    Path.Combine(exeFolder, "Control.InstrumentManagement.dll.config").AsPipelineConstant());
+                loader.InstrumentConfiguration.GetValue();
+                return loader;
+            }
+            finally
+            {
+                Environment.CurrentDirectory = previous;
             }
         }
     }
