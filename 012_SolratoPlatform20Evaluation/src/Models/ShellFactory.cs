@@ -105,8 +105,10 @@ namespace Solrato.Platform20.Evaluation.Models
                     IntelligentAnalysisDebugConfigurationFileHandler.IntelligentAnalysisDebugFileName, session.Database.DatabaseConnectionAlias),
                 serviceModeManager, signingModel, signaturesPreferencesModel);
 
+            // The service menu imports the predefined prediction models from the archive beside the exe.
             var machineLearningDataManager = new MachineLearningForServiceModeDataManager(new MachineLearningForServiceModeServiceFactory(), securityHandler,
-                new MachineLearningForPredefinedPredictionModelsDataManager(Stream.Null, securityHandler, logHandler));
+                new MachineLearningForPredefinedPredictionModelsDataManager(
+                    File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PredefinedPredictionModels.zip")), securityHandler, logHandler));
 
             // The About box lists the licences the session checked out.
             var licenseSource = session.Licenses.LicenseSource;
