@@ -36,31 +36,6 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
         public CommandType CommandType { get; }
         public InjectRowIdentifier InjectRow { get; }
 
-        /// <summary>
-        /// The row of the first inject as 044's command definitions declare it: Analyte on Task,
-        /// Capture (through Enhancement's definition) and Enhancement on Samples, Regeneration on
-        /// Common, Wash on Injector, EjectTray on ColumnCleaning.
-        /// </summary>
-        private static PositionRowType InjectRowOf(CommandType commandType)
-        {
-            switch (commandType)
-            {
-                case CommandType.Analyte:
-                    return PositionRowType.Task;
-                case CommandType.Capture:
-                case CommandType.Enhancement:
-                    return PositionRowType.Samples;
-                case CommandType.Regeneration:
-                    return PositionRowType.Common;
-                case CommandType.Wash:
-                    return PositionRowType.Injector;
-                case CommandType.EjectTray:
-                    return PositionRowType.ColumnCleaning;
-                default:
-                    throw new ArgumentException("Command type not yet supported", nameof(commandType));
-            }
-        }
-
         public InteractiveRunCommandModel(
             IParameterModel parameterModel,
             CommandIdentifier commandIdentifier,
@@ -88,9 +63,10 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             CommandParameterModels = new ParameterModelsFactory(commandParameterContext, parameterMaxLengthProvider);
             
             // Table and first-inject-channel parameters are both read from cycle 0, and the inject
-            // channel is numbered 1. The inject row is the one the command type's definition
-            // declares its injection parameters on.
-            InjectRow = InjectRowOf(commandType);
+            // channel is numbered 1. The inject row is the one the command's definition (044)
+            // declares its position on; a command without a position (eject tray) has none.
+            InjectRow = parameterModel.GetParameterKeys(key => key.Command == CommandUniqueId && key.Identifier == ParameterIds.Position)
+                .Select(key => key.Inject).FirstOrDefault();
             var cycleContext = commandParameterContext.CycleContext(0);
             var injectFirstChannelContext = cycleContext.ChannelContext(InjectRow, 1);
             TableParameterModels = new ParameterModelsFactory(cycleContext, parameterMaxLengthProvider);
