@@ -68,6 +68,7 @@ namespace Solrato.Tests.InteractiveRun
             method.CreateHotel(system.RackConfiguration.RackDefinitions);
             var run = InteractiveRunModelFactory.Create(method, configuration, system.Capabilities,
                 new InteractiveRunInstrumentCallRouter(), null, null, null, null, new NotificationManager(), false);
+            run.SelectCycle(0); // as 041's run overlay selects the first cycle
 
             var analyte = run.AddCommand(CommandType.Analyte);
 

@@ -91,8 +91,10 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
             ///Finds command data in the cycle.
             var commandRowData = cycleDef?.TryFindCommandDataWithId(key.Command);
 
-            ///Finds inject definition.
-            var inject = commandRowData?.TryGetFirstRowOfInjectAndType(key.Inject.InjectNumber, key.Inject.RowType);
+            ///Finds inject definition. The first-inject rows of the definitions (Analyte's Task, Enhancement's and immobilization's Samples, Regeneration's Common, Wash's Injector) are the model's Injection row.
+            var rowType = key.Inject.RowType is PositionRowType.Task or PositionRowType.Samples or PositionRowType.Common or PositionRowType.Injector
+                ? PositionRowType.Injection : key.Inject.RowType;
+            var inject = commandRowData?.TryGetFirstRowOfInjectAndType(key.Inject.InjectNumber, rowType);
 
             ///Finds channel definition in the inject.
             ///If nothing was found, channel is probably out of scope. This is perfectly fine. 
