@@ -289,7 +289,7 @@ namespace Solrato.Platform20.Evaluation.ViewModels
                 SecurityHandler.GetExpectedDbVersionModel().VersionNumber.ToString(),
                 ConnectionStringObfuscator.ObfuscatePasswordInConnectionString(SecurityHandler.DatabaseConnectionString),
                 SecurityHandler.CurrentUser.Name,
-                "pack://application:,,,/Solrato.Insight.Evaluation;component/Resources/EvaluationIcon.ico",
+                "Resources/EvaluationIcon.ico",
                 false, !Properties.Settings.Default.HideLicenseAgreementOnStartup, licesnses);
             DialogService.ShowModalDialog(viewModel);
         }
