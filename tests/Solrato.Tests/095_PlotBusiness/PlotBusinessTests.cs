@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Plot;
@@ -146,6 +147,21 @@ namespace Solrato.Tests.PlotBusiness
             var values = new[] { "a1", "a2", "b1", "b2" }.Select(k => Convert.ToDouble(formula.ValueFor(curves.Single(c => c.CurveKey.AsString() == k))));
 
             Assert.Equal(expected, values);
+        }
+
+        /// <summary>
+        /// The confidence intervals' two-sided 95 % t factor comes from the shipped table: a listed
+        /// row as it stands, between rows on the line joining them (30 → 2.042, 40 → 2.021).
+        /// </summary>
+        [Theory]
+        [InlineData(10, 2.228)]
+        [InlineData(35, 2.0315)]
+        public void TDistribution_FactorFromShippedTable(int degreesOfFreedom, double expected)
+        {
+            var tDistribution = typeof(PlaModel).Assembly.GetType("Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.TDistribution");
+            var factor = tDistribution.GetMethod("CalculateDistributionFactor", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { degreesOfFreedom, "0.95" });
+
+            Assert.Equal(expected, (double)factor, 9);
         }
 
         [Fact]
