@@ -1,9 +1,21 @@
 using System.Collections.Generic;
+using System.Linq;
+using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Validation;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.MarkerAssignment;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.SolventCorrection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
+using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item.DataProviders;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Manager;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerAssignment;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerDefinitions;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
+using Solrato.Platform20.Evaluation.HomeBusiness.Models;
 using Solrato.Platform20.Evaluation.HomePresentation.ViewModels;
+using Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models;
 using Xunit;
 
 namespace Solrato.Tests.HomePresentation
@@ -31,6 +43,33 @@ namespace Solrato.Tests.HomePresentation
 
             Assert.Equal(StringValidationProblemType.NotUnique, validation.Validate(own, " KINETICS ").ValidationProblem);
             Assert.True(validation.Validate(own, "Plot 1").IsValid);
+        }
+
+        // The tiles of the new-item page, which the evaluation screen builds for every evaluation it
+        // opens, take their titles from the part's string resources.
+        [Fact]
+        public void NewItemTilesAreTitledFromTheResources()
+        {
+            var markers = new MarkerManager(new MarkerTemplatesModel(null), new MarkerDefinitionsModel(),
+                new MarkerAssignmentsModel(new MarkerAssignmentsEntity { MarkerAssignmentEntities = new List<MarkerAssignmentEntity>() }));
+            var solventCorrection = new SolventCorrectionModel(new NoCurves(), new CurveRelationshipsModel(), null, new SolventCorrectionEntity(), markers);
+            var model = new NewEvaluationItemModel(new NoRunRunning(), null, solventCorrection, false, false, false);
+
+            var viewModel = new NewEvaluationItemViewModel(new SessionUser("user", "User", new string[0]), model, null, null);
+
+            Assert.Equal("Report points", viewModel.CreateReportPointsItemViewModel.Title);
+            Assert.Equal("Solvent correction", viewModel.CreateSolventCorrectionItemViewModel.Title);
+        }
+
+        private sealed class NoRunRunning : IRunStatusProvider
+        {
+            public bool IsAnyOpenedRunRunning => false;
+        }
+
+        private sealed class NoCurves : ISolventCorrectionDataProvider
+        {
+            public IEnumerable<ICurveDataModel> CurvesForSolventCorrection() => Enumerable.Empty<ICurveDataModel>();
+            public void SetSolventCorrectedCurves(List<ICurveDataModel> curves) { }
         }
 
         private sealed class Checker : IEvaluationUnsavedChangesChecker
