@@ -138,9 +138,14 @@ ROUNDINGFACTOR=10
         private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         private readonly Process _process;
 
-        public FirmwareProcess()
+        /// <param name="initSequence">The firmware folder's init.seq, when a test gives one.</param>
+        public FirmwareProcess(string initSequence = null)
         {
             Directory.CreateDirectory(_folder);
+            if (initSequence != null)
+            {
+                File.WriteAllText(Path.Combine(_folder, "init.seq"), initSequence);
+            }
             var port = TestHelpers.FreePort();
             _process = Process.Start(new ProcessStartInfo(Path.Combine(Path.GetDirectoryName(typeof(FirmwareProcess).Assembly.Location), "Instrument.exe"), "-a127.0.0.1:" + port)
             {

@@ -1,8 +1,5 @@
-using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using Solrato.InstrumentCommunication;
 using Solrato.Platform20.Common.Versioning;
 using Solrato.Platform20.Control.Configuration;
 using Solrato.Platform20.Control.InstrumentManagement;
@@ -26,32 +23,20 @@ namespace Solrato.Tests.InstrumentManagement
         public void ConnectingToAnInstrumentOfAnotherTypeReportsTheWrongTypeError()
         {
             var output = Path.GetDirectoryName(typeof(ConnectionErrorTests).Assembly.Location);
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
-            File.WriteAllText(Path.Combine(folder, "init.seq"), "Echo InstrumentType=Solrato9Z");
-            var port = FreePort();
-            var firmware = Process.Start(new ProcessStartInfo(Path.Combine(output, "Instrument.exe"), "-a127.0.0.1:" + port)
-                { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true });
-            try
+            using (var firmware = new FirmwareProcess("Echo InstrumentType=Solrato9Z"))
             {
-                firmware.StandardOutput.ReadLine(); // listening
                 var agnostic = ConfigurationLoader.ReadAgnosticConfigurationFromFile(Path.Combine(output, "Control.InstrumentManagement.dll.config"));
                 var instrument = new Instrument(null, new SoftwareVersion("Test", new VersionNumberWithBuild(1, 0, 0, 0)), null, null,
                     new ModuleHandlerManager(), new InstrumentCommunicationFactory(), new WaitForTemperature(), new WaitForTemperature(),
                     ((FullSystemConfiguration)null).AsPipelineConstant(), agnostic.AsPipelineConstant(), new InstrumentPipelineOutputs(),
                     new InstrumentConnectionMasterSwitch(), null);
 
-                instrument.Connect(InstrumentAddress.SimulatorOnPort(port).ToString());
+                instrument.Connect(firmware.Address.ToString());
 
                 Assert.True(RunDispatcherUntil(() => instrument.InitializationErrors.Any(), 30000));
                 Assert.Equal("Wrong instrument type Solrato9Z. Allowed instrument types: Solrato8K, Solrato8K+, UNOBase, UNOMedium, UNOPlus, Solrato1K, Solrato1K+, Solrato1S+.",
                     instrument.InitializationErrors.Single().Message);
                 instrument.Disconnect();
-            }
-            finally
-            {
-                firmware.Kill();
-                firmware.WaitForExit();
-                Directory.Delete(folder, true);
             }
         }
     }
