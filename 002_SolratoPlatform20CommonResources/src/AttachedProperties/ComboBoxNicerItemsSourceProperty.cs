@@ -23,9 +23,9 @@ namespace Solrato.Platform20.Common.Resources.AttachedProperties
       );
 
     /// <summary>
-    /// Takes a bool, so calling this setter puts a bool into an IEnumerable property.
+    /// Sets the items source that is applied to the combo box.
     /// </summary>
-    public static void SetItemsSource(DependencyObject element, bool value)
+    public static void SetItemsSource(DependencyObject element, IEnumerable? value)
     {
       element.SetValue(ItemsSourceProperty, value);
     }
@@ -58,18 +58,18 @@ namespace Solrato.Platform20.Common.Resources.AttachedProperties
       IEnumerable? values;
 
       // With SkipEqualElements, an element-wise equal new list leaves ItemsSource alone; null
-      // counts as an empty list, and only sources that are IEnumerable<object> are compared.
+      // counts as an empty list.
       if (GetSkipEqualElements(element))
       {
-        var newEnumerable = (e.NewValue as IEnumerable<object> ?? Enumerable.Empty<object>()).ToList();
-        var oldEnumerable = (e.OldValue as IEnumerable<object> ?? Enumerable.Empty<object>()).ToList();
+        var newEnumerable = ((e.NewValue as IEnumerable)?.Cast<object>() ?? Enumerable.Empty<object>()).ToList();
+        var oldEnumerable = ((e.OldValue as IEnumerable)?.Cast<object>() ?? Enumerable.Empty<object>()).ToList();
 
         if (oldEnumerable.SequenceEqual(newEnumerable))
         {
           return;
         }
 
-        values = newEnumerable;
+        values = e.NewValue as IEnumerable;
       }
       else
       {
