@@ -55,11 +55,11 @@ namespace Solrato.Platform20.Common.Resources.AttachedProperties
 		private static void OnSynchronizedSelectedItemsChanged(DependencyObject dependencyObject,
 			DependencyPropertyChangedEventArgs e)
 		{
-			// A previous non-null value means a manager exists and is synchronizing; it is stopped
+			// A previous non-null value may have a manager synchronizing; if so it is stopped
 			// before anything else so the old list stops receiving changes.
 			if (e.OldValue != null) // Unregister the SelectionChanged handler from the previous instance.
 			{
-				GetSynchronizationManager(dependencyObject).StopSynchronizing();
+				GetSynchronizationManager(dependencyObject)?.StopSynchronizing();
 				SetSynchronizationManager(dependencyObject, null);
 			}
 
