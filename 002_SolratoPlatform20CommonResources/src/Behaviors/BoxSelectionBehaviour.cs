@@ -71,16 +71,16 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
         {
             _adornedElement = adornedElement;
             _selectRect = new Rect();
-            // MouseDown bubbles, so a child that handles the press leaves the previous anchor in
-            // place.
-            _adornedElement.MouseDown += StartSelection;
+            // MouseDown bubbles, so handled presses are included to reset the anchor on every
+            // press.
+            _adornedElement.AddHandler(UIElement.MouseDownEvent, new MouseButtonEventHandler(StartSelection), true);
             _adornedElement.PreviewMouseMove += DrawSelection;
             _adornedElement.PreviewMouseUp += EndSelection;
         }
 
         public void Dispose()
         {
-            _adornedElement.MouseDown -= StartSelection;
+            _adornedElement.RemoveHandler(UIElement.MouseDownEvent, new MouseButtonEventHandler(StartSelection));
             _adornedElement.PreviewMouseMove -= DrawSelection;
             _adornedElement.PreviewMouseUp -= EndSelection;
         }
