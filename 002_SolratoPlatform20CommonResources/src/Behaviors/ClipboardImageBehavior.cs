@@ -129,6 +129,20 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
                 actions.UseOffScreenRendering = UseOffScreenRendering;
             }
 
+            if (control.IsLoaded)
+            {
+                AddWindowActivatedHandler(control);
+            }
+            else
+            {
+                control.Loaded += OnAssociatedObjectLoaded;
+            }
+        }
+
+        private void OnAssociatedObjectLoaded(object sender, RoutedEventArgs e)
+        {
+            var control = (FrameworkElement)sender;
+            control.Loaded -= OnAssociatedObjectLoaded;
             AddWindowActivatedHandler(control);
         }
 
@@ -146,6 +160,7 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
                 actions.UseOffScreenRendering = UseOffScreenRendering;
             }
 
+            control.Loaded -= OnAssociatedObjectLoaded;
             RemoveWindowActivatedHandler(control);
         }
 
