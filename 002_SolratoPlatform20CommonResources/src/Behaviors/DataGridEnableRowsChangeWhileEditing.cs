@@ -74,7 +74,7 @@ public class DataGridEnableRowsChangeWhileEditing : Behavior<DataGrid>
     {
       // Focus the same column in the originally edited row index so Tab does not follow the moved
       // item.
-      DataGridCell cell = GetCell(oldCell, AssociatedObject.CurrentCell.Column.DisplayIndex);
+      DataGridCell cell = GetCell(oldCell, AssociatedObject.Columns.IndexOf(AssociatedObject.CurrentCell.Column));
 
       if (cell?.IsTabStop == true)
       {
@@ -108,7 +108,7 @@ public class DataGridEnableRowsChangeWhileEditing : Behavior<DataGrid>
 
     _reentrancyFlag = true;
 
-    DataGridCell cell = GetCell(_expectedRow, e.Column.DisplayIndex);
+    DataGridCell cell = GetCell(_expectedRow, AssociatedObject.Columns.IndexOf(e.Column));
     if (cell?.IsTabStop == true)
     {
       cell.Focus();
@@ -143,7 +143,7 @@ public class DataGridEnableRowsChangeWhileEditing : Behavior<DataGrid>
       {
         // A null container means the cell is virtualized; scrolling it into view realizes it so
         // the second lookup can succeed, though it may still be null.
-        AssociatedObject.ScrollIntoView(dataGridRow, AssociatedObject.Columns[column]);
+        AssociatedObject.ScrollIntoView(dataGridRow.Item, AssociatedObject.Columns[column]);
         cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
       }
 
