@@ -176,7 +176,8 @@ public class DataGridPasteBehaviour : Behavior<DataGrid>
 
       // Selection coordinates are X = column and Y = row, so the argument order is swapped for
       // GetCell(row, column).
-      DataGridCell cell = GetCell(dataGrid, selectionArea.Y, selectionArea.X);
+      DataGridCell cell = GetCell(dataGrid, selectionArea.Y,
+        dataGrid.Columns.IndexOf(dataGrid.Columns.FirstOrDefault(c => c.DisplayIndex == selectionArea.X)));
       if (cell != null && cell.IsEditing)
       {
         // Pasting while the top-left cell is in edit mode is skipped so the editor's own text
