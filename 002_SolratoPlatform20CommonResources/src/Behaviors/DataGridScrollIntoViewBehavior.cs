@@ -36,7 +36,16 @@ public class DataGridScrollIntoViewBehavior : Behavior<DataGrid>
 
     // The scroll is deferred to Loaded priority so items added in the same change are laid out
     // before scrolling.
+    if (this.AssociatedObject == null)
+    {
+      return;
+    }
+
     this.AssociatedObject.Dispatcher.InvokeAsync(() => {
+      if (this.AssociatedObject == null)
+      {
+        return;
+      }
       this.AssociatedObject.UpdateLayout();
       this.AssociatedObject.ScrollIntoView(RowToShow);
     }, System.Windows.Threading.DispatcherPriority.Loaded);
