@@ -28,6 +28,8 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
 
     private string _oldTextBoxContent = null!;
 
+    private TextBox? _editedTextBox;
+
     protected override void OnAttached()
     {
       base.OnAttached();
@@ -115,6 +117,7 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
       textBox.SelectAll();
       // The text as it was when editing began, which Escape restores later.
       _oldTextBoxContent = textBox.Text;
+      _editedTextBox = textBox;
     }
 
     private void OnBeginningEdit(object sender, DataGridBeginningEditEventArgs e)
@@ -132,13 +135,15 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
     {
       var textBox = GetCurrentTextBox(dataGrid);
 
-      if (textBox == null)
+      if (textBox == null || textBox != _editedTextBox)
       {
         return;
       }
 
-      // Restores the text from the last prepared edit; if no edit was prepared yet it is null.
+      // Restores the text from the edit prepared for this text box, then forgets it.
       textBox.Text = _oldTextBoxContent;
+      _oldTextBoxContent = null!;
+      _editedTextBox = null;
     }
 
     private static TextBox? GetCurrentTextBox(DataGrid dataGrid)
