@@ -70,9 +70,9 @@ namespace Solrato.Platform20.Common.Resources.Components.DataGridFilter
                 if (ChildrenList.All(item => item.Selected == true))
                     return true;
 
-                // Null is the partly checked state, shown when at least one child is checked but
-                // not all.
-                if (ChildrenList.Any(item => item.Selected == true))
+                // Null is the partly checked state, shown when at least one child is checked or
+                // partly checked but not all are checked.
+                if (ChildrenList.Any(item => item.Selected != false))
                     return null;
 
                 return false;
