@@ -203,7 +203,11 @@ namespace Solrato.Platform20.Common.Resources.Components
             // the index of the group's first sub-column. For example, with groups of 2 and 3
             // sub-columns, the second top header starts at column 2 and spans 3.
             Grid.SetColumn(topHeader, grid.InnerDataGrid.Columns.Count);
-            // A group with no sub-columns gets a span of 0 and adds no column definitions.
+            // A group with no sub-columns adds no column definitions, so it gets no top header.
+            if (columnGroup.SubColumns.Count == 0)
+            {
+                return;
+            }
             Grid.SetColumnSpan(topHeader, columnGroup.SubColumns.Count);
 
             TopHeaders(grid).Children.Add(topHeader);
