@@ -54,9 +54,8 @@ public class DefaultDataGridCellEditViewModel : ValidationBase, IDynamicDataGrid
     /// </returns>
     protected bool ValidateAndSetValue(object value)
     {
-        // Fails without calling SetValue when there is no container or when its current value is
-        // null, so a null value can never be replaced through this method.
-        bool validationSuccess = MappedValueContainer?.Value() != null && MappedValueContainer.SetValue(value);
+        // Fails without calling SetValue when there is no container.
+        bool validationSuccess = MappedValueContainer != null && MappedValueContainer.SetValue(value);
 
         // Raised even when the set fails, so the view shows the value the container still holds.
         RaisePropertyChanged(() => Value);
