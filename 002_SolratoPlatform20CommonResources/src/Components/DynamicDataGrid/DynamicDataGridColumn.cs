@@ -93,11 +93,10 @@ namespace Solrato.Platform20.Common.Resources.Components.DynamicDataGrid
 
       INotifyCollectionChanged columns = args.NewValue as INotifyCollectionChanged;
       INotifyCollectionChanged items = dataGrid.ItemsSource as INotifyCollectionChanged;
-      // Only when both the new column value and the ItemsSource lack change notification is
+      // Only when the new column value is null and the ItemsSource lacks change notification is
       // everything taken down: event handlers detached, listeners dropped and the stored context
-      // removed. A plain list bound as columns with an observable ItemsSource still goes on to
-      // SetSources with null columns.
-      if (columns == null && items == null)
+      // removed. A plain list bound as columns is not observed but its columns are still added.
+      if (args.NewValue == null && items == null)
         {
         // the user just wanted to remove the columns and the mapping
         dataGrid.Loaded -= OnGridLoaded;
@@ -109,6 +108,8 @@ namespace Solrato.Platform20.Common.Resources.Components.DynamicDataGrid
         }
 
       dataGridContext.SetSources(columns, items);
+      if (columns == null && args.NewValue != null)
+        dataGridContext.AddColumns((IEnumerable)args.NewValue);
       }
 
     private static DataGridContext ContextForGrid(DataGrid dataGrid)
@@ -481,7 +482,7 @@ namespace Solrato.Platform20.Common.Resources.Components.DynamicDataGrid
         // All generated columns are dropped and rebuilt from the new source; a column source that
         // does not implement IList adds nothing.
         RemoveAllDynamicColumns();
-        if (columns != null) AddColumns(columns as IList);
+        if (columns is IList columnList) AddColumns(columnList);
         }
 
       public void RestoreHorizontalOffsetWhenIdle()
@@ -605,7 +606,7 @@ namespace Solrato.Platform20.Common.Resources.Components.DynamicDataGrid
         foreach (var column in columns)
           {
           var dataGridColumn =
-            _dataGrid.Columns.Single(x => x.Header == column);
+            _dataGrid.Columns.Single(x => object.Equals(x.Header, column));
 
           value?.RemoveByColumn(column);
           _dataGrid.Columns.Remove(dataGridColumn);
