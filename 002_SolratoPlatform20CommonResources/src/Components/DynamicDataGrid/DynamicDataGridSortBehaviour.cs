@@ -35,8 +35,8 @@ namespace Solrato.Platform20.Common.Resources.Components.DynamicDataGrid
         }
 
         /// <summary>
-        /// Every change of the attached value adds the handler again, so setting it twice sorts
-        /// twice per click.
+        /// Every change of the attached value keeps at most one handler subscribed, and clearing
+        /// the value removes it.
         /// </summary>
         private static void OnMultiColumnSortChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -49,7 +49,11 @@ namespace Solrato.Platform20.Common.Resources.Components.DynamicDataGrid
                 sorter = new MulticolumnDataGridSorter(column => GetMulticolumnSort(grid).ComparerFor(column.Header));
                 grid.SetValue(MulticolumnSorterProperty, sorter);
             }
-            grid.Sorting += sorter.Handle;
+            grid.Sorting -= sorter.Handle;
+            if (e.NewValue != null)
+            {
+                grid.Sorting += sorter.Handle;
+            }
         }
 
 
