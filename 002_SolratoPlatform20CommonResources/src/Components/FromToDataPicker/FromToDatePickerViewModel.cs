@@ -21,6 +21,11 @@ public class FromToDatePickerViewModel : PropertyChangedNotifier
     /// Holds only the days strictly between FromDate and ToDate, not the ends themselves.
     /// </summary>
     public HashSet<DateTime> Dates { get; } = new();
+
+    public FromToDatePickerViewModel()
+    {
+        SetDates();
+    }
     
     /// <summary>
     /// Gets or sets the from date.
