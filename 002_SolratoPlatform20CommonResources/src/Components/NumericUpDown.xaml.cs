@@ -247,7 +247,11 @@ namespace Solrato.Platform20.Common.Resources.Components
 				return;
 			}
 			control._currentValue = (double) args.NewValue;
-			control.NumericTextBox.Text = control._currentValue.ToString(control.ValueFormat, CultureInfo.CurrentCulture);
+			double shownValue;
+			if (!double.TryParse(control.NumericTextBox.Text, out shownValue) || !shownValue.Equals(control._currentValue))
+			{
+				control.NumericTextBox.Text = control._currentValue.ToString(control.ValueFormat, CultureInfo.CurrentCulture);
+			}
 			control.OnValueChanged((double) args.OldValue, (double) args.NewValue);
 		}
 
@@ -258,7 +262,7 @@ namespace Solrato.Platform20.Common.Resources.Components
 			{
 				return;
 			}
-			if (Math.Abs(control.Value - (double) args.NewValue) > 0.001)
+			if (double.IsNaN(control.Value) || Math.Abs(control.Value - (double) args.NewValue) > 0.001)
 			{
 				control.Value = (double)args.NewValue;
 			}
@@ -369,7 +373,7 @@ namespace Solrato.Platform20.Common.Resources.Components
 		public static bool IsNumber(String number)
 		{
 			var regex = new Regex("[^0-9.-]");
-			return regex.IsMatch(number);
+			return !regex.IsMatch(number);
 		}
 
 		private void IncreaseValue()
