@@ -110,9 +110,9 @@ namespace Solrato.Platform20.Common.Resources.Components.ZipTreeView
 
         private DirectoryNode FolderForEntry(FileEntry entry, DirectoryNode root)
         {
-            // An entry is placed directly in the root only when its full name equals the root
-            // name, a slash and its file name.
-            if (entry.FullName.Equals(root.Name + "/" + entry.Name))
+            // An entry is placed directly in the root when its full name equals the root
+            // name, a slash and its file name, or when it lies at the top level of the archive.
+            if (entry.FullName.Equals(root.Name + "/" + entry.Name) || entry.FullName.Equals(entry.Name))
             {
                 return root;
             }
