@@ -23,7 +23,13 @@ namespace Solrato.Platform20.Common.Resources.Controls
             {
                 children = new List<AutomationPeer>();
             }
-            children.AddRange(GetChildPeers(Owner));
+            foreach (var peer in GetChildPeers(Owner))
+            {
+                if (!children.Contains(peer))
+                {
+                    children.Add(peer);
+                }
+            }
             return children;
         }
 
