@@ -58,9 +58,6 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
             var originalSource = e.OriginalSource as Visual;
             _parentWindow = originalSource.FindAncestor<Window>();
             _mousePosition = e.GetPosition(_parentWindow);
-            // Forwarded on press so a drag can start without any movement; DoDragDrop blocks until
-            // the drag ends.
-            MouseleftButtonDown(sender,e);
         }
 
         private void OnPreviewMouseMove(object sender, MouseEventArgs e)
@@ -130,9 +127,9 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
 
         private void MouseleftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // At press time the position equals the stored origin, so this branch runs on every
-            // click.
-            if (!_isMouseClicked || !IsDragMovement(e.GetPosition(_parentWindow)))
+            // At press time the position equals the stored origin, so a press alone starts no
+            // drag; OnPreviewMouseMove starts it once the pointer has moved.
+            if (_isMouseClicked && IsDragMovement(e.GetPosition(_parentWindow)))
             {
                 var frameworkElement = sender as FrameworkElement;
                 var dataContext = frameworkElement?.DataContext;
