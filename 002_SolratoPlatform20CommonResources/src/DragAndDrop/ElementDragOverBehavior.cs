@@ -44,6 +44,7 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
             AssociatedObject.DragEnter += OnDragEnter;
             AssociatedObject.DragOver += OnDragOver;
             AssociatedObject.DragLeave += OnDragLeave;
+            AssociatedObject.Drop += OnDrop;
         }
 
         protected override void OnDetaching()
@@ -52,6 +53,7 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
             AssociatedObject.DragEnter -= OnDragEnter;
             AssociatedObject.DragOver -= OnDragOver;
             AssociatedObject.DragLeave -= OnDragLeave;
+            AssociatedObject.Drop -= OnDrop;
         }
 
         private void OnDragEnter(object sender, DragEventArgs e)
@@ -130,6 +132,17 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
 
             Cleanup();
             e.Handled = true;
+        }
+
+        private void OnDrop(object sender, DragEventArgs e)
+        {
+            if (_targetViewModel != null && _draggedViewModel != null)
+            {
+                _targetViewModel.DragLeave(_draggedViewModel);
+                _targetViewModel = null;
+            }
+
+            Cleanup();
         }
 
         private readonly List<DependencyObject> _hitResults = new List<DependencyObject>();
