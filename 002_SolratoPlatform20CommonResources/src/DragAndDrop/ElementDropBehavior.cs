@@ -76,6 +76,7 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
                 // An invalid source is marked handled without a preview or enter notification.
                 if (_draggedViewModel != null && !_draggedViewModel.IsValidDragSource())
                 {
+                    _targetViewModel = null;
                     e.Handled = true;
                     return;
                 }
@@ -108,6 +109,7 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
                 else
                 {
                     e.Effects = DragDropEffects.None;
+                    _targetViewModel = null;
 
                     // With no invalid template the event is left unhandled and nothing is shown.
                     if (InvalidDropDataTemplate is null)
