@@ -128,6 +128,7 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
                 var dragData = new DataObject();
                 dragData.SetData(DragDataType, _draggedViewModel);
                 DragDrop.DoDragDrop(AssociatedObject, dragData, DragDropEffects.Move);
+                _draggedViewModel = null;
             }
 
             _isMouseClicked = false;
@@ -219,7 +220,9 @@ namespace Solrato.Platform20.Common.Resources.DragAndDrop
                     var itemContainer = GetItemContainerFromPointInItemsControl(
                         itemsControl, 
                         e.GetPosition(itemsControl));
-                    if (itemContainer != null)
+                    if (itemContainer != null &&
+                        GetItemViewModelFromItemContainer(itemsControl, itemContainer) is IItemsControlDropTargetViewModel dropTargetViewModel &&
+                        dropTargetViewModel.IsValidDropTarget(_draggedViewModel))
                     {
                         if (AssociatedObject.DataContext is IItemsControlDragAndDropViewModel itemsControlDragAndDropViewModel)
                         {
