@@ -192,7 +192,9 @@ namespace Solrato.BelbeZo.Expressions
 				_positive = _positive,
 				_startValueExpression = _startValueExpression,
 				_startValue = _startValue,
-				_standardError = _standardError
+				_standardError = _standardError,
+				_description = _description,
+				_tag = _tag
 			};
 
 			return p;
