@@ -209,6 +209,7 @@ namespace Solrato.BelbeZo.ModelFit {
             // Set before curves are added, so a failing mFitAddEx leaves the fit open and it must
             // still be ended.
             _fitMode = FitMode.Fit;
+            _fittingSuccessful = false;
 
             foreach (FitCurve curve in _curves) {
                 double[] values = new double[_parameters.Count - 1 + 1];
