@@ -44,10 +44,10 @@ namespace Solrato.BelbeZo.ModelFit {
             string variableExpr = Expression.Substring(0, iEnd + 1);
 
             result = Expression.Substring(iEnd + 1);
-            foreach (FitCurveParameter par in modelParameters) {
-                // Only text directly after "=" is replaced, so a name matching the start of a
-                // longer name is also matched.
-                result = result.Replace("=" + par.Name, "=" + par.Value.ToString("G4", System.Globalization.NumberFormatInfo.InvariantInfo));
+            foreach (FitCurveParameter par in modelParameters.OrderByDescending(p => p.Name.Length)) {
+                // Only text directly after "=" is replaced; longer names are replaced first, so a
+                // name matching the start of a longer name does not alter it.
+                result = result.Replace("=" + par.Name, "=" + par.Value.ToString("R", System.Globalization.NumberFormatInfo.InvariantInfo));
             }
 
             start = result.IndexOf("@", StringComparison.Ordinal);
