@@ -44,12 +44,11 @@ namespace Solrato.Automation.Framework
             // The token holds the stream so disposing the token removes this listener.
             ValueStreamListenerToken<TValue> token = new ValueStreamListenerToken<TValue>(this);
 
-            // Called outside the lock, so a value published between this snapshot and registration
-            // reaches the listener by neither path.
-            listener.ListenerAdded(LatestValues.ToArray());
-
+            // Called under the same lock as publishing, so each value reaches the listener either
+            // through this snapshot or through its queue.
             lock (Monitor)
             {
+                listener.ListenerAdded(LatestValues.ToArray());
                 ListenerQueues.AddOrUpdate(token, new StreamListenerModule<TValue>(listener), (a, b) => b);
             }
 
@@ -70,17 +69,21 @@ namespace Solrato.Automation.Framework
 
         public void ProvideValues(IReadOnlyCollection<TValue> values)
         {
-            LatestValues.Clear();
-            LatestValues.AddRange(values);
             // The stream's own reference keeps the array alive while it is queued to each
             // listener; without it the first listener could return it early.
             var collection = new ReferenceCountedStreamPackage<TValue>(values);
             collection.IncrementReferences();
 
-            // make a new queued collection wrapping the input values
-            foreach (var listener in ListenerQueues)
+            lock (Monitor)
             {
-                listener.Value.AddToQueue(collection);
+                LatestValues.Clear();
+                LatestValues.AddRange(values);
+
+                // make a new queued collection wrapping the input values
+                foreach (var listener in ListenerQueues)
+                {
+                    listener.Value.AddToQueue(collection);
+                }
             }
 
             // Drops the stream's reference; with no listeners this returns the array right away.
