@@ -39,7 +39,7 @@ namespace Solrato.AutomationAPI
         public void RegisterFunctionHandler<TParameter, TResult>(Identifier identifier, System.Func<TParameter, TResult> function)
         {
             FunctionInvoker<TParameter, TResult> container = new FunctionInvoker<TParameter, TResult>(identifier, function);
-            Functions.AddOrUpdate(identifier, container, (a, b) => b);
+            Functions.AddOrUpdate(identifier, container, (a, b) => container);
         }
 
         public IValueStreamSource<TValue> CreateValueStream<TValue>(Identifier identifier)
@@ -50,7 +50,7 @@ namespace Solrato.AutomationAPI
             vs.OnClose += ValueStreamClosed;
             // Replacing an existing stream leaves the old one subscribed to OnClose, so closing
             // the old one afterwards removes the new entry.
-            ValueStreams.AddOrUpdate(identifier, vs, (a, b) => b);
+            ValueStreams.AddOrUpdate(identifier, vs, (a, b) => vs);
             return vs;
         }
 
