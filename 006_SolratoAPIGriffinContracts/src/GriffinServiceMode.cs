@@ -41,7 +41,18 @@ namespace Solrato.API.Griffin.Contracts
                     // The mutex guards the shared data area against concurrent writers; if it is
                     // not obtained within five seconds, a TimeoutException is thrown and nothing
                     // is written.
-                    if (!mutex.WaitOne(5000))
+                    bool acquired;
+                    try
+                    {
+                        acquired = mutex.WaitOne(5000);
+                    }
+                    catch (AbandonedMutexException)
+                    {
+                        // The mutex is owned now; the data area is rewritten in full below.
+                        acquired = true;
+                    }
+
+                    if (!acquired)
                     {
                         throw new TimeoutException("Wait for Mutex " + DataAreaMutexName);
                     }
