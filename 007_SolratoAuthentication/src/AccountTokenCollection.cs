@@ -150,8 +150,14 @@ namespace Solrato.Authentication
             using (await LeaseLock.AquireAsync())
             {
                 // The info must be resolved first because the set is keyed by info, not by raw
-                // token. The cached entry in TokenToClaims is not removed here.
-                return TryGetTokenInfo(token, out var info) && Tokens.TryRemove(info, out _);
+                // token. The cached entry in TokenToClaims is removed as well.
+                if (!TryGetTokenInfo(token, out var info) || !Tokens.TryRemove(info, out _))
+                {
+                    return false;
+                }
+
+                TokenToClaims.TryRemove(token, out _);
+                return true;
             }
         }
 
