@@ -69,7 +69,7 @@ namespace Solrato.Authentication
                 try
                 {
                     // Unprotect throws CryptographicException rather than IOException for data
-                    // this machine cannot decrypt, and that propagates and stops the whole load.
+                    // this machine cannot decrypt, and that entry is skipped.
                     var token = TryDeserializeToken(File.ReadAllBytes(fileName));
                     if (token != null)
                     {
@@ -85,6 +85,10 @@ namespace Solrato.Authentication
                 catch (IOException)
                 {
                     // disregard the IO failure - do not add the token to the set of removed tokens.
+                }
+                catch (CryptographicException)
+                {
+                    // disregard data that cannot be decrypted here - do not add the token.
                 }
             }
 
