@@ -12,8 +12,10 @@ namespace Solrato.Authentication
 	{
 		public Task<CredentialValidationResult> AreValidCredentials(Credentials credentials)
 		{
-			PrincipalContext context = GetDomainContext(credentials);
-			return Task.FromResult(new CredentialValidationResult(context.ValidateCredentials(GetUserName(credentials.UserName), credentials.Password), Enumerable.Empty<string>()));
+			using (PrincipalContext context = GetDomainContext(credentials))
+			{
+				return Task.FromResult(new CredentialValidationResult(context.ValidateCredentials(GetUserName(credentials.UserName), credentials.Password), Enumerable.Empty<string>()));
+			}
 		}
 
 		/// <summary>
@@ -23,7 +25,7 @@ namespace Solrato.Authentication
 		PrincipalContext GetDomainContext(Credentials credentials)
 		{
 			string domain = GetDomain(credentials.UserName);
-			if (domain == System.Environment.MachineName)
+			if (string.Equals(domain, System.Environment.MachineName, System.StringComparison.OrdinalIgnoreCase))
 			{
 				return new PrincipalContext(ContextType.Machine);
 			}
