@@ -112,6 +112,7 @@ namespace Solrato.CompoundFile.IO
 					// Without readLastByte, the trailing byte added by WriteAll is left out. For
 					// example, a stream of 11 bytes gives 10 bytes.
 					result = new byte[Size - ((!readLastByte) ? 1 : 0)];
+					Instance.Seek(0L, 0, IntPtr.Zero);
 					Instance.Read(result, result.Length, pv);
 				}
 			}
@@ -146,6 +147,7 @@ namespace Solrato.CompoundFile.IO
 					gCHandle = GCHandle.Alloc(value, GCHandleType.Pinned);
 					IntPtr pv = gCHandle.AddrOfPinnedObject();
 					byte[] array = new byte[Size - ((!readLastByte) ? 1 : 0)];
+					Instance.Seek(0L, 0, IntPtr.Zero);
 					Instance.Read(array, array.Length, pv);
 					return Encoding.GetEncoding("windows-1252").GetString(array);
 				}
@@ -181,6 +183,7 @@ namespace Solrato.CompoundFile.IO
 			try
 			{
 				Instance.SetSize(0L);
+				Instance.Seek(0L, 0, IntPtr.Zero);
 				// One zero byte is appended. For example, 10 bytes are written as 11.
 				byte[] data = new byte[arr.Length + 1];
 				Array.Copy(arr, data, arr.Length);
