@@ -23,10 +23,12 @@ namespace Solrato.CompoundFile.IO
         /// order, so inserting or reordering members here changes which native method each call
         /// reaches.
         /// </summary>
-        void SetSize(long libNewSize);
+        void ReadAt(long ulOffset, [Out] byte[] pv, [In] Int32 cb, IntPtr pcbRead);
         /// <summary>
         /// cb is the number of bytes to write from pv.
         /// </summary>
         void WriteAt(long ulOffset, byte[] pv, [In] Int32 cb, IntPtr pcbWritten);
+        void Flush();
+        void SetSize(long libNewSize);
     }
 }
