@@ -138,6 +138,10 @@ namespace Solrato.CompoundFile.IO
 				compoundFileStorage.GetSubStorages().TryGetValue(array[i], out compoundFileStorage);
 				if (compoundFileStorage == null)
 				{
+					foreach (CompoundFileStorage opened in list)
+					{
+						opened.Close();
+					}
 					return false;
 				}
 				compoundFileStorage.Open();
