@@ -173,7 +173,17 @@ namespace Solrato.Http
 			{
 				HTTP_SERVICE_CONFIG_SSL_SET QueryResult;
 				if (GetConfig(HTTP_SERVICE_CONFIG_ID.HttpServiceConfigSSLCertInfo, query, out QueryResult))
-					return GetCertificatesForOutput(QueryResult);
+				{
+					try
+					{
+						return GetCertificatesForOutput(QueryResult);
+					}
+					finally
+					{
+						if (QueryResult.ParamDesc.pSslHash != IntPtr.Zero)
+							Marshal.FreeHGlobal(QueryResult.ParamDesc.pSslHash);
+					}
+				}
 				return Enumerable.Empty<HttpSslConfiguration>();
 			}
 		}
@@ -218,6 +228,14 @@ namespace Solrato.Http
 							// The output is copied out before the buffer is freed; the marshaled
 							// strings are copied into managed memory at that point.
 							value = outputPtr;
+							// The hash pointer refers into the output buffer, so the hash is copied
+							// into its own allocation, which the caller frees.
+							object boxed = value;
+							if (boxed is HTTP_SERVICE_CONFIG_SSL_SET sslSet)
+							{
+								sslSet.ParamDesc.pSslHash = CopyHash(sslSet.ParamDesc);
+								value = (TOut)(object)sslSet;
+							}
 							return true;
 						}
 						else
@@ -233,6 +251,16 @@ namespace Solrato.Http
 					return false;
 				}
 			}
+		}
+
+		private static IntPtr CopyHash(HTTP_SERVICE_CONFIG_SSL_PARAM param)
+		{
+			var hashBytes = param.GetHashBytes();
+			if (hashBytes.Length == 0)
+				return IntPtr.Zero;
+			var copy = Marshal.AllocHGlobal(hashBytes.Length);
+			Marshal.Copy(hashBytes, 0, copy, hashBytes.Length);
+			return copy;
 		}
 
 		private static IEnumerable<HttpSslConfiguration> GetCertificatesForOutput(HTTP_SERVICE_CONFIG_SSL_SET sslSetting)
