@@ -12,8 +12,11 @@ namespace Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Converters
 			{
 				return double.NaN;
 			}
-			// Decimal has no NaN or infinity, so NaN is handled above; infinity makes this cast
-			// throw OverflowException.
+			if (float.IsInfinity(floatValue))
+			{
+				return (double)floatValue;
+			}
+			// Decimal has no NaN or infinity, so both are handled above.
 			return (double)(decimal)floatValue;
 		}
 
