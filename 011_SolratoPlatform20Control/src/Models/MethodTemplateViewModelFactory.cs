@@ -165,7 +165,7 @@ namespace Solrato.Platform20.Control.Models
         {
             var nameInstrumentTypesPair = new Dictionary<string, List<InstrumentType>>()
             {
-                { methodTemplate.Name, methodTemplate.SupportedInstrumentTypes.Select(x => x.InstrumentType).ToList() }
+                { methodTemplate.Name, methodTemplate.SupportedInstrumentTypes?.Select(x => x.InstrumentType).ToList() ?? new List<InstrumentType>() }
             };
             // A missing callback, or one that returns null, counts as approval. Only an explicit
             // false from the callback stops the method from opening.
