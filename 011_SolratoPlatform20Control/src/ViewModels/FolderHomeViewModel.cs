@@ -232,12 +232,12 @@ namespace Solrato.Platform20.Control.ViewModels
                     SelectedFolderItemsViewModel = SearchItemsViewModel;
                 }
             }
-            else if ((ItemsViewModel != null) && (!FolderItemsViewModels.Contains(ItemsViewModel)) && (SearchViewModel.SelectedFolder != null))
+            else if ((ItemsViewModel != null) && (!FolderItemsViewModels.Contains(ItemsViewModel)))
            {
                 FolderItemsViewModels.Clear();
                 // The items tab reopens on the folder the search was scoped to, not on the folder
                 // it showed before.
-                ItemsViewModel.SelectedFolderId = SearchViewModel.SelectedFolder.Id;
+                ItemsViewModel.SelectedFolderId = SearchViewModel.SelectedFolder?.Id ?? Guid.Empty;
                 FolderItemsViewModels.Add(ItemsViewModel);
                 SelectedFolderItemsViewModel = ItemsViewModel;
             }
@@ -387,6 +387,11 @@ namespace Solrato.Platform20.Control.ViewModels
                     foreach (FolderItemsViewModelBase viewModel in FolderItemsViewModels)
                     {
                         viewModel.Dispose();
+                    }
+
+                    if (ItemsViewModel != null && !FolderItemsViewModels.Contains(ItemsViewModel))
+                    {
+                        ItemsViewModel.Dispose();
                     }
 
                     if (FolderTreeViewModel != null)
