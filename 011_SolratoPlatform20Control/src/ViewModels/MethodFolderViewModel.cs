@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
         public static bool IsMethodFile
         {
-            get { return true; }
+            get { return false; }
         }
 
         public new string Name
