@@ -303,14 +303,13 @@ namespace Solrato.Platform20.Control.ViewModels
 
             AvailableInstruments = ControlSoftware.AvailableInstruments.Select(i => new InstrumentViewModel(i)).ToList();
 
-            // Assumes AvailableInstruments is non-empty; with no instruments, indexing element
-            // zero throws during construction.
-            var currentPort = ControlSoftware.InstrumentAddress?.ToString() ?? AvailableInstruments[0].ToString();
+            // With no instruments available, no entry is selected.
+            var currentPort = ControlSoftware.InstrumentAddress?.ToString() ?? AvailableInstruments.FirstOrDefault()?.ToString();
             // Matching ignores case here, whereas UpdateInstrumentConnectionSelection upper-cases
             // the candidate address and compares it exactly, so an event address must already be
             // upper case to match there.
             SelectedInstrument = AvailableInstruments
-                .FirstOrDefault(i => i.Address.Equals(currentPort, StringComparison.OrdinalIgnoreCase)) ?? AvailableInstruments[0];
+                .FirstOrDefault(i => i.Address.Equals(currentPort, StringComparison.OrdinalIgnoreCase)) ?? AvailableInstruments.FirstOrDefault();
 
             AnalysInstrumentInitializationErrors(ControlSoftware.InitializationErrors);
             ReloadConfigurationCommand = new DelegateCommand(ReloadConfiguration, CheckReloadConfiguration);
