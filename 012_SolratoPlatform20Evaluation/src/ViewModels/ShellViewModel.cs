@@ -288,7 +288,7 @@ namespace Solrato.Platform20.Evaluation.ViewModels
                 SecurityHandler.DatabaseAlias,
                 SecurityHandler.GetExpectedDbVersionModel().VersionNumber.ToString(),
                 ConnectionStringObfuscator.ObfuscatePasswordInConnectionString(SecurityHandler.DatabaseConnectionString),
-                SecurityHandler.CurrentUser.Name,
+                SecurityHandler.CurrentUser?.Name ?? string.Empty,
                 "Resources/EvaluationIcon.ico",
                 false, !Properties.Settings.Default.HideLicenseAgreementOnStartup, licesnses);
             DialogService.ShowModalDialog(viewModel);
