@@ -174,16 +174,23 @@ namespace Solrato.Insight.Server
             // Close the current log file and move it to base@1
             CurrentLogFile.Dispose();
 
-            if (File.Exists(LogSetting.FirstBackupLogFilePath))
+            try
             {
-                File.Delete(LogSetting.FirstBackupLogFilePath);
+                if (File.Exists(LogSetting.FirstBackupLogFilePath))
+                {
+                    File.Delete(LogSetting.FirstBackupLogFilePath);
+                }
+
+                // The active file is closed before the move, and the FileShare setting does not allow
+                // a move while it is open.
+                File.Move(LogSetting.ActiveLogPath, LogSetting.FirstBackupLogFilePath);
+            }
+            catch (IOException)
+            {
+                // The active file is held open elsewhere; keep appending to it and roll over later.
             }
 
-            // The active file is closed before the move, and the FileShare setting does not allow
-            // a move while it is open.
-            File.Move(LogSetting.ActiveLogPath, LogSetting.FirstBackupLogFilePath);
-
-            // Open new empty log file on base filename
+            // Open the log file on base filename, new and empty unless the move did not happen
             CurrentLogFile = new LogFile(LogSetting.ActiveLogPath);
         }
 
