@@ -82,13 +82,13 @@ namespace Solrato.Insight.Server.HttpPlugin
 
 #nullable enable
         /// <summary>
-        /// The configuration out value is always Default before reading and keeps that value on
-        /// every failure path. The defaultValue parameter is not read.
+        /// The configuration out value is set to defaultValue before reading and keeps that value on
+        /// every failure path.
         /// </summary>
         public static ConfigurationFileReadResult TryReadFromFile(string filePath,
             out HttpProtocolConfiguration? configuration, HttpProtocolConfiguration defaultValue)
         {
-            configuration = Default;
+            configuration = defaultValue;
             try
             {
                 configuration = FromPersistenceLines(File.ReadAllLines(filePath));
@@ -152,7 +152,7 @@ namespace Solrato.Insight.Server.HttpPlugin
                     // user's default on load.
                     return new HttpProtocolConfiguration(
                         JsonConvert.DeserializeObject<ConfigPersistence>(string.Join(Environment.NewLine,
-                            lines.Skip(1))).Uri, DefaultPersistenceDirectoryForCurrentUser());
+                            lines.Skip(1)))?.Uri, DefaultPersistenceDirectoryForCurrentUser());
             }
 
             throw new FormatException("Unknown persistence version " + lines[0]);
