@@ -42,12 +42,7 @@ namespace Solrato.Insight.Server.HttpPlugin.Version1
         [HttpPost]
         public async Task<GetRunDataResponse> GetRun(GetRunDataRequest request)
         {
-            // Errors from this call are not passed through the shared error handler, so they reach
-            // the client as they are.
-            var invocation = Evaluation.GetRunData.Invoke(request);
-            await invocation.WaitForCompletionAsync();
-
-            return invocation.Result;
+            return await InvokeExtensions.InvokeAndHandleErrors(Evaluation.GetRunData, Request, RequestContext, request, _logger);
         }
     }
 }
