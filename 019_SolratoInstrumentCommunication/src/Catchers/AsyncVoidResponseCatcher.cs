@@ -37,9 +37,9 @@ namespace Solrato.InstrumentCommunication.Catchers
             }
             catch (Exception e)
             {
-                // SetException throws if the task was already completed, for example when the
+                // TrySetException leaves the task alone if it was already completed, for example when the
                 // invoker failed after setting the result.
-                _taskCompletionSource.SetException(e);
+                _taskCompletionSource.TrySetException(e);
             }
         }
 
