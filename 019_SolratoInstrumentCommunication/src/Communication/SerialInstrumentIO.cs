@@ -159,12 +159,12 @@ namespace Solrato.InstrumentCommunication.Communication
 
         static Queue<string> _wildcardPorts_st = new Queue<string>(30);
         static string _foundWildcardPortName_st = null;
+        static readonly object _wildcardPortsLock_st = new object();
 
         private bool TryGetAndConnectValidWildcardPortName(InstrumentAddress address, out string portName)
         {
-            // The lock is on a field that is reassigned below, so two threads can end up holding
-            // locks on different queues.
-            lock (_wildcardPorts_st)
+            // The lock is on a dedicated object, so the queue can be reassigned below safely.
+            lock (_wildcardPortsLock_st)
             {
                 // build the list when it is used up
                 if (_wildcardPorts_st == null || _wildcardPorts_st.Count <= 0)
