@@ -160,9 +160,7 @@ namespace Solrato.InstrumentCommunication
       {
          // DataContractSerializer does not run constructors or field initializers. Without this
          // call, members missing from the stream would stay 0 or false instead of taking their
-         // defaults. ConnectionTimeout, InstrumentSideConnectionTimeout,
-         // DisableTimeoutsIfInstrumentIsDebugged and AllowReconnect are not reset here, so a
-         // missing member of that group comes back as 0 or false.
+         // defaults.
          SetDefaults();
       }
 
@@ -172,6 +170,11 @@ namespace Solrato.InstrumentCommunication
       /// </summary>
       void SetDefaults()
       {
+         _connectionTimeout = 20000;
+         _instrumentSideConnectionTimeout = uint.MaxValue;
+         DisableTimeoutsIfInstrumentIsDebugged = true;
+         AllowReconnect = true;
+
          UsbSendPollInterval = 2000;
          UsbReceiveTimeout = 7500;
          UsbSendTimeout = 2000;
