@@ -1538,9 +1538,6 @@ namespace Solrato.InstrumentCommunication
             if (!useSettings.AllowReconnect && (!useSettings.DisableTimeoutsIfInstrumentIsDebugged || !_instrumentIsDebugged) && State <= ConnectionState.CommunicationFailure)
                 PreventReconnection();
 
-            if ((!useSettings.DisableTimeoutsIfInstrumentIsDebugged || !_instrumentIsDebugged) && State <= ConnectionState.CommunicationFailure)
-                PreventReconnection();
-
             uint usingConnectionId;
             uint usingReconnectInstrumentId; // Because sometimes we are reconnected by event we need a new instrument its.
             bool hasBeenReconnected;
