@@ -2153,14 +2153,14 @@ namespace Solrato.InstrumentCommunication.Deployment
 			// Lowest priority - firmware package:
 			var dataFilesAccepted = new Dictionary<string, bool>(StringComparer.InvariantCultureIgnoreCase);
 			var dataFiles = new List<DeployFile>();
+			// Standalone files come before package files in the list, and the first entry with a
+			// given name is kept below.
+			dataFiles.AddRange(standaloneFiles);
 			if (usePackage != null)
 			{
 				var deployableDataFiles = usePackage.GetDataFiles(state.Instrument.DeployModules);
 				dataFiles.AddRange(deployableDataFiles);
 			}
-			// Standalone files come after package files in the list, but the first entry with a
-			// given name is kept below.
-			dataFiles.AddRange(standaloneFiles);
 
 			var dataFilesToDeploy = new List<DeployFile>();
 			foreach (var deployFile in dataFiles)
@@ -3099,7 +3099,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 					// Time sync, safe boot counter removal and config backup run alongside data
 					// collection, each on its own link. A restore task returned by the config step
-					// is never started here.
+					// is started once they have finished.
 					var instrumentConfigTask = Task.Factory.StartNew(() => BackupOrRestoreInstrumentConfigFileIfNeeded(state));
 					startedTasks.Add(instrumentConfigTask);
 
@@ -3107,6 +3107,15 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 					Task.WaitAll(startedTasks.ToArray());
 					startedTasks.Clear();
+
+					var restoreConfigTask = instrumentConfigTask.Result;
+					if (restoreConfigTask != null)
+					{
+						restoreConfigTask.Start();
+						startedTasks.Add(restoreConfigTask);
+						restoreConfigTask.Wait();
+						startedTasks.Clear();
+					}
 
 					DeployFirmareAutomaticallyIfNeeded(state, state.FirmwarePackage, state.StandaloneDataFiles, state.DataFileChecksums, state.BinaryFileChecksums);
 
@@ -3400,6 +3409,16 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 		public void Dispose()
 		{
+			if (_thread != null && _thread.IsAlive)
+			{
+				// Waits up to 5 s for a running request. A thread still running keeps its
+				// resources, so nothing is cleared.
+				if (!_thread.Join(5000))
+				{
+					return;
+				}
+				_thread = null;
+			}
 			if (_connection != null)
 			{
 				_connection = null;
@@ -3413,13 +3432,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 			{
 				Instrument = null;
 			}
-			if (_thread != null && _thread.IsAlive)
-			{
-				// Waits up to 5 s for a running request. The thread may keep running after _log
-				// and _connection have been set to null.
-				_thread.Join(5000);
-				_thread = null;
-			}
+
 
 			if (_log != null)
 			{
