@@ -109,9 +109,12 @@ namespace Solrato.InstrumentCommunication.Deployment
           return;
         }
 
-        // When the header version cannot be parsed, TryParse writes null into the field, so the
-        // getter can return null despite its summary.
-        Version.TryParse(_firmwarePackage.Header.ProductVersion, out _firmwarePackageVersion);
+        // When the header version cannot be parsed, the field falls back to an empty version, so
+        // the getter never returns null.
+        if (!Version.TryParse(_firmwarePackage.Header.ProductVersion, out _firmwarePackageVersion))
+        {
+          _firmwarePackageVersion = new Version();
+        }
       }
     }
 
