@@ -83,8 +83,8 @@ namespace Solrato.InstrumentCommunication.Deployment
             {
                 firmwareType = info.SpecialBuild ?? "";
             }
-            // FileDescription can be null, in which case this throws.
-            bool isSimulator = info.FileDescription.EndsWith("Simulator", StringComparison.OrdinalIgnoreCase);
+            // FileDescription can be null, in which case it is treated as empty.
+            bool isSimulator = (info.FileDescription ?? "").EndsWith("Simulator", StringComparison.OrdinalIgnoreCase);
             return new ExeOrDllFileInfo(productName, productVersion.ToString(), info.CompanyName, firmwareType, isSimulator, false);
         }
         
