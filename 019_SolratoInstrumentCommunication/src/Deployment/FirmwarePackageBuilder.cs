@@ -100,6 +100,11 @@ namespace Solrato.InstrumentCommunication.Deployment
         List<string> GetInstrumentTypes(string productSolutionFolder)
         {
             var productHFileName = Path.Combine(productSolutionFolder, "Product/Product.h");
+            if (!File.Exists(productHFileName))
+            {
+                OnError(string.Format("Cannot find required \"{0}\" file", productHFileName));
+                return new List<string>(new[] { "#NA" });
+            }
             // The header file is read as code page 1252 so non-ASCII bytes decode the same way
             // every time.
             var productH = File.ReadAllText(productHFileName, Encoding.GetEncoding(1252));
