@@ -62,9 +62,8 @@ namespace Solrato.InstrumentCommunication.Deployment
 
         public FpgaBitFile(string fileName)
         {
-            // FileMode.OpenOrCreate creates an empty file when the path is missing, and loading
-            // then fails with a corrupted-file exception.
-            using (var stream = new FileStream(fileName, FileMode.OpenOrCreate))
+            // The file is opened read-only; a missing path throws when the stream is opened.
+            using (var stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 using (var reader = new BinaryReader(stream))
                 {
                     DeploymentException de;
@@ -144,6 +143,11 @@ namespace Solrato.InstrumentCommunication.Deployment
                 // ReadBytes throws, which is reported as a corrupted file.
                 var bitStreamLength = SwapByteOrder(reader.ReadUInt32());
                 this._bitStream = reader.ReadBytes((int)bitStreamLength);
+                if (this._bitStream.Length != (int)bitStreamLength)
+                {
+                    de = new DeploymentException("FPGABitFile: Bitstream shorter than declared length", InstrumentCommunicationExitCodes.FPGABitFileCorrupted);
+                    return false;
+                }
 
                 //-- Decode the _aField
                 var design = Encoding.ASCII.GetString(_aField);
