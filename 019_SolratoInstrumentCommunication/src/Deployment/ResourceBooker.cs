@@ -79,7 +79,10 @@ namespace Solrato.InstrumentCommunication.Deployment
                 return booker;
 
             if (!booker.TryBookResources(state, log, BookAndRunCommandLine))
+            {
+                booker.Dispose();
                 throw new DeploymentException("A required firmware or configuration update is cannot be performed because the system is busy.", InstrumentCommunicationExitCodes.SystemBusyFirmwareOrConfigUpdatePending);
+            }
 
             return booker;
         }
@@ -100,7 +103,10 @@ namespace Solrato.InstrumentCommunication.Deployment
             // Same booking, but under the Deploy name and with -w60; a busy or timed-out result
             // throws instead of returning false.
             if (!booker.TryBookResources(state, log, "BookAndRun -bDeploy -k -p -mGo -w60 Echo Go"))
+            {
+                booker.Dispose();
                 throw new DeploymentException("Timeout claiming deploy access, cannot initiate connection.", InstrumentCommunicationExitCodes.TimeoutClaimingSystemDeploymentAccess);
+            }
 
             return booker;
         }
