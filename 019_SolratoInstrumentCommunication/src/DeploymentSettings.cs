@@ -93,6 +93,17 @@ namespace Solrato.InstrumentCommunication
         /// </summary>
         public DeploymentSettings()
         {
+            SetDefaults();
+        }
+
+        [OnDeserializing]
+        private void OnDeserializing(StreamingContext context)
+        {
+            SetDefaults();
+        }
+
+        private void SetDefaults()
+        {
             this.AutoDeploy = false;
             this.BackupDirectory = @"%LOCALAPPDATA%\Solrato\%InstrumentType%";
             this.ConnectionFailureOnStartupErrors = true;
