@@ -43,7 +43,7 @@ namespace Solrato.InstrumentCommunication
         public void Clear()
         {
             // Readers of queued requests are closed before the queue is emptied. The request in
-            // progress is only dereferenced here, not closed.
+            // progress has its reader closed as well before it is dereferenced.
             lock (this)
             {
                 foreach (var request in _downloadRequestQueue)
@@ -51,6 +51,7 @@ namespace Solrato.InstrumentCommunication
                     request.CloseDownloadReader();
                 }
                 _downloadRequestQueue.Clear();
+                _currentRequest?.CloseDownloadReader();
                 _currentRequest = null;
             }
         }
@@ -70,45 +71,64 @@ namespace Solrato.InstrumentCommunication
         /// <summary>
         /// Returns null when there is nothing to send. A finished request is replaced by the next
         /// queued one through recursion, which goes one level deep per finished request. The queue
-        /// and _currentRequest are read here without lock(this); only the link is locked while the
-        /// packet is read.
+        /// and _currentRequest are read and changed under lock(this); the link is locked first while
+        /// the packet is read, because a link starts downloads while holding its own lock.
         /// </summary>
         public PacketBuffer GetNextPacket()
         {
-            if (_currentRequest == null)
+            DownloadFileRequest request;
+            lock (this)
             {
-                if (_downloadRequestQueue.Count == 0)
+                if (_currentRequest == null)
                 {
-                    // Nothing to do
-                    return null;
+                    if (_downloadRequestQueue.Count == 0)
+                    {
+                        // Nothing to do
+                        return null;
+                    }
+                    else
+                    {
+                        // Dequeue next request
+                        _currentRequest = _downloadRequestQueue.Dequeue();
+                    }
                 }
-                else
-                {
-                    // Dequeue next request
-                    _currentRequest = _downloadRequestQueue.Dequeue();
-                }
+                request = _currentRequest;
             }
-            var link = _links.GetLinkOrNull(_currentRequest.LinkIdNumber);
+            var link = _links.GetLinkOrNull(request.LinkIdNumber);
             // Check if link exists
             if (link == null)
             {
                 if (MyTrace.Error.IsEnabled)
                 {
                     MyTrace.Error.WriteLine(TraceId.DownloadManagerGetNextPacket,
-                        "*DownloadManager.FillUpDownloadPacketQueue for \"{0}\", link disconnected", _currentRequest.DownloadAsFileName);
+                        "*DownloadManager.FillUpDownloadPacketQueue for \"{0}\", link disconnected", request.DownloadAsFileName);
                 }
                 // A request on a link that has disconnected is discarded, and null is returned
                 // even if other requests are still queued.
-                _currentRequest = null;
+                request.CloseDownloadReader();
+                lock (this)
+                {
+                    if (_currentRequest == request)
+                        _currentRequest = null;
+                }
                 return null;
             }
             // Get next download packet
             lock (link)
             {
-                var download = _currentRequest.GetNextPacket();
+                PacketBuffer download = null;
+                lock (this)
+                {
+                    // A request cleared meanwhile is not revived, and its successor is kept.
+                    if (_currentRequest == request)
+                    {
+                        download = request.GetNextPacket();
+                        if (download == null)
+                            _currentRequest = null;
+                    }
+                }
                 if (download == null)
                 {
-                    _currentRequest = null;
                     return GetNextPacket();
                 }
                 return download;
@@ -131,13 +151,13 @@ namespace Solrato.InstrumentCommunication
         {
             lock (this)
             {
-                // When the link's request is in progress, only its reader is closed and the method
-                // returns at once, so queued requests for the same link stay.
+                // When the link's request is in progress, its reader is closed and the request is
+                // dropped; queued requests for the same link are then removed as well.
                 if (_currentRequest?.LinkIdNumber == linkId)
                 {
                     // Close reader and set as nothing to do
                     _currentRequest.CloseDownloadReader();
-                    return;
+                    _currentRequest = null;
                 }
 
                 // Clean all requests with given linkId
