@@ -88,7 +88,7 @@ namespace Solrato.InstrumentCommunication
             if (!errorMatch.Success)
             {
                 // Search by hex value (C:2:0x013F)
-                var hex = "0x" + exitCode.ErrorCode.ToString("x", CultureInfo.InvariantCulture);
+                var hex = "0x0*" + exitCode.ErrorCode.ToString("x", CultureInfo.InvariantCulture);
                 var errorRegexHex = new Regex(
                     errorIndexRegexStart + hex + "\\s+(?<ErrorDesc>[^\\r\\n]*)",
                     RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.CultureInvariant);
