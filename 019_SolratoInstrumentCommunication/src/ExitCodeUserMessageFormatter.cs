@@ -135,7 +135,7 @@ namespace Solrato.InstrumentCommunication
         /// <summary>
         /// The template ends before the blank space that precedes the next "n:n:n" key line.
         /// </summary>
-        private static readonly Regex _endOfTemplateRegex = new Regex(@"(\s*|\n)*^(\d+|\*)\:(\d+|\*)\:(\d+|\*)", 
+        private static readonly Regex _endOfTemplateRegex = new Regex(@"\s*^(\d+|\*)\:(\d+|\*)\:(\d+|\*)", 
             RegexOptions.Multiline | RegexOptions.CultureInvariant);
 
         private static readonly Regex _replaceVariableRegex = new Regex(@"\$\(\w*\)", 
