@@ -267,6 +267,7 @@ namespace Solrato.InstrumentCommunication
 			clone._portNumber = _portNumber;
 			clone._type = _type;
 			clone._baudRate = _baudRate;
+			clone._useCommunicationService = _useCommunicationService;
 			return clone;
 		}
 
