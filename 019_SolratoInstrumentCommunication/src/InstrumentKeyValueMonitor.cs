@@ -336,17 +336,20 @@ namespace Solrato.InstrumentCommunication
             lock (this)
             {
                 CheckIfDisposed();
-                // Waiting happens inside the lock, so while it blocks, HandleOutput, HandleReady
-                // and state changes for this monitor also block.
-                if (!_onlineEvent.WaitOne(timeoutMilliseconds))
+            }
+            // Waiting happens outside the lock, so HandleOutput, HandleReady and state changes
+            // for this monitor can run while it blocks.
+            if (!_onlineEvent.WaitOne(timeoutMilliseconds))
+            {
+                // Returned on timeout; the same pair is returned by WaitUntilReady on timeout.
+                return new ExitCode(65000, 202);
+            }
+            else
+            {
+                lock (this)
                 {
-                    // Returned on timeout; the same pair is returned by WaitUntilReady on timeout.
-                    return new ExitCode(65000, 202);
-                }
-                else
-                {
-                    // _onlineEvent is never set in this class except in Dispose, so after Dispose
-                    // _link is null here and this throws rather than reporting disposal.
+                    // _onlineEvent is also set in Dispose, so disposal is reported here.
+                    CheckIfDisposed();
                     return _link!.ConnectionData.FailureExitCode;
                 }
             }
@@ -362,14 +365,17 @@ namespace Solrato.InstrumentCommunication
             lock (this)
             {
                 CheckIfDisposed();
-                // Holds the lock while waiting, and HandleReady needs the same lock to set
-                // _readyEvent, so on a different thread this wait can only end by timeout.
-                if (!_readyEvent.WaitOne(timeoutMilliseconds))
+            }
+            // Waits outside the lock, since HandleReady needs the same lock to set _readyEvent.
+            if (!_readyEvent.WaitOne(timeoutMilliseconds))
+            {
+                return new ExitCode(65000, 202);
+            }
+            else
+            {
+                lock (this)
                 {
-                    return new ExitCode(65000, 202);
-                }
-                else
-                {
+                    CheckIfDisposed();
                     // Exit code stored by the last HandleReady before the event was set.
                     return _lastExitCode;
                 }
@@ -462,6 +468,14 @@ namespace Solrato.InstrumentCommunication
                 }
 
                 _gotOnline = e.Ready;
+                if (e.Ready)
+                {
+                    _onlineEvent.Set();
+                }
+                else
+                {
+                    _onlineEvent.Reset();
+                }
                 // Whitespace-only pending commands are not replayed.
                 if (e.Ready && !string.IsNullOrWhiteSpace(_startWhenOnline))
                 {
