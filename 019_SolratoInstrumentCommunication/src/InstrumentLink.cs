@@ -800,7 +800,7 @@ namespace Solrato.InstrumentCommunication
         void IPacketReceiver.HandleBinaryOutput(int id, byte[] data)
         {
             try { OnBinaryOutput(new BinaryOutputEventArgs(id, data)); }
-            catch (Exception ex) { _connection.FireUnhandledException(ex); }
+            catch (Exception ex) { _connection?.FireUnhandledException(ex); }
         }
 
         /// <summary>
@@ -822,7 +822,7 @@ namespace Solrato.InstrumentCommunication
                 _readyEvent.Set();
                 OnReady(new ReadyEventArgs(exitCode));
             }
-            catch (Exception ex) { _connection.FireUnhandledException(ex); }
+            catch (Exception ex) { _connection?.FireUnhandledException(ex); }
         }
 
         /// <summary>
@@ -856,7 +856,7 @@ namespace Solrato.InstrumentCommunication
                 }
             }
             try { OnConnectionStateChanged(e); }
-            catch (Exception ex) { _connection.FireUnhandledException(ex); }
+            catch (Exception ex) { _connection?.FireUnhandledException(ex); }
         }
 
         string IPacketReceiver.DebugGetRelayInformation()
@@ -882,7 +882,7 @@ namespace Solrato.InstrumentCommunication
         void IPacketReceiver.HandleOutput(string line)
         {
             try { OnOutput(new OutputEventArgs(line)); }
-            catch (Exception ex) { _connection.FireUnhandledException(ex); }
+            catch (Exception ex) { _connection?.FireUnhandledException(ex); }
         }
 
         #endregion
@@ -890,13 +890,13 @@ namespace Solrato.InstrumentCommunication
         internal void HandleStatusMessage(StatusMessageEventArgs e)
         {
             try { OnStatusMessage(e); }
-            catch (Exception ex) { _connection.FireUnhandledException(ex); }
+            catch (Exception ex) { _connection?.FireUnhandledException(ex); }
         }
 
         internal void HandleProgressReport(ProgressReportEventArgs e)
         {
             try { OnProgressReport(e); }
-            catch (Exception ex) { _connection.FireUnhandledException(ex); }
+            catch (Exception ex) { _connection?.FireUnhandledException(ex); }
         }
 
         private void HandleMultilineOutput(OutputEventArgs multiLineArgs)
