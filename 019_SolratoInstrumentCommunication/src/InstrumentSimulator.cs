@@ -201,14 +201,17 @@ namespace Solrato.InstrumentCommunication
 							// with a strictly higher version, so on a tie the first file found is
 							// kept.
 							if (package == null || packageVersion > bestPackageVersion) {
+								package?.Close();
 								package = newPackage;
 								bestPackageVersion = packageVersion;
 								// Clearing newPackage keeps the finally block from closing the
-								// package that is being kept. The package it replaces is not
-								// closed here.
+								// package that is being kept. The package it replaces is closed
+								// above.
 								newPackage = null;
 							}
 						}
+						newPackage?.Close();
+						newPackage = null;
 					}
 
 					if (package == null) {
@@ -236,11 +239,14 @@ namespace Solrato.InstrumentCommunication
 								packageVersion = new Version(0, 0);
 							}
 							if (package == null || packageVersion > bestPackageVersion) {
+								package?.Close();
 								package = newPackage;
 								bestPackageVersion = packageVersion;
 								newPackage = null;
 							}
 						}
+						newPackage?.Close();
+						newPackage = null;
 					}
 
 					if (package == null) {
