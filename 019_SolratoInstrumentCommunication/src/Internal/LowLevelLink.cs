@@ -364,6 +364,9 @@ namespace Solrato.InstrumentCommunication.Internal
 				{
 					if ( MyTrace.Error.IsEnabled )
 						MyTrace.Error.WriteLine( TraceId.LowLevelLinkHandleReadyException, "IRequest.HandleReady: {0}", e );
+					_request?.Dispose();
+					_request = null;
+					_requestQueue.Clear();
 					// An existing error code is kept; only a success is replaced by one built from
 					// the exception.
 					if ( ! exitCode.IsError )
