@@ -174,7 +174,13 @@ namespace Solrato.InstrumentCommunication.Requests
                 }
 
                 var buffer = new byte[PacketBuffer.MaxPacketDataSize];
-                var count = _reader.Read(buffer, 0, buffer.Length);
+                var count = 0;
+                int read;
+                while (count < buffer.Length && (read = _reader.Read(buffer, count, buffer.Length - count)) > 0)
+                {
+                    count += read;
+                }
+
                 if (count <= 0)
                 {
                     return null;
