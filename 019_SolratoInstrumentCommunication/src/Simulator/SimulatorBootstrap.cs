@@ -107,12 +107,18 @@ namespace Solrato.InstrumentCommunication.Simulator
         }
 
         /// <summary>
-        /// The finalizer calls Close, which can join and abort threads and throw a pending
-        /// exception.
+        /// The finalizer calls Close, which can join and abort threads; a pending exception it
+        /// throws is dropped, as nothing could catch it on the finalizer thread.
         /// </summary>
         ~SimulatorBootstrap()
         {
-            Dispose();
+            try
+            {
+                Dispose();
+            }
+            catch (Exception)
+            {
+            }
         }
 
         /// <summary>
