@@ -109,7 +109,7 @@ namespace Solrato.InstrumentTerminal.AutoComplete
             // spaces collapse.
             string command = line.Substring(0, line.Length - currentItem.Length);
             string assistCommand = currentItem;
-            int optionLength = context.IsOption ? 2 : 0;            // Skip "current option" = "/c".
+            int optionLength = context.IsOption ? Math.Min(2, currentItem.Length) : 0;            // Skip "current option" = "/c".
             // Prefix is the item minus any two-character option marker and the selected tail. For
             // "/cabc" with 1 selected it is "ab".
             int prefixLength = currentItem.Length - optionLength - selectedLengthFromEnd;
@@ -118,7 +118,7 @@ namespace Solrato.InstrumentTerminal.AutoComplete
             var textsel = AutoFillArgument(assister, context, assistCommand, currentItem.Substring(optionLength));
             string whatToAppend = " ";
             if (context.IsOption)
-                whatToAppend += currentItem.Substring(0, 2);
+                whatToAppend += currentItem.Substring(0, optionLength);
             return new AssistText(command.Trim() + whatToAppend + textsel.Text, textsel.SelectionLength);
         }
 
@@ -150,6 +150,8 @@ namespace Solrato.InstrumentTerminal.AutoComplete
         public AssistText FindFileAssistance(string line, int selectedLengthFromEnd, AutoCompleteDirection direction)
         {
             string[] arguments = ParseArguments(line);
+            if (arguments.Length == 0)
+                return new AssistText(line);
             bool aheadOfLastArgument = line.EndsWith(" ");
             var context = new AutoFillContext(arguments, aheadOfLastArgument, direction);
             var assister = new FileArgument(_directoryAliasAssistance);
