@@ -22,7 +22,7 @@ namespace Solrato.InstrumentTerminal.AutoComplete
                 foundDirectory = string.Join("\\", parts.Take(parts.Length - 1)); // Every part of the name up to before the last
 
             if (lastPart.EndsWith("..", StringComparison.Ordinal))
-                foundDirectory += "..";
+                foundDirectory += (parts.Length > 1 ? "\\" : "") + "..";
 
             return foundDirectory;
         }
