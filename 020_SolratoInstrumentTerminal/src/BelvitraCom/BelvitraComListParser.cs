@@ -21,9 +21,9 @@ namespace Solrato.InstrumentTerminal.BelvitraCom
         {
             output = ReplaceWhitespacesWithTab(output);
             var result = new List<BelvitraComLogItem>();
-            // Splitting on '\n' leaves '\r' at line ends, which the whitespace regex does not
-            // remove, so with CRLF input the last cell of each row ends in '\r'.
-            var rows = output.Split('\n');
+            // Splitting on both '\r' and '\n' handles CRLF line ends; the empty entries this
+            // yields between them are skipped as blank rows below.
+            var rows = output.Split(new[] { '\r', '\n' });
             var headerRow = rows[0];
             var columns = headerRow.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             var map = new BelvitraComListColumnsMapper(columns, whiteSpaceReplacement);
