@@ -346,13 +346,14 @@ namespace Solrato.InstrumentTerminal.ConfigCompare
 				Settings.Default.Save();
 
 				ConfigFile fileToCompare = new ConfigFile();
+				fileToCompare.SetIgnoreSpaces(_ignoreSpacesCheckbox.Checked);
+				fileToCompare.SetIgnoreValueCase(_ignoreValueCaseCheckbox.Checked);
 				fileToCompare.Load(ofd.FileName);
 
 				if (isLeft)
 				{
 					// A new comparison is built with the side that was not reopened kept as-is.
-					// The checkbox options were set on the old ConfigFile objects and are not
-					// applied to the newly loaded one.
+					// The checkbox options are applied to the newly loaded file before it is read.
 					_comparison = new ConfigComparison(fileToCompare, _comparison.RightFile);
 				}
 				else
