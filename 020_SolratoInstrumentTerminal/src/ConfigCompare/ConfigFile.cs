@@ -50,7 +50,7 @@ namespace Solrato.InstrumentTerminal.ConfigCompare
         public void Load(TextReader reader)
         {
             Regex sectionRegex = new Regex(@"^\s*\[(.+)\](.*)$", RegexOptions.Multiline | RegexOptions.Compiled);
-            Regex keyRegex = new Regex(@"^\s*(.+)=(.*?)\s*$", RegexOptions.Multiline | RegexOptions.Compiled);
+            Regex keyRegex = new Regex(@"^\s*(.+?)=(.*?)\s*$", RegexOptions.Multiline | RegexOptions.Compiled);
             Regex newlineRegex = new Regex(@"\r\n|\n|\r", RegexOptions.Multiline | RegexOptions.Compiled);
             string comment = "";
             // Starts at -1 because the index is advanced before each line is examined, so the
@@ -75,6 +75,7 @@ namespace Solrato.InstrumentTerminal.ConfigCompare
                         comment += sectionComment;
                     }
                     section = GetOrCreateSection(groups[1].Value, comment, lineIndexInFile);
+                    comment = "";
                     continue;
                 }
                 match = keyRegex.Match(line);
@@ -91,6 +92,7 @@ namespace Solrato.InstrumentTerminal.ConfigCompare
                     // below "[A]" gets index 2.
                     var key = new ConfigKey(groups[1].Value, groups[2].Value, comment, lineIndexInFile - section.LineIndexInFile, _ignoreSpaces, _ignoreValueCase);
                     section.AddKey(key);
+                    comment = "";
                     continue;
                 }
                 // Lines that are neither section nor key, including blank lines, build up a
