@@ -191,7 +191,7 @@ namespace Solrato.InstrumentTerminal
             VersionString = info.VersionString;
             // The array is cloned, so later changes to the source's array do not reach this
             // instance.
-            InstrumentTypes = (string[])info.InstrumentTypes.Clone();
+            InstrumentTypes = info.InstrumentTypes == null ? null : (string[])info.InstrumentTypes.Clone();
 
             DateString = info.DateString;
             Version = info.Version;
