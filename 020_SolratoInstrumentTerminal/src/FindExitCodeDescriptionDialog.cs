@@ -51,6 +51,7 @@ namespace Solrato.InstrumentTerminal
                     // Closing a form whose handle is not yet created disposes it. ShowDialog
                     // checks IsDisposed to detect this case.
                     Close();
+                    return;
                 }
             }
 
@@ -58,7 +59,7 @@ namespace Solrato.InstrumentTerminal
 
             // The console text is searched first. The clipboard is used only when the console text
             // has no match.
-            MatchCollection matches = _exitCodeFinderRegex.Matches(consoleText);
+            MatchCollection matches = _exitCodeFinderRegex.Matches(consoleText ?? String.Empty);
             if (matches.Count == 0)
                 matches = _exitCodeFinderRegex.Matches(Clipboard.GetText());
             
