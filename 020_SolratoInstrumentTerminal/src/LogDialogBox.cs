@@ -54,6 +54,7 @@ namespace Solrato.InstrumentTerminal
 			_errorsCheckBox.Checked = settings.LogErrors;
 			_statusCheckBox.Checked = settings.LogStatus;
 			_deploymentCheckBox.Checked = settings.LogDeployment;
+			_replyThreadCheckBox.Checked = settings.LogReplyThread;
 
 			_timestampsCheckBox.Checked = settings.IncludeTimestamps;
 			_linkIdsCheckBox.Checked = settings.IncludeLinkIds;
