@@ -100,6 +100,7 @@ namespace Solrato.InstrumentTerminal.Plot
 
             if (allTheWay == true || _zoomStack.Count == 0)
             {
+                _zoomStack.Clear();
                 axisX.ScaleView.ZoomReset();
                 axisY.ScaleView.ZoomReset();
                 FireZoomUpdate();
