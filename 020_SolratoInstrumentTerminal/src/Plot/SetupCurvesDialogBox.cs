@@ -118,8 +118,9 @@ namespace Solrato.InstrumentTerminal.Plot
 					a.Append (" ");
 					a.Append (fullCurve);
 					if (! fullCurve.StartsWith (";")) {
-						a.Append (" -s -r%r\n");
+						a.Append (" -s -r%r");
 					}
+					a.Append ("\n");
 					sb.Append (a);
 				}
 				// Whitespace-only lines are skipped; if nothing is left, the dialog stays open.
