@@ -106,6 +106,7 @@ namespace Solrato.InstrumentTerminal
             _data = new byte[TotalBytes];
             _8bitData = null;
             _offset = 0;
+            _updateFromOffset = (int) HeaderBytes;
             _dirty = true;
             _runningAverage = new RunningAverage(Properties.Settings.Default.FilterSize);
             if (Properties.Settings.Default.UseFixedScale)
@@ -129,12 +130,13 @@ namespace Solrato.InstrumentTerminal
             // The timer is stopped here, so another tick only happens after a later AddData
             // restarts it. This limits refreshes to one per interval while data arrives.
             _updateTimer.Stop();
-            if (_updateFromOffset >= _offset)
+            int stopOffset = _offset - (_offset - (int) HeaderBytes) % 2;
+            if (_updateFromOffset >= stopOffset)
             {
                 return;
             }
-            DynamicNormalizeAndAddTo8BitData(_updateFromOffset, _offset);
-            _updateFromOffset = _offset;
+            DynamicNormalizeAndAddTo8BitData(_updateFromOffset, stopOffset);
+            _updateFromOffset = stopOffset;
 
             // Only update the image if we have already added the header to the 8bit buffer.
             UpdateImageEventHandler handler = UpdateImage;
