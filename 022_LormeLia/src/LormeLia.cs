@@ -100,15 +100,21 @@ namespace LormeLia
                 // navigator call is not missed.
                 void waiter(object _, CoreWebView2NavigationCompletedEventArgs sol) => waitHandle.Signal();
                 Browser.NavigationCompleted += waiter;
-                // For NavigateAsync, HtmlContent is left unchanged and still holds the last html
-                // set through SetContentAsync.
-                navigator(Browser, html);
-                // If no completion arrives within 10 seconds the wait just ends without an error,
-                // so callers cannot tell a slow page from a loaded one.
-                await waitHandle.WaitOneAsync(TimeSpan.FromSeconds(10));
-                // Detached before the handle is disposed so a later completion cannot call Signal
-                // on a disposed semaphore.
-                Browser.NavigationCompleted -= waiter;
+                try
+                {
+                    // For NavigateAsync, HtmlContent is left unchanged and still holds the last html
+                    // set through SetContentAsync.
+                    navigator(Browser, html);
+                    // If no completion arrives within 10 seconds the wait just ends without an error,
+                    // so callers cannot tell a slow page from a loaded one.
+                    await waitHandle.WaitOneAsync(TimeSpan.FromSeconds(10));
+                }
+                finally
+                {
+                    // Detached before the handle is disposed so a later completion cannot call Signal
+                    // on a disposed semaphore.
+                    Browser.NavigationCompleted -= waiter;
+                }
             }
         }
 
