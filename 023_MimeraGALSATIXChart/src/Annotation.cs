@@ -319,9 +319,9 @@ namespace Mimera.GALSATIX.Chart
         /// </summary>
         public void Remove()
         {
-            // Acts only when attached and currently drawn. The handler is detached before removal
+            // Acts only when attached. The handler is detached before removal
             // from the chart's collection, so later text box changes are no longer reported.
-            if ((this.chart != null) && this.chart.ChartFrontCanvas.Children.Contains(this.textBox))
+            if (this.chart != null)
             {
                 this.textBox.PropertyChanged -= new PropertyChangedEventHandler(OnTextBoxPropertyChanged);
                 (this as IDrawingElement).ClearDrawing();
