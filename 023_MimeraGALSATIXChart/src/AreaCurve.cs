@@ -521,8 +521,8 @@ namespace Mimera.GALSATIX.Chart
             double xAxisMaximum = xAxis.ConvertToDpiValue(xValues.MaximumValue, XAxisUnitName.CategoryName);
             double yMinimum = yAxis.ConvertToDpiValue(CurveMinMax.MinimumYValue, YAxisUnitName.CategoryName);
             double yMaximum = yAxis.ConvertToDpiValue(CurveMinMax.MaximumYValue, YAxisUnitName.CategoryName);
-            double yAxisMinimum = yAxis.ConvertToDpiValue(yValues.MinimumValue, XAxisUnitName.CategoryName);
-            double yAxisMaximum = yAxis.ConvertToDpiValue(yValues.MaximumValue, XAxisUnitName.CategoryName);
+            double yAxisMinimum = yAxis.ConvertToDpiValue(yValues.MinimumValue, YAxisUnitName.CategoryName);
+            double yAxisMaximum = yAxis.ConvertToDpiValue(yValues.MaximumValue, YAxisUnitName.CategoryName);
 
             // The two corners of the curve's extent in DPI space, top-left and bottom-right. The
             // marker and label drawn at them give the outermost bounds on screen.
