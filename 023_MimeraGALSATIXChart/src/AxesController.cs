@@ -788,8 +788,8 @@ namespace Mimera.GALSATIX.Chart
             AxisInformation xAx = this.GetXAxisInformation(xUnit.UnitName, xUnit.PlacementPosition);
             AxisInformation yAx = this.GetYAxisInformation(yUnit.UnitName, yUnit.PlacementPosition);
 
-            double xMin = xAx.ConvertDPItoRealValue(targetPoint.X, xUnit.UnitName);
-            double yMin = yAx.ConvertDPItoRealValue(targetPoint.Y, yUnit.UnitName);
+            double xMin = xAx.ConvertDPItoRealValue(targetPoint.X, xUnit.CategoryName);
+            double yMin = yAx.ConvertDPItoRealValue(targetPoint.Y, yUnit.CategoryName);
 
             Point point = new Point(xMin, yMin);
             return point;
@@ -1205,7 +1205,7 @@ namespace Mimera.GALSATIX.Chart
 
             AxisKeyTuple<string, PlacementPosition> key = new AxisKeyTuple<string, PlacementPosition>(information.UnitName, information.AxisPlacementPosition);
             bool status = information.SelectedAxisType == AxisType.X ? this.NewXAxes.Remove(key) : this.NewYAxes.Remove(key);
-            ((IChartElement)information).OnChartAttached(this.chart);
+            ((IChartElement)information).OnChartDetaching();
             return status;
         }
 
