@@ -228,6 +228,11 @@ namespace Mimera.GALSATIX.Chart
                 bool valueWrong = true;
                 if (Equals(args.OriginalSource as Button, _buttonOk))
                 {
+                    if (chartAxes == null)
+                    {
+                        Close();
+                        return;
+                    }
                     // Default ranges are handed to UpdateAxis for auto-scaled axes, where
                     // SetAxisMinMax is not called.
                     PointMinMax yAxisMinMax = new PointMinMax();
