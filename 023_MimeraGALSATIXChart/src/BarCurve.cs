@@ -37,6 +37,8 @@ namespace Mimera.GALSATIX.Chart
 
         private Visual lastMarkerVisual;
 
+        private int lastNewlyAddedCount;
+
         #region Public / Internal Properties
 
         /// <summary>
@@ -118,6 +120,7 @@ namespace Mimera.GALSATIX.Chart
                     // The previous style object's handler is not detached here. Attaching on
                     // OnCurveAttached adds a second subscription to the same object.
                     curveStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }
@@ -138,6 +141,7 @@ namespace Mimera.GALSATIX.Chart
                 if (markerStyles != null)
                 {
                     markerStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }
@@ -158,6 +162,7 @@ namespace Mimera.GALSATIX.Chart
                 if (labelStyles != null)
                 {
                     labelStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }
@@ -609,7 +614,7 @@ namespace Mimera.GALSATIX.Chart
                     // The previous marker visual is replaced only for small batches. Large batches
                     // leave earlier visuals in place and rely on the redraw triggered by the
                     // visual count.
-                    if (newlyAddedPoints.Count < 1000 && Children.Contains(lastMarkerVisual))
+                    if (newlyAddedPoints.Count < 1000 && lastNewlyAddedCount == 1 && Children.Contains(lastMarkerVisual))
                     {
                         Children.Remove(lastMarkerVisual);
                     }
@@ -621,7 +626,7 @@ namespace Mimera.GALSATIX.Chart
 
                 if (localStyle.Label.Visibility)
                 {
-                    if (newlyAddedPoints.Count < 1000 && Children.Contains(lastLabelVisual))
+                    if (newlyAddedPoints.Count < 1000 && lastNewlyAddedCount == 1 && Children.Contains(lastLabelVisual))
                     {
                         Children.Remove(lastLabelVisual);
                     }
@@ -629,6 +634,8 @@ namespace Mimera.GALSATIX.Chart
                     lastLabelVisual = LabelGeometry.GetGeometryVisual(localStyle.Label, dpiConvertedSegmentedNewlyAddedpoints, GetStringForSegmentedList(segmentedNewlyAddedpoints));
                     Children.Add(lastLabelVisual);
                 }
+
+                lastNewlyAddedCount = newlyAddedPoints.Count;
             }
 
             // Too many incremental visuals, or a pending redraw, is collapsed into one full
