@@ -41,8 +41,8 @@ namespace Mimera.GALSATIX.Chart
         }
 
         /// <summary>
-        /// Only visibility, pen and brush are copied. Border flags stay false, unlike the
-        /// parameterless constructor, and a null source leaves every field at its default.
+        /// Only visibility, pen and brush are copied, plus the border flags when the source is a
+        /// BarStyle. A null source leaves every field at its default.
         /// </summary>
         public BarStyle(IElementStyle barStyles)
         {
@@ -51,6 +51,14 @@ namespace Mimera.GALSATIX.Chart
                 visibility = barStyles.Visibility;
                 pen = barStyles.Pen;
                 brush = barStyles.Brush;
+                BarStyle source = barStyles as BarStyle;
+                if (source != null)
+                {
+                    leftBorderVisibility = source.LeftBorderVisibility;
+                    rightBorderVisibility = source.RightBorderVisibility;
+                    topBorderVisibility = source.TopBorderVisibility;
+                    bottomBorderVisibility = source.BottomBorderVisibility;
+                }
             }
         }
 
