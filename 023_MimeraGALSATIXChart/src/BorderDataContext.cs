@@ -147,10 +147,8 @@ namespace Mimera.GALSATIX.Chart
             set
             {
                 highlightBackgroundColor = value;
-                // The notified name is "HighlightBackgroundColor", which differs from this
-                // property's name; a binding with the path "HighlightBackgroundColor" does not
-                // resolve to this property, so it is not refreshed through it.
-                NotifyPropertyChanged("HighlightBackgroundColor");
+                // The notified name matches this property's name so bindings to it are refreshed.
+                NotifyPropertyChanged("HightlightBackgroundColor");
             }
         }
 
