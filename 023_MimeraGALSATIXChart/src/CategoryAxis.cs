@@ -857,13 +857,12 @@ namespace Mimera.GALSATIX.Chart
 
                 if (this.SelectedAxisType == AxisType.X)
                 {
-                    // The slot offset here is not shifted by the axis minimum. It matches
-                    // ConvertToDpiValue only when the axis starts at 0.
-                    source = ((source - (xAxisMultFactor * count)) / detail.MultiplyFactor) + detail.CategoryAxisMinMax.MinimumValue;
+                    // The slot offset is shifted by the axis minimum, as in ConvertToDpiValue.
+                    source = ((source - (xAxisMultFactor * (count - this.AxisMinMax.MinimumValue))) / detail.MultiplyFactor) + detail.CategoryAxisMinMax.MinimumValue;
                     return source;
                 }
 
-                source = ((DrawingHandler.FrontCanvasReferenceHeight - source - (yAxisMultFactor * count)) / detail.MultiplyFactor) +
+                source = ((DrawingHandler.FrontCanvasReferenceHeight - source - (yAxisMultFactor * (count - this.AxisMinMax.MinimumValue))) / detail.MultiplyFactor) +
                             detail.CategoryAxisMinMax.MinimumValue;
                 return source;
             }
