@@ -64,8 +64,8 @@ namespace Mimera.GALSATIX.Chart.ChartNavigation
             {
                 CustomTextControlBorder annotation; 
                 // An index loop is used because RemoveAnnotation may change Children during the
-                // loop. If it removes the current child, the next child moves into this index and
-                // is skipped.
+                // loop. If it removes the current child, the index steps back so the next child,
+                // which moves into this index, is still visited.
                 for(int index = 0; index < chartInternal.ChartFrontCanvas.Children.Count; index++)
                 {
                     UIElement child = chartInternal.ChartFrontCanvas.Children[index];
@@ -75,6 +75,10 @@ namespace Mimera.GALSATIX.Chart.ChartNavigation
                         if (annotation.IsSelected == true)
                         {
                             (chart.UIDrawingHandler as UIDrawingHandler).RemoveAnnotation(annotation);
+                            if (!chartInternal.ChartFrontCanvas.Children.Contains(child))
+                            {
+                                index--;
+                            }
                         }
                     }
                     if (child is InteractiveBarCurve) 
