@@ -75,11 +75,11 @@ namespace Mimera.GALSATIX.Chart.ChartNavigation
                     if (isUpdateMousePosition == true)
                     {
                         this.oldPosition = this.movedPosition;
+                        this.startPosition = this.movedPosition;
                         isUpdateMousePosition = false;
                     }
-                    // Start and last hold only the latest single step, not the whole drag; the
+                    // Start holds the first point of the drag and last the latest point; the
                     // button-up handler reads them as its zoom range.
-                    this.startPosition = this.oldPosition;
                     this.lastPosition = this.movedPosition;
                     this.drawingHandler.ChartPanHandler.PerformPan(this.oldPosition, this.movedPosition);
                     // Each step pans by the change since the previous move, for example (100,50)
@@ -93,6 +93,8 @@ namespace Mimera.GALSATIX.Chart.ChartNavigation
                 // Moving with the button up clears any zoom rectangle left from an interrupted
                 // drag.
                 this.drawingHandler.ChartZoomHandler.ResetZoomRectangle();
+                // Release the mouse capture.
+                this.chart.ReleaseMouseCapture();
             }
             else
             {
