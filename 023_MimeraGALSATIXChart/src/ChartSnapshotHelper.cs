@@ -99,12 +99,12 @@ namespace Mimera.GALSATIX.Chart
             // without it, the render DPI is scaled instead and layout is left alone.
             if (isResizeRequired)
          {
-            // The scale is actual divided by required; for an actual width of 800 and a required
-            // width of 400 the X scale is 2. A required size of zero divides by zero and gives an
+            // The scale is required divided by actual; for an actual width of 800 and a required
+            // width of 400 the X scale is 0.5. An actual size of zero divides by zero and gives an
             // infinite scale.
             objFramework.LayoutTransform = new ScaleTransform(
-                    actualWidth / requiredWidth,
-                    actualHeight / requiredHeight);
+                    requiredWidth / actualWidth,
+                    requiredHeight / actualHeight);
             objFramework.UpdateLayout();
 
             // Both dispatcher calls wait until queued work at Loaded priority has run, so the new
