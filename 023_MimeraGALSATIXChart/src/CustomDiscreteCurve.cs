@@ -299,8 +299,8 @@ namespace Mimera.GALSATIX.Chart
             double maxVisibleXPoint = xAxis.ConvertToDpiValue(xAxisMinMax.MaximumValue, XAxisUnitName.CategoryName);
             double minYPoint = yAxis.ConvertToDpiValue(CurveMinMax.MinimumYValue, YAxisUnitName.CategoryName);
             double maxYPoint = yAxis.ConvertToDpiValue(CurveMinMax.MaximumYValue, YAxisUnitName.CategoryName);
-            double minVisibleYPoint = yAxis.ConvertToDpiValue(yAxisMinMax.MinimumValue, XAxisUnitName.CategoryName);
-            double maxVisibleYPoint = yAxis.ConvertToDpiValue(yAxisMinMax.MaximumValue, XAxisUnitName.CategoryName);
+            double minVisibleYPoint = yAxis.ConvertToDpiValue(yAxisMinMax.MinimumValue, YAxisUnitName.CategoryName);
+            double maxVisibleYPoint = yAxis.ConvertToDpiValue(yAxisMinMax.MaximumValue, YAxisUnitName.CategoryName);
 
             Point minPoint = new Point(minXPoint, maxYPoint);
             Point maxPoint = new Point(maxXPoint, minYPoint);
@@ -423,13 +423,13 @@ namespace Mimera.GALSATIX.Chart
             }
             localStyle.Label.Margin = GetMarginForLabel();
             IList<IList<Point>> lstLineSegments;
-            lock (this)
+            lock (CurvePoints)
             {
                 lstLineSegments = GetLineSegments(CurvePoints);
-            }
-            foreach (List<Point> item in lstLineSegments)
-            {
-                ConvertToReduceDpiPoints(item);
+                foreach (List<Point> item in lstLineSegments)
+                {
+                    ConvertToReduceDpiPoints(item);
+                }
             }
         }
 
@@ -487,7 +487,7 @@ namespace Mimera.GALSATIX.Chart
             foreach (var point in dictPoints)
             {
                 AxisInformation tempXAxis =  xAxis;
-                Point tempDPIValue = new Point( tempXAxis.ConvertToDpiValue(point.Key.X), yAxis.ConvertToDpiValue(point.Key.Y));
+                Point tempDPIValue = new Point(point.Key.X, point.Key.Y);
                 PointMinMax pointMinMax;
                 if (localStyle.Label.LabelOrientation == LabelOrientationAngle.Horizontal)
                 {
@@ -518,7 +518,7 @@ namespace Mimera.GALSATIX.Chart
                 return lstSpecsCollection
                     .Where(pointHolderItem => AttachOptions == LabelAttachOptions.Center)
                     .ToDictionary(pointHolderItem => pointHolderItem.CenterPoint,
-                        pointHolderItem => dpiConvertedPointLableDict[pointHolderItem.EndPoint]);
+                        pointHolderItem => dpiConvertedPointLableDict[pointHolderItem.ActualPoint]);
             }
             Point[] key = new Point[dpiConvertedPointLableDict.Count];
             dpiConvertedPointLableDict.Keys.CopyTo(key, 0);
@@ -649,16 +649,17 @@ namespace Mimera.GALSATIX.Chart
             bool pointAdded = false;
             if (pointLableDict.Count == 0)
             {
-                pointLableDict = pointDictionary;
+                pointLableDict = pointDictionary.ToDictionary(item => new Point(item.Key.X + XOffSet, item.Key.Y + YOffSet), item => item.Value);
                 pointAdded = true;
             }
             else
             {
                 foreach (var item in pointDictionary)
                 {
-                    if (!pointLableDict.ContainsKey(item.Key))
+                    Point key = new Point(item.Key.X + XOffSet, item.Key.Y + YOffSet);
+                    if (!pointLableDict.ContainsKey(key))
                     {
-                        pointLableDict.Add(item.Key, item.Value);
+                        pointLableDict.Add(key, item.Value);
                         pointAdded = true;
                     }
                 }
@@ -666,7 +667,7 @@ namespace Mimera.GALSATIX.Chart
             if (pointAdded)
             {
                 this.CurvePoints.Clear();
-                this.AddPoint(pointLableDict.Keys.ToList());
+                this.AddPoint(pointLableDict.Keys.Select(storedPoint => new Point(storedPoint.X - XOffSet, storedPoint.Y - YOffSet)).ToList());
                 return true;
             }
             else
@@ -703,7 +704,7 @@ namespace Mimera.GALSATIX.Chart
         /// <param name="point"> new point data</param>
         public bool AddPoint(Point point)
         {
-            lock (this)
+            lock (CurvePoints)
             {
                 if (CurvePoints.Contains(point))
                 {
@@ -789,7 +790,7 @@ namespace Mimera.GALSATIX.Chart
                 {
                     Point pt = new Point(CurvePoints[index].X + changedValue, CurvePoints[index].Y);
                     CurvePoints[index] = pt;
-                    if (index < values.Count)
+                    if (index < values.Count && !templblDict.ContainsKey(pt))
                     {
                         templblDict.Add(pt, values[index]);
                     }
@@ -829,7 +830,7 @@ namespace Mimera.GALSATIX.Chart
                 {
                     Point pt = new Point(CurvePoints[index].X, CurvePoints[index].Y + changedValue);
                     CurvePoints[index] = pt;
-                    if (index < values.Count)
+                    if (index < values.Count && !templblDict.ContainsKey(pt))
                     {
                         templblDict.Add(pt, values[index]);
                     }
@@ -841,7 +842,7 @@ namespace Mimera.GALSATIX.Chart
             // When y-offset changes without updation, no other events should hinder the redraw.
             if (Chart != null && DrawingHandler != null)
             {
-                if (AxesController != null && GetXAxis().AutoScale)
+                if (AxesController != null && GetYAxis().AutoScale)
                 {
                     AxesController.UpdateAllAxisGlobalMinMax(true);
                 }
@@ -1057,14 +1058,13 @@ namespace Mimera.GALSATIX.Chart
         {
             Dictionary<Point, Point> dPconverted = DrawingHandler.ChartAxesController.
                 ConvertToReducedDPIPointsForBarDict(pts, XAxisUnitName, YAxisUnitName);
-            dpiConvertedPointLableDict.Clear();
             var keys = dPconverted.Keys.ToList();
             var values = dPconverted.Values.ToList();
             for (int index = 0; index < keys.Count; index++)
             {
                 if (!dpiConvertedPointLableDict.ContainsKey(keys[index]))
                 {
-                    dpiConvertedPointLableDict.Add(keys[index], pointLableDict.Count < 1 ?
+                    dpiConvertedPointLableDict.Add(keys[index], !pointLableDict.ContainsKey(values[index]) ?
                         localStyle.Label.Text : pointLableDict[values[index]]);
                 }
             }
