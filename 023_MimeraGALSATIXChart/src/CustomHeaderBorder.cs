@@ -175,11 +175,12 @@ namespace Mimera.GALSATIX.Chart
             get => (bool)GetValue(IsEditEnabledProperty1);
             set
             {
-                // Setting true adds the handler again without removing it first, so repeated true
-                // values give several subscriptions; one false only removes one of them.
+                // Setting true removes the handler before adding it, so there is at most one
+                // subscription and one false removes it.
                 this.SetValue(IsEditEnabledProperty1, value);
                 if (value)
                 {
+                    this.MouseDoubleClick -= this.CustomContentControlMouseDoubleClick;
                     this.MouseDoubleClick += this.CustomContentControlMouseDoubleClick;
                 }
                 else
