@@ -612,7 +612,7 @@ namespace Mimera.GALSATIX.Chart
                     {
                         // Only a letter or digit pressed while the label is read-only starts
                         // editing; later keys go to the TextBox.
-                        if (context != null && context.IsReadOnly && char.IsLetterOrDigit(key))
+                        if (context != null && context.IsReadOnly && ((key >= 'A' && key <= 'Z') || (key >= '0' && key <= '9')))
                         {
                             this.RemoveTextBlockStyle();
                             context.IsReadOnly = false;
