@@ -14,7 +14,7 @@ namespace Mimera.GALSATIX.Chart
     {
         public static readonly DependencyProperty IsEditEnabledProperty =
             DependencyProperty.Register("IsEditEnabled", typeof(bool), typeof(CustomTextControlContentControl),
-                new PropertyMetadata(false));
+                new PropertyMetadata(false, OnIsEditEnabledChanged));
 
         private readonly CustomTextControlBorder border;
 
@@ -66,8 +66,8 @@ namespace Mimera.GALSATIX.Chart
         }
 
         /// <summary>
-        /// Changes made through the binding bypass this setter, so the double-click handler is only
-        /// attached or detached here and again on Loaded.
+        /// Changes made through the binding bypass this setter, so the double-click handler is also
+        /// attached or detached by the property change callback and again on Loaded.
         /// </summary>
         internal bool IsEditEnabled
         {
@@ -99,14 +99,19 @@ namespace Mimera.GALSATIX.Chart
         {
             if (value)
             {
-                // Each call with true adds the handler again, so repeated true calls make one
-                // double-click fire the handler several times.
+                // The handler is removed first so repeated true calls leave a single copy attached.
+                MouseDoubleClick -= CustomContentControlMouseDoubleClick;
                 MouseDoubleClick += CustomContentControlMouseDoubleClick;
             }
             else
             {
                 MouseDoubleClick -= CustomContentControlMouseDoubleClick;
             }
+        }
+
+        private static void OnIsEditEnabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((CustomTextControlContentControl)d).SetEditable((bool)e.NewValue);
         }
 
         /// <summary>
