@@ -105,14 +105,13 @@ namespace Mimera.GALSATIX.Chart
         {
             LoggerProvider.Logger.Debug("CutChartArea Cut call -  Enter");
             var isDone = false;
-            // The count rises even when the cut is refused below, so a rejected call still uses a
-            // stack slot until UndoCut lowers it.
-            CurrentStackCount++;
+            // The count rises only when the cut is accepted below, and UndoCut lowers it again.
 
             // An empty or reversed selection (min >= max) is refused.
-            if (CanCutChartArea && CurrentStackCount <= MaxCutStackCount
+            if (CanCutChartArea && CurrentStackCount < MaxCutStackCount
                 && minimumXdpiValue < maximumXdpiValue)
             {
+                CurrentStackCount++;
                 string currentUnit = null;
                 var minValue = minimumXdpiValue;
                 var maxValue = maximumXdpiValue;
