@@ -224,12 +224,14 @@ namespace Mimera.GALSATIX.Chart.Data
         }
 
         /// <summary>
-        /// This leaves Points with no chunk while currentList still refers to the old chunk, so Add
-        /// after Clear appends to a list no longer in Points.
+        /// This leaves Points with one new empty chunk that currentList refers to, so Add
+        /// after Clear appends to a list in Points.
         /// </summary>
         public void Clear()
         {
             this.Points.Clear();
+            this.currentList = new List<Point>();
+            this.Points.Add(this.currentList);
             this.count = 0;
         }
 
