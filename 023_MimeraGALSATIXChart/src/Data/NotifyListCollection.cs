@@ -275,12 +275,13 @@ namespace Mimera.GALSATIX.Chart.Data
         public bool Remove(IList<T> items)
         {
             // Each item removes only its first match; items not present are skipped silently and
-            // no change event is raised for the batch.
+            // one Remove event is raised for the batch.
             foreach (var selectedItem in items)
             {
                 this.innerList.Remove(selectedItem);
             }
 
+            this.OnCollectionChanged(new NotifyListChangeEventArgs(CollectionChangeActivity.Remove));
             return true;
         }
 
