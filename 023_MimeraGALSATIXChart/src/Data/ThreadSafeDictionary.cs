@@ -175,9 +175,8 @@ namespace Mimera.GALSATIX.Chart.Data
                 this.innerDataLock.EnterReadLock();
                 try
                 {
-                    // The returned key collection is a live view of the inner dictionary; the lock
-                    // covers only fetching it, not later reads.
-                    return this.innerDictionary.Keys;
+                    // The returned key collection is a snapshot copied while the lock is held.
+                    return new List<TKey>(this.innerDictionary.Keys);
                 }
                 finally
                 {
@@ -245,8 +244,8 @@ namespace Mimera.GALSATIX.Chart.Data
                 this.innerDataLock.EnterReadLock();
                 try
                 {
-                    // Like Keys, a live view whose later reads are outside the lock.
-                    return this.innerDictionary.Values;
+                    // Like Keys, a snapshot copied while the lock is held.
+                    return new List<TValue>(this.innerDictionary.Values);
                 }
                 finally
                 {
