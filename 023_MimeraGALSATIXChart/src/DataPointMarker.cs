@@ -218,6 +218,7 @@ namespace Mimera.GALSATIX.Chart
                     if (isSelected)
                     {
                         ApplyDataPointSelectionTemplate();
+                        ArrangePass();
                     }
                     else
                     {
@@ -377,7 +378,11 @@ namespace Mimera.GALSATIX.Chart
             // A drag is finished only if the mouse is still captured; otherwise the release is
             // left unhandled.
             if (!(CanDrag && IsMouseCaptured))
+            {
+                if (IsMouseCaptured)
+                    ReleaseMouseCapture();
                 return;
+            }
 
             var position = e.GetPosition(chartInternal.ChartFrontCanvas);
             
@@ -793,7 +798,8 @@ namespace Mimera.GALSATIX.Chart
                     // The highlight must stand out: if its pen is not thicker than the current
                     // one, and the current one is no thicker than before hovering, the pen is
                     // thickened by 1; e.g. current 2, highlight 2, saved 2 gives 3.
-                    if ((pointStyle.Pen.Thickness <= PointMarker.Pen.Thickness) && (unHighlightMarkerStyle.Pen.Thickness >= PointMarker.Pen.Thickness))
+                    if (PointMarker.Pen != null && unHighlightMarkerStyle.Pen != null &&
+                        (pointStyle.Pen.Thickness <= PointMarker.Pen.Thickness) && (unHighlightMarkerStyle.Pen.Thickness >= PointMarker.Pen.Thickness))
                     {
                         // This pen dereferences PointMarker.Pen and unHighlightMarkerStyle.Pen, so
                         // both must be non-null when highlighting.
