@@ -397,10 +397,10 @@ namespace Mimera.GALSATIX.Chart
                 double actualcurveminimumy = yaxis.ConvertToDpiValue(CurveMinMax.MinimumYValue, YAxisUnitName.CategoryName);
                 double actualcurvemaximumuy = yaxis.ConvertToDpiValue(CurveMinMax.MaximumYValue, YAxisUnitName.CategoryName);
 
-                // The Y conversions pass XAxisUnitName.CategoryName as the unit argument, unlike
+                // The Y conversions pass YAxisUnitName.CategoryName as the unit argument, like
                 // the curve-value conversions above.
-                double axismindpiy = yaxis.ConvertToDpiValue(axisyMinMax.MinimumValue, XAxisUnitName.CategoryName);
-                double axismaxdpiy = yaxis.ConvertToDpiValue(axisyMinMax.MaximumValue, XAxisUnitName.CategoryName);
+                double axismindpiy = yaxis.ConvertToDpiValue(axisyMinMax.MinimumValue, YAxisUnitName.CategoryName);
+                double axismaxdpiy = yaxis.ConvertToDpiValue(axisyMinMax.MaximumValue, YAxisUnitName.CategoryName);
 
                 // In device coordinates y grows downward, so the data maximum gives the top-left
                 // corner and the data minimum the bottom-right corner.
@@ -447,10 +447,9 @@ namespace Mimera.GALSATIX.Chart
                     DrawingVisual labelMaxGeometry = null;
                     List<string> labels = pointLableDict.Values.ToList<string>();
                     // Labels for the extreme corners are taken as the first and last dictionary
-                    // values. This assumes a non-empty pointLableDict, because First() throws on
-                    // an empty sequence.
-                    labeMinGeometry = LabelGeometry.GetGeometryVisual(localStyle.Label, ptlst[0], labels.First());
-                    labelMaxGeometry = LabelGeometry.GetGeometryVisual(localStyle.Label, ptlst[1], labels.Last());
+                    // values. An empty pointLableDict falls back to the style's label text.
+                    labeMinGeometry = LabelGeometry.GetGeometryVisual(localStyle.Label, ptlst[0], labels.Count > 0 ? labels.First() : localStyle.Label.Text);
+                    labelMaxGeometry = LabelGeometry.GetGeometryVisual(localStyle.Label, ptlst[1], labels.Count > 0 ? labels.Last() : localStyle.Label.Text);
                     if (labeMinGeometry.Drawing != null && labelMaxGeometry.Drawing != null)
                     {
                         // Only half of each label width counts, because a label sits centred on
@@ -738,9 +737,8 @@ namespace Mimera.GALSATIX.Chart
             {
                 // The Where predicate tests AttachOptions rather than the item, so inside this
                 // branch it keeps every spec. Labels are keyed by CenterPoint and looked up
-                // through EndPoint, so EndPoint must be a key of dpiConvertedPointLableDict. In
-                // this mode that only holds when fixed height is off.
-                var labelDictCentral = lstSpecsCollection.Where(point => AttachOptions == LabelAttachOptions.Center).ToDictionary(pointHolderItem => pointHolderItem.CenterPoint, pointHolderItem => dpiConvertedPointLableDict[pointHolderItem.EndPoint]);
+                // through ActualPoint, which is always a key of dpiConvertedPointLableDict.
+                var labelDictCentral = lstSpecsCollection.Where(point => AttachOptions == LabelAttachOptions.Center).ToDictionary(pointHolderItem => pointHolderItem.CenterPoint, pointHolderItem => dpiConvertedPointLableDict[pointHolderItem.ActualPoint]);
                 return labelDictCentral;
             }
             else if (this.enableCurveFixedHeight)
@@ -1305,9 +1303,8 @@ namespace Mimera.GALSATIX.Chart
                                 XAxisUnitName,
                                 YAxisUnitName);
 
-            // The dictionary is cleared for each segment. When MeasurePassForCurve passes several
-            // segments, only the last segment's labels survive into the arrange pass.
-            this.dpiConvertedPointLableDict.Clear();
+            // Labels accumulate across segments. MeasurePassForCurve clears the dictionary once
+            // before converting its segments.
             List<Point> keys = ptS.Keys.ToList();
             List<Point> values = ptS.Values.ToList();
             for (int index = 0; index < keys.Count; index++)
@@ -1317,12 +1314,12 @@ namespace Mimera.GALSATIX.Chart
                 if (!dpiConvertedPointLableDict.ContainsKey(keys[index]))
                 {
                     // ptS maps reduced device points to source data points. The source point is
-                    // the key into pointLableDict, so a data point missing from it throws
-                    // KeyNotFoundException. An empty pointLableDict falls back to the style's
-                    // label text.
-                    dpiConvertedPointLableDict.Add(keys[index], pointLableDict.Count < 1 ?
-                                                                    this.localStyle.Label.Text :
-                                                                    pointLableDict[values[index]]);
+                    // the key into pointLableDict. A data point missing from it falls back to the
+                    // style's label text.
+                    string labelText;
+                    dpiConvertedPointLableDict.Add(keys[index], pointLableDict.TryGetValue(values[index], out labelText) ?
+                                                                    labelText :
+                                                                    this.localStyle.Label.Text);
                 }
             }
 
