@@ -53,14 +53,17 @@ namespace Mimera.GALSATIX.Chart
                 _parentUniformGrid.Rows = 1;
             }
 
-            // Bottom and left check boxes are filled only when both axes exist; otherwise they
+            // Bottom and left check boxes are each filled when their axis exists; otherwise they
             // keep their unchecked default.
-            if (chartAxes.BottomAxis != null && chartAxes.LeftAxis != null)
+            if (chartAxes.BottomAxis != null)
             {
                 _checkBoxBottomMajorYGridLines.IsChecked =
                     chartAxes.BottomAxis.MajorGridLineStyle.Visibility;
                 _checkBoxBottomMinorYGridLines.IsChecked =
                     chartAxes.BottomAxis.MinorGridLineStyle.Visibility;
+            }
+            if (chartAxes.LeftAxis != null)
+            {
                 _checkBoxLeftMajorXGridLines.IsChecked =
                     chartAxes.LeftAxis.MajorGridLineStyle.Visibility;
                 _checkBoxLeftMinorXGridLines.IsChecked =
@@ -77,6 +80,10 @@ namespace Mimera.GALSATIX.Chart
         {
             // The dialog closes before the styles are written; no redraw is requested here.
             Close();
+            if (chartAxes == null)
+            {
+                return;
+            }
             // Each axis is written only if it exists, and a null IsChecked leaves the current
             // style unchanged.
             if (chartAxes.BottomAxis != null)
@@ -107,9 +114,8 @@ namespace Mimera.GALSATIX.Chart
                 }
             }
 
-            // Right and top styles are still written when their group boxes were hidden, using the
-            // boxes' unchecked defaults.
-            if (chartAxes.RightAxis != null)
+            // Right and top styles are written only when their group boxes were shown.
+            if (chartAxes.RightAxis != null && _rightAxisOnChart.Visibility == Visibility.Visible)
             {
                 if (_checkBoxRightMajorXGridLines.IsChecked != null)
                 {
@@ -123,7 +129,7 @@ namespace Mimera.GALSATIX.Chart
                 }
             }
 
-            if (chartAxes.TopAxis != null)
+            if (chartAxes.TopAxis != null && _topAxisOnChart.Visibility == Visibility.Visible)
             {
                 if (_checkBoxTopMajorXGridLines.IsChecked != null)
                 {
