@@ -909,6 +909,7 @@ namespace Mimera.GALSATIX.Chart
                 lstSegmentsWithinDesc = GetLineSegments(CurvePoints);
             }
 
+            pointsLibrary = new Dictionary<Point, Point>();
             foreach (var segmentPoints in lstSegmentsWithinDesc)
             {
                 DpiConvertedSegments.Add(ConvertToReduceDpiPoints(segmentPoints).Keys.ToList());
@@ -1000,8 +1001,9 @@ namespace Mimera.GALSATIX.Chart
                 
                 element.DataPointPositionOnBar = this.DataPointPositionOnBar;
                 element.ArrangePass();
-                // This subscribes again on every pass, so a bar redrawn several times receives
-                // duplicate handlers, and OnBarStatusChanged runs once per subscription.
+                // Any earlier subscription is removed first, so a bar redrawn several times keeps
+                // a single handler.
+                element.BarStatusChanged -= OnBarStatusChanged;
                 element.BarStatusChanged += OnBarStatusChanged;
                 barElements.Add(element);
             }
@@ -1513,7 +1515,7 @@ namespace Mimera.GALSATIX.Chart
                 if (CurveStyles.DefaultStyle.Visibility)
                 {
                     var linePoints = dpiConvertedSegments.Cast<List<Point>>().SelectMany(listPoints => listPoints, (listPoints, pt) => pt).ToList();
-                    foreach (var element in UpdateCurveVisualCollection(linePoints))
+                    foreach (var element in UpdateCurveVisualCollection(linePoints).Where(element => !Children.Contains(element)))
                     {
                         Children.Add(element);
                     }
@@ -1581,8 +1583,8 @@ namespace Mimera.GALSATIX.Chart
             Point startPoint = new Point();
             Point endPoint = new Point();
             // pointsLibrary maps each DPI-converted point back to the data point it came from; it
-            // is the table filled by the last ConvertToReduceDpiPoints call, so targetPoint must
-            // be a key produced by that call or the lookup throws KeyNotFoundException.
+            // is the table filled by ConvertToReduceDpiPoints calls, so targetPoint must
+            // be a key produced by those calls or the lookup throws KeyNotFoundException.
             Point actualPoint = pointsLibrary[targetPoint];
             List<Point> lstPointOnPrevCurve =
                 pointsForPrevCurveInStack.Where(point => point.X == actualPoint.X).ToList();
@@ -1722,11 +1724,18 @@ namespace Mimera.GALSATIX.Chart
         {
             Dictionary<Point, Point> temp = DrawingHandler.ChartAxesController.ConvertToReducedDPIPointsDict(
                 segmentPoints, CurveMinMax, XAxisUnitName, YAxisUnitName, IsPointReductionEnabled);
-            // Each call replaces pointsLibrary rather than merging into it. When several segments
-            // are converted in a row, only the last segment's mapping survives for later lookups
-            // in UpdateCurveVisualCollection and GetRectFromPoint.
-            pointsLibrary = temp;
-            return pointsLibrary;
+            // Each call merges its mapping into pointsLibrary, so when several segments are
+            // converted in a row, every segment's mapping survives for later lookups in
+            // UpdateCurveVisualCollection and GetRectFromPoint.
+            if (pointsLibrary == null)
+            {
+                pointsLibrary = new Dictionary<Point, Point>();
+            }
+            foreach (var pair in temp)
+            {
+                pointsLibrary[pair.Key] = pair.Value;
+            }
+            return temp;
         }
 
         private bool HideUnhideBar(BarElement barElement, bool isVisible)
