@@ -40,7 +40,7 @@ namespace Mimera.GALSATIX.Chart
         /// Used when EnableIndividualStyling is enabled to store corresponding curve points with its DataPointStyle
         /// </summary>
         private Dictionary<Point, InteractiveDataPointStyle> dictPointsAndStyle;
-        private bool doCopy;
+        private bool doCopy = true;
 
         /// <summary>
         /// Stores last Label Visual
@@ -346,7 +346,7 @@ namespace Mimera.GALSATIX.Chart
                 // A Remove notification that carries no items is taken to mean all selected
                 // markers are gone. Both the active list and the pending selection list are
                 // emptied.
-                if (e.NewItems == null)
+                if (e.OldItems == null)
                 {
                     this.ActivePointsList.Clear();
                     this.lstPointsToSelect.Clear();
@@ -356,7 +356,7 @@ namespace Mimera.GALSATIX.Chart
                 // Only markers that are actually in the active list are removed. Each marker's
                 // point is also dropped from the list of points to reselect on the next arrange
                 // pass.
-                var removedPoints = e.NewItems.Cast<object>().Select(item => item as DataPointMarker).Where(dataItem => this.ActivePointsList.Contains(dataItem));
+                var removedPoints = e.OldItems.Cast<object>().Select(item => item as DataPointMarker).Where(dataItem => this.ActivePointsList.Contains(dataItem));
 
                 foreach (var marker in removedPoints)
                 {
@@ -1464,7 +1464,7 @@ namespace Mimera.GALSATIX.Chart
         /// </summary>
         public void DeleteSelectedDataPoints()
         {
-            this.dataPointMgr.DeleteSelectedPoints();
+            this.dataPointMgr?.DeleteSelectedPoints();
         }
 
         /// <summary>
@@ -1594,19 +1594,22 @@ namespace Mimera.GALSATIX.Chart
         private Dictionary<Point, Point> ConvertToReduceDpiPoints(IList<Point> segmentPoints)
         {
             var pts = this.DrawingHandler.ChartAxesController.ConvertToReducedDPIPointsDict(segmentPoints, this.CurveMinMax, this.XAxisUnitName, this.YAxisUnitName, true);
-            // The mapping is replaced on each call, not merged. Callers that convert several
-            // segments keep only the last one.
-            this.pointsLibrary = pts;
-
-            this.lstStyle.Clear();
-            // lstStyle follows the order of the dictionary values. Points with no style entry are
-            // skipped, so its positions can drift from the marker order.
-            foreach (var point in this.pointsLibrary.Values.Where(point => this.dictPointsAndStyle.ContainsKey(point)))
+            // The mapping of each call is merged into the library, so callers that convert
+            // several segments keep all of them.
+            foreach (var pair in pts)
             {
-                this.lstStyle.Add(this.dictPointsAndStyle[point]);
+                this.pointsLibrary[pair.Key] = pair.Value;
             }
 
-            return this.pointsLibrary;
+            this.lstStyle.Clear();
+            // lstStyle follows the order of the dictionary values. Points with no style entry get
+            // the curve's DataPointStyle, so its positions match the marker order.
+            foreach (var point in this.pointsLibrary.Values)
+            {
+                this.lstStyle.Add(this.dictPointsAndStyle.ContainsKey(point) ? this.dictPointsAndStyle[point] : this.DataPointStyle);
+            }
+
+            return pts;
         }
 
         private static IList<IList<string>> GetStringForSegmentedList(IEnumerable<IList<Point>> getOrignalPointsFromDpiPoints)
