@@ -176,8 +176,8 @@ namespace Mimera.GALSATIX.Chart
             {
                 // A custom item replaces an existing item of the same name: the curve is pointed
                 // at the new item, the old entry is removed from the list and the new one is
-                // attached to the chart. The old entry's graphics are not taken off the panel
-                // here.
+                // attached to the chart. The old entry's graphics are taken off the current panel
+                // too.
                 if(item.Type == LegendType.Custom)
                 {
                     ILegendItem legendItem = items.Find(t => t.Name == item.Name);
@@ -187,7 +187,7 @@ namespace Mimera.GALSATIX.Chart
                         var curveBase = item.ParentCurve as CurveBase;
                         if (curveBase != null)
                             curveBase.Legend = item;
-                        items.Remove(legendItem);
+                        RemoveLegendItem(legendItem);
                         var customLegendItem = item as CustomLegendItem;
                         if(customLegendItem != null)
                             customLegendItem.OnChartAttached(chart);
