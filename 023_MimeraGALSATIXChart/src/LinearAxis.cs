@@ -410,7 +410,7 @@ namespace Mimera.GALSATIX.Chart
 
                 if (!this.AxisAutoScale)
                 {
-                    this.ManualSetAxisMinMax = this.AxisMinMax;
+                    this.ManualSetAxisMinMax = minMax;
                 }
             }
         }
@@ -1150,6 +1150,7 @@ namespace Mimera.GALSATIX.Chart
                     tempMin = tempMin + responseDefaultStep;
                 }
 
+                PointMinMax previousMinMax = this.AxisMinMax;
                 if (this.AutoScale && !this.ZoomMode)
                 {
                     this.AxisMinMax = tempMinMax;
@@ -1164,7 +1165,7 @@ namespace Mimera.GALSATIX.Chart
 
                 // The method returns true only when the range it applied differs from the range it
                 // started from, which tells callers they must redraw with the new scale.
-                if (tempMinMax != this.AxisMinMax)
+                if (previousMinMax.MinimumValue != this.AxisMinMax.MinimumValue || previousMinMax.MaximumValue != this.AxisMinMax.MaximumValue)
                 {
                     return true;
                 }
@@ -1358,6 +1359,7 @@ namespace Mimera.GALSATIX.Chart
                 }
 
                 this.StepSize = tempValue;
+                PointMinMax previousMinMax = this.AxisMinMax;
                 if (this.AutoScale && !this.ZoomMode)
                 {
                     this.calculatedMinMax = tempMinMax;
@@ -1370,7 +1372,7 @@ namespace Mimera.GALSATIX.Chart
                 }
                 this.UpdateMultiplyFactor();
 
-                if (tempMinMax != this.AxisMinMax)
+                if (previousMinMax.MinimumValue != this.AxisMinMax.MinimumValue || previousMinMax.MaximumValue != this.AxisMinMax.MaximumValue)
                 {
                     return true;
                 }
