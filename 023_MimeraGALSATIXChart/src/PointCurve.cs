@@ -750,6 +750,10 @@ namespace Mimera.GALSATIX.Chart
                 MarkerGeometry geometry = MarkerGeometryCreator.GetMarkerGeometryInstance(localStyle.MarkerStyle.Style);
                 lastMarkerVisual = geometry.GetGeometryVisual(drawingPoints, localStyle.MarkerStyle);
                 Children.Add(lastMarkerVisual);
+                if (pts.Count >= 1000)
+                {
+                    lastMarkerVisual = null;
+                }
             }
 
             if (localStyle.Label.Visibility)
@@ -764,6 +768,10 @@ namespace Mimera.GALSATIX.Chart
                     lastLabelVisual = LabelGeometry.GetGeometryVisual(localStyle.Label, drawingPoints[0][0]);
 
                     Children.Add(lastLabelVisual);
+                    if (pts.Count >= 1000)
+                    {
+                        lastLabelVisual = null;
+                    }
                 }
             }
 
