@@ -821,10 +821,11 @@ namespace Mimera.GALSATIX.Chart.PointLabels
                 return TextAlignment.Left;
             }
 
-            // Left and Bottom placements right-align, so with a FormattedText the text extends
-            // leftwards from the draw point and ends at it.
+            // Left placement, and Bottom placement when not horizontal, right-align, so with a
+            // FormattedText the text extends leftwards from the draw point and ends at it.
             if(labelStyle.LabelPlacement == LabelPlacementPosition.Left
-                    || labelStyle.LabelPlacement == LabelPlacementPosition.Bottom)
+                    || (labelStyle.LabelPlacement == LabelPlacementPosition.Bottom
+                        && labelStyle.LabelOrientation != LabelOrientationAngle.Horizontal))
             {
                 return TextAlignment.Right;
             }
