@@ -553,7 +553,7 @@ namespace Mimera.GALSATIX.Chart
             {
                 // Walks left one point at a time until the midpoint test fails or index 0 is
                 // reached, so a fast drag can skip several points in one move.
-                while (currentPointIndex != 0)
+                while (currentPointIndex > 0)
                 {
                     Point ptNext = AttachedCurve.GetPoint(currentPointIndex - 1);
                     // Steps left only while the drag X has passed the midpoint between the current
@@ -571,7 +571,7 @@ namespace Mimera.GALSATIX.Chart
             else // move to right
             {
                 // Stops at the last index, so the marker never runs past the curve's end.
-                while (currentPointIndex != AttachedCurve.PointsCount - 1)
+                while (currentPointIndex < AttachedCurve.PointsCount - 1)
                 {
                     Point ptNext = AttachedCurve.GetPoint(currentPointIndex + 1);
                     // Steps right only past the midpoint to the right neighbour. Example: current
@@ -838,8 +838,8 @@ namespace Mimera.GALSATIX.Chart
                     }
                     if (attachedCurve != null)
                     {
-                        // Disposes the attached curve as well.
-                        attachedCurve.Dispose();
+                        // Drops the CurveRemoved subscription; the curve itself stays with the chart.
+                        UnRegisterForAttachedCurveEvent(attachedCurve);
                     }
                 }
                 disposed = true;
