@@ -778,8 +778,8 @@ namespace Mimera.GALSATIX.Chart
             // clipped.
             Thickness thickness = new Thickness
             {
-                Left = Math.Ceiling(Math.Max(sizeForLeftAxis.Width, Math.Max(leftThresholdofTopTickLabelWidth + this.mSecondLeftAxisLabelSpace, bottomThresholdofBottomTickLabelHeight + this.mSecondLeftAxisLabelSpace))),
-                Right = Math.Ceiling(Math.Max(sizeForRightAxis.Width, Math.Max(rightThresholdofTopTickLabelWidth + this.mSecondRightAxisLabelSpace, topThresholdofBottomTickLabelHeight + this.mSecondRightAxisLabelSpace))),
+                Left = Math.Ceiling(Math.Max(sizeForLeftAxis.Width + this.mSecondLeftAxisLabelSpace, Math.Max(leftThresholdofTopTickLabelWidth + this.mSecondLeftAxisLabelSpace, bottomThresholdofBottomTickLabelHeight + this.mSecondLeftAxisLabelSpace))),
+                Right = Math.Ceiling(Math.Max(sizeForRightAxis.Width + this.mSecondRightAxisLabelSpace, Math.Max(rightThresholdofTopTickLabelWidth + this.mSecondRightAxisLabelSpace, topThresholdofBottomTickLabelHeight + this.mSecondRightAxisLabelSpace))),
                 Top = Math.Ceiling(Math.Max(sizeForTopAxis.Height, Math.Max(leftThresholdofNonCommonLeftAxisLabelSpace, rightThresholdofNonCommonRightAxisLabelSpace))),
                 Bottom = Math.Ceiling(Math.Max(sizeForBottomAxis.Height, Math.Max(leftThresholdofNonCommonLeftAxisLabelSpace, rightThresholdofNonCommonRightAxisLabelSpace))),
             };
@@ -962,6 +962,7 @@ namespace Mimera.GALSATIX.Chart
             // earlier sides are already assigned when a later one throws.
             if (leftAxis == null || leftAxis.SelectedAxisType == AxisType.Y)
             {
+                DetachEvents(LeftAxis);
                 LeftAxis = leftAxis;
                 AttachEventHandlers(LeftAxis);
             }
@@ -973,6 +974,7 @@ namespace Mimera.GALSATIX.Chart
 
             if (rightAxis == null || rightAxis.SelectedAxisType == AxisType.Y)
             {
+                DetachEvents(RightAxis);
                 RightAxis = rightAxis;
 
                 if (RightAxis != null)
@@ -993,6 +995,7 @@ namespace Mimera.GALSATIX.Chart
 
             if (topAxis == null || topAxis.SelectedAxisType == AxisType.X)
             {
+                DetachEvents(TopAxis);
                 TopAxis = topAxis;
                 AttachEventHandlers(TopAxis);
             }
@@ -1004,6 +1007,7 @@ namespace Mimera.GALSATIX.Chart
 
             if (bottomAxis == null || bottomAxis.SelectedAxisType == AxisType.X)
             {
+                DetachEvents(BottomAxis);
                 BottomAxis = bottomAxis;
                 AttachEventHandlers(BottomAxis);
             }
@@ -1214,7 +1218,7 @@ namespace Mimera.GALSATIX.Chart
                     }
                     else
                     {
-                        tickPointCollection.Add(new Point(location.X + this.mSecondLeftAxisLabelSpace, location.Y - factor));
+                        tickPointCollection.Add(new Point(location.X, location.Y - factor));
                         tickPointCollection.Add(new Point(location.X, location.Y));
                     }
                     break;
