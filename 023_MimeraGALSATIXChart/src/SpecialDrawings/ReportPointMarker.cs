@@ -311,13 +311,13 @@ namespace Mimera.GALSATIX.Chart.SpecialDrawings
 
             double minimumXPointInDpi = xAxisInformation.ConvertToDpiValue(xAxisMinMax.MinimumValue, xAxisUnitName.CategoryName);
             double maximumXPointInDpi = xAxisInformation.ConvertToDpiValue(xAxisMinMax.MaximumValue, xAxisUnitName.CategoryName);
-            double minimumYPointInDpi = yAxisInformation.ConvertToDpiValue(yAxisMinMax.MinimumValue, xAxisUnitName.CategoryName);
-            double maximumYPointInDpi = yAxisInformation.ConvertToDpiValue(yAxisMinMax.MaximumValue, xAxisUnitName.CategoryName);
+            double minimumYPointInDpi = yAxisInformation.ConvertToDpiValue(yAxisMinMax.MinimumValue, yAxisUnitName.CategoryName);
+            double maximumYPointInDpi = yAxisInformation.ConvertToDpiValue(yAxisMinMax.MaximumValue, yAxisUnitName.CategoryName);
 
             // Draws the marker to measure its pixel bounds. This needs the chart attached.
             List<DrawingVisual> drawingSet = ((ISpecialDrawing)this).GetDrawing();
 
-            Rect markerRect = new Rect();
+            Rect markerRect = Rect.Empty;
             DrawingGroup markerDrawingGroup = drawingSet[0].Drawing as DrawingGroup;
             if (markerDrawingGroup != null)
             {
