@@ -15,9 +15,8 @@ namespace Mimera.GALSATIX.Chart
             var geometryVisual = new DrawingVisual();
             DrawingContext drawingContext = geometryVisual.RenderOpen();
 
-            // Each inner list is cast to List of Point, so any other IList type throws
-            // InvalidCastException.
-            foreach (Point point in pointsList.Cast<List<Point>>().SelectMany(points => points, (points, pt) => pt))
+            // Each inner list, of any IList type, is flattened into one sequence of points.
+            foreach (Point point in pointsList.SelectMany(points => points, (points, pt) => pt))
             {
                 drawingContext.DrawDrawing(DefineGeometryDrawing(point, pointStyle));
             }
