@@ -109,8 +109,8 @@ namespace Mimera.GALSATIX.Chart
         /// <param name="e"> focus change events arguments</param>
         protected override void OnLostFocus(RoutedEventArgs e)
         {
-            // base.OnLostFocus is not called; losing focus only switches the shared context back
-            // to read-only.
+            // Losing focus also switches the shared context back to read-only.
+            base.OnLostFocus(e);
             if (this.DataContext is BorderDataContext context)
             {
                 context.IsReadOnly = true;
