@@ -270,9 +270,10 @@ namespace Mimera.GALSATIX.Chart.TickControl
                 count++;
             }
 
-            // Repeated values make the caller raise the precision and try again.
-            int distinctCount = lstTickLabels.Distinct().Count();
-            if (distinctCount != lstTickLabels.Count)
+            // Repeated labels make the caller raise the precision and try again, up to 15 digits.
+            int labelPrecision = paramPrecision;
+            int distinctCount = lstTickLabels.Select(v => v.ToString(CurveUtility.GetLabelFormat(v, labelPrecision), CultureInfo.InvariantCulture)).Distinct().Count();
+            if (distinctCount != lstTickLabels.Count && paramPrecision < 15)
             {
                 return true;
             }
