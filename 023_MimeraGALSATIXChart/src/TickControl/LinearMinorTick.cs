@@ -242,8 +242,9 @@ namespace Mimera.GALSATIX.Chart.TickControl
                 count++;
             }
 
-            int distinctCount = lstTickLabels.Distinct().Count();
-            if (distinctCount != lstTickLabels.Count)
+            int roundingDigits = Math.Min(Math.Max(paramPrecision, 0), 15);
+            int distinctCount = lstTickLabels.Select(v => Math.Round(v, roundingDigits)).Distinct().Count();
+            if (distinctCount != lstTickLabels.Count && paramPrecision < 15)
             {
                 return true;
             }
