@@ -37,9 +37,11 @@ namespace Mimera.GALSATIX.Chart.TickControl
             // ticks are added.
             if (stepSize <= 0) return;
 
-            // The ratio of the range ends is divided by stepSize. For example, min 1, max 1000 and
-            // stepSize 10 give floor(100) = 100.
-            int stepCountInEachPowMajorTick = Convert.ToInt32(Math.Floor(calculatedMinMax.MaximumValue / calculatedMinMax.MinimumValue / stepSize));
+            // The count is the number of whole powers of stepSize in the ratio of the range ends. For
+            // example, min 1, max 1000 and stepSize 10 give floor(3) = 3.
+            double stepCount = Math.Floor(Math.Log10(calculatedMinMax.MaximumValue / calculatedMinMax.MinimumValue) / Math.Log10(stepSize));
+            if (calculatedMinMax.MinimumValue * Math.Pow(stepSize, stepCount + 1) <= calculatedMinMax.MaximumValue) stepCount += 1;
+            int stepCountInEachPowMajorTick = stepCount > 0 && stepCount < int.MaxValue ? (int)stepCount : 0;
 
             // A range narrower than one step still gets a single tick at the minimum.
             if (stepCountInEachPowMajorTick <= 0)
