@@ -533,6 +533,8 @@ namespace Mimera.GALSATIX.Chart
             this.measurePassThread = Task.Factory.StartNew(() =>
             {
                 LoggerProvider.Logger.Debug("UIDrawingHandler's measure pass block in Task - Enter");
+                try
+                {
                 
                 foreach (IDrawingElement frontDrawingElement in frontCanvasDrawings)
                 {
@@ -563,9 +565,13 @@ namespace Mimera.GALSATIX.Chart
                         this.measuredPassedObjectQueue.Enqueue(frontDrawingElement);
                     }
                 }
+                }
+                finally
+                {
                 // Also reached after a size-change break, so waiters are always released;
                 // cancellation only applies before the task starts running.
                 this.IsMeasurePassFinished = true;
+                }
                 LoggerProvider.Logger.Debug("UIDrawingHandler's measure pass block in Task - Exit");
             }, this.measurePassThreadCancelToken.Token);
 
