@@ -56,6 +56,7 @@ namespace Mimera.GALSATIX.Chart
                 if (curveStyles != null)
                 {
                     curveStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }
@@ -83,6 +84,7 @@ namespace Mimera.GALSATIX.Chart
                 if (markerStyles != null)
                 {
                     markerStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }
@@ -111,6 +113,7 @@ namespace Mimera.GALSATIX.Chart
                 if (labelStyles != null)
                 {
                     labelStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }
@@ -496,8 +499,8 @@ namespace Mimera.GALSATIX.Chart
                 double pointYMaxInDpi = yAxis.ConvertToDpiValue(CurveMinMax.MaximumYValue, YAxisUnitName.CategoryName);
 
                 // GetMin and Max of Visible Axis In DPi
-                double axisYMinInDpi = yAxis.ConvertToDpiValue(visibleMinMaxForAxisY.MinimumValue, XAxisUnitName.CategoryName);
-                double axisYMaxInDpi = yAxis.ConvertToDpiValue(visibleMinMaxForAxisY.MaximumValue, XAxisUnitName.CategoryName);
+                double axisYMinInDpi = yAxis.ConvertToDpiValue(visibleMinMaxForAxisY.MinimumValue, YAxisUnitName.CategoryName);
+                double axisYMaxInDpi = yAxis.ConvertToDpiValue(visibleMinMaxForAxisY.MaximumValue, YAxisUnitName.CategoryName);
 
                 // Screen Y grows downward, so the top-left corner pairs the X minimum with the
                 // device value of the Y maximum, and the bottom-right corner pairs the X maximum
