@@ -177,7 +177,7 @@ namespace Solrato.Platform20.Common.ActionHistory.Services
                 if (_pageRange.Value.PageFrom > _pageRange.Value.PageTo)
                     return 0;
 
-                return (_pageRange.Value.PageTo - _pageRange.Value.PageFrom) + 1;
+                return (Math.Min(_pageRange.Value.PageTo, _paginator.PageCount) - _pageRange.Value.PageFrom) + 1;
             }
         }
 
