@@ -1552,11 +1552,11 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
                                 if (actionHistory.ActivityHistory.State == RunState.Failed)
                                 {
                                     result.Add(new DetailsViewModel("Error Code", actionHistory.ActivityHistory.ExitCode ?? ""));
-                                    // If the exit code occurs anywhere in the description, that
+                                    // If the description starts with the exit code, that
                                     // many characters plus one separator are cut from the start.
                                     // For example, code "E12" with "E12 Pump stalled" gives "Pump
                                     // stalled".
-                                    var errorDescriptionStart = actionHistory.ActivityHistory.ExitCode != null && actionHistory.ActivityHistory.ErrorDescription != null && actionHistory.ActivityHistory.ErrorDescription.Contains(actionHistory.ActivityHistory.ExitCode) ? actionHistory.ActivityHistory.ExitCode.Length + 1 : 0;
+                                    var errorDescriptionStart = actionHistory.ActivityHistory.ExitCode != null && actionHistory.ActivityHistory.ErrorDescription != null && actionHistory.ActivityHistory.ErrorDescription.StartsWith(actionHistory.ActivityHistory.ExitCode, StringComparison.Ordinal) ? Math.Min(actionHistory.ActivityHistory.ExitCode.Length + 1, actionHistory.ActivityHistory.ErrorDescription.Length) : 0;
                                     // A null description shows as an empty string rather than
                                     // throwing on Substring.
                                     result.Add(new DetailsViewModel("Error Description", actionHistory.ActivityHistory.ErrorDescription != null ? actionHistory.ActivityHistory.ErrorDescription.Substring(errorDescriptionStart) : ""));
