@@ -21,6 +21,10 @@ namespace Solrato.Platform20.Common.AssayManagement.Business.AssayManager
             AssayManagerService = assayManagerService;
             _databaseSession = securityHandler;
             _callback = callback;
+            if (AssayManagerService != null)
+            {
+                AssayManagerService.ContextRenewed += OnContextRenewed;
+            }
         }
 
         /// <summary>
