@@ -7,6 +7,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -82,14 +83,14 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
         {
             // Ensure that the definition is correctly formatted (with indentation).
             var methodDefinition = XElement.Parse(method.Definition);
-            // The file layout is built by hand, so the run protocol, name, description and
-            // application are inserted verbatim without XML escaping.
+            // The file layout is built by hand; the run protocol and application are inserted
+            // verbatim, while the name and description are XML-escaped.
             var contentBuilder = new StringBuilder("<?xml version=\"1.0\"?>\n\n<configuration >\n<noteBook>\n<runProtocol >\n");
             contentBuilder.Append(method.RunProtocol);
             contentBuilder.Append("</runProtocol>\n</noteBook>\n<description>\n<name>");
-            contentBuilder.Append(method.Name);
+            contentBuilder.Append(SecurityElement.Escape(method.Name));
             contentBuilder.Append("</name>\n<description>");
-            contentBuilder.Append(method.Description);
+            contentBuilder.Append(SecurityElement.Escape(method.Description));
             contentBuilder.Append("</description>\n<methodTemplateType>");
             contentBuilder.Append(method.MethodTemplateType);
             contentBuilder.Append("</methodTemplateType>\n</description>\n<methodDefinition>");
