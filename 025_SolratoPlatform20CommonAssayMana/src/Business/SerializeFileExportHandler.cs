@@ -374,6 +374,10 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                     SaveRunToFile(databaseConnectionString, runBrowseData.Id, fileName, progressService);
                 });
             }
+            catch (Exception ex)
+            {
+                dialogService.ShowMessageBoxInfo(string.Format(CultureInfo.CurrentCulture, "Failed to export file \"{0}\". Message: {1}", fileName, ex.Message));
+            }
             finally
             {
                 progressService.Close();
@@ -407,6 +411,10 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                     SaveEvaluationToFile(databaseConnectionString, evaluationBrowseData.Id, evaluationBrowseData.EvaluationVersion, fileName, progressService);
                 });
             }
+            catch (Exception ex)
+            {
+                dialogService.ShowMessageBoxInfo(string.Format(CultureInfo.CurrentCulture, "Failed to export file \"{0}\". Message: {1}", fileName, ex.Message));
+            }
             finally
             {
                 progressService.Close();
@@ -434,6 +442,10 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                 {
                     SaveMethodToFile(databaseConnectionString, runMethodBrowseData.Id, fileName, progressService);
                 });
+            }
+            catch (Exception ex)
+            {
+                dialogService.ShowMessageBoxInfo(string.Format(CultureInfo.CurrentCulture, "Failed to export file \"{0}\". Message: {1}", fileName, ex.Message));
             }
             finally
             {
@@ -466,6 +478,10 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                 {
                     SaveEvaluationMethodToFile(databaseConnectionString, evaluationMethodBrowseData.Id, fileName, progressService);
                 });
+            }
+            catch (Exception ex)
+            {
+                dialogService.ShowMessageBoxInfo(string.Format(CultureInfo.CurrentCulture, "Failed to export file \"{0}\". Message: {1}", fileName, ex.Message));
             }
             finally
             {
@@ -748,13 +764,16 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                 }
                 catch (SqlException ex)
                 {
-                    // Only SQL errors whose inner message mentions "time" are reported. Other SQL
-                    // errors leave error empty, so no message is added, yet the file is still
-                    // counted as imported in the summary.
+                    // SQL errors whose inner message mentions "time" are reported as a timeout.
+                    // Other SQL errors are reported with their own message.
                     if (ex.InnerException?.Message.ToLower().Contains("time") == true)
                     {
                         var timeoutException = new DatabaseImportTimeoutException(ex);
                         error = string.Format(CultureInfo.CurrentCulture, "{0}: {1}{2}", fileName, timeoutException.Message, Environment.NewLine);
+                    }
+                    else
+                    {
+                        error = string.Format(CultureInfo.CurrentCulture, "{0}: {1}{2}", fileName, ex.Message, Environment.NewLine);
                     }
                 }
                 catch (CryptographicException ex)
