@@ -115,7 +115,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
       {
         // Reset every pass so an unmatched item cannot reuse the previous item's result.
         browseDataItem = null;
-        // Published procedure records are not matched here and fall through to the exception.
+        // Published procedure records are matched here as well.
         if (dalBrowseDataItem is RunBrowseDataDal runBrowseData)
         {
           browseDataItem = CreateRunBrowseData(runBrowseData);
@@ -131,6 +131,10 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
         else if (dalBrowseDataItem is EvaluationMethodBrowseDataDal evaluationMethodBrowseData)
         {
           browseDataItem = CreateEvaluationMethodBrowseData(evaluationMethodBrowseData);
+        }
+        else if (dalBrowseDataItem is PublishedProcedureBrowseDataDal publishedProcedureBrowseData)
+        {
+          browseDataItem = CreatePublishedProcedureBrowseData(publishedProcedureBrowseData);
         }
 
         if (browseDataItem == null)
