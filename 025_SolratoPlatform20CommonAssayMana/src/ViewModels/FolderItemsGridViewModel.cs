@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
             {
                 // A collection with the same elements in the same order counts as unchanged, so
                 // nothing is raised.
-                if (_selectedItemsInCurrentFolder.SequenceEqual(value))
+                if (_selectedItemsInCurrentFolder != null && _selectedItemsInCurrentFolder.SequenceEqual(value))
                 {
                     return;
                 }
