@@ -436,13 +436,14 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
         protected override void Dispose(bool disposing) {
             if (_disposed) return;
 
-            // Only root folders are unsubscribed here; child folder view models keep their
-            // handlers.
+            // Root and child folder view models are unsubscribed here.
             if (disposing) {
                 // dispose managed resources
-                foreach (var folder in Folders) {
+                _folderTreeService.FolderTreeInvalidated -= OnTreeInvalidate;
+                foreach (var folder in GetFoldersFlattened) {
                     // this is necessary to avoid crash caused by unexpected events after closing connection
                     folder.ReloadSelectedFolder -= RefreshFolderEventHandler;
+                    folder.RefreshTree -= RefreshTreeEventHandler;
                 }
             }
 
