@@ -339,7 +339,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
 		/// </summary>
 		internal bool CheckRemoveCommandExecuted(object arg)
 		{
-			return Parent != null && !Children.Any();
+			return Parent != null && !Children.Any() && EnableRemove;
 		}
 
 		private void RaiseRefreshTree(EventArgs e)
