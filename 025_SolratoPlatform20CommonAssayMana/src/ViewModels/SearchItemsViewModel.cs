@@ -146,10 +146,10 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
                     folderItem = FolderItemViewModel.CreateFolderItemViewModelForSingleItemInfoPanelAndDynamicDescriptionEdit(evaluationMethod, FolderPath, !isGxPAdministrator, "Description cannot be changed by a GxP Administrator", this);
                 }
 
-                // A result of any other type stops the loop with return, not continue. Later
-                // results on the page are then not added.
+                // A result of any other type is skipped with continue. Later results on the
+                // page are still added.
                 if (folderItem == null) {
-                    return;
+                    continue;
                 }
 
                 AddActionsToFolderItemViewModel(folderItem, searchResult);
