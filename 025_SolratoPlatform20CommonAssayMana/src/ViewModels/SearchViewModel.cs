@@ -305,7 +305,7 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels
                     // CollectionChanged, this also updates the instrument list in the parameters.
                     _selectedInstruments.Clear();
                 }
-                ShowInstrumentList = value;
+                ShowInstrumentList = value && SearchRunsOrEvaluations;
                 RaisePropertyChanged(() => SearchInstruments);
             }
         }
