@@ -410,13 +410,13 @@ namespace Solrato.Platform20.Common.AssayManagement.Views
             // get the DataGridRow the current cell is in
             if (ItemsControl.ContainerFromElement((DataGrid)sender, e.OriginalSource as DependencyObject ?? throw new InvalidOperationException()) is DataGridRow row)
             {
-                // A click on an already-selected row arms editing; a click outside any row also
-                // sets the flag.
+                // A click on an already-selected row arms editing; a click outside any row clears
+                // the flag.
                 _editBegun = row.IsSelected;
             }
             else
             {
-                _editBegun = true;
+                _editBegun = false;
             }
 
             // The press point is stored relative to the window so that IsDragMovement can compare
