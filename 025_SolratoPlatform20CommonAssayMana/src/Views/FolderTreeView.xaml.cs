@@ -332,6 +332,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Views
             DataObject data = new DataObject("selectedFolder", viewModel.SelectedFolder);
             // Blocks until the drag ends.
             DragDrop.DoDragDrop(parentItem, data, DragDropEffects.Move);
+            _isCancel = false;
         }
 
         private void FolderTreeView_OnDragOver(object sender, DragEventArgs e)
