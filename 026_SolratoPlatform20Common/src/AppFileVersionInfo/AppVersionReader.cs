@@ -21,14 +21,14 @@ namespace Solrato.Platform20.Common.AppFileVersionInfo
                     // unmanaged code or a test runner.
                     string path = Assembly.GetEntryAssembly()?.Location;
 
-                    if (path == null)
+                    if (string.IsNullOrEmpty(path))
                     {
                         path = Assembly.GetExecutingAssembly().Location;
                     }
 
                     // For dynamic assemblies Location is empty rather than null, and
                     // GetVersionInfo would throw on that.
-                    _fileVersionInfo = path != null ? FileVersionInfo.GetVersionInfo(path) : null;
+                    _fileVersionInfo = !string.IsNullOrEmpty(path) ? FileVersionInfo.GetVersionInfo(path) : null;
                 }
 
                 return _fileVersionInfo;
