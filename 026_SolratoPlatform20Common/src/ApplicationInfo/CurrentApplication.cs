@@ -25,13 +25,13 @@ namespace Solrato.Platform20.Common.ApplicationInfo
                     // GetEntryAssembly returns null when called from unmanaged code or some hosts,
                     // so the executing assembly is used instead.
                     string entryAssemblyLocation = Assembly.GetEntryAssembly()?.Location;
-                    if (entryAssemblyLocation == null)
+                    if (string.IsNullOrEmpty(entryAssemblyLocation))
                     {
                         //Default to the executing assembly which could be different from the process
                         entryAssemblyLocation = Assembly.GetExecutingAssembly().Location;
                     }
                     // Location may be empty, for example for an assembly loaded from bytes.
-                    _fileVersionInfo = entryAssemblyLocation == null ? null : FileVersionInfo.GetVersionInfo(entryAssemblyLocation);
+                    _fileVersionInfo = string.IsNullOrEmpty(entryAssemblyLocation) ? null : FileVersionInfo.GetVersionInfo(entryAssemblyLocation);
                 }
                 return _fileVersionInfo;
             }
