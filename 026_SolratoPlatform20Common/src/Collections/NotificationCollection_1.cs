@@ -56,12 +56,12 @@ namespace Solrato.Platform20.Common.Collections
 
 		public void DisposeAllItemsAndClearList()
 		{
-			// Walks from the last item back and stops at the first item that is not IDisposable.
+			// Walks from the last item back and skips any item that is not IDisposable.
 			// The list is cleared either way.
 			for (var i = Count - 1; i > -1; i--)
 			{
                 if (!(this[i] is IDisposable disposable))
-                    break;
+                    continue;
 
 				disposable.Dispose();
 			}
