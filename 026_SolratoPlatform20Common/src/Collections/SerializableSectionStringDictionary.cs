@@ -160,9 +160,8 @@ namespace Solrato.Platform20.Common.Collections
             }
             else
             {
-                // Unrecognised content gives a single marker section with a null value; callers
-                // that iterate sections must allow for the null.
-                Add(FailedReadData, null);
+                // Unrecognised content gives a single marker section that holds the original data.
+                Add(FailedReadData, new Dictionary<string, string>(Comparer) { { FailedReadData, dictionaryData } });
             }
 
             // Remove Default section when is empty
