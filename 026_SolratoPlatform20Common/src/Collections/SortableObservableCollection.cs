@@ -34,9 +34,8 @@ namespace Solrato.Platform20.Common.Collections
             {
                 T toBeSorted = this[i];
                 int j = i;
-                // Only a result of exactly 1 counts as greater, so comparers that return other
-                // positive values leave those items where they are.
-                while (j > 0 && comparer.Compare(this[j - 1], toBeSorted) == 1)
+                // Any positive result counts as greater, so such items are shifted.
+                while (j > 0 && comparer.Compare(this[j - 1], toBeSorted) > 0)
                 {
                     this[j] = this[j - 1];
                     j--;
