@@ -72,9 +72,17 @@ namespace Solrato.Platform20.Common.Collections
         public void Add(TA a, TB b)
         {
             // If the B value already exists, the second Add throws after the first has already
-            // succeeded, which leaves the maps out of step.
+            // succeeded, so the first is undone before the exception is rethrown.
             _aToB.Add(a, b);
-            _bToA.Add(b, a);
+            try
+            {
+                _bToA.Add(b, a);
+            }
+            catch
+            {
+                _aToB.Remove(a);
+                throw;
+            }
         }
 
         public void Clear()
