@@ -116,7 +116,7 @@ namespace Solrato.Platform20.Common.Concurrency
                 {
                     //The current tail was still not the last actual tail.
                     //Therefore, try to change the recorded tail to the new tail to save future CAS operations.
-                    Interlocked.CompareExchange(ref _tail, wasAbleToAssignAsTail.Next, wasAbleToAssignAsTail);
+                    Interlocked.CompareExchange(ref _tail, wasAbleToAssignAsTail, currentTail);
                 }
             }
 
