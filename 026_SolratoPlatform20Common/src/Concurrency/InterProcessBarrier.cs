@@ -60,9 +60,9 @@ namespace Solrato.Platform20.Common.Concurrency
             // MaxValue minus the current count is the outstanding burden, and it is shared through
             // the name.
             _reverseSemaphore = new Semaphore(ReverseSemaphoreStart - initialBurden, ReverseSemaphoreStart, name + SemaphoreNameExtension);
-            // The event starts set, so a burden of zero lets Wait pass at once. The initial state
+            // The event starts set only for a burden of zero, which lets Wait pass at once. The initial state
             // applies only when this call creates the event.
-            _waitHandle = new EventWaitHandle(true, EventResetMode.ManualReset, name + EventNameExtension);
+            _waitHandle = new EventWaitHandle(initialBurden == 0, EventResetMode.ManualReset, name + EventNameExtension);
         }
 
         /// <summary>
