@@ -106,6 +106,7 @@ namespace Solrato.Platform20.Common.Concurrency
             {
                 // Important! Otherwise the mutex will be forever lost.
                 _mutex.ReleaseMutex();
+                throw;
             }
 
             // The mutex stays held after return and is released only by ReleaseWriterLock, which
