@@ -129,7 +129,7 @@ namespace Solrato.Platform20.Common.Concurrency
 		public bool TrySetIfEmpty(TData data, TimeSpan timeout, out TData result)
 		{
 			result = default(TData);
-			if (!_dataLock.AcquireReaderLock(timeout))
+			if (!_dataLock.AcquireWriterLock(timeout))
 				return false;
 
 			try
@@ -154,7 +154,7 @@ namespace Solrato.Platform20.Common.Concurrency
 			}
 			finally
 			{
-				_dataLock.ReleaseReaderLock();
+				_dataLock.ReleaseWriterLock();
 			}
 		}
 
