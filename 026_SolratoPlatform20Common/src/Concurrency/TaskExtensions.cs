@@ -24,8 +24,8 @@ namespace Solrato.Platform20.Common.Concurrency
             // rather than a timeout.
             var timedOutTask = Task.Delay(timeout, cancellationToken);
 
-            // WhenAny does not observe the result of the task, so a faulted task completes this
-            // method without throwing.
+            // WhenAny does not observe the result of the task, so the task is awaited afterwards
+            // to rethrow its failure or cancellation.
             var first = await Task.WhenAny(task, timedOutTask);
             // On timeout or cancellation the task itself keeps running; only the wait stops.
             if(first == timedOutTask)
@@ -39,6 +39,7 @@ namespace Solrato.Platform20.Common.Concurrency
                     throw new TimeoutException();
                 }
             }
+            await task;
         }
 
         public static async Task<T> WaitAsync<T>(this Task<T> task,
