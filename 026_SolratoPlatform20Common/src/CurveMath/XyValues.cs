@@ -489,9 +489,9 @@ namespace Solrato.Platform20.Common.CurveMath
         /// <returns>The calculated double Y value based on the indicated X value.</returns>
         public double CalculateInterpolatedY(float x)
         {
-            // Comparing with a null XStart or XEnd, as on an empty curve, is false, so the range
-            // check lets an empty curve through.
-            if(x < XStart || x > XEnd)
+            // Comparing with a null XStart or XEnd, as on an empty curve, is false, so an empty
+            // curve is checked separately.
+            if(!HasValues || x < XStart || x > XEnd)
             {
                 return double.NaN; // out of range
             }
