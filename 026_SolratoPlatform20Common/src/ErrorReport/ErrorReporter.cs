@@ -109,12 +109,17 @@ namespace Solrato.Platform20.Common.ErrorReport
             }
 
             Report = value;
-            // Queued sub-reports are added with plain Add, so a queued name that a collector
-            // already used makes Add throw.
+            // A queued sub-report replaces any entry with the same name, as AddErrorSubReport
+            // does once the Report exists.
             if (IntermediateSubReportQueue.Count > 0)
             {
                 foreach (var subReport in IntermediateSubReportQueue)
                 {
+                    if (Report.Contains(subReport.FileName))
+                    {
+                        Report.Remove(subReport.FileName);
+                    }
+
                     Report.Add(subReport);
                 }
             }
