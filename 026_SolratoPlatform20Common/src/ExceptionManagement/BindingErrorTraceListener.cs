@@ -34,11 +34,12 @@ namespace Solrato.Platform20.Common.ExceptionManagement
                 return;
             }
             // Handling is deferred to the dispatcher at idle priority, so it never runs inside the
-            // binding engine's call. The raw format string is passed without args. This requires
+            // binding engine's call. The format string is filled with its args. This requires
             // Application.Current to exist.
+            var message = args != null && args.Length > 0 ? string.Format(format, args) : format;
             Application.Current.Dispatcher.InvokeAsync(() =>
             {
-                _exceptionHandler.Invoke(new BindingError(format));
+                _exceptionHandler.Invoke(new BindingError(message));
             }, DispatcherPriority.ContextIdle);
         }
     }
