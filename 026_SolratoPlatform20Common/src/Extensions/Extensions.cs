@@ -338,8 +338,8 @@ namespace Solrato.Platform20.Common.Extensions
         {
             var messages = new List<string> { ex.Message };
 
-            // LoaderExceptions can contain null entries, and this would then throw.
-            messages.AddRange(ex.LoaderExceptions.Select(loaderException => loaderException.Message));
+            // LoaderExceptions can contain null entries, so those are skipped.
+            messages.AddRange(ex.LoaderExceptions.Where(loaderException => loaderException != null).Select(loaderException => loaderException.Message));
 
             return string.Join(Environment.NewLine, messages.ToArray());
         }
