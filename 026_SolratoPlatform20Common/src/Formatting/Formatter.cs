@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Common.Formatting
         /// </summary>
         public static string FormatDateIso8601WithUtcOffset(DateTimeOffset date)
         {
-            return date.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.CurrentCulture);
+            return date.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
         }
 
         public static string FormatDateWithoutTime(DateTimeOffset date, IFormatProvider formatProvider)
@@ -407,18 +407,21 @@ namespace Solrato.Platform20.Common.Formatting
         }
 
         /// <summary>
-        /// Format strings are cached for each key in shared static dictionaries without locking.
+        /// Format strings are cached for each key in shared static dictionaries, locked per dictionary.
         /// </summary>
         private static string FindFormat(IDictionary<int, string> saved, int key, Func<int, string> formatCreator)
         {
-            if (saved.TryGetValue(key, out string format))
+            lock (saved)
             {
-                return format;
-            }
+                if (saved.TryGetValue(key, out string format))
+                {
+                    return format;
+                }
 
-            string createdFormat = formatCreator(key);
-            saved[key] = createdFormat;
-            return createdFormat;
+                string createdFormat = formatCreator(key);
+                saved[key] = createdFormat;
+                return createdFormat;
+            }
         }
     }
 }
