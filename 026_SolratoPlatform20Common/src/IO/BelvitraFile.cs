@@ -63,9 +63,9 @@ namespace Solrato.Platform20.Common.IO
         /// <param name="overwrite">Overwrite if exists</param>
         public static async Task CopyAsync(string source, string destination, bool overwrite)
         {
-            // FileMode.Open with no explicit access asks for read and write access, so a read-only
-            // source fails to open.
-            using (var sourceStream = new FileStream(source, FileMode.Open))
+            // The source is opened for reading only and shares read access, so a read-only source
+            // can be copied.
+            using (var sourceStream = new FileStream(source, FileMode.Open, FileAccess.Read, FileShare.Read))
             using (var destinationStream = new FileStream(destination, overwrite ? FileMode.Create : FileMode.CreateNew))
             {
                 await sourceStream.CopyToAsync(destinationStream);
