@@ -17,14 +17,14 @@ namespace Solrato.Platform20.Common.IO
         {
             DirectoryInfo dInfo = new DirectoryInfo(directory);
             DirectorySecurity dSecurity = dInfo.GetAccessControl();
-            // With inherit set, the rule uses InheritOnly. It applies to child files and folders
-            // but not to this folder itself.
+            // With inherit set, the rule applies to this folder and to its child files
+            // and folders.
             if (inherit)
             {
                 dSecurity.AddAccessRule(new FileSystemAccessRule(username.DomainAndUsername,
                                                                  rights,
                                                                  InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
-                                                                 PropagationFlags.InheritOnly,
+                                                                 PropagationFlags.None,
                                                                  AccessControlType.Allow));
             }
             else
