@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Common.Plugins
             var directoryNames = Directory.EnumerateDirectories(pluginsFolder);
             foreach (var directoryName in directoryNames)
             {
-                var catalog = new DirectoryCatalog(Path.Combine(pluginsFolder, directoryName));
+                var catalog = new DirectoryCatalog(directoryName);
                 // Each folder gets a new container that replaces the field, so Dispose only
                 // disposes the container of the last folder.
                 _pluginContainer = new CompositionContainer(catalog);
