@@ -290,6 +290,12 @@ namespace Solrato.Platform20.Common.Processes
                 // Wait before restart
                 Thread.Sleep(ProcessStartData.RestartAtExitParameters.SleepTimeBeforeRestart);
 
+                // Stop may have been called during the wait
+                if (!_isRestartAtExit)
+                {
+                    return;
+                }
+
                 var result = TryStartProcess();
                 if (result.IsSuccess)
                 {
