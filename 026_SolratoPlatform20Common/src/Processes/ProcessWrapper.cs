@@ -212,7 +212,15 @@ namespace Solrato.Platform20.Common.Processes
             foreach (var orphanChildProcess in orphanChildProcesses)
             {
                 _logger.LogInfo("Killing orphan child process for " + processWrapper.DescriptiveName);
-                KillProcess(orphanChildProcess);
+                try
+                {
+                    KillProcess(orphanChildProcess);
+                }
+                catch (InvalidOperationException)
+                {
+                    // The child process has already exited on its own.
+                    orphanChildProcess.Dispose();
+                }
             }
         }
 
