@@ -94,9 +94,9 @@ namespace Solrato.Platform20.Common.ProgramData
         /// </summary>
         private static string GetProgramFilesFolderPath()
         {
-            // SpecialFolder.ProgramFiles follows the bitness of the process, so a 32-bit process
-            // and a 64-bit process can get different folders here.
-            return Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+            // SpecialFolder.ProgramFilesX86 does not follow the bitness of the process, so a 32-bit process
+            // and a 64-bit process get the same folder here.
+            return Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
         }
 
         /// <summary>
