@@ -13,8 +13,8 @@ namespace Solrato.BelbeZo.ModelFit {
         }
 
         /// <summary>
-        /// Parameter values are written with four significant digits in invariant format, so the
-        /// computed curve uses rounded values, e.g. 0.000123456 becomes 0.0001235.
+        /// Parameter values are written in round-trip invariant format, so the computed curve uses
+        /// the full values.
         /// </summary>
         public override double[] Calculate(int curveIndex, double[] xArray) {
             VerifyCurveIndex(curveIndex);
@@ -23,7 +23,7 @@ namespace Solrato.BelbeZo.ModelFit {
             string expr = Variable;
             foreach (FitCurveParameter par in this[curveIndex]) {
                 // Invariant format keeps the decimal point regardless of the current culture.
-                expr += ";" + par.Name + "=" + par.Value.ToString("G4", System.Globalization.NumberFormatInfo.InvariantInfo);
+                expr += ";" + par.Name + "=" + par.Value.ToString("R", System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             return CurveMath.CurveCalculateODE(Expression, expr, xArray);
         }
@@ -38,7 +38,7 @@ namespace Solrato.BelbeZo.ModelFit {
             // construct control string
             string list = Variable;
             foreach (FitCurveParameter par in this[curveIndex]) {
-                list += ";" + par.Name + "=" + par.Value.ToString("G4", System.Globalization.NumberFormatInfo.InvariantInfo);
+                list += ";" + par.Name + "=" + par.Value.ToString("R", System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             return list;
         }
