@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -104,7 +105,8 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
                     dataGrid.SelectedCells.Clear();
                     // The column comes from the selected area's X, so the new row is edited in the
                     // column that was typed into.
-                    var cell = GetCell(rowIndex, selectedArea.X);
+                    var cell = GetCell(rowIndex,
+                        dataGrid.Columns.IndexOf(dataGrid.Columns.FirstOrDefault(c => c.DisplayIndex == selectedArea.X)));
                     if (cell != null)
                     {
                         var cellInfo = new DataGridCellInfo(cell);
@@ -136,7 +138,7 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
                 var cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
                 if (cell == null)
                 {
-                    AssociatedObject.ScrollIntoView(rowContainer, AssociatedObject.Columns[column]);
+                    AssociatedObject.ScrollIntoView(rowContainer.Item, AssociatedObject.Columns[column]);
                     cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
                 }
 

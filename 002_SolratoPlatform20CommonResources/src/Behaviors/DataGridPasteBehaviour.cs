@@ -223,7 +223,7 @@ public class DataGridPasteBehaviour : Behavior<DataGrid>
         DataGridCell cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
         if (cell == null)
         {
-          dataGrid.ScrollIntoView(dataGridRow, dataGrid.Columns[column]);
+          dataGrid.ScrollIntoView(dataGridRow.Item, dataGrid.Columns[column]);
           cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
         }
 
