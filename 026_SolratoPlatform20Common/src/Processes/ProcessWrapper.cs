@@ -272,6 +272,12 @@ namespace Solrato.Platform20.Common.Processes
                 // Blocks the thread that raised Exited for this many milliseconds.
                 Thread.Sleep(ProcessStartData.RestartAtExitParameters.SleepTimeBeforeRestart);
 
+                // Stop may have been called during the wait
+                if (!_isRestartAtExit)
+                {
+                    return;
+                }
+
                 var startProcessResult = TryStartProcess();
 
                 if (startProcessResult.IsSuccess)
