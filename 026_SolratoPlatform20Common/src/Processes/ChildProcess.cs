@@ -234,7 +234,15 @@ namespace Solrato.Platform20.Common.Processes
                 foreach (var orphan in orphanChildren)
                 {
                     _logger.LogInfo("Killing orphan child process for " + processWrapper.DescriptiveName);
-                    KillProcess(orphan);
+                    try
+                    {
+                        KillProcess(orphan);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The child process has already exited on its own.
+                        orphan.Dispose();
+                    }
                 }
             }
         }
