@@ -40,10 +40,10 @@ namespace Solrato.InstrumentCommunication.Catchers
             }
             catch (Exception e)
             {
-                // Dispose runs before SetException so the stream is released even if setting the
-                // exception throws.
+                // Dispose runs before TrySetException, which leaves the task alone if it was
+                // already completed, for example when the invoker failed after setting the result.
                 Dispose();
-                _taskCompletionSource.SetException(e);
+                _taskCompletionSource.TrySetException(e);
             }
         }
 
