@@ -2,8 +2,8 @@ using System.Runtime.Serialization;
 
 namespace Solrato.InstrumentCommunication {
     /// <summary>
-    /// Every member is optional, so missing fields keep the constructor defaults only if the
-    /// serializer runs the constructor.
+    /// Every member is optional; missing fields keep the defaults, which are also set before
+    /// deserialization because the serializer does not run the constructor.
     /// </summary>
     [DataContract]
     public class SimulatorSettings {
@@ -19,6 +19,15 @@ namespace Solrato.InstrumentCommunication {
         public int Port { get; set; }
 
         public SimulatorSettings() {
+            SetDefaults();
+        }
+
+        [OnDeserializing]
+        private void OnDeserializing(StreamingContext context) {
+            SetDefaults();
+        }
+
+        private void SetDefaults() {
             Name = "Generic";
             Clean = true;
             Visible = true;
