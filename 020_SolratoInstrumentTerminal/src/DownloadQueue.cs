@@ -34,8 +34,9 @@ namespace Solrato.InstrumentTerminal
         public void Connect(InstrumentAddress address)
         {
             _link.Connect(address);
-            // The Ready handler is attached after Connect. Calling Connect twice attaches it
-            // twice.
+            // The Ready handler is attached after Connect. Any earlier attachment is removed
+            // first, so it is attached once.
+            _link.Ready -= new ReadyEventHandler(_link_Ready);
             _link.Ready += new ReadyEventHandler(_link_Ready);
         }
 
