@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
       AssociatedObject?.Dispatcher.InvokeAsync(
           () =>
           {
-            if (ItemToShow == null)
+            if (ItemToShow == null || AssociatedObject == null)
             {
               return;
             }
