@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Common.Commands;
+using Solrato.Platform20.Common.Concurrency;
+using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.Common.Despiker;
 using Solrato.Platform20.Common.Selection;
 using Solrato.Platform20.Common.Versioning;
@@ -115,6 +120,40 @@ namespace Solrato.Tests.Common
             var result = new MedianFilterSensorgram(0.1).AddAllData(time, values, new[] { 10f }, new[] { DespikerInjectEventType.None });
 
             Assert.Equal(50.0, result[101]);
+        }
+
+        [Fact]
+        public async Task WaitAsync_PassesOnTheFailureOfTheAwaitedTask()
+        {
+            var failed = Task.Run(new Action(() => throw new InvalidOperationException("lost")));
+
+            var ex = await Assert.ThrowsAsync<InvalidOperationException>(() => failed.WaitAsync(TimeSpan.FromSeconds(30)));
+            Assert.Equal("lost", ex.Message);
+        }
+
+        [Fact]
+        public void SortableCollection_SortsWithComparerReturningAnyPositiveValue()
+        {
+            var collection = new SortableObservableCollection<int> { 5, 1, 3 };
+
+            collection.Sort(Comparer<int>.Create((a, b) => a - b));
+
+            Assert.Equal(new[] { 1, 3, 5 }, collection);
+        }
+
+        [Fact]
+        public void SectionDictionary_UnrecognisedDataIsKeptAndWrittenBack()
+        {
+            var dictionary = new SerializableSectionStringDictionary("plain words only");
+
+            Assert.Contains("plain words only", dictionary.ToIni());
+            Assert.Contains("plain words only", dictionary.Clone().ToXml());
+        }
+
+        [Fact]
+        public void XyValues_InterpolationOnAnEmptyCurveIsNaN()
+        {
+            Assert.True(double.IsNaN(new XyValues().CalculateInterpolatedY(1f)));
         }
     }
 }
