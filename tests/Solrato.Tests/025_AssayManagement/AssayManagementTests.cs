@@ -12,13 +12,16 @@ using Solrato.Platform20.Common.AssayManagement;
 using Solrato.Platform20.Common.AssayManagement.Business.AssayManager;
 using Solrato.Platform20.Common.AssayManagement.Interfaces;
 using Solrato.Platform20.Common.AssayManagement.Models;
+using Solrato.Platform20.Common.AssayManagement.Models.BrowseData;
 using Solrato.Platform20.Common.LicenseManager;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.Resources.Exceptions;
 using Solrato.Platform20.Common.SecurityManagement;
 using Solrato.Platform20.Common.Versioning;
 using Solrato.Platform20.DAL.Data;
+using Solrato.Platform20.DAL.Data.Service;
 using Solrato.Platform20.DAL.Data.Service.AssayManagerService;
+using Solrato.Platform20.DAL.Data.Service.AssayManagerService.BrowseData;
 using Solrato.Platform20.DAL.Entity.Interfaces;
 using Solrato.Platform20.DAL.Entity.Models;
 using Xunit;
@@ -277,6 +280,23 @@ namespace Solrato.Tests.AssayManagement
             var manager = Assay.Manager();
 
             Assert.Throws<DatabaseLostConnectionException>(() => manager.DeleteFolder(new Folder { FolderId = Guid.NewGuid(), Name = "Old" }));
+        }
+
+        [Fact]
+        public void MixedSearchPageMapsAPublishedProcedureAndTheItemsAfterIt()
+        {
+            var procedureId = Guid.NewGuid();
+            var page = new PagedList<IBrowseDataItemDal> { TotalCount = 2 };
+            page.Entities.Add(new PublishedProcedureBrowseDataDal { PublishedProcedureId = procedureId, Name = "Procedure", PublishedProcedureVersion = 2 });
+            page.Entities.Add(new RunBrowseDataDal { RunId = Guid.NewGuid(), Name = "Run" });
+
+            var mapped = BrowseDataMapper.MapBrowseDataItem(page);
+
+            Assert.Equal(2, mapped.Entities.Count);
+            var procedure = Assert.IsType<PublishedProcedureBrowseData>(mapped.Entities[0]);
+            Assert.Equal(procedureId, procedure.PublishedProcedureId);
+            Assert.Equal("Procedure", procedure.Name);
+            Assert.IsType<RunBrowseData>(mapped.Entities[1]);
         }
     }
 }
