@@ -10,9 +10,8 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
     public static class BlrFileExportManager
     {
         /// <summary>
-        /// Fire-and-forget async void: exceptions from the export escape to the caller's
-        /// synchronization context instead of a returned task, and the caller cannot await
-        /// completion.
+        /// Fire-and-forget async void: the caller cannot await completion, so a failed export is
+        /// reported here in a message box.
         /// </summary>
         public static async void ExportRunToBlrFile(IDialogService dialogService, IProgressService progressService, Guid runId, string name, bool includeInjectionDataToKeywords, bool useT200ExportValues, string databaseConnectionString)
         {
@@ -36,6 +35,10 @@ namespace Solrato.Platform20.Common.AssayManagement.Business
                         {
                             GetRundataAndCreateBlrFile(runId, includeInjectionDataToKeywords, useT200ExportValues, controlService, fileName, progressService);
                         });
+                    }
+                    catch (Exception ex)
+                    {
+                        dialogService.ShowMessageBoxInfo("Failed to export file \"" + fileName + "\". Message: " + ex.Message);
                     }
                     finally
                     {
