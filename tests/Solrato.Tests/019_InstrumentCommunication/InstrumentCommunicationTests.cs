@@ -105,6 +105,40 @@ namespace Solrato.Tests.InstrumentCommunication
             }
         }
 
+        [Fact]
+        public void DecodesHexErrorNumberWrittenWithLeadingZeros()
+        {
+            var listFile = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(listFile, "Command: Pump 73\r\n73:0:0x013F Pump valve blocked\r\n");
+
+                var decoded = new ExitCodeDecoder(new ExitCode(73, 0, 0x13f), listFile);
+                Assert.Equal("Pump valve blocked", decoded.ErrorDescription);
+            }
+            finally
+            {
+                File.Delete(listFile);
+            }
+        }
+
+        [Fact]
+        public void SettingsFileWithoutTimeoutsKeepsCommunicationDefaults()
+        {
+            const string xml = "<Settings xmlns=\"http://schemas.datacontract.org/2004/07/Solrato.InstrumentCommunication\">" +
+                               "<Communication><NetPort>1987</NetPort></Communication></Settings>";
+            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(xml)))
+            {
+                var communication = Settings.Deserialize(stream).Communication;
+
+                Assert.Equal(1987, communication.NetPort);
+                Assert.Equal(20000u, communication.ConnectionTimeout);
+                Assert.Equal(uint.MaxValue, communication.InstrumentSideConnectionTimeout);
+                Assert.True(communication.AllowReconnect);
+                Assert.True(communication.DisableTimeoutsIfInstrumentIsDebugged);
+            }
+        }
+
         [Theory]
         [InlineData("127.0.0.1:2001", InstrumentAddress.PortType.TCPIP, "127.0.0.1:2001")]
         [InlineData("usb2", InstrumentAddress.PortType.USB, "USB2:")]
