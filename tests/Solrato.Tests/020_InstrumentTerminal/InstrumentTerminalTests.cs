@@ -143,6 +143,32 @@ namespace Solrato.Tests.InstrumentTerminal
             Assert.Equal(1, item.Log);
         }
 
+        [Fact]
+        public void BelvitraComListOutputWithCrLfLineEndsMapsTheLastColumn()
+        {
+            string output = "Name Log Card Address Register LastWrite LastRead Packets Write Read Sequence\r\n" +
+                            "Motor 1 C12 0x1A 4 - 0x05 10 - 20 3\r\n";
+
+            BelvitraComLogItem item = BelvitraComListParser.ParseBelvitraComListOutput(output, "-").Single();
+
+            Assert.Equal("Motor", item.Name);
+            Assert.Equal(3, item.Sequence);
+        }
+
+        [Fact]
+        public void ConfigKeyValueMayContainAnEqualsSignAndCommentsStayWithTheirKey()
+        {
+            var file = new ConfigFile();
+            file.Load(new StringReader("[Boot]\n; start-up command\nCommand=run -a=1\nDelay=5\n"));
+
+            var keys = file.Sections.Single().Keys;
+            Assert.Equal("Command", keys[0].Key);
+            Assert.Equal("run -a=1", keys[0].Value);
+            Assert.Equal("; start-up command", keys[0].CommentBefore);
+            Assert.Equal("Delay", keys[1].Key);
+            Assert.Equal("", keys[1].CommentBefore);
+        }
+
         [Theory]
         [InlineData(StatusType.Double, "10", 10)]
         [InlineData(StatusType.Double, "2.5e1", 25)]
