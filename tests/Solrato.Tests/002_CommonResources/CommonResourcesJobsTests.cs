@@ -1,10 +1,15 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.Resources.AttachedProperties;
 using Solrato.Platform20.Common.Resources.Behaviors;
+using Solrato.Platform20.Common.Resources.Components.DataGridFilter;
 using Solrato.Platform20.Common.Resources.Components.DynamicDataGrid;
+using Solrato.Platform20.Common.Resources.Components.ZipTreeView;
 using Xunit;
 
 namespace Solrato.Tests.CommonResources
@@ -110,6 +115,93 @@ namespace Solrato.Tests.CommonResources
 
             Assert.Equal(new[] { "b" }, viewModelList);
             Assert.Equal(new[] { "b", "c" }, selectedItems);
+        }
+
+        private sealed class EditCell : DefaultDataGridCellEditViewModel
+        {
+            public EditCell(IMappedValueContainer value) : base(value)
+            {
+            }
+
+            public bool Set(object value) => ValidateAndSetValue(value);
+        }
+
+        [Fact]
+        public void EditCell_EmptyCellCanBeFilled()
+        {
+            var cell = new EditCell(new Container());
+
+            Assert.True(cell.Set("7"));
+            Assert.Equal("7", cell.Value);
+        }
+
+        [Fact]
+        public void FilterCheckBox_ParentOfPartlyCheckedChildIsPartlyChecked()
+        {
+            var checkedLeaf = new HierarchicalFilterCheckBoxViewModel("a1", "A1", true, false);
+            var uncheckedLeaf = new HierarchicalFilterCheckBoxViewModel("a2", "A2", false, false);
+            var child = new HierarchicalFilterCheckBoxViewModel("a", "A",
+                new ObservableCollection<HierarchicalFilterCheckBoxViewModel> { checkedLeaf, uncheckedLeaf });
+            var sibling = new HierarchicalFilterCheckBoxViewModel("b", "B", false, false);
+            var parent = new HierarchicalFilterCheckBoxViewModel("root", "Root",
+                new ObservableCollection<HierarchicalFilterCheckBoxViewModel> { child, sibling });
+
+            Assert.Null(child.Selected);
+            Assert.Null(parent.Selected);
+        }
+
+        private enum MethodFeature
+        {
+            Kinetics
+        }
+
+        private sealed class MethodFeatureItem : Feature
+        {
+            public MethodFeatureItem() : base(MethodFeature.Kinetics)
+            {
+            }
+
+            public override string ToDisplayString() => "Kinetics";
+        }
+
+        private sealed class SelectionCallback : IDirectorySelectionCallback
+        {
+            public void FolderSelected(List<string> files)
+            {
+            }
+
+            public void FoldersUpdated()
+            {
+            }
+        }
+
+        [Fact]
+        public void ZipTree_TopLevelMethodFileDoesNotBreakTree()
+        {
+            var zip = new MemoryStream();
+            using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, leaveOpen: true))
+            {
+                foreach (var (name, text) in new[]
+                         {
+                             ("LicenseMapping.txt", "top.method\tKinetics\nAssays/inner.method\tKinetics\n"),
+                             ("top.method", "top"),
+                             ("Assays/inner.method", "inner")
+                         })
+                {
+                    using (var writer = new StreamWriter(archive.CreateEntry(name).Open()))
+                    {
+                        writer.Write(text);
+                    }
+                }
+            }
+            zip.Position = 0;
+
+            var tree = new ZipTreeViewModel(zip, _ => true, false, new SelectionCallback(),
+                new Feature[] { new MethodFeatureItem() });
+
+            var folder = Assert.Single(tree.FolderRoots);
+            Assert.Equal("Assays", folder.InternalName);
+            Assert.Equal(new[] { "inner" }, folder.Files);
         }
     }
 }
