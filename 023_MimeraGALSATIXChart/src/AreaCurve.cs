@@ -665,7 +665,7 @@ namespace Mimera.GALSATIX.Chart
             IList<IList<Point>> lstPoints;
 
             //To avoid exception while adding curve point values( CollectionChanged) and plotting the curve
-            lock (this)
+            lock (CurvePoints)
             {
                 lstPoints = GetLineSegments(CurvePoints);
             }

@@ -288,8 +288,8 @@ namespace Mimera.GALSATIX.Chart
             }
 
             IList<IList<Point>> segmentedCurvePoints;
-            // Locking this instance guards reading CurvePoints while segmenting it.
-            lock (this)
+            // Locking CurvePoints, as AddPoint does, guards reading it while segmenting it.
+            lock (CurvePoints)
             {
                 segmentedCurvePoints = GetLineSegments(CurvePoints);
             }

@@ -575,7 +575,7 @@ namespace Mimera.GALSATIX.Chart
             localStyle.Label.Margin = GetMarginForLabel();
 
             IList<IList<Point>> ptSegments;
-            lock (this)
+            lock (CurvePoints)
             {
                 ptSegments = GetLineSegments(CurvePoints);
             }
@@ -952,9 +952,8 @@ namespace Mimera.GALSATIX.Chart
         /// </returns>
         public bool AddPoint(Point point)
         {
-            // The lock is on this instance, while AddPoint(IList) locks on CurvePoints, so the two
-            // overloads do not serialise with each other.
-            lock (this)
+            // The lock is on CurvePoints, as in AddPoint(IList) and the measure pass.
+            lock (CurvePoints)
             {
                 if (CurvePoints.Contains(point))
                 {

@@ -496,9 +496,9 @@ namespace Mimera.GALSATIX.Chart
             localStyle.Label.Margin = GetMarginForLabel();
 
             IList<IList<Point>> pts;
-            // The points are read under the curve's lock because they may be added from another
-            // thread while the segments are built.
-            lock (this)
+            // The points are read under the lock AddPoint takes because they may be added from
+            // another thread while the segments are built.
+            lock (CurvePoints)
             {
                 pts = GetLineSegments(CurvePoints);
             }

@@ -673,9 +673,9 @@ namespace Mimera.GALSATIX.Chart
 
             IList<IList<Point>> listPointsAsSegments;
 
-            // CurvePoints is read under the curve's own lock while it is being split into
-            // segments.
-            lock (this)
+            // CurvePoints is read under its own lock, the one AddPoint takes, while it is being
+            // split into segments.
+            lock (CurvePoints)
             {
                 listPointsAsSegments = GetLineSegments(CurvePoints);
             }
