@@ -71,5 +71,22 @@ namespace Solrato.Tests.BelbeZo
                 Assert.Equal("X@t@k=2@5;A@7.5;B", riode.BChart5Expression(0));
             }
         }
+
+        [Fact]
+        public void Riode_ParameterNamePrefixOfAnother_KeepsFullValues()
+        {
+            using (var riode = new RIODE("X@t@p=ka;q=k@A"))
+            {
+                riode.AddParameter("k", ParameterFit.FitLocal, false);
+                riode.AddParameter("ka", ParameterFit.FitLocal, false);
+                var curve = new FitCurve(new[] { 0.0, 5, 10 }, new[] { 0.0, 1, 2 });
+                curve.AddParameter("k", 1.23456);
+                curve.AddParameter("ka", 2);
+                curve.AddRestartPoint(5);
+                riode.AddCurve(curve);
+
+                Assert.Equal("X@t@p=2;q=1.23456@5;A", riode.BChart5Expression(0));
+            }
+        }
     }
 }
