@@ -94,6 +94,32 @@ namespace Solrato.Tests.Authentication
         }
 
         [Fact]
+        public async Task RevokedToken_IsInvalidWhileAccountKeepsAnotherToken()
+        {
+            var authenticator = await CreateAuthenticator();
+            var credentials = new Credentials("alice", "secret");
+            var first = (await authenticator.TryAuthenticateAndGetToken(credentials, TimeSpan.FromMinutes(40))).Token;
+            _time.CurrentTime += TimeSpan.FromMinutes(20);
+            var second = (await authenticator.TryAuthenticateAndGetToken(credentials, TimeSpan.FromMinutes(40))).Token;
+
+            Assert.True(await authenticator.RevokeToken(first));
+
+            Assert.False(await authenticator.TokenIsValid(first));
+            Assert.True(await authenticator.TokenIsValid(second));
+        }
+
+        [Fact]
+        public async Task UndecryptableFile_DoesNotStopLoadingOtherTokens()
+        {
+            var token = (await (await CreateAuthenticator()).TryAuthenticateAndGetToken(new Credentials("alice", "secret"), MaxLifetime)).Token;
+            File.WriteAllBytes(Path.Combine(_directory, "truncated"), new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+
+            var restarted = await CreateAuthenticator();
+
+            Assert.True(await restarted.TokenIsValid(token));
+        }
+
+        [Fact]
         public async Task PersistedToken_StaysValidAfterRestartUntilRevoked()
         {
             var token = (await (await CreateAuthenticator()).TryAuthenticateAndGetToken(new Credentials("alice", "secret"), MaxLifetime)).Token;
