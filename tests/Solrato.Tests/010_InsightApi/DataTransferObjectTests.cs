@@ -68,6 +68,13 @@ namespace Solrato.Tests.InsightApi
             Assert.True(double.IsNaN(DoubleBase64Factory.CreateDoubleBase64(float.NaN).Value));
         }
 
+        [Fact]
+        public void InfiniteFloats_BecomeInfiniteDoubles()
+        {
+            Assert.Equal(double.PositiveInfinity, DoubleBase64Factory.CreateDoubleBase64(float.PositiveInfinity).Value);
+            Assert.Equal(double.NegativeInfinity, DoubleBase64Factory.CreateDoubleBase64(float.NegativeInfinity).Value);
+        }
+
         [Theory]
         [InlineData("\\Projects\\Run 1", new[] { "Projects", "Run 1" })]
         [InlineData("a\\\\b\\c", new[] { "a\\b", "c" })]
