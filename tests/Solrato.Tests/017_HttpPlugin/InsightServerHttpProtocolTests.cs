@@ -32,6 +32,26 @@ namespace Solrato.Tests.HttpPlugin
         }
 
         [Fact]
+        public void ConfigurationFileWithVersionLineOnly_GivesTheCallersDefault()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "solrato-http-" + Guid.NewGuid().ToString("N") + ".cfg");
+            try
+            {
+                File.WriteAllText(path, "1" + Environment.NewLine);
+                var fallback = new HttpProtocolConfiguration(new Uri("https://localhost:50123"), Path.GetTempPath());
+
+                var result = HttpProtocolConfiguration.TryReadFromFile(path, out var configuration, fallback);
+
+                Assert.Equal(HttpProtocolConfiguration.ConfigurationFileReadResult.FormatError, result);
+                Assert.Same(fallback, configuration);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public async Task Root_AnswersWithWelcomePage()
         {
             var response = await _server.Client.GetAsync("");
