@@ -876,10 +876,8 @@ namespace Mimera.GALSATIX.Chart
             double xAxisOldMinMaxInDPIMax = XAxisInfo.ConvertToDpiValue(xAxisMinMax.MaximumValue, XAxisUnitName.CategoryName);
             double yAxisMinValueInDPI = YAxisInfo.ConvertToDpiValue(CurveMinMax.MinimumYValue, YAxisUnitName.CategoryName);
             double yAxisMaxValueInDPI = YAxisInfo.ConvertToDpiValue(CurveMinMax.MaximumYValue, YAxisUnitName.CategoryName);
-            // These Y conversions pass XAxisUnitName.CategoryName, while the other Y conversions
-            // above use YAxisUnitName.
-            double yAxisOldMinMaxInDPIMax = YAxisInfo.ConvertToDpiValue(yAxisMinMax.MinimumValue, XAxisUnitName.CategoryName);
-            double yAxisOldMinMaxInDPIMin = YAxisInfo.ConvertToDpiValue(yAxisMinMax.MaximumValue, XAxisUnitName.CategoryName);
+            double yAxisOldMinMaxInDPIMax = YAxisInfo.ConvertToDpiValue(yAxisMinMax.MinimumValue, YAxisUnitName.CategoryName);
+            double yAxisOldMinMaxInDPIMin = YAxisInfo.ConvertToDpiValue(yAxisMinMax.MaximumValue, YAxisUnitName.CategoryName);
 
             // Pixel Y grows downward, so the top-left pixel corner pairs the minimum X with the
             // maximum Y value.
