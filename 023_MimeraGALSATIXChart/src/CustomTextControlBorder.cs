@@ -190,13 +190,12 @@ namespace Mimera.GALSATIX.Chart
             };
             this.SetBinding(FontColorProperty, fontColor);
 
-            // The context raises the name "HighlightBackgroundColor", which does not match its
-            // HightlightBackgroundColor property, so this binding finds no source value.
+            // The path is the context's HightlightBackgroundColor property, the name it raises.
             Binding backgroundcolor = new Binding
             {
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
                 Source = context,
-                Path = new PropertyPath("HighlightBackgroundColor"),
+                Path = new PropertyPath("HightlightBackgroundColor"),
                 Mode = BindingMode.TwoWay
             };
             this.SetBinding(BackgroundColorProperty, backgroundcolor);
