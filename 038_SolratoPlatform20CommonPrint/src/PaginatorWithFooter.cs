@@ -63,9 +63,9 @@ namespace Solrato.Platform20.Common.Print
                     {
                         return 0;
                     }
-                    // Both ends are inclusive: 3 to 5 gives 5 - 3 + 1 = 3 pages. PageTo is not
+                    // Both ends are inclusive: 3 to 5 gives 5 - 3 + 1 = 3 pages. PageTo is
                     // clamped to the wrapped page count.
-                    return _pageRange.Value.PageTo - _pageRange.Value.PageFrom + 1;
+                    return Math.Min(_pageRange.Value.PageTo, _paginator.PageCount) - _pageRange.Value.PageFrom + 1;
                 }
             }
         }
