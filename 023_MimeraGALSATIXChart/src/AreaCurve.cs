@@ -91,6 +91,7 @@ namespace Mimera.GALSATIX.Chart
                 curveStyles.PropertyChanged -= CurveVisualPropertyChanged;
                 curveStyles = value;
                 curveStyles.PropertyChanged += CurveVisualPropertyChanged;
+                CurveVisualPropertyChanged(this, EventArgs.Empty);
             }
         }
         /// <summary>
@@ -110,6 +111,7 @@ namespace Mimera.GALSATIX.Chart
                 markerStyles.PropertyChanged -= CurveVisualPropertyChanged;
                 markerStyles = value;
                 markerStyles.PropertyChanged += CurveVisualPropertyChanged;
+                CurveVisualPropertyChanged(this, EventArgs.Empty);
             }
         }
         /// <summary>
@@ -129,6 +131,7 @@ namespace Mimera.GALSATIX.Chart
                 labelStyles.PropertyChanged -= CurveVisualPropertyChanged;
                 labelStyles = value;
                 labelStyles.PropertyChanged += CurveVisualPropertyChanged;
+                CurveVisualPropertyChanged(this, EventArgs.Empty);
             }
         }
 

@@ -58,6 +58,7 @@ namespace Mimera.GALSATIX.Chart
                 if (curveStyles != null)
                 {
                     curveStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }
@@ -88,6 +89,7 @@ namespace Mimera.GALSATIX.Chart
                 if (markerStyles != null)
                 {
                     markerStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }
@@ -115,6 +117,7 @@ namespace Mimera.GALSATIX.Chart
                 if (labelStyles != null)
                 {
                     labelStyles.PropertyChanged += CurveVisualPropertyChanged;
+                    CurveVisualPropertyChanged(this, EventArgs.Empty);
                 }
             }
         }

@@ -100,6 +100,7 @@ namespace Mimera.GALSATIX.Chart
                 curveStyles.PropertyChanged -= CurveVisualPropertyChanged;
                 curveStyles = value;
                 curveStyles.PropertyChanged += CurveVisualPropertyChanged;
+                CurveVisualPropertyChanged(this, EventArgs.Empty);
             }
         }
 
@@ -143,6 +144,7 @@ namespace Mimera.GALSATIX.Chart
                 markerStyles.PropertyChanged -= CurveVisualPropertyChanged;
                 markerStyles = value;
                 markerStyles.PropertyChanged += CurveVisualPropertyChanged;
+                CurveVisualPropertyChanged(this, EventArgs.Empty);
             }
         }
 
@@ -172,6 +174,7 @@ namespace Mimera.GALSATIX.Chart
                 labelStyles.PropertyChanged -= CurveVisualPropertyChanged;
                 labelStyles = value;
                 labelStyles.PropertyChanged += CurveVisualPropertyChanged;
+                CurveVisualPropertyChanged(this, EventArgs.Empty);
             }
         }
 

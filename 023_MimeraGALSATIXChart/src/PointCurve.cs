@@ -105,6 +105,7 @@ namespace Mimera.GALSATIX.Chart
                 // Replacing the set subscribes the new one, while the old one keeps its
                 // subscription.
                 markerStyles.PropertyChanged += CurveVisualPropertyChanged;
+                CurveVisualPropertyChanged(this, EventArgs.Empty);
             }
         }
 
@@ -137,6 +138,7 @@ namespace Mimera.GALSATIX.Chart
                 // Same as MarkerStyles: the replaced set keeps its handler and can still trigger
                 // redraws.
                 labelStyles.PropertyChanged += CurveVisualPropertyChanged;
+                CurveVisualPropertyChanged(this, EventArgs.Empty);
             }
         }
 
