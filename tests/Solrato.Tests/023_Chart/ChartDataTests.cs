@@ -43,5 +43,26 @@ namespace Solrato.Tests.Chart
             Assert.True(writer.Wait(5000));
             Assert.Equal(2, points.Count);
         }
+
+        [Fact]
+        public void AxisDictionary_KeysAndValuesCanBeReadWhileEntriesAreAdded()
+        {
+            var axes = new ThreadSafeDictionary<string, int> { { "Time", 1 }, { "Response", 2 } };
+
+            using (var keys = axes.Keys.GetEnumerator())
+            using (var values = axes.Values.GetEnumerator())
+            {
+                Assert.True(keys.MoveNext());
+                Assert.True(values.MoveNext());
+                axes.Add("Concentration", 3);
+
+                Assert.True(keys.MoveNext());
+                Assert.True(values.MoveNext());
+                Assert.False(keys.MoveNext());
+                Assert.False(values.MoveNext());
+            }
+
+            Assert.Equal(3, axes.Keys.Count);
+        }
     }
 }
