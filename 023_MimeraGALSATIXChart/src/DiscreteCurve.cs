@@ -581,11 +581,11 @@ namespace Mimera.GALSATIX.Chart
             lock (CurvePoints)
             {
                 ptSegments = GetLineSegments(CurvePoints);
-            }
 
-            foreach (List<Point> lstPointOnEachSeg in ptSegments)
-            {
-                ConvertToReduceDpiPoints(lstPointOnEachSeg);
+                foreach (List<Point> lstPointOnEachSeg in ptSegments)
+                {
+                    ConvertToReduceDpiPoints(lstPointOnEachSeg);
+                }
             }
         }
 
@@ -886,18 +886,19 @@ namespace Mimera.GALSATIX.Chart
             bool isAddedAtleastOneValue = false;
             if (pointLableDict.Count == 0)
             {
-                // The first batch is taken by reference rather than copied, so later changes the
-                // caller makes to dataPoints also reach the curve's labels.
-                pointLableDict = dataPoints;
+                // The first batch is copied with keys shifted by the offsets, as the stored
+                // points are.
+                pointLableDict = dataPoints.ToDictionary(item => new Point(item.Key.X + XOffSet, item.Key.Y + YOffSet), item => item.Value);
                 isAddedAtleastOneValue = true;
             }
             else
             {
                 foreach (var item in dataPoints)
                 {
-                    if (!pointLableDict.ContainsKey(item.Key))
+                    Point key = new Point(item.Key.X + XOffSet, item.Key.Y + YOffSet);
+                    if (!pointLableDict.ContainsKey(key))
                     {
-                        pointLableDict.Add(item.Key, item.Value);
+                        pointLableDict.Add(key, item.Value);
                         isAddedAtleastOneValue = true;
                     }
                 }
@@ -906,11 +907,10 @@ namespace Mimera.GALSATIX.Chart
             if (isAddedAtleastOneValue)
             {
                 // CurvePoints is cleared and rebuilt from every key, so the list always follows
-                // the dictionary's enumeration order. AddPoint(IList) also adds XOffSet and
-                // YOffSet to each key, so when an offset is non-zero the shifted keys are added to
-                // pointLableDict as extra entries.
+                // the dictionary's enumeration order. The keys already hold the offsets, which
+                // AddPoint(IList) adds again, so they are taken off first.
                 CurvePoints.Clear();
-                AddPoint(pointLableDict.Keys.ToList());
+                AddPoint(pointLableDict.Keys.Select(storedPoint => new Point(storedPoint.X - XOffSet, storedPoint.Y - YOffSet)).ToList());
                 return true;
             }
 
@@ -1041,9 +1041,8 @@ namespace Mimera.GALSATIX.Chart
                 {
                     Point point = new Point(CurvePoints[pointIndex].X + changedValue, CurvePoints[pointIndex].Y);
                     CurvePoints[pointIndex] = point;
-                    if (pointIndex < tmpListLabelText.Count)
+                    if (pointIndex < tmpListLabelText.Count && !tmpDict.ContainsKey(point))
                     {
-                        // Dictionary.Add throws if two shifted points become equal.
                         tmpDict.Add(point, tmpListLabelText[pointIndex]);
                     }
                 }
@@ -1079,7 +1078,7 @@ namespace Mimera.GALSATIX.Chart
                 {
                     Point point = new Point(CurvePoints[pointIndex].X, CurvePoints[pointIndex].Y + changedValue);
                     CurvePoints[pointIndex] = point;
-                    if (pointIndex < tmpListLabelText.Count)
+                    if (pointIndex < tmpListLabelText.Count && !tmpDict.ContainsKey(point))
                     {
                         tmpDict.Add(point, tmpListLabelText[pointIndex]);
                     }
