@@ -291,6 +291,14 @@ namespace Mimera.GALSATIX.Chart
                     lastLabelVisual = LabelGeometry.GetGeometryVisual(localStyle.Label, segmentedpoints, GetStringForSegmentedList(lineSegments));
                     Children.Add(lastLabelVisual);
                 }
+
+                // The visuals of a batch of 1000 or more are not replaced by the next batch.
+                if (newlyAddedPoints.Count >= 1000)
+                {
+                    lastLineDrawingVisual = null;
+                    lastMarkerVisual = null;
+                    lastLabelVisual = null;
+                }
             }
             // Each incremental pass adds visuals. Once 200 children build up, or a redraw is
             // waiting, a full redraw rebuilds them as one set.

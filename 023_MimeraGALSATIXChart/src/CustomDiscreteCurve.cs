@@ -25,6 +25,7 @@ namespace Mimera.GALSATIX.Chart
         #region privateVariable
         private DrawingVisual lastLabelVisual;
         private DrawingVisual lastMarkerVisual;
+        private int lastNewlyAddedCount;
         private InternalStyle localStyle;
         const int LABELINTERNALMARGIN = 10;
         private LineStyles curveStyles;
@@ -992,7 +993,7 @@ namespace Mimera.GALSATIX.Chart
 
             if (localStyle.MarkerStyle.Visibility && localStyle.MarkerStyle.Style != MarkerStyle.None)
             {
-                if (pointsAdded.Count < 1000)
+                if (pointsAdded.Count < 1000 && lastNewlyAddedCount == 1)
                 {
                     if (Children.Contains(lastMarkerVisual))
                     {
@@ -1007,7 +1008,7 @@ namespace Mimera.GALSATIX.Chart
 
             if (localStyle.Label.Visibility)
             {
-                if (pointsAdded.Count < 1000)
+                if (pointsAdded.Count < 1000 && lastNewlyAddedCount == 1)
                 {
                     if (Children.Contains(lastLabelVisual))
                     {
@@ -1018,6 +1019,7 @@ namespace Mimera.GALSATIX.Chart
                 lastLabelVisual = LabelGeometry.GetGeometryVisual(localStyle.Label, dpiLstLineSegments, labelsString);
                 Children.Add(lastLabelVisual);
             }
+            lastNewlyAddedCount = pointsAdded.Count;
             if (RedrawPending || VisualChildrenCount >= 1000)
             {
                 Redraw();

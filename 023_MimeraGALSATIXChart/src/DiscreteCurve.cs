@@ -20,6 +20,7 @@ namespace Mimera.GALSATIX.Chart
     {
         private DrawingVisual lastLabelVisual;
         private DrawingVisual lastMarkerVisual;
+        private int lastNewlyAddedCount;
 
         /// <summary>
         /// Internal style object that governs the curve appearance  
@@ -1232,8 +1233,9 @@ namespace Mimera.GALSATIX.Chart
             if (localStyle.MarkerStyle.Visibility && localStyle.MarkerStyle.Style != MarkerStyle.None)
             {
                 // For small batches the previous marker and label visuals are swapped out instead
-                // of stacked. Batches of 1000 or more keep them.
-                if ((pointsToBeAdded.Count < 1000) && (Children.Contains(lastMarkerVisual)))
+                // of stacked, when this batch redraws all their points, that is when they held one
+                // point. Batches of 1000 or more keep them.
+                if ((pointsToBeAdded.Count < 1000) && lastNewlyAddedCount == 1 && (Children.Contains(lastMarkerVisual)))
                 {
                     Children.Remove(lastMarkerVisual);
                 }
@@ -1244,7 +1246,7 @@ namespace Mimera.GALSATIX.Chart
 
             if (localStyle.Label.Visibility)
             {
-                if ((pointsToBeAdded.Count < 1000) && (Children.Contains(lastLabelVisual)))
+                if ((pointsToBeAdded.Count < 1000) && lastNewlyAddedCount == 1 && (Children.Contains(lastLabelVisual)))
                 {
                     Children.Remove(lastLabelVisual);
                 }
@@ -1253,6 +1255,8 @@ namespace Mimera.GALSATIX.Chart
                 lastLabelVisual = LabelGeometry.GetGeometryVisual(localStyle.Label, dpiConvertedPoints, labels);
                 Children.Add(lastLabelVisual);
             }
+
+            lastNewlyAddedCount = pointsToBeAdded.Count;
 
             // Too many visual children, or a pending redraw, leads to a full redraw instead of
             // more incremental layers.

@@ -530,6 +530,14 @@ namespace Mimera.GALSATIX.Chart
                     this.lastLabelVisual = LabelGeometry.GetGeometryVisual(labelStyle, segmentedList, GetStringForSegmentedList(segmentpointslist));
                     this.Children.Add(this.lastLabelVisual);
                 }
+
+                // The visuals of a batch of 1000 or more are kept, not replaced by the next batch.
+                if (lst.Count >= 1000)
+                {
+                    this.lastLineDrawingVisual = null;
+                    this.lastMarkerVisual = null;
+                    this.lastLabelVisual = null;
+                }
             }
 
             // A full redraw collapses the incremental visuals into one arrange pass. It runs once

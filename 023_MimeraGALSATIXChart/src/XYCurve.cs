@@ -982,6 +982,14 @@ namespace Mimera.GALSATIX.Chart
 
                     Children.Add(lastLabelVisual);
                 }
+
+                // A frozen piece's visuals are not replaced by the next batch.
+                if (updatedPoints.Count >= 1000)
+                {
+                    lastLineDrawingVisual = null;
+                    lastMarkerVisual = null;
+                    lastLabelVisual = null;
+                }
             }
 
             // Once 200 visuals have accumulated, or a redraw is pending, a full redraw rebuilds
