@@ -693,6 +693,7 @@ namespace Mimera.GALSATIX.Chart
                 lstSegments = GetLineSegments(CurvePoints);
             }
             //Convert Dip points, in the case of lengthy curves, into dictionary.
+            pointsLibrary = new Dictionary<Point, Point>();
             foreach (List<Point> lstConverted in lstSegments.Select(points => ConvertToReduceDpiPoints(points).Keys.ToList()))
             {
                 DpiConvertedSegments.Add(lstConverted);
@@ -779,9 +780,9 @@ namespace Mimera.GALSATIX.Chart
                     dataPointElement.IsHighlightingEnabled = IsHighlightingEnabled;
                 }
                 dataPointElement.ArrangePass();
-                // The handler is attached each time a point is arranged. Elements that are
-                // arranged again get one more subscription, so OnPointStatusChanged can fire more
-                // than once for a single status change.
+                // Any earlier subscription is removed first, so an element arranged again keeps a
+                // single handler.
+                dataPointElement.PointStatusChanged -= OnPointStatusChanged;
                 dataPointElement.PointStatusChanged += OnPointStatusChanged;
                 visualCollection.Add(dataPointElement);
             }
@@ -1335,7 +1336,7 @@ namespace Mimera.GALSATIX.Chart
                     listPoints => listPoints, (listPoints, pt) => pt).ToList();
 
 
-                var curveVisualCollection = UpdateCurveVisualCollection(lstPointsToPlot);
+                var curveVisualCollection = UpdateCurveVisualCollection(lstPointsToPlot).Where(visual => !Children.Contains(visual));
                 foreach (DataPointElement visual in curveVisualCollection)
                 {
                     Children.Add(visual);
@@ -1380,9 +1381,9 @@ namespace Mimera.GALSATIX.Chart
 
 
         /// <summary>
-        /// Always replaces pointsLibrary with the map for this segment, so
-        /// UpdateCurveVisualCollection must run against the most recent conversion. Its keys are
-        /// the reduced points that get plotted, and its values are the curve points they came from.
+        /// Merges the map for this segment into pointsLibrary, so UpdateCurveVisualCollection finds
+        /// the points of every converted segment. Its keys are the reduced points that get plotted,
+        /// and its values are the curve points they came from.
         /// </summary>
         private Dictionary<Point, Point> ConvertToReduceDpiPoints(IList<Point> segmentPoints)
         {
@@ -1390,8 +1391,15 @@ namespace Mimera.GALSATIX.Chart
             Dictionary<System.Windows.Point, System.Windows.Point> val =
                 DrawingHandler.ChartAxesController.ConvertToReducedDPIPointsDict(segmentPoints, CurveMinMax,
                                                                                  XAxisUnitName, YAxisUnitName, true);
-            pointsLibrary = val;
-            return pointsLibrary;
+            if (pointsLibrary == null)
+            {
+                pointsLibrary = new Dictionary<Point, Point>();
+            }
+            foreach (var pair in val)
+            {
+                pointsLibrary[pair.Key] = pair.Value;
+            }
+            return val;
         }
 
         private Boolean HideUnhidePoint(DataPointElement pointElement, Boolean isVisible)
