@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using Solrato.Platform20.Common.Versioning;
 using Solrato.Platform20.Control.Configuration;
 using Solrato.Platform20.Control.InstrumentManagement;
@@ -18,9 +21,26 @@ namespace Solrato.Tests.InstrumentManagement
         /// allowed types; another type fails verification with an initialization error naming both.
         /// No event handler is attached: the instrument raises its events through
         /// Dispatcher.BeginInvoke, which Mono does not implement.
+        /// It runs on its own thread: the instrument queues its state changes on the dispatcher of
+        /// the thread that created it, and a later test pumping the same thread's dispatcher would
+        /// run them.
         /// </summary>
         [Fact]
         public void ConnectingToAnInstrumentOfAnotherTypeReportsTheWrongTypeError()
+        {
+            Exception failure = null;
+            var thread = new Thread(() =>
+            {
+                try { ConnectToAnInstrumentOfAnotherType(); }
+                catch (Exception e) { failure = e; }
+            });
+            thread.Start();
+            thread.Join();
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
+        private static void ConnectToAnInstrumentOfAnotherType()
         {
             var output = Path.GetDirectoryName(typeof(ConnectionErrorTests).Assembly.Location);
             using (var firmware = new FirmwareProcess("Echo InstrumentType=Solrato9Z"))
