@@ -83,6 +83,7 @@ namespace Solrato.Platform20.Common.Selection
         /// </summary>
         public void SetSelection(IEnumerable<T> items)
         {
+            items = items.ToList();
             var selectionCount = Selection.Count;
             Selection.Clear();
             // When items is not empty, AddToSelection raises the event, so no second raise is
