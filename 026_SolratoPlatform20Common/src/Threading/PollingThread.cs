@@ -159,9 +159,12 @@ namespace Solrato.Platform20.Common.Threading
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed", MessageId = "<RunningEvent>k__BackingField", Justification = "The code checker can't handle auto properties.")]
         public void Dispose()
         {
-            // Cancels before disposing. The thread is not joined, so it may still be running
-            // briefly after Dispose.
+            // Cancels before disposing, and waits for the thread to finish unless called from it.
             StopPolling();
+            if (Thread != System.Threading.Thread.CurrentThread)
+            {
+                Thread.Join();
+            }
             _stopTokenSource.Dispose();
             RunningEvent.Dispose();
         }
