@@ -504,12 +504,15 @@ namespace Solrato.Platform20.Common.Export
                 // defines the spacing.
                 var xValue = curve.XDeltaValues.First();
 
-                // The offset double is written only when present, so readers see a record one
-                // double shorter without it.
+                // The offset double is always written, as 0 when no offset is present.
                 if (xValue.Offset != null)
                 {
                     // write xOffset
                     writer.Write((double)xValue.Offset.Value);
+                }
+                else
+                {
+                    writer.Write(0d);
                 }
 
                 // write xDelta
@@ -628,9 +631,8 @@ namespace Solrato.Platform20.Common.Export
                 }
             }
 
-            // The check reads "Ch" but the added key is "Channel", so curve metadata named "Ch"
-            // does not stop Channel from being added.
-            if (!keywordDict.ContainsKey("Ch"))
+            // Curve metadata named "Channel" stops the default Channel from being added.
+            if (!keywordDict.ContainsKey("Channel"))
             {
                 if (curve.Spot != null)
                 {
