@@ -556,14 +556,14 @@ namespace Solrato.Platform20.Common.Expressions
         {
             // Conversion.Int floors toward negative infinity, so 0.05 gets order -2 and 500 gets
             // order 2. Zero is special-cased because Log10(0) is negative infinity.
-            double order1 = value1 == 0 ? 0 : Conversion.Int(Math.Log10(Math.Abs(value1)));
-            double order2 = value2 == 0 ? 0 : Conversion.Int(Math.Log10(Math.Abs(value2)));
+            double largest = Math.Max(Math.Abs(value1), Math.Abs(value2));
+            double order = largest == 0 ? 0 : Conversion.Int(Math.Log10(largest));
 
-            // Values count as equal only when they share the same decimal order and differ by less
-            // than one unit in the last compared digit. With precision 10, 123.456 has order 2, so
-            // the tolerance is 10^(2-10+1) = 1e-7. Values that straddle a power of ten, such as
-            // 9.9999999999 and 10, have different orders and are never treated as equal.
-            if (Math.Abs(order1 - order2) < 1e-10 && Math.Abs(value1 - value2) < Math.Pow(10, order1 - precision + 1))
+            // Values count as equal when they differ by less than one unit in the last compared
+            // digit of the larger magnitude. With precision 10, 123.456 has order 2, so the
+            // tolerance is 10^(2-10+1) = 1e-7. Values that straddle a power of ten, such as
+            // 9.99999999999 and 10, can therefore still be treated as equal.
+            if (Math.Abs(value1 - value2) < Math.Pow(10, order - precision + 1))
             {
                 return 0;
             }
