@@ -168,9 +168,8 @@ namespace Solrato.Platform20.Common.Expressions
                 {
                     leadingText = _expressionText.Substring(0, _offendingExpressionCharIndex);
                 }
-                // The index must be less than the expression length. An index at or past the end
-                // makes Substring throw ArgumentOutOfRangeException.
-                marked = _expressionText.Substring(_offendingExpressionCharIndex, 1);
+                // An index at the end of the expression marks an empty "{}" after the whole text.
+                marked = _offendingExpressionCharIndex < _expressionText.Length ? _expressionText.Substring(_offendingExpressionCharIndex, 1) : "";
                 // When the last character is marked there is nothing after it. For "1+x" with
                 // index 2 the result is "1+{x}".
                 if (_offendingExpressionCharIndex >= _expressionText.Length - 1)
