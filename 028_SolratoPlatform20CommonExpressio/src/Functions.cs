@@ -113,7 +113,7 @@ namespace Solrato.Platform20.Common.Expressions
                 if (Convert.ToInt64(l_Number) < 0)
                 {
                     // Negative numbers: hex results is 16 digits (64-bits) starting with one or more Fs.  Trim off the Fs; pad up from the length of the remainder.
-                    int lengthToTrim = result.LastIndexOf('F');
+                    int lengthToTrim = result.Length - result.TrimStart('F').Length - 1;
                     // An index at the last character means every digit is F, as for -1, so nothing
                     // is kept and the F padding rebuilds the value.
                     if (lengthToTrim >= result.Length - 1)
@@ -122,7 +122,7 @@ namespace Solrato.Platform20.Common.Expressions
                     }
                     else if (lengthToTrim >= 0)
                     {
-                        // Keeps only what follows the last F; "FFFFFFFFFFFFFF00" leaves "00", and
+                        // Keeps only what follows the leading Fs; "FFFFFFFFFFFFFF00" leaves "00", and
                         // a width of 4 then gives "FF00".
                         result = result.Substring(lengthToTrim + 1);
                     }
