@@ -67,12 +67,13 @@ namespace Solrato.Platform20.Common.Expressions
             }
 
             // The "E" format gives, for example, 1.23E+005. The mantissa and sign are kept, and
-            // the padded exponent digits are replaced by the exponent computed above, which gives
+            // the padded exponent digits are replaced by the same exponent without padding, which gives
             // 1.23E+5.
             formatString = string.Format(CultureInfo.InvariantCulture, "E{0}", numberOfSignificantDigits-1);
             string resultString= number.ToString(formatString, numberFormatInfo);
             int foundExponent = resultString.IndexOf('E');
             string underlyingNumber = resultString.Substring(0, foundExponent+2);
+            actualExponent = int.Parse(resultString.Substring(foundExponent + 2), CultureInfo.InvariantCulture);
             if (actualExponent<0) actualExponent= -actualExponent;
             return underlyingNumber + actualExponent.ToString(numberFormatInfo);
         }
