@@ -38,6 +38,10 @@ namespace Solrato.Platform20.Common.Expressions
 			{
 				textToBeCleaned = textToBeCleaned.Replace('”', '"');
 			}
+			if (textToBeCleaned.IndexOf('“') != -1)
+			{
+				textToBeCleaned = textToBeCleaned.Replace('“', '"');
+			}
 			if (textToBeCleaned.IndexOf('–') != -1)
 			{
 				textToBeCleaned = textToBeCleaned.Replace('–', '-');
