@@ -121,16 +121,15 @@ namespace Solrato.Platform20.Common.GxP.ViewModels.ArtifactSignatures.Preference
             _signaturesPreferencesModel.RefreshContext();
             _allSignaturesConfigurations = _signaturesPreferencesModel.AllSignaturesConfigurationsModel;
 
-            // The same list instance is refilled in place, so bindings that hold the list keep it,
-            // but no change notification is raised for the new items.
-            SignatureViewModels.Clear();
-            SignatureViewModels.AddRange(new SignaturePreferencesViewModel[]
+            // A new list instance is assigned and announced, so bindings pick up the new items.
+            SignatureViewModels = new List<SignaturePreferencesViewModel>
             {
                 new SignaturePreferencesViewModel(_allSignaturesConfigurations.ProcedureSignaturesConfigModel,
                     _signaturesPreferencesModel, this),
                 new SignaturePreferencesViewModel(_allSignaturesConfigurations.EvaluationSignaturesConfigModel,
                     _signaturesPreferencesModel, this),
-            });
+            };
+            RaisePropertyChanged(() => SignatureViewModels);
             SignatureViewModels[0].IsSelected = true;
         }
 
