@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Common.GxP.ViewModels.ArtifactSignatures.Signing
 
         /// <summary>
         /// Async void so UI events can start it without awaiting; the progress dialog closes in
-        /// finally even if loading throws, but the exception itself is not caught here.
+        /// finally even if loading throws, and a loading error is reported to the user.
         /// </summary>
         private async void Update()
         {
@@ -59,6 +59,10 @@ namespace Solrato.Platform20.Common.GxP.ViewModels.ArtifactSignatures.Signing
                     UpdateActiveArtifactForCurrentUser();
                     UpdateActiveArtifactForOtherUsers();
                 });
+            }
+            catch (Exception ex)
+            {
+                _dialogService.ShowMessageBoxError($"Updating pending signatures failed: {ex.Message}");
             }
             finally
             {
