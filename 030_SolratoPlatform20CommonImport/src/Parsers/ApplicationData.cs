@@ -63,10 +63,10 @@ namespace Solrato.Platform20.Common.Import.Parsers
         private InjectionValues GetMixFractions(Cycle cycle) => GetValues(cycle, "[^0-9_]+_mixWi_fraction$");
         private InjectionValues GetSampleAContactTimes(Cycle cycle) => GetValues(cycle, "[^0-9_]+_SampA_pre_contact_time$");
         /// <summary>
-        /// The Buffer alternative matches any data item id containing "Buffer", with no command
-        /// name prefix required.
+        /// The Buffer alternative matches a data item id containing "Buffer" directly after the
+        /// command name.
         /// </summary>
-        private InjectionValues GetSampleANames(Cycle cycle) => GetValues(cycle, "([^0-9_]+_SampA_name$)|(Buffer)");
+        private InjectionValues GetSampleANames(Cycle cycle) => GetValues(cycle, "(([^0-9_]+_SampA_name$)|(Buffer))");
         private InjectionValues GetSampleAPositions(Cycle cycle) => GetValues(cycle, "[^0-9_]+_SampA_pos$");
 
         private string[] GetAbaInjectionNames(Cycle cycle) => GetInjectionNames(cycle, "BufferInjection");
