@@ -87,16 +87,15 @@ namespace Solrato.Platform20.Common.Import.Processor
 
             foreach (var injectDatas in injectionsWithSameSolutionGroups)
             {
-                // A solution used with more than one control type across the run gets no control
-                // type at all.
-                var controlTypes = injectDatas.Select(i => i.ControlType).Distinct().ToList();
+                // A solution used with more than one control type other than "None" across the run
+                // gets no control type at all.
+                var controlTypes = injectDatas.Select(i => i.ControlType).Where(ct => ct != ControlType.None).Distinct().ToList();
 
-                if (controlTypes.Count != 1)
+                var controlType = controlTypes.Count == 1 ? controlTypes[0] : ControlType.None;
+
+                foreach (var injectData in injectDatas)
                 {
-                    foreach (var injectData in injectDatas)
-                    {
-                        injectData.ControlType = ControlType.None;
-                    }
+                    injectData.ControlType = controlType;
                 }
             }
         }
