@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Common.Import.Reader
             // nothing rather than hitting a null container.
             return string.IsNullOrEmpty(methodRunFileText)
                 ? new XElement("Empty")
-                : ParseXElement(methodRunFileText);
+                : ParseXElement(methodRunFileText) ?? new XElement("Empty");
         }
 
         private static XElement GetRunSettingsElement(string applicationTemplateText)
@@ -103,7 +103,7 @@ namespace Solrato.Platform20.Common.Import.Reader
                 ?.Attribute("value")?.Value;
             return string.IsNullOrEmpty(runSettingsText)
                 ? new XElement("Empty")
-                : ParseXElement(runSettingsText);
+                : ParseXElement(runSettingsText) ?? new XElement("Empty");
         }
 
         private static ApplicationMethod GetApplicationMethod(IBlrFileStorage blrFileStorage,
