@@ -116,7 +116,7 @@ namespace Solrato.Platform20.Common.Import.Reader
             {
                 if (string.Equals(parameterNames[i], dataId, StringComparison.Ordinal))
                 {
-                    return parameterValues[i]?.Trim();
+                    return i < parameterValues.Length ? parameterValues[i]?.Trim() : null;
                 }
             }
 
