@@ -226,6 +226,11 @@ namespace Solrato.Platform20.Common.Import.Reader
 		/// </summary>
 		private static void AssignTimeCorrections(Curve curve, IEnumerable<TimeCorrectionEvent> timeCorrectionEvents)
 		{
+			if (curve.Spot == null)
+			{
+				return;
+			}
+
 			foreach (var timeCorrectionEvent in timeCorrectionEvents)
 			{
 				if (!timeCorrectionEvent.FlowCells.Contains(curve.Spot.FlowCell))
