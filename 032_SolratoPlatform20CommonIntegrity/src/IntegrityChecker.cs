@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Common.Integrity
                         })
                         .Where(filename =>
                         {
-                            return !filename.EndsWith(".dll") ||
+                            return !filename.EndsWith(".dll") &&
                                    !filename.EndsWith(".exe");
                         })
                         .OrderBy(filename =>
