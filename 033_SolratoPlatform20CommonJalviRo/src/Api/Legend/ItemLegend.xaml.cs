@@ -10,8 +10,8 @@ namespace Solrato.Platform20.Common.JalviRo.Api.Legend
     public partial class ItemLegend : UserControl
     {
         /// <summary>
-        /// The default list instance is shared by every ItemLegend that never sets LegendItems, so
-        /// mutating it affects all of them.
+        /// Each ItemLegend is given its own list in its constructor, so items added to one
+        /// legend do not appear in another.
         /// </summary>
         public static readonly DependencyProperty LegendItemsProperty = DependencyProperty.Register("LegendItems", typeof(IList<ILegendItem>), typeof(ItemLegend), new PropertyMetadata(new List<ILegendItem>()));
 
@@ -77,6 +77,7 @@ namespace Solrato.Platform20.Common.JalviRo.Api.Legend
 
         public ItemLegend()
         {
+            SetCurrentValue(LegendItemsProperty, new List<ILegendItem>());
             InitializeComponent();
         }
     }
