@@ -334,10 +334,11 @@ namespace Solrato.Platform20.Common.JalviRo.Component.AxisViews
 
         protected override Size MeasureOverride(Size availableSize)
         {
-            // Until ArrangeOverride has stored the current chart area size, the view reports zero
-            // size. The arrange that stores it calls InvalidateMeasure when the size moved by more
-            // than 5, so the real size follows on the next pass.
-            if (_latestChartAreaSizes.LastSize != ChartArea.RenderSize)
+            // Without a chart area, or until ArrangeOverride has stored a chart area size within 5
+            // of the current one, the view reports zero size. The arrange that stores it calls
+            // InvalidateMeasure when the size moved by more than 5, so the real size follows on the
+            // next pass.
+            if (ChartArea == null || _latestChartAreaSizes.HasDifferenceAgainstAll(ChartArea.RenderSize, MeassureFixpointPrecision))
             {
                 return new Size(0, 0);
             }
