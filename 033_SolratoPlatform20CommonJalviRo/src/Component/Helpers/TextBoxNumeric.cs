@@ -157,8 +157,20 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Helpers
 
             // The paste is judged as if it were appended to the end of the existing text, whatever
             // the caret position or selection. The Float style accepts a leading sign, a decimal
-            // point, an exponent and surrounding white space.
-            if (!double.TryParse(Text + pastedText, System.Globalization.NumberStyles.Float,
+            // point, an exponent and surrounding white space; the sign, the decimal point and the
+            // exponent are dropped when the allowance properties do not permit them.
+            var styles = System.Globalization.NumberStyles.Float;
+            if (!IsNegativeNumbersAllowed)
+            {
+                styles &= ~System.Globalization.NumberStyles.AllowLeadingSign;
+            }
+
+            if (!IsDecimalAllowed)
+            {
+                styles &= ~(System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent);
+            }
+
+            if (!double.TryParse(Text + pastedText, styles,
                 System.Globalization.CultureInfo.CurrentCulture, out var result))
             {
                 args.CancelCommand();
