@@ -135,6 +135,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers {
 				// Lines outside the current axis range are not drawn, which avoids mapping them to
 				// screen coordinates beyond the layer.
 				if (line.Horizontal && !YAxis.Contains(line.Position) || !line.Horizontal && !XAxis.Contains(line.Position)) {
+					line.Geometry = null;
 					line.Updated();
 					return;
 				}
