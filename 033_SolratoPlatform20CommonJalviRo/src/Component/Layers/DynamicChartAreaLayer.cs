@@ -228,7 +228,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 		{
 			// Reverse order asks the topmost layer (the last added) first, and the first non-null
 			// tooltip wins.
-			foreach (IDynamicChartLayer layer in Enumerable.Reverse(DynamicLayers))
+			foreach (IDynamicChartLayer layer in Enumerable.Reverse(LayerDisplayOrder))
 			{
 				string tooltip = layer.Tooltip(position);
 				if (tooltip != null)
@@ -244,7 +244,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 		/// </summary>
 		public override void OnAreaSelect(Rect selectedArea)
 		{
-			foreach (IDynamicChartLayer layer in Enumerable.Reverse(DynamicLayers))
+			foreach (IDynamicChartLayer layer in Enumerable.Reverse(LayerDisplayOrder))
 			{
 				layer.AreaSelected(selectedArea);
 			}
@@ -252,7 +252,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 
 		public override void OnClicked(Point position, System.Windows.Input.MouseButton changedButton)
 		{
-			foreach (IDynamicChartLayer layer in Enumerable.Reverse(DynamicLayers))
+			foreach (IDynamicChartLayer layer in Enumerable.Reverse(LayerDisplayOrder))
 			{
 				layer.Clicked(position, changedButton);
 			}
@@ -307,8 +307,8 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 		}
 
 		/// <summary>
-		/// All old layers are removed and disposed before any new one is added, so a layer present
-		/// in both lists ends up disposed and then re-initialised.
+		/// Old layers missing from the new list are removed and disposed before any new one is
+		/// added; a layer present in both lists is kept as it is.
 		/// </summary>
 		private static void UpdateLayers(DependencyObject obj, DependencyPropertyChangedEventArgs args)
 		{
@@ -317,6 +317,10 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 			{
 				foreach (var oldLayer in oldLayers)
 				{
+					if (args.NewValue is List<IDynamicChartLayer> keptLayers && keptLayers.Contains(oldLayer))
+					{
+						continue;
+					}
 					chart.RemoveLayer(oldLayer);
 				}
 			}
@@ -324,6 +328,10 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 			{
 				foreach (var newLayer in newLayers)
 				{
+					if (chart.HasLayer(newLayer) && args.OldValue is List<IDynamicChartLayer> previousLayers && previousLayers.Contains(newLayer))
+					{
+						continue;
+					}
 					chart.AddLayer(newLayer);
 				}
 			}
@@ -342,13 +350,17 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 		{
 			if (!disposedValue)
 			{
-				// Disposal only clears the bookkeeping; the child visuals stay in LayerVisuals.
+				// Disposal clears the bookkeeping and, when disposing, the child visuals in LayerVisuals.
 				foreach (var contents in Layers.Keys)
 				{
 					contents.Dispose();
 				}
 				Layers.Clear();
 				LayerDisplayOrder.Clear();
+				if (disposing)
+				{
+					LayerVisuals.Clear();
+				}
 
 				disposedValue = true;
 			}
