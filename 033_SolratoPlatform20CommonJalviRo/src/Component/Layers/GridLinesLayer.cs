@@ -40,8 +40,8 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 
         public Axis RightAxis
         {
-            get { return (Axis)GetValue(TwoAxisChartLayer.YAxisProperty); }
-            set { SetValue(TwoAxisChartLayer.YAxisProperty, value); }
+            get { return (Axis)GetValue(RightAxisProperty); }
+            set { SetValue(RightAxisProperty, value); }
         }
 
         private static void OnRightAxisChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -76,7 +76,10 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
             RenderXAxisLines(lineDrawer, XAxis, width, height, pen);
             RenderYAxisLines(lineDrawer, YAxis, height, width, pen);
             // The right axis gets its own pass so that its ticks also produce horizontal lines.
-            RenderYAxisLines(lineDrawer, RightAxis, height, width, pen);
+            if (RightAxis != null)
+            {
+                RenderYAxisLines(lineDrawer, RightAxis, height, width, pen);
+            }
         }
 
         private void RenderXAxisLines(SnapToPixelLineDrawer context, Axis xAxis, double width, double height, Pen pen)
