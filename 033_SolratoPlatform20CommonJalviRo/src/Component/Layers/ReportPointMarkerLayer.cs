@@ -152,12 +152,12 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
             ReportPointMarkerLayer reportRegionLayer = (ReportPointMarkerLayer)obj;
             // Handlers are detached from the previous list before attaching to the new one, so
             // that a replaced list stops triggering redraws of this layer.
-            foreach (IChartReportPoint oldMarker in ((List<IChartReportPoint>)args.OldValue))
+            foreach (IChartReportPoint oldMarker in ((List<IChartReportPoint>)args.OldValue) ?? Enumerable.Empty<IChartReportPoint>())
             {
                 oldMarker.PropertyChanged -= reportRegionLayer.ReportPointDataChanged;
             }
 
-            foreach (IChartReportPoint newMarker in ((List<IChartReportPoint>)args.NewValue))
+            foreach (IChartReportPoint newMarker in ((List<IChartReportPoint>)args.NewValue) ?? Enumerable.Empty<IChartReportPoint>())
             {
                 newMarker.PropertyChanged += reportRegionLayer.ReportPointDataChanged;
             }
@@ -167,18 +167,10 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
 
         private void ReportPointDataChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            // Only the geometry of the changed marker is marked stale; labels and brackets built
-            // from the old label and X values are not rebuilt until the marker list itself is
-            // replaced.
-            FindVisual((IChartReportPoint)sender).Valid = false;
+            // All visuals are rebuilt from the current point values, so markers, labels and
+            // brackets follow the change.
+            CreateVisualChildren();
             InvalidateArrange();
-        }
-
-        private DrawingVisualReportPointMarker FindVisual(IChartReportPoint reportPointMarker)
-        {
-            return _visualChildren.Cast<Visual>()
-                .Select(drawingVisual => drawingVisual as DrawingVisualReportPointMarker)
-                .FirstOrDefault(dv => dv != null && dv.ReportPointMarker == reportPointMarker);
         }
 
         private static void OnCurveRangesChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
@@ -233,14 +225,14 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
                 IChartReportPoint[] reportPointMarkersWithSameLabel = rpGroupedByLabel.ToArray();
                 IChartReportPoint oldMarker = reportPointMarkersWithSameLabel.First();
                 IChartReportPoint lastMarker = reportPointMarkersWithSameLabel.First();
-                for (int i = 0; i < reportPointMarkersWithSameLabel.Count(); i++)
+                for (int i = 0; i < reportPointMarkersWithSameLabel.Count();)
                 {
                     // Markers whose start lies before the end of the group's first marker are
                     // merged into one run. The comparison always uses the first marker of the run,
                     // not the last one merged, so a chain such as 0-10, 8-20, 18-30 stops at the
-                    // third marker and yields two runs. Because the first marker satisfies its own
-                    // test, i always moves past it here when its width is positive.
-                    while (i < reportPointMarkersWithSameLabel.Length && reportPointMarkersWithSameLabel[i].StartPoint.X < oldMarker.EndPoint.X)
+                    // third marker and yields two runs. The first marker of the run is always
+                    // consumed here, so i always moves past it.
+                    while (i < reportPointMarkersWithSameLabel.Length && (reportPointMarkersWithSameLabel[i] == oldMarker || reportPointMarkersWithSameLabel[i].StartPoint.X < oldMarker.EndPoint.X))
                     {
                         // overlapping
                         lastMarker = reportPointMarkersWithSameLabel[i];
