@@ -13,32 +13,35 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
   internal class RulerArrowsLayer : TwoAxisChartLayer
   {
     /// <summary>
-    /// Registered with BoundaryLinesLayer as owner type, not this class.
+    /// Registered with this class as owner type.
     /// </summary>
     public static readonly DependencyProperty MouseOverThicknessProperty = DependencyProperty.Register(
-      "MouseOverThickness", typeof(double), typeof(BoundaryLinesLayer), new PropertyMetadata(1d));
+      "MouseOverThickness", typeof(double), typeof(RulerArrowsLayer), new PropertyMetadata(1d));
 
     public static readonly DependencyProperty MouseOverColorProperty = DependencyProperty.Register(
       "MouseOverColor", typeof(Brush), typeof(RulerArrowsLayer),
       new PropertyMetadata(new SolidColorBrush(Colors.Black)));
 
     /// <summary>
-    /// Visible and Position are registered with HairCrossLayer as owner type, so they are not keyed
-    /// to this class.
+    /// Visible and Position are registered with this class as owner type.
     /// </summary>
     public static readonly DependencyProperty VisibleProperty = DependencyProperty.Register(
-    "Visible", typeof(bool), typeof(HairCrossLayer), new PropertyMetadata(false, OnVisibleChanged));
+    "Visible", typeof(bool), typeof(RulerArrowsLayer), new PropertyMetadata(false, OnVisibleChanged));
 
     public static readonly DependencyProperty PositionProperty = DependencyProperty.Register(
-        "Position", typeof(Point), typeof(HairCrossLayer),
+        "Position", typeof(Point), typeof(RulerArrowsLayer),
         new FrameworkPropertyMetadata(new Point(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnPositionChanged)); 
     
     /// <summary>
-    /// Stays empty in the shown code, so VisualChildrenCount reports zero even while the arrows
-    /// visual is attached with AddVisualChild.
+    /// Holds the arrows visual while it is attached, so VisualChildrenCount follows it.
     /// </summary>
     private readonly VisualCollection _visualChildren;
     protected override int VisualChildrenCount { get { return _visualChildren.Count; } }
+
+    protected override Visual GetVisualChild(int index)
+    {
+      return _visualChildren[index];
+    }
 
 
     public double MouseOverThickness
@@ -91,11 +94,11 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
     {
       if (Visible)
       {
-        AddVisualChild(_referenceLineVisual);
+        _visualChildren.Add(_referenceLineVisual);
       }
       else
       {
-        RemoveVisualChild(_referenceLineVisual);
+        _visualChildren.Remove(_referenceLineVisual);
       }
       InvalidateArrange();
     }
