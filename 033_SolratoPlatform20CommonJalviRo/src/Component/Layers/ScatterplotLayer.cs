@@ -430,9 +430,9 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
             );
 
             var newSelection = SelectedPoints.ToList();
-            // Points that are already selected may be added a second time, because the area
-            // selection only adds and never removes.
-            newSelection.AddRange(Points.Where(p => p.Visible).Where(p => p.IsSelectable).Where(p => modelArea.Contains(p.Point)));
+            // Points that are already selected are skipped, because the area selection only adds
+            // and never removes.
+            newSelection.AddRange(Points.Where(p => p.Visible).Where(p => p.IsSelectable).Where(p => modelArea.Contains(p.Point)).Where(p => !SelectedPoints.Contains(p)));
 
             SelectedPoints = newSelection.ToList();
         }
