@@ -45,7 +45,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.SubViews
         {
             // Axis events may come from other threads, so the refresh is marshalled to this
             // behavior's dispatcher.
-            DispatcherHelper.InvokeInDispatcherThread(Dispatcher, () => { AssociatedObject.UpdateLayersAfterAxisChange(); });
+            DispatcherHelper.InvokeInDispatcherThread(Dispatcher, () => { AssociatedObject?.UpdateLayersAfterAxisChange(); });
         }
     }
 }
