@@ -368,7 +368,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.SubViews {
 
 		private void ZoomToFit(Predicate<Axis> axisFilter) {
 			foreach (var axis in ZoomableXAxes.Where(a => axisFilter(a))) {
-				ZoomAxisToFit(axis, ZoomToFitMarginsInPercent.Right, ZoomToFitMarginsInPercent.Left, true);
+				ZoomAxisToFit(axis, ZoomToFitMarginsInPercent.Left, ZoomToFitMarginsInPercent.Right, true);
 			}
 			foreach (var axis in ZoomableYAxes.Where(a => axisFilter(a))) {
 				ZoomAxisToFit(axis, ZoomToFitMarginsInPercent.Bottom, ZoomToFitMarginsInPercent.Top, false);
