@@ -730,9 +730,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
 
                 foreach (var cycleRow in duplicateList)
                 {
-                    // The inner index is read from the row being validated and the outer index
+                    // The outer index is read from the row being validated and the inner index
                     // from each duplicate. The values are compared ordinally with !=.
-                    if (cycleRowToValidate.Row[innerIndex].Value != cycleRow.Row[outerIndex].Value)
+                    if (cycleRowToValidate.Row[outerIndex].Value != cycleRow.Row[innerIndex].Value)
                     {
                         return new ValidationResult(true, "Pooling can only be applied if all variable values are identical. \n" + BuildErrorPositionInformation(cycleRowToValidate, positionIndex, plateIndex));
                     }
@@ -1161,9 +1161,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
 
         private static List<string> FindDuplicateValues(IEnumerable<TableDataCell> positions)
         {
-            // Only cells that are not included are counted here. Included cells never produce a
+            // Only included cells are counted here. Cells that are not included never produce a
             // duplicate.
-            var dups = positions.Where(p => !p.IsIncluded).Select(t => t.PlatePosition).GroupBy(g => g).Where(g => g.Count() > 1).ToList();
+            var dups = positions.Where(p => p.IsIncluded).Select(t => t.PlatePosition).GroupBy(g => g).Where(g => g.Count() > 1).ToList();
             if (dups.Count > 0 && dups[0].Key != null)
             {
                 return dups.Select(p => p.Key.ToString()).ToList();
