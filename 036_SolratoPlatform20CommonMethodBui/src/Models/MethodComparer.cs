@@ -28,11 +28,11 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         }
 
         /// <summary>
-        /// Uses reference hashing, so methods that compare equal can still hash differently.
+        /// Returns a constant, so methods that compare equal always hash the same.
         /// </summary>
         public int GetHashCode(Method obj)
         {
-            return obj.GetHashCode();
+            return 0;
         }
 
         /// <summary>
