@@ -71,7 +71,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Visitor.CommandConfigurat
                     // share of that 200.
                     usedVolume = command.IsMix ? BaseCommand.CalculateVolume(injectVolume, 100 - mixFraction, 100) + mixInjectConfig.InjectExtraVolume(command, positionRow) :
                         BaseCommand.CalculateVolume(contactTime, flowRate) + injectConfig.InjectExtraVolume(command, positionRow);
-                    usedVolume += (command.UsePredipPosition ? 0 : mixInjectConfig.PredipInjectExtraVolume(command, positionRow));
+                    usedVolume += (command.UsePredipPosition ? 0 : (command.IsMix ? mixInjectConfig : injectConfig).PredipInjectExtraVolume(command, positionRow));
                     break;
                 case PositionRowType.Inject:
                     // An inject row supplies the mixFraction percent share, using the second set
