@@ -6,7 +6,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration.Def
 	/// <summary>
 	/// Standard columns are keyed by a header string, while custom ones use a CustomVariable.
 	/// </summary>
-	public interface IPositionTableValueGenerator<in TCommand>
+	public interface IPositionTableValueGenerator<TCommand>
 	{
 		/// <summary>
 		/// Matches the CustomVariableGenerator delegate signature.
