@@ -43,14 +43,13 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration.Gen
                        new ValueGenerator<SingleCycleKineticsCommand>((args) =>
                                                          new DefinePositionTableValue(
                                                              args.Control.ControlType(args.Channel, args.Row.PositionRowType).ToString(), args.IsGxPLocked || !args.Command.IsSolutionVariable)));
-            // Unlike the other columns, this one is locked when the concentration is variable
-            // rather than when it is fixed.
+            // Like the other columns, this one is locked when the concentration is fixed.
             generator.AddGenerator("Conc",
                        new ValueGenerator<SingleCycleKineticsCommand>((args) =>
                                                          new DefinePositionTableValue(
                                                              args.Channel.IsChannelUsed
                                                                  ? (double?)args.Channel.Concentration
-                                                                 : (double?)null, args.IsGxPLocked || args.Command.IsConcentrationVariable)));
+                                                                 : (double?)null, args.IsGxPLocked || !args.Command.IsConcentrationVariable)));
             // Only sample rows get table entries; predip rows are left out.
             PositionTableGenerator =
                 new CommandPositionTableGenerator<SingleCycleKineticsCommand>(generator, (r) => r.PositionRowType == PositionRowType.Sample);
@@ -142,12 +141,11 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration.Gen
                                 .SolutionPosition));
                 }
 
-                // Takes the first row of the inject whatever its type, so with predip rows this
-                // may be the predip position.
+                // Takes the first sample row of the inject, skipping any predip row.
                 eMdlParametersValues.Add(
                     MethodMdlHandlerCommands.ParameterMultipleSamplePosition(injectNumber),
                     CommandMdlGenerator.MdlName(
-                        cycleData.PositionRows.First(x => x.InjectNumber == injectNumber).Channels[0]
+                        cycleData.GetFirstRowOfInjectAndType(injectNumber, PositionRowType.Sample).Channels[0]
                             .SolutionPosition));
             }
 
