@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration
 
         public object this[string header]
         {
-            get { return _values[header]; }
+            get { return _values[ReplaceId(header)]; }
         }
 
         public MdlParametersValues(string idReplacement)
