@@ -48,10 +48,10 @@ namespace Solrato.Platform20.Common.Positioning
             var grid = RackAtPosition[rackIndex + 1].Grid;
 
             var row = platePosition.Row;
-            // For a 24-column grid, spacing is 3 and column 5 gives offset 1, so columns 1, 4, …,
-            // 22 are returned. Grids with fewer than 8 columns give spacing 0 and repeat one well.
+            // For a 24-column grid, spacing is 3 and column 5 gives offset 2, so columns 2, 5, …,
+            // 23 are returned. Grids with fewer than 8 columns give spacing 0 and repeat one well.
             var spacing = grid.ColCount/8;
-            var offset = platePosition.Column%2;
+            var offset = spacing > 0 ? platePosition.Column%spacing : platePosition.Column%2;
 
             return MakeVialList(grid, row, spacing, offset);
         }
