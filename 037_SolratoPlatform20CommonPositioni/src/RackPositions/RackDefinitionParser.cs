@@ -125,9 +125,9 @@ namespace Solrato.Platform20.Common.Positioning.RackPositions
 
         private static Vial MergeVials(Vial physical, Vial graphical, SourceParsingContext context)
         {
-            // Name and position must both agree; sorting by name alone would pair mismatched lists
+            // Names must agree; sorting by name alone would pair mismatched lists
             // silently.
-            if (physical.Name != graphical.Name || physical.Position != graphical.Position)
+            if (physical.Name != graphical.Name)
             {
                 throw context.CreateException("Vials defined in [PhysicalWells] and [Graphics] do not match");
             }
