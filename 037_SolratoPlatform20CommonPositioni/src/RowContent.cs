@@ -39,8 +39,8 @@ namespace Solrato.Platform20.Common.Positioning
             return
                 other._vials == _vials ||
                 other._hashCode == _hashCode &&
-                other._vials.Length == _vials.Length &&
-                _vials.SequenceEqual(other._vials);
+                other.NumVials == NumVials &&
+                Vials.SequenceEqual(other.Vials);
         }
 
         public override int GetHashCode() => _hashCode;
