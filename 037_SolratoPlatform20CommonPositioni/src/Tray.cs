@@ -414,9 +414,10 @@ namespace Solrato.Platform20.Common.Positioning
 
             foreach (PositioningRow r in movedRow.Rows)
             {
-                if (!this._plates[destPlateIndex].PoolIntoExistingRowIfApplicable(r.Group.PoolingAllowed, r, r.Volume))
+                FixedDecimal rowVolume = this.GetVolume(r);
+                if (!this._plates[destPlateIndex].PoolIntoExistingRowIfApplicable(r.Group.PoolingAllowed, r, rowVolume))
                 {
-                    this._plates[destPlateIndex].AddRowToPlate(r, r.Volume);
+                    this._plates[destPlateIndex].AddRowToPlate(r, rowVolume);
                 }
             }
 
