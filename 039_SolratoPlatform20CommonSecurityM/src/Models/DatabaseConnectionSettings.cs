@@ -133,17 +133,17 @@ namespace Solrato.Platform20.Common.SecurityManagement.Models
             {
                 var key = match.Groups[1].Value.Trim();
                 var value = match.Groups[2].Value.Trim();
-                switch (key)
+                switch (key.ToUpperInvariant())
                 {
-                    case "Data Source":
-                    case "Server":
-                    case "Address":
-                    case "Addr":
-                    case "Network Address":
+                    case "DATA SOURCE":
+                    case "SERVER":
+                    case "ADDRESS":
+                    case "ADDR":
+                    case "NETWORK ADDRESS":
                         serverName = value;
                         break;
-                    case "Initial Catalog":
-                    case "Database":
+                    case "INITIAL CATALOG":
+                    case "DATABASE":
                         databaseName = value;
                         break;
                     default:
