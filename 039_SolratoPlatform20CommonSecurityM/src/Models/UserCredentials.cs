@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Common.SecurityManagement.Models
 
         public bool Equals(UserCredentials other)
         {
-            return UserName == other.UserName && EqualityComparer<SecureString>.Default.Equals(Password, other.Password);
+            return UserName == other.UserName && SecureStringEquality.AreEqual(Password, other.Password);
         }
 
         public override int GetHashCode()
@@ -47,9 +47,8 @@ namespace Solrato.Platform20.Common.SecurityManagement.Models
             unchecked
             {
                 var hashCode = 568732665;
-                hashCode = hashCode * -1521134295 + base.GetHashCode();
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(UserName);
-                hashCode = hashCode * -1521134295 + EqualityComparer<SecureString>.Default.GetHashCode(Password);
+                hashCode = hashCode * -1521134295 + (Password?.Length ?? 0);
                 return hashCode;
             }
         }
