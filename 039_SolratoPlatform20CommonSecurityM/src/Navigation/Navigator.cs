@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Common.SecurityManagement.Navigation
             }
 
             var startFileName = GetPathAndFilename(applicationType);
-            var workingDirectory = GetPath(applicationType);
+            var workingDirectory = string.IsNullOrEmpty(startFileName) ? GetPath(applicationType) : Path.GetDirectoryName(startFileName);
             var allArguments = databaseParameter + " " + arguments;
             // When the executable is not found, FileName is empty and Process.Start throws.
             Process.Start(new ProcessStartInfo { FileName = startFileName, Arguments = allArguments, WorkingDirectory = workingDirectory });
@@ -148,8 +148,6 @@ namespace Solrato.Platform20.Common.SecurityManagement.Navigation
                 FilenameToStart(location, "*Evaluation.exe");
             }
 
-            // Returns the configured installation folder even when the executable was found in the
-            // fallback folder.
             return location;
         }
 
