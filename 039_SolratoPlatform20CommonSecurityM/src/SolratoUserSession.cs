@@ -72,6 +72,7 @@ namespace Solrato.Platform20.Common.SecurityManagement
                     if (domainContext != null)
                     {
                         user = UserHandler.VerifyUser(domainContext, fullUsername.DomainAndUsername);
+                        if (user == null) { throw Exceptions.SecurityManagementDatabaseLogOnException.CreateAccessNotAllowedException(null); }
                     }
                     else
                     {
