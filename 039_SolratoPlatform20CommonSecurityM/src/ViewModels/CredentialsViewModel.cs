@@ -87,12 +87,9 @@ namespace Solrato.Platform20.Common.SecurityManagement.ViewModels
             set
             {
                 // Values are compared by content, so a new SecureString holding the same
-                // characters does not trigger the callback; both values are turned into plain
-                // strings for the comparison.
-                if (String.Equals(
-                    SecureStringTranslator.SecureStringToString(_password),
-                    SecureStringTranslator.SecureStringToString(value),
-                    StringComparison.Ordinal))
+                // characters does not trigger the callback; both values are compared in
+                // unmanaged memory that is cleared afterwards.
+                if (SecureStringEquality.AreEqual(_password, value))
                 {
                     return;
                 }
