@@ -23,8 +23,7 @@ namespace Solrato.Platform20.Common.SecurityManagement
     public static class WindowsImpersonation
     {
         /// <summary>
-        /// Holds the token from the last successful logon; Logon hands it back when LogonUser
-        /// reports failure but the last Win32 error is ERROR_SUCCESS.
+        /// Holds the token from the last successful logon.
         /// </summary>
         private static SafeTokenHandle _handle;
 
@@ -325,10 +324,9 @@ namespace Solrato.Platform20.Common.SecurityManagement
 
             switch (lastWin32Error)
             {
-                // LogonUser failed but reported no error; this returns the token kept from an
-                // earlier successful logon, which can be null or already disposed.
+                // LogonUser failed but reported no error; this is treated as a failed logon.
                 case NativeFunctions.Win32Error.ERROR_SUCCESS:
-                    return _handle;
+                    throw SecurityManagementWindowsAuthenticationException.CreateUnhandledLogOnErrorCodeException(username, lastWin32Error);
 
                 case NativeFunctions.Win32Error.ERROR_LOGON_FAILURE:
                     // ERROR_LOGON_FAILURE does not tell a wrong name from a wrong password, so the
