@@ -1391,10 +1391,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement
         {
             foreach (Instrument instrument in AvailableInstruments)
             {
-                // Only the stored address is upper-cased before an ordinal compare. A caller's
-                // address containing lowercase letters therefore never matches, and CheckConnect
-                // returns false for it.
-                if (instrument.Address.ToUpper(CultureInfo.InvariantCulture).Equals(address, StringComparison.Ordinal))
+                // Addresses are compared ordinally, ignoring case, so a caller's address matches
+                // regardless of letter case.
+                if (instrument.Address.ToUpper(CultureInfo.InvariantCulture).Equals(address, StringComparison.OrdinalIgnoreCase))
                 {
                     return instrument;
                 }
