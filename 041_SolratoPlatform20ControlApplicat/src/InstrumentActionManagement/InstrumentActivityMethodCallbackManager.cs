@@ -180,7 +180,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         {
             // Checking IsDebugEnabled first keeps the string concatenation from being built for
             // every event while debug logging is off.
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("_instrument_MethodBurstNotification : " + e.Reason);
             // Like the relays below, this drops the event without a record when no method is
             // running. Only the debug log line shows that the event arrived.
@@ -190,7 +190,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void _instrumentCallbackEvents_MethodDataReceivedHandshake(object sender, MethodDataReceivedHandshakeEventArgs e)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("_instrument_MethodDataReceivedHandshake");
 
             // With no running method the manager confirms receipt itself, so every handshake event
@@ -208,7 +208,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodRunStarted(object sender, MethodRunStartedEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug ("Instrument_MethodRunStarted : " + args.Run.Name);
             if(_currentlyRunningMethod != null)
                 _currentlyRunningMethod.OnRunStarted(args);
@@ -216,7 +216,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodCycleStarted(object sender, MethodCycleStartedEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodCycleStarted Run: " + args.Run.Name + " Cycle: " +
                               args.Cycle.CycleNumber);
             if(_currentlyRunningMethod != null)
@@ -225,7 +225,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodCurveStarted(object sender, MethodCurveStartedEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodCurveStarted Run: " + args.Run.Name + " Cycle: " +
                               args.Cycle.CycleNumber + " Curve: " + args.Curve.CurveName);
             if(_currentlyRunningMethod != null)
@@ -234,7 +234,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodCurveDataAppend(object sender, MethodCurveDataAddedEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodCurveDataAppend Run: " + args.Run.Name + " Cycle: " +
                               args.Cycle.CycleNumber + " Curve: " + args.Curve.CurveName);
             if(_currentlyRunningMethod != null)
@@ -243,7 +243,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodCurveReady(object sender, MethodCurveReadyEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodCurveReady Run: " + args.Run.Name + " Cycle: " +
                               args.Cycle.CycleNumber + " Curve: " + args.Curve.CurveName);
             if(_currentlyRunningMethod != null)
@@ -253,7 +253,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodCycleReady(object sender, MethodCycleReadyEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodCycleReady Run: " +
                               args.Run.Name + " Cycle: " + args.Cycle.CycleNumber);
             if(_currentlyRunningMethod != null)
@@ -262,7 +262,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodRunReady(object sender, MethodRunReadyEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodRunReady Run: " + args.Run.Name);
 
             if(_currentlyRunningMethod != null)
@@ -271,7 +271,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodCycleEventsAdded(object sender, MethodCycleEventEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodCycleEventsAdded Run: " + args.Cycle.Run.Name + " Cycle: " +
                               args.Cycle.CycleNumber);
 
@@ -282,7 +282,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodReportPointAdded(object sender, MethodReportPointAddedEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodReportPointAdded Curve: " + args.Curve.CurveId);
 
             if(_currentlyRunningMethod != null)
@@ -291,7 +291,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodInjectionDataStarted(object sender, MethodInjectionDataEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodInjectionDataStarted Run: " + args.Cycle.Run.Name + " Cycle: " +
                               args.Cycle.CycleNumber);
             if(_currentlyRunningMethod != null)
@@ -300,7 +300,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodInjectionDataReady(object sender, MethodInjectionDataEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodInjectionDataReady Run: " + args.Cycle.Run.Name + " Cycle: " +
                               args.Cycle.CycleNumber);
             if(_currentlyRunningMethod != null)
@@ -309,7 +309,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodInjectionDataAdded(object sender, MethodInjectionDataEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodCycleEventsAdded Run: " + args.Cycle.Run.Name + " Cycle: " +
                               args.Cycle.CycleNumber);
             if(_currentlyRunningMethod != null)
@@ -318,7 +318,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodNotified(object sender, MethodNotifiedEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodNotified Run: " + args.Run.Name);
 
             if(_currentlyRunningMethod != null)
@@ -327,7 +327,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
 
         private void Instrument_MethodStatusMessage(object sender, MethodStatusMessageEventArgs args)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_MethodStatus Run: " + args.Run.Name);
 
             if(_currentlyRunningMethod != null)
@@ -341,7 +341,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         /// </summary>
         private void Instrument_ToolReportUpdated(object sender, ToolReportUpdatedEventArgs e)
         {
-            if (_logger.IsDebugEnabled)
+            if (_logger != null && _logger.IsDebugEnabled)
                 _logger.Debug("Instrument_ToolReportUpdated");
 
             if(_currentlyRunningMethod != null)
