@@ -29,8 +29,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Dip
                 return;
             }
 
-            // Throws if the first read has no dips; the pixel count comes from the first dip only.
-            var pixels = readModel.Dips.First().YValues.Count;
+            // The pixel count comes from the first dip only, or is 0 when the first read has no dips.
+            var pixels = readModel.Dips.FirstOrDefault()?.YValues.Count ?? 0;
 
             // Disposing the writer also closes the caller's stream.
             using (var sw = new StreamWriter(stream))
