@@ -30,6 +30,17 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models
             FilterSections.Add(CurveTypeFilterSectionName, CurveTypeFilter);
         }
 
+        private NonSensorgramCurveFilterModel(CurveFilterSectionModel nameFilter, CurveFilterSectionModel curveTypeFilter)
+        {
+            FilterSections = new Dictionary<string, CurveFilterSectionModel>
+            {
+                { NameFilterSectionName, nameFilter },
+                { CurveTypeFilterSectionName, curveTypeFilter }
+            };
+            NameFilter = nameFilter;
+            CurveTypeFilter = curveTypeFilter;
+        }
+
         internal CurveFilterSectionModel NameFilter { get; }
 
         internal CurveFilterSectionModel CurveTypeFilter { get; }
@@ -114,13 +125,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models
             {
                 // The clone's sections are copies without items, so it does not filter until items
                 // are set.
-                clone = new NonSensorgramCurveFilterModel
-                {
-                    FilterSections = FilterSections.Values
-                        .Select(m => (CurveFilterSectionModel) m.Clone())
-                        .ToDictionary(k => k.Name,
-                            v => v)
-                };
+                clone = new NonSensorgramCurveFilterModel(
+                    (CurveFilterSectionModel) NameFilter.Clone(),
+                    (CurveFilterSectionModel) CurveTypeFilter.Clone());
             }
             catch (Exception)
             {
