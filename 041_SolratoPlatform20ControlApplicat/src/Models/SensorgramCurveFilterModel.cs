@@ -76,6 +76,17 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models
 		}
 
         /// <summary>
+        /// Initialize a new instance from already built sections keyed by section name.
+        /// </summary>
+        private SensorgramCurveFilterModel(Dictionary<String, CurveFilterSectionModel> sections)
+        {
+            FilterSectionModels = sections;
+            ChannelFilter = sections[ChannelFilterSectionName];
+            SensorgramTypeFilter = sections[SensorgramTypeFilterSectionName];
+            SensorgramReferenceSubtractedTypeFilter = sections[SensorgramReferenceSubtractedTypeFilterSectionName];
+        }
+
+        /// <summary>
         /// Apply the filter to the result (collection of <see cref="Curve"/>).
         /// </summary>
         /// <param name="curves">Collection of curves.</param>
@@ -136,9 +147,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models
             // Return all reference subtracted and active sensorgrams if No filters are included.
             if (filterIncluded.Contains("None"))
             {
-                // This branch keeps curves without a spot plus those whose bare flow cell number
+                // This branch keeps curves without a spot plus those whose flow cell item
                 // is included, and skips the reference subtracted section entirely.
-                return result.Where(curve => curve.Spot == null || (curve.Spot != null && filterIncluded.Contains(curve.Spot.FlowCell.ToString(System.Globalization.CultureInfo.CurrentCulture))));
+                return result.Where(curve => curve.Spot == null || (curve.Spot != null && filterIncluded.Contains(ComposeFlowCellFilterItem(curve.Spot.FlowCell))));
             }
 
             // Get selected raw data flow cells
@@ -161,15 +172,11 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models
 
             try
             {
-                // Only FilterSectionModels is replaced with cloned sections keyed by their Name;
-                // the three section properties of the clone still point at the sections made by
-                // its own constructor.
-                clone = new SensorgramCurveFilterModel
-                       {
-                           FilterSectionModels =
+                // The clone is built from cloned sections keyed by their Name; its three section
+                // properties point at those cloned sections.
+                clone = new SensorgramCurveFilterModel(
                                FilterSectionModels.Values.Select(m => (CurveFilterSectionModel)m.Clone()).ToDictionary(
-                                   k => k.Name),
-                       };
+                                   k => k.Name));
             }
             catch (Exception)
             {
