@@ -229,9 +229,9 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 					{
 						// A fully included section is set to all excluded; a partial (null) or
 						// excluded section is set to all included.
-						bool includedStatusForAllWhenEmpty = IncludedStatus == false;
+						bool includedStatusForAllWhenEmpty = IncludedStatus != true;
 						_includStatusForAllWhenEmpty = includedStatusForAllWhenEmpty;
-						foreach (ICurveFilterSectionItemViewModel filterSectionItem in FilterSectionItems)
+						foreach (ICurveFilterSectionItemViewModel filterSectionItem in FilterSectionItems ?? Enumerable.Empty<ICurveFilterSectionItemViewModel>())
 						{
 							filterSectionItem.IsIncluded = includedStatusForAllWhenEmpty;
 						}
