@@ -145,6 +145,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 
 		public void Dispose()
 		{
+			_cycleSelector.CycleChanged -= CycleChanged;
 			SelectCycleCommand = null;
 			if (Cycles != null)
 			{
