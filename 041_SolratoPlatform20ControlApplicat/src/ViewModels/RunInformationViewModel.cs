@@ -194,6 +194,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                         }
                     }
 
+                    this.PublishedVersion = null;
                     if (Model.PublishedProcedureVersion != null)
                     {
                         // The version is formatted with the current culture, so the printed text
