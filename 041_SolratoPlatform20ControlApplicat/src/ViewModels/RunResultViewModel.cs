@@ -122,6 +122,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             }
 
             ((IControlUpdater<Run>)CurrentResultModel)?.UpdateControls(_run);
+            RaisePropertyChanged(() => IsToolResult);
+            RaisePropertyChanged(() => CanSaveToPdf);
         }
 
         public string RunResultHeader
