@@ -29,6 +29,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             RaisePropertyChanged(() => IsAvailable);
 
             StatusText = "Not available";
+            RaisePropertyChanged(() => StatusText);
             var sb = new StringBuilder();
 
             if (!sectionStringDictionary.TryGetValue("Status-Data", out Dictionary<string, string> keyValues))
@@ -55,9 +56,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             IsAvailable = sb.Length > 0;
             RaisePropertyChanged(() => IsAvailable);
 
-            // Even an empty builder replaces "Not available" with an empty string here. No change
+            // Even an empty builder replaces "Not available" with an empty string here. A change
             // notice is raised for StatusText.
             StatusText = sb.ToString();
+            RaisePropertyChanged(() => StatusText);
         }
     }
 }
