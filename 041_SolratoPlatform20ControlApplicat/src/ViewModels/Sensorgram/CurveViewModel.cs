@@ -60,8 +60,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
         public double[] YValues { get; private set; } = Array.Empty<double>();
 
         /// <summary>
-        /// The bounds are computed once and cached, so later changes to XValues or YValues do not
-        /// move them; the first and last X are taken as the X range, which assumes X values are in
+        /// The bounds are computed on first read and cached until XValues or YValues is replaced;
+        /// the first and last X are taken as the X range, which assumes X values are in
         /// ascending order.
         /// </summary>
         public CurveDataBounds CurveDataBounds
@@ -132,6 +132,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
 
             XValues = _model.CurveValues.XValues;
             YValues = _model.CurveValues.TransformYDataIfNeeded(alignment);
+            _curveDataBounds = null;
         }
 
         public void AdaptVisibility()
@@ -151,6 +152,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
             }
 
             YValues = _model.CurveValues.TransformYDataIfNeeded(curveAlignment);
+            _curveDataBounds = null;
             _curveAlignment = curveAlignment;
         }
     }
