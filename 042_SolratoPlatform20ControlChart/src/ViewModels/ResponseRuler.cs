@@ -93,7 +93,12 @@ namespace Solrato.Platform20.Control.Chart.ViewModels
         {
             // The getter clamps again on every read. The stored value can go stale when the
             // callback limits move, but reads stay within min and the right edge.
-            get { return System.Math.Max(_callback.RulerCurveMin(), System.Math.Min(base.Position, _callback.RightMostPosition())); }
+            get
+            {
+                double min = _callback.RulerCurveMin();
+                double limited = System.Math.Min(base.Position, _callback.RightMostPosition());
+                return double.IsNaN(min) ? limited : System.Math.Max(min, limited);
+            }
 
             set
             {
