@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
                         ? args.Channel.SolutionName
                             : args.UsedBuffer,
                             args.IsGxPLocked ||
-                            !args.Command.IsFlankingContactTimeVariable);
+                            !args.Command.IsSolutionFlankingVariable);
                     });
             valueTableGenerator.AddGenerator("Conc",
                     args =>
