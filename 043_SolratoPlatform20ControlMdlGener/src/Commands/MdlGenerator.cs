@@ -291,7 +291,9 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
             foreach (var cycleInstance in assayStep.TotalCycleRunCollection)
             {
                 currentCycleNumber++;
-                cycleAprogCallList.Add(GenerateDetection(assayStep.CycleTemplate.CommandList, referenceFlowCells, methodUseFlowCells));
+                // A child step's cycle is detected with the child's own template.
+                var cycleStep = assayStep.ChildSteps.FirstOrDefault(s => s.Id == cycleInstance.AssayStepId) ?? assayStep;
+                cycleAprogCallList.Add(GenerateDetection(cycleStep.CycleTemplate.CommandList, referenceFlowCells, methodUseFlowCells));
                 cycleAprogCallList.Add("APROG \"" + cycleInstance.AssayStepId + "\" " + CreateCycleAprogCall(generators, cycleInstance, hotel, currentCycleNumber));
             }
 
