@@ -77,9 +77,9 @@ namespace Solrato.Platform20.Control.MdlGeneration
                         if (_usedFlowCells.Contains(localReferenceFlowCell))
                         {
                             // Only cells strictly between the largest cell of this run and the
-                            // largest cell of the next run are paired.
+                            // smallest cell of the next run are paired.
                             int lower = localReferenceFlowCells.Max();
-                            int upper = nextLocalReferenceFlowCells.Max();
+                            int upper = nextLocalReferenceFlowCells.Min();
 
                             foreach (int i in _usedFlowCells.Where(x => x > lower && x < upper))
                             {
