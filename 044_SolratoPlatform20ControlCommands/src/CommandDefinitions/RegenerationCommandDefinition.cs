@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Control.CommandsBusiness.CommandDefinitions
             // main injection.
             var injectionPredipParameterBuilder = commandBuilder.ForInject(new InjectRowIdentifier(PositionRowType.FlushPort));
 
-            var positionParameter = injectionParameterBuilder.PositionWhen(ParameterIds.Position.DisplayName, data => true);
+            var positionParameter = injectionParameterBuilder.PositionWhen(ParameterIds.Position, data => true);
             // The pre-dip position only applies when the command has UsePredipPosition set. The
             // main position above always applies.
             var predipPositionParameterToken = injectionPredipParameterBuilder.PositionWhen(ParameterIds.PositionPredip, data => data.FullCommand.UsePredipPosition);
