@@ -41,11 +41,13 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
         public void Remove(TMember member)
         {
             // Copied first because removing from the member's own set would change the collection
-            // being enumerated; the member is also in its own group, so its key is removed too.
+            // being enumerated; the member's own key is then removed as well.
             foreach (var entry in GetAllGroupedWith(member).ToList())
             {
                 Remove(entry, member);
             }
+
+            Mapping.Remove(member);
         }
 
         void Add(TMember key, TMember groupMember)
