@@ -118,7 +118,8 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
         }
 
         /// <inheritdoc/>
-        public static bool operator ==(InjectParameterData left, InjectParameterData right) => left.Equals(right);
+        public static bool operator ==(InjectParameterData left, InjectParameterData right) =>
+            left is null ? right is null : left.Equals(right);
 
         /// <inheritdoc/>
         public static bool operator !=(InjectParameterData left, InjectParameterData right) => !(left == right);
