@@ -374,10 +374,10 @@ namespace Solrato.Platform20.Control.CommandsBusiness.Framework.Parameters
             // builders see the current cycles.
             step.RefreshCycleInstances(Method.ChannelSelections);
 
-            // Unlike AddCommand, no int.MinValue set is built for the new variable.
-            foreach (var cycle in step.CycleRunCollection)
+            // As in AddCommand, an int.MinValue set is also built for the new variable.
+            foreach (var cycleId in step.CycleRunCollection.Select(c => c.InstanceId).Concat(new[] { int.MinValue }))
             {
-                var builder = CreateBuilder(assayStep, command, cycle.InstanceId);
+                var builder = CreateBuilder(assayStep, command, cycleId);
                 var inject = builder.ForInject(new InjectRowIdentifier(PositionRowType.EventRow));
                 AddCustomVariable(inject, variable);
             }
