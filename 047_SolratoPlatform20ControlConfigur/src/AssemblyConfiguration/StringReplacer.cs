@@ -81,7 +81,7 @@ namespace Solrato.Platform20.Control.Configuration.AssemblyConfiguration
             // After these adjustments the name spans from variableStart to variableEnd inclusive.
             // For "$(AB)" with start 0 and end 4, start becomes 2 and end 3, giving "AB".
             variableStart += _variablePrefix.Length;
-            variableEnd -= _variablePostfix.Length;
+            variableEnd -= 1;
             if (variableStart > variableEnd)
                 throw new ArgumentException("Prefix and postfix string may not have matching characters.");
 
