@@ -60,7 +60,9 @@ namespace Solrato.Platform20.Control.Configuration.AssemblyConfiguration
 		{
 			// The Uri round trip accepts both plain paths and file: URIs and turns them into a
 			// local path.
-			configFile = new Uri(configFile).LocalPath;
+			Uri configUri;
+			if (Uri.TryCreate(configFile, UriKind.Absolute, out configUri))
+				configFile = configUri.LocalPath;
 			using (var fs = File.OpenRead(configFile))
 				Load(fs);
 
