@@ -36,9 +36,8 @@ namespace Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguratio
         public ParameterRange Dissociation10And40HzTimeRange { get; private set; }
 
         /// <summary>
-        /// This property is static, so every instance shares one value and each constructor call
-        /// replaces it for all of them.
+        /// Each instance holds its own value, set by its constructor.
         /// </summary>
-        public static ParameterRange MolecularWeightRange { get; private set; }
+        public ParameterRange MolecularWeightRange { get; private set; }
     }
 }
