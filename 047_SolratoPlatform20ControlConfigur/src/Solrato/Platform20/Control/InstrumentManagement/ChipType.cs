@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
       }
       catch (Exception ex)
       {
-        throw new System.IO.FileFormatException(new Uri(filePath), ex);
+        throw new System.IO.FileFormatException(new Uri(Path.GetFullPath(filePath)), ex);
       }
     }
 
