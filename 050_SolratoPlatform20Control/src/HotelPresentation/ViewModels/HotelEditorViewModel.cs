@@ -188,9 +188,12 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
             // Adds trays up to last + 1, never past the hotel's tray count.
             for (var i = Trays.Count; i <= last + 1 && i < maxCount; i++)
             {
-               // Trays added here get no ExpandedChanged or PinningChanged handlers, unlike those
+               // Trays added here get the same ExpandedChanged and PinningChanged handlers as those
                // built in CreateTrays.
-               Trays.Add(CreateTrayViewModel(i));
+               var trayViewModel = CreateTrayViewModel(i);
+               trayViewModel.ExpandedChanged += TrayOnExpandedChanged;
+               trayViewModel.PinningChanged += TrayOnPinningChanged;
+               Trays.Add(trayViewModel);
             }
 
             RaisePropertyChanged(() => Trays);
