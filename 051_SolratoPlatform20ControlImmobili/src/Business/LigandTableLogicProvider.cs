@@ -100,9 +100,9 @@ namespace Solrato.Platform20.Control.Immobilization.Business
 
                     foreach (LigandObject ligand in _ligandObjectsList) // iterate through every ligand object
                     {
-                        // Only the first command type for the step is looked up; for continuous
-                        // flow steps this is ContinuousFlowImmobilizeLigand.
-                        CommandChannelCycleData commandChannelCycleData = GetCommandChannelCycleDataByCommandType(assayStep, ligand.ChannelId, GetCommandTypeImmobilization(assayStep).First());
+                        // Each command type for the step is looked up in order and the first match
+                        // is used; for continuous flow steps ContinuousFlowImmobilizeLigand is tried first.
+                        CommandChannelCycleData commandChannelCycleData = GetCommandTypeImmobilization(assayStep).Select(commandType => GetCommandChannelCycleDataByCommandType(assayStep, ligand.ChannelId, commandType)).FirstOrDefault(data => data != null);
 
                         if (ligand.FlowCellId == firstFlowCell)
                         {
