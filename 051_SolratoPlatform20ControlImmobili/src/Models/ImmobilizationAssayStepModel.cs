@@ -117,6 +117,12 @@ namespace Solrato.Platform20.Control.Immobilization.Models
             this.ParameterModel.RemoveAssayStep(this.AssayStep.TransientUniqueId);
             // The alternative lists are exchanged so each step keeps every alternative but itself.
             this.AssayStep.AssayStepImmobilizationAlternatives.Remove(assayStepWithCycle);
+            foreach (var alternative in this.AssayStep.AssayStepImmobilizationAlternatives.ToList())
+            {
+                this.AssayStep.AssayStepImmobilizationAlternatives.Remove(alternative);
+                if (!assayStepWithCycle.AssayStepImmobilizationAlternatives.Contains(alternative))
+                    assayStepWithCycle.AssayStepImmobilizationAlternatives.Add(alternative);
+            }
             assayStepWithCycle.AssayStepImmobilizationAlternatives.Add(this.AssayStep);
             assayStepWithCycle.FlowPathValue = new FlowPathValue(this.AssayStep.FlowPathValue.FlowCellsInOrder);
             this.Method.AssaySteps.ExchangeStep(this.AssayStep, assayStepWithCycle);
@@ -165,6 +171,7 @@ namespace Solrato.Platform20.Control.Immobilization.Models
                 foreach (var cmd in GetCommandChannelCycleDataByCommandType(incomming, channel.ChannelNumber,
                              GetLigandCommandType(incomming.ImmobilizationStepType)))
                 {
+                    if (cmd == null) continue;
                     cmd.MolecularWeight = ligandCommand.MolecularWeight;
                     cmd.SolutionName = ligandCommand.SolutionName;
                 }
