@@ -505,7 +505,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 }
             }
 
-            if (logicLigandObjects.Any(ligand => ligand.CycleId == _cycleId))
+            if (logicLigandObjects.Any(ligand => ligand.CycleId == _cycleId) && AssayStep.CycleRunCollection.CycleInstanceList.Any())
             {
                 CycleInstance cycleInstance = AssayStep.CycleRunCollection.CycleInstanceList.First();
                 List<CommandCycleData> commandCycleDatas = cycleInstance.CycleDataRow.TotalCommandCycleDataList().Where(x => commandTypeImmobilization.Any(t => LigandCommand.Is(x.Command, t))).ToList();
