@@ -194,6 +194,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 // its new state is only displayed in case a flow cell is enabled because of the changes made via this method.
                 // (ligObj.CycleId == CycleId) cannot be changed, else cycle column would delete all ligand objects not used anymore in this cycle
                 _isEnabled = ligObj.IsUsed && !ligObj.IsActDeact;
+                _isUsed = ligObj.IsUsed;
             }
             else
             {
