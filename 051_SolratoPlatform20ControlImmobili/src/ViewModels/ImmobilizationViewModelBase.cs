@@ -261,6 +261,11 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
             string mdlString = GetMdlCodeFromMethod;
             Logger.Debug(mdlString);
             var prerunResult = PrerunMdl(mdlString, activeConfigurations);
+            if (prerunResult == null)
+            {
+                DialogService.ShowMessageBoxError("No instrument configuration could be used for the method prerun.");
+                return false;
+            }
 
             // The tray limit error is reported on its own and ends the check before any syntax
             // errors are listed.
