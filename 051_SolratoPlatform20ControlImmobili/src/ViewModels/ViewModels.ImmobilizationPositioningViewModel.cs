@@ -193,6 +193,8 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
 
         private void RemoveEventListeners()
         {
+            if (_positioningHandler == null || HotelViewModel == null)
+                return;
             _positioningHandler.PositioningUpdated -= HandlePositionUpdated;
             HotelViewModel.SelectionChanged -= HotelOnSelectionChanged;
             HotelViewModel.PinningChanged -= HotelOnPinningChanged;
