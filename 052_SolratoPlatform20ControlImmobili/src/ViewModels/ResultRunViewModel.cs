@@ -99,7 +99,10 @@ namespace Solrato.Platform20.Control.ImmobilizationResult.ViewModels
         /// </summary>
         public void UpdateControls(Run run)
         {
-            _run = run;
+            if (run != null)
+            {
+                _run = run;
+            }
             if (_run != null && _run.RunData != null)
             {
                 LoadResults(_run);
