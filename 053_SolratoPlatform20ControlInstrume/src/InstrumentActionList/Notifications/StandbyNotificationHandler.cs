@@ -13,8 +13,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
     {
         private IControlSoftware _controlSoftware;
         /// <summary>
-        /// Defaults to Start. Only PrepareDisabledAlert sets it, and no Prepare method resets it,
-        /// so once the disabled alert has been prepared the same instance always enables.
+        /// Defaults to Start. Each Prepare method sets it to match the prompt it prepares.
         /// </summary>
         private StartOrEnable _startOrEnableStandby;
 
@@ -35,6 +34,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
         public void PrepareIdleReminder()
         {
+            _startOrEnableStandby = StartOrEnable.Start;
             Heading = "Start standby flow";
             Description = "The instrument should be put in standby mode unless it is to be shut down or will be used within a few minutes.";
             ConfirmButtonText = "Start standby flow";
@@ -44,6 +44,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
         public void PrepareRestartReminder()
         {
+            _startOrEnableStandby = StartOrEnable.Start;
             Heading = "Restart standby flow";
             Description = "Remaining standby time is less than 24 hours.\r\n\r\nMake sure there is enough solution in the bottles and then restart standby flow";
             ConfirmButtonText = "Restart standby flow";
