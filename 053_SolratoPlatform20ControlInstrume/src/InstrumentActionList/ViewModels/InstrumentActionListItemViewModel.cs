@@ -353,9 +353,9 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         #endregion
 
         /// <summary>
-        /// Name is passed as a format string with no arguments.
+        /// Name is shown as it is, without formatting.
         /// </summary>
-        public string RunName => string.Format(CultureInfo.CurrentCulture, _instrumentActivityListItem.Name, args: Array.Empty<object>());
+        public string RunName => _instrumentActivityListItem.Name;
 
         public string RunState
         {
