@@ -46,6 +46,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
                 _shelfStatus = value;
                 RaisePropertyChanged(() => ShelfStatus);
+                RaisePropertyChanged(() => ShelfStatusPresentationString);
             }
         }
 
@@ -68,8 +69,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         public string ShelfStatusPresentationString
         {
             get {
-                // ShelfStatus raises no change event for this property, so a bound view may keep
-                // the old text after a status change.
+                // ShelfStatus raises the change event for this property, so a bound view gets
+                // the new text after a status change.
                 switch (ShelfStatus)
                 {
                     case ShelfStatus.NotUsed:
