@@ -215,6 +215,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentCon
 					// Must run before _controlSoftware is cleared, since the unsubscribe goes
 					// through it.
 					_controlSoftware.Instrument.IsOnlineChanged -= InstrumentOnIsOnlineChanged;
+					_controlSoftware.Instrument.InstrumentActivityReady -= InstrumentOnInstrumentActivityReady;
 					_controlSoftware = null;
 				}
 				_isDisposed = true;
