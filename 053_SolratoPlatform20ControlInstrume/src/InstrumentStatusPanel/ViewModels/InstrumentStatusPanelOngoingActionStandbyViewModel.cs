@@ -89,7 +89,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
         {
             get
             {
-                return CalculateRemainingUsage(BufferConsumptionPerDayInMl);
+                return CalculateRemainingUsage(StandbyConsumptionEstimates.BufferVolume);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
         {
             get
             {
-                return CalculateRemainingUsage(WaterConsumptionPerDayInMl);
+                return CalculateRemainingUsage(StandbyConsumptionEstimates.WaterVolume);
             }
         }
 
@@ -105,7 +105,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
         {
             get
             {
-                return CalculateRemainingUsage(ReagentConsumptionPerDayInMl);
+                return CalculateRemainingUsage(StandbyConsumptionEstimates.ReagentVolume);
             }
         }
 
@@ -285,9 +285,10 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentSta
 
         private int CalculateRemainingUsage(int usagePerDay)
         {
+            // The per-day usage is given in thousandths of a millilitre, and the result is in ml.
             // Rounds up over fractional days. For example, 1.5 days at 3 ml/day is 4.5, which
             // gives 5 ml.
-            return (int)Math.Ceiling(_controlSoftware.ActivityRemainingTime.TotalDays * usagePerDay);
+            return (int)Math.Ceiling(_controlSoftware.ActivityRemainingTime.TotalDays * usagePerDay / 1000.0);
         }
 
         private void RemoveControlSoftwareEventListners()
