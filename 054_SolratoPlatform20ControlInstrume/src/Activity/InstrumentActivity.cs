@@ -403,6 +403,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 			{
 				if (disposing)
 				{
+					var threadAborted = false;
 					if (_backgroundThread != null)
 					{
 						// Waits up to 2 seconds for the activity to finish before aborting the
@@ -410,12 +411,17 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
 						if (!_backgroundThread.Join(2000))
 						{
 							_backgroundThread.Abort();
+							threadAborted = true;
 						}
 						_backgroundThread = null;
 					}
 					// Only disposed when disposing, since the finalizer must not touch other
-					// managed objects.
-					_readyEvent.Dispose();
+					// managed objects. An aborted thread may still set it in its finally block,
+					// so in that case it is left to be finalized.
+					if (!threadAborted)
+					{
+						_readyEvent.Dispose();
+					}
 				}
 				_disposed = true;
 			}
