@@ -963,6 +963,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
             };
 
             // Check if we got a new type for the x-axes, and create a new if needed...
+            AxisTypeList = AxisTypeList ?? new List<Axistype>();
             Axistype existingAxis = AxisTypeList.FirstOrDefault(x => x.Type == args.XAxis.Name && x.Unit == args.XAxis.Unit);
             if (existingAxis != null)
             {
@@ -1144,7 +1145,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                     // the args.
                     if (dip.FlowChannel != null)
                     {
-                        Spot spot = Run.Chip.ChipSpots.Select(x => x.Spot).FirstOrDefault(
+                        Spot spot = Run.Chip?.ChipSpots?.Select(x => x.Spot).FirstOrDefault(
                             s => s.FlowCell == dip.FlowCell && s.FlowChannel == dip.FlowChannel);
                         if (spot != null)
                         {
