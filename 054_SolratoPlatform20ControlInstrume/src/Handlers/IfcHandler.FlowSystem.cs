@@ -305,8 +305,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                     if (ifc == null)
                     {
                         // CreateIfc takes the code from this.Ifc, which still holds the unsuffixed
-                        // code here, since only the instrument is updated on the next line.
+                        // code here, so the record gets the suffixed code before it is added.
                         ifc = this.CreateIfc();
+                        ifc.ManufactureCode = validUniqueIfcCode;
                         instrumentService.Add(ifc);
                         saveNeeded = true;
                     }
