@@ -13,6 +13,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         private readonly InstrumentDiagnosticsUploader _diagnosticsUploader;
         private IReadOnlyList<InstrumentDiagnosticsFile> _diagnosticsFiles;
         private CancellationTokenSource _cancellationTokenSource;
+        private CancellationToken _prefetchToken;
 
         public InstrumentDiagnostics(InstrumentDiagnosticsUploader diagnosticsUploader)
         {
@@ -21,7 +22,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
         private void ThreadProcedure()
         {
-            _diagnosticsFiles = _diagnosticsUploader.UploadAll(_cancellationTokenSource.Token);
+            _diagnosticsFiles = _diagnosticsUploader.UploadAll(_prefetchToken);
         }
 
         public void StartPrefetchingDiagnosticsFiles()
@@ -32,6 +33,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             {
                 _cancellationTokenSource?.Dispose();
                 _cancellationTokenSource = new CancellationTokenSource();
+                _prefetchToken = _cancellationTokenSource.Token;
                 _thread = new Thread(ThreadProcedure) { IsBackground = true, Name = "InstrumentDiagnostics" };
                 _thread.Start();
             }
@@ -68,6 +70,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed", MessageId = "_cancellationTokenSource", Justification = "CA bug cannot handle the  .? operator")]
         public void Dispose()
         {
+            _cancellationTokenSource?.Cancel();
+            Thread thread = _thread;
+            thread?.Join();
             _cancellationTokenSource?.Dispose();
             _diagnosticsUploader.Dispose();
         }
