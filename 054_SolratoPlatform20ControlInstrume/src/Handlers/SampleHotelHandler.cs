@@ -964,6 +964,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
         public void PrepareForNewRun(IEnumerable<ILoadTray> usedTrays)
         {
+            _abortEvent.Reset();
             _notifications.PrepareForNewRun(HotelShelfCount);
             var usedTrayPositions = usedTrays.Select(t => t.ShelfPosistion).ToList();
             _shelfStateManager.PrepareForNewRun(usedTrayPositions);
