@@ -150,29 +150,35 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         /// </summary>
         public string GetIgnoreCommand(Guid notificationId)
         {
-            foreach (var scheduleItem in _currentNotifications.Values)
+            lock (this)
             {
-                if (scheduleItem.NotificationId == notificationId)
+                foreach (var scheduleItem in _currentNotifications.Values)
                 {
-                    return scheduleItem.IgnoreCommand;
+                    if (scheduleItem.NotificationId == notificationId)
+                    {
+                        return scheduleItem.IgnoreCommand;
+                    }
                 }
-            }
 
-            return null;
+                return null;
+            }
         }
 
         public IEnumerable<ScheduleItem> GetVisibleNotificationsAfterClosing(Guid notificationId)
         {
-            var list = new List<ScheduleItem>();
-            foreach (var scheduleItem in _currentNotifications.Values)
+            lock (this)
             {
-                if (scheduleItem.NotificationId != notificationId)
+                var list = new List<ScheduleItem>();
+                foreach (var scheduleItem in _currentNotifications.Values)
                 {
-                    list.Add(scheduleItem);
+                    if (scheduleItem.NotificationId != notificationId)
+                    {
+                        list.Add(scheduleItem);
+                    }
                 }
-            }
 
-            return list;
+                return list;
+            }
         }
     }
 }
