@@ -75,7 +75,6 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 // Waits up to 30000 ms for the status link to report the new target before
                 // finishing.
                 InstrumentHelper.WaitForSingleTarget(30000, () => _temperatureHandler.TrayTargetTemperature, _targetTemperature);
-                ret = InstrumentActivityState.Aborted; // Allow temperature to be changed during analysis
             }
 
             return ret;
