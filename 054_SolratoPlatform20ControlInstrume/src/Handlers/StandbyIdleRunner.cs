@@ -97,6 +97,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             if (_isDisposed) throw new ObjectDisposedException(nameof(StandbyIdleRunner));
             if (!IsOnline || _standbyStarted) return;
 
+            _doneEvent.Reset();
             _standbyTimer.Start();
             // Set before the command completes so a second call does not start another background
             // run.
