@@ -360,7 +360,6 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 #pragma warning restore CA2213 // Disposable fields should be disposed
         void IInstrumentModuleHandler.Disconnect()
         {
-            _isAborted = true;
             IsOnline = false;
             IsFullyInitialized = false;
             // Monitors, link and uploader are released and nulled together so that command
@@ -881,6 +880,11 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         /// </summary>
         private void SaveEstimatedRunTime(string filePath)
         {
+            if (string.IsNullOrEmpty(filePath))
+            {
+                return;
+            }
+
             XElement xml = new XElement("UsageLog");
 
             var logItems = new XElement("LogItems");
@@ -964,9 +968,9 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
                 if (logItem.Element("StartDate") != null)
                 {
-                    // The same format string is used for all four dates; whatever fails to parse
+                    // The same parsing is used for all four dates; whatever fails to parse
                     // becomes MinValue.
-                    if (DateTime.TryParseExact(logItem.Element("StartDate").Value, "yyyy-MM-dd hhhh:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime temp))
+                    if (TryParseDate(logItem.Element("StartDate").Value, out DateTime temp))
                     {
                         StartDate = temp;
                     }
@@ -982,7 +986,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
                 if (logItem.Element("FailedDate") != null)
                 {
-                    if (DateTime.TryParseExact(logItem.Element("FailedDate").Value, "yyyy-MM-dd hhhh:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime temp))
+                    if (TryParseDate(logItem.Element("FailedDate").Value, out DateTime temp))
                     {
                         FailedDate = temp;
                     }
@@ -998,7 +1002,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
                 if (logItem.Element("ReadyDate") != null)
                 {
-                    if (DateTime.TryParseExact(logItem.Element("ReadyDate").Value, "yyyy-MM-dd hhhh:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime temp))
+                    if (TryParseDate(logItem.Element("ReadyDate").Value, out DateTime temp))
                     {
                         ReadyDate = temp;
                     }
@@ -1014,7 +1018,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
                 if (logItem.Element("AbortedDate") != null)
                 {
-                    if (DateTime.TryParseExact(logItem.Element("AbortedDate").Value, "yyyy-MM-dd hhhh:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime temp))
+                    if (TryParseDate(logItem.Element("AbortedDate").Value, out DateTime temp))
                     {
                         AbortedDate = temp;
                     }
@@ -1092,6 +1096,12 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 {
                     ErrorCode = "";
                 }
+            }
+
+            private static bool TryParseDate(string text, out DateTime value)
+            {
+                return DateTime.TryParseExact(text, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out value)
+                    || DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out value);
             }
 
             internal XElement ToXml()
