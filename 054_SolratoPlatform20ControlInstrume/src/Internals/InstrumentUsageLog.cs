@@ -82,7 +82,6 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Internals
                 Key = tokens[0],
                 Value = value,
                 Timestamp = DateTime.UtcNow,
-                UpdateIndex = ++_updateIndexSource,
                 DataType = dataType
             };
             // History is kept only when the fifth field has visible text; a blank field leaves the
@@ -95,6 +94,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Internals
 
             lock (this)
             {
+                item.UpdateIndex = ++_updateIndexSource;
                 // Keys compare case-insensitively, so "pump" replaces an earlier "Pump".
                 _usageLog[item.Key] = item;
 
