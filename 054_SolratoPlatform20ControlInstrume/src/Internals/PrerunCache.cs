@@ -114,7 +114,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Internals
                 methodData = _prerunFunction(methodText, initialPrerunState);
                 // Drops the least recently used entry when full. With a limit of zero or less the
                 // entry is still added, so the cache holds one entry.
-                if (_cacheEntries.Count >= _maxCacheSize)
+                if (_cacheEntries.Count > 0 && _cacheEntries.Count >= _maxCacheSize)
                 {
                     _cacheEntries.RemoveLast();
                 }
