@@ -103,6 +103,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                     iteration++;
                 }
 
+                callback.ExitCommand();
             }
             catch (System.Exception e)
             {
