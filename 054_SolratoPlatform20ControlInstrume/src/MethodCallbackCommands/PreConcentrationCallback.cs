@@ -74,6 +74,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                     LogManager.GetLogger<PreConcentrationCallback>(this).Error(e);
                     // Internal error in Pre-concentration step
                     callback.ExitCommand(65100, 40);
+                    return;
                 }
 
                 var mdlCommands = newMdlCommands;
