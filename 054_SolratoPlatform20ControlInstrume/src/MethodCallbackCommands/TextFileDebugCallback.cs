@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                 // Matches "#RP name" or "#RP ch:fc name", for example "#RPoint 2:1 Baseline".
                 // Channel and flow cell default to 1. An unknown point aborts the whole replay
                 // with an error exit.
-                var rpointRegex = new Regex(@"#(RP|RPoint|ReportPoint)\s+((?<ch>\d+):(?<fc>\d+))?\s+(?<name>\S+)",
+                var rpointRegex = new Regex(@"#(RP|RPoint|ReportPoint)\s+((?<ch>\d+):(?<fc>\d+)\s+)?(?<name>\S+)",
                     RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 var commands = new StringBuilder();
                 foreach (var line in File.ReadAllLines(filename, Encoding.GetEncoding(1252)))
