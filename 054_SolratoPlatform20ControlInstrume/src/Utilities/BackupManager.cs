@@ -51,10 +51,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Utilities
                 // The previous file is kept as fileName.bak until the new content is fully
                 // written. If the write throws, the .bak copy stays on disk with the old data.
                 var backupFileName = fileName + ".bak";
-                // A stale .bak from an earlier failed run is removed first, because File.Move
-                // throws when the destination exists.
-                fileUtilities.DeleteIfExists(backupFileName);
-                if (fileUtilities.Exists(fileName))
+                // A .bak left by an earlier failed run holds the last complete copy, so it is
+                // kept and the possibly partial main file is removed instead.
+                if (fileUtilities.Exists(backupFileName))
+                {
+                    fileUtilities.DeleteIfExists(fileName);
+                }
+                else if (fileUtilities.Exists(fileName))
                 {
                     fileUtilities.Move(fileName, backupFileName);
                 }
