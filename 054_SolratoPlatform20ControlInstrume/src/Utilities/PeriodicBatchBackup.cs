@@ -38,8 +38,14 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Utilities
             finally
             {
                 // Re-arms in finally so an exception from one backup does not stop future ticks.
-                // After Dispose, Change throws ObjectDisposedException.
-                _timer.Change(_backupPeriod, TimeSpan.Zero);
+                // After Dispose, Change throws ObjectDisposedException, which is ignored here.
+                try
+                {
+                    _timer.Change(_backupPeriod, TimeSpan.Zero);
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
         }
 
