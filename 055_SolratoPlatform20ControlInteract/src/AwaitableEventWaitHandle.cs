@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             {
                 // Unregistering stops the pool callback; TrySetResult is used because the wait may
                 // already have completed.
-                handle.Unregister(WaitHandle);
+                handle.Unregister(null);
                 taskSource.TrySetResult(WaitResult.Cancelled);
             });
             return taskSource.Task;
@@ -63,11 +63,11 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
             var source = (TaskCompletionSource<WaitResult>) state;
             if (timedOut)
             {
-                source.SetResult(WaitResult.TimedOut);
+                source.TrySetResult(WaitResult.TimedOut);
             }
             else
             {
-                source.SetResult(WaitResult.Success);
+                source.TrySetResult(WaitResult.Success);
             }
         }
 
