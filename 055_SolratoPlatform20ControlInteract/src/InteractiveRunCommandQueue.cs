@@ -150,8 +150,9 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
         }
 
         /// <summary>
-        /// An index outside 0..count-1 appends the command, and the index is rewritten to the last
-        /// slot. The template and the Items list must stay at the same positions, because
+        /// An index outside 0..count-1, or before the run cursor, appends the command, and the
+        /// index is rewritten to the last slot. The template and the Items list must stay at the
+        /// same positions, because
         /// TryMoveCommand and the run cursor both index them.
         /// </summary>
         public BaseCommand AddCommand(CommandType type, int index = -1)
@@ -179,7 +180,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
 
                 // The command has already been appended to the template, so count includes it.
                 // Moving from count-1 places it at index, which matches the Items.Insert below.
-                if (index >= 0 && index < count)
+                if (index >= _nextPositionToRun && index < count)
                 {
                     Step.MoveCommand(count - 1, index, true);
                 }
