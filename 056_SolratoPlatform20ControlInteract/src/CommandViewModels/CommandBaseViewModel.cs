@@ -38,8 +38,9 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
                 commandCommentViewModel,
                 isReadOnly)
         {
-			// Each instance subscribes to abort. The handler removes only that instance's own
-			// subscription.
+			// One shared handler is subscribed to abort, at most once at a time. The handler
+			// removes that shared subscription.
+			EndRunConfirmationViewModel.AbortRunOccurred -= OnAbortRunOccurred;
 			EndRunConfirmationViewModel.AbortRunOccurred += OnAbortRunOccurred;
 
 			// The shared toggle is cleared only when an abort has been seen and the commands view
@@ -58,7 +59,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 			}
 		}
 
-		private void OnAbortRunOccurred(object sender, EventArgs e)
+		private static void OnAbortRunOccurred(object sender, EventArgs e)
 		{
 			// Marks the shared state as closing, so the next instance built with an empty command
 			// list resets the toggle.
