@@ -186,8 +186,11 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             var injectPosition = _positioner.GetPosition(_intractiveRunCommandModel.CommandIdentifier.Command);
             // Keeps rack, row and column and only moves the position onto the new tray, converting
             // the 1-based tray id to a 0-based index.
-            var newInjectPosition = new InjectPosition(new HotelPosition(_trayIndex.GetValue() - 1, injectPosition.HotelPosition.RackIndex, injectPosition.HotelPosition.Position.Row, injectPosition.HotelPosition.Position.Column));
-            _positioner.Reposition(_intractiveRunCommandModel.CommandIdentifier.Command, newInjectPosition);
+            if (injectPosition.HotelPosition != null)
+            {
+                var newInjectPosition = new InjectPosition(new HotelPosition(_trayIndex.GetValue() - 1, injectPosition.HotelPosition.RackIndex, injectPosition.HotelPosition.Position.Row, injectPosition.HotelPosition.Position.Column));
+                _positioner.Reposition(_intractiveRunCommandModel.CommandIdentifier.Command, newInjectPosition);
+            }
 
             _intractiveRunCommandModel.PositioningHandler.RunPositioning();
 
