@@ -175,7 +175,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                 // A capture on { 2, 3 } does not block cell 2. With a null existingCommands this
                 // test is always false, so the loop finds nothing. Example: used { 1, 2, 3, 4 },
                 // reference { 1 }, captures on { 2 } and { 3 } gives 4.
-                if (existingCommands != null && existingCommands.Any(x => x.CommandType == CommandType.Capture && x.FlowPathValue.FlowCellsInOrder.ToList().SequenceEqual(new List<int>() { flowCell })) == false)
+                if (existingCommands != null && existingCommands.Any(x => x.CommandType == CommandType.Capture && x.FlowPathValue != null && x.FlowPathValue.FlowCellsInOrder.ToList().SequenceEqual(new List<int>() { flowCell })) == false)
                 {
                     defaultCaptureFlowPath = flowCell;
                     break;
@@ -189,7 +189,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                 // the example above, adding a capture on { 4 } as well gives 4 again.
                 if (existingCommands.Any(x => x.CommandType == CommandType.Capture))
                 {
-                    defaultCaptureFlowPath = methodUseFlowCells.Last(x => methodReferenceFlowCells.Contains(x) == false);
+                    defaultCaptureFlowPath = methodUseFlowCells.Where(x => methodReferenceFlowCells.Contains(x) == false).Cast<int?>().LastOrDefault();
                 }
             }
 
@@ -200,7 +200,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
                 // yet.
                 if (methodUseFlowCells.Any())
                 {
-                    defaultCaptureFlowPath = methodUseFlowCells.First(x => methodReferenceFlowCells.Contains(x) == false);
+                    defaultCaptureFlowPath = methodUseFlowCells.Where(x => methodReferenceFlowCells.Contains(x) == false).Cast<int?>().FirstOrDefault();
                 }
             }
 
