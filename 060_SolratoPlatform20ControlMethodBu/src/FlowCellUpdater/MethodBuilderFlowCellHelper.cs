@@ -104,9 +104,9 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.FlowCellUpdater
             }
 
             // Caps the length so that GetRange cannot run past the new list when reducing.
-            if (selectedFlowCellsCount > newFlowCellCount)
+            if (selectedFlowCellsCount > newFlowCellCount - startingCycleNumber)
             {
-                selectedFlowCellsCount = newFlowCellCount;
+                selectedFlowCellsCount = newFlowCellCount - startingCycleNumber;
             }
 
             // GetRange throws when the start is still negative, which happens when the old cell
