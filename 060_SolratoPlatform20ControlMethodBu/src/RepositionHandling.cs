@@ -42,6 +42,11 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 return errorBuilder.BuildError<IEnumerable<RepositioningRequest>>(new ErrorMessage("All source positions must be from the same tray.", Severity.Error));
             }
 
+            if (!selectedPositions.Any())
+            {
+                return errorBuilder.BuildError<IEnumerable<RepositioningRequest>>(new ErrorMessage("One or more positions are not valid", Severity.Error));
+            }
+
             var targetRack = Hotel[target.DefiningPosition.GetRackPosition()];
             var guidingVial = targetRack.GetVial(target.DefiningPosition.Position);
             // Only rows whose vials all share the type of the vial under the drop point count as
@@ -401,8 +406,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 return true;
             }
 
-            var first = vials.First();
-            return vials.All(vial => vial.VialType == first.VialType);
+            // Empty vials have no group. A move drops the positions that no command uses, so they
+            // do not count here.
+            var first = vials.FirstOrDefault(vial => vial.Group != null);
+            return first == null || vials.All(vial => vial.Group == null || vial.Group == first.Group);
         }
     }
 }
