@@ -148,6 +148,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
 				RaisePropertyChanged(() => IsGxPLocked);
 				// IsGxPMarkedForLocking derives from IsGxPLocked and must be raised with it.
 				RaisePropertyChanged(() => IsGxPMarkedForLocking);
+				RaisePropertyChanged(() => IsGxPLockedForUser);
 			}
 		}
 
