@@ -177,6 +177,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
             _moveUpCommand = new DelegateCommand(MoveSelectedUp, CanMoveSelectedUp);
             _moveDownCommand = new DelegateCommand(MoveSelectedDown, CanMoveSelectedDown);
             _hasSolrato1SeriesConfiguration = hasSeries1Configuration;
+            _showAllChannels = model.CycleRunListSettings.ShowAllChannels;
             // The first Refresh runs while ColumnsManuallyChanged is still false, so it always
             // fills in the default columns first. ReadSavedSettings then overrides them if a
             // manual choice was saved.
@@ -650,15 +651,17 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleR
             commandGroup.Items.Add(TextColumnChoice(ParameterIds.DepositionSolution.DisplayName, command, null, (cmd, row) => FindSolutionName(cmd, PositionRowType.Deposition, row)));
             commandGroup.Items.Add(TextColumnChoice(ParameterIds.RecoveryPosition.DisplayName, command, null, (cmd, row) => FindSolutionPosition(cmd, PositionRowType.ReturnPosition, 0, row)));
 
-            // Deposition volume and incubation columns are added once per variable command, so
-            // several same-named variable commands produce duplicate choices with the same key.
+            // Deposition volume and incubation columns are added once when some command has them
+            // variable.
+            bool depositionVolumeAdded = false;
+            bool incubationTimeAdded = false;
             foreach (BaseCommand baseCommand in commands)
             {
                 var iaeCommand = baseCommand as InjectAndEluteCommand;
                 if (iaeCommand != null)
                 {
-                    if (iaeCommand.IsDepositionVolumeVariable) { commandGroup.Items.Add(CreateDepositionVolumeColumnChoice(command, null)); }
-                    if (iaeCommand.IsIncubationTimeVariable) { commandGroup.Items.Add(CreateIncubationTimeColumnChoice(command, null)); }
+                    if (iaeCommand.IsDepositionVolumeVariable && !depositionVolumeAdded) { commandGroup.Items.Add(CreateDepositionVolumeColumnChoice(command, null)); depositionVolumeAdded = true; }
+                    if (iaeCommand.IsIncubationTimeVariable && !incubationTimeAdded) { commandGroup.Items.Add(CreateIncubationTimeColumnChoice(command, null)); incubationTimeAdded = true; }
                 }
             }
 
