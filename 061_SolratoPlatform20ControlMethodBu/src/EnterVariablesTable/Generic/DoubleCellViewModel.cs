@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             bool isNegativeValueAllowed,
             bool isExponentAllowed) : base(
             parameter, processor, maxLength, gxpState,
-            d => string.IsNullOrEmpty(d) || double.TryParse(d, NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent, CultureInfo.CurrentCulture, out _))
+            d => string.IsNullOrEmpty(d) || double.TryParse(d, NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent | (isNegativeValueAllowed ? NumberStyles.AllowLeadingSign : NumberStyles.None), CultureInfo.CurrentCulture, out _))
         {
             IsNegativeValueAllowed = isNegativeValueAllowed;
             IsExponentAllowed = isExponentAllowed;
