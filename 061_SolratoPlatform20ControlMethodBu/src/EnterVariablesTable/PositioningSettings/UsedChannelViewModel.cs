@@ -53,6 +53,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
                 _isGxPLockedByDeveloper = value;
                 RaisePropertyChanged(() => IsGxPLockedByDeveloper);
                 RaisePropertyChanged(() => IsGxPLocked);
+                RaisePropertyChanged(() => IsGxPLockedForUser);
             }
         }
 
