@@ -63,9 +63,9 @@ public class TextCellViewModel : ValidationBase, IDynamicDataGridCellViewModel
         {
             SetViewModelStringProperty(value, out _, () => Value, v =>
                 {
-                    // Stores the incoming value instead of the lambda's v, so whatever
-                    // transformation the helper applies to v does not reach the row.
-                    _antibodyRow.SetValue(_columnName, value);
+                    // Stores the lambda's v, so whatever transformation the helper applies to v
+                    // reaches the row.
+                    _antibodyRow.SetValue(_columnName, v);
                 },
                 v => BaseCommand.UserDefinedTextValueValidationLimits().Validate(v),
                 shallValidate: true,
