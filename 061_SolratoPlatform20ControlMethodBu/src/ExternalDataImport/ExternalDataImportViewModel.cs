@@ -105,6 +105,12 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
                 errorMessage = Properties.Resources.FailedToLoadDataFromFile;
                 success = false;
             }
+            catch (UnauthorizedAccessException e)
+            {
+                LogManager.Instance.GetLogger(GetType()).Error(e.Message);
+                errorMessage = Properties.Resources.FailedToLoadDataFromFile;
+                success = false;
+            }
             return new ImportActionResult(success, errorMessage, false);
         }
 
@@ -278,9 +284,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
                 {
                     return false;
                 }
-                // Cycles are removed before the plate unlock prompt, so cancelling that prompt
-                // leaves them removed.
-                _navigation.RemoveAllCyclesInCurrentStep();
+                // Cycles are removed only after the plate unlock prompt has been accepted.
             }
 
             var plateInfo = _model.GetInformationAboutPlatesThatNeedsToHavePositionsUnlocked();
@@ -306,6 +310,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
                 {
                     return false;
                 }
+            }
+            if (needsToRemovePreviousCycles)
+            {
+                _navigation.RemoveAllCyclesInCurrentStep();
             }
             // Trays are updated only after every prompt has been accepted.
             _model.UpdateTrays();
