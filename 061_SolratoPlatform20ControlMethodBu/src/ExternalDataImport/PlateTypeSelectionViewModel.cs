@@ -352,8 +352,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
                }
                else
                {
-                  // Unlike the check above, this comparison has no null guard on the ids.
-                  if (previous1.Any(rp => plateIds.Any(p => p.Equals(rp, StringComparison.CurrentCultureIgnoreCase))))
+                  // Like the check above, this comparison skips empty ids.
+                  if (previous1.Any(rp => plateIds.Any(p => p?.Equals(rp, StringComparison.CurrentCultureIgnoreCase) ?? false)))
                   {
                      continue;
                   }
