@@ -179,9 +179,15 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 
 		private void UpdateReferenceFlowCellsAndSelectedReferenceFlowCell(IReadOnlyCollection<int> usedFlowCells, List<int> referenceFlowCells)
 		{
-			// Returns null when the used cells match no flow path, and the next call then throws.
+			// Gives the default path, with no cells, when the used cells match no flow path; only the
+			// "None" reference option is then offered.
 			var instrumentFlowPath = _flowPathProvider.FlowPaths.FirstOrDefault(x => x.FlowCells.SequenceEqual(usedFlowCells));
 			UpdateReferenceFlowCellViewModels(instrumentFlowPath);
+			if (instrumentFlowPath.FlowCells == null)
+			{
+				SelectedReferenceFlowCellsViewModel = ReferenceFlowCellsViewModels.First();
+				return;
+			}
 			var selectedReferenceFlowCells = MethodBuilderFlowCellHelper.GetDefaultReferenceFlowCells(referenceFlowCells, instrumentFlowPath);
 			// The "None" entry is always first. First throws when the default reference matches no
 			// option.
@@ -192,6 +198,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
 		{
 			// The list is rebuilt every time, so any earlier reference options are dropped.
 			ReferenceFlowCellsViewModels = new List<FlowCellsViewModel>{FlowCellsViewModel.CreateNone()};
+			if (instrumentFlowPath.PossibleReferenceFlowCellsSelections == null)
+			{
+				return;
+			}
 			foreach (var possibleReferenceFlowCellsSelection in instrumentFlowPath.PossibleReferenceFlowCellsSelections)
 			{
 				ReferenceFlowCellsViewModels.Add(new FlowCellsViewModel(possibleReferenceFlowCellsSelection.ToList()));
