@@ -559,6 +559,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
                     
                     var childStepViewModel = AssayStepViewModelConstruction(childStep, MethodBuilderMethod.CreateAssayStepControl(childStep.TransientUniqueId));
                     childStepViewModel.SelectedParentAssayStep = assayStepViewModelClone;
+                    assayStepViewModelClone.AddChild(childStepViewModel);
                     StepQueueViewModel.CreateNewChildStep(childStepViewModel, stepViewModelClone);
                     InitiateAssayStepViewModel(stepViewModelClone.Children.Last());
                 }
