@@ -37,9 +37,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
                     return;
                 }
                 _estimatedBufferConsumption = value;
-                // Only Volume is raised, so bindings to IsEmpty are not told when the consumption
+                // Volume and IsEmpty are raised, so bindings to both are told when the consumption
                 // changes.
                 RaisePropertyChanged(() => Volume);
+                RaisePropertyChanged(() => IsEmpty);
             }
         }
 
