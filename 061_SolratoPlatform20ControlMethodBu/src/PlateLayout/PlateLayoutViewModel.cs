@@ -440,7 +440,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
 
         private void OnHotelSelectionChanged(object sender, EventArgs e)
         {
-            SelectedPlates = _plates.Where(p => HotelViewModel.SelectedTray.Plates.Select(m => m.PlateName).Contains(p.PlateName)).ToList();
+            SelectedPlates = HotelViewModel.SelectedTray == null ? null : _plates.Where(p => HotelViewModel.SelectedTray.Plates.Select(m => m.PlateName).Contains(p.PlateName)).ToList();
 
             RaisePropertyChanged(() => SelectedPlates);
         }
