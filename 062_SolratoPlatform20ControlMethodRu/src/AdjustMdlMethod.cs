@@ -220,16 +220,21 @@ namespace Solrato.Platform20.Control.MethodRun
                         break;
                     }
 
-                    if (!int.TryParse(capture.Value, out capturedSegment))
+                    if (!int.TryParse(capture.Value.TrimStart('-'), out capturedSegment))
                     {
                         //segment doesn't fit in an int, leave the value as it is
                         return value;
                     }
 
-                    // A leading minus only sits on the first segment, so "-1:30" gives -60+30 =
-                    // -30.
+                    // A leading minus only sits on the first segment but applies to the whole
+                    // value, so "-1:30" gives -(60+30) = -90.
                     totalSeconds = totalSeconds * 60 + capturedSegment;
                 }
+            }
+
+            if (timeMatch.Groups[1].Value.StartsWith("-", StringComparison.Ordinal))
+            {
+                totalSeconds = -totalSeconds;
             }
 
             StringBuilder builder = new StringBuilder();
