@@ -13,6 +13,7 @@ namespace Solrato.Platform20.Control.MethodRun
         public readonly bool AllowExitCycle;
         public readonly bool IsCycleDataValid;
         private InstrumentLink _instrumentLink;
+        private ExitCode _pendingExitCode;
 
         internal int InstrumentCallBackId { get; }
         public string Name { get; }
@@ -53,7 +54,16 @@ namespace Solrato.Platform20.Control.MethodRun
             {
                 this._instrumentLink = callBackLink;
                 this.IsAlive = true;
-                this.IsTerminating = false;
+                if (this.IsTerminating)
+                {
+                    // An exit requested before the script registered is sent now.
+                    StringBuilder exitCmd = new StringBuilder("CallBack -i");
+                    exitCmd.Append(this.InstrumentCallBackId);
+                    exitCmd.Append(" -a");
+                    exitCmd.Append(this._pendingExitCode);
+
+                    this._instrumentLink.QueueCommand(exitCmd.ToString());
+                }
             }
         }
 
@@ -128,6 +138,7 @@ namespace Solrato.Platform20.Control.MethodRun
                 // Marked as terminating even when the script never started, so a later start
                 // cannot trigger a second exit.
                 this.IsTerminating = true;
+                this._pendingExitCode = c;
 
                 if (this.IsAlive)
                 {
@@ -163,6 +174,7 @@ namespace Solrato.Platform20.Control.MethodRun
                 ExitCode c = new ExitCode((ushort)errorCodePrefix, errorCode);
 
                 this.IsTerminating = true;
+                this._pendingExitCode = c;
 
                 if (this.IsAlive)
                 {
