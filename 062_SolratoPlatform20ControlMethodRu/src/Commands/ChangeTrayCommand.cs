@@ -138,9 +138,9 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 			{
 				return "none";
 			}
-			// The rack number is compared with the tray count, not the racks per tray.
+			// The rack number is compared with the racks on the tray.
 			// RackAtPosition is indexed from 1 here, while the tray indexer below uses 0 and 1.
-			if (rackNumber < 1 || trays.Count < rackNumber)
+			if (rackNumber < 1 || (trays[trayNumber - 1]?.Count ?? 0) < rackNumber)
 			{
 				return "none";
 			}
