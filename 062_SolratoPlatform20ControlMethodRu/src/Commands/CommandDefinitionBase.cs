@@ -338,7 +338,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
                 while (match.Success)
                 {
                     string name = match.Groups["name"].Value;
-                    line = line.Replace(name, name.ToUpperInvariant());
+                    line = line.Replace(match.Value, match.Value.ToUpperInvariant());
 
                     if (name.StartsWith("PRM", StringComparison.OrdinalIgnoreCase))
                     {
