@@ -220,9 +220,9 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
             }
 
 
-            // The last character of the key is dropped before the duplicate check, whether or not
-            // it is '#'. For example, "Weight#" is registered as "Weight".
-            if (HasNameBeenUsed(runDataId.Substring(0, runDataId.Length - 1), context, ref errorDescription))
+            // The type suffix of a custom key ('#' or '$') is dropped before the duplicate check.
+            // For example, "Weight#" is registered as "Weight"; other keys are kept whole.
+            if (HasNameBeenUsed(MetadataItem.GetPureName(runDataId), context, ref errorDescription))
             {
                 errorMessage = new MdlErrorMessage(parser.LineNumber, runDataIdArgument.CharIndex, errorDescription);
                 return false;
