@@ -55,7 +55,7 @@ namespace Solrato.Platform20.Control.MethodRun.DataProcessing
         internal float MaxEventAlignmentDelayTime { get; private set; }
 
         /// <summary>
-        /// Distance between subsequent x-values. A negative value marks the data as not equidistant.
+        /// Distance between subsequent x-values. A zero or negative value marks the data as not equidistant.
         /// </summary>
         public float DeltaX
         {
@@ -67,9 +67,9 @@ namespace Solrato.Platform20.Control.MethodRun.DataProcessing
             {
                 lock (this)
                 {
-                    // Zero counts as equidistant; any negative value switches TryInterpolateY to
-                    // the binary search.
-                    if (value >= 0f)
+                    // Only a positive step counts as equidistant; zero or any negative value switches
+                    // TryInterpolateY to the binary search.
+                    if (value > 0f)
                     {
                         _deltaX = value;
                         _isDataEquidistant = true;
