@@ -46,9 +46,8 @@ namespace Solrato.Platform20.Control.MethodRun.DataProcessing
                     this._logger.Info(string.Format(CultureInfo.InvariantCulture, "DelayTime={0}", this._delayTime));
                 }
 
-                // This pass uses no freeze limit, so it can run past a freeze set by
-                // FreezeUpdatesUntilSourceLastX.
-                this.CalculateNewPoints(this._delayTime);
+                // This pass keeps to the freeze set by FreezeUpdatesUntilSourceLastX.
+                this.CalculateNewPoints(this._delayTime, this._freezeUpdatesUntilSourceLastX);
             }
         }
 
