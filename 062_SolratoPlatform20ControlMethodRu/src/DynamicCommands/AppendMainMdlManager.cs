@@ -88,15 +88,18 @@ namespace Solrato.Platform20.Control.MethodRun.DynamicCommands
 		/// </summary>
 		public void PushAddedAppendMainCommands(Queue<InstrumentCommand> mainCommands)
 		{
-			if (_dynamicAppendMainBlock == null)
+			lock (this)
 			{
-				return;
+				if (_dynamicAppendMainBlock == null)
+				{
+					return;
+				}
+				foreach (var command in _dynamicAppendMainBlock.CommandList)
+				{
+					mainCommands.Enqueue(command);
+				}
+				_dynamicAppendMainBlock = null;
 			}
-			foreach (var command in _dynamicAppendMainBlock.CommandList)
-			{
-				mainCommands.Enqueue(command);
-			}
-			_dynamicAppendMainBlock = null;
 		}
 
 		/// <summary>
