@@ -196,10 +196,10 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
                     }
                     else
                     {
-                        // With an odd count the reference spot is SpotCount/2, for example 3 gives
-                        // 1 and 5 gives 2. With an even count it is SpotCount+1, which is outside
+                        // With an odd count the reference spot is SpotCount/2+1, for example 3 gives
+                        // 2 and 5 gives 3. With an even count it is SpotCount+1, which is outside
                         // the range, so no spot is named "r".
-                        int referenceSpotNumber = SpotCount % 2 == 1 ? SpotCount/2 : SpotCount + 1;
+                        int referenceSpotNumber = SpotCount % 2 == 1 ? SpotCount/2 + 1 : SpotCount + 1;
                         spots = Enumerable.Range(1, SpotCount).Select(i =>
                         {
                             return i == referenceSpotNumber ? "r" : i.ToString(NumberFormatInfo.InvariantInfo);
