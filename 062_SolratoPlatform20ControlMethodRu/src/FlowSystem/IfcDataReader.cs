@@ -95,6 +95,10 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
 			for (int i = 0; i < array.Length; i++)
 			{
 				string item = array[i];
+				if (item.Length == 0)
+				{
+					continue;
+				}
 				char c = char.ToUpperInvariant(item[0]);
 				string text = item.Substring(1);
 				switch (c)
