@@ -95,11 +95,11 @@ namespace Solrato.Platform20.Control.MethodRun
                             try
                             {
                                 // Splits at the first '=' only, so "a=b=c" gives key "a" and value
-                                // "b=c"; the key is not trimmed before the '='.
+                                // "b=c"; the key is trimmed before it is stored.
                                 string[] def = lineFromFile.Split("=".ToCharArray(), 2);
                                 if (def.Length > 1)
                                 {
-                                    currentSection.AddKey(def[0], def[1]);
+                                    currentSection.AddKey(def[0].Trim(), def[1]);
                                 }
                                 else
                                 {
