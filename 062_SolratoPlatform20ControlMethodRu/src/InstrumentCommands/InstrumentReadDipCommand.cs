@@ -587,6 +587,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
 		internal override string Compile(RunContext context)
 		{
 			string name = Arguments[0].Value;
+			name = Metadata.MetadataItem.GetPureName(name);
 
 			// Special cases
 
