@@ -54,8 +54,8 @@ namespace Solrato.Platform20.Control.MethodRun
                                  Name = "MethodRunInstrumentCommunication"
                              };
             commThread.Start();
-            // This wait has no timeout. The started event is also set only on the success path,
-            // after the lock in ThreadProcedure.
+            // This wait has no timeout. The started event is set after the lock in ThreadProcedure,
+            // or when setup in ThreadProcedure fails.
             this._startedEvent.WaitOne();
         }
 
@@ -202,7 +202,7 @@ namespace Solrato.Platform20.Control.MethodRun
                 }
 
                 // This is set outside the lock and only after every link exists and has been asked
-                // to connect. Only then is the blocked constructor released.
+                // to connect. Otherwise the blocked constructor is released only if setup throws.
                 this._startedEvent.Set();
 
                 // This runs the message loop until the dispatcher is shut down. All link events
@@ -211,6 +211,7 @@ namespace Solrato.Platform20.Control.MethodRun
             }
             catch (Exception e)
             {
+                this._startedEvent?.Set();
                 this._runManager.OnUnhandledException(e);
             }
             finally
@@ -220,12 +221,27 @@ namespace Solrato.Platform20.Control.MethodRun
                 this.Dispatcher.UnhandledException -=
                     this.Dispatcher_UnhandledException;
 
-                this.StatusLink.Ready -= this._statusLink_Ready;
-                this.StatusLink.Output -= this._statusLink_Output;
-                this.EventPumpLink.Ready -= this._eventPumpLink_Ready;
-                this.EventPumpLink.Output -= this._eventPumpLink_Output;
-                this.SimulatorLink.Ready -= this.SimulatorLink_Ready;
-                this.InformationLink.ConnectionStateChanged -= this._informationLink_ConnectionStateChanged;
+                if (this.StatusLink != null)
+                {
+                    this.StatusLink.Ready -= this._statusLink_Ready;
+                    this.StatusLink.Output -= this._statusLink_Output;
+                }
+
+                if (this.EventPumpLink != null)
+                {
+                    this.EventPumpLink.Ready -= this._eventPumpLink_Ready;
+                    this.EventPumpLink.Output -= this._eventPumpLink_Output;
+                }
+
+                if (this.SimulatorLink != null)
+                {
+                    this.SimulatorLink.Ready -= this.SimulatorLink_Ready;
+                }
+
+                if (this.InformationLink != null)
+                {
+                    this.InformationLink.ConnectionStateChanged -= this._informationLink_ConnectionStateChanged;
+                }
 
                 this.StopAndDisposeLinks();
                 // After the thread ends, handlers that still run use a null-conditional call on
@@ -468,13 +484,14 @@ namespace Solrato.Platform20.Control.MethodRun
                 }
 
                 // A separate short-lived link is used for the fetch and disposed afterwards. If it
-                // does not come online within 1 s, the method returns with no error recorded and
-                // the event pump is not started.
+                // does not come online within 1 s, the method records an initialization failure and
+                // returns, and the event pump is not started.
                 using (InstrumentLink il = new InstrumentLink())
                 {
                     il.Connect(this._address);
                     if (!il.OnlineWaitHandle.WaitOne(1000))
                     {
+                        this._runManager.BackgroundExitCode = RunTimeError.Create(MethodRunExitCode.MethInitInitFailed);
                         return;
                     }
 
