@@ -43,16 +43,15 @@ namespace Solrato.Platform20.Control.MethodRun.Metadata
         }
 
         /// <summary>
-        /// The lookup uses the raw name but the entry is stored under the normalised Position. A
-        /// raw form that differs from its normalised form is never found again, and adding it a
-        /// second time throws a duplicate-key exception.
+        /// The lookup uses the normalised Position, the same key the entry is stored under.
         /// </summary>
         internal void AddPositionData(string positionName, string metadataName, string value)
         {
             RackPositionData data;
-            if (!_positions.TryGetValue(positionName, out data))
+            var entry = new RackPositionData(positionName);
+            if (!_positions.TryGetValue(entry.Position, out data))
             {
-                data = new RackPositionData(positionName);
+                data = entry;
                 _positions.Add(data.Position, data);
             }
             data.AddOrReplace(metadataName, value);
@@ -266,12 +265,13 @@ namespace Solrato.Platform20.Control.MethodRun.Metadata
         }
 
         /// <summary>
-        /// Prefix matching means tray 1 also matches "T10...", "T11..." and so on.
+        /// Prefix matching requires a non-digit after the tray number, so tray 1 does not match "T10...".
         /// </summary>
         internal List<string> GetPositionsForTray(int trayPosition)
         {
             string prefix = String.Format(CultureInfo.InvariantCulture, "T{0}", trayPosition);
-            return _positions.Keys.Where(name => name.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+            return _positions.Keys.Where(name => name.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)
+                                                 && !(name.Length > prefix.Length && char.IsDigit(name[prefix.Length])))
                                 .OrderBy(name => name, StringComparer.OrdinalIgnoreCase)
                                     .ToList();
         }
