@@ -115,9 +115,9 @@ namespace Solrato.Platform20.Control.MethodRun
 				}
 				else
 				{
-					// Only a handler whose target is a Form is marshalled for WinForms; handlers
-					// on other controls are called on the current thread.
-					var c = del.Target as Form;
+					// A handler whose target is a WinForms control (including a Form) is
+					// marshalled to that control's thread.
+					var c = del.Target as System.Windows.Forms.Control;
 					if (c != null && c.InvokeRequired)
 					{
 						c.BeginInvoke(del, args);
