@@ -273,9 +273,8 @@ namespace Solrato.Platform20.Control.MethodRun
 
         internal bool ContainsAnyBookedVialsInTrays()
         {
-            // No lock is taken and null trays are not filtered, so a null entry in the tray list
-            // throws here.
-            return _trays.Any(t => t.ContainsAnyBookedVials());
+            // No lock is taken; null entries in the tray list are skipped.
+            return _trays.Any(t => t != null && t.ContainsAnyBookedVials());
         }
 
         internal Rack GetRackAtPosition(int trayIndex, int rackPosition)
