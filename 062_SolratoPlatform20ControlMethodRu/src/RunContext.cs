@@ -182,7 +182,7 @@ namespace Solrato.Platform20.Control.MethodRun
             DataProcessor = theRunData;
             // A null handler here leaves any handler already on the internal rack manager in
             // place.
-            if (theManager.RackManager.HotelHandler != null)
+            if (theManager.RackManager.HotelHandler != null && theManager.InternalRackManager != null)
             {
                 theManager.InternalRackManager.HotelHandler = theManager.RackManager.HotelHandler;
             }
