@@ -410,10 +410,8 @@ namespace Solrato.Platform20.Control.MethodRun
                 if (!_runManager.OnRunStarted(_mdlMethod))
                 {
                     // Run is rejected.
-                    return;
                 }
-
-                if (TryInitializeBeforeRun(newRunContext, ref exitCode))
+                else if (TryInitializeBeforeRun(newRunContext, ref exitCode))
                 {
                     exitCode = RunMethod(newRunContext);
                 }
