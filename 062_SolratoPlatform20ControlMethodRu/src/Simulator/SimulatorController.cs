@@ -165,6 +165,7 @@ namespace Solrato.Platform20.Control.MethodRun.Simulator
 
         public System.Exception GetPendingException(bool clear)
         {
+            if (_analyteManager == null) return null;
             return _analyteManager.GetPendingException(clear);
         }
   
