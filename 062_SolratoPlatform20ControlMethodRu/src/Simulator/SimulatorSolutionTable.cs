@@ -34,9 +34,8 @@ namespace Solrato.Platform20.Control.MethodRun.Simulator
             SimulatorSolutionLoader.LoadKd(solution, parameters[4], flowCell);
             SimulatorSolutionLoader.LoadRMax(solution, parameters[5], flowCell);
             SimulatorSolutionLoader.LoadRi(solution, parameters[6], flowCell);
-            // This is reset on every row. A "yes" from an earlier row is therefore lost unless
-            // this row also says yes, and a row without the eighth column leaves it false.
-            solution.IsRegeneration = false;
+            // A "yes" from an earlier row of the solution is kept: a row without the eighth column
+            // leaves it, and a row saying no is reported as a conflicting setting.
             if (parameters.Length > 7)
             {
                 SimulatorSolutionLoader.LoadRegeneration(solution, parameters[7], flowCell);
