@@ -71,9 +71,9 @@ namespace Solrato.Platform20.Control.MethodRun
 
         public bool IsAtEnd()
         {
-            // True on the last char too, not only past it, so a one-char remainder counts as the
-            // end.
-            return CurrentCharIndex >= _maxCharIndex;
+            // True only once the cursor is past the last char, so a one-char remainder is still
+            // read.
+            return CurrentCharIndex > _maxCharIndex;
         }
 
         public void WindToNonwhiteSpaceChar()
@@ -94,9 +94,8 @@ namespace Solrato.Platform20.Control.MethodRun
         public char PopChar()
         {
             char retVal = ' ';
-            // Strict '<', so the last char is never popped; at the last char or past it, ' ' is
-            // returned and the cursor stays.
-            if (CurrentCharIndex < _maxCharIndex)
+            // The last char is popped too; past it, ' ' is returned and the cursor stays.
+            if (CurrentCharIndex <= _maxCharIndex)
             {
                 retVal = _chars[CurrentCharIndex];
                 CurrentCharIndex++;

@@ -60,7 +60,7 @@ namespace Solrato.Platform20.Control.MethodRun.Commands
 			command = null;
 
 			// RETURNTRAY takes no arguments; the position comes from the current tray state.
-			if ( ! parser.IsAtEnd() )
+			if ( ! parser.IsEndReached() )
 			{
 				errorMessage = new MdlErrorMessage( parser, "No argument supported" );
 				return false;
