@@ -162,9 +162,9 @@ namespace Solrato.Platform20.Control.MethodRun
                 int ms = int.Parse(t, System.Globalization.NumberFormatInfo.InvariantInfo);
                 // Right-pads the decimals to milliseconds: ".5" gives 500, ".05" gives 50, ".123"
                 // gives 123.
-                if (ms < 10)
+                if (t.Length == 1)
                     ms *= 100;
-                else if (ms < 100)
+                else if (t.Length == 2)
                     ms *= 10;
                 returnedTimeControlParameter.AdditionalMilliseconds = ms;
             }
