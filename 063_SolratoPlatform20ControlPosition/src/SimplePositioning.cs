@@ -77,8 +77,8 @@ namespace Solrato.Platform20.Control.Positioning
                     return errors;
             }
 
-            // A cycle with only bottle-locked rows matches neither loop and is never placed.
-            foreach (var cycle in cycles.Where(c => !c.Rows.Any(r => r.LockedPosition)))
+            // Cycles without a locked vial position, including those locked only to bottles, are placed freely.
+            foreach (var cycle in cycles.Where(c => !c.Rows.Any(r => r.LockedPosition && !r.InjectPosition.IsBottle)))
             {
                 // A tray qualifies only with strictly more free rows than the cycle has rows, so a
                 // tray whose free rows exactly match the row count is passed over.
@@ -161,6 +161,9 @@ namespace Solrato.Platform20.Control.Positioning
             // free rows on the same tray.
             foreach (var rowToPosition in cycle.Rows.OrderByDescending(item => item.LockedPosition))
             {
+                // A row locked to a bottle keeps its bottle position and books no vial.
+                if (rowToPosition.LockedPosition && rowToPosition.InjectPosition?.IsBottle == true)
+                    continue;
                 // A locked row with no hotel position falls back to the cycle's tray index instead
                 // of failing.
                 var trayIndex = rowToPosition.LockedPosition ? rowToPosition.InjectPosition?.HotelPosition?.TrayIndex ?? trayIndexForNonLockedRows : 
@@ -215,7 +218,7 @@ namespace Solrato.Platform20.Control.Positioning
             if (rowToPosition.Group.PoolingAllowed && rowToPosition.Group.PoolingEnabled)
                 row = rows.FirstOrDefault(r =>
                     PositioningRow.ContentComparer.Equals(FromPositioning(r), rowToPosition) &&
-                    new FixedDecimal(r.DefiningVial.RemainingVolume) <= rowToPosition.Volume);
+                    new FixedDecimal(r.DefiningVial.RemainingVolume) >= rowToPosition.Volume);
 
             // When no row fits for pooling, the first row whose defining vial is unbooked is
             // taken; an empty result has null vials.
