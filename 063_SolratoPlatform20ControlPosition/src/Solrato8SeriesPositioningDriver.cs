@@ -331,10 +331,18 @@ namespace Solrato.Platform20.Control.Positioning
 
         private void PlaceRowsFromCyclesWithLockedRows(List<PositioningCycle>[] cyclesLockedToTray, ConcentrationSeriesCompilation series)
         {
-            // Each loop runs to Hotel.Trays.Count, so intermittentHotel must hold that many trays;
-            // a smaller DefinedNumberOfTrays would throw here.
+            // Locked rows on a tray beyond the working tray list are reported and not placed.
             for (var index = 0; index < Hotel.Trays.Count; index++)
             {
+                if (index >= intermittentHotel.Count)
+                {
+                    if (cyclesLockedToTray[index].Any())
+                    {
+                        _errorHandler.ErrorList.Add(new ErrorInfo("Locked rows on a tray beyond the defined number of trays"));
+                    }
+                    continue;
+                }
+
                 // All locked rows on every tray are placed before any unlocked row. Otherwise
                 // unlocked rows could take positions that a later locked row needs.
                 foreach (var cycle in cyclesLockedToTray[index])
@@ -343,7 +351,7 @@ namespace Solrato.Platform20.Control.Positioning
                 }
             }
 
-            for (var index = 0; index < Hotel.Trays.Count; index++)
+            for (var index = 0; index < intermittentHotel.Count; index++)
             {
                 foreach (var cycle in cyclesLockedToTray[index])
                 {
