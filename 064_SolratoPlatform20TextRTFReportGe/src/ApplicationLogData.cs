@@ -651,10 +651,9 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 
 			foreach (string item in evtFields)
 			{
-				// This assumes no field is empty. An empty field, such as from ";;" or a trailing
-				// ';', makes item[0] throw. Matching uses only the first character of each field,
-				// and the rest of the field is the value.
-				if (char.ToLower(item[0], CultureInfo.InvariantCulture) == parameterId)
+				// An empty field, such as from ";;" or a trailing ';', is skipped. Matching uses
+				// only the first character of each field, and the rest of the field is the value.
+				if (item.Length > 0 && char.ToLower(item[0], CultureInfo.InvariantCulture) == parameterId)
 				{
 					return item.Substring(1);
 				}
@@ -699,7 +698,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 
 			foreach (string item in evtFields)
 			{
-				if (char.ToLower(item[0], CultureInfo.InvariantCulture) == parameterId)
+				if (item.Length > 0 && char.ToLower(item[0], CultureInfo.InvariantCulture) == parameterId)
 				{
 					return new Token(item.Substring(1));
 				}
