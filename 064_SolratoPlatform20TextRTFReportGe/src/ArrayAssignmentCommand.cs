@@ -77,9 +77,9 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
             _arrayNameExpression = commandDefinitionLine.Substring( 0, pos );
             _expression = commandDefinitionLine.Substring( pos ).Trim();
 
-            // The expression is never empty here: pos was below the length, so at least one
-            // character remains, though it may be whitespace only.
-            if( _expression[ 0 ] != '=' )
+            // The expression may be empty here: pos was below the length, but the remaining
+            // characters may be whitespace only and are trimmed away.
+            if( _expression.Length == 0 || _expression[ 0 ] != '=' )
             {
                 _errorDescription = "Expected '=' character in array assignment";
                 return;
