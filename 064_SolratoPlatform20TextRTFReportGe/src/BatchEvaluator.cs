@@ -168,7 +168,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 																			   _workDirectory,
 																			   StringComparison.OrdinalIgnoreCase))
 				{
-					_defaultLogFileName = Path.Combine(value, Path.GetFileName(_defaultLogFileName));
+					_defaultLogFileName = Path.Combine(value ?? GetLogFilesFolder(), Path.GetFileName(_defaultLogFileName));
 				}
 				_workDirectory = value;
 			}
