@@ -14,6 +14,11 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
 
             // find the equal sign
             int pos = commandDefinitionLine.IndexOfAny( "= ".ToCharArray() );
+            if( pos < 0 )
+            {
+                _errorDescription = "Invalid FORMAT command syntax";
+                return;
+            }
 
             string command = commandDefinitionLine.Substring( 0, pos ).Trim();
             // Leading '=' and spaces are stripped, so "FORMAT = x" and "FORMAT=x" give the same
