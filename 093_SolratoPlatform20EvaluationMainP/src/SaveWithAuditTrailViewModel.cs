@@ -168,8 +168,8 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             set
             {
                 // Equal contents are ignored so bindings that pass the same password again raise
-                // no change; the comparison turns both values into plain strings.
-                if (string.Equals(SecureStringTranslator.SecureStringToString(_password), SecureStringTranslator.SecureStringToString(value), StringComparison.Ordinal))
+                // no change; the comparison leaves no plain-text copy in managed memory.
+                if (SecureStringEquality.AreEqual(_password, value))
                 {
                     return;
                 }

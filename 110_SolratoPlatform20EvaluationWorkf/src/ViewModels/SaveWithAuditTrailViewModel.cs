@@ -72,9 +72,9 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             get { return _password; }
             set
             {
-                // Compares plain-text contents rather than references, so assigning an equal
-                // password raises no change notification.
-                if (string.Equals(SecureStringTranslator.SecureStringToString(_password), SecureStringTranslator.SecureStringToString(value)))
+                // Compares contents rather than references, so assigning an equal password raises
+                // no change notification.
+                if (SecureStringEquality.AreEqual(_password, value))
                     return;
 
                 _password = value;
