@@ -82,9 +82,6 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 // Waits up to 30000 ms for the status link to report the new target, so the
                 // handler's properties match before the activity ends.
                 InstrumentHelper.WaitForSingleTarget(30000, () => _temperatureHandler.AnalysisTargetTemperature, _targetTemperature);
-                // Success is reported as Aborted on purpose, as the comment says, so the
-                // temperature can be changed again during analysis.
-                ret = InstrumentActivityState.Aborted; // Allow temperature to be changed during analysis
             }
 
             return ret;
