@@ -1060,6 +1060,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
         public ExitCode RecoverJammedTrayWhenNeeded()
         {
+            _abortEvent.Reset();
             const int pollTimeout = 60000;
             // The position only labels the ChangingTray events; jam recovery does not use it.
             const int trayPosition = 1;
