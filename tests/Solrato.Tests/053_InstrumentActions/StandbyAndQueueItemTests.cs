@@ -1,0 +1,58 @@
+using System;
+using Solrato.Platform20.Common.Logging;
+using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.Notifications;
+using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.ViewModels;
+using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentStatusPanel.ViewModels;
+using Solrato.Platform20.Control.Interfaces;
+using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
+using Solrato.Platform20.DAL.Entity.Models;
+using Solrato.Tests.MarkerDefinitionsEditor;
+using Xunit;
+
+namespace Solrato.Tests.InstrumentActions
+{
+    public class StandbyAndQueueItemTests
+    {
+        [Fact]
+        public void ConfirmingTheIdleReminder_AfterTheDisabledAlert_StartsStandby()
+        {
+            var software = new Fake<IControlSoftware>((name, args) => null);
+            var handler = new StandbyNotificationHandler(software.Instance);
+
+            handler.PrepareDisabledAlert();
+            handler.PrepareIdleReminder();
+            handler.HandleNotification(null);
+
+            Assert.Equal(new[] { "StartStandby" }, software.Calls);
+        }
+
+        [Fact]
+        public void StandbyTotals_UseTheDailyVolumeWithoutTruncation()
+        {
+            var estimates = new Estimates { BufferVolume = 1999, WaterVolume = 1999, ReagentVolume = 1999 };
+            var consumption = new Fake<IRuntimeAndConsumption>((name, args) => estimates);
+            var instrument = new Fake<IInstrument>((name, args) => name == "get_RuntimeAndConsumption" ? consumption.Instance : null);
+            var software = new Fake<IControlSoftware>((name, args) =>
+                name == "get_Instrument" ? instrument.Instance : name == "get_ActivityRemainingTime" ? (object)TimeSpan.FromDays(10) : null);
+
+            var standby = new InstrumentStatusPanelOngoingActionStandbyViewModel(software.Instance, null);
+
+            // 10 days at 1.999 ml per day.
+            Assert.Equal(20, standby.EstimatedTotalBufferConsumptionInMl);
+            Assert.Equal(20, standby.EstimatedTotalWaterConsumptionInMl);
+            Assert.Equal(20, standby.EstimatedTotalReagentConsumptionInMl);
+        }
+
+        [Fact]
+        public void QueuedRequestWithABraceInItsName_ShowsTheName()
+        {
+            var instrument = new Fake<IInstrument>((name, args) => new Instrument { Type = InstrumentType.SolratoEvaluation });
+            var software = new Fake<IControlSoftware>((name, args) => name == "get_Instrument" ? instrument.Instance : null);
+            var request = new InstrumentActivityQueuedRequest("Run {1}", RunTypeEnumeration.MethodBuilder);
+
+            var item = new InstrumentActionListItemViewModel(LogManager.Instance, software.Instance, request);
+
+            Assert.Equal("Run {1}", item.RunName);
+        }
+    }
+}
