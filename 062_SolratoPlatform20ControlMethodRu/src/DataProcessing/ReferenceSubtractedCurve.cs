@@ -125,7 +125,7 @@ namespace Solrato.Platform20.Control.MethodRun.DataProcessing
             {
                 if (this.EnableAutomaticCalculation)
                 {
-                    this.CalculateNewPoints(this._delayTime);
+                    this.CalculateNewPoints();
                 }
             }
         }
@@ -151,7 +151,7 @@ namespace Solrato.Platform20.Control.MethodRun.DataProcessing
             {
                 if (this.EnableAutomaticCalculation)
                 {
-                    this.CalculateNewPoints(this._delayTime);
+                    this.CalculateNewPoints();
                 }
             }
         }
