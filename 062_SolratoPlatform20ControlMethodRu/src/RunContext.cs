@@ -204,7 +204,7 @@ namespace Solrato.Platform20.Control.MethodRun
                     throw new Exceptions.RuntimeException($"Rack configuration mismatch, MDL method setup:" +
                         $"\n{mdlMethod.RackManager.GetRackSetupDebugDescription()}" +
                         $"\nMethod Run Manager setup:" +
-                        $"\n{theManager.InternalRackManager.GetRackSetupDebugDescription()}");
+                        $"\n{RackManager.GetRackSetupDebugDescription()}");
                 }
             }
         }
