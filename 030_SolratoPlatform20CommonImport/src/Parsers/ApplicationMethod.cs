@@ -120,7 +120,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
             {
                 if (regex.IsMatch(parameterNames[i]))
                 {
-                    return parameterValues[i];
+                    return i < parameterValues.Length ? parameterValues[i] : null;
                 }
             }
 
