@@ -188,7 +188,7 @@ namespace Solrato.Platform20.Common.Import.Processor
         {
             foreach (var injection in injections)
             {
-                if (injection.ContainsFlowCell(curve.Spot.FlowCell))
+                if (curve.Spot != null && injection.ContainsFlowCell(curve.Spot.FlowCell))
                 {
                     var injectData = injection.CloneInjectData();
                     ApplyCurveMetadata(curve.CurveMetaDataCollection, injectData);
