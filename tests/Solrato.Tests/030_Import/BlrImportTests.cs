@@ -256,6 +256,67 @@ namespace Solrato.Tests.Import
                 Assert.IsType(expected, Record.Exception(() => file.Import()));
             }
         }
+
+        private static void EditMethod(BlrImportFixture file, Action<XElement> edit)
+        {
+            var path = Path.Combine(file.RunFolder, "AppData/ApplicationTemplate");
+            var template = XElement.Parse(File.ReadAllText(path));
+            var method = XElement.Parse(template.Attribute("value").Value);
+            edit(method);
+            template.SetAttributeValue("value", method.ToString(SaveOptions.DisableFormatting));
+            File.WriteAllText(path, template.ToString());
+        }
+
+        private static XElement Command(string id, string name, params XElement[] dataItems) =>
+            new XElement("command", new XAttribute("id", id), new XAttribute("name", name), new XAttribute("nameIdentifier", "1"), new XElement("internalData", dataItems));
+
+        private static XElement ConstantItem(string id, string value) =>
+            new XElement("dataItem", new XAttribute("id", id), new XElement("isVariable", "False"), new XElement("valueItem", new XElement("value", value)));
+
+        [Fact]
+        public void Import_BufferItemsOfTwoCommandsEachBelongToTheirOwnCommand()
+        {
+            using (var file = new BlrImportFixture())
+            {
+                EditMethod(file, method => method.Descendants("commandSequence").Single().Add(
+                    Command("c2", "Wash", ConstantItem("c2Buffer", "HBS-EP")), Command("c3", "Rinse", ConstantItem("c3Buffer", "PBS"))));
+
+                var run = file.Import();
+
+                Assert.Equal(2, run.Cycles.Single().Curves.Count(c => c.InjectDataCollection.Count == 1));
+            }
+        }
+
+        [Fact]
+        public void Import_CycleLineWithoutTheLastArgumentGivesNoValueForIt()
+        {
+            using (var file = new BlrImportFixture())
+            {
+                file.Write("AppData/ApplicationMethod", "DETECTION 2-1", "DEFINE APROG cyc1", "PARAM %c1Inj_diss %c1Inj_mixWi_fraction", "END", "APROG cyc1 120");
+                EditMethod(file, method => method.Descendants("internalData").First().Add(
+                    new XElement("dataItem", new XAttribute("id", "c1Inj_mixWi_fraction"), new XElement("isVariable", "True"))));
+
+                var run = file.Import();
+
+                var inject = run.Cycles.Single().Curves.First().InjectDataCollection.Single();
+                Assert.Equal((short)120, inject.DissociationTime);
+                Assert.Null(inject.MixFraction);
+            }
+        }
+
+        [Fact]
+        public void Import_CurveWithoutFlowCellKeywordIsReadWithoutSpot()
+        {
+            using (var file = new BlrImportFixture())
+            {
+                file.Write("_Cycle 1/_Window 1/_Curve 2/\u0003Keywords", "AssayStep=Sample", "AssayStepPurpose=Sample", "Sample_1_Sample=Analyte X");
+
+                var run = file.Import();
+
+                var curve = run.Cycles.Single().Curves.Single(c => c.Spot == null);
+                Assert.Empty(curve.TimeCorrections);
+            }
+        }
     }
 
     public class BlrFileParserRuleTests
