@@ -55,7 +55,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
           totalVolume = instance.IsMix
             ? BasicVolumeCalculations.CalculateVolume(totalVolumeMix, 100 - mixFraction, 100) + mixInjectConfiguration.InjectExtraVolume(instance, row)
             : Configuration.AimForVolume;
-          totalVolume += instance.UsePredipPosition ? 0 : mixInjectConfiguration.PredipInjectExtraVolume(instance, row);
+          totalVolume += instance.UsePredipPosition ? 0 : (instance.IsMix ? mixInjectConfiguration : injectConfiguration).PredipInjectExtraVolume(instance, row);
 
           break;
         case PositionRowType.MixPosition:

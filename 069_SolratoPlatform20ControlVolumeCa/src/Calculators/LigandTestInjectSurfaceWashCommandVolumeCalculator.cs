@@ -72,7 +72,7 @@ namespace Solrato.Platform20.Control.VolumeCalculations.Calculators
             ? BasicVolumeCalculations.CalculateVolume(totalVolumeMix, 100 - mixFraction, 100) + mixInjectConfiguration.InjectExtraVolume(instance, row)
             : BasicVolumeCalculations.CalculateVolume(contactTime, flowRate) + injectConfiguration.InjectExtraVolume(instance, row);
           // The pre-dip extra comes from S1 unless a separate pre-dip position is used.
-          totalVolume += instance.UsePredipPosition ? 0 : mixInjectConfiguration.PredipInjectExtraVolume(instance, row);
+          totalVolume += instance.UsePredipPosition ? 0 : (instance.IsMix ? mixInjectConfiguration : injectConfiguration).PredipInjectExtraVolume(instance, row);
 
           break;
         case PositionRowType.MixPosition:
