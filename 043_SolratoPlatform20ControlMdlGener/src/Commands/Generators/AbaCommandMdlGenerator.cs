@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
                     return DefinePositionTableValue.NullValue(args.IsGxPLocked);
                 });
             // The flanking table takes the channel's solution when the channel is used, and the
-            // used buffer otherwise. The cell stays locked unless the flanking contact time is
+            // used buffer otherwise. The cell stays locked unless the flanking solution is
             // variable.
             valueTableGenerator.AddGenerator("Solution",
                     args => {
@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
                         ? args.Channel.SolutionName
                             : args.UsedBuffer,
                             args.IsGxPLocked ||
-                            !args.Command.IsFlankingContactTimeVariable);
+                            !args.Command.IsSolutionFlankingVariable);
                     });
             valueTableGenerator.AddGenerator("Conc",
                     args =>
