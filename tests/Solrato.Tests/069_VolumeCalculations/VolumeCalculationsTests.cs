@@ -3,10 +3,13 @@ using System.Linq;
 using Solrato.Platform20.Common.MethodBuilderModel;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
+using Solrato.Platform20.Common.MethodBuilderModel.Models.Immobilization;
 using Solrato.Platform20.Common.MethodBuilderModel.Visitor;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
+using Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguration;
 using Solrato.Platform20.Control.VolumeCalculations;
+using Solrato.Platform20.Control.VolumeCalculations.Calculators;
 using Xunit;
 
 namespace Solrato.Tests.VolumeCalculations
@@ -159,6 +162,20 @@ namespace Solrato.Tests.VolumeCalculations
 
             // 30 s at 10 = 5, plus wash overhead 8.
             Assert.Equal(13, RowVolume(method, calculator, CycleData(step, 0), PositionRowType.Injection), 6);
+        }
+
+        [Fact]
+        public void NonMixImmobilizationInjectWithoutPredipPosition_AddsTheLigandPredipOverhead()
+        {
+            // Ligand overheads: predip 7, injection 3; the mix sample predip overhead is 2.
+            var configuration = new ImmobilizationCommandConfiguration(new InjectConfiguration("0", "0"), new InjectConfiguration("7", "3"),
+                new MixCommandConfiguration(new InjectConfiguration("2", "0", "0", "0", "0"), null, null, null), null, null, null, null, null);
+            var calculator = new InjectImmobilizationVolumeCalculator(configuration, null);
+            var command = new InjectImmobilizationCommand("Ligand", 1, CommandTypeImmobilization.LigandInject, FlowPathSelection.FlowCell1) { ContactTime = 120, FlowRate = 30 };
+            var row = new CommandPositionRow { PositionRowType = PositionRowType.Injection };
+
+            // 120 s at 30 µl/min = 60, plus the ligand injection overhead 3 and, with no predip position, the ligand predip 7.
+            Assert.Equal(70, calculator.UsedVolume(new CommandVolumeCalculationParameters<InjectImmobilizationCommand>(command, null, row)), 6);
         }
     }
 }
