@@ -103,6 +103,33 @@ namespace Solrato.Tests.SecurityManagement
         }
 
         [Fact]
+        public void Credentials_WithTheSameNameAndPassword_AreEqual()
+        {
+            Assert.True(Credentials("bob", "secret") == Credentials("bob", "secret"));
+            Assert.Equal(Credentials("bob", "secret").GetHashCode(), Credentials("bob", "secret").GetHashCode());
+            Assert.True(Credentials("", "") == UserCredentials.InvalidCredentials);
+            Assert.False(Credentials("bob", "secret") == Credentials("bob", "other"));
+        }
+
+        private sealed class FailingLogOnWithoutError : INativeFunctionsWrapper
+        {
+            public LogOnUserResult LogOnUser(string lpszUserName, string lpszDomain, string lpszPassword, int dwLogOnType, int dwLogOnProvider) => new LogOnUserResult(false, null);
+            public bool CloseHandle(IntPtr handle) => true;
+            public int LastWin32Error => 0;
+        }
+
+        [Fact]
+        public void FailedLogOn_ThatReportsNoError_IsNotAccepted()
+        {
+            var accepted = false;
+            // The refusal is reported through a WPF cursor reset, which a host without WPF cannot
+            // load; only whether the logon is accepted matters here.
+            Record.Exception(() => accepted = WindowsImpersonation.AuthenticateCurrentUser(SecureStringTranslator.StringToSecureString("wrong"), new FailingLogOnWithoutError(), null));
+
+            Assert.False(accepted);
+        }
+
+        [Fact]
         public void StripDomainMap_UsesTheNameWithoutDomain()
         {
             var mapped = new StripDomainCredentialsMap().GetMapping(Credentials("DOM\\bob", "secret"));
