@@ -255,7 +255,7 @@ namespace Solrato.Platform20.Control.Positioning
             // For a bottle, each row must also use a single content in all its vials.
             if (guiding.InjectPosition.IsBottle)
             {
-                if (!positioningRows.All(p => p.SolutionRow.AllUsedVialContentsAreTheSame()))
+                if (!positioningRows.All(p => (p.SolutionRow ?? p).AllUsedVialContentsAreTheSame()))
                 {
                     errors.Add(new ErrorInfo("Bottle positioning attempted with different solutions"));
                     matches = false;
