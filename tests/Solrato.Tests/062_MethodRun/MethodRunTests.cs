@@ -7,8 +7,10 @@ using Solrato.Platform20.Control.MethodRun;
 using Solrato.Platform20.Control.MethodRun.DataProcessing;
 using Solrato.Platform20.Control.MethodRun.DynamicCommands;
 using Solrato.Platform20.Control.MethodRun.Exceptions;
+using Solrato.Platform20.Control.MethodRun.FlowSystem;
 using Solrato.Platform20.Control.MethodRun.Instrument;
 using Solrato.Platform20.Control.MethodRun.SignalProcessing;
+using Solrato.Platform20.Control.MethodRun.Simulator;
 using Xunit;
 using static Solrato.Tests.TestHelpers;
 
@@ -196,6 +198,117 @@ namespace Solrato.Tests.MethodRun
 
             Assert.Equal(first, lines[4].Trim().Split(' ')[0]);
             Assert.Equal(second, lines[5].Trim().Split(' ')[0]);
+        }
+
+        [Theory]
+        [InlineData(AProgTimeAdjustment.Seconds, "-90")]
+        [InlineData(AProgTimeAdjustment.HHMMSS, "-90")]
+        public void AdjustMethodKeepsTheSignOfANegativeAProgTimeForEverySegment(AProgTimeAdjustment adjustment, string expected)
+        {
+            const string mdl = "MAIN\n  APROG a\nEND\nDEFINE APROG a\n-1:30 MIX 3 12.5\nEND\n";
+
+            var lines = MethodRunManager.AdjustMethod(new StringReader(mdl), new MethodAdjustArguments { TimeAdjustment = adjustment })
+                .Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+
+            Assert.Equal(expected, lines[4].Trim().Split(' ')[0]);
+        }
+
+        [Fact]
+        public void AProgTimeKeepsTheLeadingZerosOfItsDecimals()
+        {
+            Assert.True(TimeControlParameter.TryParseTime("10.05", out var time));
+
+            Assert.Equal(10.05, time.DecimalTime, 6);
+        }
+
+        [Fact]
+        public void CommandIniKeysMayHaveSpacesAroundTheEqualsSign()
+        {
+            using (var manager = CreateManager("[STIR]\nPRM1 = INT 1 10\nCmdAlias = Stir -n%PRM1%\nTIME = No\n"))
+            {
+                var method = Load(manager, "MAIN\n  STIR 3\nEND\n");
+
+                Assert.Empty(method.ErrorList);
+                Assert.Equal("Stir -n3", method.Main.CommandList.Last().Compile(CreateRunContext(manager, method)));
+            }
+        }
+
+        [Fact]
+        public void CommandAliasUpperCasesOnlyItsFlagVariables()
+        {
+            using (var manager = CreateManager("[PAUSE]\nFLAG1=S INT 1 100\nCmdAlias=Pause -s%s%\nTIME=No\n"))
+            {
+                var method = Load(manager, "MAIN\n  PAUSE -S5\nEND\n");
+
+                Assert.Empty(method.ErrorList);
+                Assert.StartsWith("Pause -s", method.Main.CommandList.Last().Compile(CreateRunContext(manager, method)));
+            }
+        }
+
+        [Fact]
+        public void IfcConfigWithAnOddSpotCountNamesTheMiddleSpotReference()
+        {
+            using (var manager = CreateManager("[Ifc Config]\nType=4000\nName=Series S\nDesc=Five spots\nFlowCells=1\nSpots=5\n"))
+            {
+                Assert.Equal(new[] { "1:1", "1:2", "1:r", "1:4", "1:5" }, manager.CommandManager.Ifc.Spots.Select(s => s.Name));
+            }
+        }
+
+        [Fact]
+        public void InstrumentDetectorMapLineMayEndWithASemicolon()
+        {
+            var ifc = new IfcDataReader().ReadInstrumentData(
+                "IfcType=S\nIfcManufactureCode=1\nIfcChannelCount=1\n[Detector Map]\nK1;Dr;\n", out var error);
+
+            Assert.Null(error);
+            var spot = Assert.Single(ifc.Spots);
+            Assert.Equal(1, spot.Channel);
+            Assert.Equal("r", spot.Spot);
+        }
+
+        [Fact]
+        public void CurveWithAZeroStepStillInterpolates()
+        {
+            var curve = new Curve(1, 1);
+            curve.AddValues(new[] { 0f, 1f, 2f, 3f }, new[] { 0.0, 10.0, 0.0, 10.0 });
+            curve.DeltaX = 0f;
+
+            Assert.True(curve.TryInterpolateY(2.5f, out var y));
+            Assert.Equal(5.0, y, 6);
+        }
+
+        [Fact]
+        public void ReferenceSubtractedCurveWaitsForTheSourceAfterAFlowRateChange()
+        {
+            var source = new Curve(1, 2);
+            var subtract = new Curve(1, 1);
+            subtract.AddValues(Enumerable.Range(0, 20).Select(i => (float)i).ToList(), Enumerable.Repeat(1.0, 20).ToList());
+            source.AddValues(Enumerable.Range(0, 6).Select(i => (float)i).ToList(), Enumerable.Repeat(3.0, 6).ToList());
+            var curve = new ReferenceSubtractedCurve(source, subtract) { EnableAutomaticCalculation = true };
+            int Points() => Enumerable.Range(0, 100).Count(i => curve.TryGetPoint(i, out _, out _));
+
+            curve.FreezeUpdatesUntilSourceLastX = 10.2f;
+            curve.DelayTime = 0f;
+            Assert.Equal(0, Points());
+            source.AddValues(new[] { 6f, 7f, 8f }, new[] { 3.0, 3.0, 3.0 });
+            Assert.Equal(0, Points());
+            source.AddValues(new[] { 9f, 10f, 11f }, new[] { 3.0, 3.0, 3.0 });
+
+            Assert.Equal(12, Points());
+            Assert.True(curve.TryGetPoint(11, out var x, out var y));
+            Assert.Equal(11f, x);
+            Assert.Equal(2.0, y);
+        }
+
+        [Fact]
+        public void SimulatorSolutionKeepsRegenerationSetOnAnEarlierFlowCell()
+        {
+            var table = new SimulatorSolutionTable();
+            table.Load(new StringReader("Solution\tFc\tConc\tka\tkd\tRmax\tRI\tRegeneration\n" +
+                                        "Glycine\t1\t\t\t\t\t\tYes\n" +
+                                        "Glycine\t2\t\t\t\t\t\n"));
+
+            Assert.True(table.GetKnownSolutionOrDefault("Glycine").IsRegeneration);
         }
 
         [Theory]

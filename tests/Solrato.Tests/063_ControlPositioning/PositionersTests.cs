@@ -69,6 +69,55 @@ namespace Solrato.Tests.ControlPositioning
         }
 
         [Fact]
+        public void SimplePositioning_PlacesTheFreeRowsOfACycleLockedOnlyToABottle()
+        {
+            var group = new PositioningGroup("Samples", PositioningGroupType.Analyte);
+            var bottleRow = new PositioningRow(true, 50, PositionRowType.Injection) { Group = group, InjectPosition = new InjectPosition(Bottle.Buffer) };
+            for (int i = 0; i < 8; i++)
+            {
+                bottleRow.Vials[i] = new PositioningVial("Buffer", PositionRowType.Injection, Enumerable.Empty<PositioningVialVariable>(), true);
+            }
+            PositioningCycle cycle = Cycle(group, "A", 50);
+            cycle.Rows.Insert(0, bottleRow);
+            Hotel hotel = NewHotel(1);
+
+            List<ErrorInfo> errors = new SimplePositioning(EightNeedles).Position(new List<PositioningCycle> { cycle }, hotel, new PositioningSettings());
+
+            Assert.Empty(errors);
+            Assert.Equal("Buffer", cycle.Rows[0].InjectPosition.ToString());
+            Assert.Equal("T1R1A1", cycle.Rows[1].InjectPosition.ToString());
+            Assert.Equal("A0", NeedleRow(hotel, new HotelPosition(0, 0, 0, 0))[0].VialContent.Solution);
+        }
+
+        [Fact]
+        public void SimplePositioning_PoolsASolutionIntoAWellWithRoomLeft()
+        {
+            var group = new PositioningGroup("Buffer", PositioningGroupType.Analyte) { PoolingAllowed = true };
+            var cycles = new List<PositioningCycle> { Cycle(group, "W", 50), Cycle(group, "W", 50) };
+            Hotel hotel = NewHotel(1);
+
+            List<ErrorInfo> errors = new SimplePositioning(EightNeedles).Position(cycles, hotel, new PositioningSettings());
+
+            Assert.Empty(errors);
+            Assert.Equal(new[] { "T1R1A1", "T1R1A1" }, cycles.Select(c => c.Rows[0].InjectPosition.ToString()));
+            Assert.All(NeedleRow(hotel, new HotelPosition(0, 0, 0, 0)), w => Assert.Equal(120, w.Volume));
+        }
+
+        [Fact]
+        public void Solrato8SeriesPositioner_ReportsARowLockedOnATrayBeyondTheDefinedNumberOfTrays()
+        {
+            var settings = new PositioningSettings { DefinedNumberOfTrays = 1 };
+            PositioningGroup group = settings.GroupForCommand("Inject", "1", PositioningGroupType.Analyte);
+            var cycles = new List<PositioningCycle> { Cycle(group, "A", 50, new HotelPosition(1, 0, 0, 0)) };
+            Hotel hotel = NewHotel(2);
+
+            List<ErrorInfo> errors = new Solrato8SeriesPositioner().Position(cycles, hotel, settings);
+
+            Assert.NotEmpty(errors);
+            Assert.DoesNotContain(hotel.Trays.SelectMany(t => t).SelectMany(r => r.Vials), v => v.IsBooked);
+        }
+
+        [Fact]
         public void Solrato8SeriesPositioner_PlacesCyclesOnTheTrayAndFillsTheHotel()
         {
             var settings = new PositioningSettings();

@@ -141,5 +141,38 @@ namespace Solrato.Tests.RtfReport
                 File.Delete(logFile);
             }
         }
+
+        [Fact]
+        public void CycleEventLog_ParameterOfAnEventWithoutParametersIsNotFound()
+        {
+            var log = new CycleEventLog("2\nf2500;7;\nf2600;8;a1\n");
+
+            var exception = Assert.Throws<RtfReportException>(() => log.GetEventParameter(7, 1, 'a'));
+            Assert.Equal(RtfReportExceptionType.CycleEventParameterNotFound, exception.ExceptionType);
+            Assert.True(log.GetEventParameterToken(7, 1, 'a').IsError());
+        }
+
+        [Fact]
+        public void WorkDirectorySetToNull_ReturnsToTheConfiguredFolderWithTheDefaultLog()
+        {
+            string workDirectory = BatchEvaluator.WorkDirectory;
+            string defaultLog = BatchEvaluator.DefaultLogFileName;
+            try
+            {
+                string otherFolder = Path.Combine(Path.GetTempPath(), "RtfReportTests_" + Guid.NewGuid().ToString("N"));
+                BatchEvaluator.DefaultLogFileName = Path.Combine(otherFolder, Path.GetFileName(defaultLog));
+                BatchEvaluator.WorkDirectory = otherFolder;
+
+                BatchEvaluator.WorkDirectory = null;
+
+                Assert.Equal(workDirectory, BatchEvaluator.WorkDirectory);
+                Assert.Equal(defaultLog, BatchEvaluator.DefaultLogFileName);
+            }
+            finally
+            {
+                BatchEvaluator.WorkDirectory = workDirectory;
+                BatchEvaluator.DefaultLogFileName = defaultLog;
+            }
+        }
     }
 }
