@@ -155,5 +155,28 @@ namespace Solrato.Tests.Positioning
             Assert.Equal("Sample A", booked.VialContent.Solution);
             Assert.Equal(70, booked.Volume);
         }
+
+        [Fact]
+        public void RackDefinitionParser_PairsWellsWhoseScreenLayoutRunsTheOtherWay()
+        {
+            // The screen rows run upwards, so the graphical A1 lies in another grid row than the physical A1.
+            RackDefinition definition = RackDefinitionParser.FromText(SixWellPlate.Replace("RA1 B3 1000 2000 0 900 900 R700,700", "RA1 B3 1000 2000 0 900 -900 R700,700"), "six");
+
+            Assert.Equal(new[] { "A1", "A2", "A3", "B1", "B2", "B3" }, definition.Vials.Select(v => v.Position.ToString()));
+        }
+
+        [Fact]
+        public void PositioningTray_ListsTheEightWellsOfTheSelectedWellsColumnSet()
+        {
+            RackDefinition plate = RackDefinitionParser.FromText(
+                "[Wells]\nC600=20,200\n[PhysicalWells]\nRA1 X1 1000 1000 0 450 450 C600\n" +
+                "[Graphics]\nRA1 X1 1000 1000 0 450 450 C600\n[Rack]\nName=Strip 24\nType=Sample\n", "STRIP24");
+            var tray = new PositioningTray(new[] { new Rack(plate), new Rack(plate) });
+
+            // Column F (index 5) of 24 columns: every third column from C.
+            var wells = tray.GetVialListFromPosition(0, new VialPosition(0, 5));
+
+            Assert.Equal(new[] { "C1", "F1", "I1", "L1", "O1", "R1", "U1", "X1" }, wells.Select(v => v.Name));
+        }
     }
 }
