@@ -180,10 +180,13 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
                 var hasYPosition = YAxis.Contains(Position.Y);
                 var hasXPosition = XAxis.Contains(Position.X);
 
-                // When neither value is inside its axis nothing is drawn, and Geometry keeps its
-                // old value.
+                // When neither value is inside its axis nothing is drawn, and Geometry is cleared
+                // so hit tests do not find the old line.
                 if (!hasXPosition && !hasYPosition)
+                {
+                    _referenceLineVisual.Geometry = null;
                     return;
+                }
 
                 var yValue = YAxis.ToScreen(Position.Y, size.Height);
                 var xValue = XAxis.ToScreen(Position.X, size.Width);
