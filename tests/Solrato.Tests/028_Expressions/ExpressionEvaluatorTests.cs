@@ -41,6 +41,34 @@ namespace Solrato.Tests.Expressions
             Assert.Throws<ExpressionEvaluatorException>(() => evaluator.EvaluateString("1/0"));
         }
 
+        [Theory]
+        [InlineData("3*0.3-0.8=0.1", true)]
+        [InlineData("3*0.3-0.8<>0.1", false)]
+        public void Compare_RoundedValueJustBelowAPowerOfTenMatchesTheExactValue(string expression, bool expected)
+        {
+            Assert.Equal(expected, new ExpressionEvaluator(CultureInfo.InvariantCulture).EvaluateBoolean(expression));
+        }
+
+        [Theory]
+        [InlineData("DecToHex(-3856, 4)", "F0F0")]
+        [InlineData("DecToHex(-241, 4)", "FF0F")]
+        public void DecToHex_NegativeValueKeepsItsInnerAndLastFDigits(string expression, string expected)
+        {
+            Assert.Equal(expected, new ExpressionEvaluator(CultureInfo.InvariantCulture).EvaluateString(expression));
+        }
+
+        [Fact]
+        public void SignificantDigits_MantissaRoundedUpToTenRaisesTheExponent()
+        {
+            Assert.Equal("1.00E+7", NumberFormatter.FormatToSignificantDigits(9999999, 3, NumberFormatInfo.InvariantInfo));
+        }
+
+        [Fact]
+        public void TypographicQuotes_EncloseAString()
+        {
+            Assert.Equal("abc", new ExpressionEvaluator(CultureInfo.InvariantCulture).EvaluateString("\u201Cabc\u201D"));
+        }
+
         [Fact]
         public void TokenWithoutType_HasNoString()
         {
