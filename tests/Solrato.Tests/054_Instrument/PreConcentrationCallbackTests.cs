@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Solrato.InstrumentCommunication.EventArgs;
+using Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands;
+using Solrato.Platform20.Control.MethodRun;
+using Solrato.Platform20.Control.MethodRun.EventArgs;
+using Solrato.Platform20.Control.MethodRun.RuntimeAndBuffer;
+using Solrato.Platform20.DAL.Entity.Models;
+using Xunit;
+
+namespace Solrato.Tests.InstrumentManagement
+{
+    /// <summary>
+    /// The method's "PreConcentration" callback (054) ends its command once; an evaluation it
+    /// cannot make is an error exit and nothing more is sent.
+    /// </summary>
+    public class PreConcentrationCallbackTests
+    {
+        private sealed class RecordingCallback : IInstrumentCallback
+        {
+            public RecordingCallback(params string[] arguments) { Arguments = arguments; }
+
+            public List<string> Calls { get; } = new List<string>();
+
+            public event EventHandler<CallbackUnexpectedExitEventArgs> UnexpectedExit { add { } remove { } }
+            public event EventHandler<ReadyEventArgs> MdlCommandsReady { add { } remove { } }
+            public bool AllowCrossThreadEvents { get; set; }
+            public string Name => "PreConcentration";
+            public IReadOnlyList<string> Arguments { get; }
+            public string CommandLine => "";
+            public bool IsExitCycleAllowed => true;
+            public bool IsCycleDataValid => true;
+            public bool IsAlive => true;
+            public bool IsTerminating => false;
+            public void ExitCommand(HowToExit how) => Calls.Add("Exit " + how);
+            public void ExitCommand() => Calls.Add("Exit");
+            public void ExitCommand(int errorCodePrefix, uint errorCode) => Calls.Add($"Exit {errorCodePrefix}:{errorCode}");
+            public void StartMdlCommands(string mdlCommands) => Calls.Add("Start");
+            public Task StartMdlCommandsAsync(string mdlCommands)
+            {
+                Calls.Add("Start");
+                return Task.CompletedTask;
+            }
+            public Estimates EstimateRuntimeAndBufferConsumption(string mdlCommands) => null;
+            public void ExitAndAppendMainMdlCommands(string mdlCommands) => Calls.Add("Append");
+        }
+
+        [Fact]
+        public void TooFewReportPointsEndTheCommandWithOneErrorExit()
+        {
+            // Cycle 1's sensorgram on channel 1, flow cell 1 has no report points yet; the
+            // evaluation needs at least five.
+            var run = new Run();
+            var cycle = new Cycle { CycleNumber = 1 };
+            cycle.Curves.Add(new Curve { CurveType = CurveType.Sensorgram, Spot = new Spot { FlowChannel = 1, FlowCell = 1 } });
+            run.Cycles.Add(cycle);
+            // CALLBACK "PreConcentration" $TargetLevel $Cycle $Channel $FlowCell $Steps
+            var callback = new RecordingCallback("1000", "1", "1", "1", "3");
+
+            new PreConcentrationCallback(null).Start(callback, null, run, null);
+
+            Assert.Equal(new[] { "Exit 65100:40" }, callback.Calls);
+        }
+    }
+}
