@@ -48,20 +48,38 @@ namespace Solrato.Tests.MethodBuilder
             Assert.Equal(new[] { 3, 4 }, command.FlowPathValue.FlowCellsInOrder);
         }
 
-        [Fact]
-        public void DraggingARowThatNoCommandUsesIsRefusedWithAMessage()
+        private static Method MethodWithOnePlate()
         {
             var plate = RackDefinitionParser.FromText(
                 "[Wells]\nC600=20,200\n[PhysicalWells]\nRA1 H12 1000 1000 0 900 900 C600\n" +
                 "[Graphics]\nRA1 H12 1000 1000 0 900 900 C600\n[RackPos]\nRA1 A12\n[Rack]\nName=Plate 96\nType=Sample\n", "PLATE96");
-            var method = new Method { Hotel = new Hotel(new List<PositioningTray> { new PositioningTray(new[] { new Rack(plate), new Rack(plate) }) }) };
-            var handling = new RepositionHandling(method, new NullPositioningHandler(), false, MultiNeedle.SolratoSeries1Needles);
+            return new Method { Hotel = new Hotel(new List<PositioningTray> { new PositioningTray(new[] { new Rack(plate), new Rack(plate) }) }) };
+        }
+
+        [Fact]
+        public void DraggingARowThatNoCommandUsesIsRefusedWithAMessage()
+        {
+            var handling = new RepositionHandling(MethodWithOnePlate(), new NullPositioningHandler(), false, MultiNeedle.SolratoSeries1Needles);
             var row = new HotelPositionRow(new[] { new HotelPosition(0, 0, 0, 0) });
             var target = new HotelPositionRow(new[] { new HotelPosition(0, 0, 2, 0) });
 
             var result = handling.TryGetRepositioningRequests(new[] { row }, row, target);
 
             Assert.Equal("One or more positions are not valid", Assert.Single(result.Errors).Message);
+        }
+
+        [Fact]
+        public void RowsOfDifferentGroupsCannotBeDraggedTogether()
+        {
+            var method = MethodWithOnePlate();
+            var handling = new RepositionHandling(method, new NullPositioningHandler(), false, MultiNeedle.SolratoSeries1Needles);
+            var rows = Enumerable.Range(0, 3).Select(r => new HotelPositionRow(new[] { new HotelPosition(0, 0, r, 0) })).ToList();
+            method.Hotel.GetVial(rows[0].DefiningPosition).Group = new PositioningGroup("Samples", PositioningGroupType.Analyte);
+            method.Hotel.GetVial(rows[1].DefiningPosition).Group = new PositioningGroup("Regeneration", PositioningGroupType.Regeneration);
+
+            Assert.False(handling.PositionsCanBeMoved(new[] { rows[0], rows[1] }));
+            // An empty row alongside still lets the used one move.
+            Assert.True(handling.PositionsCanBeMoved(new[] { rows[0], rows[2] }));
         }
     }
 }
