@@ -5,7 +5,10 @@ using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.Positioning;
 using Solrato.Platform20.Common.Positioning.Positions;
+using Solrato.Platform20.Control.MdlGeneration;
 using Solrato.Platform20.Control.MdlGeneration.Commands;
+using Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable;
+using Solrato.Platform20.Control.MdlGeneration.Commands.Generators;
 using Xunit;
 
 namespace Solrato.Tests.MdlGenerationCommands
@@ -88,6 +91,57 @@ namespace Solrato.Tests.MdlGenerationCommands
             // The contact time becomes a parameter of the call, and the volume follows it: 40 s at
             // 30 µl/min is 20 µl.
             Assert.Contains("APROG \"Analysis_1\" 40 S1 S1 20", Lines(Mdl(method)));
+        }
+
+        [Fact]
+        public void ChildStepCycle_IsDetectedOnTheChildsOwnFlowCells()
+        {
+            var (method, step) = MethodWithStep();
+            AddAnalyte(method, step);
+            var child = new AssayStep(method.ChannelSelections, AssayStepType.Analysis, 2, "Child") { Last = true };
+            step.AddChildStep(child);
+            ((AnalyteCommand)child.AddCommandAndCycleIfNeeded(method, CommandType.Analyte)).FlowPathValue = new FlowPathValue(3, 4);
+            method.UseFlowCells = new List<int> { 1, 2, 3, 4 };
+            method.ReferenceFlowCells = new List<int> { 1, 3 };
+
+            var main = Lines(Mdl(method)).SkipWhile(l => l != "MAIN").ToList();
+
+            Assert.Equal("DETECTION 4-3", main[main.FindIndex(l => l.StartsWith("APROG \"Analysis_2\"", StringComparison.Ordinal)) - 1]);
+        }
+
+        [Fact]
+        public void Detection_PairsOnlyCellsBelowTheNextReferenceRun()
+        {
+            // References 1 and 3,4: cell 2 is measured against 1, while 3 and 4 stay single.
+            var detection = new DetectionBuilder(new List<int> { 1, 3, 4 }, new[] { 1, 2, 3, 4 }, new List<int> { 1, 2, 3, 4 }).BuildData().GenerateDetection();
+
+            Assert.Equal("3,4,2-1", detection);
+        }
+
+        [Theory]
+        [InlineData(false, true, false)]
+        [InlineData(true, false, true)]
+        public void AbaFlankingSolutionCell_FollowsTheFlankingSolutionFlag(bool solutionVariable, bool flankingSolutionVariable, bool locked)
+        {
+            var (method, step) = MethodWithStep();
+            var aba = (AbaCommand)step.AddCommandAndCycleIfNeeded(method, CommandType.Aba);
+            aba.IsSolutionVariable = solutionVariable;
+            aba.IsSolutionFlankingVariable = flankingSolutionVariable;
+            var data = step.CycleRunCollection.CycleInstanceList[0].CycleDataRow.CommandCycleDataList[0];
+            foreach (var row in data.PositionRows)
+            {
+                foreach (var channel in row.Channels)
+                {
+                    channel.SolutionPosition = new InjectPosition(row.PositionRowType == PositionRowType.FlankingInjection ? Bottle.Buffer : Bottle.CustomReagent);
+                }
+            }
+
+            var table = new MethodMdlDefinePositionHandler();
+            new AbaOneNeedleCommandMdlGenerator(null).GenerateDefinePositionsTable(
+                new PositionTableGenerationParameters<AbaCommand>(aba, data, "Buffer", new ControlSamples(new string[0], new string[0], new string[0]), false), table);
+
+            var flankingRow = table.FetchAllDefinePositionsValues().Single(r => r.Any(v => v.Header == "Position" && v.Value == "S2"));
+            Assert.Equal(locked, flankingRow.Single(v => v.Header == "Solution").GxpLocked);
         }
 
         [Theory]
