@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Solrato.InstrumentCommunication.EventArgs;
+using Solrato.Platform20.Control.Immobilization.Models.AimFor;
 using Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands;
 using Solrato.Platform20.Control.MethodRun;
 using Solrato.Platform20.Control.MethodRun.EventArgs;
@@ -12,10 +14,10 @@ using Xunit;
 namespace Solrato.Tests.InstrumentManagement
 {
     /// <summary>
-    /// The method's "PreConcentration" callback (054) ends its command once; an evaluation it
-    /// cannot make is an error exit and nothing more is sent.
+    /// The method callbacks of an immobilization (054) end their command exactly once, so the
+    /// running method goes on.
     /// </summary>
-    public class PreConcentrationCallbackTests
+    public class MethodCallbackTests
     {
         private sealed class RecordingCallback : IInstrumentCallback
         {
@@ -26,7 +28,7 @@ namespace Solrato.Tests.InstrumentManagement
             public event EventHandler<CallbackUnexpectedExitEventArgs> UnexpectedExit { add { } remove { } }
             public event EventHandler<ReadyEventArgs> MdlCommandsReady { add { } remove { } }
             public bool AllowCrossThreadEvents { get; set; }
-            public string Name => "PreConcentration";
+            public string Name => "";
             public IReadOnlyList<string> Arguments { get; }
             public string CommandLine => "";
             public bool IsExitCycleAllowed => true;
@@ -47,7 +49,28 @@ namespace Solrato.Tests.InstrumentManagement
         }
 
         [Fact]
-        public void TooFewReportPointsEndTheCommandWithOneErrorExit()
+        public void AimForEndsTheCommandWhenThePulseLimitIsUsedUp()
+        {
+            // The ligand binds slowly: after the reference point and the first pulse the response
+            // has risen 10 of the 1000 aimed for, so every pulse up to the limit is a small one.
+            var run = new Run();
+            var cycle = new Cycle { CycleNumber = 1 };
+            var curve = new Curve { CurveType = CurveType.Sensorgram, Spot = new Spot { FlowChannel = 1, FlowCell = 1 } };
+            curve.ReportPoints.Add(new ReportPoint { Name = AimForTargetLevel.ReferenceReportPointName, AbsoluteResponse = 100 });
+            curve.ReportPoints.Add(new ReportPoint { Name = "Pulse1", AbsoluteResponse = 110 });
+            cycle.Curves.Add(curve);
+            run.Cycles.Add(cycle);
+            // CALLBACK "AimFor" $SamplePosition $TargetLevel $Cycle $Channel $FlowCell $FlowRate $InitialVolume $FirstPulseOverfillVolume $PulseOverfillVolume
+            var callback = new RecordingCallback("R1A1", "1000", "1", "1", "1", "10", "100", "1", "1");
+
+            new AimForCallback(null, null).Start(callback, null, run, null);
+
+            Assert.Equal("Exit", callback.Calls.Last());
+            Assert.Single(callback.Calls, call => call.StartsWith("Exit"));
+        }
+
+        [Fact]
+        public void PreConcentrationWithTooFewReportPointsEndsTheCommandWithOneErrorExit()
         {
             // Cycle 1's sensorgram on channel 1, flow cell 1 has no report points yet; the
             // evaluation needs at least five.
