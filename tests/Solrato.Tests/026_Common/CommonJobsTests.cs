@@ -155,5 +155,15 @@ namespace Solrato.Tests.Common
         {
             Assert.True(double.IsNaN(new XyValues().CalculateInterpolatedY(1f)));
         }
+
+        [Fact]
+        public void SelectionHandler_SetSelectionFromAFilterOverTheCurrentSelection()
+        {
+            var handler = new SelectionHandler<int>(new[] { 1, 2, 3 });
+
+            handler.SetSelection(handler.CurrentSelection.Where(i => i != 2));
+
+            Assert.Equal(new[] { 1, 3 }, handler.CurrentSelection.OrderBy(i => i));
+        }
     }
 }
