@@ -1,9 +1,13 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using Solrato.Platform20.Common.JalviRo.Api;
+using Solrato.Platform20.Common.Resources.Components.CurveFilter;
 using Solrato.Platform20.Common.Services;
 using Solrato.Platform20.Control.ApplicationManagement.Models.Responses;
+using Solrato.Platform20.Control.ApplicationManagement.Models;
 using Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram;
+using Solrato.Platform20.Control.ApplicationManagement.ViewModels;
 using Solrato.Platform20.DAL.Entity.Models;
 using Xunit;
 
@@ -126,6 +130,22 @@ namespace Solrato.Tests.ApplicationManagement
                 .OrderBy(CurveModelComparer.CurveTypeOrder).ToArray();
 
             Assert.Equal(new[] { CurveType.Sensorgram, CurveType.SensorgramReferenceSubtracted, CurveType.SensorgramOther, CurveType.Temperature }, ordered);
+        }
+    }
+
+    public class CurveFilterSectionTests
+    {
+        [Fact]
+        public void IncludeToggle_OnAPartlyIncludedSection_IncludesEveryItem()
+        {
+            var section = new CurveFilterSectionViewModel("Channel", new CurveFilterSectionModel("Channel Filter"));
+            section.FilterSectionItems = new ObservableCollection<ICurveFilterSectionItemViewModel>();
+            section.AddFilterSectionItem(new CurveFilterSectionItemViewModel(new CurveFilterSectionItemModel("1", true)));
+            section.AddFilterSectionItem(new CurveFilterSectionItemViewModel(new CurveFilterSectionItemModel("2", false)));
+
+            section.IncludeCommand.Execute(null);
+
+            Assert.All(section.FilterSectionItems, item => Assert.True(item.IsIncluded));
         }
     }
 }

@@ -94,4 +94,19 @@ namespace Solrato.Tests.CommandsBusiness
             Assert.Equal(accepted, !Validators.Limit(check, 0).Validate(value).Any());
         }
     }
+
+    public class GroupMapTests
+    {
+        [Fact]
+        public void RemovedMember_IsGroupedOnlyWithItself()
+        {
+            var map = new GroupMap<string>();
+            map.AddGroup(new[] { "flow rate", "contact time" });
+
+            map.Remove("flow rate");
+
+            Assert.Equal(new[] { "flow rate" }, map.GetAllGroupedWith("flow rate"));
+            Assert.Equal(new[] { "contact time" }, map.GetAllGroupedWith("contact time"));
+        }
+    }
 }
