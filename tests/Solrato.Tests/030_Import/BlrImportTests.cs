@@ -317,6 +317,31 @@ namespace Solrato.Tests.Import
                 Assert.Empty(curve.TimeCorrections);
             }
         }
+
+        [Fact]
+        public void Import_SolutionAlsoInjectedAsControlKeepsTheControlType()
+        {
+            using (var file = new BlrImportFixture())
+            {
+                file.Write("AppData/ApplicationMethod", "DETECTION 2-1", "DEFINE APROG cyc1", "PARAM %c1Inj_diss", "END", "APROG cyc1 120", "APROG cyc1 120");
+                foreach (var source in Directory.GetFiles(Path.Combine(file.RunFolder, "_Cycle 1"), "*", SearchOption.AllDirectories))
+                {
+                    var target = source.Replace("_Cycle 1", "_Cycle 2");
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    File.Copy(source, target);
+                }
+
+                foreach (var curve in new[] { 1, 2 })
+                {
+                    var keywords = Path.Combine(file.RunFolder, $"_Cycle 2/_Window 1/_Curve {curve}/\u0003Keywords");
+                    File.WriteAllText(keywords, File.ReadAllText(keywords).Replace("AssayStepPurpose=Sample", "AssayStepPurpose=Control sample"));
+                }
+
+                var run = file.Import();
+
+                Assert.All(run.Cycles.SelectMany(c => c.Curves).SelectMany(c => c.InjectDataCollection), i => Assert.Equal(ControlType.PositiveControl, i.ControlType));
+            }
+        }
     }
 
     public class BlrFileParserRuleTests
