@@ -171,9 +171,9 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 					parametersValues.Add(MethodMdlHandlerCommands.ParameterMultiplePredipPosition(injectNumber), CommandMdlGenerator.MdlName(cycleData.GetFirstRowOfInjectAndType(injectNumber, PositionRowType.Injection).Channels[0].SolutionPosition));
 				}
 
-				// The sample position comes from the first row of this injection of any type,
-				// taking channel 0 only.
-				parametersValues.Add(MethodMdlHandlerCommands.ParameterMultipleSamplePosition(injectNumber), CommandMdlGenerator.MdlName(cycleData.PositionRows.First(x => x.InjectNumber == injectNumber).Channels[0].SolutionPosition));
+				// The sample position comes from the first work-surface row of this injection, skipping
+				// any predip row, taking channel 0 only.
+				parametersValues.Add(MethodMdlHandlerCommands.ParameterMultipleSamplePosition(injectNumber), CommandMdlGenerator.MdlName(cycleData.GetFirstRowOfInjectAndType(injectNumber, PositionRowType.Injection).Channels[0].SolutionPosition));
 			}
 
 			// Variable contact time and flow rate are read from the first work-surface row of
