@@ -19,9 +19,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration.Gen
             // when GxP is locked; otherwise it stays editable.
             DefaultDefinePositionsTableGenerator<AbaCommand> commandPositionTableGenerator = new DefaultDefinePositionsTableGenerator<AbaCommand>(new CustomVariableGenerator<AbaCommand>((variable, args) => DefinePositionTableValue.NullValue(args.IsGxPLocked)));
             // A used channel supplies its solution name, and an unused one falls back to the
-            // buffer. The lock follows the flanking contact time being variable, not a solution
-            // flag.
-            commandPositionTableGenerator.AddGenerator("Solution", args => DefinePositionTableValue.NullableStringValue(args.Channel.IsChannelUsed ? args.Channel.SolutionName: args.UsedBuffer, args.IsGxPLocked || !args.Command.IsFlankingContactTimeVariable));
+            // buffer. The lock follows the flanking solution being variable.
+            commandPositionTableGenerator.AddGenerator("Solution", args => DefinePositionTableValue.NullableStringValue(args.Channel.IsChannelUsed ? args.Channel.SolutionName: args.UsedBuffer, args.IsGxPLocked || !args.Command.IsSolutionFlankingVariable));
             commandPositionTableGenerator.AddGenerator("Conc", args => DefinePositionTableValue.NullValue(args.IsGxPLocked || !args.Command.IsConcentrationVariable));
             commandPositionTableGenerator.AddGenerator("MW", args => DefinePositionTableValue.NullValue(args.IsGxPLocked || !args.Command.IsMolecularWeightVariable));
             commandPositionTableGenerator.AddGenerator("Dilution", args => DefinePositionTableValue.NullValue(args.IsGxPLocked || !args.Command.IsDilutionVariable));
