@@ -295,7 +295,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
 
         /// <summary>
         /// Rows can pool only if the destination vial is booked, belongs to the same group as the
-        /// source with pooling enabled, has room for the source volume, and holds equal content
+        /// source with pooling allowed and enabled, has room for the source volume, and holds equal content
         /// vial by vial.
         /// </summary>
         private static bool PoolableRows(Solrato.Platform20.Common.Positioning.RackPositions.VialRow source, Solrato.Platform20.Common.Positioning.RackPositions.VialRow destination)
@@ -306,7 +306,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             }
 
             if (destination.DefiningVial.Group != source.DefiningVial.Group
-                || !destination.DefiningVial.Group.PoolingEnabled)
+                || !destination.DefiningVial.Group.PoolingAllowed || !destination.DefiningVial.Group.PoolingEnabled)
             {
                 return false;
             }
