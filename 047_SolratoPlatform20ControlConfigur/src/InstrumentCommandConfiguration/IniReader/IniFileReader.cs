@@ -62,12 +62,12 @@ namespace Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguratio
                     try
                     {
                         // Splits at the first '=' only, so "k=a=b" gives key "k" and value "a=b".
-                        // Spaces around '=' stay part of the key and value.
+                        // The key is trimmed; spaces after '=' stay part of the value.
                         string[] sides = line.Split(EqualCharacterArray, 2);
 
                         if (sides.Length > 1)
                         {
-                            curSection.AddKey(sides[0], sides[1]);
+                            curSection.AddKey(sides[0].Trim(), sides[1]);
                         }
                         else
                         {
