@@ -212,9 +212,9 @@ namespace Solrato.Platform20.Common.GxP.ViewModels.ArtifactSignatures.Signing
             get => _password;
             set
             {
-                // An ordinal comparison of the contents skips the notification and requery when
-                // the password is unchanged.
-                if (string.Equals(SecureStringTranslator.SecureStringToString(_password), SecureStringTranslator.SecureStringToString(value), StringComparison.Ordinal))
+                // A comparison of the contents, with no plain-text copy, skips the notification
+                // and requery when the password is unchanged.
+                if (SecureStringEquality.AreEqual(_password, value))
                     return;
                 _password = value;
                 RaisePropertyChanged(() => Password);
