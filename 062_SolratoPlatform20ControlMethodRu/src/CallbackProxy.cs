@@ -135,8 +135,8 @@ namespace Solrato.Platform20.Control.MethodRun
                         return;
                 }
 
-                // Marked as terminating even when the script never started, so a later start
-                // cannot trigger a second exit.
+                // Marked as terminating even when the script never started; OnStart then sends
+                // this exit once the script registers.
                 this.IsTerminating = true;
                 this._pendingExitCode = c;
 

@@ -131,7 +131,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models
             }
             catch (Exception)
             {
-                // clone is still null whenever the initializer throws, so nothing is disposed
+                // clone is still null whenever the constructor throws, so nothing is disposed
                 // here; the exception is rethrown.
                 clone?.Dispose();
                 throw;
