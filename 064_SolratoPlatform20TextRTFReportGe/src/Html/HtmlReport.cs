@@ -123,12 +123,12 @@ namespace Solrato.Platform20.Text.RTFReportGenerator.Html
 		}
 
 		/// <summary>
-		/// Files open read-only by mode but not shared for writing; both must exist.
+		/// Files open read-only but not shared for writing; both must exist.
 		/// </summary>
 		public static HtmlReport Load(string definitionFilePath, string templateFilePath, IResult result)
 		{
-			using (var definitionStream = new FileStream(definitionFilePath, FileMode.Open))
-			using (var templateStream = new FileStream(templateFilePath, FileMode.Open))
+			using (var definitionStream = new FileStream(definitionFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+			using (var templateStream = new FileStream(templateFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
 				return Load(definitionStream, templateStream, result);
 		}
 
