@@ -189,6 +189,11 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
                 }
             }
 
+            if (matchColumnDataArray.Count == 0)
+            {
+                return new Solrato.Platform20.Common.Expressions.Token(Solrato.Platform20.Common.Expressions.ExpressionEvaluatorExceptionType.InvalidColumnName, "Failed to find the specified item.");
+            }
+
             if (fastestLookupColumn == null)
             {
                 fastestLookupColumn = (ColumnData)matchColumnDataArray[0];
