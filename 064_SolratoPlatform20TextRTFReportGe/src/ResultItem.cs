@@ -98,8 +98,13 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
         /// <param name="xmlNode">The XML node is either a true <i>result</i> node or a xml node
         /// that should contains exactly one <i>result</i> child node.</param>
         [SuppressMessage("Microsoft.Design", "CA1059:MembersShouldNotExposeCertainConcreteTypes", MessageId = "System.Xml.XmlNode")]
-        public ResultItem(XmlNode xmlNode)
+        public ResultItem(XmlNode xmlNode) : this(xmlNode, null)
         {
+        }
+
+        private ResultItem(XmlNode xmlNode, ResultItem parent)
+        {
+            _parent = parent;
             if (xmlNode == null)
             {
                 throw new ArgumentNullException("xmlNode");
@@ -184,9 +189,9 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
             {
                 if (tmpXmlNode.Name == ResultNode)
                 {
-                    // Sub items built from XML get no parent, since this constructor never sets
-                    // _parent. For those items Path, Root and ".." stop at the child itself.
-                    ResultItem subItem = new ResultItem(tmpXmlNode);
+                    // Sub items built from XML get this item as their parent, so Path, Root and
+                    // ".." reach the ancestors.
+                    ResultItem subItem = new ResultItem(tmpXmlNode, this);
                     _subItemDictionary.Add(subItem.Name, subItem);
                     _subitems.Add(subItem);
                 }
