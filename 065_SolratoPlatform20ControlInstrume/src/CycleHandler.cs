@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
       // The starting cycle is prepended so it is kept even when none of its series is mapped.
       // Visited cycles are dropped, and so are locked cycles other than the starting one.
       // Duplicates are removed by cycle number and the result is sorted by it.
-      return visitedSeries.SelectMany(s => SeriesToCycleMapping[s])
+      return visitedSeries.SelectMany(s => SeriesToCycleMapping.TryGetValue(s, out var mapped) ? mapped : Enumerable.Empty<PositioningCycle>())
         .Prepend(cycle)
         .Where(c => !IsVisited(c) && (!c.HasLockedRow || c.CycleNumber == cycle.CycleNumber))
         .Distinct(new CycleComparer())
