@@ -71,6 +71,8 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
                     // series placement fails.
                     positioningRow.SeriesId = null;
                 }
+
+                internalHotel.ForEach(t => t.Clear());
             }
 
             // not a series
@@ -126,7 +128,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning.Engine
             // Copying runs after the last attempt, even a failed one. Whatever wells the final
             // passes booked are copied back before errors are marked.
             CopyDataToHotel(hotel, settings, new WellGroupings("hotel", WellGroupingCapabilities.All, WellGroupingPositioningBehavior.UsePassSpecificFilterAndPrio, internalHotel, Enumerable.Empty<PositioningWellGroup>()), originalRows);
-            MarkErrors(originalRows, remainingErrors);
+            remainingErrors = MarkErrors(originalRows, remainingErrors);
             return remainingErrors;
         }
 
