@@ -77,7 +77,7 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
         /// </summary>
         public long MaximumPriorityWell => NoWellsAreBookedExceptLocked ? long.MinValue : BookedWells.Max(well => well.MaximumPriority);
 
-        public int NumberOfGroupsInGroup => GroupToWellMapping.Count;
+        public int NumberOfGroupsInGroup => RowToWellMapping.Keys.Select(row => row.Group).Distinct().Count();
 
         public int FreeWells => AvailableWells.Count;
 
@@ -191,9 +191,15 @@ namespace Solrato.Platform20.Control.Instruments.Series1.Positioning
             // position; it never pools by content.
             if (request.IsForLockedPosition)
             {
-                return IsPositionPartOfGroup(request.LockedPosition)
+                if (IsPositionPartOfGroup(request.LockedPosition)
                     && PositionToWellMapping.TryGetValue(request.LockedPosition, out var wellWithLockedPosition)
-                    && wellWithLockedPosition.TryAdd(request, reporter);
+                    && TryAddToWell(wellWithLockedPosition, request, reporter, newWellIndexHint: -1))
+                {
+                    backtracker.Register(() => Remove(request.Row, NullBacktracker.Singleton));
+                    return true;
+                }
+
+                return false;
             }
 
             if (!request.AllowsPooling || !ContentToWellsMapping.TryGetValue(request.Row.Content, out var poolableWells))
