@@ -190,6 +190,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Factory
                     else
                     {
                         mdlMethod = currentPositionPage.MdlMethod;
+                        if (mdlMethod == null) return false;
                         loadingTrayNumber = currentPositionPage.TrayPosition;
                     }
 
@@ -218,6 +219,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Factory
                     else
                     {
                         mdlMethod = currentPositionPage.MdlMethod;
+                        if (mdlMethod == null) return false;
                     }
 
                     UpdateBufferSelectorVariable(mdlMethod, nextRunPage.RuntimePredictor.UseBufferPosition);

@@ -46,9 +46,14 @@ public class PositioningPage : PageBase
 		return string.IsNullOrWhiteSpace(errorMessage);
 	}
 
-	private static void VerifyVolumes(MdlMethod method, RackPosition rackPosition, StringBuilder volumeErrors)
+	private static void VerifyVolumes(MdlMethod? method, RackPosition rackPosition, StringBuilder volumeErrors)
 	{
-		// MdlMethod must be set before Verify runs, as it is dereferenced here.
+		// A page whose method was refused (IFC check) has no volumes to check.
+		if (method == null)
+		{
+			return;
+		}
+
 		var allPositionsWithPositions = method.AllPositionRows().Where(p => p.Position != null && p.Position.RackIndex == rackPosition.Rack).ToList();
 		var vialLocations = allPositionsWithPositions.SelectMany(pp => pp.Positions.Select(p => p.InjectPosition.HotelPosition.Position)).ToList();
 		// With no vials on this rack, building the rack is skipped.
