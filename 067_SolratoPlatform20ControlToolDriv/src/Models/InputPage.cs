@@ -51,8 +51,8 @@ public class InputPage : PageBase
 
 	private static bool ValidateRegex(InputBox inputBox)
 	{
-		// ValueType must be non-null here; a box with no ValueType throws instead of passing.
-		if (!inputBox.ValueType.StartsWith("regex:", System.StringComparison.OrdinalIgnoreCase))
+		// A box with no ValueType, or with a type that is not a regex, passes.
+		if (inputBox.ValueType is null || !inputBox.ValueType.StartsWith("regex:", System.StringComparison.OrdinalIgnoreCase))
 		{
 			return true;
 		}
@@ -65,7 +65,7 @@ public class InputPage : PageBase
 		inputBox.Value = value;
 		// Anchoring with ^ and $ makes the pattern match the whole value rather than any part of
 		// it; the match ignores case.
-		var regex = new System.Text.RegularExpressions.Regex("^" + pattern + "$", System.Text.RegularExpressions.RegexOptions.Singleline | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+		var regex = new System.Text.RegularExpressions.Regex("^(?:" + pattern + ")$", System.Text.RegularExpressions.RegexOptions.Singleline | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 		return regex.IsMatch(value);
 	}
 #pragma warning restore CA1062
