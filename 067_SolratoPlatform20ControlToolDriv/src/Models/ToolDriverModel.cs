@@ -192,7 +192,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Models
                 // The "#else" offset is relative to indexOfIf. A value of 0 cannot occur because
                 // "#if" sits at that position.
                 var indexOfElse = oldDefinition.Substring(indexOfIf).ToLower().IndexOf("#else", StringComparison.Ordinal);
-                if (indexOfElse > 0)
+                if (indexOfElse > 0 && indexOfElse <= indexOfEndif)
                 {
                     // When the condition is true, everything from "#else" through "#endif" plus
                     // one more character is removed, then the "#if" line itself.
@@ -208,7 +208,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Models
             else
             {
                 var indexOfElse = oldDefinition.Substring(indexOfIf).ToLower().IndexOf("#else", StringComparison.OrdinalIgnoreCase);
-                if (indexOfElse > 0)
+                if (indexOfElse > 0 && indexOfElse <= indexOfEndif)
                 {
                     // When the condition is false, "#endif" and the text from "#if" through
                     // "#else" are removed, which keeps only the else branch.
