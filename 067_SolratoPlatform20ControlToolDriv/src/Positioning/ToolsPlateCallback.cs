@@ -56,6 +56,12 @@ namespace Solrato.Platform20.Control.ToolDriver.Positioning
 
             }
 
+            var droppedVolume = dropped.Select(r => r.Volume).Aggregate(0, (a, b) => a + b);
+            if (oldVial.MaxVolume < oldVial.MinVolume + droppedVolume)
+            {
+                return "Moving will cause the target contents to exceed the volume of the source vial";
+            }
+
             return null;
         }
 
