@@ -53,7 +53,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Services
 
                 // The first line read must be a section header, because any other non-empty line
                 // before a header raises ConfigurationErrorsException.
-                string strLine = _sr.ReadLine().Trim();
+                string strLine = (_sr.ReadLine() ?? string.Empty).Trim();
                 while (!_sr.EndOfStream)
                 {
                     if (String.IsNullOrEmpty(strLine))
