@@ -130,7 +130,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 					var regex = Model.ValueType.Substring("regex:".Length).Trim();
 					// The pattern is wrapped in ^ and $, so it must match the whole trimmed value.
 					// The match ignores case.
-					if (!Regex.IsMatch(value.Trim(), "^" + regex + "$", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+					if (!Regex.IsMatch(value.Trim(), "^(?:" + regex + ")$", RegexOptions.IgnoreCase | RegexOptions.Singleline))
 					{
 						AddValidationError(() => Value, "Format error. " + Model.ValueErrorMessage);
 					}
