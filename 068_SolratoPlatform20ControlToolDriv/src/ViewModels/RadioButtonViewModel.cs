@@ -129,13 +129,13 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 		}
 
 		/// <summary>
-		/// True only when HelpText is not null or empty.
+		/// True only when the option is checked and HelpText is not null or empty.
 		/// </summary>
 		public bool SelectedItemTextVisible
 		{
 			get
 			{
-				return String.IsNullOrEmpty(HelpText) is false;
+				return Checked && String.IsNullOrEmpty(HelpText) is false;
 			}
 		}
 
