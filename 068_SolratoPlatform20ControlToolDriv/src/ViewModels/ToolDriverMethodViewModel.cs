@@ -257,9 +257,9 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
             {
                 throw new ConfigurationErrorsException("The tool page sequence '" + currentPageSequence + "' is found more than once.");
             }
-            // The lookup uses a prefix match rather than the split-name match used for the
-            // uniqueness check above.
-            var pageList = ToolDriverModel.PageTable[ToolDriverModel.PageTable.Keys.First(key => key.StartsWith(currentPageSequence, StringComparison.OrdinalIgnoreCase))];
+            // The lookup uses the single key found by the split-name match in the uniqueness
+            // check above.
+            var pageList = ToolDriverModel.PageTable[foundSequenceNames[0]];
             foreach (var page in pageList)
             {
                 PageBaseViewModel pageViewModel = _pageViewModelFactory.CreateInstance(page, MainNavigationControl, _notificationManager, Model);
