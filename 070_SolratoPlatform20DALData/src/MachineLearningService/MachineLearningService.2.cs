@@ -473,8 +473,8 @@ namespace Solrato.Platform20.DAL.Data.MachineLearningService
             userVersions.OrderByDescending(r => _context.SolratoUsers.FirstOrDefault(y => y.UserId == r.LatestVersion.UserId).FullName).AsNoTracking();
           break;
         case PagedListSortColumnDal.Type:
-          orderedUserVersions = ascendingOrder ? userVersions.OrderByDescending(r => r.PredictionModel.ApplicationType).AsNoTracking() : 
-            userVersions.OrderBy(r => r.PredictionModel.ApplicationType).AsNoTracking();
+          orderedUserVersions = ascendingOrder ? userVersions.OrderBy(r => r.PredictionModel.ApplicationType).AsNoTracking() : 
+            userVersions.OrderByDescending(r => r.PredictionModel.ApplicationType).AsNoTracking();
           break;
         case PagedListSortColumnDal.CreatedDate:
           orderedUserVersions =
