@@ -58,7 +58,7 @@ namespace Solrato.Platform20.DAL.Data.Migrations
             AddColumn("LIMS.ActionHistory", "ApplicationAddress", c => c.String(maxLength: 15));
             AddColumn("LIMS.ActionHistory", "ApplicationName", c => c.String(maxLength: 100));
             AddColumn("LIMS.ActionHistory", "LimsUser_Id", c => c.Guid(nullable: false));
-            AddColumn("LIMS.ActionHistory", "Action_Id", c => c.Guid(nullable: false));
+            AlterColumn("LIMS.ActionHistory", "Action_Id", c => c.Guid(nullable: false));
             CreateIndex("LIMS.HardwareConfigurationActions", "LimsUser_Id");
             CreateIndex("LIMS.HardwareConfigurationActions", "Hardware_Id");
             CreateIndex("LIMS.ActionHistory", "LimsUser_Id");
@@ -96,7 +96,7 @@ namespace Solrato.Platform20.DAL.Data.Migrations
             DropIndex("LIMS.HardwareConfigValidityRangeHistory", new[] { "HardwareConfigValidityRangeId" });
             DropIndex("LIMS.HardwareConfigValidityRangeHistory", new[] { "LimsUser_Id" });
             DropIndex("LIMS.HardwareConfigValidityRangeHistory", new[] { "HardwareId" });
-            DropColumn("LIMS.ActionHistory", "Action_Id");
+            AlterColumn("LIMS.ActionHistory", "Action_Id", c => c.Guid(nullable: false));
             DropColumn("LIMS.ActionHistory", "LimsUser_Id");
             DropColumn("LIMS.ActionHistory", "ApplicationName");
             DropColumn("LIMS.ActionHistory", "ApplicationAddress");
