@@ -34,7 +34,7 @@ namespace Solrato.Platform20.DAL.Data.Migrations {
                 c => new {
                     UserID = c.Guid(nullable: false),
                     ActionType = c.Byte(nullable: false),
-                    TableName = c.String(),
+                    TableName = c.String(nullable: false, maxLength: 128),
                     TableRowID = c.Guid(nullable: false),
                     Topic = c.String(),
                     Comment = c.String(),
