@@ -205,9 +205,10 @@ namespace Solrato.Platform20.DAL.Data.Migrations
             AddColumn("dbo.METHODTEMPLATE", "RUNPROTOCOL", c => c.String());
             AddColumn("dbo.RUN", "SAMPLEDATA", c => c.String(storeType: "xml"));
             AddColumn("dbo.RUN", "STARTEDCOMMENT", c => c.String(maxLength: 1000));
-            // SignatureVerdict comes back with the type default. SignatureDecision values are not
+            // SignatureVerdict comes back with the type default, then SignatureDecision values are
             // copied into it before that column is dropped below.
             AddColumn("dbo.Signature", "SignatureVerdict", c => c.Byte(nullable: false));
+            Sql("EXECUTE('update dbo.Signature set SignatureVerdict = SignatureDecision') ");
             DropForeignKey("dbo.AuditTrailEvaluationVersion", new[] { "EvaluationId", "VersionNumber" }, "dbo.EvaluationDataVersion");
             DropForeignKey("dbo.AuditTrailEvaluation", "EvaluationId", "dbo.EvaluationData");
             DropForeignKey("dbo.ResponseReading", "CurveId", "dbo.CURVE");
