@@ -146,6 +146,8 @@ namespace Solrato.Platform20.DAL.Data.Migrations
         /// </summary>
         public override void Down()
         {
+            this.DropTable("dbo.ChangeNote");
+            this.DropTable("dbo.MethodDefinition");
     
             // This table is dropped before dbo.AcquisitionMethod. With no foreign keys declared,
             // the order is not enforced by the database.
