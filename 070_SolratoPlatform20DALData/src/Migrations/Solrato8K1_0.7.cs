@@ -26,8 +26,8 @@ namespace Solrato.Platform20.DAL.Data.Migrations
             RenameTable(name: "DAL.CompoundPropertyRelationship", newName: "CompoundProperty");
             RenameTable(name: "DAL.InstrumentWellPlateInfo", newName: "InstrumentWellPlate");
             RenameTable(name: "DAL.InstrumentMethodParameterRelationship", newName: "InstrumentMethodParameter");
-            RenameTable(name: "DAL.MethodPropertyRelationship", newName: "MethodPropertyRelationship");
-            RenameTable(name: "DAL.RuleSetPropertyRelationship", newName: "RuleSetPropertyRelationship");
+            RenameTable(name: "DAL.MethodProperty", newName: "MethodProperty");
+            RenameTable(name: "DAL.RuleSetProperty", newName: "RuleSetProperty");
             RenameTable(name: "DAL.Rule", newName: "Rule");
             RenameTable(name: "DAL.CompoundMatrix", newName: "CompoundMatrix");
             RenameTable(name: "DAL.AssayStep", newName: "AssayStep");
@@ -35,7 +35,7 @@ namespace Solrato.Platform20.DAL.Data.Migrations
             RenameTable(name: "DAL.RequestBuffer", newName: "RequestBuffer");
             RenameTable(name: "DAL.InstrumentMethodOutput", newName: "InstrumentMethodOutput");
             RenameTable(name: "DAL.InstrumentFluidicFile", newName: "InstrumentFluidicFile");
-            RenameTable(name: "DAL.AssayStepPropertyRelationship", newName: "AssayStepPropertyRelationship");
+            RenameTable(name: "DAL.AssayStepProperty", newName: "AssayStepProperty");
             RenameTable(name: "DAL.InstrumentReferenceFlowCell", newName: "InstrumentReferenceFlowCell");
             RenameTable(name: "DAL.RequestSpot", newName: "RequestSpot");
             RenameTable(name: "DAL.RequestBufferProperty", newName: "RequestBufferProperty");
@@ -121,7 +121,7 @@ namespace Solrato.Platform20.DAL.Data.Migrations
             RenameTable(name: "DAL.RequestBufferProperty", newName: "RequestBufferProperty");
             RenameTable(name: "DAL.RequestSpot", newName: "RequestSpot");
             RenameTable(name: "DAL.InstrumentReferenceFlowCell", newName: "InstrumentReferenceFlowCell");
-            RenameTable(name: "DAL.AssayStepPropertyRelationship", newName: "AssayStepPropertyRelationship");
+            RenameTable(name: "DAL.AssayStepProperty", newName: "AssayStepProperty");
             RenameTable(name: "DAL.InstrumentFluidicFile", newName: "InstrumentFluidicFile");
             RenameTable(name: "DAL.InstrumentMethodOutput", newName: "InstrumentMethodOutput");
             RenameTable(name: "DAL.RequestBuffer", newName: "RequestBuffer");
@@ -129,23 +129,23 @@ namespace Solrato.Platform20.DAL.Data.Migrations
             RenameTable(name: "DAL.AssayStep", newName: "AssayStep");
             RenameTable(name: "DAL.CompoundMatrix", newName: "CompoundMatrix");
             RenameTable(name: "DAL.Rule", newName: "Rule");
-            RenameTable(name: "DAL.RuleSetPropertyRelationship", newName: "RuleSetPropertyRelationship");
-            RenameTable(name: "DAL.MethodPropertyRelationship", newName: "MethodPropertyRelationship");
-            RenameTable(name: "DAL.InstrumentMethodParameterRelationship", newName: "InstrumentMethodParameter");
-            RenameTable(name: "DAL.InstrumentWellPlateInfo", newName: "InstrumentWellPlate");
-            RenameTable(name: "DAL.CompoundPropertyRelationship", newName: "CompoundProperty");
-            RenameTable(name: "DAL.RequestBufferPropertyRelationship", newName: "RequestBufferProperty");
+            RenameTable(name: "DAL.RuleSetProperty", newName: "RuleSetProperty");
+            RenameTable(name: "DAL.MethodProperty", newName: "MethodProperty");
+            RenameTable(name: "DAL.InstrumentMethodParameter", newName: "InstrumentMethodParameterRelationship");
+            RenameTable(name: "DAL.InstrumentWellPlate", newName: "InstrumentWellPlateInfo");
+            RenameTable(name: "DAL.CompoundProperty", newName: "CompoundPropertyRelationship");
+            RenameTable(name: "DAL.RequestBufferProperty", newName: "RequestBufferPropertyRelationship");
             RenameTable(name: "DAL.RequestSpot", newName: "RequestSpot");
-            RenameTable(name: "DAL.AssayLibraryInfoRelationship", newName: "AssayLibraryInfoRelationship");
-            RenameTable(name: "DAL.AssayStepPropertyRelationship", newName: "AssayStepPropertyRelationship");
+            RenameTable(name: "DAL.AssayLibraryInfo", newName: "AssayLibraryInfoRelationship");
+            RenameTable(name: "DAL.AssayStepProperty", newName: "AssayStepPropertyRelationship");
             RenameTable(name: "DAL.InstrumentReferenceFlowCell", newName: "InstrumentReferenceFlowCell");
             RenameTable(name: "DAL.InstrumentFluidicFile", newName: "InstrumentFluidicFile");
             RenameTable(name: "DAL.InstrumentMethodOutput", newName: "InstrumentMethodOutput");
             RenameTable(name: "DAL.RequestBuffer", newName: "RequestBuffer");
-            RenameTable(name: "DAL.MethodPropertyRelationship", newName: "MethodPropertyRelationship");
+            RenameTable(name: "DAL.MethodProperty", newName: "MethodPropertyRelationship");
             RenameTable(name: "DAL.AssayStep", newName: "AssayStep");
             RenameTable(name: "DAL.CompoundMatrix", newName: "CompoundMatrix");
-            RenameTable(name: "DAL.RuleSetPropertyRelationship", newName: "RuleSetPropertyRelationship");
+            RenameTable(name: "DAL.RuleSetProperty", newName: "RuleSetPropertyRelationship");
         }
         #endregion
         #region 元数据资源
