@@ -52,7 +52,7 @@ namespace Solrato.Platform20.DAL.Data.Service
             var allPublishedProceduresQuery = _context.PublishedProcedures.Where(proc => proc.FolderId == selectedFolderId).AsNoTracking().Include(r => r.Folder);
 
             // Sorts based off of header info selected in browse view
-            var allUnhydratedPublishedProceduresQuery = SortPublishedProcedures(sortColumn, ascendingOrder, allPublishedProceduresQuery.Select(proc => proc.PublishedVersions.FirstOrDefault()), allPublishedProceduresQuery);
+            var allUnhydratedPublishedProceduresQuery = SortPublishedProcedures(sortColumn, ascendingOrder, allPublishedProceduresQuery.Select(proc => proc.PublishedVersions.OrderByDescending(v => v.VersionNumber).FirstOrDefault()), allPublishedProceduresQuery);
 
             // take the subset for the number of records that we need
             var takeQuery = allUnhydratedPublishedProceduresQuery.Skip(skip).Take(take);
