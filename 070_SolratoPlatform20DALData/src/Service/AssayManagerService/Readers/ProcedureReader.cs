@@ -86,9 +86,9 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
             var query = Context.PublishedProcedures.Where(proc => proc.FolderId == selectedFolderId).AsNoTracking().Include(r => r.Folder);
             // The paged query has to be fully ordered before Skip/Take, because LINQ to Entities
             // rejects Skip on an unordered query. The version query passed here only feeds the
-            // EffectiveDate, Revision and CreatedBy keys, so those keys come from whichever
-            // version the database returns first, not from the latest one.
-            var orderedQuery = SortPublishedProcedures(sortColumn, ascendingOrder, query.Select(proc => proc.PublishedVersions.FirstOrDefault()), query);
+            // EffectiveDate, Revision and CreatedBy keys, so those keys come from the version
+            // with the highest version number, the same one attached below.
+            var orderedQuery = SortPublishedProcedures(sortColumn, ascendingOrder, query.Select(proc => proc.PublishedVersions.OrderByDescending(v => v.VersionNumber).FirstOrDefault()), query);
 
             var pageOrderedPublishedProceduresQuery = orderedQuery.Skip(skip).Take(take);
 
