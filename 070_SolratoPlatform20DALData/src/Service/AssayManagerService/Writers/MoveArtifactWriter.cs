@@ -161,10 +161,18 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Writers
                 return;
             }
 
+            // Moving a folder into itself or its own descendant is refused.
+            for (IFolder ancestor = toFolder; ancestor != null; ancestor = ancestor.ParentFolder)
+            {
+                if (ancestor == folder)
+                {
+                    return;
+                }
+            }
+
             // The old parent is kept so the folder can be unlinked from its children list after
             // the parent pointer changes.
             var oldFolder = folder.ParentFolder;
-            // No check stops moving a folder into itself or its own descendant.
             folder.ParentFolder = toFolder;
             oldFolder?.RemoveChildFolder(folder);
             toFolder.AddChildFolder(folder);
@@ -184,6 +192,15 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Writers
             if (folder == null || toFolder == null)
             {
                 return;
+            }
+
+            // As in MoveFolderToFolder, a move into itself or a descendant is refused.
+            for (IFolder ancestor = toFolder; ancestor != null; ancestor = ancestor.ParentFolder)
+            {
+                if (ancestor == folder)
+                {
+                    return;
+                }
             }
 
             // Same ordering as MoveFolderToFolder: set the parent, unlink from the old parent,
