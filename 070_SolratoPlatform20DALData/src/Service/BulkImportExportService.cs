@@ -436,9 +436,13 @@ namespace Solrato.Platform20.DAL.Data.Service
             {
                 var dr = _injectDataTable.NewRow();
 
-                // New inject data gets a local id. The same id must go to its metadata rows, so it
-                // is computed once here.
-                var injectDataId = injectData.InjectDataId == 0 ? _newInjectDataId++ : injectData.InjectDataId;
+                // New inject data gets a local id. The id is written back onto the entity so its
+                // metadata rows and linked report points use the same id.
+                if (injectData.InjectDataId == 0)
+                {
+                    injectData.InjectDataId = _newInjectDataId++;
+                }
+                var injectDataId = injectData.InjectDataId;
                 dr[0] = injectDataId;
                 dr[1] = injectData.StartTime;
                 dr[2] = injectData.StopTime.HasValue ? (object)injectData.StopTime : DBNull.Value;
@@ -518,9 +522,8 @@ namespace Solrato.Platform20.DAL.Data.Service
                 dr[11] = reportPoint.RelativeResponse.HasValue ? (object)reportPoint.RelativeResponse : DBNull.Value;
                 dr[12] = reportPoint.Name;
                 dr[13] = curve.CurveId;
-                // A report point linked to inject data stores that object's current id. A new
-                // inject data with id 0 is still 0 here, and is not the generated id used in the
-                // inject data table.
+                // A report point linked to inject data stores that object's current id. New inject
+                // data of this curve has already been given its generated id above.
                 dr[14] = reportPoint.InjectData?.InjectDataId ?? (object)DBNull.Value;
 
                 _reportPointTable.Rows.Add(dr);
