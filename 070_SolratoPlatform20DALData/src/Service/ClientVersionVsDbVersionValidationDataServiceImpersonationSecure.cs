@@ -43,7 +43,7 @@ where MAJOR = (select MAX(MAJOR)
 						(select MAX(MAJOR) 
 						from DBVERSION db2))
       AND REVISION=(select MAX(REVISION)
-					from DBVERSION
+					from (select * from DBVERSION where MAJOR = (select MAX(MAJOR) from DBVERSION db2)) db3
 					where MINOR = 
 						(select MAX(MINOR)
 						from DBVERSION db2
