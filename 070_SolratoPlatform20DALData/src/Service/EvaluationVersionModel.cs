@@ -158,8 +158,9 @@ namespace Solrato.Platform20.DAL.Data.Service
                 _evaluation.EvaluationData.SolratoUserModifiedBy = SolratoUserModifiedBy;
                 _evaluation.EvaluationData.SolratoUserCreatedBy = SolratoUserCreatedBy;
                 _evaluation.EvaluationData.Version = Version;
-                // Features are appended, not replaced, so entries already in the draft's
-                // collection remain alongside the copied ones.
+                // Features are replaced, so the draft's collection holds exactly the model's
+                // entries.
+                _evaluation.EvaluationData.Features.Clear();
                 CopyFeatures(Features, _evaluation.EvaluationData.Features);
             }
         }
