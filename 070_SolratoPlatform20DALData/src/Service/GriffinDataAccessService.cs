@@ -78,7 +78,7 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// <summary>
         /// Walks existing folders until the first missing segment, then creates that segment and
         /// every one after it under the previous folder. Any blank segment returns Guid.Empty
-        /// before SaveChanges, leaving already added folders pending in the context.
+        /// before any folder is added to the context.
         /// </summary>
         public Guid GetOrCreateFolder(string folderPath)
         {
@@ -90,6 +90,8 @@ namespace Solrato.Platform20.DAL.Data.Service
             var candidates = this.LoadFolders();
 
             var pathParts = SplitPath(folderPath);
+            if (pathParts.Any(p => string.IsNullOrWhiteSpace(p)))
+                return Guid.Empty;
             foreach (string ofolderName in pathParts)
             {
                 string folderName = ofolderName.Trim();
