@@ -149,11 +149,14 @@ namespace Solrato.Platform20.DAL.Data.Service
                 .ToList();
 
             // load spots
-            _context.ChipSpots
-                .Include(ch => ch.Spot.Dips)
-                .Include(ch => ch.Spot.Ifc)
-                .Where(s => s.Chip.ChipId == run.Chip.ChipId)
-                .ToList();
+            if (run.Chip != null)
+            {
+                _context.ChipSpots
+                    .Include(ch => ch.Spot.Dips)
+                    .Include(ch => ch.Spot.Ifc)
+                    .Where(s => s.Chip.ChipId == run.Chip.ChipId)
+                    .ToList();
+            }
 
             if (run.Instrument != null)
             {
@@ -989,7 +992,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                 Comments = $"Created from import",
             };
 
-            var instrumentsProperty = typeof(InjectData).GetProperty(nameof(Chip.Instruments));
+            var instrumentsProperty = typeof(Chip).GetProperty(nameof(Chip.Instruments));
             var instruments = (List<Instrument>)instrumentsProperty?.GetValue(importedChip);
             instrumentsProperty?.SetValue(chip, instruments?.Select(i => FindOrCreateInstrumentFaster(i, ifc, chip)).ToList());
 
@@ -1306,7 +1309,7 @@ namespace Solrato.Platform20.DAL.Data.Service
             return new EvaluationData
             {
                 SolratoUserCreatedBy = FindOrCreateUser(importedEvaluationData.SolratoUserCreatedBy),
-                SolratoUserModifiedBy = FindOrCreateUser(importedEvaluationData.SolratoUserModifiedBy),
+                SolratoUserModifiedBy = importedEvaluationData.SolratoUserModifiedBy == null ? null : FindOrCreateUser(importedEvaluationData.SolratoUserModifiedBy),
                 CreatedDate = importedEvaluationData.CreatedDate,
                 Definition = importedEvaluationData.Definition,
                 DefinitionVersion = importedEvaluationData.DefinitionVersion,
