@@ -128,7 +128,7 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
 
             // For service evaluations exclude regulated evaluations
             TypeServiceEvaluationCriteria = new BooleanFilterCriteria<ActionHistoryEvaluation>(
-                r => TypeNormalEvaluationCriteria.Selected && !r.IsGxpMode && r.IsServiceModeRequired);
+                r => !r.IsGxpMode && r.IsServiceModeRequired);
         }
 
         public bool IsEnabled
