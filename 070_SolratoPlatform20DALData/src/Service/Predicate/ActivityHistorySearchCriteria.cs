@@ -231,12 +231,14 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
                 Expression.Property(p1, typeof(ActivityHistory).GetProperty("StartDate")),
                 Expression.Convert(Expression.Property(Expression.Property(p2, typeof(DoubleDate).
                     GetProperty("From")), typeof(DateTimeOffset).GetProperty("Date")), typeof(DateTimeOffset)));
-            // To is also cut to midnight, so with an inclusive <= an entry later on the To day is
-            // excluded; From equal to To keeps only entries stamped exactly at midnight.
-            Expression startDateIsLessThanToDate = Expression.LessThanOrEqual(
+            // To is also cut to midnight and moved to the next day, so with an exclusive < the
+            // whole To day is included; From equal to To keeps that single day.
+            Expression startDateIsLessThanToDate = Expression.LessThan(
                 Expression.Property(p1, typeof(ActivityHistory).GetProperty("StartDate")),
-                Expression.Convert(Expression.Property(Expression.Property(p2, typeof(DoubleDate).
-                    GetProperty("To")), typeof(DateTimeOffset).GetProperty("Date")), typeof(DateTimeOffset)));
+                Expression.Convert(Expression.Call(Expression.Property(Expression.Property(p2, typeof(DoubleDate).
+                    GetProperty("To")), typeof(DateTimeOffset).GetProperty("Date")),
+                    typeof(DateTime).GetMethod("AddDays", new[] { typeof(double) }), Expression.Constant(1d)),
+                    typeof(DateTimeOffset)));
 
             Expression<Func<ActivityHistory, DoubleDate, bool>> p1AndP2FilterExpression =
                 Expression.Lambda<Func<ActivityHistory, DoubleDate, bool>>(
