@@ -60,7 +60,7 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
       UserCriteria = new MultiFilterCriteria<Evaluation, Guid>((r, id) => r.EvaluationData.SolratoUserModifiedBy.UserId == id, true);
       FolderCriteria = new MultiFilterCriteria<Evaluation, IFolder>((r, folder) => r.Folder.FolderId == folder.FolderId, true);
       // From and To are cut to their date part, so times of day on the range bounds are ignored.
-      DateCriteria = new SingleDataPointFilterCriteria<Evaluation, DoubleDate>((r, date) => date.From.Date <= r.EvaluationData.ModifiedDate && r.EvaluationData.ModifiedDate <= date.To.Date, true);
+      DateCriteria = new SingleDataPointFilterCriteria<Evaluation, DoubleDate>((r, date) => date.From.Date <= r.EvaluationData.ModifiedDate && r.EvaluationData.ModifiedDate < date.To.Date.AddDays(1), true);
       SearchAbaCriteria = new BooleanFilterCriteria<Evaluation>(e => e.Runs.Any(r => r.Cycles.Any(c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectionType.Aba)))), false);
       SearchCaptureCriteria = new BooleanFilterCriteria<Evaluation>(e => e.Runs.Any(r => r.Cycles.Any(c => c.Curves.Any(cu => cu.InjectDataCollection.Any(i => i.InjectType == InjectionType.Capture)))), false);
       // Only Analyte or Regeneration injects with a dissociation time strictly above 60 count;
