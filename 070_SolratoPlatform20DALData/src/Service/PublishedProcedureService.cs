@@ -253,6 +253,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                     .Where(proc => proc.PublishedProcedureId == publishedProcedureId)
                     .Include(r => r.CreatedBy)
                     .Include(r => r.MethodTemplateVersion)
+                    .OrderBy(r => r.VersionNumber)
                     .ToList());
             // Display status is computed in memory on the entities just loaded; it is not written
             // back unless the caller saves.
@@ -272,8 +273,8 @@ namespace Solrato.Platform20.DAL.Data.Service
             var today = DateTimeOffset.Now.Date;
 
             // Versions are walked in reverse order of the collection, so the labels depend on the
-            // order the caller passes in; GetPublishedVersions passes them in the order the query
-            // returns them. Once a Cancelled version has been seen, every later non-cancelled
+            // order the caller passes in; GetPublishedVersions passes them in ascending version
+            // order. Once a Cancelled version has been seen, every later non-cancelled
             // version in this walk becomes Inactive and none can become Active.
             foreach (var publishedversion in publishedversions.Reverse())
             {
