@@ -84,7 +84,8 @@ namespace Solrato.Platform20.DAL.Entity.DataGenerators
 			if (curve.YValues == null || curve.YValuesDouble != null) throw new InvalidOperationException("Y-values already converted to Single[].");
 			if (curve.XValues != null)
 			{
-				curve.XValuesSingle = curve.XValues.ToSingleArray();
+				var xCompressionAlgorithm = (curve.CurveMetaDataCollection.FirstOrDefault(x => x.Key == "CompressionAlgorithm")?.Value).CompressionAlgorithmFromString();
+				curve.XValuesSingle = curve.XValues.Decompress(xCompressionAlgorithm).ToSingleArray();
 				curve.XValues = null;
 			}
 			curve.XvalueList = null;
