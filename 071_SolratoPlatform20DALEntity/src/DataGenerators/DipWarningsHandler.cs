@@ -32,6 +32,10 @@ namespace Solrato.Platform20.DAL.Entity.DataGenerators
                 }
                 // The warning that applies to a point is the last one starting at or before it;
                 // any positive flag marks the range as bad.
+                if (!_dipWarnings.Any(dipWarning => dipWarning.Index <= i))
+                {
+                    continue;
+                }
                 int validDipWarningIndex = _dipWarnings.Where(dipWarning => dipWarning.Index <= i).Max(x => x.Index);
                 if (_dipWarnings.First(x => x.Index == validDipWarningIndex).Flag > 0)
                 {
