@@ -187,7 +187,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 
         /// <summary>
         /// Gives every non-immobilization method a PolyCommand unit of PercentV2, then splits its
-        /// dual commands. ConcentrationUnitSettings must not be null here. The setting is appended
+        /// dual commands. A null ConcentrationUnitSettings is left null. The setting is appended
         /// even if one for PolyCommand already exists, so an already-upgraded method would get a
         /// duplicate.
         /// </summary>
@@ -198,7 +198,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
             if (newVersion is Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version19.MethodBuilderEntity.Immobilization.ImmobilizationMethod)
                 return;
 
-            newVersion.ConcentrationUnitSettings.Add(new Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version19.MethodBuilderEntity.ConcentrationUnitSetting
+            newVersion.ConcentrationUnitSettings?.Add(new Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version19.MethodBuilderEntity.ConcentrationUnitSetting
             {
                 CommandType = Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version19.MethodBuilderEntity.CommandType.PolyCommand,
                 ConcentrationUnitType = Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version19.PositioningEntity.ConcentrationUnit.PercentV2
