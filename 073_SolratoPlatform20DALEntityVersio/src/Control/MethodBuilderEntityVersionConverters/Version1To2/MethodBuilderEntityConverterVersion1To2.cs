@@ -114,7 +114,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 c.CreateMap<SolventCorrectionClassicCommand, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.Commands.SolventCorrectionClassicCommand>();
                 c.CreateMap<WaitCommand, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.Commands.WaitCommand>();
                 c.CreateMap<WashCommand, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.Commands.WashCommand>();
-                c.CreateMap<PositioningGroup, Old.Control.MethodBuilderEntityVersion.Version2.PositioningEntity.PositioningGroup>();
 
                 // CycleRunList
                 c.CreateMap<AssayStepCycleRunCollection, Old.Control.MethodBuilderEntityVersion.Version2.MethodBuilderEntity.AssayStepCycleRunCollection>();
