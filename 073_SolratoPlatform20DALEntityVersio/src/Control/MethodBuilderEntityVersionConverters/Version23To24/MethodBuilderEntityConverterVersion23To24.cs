@@ -308,7 +308,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                 // data exists, but it is only attached when the wash data is found.
                 var commandCycleData1 = new Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandCycleData
                 {
-                    ChildCommandCycleDataList = new List<Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandCycleData>(), Command = ligandTestInjectCommand.ChildCommands[0], PositionRows = new List<Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>()
+                    ChildCommandCycleDataList = new List<Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.CommandCycleData>(), Command = ligandTestInjectSurfaceWashCommand1, PositionRows = new List<Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.ICommandPositionRow>()
                 };
                 if (cycleDataForWashCommand2 != null)
                 {
@@ -325,7 +325,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                                     // Channel data still point at the old wash command, which is
                                     // removed from the template below. This points them at the
                                     // child command instead.
-                                    commandChannelCycleData.Command = ligandTestInjectCommand.ChildCommands[0];
+                                    commandChannelCycleData.Command = ligandTestInjectSurfaceWashCommand1;
                                 }
                             }
                         }
