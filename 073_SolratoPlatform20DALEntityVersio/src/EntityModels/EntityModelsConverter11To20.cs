@@ -255,9 +255,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
                     },
                     SolratoUserModifiedBy = new Models.SolratoUser()
                     {
-                        UserId = source.SolratoUserCreatedBy.UserId,
-                        IdentityName = source.SolratoUserCreatedBy.IdentityName,
-                        FullName = source.SolratoUserCreatedBy.FullName
+                        UserId = (source.SolratoUserModifiedBy ?? source.SolratoUserCreatedBy).UserId,
+                        IdentityName = (source.SolratoUserModifiedBy ?? source.SolratoUserCreatedBy).IdentityName,
+                        FullName = (source.SolratoUserModifiedBy ?? source.SolratoUserCreatedBy).FullName
                     },
                     Version = new Models.Version()
                     {
