@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
 {
@@ -30,7 +31,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.EntityModels
 
                 if (typeName.Contains(".Generic"))
                 {
-                    return Type.GetType(typeName.Substring(0, typeName.IndexOf(",", StringComparison.Ordinal)) + "," + assemblyToGetFrom.FullName + "]]");
+                    return Type.GetType(Regex.Replace(typeName, @"\[(?<t>[^\[\],]+),[^\[\]]*\]",
+                        m => m.Groups["t"].Value.Contains(_mapToNamespace) ? "[" + m.Groups["t"].Value + ", " + assemblyToGetFrom.FullName + "]" : m.Value));
                 }
 
                 assemblyName = assemblyToGetFrom.FullName;
