@@ -800,12 +800,12 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 dest.SelectedYAxisAlignmentNormalize =
                     CopyAlignmentEntity(src.SelectedYAxisAlignmentNormalize);
             }
-            // The new NormalizeZero field is filled from the source normalization alignment in
-            // every case, including the None case. Because the chart map routes through this
+            // The new NormalizeZero field gets a new default zero alignment in every case,
+            // including the None case. Because the chart map routes through this
             // method, the generic AlignmentsEntity map that sets this field to the default never
             // applies to sensorgram charts.
             dest.SelectedYAxisAlignmentNormalizeZero =
-                CopyAlignmentEntity(src.SelectedYAxisAlignmentNormalize);
+                GetNormalizationZeroEntity();
             // The zero and X-axis alignments must also be non-null in the source, because
             // CopyAlignmentEntity reads their members directly.
             dest.SelectedYAxisAlignmentZero =
