@@ -151,7 +151,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // UserDefinedVariableGroupingChoiceEntity keep its type when referenced as either
             // GroupingChoiceEntity or InjectionGroupingChoiceEntity.
             cfg.CreateMap<GroupingChoiceEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.GroupingChoiceEntity>()
-                .Include<InjectionGroupingChoiceEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity>();
+                .Include<InjectionGroupingChoiceEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity>()
+                .Include<UserDefinedVariableGroupingChoiceEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.UserDefinedVariableGroupingChoiceEntity>();
             cfg.CreateMap<GroupingEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.GroupingEntity>();
             cfg.CreateMap<InjectionGroupingChoiceEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity>()
                 .Include<UserDefinedVariableGroupingChoiceEntity, Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping.UserDefinedVariableGroupingChoiceEntity>();
