@@ -120,8 +120,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     .Include<Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.EvaluationCommon.EvaluationItemEntity,
                         Current.Evaluation.EvalEntity.EvaluationCommon.EvaluationItemEntity>();
 
-                cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.EvaluationCommon.ItemEntityBase,
-                    Current.Evaluation.EvalEntity.EvaluationCommon.ItemEntityBase>();
                 cfg.CreateMap<Old.Evaluation.EvaluationEntityVersions.Version19.EvalEntity.EvaluationEntity,
                     Current.Evaluation.EvalEntity.EvaluationEntity>();
                 
