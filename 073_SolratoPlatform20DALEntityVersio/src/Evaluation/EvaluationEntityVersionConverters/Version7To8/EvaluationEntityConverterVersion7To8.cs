@@ -644,11 +644,15 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         /// <summary>
         /// Builds the version 8 row list. Each version 7 row becomes three rows, one for each
         /// flow-cell option, so the list is three times as long. Example: 4 source rows give 12
-        /// target rows. An empty source gives an empty list. A null Rows makes the foreach throw a
-        /// NullReferenceException, because this path bypasses the AllowNullCollections setting.
+        /// target rows. An empty source gives an empty list. A null Rows gives null, in line with
+        /// the AllowNullCollections setting that this path bypasses.
         /// </summary>
         private static List<BlankSubtractionTableRowEntityTo8> ConvertBlankSubtractionTableRowEntities(IEnumerable<BlankSubtractionTableRowEntityFrom7> srcRows)
         {
+            if (srcRows == null)
+            {
+                return null;
+            }
             List<BlankSubtractionTableRowEntityTo8> rows = new List<BlankSubtractionTableRowEntityTo8>();
             foreach (BlankSubtractionTableRowEntityFrom7 srcRow in srcRows)
             {
