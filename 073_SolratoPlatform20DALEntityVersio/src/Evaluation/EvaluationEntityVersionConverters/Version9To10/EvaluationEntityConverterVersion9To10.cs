@@ -389,10 +389,6 @@ public class EvaluationEntityConverterVersion9To10
 
             cfg.CreateMap<V9.KineticsAffinity.Settings.OnOffRateEntity, V10.KineticsAffinity.Settings.OnOffRateEntity>();
 
-            cfg.CreateMap<V9.EvaluationCommon.RemoveRanges.RangeEntity, V10.EvaluationCommon.RemoveRanges.RangeEntity>();
-
-            cfg.CreateMap<V9.EvaluationCommon.RemoveRanges.ChartRangesEntity, V10.EvaluationCommon.RemoveRanges.ChartRangesEntity>();
-
             cfg.CreateMap<V9.KineticsAffinity.Settings.SampleCurveCollectionEntity, V10.KineticsAffinity.Settings.SampleCurveCollectionEntity>();
 
             cfg.CreateMap<V9.KineticsAffinity.Settings.SeriesEntity, V10.KineticsAffinity.Settings.SeriesEntity>();
@@ -479,8 +475,6 @@ public class EvaluationEntityConverterVersion9To10
             cfg.CreateMap<V9.Plot.ReportPointAdjustment.BlankSubtractionTableRowEntity, V10.Plot.ReportPointAdjustment.BlankSubtractionTableRowEntity>();
 
             cfg.CreateMap<V9.Plot.ReportPointAdjustment.ListItemControlTypeEntity, V10.Plot.ReportPointAdjustment.ListItemControlTypeEntity>();
-
-            cfg.CreateMap<V9.Plot.ReportPointAdjustment.ReportPointAdjustmentEntity, V10.Plot.ReportPointAdjustment.ReportPointAdjustmentEntity>();
 
             cfg.CreateMap<V9.Plot.ReportPointAdjustment.ReportPointAdjustmentEntity, V10.Plot.ReportPointAdjustment.ReportPointAdjustmentEntity>();
 
