@@ -5,10 +5,11 @@ using System.Runtime.Serialization;
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version19.MethodBuilderEntity.Commands
 {
     /// <summary>
-    /// The type carries no DataContract attribute here, while its members still use DataMember
+    /// The type carries a DataContract attribute here, and its members use DataMember
     /// names.
     /// </summary>
     [Obsolete("Is obsolete, it's replaced by CycleBlockCommand")]
+    [DataContract]
     public sealed class PolyGroupContainerCommand : BaseCommand
     {
         /// <summary>
