@@ -297,9 +297,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         /// <returns></returns>
         public IEnumerator<AssayStep> GetEnumerator()
         {
-            // The constructor does not create StepList, so a collection built in code throws here
-            // until a list is assigned; only a deserialized collection with a list element has
-            // one.
+            // The constructor creates StepList, so a collection built in code enumerates as empty;
+            // a deserialized collection has a list only when its list element is present.
             return StepList.GetEnumerator();
         }
 
@@ -339,7 +338,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         /// <remarks>This member was initially generated from a UML model element.</remarks>
         public AssayStepCollection()
         {
-            // Empty body.
+            StepList = new List<AssayStep>();
         }
     }
 
