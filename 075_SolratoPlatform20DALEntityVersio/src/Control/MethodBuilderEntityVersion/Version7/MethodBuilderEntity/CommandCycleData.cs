@@ -12,6 +12,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     [DataContract]
     [KnownType(typeof(DualCommand))]
     [KnownType(typeof(DualPartACommand))]
+    [KnownType(typeof(AbaCommand))]
     [KnownType(typeof(AnalyteCommand))]
     [KnownType(typeof(CaptureCommand))]
     [KnownType(typeof(CarryOverCommand))]
