@@ -63,6 +63,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.EntityModels.Version1_0.Mode
             p.SolratoUserCreatedBy = SolratoUserCreatedBy;
             p.ContainsTemplate = this.ContainsTemplate;
             p.Definition = this.Definition;
+            p.DefinitionVersion = this.DefinitionVersion;
             p.Description = this.Description;
             p.EvaluationId = this.EvaluationId;
             p.EvaluationTemplate = this.EvaluationTemplate;
