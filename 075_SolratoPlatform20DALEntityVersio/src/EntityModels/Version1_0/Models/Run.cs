@@ -87,6 +87,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.EntityModels.Version1_0.Mode
         /// delegate-typed property, not an event, so any caller can overwrite or invoke it.
         /// </summary>
         [NotMapped]
+        [field: NonSerialized]
         public EventHandler StateChanged { get; set; }
 
         private void OnStateChanged()
