@@ -59,6 +59,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.EntityModels.Version1_1.Mode
             c.SolratoUserCreatedBy = SolratoUserCreatedBy;
             c.ContainsTemplate = ContainsTemplate;
             c.Definition = Definition;
+            c.DefinitionVersion = DefinitionVersion;
             c.Description = Description;
             c.EvaluationId = EvaluationId;
             c.EvaluationTemplate = EvaluationTemplate;
