@@ -173,6 +173,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.EntityModels.Version2_1.Mode
         /// handlers.
         /// </summary>
         [NotMapped]
+        [field: NonSerialized]
         public EventHandler StateChanged { get; set; }
 
         private void OnStateChanged()
