@@ -119,10 +119,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             /// <returns>A dictionary that maps the source enum to one of the target enum.</returns>
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                // Every member of the source enum is converted at once; a single name missing in
-                // the target makes the whole mapping fail, even for values that do have a
-                // counterpart.
-                var values = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                // Every member of the source enum whose name exists in the target is converted at
+                // once; a name missing in the target leaves only that member out of the mapping.
+                var values = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 var targets = values.Select(ConvertByName).ToArray();
 
                 return new EnumMapping<TTargetType>(values, targets);
