@@ -3,14 +3,15 @@ using System.Runtime.Serialization;
 
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.KineticsAffinity.ResultTable {
 	/// <summary>
-	/// The KnownType list here does not include UserDefinedVariableResultColumnEntity, so a
-	/// template that holds one cannot be serialized.
+	/// The KnownType list here includes UserDefinedVariableResultColumnEntity, so a
+	/// template that holds one can be serialized.
 	/// </summary>
 	[DataContract]
 	[KnownType(typeof(ParameterDefinitionColumnEntity))]
 	[KnownType(typeof(GeneralResultColumnEntity))]
 	[KnownType(typeof(QualityResultColumnEntity))]
 	[KnownType(typeof(InjectResultColumnEntity))]
+	[KnownType(typeof(UserDefinedVariableResultColumnEntity))]
 	public class ResultTableTemplate {
 
 		[DataMember]
