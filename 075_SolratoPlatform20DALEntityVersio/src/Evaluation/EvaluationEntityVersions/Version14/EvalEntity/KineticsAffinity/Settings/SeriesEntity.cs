@@ -30,7 +30,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 		/// <summary>
 		/// The two lists are copied, so adding or removing entries leaves the source untouched. The
 		/// list elements, settings, range and curves are still shared. Included and ConstantRmax
-		/// are copied, but Included is not, so the clone has Included false. A null FitCollection
+		/// are copied, so the clone keeps the Included flag of the source. A null FitCollection
 		/// or ConstantRmaxCollection throws ArgumentNullException.
 		/// </summary>
 		public virtual object ShallowClone() {
@@ -42,6 +42,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 				SelectedAffinityFittingModelIdentifier = SelectedAffinityFittingModelIdentifier,
 				SelectedKineticsFittingModelIdentifier = SelectedKineticsFittingModelIdentifier,
 				AcceptanceState = AcceptanceState,
+				Included = Included,
 				BlankSubtractionSettings = BlankSubtractionSettings,
 				AffinityRange = AffinityRange,
 				SampleCurves = SampleCurves
