@@ -61,7 +61,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         /// </returns>
         public override int GetHashCode()
         {
-            return Value.GetHashCode();
+            return Value != null ? Value.GetHashCode() : 0;
         }
     }
 }
