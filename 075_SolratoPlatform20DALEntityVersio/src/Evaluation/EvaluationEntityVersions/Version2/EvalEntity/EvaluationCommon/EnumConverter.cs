@@ -59,9 +59,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 object mapping;
                 if (!_mappings.TryGetValue(sourceType, out mapping))
                 {
-                    // The table for the whole source enum is built on the first lookup, so any
-                    // source member with no match by name throws at that point, even if that
-                    // member is never mapped.
+                    // The table for the whole source enum is built on the first lookup; source
+                    // members with no match by name are left out of it.
                     mapping = CreateMapping(source);
                     _mappings.Add(sourceType, mapping);
                 }
@@ -71,9 +70,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                // Every member of the source enum in declared order; targets[i] belongs to
-                // sources[i].
-                List<IConvertible> sources = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                // Every member of the source enum that the target also names, in declared order;
+                // targets[i] belongs to sources[i].
+                List<IConvertible> sources = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(s => Enum.IsDefined(typeof(TTargetType), s.ToString(CultureInfo.InvariantCulture))).ToList();
                 TTargetType[] targets = sources.Select(ConvertByName).ToArray();
                 return new EnumMapping<TTargetType>(sources, targets);
             }
@@ -97,8 +97,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             public TTarget ValueFor(IConvertible source)
             {
-                // Found by linear search through Equals. A source value that is not a declared
-                // member gives -1 and throws IndexOutOfRangeException.
+                // Found by linear search through Equals. A source value that is not in the table
+                // gives -1 and throws IndexOutOfRangeException.
                 return _targets[_values.IndexOf(source)];
             }
 
