@@ -73,14 +73,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             }
 
             /// <summary>
-            /// Converts every defined source value up front, so one source name missing from the
-            /// target makes the first call throw, even for a value that exists in both.
+            /// Converts up front every defined source value whose name also exists in the target;
+            /// source values without a matching target name are left out of the mapping.
             /// </summary>
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
                 // Enum.GetValues returns the values in order of their numbers; the result array
                 // keeps that same order.
-                var sourceValues = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                var sourceValues = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof (TTargetType), v.ToString(CultureInfo.InvariantCulture)))
+                    .ToList();
                 var resultArray = sourceValues.Select(ConvertByName).ToArray();
                 return new EnumMapping<TTargetType>(sourceValues, resultArray);
             }
