@@ -58,7 +58,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         public static TAfter MapByNameFast<TAfter>(this IConvertible before)
             where TAfter : struct, IConvertible // This is not expressible but required for the mapping
         {
-            // Caches one mapper per target type in a static Dictionary that has no locking.
+            // Caches one mapper per target type in a static Dictionary guarded by a lock.
             if (before == null)
             {
                 throw new ArgumentNullException("before");
@@ -68,10 +68,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             object mapper;
             // The first call for a target type creates and stores its mapper. Later calls reuse
             // it.
-            if (!Mappers.TryGetValue(type, out mapper))
+            lock (Mappers)
             {
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(type, mapper);
+                if (!Mappers.TryGetValue(type, out mapper))
+                {
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(type, mapper);
+                }
             }
 
             return ((EnumMapper<TAfter>)mapper).Map(before);
@@ -98,23 +101,26 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 // is seen.
                 Type sourceType = source.GetType();
                 object mapping;
-                if (!_mappings.TryGetValue(sourceType, out mapping))
+                lock (_mappings)
                 {
-                    mapping = CreateMapping(source);
-                    _mappings.Add(sourceType, mapping);
+                    if (!_mappings.TryGetValue(sourceType, out mapping))
+                    {
+                        mapping = CreateMapping(source);
+                        _mappings.Add(sourceType, mapping);
+                    }
                 }
 
                 return ((EnumMapping<TTargetType>)mapping).ValueFor(source);
             }
 
             /// <summary>
-            /// Every value of the source enum is converted up front. If even one source name is
-            /// missing from the target, the first call for that source type throws, even when the
-            /// requested value has a match.
+            /// Every value of the source enum whose name exists in the target is converted up front.
+            /// Source names missing from the target are left out of the mapping.
             /// </summary>
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                List<IConvertible> values = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                List<IConvertible> values = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 TTargetType[] targets = values.Select(ConvertByName).ToArray();
                 return new EnumMapping<TTargetType>(values, targets);
             }
