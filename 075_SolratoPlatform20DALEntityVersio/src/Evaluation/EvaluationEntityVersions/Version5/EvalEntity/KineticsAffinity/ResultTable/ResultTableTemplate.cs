@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version5.EvalEntity.KineticsAffinity.ResultTable
 {
 	/// <summary>
-	/// The KnownType list here has no entry for UserDefinedVariableResultColumnEntity, unlike
+	/// The KnownType list here includes UserDefinedVariableResultColumnEntity, like
 	/// ResultTableEntity.
 	/// </summary>
 	[DataContract]
@@ -12,6 +12,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 	[KnownType(typeof(GeneralResultColumnEntity))]
 	[KnownType(typeof(QualityResultColumnEntity))]
 	[KnownType(typeof(InjectResultColumnEntity))]
+	[KnownType(typeof(UserDefinedVariableResultColumnEntity))]
 	public class ResultTableTemplate
 	{
 		// Note that DataMember in this context is in relation to Serialization/Deserialization
