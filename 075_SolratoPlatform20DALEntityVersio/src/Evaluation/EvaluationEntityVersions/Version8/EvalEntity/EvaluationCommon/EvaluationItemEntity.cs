@@ -13,6 +13,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     /// </summary>
     [DataContract]
     [KnownType(typeof(EvaluationEntity))]
+    [KnownType(typeof(EvaluationItemEntity))]
     [KnownType(typeof(SensorgramEntity))]
     [KnownType(typeof(PlotEntity))]
     [KnownType(typeof(KineticsEntity))]
