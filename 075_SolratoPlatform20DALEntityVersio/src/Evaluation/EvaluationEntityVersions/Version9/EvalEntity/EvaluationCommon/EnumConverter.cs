@@ -36,7 +36,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
         /// <summary>
         /// This is the cached form of MapByName. The first use of a source/target pair builds a
-        /// lookup table covering every member of the source enum.
+        /// lookup table covering every member of the source enum whose name the target enum has.
         /// </summary>
         public static TAfter MapByNameFast<TAfter>(this IConvertible before) where TAfter : struct, IConvertible
         {
@@ -49,8 +49,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             object mapper;
             if (!Mappers.TryGetValue(beforeType, out mapper))
             {
-                // A table is built eagerly here, so it throws if any source member name is missing
-                // from the target, even one that is never mapped.
+                // A table is built eagerly here, skipping any source member whose name is missing
+                // from the target.
                 mapper = new EnumMapper<TAfter>();
                 Mappers.Add(beforeType, mapper);
             }
@@ -81,7 +81,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 // Enum.GetValues returns the values sorted by unsigned magnitude. The targets
                 // below are built in that same order, so an index into one list lines up with the
                 // other.
-                List<IConvertible> sourceValues = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                List<IConvertible> sourceValues = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 TTargetType[] targetValues = sourceValues.Select(ConvertByName).ToArray();
                 return new EnumMapping<TTargetType>(sourceValues, targetValues);
             }
