@@ -5,14 +5,15 @@ using System.Runtime.Serialization;
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version9.EvalEntity.KineticsAffinity.ResultTable
 {
     /// <summary>
-    /// This known-type list leaves out UserDefinedVariableResultColumnEntity, so a template that
-    /// holds such a column fails to serialize.
+    /// This known-type list includes UserDefinedVariableResultColumnEntity, so a template that
+    /// holds such a column can be serialized.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ParameterDefinitionColumnEntity))]
     [KnownType(typeof(GeneralResultColumnEntity))]
     [KnownType(typeof(QualityResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
+    [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
     public class ResultTableTemplate
     {
         /// <summary>
