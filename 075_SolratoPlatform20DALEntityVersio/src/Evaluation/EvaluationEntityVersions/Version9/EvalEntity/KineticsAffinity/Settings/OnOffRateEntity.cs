@@ -7,14 +7,15 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 {
     /// <summary>
     /// The known types let the DataContract serializer read the concrete column class behind the
-    /// abstract SelectedColorByChoice. UserDefinedVariableResultColumnEntity is not in this list,
-    /// unlike ResultTableEntity.
+    /// abstract SelectedColorByChoice. UserDefinedVariableResultColumnEntity is in this list,
+    /// like ResultTableEntity.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ParameterDefinitionColumnEntity))]
     [KnownType(typeof(GeneralResultColumnEntity))]
     [KnownType(typeof(QualityResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
+    [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
     public class OnOffRateEntity
     {
         /// <summary>
