@@ -51,7 +51,7 @@ namespace DipCheck
             {
                 // The value passed in is ignored; setting this always turns autoscale on for both
                 // axes.
-                _chart.Axes.GetYAxisInformation("Time", PlacementPosition.Bottom).AutoScale = true;
+                _chart.Axes.GetXAxisInformation("Time", PlacementPosition.Bottom).AutoScale = true;
                 _chart.Axes.GetYAxisInformation("RU", PlacementPosition.Left).AutoScale = true;
             }
         }
