@@ -164,6 +164,9 @@ namespace DipCheck
             curveSelection.Lower = this.Lower;
             curveSelection.Upper = this.Upper;
             curveSelection.Color = this.Color;
+            curveSelection._validRows[0] = this._validRows[0];
+            curveSelection._validRows[1] = this._validRows[1];
+            curveSelection._expectedNoOfMinima = this._expectedNoOfMinima;
             return curveSelection;
         }
 
