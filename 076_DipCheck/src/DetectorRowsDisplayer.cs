@@ -72,6 +72,7 @@ namespace DipCheck
             // resizes the view and does not clear rows itself.
             _detectorViewControl.NumberOfRows = checked((short)dipSettings.LogicalRowMax);
             _detectorViewControl.NumberOfPixels = checked((short)dipSettings.Pixels);
+            _whiteData = null;
         }
 
         // Summary: Displays the row.
