@@ -541,9 +541,10 @@ namespace DipCheck
             // Raise BottomBarClick and RightBarClcik
             BottomBarClick?.Invoke(this, new BarClickEventArgs(-1, _currentPixel));
             RightBarClick?.Invoke(this, new BarClickEventArgs(_currentRow, -1));
-            // Clear sets the counts to -1 and releases the data, so the control has no grid after
-            // this call even though an empty one was drawn just above.
-            Clear();
+            // Reset the progress mark and read state; the counts and the empty grid drawn above
+            // are kept so new data can be written.
+            _lastReadRow = -1;
+            _dataIsRead = false;
         }
 
         public string[] GetRowDataArr(short rowNumber)
