@@ -199,8 +199,8 @@ namespace DipCheck {
                 }
             }
 
-            // Extrapolation only runs if the last point scanned in the loop was below the limit,
-            // meaning the dip was cut off at an edge. It needs at least three points at each end
+            // Each edge is only extrapolated if its outermost point is below the limit, meaning
+            // the dip was cut off at that edge. It needs at least three points at each end
             // of the curve.
             if (useExtrapolation)
             {
@@ -231,9 +231,8 @@ namespace DipCheck {
                 }
 
                 point = curve.GetCurveAllPoints()[0];
-                // ydata still holds the value from the right-edge step, so the left edge is only
-                // extended when that step ended below the limit.
-                if (ydata < slimit)
+                // The left edge is only extended when its first point is below the limit.
+                if (point.Y < slimit)
                 {
                     ysides[0] = point.Y;
                     point = curve.GetCurveAllPoints()[1];
