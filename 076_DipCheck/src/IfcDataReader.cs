@@ -79,6 +79,8 @@ namespace DipCheck
             var fields = line.Split(';');
             foreach (var field in fields)
             {
+                if (field.Length == 0)
+                    continue;
                 var key = char.ToUpperInvariant(field[0]);
                 var value = field.Substring(1);
                 switch (key)
