@@ -37,12 +37,12 @@ namespace DipCheck {
                     curentHeader = line.Substring(1, line.Length - 2).ToUpper();
                     _headers.Add(curentHeader);
                 } else {
-                    var keyValue = line.Split('=');
+                    var keyValue = line.Split(new[] { '=' }, 2);
                     if (keyValue.Length < 2) {
                         _data.Add(line);
                     } else {
-                        // A key repeated under the same header throws. Only the text before the
-                        // second '=' is kept as the value.
+                        // A key repeated under the same header throws. All text after the
+                        // first '=' is kept as the value.
                         _map.Add(curentHeader + "/" + keyValue[0].Trim().ToUpper(), keyValue[1].Trim());
                     }
                 }
