@@ -298,14 +298,15 @@ namespace DipCheck
 
                     // The handler is async void, so exceptions escaping it cannot be caught by the
                     // caller. InitializeInstrumentConnection catches everything itself for that
-                    // reason. Finished is raised after the await even when initialization failed
-                    // and set InitiatingFailed.
+                    // reason. Finished is raised after the await unless initialization failed
+                    // and set InitiatingFailed, which is then raised instead.
                     await InitializeInstrumentConnection(UsedSettings);
 
-                    UsedSettings.FetchStateOnData = FetchState.Finished;
+                    if (UsedSettings.FetchStateOnData != FetchState.InitiatingFailed)
+                        UsedSettings.FetchStateOnData = FetchState.Finished;
                     if (StateChanged != null)
                     {
-                        StateChanged(FetchState.Finished);
+                        StateChanged(UsedSettings.FetchStateOnData);
                     }
 
                     break;
