@@ -174,9 +174,9 @@ namespace DipCheck
                         {
                             firstRowData = (RowData)allRows[i];
                             rowNumberInt = firstRowData.Row;
-                            // Negative row numbers are dropped without being counted, so they
-                            // never show up in a command.
-                            if (rowNumberInt < 0)
+                            // Negative row numbers and rows above the last port band are dropped
+                            // without being counted, so they never show up in a command.
+                            if (rowNumberInt < 0 | rowNumberInt > noRowsPerPort * noOfPorts)
                             {
                                 allRows.RemoveAt(i);
                             }
