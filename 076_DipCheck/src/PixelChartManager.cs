@@ -126,8 +126,12 @@ namespace DipCheck
 					}
 				}
 			}
-			if (result != null)
+			if (currentCollection != null)
 			{
+				if (result == null)
+				{
+					result = new List<XYCurve>();
+				}
 				result.Add(currentCollection);
 			}
 			return result;
