@@ -69,13 +69,15 @@ namespace DipCheck
                 dipSettings.SinglePixelSelection = _singlePixelRadioButton.Checked;
                 // This runs in either mode, so the pixel list is rebuilt even when single-pixel
                 // mode is chosen.
+                if (dipSettings.PixelSelections.Any())
+                    dipSettings.PixelSelectionsChanged = true;
                 dipSettings.PixelSelections.Clear();
 
 
 
                 // Only entries that pass Verify() are saved, so blanks and invalid ones are
                 // dropped and the list keeps their order. The list is cleared first, so the
-                // changed flag is set only if at least one entry is saved.
+                // changed flag is set if it held entries or if at least one entry is saved.
                 foreach (var ncInterval in _numericalControls)
                 {
                     if (ncInterval.Verify())
