@@ -482,8 +482,8 @@ namespace DipCheck
             yData = diptest.GetDipData();
             int curvecount;
             // The number is the count plus one, so after a removal it can repeat an earlier
-            // number. Because the name is the dictionary key, a repeated name with the same row
-            // and channel info makes Add below throw.
+            // number. Because the name is the dictionary key, the number is raised below until
+            // the name is not already in use.
             curvecount = this._curveDictionaryWPF.Count + 1;
             string tempString;
             if (this._instrumentHandler.UsedSettings.ReadFormat == ReadFormat.Normalized)
@@ -512,6 +512,11 @@ namespace DipCheck
             // For example, curve 2 on row 17 with channel 3 in normalized format gives "  2 Row=
             // 17 Ch=3 Normalized".
             curveName = string.Format("{0,3} Row={1,3}", curvecount, header.DiodeRow) + rowinfo + tempString;
+            while (this._curveDictionaryWPF.ContainsKey(curveName))
+            {
+                curvecount++;
+                curveName = string.Format("{0,3} Row={1,3}", curvecount, header.DiodeRow) + rowinfo + tempString;
+            }
 
             var xyCurve = new XYCurve("Time", "RU");
             xyCurve.CurveName = curveName;
@@ -533,12 +538,11 @@ namespace DipCheck
             this._chartWPF.Series.Add(xyCurve);
             this._dipComboBox.Items.Add(wpfCurve);
 
-            // Selection runs before Tag is set, so the status bar is not updated for the new curve
-            // until it is selected again.
-            this.SetSelectedCurve(xyCurve);
+            // Tag is set before selection, so the status bar shows the new curve's dip minimum.
             // The centre of gravity is formatted to four decimals, for example 512.3 becomes
             // "512.3000", and is shown as "Dip min" when the curve is selected.
             xyCurve.Tag = Strings.Format(Global.FindXCenterOfGravity(xyCurve, this._instrumentHandler.UsedSettings, true), "0.0000");
+            this.SetSelectedCurve(xyCurve);
 
         }
         private void CurveSelectedEventHandler(object sender, SelectedCurveEventArgs e)
@@ -594,7 +598,7 @@ namespace DipCheck
                 tempString = splitString[i];
                 if (tempString.IndexOf("END_OF_DATA") != -1)
                 {
-                    if (line.Length > 0)
+                    if (line.Contains("="))
                     {
                         this.AddCurve(line);
                         line = "";
@@ -602,7 +606,7 @@ namespace DipCheck
                 }
                 else if (tempString.IndexOf("=") != -1)
                 {
-                    if (line.Length > 0)
+                    if (line.Contains("="))
                     {
                         this.AddCurve(line);
                     }
