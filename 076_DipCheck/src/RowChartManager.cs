@@ -103,8 +103,8 @@ namespace DipCheck
 			dipSettings.DetectorPixelMax = Math.Min(checked(minPixel + 4), stopPixel);
 			double maxY = 0.0;
 			int detectorPixelMin = dipSettings.DetectorPixelMin;
-			int lastPixelIndex = checked(dipSettings.DetectorPixelMax - 1);
-			for (int j = detectorPixelMin; j <= lastPixelIndex; j = checked(j + 1))
+			int lastPixelIndex = checked(Math.Min(dipSettings.DetectorPixelMax, this._curves[curveIndex].GetCurveAllPoints().Count) - 1);
+			for (int j = checked(detectorPixelMin - 1); j <= lastPixelIndex; j = checked(j + 1))
 			{
 				Point point = this._curves[curveIndex].GetCurveAllPoints()[j];
 				maxY = Math.Max(maxY, point.Y);
