@@ -624,8 +624,8 @@ namespace DipCheck
             _singleRowSelection = true;
             _singlePixelSelection = true;
             // These assignments come after the NonValidValue block and overwrite the -1 that
-            // AdRowWidth, AdCycle and AdScans were given there.
-            _adRowWidth = -100; // Real cut for Solrato 3000 
+            // AdCycle and AdScans were given there. AdRowWidth stays unset.
+            _adRowWidth = NonValidValue; // Unset until the instrument output is mapped
             _adCycle = 100;
             _adScans = 400;
 
