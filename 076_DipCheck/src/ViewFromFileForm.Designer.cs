@@ -709,7 +709,7 @@ namespace DipCheck
                         }
                     }
 
-                    if (_spotNumberTextBox.Text.Length > 0 && curve.CurveName.ToUpper().IndexOf("SPOT=" + _spotNumberTextBox.Text) == -1)
+                    if (_spotNumberTextBox.Text.Length > 0 && curve.CurveName.ToUpper().IndexOf("SPOT=" + _spotNumberTextBox.Text + " ") == -1)
                     {
                         show = false;
                     }
