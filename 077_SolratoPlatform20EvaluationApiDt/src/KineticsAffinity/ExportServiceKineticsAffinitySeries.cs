@@ -557,7 +557,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             var fittedParameterItem = fitModel.Results.GetParameter(curve.CurveKey.AsString(), parameterName);
             if (fittedParameterItem == null)
             {
-                return null;
+                return parametersAndValues;
             }
 
             parametersAndValues.Add(new ParameterAndValue(templateParameterItem.NameAndUnit, fittedParameterItem.Value));
