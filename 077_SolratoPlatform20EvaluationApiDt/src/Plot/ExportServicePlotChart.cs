@@ -121,8 +121,8 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
             displayProperties.YAxisSetting.IsLogarithmic = leftScaleViewModel.IsLogarithmic;
 
             // The right axis is exported only when right-hand points are visible, and
-            // YRightAxisSetting is left unset otherwise. Unlike the X and left axes, its
-            // logarithmic flag is never copied.
+            // YRightAxisSetting is left unset otherwise. Like the X and left axes, its
+            // logarithmic flag is copied.
             bool hasRightAxis = plotChartData.IsRightPointsVisible;
             displayProperties.IsVisibleYRightAxis = hasRightAxis;
             if (hasRightAxis)
@@ -135,6 +135,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
 
                 displayProperties.YRightAxisSetting = ExportServiceChartHelper.CreateAxisSettingLargeChart(axisLabel, unit, rightScaleViewModel);
                 displayProperties.YRightAxisSetting.TickLabelFormat = EnumDataConverter.ToEnumData(GetAxisTickLabelFormat(axisSettingsViewModel.RightAxisViewModel));
+                displayProperties.YRightAxisSetting.IsLogarithmic = rightScaleViewModel.IsLogarithmic;
             }
 
             // This is a direct cast, so a thumbnail list of any other type throws
