@@ -25,6 +25,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models {
 
     public void DeselectAll() {
       _selectedGroups.Clear();
+      OnSelectionChanged();
     }
 
     /// <summary>
@@ -34,6 +35,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models {
     public void SetSelected( IEnumerable<object> newSelection ) {
       _selectedGroups.Clear();
       _selectedGroups.AddRange( newSelection.Cast<ConcentrationThumbnailGroupModel>() );
+      OnSelectionChanged();
     }
 
     public bool IsSelected( object item ) {
@@ -43,16 +45,17 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models {
 
     public void Add( ConcentrationThumbnailGroupModel group ) {
       _selectedGroups.Add( group );
+      OnSelectionChanged();
     }
 
     public void Remove( ConcentrationThumbnailGroupModel group ) {
       // Removes only the first occurrence of the group.
       _selectedGroups.Remove( group );
+      OnSelectionChanged();
     }
 
     /// <summary>
-    /// No member shown here raises this event; selection changes by these methods do not notify
-    /// listeners.
+    /// Raised by DeselectAll, SetSelected, Add and Remove after they change the selection.
     /// </summary>
     protected virtual void OnSelectionChanged() {
       SelectionChanged?.Invoke( this, EventArgs.Empty );
