@@ -117,6 +117,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
             // The caption has to follow the curve type, so it is set on every update, not only
             // once.
             CalibrationText = GetCalibrationText(CalibrationCurveType);
+            RaisePropertyChanged(() => CalibrationText);
             ControlSamplesText = ControlSamplesTextStatic;
             SamplesText = SamplesTextStatic;
             ControlSamples.LeftPoints = ControlSampleChartViewModel.CreateThumbnailPoints(Group, _guiState,
@@ -141,11 +142,12 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
         public static string SamplesTextStatic => "Samples";
 
         /// <summary>
-        /// Only IsPrimarySelected is notified; IsSecondarySelected raises no change here.
+        /// Notifies both IsPrimarySelected and IsSecondarySelected.
         /// </summary>
         public void SelectionUpdated()
         {
             RaisePropertyChanged(() => IsPrimarySelected);
+            RaisePropertyChanged(() => IsSecondarySelected);
         }
     }
 }
