@@ -164,7 +164,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels.Tab
 
         public void UpdateColumns()
         {
-            Columns = new ObservableCollection<IDynamicColumnViewModel>(ConcentrationColumns);
+            Columns = new ObservableCollection<IDynamicColumnViewModel>(_model.CurrentColumns.Select(FindColumn));
             RaisePropertyChanged(()=>Columns);
             ColumnsChanged();
         }
