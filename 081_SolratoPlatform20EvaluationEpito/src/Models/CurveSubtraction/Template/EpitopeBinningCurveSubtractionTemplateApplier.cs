@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.CurveSubtr
             var blankInjections = evaluationModel.BlankInjectionSelection.BlankInjections;
 
             // Failure here is only remembered; the curve subtraction part is still applied.
-            bool additionalTemplateApplied = BlankInjectionTemplateApplier.Apply(
+            bool additionalTemplateApplied = templateModel.BlankInjection == null || BlankInjectionTemplateApplier.Apply(
                 templateModel.BlankInjection, evaluationModel.BlankInjectionSelection, blankInjections, logger);
 
             // Blank definitions are refreshed after the blank choice may have changed and before
