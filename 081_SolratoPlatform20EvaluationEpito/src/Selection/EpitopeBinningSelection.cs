@@ -178,11 +178,11 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Selection
 
         private static IEnumerable<int> GetValidHeatMapRange(IHeatMapAxis axis, int min, int size)
         {
-            // Takes Math.Max(0, min) as the start and caps the count by the antibodies left after
-            // it, so a rectangle that runs past either edge yields only valid positions. Example:
-            // 10 antibodies, min -2, size 5 gives start 0 and count 4, so 0..3. The count is size
-            // - 1, so a rectangle of width 1 yields nothing.
-            return Enumerable.Range(Math.Max(0, min), Math.Max(0, Math.Min(size - 1, axis.AntibodyCount - Math.Max(0, min))));
+            // Callers pass a far edge one past the last cell, so the cells end before min + size - 1.
+            // Takes Math.Max(0, min) as the start and ends at the smaller of that edge and the
+            // antibody count, so a rectangle that runs past either edge yields only valid positions.
+            // Example: 10 antibodies, min -2, size 5 gives start 0 and count 2, so 0..1.
+            return Enumerable.Range(Math.Max(0, min), Math.Max(0, Math.Min(min + size - 1, axis.AntibodyCount) - Math.Max(0, min)));
         }
         
         private void SetSelection(IEnumerable<IKey> selection, params Trigger[] triggers)
