@@ -35,13 +35,13 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Template
                 };
             }
 
-            // A heat map column always maps to None. The entity's column type is not read, so it
-            // does not survive a round trip to the template.
-            if (entity is EpitopeBinningHeatMapColumnSourceEntity)
+            // A heat map column maps the entity's column type by name, so it survives a round trip
+            // to the template.
+            if (entity is EpitopeBinningHeatMapColumnSourceEntity heatMapEntity)
             {
                 return new EpitopeBinningHeatMapColumnSourceTemplateModel
                 {
-                    ColumnType = EpitopeBinningHeatMapColumnTemplateType.None
+                    ColumnType = EnumConverter.MapByNameFast<EpitopeBinningHeatMapColumnTemplateType>(heatMapEntity.ColumnType)
                 };
             }
 
@@ -70,8 +70,8 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Template
                 };
             }
 
-            // Converts whatever ColumnType the template holds by name. Coming back from an entity,
-            // though, this is always None.
+            // Converts whatever ColumnType the template holds by name, including one that came back
+            // from an entity.
             if (model is EpitopeBinningHeatMapColumnSourceTemplateModel epitopeBinningHeatmap)
             {
                 return new EpitopeBinningHeatMapColumnSourceEntity
