@@ -87,9 +87,9 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Cur
           throw new ArgumentNullException(nameof(value));
         }
 
-        // Compared with the last value set here, not with the model, so setting the same choice
+        // Compared with the model's current selection, so setting the same choice
         // again does not notify twice.
-        if (Equals(_selectedBlankInjectionChoice, value))
+        if (Equals(_epitopeBinningCurveSubtractionModel.BlankInjectionSelection.SelectedBlankInjection, value.Injection))
         {
           return;
         }
