@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Sen
         public bool Horizontal { get; protected set; }
         public string Tooltip { get; }
         public ChartCurveShape Shape => ChartCurveShape.Line;
-        public bool IsMouseDragEnabled => !_gxPFeature.IsLocked;
+        public bool IsMouseDragEnabled => _gxPFeature == null || !_gxPFeature.IsLocked;
 
         public double Position
         {
