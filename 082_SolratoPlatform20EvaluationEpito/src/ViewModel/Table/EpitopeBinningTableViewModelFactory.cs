@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tab
             // marker change.
             _model.TableCurves.SelectionChanged += (s, a) => viewModel.UpdateSelectionChanged();
             _model.TableMarkerAssignmentsModel.MarkersUpdated += (s, e) =>
-                _updater.Trigger(UpdateTriggers.EpitopeBinningCurveMarkersChanged);
+                _updater?.Trigger(UpdateTriggers.EpitopeBinningCurveMarkersChanged);
             // Excluding curves must also clear the selection when applied, so this goes through a
             // named handler instead of a lambda that only triggers an update.
             _model.TableMarkerAssignmentsModel.ExcludeUpdated += HandleExcludeUpdated;
@@ -105,7 +105,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel.Tab
                 _model.TableCurves.DeselectAllCurves();
             }
 
-            _updater.Trigger(e.Applied
+            _updater?.Trigger(e.Applied
                 ? UpdateTriggers.EpitopeBinningCurveExcluded
                 : UpdateTriggers.EpitopeBinningCurveExcludedNotApplied);
         }
