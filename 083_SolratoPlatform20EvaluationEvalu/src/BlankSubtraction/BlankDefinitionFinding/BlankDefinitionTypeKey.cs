@@ -95,13 +95,19 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.Bl
         }
         
         /// <summary>
-        /// The hash is taken from the entity and does not follow the looser Equals, so keys that
-        /// are equal through the tolerance, the ignore flag or the type match may land in different
-        /// buckets.
+        /// The hash follows only the type, with blank control and zero concentration sample sharing
+        /// one bucket, because Equals may match those two types, may skip the solution and compares
+        /// the concentration with a tolerance.
         /// </summary>
         public override int GetHashCode()
         {
-            return Entity?.GetHashCode() ?? 0;
+            if (Entity == null)
+            {
+                return 0;
+            }
+            var matchableTypes = BlankDefinitionTypes.BlankControl | BlankDefinitionTypes.SampleWithZeroConcentration;
+            var type = BlankDefinitionTypes;
+            return matchableTypes.HasFlag(type) ? matchableTypes.GetHashCode() : type.GetHashCode();
         }
         
         public override bool Equals(object obj)
