@@ -198,7 +198,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction
         {
             return _curveProvider.IncludedCurves.OrderBy(c => c.CurveOrigin.CycleNumber)
                 .Select(c => new CurveModel(c, _markerModel))
-                .Where(curveModel => _blankInjectionProvider.BlankSubtractionInjection(curveModel.Injections).IsConcentrationZeroInjectFromTypePattern(NamedSubInjection));
+                .Where(curveModel => _blankInjectionProvider.BlankSubtractionInjection(curveModel.Injections)?.IsConcentrationZeroInjectFromTypePattern(NamedSubInjection) == true);
         }
 
         private IInjectionModel GetNegativeControlInjectDataOfCurve(ICurveModel curve)
