@@ -350,7 +350,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings
                 return true;
             }
             // Min must be strictly less than max; equal bounds are rejected.
-            valueOk = valueOk && _minScaleInGui < _maxScaleInGui;
+            valueOk = valueOk && _minScaleInGui < _maxScaleInGui && (!IsLogarithmic || _minScaleInGui > float.Epsilon);
             if (valueOk)
             {
                 _model.Scale = new FloatRange(_minScaleInGui, _maxScaleInGui);
