@@ -149,8 +149,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings
             }
 
             // A stored index past the end, say 5 with 3 curves, falls back to the first curve; a
-            // negative index would fail here.
-            if (CurrentCurveNumber < Curves.Count)
+            // negative index falls back the same way.
+            if (CurrentCurveNumber >= 0 && CurrentCurveNumber < Curves.Count)
             {
                 ShowCurve(Curves[CurrentCurveNumber]);
             }
@@ -168,10 +168,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings
         /// </summary>
         public void SetAvailableCurves(List<SensorgramCurveViewModel> curves)
         {
+            var previousCurve = CurrentCurve;
             Curves = curves;
-            if (CurrentCurve != null && Curves.Contains(CurrentCurve))
+            if (previousCurve != null && Curves.Contains(previousCurve))
             {
-                ShowCurve(CurrentCurve);
+                ShowCurve(previousCurve);
             }
             else
             {
