@@ -63,9 +63,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Common
 
         public void SetValuesAndClearSelection(IEnumerable<ICurveModel> values)
         {
-            SetValuesInternal(values);
+            if (SetValuesInternal(values))
+                return;
 
             SetSelected(Enumerable.Empty<ICurveModel>());
+
+            ValuesChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private bool SetValuesInternal(IEnumerable<ICurveModel> values)
