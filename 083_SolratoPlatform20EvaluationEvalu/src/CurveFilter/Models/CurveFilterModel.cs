@@ -352,7 +352,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
                 // section it checks.
                 var userDefinedVariableKeysAndTypes = _curveFilterData.UserDefinedVariableKeysAndTypesOfInjectionTypeAndIndex(injectionTypeAndIndex);
                 var userDefinedVariableKeysWithoutFilterSection = UserDefinedVariableKeysWithoutFilterSection(
-                    userDefinedVariableKeysAndTypes).ToList();
+                    userDefinedVariableKeysAndTypes, injectionTypeAndIndex).ToList();
                 // New sections are added to both the entity and the live model list, so the
                 // rebuild in UpdateFilters keeps them.
                 AddUserDefinedVariableFilterSections(userDefinedVariableKeysWithoutFilterSection, injectionTypeAndIndex);
@@ -366,15 +366,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
         }
 
         private IEnumerable<UserDefinedVariableKeyAndType> UserDefinedVariableKeysWithoutFilterSection(
-            IEnumerable<UserDefinedVariableKeyAndType> userDefinedVariableKeysAndTypes)
+            IEnumerable<UserDefinedVariableKeyAndType> userDefinedVariableKeysAndTypes, InjectionTypeAndIndexModel injectionTypeAndIndex)
         {
             var userDefinedVariableKeysWithoutFilterSection = new List<UserDefinedVariableKeyAndType>();
             foreach (var userDefinedVariableKeyAndType in userDefinedVariableKeysAndTypes)
             {
-                // This match uses only the variable key, not the injection. A key that already has
-                // a section under another injection counts as covered and gets no new section
-                // here.
-                if (!InjectionCurveFilterSections.Where(f => f is UserDefinedVariableFilterSectionModel).Cast<UserDefinedVariableFilterSectionModel>().Any(f => f.UserDefinedVariableKey.Equals(userDefinedVariableKeyAndType.Key)))
+                // This match uses both the variable key and the injection type and index.
+                if (!GetUserDefinedVariableFilterSectionModels(injectionTypeAndIndex).Any(f => f.UserDefinedVariableKey.Equals(userDefinedVariableKeyAndType.Key)))
                 {
                     userDefinedVariableKeysWithoutFilterSection.Add(userDefinedVariableKeyAndType);
                 }
