@@ -74,12 +74,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
         }
 
         /// <summary>
-        /// A null key sorts before any non-null key, and two nulls are equal. A null second
-        /// argument with a non-null first is passed to CompareTo, which dereferences it.
+        /// A null key sorts before any non-null key, and two nulls are equal. CompareTo is only
+        /// called when both arguments are non-null.
         /// </summary>
         public static int Compare(CurveFilterSectionItemKey first, CurveFilterSectionItemKey second)
         {
-            return first?.CompareTo(second) ?? (second == null ? 0 : -1);
+            return second == null ? (first == null ? 0 : 1) : first?.CompareTo(second) ?? -1;
         }
 
         #region operators
