@@ -62,12 +62,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
             // false, so the item is included; on Z it is true.
             bool excludeCurves = !injectionTypes.Any(i => Equals(i, InjectionTypeAndIndex));
             // Returning false when nothing changed lets callers skip a needless refilter.
-            if (curveFilterSectionItem.IsIncluded == excludeCurves)
+            if (curveFilterSectionItem.IsIncluded != excludeCurves)
             {
                 return false;
             }
 
-            curveFilterSectionItem.IsIncluded = excludeCurves;
+            curveFilterSectionItem.IsIncluded = !excludeCurves;
             return true;
         }
     }
