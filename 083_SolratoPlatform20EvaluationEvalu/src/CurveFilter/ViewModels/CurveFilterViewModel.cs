@@ -29,6 +29,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewMod
         private readonly ObservableCollection<ICurveFilterSectionViewModel> _curveFilterSections = new ObservableCollection<ICurveFilterSectionViewModel>();
         private readonly ObservableCollection<ICurveFilterSectionViewModel> _injectionExceptSolutionCurveFilters = new ObservableCollection<ICurveFilterSectionViewModel>();
         private readonly ObservableCollection<ICurveFilterSectionViewModel> _injectionSolutionCurveFilters = new ObservableCollection<ICurveFilterSectionViewModel>();
+        private List<CurveFilterSectionModel> _curveFilterSectionModels = new List<CurveFilterSectionModel>();
 
         private bool _disposed;
 
@@ -46,14 +47,17 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewMod
         private CurveFilterModel Model { get; set; }
 
         /// <summary>
-        /// Every read rebuilds all section view models, disposing the previous ones, so a binding
-        /// that reads this twice gets new instances each time.
+        /// Rebuilds the section view models only when the model has replaced its sections since the
+        /// last build, so every binding gets the same instances until then.
         /// </summary>
         public ObservableCollection<ICurveFilterSectionViewModel> Filters
         {
             get
             {
-                UpdateFilterSectionViewModels();
+                if (!Model.CurveFilterSections.SequenceEqual(_curveFilterSectionModels))
+                {
+                    UpdateFilterSectionViewModels();
+                }
                 return _curveFilterSections;
             }
         }
@@ -89,7 +93,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewMod
             // Old section view models are disposed and cleared before the new ones are added, so
             // none stays subscribed to a model.
             DisposeFilterViewModels(_curveFilterSections);
-            foreach (var curveFilterSectionModel in Model.CurveFilterSections)
+            _curveFilterSectionModels = Model.CurveFilterSections.ToList();
+            foreach (var curveFilterSectionModel in _curveFilterSectionModels)
             {
                 // Sections not available for filtering get no view model and are not shown.
                 if (curveFilterSectionModel.IsAvailableForFiltering)
@@ -124,9 +129,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewMod
                 }
             }
 
-            // No notification is raised for IsInjectionDependentSolutionFilterSectionsUsed, so
-            // bindings to it do not refresh here.
+            // Notifications are raised for both groups and their usage flags so bindings refresh.
             RaisePropertyChanged(() => InjectionDependentSolutionFilters);
+            RaisePropertyChanged(() => IsInjectionDependentSolutionFilterSectionsUsed);
             RaisePropertyChanged(() => IsInjectionDependentExceptSolutionFilterSectionsUsed);
             RaisePropertyChanged(() => InjectionDependentExceptSolutionFilters);
         }
