@@ -32,9 +32,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
 
         public override int CompareForSort(ICurveModel cm1, ICurveModel cm2)
         {
-            // A missing left temperature compares as NaN, which float.CompareTo sorts below all
+            // A missing temperature compares as NaN, which float.CompareTo sorts below all
             // numbers. There is no null check, so both curves must be non-null.
-            return cm1.CurveOrigin.Temperature.GetValueOrDefault(float.NaN).CompareTo(cm2.CurveOrigin.Temperature);
+            return cm1.CurveOrigin.Temperature.GetValueOrDefault(float.NaN).CompareTo(cm2.CurveOrigin.Temperature.GetValueOrDefault(float.NaN));
         }
     }
 }
