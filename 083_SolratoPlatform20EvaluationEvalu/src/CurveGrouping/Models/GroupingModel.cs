@@ -28,7 +28,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
         private IUserDefinedVariableProvider _userDefinedVariableProvider;
         private IAssignableInjections _assignableInjections;
         private CurveFilterModel _curveFilter;
-        private readonly IInjectionGroupingChoiceDisablingDeterminator _injectionGroupingChoiceDisablingDeterminator;
+        private IInjectionGroupingChoiceDisablingDeterminator _injectionGroupingChoiceDisablingDeterminator;
 
         protected const string GroupingKeySeparator = "; ";
 
@@ -511,6 +511,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Model
                 _userDefinedVariableProvider = _userDefinedVariableProvider,
                 _assignableInjections = _assignableInjections,
                 _curveFilter = _curveFilter,
+                _injectionGroupingChoiceDisablingDeterminator = _injectionGroupingChoiceDisablingDeterminator,
                 Entity = Entity,
                 Curves = Curves,
                 _groupingChoicesBackingField = _groupingChoicesBackingField,
