@@ -13,7 +13,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection
     /// </summary>
     public class InjectionTypeAndIndexModel
     {
-        private readonly int _hashCode;
         private InjectionDataModelType _injectionType;
 
         #region Interface
@@ -48,11 +47,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection
             // Constructor state is taken from the entity, so a model built from a stored entity
             // starts with the stored type and index.
             _injectionType = EntityCommon.EnumConverter.MapByNameFast<InjectionDataModelType>(Entity.InjectionType);
-            // Combines type and index into one value, e.g. type value 1 and index 2 give
-            // (23*31+1)*31+2 = 22136.
-            _hashCode = 23;
-            _hashCode = _hashCode * 31 + (int) Entity.InjectionType;
-            _hashCode = _hashCode * 31 + Entity.Index;
         }
 
         public InjectionTypeAndIndexModel(InjectionDataModelType injectionType, int index)
@@ -97,7 +91,15 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection
 
         public override int GetHashCode()
         {
-            return _hashCode;
+            unchecked
+            {
+                // Combines the current type and index into one value, e.g. type value 1 and index 2
+                // give (23*31+1)*31+2 = 22136.
+                var hashCode = 23;
+                hashCode = hashCode * 31 + (int) Entity.InjectionType;
+                hashCode = hashCode * 31 + Entity.Index;
+                return hashCode;
+            }
         }
 
         public override string ToString()
