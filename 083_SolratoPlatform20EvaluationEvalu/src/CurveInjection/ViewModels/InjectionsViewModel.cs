@@ -144,6 +144,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection.View
             AvailableVariableInjections = CreateAvailableVariableInjectionViewModels(availableVariableInjections);
 
             SelectedVariable = GetSelectedVariableInjection();
+            if (AvailableResponseInjections == null)
+            {
+                SetResponseEqualToVariable();
+            }
         }
 
         /// <summary>
