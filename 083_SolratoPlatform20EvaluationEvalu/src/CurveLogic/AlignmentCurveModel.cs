@@ -19,10 +19,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
       {
          AlignmentsModel = alignmentsModel;
          CurveAlignmentMode = curveAlignmentMode;
-         // Injections and report points are wrapped once here, so they keep reading the current
-         // alignment rather than a copy.
-         _injectionsModel = new AlignedInjectionsModel(CurveModel.Injections, AlignmentsModel, CurveModel);
-         _reportPoints = new AlignedReportPoints(CurveModel.ReportPoints, AlignmentsModel, CurveModel);
+         // When X alignment applies, injections and report points are wrapped once here, so they keep
+         // reading the current alignment rather than a copy.
+         _injectionsModel = IsXAlignment ? new AlignedInjectionsModel(CurveModel.Injections, AlignmentsModel, CurveModel) : CurveModel.Injections;
+         _reportPoints = IsXAlignment ? new AlignedReportPoints(CurveModel.ReportPoints, AlignmentsModel, CurveModel) : CurveModel.ReportPoints;
       }
 
       public AlignmentCurveModel(IAlignableCurveModel curveModel, AlignmentsModel alignmentsModel)
