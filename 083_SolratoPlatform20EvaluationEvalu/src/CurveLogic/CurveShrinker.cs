@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
          }
 
          var xShrunk = CreateXValues(xVals, binSize, yShrunk);
-         vals.AddRange(xShrunk.Select((p, i) => new Point(p, yShrunk[i])));
+         vals.AddRange(xShrunk.Take(yShrunk.Count).Select((p, i) => new Point(p, yShrunk[i])));
          return vals;
       }
 
