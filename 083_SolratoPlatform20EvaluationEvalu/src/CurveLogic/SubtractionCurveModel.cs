@@ -206,7 +206,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
             var reducedSpikes = _alignmentCurveModelX.XyValues.Subtract(valuesToSubtract);
             // Spikes are reduced on the difference, after subtraction, with the x-aligned curve's
             // injections and offset.
-            reducedSpikes = _despiker.ReduceInjectionSpikes(reducedSpikes, _alignmentCurveModelX.Injections, AlignmentsModel.GetXAlignment(_alignmentCurveModelX));
+            if (_despiker != null)
+            {
+                reducedSpikes = _despiker.ReduceInjectionSpikes(reducedSpikes, _alignmentCurveModelX.Injections, AlignmentsModel.GetXAlignment(_alignmentCurveModelX));
+            }
             return new XyValues(reducedSpikes.XValues(), reducedSpikes.YValues());
         }
 
