@@ -308,12 +308,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource
     private static readonly ValueNotFoundType ValueNotFound = new ValueNotFoundType();
 
     /// <summary>
-    /// A single value is returned only when exactly one sub-injection concentration exists. Zero or
-    /// several concentrations give null; a single null concentration also gives null.
+    /// A single value is returned only when exactly one distinct sub-injection concentration exists.
+    /// Zero or several distinct concentrations give null; a single null concentration also gives null.
     /// </summary>
     private float? GetConcentration(ICurveModel curve)
     {
-      var distinctConcentration = curve.Injections.GetInjectionModel(Inject).SubInjectionConcentrations.ToList();
+      var distinctConcentration = curve.Injections.GetInjectionModel(Inject).SubInjectionConcentrations.Distinct().ToList();
 
       if (distinctConcentration.Count == 1)
       {
