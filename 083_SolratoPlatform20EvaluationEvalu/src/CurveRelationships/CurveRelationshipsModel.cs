@@ -60,14 +60,17 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships
       }
 
       var key = curveRelationship.CurveKey;
-      // Unlike the add path this runs without the lock, and a key that is not held is ignored with
+      // Like the add path this runs under the lock, and a key that is not held is ignored with
       // no event.
-      if (_curveRelationships.ContainsKey(key))
+      lock (_curveRelationships)
       {
-        _curveRelationships.Remove(key);
-        // Unsubscribed so a removed record no longer raises events through this model.
-        curveRelationship.RelationshipChanged -= RaiseRelationshipChanged;
-        RaiseRelationshipChanged(this, EventArgs.Empty);
+        if (_curveRelationships.ContainsKey(key))
+        {
+          _curveRelationships.Remove(key);
+          // Unsubscribed so a removed record no longer raises events through this model.
+          curveRelationship.RelationshipChanged -= RaiseRelationshipChanged;
+          RaiseRelationshipChanged(this, EventArgs.Empty);
+        }
       }
     }
 
@@ -105,11 +108,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships
     {
       // Detach from every record before emptying the dictionary, otherwise cleared records would
       // keep raising events here.
-      foreach (var curveRelationship in _curveRelationships.Values)
+      lock (_curveRelationships)
       {
-        curveRelationship.RelationshipChanged -= RaiseRelationshipChanged;
+        foreach (var curveRelationship in _curveRelationships.Values)
+        {
+          curveRelationship.RelationshipChanged -= RaiseRelationshipChanged;
+        }
+        _curveRelationships.Clear();
       }
-      _curveRelationships.Clear();
       // Raised even when the dictionary was already empty.
       RaiseRelationshipChanged(this, EventArgs.Empty);
     }
