@@ -95,7 +95,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveSubtraction.Vi
 				
 				// Uses CycleChoiceViewModel.Equals, which compares the wrapped models, so choosing
 				// an equal cycle again causes no recalculation.
-				if (Equals(_selectedCycleChoice, value)) return;
+				if (Equals(SelectedCycleChoice, value)) return;
 				_selectedCycleChoice = value;
 				CurveSubtractionModel.CycleSubtractionModel.SelectedSubtractionCycleKey = value.CycleKey;
 				RaisePropertyChanged(() => SelectedCycleChoice);
