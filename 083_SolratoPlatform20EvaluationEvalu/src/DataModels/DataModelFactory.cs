@@ -148,9 +148,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 
         private static RunDataModel CreateRunDataModel(DataModelFactoryRun run, IRunDataModelDataProvider runDataModelDataProvider, ImmobilizationRunNames immobilizationRunNames)
         {
-            // One flow cell model per distinct flow cell, in ascending order. This dereferences
-            // Chip directly, although later lines treat Chip as possibly null.
-            var chipSpotFlowCells = run.Entity.Chip.ChipSpots.Select(c => c.Spot.FlowCell).Distinct().OrderBy(f => f).Select(f => new ChipSpotFlowCellDataModel(f, CreateChipSpotDataForFlowCell(run.Entity, f, immobilizationRunNames))).ToList();
+            // One flow cell model per distinct flow cell, in ascending order. A missing chip
+            // gives an empty list.
+            var chipSpotFlowCells = run.Entity.Chip?.ChipSpots.Select(c => c.Spot.FlowCell).Distinct().OrderBy(f => f).Select(f => new ChipSpotFlowCellDataModel(f, CreateChipSpotDataForFlowCell(run.Entity, f, immobilizationRunNames))).ToList() ?? new List<ChipSpotFlowCellDataModel>();
 
             var instrumentType = (InstrumentType)Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<InstrumentType>(run.Entity.Instrument?.Type);
             // Chip content counts as valid only when the instrument type maps to Solrato8K or
