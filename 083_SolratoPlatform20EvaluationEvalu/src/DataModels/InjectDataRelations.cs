@@ -65,7 +65,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
             }
 
             // Either returned model can be null when its link was never added.
-            return (_injectionModelList[index], _subIndexModelList[index]);
+            return (index < _injectionModelList.Count ? _injectionModelList[index] : null,
+                index < _subIndexModelList.Count ? _subIndexModelList[index] : null);
         }
 
         /// <summary>
