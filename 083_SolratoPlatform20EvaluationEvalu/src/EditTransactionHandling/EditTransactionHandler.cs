@@ -163,7 +163,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.EditTransactionHand
             var removedOriginalItems = new List<object>();
             foreach (var originalItem in _callback.OriginalItems)
             {
-                if (_callback.EditCloneItems.Any(e => _callback.AreEqual(e, originalItem)))
+                if (_callback.EditCloneItems.Any(e => _callback.AreEqual(originalItem, e)))
                 {
                     continue;
                 }
