@@ -457,13 +457,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation.
 			var extensionList = new ScatterSerExtensionList(
 					ext);
 
-			if (labels.Any())
-				series.Append(CreateLabels(labels));
 			series.Append(
 				new C.Index() { Val = (uint)index },
 				new C.Order() { Val = (uint)index },
 				shapeProperties,
-				marker,
+				marker);
+			if (labels.Any())
+				series.Append(CreateLabels(labels));
+			series.Append(
 				XValues(_seriesColumn.next(), xValues),
 				YValues(_seriesColumn.next(), yValues),
 				new C.Smooth() { Val = false },
