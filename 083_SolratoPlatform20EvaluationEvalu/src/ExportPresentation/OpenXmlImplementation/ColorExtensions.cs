@@ -21,6 +21,7 @@ internal static class ColorExtensions
   {
     var fill = new SolidFill();
     var rgb = new RgbColorModelHex {Val = $"{color.R:X2}{color.G:X2}{color.B:X2}"};
+    rgb.Append(new Alpha {Val = color.A * 100000 / 255});
     
     fill.Append(rgb);
 
