@@ -10,6 +10,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation
         /// surface; it is shared across all threads.
         /// </summary>
         private static readonly Graphics FakeGraphicsForMeassurements = Graphics.FromImage(new Bitmap(1, 1));
+        private static readonly object MeassurementLock = new object();
         private Font _font;
 
         public string TypeFace { get; }
@@ -39,7 +40,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation
             }
 
             // The width is in the graphics units of the 1x1 bitmap context.
-            return FakeGraphicsForMeassurements.MeasureString(text, _font).Width;
+            lock (MeassurementLock)
+            {
+                return FakeGraphicsForMeassurements.MeasureString(text, _font).Width;
+            }
         }
     }
 }
