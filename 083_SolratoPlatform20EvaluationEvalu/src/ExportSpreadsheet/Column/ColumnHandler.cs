@@ -23,9 +23,21 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.C
 			Columns columns = CreateColumns();
 
 			double width = ColumnWidthCalculator.CalculateColumnWidth(numberOfCharacters);
+			uint index = (uint)(columnIndex + 1);
+			Column existing = columns.Elements<Column>().FirstOrDefault(c => c.Min != null && c.Min.Value == index);
+			if (existing != null)
+			{
+				existing.Width = width;
+				existing.CustomWidth = true;
+				return;
+			}
 			Column column = CreateColumn(columnIndex, width);
-			// Appends a new Column every call; setting the same column twice adds a second entry.
-			columns.AppendChild(column);
+			// Keeps the Column entries sorted; setting the same column twice updates its entry.
+			Column next = columns.Elements<Column>().FirstOrDefault(c => c.Min != null && c.Min.Value > index);
+			if (next != null)
+				columns.InsertBefore(column, next);
+			else
+				columns.AppendChild(column);
 		}
 
 		private Columns CreateColumns()
