@@ -57,6 +57,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.C
                 Row.Append(newCell);
             }
 
+            Cells.Insert(column, newCell);
             return newCell;
         }
     }
