@@ -123,15 +123,31 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.GenericTree.Model
             
             // Only properties whose type reports IsPublic are walked. Nested types report IsPublic
             // false, so properties of nested types are skipped as well.
-            foreach (var property in properties)
+            // Objects on the current path are kept so that a back reference is not walked again.
+            if (_ancestors == null)
+                _ancestors = new List<object>();
+            _ancestors.Add(value);
+            try
             {
-                if (property.PropertyType.IsPublic)
+                foreach (var property in properties)
                 {
-                    var propertyValue = property.GetValue(value, null);
-                    Children.Add(new ObjectNode(property.Name, propertyValue, property.PropertyType));
+                    if (property.PropertyType.IsPublic && property.GetIndexParameters().Length == 0)
+                    {
+                        var propertyValue = property.GetValue(value, null);
+                        if (propertyValue != null && _ancestors.Any(a => ReferenceEquals(a, propertyValue)))
+                            continue;
+                        Children.Add(new ObjectNode(property.Name, propertyValue, property.PropertyType));
+                    }
                 }
             }
+            finally
+            {
+                _ancestors.RemoveAt(_ancestors.Count - 1);
+            }
         }
+
+        [ThreadStatic]
+        private static List<object> _ancestors;
 
         /// <summary>
         /// Keeps the text after the last dot of ToString(). For example, "Lab.Model.Sample" becomes
@@ -158,7 +174,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.GenericTree.Model
                     var i = 0;
                     foreach (var itemValue in list)
                     {
-                        Children.Add(new ObjectNode("[" + i + "]", itemValue, itemValue.GetType()));
+                        Children.Add(new ObjectNode("[" + i + "]", itemValue, itemValue?.GetType() ?? typeof(object)));
                         i++;
                     }
                 }
@@ -193,7 +209,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.GenericTree.Model
                         var child1 = new ObjectNode("Key[" + i + "]", keyValue, keyValue.GetType());
                         dictEntryObjectNode.Children.Add(child1);
                         var valueValue = dictEntryValue.Value;
-                        var child2 = new ObjectNode("Value[" + i + "]", valueValue, valueValue.GetType());
+                        var child2 = new ObjectNode("Value[" + i + "]", valueValue, valueValue?.GetType() ?? typeof(object));
                         dictEntryObjectNode.Children.Add(child2);
 
                         Children.Add(dictEntryObjectNode);
@@ -259,7 +275,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.GenericTree.Model
                         }
                         else
                         {
-                            Children.Add(new ObjectNode("[" + arrayIndex+ "]", item, item.GetType()));
+                            Children.Add(new ObjectNode("[" + arrayIndex+ "]", item, item?.GetType() ?? typeof(object)));
                         }
 
                         arrayIndex++;
@@ -301,6 +317,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.GenericTree.Model
                 return ((float)value).ToString(System.Globalization.CultureInfo.InvariantCulture);
             if (propertyType == typeof(double) || propertyType == typeof(double?))
                 return ((double)value).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            if (propertyType == typeof(decimal) || propertyType == typeof(decimal?))
+                return ((decimal)value).ToString(System.Globalization.CultureInfo.InvariantCulture);
             if (propertyType == typeof(DateTime) || propertyType == typeof(DateTime?))
                 return ((DateTime)value).ToString(System.Globalization.CultureInfo.InvariantCulture);
             if (propertyType == typeof(bool) || propertyType == typeof(bool?))
