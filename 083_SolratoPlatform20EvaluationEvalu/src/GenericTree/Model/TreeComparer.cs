@@ -128,7 +128,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.GenericTree.Model
             {
                 child1,
                 child2 = node2.Children.FirstOrDefault(c2 => c2.OriginalValue.IsDeepEqual(child1.OriginalValue)) ??
-                         node2.Children.First(c2 => IsSameListItemObject(c2, child1))
+                         node2.Children.First(c2 => !compared2[c2] && IsSameListItemObject(c2, child1))
             }).Select(t => CompareTrees(t.child1, t.child2)))
             {
                 if (childComparedNode.Result == ComparedNodeResult.NotEqual)
