@@ -53,7 +53,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Item
       CurveFilterModel = filterModel;
       Entity = entity;
       EvaluationItemAuditTrailLogger = evaluationItemAuditTrailLogger;
-      HasPendingReportPointEditUpdates = false;
+      HasPendingReportPointEditUpdates = entity.HasPendingReportPointEditUpdates;
     }
 
     public event EventHandler<EventArgs> HasPendingResultUpdatesStatusChanged;
