@@ -163,18 +163,19 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Item
             _isBusy = false;
             // Alerts follow the pending-update state. The handler walks the dashboard elements, so
             // the dashboard must exist before this event fires.
-            modelBase.HasPendingResultUpdatesStatusChanged += (sender, args) =>
-            {
+            modelBase.HasPendingResultUpdatesStatusChanged += ModelBaseOnHasPendingResultUpdatesStatusChanged;
+        }
 
-                if (HasPendingResultUpdates)
-                {
-                    SetUpdatesPendingAlertOnDialogs();
-                }
-                else
-                {
-                    RemoveUpdatesPendingAlertOnDialogs();
-                }
-            };
+        private void ModelBaseOnHasPendingResultUpdatesStatusChanged(object sender, EventArgs args)
+        {
+            if (HasPendingResultUpdates)
+            {
+                SetUpdatesPendingAlertOnDialogs();
+            }
+            else
+            {
+                RemoveUpdatesPendingAlertOnDialogs();
+            }
         }
 
         protected virtual void IsBusyChangedHandler()
@@ -509,8 +510,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Item
                 if (disposing)
                 {
                     // Handlers are removed before the dashboard is disposed and released.
-                    DashboardViewModel.ElementOrderChanged -= DashboardElementOrderChanged;
-                    DashboardViewModel.LayoutManagerModeChanged -= DashboardViewModelOnLayoutManagerModeChanged;
+                    ModelBase.HasPendingResultUpdatesStatusChanged -= ModelBaseOnHasPendingResultUpdatesStatusChanged;
+                    if (DashboardViewModel != null)
+                    {
+                        DashboardViewModel.ElementOrderChanged -= DashboardElementOrderChanged;
+                        DashboardViewModel.LayoutManagerModeChanged -= DashboardViewModelOnLayoutManagerModeChanged;
+                    }
                     DashboardViewModel?.Dispose();
                     DashboardViewModel = null;
                 }
