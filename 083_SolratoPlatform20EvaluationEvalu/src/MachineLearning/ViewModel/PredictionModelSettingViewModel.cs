@@ -47,8 +47,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.MachineLearning.Vie
 
         public override int GetHashCode()
         {
-            // The hash uses Name while equality uses Value; Name must not be null here.
-            return Name.GetHashCode();
+            // The hash uses Value, matching equality.
+            return Value.GetHashCode();
         }
     }
 }
