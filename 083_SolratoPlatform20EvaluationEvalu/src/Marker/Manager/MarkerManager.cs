@@ -60,15 +60,15 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Manager
         #region Marker model management
 
         /// <summary>
-        /// The new model is bound to whichever definitions are current, which is the edit clone if
-        /// a transaction is open at that moment.
+        /// The new model is bound to the live definitions, even if a transaction is open at that
+        /// moment.
         /// </summary>
         public MarkerModel NewMarkerModel(IMarkerModelOwner markerModelOwner,
                                           MarkerAssignmentsModel localMarkerAssignments,
                                           ICurveRelationships curveRelationships)
         {
             var updater = new MarkerModel(markerModelOwner,
-                                          MarkerDefinitionsDependentOnEditState,
+                                          _markerDefinitions,
                                           GlobalMarkerAssignments,
                                           localMarkerAssignments,
                                           curveRelationships);
