@@ -131,10 +131,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerAssign
         public MarkerAssignmentsModel Clone()
         {
             var entity = EntityDeepClone();
-            // The entity list and the provider are cloned separately, so the clone's models hold
-            // entities that are not the ones in its entity list; later removal by model leaves
-            // those list entries untouched.
+            // The entity list is rebuilt from the cloned provider's models, so the clone's models
+            // hold the same entities that are in its entity list.
             var provider = _markerAssignmentProvider.DeepClone();
+            entity.MarkerAssignmentEntities = provider.MarkerAssignments.Select(m => m.Entity).ToList();
 
             return new MarkerAssignmentsModel(entity, provider);
         }
