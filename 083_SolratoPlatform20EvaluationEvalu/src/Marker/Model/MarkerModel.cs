@@ -853,10 +853,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model
             MarkerAssignmentsModel localMarkerAssignments = MarkerAssignmentsGlobal.Clone();
             foreach (IKey curveKey in MarkerAssignmentsLocal.MarkerAssignments.Select(a => a.CurveKey).Distinct().ToList())
             {
-                // IsCurveLocallyExcluded reads the current local set through the cache and walks
-                // inherited parents. It must run before the assignment below, which replaces the
+                // Only the curve's own local exclude in the current local set is checked, not
+                // inherited ones. It must run before the assignment below, which replaces the
                 // local set.
-                if (IsCurveLocallyExcluded(curveKey) && !localMarkerAssignments.HasCurveThisMarker(curveKey, MarkerDefinitions.GetExcludeGlobalMarkerDefinition.Key))
+                if (MarkerAssignmentsLocal.HasCurveThisMarker(curveKey, MarkerDefinitions.GetExcludeLocalMarkerDefinition.Key) && !localMarkerAssignments.HasCurveThisMarker(curveKey, MarkerDefinitions.GetExcludeGlobalMarkerDefinition.Key))
                     localMarkerAssignments.AddMarkerAssignment(new MarkerAssignmentModel(curveKey, MarkerDefinitions.GetExcludeLocalMarkerDefinition.Key));
             }
             MarkerAssignmentsLocal = localMarkerAssignments;
