@@ -357,6 +357,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
             AllReportPoints.ForEach(r => r.AdjustedResponseIn = r.AdjustedResponseOut);
             FindMaxCyclePerRun();
             SetXPosition(AllReportPoints);
+            MapCurvesAndAllReportPoints();
         }
 
         private void AssignFilteredReportPoints(List<ReportPointModel> filteredReportPoints)
