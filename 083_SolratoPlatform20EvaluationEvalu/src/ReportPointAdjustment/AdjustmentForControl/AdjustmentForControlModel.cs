@@ -263,9 +263,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
 				}
 				var positiveControls = ActivePositiveControlPointsBeforeForSelectedRow;
 				var negativeControls = ActiveNegativeControlPointsBeforeForSelectedRow;
-				// The active negative controls are adjusted in place and returned. This shows
+				// The negative controls of the viewed type are adjusted and returned. This shows
 				// where the negative baseline lands after scaling.
-				var reportPoints = negativeControls;
+				var reportPoints = NegativeControlPointsBeforeForSelectedRow;
 				PerformAdjustmentsForReportPointPerRun(reportPoints, positiveControls, negativeControls, TableModel.SelectedRow.SelectedPositiveFit,
 					TableModel.SelectedRow.SelectedNegativeFit, TableModel.SelectedRow);
 				return reportPoints;
@@ -754,7 +754,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
 			// of 120 give 0.75. Without a fit expression, the positive reference line value is
 			// used.
 			return (expression == null
-				? PositiveRefLineValue
+				? row.PositiveRefLineValue
 				: CalcControlVal(cycleNumber, expression, fit)) / reportPoints.Max(p => p.AdjustedResponseIn);
 		}
 
