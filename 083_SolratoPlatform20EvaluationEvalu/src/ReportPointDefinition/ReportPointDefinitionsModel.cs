@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefiniti
         throw new ArgumentException("The report point defintion with this name does not exist.");
       }
 
-      // Used definitions that pointed at the removed one are reset to an empty relative name
+      // Definitions that pointed at the removed one are reset to an empty relative name
       // before the removal, so none keeps a dangling name.
       UpdateRelativeReportPointName(reportPointDefinitionName, string.Empty);
       ReportPointDefinitionsList.Remove(reportPointDefinitionToRemove);
@@ -92,9 +92,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefiniti
 
     private void UpdateRelativeReportPointName(string originalDefinitionName, string updatedDefinitionName)
     {
-      // Only used definitions are redirected. Unused ones keep the old name. A null
-      // RelativeReportPointName on a used definition throws here.
-      IEnumerable<ReportPointDefinitionModel> changableRelativeDefinitions = UsedReportPointDefinitions.Where(d => d.RelativeReportPointName.Equals(originalDefinitionName));
+      // Used and unused definitions are redirected alike. A null
+      // RelativeReportPointName is simply not matched.
+      IEnumerable<ReportPointDefinitionModel> changableRelativeDefinitions = ReportPointDefinitions.Where(d => string.Equals(d.RelativeReportPointName, originalDefinitionName));
       foreach (ReportPointDefinitionModel changableRelativeDefinition in changableRelativeDefinitions)
       {
         changableRelativeDefinition.SetRelativeReportPointName(updatedDefinitionName);
