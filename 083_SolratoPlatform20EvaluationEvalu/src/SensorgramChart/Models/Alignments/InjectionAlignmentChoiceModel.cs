@@ -377,9 +377,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
             switch (InjectionEvent)
             {
                 case InjectionEvent.End:
-                    return curve.Injections.GetSubInjection(CreateInjectionTypeAndIndexAndSubIndexModel()).StopTime.HasValue;
+                    var stopSubInjection = curve.Injections.GetSubInjection(CreateInjectionTypeAndIndexAndSubIndexModel());
+                    return stopSubInjection != null && stopSubInjection.StopTime.HasValue;
                 case InjectionEvent.DissociationEnd:
-                    return curve.Injections.GetSubInjection(CreateInjectionTypeAndIndexAndSubIndexModel()).DissociationEndTime.HasValue;
+                    var dissociationSubInjection = curve.Injections.GetSubInjection(CreateInjectionTypeAndIndexAndSubIndexModel());
+                    return dissociationSubInjection != null && dissociationSubInjection.DissociationEndTime.HasValue;
                 // Start counts as always present once the injection exists, so no time check is
                 // made for it.
                 default: //InjectionEvent.Start:
