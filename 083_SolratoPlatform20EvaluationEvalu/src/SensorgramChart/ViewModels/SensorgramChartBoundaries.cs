@@ -114,8 +114,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
         }
 
         /// <summary>
-        /// The first result is cached and never recomputed, even when the boundary lines change
-        /// later; a null result is searched again on the next read.
+        /// The first result is cached until the boundary lines are announced as changed; a null
+        /// result is searched again on the next read.
         /// </summary>
         public IChartBoundary LeftBoundary => _leftBoundary ?? (_leftBoundary = LeftBoundaryLine());
 
@@ -150,6 +150,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Vie
 
         private void UpdateLineValuesAndMargins()
         {
+            _leftBoundary = null;
+            _rightBoundary = null;
+            _topBoundary = null;
+            _bottomBoundary = null;
             RaisePropertyChanged(() => LeftBoundary);
             RaisePropertyChanged(() => RightBoundary);
             RaisePropertyChanged(() => TopBoundary);
