@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Xaml.Behaviors;
@@ -17,13 +18,16 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table.Behaviors
         }
 
         /// <summary>
-        /// LoadingRow fires again when a row container is reused, so a row may receive more than
-        /// one behavior instance.
+        /// LoadingRow fires again when a row container is reused, so a row that already has a
+        /// behavior instance is skipped.
         /// </summary>
         private void OnRowLoad(object sender, DataGridRowEventArgs e)
         {
+            var behaviors = Interaction.GetBehaviors(e.Row);
+            if (behaviors.OfType<ToggleRowSelectionBehavior>().Any())
+                return;
             var trsBehavior = new ToggleRowSelectionBehavior();
-            Interaction.GetBehaviors(e.Row).Add(trsBehavior);
+            behaviors.Add(trsBehavior);
         }
     }
 }
