@@ -264,7 +264,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table
             {
                 // Selects the column now at the old position, or the new last one when the last
                 // was deleted, e.g. deleting index 4 of 5 selects index 3.
-                TargetSelected = Columns[Math.Min(idx, Columns.Count - 1)];
+                TargetSelected = Columns[Math.Min(Math.Max(idx, 0), Columns.Count - 1)];
             }
             _moveUpCommand.RaiseCanExecuteChanged();
             _moveDownCommand.RaiseCanExecuteChanged();
