@@ -15,9 +15,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table.Template
 		{
 			var newColumns = templateModel.Columns.Cast<CurveSourceTemplateModel>().Select(mapper.MapToEntity);
 			evaluationModel.AssignCurrentColumns(newColumns);
-			// The sort order holds a deferred query, so ColumnFrom and the mapping run each time
-			// SortOrder is enumerated.
-			evaluationModel.SortOrder = templateModel.SortOrder.Select(sort => new TableSorting(evaluationModel.ColumnFrom(mapper.MapToEntity(sort.Source)), sort.Inverted));
+			// The sort order is materialized here, so ColumnFrom and the mapping run once
+			// against the columns assigned above.
+			evaluationModel.SortOrder = templateModel.SortOrder.Select(sort => new TableSorting(evaluationModel.ColumnFrom(mapper.MapToEntity(sort.Source)), sort.Inverted)).ToList();
 		}
 	}
 }
