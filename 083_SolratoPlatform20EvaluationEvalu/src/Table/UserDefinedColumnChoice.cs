@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Table
         {
             var userDefinedVariableSource = (pointSource as UserDefinedVariableSource);
             if (userDefinedVariableSource != null)
-                return userDefinedVariableSource.InjectionTypeAndIndexModel.ToString();
+                return userDefinedVariableSource.InjectionTypeAndIndexModel?.ToString() ?? "";
             return "";
         }
 
