@@ -235,7 +235,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.GenericTree.Model
                     var i = 0;
                     foreach (var itemValue in enumerable)
                     {
-                        Children.Add(new ObjectNode("[" + i + "]", itemValue, itemValue.GetType()));
+                        Children.Add(new ObjectNode("[" + i + "]", itemValue, itemValue?.GetType() ?? typeof(object)));
                         i++;
                     }
                     return true;
@@ -268,7 +268,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.GenericTree.Model
                             var itemIndex = 0;
                             foreach (var enumItemValue in enumItem)
                             {
-                                arrayObjectNode.Children.Add(new ObjectNode($"[{itemIndex}]", enumItemValue, enumItemValue.GetType()));
+                                arrayObjectNode.Children.Add(new ObjectNode($"[{itemIndex}]", enumItemValue, enumItemValue?.GetType() ?? typeof(object)));
                                 itemIndex++;
                             }
                             Children.Add(arrayObjectNode);
