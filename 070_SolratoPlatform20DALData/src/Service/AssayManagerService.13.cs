@@ -89,6 +89,14 @@ namespace Solrato.Platform20.DAL.Data.Service
             {
                 return;
             }
+            // A folder cannot be moved into itself or into one of its own descendants.
+            for (var ancestor = toFolder; ancestor != null; ancestor = ancestor.PublishedParentFolder)
+            {
+                if (ancestor.FolderId == folderId)
+                {
+                    return;
+                }
+            }
             // The old parent is taken before ParentFolder is overwritten, since afterwards it can
             // no longer be reached to remove the folder from its child list.
             var oldNullableParentFolder = folder.ParentFolder;
