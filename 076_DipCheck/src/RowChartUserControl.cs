@@ -577,6 +577,8 @@ namespace DipCheck
             try
             {
                 dipSettings.SingleRowSelection = _singleRowRadioButton.Checked;
+                if (dipSettings.CurrentRowSelections.Count > 0)
+                    dipSettings.RowSelectionsChanged = true;
                 dipSettings.CurrentRowSelections.Clear();
                 foreach (var numericalControl in _numericalControls)
                 {
