@@ -2209,7 +2209,7 @@ namespace DipCheck
                 lineCounter += 1;
                 if (line.IndexOf("END_OF_DATA") != -1)
                 {
-                    if (data.Length > 0)
+                    if (data.Contains("="))
                     {
                         AddToDetector(data);
                         data = "";
@@ -2217,7 +2217,7 @@ namespace DipCheck
                 }
                 else if (line.IndexOf("=") != -1)
                 {
-                    if (data.Length > 0)
+                    if (data.Contains("="))
                     {
                         AddToDetector(data);
                     }
