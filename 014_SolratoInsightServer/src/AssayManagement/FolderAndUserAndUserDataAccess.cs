@@ -121,11 +121,15 @@ namespace Solrato.Insight.Server.AssayManagement
             Folder currentFolder = null;
             Folder parentFolder = null;
             var folders = LoadFolders();
+            // A blank segment returns Guid.Empty before any folder is added to the context.
+            if (SplitPath(folderPath).Any(string.IsNullOrWhiteSpace))
+            {
+                return Guid.Empty;
+            }
+
             foreach (var pathElement in SplitPath(folderPath))
             {
                 var folderName = pathElement.Trim();
-                // A blank segment returns Guid.Empty before SaveChanges, so folders added earlier
-                // in this call stay unsaved in the context.
                 if (string.IsNullOrWhiteSpace(folderName))
                 {
                     return Guid.Empty;
