@@ -66,6 +66,16 @@ namespace Solrato.Tests.DipCheck
         }
 
         [Fact]
+        public void IfcData_DetectorMapLineWithTrailingSemicolon_Read()
+        {
+            var ifc = new IfcDataReader().ReadInstrumentData("[Detector Map]\nR10;K1;C2;DA;\n");
+
+            var spot = Assert.Single(ifc.Spots);
+            Assert.Equal(10, spot.DiodeRow);
+            Assert.Equal("A", spot.Spot);
+        }
+
+        [Fact]
         public void InstrumentValues_MappedByKey_MissingRequiredKeysReported()
         {
             // Settings holds WPF types that Mono cannot load, so the values are caught here.
