@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         {
             // Chip spots with no spot are skipped; when no chip spot matches, ligand name,
             // molecular weight and immobilization level all become null.
-            var chipSpot = entity.Cycle.Run.Chip.ChipSpots.FirstOrDefault(c => c.Spot != null && c.Spot.SpotId == entity.Spot.SpotId);
+            var chipSpot = entity.Cycle.Run.Chip?.ChipSpots.FirstOrDefault(c => c.Spot != null && c.Spot.SpotId == entity.Spot.SpotId);
             var ligandName = chipSpot?.LigandName;
             var molecularWeight = chipSpot?.MolecularWeight;
             var immobilizationLevel = chipSpot?.ImmobilizationLevel;
