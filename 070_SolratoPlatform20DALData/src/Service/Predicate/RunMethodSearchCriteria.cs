@@ -27,9 +27,8 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
       ServiceModeCriteria = new BooleanFilterCriteria<MethodTemplate>(true, r => !r.IsServiceModeRequiredToView);
       UserCriteria = new MultiFilterCriteria<MethodTemplate, Guid>((r, id) => r.SolratoUserModifiedBy.UserId == id, true);
       FolderCriteria = new MultiFilterCriteria<MethodTemplate, IFolder>((r, folder) => r.Folder.FolderId == folder.FolderId, true);
-      // Both ends of the range are truncated to midnight by .Date, so a To of the 5th at 15:00
-      // admits nothing modified after 00:00 on the 5th.
-      DateCriteria = new SingleDataPointFilterCriteria<MethodTemplate, DoubleDate>((r, date) => date.From.Date <= r.ModifiedDate && r.ModifiedDate <= date.To.Date, true);
+      // From and To are cut to their date part, and the whole To day is included.
+      DateCriteria = new SingleDataPointFilterCriteria<MethodTemplate, DoubleDate>((r, date) => date.From.Date <= r.ModifiedDate && r.ModifiedDate < date.To.Date.AddDays(1), true);
     }
   }
 }

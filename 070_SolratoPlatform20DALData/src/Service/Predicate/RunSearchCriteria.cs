@@ -69,7 +69,7 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
             var lowerDate = Expression.Parameter(typeof(Run), "r");
             var upperDate = Expression.Parameter(typeof(DoubleDate), "date");
             // Both bounds are cut to their calendar date, so From of 5 March 14:00 admits runs
-            // from 5 March 00:00, and To of 7 March admits only up to 7 March 00:00.
+            // from 5 March 00:00, and To of 7 March admits runs up to the end of 7 March.
             DateCriteria = new SingleDataPointFilterCriteria<Run, DoubleDate>(
                 Expression.Lambda<Func<Run, DoubleDate, bool>>(
                     Expression.AndAlso(
@@ -82,15 +82,15 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
                             Expression.Property(lowerDate, typeof(Run).GetMethod("get_ModifiedDate")),
                             false,
                             typeof(DateTimeOffset).GetMethod("op_LessThanOrEqual", new Type[] { typeof(DateTimeOffset), typeof(DateTimeOffset) })),
-                        //Dates are equal or lower than upper pointer (can't use time-of-day due to SQL limitation to 24 hours)
-                        Expression.LessThanOrEqual(
+                        //Dates are lower than the day after the upper pointer (can't use time-of-day due to SQL limitation to 24 hours)
+                        Expression.LessThan(
                             Expression.Property(lowerDate, typeof(Run).GetMethod("get_ModifiedDate")),
                             Expression.Convert(
-                                Expression.Property(Expression.Property(upperDate, typeof(DoubleDate).GetMethod("get_To")),
-                                    typeof(DateTimeOffset).GetMethod("get_Date")), typeof(DateTimeOffset),
+                                Expression.Call(Expression.Property(Expression.Property(upperDate, typeof(DoubleDate).GetMethod("get_To")),
+                                    typeof(DateTimeOffset).GetMethod("get_Date")), typeof(DateTime).GetMethod("AddDays"), Expression.Constant(1d)), typeof(DateTimeOffset),
                                 typeof(DateTimeOffset).GetMethod("op_Implicit", new Type[] { typeof(DateTime) })),
                             false,
-                            typeof(DateTimeOffset).GetMethod("op_LessThanOrEqual", new Type[] { typeof(DateTimeOffset), typeof(DateTimeOffset) })
+                            typeof(DateTimeOffset).GetMethod("op_LessThan", new Type[] { typeof(DateTimeOffset), typeof(DateTimeOffset) })
                         )
                     ),
                 lowerDate, upperDate), true);
