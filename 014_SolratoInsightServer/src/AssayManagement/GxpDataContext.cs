@@ -44,7 +44,7 @@ namespace Solrato.Insight.Server.AssayManagement
             Procedures = GetAllProcedures().ToDictionary(proc => proc.PublishedProcedureId);
             foreach (var kvp in Procedures)
             {
-                ProcedureVersionService.SetPublishedVersionStatus(kvp.Value.PublishedVersions);
+                ProcedureVersionService.SetPublishedVersionStatus(kvp.Value.PublishedVersions.OrderBy(v => v.VersionNumber).ToList());
             }
         }
 
