@@ -186,6 +186,7 @@ namespace Solrato.Platform20.DAL.Entity.Models
         /// handlers.
         /// </summary>
         [NotMapped]
+        [field: NonSerialized]
         public EventHandler StateChanged { get; set; }
 
         private void OnStateChanged()

@@ -108,6 +108,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.EntityModels.Version1_1.Mode
         /// handler. Not stored in the database.
         /// </summary>
         [NotMapped]
+        [field: NonSerialized]
         public EventHandler StateChanged { get; set; }
         /// <summary>
         /// Calls StateChanged only when a handler is attached, so a run with none ignores state
