@@ -88,7 +88,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 				// Double values are stored in invariant form and shown in the current culture. For
 				// example, a stored "1.5" is shown as "1,5" under a culture that uses a decimal
 				// comma.
-				if (Model.ValueType.ToUpperInvariant() == "double".ToUpperInvariant() && 
+				if (Model.ValueType?.ToUpperInvariant() == "double".ToUpperInvariant() && 
 					double.TryParse(Model.Value, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out double typedValue))
 				{
 					return typedValue.ToString(NumberFormatInfo.CurrentInfo);
@@ -106,7 +106,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 				// Earlier errors are cleared first, so only errors for the new value remain.
 				CleanPropertyErrors(() => Value);
 
-				if (Model.ValueType.ToUpperInvariant() == "double".ToUpperInvariant())
+				if (Model.ValueType?.ToUpperInvariant() == "double".ToUpperInvariant())
 				{
 					if (!double.TryParse(value, NumberStyles.Float, NumberFormatInfo.CurrentInfo, out double typedValue))
 					{
@@ -120,12 +120,12 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 					}
 				}
 
-				if (Model.ValueType.ToUpperInvariant() == "integer".ToUpperInvariant() && !int.TryParse(value, out _))
+				if (Model.ValueType?.ToUpperInvariant() == "integer".ToUpperInvariant() && !int.TryParse(value, out _))
 				{
 					AddValidationError(() => Value, "Only integer numbers allowed.");
 				}
 
-				if (Model.ValueType.StartsWith("regex:", StringComparison.OrdinalIgnoreCase))
+				if (Model.ValueType?.StartsWith("regex:", StringComparison.OrdinalIgnoreCase) == true)
 				{
 					var regex = Model.ValueType.Substring("regex:".Length).Trim();
 					// The pattern is wrapped in ^ and $, so it must match the whole trimmed value.
