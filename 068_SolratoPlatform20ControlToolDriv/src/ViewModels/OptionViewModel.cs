@@ -57,8 +57,8 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 		{
 			get
 			{
-				// True only when HelpText is not null or empty.
-				return String.IsNullOrEmpty(HelpText) is false;
+				// True only when the option is checked and HelpText is not null or empty.
+				return Checked && String.IsNullOrEmpty(HelpText) is false;
 			}
 		}
 
