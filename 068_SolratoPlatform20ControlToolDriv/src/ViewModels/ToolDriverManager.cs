@@ -171,11 +171,11 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
                 return predictedTime;
             }
 
-            // The sequence name is matched as a case-insensitive prefix of the page table keys, so
-            // a sequence "Run" selects a key such as "RUN_Main". First throws if no key matches;
-            // only the first matching key in enumeration order is used.
+            // The sequence name is matched, ignoring case, against the part of each page table key
+            // before ':', as LoadPages does, so a sequence "Run" selects "RUN:BUFFEROPTIONS=AB" but
+            // not "RUN_MAIN". First throws if no key matches.
             var pagesToRun = toolDriver.ToolDriverModel.PageTable[toolDriver.ToolDriverModel.PageTable.Keys
-                .First(key => key.StartsWith(toolDriver.ToolDriverModel.CurrentPageSequence, StringComparison.OrdinalIgnoreCase))];
+                .First(key => key.Split(':')[0].Equals(toolDriver.ToolDriverModel.CurrentPageSequence.Split(':')[0], StringComparison.OrdinalIgnoreCase))];
             var bufferPositionToUse = ToolDriverModel.GetBufferPositionToUse(pagesToRun);
 
             var runtimePredictor = toolDriver.ToolDriverModel.ToolRuntimePredictor;

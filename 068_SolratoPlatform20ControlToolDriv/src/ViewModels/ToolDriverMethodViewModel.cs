@@ -88,7 +88,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
                 controlSoftware.GetDefaultBufferPositionForActivity(toolRequestId), logHandler, controlSoftware.InstrumentType);
             DisplayName = ToolDriverModel.Name;
 
-            var firstPage = ToolDriverModel.PageTable[ToolDriverModel.PageTable.Keys.First(key => key.StartsWith(ToolDriverModel.CurrentPageSequence, StringComparison.OrdinalIgnoreCase))].FirstOrDefault();
+            var firstPage = ToolDriverModel.PageTable[ToolDriverModel.PageTable.Keys.First(key => key.Split(':')[0].Equals(ToolDriverModel.CurrentPageSequence.Split(':')[0], StringComparison.OrdinalIgnoreCase))].FirstOrDefault();
             StateContext = new ToolDriver.Factory.StateContext(ToolDriverModel, firstPage, _pageViewModelFactory.RackDefinitionList, needles, null, controlSoftware, dialogService);
             StateContext.RunStateEventHandler += RunReadyEventHandler;
             _controlSoftware.ServiceModeChanged += ControlSoftwareOnServiceModeChanged;
@@ -117,9 +117,9 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
 
             LoadPages(selectedOption.Sequence);
 
-            // The key is matched by prefix, ignoring case, so "SEQ" also matches "SEQ:2". First
-            // throws if no key matches.
-            var pageList = ToolDriverModel.PageTable[ToolDriverModel.PageTable.Keys.First(key => key.StartsWith(ToolDriverModel.CurrentPageSequence, StringComparison.OrdinalIgnoreCase))];
+            // The key is matched by its name before ':', ignoring case, as LoadPages does, so
+            // "SEQ" also matches "SEQ:2" but not "SEQ2".
+            var pageList = ToolDriverModel.PageTable[ToolDriverModel.PageTable.Keys.First(key => key.Split(':')[0].Equals(ToolDriverModel.CurrentPageSequence.Split(':')[0], StringComparison.OrdinalIgnoreCase))];
             ToolDriverModel.GetTimeOfAllSteps(ToolDriverModel.PageTable, pageList, ToolDriverModel.ToolRuntimePredictor);
             _controlSoftware.UpdateAllQueuedRunTimes();
         }
@@ -455,7 +455,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
         {
             // The list is copied so that appending the option's pages leaves the page table
             // unchanged.
-            var pageList = new List<PageBase>(ToolDriverModel.PageTable[ToolDriverModel.PageTable.Keys.First(key => key.StartsWith(ToolDriverModel.CurrentPageSequence, StringComparison.OrdinalIgnoreCase))]);
+            var pageList = new List<PageBase>(ToolDriverModel.PageTable[ToolDriverModel.PageTable.Keys.First(key => key.Split(':')[0].Equals(ToolDriverModel.CurrentPageSequence.Split(':')[0], StringComparison.OrdinalIgnoreCase))]);
             var optionsPage = pageList[pageList.Count - 1] as OptionsPage;
             if (optionsPage != null)
             {
