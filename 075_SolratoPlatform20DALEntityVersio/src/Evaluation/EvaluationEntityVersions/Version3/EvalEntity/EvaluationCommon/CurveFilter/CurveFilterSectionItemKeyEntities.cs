@@ -29,7 +29,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
         public override int GetHashCode()
         {
-            return Value.GetHashCode();
+            return Value == null ? 0 : Value.GetHashCode();
         }
     }
 
