@@ -6,14 +6,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 {
     /// <summary>
     /// ResultColumnEntity is abstract, so SelectedColorByChoice can only hold derived types. Any
-    /// column type without a KnownType entry here cannot be serialized in this field;
-    /// UserDefinedVariableResultColumnEntity is one of them.
+    /// column type without a KnownType entry here cannot be serialized in this field.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ParameterDefinitionColumnEntity))]
     [KnownType(typeof(GeneralResultColumnEntity))]
     [KnownType(typeof(QualityResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
+    [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
     public class OnOffRateEntity
     {
         [DataMember]

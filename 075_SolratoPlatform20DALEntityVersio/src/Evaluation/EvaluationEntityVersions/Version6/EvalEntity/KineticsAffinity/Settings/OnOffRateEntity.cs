@@ -6,14 +6,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 {
     /// <summary>
     /// KnownType is needed because SelectedColorByChoice is typed as an abstract column. Without
-    /// the list, a concrete subclass cannot be read back. UserDefinedVariableResultColumnEntity is
-    /// not listed here.
+    /// the list, a concrete subclass cannot be read back.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ParameterDefinitionColumnEntity))]
     [KnownType(typeof(GeneralResultColumnEntity))]
     [KnownType(typeof(QualityResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
+    [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
     public class OnOffRateEntity
     {
         /// <summary>

@@ -6,14 +6,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 {
     /// <summary>
     /// Settings for the on/off rate and affinity charts. The KnownType list lets
-    /// SelectedColorByChoice hold any of the four listed column types.
-    /// UserDefinedVariableResultColumnEntity is not listed.
+    /// SelectedColorByChoice hold any of the five listed column types.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ParameterDefinitionColumnEntity))]
     [KnownType(typeof(GeneralResultColumnEntity))]
     [KnownType(typeof(QualityResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
+    [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
     public class OnOffRateEntity
     {
         [DataMember]

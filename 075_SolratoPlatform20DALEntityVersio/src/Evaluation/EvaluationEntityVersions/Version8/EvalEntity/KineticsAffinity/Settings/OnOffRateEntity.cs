@@ -5,14 +5,15 @@ using Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersi
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version8.EvalEntity.KineticsAffinity.Settings
 {
     /// <summary>
-    /// UserDefinedVariableResultColumnEntity is not among the known types here, unlike in
-    /// DataLabelsEntity; adding a column of that type to this entity needs care when serializing.
+    /// UserDefinedVariableResultColumnEntity is among the known types here, as in
+    /// DataLabelsEntity.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ParameterDefinitionColumnEntity))]
     [KnownType(typeof(GeneralResultColumnEntity))]
     [KnownType(typeof(QualityResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
+    [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
     public class OnOffRateEntity
     {
         // there maybe more thing then just data for the BLL to store
