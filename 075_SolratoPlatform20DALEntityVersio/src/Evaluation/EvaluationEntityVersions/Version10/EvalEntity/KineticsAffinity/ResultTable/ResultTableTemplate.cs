@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version10.EvalEntity.KineticsAffinity.ResultTable
 {
     /// <summary>
-    /// Unlike ResultTableEntity, the KnownType list here does not include user-defined variable
+    /// Like ResultTableEntity, the KnownType list here includes user-defined variable
     /// columns.
     /// </summary>
     [DataContract]
@@ -12,6 +12,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     [KnownType(typeof(GeneralResultColumnEntity))]
     [KnownType(typeof(QualityResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
+    [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
     public class ResultTableTemplate
     {
         /// <summary>

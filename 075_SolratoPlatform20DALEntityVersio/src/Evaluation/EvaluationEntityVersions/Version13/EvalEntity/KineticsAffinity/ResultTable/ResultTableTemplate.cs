@@ -4,14 +4,15 @@ using System.Runtime.Serialization;
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.KineticsAffinity.ResultTable
 {
     /// <summary>
-    /// Unlike ResultTableEntity this list has no user-defined variable column among its known
-    /// types, so such a column cannot be serialized in a template.
+    /// Like ResultTableEntity this list has the user-defined variable column among its known
+    /// types, so such a column can be serialized in a template.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ParameterDefinitionColumnEntity))]
     [KnownType(typeof(GeneralResultColumnEntity))]
     [KnownType(typeof(QualityResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
+    [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
     public class ResultTableTemplate
     {
         [DataMember]
