@@ -69,9 +69,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                // Maps all source values up front, so a single source name missing from the target
-                // makes the first call throw, even if the value being converted exists in both.
-                var sourceList = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                // Maps up front every source value whose name the target also has; a source name
+                // missing from the target is left out.
+                var sourceList = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 var targetArray = sourceList.Select(ConvertByName).ToArray();
                 return new EnumMapping<TTargetType>(sourceList, targetArray);
             }

@@ -76,14 +76,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             }
 
             /// <summary>
-            /// Every member of the source enum is converted up front. If any single source name
-            /// lacks a target counterpart, the first call throws, even when the value passed in
-            /// would have mapped.
+            /// Every member of the source enum that has a target counterpart is converted up front;
+            /// the others are left out.
             /// </summary>
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
                 // create a new mapping
-                var values = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                var values = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 // The targets array follows the order of the values list, so an index into one
                 // matches the same index in the other.
                 var targets = values.Select(ConvertByName).ToArray();

@@ -70,8 +70,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 var sourceType = source.GetType();
 
                 object mappingAsObject;
-                // Builds the table of all source values once per source type, so one unmatched
-                // name fails on first use even if that value is never mapped.
+                // Builds the table of all source values with a matching target name once per
+                // source type.
                 if (!_mappings.TryGetValue(sourceType, out mappingAsObject))
                 {
                     mappingAsObject = CreateMapping(source);
@@ -88,7 +88,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             /// </summary>
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                var sourceValues = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                var sourceValues = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
 
                 var targetValues = sourceValues.Select(ConvertByName).ToArray();
 

@@ -108,9 +108,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                // Builds the whole table at once. If any source name is missing from the target,
-                // the first conversion for that source type throws, and nothing is cached for it.
-                List<IConvertible> values = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                // Builds the whole table at once, leaving out any source name that is missing from
+                // the target.
+                List<IConvertible> values = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 // The targets array runs in parallel with values: targets[i] is the mapping of
                 // values[i]. For example, a source enum {A, B} becomes values [A, B] and targets
                 // [target.A, target.B].

@@ -58,11 +58,12 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 			}
 
 			/// <summary>
-			/// Maps every member of the source enum up front. So if any one name is missing from
-			/// the target, the whole first call throws, even for values that are present.
+			/// Maps up front every member of the source enum whose name is present in the target;
+			/// the others are left out.
 			/// </summary>
 			private static EnumMapping<TTargetType> CreateMapping(IConvertible source) {
-				List<IConvertible> values = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+				List<IConvertible> values = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+					.Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
 				TTargetType[] targets = values.Select(ConvertByName).ToArray();
 				return new EnumMapping<TTargetType>(values, targets);
 			}

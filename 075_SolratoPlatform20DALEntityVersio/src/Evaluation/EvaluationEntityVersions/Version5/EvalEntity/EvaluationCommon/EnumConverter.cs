@@ -42,9 +42,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                // Maps every source value at once, so a single source name missing from the target
-                // makes the whole mapping fail.
-                var sourceValues = System.Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                // Maps at once every source value whose name the target also has; other source
+                // names are left out.
+                var sourceValues = System.Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => System.Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 var targetValues = sourceValues.Select(ConvertByName).ToArray();
                 return new EnumMapping<TTargetType>(sourceValues, targetValues);
             }

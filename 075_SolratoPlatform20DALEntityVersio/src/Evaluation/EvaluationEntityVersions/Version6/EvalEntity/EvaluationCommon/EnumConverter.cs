@@ -34,9 +34,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
 
         /// <summary>
-        /// Cached variant. On the first use of a source type it converts every member of that type
-        /// at once. That first call throws if any member has no match in TAfter, even one never
-        /// used.
+        /// Cached variant. On the first use of a source type it converts at once every member of
+        /// that type that has a match in TAfter; members without one are left out.
         /// </summary>
         public static TAfter MapByNameFast<TAfter>(this IConvertible before) where TAfter : struct, IConvertible
         {
@@ -78,7 +77,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             /// </summary>
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                var values = System.Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                var values = System.Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => System.Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 var targets = values.Select(ConvertByName).ToArray();
                 return new EnumMapping<TTargetType>(values, targets);
             }

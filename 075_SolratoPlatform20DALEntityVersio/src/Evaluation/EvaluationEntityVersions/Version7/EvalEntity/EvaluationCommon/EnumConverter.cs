@@ -30,9 +30,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
         /// <summary>
         /// Cached form of MapByName. The first call for each pair of source and target types builds
-        /// a table for every defined source member. Later calls only look up that table. Building
-        /// the table fails if any source member has no target member of the same name, even when
-        /// the value being converted has one.
+        /// a table for every defined source member that has a target member of the same name.
+        /// Later calls only look up that table.
         /// </summary>
         public static TAfter MapByNameFast<TAfter>(this IConvertible before) where TAfter : struct, IConvertible
         {
@@ -75,7 +74,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             {
                 // Only defined members are mapped. A value that is not among them, such as a
                 // combination of flags, has no entry in the table.
-                List<IConvertible> values = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                List<IConvertible> values = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 TTargetType[] targets = values.Select(ConvertByName).ToArray();
                 return new EnumMapping<TTargetType>(values, targets);
             }

@@ -41,7 +41,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 object mappingObj;
 
                 // The first value seen from a source type builds the table for every member of
-                // that type, and later calls reuse it.
+                // that type that the target names, and later calls reuse it.
                 if (!_mappings.TryGetValue(sourceType, out mappingObj))
                 {
                     mappingObj = CreateMapping(source);
@@ -53,9 +53,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             private static EnumMapping<TTargetType> CreateMapping(IConvertible source)
             {
-                // Every member of the source type is converted at once. So one source name with no
-                // match in the target makes the whole table fail, even for values that do match.
-                List<IConvertible> sourceTypes = Enum.GetValues(source.GetType()).Cast<IConvertible>().ToList();
+                // Every member of the source type that has a match in the target is converted at
+                // once; the others are left out of the table.
+                List<IConvertible> sourceTypes = Enum.GetValues(source.GetType()).Cast<IConvertible>()
+                    .Where(v => Enum.IsDefined(typeof(TTargetType), v.ToString(CultureInfo.InvariantCulture))).ToList();
                 TTargetType[] targetTypes =
                     sourceTypes.Select(ConvertByName).ToArray();
 
