@@ -133,6 +133,39 @@ namespace Solrato.Tests.DalData
             criteria.IsEnabled = false;
             Assert.Empty(Filter(criteria));
         }
+
+        [Fact]
+        public void EvaluationHistory_ServiceTypeAlone_KeepsServiceRecords()
+        {
+            var rows = new[]
+            {
+                new ActionHistoryEvaluation { Name = "Normal", EventType = ActionHistoryEventType.Created },
+                new ActionHistoryEvaluation { Name = "Service", EventType = ActionHistoryEventType.Created, IsServiceModeRequired = true },
+                new ActionHistoryEvaluation { Name = "Regulated", EventType = ActionHistoryEventType.Created, IsGxpMode = true },
+            };
+            var criteria = new ActionHistoryEvaluationSearchCriteria
+            {
+                IsEvaluationCriteriaIncluded = true,
+                IsEventCriteriaCreatedIncluded = true,
+                IsTypeServiceEvaluationCriteriaIncluded = true
+            };
+
+            Assert.Equal(new[] { "Service" }, rows.Where(criteria.BuildExpression().Expression.Compile()).Select(r => r.Name).ToArray());
+        }
+
+        [Fact]
+        public void ActivityHistoryDateFilter_SingleDay_KeepsTheWholeDay()
+        {
+            var day = new DateTimeOffset(new DateTime(2024, 3, 5));
+            var criteria = new ActivityHistorySearchCriteria();
+            criteria.DateCriteria.Selected = true;
+            criteria.DateCriteria.Data = new DoubleDate(day, day);
+            var filter = criteria.DateCriteria.Predicate.Expression.Compile();
+
+            Assert.True(filter(new ActivityHistory { StartDate = day.AddHours(15) }));
+            Assert.False(filter(new ActivityHistory { StartDate = day.AddDays(1) }));
+            Assert.False(filter(new ActivityHistory { StartDate = day.AddMinutes(-1) }));
+        }
     }
 
     public class ServiceRuleTests
@@ -160,6 +193,22 @@ namespace Solrato.Tests.DalData
 
             Assert.Equal(new[] { PublishedVersionStatus.Inactive, PublishedVersionStatus.Withdrawn, PublishedVersionStatus.Pending },
                 versions.Select(v => v.PublishedVersionStatus).ToArray());
+        }
+
+        [Fact]
+        public void DraftSavedAgain_HoldsExactlyTheModelFeatures()
+        {
+            var kept = new FeatureForEvaluation { FeatureId = Guid.NewGuid() };
+            var removed = new FeatureForEvaluation { FeatureId = Guid.NewGuid() };
+            var evaluation = new Evaluation { EvaluationId = Guid.NewGuid(), EvaluationData = new EvaluationData() };
+            evaluation.EvaluationData.Features.Add(kept);
+            evaluation.EvaluationData.Features.Add(removed);
+            var model = new EvaluationVersionModel(evaluation);
+
+            model.Features.Remove(removed);
+            model.PrepareForSave(false);
+
+            Assert.Equal(new[] { kept }, evaluation.EvaluationData.Features.ToArray());
         }
 
         [Theory]

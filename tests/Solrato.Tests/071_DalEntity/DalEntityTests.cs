@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Linq;
 using Solrato.Platform20.DAL.Entity.DataGenerators;
@@ -52,6 +53,32 @@ namespace Solrato.Tests.DalEntity
             Assert.Equal(algorithm.ToString(), curve.CurveMetaDataCollection.Single(m => m.Key == "CompressionAlgorithm").Value);
             Assert.Equal(new[] { 0.5f, 1f, 1.5f }, values.XValues.ToArray());
             Assert.Equal(new[] { 1.25, -3.5, 100.0625 }, values.YValues.ToArray());
+        }
+
+        [Fact]
+        public void ConvertByteToDouble_CompressedXValues_GivesTheMeasuredValues()
+        {
+            var cycle = new Cycle();
+            var curve = new Curve { YType = "System.Single", YvalueList = { 1.25, -3.5, 100.0625 }, XvalueList = { 0.5f, 1f, 1.5f } };
+            cycle.Curves.Add(curve);
+            PrepareCurvesForSaving.SelectedCompressionAlgorithm = CompressionAlgorithm.Gzip;
+            PrepareCurvesForSaving.PrepareForSave(cycle);
+            curve.YvalueList = null;
+            curve.XvalueList = null;
+
+            curve.ConvertByteToDouble();
+
+            Assert.Equal(new[] { 0.5f, 1f, 1.5f }, curve.CreateXyValues().XValues.ToArray());
+        }
+
+        [Fact]
+        public void IsBadData_RangeStartsBeforeTheFirstWarning_IsAnswered()
+        {
+            var handler = new DipWarningsHandler(new[] { new DipWarning { Index = 2, Flag = 1 } });
+            var xValues = new List<float> { 0f, 1f, 2f, 3f }.AsReadOnly();
+
+            Assert.False(handler.IsBadData(xValues, 0f, 1f));
+            Assert.True(handler.IsBadData(xValues, 0f, 3f));
         }
 
         [Fact]
