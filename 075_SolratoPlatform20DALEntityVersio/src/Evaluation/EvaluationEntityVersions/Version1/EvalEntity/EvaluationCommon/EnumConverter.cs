@@ -12,8 +12,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     public static class EnumConverter
     {
         /// <summary>
-        /// Caches one mapper per target type. A plain Dictionary without locking, so concurrent
-        /// first use from several threads is not supported.
+        /// Caches one mapper per target type. A plain Dictionary, so it is read and filled under a
+        /// lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers =
             new Dictionary<Type, object>();
@@ -43,10 +43,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             }
             var targetType = typeof (TAfter);
             object mapper;
-            if (!Mappers.TryGetValue(targetType, out mapper))
+            lock (Mappers)
             {
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(targetType,mapper);
+                if (!Mappers.TryGetValue(targetType, out mapper))
+                {
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(targetType,mapper);
+                }
             }
             return ((EnumMapper<TAfter>)mapper).Map(before);
         }
@@ -59,10 +62,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             {
                 var sourceType = source.GetType();
                 object mapping;
-                if (!_mappings.TryGetValue(sourceType, out mapping))
+                lock (_mappings)
                 {
-                    mapping = CreateMapping(source);
-                    _mappings.Add(sourceType, mapping);
+                    if (!_mappings.TryGetValue(sourceType, out mapping))
+                    {
+                        mapping = CreateMapping(source);
+                        _mappings.Add(sourceType, mapping);
+                    }
                 }
                 return ((EnumMapping<TTargetType>) mapping).ValueFor(source);
             }

@@ -26,8 +26,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         }
 
         /// <summary>
-        /// Holds one EnumMapper per target type. The dictionary is a plain Dictionary with no lock,
-        /// so concurrent first calls for a new type can race.
+        /// Holds one EnumMapper per target type. The dictionary is a plain Dictionary, so it is
+        /// read and filled under a lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
 
@@ -42,10 +42,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             var beforeType = typeof(TAfter);
             object mapper;
             // The first call for a target type builds its mapper, and later calls reuse it.
-            if (!Mappers.TryGetValue(beforeType, out mapper))
+            lock (Mappers)
             {
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(beforeType, mapper);
+                if (!Mappers.TryGetValue(beforeType, out mapper))
+                {
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(beforeType, mapper);
+                }
             }
 
             // The cast holds because each key stores only an EnumMapper of that same target type.
@@ -66,10 +69,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 // lookup the mapping by passed in source
                 var sourceType = source.GetType();
                 object mapping;
-                if (!_mappings.TryGetValue(sourceType, out mapping))
+                lock (_mappings)
                 {
-                    mapping = CreateMapping(source);
-                    _mappings.Add(sourceType, mapping);
+                    if (!_mappings.TryGetValue(sourceType, out mapping))
+                    {
+                        mapping = CreateMapping(source);
+                        _mappings.Add(sourceType, mapping);
+                    }
                 }
 
                 return ((EnumMapping<TTargetType>) mapping).ValueFor(source);

@@ -39,8 +39,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         }
 
         /// <summary>
-        /// Keyed by target type; each value is an EnumMapper of that type. Static and not locked,
-        /// so concurrent first calls can collide.
+        /// Keyed by target type; each value is an EnumMapper of that type. Static, so it is read
+        /// and filled under a lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
 
@@ -50,10 +50,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             object mapper;
 
             // First use of a target type creates its mapper; later calls reuse it.
-            if (!Mappers.TryGetValue(target, out mapper))
+            lock (Mappers)
             {
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(target, mapper);
+                if (!Mappers.TryGetValue(target, out mapper))
+                {
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(target, mapper);
+                }
             }
             return (EnumMapper<TAfter>) mapper;
         }
@@ -72,10 +75,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 object mappingAsObject;
                 // Builds the table of all source values with a matching target name once per
                 // source type.
-                if (!_mappings.TryGetValue(sourceType, out mappingAsObject))
+                lock (_mappings)
                 {
-                    mappingAsObject = CreateMapping(source);
-                    _mappings.Add(sourceType, mappingAsObject);
+                    if (!_mappings.TryGetValue(sourceType, out mappingAsObject))
+                    {
+                        mappingAsObject = CreateMapping(source);
+                        _mappings.Add(sourceType, mappingAsObject);
+                    }
                 }
 
                 var mapping = (EnumMapping<TTargetType>) mappingAsObject;

@@ -15,9 +15,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
         /// <summary>
         /// Cache of one EnumMapper per target enum type, stored as object because each mapper is a
-        /// different closed generic type. It is a plain Dictionary with no locking, so calling
-        /// MapByNameFast from several threads at the same time can corrupt it or throw on a
-        /// duplicate Add.
+        /// different closed generic type. It is a plain Dictionary, so it is read and filled under
+        /// a lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
 
@@ -62,10 +61,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             object mapper;
             // The first call for a target type builds and stores its mapper; later calls reuse it,
             // so the reflection and parsing are paid only once per type pair.
-            if (!Mappers.TryGetValue(targetType, out mapper))
+            lock (Mappers)
             {
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(targetType, mapper);
+                if (!Mappers.TryGetValue(targetType, out mapper))
+                {
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(targetType, mapper);
+                }
             }
             // The cast always succeeds because entries are only ever added under typeof(TAfter)
             // paired with an EnumMapper<TAfter>.
@@ -98,10 +100,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 object existingMapping;
                 // Mappings are cached per source enum type, so a single target type can be mapped
                 // from several different source enums.
-                if (!_mappings.TryGetValue(sourceType, out existingMapping))
+                lock (_mappings)
                 {
-                    existingMapping = CreateMapping(source);
-                    _mappings.Add(sourceType, existingMapping);
+                    if (!_mappings.TryGetValue(sourceType, out existingMapping))
+                    {
+                        existingMapping = CreateMapping(source);
+                        _mappings.Add(sourceType, existingMapping);
+                    }
                 }
                 return ((EnumMapping<TTargetType>)existingMapping).ValueFor(source);
             }

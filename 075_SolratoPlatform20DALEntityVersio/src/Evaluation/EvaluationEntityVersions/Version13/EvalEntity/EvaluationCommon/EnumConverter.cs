@@ -65,13 +65,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             // get Mapper for target type from Dictionary
             object mapper;
-            // The cache has no lock; concurrent first calls for the same type can make Add throw
-            // because the key already exists.
-            if (!Mappers.TryGetValue((type), out mapper))     
+            // The cache is read and filled under a lock, so concurrent first calls for the same
+            // type add its mapper once.
+            lock (Mappers)
             {
-                // if mapper does not yet exist - create it
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(type, mapper);
+                if (!Mappers.TryGetValue((type), out mapper))     
+                {
+                    // if mapper does not yet exist - create it
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(type, mapper);
+                }
             }
             // The cast holds because the entry for typeof(TAfter) is always an EnumMapper of that
             // same type.
@@ -101,11 +104,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 var type = source.GetType();
 
                 object dic;
-                if (!_mappings.TryGetValue((type), out dic))     
+                lock (_mappings)
                 {
-                    // if mapping (eg. of FitPurpose) is not defined yet
-                    dic = CreateMapping(source);
-                    _mappings.Add(type, dic);
+                    if (!_mappings.TryGetValue((type), out dic))     
+                    {
+                        // if mapping (eg. of FitPurpose) is not defined yet
+                        dic = CreateMapping(source);
+                        _mappings.Add(type, dic);
+                    }
                 }
                 return ((EnumMapping<TTargetType>)dic).ValueFor(source);
             }

@@ -21,8 +21,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 		}
 
 		/// <summary>
-		/// Holds one mapper per target type. The dictionary is unsynchronized, so concurrent first
-		/// calls can throw.
+		/// Holds one mapper per target type. The dictionary is read and filled under a lock.
 		/// </summary>
 		private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
 
@@ -37,9 +36,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
 			Type t = typeof (TAfter);
 			object mapper;
-			if(!Mappers.TryGetValue(t, out mapper)) {
-				mapper = new EnumMapper<TAfter>();
-				Mappers.Add(t, mapper);
+			lock(Mappers) {
+				if(!Mappers.TryGetValue(t, out mapper)) {
+					mapper = new EnumMapper<TAfter>();
+					Mappers.Add(t, mapper);
+				}
 			}
 
 			return ((EnumMapper<TAfter>) mapper).Map(before);
@@ -49,9 +50,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 			public TTargetType Map(IConvertible source) {
 				Type type = source.GetType();
 				object mapping;
-				if(!_mappings.TryGetValue(type, out mapping)) {
-					mapping = CreateMapping(source);
-					_mappings.Add(type, mapping);
+				lock(_mappings) {
+					if(!_mappings.TryGetValue(type, out mapping)) {
+						mapping = CreateMapping(source);
+						_mappings.Add(type, mapping);
+					}
 				}
 
 				return ((EnumMapping<TTargetType>) mapping).ValueFor(source);

@@ -28,7 +28,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
         /// <summary>
         /// Same result as MapByName, but caches a name table per target and source type. The static
-        /// caches take no lock, so calls from several threads can clash.
+        /// caches are read and filled under a lock.
         /// </summary>
         public static TAfter MapByNameFast<TAfter>(this IConvertible before) where TAfter : struct, IConvertible
         {
@@ -39,11 +39,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             Type targetType = typeof(TAfter);
             object mapper;
-            if (!Mappers.TryGetValue(targetType, out mapper))
+            lock (Mappers)
             {
-                // Built on first use of this target type, then reused.
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(targetType, mapper);
+                if (!Mappers.TryGetValue(targetType, out mapper))
+                {
+                    // Built on first use of this target type, then reused.
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(targetType, mapper);
+                }
             }
 
             return ((EnumMapper<TAfter>)mapper).Map(before);
@@ -57,12 +60,15 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             {
                 Type sourceType = source.GetType();
                 object mapping;
-                if (!_mappings.TryGetValue(sourceType, out mapping))
+                lock (_mappings)
                 {
-                    // The table for the whole source enum is built on the first lookup; source
-                    // members with no match by name are left out of it.
-                    mapping = CreateMapping(source);
-                    _mappings.Add(sourceType, mapping);
+                    if (!_mappings.TryGetValue(sourceType, out mapping))
+                    {
+                        // The table for the whole source enum is built on the first lookup; source
+                        // members with no match by name are left out of it.
+                        mapping = CreateMapping(source);
+                        _mappings.Add(sourceType, mapping);
+                    }
                 }
 
                 return ((EnumMapping<TTargetType>)mapping).ValueFor(source);

@@ -27,8 +27,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         }
 
         /// <summary>
-        /// One EnumMapper per target type. This is a plain Dictionary with no lock, so concurrent
-        /// first use of a type can corrupt it or throw on Add.
+        /// One EnumMapper per target type. This is a plain Dictionary, so it is read and filled
+        /// under a lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
         /// <summary>
@@ -44,10 +44,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             var targetType = typeof (TAfter);
             object mapperAsObject;
-            if (!Mappers.TryGetValue(targetType, out mapperAsObject))
+            lock (Mappers)
             {
-                mapperAsObject = new EnumMapper<TAfter>();
-                Mappers.Add(targetType, mapperAsObject);
+                if (!Mappers.TryGetValue(targetType, out mapperAsObject))
+                {
+                    mapperAsObject = new EnumMapper<TAfter>();
+                    Mappers.Add(targetType, mapperAsObject);
+                }
             }
             return ((EnumMapper<TAfter>) mapperAsObject).Map(before);
         }
@@ -64,10 +67,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             {
                 var sourceType = source.GetType();
                 object mappingObject;
-                if (!_mappings.TryGetValue(sourceType, out mappingObject))
+                lock (_mappings)
                 {
-                    mappingObject = CreateMapping(source);
-                    _mappings.Add(sourceType, mappingObject);
+                    if (!_mappings.TryGetValue(sourceType, out mappingObject))
+                    {
+                        mappingObject = CreateMapping(source);
+                        _mappings.Add(sourceType, mappingObject);
+                    }
                 }
                 return ((EnumMapping<TTargetType>) mappingObject).ValueFor(source);
             }

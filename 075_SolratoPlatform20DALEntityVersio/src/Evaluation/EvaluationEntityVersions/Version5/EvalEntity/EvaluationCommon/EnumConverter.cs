@@ -11,8 +11,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     public static class EnumConverter
     {
         /// <summary>
-        /// One mapper per target enum type, created on first use; the dictionary has no lock, so
-        /// concurrent first calls can collide.
+        /// One mapper per target enum type, created on first use; the dictionary is read and
+        /// filled under a lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
         /// <summary>
@@ -31,10 +31,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 var sourceType = source.GetType();
                 // The mapping for a source type is built once, then reused for every later value
                 // of that type.
-                if (!this._mappings.TryGetValue(sourceType, out object mapping))
+                object mapping;
+                lock (this._mappings)
                 {
-                    mapping = CreateMapping(source);
-                    this._mappings.Add(sourceType, mapping);
+                    if (!this._mappings.TryGetValue(sourceType, out mapping))
+                    {
+                        mapping = CreateMapping(source);
+                        this._mappings.Add(sourceType, mapping);
+                    }
                 }
 
                 return ((EnumMapping<TTargetType>)mapping).ValueFor(source);
@@ -113,10 +117,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
             var targetType = typeof(TAfter);
             // The mapper for TAfter is made on first call and kept for the life of the process.
-            if (!Mappers.TryGetValue(targetType, out object mapper))
+            object mapper;
+            lock (Mappers)
             {
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(targetType, mapper);
+                if (!Mappers.TryGetValue(targetType, out mapper))
+                {
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(targetType, mapper);
+                }
             }
             return ((EnumMapper<TAfter>)mapper).Map(before);
         }

@@ -28,8 +28,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         }
 
         /// <summary>
-        /// One mapper per target type. A plain Dictionary with no lock, so concurrent first calls
-        /// can collide.
+        /// One mapper per target type. A plain Dictionary, so it is read and filled under a lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
 
@@ -44,10 +43,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 throw new ArgumentNullException(nameof(before));
             }
             var key = typeof(TAfter);
-            if (!Mappers.TryGetValue(key, out var converter))
+            object converter;
+            lock (Mappers)
             {
-                converter = new EnumMapper<TAfter>();
-                Mappers.Add(key, converter);
+                if (!Mappers.TryGetValue(key, out converter))
+                {
+                    converter = new EnumMapper<TAfter>();
+                    Mappers.Add(key, converter);
+                }
             }
 
             return ((EnumMapper<TAfter>)converter).Map(before);
@@ -62,10 +65,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             public TTargetType Map(IConvertible source)
             {
                 var key = source.GetType();
-                if (!_mappings.TryGetValue(key, out var conversion))
+                object conversion;
+                lock (_mappings)
                 {
-                    conversion = CreateMapping(source);
-                    _mappings.Add(key, conversion);
+                    if (!_mappings.TryGetValue(key, out conversion))
+                    {
+                        conversion = CreateMapping(source);
+                        _mappings.Add(key, conversion);
+                    }
                 }
 
                 return ((EnumMapping<TTargetType>)conversion).ValueFor(source);

@@ -43,10 +43,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             Type targetType = typeof(TAfter);
             object mapper;
             // Caches one mapper per target type. The cache only grows and is never cleared.
-            if (!Mappers.TryGetValue(targetType, out mapper))
+            lock (Mappers)
             {
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(targetType, mapper);
+                if (!Mappers.TryGetValue(targetType, out mapper))
+                {
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(targetType, mapper);
+                }
             }
 
             return ((EnumMapper<TAfter>)mapper).Map(before);
@@ -61,10 +64,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 Type sourceType = source.GetType();
                 object mapping;
                 // Caches one mapping per source enum type inside the mapper for each target type.
-                if (!_mappings.TryGetValue(sourceType, out mapping))
+                lock (_mappings)
                 {
-                    mapping = CreateMapping(source);
-                    _mappings.Add(sourceType, mapping);
+                    if (!_mappings.TryGetValue(sourceType, out mapping))
+                    {
+                        mapping = CreateMapping(source);
+                        _mappings.Add(sourceType, mapping);
+                    }
                 }
 
                 return ((EnumMapping<TTargetType>)mapping).ValueFor(source);

@@ -26,7 +26,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         }
 
         /// <summary>
-        /// One EnumMapper per target type, kept for the life of the process. It has no lock.
+        /// One EnumMapper per target type, kept for the life of the process. It is read and filled
+        /// under a lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
 
@@ -42,10 +43,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
                 // The first value seen from a source type builds the table for every member of
                 // that type that the target names, and later calls reuse it.
-                if (!_mappings.TryGetValue(sourceType, out mappingObj))
+                lock (_mappings)
                 {
-                    mappingObj = CreateMapping(source);
-                    _mappings.Add(sourceType, mappingObj);
+                    if (!_mappings.TryGetValue(sourceType, out mappingObj))
+                    {
+                        mappingObj = CreateMapping(source);
+                        _mappings.Add(sourceType, mappingObj);
+                    }
                 }
 
                 return ((EnumMapping<TTargetType>) mappingObj).ValueFor(source);
@@ -110,10 +114,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             Type type = typeof(TAfter);
             // The cache is keyed by target type only, and each mapper keeps its own per-source
             // tables. Together they cache each pair of enum types.
-            if (!Mappers.TryGetValue(type, out var mapper))
+            object mapper;
+            lock (Mappers)
             {
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(type, mapper);
+                if (!Mappers.TryGetValue(type, out mapper))
+                {
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(type, mapper);
+                }
             }
 
             return ((EnumMapper<TAfter>)mapper).Map(before);

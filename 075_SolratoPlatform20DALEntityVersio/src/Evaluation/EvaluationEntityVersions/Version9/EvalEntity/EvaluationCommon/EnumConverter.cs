@@ -13,8 +13,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     {
 
         /// <summary>
-        /// This cache has one mapper per target type. It is a plain Dictionary with no lock, so
-        /// concurrent first calls can corrupt it or throw on Add.
+        /// This cache has one mapper per target type. It is a plain Dictionary, so it is read and
+        /// filled under a lock.
         /// </summary>
         private static readonly Dictionary<Type, object> Mappers = new Dictionary<Type, object>();
 
@@ -47,12 +47,15 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             // This key is the target type, despite the name beforeType.
             Type beforeType = typeof(TAfter);
             object mapper;
-            if (!Mappers.TryGetValue(beforeType, out mapper))
+            lock (Mappers)
             {
-                // A table is built eagerly here, skipping any source member whose name is missing
-                // from the target.
-                mapper = new EnumMapper<TAfter>();
-                Mappers.Add(beforeType, mapper);
+                if (!Mappers.TryGetValue(beforeType, out mapper))
+                {
+                    // A table is built eagerly here, skipping any source member whose name is missing
+                    // from the target.
+                    mapper = new EnumMapper<TAfter>();
+                    Mappers.Add(beforeType, mapper);
+                }
             }
             return ((EnumMapper<TAfter>)mapper).Map(before);
         }
@@ -68,10 +71,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             {
                 Type sourceType = source.GetType();
                 object o;
-                if (!_mappings.TryGetValue(sourceType, out o))
+                lock (_mappings)
                 {
-                    o = CreateMapping(source);
-                    _mappings.Add(sourceType, o);
+                    if (!_mappings.TryGetValue(sourceType, out o))
+                    {
+                        o = CreateMapping(source);
+                        _mappings.Add(sourceType, o);
+                    }
                 }
                 return ((EnumMapping<TTargetType>)o).ValueFor(source);
             }
