@@ -183,6 +183,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         [DataMember]
         public List<AssayStep> StepList { get; set; }
 
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
+
         /// <summary>
         /// Gets a assay step entity corresponding to the given index.
         /// </summary>

@@ -19,6 +19,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
       [DataMember]
       public List<AssayStep> StepList { get; set; }
 
+      public AssayStepCollection()
+      {
+         StepList = new List<AssayStep>();
+      }
+
       /// <summary>
       /// Gets an indexed assay step by index
       /// </summary>

@@ -14,11 +14,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     public class AssayStepCollection : IEnumerable<AssayStep>
     {
         /// <summary>
-        /// StepList has no default value, so the indexer, Count and enumeration all throw on an
-        /// instance whose list was never set.
+        /// The constructor sets StepList, so the indexer, Count and enumeration throw only on an
+        /// instance read without the list.
         /// </summary>
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         /// <summary>
         /// Index errors come straight from List, so an out-of-range index throws

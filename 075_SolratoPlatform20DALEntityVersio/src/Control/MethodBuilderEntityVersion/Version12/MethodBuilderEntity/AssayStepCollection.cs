@@ -20,6 +20,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         [DataMember]
         public List<AssayStep> StepList { get; set; }
 
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
+
         /// <summary>
         /// Gets or sets assay step by index.
         /// </summary>
@@ -27,7 +32,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         /// <returns>The indexed assay step</returns>
         public AssayStep this[int index]
         {
-            // StepList has no default value; if it is null this throws a null reference exception,
+            // If StepList is null (read without the list) this throws a null reference exception,
             // and an index outside 0 to Count - 1 throws an out-of-range exception.
             get { return StepList[index]; }
             // Replaces the step in place without changing Count, and the same index rules as the

@@ -46,6 +46,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         /// </summary>
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
         
         /// <summary>
         /// Gets the element at the specified index.

@@ -113,13 +113,18 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     }
 
     /// <summary>
-    /// StepList is never initialised here. Indexing, enumerating or Count throw when it is null.
+    /// The constructor initialises StepList. Indexing, enumerating or Count throw when it is null.
     /// </summary>
     [DataContract(Name = "AssayStepList")]
     public class AssayStepCollection : IEnumerable<AssayStep>
     {
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         public AssayStep this[int index]
         {

@@ -109,14 +109,19 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     }
 
     /// <summary>
-    /// Step list stored under the contract name AssayStepList; no constructor creates StepList, so
-    /// it is null unless set or read back.
+    /// Step list stored under the contract name AssayStepList; the constructor creates StepList, so
+    /// it is null only when read back without it.
     /// </summary>
     [DataContract(Name = "AssayStepList")]
     public class AssayStepCollection : IEnumerable<AssayStep>
     {
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         /// <summary>
         /// Passes the index straight to StepList, so an out-of-range index throws.

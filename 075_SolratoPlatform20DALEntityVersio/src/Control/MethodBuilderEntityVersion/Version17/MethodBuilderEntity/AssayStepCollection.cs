@@ -14,11 +14,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         #region Properties
 
         /// <summary>
-        /// No constructor creates this list. A new or read instance without it makes the indexer,
+        /// The constructor creates this list. A read instance without it makes the indexer,
         /// enumerator and Count throw.
         /// </summary>
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         #endregion
 

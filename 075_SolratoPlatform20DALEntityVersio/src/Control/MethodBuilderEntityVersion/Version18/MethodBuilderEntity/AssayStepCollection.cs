@@ -19,6 +19,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         [DataMember]
         public List<AssayStep> StepList { get; set; }
 
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
+
         /// <summary>
         /// Gets or sets the <see cref="AssayStep"/> at the specified index.
         /// </summary>
@@ -49,8 +54,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         /// <returns>The steps enumerator.</returns>
         public IEnumerator<AssayStep> GetEnumerator() 
         {
-            // No constructor creates StepList, so it is null until assigned or deserialized, and
-            // enumerating it then throws.
+            // The constructor creates StepList, so it is null only when deserialized without it,
+            // and enumerating it then throws.
             return this.StepList.GetEnumerator();
         }
 

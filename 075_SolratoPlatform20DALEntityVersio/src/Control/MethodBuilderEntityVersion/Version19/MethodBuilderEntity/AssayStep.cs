@@ -156,11 +156,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     public class AssayStepCollection: IEnumerable<AssayStep>
     {
         /// <summary>
-        /// Unlike the cycle collection, this has no constructor, so StepList is null until it is
-        /// set or read from a file. Both the indexer and Count then throw on null.
+        /// Like the cycle collection, this creates StepList in its constructor, so it is null only
+        /// when read from a file without it. Both the indexer and Count then throw on null.
         /// </summary>
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         public AssayStep this[int index]
         {

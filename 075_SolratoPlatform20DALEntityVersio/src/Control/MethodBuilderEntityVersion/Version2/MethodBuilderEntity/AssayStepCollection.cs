@@ -15,11 +15,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     public class AssayStepCollection : IEnumerable<AssayStep>
     {
         /// <summary>
-        /// No constructor sets this list, so a collection made in code has it null until it is
-        /// assigned, and the indexer, enumeration and Count then throw.
+        /// The constructor sets this list, so a collection made in code starts empty. Data read
+        /// without it leaves it null, and the indexer, enumeration and Count then throw.
         /// </summary>
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         /// <summary>
         /// Indexes straight into StepList, so an index outside 0..Count-1 throws.

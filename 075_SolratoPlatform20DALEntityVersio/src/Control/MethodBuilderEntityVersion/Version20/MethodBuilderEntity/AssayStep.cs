@@ -227,6 +227,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         [DataMember]
         public List<AssayStep> StepList { get; set; }
 
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
+
         /// <summary>
         /// Gets or sets the <see cref="AssayStep"/> at the specified index.
         /// </summary>
@@ -234,8 +239,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         public AssayStep this[int index]
         {
             // Throws ArgumentOutOfRangeException for an index outside 0..Count-1, and
-            // NullReferenceException if StepList is null; StepList is never initialized in this
-            // class.
+            // NullReferenceException if StepList is null, as after reading data without it.
             get { return StepList[index]; }
             set { StepList[index] = value; }
         }
@@ -250,7 +254,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         /// </returns>
         public IEnumerator<AssayStep> GetEnumerator()
         {
-            // Throws if StepList is null, because no constructor sets it.
+            // Throws if StepList is null, as after reading data without it.
             return StepList.GetEnumerator();
         }
 

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityVersion.Version22.MethodBuilderEntity
 {
     /// <summary>
-    /// No constructor creates StepList, so the indexer, Count and enumeration throw while StepList
+    /// The constructor creates StepList; the indexer, Count and enumeration throw while StepList
     /// is null.
     /// </summary>
     [DataContract(Name = "AssayStepList")]
@@ -13,6 +13,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     {
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         public AssayStep this[int index]
         {

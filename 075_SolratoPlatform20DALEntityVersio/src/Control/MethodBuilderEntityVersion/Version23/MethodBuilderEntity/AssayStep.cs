@@ -125,13 +125,18 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
 
     /// <summary>
     /// Thin wrapper over StepList. The indexer, enumeration and Count all throw while StepList is
-    /// null, which is the case for new instances and for files without the element.
+    /// null, which is the case for files without the element.
     /// </summary>
     [DataContract(Name = "AssayStepList")]
     public class AssayStepCollection : IEnumerable<AssayStep>
     {
         [DataMember()]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         public AssayStep this[int index]
         {

@@ -13,10 +13,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     public class AssayStepCollection : IEnumerable<AssayStep>
     {
         /// <summary>
-        /// No constructor fills this, so indexer, Count and enumeration throw until it is set.
+        /// The constructor fills this; data read without it leaves it null, and then indexer,
+        /// Count and enumeration throw.
         /// </summary>
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         public AssayStep this[int index]
         {

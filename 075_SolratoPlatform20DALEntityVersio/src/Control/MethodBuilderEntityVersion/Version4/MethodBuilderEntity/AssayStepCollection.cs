@@ -15,10 +15,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     public class AssayStepCollection : IEnumerable<AssayStep>
     {
         /// <summary>
-        /// Never initialized here. The indexer, enumeration and Count throw while StepList is null.
+        /// Created empty by the constructor. The indexer, enumeration and Count throw while StepList
+        /// is null.
         /// </summary>
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection() { StepList = new List<AssayStep>(); }
 
         public AssayStep this[int index]
         {

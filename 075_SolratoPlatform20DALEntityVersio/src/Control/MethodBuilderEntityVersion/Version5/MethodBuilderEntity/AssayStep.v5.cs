@@ -160,10 +160,15 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         [DataMember]
         public List<AssayStep> StepList
         {
-            // Never initialized here, so a new instance has a null StepList until it is assigned
-            // or deserialized.
+            // The constructor creates it, so only deserialized data without the list leaves it
+            // null.
             get;
             set;
+        }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
         }
 
         /// <summary>

@@ -14,11 +14,16 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     public class AssayStepCollection : IEnumerable<AssayStep>
     {
         /// <summary>
-        /// Not created by this class; a read that leaves it null makes the indexer, enumerator and
+        /// Created by the constructor; a read that leaves it null makes the indexer, enumerator and
         /// Count throw.
         /// </summary>
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
 
         public AssayStep this[int index]
         {

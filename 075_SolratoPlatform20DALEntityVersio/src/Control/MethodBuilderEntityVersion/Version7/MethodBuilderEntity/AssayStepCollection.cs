@@ -18,6 +18,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         [DataMember]
         public List<AssayStep> StepList { get; set; }
 
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
+
         /// <summary>
         /// Throws ArgumentOutOfRangeException for an index outside StepList and
         /// NullReferenceException while StepList is null.

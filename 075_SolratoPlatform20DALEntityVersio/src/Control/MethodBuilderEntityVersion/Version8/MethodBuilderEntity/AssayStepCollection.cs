@@ -21,6 +21,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         [DataMember]
         public List<AssayStep> StepList { get; set; }
 
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
+
         /// <summary>
         /// There is no range check here. An index outside 0..Count-1 throws from the list, and a
         /// null StepList throws before that.

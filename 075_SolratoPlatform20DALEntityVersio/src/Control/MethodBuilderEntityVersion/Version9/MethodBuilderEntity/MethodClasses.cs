@@ -64,6 +64,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
     {
         [DataMember]
         public List<AssayStep> StepList { get; set; }
+        public AssayStepCollection()
+        {
+            StepList = new List<AssayStep>();
+        }
         public AssayStep this[int index]
         {
             get
