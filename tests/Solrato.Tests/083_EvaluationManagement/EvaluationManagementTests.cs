@@ -8,6 +8,8 @@ using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Solrato.Platform20.Common.CurveMath;
+using Solrato.Platform20.Common.FeatureManagement;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
 using Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.BlankDefinitionFinding;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Models;
@@ -16,6 +18,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models.Choices;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
@@ -23,10 +26,15 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation.OpenXmlImplementation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.Table;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Item.DataProviders;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
 using Xunit;
 using DrawingRectangle = System.Drawing.Rectangle;
 using SheetCell = DocumentFormat.OpenXml.Spreadsheet.Cell;
+using SheetColumn = DocumentFormat.OpenXml.Spreadsheet.Column;
+using ScatterChartSeries = DocumentFormat.OpenXml.Drawing.Charts.ScatterChartSeries;
 
 namespace Solrato.Tests.EvaluationManagement
 {
@@ -281,6 +289,59 @@ namespace Solrato.Tests.EvaluationManagement
             }
         }
 
+        [Fact]
+        public void SpreadsheetExport_ColumnWidthSetAgainOrOutOfOrderKeepsOneSortedEntryPerColumn()
+        {
+            var stream = new MemoryStream();
+            using (var workbook = new SpreadsheetWorkbook(stream))
+            {
+                var worksheet = workbook.AddWorksheet("Binning");
+                worksheet.SetColumnWidth(2, 12);
+                worksheet.SetColumnWidth(0, 12);
+                worksheet.SetColumnWidth(2, 30);
+                worksheet.Save();
+            }
+
+            using (var document = SpreadsheetDocument.Open(new MemoryStream(stream.ToArray()), false))
+            {
+                var columns = document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<SheetColumn>().ToList();
+                Assert.Equal(new uint[] { 1, 3 }, columns.Select(c => c.Min.Value));
+                Assert.True(columns[1].Width.Value > columns[0].Width.Value);
+            }
+        }
+
+        [Fact]
+        public void PresentationExport_ChartLineLabelsFollowTheSchemaOrder()
+        {
+            var stream = new MemoryStream();
+            using (var document = new OpenXmlPresentationFactory().Create(stream))
+            {
+                var line = new ChartSeries(new List<double> { 0, 10, 20 }, new List<double> { 1, 2, 3 }, Color.Blue, ChartSeriesShape.Line,
+                    new List<ChartSeriesLabel> { new ChartSeriesLabel("Stability", 1) });
+                document.AddSlide().Append(new ChartShape(new DrawingRectangle(24, 24, 4000000, 3000000), new ChartAxis("Time (s)", false, false), new ChartAxis("Response (RU)", false, false),
+                    new List<ChartSeries> { line }, new List<ChartPlotPoints>(), new List<byte[]>(), new List<ChartBoundary>()));
+            }
+
+            using (var presentation = PresentationDocument.Open(new MemoryStream(stream.ToArray()), false))
+            {
+                var series = presentation.PresentationPart.SlideParts.Single().ChartParts.Single().ChartSpace.Descendants<ScatterChartSeries>()
+                    .Single(s => s.ChildElements.Any(e => e.LocalName == "dLbls"));
+                var names = series.ChildElements.Select(e => e.LocalName).ToList();
+                Assert.InRange(names.IndexOf("dLbls"), names.IndexOf("marker") + 1, names.IndexOf("xVal") - 1);
+            }
+        }
+
+        [Fact]
+        public void EvaluationItem_OpenedWithPendingReportPointEdits_KeepsThemPending()
+        {
+            var entity = new EvaluationItemEntity { HasPendingReportPointEditUpdates = true };
+
+            var model = new StoredItemModel(entity);
+
+            Assert.True(model.HasPendingReportPointEditUpdates);
+            Assert.True(entity.HasPendingReportPointEditUpdates);
+        }
+
         // ---- data the tests make ----
 
         private static readonly BlankDefinitionKey NegativeControlKey =
@@ -310,6 +371,16 @@ namespace Solrato.Tests.EvaluationManagement
             var step = new StepDataModel(Guid.Empty, "Sample", CycleDataModel.StepPurposeDataModelType.Analysis);
             var origin = new CurveOrigin(new CycleDataModel(run, step, cycle, temperature, false), step, channel, FlowCellType.Two, SensorgramType.RefSub);
             return new TestCurve(new StringKey(key), origin);
+        }
+
+        private sealed class StoredItemModel : EvaluationItemModel
+        {
+            public StoredItemModel(EvaluationItemEntity entity)
+                : base(new EvaluationItemDataProvider(null, null), new MarkerModel(null, null, null, null, new CurveRelationshipsModel()), null, entity, null)
+            {
+            }
+
+            public override IEnumerable<Feature> GetUsedFeatures() => Enumerable.Empty<Feature>();
         }
 
         public sealed class GroupTemplate : IGroupTemplateModel
