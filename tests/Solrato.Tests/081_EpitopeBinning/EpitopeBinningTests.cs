@@ -2,16 +2,23 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
+using Solrato.Platform20.Evaluation.EpitopeBinningBusiness;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Algorithms;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.BinChart;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Binning;
+using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap.Filtering;
+using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap.Sorting;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models;
+using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Selection;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Common;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
+using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
 using Xunit;
 using B = Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.EpitopeBinningBlockResponse;
+using HeatMapEntity = Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EpitopeBinning.EpitopeBinningHeatMapEntity;
 
 namespace Solrato.Tests.EpitopeBinning
 {
@@ -127,6 +134,26 @@ namespace Solrato.Tests.EpitopeBinning
             Assert.Equal(new[] { kept }, filtered.Select(a => a.Name));
         }
 
+        [Fact]
+        public void HeatMapDragStartingLeftOfTheMapSelectsOnlyTheCellsUnderIt()
+        {
+            var names = new[] { "X", "Y", "Z" };
+            var results = new EpitopeBinningResults(Antibodies(names), Pairs(names.SelectMany(r => names.Select(c => (r, c, B.Blocking))).ToArray()));
+            var provider = new Results(results);
+            var updates = new HierarchicalUpdateModule("HeatMap.");
+            updates.SuspendUpdates();
+            var heatMap = new HeatMapModel(new HeatMapEntity(), provider, provider, updates,
+                new NoSorting(), new EpitopeBinningHeatMapFilterer(true), new EpitopeBinningHeatMapFilterer(false), null);
+            updates.ResumeUpdates();
+            var selection = new EpitopeBinningSelection(new NoUpdates(), provider, new SelectableCurves(), null, heatMap);
+
+            // As the chart builds it for a drag from left of the map to the middle of the first
+            // cell: the far edge is one past the last cell.
+            selection.ClearAndSelectInHeatMap(new SelectionRectangle(-1, 0, 1, 1));
+
+            Assert.Equal(new[] { "XX" }, names.SelectMany(r => names.Select(c => r + c)).Where(k => selection.IsSelected(new StringKey(k))));
+        }
+
         // ---- helpers ----
 
         private static EpitopeBinningResults Bin(IEpitopeBinningParameters parameters, List<AntibodyData> antibodies, List<Interaction> interactions, out BinGroupingResults grouping)
@@ -152,6 +179,26 @@ namespace Solrato.Tests.EpitopeBinning
         private static AntibodyIdentifier Ab(string name) => new AntibodyIdentifier(name);
 
         private static List<AntibodyData> Antibodies(params string[] names) => names.Select(n => new AntibodyData(Ab(n))).ToList();
+
+        private sealed class Results : IEpitopeBinningResultsProvider, IAntibodyNameProvider
+        {
+            private readonly EpitopeBinningResults _results;
+            public Results(EpitopeBinningResults results) => _results = results;
+            public EpitopeBinningResults GetResults() => _results;
+            public string GetName(AntibodyIdentifier id) => id.Name;
+            public string GetFullName(AntibodyIdentifier id) => id.Name;
+        }
+
+        private sealed class NoUpdates : IUpdateModule
+        {
+            public void RegisterUpdateDependency(IEnumerable<Trigger> triggers, Updater updater, IEnumerable<Trigger> triggeredUpdates) { }
+            public void DeregisterAllDependencies() { }
+            public IUpdateModule CreateChild(string prefix) => this;
+            public void Trigger(params Trigger[] updates) { }
+            public void SuspendUpdates() { }
+            public void ResumeUpdates() { }
+            public void Dispose() { }
+        }
 
         private static List<Interaction> Pairs(params (string First, string Second, B Blocking)[] pairs) =>
             pairs.Select(p => new Interaction(new InteractionIdentifier(Ab(p.First), Ab(p.Second)), p.Blocking, new StringKey(p.First + p.Second))).ToList();
