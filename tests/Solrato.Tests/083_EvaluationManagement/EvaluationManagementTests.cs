@@ -213,6 +213,29 @@ namespace Solrato.Tests.EvaluationManagement
             Assert.Same(reloaded[1], curves.Selected.Single());
         }
 
+        [Fact]
+        public void CurveSet_NewCurvesWithClearedSelectionAreAnnounced()
+        {
+            var curves = new SelectableCurves();
+            curves.SetValues(new[] { Curve("a") });
+            var announced = 0;
+            curves.ValuesChanged += (s, e) => announced++;
+
+            curves.SetValuesAndClearSelection(new[] { Curve("b") });
+
+            Assert.Equal(1, announced);
+            Assert.Equal("b", curves.Values.Single().CurveKey.AsString());
+        }
+
+        [Fact]
+        public void Grouping_CurvesWithoutTemperatureSortAsEqual()
+        {
+            var choice = new TemperatureGroupingChoiceModel(TemperatureGroupingChoiceModel.CreateDefaultEntity(), null);
+
+            Assert.Equal(0, choice.CompareForSort(Curve("a", temperature: null), Curve("b", temperature: null)));
+            Assert.True(choice.CompareForSort(Curve("a", temperature: null), Curve("b", temperature: 25f)) < 0);
+        }
+
         [Theory]
         [InlineData("t>20", true)]
         [InlineData("t<20", false)]
