@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml;
 using Solrato.Platform20.Text.RTFReportGenerator;
 using Solrato.Platform20.Text.RTFReportGenerator.Html;
 using Xunit;
@@ -140,6 +141,22 @@ namespace Solrato.Tests.RtfReport
             {
                 File.Delete(logFile);
             }
+        }
+
+        [Fact]
+        public void ResultItemReadFromXml_ChildReachesItsAncestors()
+        {
+            var document = new XmlDocument();
+            document.LoadXml("<result name=\"Base\" value=\"\" type=\"string\">" +
+                             "<result name=\"Analyte\" value=\"\" type=\"string\"><result name=\"Peak\" value=\"62.36\" type=\"double\" /></result>" +
+                             "<result name=\"FileName\" value=\"a.txt\" type=\"string\" /></result>");
+            var root = new ResultItem(document);
+
+            ResultItem peak = root.GetResultItem(@"Analyte\Peak");
+
+            Assert.Equal(@"\Base\Analyte\Peak", peak.Path);
+            Assert.Same(root, peak.Root);
+            Assert.Same(root.GetResultItem("FileName"), peak.GetResultItem(@"..\..\FileName"));
         }
 
         [Fact]
