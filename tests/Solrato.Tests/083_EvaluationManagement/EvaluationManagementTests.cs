@@ -28,6 +28,8 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportSpreadsheet.Table;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item.DataProviders;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerAssignment;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.MarkerDefinitions;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Marker.Model;
 using Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling;
 using Xunit;
@@ -363,6 +365,33 @@ namespace Solrato.Tests.EvaluationManagement
 
             Assert.True(model.HasPendingReportPointEditUpdates);
             Assert.True(entity.HasPendingReportPointEditUpdates);
+        }
+
+        [Fact]
+        public void Markers_SynchronizeLeavesAnInheritedLocalExcludeOnTheParent()
+        {
+            var definitions = new MarkerDefinitionsModel();
+            var localExclude = new MarkerDefinitionModel("Exclude locally", "", MarkerDefinitionType.ExcludeCurveLocal);
+            var peak = new MarkerDefinitionModel("Peak", "", MarkerDefinitionType.CurveMarker);
+            definitions.AddMarkerDefinition(localExclude);
+            definitions.AddMarkerDefinition(new MarkerDefinitionModel("Exclude", "", MarkerDefinitionType.ExcludeCurveGlobal));
+            definitions.AddMarkerDefinition(peak);
+            var parent = new StringKey("parent");
+            var child = new StringKey("child");
+            var relationships = new CurveRelationshipsModel();
+            relationships.AddRelationship(child).AddParentCurve(parent);
+            var global = new MarkerAssignmentsModel(MarkerAssignmentsModel.CreateDefaultEntity());
+            var local = new MarkerAssignmentsModel(MarkerAssignmentsModel.CreateDefaultEntity());
+            global.AddMarkerAssignment(new MarkerAssignmentModel(child, peak.Key));
+            local.AddMarkerAssignment(new MarkerAssignmentModel(child, peak.Key));
+            local.AddMarkerAssignment(new MarkerAssignmentModel(parent, localExclude.Key));
+            var markers = new MarkerModel(null, definitions, global, local, relationships);
+
+            markers.SynchronizeLocalMarkerAssignmentsWithGlobal();
+
+            Assert.True(local.HasCurveThisMarker(parent, localExclude.Key));
+            Assert.False(local.HasCurveThisMarker(child, localExclude.Key));
+            Assert.True(markers.IsCurveExcluded(child));
         }
 
         // ---- data the tests make ----
