@@ -68,8 +68,8 @@ namespace DipCheck
         //   dipSettings: The dip settings.
         public void Clear(Settings dipSettings)
         {
-            // This throws OverflowException if the settings exceed the short range. It only
-            // resizes the view and does not clear rows itself.
+            // This throws OverflowException if the settings exceed the short range. It resizes
+            // the view and drops the cached blank row, but does not clear rows itself.
             _detectorViewControl.NumberOfRows = checked((short)dipSettings.LogicalRowMax);
             _detectorViewControl.NumberOfPixels = checked((short)dipSettings.Pixels);
             _whiteData = null;
