@@ -119,6 +119,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewMode
             var updatedCurveGroupModels = updatedGroups.ToArray();
             var allActiveGroups = allGroups.ToArray();
 
+            // Find previously selected
+            var preChangeSelected = SelectedItems.Select(si => FindCurveGroupModelBase((TCurveGroupViewModel)si).GroupKey).ToList();
+
             // Must run before RemoveUnusedCurveGroupsFromMap, because afterwards the removed
             // entries are gone from the map and cannot be detected.
             var anyRemovedThatIsSelected = AnyRemovedThatIsSelected(allActiveGroups);
@@ -126,15 +129,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.ViewMode
 
             CreateAndUpdateThumbnails(allNewCurveGroupModels, updatedCurveGroupModels, allActiveGroups, anyRemoved);
 
-            // Find previously selected
-            var preChangeSelected = SelectedItems.Select(si => FindCurveGroupModelBase((TCurveGroupViewModel)si).GroupKey).ToList();
-
             // Update the selection if any selected curve group is in last update, if nothing was selected or if a selected group was removed
-            if (SelectedItems.Select(si => FindCurveGroupModelBase((TCurveGroupViewModel)si))
-                    .Intersect(updatedCurveGroupModels)
-                    .Any() 
+            if (anyRemovedThatIsSelected
                 || !preChangeSelected.Any()
-                || anyRemovedThatIsSelected)
+                || SelectedItems.Select(si => FindCurveGroupModelBase((TCurveGroupViewModel)si))
+                    .Intersect(updatedCurveGroupModels)
+                    .Any())
             {
                 UpdateSelection(preChangeSelected);
             }
