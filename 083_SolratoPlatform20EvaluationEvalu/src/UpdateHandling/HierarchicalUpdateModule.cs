@@ -56,7 +56,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling
 				Graph.RemoveUpdate(new UpdateAction<Trigger>(updater));
 			RegisteredUpdaters.Clear();
 			foreach (var child in Children)
-				child.DeregisterAllDependencies();
+				if (!child.IsDisposed)
+					child.DeregisterAllDependencies();
 		}
 
 		/// <summary>
@@ -72,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.UpdateHandling
 			AssertNotDisposed();
 			// Both trigger sequences are copied into arrays here, so later changes to the caller's
 			// collections do not affect the graph.
-			var action = new UpdateAction<Trigger>(updater, triggeredUpdates.ToArray());
+			var action = new UpdateAction<Trigger>(updater, triggeredUpdates?.ToArray() ?? new Trigger[0]);
 			Graph.AddUpdate(action, triggers.ToArray());
 			// The updater is remembered for deregistration; registering the same updater twice
 			// records it twice.
