@@ -505,11 +505,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Models.ReportTool.Pd
             // becomes 264 px.
             var renderWidth = (int)(width * 4.5f);
             var renderHeight = (int)(height * 4.5f);
-            // Rows per page are computed from the width, not the height, and the result stays
-            // fractional. For width 58.67: (269 - 40) / 61.67 ≈ 3.71, so the row loop runs rows
-            // 0-3.
+            // Rows per page are computed from the height, and the result stays fractional. For
+            // height 58.67: (269 - 40) / 61.67 ≈ 3.71, so the row loop runs rows 0-3.
             var rows = isConcentrationWithGroup ? 1 :
-                ((RenderHeight - headerAreaHeight) / (width + spacing));
+                ((RenderHeight - headerAreaHeight) / (height + spacing));
             // The page count divides by the fractional cells per page. For 20 thumbnails in 3
             // columns: ceil(20 / 11.14) = 2.
             var pages = (int)Math.Ceiling(Convert.ToDouble(selectedItemCount) / Convert.ToDouble(columnCount * rows));
