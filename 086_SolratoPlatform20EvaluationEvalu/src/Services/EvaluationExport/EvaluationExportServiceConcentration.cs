@@ -153,7 +153,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationE
                     catch (Exception)
                     {
                         rowData.Add(SpreadsheetError.Value);
-                        throw;
                     }
                 }
 
