@@ -379,7 +379,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationE
                         catch (Exception)
                         {
                             row.Add(SpreadsheetError.Value);
-                            throw;
                         }
                     }
                 }
