@@ -202,9 +202,17 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             }
             catch (IOException exception)
             {
-                // Only IOException is turned into a result; other exceptions, such as access
-                // denied, propagate.
+                // IOException and access denied are turned into a result; other exceptions
+                // propagate.
                 IoExceptionToExportResult(absoluteExportFileName, result, exception);
+
+                return result;
+            }
+            catch (UnauthorizedAccessException exception)
+            {
+                result.Result = false;
+                result.ErrorDescription = "Failed to create file since access to the selected location is denied.";
+                result.ErrorDescriptionDetailed = Environment.NewLine + absoluteExportFileName + Environment.NewLine + "Message: " + exception.Message;
 
                 return result;
             }
