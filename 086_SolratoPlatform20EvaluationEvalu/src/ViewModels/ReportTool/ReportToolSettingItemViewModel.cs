@@ -203,9 +203,9 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             {
                 if (export && !thumbnail && curve.IsReportPointsVisible)
                 {
-                    // This replaces the list on every report-enabled curve, so when several curves
-                    // qualify, only the last curve's report points are kept.
-                    vm.ReportPoints = curve.ReportPoints.Select(p => new ReportToolReportPointCurve
+                    // Each report-enabled curve appends its report points, so when several curves
+                    // qualify, the report points of all of them are kept.
+                    vm.ReportPoints = (vm.ReportPoints ?? new List<IChartReportPoint>()).Concat(curve.ReportPoints.Select(p => new ReportToolReportPointCurve
                     {
                         Label = p.Label,
                         LabelVisible = curve.IsReportPointLabelsVisible,
@@ -213,7 +213,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
                         StartPoint = new Point(p.StartPointX, p.StartPointY),
                         CenterPoint = new Point(p.CenterPointX, p.CenterPointY),
                         EndPoint = new Point(p.EndPointX, p.EndPointY)
-                    }).ToList<IChartReportPoint>();
+                    })).ToList<IChartReportPoint>();
                 }
 
                 if (curve is ReportCurveRunSensorgram sensogram)
@@ -347,13 +347,12 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
         private (object viewModel, int viewHeight) LegendBoxViewModel(int width, ReportLegendBox legendBox)
         {
             var legends = legendBox.Legends.Select(l => new ReportChartLegendItem(l.Text, ColorConverter.ColorFromWeb(l.ColorRgb))).ToList();
-            // Max() throws on an empty sequence, so a legend box with no legends fails here before
-            // any layout is done.
-            var maximumItemWidth = legendBox.Legends.Select(l => this.MeasureWidth(l.Text, "Arial", 12)).Max();
+            // A legend box with no legends gives a maximum width of 0.
+            var maximumItemWidth = legendBox.Legends.Select(l => this.MeasureWidth(l.Text, "Arial", 12)).DefaultIfEmpty(0f).Max();
             // Columns = width / (widest text + 15), kept between 1 and the legend count. Example:
             // width 400, widest text 85 gives 400 / 100 = 4 columns; with only 3 legends it is
             // capped at 3.
-            var columns = Math.Min(legends.Count, Math.Max(1, (int)(width / (maximumItemWidth + 15))));
+            var columns = Math.Max(1, Math.Min(legends.Count, Math.Max(1, (int)(width / (maximumItemWidth + 15)))));
             // Rows are rounded up, so 5 legends in 4 columns take 2 rows.
             var rowCount = (int)Math.Ceiling((float)legendBox.Legends.Count / (float)columns);
             // Each row is 20 units high, with one extra row for the title line. Example: 2 rows
