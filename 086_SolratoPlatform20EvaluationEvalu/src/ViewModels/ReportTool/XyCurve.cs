@@ -44,8 +44,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
                 Shape = excluded ? ChartCurveShape.LineExcluded : ChartCurveShape.Line;
             }
 
-            // if it is a known dash type, use its shape
-            if (Array.Find(typeof(DashStyles).GetProperties(), s => s.Name == c.DashStyles) != null)
+            // if it is a plain line with a known dash type, use its shape
+            if (Shape == ChartCurveShape.Line && Array.Find(typeof(DashStyles).GetProperties(), s => s.Name == c.DashStyles) != null)
             {
                 Shape = GetDashStyle(c.DashStyles);
             }
