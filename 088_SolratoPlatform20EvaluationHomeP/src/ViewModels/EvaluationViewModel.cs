@@ -325,6 +325,7 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
         {
             foreach (var evaluationItemModelBase in Model.EvaluationItemModels)
             {
+                if (EvaluationItems.Any(i => ReferenceEquals(i.EvaluationItemModel, evaluationItemModelBase))) continue;
                 AddItemViewModel(new EvaluationItemListItemViewModel(this, evaluationItemModelBase,
                     EvaluationItemViewModelHandler.CreateEvaluationItemViewModel(evaluationItemModelBase), _validationEvaluationItemName,
                     ProgressService, Model.AuditTrailLogger, DialogService));
@@ -332,11 +333,15 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
 
             NewEvaluationItemViewModel = new NewEvaluationItemViewModel(_session.User, Model.NewEvaluationItemModel, ProgressService, this);
 
-            // These subscriptions are undone in Dispose. Calling this method twice adds each
-            // handler a second time.
+            // These subscriptions are undone in Dispose. Each handler is removed first, so calling
+            // this method twice keeps a single subscription.
+            Model.NewEvaluationItemAdded -= NewEvaluationItemAddedHandler;
             Model.NewEvaluationItemAdded += NewEvaluationItemAddedHandler;
+            Model.GlobalMarkerUpdatesConfirmationRequest -= Model_GlobalMarkerUpdatesConfirmationRequest;
             Model.GlobalMarkerUpdatesConfirmationRequest += Model_GlobalMarkerUpdatesConfirmationRequest;
+            Model.EditMarkerDefinitionsRequest -= Model_EditMarkerDefinitionsRequest;
             Model.EditMarkerDefinitionsRequest += Model_EditMarkerDefinitionsRequest;
+            Model.MarkerAssignmentsDenied -= ModelMarkerAssignmentsDenied;
             Model.MarkerAssignmentsDenied += ModelMarkerAssignmentsDenied;
 
             // Passing null applies pending result updates for every item at start-up, rather than
