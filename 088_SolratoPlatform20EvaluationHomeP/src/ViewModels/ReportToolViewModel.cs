@@ -337,6 +337,15 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             {
                 return IoExceptionToExportResult(absoluteExportFileName, ioException);
             }
+            catch (UnauthorizedAccessException accessException)
+            {
+                return new EvaluationExportResult
+                {
+                    Result = false,
+                    ErrorDescription = "Failed to create file since access to the selected location is denied.",
+                    ErrorDescriptionDetailed = Environment.NewLine + absoluteExportFileName + Environment.NewLine + "Message: " + accessException.Message
+                };
+            }
         }
 
         private static EvaluationExportResult IoExceptionToExportResult(string absoluteExportFileName, IOException ioException)
