@@ -48,8 +48,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtractio
                 throw new ArgumentNullException(nameof(blankDefinitionInjectionKey));
             }
 
-            // Throws NullReferenceException if this key's InjectionLengthKey is null.
-            if (!InjectionLengthKey.Equals(blankDefinitionInjectionKey.InjectionLengthKey))
+            // A null InjectionLengthKey equals only another null InjectionLengthKey.
+            if (!object.Equals(InjectionLengthKey, blankDefinitionInjectionKey.InjectionLengthKey))
             {
                 return false;
             }
