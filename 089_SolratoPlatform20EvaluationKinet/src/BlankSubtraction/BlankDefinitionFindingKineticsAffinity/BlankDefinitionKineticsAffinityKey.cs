@@ -12,10 +12,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.BlankSubtractio
     public class BlankDefinitionKineticsAffinityKey : BlankDefinitionInjectionKey
     {
         /// <summary>
-        /// The hash mixes in only the ligand, never the solution or temperature, so keys that are
-        /// equal while ignoring the solution still share a hash.
+        /// The hash uses only the injection settings, never the ligand, solution or temperature, so keys that are
+        /// equal while ignoring the ligand or solution still share a hash.
         /// </summary>
-        public override int GetHashCode() => base.GetHashCode() * 397 ^ (Ligand != null ? Ligand.GetHashCode() : 0);
+        public override int GetHashCode() => base.GetHashCode();
 
         public string Ligand { get; }
 
