@@ -118,9 +118,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
 				else
 				{
 					newExpress.Append("@");
-					// A restart time of 12.34 is written as "12.3"; extra '@' sections beyond the
+					// A restart time of 12.34 is written as "12"; extra '@' sections beyond the
 					// restart count are dropped.
-					newExpress.Append(restartTimes[i].ToString("F1", NumberFormatInfo.InvariantInfo));
+					newExpress.Append(restartTimes[i].ToString("F0", NumberFormatInfo.InvariantInfo));
 					newExpress.Append(";");
 					newExpress.Append(item);
 				}
