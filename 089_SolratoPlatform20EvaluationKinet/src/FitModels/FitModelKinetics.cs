@@ -242,8 +242,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
         }
 
         /// <summary>
-        /// needsSwap is overwritten for each controlling parameter, so only the last one checked
-        /// decides; when it is true, every connected pair on every curve is swapped.
+        /// needsSwap is set when any controlling parameter on any curve is out of order; when it
+        /// is true, every connected pair on every curve is swapped.
         /// </summary>
         internal void SwapParametersIfNecessarry()
         {
@@ -256,7 +256,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
                     if (parameter.ControllingOrder)
                     {
                         double connectedFittedValue = Results.GetParameterValue(curve.CurveKey.AsString(), parameter.ConnectedTo);
-                        needsSwap = NeedsSwap(parameter, fittedValue, connectedFittedValue, curve);
+                        needsSwap = NeedsSwap(parameter, fittedValue, connectedFittedValue, curve) || needsSwap;
                     }
                 }
             }
@@ -368,9 +368,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels
                     if (parameter.Injection != ParameterInjection.Always)
                     {
                         int t = par.Name.LastIndexOf("#", StringComparison.Ordinal);
-                        // Reads only one digit after "#", so injection numbers from 10 up would be
-                        // read by their first digit; the result is the zero-based injection index.
-                        injIndex = Int32.Parse(par.Name.Substring(t + 1, 1), CultureInfo.InvariantCulture) - 1;
+                        // Reads all digits after "#"; the result is the zero-based injection index.
+                        injIndex = Int32.Parse(par.Name.Substring(t + 1), CultureInfo.InvariantCulture) - 1;
                     }
                     else
                     {
