@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             foreach (var curveSlopeAndConc in curveSlopesAndConc)
             {
                 // On equal slopes the first curve wins, so ties keep the earlier concentration.
-                if (maxSlope == null || curveSlopeAndConc.Slope > maxSlope)
+                if (curveSlopeAndConc.Slope != null && (maxSlope == null || curveSlopeAndConc.Slope > maxSlope))
                 {
                     maxSlope = curveSlopeAndConc.Slope;
                     maxSlopeConc = curveSlopeAndConc.ConcentrationInMolar;
