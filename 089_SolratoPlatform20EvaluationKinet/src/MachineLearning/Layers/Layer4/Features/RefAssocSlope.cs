@@ -42,8 +42,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             }
 
             // Max throws InvalidOperationException on an empty list, so a series with no included
-            // curves fails here.
-            return relativeReferenceSlopes.Max();
+            // curves yields null here.
+            return relativeReferenceSlopes.Count == 0 ? (double?)null : relativeReferenceSlopes.Max();
         }
     }
 }
