@@ -31,9 +31,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             }
 
             var referenceReportPointsEnumerable = seriesData.IncludedCurves.Select(c => c.ReferenceReportPoints);
-            // Starts at MinValue so any real difference replaces it. If no curve has a
-            // stability-early response, MinValue itself is returned instead of null.
-            double result = Double.MinValue;
+            // Starts empty so the first real difference sets it. If no curve has a
+            // stability-early response, null is returned.
+            double? result = null;
             foreach (var referenceReportPoints in referenceReportPointsEnumerable)
             {
                 var relativeResponse = referenceReportPoints.StabilityEarly.RelativeResponse;
@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                     // Difference from the median; e.g. response 3.0 with median 1.0 gives 2.0. The
                     // largest one is kept.
                     var currentResult = (double)(relativeResponse - medianStabilityEarly);
-                    if (currentResult > result)
+                    if (result == null || currentResult > result)
                     {
                         result = currentResult;
                     }
