@@ -44,11 +44,15 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 .Distinct()
                 .ToList();
 
-            // With differing settings the field keeps any value from an earlier extraction rather
-            // than being cleared.
+            // With differing settings the field is cleared, so no value from an earlier extraction
+            // is applied.
             if (affinityRangeSeriesSettingsModels.Count == 1)
             {
                 _affinityRangeSeriesSettingsModel = affinityRangeSeriesSettingsModels[0];
+            }
+            else
+            {
+                _affinityRangeSeriesSettingsModel = null;
             }
 
             var kineticsAffinityPurposes = seriesModels.Select(s => s.KineticsAffinityPurpose).Distinct().ToList();
