@@ -18,7 +18,7 @@ internal static class CurveExcludePenaltyMapProvider
 	public static IReadOnlyDictionary<AffinityPoint, double> Calculate(CurveExcludeSeriesModel seriesModel)
 	{
 		var affinityPoints = seriesModel.AllGloballyIncludedSampleCurves
-			.Select(c => c.AffinityPoints.Single())
+			.Select(c => c.AffinityPoints.SingleOrDefault()!)
 			.Where(p => p != null)
 			.OrderBy(p => p.MolarConcentration)
 			.ToList();
