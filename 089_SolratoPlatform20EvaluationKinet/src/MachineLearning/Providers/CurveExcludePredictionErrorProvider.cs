@@ -98,7 +98,8 @@ internal sealed class CurveExcludePredictionErrorProvider
 		if (!fitModell.Results.IsValid)
 			return null;
 
-		var affinityPoint = curveModel.AffinityPoints.Single();
+		var affinityPoints = curveModel.AffinityPoints.Take(2).ToList();
+		var affinityPoint = affinityPoints.Count == 1 ? affinityPoints[0] : null;
 		if (affinityPoint == null)
 			return null;
 
