@@ -88,7 +88,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             // Label 0 is accept/reject; the remaining labels line up by position with
             // AcceptRejectClassificationTypes.
             var assigned = predictOutput.PredictedLabels.Skip(1).ToList();
-            if (seriesModel.AcceptanceState == AcceptanceState.Rejected && !assigned.Any())
+            if (seriesModel.AcceptanceState == AcceptanceState.Rejected && assigned.Count > 0 && !assigned.Any(a => a))
             {
                 // when prediction predicts all classification types to false check if the rejected has some problems and mark the one with the biggest fit as assigned
 
