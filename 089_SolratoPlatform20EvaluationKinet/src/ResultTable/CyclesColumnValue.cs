@@ -65,12 +65,22 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
         }
 
         /// <summary>
-        /// Uses the list reference hash while Equals compares contents, so equal values with
-        /// different list instances can hash differently.
+        /// Hashes the list contents, consistent with Equals comparing contents.
         /// </summary>
         public override int GetHashCode()
         {
-            return _sortedCycleNumbers == null ? 0 : _sortedCycleNumbers.GetHashCode();
+            if (_sortedCycleNumbers == null)
+            {
+                return 0;
+            }
+
+            var hash = 17;
+            foreach (var n in _sortedCycleNumbers)
+            {
+                hash = unchecked(hash * 31 + n);
+            }
+
+            return hash;
         }
 
         public static bool operator ==(CyclesColumnValue left, CyclesColumnValue right)
