@@ -15,6 +15,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
         /// </summary>
         private static readonly GeneralColumn[] NumericColumnTypes =
         {
+            GeneralColumn.ControlRmax,
             GeneralColumn.ControlMolecularWeight,
             GeneralColumn.Channel,
             GeneralColumn.ImmobilizedLigandLevel,
