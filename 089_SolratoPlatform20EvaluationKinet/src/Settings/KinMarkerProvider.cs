@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         private readonly ConcurrentDictionary<IKey, Stack<bool>> _excludedOverrideMap;
         /// <summary>
         /// Guards only calls into the shared marker provider and model. The override map is
-        /// concurrent and needs no lock, but the stacks inside it are not synchronised.
+        /// concurrent and needs no lock, and each stack inside it is locked on itself when used.
         /// </summary>
         private readonly object _lock = new object();
 
@@ -45,9 +45,18 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         {
             // Only the top of the stack counts. Values pushed earlier come back into effect as
             // later ones are popped.
-            return _excludedOverrideMap.TryGetValue(curveKey, out Stack<bool> overrideStack)
-                ? overrideStack.Peek()
-                : OriginalExcluded(curveKey);
+            if (_excludedOverrideMap.TryGetValue(curveKey, out Stack<bool> overrideStack))
+            {
+                lock (overrideStack)
+                {
+                    if (overrideStack.Count > 0)
+                    {
+                        return overrideStack.Peek();
+                    }
+                }
+            }
+
+            return OriginalExcluded(curveKey);
         }
 
         public bool IsCurveGloballyExcluded(IKey curveKey)
@@ -129,7 +138,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         /// </summary>
         public void PushExcludedOverride(IKey curveKey, bool excludedOverride)
         {
-            _excludedOverrideMap[curveKey].Push(excludedOverride);
+            var overrideStack = _excludedOverrideMap[curveKey];
+            lock (overrideStack)
+            {
+                overrideStack.Push(excludedOverride);
+            }
         }
 
         /// <summary>
@@ -139,14 +152,17 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         public bool PopExcludedOverride(IKey curveKey)
         {
             var overrideStack = _excludedOverrideMap[curveKey];
-            var result = overrideStack.Pop();
-            // The removal only fails if another caller removed the key after the lookup above.
-            if (!overrideStack.Any() && !_excludedOverrideMap.TryRemove(curveKey, out _))
+            lock (overrideStack)
             {
-                throw new System.InvalidOperationException($"The key '{curveKey.AsString()}' does not exist.");
-            }
+                var result = overrideStack.Pop();
+                // The removal only fails if another caller removed the key after the lookup above.
+                if (!overrideStack.Any() && !_excludedOverrideMap.TryRemove(curveKey, out _))
+                {
+                    throw new System.InvalidOperationException($"The key '{curveKey.AsString()}' does not exist.");
+                }
 
-            return result;
+                return result;
+            }
         }
 
         public void ClearCurveRelationships()
