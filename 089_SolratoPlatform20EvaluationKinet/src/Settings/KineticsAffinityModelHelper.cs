@@ -109,11 +109,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         public static ReportPointDataModelKey FindReportPointForSelectedInjection(
             CurveFilterModel filterModel)
         {
-            // Returns the first result across filtered curves, which may be null if the first
-            // curve has no matching point. Later curves are not tried in that case. An empty
-            // filter gives null.
+            // Returns the first non-null result across filtered curves. Curves without a matching
+            // point are skipped. An empty filter, or no match in any curve, gives null.
             return filterModel.FilteredCurves
                 .Select(c => AdjustedModelBase.FindFirstBindingLateReportPoint(c.ReportPoints.Keys.ToList()))
+                .Where(k => k != null)
                 .FirstOrDefault();
         }
 
