@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 		private IDespiker _despiker;
 		private List<FitModel> _modelCollection;
 		private KineticsAffinityBlankSubtractionModel _blankSubtractionModel;
-		private readonly RemoveRangesCurveSetModel _removeRangesCurveSetModel;
+		private RemoveRangesCurveSetModel _removeRangesCurveSetModel;
 		private IReferenceCurveProvider _referenceCurveProvider;
 		private SeriesEntity _entity;
 		private AffinityRangeAllSeriesSettingsModel _affinityRangeAllSeriesSettings;
@@ -685,6 +685,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 			{
 				_runMetadataProvider = _runMetadataProvider,
 				_filterModel = _filterModel,
+				_removeRangesCurveSetModel = _removeRangesCurveSetModel,
 				_despiker = _despiker,
 				_modelCollection = new List<FitModel>(_modelCollection),
 				_entity = (SeriesEntity)Entity.ShallowClone(),
