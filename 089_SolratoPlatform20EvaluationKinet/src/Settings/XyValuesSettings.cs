@@ -46,8 +46,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
         }
 
         /// <summary>
-        /// The sets are compared by content, but GetHashCode below uses their identity. Equal
-        /// instances can therefore hash differently unless they share the same set objects.
+        /// The sets are compared by content, and GetHashCode below hashes their content too, so
+        /// equal instances hash alike.
         /// </summary>
         private bool Equals(XyValuesSettings other)
         {
@@ -72,16 +72,29 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
             {
                 // The fields are folded in with the usual multiply-by-397 and xor pattern.
                 // Unchecked lets the product wrap around.
-                var hashCode = _subtractionCurves1.GetHashCode();
-                hashCode = (hashCode * 397) ^ _subtractionCurvesWithExcluded1.GetHashCode();
-                hashCode = (hashCode * 397) ^ _subtractionCurves2.GetHashCode();
-                hashCode = (hashCode * 397) ^ _subtractionCurvesWithExcluded2.GetHashCode();
-                hashCode = (hashCode * 397) ^ _subtractionCurves3.GetHashCode();
-                hashCode = (hashCode * 397) ^ _subtractionCurvesWithExcluded3.GetHashCode();
+                var hashCode = SetHashCode(_subtractionCurves1);
+                hashCode = (hashCode * 397) ^ SetHashCode(_subtractionCurvesWithExcluded1);
+                hashCode = (hashCode * 397) ^ SetHashCode(_subtractionCurves2);
+                hashCode = (hashCode * 397) ^ SetHashCode(_subtractionCurvesWithExcluded2);
+                hashCode = (hashCode * 397) ^ SetHashCode(_subtractionCurves3);
+                hashCode = (hashCode * 397) ^ SetHashCode(_subtractionCurvesWithExcluded3);
                 // _removedRanges can't be null here, because the constructor rejects it.
                 hashCode = (hashCode * 397) ^ _removedRanges.GetHashCode();
                 hashCode = (hashCode * 397) ^ _removeRangeAroundInject.GetHashCode();
                 return hashCode;
+            }
+        }
+
+        private static int SetHashCode(HashSet<IKey> set)
+        {
+            unchecked
+            {
+                var hash = 0;
+                foreach (var key in set)
+                {
+                    hash += key == null ? 0 : set.Comparer.GetHashCode(key);
+                }
+                return hash;
             }
         }
     }
