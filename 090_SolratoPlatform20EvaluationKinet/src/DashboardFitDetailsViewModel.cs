@@ -355,9 +355,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         private void BlankCurvesSelectionChanged(object sender, EventArgs e)
         {
             BlanksChartMarkerAssignmentViewModel.UpdateSelectionChanged();
-            // BlankTable is null until the blanks tab has been shown once, so this handler relies
-            // on selection changes occurring only after that.
-            BlankTable.UpdateCurvesSelectionChanged();
+            // BlankTable is null until the blanks tab has been shown once and after the tables are
+            // disposed; it is skipped in that case.
+            BlankTable?.UpdateCurvesSelectionChanged();
         }
 
         /// <summary>
