@@ -392,13 +392,13 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         {
             if (_model.ThumbnailSettings.ThumbnailType == ThumbnailType.Kinetics)
             {
-                ThumbnailListViewModel.ThumbnailXAxisSettingsViewModel.IsLogarithmicScale = value;
+                _model.ThumbnailSettings.AffinityXLogAxisSettings.IsLogarithmicScale = value;
             }
             else
             {
                 // For non-kinetics thumbnails the value is also written into the stored affinity
                 // settings, so the shared x axis can restore it later. Kinetics only changes the
-                // axis currently shown.
+                // stored affinity settings and leaves the axis currently shown alone.
                 _model.ThumbnailSettings.AffinityXLogAxisSettings.IsLogarithmicScale = ThumbnailListViewModel.ThumbnailXAxisSettingsViewModel.IsLogarithmicScale = value;
             }
         }
