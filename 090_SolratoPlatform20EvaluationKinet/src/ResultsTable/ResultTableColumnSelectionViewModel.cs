@@ -467,7 +467,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
 			foreach (var fitModel in modelsToShow.Where(m => !currentColumnGroupNames.Contains(m.Settings.Name)))
 			{
 				var fitModel1 = fitModel;
-				var columnChoicesGroup = _sourceRoots.Single(r => r.Name.Equals(fitModel1.Settings.Name));
+				var columnChoicesGroup = _sourceRoots.SingleOrDefault(r => r.Name.Equals(fitModel1.Settings.Name));
 				if (columnChoicesGroup != null)
 				{
 					var parametersToAdd = fitModel1.Settings.TemplateParameters.Where(p => p.TableDisplayed).Select(p => p.NameAndUnit);
