@@ -112,7 +112,10 @@ namespace Solrato.Platform20.Evaluation.MachineLearning.Api.Serializers
 
             // The header dimensions must account for every byte exactly, which catches truncated
             // or padded input.
-            if (byteArray.Length != 12 + (labelDimension + 4 * featureDimension) * count)
+            var sampleSize = labelDimension + 4L * featureDimension;
+            if (count < 0 || labelDimension < 0 || featureDimension < 0
+                || (count > 0 && (sampleSize == 0 || count > (byteArray.Length - 12) / sampleSize))
+                || byteArray.Length != 12 + sampleSize * count)
             {
                 throw new InvalidOperationException("Invalid byte array.");
             }
