@@ -338,7 +338,7 @@ namespace Solrato.Platform20.Evaluation.MachineLearning.Api.Serializers
             var labelNames = new List<string>();
             var featureNames = new List<string>();
 
-            foreach (var header in line.Split(separator))
+            foreach (var header in line?.Split(separator) ?? Array.Empty<string>())
             {
                 var i = header.LastIndexOf(' ');
                 // A trailing space would leave an empty suffix, so that header is skipped.
