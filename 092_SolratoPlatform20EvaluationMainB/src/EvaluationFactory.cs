@@ -214,12 +214,10 @@ namespace Solrato.Platform20.Evaluation.MainBusiness.Models {
 
         private void RemoveUnavailableFitOptions(List<FitSettingsEntity> defaultFitModelSettings) {
             List<FitModelFitOption> allFitModelFitOptions = FitModelFitOptionFeature.FitOptionFeatureToModelParametersMapping().ToList();
-            // Every mapped option whose feature is not installed is removed. If two mappings share
-            // one feature value, First returns only the first of them each time, so that mapping
-            // is looked up twice.
-            foreach (FitModelFitOptionFeatureValue featureValue in allFitModelFitOptions.Select(o => o.FitModelFitOptionFeatureValue)) {
-                if (!FeatureManager.IsAvailableFeature(featureValue)) {
-                    FitModelFitOption fitModelFitOption = allFitModelFitOptions.First(o => o.FitModelFitOptionFeatureValue.Equals(featureValue));
+            // Every mapped option whose feature is not installed is removed. Each mapping is
+            // handled once, even if two mappings share one feature value.
+            foreach (FitModelFitOption fitModelFitOption in allFitModelFitOptions) {
+                if (!FeatureManager.IsAvailableFeature(fitModelFitOption.FitModelFitOptionFeatureValue)) {
                     RemoveFitModelFitOption(defaultFitModelSettings, fitModelFitOption);
                 }
             }
