@@ -39,6 +39,7 @@ public class PredefinedMethodFileSaver
         var fileNameResult = _dialogService.ShowSaveToFileDialog(ref fileName, "Predefined method|*.xml", "xml", "Save evaluation method", null);
         if (fileNameResult == true)
         {
+            string errorMessage = null;
             try
             {
                 _progressService.Show("Saving", $"Saving to {fileName}", false);
@@ -48,9 +49,18 @@ public class PredefinedMethodFileSaver
                 // The finally block closes the progress even when the save throws.
                 await Task.Run(() => { _model.SavePredefinedMethod(evaluationMethodId, new FileInfo(fileName), description); });
             }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                errorMessage = $"Failed to save the evaluation method to {fileName}.{Environment.NewLine}{ex.Message}";
+            }
             finally
             {
                 _progressService.Close();
+            }
+            // The error is shown after the progress is closed, so it does not appear behind it.
+            if (errorMessage != null)
+            {
+                _dialogService.ShowMessageBoxError(errorMessage);
             }
         }
     }
