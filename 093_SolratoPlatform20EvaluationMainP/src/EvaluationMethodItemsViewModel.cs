@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             // BrowseDataItem from reaching OpenFolderItem.
             if (SelectedItem == null)
             {
-                throw new InvalidOperationException("No evaluation method selected.");
+                return;
             }
             AssayManager.OpenFolderItem(SelectedItem.BrowseDataItem);
         }
