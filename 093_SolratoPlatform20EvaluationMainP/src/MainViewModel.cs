@@ -1173,7 +1173,13 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 			// differs from the current version read from the store. Opening an old version or one
 			// with pending signatures disables saving. A GxP administrator only gets the warning,
 			// but AllowSave is not changed on that account here; CanSave also checks the role.
-			bool isOldEvaluationVersion = isOpenEvaluationVersion && evaluation.EvaluationVersion != _assayManager.EvaluationReader.GetEvaluation(evaluation.EvaluationId).EvaluationVersion;
+			EvaluationBrowseData currentEvaluation = isOpenEvaluationVersion ? _assayManager.EvaluationReader.GetEvaluation(evaluation.EvaluationId) : null;
+			if (isOpenEvaluationVersion && currentEvaluation == null)
+			{
+				_dialogService.ShowMessageBoxWarning("Failed to open the evaluation because it has been deleted");
+				return;
+			}
+			bool isOldEvaluationVersion = isOpenEvaluationVersion && evaluation.EvaluationVersion != currentEvaluation.EvaluationVersion;
 			bool isActiveSignatureEvaluation = _model.IsActiveSignatureEvaluation(evaluation.EvaluationId);
 			AllowSave = !isOldEvaluationVersion && !isActiveSignatureEvaluation;
 			if (isOldEvaluationVersion || isActiveSignatureEvaluation || IsGxpAdministratorOnly)
