@@ -28,14 +28,14 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                 selectRunsViewModel.FolderTreeViewModel.GetFoldersFlattened.FirstOrDefault(f => f.FolderItem.FolderId == specificRun.FolderId)
                     ?.GetFolderPath;
 
-            // Only a GxP administrator who holds neither the user nor the developer role may edit
-            // the description.
+            // Despite its name, true for a GxP administrator who holds neither the user nor the
+            // developer role; such a user may not edit the description.
             bool canEditDescription = user.HasRole("SolratoGxPadministrator") && (!(user.HasRole("SolratoGxPuser") || user.HasRole("SolratoGxPdeveloper")));
-            // A run still in progress is never read-only here, whoever the user is; only finished
-            // runs are locked for everyone else.
+            // Despite its name, this is passed as descriptionCanBeEdited: only a finished run may be
+            // edited, and not by such an administrator.
             bool isReadOnly = specificRun.IsDone && !canEditDescription;
-            // The message follows run state alone, so it is only meaningful when isReadOnly is
-            // true.
+            // The message follows run state alone, so it is only meaningful when editing is
+            // locked.
             string readOnlyMessage = !specificRun.IsDone
                 ? "Description cannot be changed during ongoing run"
                 : "Description cannot be changed by a GxP Administrator";
