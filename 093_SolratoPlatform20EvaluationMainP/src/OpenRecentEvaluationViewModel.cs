@@ -175,8 +175,8 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 
         /// <summary>
         /// While a search is active, only a selected evaluation result may be opened; in folder
-        /// view the command is always enabled, so OpenEvaluation relies on a selection being
-        /// present.
+        /// view the command is always enabled, so OpenEvaluation does nothing when no item is
+        /// selected.
         /// </summary>
         private bool CanOpenSelected()
         {
@@ -192,6 +192,10 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             // Reads from whichever pane is showing, folder or search, so the same command works in
             // both modes.
             var item = FolderItemsViewModel.SelectedItem;
+            if (item == null)
+            {
+                return;
+            }
             EvaluationsItemsViewModel.OpenEvaluation(item.BrowseDataItem);
         }
 
