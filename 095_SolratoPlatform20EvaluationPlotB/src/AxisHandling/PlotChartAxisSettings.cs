@@ -166,7 +166,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
         double chart.ICurrentLeftAxisValues.ValueFor(curveLogic.ICurveModel curve)
         {
             // The value is parsed from its text form; null or non-numeric values give NaN.
-            return double.TryParse(LeftAxis.CurrentSource.ValueFor(curve)?.ToString(), out var result) ? result : double.NaN;
+            return double.TryParse(LeftAxis.CurrentSource?.ValueFor(curve)?.ToString(), out var result) ? result : double.NaN;
         }
 
 
