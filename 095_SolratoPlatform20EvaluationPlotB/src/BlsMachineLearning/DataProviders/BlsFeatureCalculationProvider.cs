@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
         {
             // With blank adjustments on, the caller's reference response type is used instead of
             // "Analyte stability early".
-            if (_reportPointAdjustmentProvider.BlankAdjustmentsActive) return CalculateAdjustedBindingToReference(curve, referenceResponseType);
+            if (BlankAdjustmentsActive) return CalculateAdjustedBindingToReference(curve, referenceResponseType);
 
             var referenceCurve = _referenceCurveProvider.GetReferenceCurve(curve);
             if (referenceCurve == null) return null;
@@ -62,7 +62,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
             var postInjection = GetReportPointResponse(reportPoints, type);
             if (postInjection == null || preInjection == null) return null;
 
-            return NormalizeClampedValue(preInjection, postInjection);
+            return NormalizeClampedValue(postInjection, preInjection);
         }
 
         private float? CalculateAdjustedBindingToReference(ICurveModel curve, string referenceResponseType)
