@@ -59,7 +59,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.T
 
         public static string ToDisplayName(BlsCurveShape shape)
         {
-            // Same result as ToDisplayNameWithEmpty, which also returns null for None.
+            // Returns null for None, where ToDisplayNameWithEmpty returns the mapped empty string.
             if (shape == BlsCurveShape.None) return null;
 
             return ToDisplayNameWithEmpty(shape);
@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.T
 
         public static string ToDisplayNameWithEmpty(BlsCurveShape shape)
         {
-            if (!Map.ContainsKey(shape) || shape == BlsCurveShape.None) return null;
+            if (!Map.ContainsKey(shape)) return null;
 
             return Map[shape];
         }
