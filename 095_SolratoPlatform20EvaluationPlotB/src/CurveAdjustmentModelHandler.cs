@@ -61,10 +61,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             // skipped when subtraction returned nothing or adjusted curves are hidden.
             if (!blankAdjustedCurves.Any() || !_plotSensorgramChartSettingsModel.ShowAdjustedCurves) return blankAdjustedCurves;
 
-            // The report point list is built from the same filtered list, so index i here matches
-            // blankAdjustedCurves[i] only while subtraction returns exactly one curve per input
-            // curve.
-            return AdjustToGetSameLevel(blankAdjustedCurves, localAdjustableCurveReportPointKeys.Select(c => c.ReportPoints).ToList());
+            // The report point list is built from the same filtered list, narrowed to alignable
+            // curves as blank subtraction does, so index i here matches blankAdjustedCurves[i]
+            // only while subtraction returns exactly one curve per input curve.
+            return AdjustToGetSameLevel(blankAdjustedCurves, localAdjustableCurveReportPointKeys.Where(IsCurveAlignable).Select(c => c.ReportPoints).ToList());
         }
 
         public IEnumerable<ICurveModel> CreateBlankAdjustedCurves(List<ICurveModel> curves)
