@@ -572,10 +572,10 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking
             public void UpdateBoundaries(BoundariesSettings model, bool fromEntity, Func<ICurvePointSource> reportPointSource)
             {
                 // When loading, each group's saved entity is looked up by group key, and a group
-                // with no saved entry gets null. Otherwise a fresh default entity is made for
-                // every group, replacing all stored boundaries.
+                // with no saved entry gets a fresh default entity. Otherwise a fresh default entity
+                // is made for every group, replacing all stored boundaries.
                 var entities = model.Groups.Select(g => fromEntity
-                        ? model.Entity.Boundaries.Find(e => e.GroupId.Equals(g.GroupKey))
+                        ? model.Entity.Boundaries.Find(e => e.GroupId.Equals(g.GroupKey)) ?? NewEntity(model, g)
                         : NewEntity(model, g))
                     .ToList();
                 var boundaries = model.Groups.ToDictionary(g => g, //Key
