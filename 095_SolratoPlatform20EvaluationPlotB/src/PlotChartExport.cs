@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
             // Excluded curves are exported only when the plot shows excluded data, matching what
             // is on screen.
-            foreach (var curve in _model.ChartCurves.Values.Where(c => _model.IsExcludedDataShown || c.Markers.Included))
+            foreach (var curve in _model.ChartCurves.Values.Where(c => xAxisSource != null && leftAxis != null && (_model.IsExcludedDataShown || c.Markers.Included)))
             {
                 var xAxisValue = xAxisSource.ValueFor(curve);
                 var curveName = CurveNameBuilder.CreateCurveNameWithSolutionAndConcentration(curve, _model.VariableAndResponseInjectionProvider);
@@ -55,7 +55,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
             // The right axis is written only when it is plotted, in a second pass, so its columns
             // follow all the left axis columns.
-            if (_model.PlotRightYaxisColumn)
+            if (_model.PlotRightYaxisColumn && xAxisSource != null && rightAxis != null)
             {
                 foreach (var curve in _model.ChartCurves.Values.Where(c => _model.IsExcludedDataShown || c.Markers.Included))
                 {
@@ -81,7 +81,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
                 {
                     ICurvePointSource source = axis.SelectedColumn;
 
-                    // With no column selected this returns null, and using it in SaveTo throws.
+                    // With no column selected this returns null, and SaveTo skips the points of that axis.
                     if (source == null)
                         return null;
 
