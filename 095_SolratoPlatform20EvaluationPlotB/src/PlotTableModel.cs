@@ -224,7 +224,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
         public bool AnyFormulasThatDependOnNormalizedColumn()
         {
             var columnsToUseForCheckingDependencies = CurrentColumns.Where(c => c.Source is NormalizedCurveAnalysisSource).ToList();
-            return AnyFormulasThatDependOn(columnsToUseForCheckingDependencies);
+            return FormulasThatDependentOn(columnsToUseForCheckingDependencies).Any();
         }
 
         public NormalizedCurveAnalysisSource GetCurveAnalysisCurvePointSource()
