@@ -35,6 +35,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             if (!templateModel.UseAdjustments)
             {
                 evaluationModel.UseAdjustments = false;
+                ApplyAdjustments(evaluationModel);
                 return true;
             }
 
