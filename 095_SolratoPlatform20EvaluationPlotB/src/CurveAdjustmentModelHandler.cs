@@ -144,9 +144,9 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
 
         private List<ICurveModel> AdjustToGetSameLevel(List<ICurveModel> curves, List<ReportPoints> reportPoints)
         {
-            // With no adjustment or only AFC active, adjusted curves are already at their level,
-            // so wrapping them again would shift them a second time.
-            if (_reportPointAdjustmentModel.NoOrOnlyAfcActive() && SelectedResponseType == ResponseType.AdjustedResponse)
+            // With no adjustment or only blank subtraction active, the blank-subtracted curves are
+            // already at their level, so wrapping them again would shift them a second time.
+            if (_reportPointAdjustmentModel.NoOrOnlyBlankActive() && SelectedResponseType == ResponseType.AdjustedResponse)
             {
                 return curves;
             }

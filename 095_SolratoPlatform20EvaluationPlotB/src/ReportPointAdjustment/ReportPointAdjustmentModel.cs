@@ -420,7 +420,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             return features;
         }
 
-        public bool NoOrOnlyAfcActive()
+        public bool NoOrOnlyBlankActive()
         {
             if (!AnyAdjustmentActive)
                 return true;
