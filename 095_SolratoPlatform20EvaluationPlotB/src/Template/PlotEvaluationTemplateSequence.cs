@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
             // The item name is set before adding, so any message is recorded against this plot.
             evaluationTemplateLogger.ItemName = model.Name;
             // NoMessageSet means the prediction had nothing to report, so no log entry is written.
-            if (predictResult.Message != ClassifierMessage.NoMessageSet)
+            if (predictResult != null && predictResult.Message != ClassifierMessage.NoMessageSet)
             {
                 evaluationTemplateLogger.Add(ClassifierMessageConverter.ToEvaluationTemplateMessageType(predictResult.Message));
             }
