@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.Chart
                 {
                     // With the right axis visible, a curve drawn on both axes yields two points,
                     // so a group of two or more means the hit kept both of its points selected.
-                    List<IGrouping<ICurveModel, ICurveModel>> grouped = value.Select(p => ((PlotPointViewModel)p).Curve).GroupBy(p => p).ToList();
+                    List<IGrouping<ICurveModel, ICurveModel>> grouped = value.Where(p => p.IsSelectable).Select(p => ((PlotPointViewModel)p).Curve).GroupBy(p => p).ToList();
                     IEnumerable<ICurveModel> duplicatedCurves = grouped.Where(l => l.Count() >= 2).Select(p => p.First());
                     // A curve appearing once is kept only if it was not already selected, so
                     // clicking a selected single point toggles it off; duplicated curves are
