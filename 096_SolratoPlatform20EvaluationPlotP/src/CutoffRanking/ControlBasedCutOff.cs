@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
 
                 // IsActive depends only on whether the response is null, so it is raised only when
                 // the old or new value is null.
-                if (Response == null || value == null)
+                if (lastResponse == null || value == null)
                 {
                     RaisePropertyChanged(() => IsActive);
                 }
@@ -92,7 +92,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                     UpdateDisplayResult();
                 }
 
-                if (StandardDeviation == null || value == null)
+                if (lastDeviation == null || value == null)
                 {
                     RaisePropertyChanged(() => IsActive);
                 }
