@@ -62,15 +62,15 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
         {
             get
             {
-                // Throws when nothing is selected, which happens when zero or several groups are
-                // selected.
-                return _selectedBoundary.IsLocked;
+                // Reports unlocked when nothing is selected, which happens when zero or several
+                // groups are selected.
+                return _selectedBoundary != null && _selectedBoundary.IsLocked;
             }
         }
 
         public bool IsLockable
         {
-            get { return _selectedBoundary.IsLockable; }
+            get { return _selectedBoundary != null && _selectedBoundary.IsLockable; }
         }
 
         public void GroupSelectionChanged()
