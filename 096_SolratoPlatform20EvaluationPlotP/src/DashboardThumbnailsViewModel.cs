@@ -134,7 +134,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         public void FilterChanged(List<ICurveGroupModel> newGroups, List<ICurveGroupModel> originalGroups)
         {
             // Despite the variable name, these are the groups GetNewGroupModels returns for the
-            // new and original lists; PopulateThumbnails receives them as its removed-groups
+            // new and original lists; PopulateThumbnails receives them as its new-groups
             // argument.
             var removedGroupModels = GroupingUpdateStrategy.GetNewGroupModels(newGroups, originalGroups).Cast<CurveGroupModel>().ToList();
             var changedGroupModels = GroupingUpdateStrategy.GetChangedGroupModels(newGroups, originalGroups).Cast<CurveGroupModel>().ToList();
