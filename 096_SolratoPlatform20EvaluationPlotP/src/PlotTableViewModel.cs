@@ -724,6 +724,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             // rows.
             AllRows = Rows;
             SetupSearchCriteria();
+            UpdateFilter();
             // The map is rebuilt together with the rows so lookups by curve key always find the
             // current row objects; Add throws if two shown curves share a CurveKey.
             _rowMap = new Dictionary<IKey, PlotTableRowViewModel>();
