@@ -102,7 +102,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.EpitopeBi
                     minRowHeightOrColumnWidth,
                     maxWidth);
             int heightProposal =
-                (int) HeatMapSizeEstimator.GetProposedHeatMapSizeForAxis(topTableAxis, leftTableAxis,
+                (int) HeatMapSizeEstimator.GetProposedHeatMapSizeForAxis(leftTableAxis, topTableAxis,
                     minRowHeightOrColumnWidth,
                     maxWidth);
 
