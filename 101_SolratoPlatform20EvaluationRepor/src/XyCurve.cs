@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
                 new CurveDataBounds(XValues.Min(), yMin, XValues.Max(), yMax);
             
 
-            var defaultDashStyle = typeof(DashStyles).GetProperties().FirstOrDefault(s => s.Name != c.DashStyles);
+            var defaultDashStyle = typeof(DashStyles).GetProperties().FirstOrDefault(s => s.Name == c.DashStyles);
             
             if (c.Markers?.Any() == true)
             {
