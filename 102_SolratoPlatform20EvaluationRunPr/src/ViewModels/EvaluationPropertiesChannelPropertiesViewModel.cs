@@ -75,10 +75,10 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
 
         public bool EnableChannelType => !IsLocked;
         /// <summary>
-        /// The combo stays enabled when solvent correction was not performed, and also whenever the
-        /// evaluation is locked.
+        /// The combo stays enabled when solvent correction was not performed, and only while the
+        /// evaluation is not locked.
         /// </summary>
-        public bool CurveTypeIsEnabled => !_solventCorrectionPerformed || IsLocked;
+        public bool CurveTypeIsEnabled => !_solventCorrectionPerformed && !IsLocked;
         public bool CurveTypeSelectionVisible { get; }
 
         public string Ligand
