@@ -82,12 +82,12 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
 
 
         /// <summary>
-        /// The security handler is dereferenced with the null-forgiving operator, so this throws if
-        /// it was constructed without one.
+        /// The command cannot execute if the view model was constructed without a security
+        /// handler.
         /// </summary>
         private bool CanOpenInControl()
         {
-            if (!_securityHandler!.ProceedAllowed || !ControlIsInstalled())
+            if (_securityHandler == null || !_securityHandler.ProceedAllowed || !ControlIsInstalled())
             {
                 return false;
             }
