@@ -216,9 +216,9 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
                 return 0;
             var curve = CurveFromType(type);
             var firstBaseline = FirstBaseline(curve);
-            // A baseline with no absolute response gives no shift, matching the response handling
+            // A baseline with no absolute response still gives the x shift, matching the handling
             // in SensorgramXyValues.
-            if (firstBaseline != null && firstBaseline.AbsoluteResponse != null)
+            if (firstBaseline != null)
                 return -1 * (float)firstBaseline.Time;
 
             return 0;
