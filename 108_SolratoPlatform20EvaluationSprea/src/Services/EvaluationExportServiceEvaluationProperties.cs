@@ -263,10 +263,11 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
 
                 // Values are joined as "a, b, c". An empty list gives an empty string.
                 var assayStepValueText = "";
+                var assayStepValueIndex = 0;
                 foreach (var assayStepValue in reportAssayStepSummary.Values)
                 {
                     assayStepValueText += assayStepValue;
-                    if (assayStepValue != reportAssayStepSummary.Values.Last())
+                    if (++assayStepValueIndex < reportAssayStepSummary.Values.Count())
                     {
                         assayStepValueText += ", ";
                     }
@@ -290,10 +291,11 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
 
                     AddRow(worksheet, command.CommandName, false);
                     var commandValueText = "";
+                    var commandValueIndex = 0;
                     foreach (var commandValue in command.Values)
                     {
                         commandValueText += commandValue;
-                        if (commandValue != command.Values.Last())
+                        if (++commandValueIndex < command.Values.Count())
                         {
                             commandValueText += ", ";
                         }
