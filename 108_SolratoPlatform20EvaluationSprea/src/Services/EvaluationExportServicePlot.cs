@@ -557,7 +557,6 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                         catch (Exception)
                         {
                             rowValues.Add(SpreadsheetError.Value);
-                            throw;
                         }
                     }
 
