@@ -195,7 +195,6 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                     catch (Exception)
                     {
                         row.Add(SpreadsheetError.Value);
-                        throw;
                     }
                 }
                 rows.Add(row.ToArray());
