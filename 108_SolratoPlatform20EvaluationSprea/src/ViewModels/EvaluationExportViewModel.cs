@@ -347,8 +347,8 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels
         }
 
         /// <summary>
-        /// Only IOException is caught and reported as an already-open file; any other exception
-        /// propagates and skips closing the progress display.
+        /// IOException is reported as an already-open file; any other exception is reported as a
+        /// general failure to create the workbook.
         /// </summary>
         public void ExportToFile(string absoluteExportFileName, Dispatcher userInterfaceDispatcher)
         {
@@ -360,6 +360,11 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels
             catch (IOException exception)
             {
                 errorMessage = $"Failed to create workbook in {absoluteExportFileName} since a file with that name is already open.";
+                ExceptionManager.Instance.LogException(exception);
+            }
+            catch (Exception exception)
+            {
+                errorMessage = $"Failed to create workbook in {absoluteExportFileName}.";
                 ExceptionManager.Instance.LogException(exception);
             }
 
