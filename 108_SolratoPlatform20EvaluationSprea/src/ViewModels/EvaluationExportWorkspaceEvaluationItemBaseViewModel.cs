@@ -62,6 +62,8 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels
             RaisePropertyChanged(() => AvailableGroups);
             RaisePropertyChanged(() => IsMoreThanOneAvailableGroups);
             
+            RaisePropertyChanged(() => ImagesIncluded);
+            RaisePropertyChanged(() => IncludeExcludedData);
             RaisePropertyChanged(() => ThumbnailSizeIsEnabled);
             RaisePropertyChanged(() => SelectedImageSize);
             RaisePropertyChanged(() => SelectedColumnExportOption);
