@@ -84,11 +84,12 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.Models
 
         /// <summary>
         /// An existing mapping is kept when the control type is unchanged and the incoming lock
-        /// adds nothing; a locked injection replaces an unlocked entry for the same solution.
+        /// adds nothing, or when it is locked and the incoming one is not; a locked injection
+        /// replaces an unlocked entry for the same solution.
         /// </summary>
         private void InitializeControlMapping(Guid run, string solution, ControlDataModelType controlType, bool gxpLocked)
         {
-            if (ControlForSolution(run, solution) == controlType && NoNeedToOverWriteGxpLockState(run, solution, gxpLocked))
+            if ((ControlForSolution(run, solution) == controlType || (CurrentMapping(run, solution).IsGxPLocked && !gxpLocked)) && NoNeedToOverWriteGxpLockState(run, solution, gxpLocked))
             {
                 return;
             }
