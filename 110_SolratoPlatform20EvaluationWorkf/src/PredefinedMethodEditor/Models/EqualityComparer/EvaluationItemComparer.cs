@@ -270,8 +270,8 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models.E
             // Column1 acts as a group heading. A row with an empty Column1 belongs to the last
             // non-empty heading above it. For example, rows ("A","x") and ("","y") both count as
             // group "A".
-            string column1Left = rowsLeftList.ElementAt(0).Column1;
-            string column1Right = rowsRightList.ElementAt(0).Column1;
+            string column1Left = rowsLeftList.FirstOrDefault()?.Column1;
+            string column1Right = rowsRightList.FirstOrDefault()?.Column1;
 
             for (int i = 0; i < rowsLeftList.Count(); i++)
             {
