@@ -273,9 +273,8 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.ViewMode
         }
 
         /// <summary>
-        /// Async void, so exceptions from the model are not observed by any caller; the finally
-        /// block still closes the progress dialog. A path that no longer exists is ignored
-        /// silently.
+        /// Async void, so exceptions from the model are shown here as a warning, after the
+        /// progress dialog is closed. A path that no longer exists is ignored silently.
         /// </summary>
         private async void LoadZipFileMethodsAsync(string zipFileName)
         {
@@ -292,6 +291,11 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.ViewMode
                     // notifications reach the view on the UI thread.
                     UpdateAtMethodsLoaded();
                 }
+            }
+            catch (Exception ex)
+            {
+                _progressService.Close();
+                CompareMethodsLogic.ShowMessage(ex.Message, _dialogService, DialogImage.Warning);
             }
             finally
             {
