@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels {
         private void PreviewEvaluationTemplate() {
             if (this.SelectedItem == null) {
                 // The Preview action can fire without a selection, so this guards the open call.
-                throw new InvalidOperationException("No evaluation method selected.");
+                return;
             }
             AssayManager.OpenFolderItem(this.SelectedItem.BrowseDataItem);
         }
