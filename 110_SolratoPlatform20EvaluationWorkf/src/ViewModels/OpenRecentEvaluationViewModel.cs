@@ -173,6 +173,11 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
             // Takes the selection from whichever list is shown and opens it through the folder
             // items view model.
             var item = FolderItemsViewModel.SelectedItem;
+            if (item == null)
+            {
+                return;
+            }
+
             EvaluationsItemsViewModel.OpenEvaluation(item.BrowseDataItem);
         }
 
