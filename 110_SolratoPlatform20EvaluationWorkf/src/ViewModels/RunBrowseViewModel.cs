@@ -140,6 +140,12 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
                 folderItem.MoveOrderCallback = _createNewEvaluationSelection;
                 folderItem.InfoPanelItemSettings.IsPinsVisible = true;
                 _createNewEvaluationSelection.AddRunWithFolderCheck(folderItem);
+
+                if (!_isHandlingSelectedItemsInCurrentFolderChanged)
+                {
+                    UpdateSelectedItemsInCurrentfolder();
+                    _callback.SelectedRunsChanged();
+                }
             }
             else if (!folderItem.IsPinned && _createNewEvaluationSelection.ContainsRun(folderItem))
             {
@@ -216,7 +222,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
                 }
 
                 // Descriptions of unfinished runs are always locked; finished ones are editable
-                // only by a GxP administrator.
+                // by anyone but a GxP administrator (the flag is passed as descriptionCanBeEdited).
                 bool isGxPEditFieldsLocked = run.IsDone && !isGxPAdmin;
                 string gxPDescriptionLockedTooltip = !run.IsDone ? "Description cannot be changed during ongoing run" : "Description cannot be changed by a GxP Administrator";
 
