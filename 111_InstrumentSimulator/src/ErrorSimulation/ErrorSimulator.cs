@@ -64,6 +64,7 @@ namespace InstrumentSimulator.ErrorSimulation
         {
             // Each call replaces Task; an earlier run keeps going until Cancel or its own exit
             // condition, and Cancel sets the flag that every run reads.
+            _abort = false;
             Task = Task.Factory.StartNew(() => DoTerminateWithErrorCode(errorCode));
         }
 
