@@ -8,10 +8,10 @@ namespace InstrumentSimulator.ErrorSimulation
         #region IProcessIdFinder Members
 
         /// <summary>
-        /// Singleline lets ".*" run across lines, so "Stby" and ".seq" may be found in later rows
-        /// than the matched Sequence row; matches also do not overlap.
+        /// ".*" stays within one line, so "Stby" and ".seq" must be found in the matched
+        /// Sequence row itself; matches also do not overlap.
         /// </summary>
-        private readonly Regex _findSequenceProcessIdRegex = new Regex(@"\n\s*(\d+)\s+\d+\s+Sequence\s+\d+\s+[OT]\s+.*Stby.*\.seq", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.CultureInvariant);
+        private readonly Regex _findSequenceProcessIdRegex = new Regex(@"\n\s*(\d+)\s+\d+\s+Sequence\s+\d+\s+[OT]\s+.*Stby.*\.seq", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
         private int FindChildProcess(int parentProcessId, string output)
         {
