@@ -47,7 +47,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
 
                 // IsActive changes only when the response goes to or from null, so it is raised
                 // just in those cases.
-                if (Response == null || value == null)
+                if (previousValue == null || value == null)
                 {
                     RaisePropertyChanged(() => IsActive);
                 }
@@ -85,7 +85,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                     RaiseAllPropertiesChanged();
                 }
 
-                if (BindingLevel == null || value == null)
+                if (previousValue == null || value == null)
                 {
                     RaisePropertyChanged(() => IsActive);
                 }
@@ -219,7 +219,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                 RaisePropertyChanged(() => Response);
             }
 
-            if (Response == null || value == null)
+            if (previousValue == null || value == null)
             {
                 RaisePropertyChanged(() => IsActive);
             }

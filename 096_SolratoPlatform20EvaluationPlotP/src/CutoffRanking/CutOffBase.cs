@@ -71,7 +71,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                     UpdateDisplayResult(true);
                 }
                 
-                if (Response == null || value == null)
+                if (lastResponse == null || value == null)
                 {
                     RaisePropertyChanged(() => IsActive);
                 }
