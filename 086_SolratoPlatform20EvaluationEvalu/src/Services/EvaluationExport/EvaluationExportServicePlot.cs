@@ -543,10 +543,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationE
 					catch (Exception)
 					{
 						row.Add(SpreadsheetError.Value);
-						// The partial row is discarded because the exception is rethrown, so one
-						// failing column value aborts the whole plot export rather than leaving an
-						// error cell in the sheet.
-						throw;
 					}
 				}
 				rows.Add(row.ToArray());

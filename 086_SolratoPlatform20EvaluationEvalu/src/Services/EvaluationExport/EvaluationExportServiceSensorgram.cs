@@ -208,10 +208,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationE
                         }
                         catch (Exception)
                         {
-                            // The error cell is added but the exception is rethrown, so the whole
-                            // export fails rather than writing a partial row.
                             cellValues.Add(SpreadsheetError.Value);
-                            throw;
                         }
                     }
 
