@@ -153,7 +153,6 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                     catch (Exception)
                     {
                         rowData.Add(SpreadsheetError.Value);
-                        throw;
                     }
                 }
 

@@ -422,7 +422,6 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                         catch (Exception)
                         {
                             row.Add(SpreadsheetError.Value);
-                            throw;
                         }
                     }
                 }
