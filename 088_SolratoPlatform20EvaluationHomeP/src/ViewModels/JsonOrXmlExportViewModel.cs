@@ -215,6 +215,11 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels
             } catch (IOException exception) {
                 IoExceptionToExportResult(absoluteExportFileName, result, exception);
                 return result;
+            } catch (UnauthorizedAccessException exception) {
+                result.IsSuccess = false;
+                result.ErrorDescription = "Failed to create file since access to the selected location is denied.";
+                result.ErrorDescriptionDetailed = Environment.NewLine + absoluteExportFileName + Environment.NewLine + "Message: " + exception.Message;
+                return result;
             }
 
             return result;
