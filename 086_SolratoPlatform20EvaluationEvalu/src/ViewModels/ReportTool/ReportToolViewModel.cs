@@ -304,8 +304,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
         {
             try
             {
-                // FileMode.Create overwrites an existing file. Only IOException is turned into an
-                // error result; other exceptions propagate.
+                // FileMode.Create overwrites an existing file. IOException and access denied are
+                // turned into an error result; other exceptions propagate.
                 using (var stream = new FileStream(absoluteExportFileName, FileMode.Create))
                 {
                     _reportDataExportModel.ExportReportTo(stream, imageCreator);
@@ -316,6 +316,15 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             catch (IOException e)
             {
                 return IoExceptionToExportResult(absoluteExportFileName, e);
+            }
+            catch (UnauthorizedAccessException e)
+            {
+                return new EvaluationExportResult
+                {
+                    Result = false,
+                    ErrorDescription = "Failed to create file since access to the selected location is denied.",
+                    ErrorDescriptionDetailed = Environment.NewLine + absoluteExportFileName + Environment.NewLine + "Message: " + e.Message
+                };
             }
         }
 
