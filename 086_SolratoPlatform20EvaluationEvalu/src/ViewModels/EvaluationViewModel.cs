@@ -285,6 +285,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
         {
             foreach (var evalItemModel in Model.EvaluationItemModels)
             {
+                if (EvaluationItems.Any(i => ReferenceEquals(i.EvaluationItemModel, evalItemModel))) continue;
                 AddItemViewModel(
                     new EvaluationItemListItemViewModel(
                         this,
@@ -301,9 +302,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
                 ProgressService,
                 this);
 
+            // Each handler is removed first, so calling this method again keeps one subscription.
+            Model.NewEvaluationItemAdded -= NewEvaluationItemAddedHandler;
             Model.NewEvaluationItemAdded += NewEvaluationItemAddedHandler;
+            Model.GlobalMarkerUpdatesConfirmationRequest -= Model_GlobalMarkerUpdatesConfirmationRequest;
             Model.GlobalMarkerUpdatesConfirmationRequest += Model_GlobalMarkerUpdatesConfirmationRequest;
+            Model.EditMarkerDefinitionsRequest -= Model_EditMarkerDefinitionsRequest;
             Model.EditMarkerDefinitionsRequest += Model_EditMarkerDefinitionsRequest;
+            Model.MarkerAssignmentsDenied -= ModelMarkerAssignmentsDenied;
             Model.MarkerAssignmentsDenied += ModelMarkerAssignmentsDenied;
 
             // Pending result states are set only after every list item has been added above.
