@@ -499,15 +499,13 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
                     ColorConverter.ColorFromWeb(l.ColorRgb)
                 )).ToList();
 
-            // Max() throws InvalidOperationException when the legend box has no legends, so
-            // callers must only ask for legends that have at least one entry. The width is
-            // measured in 12 pt Arial as drawn by the shared one-pixel bitmap graphics, not in WPF
-            // units.
-            var maxWidth = legendBox.Legends.Select(l => MeasureWidth(l.Text, "Arial", 12)).Max();
+            // A legend box with no legends gives a maximum width of 0. The width is measured in
+            // 12 pt Arial as drawn by the shared one-pixel bitmap graphics, not in WPF units.
+            var maxWidth = legendBox.Legends.Select(l => MeasureWidth(l.Text, "Arial", 12)).DefaultIfEmpty(0f).Max();
             // Each legend cell is the widest text plus 15 pixels. The count is at least one even
             // when the box is narrower than a single cell, and at most the number of items. For
             // example, a width of 300 with a widest text of 45 gives 300 / 60 = 5 per row.
-            var itemsPerRow = Math.Min(legendItems.Count,  Math.Max(1, (int)(width / (maxWidth + 15))));
+            var itemsPerRow = Math.Max(1, Math.Min(legendItems.Count,  Math.Max(1, (int)(width / (maxWidth + 15)))));
             // The float cast is needed because integer division would round down before Ceiling
             // runs. For example, 7 legends at 5 per row gives 2 lines.
             var lines = (int) Math.Ceiling(legendBox.Legends.Count /(float) itemsPerRow);
