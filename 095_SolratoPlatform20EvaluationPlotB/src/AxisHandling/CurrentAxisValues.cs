@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.AxisHandling
         {
             // The value goes through its string form; null or unparsable values yield NaN. Parsing
             // uses the current culture.
-            if (!double.TryParse(_axis.CurrentSource.ValueFor(curve)?.ToString(), out var value))
+            if (!double.TryParse(_axis.CurrentSource?.ValueFor(curve)?.ToString(), out var value))
             {
                 return double.NaN;
             }
