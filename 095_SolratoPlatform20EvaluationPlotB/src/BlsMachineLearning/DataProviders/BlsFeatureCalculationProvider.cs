@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
 
             if (postInjection == null || preInjection == null) return null;
 
-            return NormalizeClampedValue(preInjection, postInjection);
+            return NormalizeClampedValue(postInjection, preInjection);
         }
 
 
