@@ -679,19 +679,19 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking
                 var boundaryEntities = model.Entity.Boundaries;
                 
                 // Rankings are rebuilt from the saved entities, and each group gets one boundary
-                // per ranking; a group with no saved entry for a ranking gets a
-                // ResponseGroupBoundary built from a null entity.
+                // per ranking; a group with no saved entry for a ranking gets a new boundary.
                 var aviableRankings = model.Entity.Rankings.Select(e => new Ranking(e)).ToList();
                 var cutoffs = model.Groups.ToDictionary(g => g,
                     g => aviableRankings.ToDictionary(r => r,
-                        ranking => BoundaryFromEntity(ranking, g, boundaryEntities)));
+                        ranking => BoundaryFromEntity(model, ranking, g, boundaryEntities)));
                 
                 model.SetBoundaries(boundaryEntities, new Dictionary<CurveGroupModel, IGroupBoundary>(), cutoffs);
             }
 
-            private static IGroupBoundary BoundaryFromEntity(Ranking ranking, CurveGroupModel group, List<BoundaryEntity> boundaryEntities)
+            private static IGroupBoundary BoundaryFromEntity(BoundariesSettings model, Ranking ranking, CurveGroupModel group, List<BoundaryEntity> boundaryEntities)
             {
-                return new ResponseGroupBoundary(boundaryEntities.Find(e => e.GroupId.Equals(group.GroupKey) && e.RankingId.Equals(ranking.Id)));
+                var entity = boundaryEntities.Find(e => e.GroupId.Equals(group.GroupKey) && e.RankingId.Equals(ranking.Id));
+                return entity == null ? CreateBoundary(model, ranking, group, boundaryEntities) : new ResponseGroupBoundary(entity);
             }
 
             private static void CreateNewBoundaries(BoundariesSettings model)
