@@ -9,6 +9,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item.DataProviders;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.Models.Template;
+using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels;
 using Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels.Template;
 using Xunit;
 
@@ -84,6 +85,30 @@ namespace Solrato.Tests.RunProperties
             spot.LigandWeight = 150;
             Assert.True(model.IsLigandOrLigandWeightChanged);
             Assert.False(model.IsCurveTypeOrChannelIncludeChanged);
+        }
+
+        private sealed class Locked : IGxPFeature, IHasErrorCallback
+        {
+            public GxPLockState LockState => GxPLockState.Locked;
+            public bool IsLockable => true;
+            public bool IsLocked => true;
+            public void HasErrorChanged() { }
+        }
+
+        [Fact]
+        public void CurveTypeIsNotEditableWhileTheEvaluationIsLocked()
+        {
+            var (model, _) = CreateModel();
+            var channel = new FlowCellViewModel(model.RunDetailModels().Single(), FlowCellType.One, false, new Locked(), new Locked()).Channels.Single();
+            Assert.False(channel.CurveTypeIsEnabled);
+        }
+
+        [Fact]
+        public void OpenInControlIsDisabledWithoutASecurityHandler()
+        {
+            var (_, fakes) = CreateModel();
+            var overview = new EvaluationPropertiesRunOverviewViewModel(fakes.RunMetadataModels.Single(), 1, false, null);
+            Assert.False(overview.OpenMethodInControlCommand.CanExecute());
         }
 
         [Theory]

@@ -35,6 +35,14 @@ namespace Solrato.Tests.SolventCorrection
             Assert.True(double.IsNaN(new WeightedCorrector(first, last, 0).Correct(50, 1100, 1000, 3)));
         }
 
+        [Fact]
+        public void XAlignmentShiftsByTheFirstBaselineTimeEvenWithoutItsResponse()
+        {
+            var curve = Calibration(1, new double[] { 200, -200 }, 2);
+            curve.RefCurve.ReportPoints.Add(new ReportPointDataModel("Solvent baseline", 30, 5, new Injection(), true, 0, 1, NamedSubInjectionType.None));
+            Assert.Equal(-30f, curve.FindXAlignment(SensorgramType.Ref, true));
+        }
+
         private static double Bulk(double x, double offset) => offset + 0.01 * x + 1e-5 * x * x;
 
         private static SolventCorrectionCurve Calibration(short cycleNumber, double[] xs, double offset, int pointsWithResponse = int.MaxValue)
