@@ -48,6 +48,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
             if (!templateModel.UseAdjustments)
             {
                 evaluationModel.UseAdjustments = false;
+                ApplyAdjustments(evaluationModel);
                 return true;
             }
 

@@ -31,10 +31,11 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
         private static bool ApplyAll(BlankSubtractionTemplateModel templateModel, BlankSubtractionModel evaluationModel, IEvaluationTemplateLogger logger)
         {
             // A template with adjustments off overwrites nothing else; the evaluation's rows and
-            // display point stay as they are and are not recalculated here.
+            // display point stay as they are, and the stage is saved and recalculated as off.
             if (!templateModel.UseAdjustments)
             {
                 evaluationModel.UseAdjustments = false;
+                ApplyAdjustments(evaluationModel);
                 return true;
             }
 

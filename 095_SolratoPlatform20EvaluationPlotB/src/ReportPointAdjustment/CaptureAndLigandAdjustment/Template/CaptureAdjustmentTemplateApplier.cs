@@ -36,6 +36,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             if (!templateModel.UseAdjustments)
             {
                 evaluationModel.UseAdjustments = false;
+                ApplyAdjustments(evaluationModel);
                 return true;
             }
 
