@@ -42,6 +42,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
             // dialog does nothing.
             if (shouldSave == true)
             {
+                string errorMessage = null;
                 try
                 {
                     _progressService.Show("Saving", "Saving to " + fileName, false);
@@ -52,9 +53,18 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
                         _model.SavePredefinedMethod(evaluationMethodId, new System.IO.FileInfo(fileName), description);
                     });
                 }
+                catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException)
+                {
+                    errorMessage = "Failed to save the evaluation method to " + fileName + "." + Environment.NewLine + ex.Message;
+                }
                 finally
                 {
                     _progressService.Close();
+                }
+                // The error is shown after the progress is closed, so it does not appear behind it.
+                if (errorMessage != null)
+                {
+                    _dialogService.ShowMessageBoxError(errorMessage);
                 }
             }
         }
