@@ -162,13 +162,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationE
                 // Not bold. The step values are then written next to this cell, on the same row.
                 AddRow(worksheet, assayStep.NumberOfCycles.ToString(CultureInfo.CurrentCulture) + " " + assayStep.Name + " ", false);
                 text = "";
+                var valueIndex = 0;
 
                 foreach (var val in assayStep.Values) {
                     text += val;
 
-                    // Compares by value, so a value equal to the last one also gets no separator
-                    // after it. Example: values "a","b","a" produce "ab, a".
-                    if (val != assayStep.Values.Last() ) {
+                    // Every value but the last gets a separator after it, by position.
+                    if (++valueIndex < assayStep.Values.Count()) {
                         text += ", ";
                     }
                 }
@@ -187,10 +187,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.Services.EvaluationE
                 foreach (CommandSummary command in assayStep.Commands) {
                     AddRow(worksheet, command.CommandName, false);
                     string commandValuesString = "";
+                    var commandValueIndex = 0;
 
                     foreach (string value in command.Values) {
                         commandValuesString += value;
-                        if (value != command.Values.Last()) {
+                        if (++commandValueIndex < command.Values.Count()) {
                             commandValuesString += ", ";
                         }
                     }
