@@ -279,6 +279,30 @@ namespace Solrato.Tests.EvaluationManagement
         }
 
         [Fact]
+        public void UpdateHandling_ParentDisposesAfterItsChildWasDisposedOnItsOwn()
+        {
+            var module = new HierarchicalUpdateModule("Chart.");
+            module.CreateChild("Axis.").Dispose();
+
+            module.Dispose();
+
+            Assert.True(module.IsDisposed);
+        }
+
+        [Fact]
+        public void UpdateHandling_DependencyWithoutTriggeredUpdatesIsRegistered()
+        {
+            var count = 0;
+            var module = new HierarchicalUpdateModule("Chart.");
+            module.RegisterUpdateDependency(new[] { new Trigger("data") }, () => count++, null);
+            count = 0;
+
+            module.Trigger(new Trigger("data"));
+
+            Assert.Equal(1, count);
+        }
+
+        [Fact]
         public void UpdateHandling_FailingUpdaterIsReportedWithItsCause()
         {
             using (var module = new HierarchicalUpdateModule("Chart."))
