@@ -20,12 +20,12 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
             {
                 var paragraph = new Paragraph(
                     new Bold(new Run($"{assayStepSummary.NumberOfCycles} {assayStepSummary.Name} ")));
+                var valueIndex = 0;
                 foreach (var valueString in assayStepSummary.Values)
                 {
                     paragraph.Inlines.Add(new Run(valueString));
-                    // The separator check compares values by string content, so a value equal to
-                    // the last one also gets no comma after it, even mid-list.
-                    if (!(valueString == assayStepSummary.Values.Last()))
+                    // Every value but the last gets a comma after it, by position.
+                    if (++valueIndex < assayStepSummary.Values.Count)
                     {
                         paragraph.Inlines.Add(new Run(", "));
                     }
@@ -46,10 +46,11 @@ namespace Solrato.Platform20.Evaluation.RunPropertiesEditor.ViewModels
                     {
                         paragraph.Inlines.Add(new LineBreak());
                     }
+                    var commandValueIndex = 0;
                     foreach (var valueString in commandSummary.Values)
                     {
                         paragraph.Inlines.Add(new Run(valueString));
-                        if (!(valueString == commandSummary.Values.Last()))
+                        if (++commandValueIndex < commandSummary.Values.Count)
                         {
                             paragraph.Inlines.Add(new Run(", "));
                         }
