@@ -341,7 +341,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Evaluatio
 
         /// <summary>
         /// Runs inside the progress command, so the dialogs go through the captured dispatcher.
-        /// With a null dispatcher nothing is closed or shown: the export runs, and an IOException
+        /// With a null dispatcher nothing is closed or shown: the export runs, and an exception
         /// is only logged.
         /// </summary>
         public void ExportToFile(string absoluteExportFileName, Dispatcher userInterfaceDispatcher)
@@ -355,6 +355,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Evaluatio
             {
                 errorMessage = "Failed to create workbook in " + absoluteExportFileName +
                                " since a file with that name is already open.";
+                ExceptionManager.Instance.LogException(ex);
+            }
+            catch (Exception ex)
+            {
+                errorMessage = "Failed to create workbook in " + absoluteExportFileName + ".";
                 ExceptionManager.Instance.LogException(ex);
             }
             if (userInterfaceDispatcher != null)

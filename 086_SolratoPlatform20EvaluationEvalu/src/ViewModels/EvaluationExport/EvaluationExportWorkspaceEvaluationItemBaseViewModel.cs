@@ -59,6 +59,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Evaluatio
 
             RaisePropertyChanged(() => AvailableGroups);
             RaisePropertyChanged(() => IsMoreThanOneAvailableGroups);
+            RaisePropertyChanged(() => ImagesIncluded);
+            RaisePropertyChanged(() => IncludeExcludedData);
             RaisePropertyChanged(() => ThumbnailSizeIsEnabled);
             RaisePropertyChanged(() => SelectedImageSize);
             RaisePropertyChanged(() => SelectedColumnExportOption);
