@@ -69,8 +69,9 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
             }
 
             // When set, this replaces the shape chosen above with one derived from the dash style
-            // name, which may have just been overwritten.
-            if (defaultDashStyle != null)
+            // name, which may have just been overwritten. An excluded curve with markers keeps its
+            // shape.
+            if (defaultDashStyle != null && Shape != ChartCurveShape.LineExcludedWithMarker)
             {
                 Shape = ReportToolBoundaryLine.GetDashStyle(c.DashStyles);
             }
