@@ -135,6 +135,11 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                 folderItem.MoveOrderCallback = _createNewEvaluationSelection;
                 folderItem.InfoPanelItemSettings.IsPinsVisible = true;
                 _createNewEvaluationSelection.AddRunWithFolderCheck(folderItem);
+                if (!_isHandlingSelectedItemsInCurrentFolderChanged)
+                {
+                    UpdateSelectedItemsInCurrentFolder();
+                    _callback.SelectedRunsChanged();
+                }
             }
             else if (!folderItem.IsPinned && _createNewEvaluationSelection.ContainsRun(folderItem))
             {
