@@ -13,7 +13,9 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
+using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models;
+using Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.DataProviders;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CurveAnalysis.PLA;
 using Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking;
@@ -60,6 +62,34 @@ namespace Solrato.Tests.PlotBusiness
 
             Assert.Equal(35, settings.BindingLevelBoundaryFor(group).Response);
             Assert.Equal(new object[] { "Below", "Below", "Below", "Above", "Above" }, curves.Select(cutOff.ValueFor));
+        }
+
+        [Fact]
+        public void Boundaries_LoadingGivesGroupWithoutSavedEntryADefaultCutOff()
+        {
+            var saved = new CurveGroupModel(new CurveGroupEntity("G", "G"), Responses(10, 20));
+            var added = new CurveGroupModel(new CurveGroupEntity("H", "H"), Responses(30, 50));
+            var entity = BoundariesSettings.CreateDefaultEntity();
+            entity.BoundariesMode = BoundariesModeDal.CutOffManual;
+            entity.Boundaries.Add(new BoundaryEntity { GroupId = "G", ValueType = BoundaryValueTypeDal.Response, Value = 15 });
+            var settings = new BoundariesSettings(new[] { saved, added }, entity, new CachedDeviationsCalculator(new ControlSamplesCalculator()), new PlotBindingLevelScreenCalculator(), true);
+            var column = new RelativeReportPointSource(BindingLate);
+
+            settings.InitColumnAndReportPointKey(column, BindingLate, () => column);
+
+            Assert.Equal(15, settings.BoundaryFor(saved).Response);
+            Assert.Equal(40, settings.BoundaryFor(added).Response);
+        }
+
+        [Fact]
+        public void Bls_BindingToReferenceIsBindingEarlyOverReferenceStabilityEarly_WithoutAdjustmentProvider()
+        {
+            var reference = Curve("r", 1, 1, 4, reportPointType: "Analyte stability early");
+            var curve = Curve("s", 2, 1, 2, reportPointType: "Analyte binding early");
+
+            var provider = new BlsFeatureCalculationProvider(null, new FixedReference(reference));
+
+            Assert.Equal(0.5f, provider.CalculateBindingToReference(curve, "Analyte stability early"));
         }
 
         [Fact]
@@ -200,12 +230,12 @@ namespace Solrato.Tests.PlotBusiness
                 new System.Windows.Point(concentration, response));
 
         private static ICurveModel Curve(string key, short channel, short cycle, double relativeResponse,
-            ControlDataModelType controlType = ControlDataModelType.None, string solution = "Sample")
+            ControlDataModelType controlType = ControlDataModelType.None, string solution = "Sample", string reportPointType = null)
         {
             var run = new RunDataModel(new SingleRun(), ConcentrationUnitDataModelType.nM, Guid.Empty, 0, Guid.Empty);
             var step = new StepDataModel(Guid.Empty, "Analysis", CycleDataModel.StepPurposeDataModelType.Analysis);
             var injection = new Injection(controlType, solution);
-            var reportPoint = new ReportPointDataModel(BindingLate.ReportPointType, 150, 5, injection, false, 0, 1, NamedSubInjectionType.None) { RelativeResponse = relativeResponse };
+            var reportPoint = new ReportPointDataModel(reportPointType ?? BindingLate.ReportPointType, 150, 5, injection, false, 0, 1, NamedSubInjectionType.None) { RelativeResponse = relativeResponse };
             return new TestCurve(new StringKey(key), new CurveOrigin(new CycleDataModel(run, step, cycle, 25f, false), step, channel, FlowCellType.Two, SensorgramType.RefSub),
                 new InjectionsModel(new IInjectionModel[] { injection }, null), new ReportPoints(new[] { reportPoint }));
         }
@@ -217,6 +247,15 @@ namespace Solrato.Tests.PlotBusiness
             public ColumnValues(ICurvePointSource column) => _column = column;
 
             public double ValueFor(ICurveModel curve) => Convert.ToDouble(_column.ValueFor(curve));
+        }
+
+        private sealed class FixedReference : IReferenceCurveProvider
+        {
+            private readonly ICurveModel _reference;
+
+            public FixedReference(ICurveModel reference) => _reference = reference;
+
+            public ICurveModel GetReferenceCurve(ICurveModel curveModel) => _reference;
         }
 
         private sealed class AllCurves : IAllCurvesCallback
