@@ -459,10 +459,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
         }
 
         public static ReportPointDataModelKey FindReportPointForSelectedInjection(CurveFilterModel filterModel) {
-            // This takes the first late binding report point found over the filtered curves, or
-            // null if there are no curves.
+            // This takes the first late binding report point found over the filtered curves,
+            // skipping curves without one, or null if no curve has one.
             return filterModel.FilteredCurves
                               .Select(c => AdjustedModelBase.FindFirstBindingLateReportPoint(c.ReportPoints.Keys.ToList()))
+                              .Where(k => k != null)
                               .FirstOrDefault();
         }
 
