@@ -323,9 +323,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 referenceStabilityLates.Add((double)v0.RelativeResponse);
             }
 
-            // Average throws if no curve matches, but GetCurvesWithMaxConcentration always returns
-            // at least the curve holding the maximum when curves exist.
-            return referenceStabilityLates.Average();
+            // With no included curves there is nothing to average, and the feature is null.
+            return referenceStabilityLates.Any() ? referenceStabilityLates.Average() : (double?)null;
         }
 
         /// <summary>
@@ -355,8 +354,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 referenceAssocSlopes.Add(slope.Value);
             }
 
-            // With no included curves the list is empty and Max throws.
-            return referenceAssocSlopes.Max();
+            // With no included curves the list is empty, and the feature is null.
+            return referenceAssocSlopes.Any() ? referenceAssocSlopes.Max() : (double?)null;
         }
 
         /// <summary>
@@ -571,11 +570,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
         {
             IReadOnlyList<CurveDataModel> includedCurves = seriesData.IncludedCurves;
 
-            // Enumerable.Max throws InvalidOperationException when there are no included curves,
-            // so Calculate2 and Calculate3 fail rather than return null on an empty series.
+            // With no included curves none is returned, so Calculate2 and Calculate3 give null.
             // Concentrations are compared with exact equality, so only curves sharing the very
             // same maximum value are picked up.
-            double maxConcentration = includedCurves.Max(c => c.ConcentrationInMolar);
+            double maxConcentration = includedCurves.Select(c => c.ConcentrationInMolar).DefaultIfEmpty(0).Max();
             IEnumerable<CurveDataModel> curvesWithMaxConcentration = includedCurves.Where(c => Equals(c.ConcentrationInMolar, maxConcentration));
             return curvesWithMaxConcentration;
         }
