@@ -7,6 +7,7 @@ using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.RemoveRanges;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.FitModels;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Parameters;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.ResultTable;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.Settings;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveInjection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
@@ -18,6 +19,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.RemoveRanges.Models;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointDefinition;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Fit;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.FitModels;
+using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable;
 using Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings;
 using Xunit;
 
@@ -100,6 +102,15 @@ namespace Solrato.Tests.KineticsAffinity
             Assert.Equal(RelativePosition.BeforeEnd, range.RelativePosition);
             Assert.Equal(5, range.Window);
             Assert.Equal(155, range.GetTime(new Window(100, 160, null), 0));
+        }
+
+        [Fact]
+        public void ResultTable_OffersControlRmaxAsNumericFormulaVariable()
+        {
+            var table = new ResultTableModel(new ResultTableEntity(), null, KineticGroupingMode.Parallel);
+            table.SetChosenColumns(new[] { GeneralColumn.ControlRmax, GeneralColumn.AcceptState }.Select(c => new GeneralResultColumn(c)));
+
+            Assert.Equal(new IResultTableColumn[] { new GeneralResultColumn(GeneralColumn.ControlRmax) }, table.AvailableFormulaVariables());
         }
 
         // ---- data the tests make ----
