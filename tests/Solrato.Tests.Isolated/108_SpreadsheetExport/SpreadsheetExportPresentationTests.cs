@@ -14,10 +14,12 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Export.DataModels.ReportPointTable;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Export.Interfaces;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportImage;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Item;
 using Solrato.Platform20.Evaluation.SpreadsheetExportBusiness.Models;
 using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services;
+using Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels;
 using Xunit;
 
 namespace Solrato.Tests.SpreadsheetExport
@@ -86,6 +88,38 @@ namespace Solrato.Tests.SpreadsheetExport
             {
                 File.Delete(path);
             }
+        }
+
+        /// <summary>
+        /// An export that fails with something other than an IOException (here the included audit
+        /// trail cannot be created) is reported, not thrown out of the progress command.
+        /// </summary>
+        [Fact]
+        public void ExportToFile_FailureOtherThanIOException_IsCaught()
+        {
+            var exportModel = new EvaluationExportModel(EvaluationExportModel.CreateDefaultEntity());
+            exportModel.AddAuditTrailModel();
+            exportModel.AddPropertiesModel();
+            exportModel.AddReportPointTableModel();
+            var viewModel = new EvaluationExportViewModel(exportModel, null, "Evaluation", new EvaluationExportGxPMode(false), new NoImages(), null,
+                new List<EvaluationItemViewModel>(), null, new ReportPointTableFactory(new ICurveDataModel[0]), new AuditTrailAvailable(), null,
+                new NoUnsavedChanges(), null, new ProgressService());
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            try
+            {
+                Assert.Null(Record.Exception(() => viewModel.ExportToFile(path, null)));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        private sealed class NoUnsavedChanges : IEvaluationUnsavedChangesCheckerViewModel
+        {
+            public IEvaluationUnsavedChangesChecker Model => null;
+            public bool HasPendingResultUpdatesCheckAndDisplayMessage() => false;
+            public bool HasUnsavedChangesThatTheUserWantsToSave() => false;
         }
 
         private static string[] Row(Dictionary<string, string> cells, int row, int columns) =>
