@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.VariableEditor.Models;
 using Solrato.Platform20.Evaluation.VariableEditor.ViewModels;
 using Xunit;
@@ -67,6 +68,27 @@ namespace Solrato.Tests.VariableEditor
             Assert.Equal(ControlDataModelType.PositiveControl, model.ControlForSolution(run, ""));
             Assert.Equal(ControlDataModelType.None, model.ControlForSolution(Guid.NewGuid(), ""));
             Assert.False(model.SetControl(run, "", ControlDataModelType.PositiveControl));
+        }
+
+        [Fact]
+        public void ALaterUnlockedInjectionOfTheSolutionKeepsItsGxPLockedControl()
+        {
+            var model = new ControlTypeModel(Enumerable.Empty<EditableCurveDataModel>(), new Locked(), null);
+            var run = Guid.NewGuid();
+            var initialize = typeof(ControlTypeModel).GetMethod("InitializeControlMapping", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            initialize.Invoke(model, new object[] { run, "Buffer", ControlDataModelType.PositiveControl, true });
+            initialize.Invoke(model, new object[] { run, "Buffer", ControlDataModelType.NegativeControl, false });
+
+            Assert.True(model.IsGxPLocked(run, "Buffer"));
+            Assert.Equal(ControlDataModelType.PositiveControl, model.ControlForSolution(run, "Buffer"));
+        }
+
+        private sealed class Locked : IGxPFeature
+        {
+            public GxPLockState LockState => GxPLockState.Locked;
+            public bool IsLockable => true;
+            public bool IsLocked => true;
         }
     }
 }

@@ -154,6 +154,8 @@ namespace Solrato.Tests.InstrumentSimulator
             new object[] { new ActivityOrCommandProcessFinder(), Processes, 51 },
             new object[] { new ActivityOrCommandProcessFinder(), ProcessesWithoutActivity, 60 },
             new object[] { new StandbyProcessFinder(), ProcessesWithoutActivity, -1 },
+            // A non-standby sequence row before the standby one is not taken for it.
+            new object[] { new StandbyProcessFinder(), ProcessesWithoutActivity + "   41   10 Sequence      8 T -q StbyAuto.seq\n   42   41 Pump          8 O\n", 42 },
         };
 
         [Theory]
