@@ -204,11 +204,11 @@ namespace Solrato.Platform20.Common.AssayManagement.ViewModels {
         }
 
         /// <summary>
-        /// Throws when nothing is selected, so Preview must only run after a row selection.
+        /// Does nothing when no row is selected.
         /// </summary>
         private void PreviewEvaluationTemplate() {
             if (SelectedItem == null) {
-                throw new InvalidOperationException("No evaluation method selected.");
+                return;
             }
             AssayManager.OpenFolderItem(SelectedItem.BrowseDataItem);
         }
