@@ -77,7 +77,7 @@ namespace Mimera.GALSATIX.Chart
             // replacement starts with an inverted global range and auto scale on, and it has no
             // axis range or multiply factor until the next update pass.
             if (this.categories.ContainsKey(categoryName))
-            {   //Issue Id : 120426, In Case of HighPerformance Column Chart, invoking the Add Category method once causes the Columns to overlap.
+            {   // In case of HighPerformance Column Chart, invoking the Add Category method once causes the Columns to overlap.
                 CategoryDetail categortDetail = new CategoryDetail(categoryName);
                 this.categories[categoryName] = categortDetail;
             }
@@ -113,7 +113,7 @@ namespace Mimera.GALSATIX.Chart
             // Re-adding an existing name also replaces its tick label and resets its scaling
             // state.
             if (this.categories.ContainsKey(categoryName))
-            {   //Issue Id : 120426, In Case of HighPerformance Column Chart, invoking the Add Category method once causes the Columns to overlap.
+            {   // In case of HighPerformance Column Chart, invoking the Add Category method once causes the Columns to overlap.
                 CategoryDetail categortDetail = new CategoryDetail(categoryName, tickLabel);
                 this.categories[categoryName] = categortDetail;
             }

@@ -984,7 +984,7 @@ namespace Mimera.GALSATIX.Chart
                 Point newPointLocation = new Point(xInfo.ConvertToDpiValue(pt.Value.X, xAxisUnitName.CategoryName), yInfo.ConvertToDpiValue(pt.Value.Y, yAxisUnitName.CategoryName));
                 // Get the markers
                 children.Clear();
-                // CTA-3017: Performance issue- instead of using for loop and invoking AddVisual method inside for loop, below
+                // Performance: instead of using for loop and invoking AddVisual method inside for loop, below
                 // GetCombinedGeometry will return IEnumerable<DrawingVisual> and later added into children collection using for loop.
                 foreach (var drawingVisual in PositionIndicatorGeometryCreator.GetCombinedGeometry(positionIndicatorStyles, newPointLocation, Pen, DrawingHandler.FrontCanvasReferenceHeight, HitArea))
                 {
