@@ -738,7 +738,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Business.AssayManager
 
         private string GetMessageRam(ulong requiredRamInMb)
         {
-            // P20-9939: This performance counter has shown to be unstable
+            // This performance counter has shown to be unstable
             // when used for the first time. To secure against such a problems in the future it is wrapped
             // into its own try catch block. The result is altered to be 'OK' if an error occurs 
             lock (_performanceCounterLock)
