@@ -50,7 +50,7 @@ namespace Solrato.Platform20.Common.DialogService
 
         DialogResponse ShowMessageBoxOkCancel(string message);
 
-        void ShowException(System.Exception exception);           // Used in test, not to be removed in this refactoring! @see #47913 
+        void ShowException(System.Exception exception);           // Used in test, not to be removed in this refactoring!
         /// <summary>
         /// Shows the exception in a dialog owned by the given view model.
         /// </summary>

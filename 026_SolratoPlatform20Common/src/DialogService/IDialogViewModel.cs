@@ -26,10 +26,10 @@ namespace Solrato.Platform20.Common.DialogService
 
         void OnGotFocus();
 
-        // #54066: Locking the Dialog Window if  currently binding/unbing. OK for vertical and condensed  dialogs, NOK for modal dialogs
+        // Locking the Dialog Window if  currently binding/unbing. OK for vertical and condensed  dialogs, NOK for modal dialogs
         bool IsContentLocked { get; set; }
     
-        // #55499: Show  allert if  e longed binding  is  running
+        // Show  allert if  e longed binding  is  running
         void SetAlert(string message, string toolTip);
         /// <summary>
         /// Clears the alert set by SetAlert.
