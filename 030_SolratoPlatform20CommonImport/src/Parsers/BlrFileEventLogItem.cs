@@ -74,7 +74,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
 
             if (value == 0)
             {
-                // in rare cases 2 events have the same time; use the Dual number to order the events then (IS-18599)
+                // in rare cases 2 events have the same time; use the Dual number to order the events then
                 return GetDualNumber(EventParameters).CompareTo(GetDualNumber(other.EventParameters));
             }
 
