@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
 		void UpdateUsedFlowCells();
 
 		/// <summary>
-		/// Workaround for MBT-4811 - we have to remove the CycleInLigandPerpetualTableLogicProvider, else it is still in the handlerlist, when the stepContentViewModel gets disposed (in SendStimulusStep).
+		/// Workaround: we have to remove the CycleInLigandPerpetualTableLogicProvider, else it is still in the handlerlist, when the stepContentViewModel gets disposed (in SendStimulusStep).
 		/// </summary>
 		void DisposeCycleInLigandTableLogicProvider();
 
