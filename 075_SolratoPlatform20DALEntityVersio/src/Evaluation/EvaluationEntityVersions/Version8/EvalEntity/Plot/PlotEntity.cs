@@ -73,14 +73,14 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         [DataMember]
         public MarkerAssignmentsEntity MarkerAssignments { get; set; }
 
-        // Also populated directly during deserialization. For CR 1606
+        // Also populated directly during deserialization.
         // In SAV the controlFormulas also exists to store the ControlSettings
         // on the evaluation. This is omitted here, because we refactored it.
         // The ControlSettings are now in the analysis. This keeps the evaluation independent on controls.
         [DataMember]
         public VariableAndResponseInjectionsEntity VariableAndResponseInjections { get; set; } 
 
-        // For CR 1566 (export measurement data)
+        // For export of measurement data
         [DataMember]
         public SensorgramChartEntity SensorgramChartEntity { get; set; }
 

@@ -56,7 +56,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
     public enum SensorgramTypeDal
     {
         /// <summary>
-        /// [VS-2165 and temporary for OpenFit 6.0.2] before the assay sensorgram types have meaningful values this entry is needed for legacy templates
+        /// [Temporary for OpenFit 6.0.2] before the assay sensorgram types have meaningful values this entry is needed for legacy templates
         /// </summary>
         [EnumMember] None, 
         [EnumMember] Act,

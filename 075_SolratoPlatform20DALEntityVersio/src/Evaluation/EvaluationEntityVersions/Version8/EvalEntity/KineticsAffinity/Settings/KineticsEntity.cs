@@ -82,7 +82,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         /// </summary>
         public MarkerAssignmentsEntity MarkerAssignments { get; set; }
 
-        // Also populated directly during deserialization. For CR 1606 
+        // Also populated directly during deserialization.
         public VariableAndResponseInjectionsEntity VariableAndResponseInjections { get; set; }
 
 

@@ -31,20 +31,17 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         /// <summary>
         /// The collection of Fits currently evaluated
         /// </summary>
-        /// <remarks>Introduced in CRI157</remarks>
         public List<FitEntity> FitCollection { get; set; }
 
         /// <summary>
         /// In order to determine for intstance, whether or not to highlight a series in 
         /// charts
         /// </summary>
-        /// <remarks>Add in CR1182</remarks>
         public string SelectedKineticsFittingModelIdentifier { get; set; }
 
         /// <summary>
         /// In order to determine for instance, which affinity calculation, to perform. 
         /// </summary>
-        /// <remarks>Add in CR1182</remarks>
         public string SelectedAffinityFittingModelIdentifier { get; set; }
 
         /// <summary>
