@@ -101,7 +101,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Item
     /// HasPendingVariableEditUpdates is not implemented for Affinity (an no real functionality implemented).
     /// It is only here to not show an AssayContent-EvaluationTemplate in the result table once any Affinity evaluation has been
     /// released (which will set the pending variable update status on the template level).
-    /// This status should be revised to only compare relevant settings (BR 40001) for the Affinity(or CVA/MVA) case.
+    /// This status should be revised to only compare relevant settings for the Affinity(or CVA/MVA) case.
     /// 
     /// </summary>
     public bool HasPendingVariableEditUpdates
