@@ -405,7 +405,7 @@ namespace Solrato.SignalProcessing.SignalCorrection.SolventCorrection
                     // At most this many points may be labeled so that at least three clean points
                     // remain for the quadratic fit. For example, 8 points give Min(5, Floor(3.5))
                     // = 3 and 4 points give Min(1, 1) = 1.
-                    int maxNumberOfOutliers = Math.Min(numberOfPoints-3, (int)Math.Floor(0.5 * (numberOfPoints-1))); //the minimum number of clean points is 3 which is necessary for mathematical operations.
+                    int maxNumberOfOutliers = Math.Min(numberOfPoints-_NUMBER_OF_PARAMETERS, (int)Math.Floor(0.5 * (numberOfPoints-1))); //the minimum number of clean points is 3 which is necessary for mathematical operations.
 
                     //if the data fit good enough, we stop. 
                     if (curveChi2 < 0d)
@@ -1182,7 +1182,7 @@ namespace Solrato.SignalProcessing.SignalCorrection.SolventCorrection
 
             int numberOfPoints = _xValues.Length;
             // maximum points for exclusion in order to be able to fit the curve
-            int maxPtsForExclusion = Math.Min(numberOfPoints - 3, (int)Math.Floor(0.5 * (numberOfPoints - 1)));
+            int maxPtsForExclusion = Math.Min(numberOfPoints - _NUMBER_OF_PARAMETERS, (int)Math.Floor(0.5 * (numberOfPoints - 1)));
 
             int numberOfExcludedPoints = 0;
             // Points are scanned in index order, and the scan stops once the count passes the
