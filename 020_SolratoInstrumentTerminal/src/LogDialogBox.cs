@@ -502,7 +502,7 @@ namespace Solrato.InstrumentTerminal
 					return;
 				}
 				// Example: 0.5 MB becomes 524288 bytes; the fraction of a byte is truncated.
-				maxFileSizeInBytes = (int)(fileSizeMb * 1048576.0);
+				maxFileSizeInBytes = (int)(fileSizeMb * BytesPerMegaByte);
 			}
 
 			// At least one kind of traffic must be chosen whenever a destination is on.
