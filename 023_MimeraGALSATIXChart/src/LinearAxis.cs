@@ -949,7 +949,7 @@ namespace Mimera.GALSATIX.Chart
                     double temp = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
                     // Plain auto scale keeps 2% margin on both sides of the X data. For example,
                     // 0..100 becomes -2..102.
-                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((temp * 2) / 100), this.AxisGlobalValues.MaximumValue + ((temp * 2) / 100));
+                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((temp * marginPercentageForXAxis) / 100), this.AxisGlobalValues.MaximumValue + ((temp * marginPercentageForXAxis) / 100));
                     this.globalsMinMaxAreNotValid = false;
                 }
             }
@@ -1241,7 +1241,7 @@ namespace Mimera.GALSATIX.Chart
                     double temp = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
 
                     // Plain Y auto scale adds 4% on both sides, so 0..100 becomes -4..104.
-                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((temp * 4) / 100), this.AxisGlobalValues.MaximumValue + ((temp * 4) / 100));
+                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((temp * marginPercentageForYAxis) / 100), this.AxisGlobalValues.MaximumValue + ((temp * marginPercentageForYAxis) / 100));
                     this.globalsMinMaxAreNotValid = false;
                 }
             }
