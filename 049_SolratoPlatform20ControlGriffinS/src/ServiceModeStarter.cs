@@ -168,11 +168,11 @@ namespace Solrato.Platform20.Control.GriffinServices
                 {
                     using (var memoryFile = MemoryMappedFile.OpenExisting("Solrato.SMData",
                         MemoryMappedFileRights.Read, HandleInheritability.None))
-                    using (var accessor = memoryFile.CreateViewAccessor(0, 256, MemoryMappedFileAccess.Read))
+                    using (var accessor = memoryFile.CreateViewAccessor(0, GriffinServiceModeApi.DataAreaSize, MemoryMappedFileAccess.Read))
                     {
                         int size = accessor.ReadInt32(0);
 
-                        if (size < 1 || size > (256 - 4))
+                        if (size < 1 || size > (GriffinServiceModeApi.DataAreaSize - 4))
                         {
                             return GriffinServiceMode.Off;
                         }
