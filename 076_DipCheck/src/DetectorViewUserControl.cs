@@ -914,17 +914,17 @@ namespace DipCheck
         {
             // Header widths and margins
             leftBar.Location = new Point(0, GRAPH_MARK_SIZE);
-            // Heights and widths subtract GRAPH_MARK_SIZE plus 10, which equals the two bar
+            // Heights and widths subtract GRAPH_MARK_SIZE twice, which equals the two bar
             // thicknesses together.
-            leftBar.Size = new Size(GRAPH_MARK_SIZE, checked(Height - 10 - GRAPH_MARK_SIZE));
+            leftBar.Size = new Size(GRAPH_MARK_SIZE, checked(Height - GRAPH_MARK_SIZE - GRAPH_MARK_SIZE));
             rightBar.Location = new Point(checked(Width - GRAPH_MARK_SIZE), GRAPH_MARK_SIZE);
-            rightBar.Size = new Size(GRAPH_MARK_SIZE, checked(Height - 10 - GRAPH_MARK_SIZE));
+            rightBar.Size = new Size(GRAPH_MARK_SIZE, checked(Height - GRAPH_MARK_SIZE - GRAPH_MARK_SIZE));
             topBar.Location = new Point(GRAPH_MARK_SIZE, 0);
-            topBar.Size = new Size(checked(Width - 10 - GRAPH_MARK_SIZE), GRAPH_MARK_SIZE);
+            topBar.Size = new Size(checked(Width - GRAPH_MARK_SIZE - GRAPH_MARK_SIZE), GRAPH_MARK_SIZE);
             bottomBar.Location = new Point(GRAPH_MARK_SIZE, checked(Height - GRAPH_MARK_SIZE));
-            bottomBar.Size = new Size(checked(Width - 10 - GRAPH_MARK_SIZE), GRAPH_MARK_SIZE);
+            bottomBar.Size = new Size(checked(Width - GRAPH_MARK_SIZE - GRAPH_MARK_SIZE), GRAPH_MARK_SIZE);
             gridPanel.Location = new Point(GRAPH_MARK_SIZE, GRAPH_MARK_SIZE);
-            gridPanel.Size = checked(new Size(Width - 10 - GRAPH_MARK_SIZE, Height - 10 - GRAPH_MARK_SIZE));
+            gridPanel.Size = checked(new Size(Width - GRAPH_MARK_SIZE - GRAPH_MARK_SIZE, Height - GRAPH_MARK_SIZE - GRAPH_MARK_SIZE));
             Refresh();
         }
 
