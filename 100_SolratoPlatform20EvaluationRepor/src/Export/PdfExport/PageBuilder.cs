@@ -120,10 +120,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
             // Header and footer positions are absolute, in millimetres. The headers sit at y = 10
             // and the page number and item footer at y = 288, which is inside the 14 mm bottom
             // margin of the 297 mm page.
-            _doc.AppendOnEveryPage((page, pageTotal) => new PdfFixedParagraph(topLeftHeader, 14, ImmobilizationTableRowHeight, FontName, 8, FontStyle.Regular, FooterHeaderColor));
+            _doc.AppendOnEveryPage((page, pageTotal) => new PdfFixedParagraph(topLeftHeader, LeftMargin, ImmobilizationTableRowHeight, FontName, 8, FontStyle.Regular, FooterHeaderColor));
             _doc.AppendOnEveryPage((page, pageTotal) => new PdfFixedParagraph(topRightHeader, 155, ImmobilizationTableRowHeight, FontName, 8, FontStyle.Regular, FooterHeaderColor));
             _doc.AppendOnEveryPage((page, pageTotal) => new PdfFixedParagraph(String.Format("Page {0} of {1}", page, pageTotal), 180, 288, FontName, 8, FontStyle.Regular, FooterHeaderColor));
-            _doc.AppendOnEveryPage((page, pageTotal) => new PdfFixedParagraph(_itemSpecificFooterTable.FooterOnPage(page), 14, 288, FontName, 8, FontStyle.Regular, FooterHeaderColor));
+            _doc.AppendOnEveryPage((page, pageTotal) => new PdfFixedParagraph(_itemSpecificFooterTable.FooterOnPage(page), LeftMargin, 288, FontName, 8, FontStyle.Regular, FooterHeaderColor));
         }
 
         private void AppendEvaluationAppliedSignatures()
@@ -206,7 +206,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
 
             // The arguments are the page width and the left and right margins. The "available
             // width" columns share whatever the fixed columns leave.
-            var tableColumns = new ExportTableColumns<ImmobilizationTableRow>(210, 14, 14);
+            var tableColumns = new ExportTableColumns<ImmobilizationTableRow>(A4Width, LeftMargin, RightMargin);
             var exportTableRows = new List<ImmobilizationTableRow>();
             var exportTable = new ExportTable<ImmobilizationTableRow>(tableColumns, exportTableRows);
 

@@ -1179,7 +1179,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 			// This gives the number of table rows that fit under the title and above a 35-unit
 			// bottom band. For example, a slide height of 540 gives (540 - 117 - 35) / 28 = 13
 			// rows per slide.
-			int maxRows = (this._doc.SlideExtent.Height - 117 - 35) / rowHeight;
+			int maxRows = (this._doc.SlideExtent.Height - top - 35) / rowHeight;
 			
 			foreach (var table in itemSettings.Tables.Where(t => t.AnyRowSelected()))
 			{
