@@ -50,7 +50,7 @@ namespace Mimera.GALSATIX.Chart
         /// </summary>
         Normal
     }
-#if OTHER_VERSION_CURVEBASE // repeat of ICurveBase (ICurveBase.2.cs holds the one the curves implement)
+#if OTHER_VERSION_CURVEBASE // repeat of ICurveBase (ICurveBase.cs holds the one the curves implement)
     /// <summary>
     /// Interface for a curve/series of data (not rendering); defines the common properties
     /// and methods which should be available in all types of series.
