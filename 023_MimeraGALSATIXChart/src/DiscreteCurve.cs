@@ -702,8 +702,8 @@ namespace Mimera.GALSATIX.Chart
                     {
                         point = dictPoint.Key;
                         minX = point.X;
-                        var dictpoint2 = dictPoints.ElementAt(i + 1);
-                        point = dictpoint2.Key;
+                        var nextDictPoint = dictPoints.ElementAt(i + 1);
+                        point = nextDictPoint.Key;
                         maxX = point.X;
                     }
 
