@@ -18,26 +18,26 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 				return EmptyCurveSelection();
 			}
 			// A null or empty set of visible curves means no selection.
-			List<Curve> list = visibleSensorgramCurves?.ToList();
-			if (!(list?.Any() ?? false))
+			List<Curve> visibleCurves = visibleSensorgramCurves?.ToList();
+			if (!(visibleCurves?.Any() ?? false))
 			{
 				return EmptyCurveSelection();
 			}
 			List<IXyCurve> source = currentChartCurves.ToList();
-			List<IXyCurve> list2 = new List<IXyCurve>();
+			List<IXyCurve> selectedCurves = new List<IXyCurve>();
 			// The earlier selection is kept only for curves that are still visible and still on
 			// the chart.
 			if (lastSelectedCurves != null)
 			{
-				list2 = PreserveLastCurveSelectionIfPossible(list, source, lastSelectedCurves).ToList();
+				selectedCurves = PreserveLastCurveSelectionIfPossible(visibleCurves, source, lastSelectedCurves).ToList();
 			}
 			// The default applies only when no earlier curve survived, so an earlier selection
 			// always wins.
-			if (isApplyDefaultSelectionIfNoCurveSelected && !list2.Any())
+			if (isApplyDefaultSelectionIfNoCurveSelected && !selectedCurves.Any())
 			{
-				list2 = DefaultCurveSelection(list, source).ToList();
+				selectedCurves = DefaultCurveSelection(visibleCurves, source).ToList();
 			}
-			return list2;
+			return selectedCurves;
 		}
 
 		private static IEnumerable<IXyCurve> PreserveLastCurveSelectionIfPossible(IEnumerable<Curve> visibleSensorgramCurves, IEnumerable<IXyCurve> currentChartCurves, IEnumerable<IXyCurve> lastSelectedCurves)
@@ -54,15 +54,15 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 		{
 			// Ordered by name so the default is the first sensorgram by name, or the first curve
 			// of any type if there is none.
-			List<Curve> list = visibleSensorgramCurves.OrderBy((Curve c) => c.CurveName).ToList();
-			List<Curve> list2 = list.Where((Curve c) => c.CurveType == CurveType.Sensorgram).ToList();
-			if (list2.Any())
+			List<Curve> curvesByName = visibleSensorgramCurves.OrderBy((Curve c) => c.CurveName).ToList();
+			List<Curve> sensorgramCurves = curvesByName.Where((Curve c) => c.CurveType == CurveType.Sensorgram).ToList();
+			if (sensorgramCurves.Any())
 			{
-				return ChartCurvesToSelect(currentChartCurves, list2.FirstOrDefault());
+				return ChartCurvesToSelect(currentChartCurves, sensorgramCurves.FirstOrDefault());
 			}
-			if (list.Any())
+			if (curvesByName.Any())
 			{
-				return ChartCurvesToSelect(currentChartCurves, list.FirstOrDefault());
+				return ChartCurvesToSelect(currentChartCurves, curvesByName.FirstOrDefault());
 			}
 			return EmptyCurveSelection();
 		}
