@@ -62,10 +62,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 immobilizationSeriesFinder ?? throw new ArgumentNullException(nameof(immobilizationSeriesFinder));
             // The supported lists are copied once, so later changes to the caller's sequence are
             // not seen and lazy queries are not re-run.
-            var list1 = supportedCommands?.ToList<CommandType>();
-            SupportedCommands = list1 ?? throw new ArgumentNullException(nameof(supportedCommands));
-            var list2 = supportedAssayStepTypes?.ToList<AssayStepType>();
-            SupportedAssayStepTypes = list2 ?? throw new ArgumentNullException(nameof(supportedAssayStepTypes));
+            var commandList = supportedCommands?.ToList<CommandType>();
+            SupportedCommands = commandList ?? throw new ArgumentNullException(nameof(supportedCommands));
+            var assayStepTypeList = supportedAssayStepTypes?.ToList<AssayStepType>();
+            SupportedAssayStepTypes = assayStepTypeList ?? throw new ArgumentNullException(nameof(supportedAssayStepTypes));
         }
 
         public IMdlGenerator MethodMdlGenerator { get; }
