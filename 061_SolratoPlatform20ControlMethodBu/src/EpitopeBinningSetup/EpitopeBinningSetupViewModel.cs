@@ -569,10 +569,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
                         continue;
                     }
 
-                    List<InjectPosition> list2 = ( from x in positioningTray[rackIndex].Vials
+                    List<InjectPosition> lockedPositions = ( from x in positioningTray[rackIndex].Vials
                                                             where x.IsLocked
                                                             select new InjectPosition( new HotelPosition( trayIndex, rackIndex, x.Row, x.Column ) ) ).ToList();
-                    if ( _method.IsAnyPositionUsedInLockedAssayStep( list2 ) )
+                    if ( _method.IsAnyPositionUsedInLockedAssayStep( lockedPositions ) )
                     {
                         list.Add( new PlateInformation
                         {
