@@ -187,10 +187,10 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram
 			{
 				float a = 100 * (yAlignmentZero - yAlignmentNormalizeZero) / (-yAlignmentNormalize - -yAlignmentNormalizeZero);
 				
-				double temp01 = (value - a) * (-yAlignmentNormalize - -yAlignmentNormalizeZero) / 100;
-				float temp02 = - yAlignmentNormalizeZero;
-				float temp03 = yAlignmentZero;
-				return temp01 + temp02 + temp03;
+				double scaledValue = (value - a) * (-yAlignmentNormalize - -yAlignmentNormalizeZero) / 100;
+				float normalizationZeroOffset = - yAlignmentNormalizeZero;
+				float alignmentZeroOffset = yAlignmentZero;
+				return scaledValue + normalizationZeroOffset + alignmentZeroOffset;
 			}
 			// When N equals M, this returns the value as given, while the conversion returns it
 			// minus Z, so the two are not inverses in that case.
