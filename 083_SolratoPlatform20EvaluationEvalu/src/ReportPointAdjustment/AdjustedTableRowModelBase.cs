@@ -180,30 +180,30 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
       }
       else // Preset 
       {
-        var list = AdjustedModelBase.FindAvailableReportPoints(false,
+        var reportPointsWithoutBaseline = AdjustedModelBase.FindAvailableReportPoints(false,
           reportPoints.ToList(), reportPointToPrio);
 
         // In the preset path entity must not be null, or reading SelectedReportPoint throws.
-        if (list != null && list.Contains(entity.SelectedReportPoint))
+        if (reportPointsWithoutBaseline != null && reportPointsWithoutBaseline.Contains(entity.SelectedReportPoint))
         {
-          availableReportPoints = list;
+          availableReportPoints = reportPointsWithoutBaseline;
           selectedReportPoint = entity.SelectedReportPoint;
         }
         else
         {
-          var list2 = AdjustedModelBase.FindAvailableReportPoints(true,
+          var reportPointsWithBaseline = AdjustedModelBase.FindAvailableReportPoints(true,
             reportPoints.ToList(), reportPointToPrio);
 
-          if (list != null && list2.Contains(entity.SelectedReportPoint))
+          if (reportPointsWithoutBaseline != null && reportPointsWithBaseline.Contains(entity.SelectedReportPoint))
           {
             // The list from the false call is returned even when only the list from the true call
             // contains the saved point. The selection can therefore lie outside the list offered.
-            availableReportPoints = list;
+            availableReportPoints = reportPointsWithoutBaseline;
             selectedReportPoint = entity.SelectedReportPoint;
           }
           else
           {
-            availableReportPoints = list;
+            availableReportPoints = reportPointsWithoutBaseline;
             selectedReportPoint = availableReportPoints?.FirstOrDefault();
           }
         }

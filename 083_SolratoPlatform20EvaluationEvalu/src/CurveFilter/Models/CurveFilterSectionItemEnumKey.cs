@@ -118,8 +118,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models
     /// </summary>
     public override int CompareTo(CurveFilterSectionItemKey other)
     {      
-      var object2 = (CurveFilterSectionItemEnumKey)other;
-      return string.Compare(ToString(), object2.ToString(), StringComparison.OrdinalIgnoreCase);
+      var otherKey = (CurveFilterSectionItemEnumKey)other;
+      return string.Compare(ToString(), otherKey.ToString(), StringComparison.OrdinalIgnoreCase);
     }
 
     public override string ToString()
