@@ -33,20 +33,20 @@ internal sealed class BaselineDifferenceCalculator : IBaselineDifferenceCalculat
 		if (_activeCurveProvider == null)
 			return null;
 
-		var list = seriesModel.SampleCurves.Select(c => _activeCurveProvider.GetActiveCurve(c)).Where(c => c != null).ToList();
-		if (!list.Any())
+		var activeCurves = seriesModel.SampleCurves.Select(c => _activeCurveProvider.GetActiveCurve(c)).Where(c => c != null).ToList();
+		if (!activeCurves.Any())
 			return null;
 
 		// The cache is synchronized once per call, before any next-curve lookup below.
 		_nextActiveCurveProvider.SynchronizeCurveCache();
 
-		var list2 = list.Select(CalculateBaselineDifference).Where(d => d.HasValue).ToList();
-		if (!list2.Any())
+		var baselineDifferences = activeCurves.Select(CalculateBaselineDifference).Where(d => d.HasValue).ToList();
+		if (!baselineDifferences.Any())
 			return null;
 
 		// Only the largest shift counts; shifts are signed, so a drop never outweighs a rise of
 		// the same size.
-		return list2.Max();
+		return baselineDifferences.Max();
 	}
 
 	private double? CalculateBaselineDifference(ICurveModel activeCurve)
