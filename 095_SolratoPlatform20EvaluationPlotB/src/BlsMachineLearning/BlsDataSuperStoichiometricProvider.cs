@@ -86,13 +86,13 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
             var blsDataInputModelList = new List<BlsDataInputModel>();
             foreach (var data in sampleReportPoints)
             {
-                var list = CalculateFeatures(data, positiveControlGroups);
-                var list2 = labelFunction(data.Key);
+                var features = CalculateFeatures(data, positiveControlGroups);
+                var labels = labelFunction(data.Key);
                 // Samples whose feature is NaN yield no features and are dropped rather than added
                 // with a partial row.
-                if (list.Any() && list2.Any())
+                if (features.Any() && labels.Any())
                 {
-                    blsDataInputModelList.Add(new BlsDataInputModel(data.RunName, data.Key.AsString(), list, list2));
+                    blsDataInputModelList.Add(new BlsDataInputModel(data.RunName, data.Key.AsString(), features, labels));
                 }
             }
 

@@ -28,16 +28,16 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.Template
                 var sortOrder = formulaPointSourceEntity.SortOrder;
                 if (sortOrder.RemoveAll((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.Channel)) != 0)
                 {
-                    var num = sortOrder.FindIndex((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.CycleId));
-                    var num2 = sortOrder.FindIndex((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.FlowCell));
+                    var cycleIdIndex = sortOrder.FindIndex((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.CycleId));
+                    var flowCellIndex = sortOrder.FindIndex((SortOrderEntity s) => IsSourceOfType(s, GeneralVariableTypeDal.FlowCell));
                     // Swaps the two entries only when both exist and FcSpotB comes first, so
                     // running this again does not swap them back.
-                    if (num > -1 && num2 > -1 && num < num2)
+                    if (cycleIdIndex > -1 && flowCellIndex > -1 && cycleIdIndex < flowCellIndex)
                     {
-                        var value = sortOrder[num2];
-                        var value2 = sortOrder[num];
-                        sortOrder[num] = value;
-                        sortOrder[num2] = value2;
+                        var flowCellEntry = sortOrder[flowCellIndex];
+                        var cycleIdEntry = sortOrder[cycleIdIndex];
+                        sortOrder[cycleIdIndex] = flowCellEntry;
+                        sortOrder[flowCellIndex] = cycleIdEntry;
                     }
                 }
             }

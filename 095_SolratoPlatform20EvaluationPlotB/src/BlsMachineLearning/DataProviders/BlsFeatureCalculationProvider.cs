@@ -115,24 +115,24 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
         /// </summary>
         internal static float CalculateSlope(ReportPoints reportPoints, string fromType, string toType)
         {
-            var value1 = GetReportPointResponse(reportPoints, toType);
-            var value2 = GetReportPointResponse(reportPoints, fromType);
-            var value3 = GetReportPointTime(reportPoints, toType);
-            var value4 = GetReportPointTime(reportPoints, fromType);
-            var value5 = (value1.HasValue && value2.HasValue) ? (double?)(value1.Value - value2.Value) : null;
-            var value6 = (value3.HasValue && value4.HasValue) ? (double?)(value3.Value - value4.Value) : null;
-            return NormalizeValue(value5, value6);
+            var toResponse = GetReportPointResponse(reportPoints, toType);
+            var fromResponse = GetReportPointResponse(reportPoints, fromType);
+            var toTime = GetReportPointTime(reportPoints, toType);
+            var fromTime = GetReportPointTime(reportPoints, fromType);
+            var responseDifference = (toResponse.HasValue && fromResponse.HasValue) ? (double?)(toResponse.Value - fromResponse.Value) : null;
+            var timeDifference = (toTime.HasValue && fromTime.HasValue) ? (double?)(toTime.Value - fromTime.Value) : null;
+            return NormalizeValue(responseDifference, timeDifference);
         }
 
         internal float CalculateAdjustedSlope(ReportPoints reportPoints, string fromType, string toType)
         {
-            var value1 = GetAdjustedReportPointResponse(reportPoints, toType);
-            var value2 = GetAdjustedReportPointResponse(reportPoints, fromType);
-            var value3 = GetReportPointTime(reportPoints, toType);
-            var value4 = GetReportPointTime(reportPoints, fromType);
-            var value5 = (value1.HasValue && value2.HasValue) ? (double?)(value1.Value - value2.Value) : null;
-            var value6 = (value3.HasValue && value4.HasValue) ? (double?)(value3.Value - value4.Value) : null;
-            return NormalizeValue(value5, value6);
+            var toResponse = GetAdjustedReportPointResponse(reportPoints, toType);
+            var fromResponse = GetAdjustedReportPointResponse(reportPoints, fromType);
+            var toTime = GetReportPointTime(reportPoints, toType);
+            var fromTime = GetReportPointTime(reportPoints, fromType);
+            var responseDifference = (toResponse.HasValue && fromResponse.HasValue) ? (double?)(toResponse.Value - fromResponse.Value) : null;
+            var timeDifference = (toTime.HasValue && fromTime.HasValue) ? (double?)(toTime.Value - fromTime.Value) : null;
+            return NormalizeValue(responseDifference, timeDifference);
         }
 
         /// <summary>
