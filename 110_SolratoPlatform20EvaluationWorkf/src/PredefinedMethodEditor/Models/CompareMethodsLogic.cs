@@ -114,23 +114,25 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
             Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel itemToMoveUp = items.ElementAt(itemIndex);
             Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel itemToMoveDown = items.ElementAt(itemIndex - 1);
 
-            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel tmp1 = new Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel();
-            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel tmp2 = new Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel();
+            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel selectedPlaceholder = new Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel();
+            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel neighbourPlaceholder = new Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel();
 
-            tmp1.Name = "tmp1";
-            tmp2.Name = "tmp2";
+            selectedPlaceholder.Name = "tmp1";
+            neighbourPlaceholder.Name = "tmp2";
 
             // EvaluationItems is reassigned through chained Select calls, which run lazily and are
             // re-evaluated each time the sequence is read. The swap therefore goes through
-            // placeholders: the two originals are first replaced by tmp1 and tmp2, then the
-            // placeholders are matched by name and swapped back in. Mapping the originals straight
-            // onto each other would let the second Select undo the first.
-            flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x == items.ElementAt(itemIndex) ? tmp1 : x);
-            flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x == items.ElementAt(itemIndex - 1) ? tmp2 : x);
+            // placeholders: the two originals are first replaced by selectedPlaceholder and
+            // neighbourPlaceholder, then the placeholders are matched by their names "tmp1" and
+            // "tmp2" and swapped back in. Mapping the originals straight onto each other would let
+            // the second Select undo the first.
+            flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x == items.ElementAt(itemIndex) ? selectedPlaceholder : x);
+            flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x == items.ElementAt(itemIndex - 1) ? neighbourPlaceholder : x);
 
-            // tmp1 now sits where the selected item was and receives the item above it. tmp2 sits
-            // one place higher and receives the selected item. Example: with [A, B, C] and B
-            // selected (index 1), the result is [B, A, C].
+            // selectedPlaceholder ("tmp1") now sits where the selected item was and receives the
+            // item above it. neighbourPlaceholder ("tmp2") sits one place higher and receives the
+            // selected item. Example: with [A, B, C] and B selected (index 1), the result is
+            // [B, A, C].
             flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x.Name == "tmp1" ? itemToMoveDown : x);
             flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x.Name == "tmp2" ? itemToMoveUp : x);
 
@@ -190,16 +192,16 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
             Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel itemToMoveDown = items.ElementAt(itemIndex);
             Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel itemToMoveUp = items.ElementAt(itemIndex + 1);
 
-            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel tmp1 = new Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel();
-            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel tmp2 = new Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel();
+            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel selectedPlaceholder = new Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel();
+            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel neighbourPlaceholder = new Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel();
 
-            tmp1.Name = "tmp1";
-            tmp2.Name = "tmp2";
+            selectedPlaceholder.Name = "tmp1";
+            neighbourPlaceholder.Name = "tmp2";
 
             // This mirrors the move-up swap with the neighbour below. Example: with [A, B, C] and
             // B selected (index 1), the result is [A, C, B].
-            flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x == items.ElementAt(itemIndex) ? tmp1 : x);
-            flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x == items.ElementAt(itemIndex + 1) ? tmp2 : x);
+            flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x == items.ElementAt(itemIndex) ? selectedPlaceholder : x);
+            flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x == items.ElementAt(itemIndex + 1) ? neighbourPlaceholder : x);
 
             flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x.Name == "tmp1" ? itemToMoveUp : x);
             flatTreeItem.EvaluationTemplateModel.EvaluationItems = flatTreeItem.EvaluationTemplateModel.EvaluationItems.Select(x => x.Name == "tmp2" ? itemToMoveDown : x);
