@@ -268,9 +268,8 @@ namespace Solrato.Platform20.Common.Formatting
             // The extra digits are not included in the output
             long multiplier = 1;
             // Finds the fewest decimals whose scaled, rounded value reaches 10^(digits-1). With
-            // three digits, 0.012345 first reaches 123 at three decimals... wait, 0.012345*1000
-            // rounds to 12, and at four decimals it rounds to 123, so four decimals gives
-            // "0.0123".
+            // three digits, 0.012345*1000 rounds to 12 and 0.012345*10000 rounds to 123, so four
+            // decimals gives "0.0123".
             for (int digits = 1; digits <= extraDigits; digits++)
             {
                 multiplier *= 10;
