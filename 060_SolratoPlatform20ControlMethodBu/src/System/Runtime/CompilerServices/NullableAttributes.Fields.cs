@@ -2,7 +2,7 @@
 namespace System.Runtime.CompilerServices
 // ReSharper restore CheckNamespace
 {
-  // Fields the nullable attribute constructors in CompilerServices.cs store their flags in.
+  // Fields the nullable attribute constructors in NullableAttributes.cs store their flags in.
   internal sealed partial class NullableAttribute
   {
     public readonly byte[] NullableFlags;
