@@ -125,7 +125,7 @@ namespace Solrato.Platform20.Common.Resources.AttachedProperties
 				{
 					// Headers are compared with Equals, so exactly one column shows the sorter's
 					// direction and all others show none.
-					column.SortDirection = Equals(column.Header, _sorter.SortColumn) ? _sorter.SortDirection : (ListSortDirection?)null;
+					column.SortDirection = Equals(column.Header, _sorter.SortColumn) ? _sorter.SortDirection : null;
 				}
 			}
 

@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Common.Resources.Behaviors
             }
 
             var element = _useOffScreenRendering
-                ? (FrameworkElement)new System.Windows.Controls.ContentControl { Content = _control.DataContext }
+                ? new System.Windows.Controls.ContentControl { Content = _control.DataContext }
                 : _control;
 
             // The size always comes from the visible control, even when an off-screen element is

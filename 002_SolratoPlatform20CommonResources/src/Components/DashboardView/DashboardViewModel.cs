@@ -174,7 +174,7 @@ namespace Solrato.Platform20.Common.Resources.Components.DashboardView
             // removes the entry from _openDialogs.
             elementViewModel.Content.RequestClosed += ContentOnRequestClosed;
             _openDialogs.Add (elementViewModel.Content);
-            _dialogService.ShowModelessDialogWithPerfectSize ((IDialogViewModel)elementViewModel.Content);
+            _dialogService.ShowModelessDialogWithPerfectSize (elementViewModel.Content);
         }
 
         private void ContentOnRequestClosed (object sender, EventArgs e)
