@@ -182,7 +182,7 @@ namespace Solrato.CompoundFile.IO
 		{
 			for (ItemsControl itemsControl = ItemsControl.ItemsControlFromItemContainer(item); itemsControl != null; itemsControl = ItemsControl.ItemsControlFromItemContainer(itemsControl))
 			{
-				if ((object)itemsControl is TreeViewItem)
+				if (itemsControl is TreeViewItem)
 				{
 					return (TreeViewItem)(object)itemsControl;
 				}
