@@ -551,9 +551,9 @@ namespace Solrato.Http
 				switch (this.ss_family)
 				{
 					case AF_INET:
-						return new IPEndPoint(new IPAddress(this.flowInfoOrIpV4), IPAddress.NetworkToHostOrder((int)this.port));
+						return new IPEndPoint(new IPAddress(this.flowInfoOrIpV4), IPAddress.NetworkToHostOrder(port));
 					case AF_INET6:
-						return new IPEndPoint(new IPAddress(__ss_pad2.Take(16).ToArray()), IPAddress.NetworkToHostOrder((int)this.port));
+						return new IPEndPoint(new IPAddress(__ss_pad2.Take(16).ToArray()), IPAddress.NetworkToHostOrder(port));
 					default:
 						// Returns null for any other family, so callers must check before using
 						// the result.
