@@ -19,7 +19,7 @@ namespace Solrato.Insight.Api.Current.Evaluation.DataTransferObjects.Converters
 		public string NullableValueBase64
 		{
 			get => Value.HasValue ? Converters.Base64Converter.Instance.DoubleToBase64(Value.Value) : null;
-			set => Value = value is null ? (double?)null : Converters.Base64Converter.Instance.Base64ToDouble(value);
+			set => Value = value is null ? null : Converters.Base64Converter.Instance.Base64ToDouble(value);
 		}
 	}
 }
