@@ -127,7 +127,7 @@ namespace Solrato.Platform20.Control
 
                 try
                 {
-                    Current.MainWindow = (Window)ShellFactory.CreateShellView(
+                    Current.MainWindow = ShellFactory.CreateShellView(
                         _session.SessionInfo,
                         new Navigator(
                             _session.SessionInfo.Database.ConnectionStringSettings),

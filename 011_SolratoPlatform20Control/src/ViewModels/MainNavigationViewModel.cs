@@ -679,7 +679,7 @@ namespace Solrato.Platform20.Control.ViewModels
         {
             // The run is loaded only to find its folder. OpenRunFolder navigates and clears search
             // before the run is selected in that folder.
-            var updatedRun = ((IControlService)new ControlService(DatabaseSession.ConnectionString)).GetWholeRunTableByTable(runId);
+            var updatedRun = new ControlService(DatabaseSession.ConnectionString).GetWholeRunTableByTable(runId);
             OpenRunFolder(updatedRun.Folder.FolderId);
             RunsViewModel.SelectRun(runId);
         }
@@ -755,7 +755,7 @@ namespace Solrato.Platform20.Control.ViewModels
 
         var publicationTemplateReader = new PublishedProcedureService(DatabaseSession.ConnectionString);
         var runContext = ControlSoftware.OpenRun(runId);
-        ((IDisposable)runContext.SaveService).Dispose();
+        runContext.SaveService.Dispose();
         var runObject = runContext.Run;
 
         PublishedVersion runObjectPublishedVersion = null;

@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Control.Views
 
             // The template argument is always null here; which template gets used is left to the
             // view model's command.
-            viewModel.NewMethodCommand.Execute((MethodTemplate)null);
+            viewModel.NewMethodCommand.Execute(null);
         }
     }
 }
