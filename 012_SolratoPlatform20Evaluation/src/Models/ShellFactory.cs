@@ -75,7 +75,7 @@ namespace Solrato.Platform20.Evaluation.Models
             var assayManager = new AssayManager(new AssayManagerService(connectionString),
                 isGxPMode
                     ? new ArtifactSignatureDataProvider(artifactSignaturesDataManager)
-                    : (IArtifactSignatureDataProvider)new ArtifactSignatureNonGxPDataProvider(),
+                    : new ArtifactSignatureNonGxPDataProvider(),
                 dialogService, progressService, session, logHandler);
             // Without the GxP licence there is no signing; only GxP administrators edit the
             // signature preferences.
