@@ -70,7 +70,7 @@ namespace Solrato.Insight.Server
                 Task.FromResult(Task.FromResult<ProtocolExecutionStatus>(null)) :
                 Task.WhenAny(awaited);
             DisposedAwait = awaited.Count == 0 ?
-                Task.FromResult((ProtocolExecutionStatus[])new ProtocolExecutionStatus[0]) :
+                Task.FromResult(new ProtocolExecutionStatus[0]) :
                 Task.WhenAll(awaited);
         }
 
