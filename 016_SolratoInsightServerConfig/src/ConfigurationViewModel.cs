@@ -464,7 +464,7 @@ namespace Solrato.Insight.Server.Config
         private int? TokenValidDaysInteger =>
             Int32.TryParse(TokenValidDays, NumberStyles.Integer, CultureInfo.CurrentCulture, out var days) ?
                 days :
-                (int?)null;
+                null;
 
         public string DatabaseConnectionString
         {
