@@ -1070,7 +1070,7 @@ namespace Solrato.InstrumentCommunication
                 // packets go out with the numbers the other end expects. Example: if the last
                 // acknowledged counter is 7 and packets 8 and 9 are pending, they are resent as 8
                 // and 9.
-                _clientPacketCounter = (byte)lastAckClientCounter;
+                _clientPacketCounter = lastAckClientCounter;
 
                 var currentSerialNumber = lastAckClientCounter + 1;
                 // The loop runs once per stored packet but looks up consecutive counter values. A

@@ -16,21 +16,21 @@ namespace Solrato.InstrumentCommunication
         public InstrumentCommunicationException(InstrumentCommunicationExitCodes useType)
             : base(useType.ToString())
         {
-            ExitCode = new ExitCode((ushort)65000, (uint)useType);
+            ExitCode = new ExitCode(65000, (uint)useType);
             Type = useType;
         }
 
         public InstrumentCommunicationException(InstrumentCommunicationExitCodes useType, string description)
             : base(useType + ";" + description)
         {
-            ExitCode = new ExitCode((ushort)65000, (uint)useType);
+            ExitCode = new ExitCode(65000, (uint)useType);
             Type = useType;
         }
 
         public InstrumentCommunicationException(InstrumentCommunicationExitCodes useType, string description, Exception innerException)
             : base(useType + ";" + description, innerException)
         {
-            ExitCode = new ExitCode((ushort)65000, (uint)useType);
+            ExitCode = new ExitCode(65000, (uint)useType);
             Type = useType;
         }
 
@@ -40,7 +40,7 @@ namespace Solrato.InstrumentCommunication
         public InstrumentCommunicationException(uint win32ErrorCode)
             : base(new System.ComponentModel.Win32Exception((int)win32ErrorCode).Message)
         {
-            ExitCode = new ExitCode((ushort)65000, (ushort)101, win32ErrorCode);
+            ExitCode = new ExitCode(65000, 101, win32ErrorCode);
             Type = InstrumentCommunicationExitCodes.WinNTApiError;
         }
 
@@ -50,13 +50,13 @@ namespace Solrato.InstrumentCommunication
         public InstrumentCommunicationException(SocketException ex)
             : base(ex.Message, ex)
         {
-            ExitCode = new ExitCode((ushort)65000, (ushort)300, (uint)ex.ErrorCode);
+            ExitCode = new ExitCode(65000, 300, (uint)ex.ErrorCode);
             Type = InstrumentCommunicationExitCodes.WinSocketError;
         }
 
         public InstrumentCommunicationException(InstrumentCommunicationExitCodes useType, Exception innerException) : base(useType.ToString(), innerException)
         {
-            ExitCode = new ExitCode((ushort)65000, (uint)useType);
+            ExitCode = new ExitCode(65000, (uint)useType);
             Type = useType;
         }
 
@@ -88,7 +88,7 @@ namespace Solrato.InstrumentCommunication
                 // Return the connection lost exit code for these types of exceptions so
                 // we can distinguish them from the InstrumentCommunicationException that
                 // could be raised for instance in the Instrument class from IC.
-                return new ExitCode((ushort)65000, (ushort)0, 1u);
+                return new ExitCode(65000, 0, 1u);
             }
 
             return ExitCode.Clone();
@@ -136,7 +136,7 @@ namespace Solrato.InstrumentCommunication
 
         public static ExitCode CreateExitCode(InstrumentCommunicationExitCodes type)
         {
-            return new ExitCode((ushort)65000, (uint)type);
+            return new ExitCode(65000, (uint)type);
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace Solrato.InstrumentCommunication
                 exitCodeType = InstrumentCommunicationExitCodes.UnauthorizedAccessException;
             }
 
-            return new ExitCode((ushort)65000, (uint)exitCodeType);
+            return new ExitCode(65000, (uint)exitCodeType);
         }
     }
 }

@@ -113,7 +113,7 @@ namespace Solrato.InstrumentCommunication
         }
 
         public InstrumentDeployer(bool useThreadSafeEvents)
-            : this(null as Dispatcher, useThreadSafeEvents)
+            : this(null, useThreadSafeEvents)
         {
         }
 
@@ -121,7 +121,7 @@ namespace Solrato.InstrumentCommunication
         /// Create using current threads dispatcher
         /// </summary>
         public InstrumentDeployer()
-            : this(null as Dispatcher, useThreadSafeEvents: true)
+            : this(null, useThreadSafeEvents: true)
         {
         }
         #endregion

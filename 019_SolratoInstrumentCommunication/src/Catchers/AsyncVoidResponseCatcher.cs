@@ -33,7 +33,7 @@ namespace Solrato.InstrumentCommunication.Catchers
                 if (exitCode.IsError)
                     _taskCompletionSource.SetException(new InstrumentErrorException(exitCode));
                 else
-                    _actionInvoker.SetAsyncResult(_taskCompletionSource, (object)null);
+                    _actionInvoker.SetAsyncResult(_taskCompletionSource, null);
             }
             catch (Exception e)
             {

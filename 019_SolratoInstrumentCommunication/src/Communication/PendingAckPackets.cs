@@ -55,7 +55,7 @@ namespace Solrato.InstrumentCommunication.Communication
             }
             // Only powers of two from 2 to 128 divide 256 evenly, so counter modulo capacity stays
             // consistent when the byte counter wraps from 255 to 0.
-            if( ((byte)128 != newMaxPendingPackets) && ((byte)64 != newMaxPendingPackets) && ((byte)32 != newMaxPendingPackets) && ((byte)16 != newMaxPendingPackets) && ((byte)8 != newMaxPendingPackets) && ((byte)4 != newMaxPendingPackets) && ((byte)2 != newMaxPendingPackets) )
+            if( (128 != newMaxPendingPackets) && (64 != newMaxPendingPackets) && (32 != newMaxPendingPackets) && (16 != newMaxPendingPackets) && (8 != newMaxPendingPackets) && (4 != newMaxPendingPackets) && (2 != newMaxPendingPackets) )
             {
                 throw new InstrumentCommunicationException( InstrumentCommunicationExitCodes.MaxPendingPacketsMustBeAnEvenTwoBase );
             }

@@ -284,7 +284,7 @@ namespace Solrato.InstrumentCommunication.Communication
             // already parsed.
             if( (_header.length <= (_size - HeaderSize) ) )
             {
-                data = new ArraySegment<byte>( _buffer, HeaderSize, (int)_header.length );
+                data = new ArraySegment<byte>( _buffer, HeaderSize, _header.length);
                 return true;
             }
 

@@ -139,7 +139,7 @@ namespace Solrato.InstrumentCommunication.Communication
             {
                 // Buffers hold two full packets so a complete packet fits while the next one
                 // arrives.
-                _serialPort = new SerialPort(portName, (int)address.BaudRate, Parity.None, 8, StopBits.One)
+                _serialPort = new SerialPort(portName, address.BaudRate, Parity.None, 8, StopBits.One)
                     {
                         Handshake = Handshake.None,
                         ReadBufferSize = Communication.PacketBuffer.MaxPacketDataSize*2,

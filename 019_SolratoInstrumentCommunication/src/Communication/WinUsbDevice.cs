@@ -595,7 +595,7 @@ namespace Solrato.InstrumentCommunication.Communication
 			int dwFlagsAndAttributes = FILE_ATTRIBUTE_NORMAL | FILE_FLAG_OVERLAPPED;
 			int hTemplateFile = 0;
 
-			IntPtr devHandle = CreateFile((String)devicePath, dwDesiredAccess, dwShareMode,
+			IntPtr devHandle = CreateFile(devicePath, dwDesiredAccess, dwShareMode,
 				IntPtr.Zero, dwCreationDisposition, dwFlagsAndAttributes, hTemplateFile);
 
 			if (devHandle == INVALID_HANDLE_VALUE)

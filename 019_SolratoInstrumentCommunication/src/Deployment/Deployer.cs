@@ -281,7 +281,7 @@ namespace Solrato.InstrumentCommunication.Deployment
 
 			if (createNewLog)
             {
-				_log = new Log(logfileName, MyTrace.Deployment.Tracer, (Encoding)null);
+				_log = new Log(logfileName, MyTrace.Deployment.Tracer, null);
 			}
 
 			_log.StartNewLog(state.Settings.DeploymentLogSize);

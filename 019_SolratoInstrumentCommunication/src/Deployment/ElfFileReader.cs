@@ -54,7 +54,7 @@ namespace Solrato.InstrumentCommunication.Deployment
             // wrap around and pass this check.
             if (shOff + shEntSize*shNum >= UInt32.MaxValue)
             {
-                return new ExitCode((ushort) 65000, 623u);
+                return new ExitCode(65000, 623u);
             }
 
             // Section header of the string table holding section names; for example shoff 0x1000,
@@ -91,7 +91,7 @@ namespace Solrato.InstrumentCommunication.Deployment
             // fit in a long.
             if (shOff + (ulong)shEntSize*shNum >= UInt32.MaxValue)
             {
-                return new ExitCode((ushort) 65000, 623u);
+                return new ExitCode(65000, 623u);
             }
 
             this._stringTableHeaderOffset = (long)shOff + shStrndx*shEntSize;
@@ -108,18 +108,18 @@ namespace Solrato.InstrumentCommunication.Deployment
             byte[] ident = reader.ReadBytes(16);
             if (ident[0] != 0x7F || ident[1] != 'E' || ident[2] != 'L' || ident[3] != 'F')
             {
-                return new ExitCode((ushort) 65000, 619u);
+                return new ExitCode(65000, 619u);
             }
 
             // 1 here means little-endian, which BinaryReader matches.
             if (ident[5] != 1)
             {
-                return new ExitCode((ushort) 65000, 620u);
+                return new ExitCode(65000, 620u);
             }
 
             if (ident[6] != 1)
             {
-                return new ExitCode((ushort) 65000, 621u);
+                return new ExitCode(65000, 621u);
             }
 
             // Class 1 means 32 bit and 2 means 64 bit; any other class gives 622.
@@ -133,7 +133,7 @@ namespace Solrato.InstrumentCommunication.Deployment
                 return this.Read64BitHeader(reader);
             }
 
-            return new ExitCode((ushort) 65000, 622u);
+            return new ExitCode(65000, 622u);
         }
 
         /// <summary>
@@ -148,17 +148,17 @@ namespace Solrato.InstrumentCommunication.Deployment
             }
             catch (FileNotFoundException)
             {
-                returnedExitCode = new ExitCode((ushort) 65000, 625u);
+                returnedExitCode = new ExitCode(65000, 625u);
                 return false;
             }
             catch (IOException)
             {
-                returnedExitCode = new ExitCode((ushort) 65000, 626u);
+                returnedExitCode = new ExitCode(65000, 626u);
                 return false;
             }
             catch
             {
-                returnedExitCode = new ExitCode((ushort) 65000, 617u);
+                returnedExitCode = new ExitCode(65000, 617u);
                 return false;
             }
 
@@ -177,7 +177,7 @@ namespace Solrato.InstrumentCommunication.Deployment
             {
                 this._stream.Dispose();
                 this._stream = null;
-                returnedExitCode = new ExitCode((ushort) 65000, 618u);
+                returnedExitCode = new ExitCode(65000, 618u);
                 return false;
             }
         }
@@ -320,7 +320,7 @@ namespace Solrato.InstrumentCommunication.Deployment
                 // A name offset outside the string table cannot match, so that entry is skipped.
                 if (header.name >= stringTableSize)
                 {
-                    offset += (long) this._sectionEntrySize; // skip to the next section
+                    offset += _sectionEntrySize; // skip to the next section
                     continue;
                 }
 
@@ -354,7 +354,7 @@ namespace Solrato.InstrumentCommunication.Deployment
                     return true;
                 }
                 
-                offset += (long) this._sectionEntrySize; // skip to the next section
+                offset += _sectionEntrySize; // skip to the next section
             }
 
             data = null;
@@ -368,7 +368,7 @@ namespace Solrato.InstrumentCommunication.Deployment
         private bool IsWithinStream(ulong offset, ulong size)
         {
             ulong length = (ulong) this._stream.Length;
-            return offset <= length && size <= length - offset && size <= (ulong) int.MaxValue;
+            return offset <= length && size <= length - offset && size <= int.MaxValue;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Solrato.InstrumentCommunication.Deployment
         private const string BookAndRunCommandLine = "BookAndRun -k -p -mGo Echo Go";
 
         private InstrumentLink _bookLink = new InstrumentLink();
-        private static ExitCode BookAndRun_BusyExitCode = new ExitCode((ushort) CID_BookAndRun, 10);
+        private static ExitCode BookAndRun_BusyExitCode = new ExitCode(CID_BookAndRun, 10);
         private DeployerState _state;
 
         private readonly ManualResetEvent _resourcesBooked = new ManualResetEvent(false);

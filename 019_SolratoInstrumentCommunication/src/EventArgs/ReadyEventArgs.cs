@@ -23,7 +23,7 @@ namespace Solrato.InstrumentCommunication.EventArgs
         /// </summary>
         public ReadyEventArgs()
         {
-            this.ExitCode = new ExitCode((ushort) 65000, 1u);
+            this.ExitCode = new ExitCode(65000, 1u);
         }
     }
 }
