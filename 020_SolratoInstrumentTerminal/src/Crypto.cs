@@ -60,7 +60,7 @@ namespace Solrato.InstrumentTerminal
 
 			 using (var cCryptoStream = new CryptoStream(memStream, cEncryptor, CryptoStreamMode.Write))
 			 {
-				 cCryptoStream.Write(aText, 0, (int)aText.Length);
+				 cCryptoStream.Write(aText, 0, aText.Length);
 			 }
 
 			 var encryptedText = Convert.ToBase64String(memStream.ToArray());
@@ -90,7 +90,7 @@ namespace Solrato.InstrumentTerminal
 
 				using (var cCryptoStream = new CryptoStream(memStream, cDecryptor, CryptoStreamMode.Write))
 				{
-					cCryptoStream.Write(aEncryptedConnectionString, 0, (int) aEncryptedConnectionString.Length);
+					cCryptoStream.Write(aEncryptedConnectionString, 0, aEncryptedConnectionString.Length);
 				}
 
 				decryptedConnectionString = Encoding.UTF8.GetString(memStream.ToArray());

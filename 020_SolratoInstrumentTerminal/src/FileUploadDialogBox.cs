@@ -17,7 +17,7 @@ namespace Solrato.InstrumentTerminal
         /// _terminalForm being set.
         /// </summary>
         public FileUploadDialogBox()
-            : this((TerminalForm)null, (UploadQueue)null)
+            : this(null, null)
         {
         }
         /// <summary>
