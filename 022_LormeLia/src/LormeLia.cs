@@ -198,7 +198,7 @@ namespace LormeLia
         /// </summary>
         public void Dispose()
         {
-            ((HwndHost)Browser).Dispose();
+            Browser.Dispose();
             GC.SuppressFinalize(this);
         }
     }
