@@ -200,7 +200,7 @@ namespace Mimera.GALSATIX.Chart
 
             localStyle = new InternalStyle(curveStyles.DefaultStyle, markerStyles.DefaultStyle, labelStyles.DefaultStyle);
             CanUpdateAxisMinMax = true;
-            ((IDrawingAxisElement)this).CanUpdateAxisMinMax = true;
+            this.CanUpdateAxisMinMax = true;
         }
 
         private void CurvePointsCollectionChanged(object sender, CollectionChangeEventArgs e)

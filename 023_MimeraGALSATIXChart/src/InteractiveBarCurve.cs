@@ -387,7 +387,7 @@ namespace Mimera.GALSATIX.Chart
             MarkerStyles = new PointStyles();
             Label = new LabelStyle();
             enableCurveFixedHeight = false;
-            (this as IDrawingAxisElement).CanUpdateAxisMinMax = true;
+            this.CanUpdateAxisMinMax = true;
             dictPointsAndStyle = new Dictionary<Point, BarElement>();
             dataPointPosition = DataPointPositionOnBar.Center;
             SelectedBars = new List<BarElement>();

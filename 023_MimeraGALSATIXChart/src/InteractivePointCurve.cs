@@ -222,7 +222,7 @@ namespace Mimera.GALSATIX.Chart
             CurveStyles = CurveSelectionAndHighlightHelper.GetLineStyle();
             MarkerStyles = new PointStyles(true);
             Label = new LabelStyle();
-            ((IDrawingAxisElement)this).CanUpdateAxisMinMax = true;
+            this.CanUpdateAxisMinMax = true;
             dictPointsAndStyle = new Dictionary<Point, DataPointElement>();
             SelectedPoints = new List<DataPointElement>();
             HiddenPoints = new List<DataPointElement>();

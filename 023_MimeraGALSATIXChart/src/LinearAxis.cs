@@ -233,7 +233,7 @@ namespace Mimera.GALSATIX.Chart
         /// </summary>
         private Tick GetTicks(BackCanvasDrawingLevelLocation placementLevelLocation, PlacementPosition position, TickType tickType)
         {
-            TickStyle tickStyle = tickType == TickType.Major ? (TickStyle)this.MajorTickStyle : (TickStyle)this.MinorTickStyle;
+            TickStyle tickStyle = tickType == TickType.Major ? MajorTickStyle : MinorTickStyle;
 
             Tick tick = TickFactory.CreateTick(placementLevelLocation, position, tickType, LogicalAxisType.Linear, tickStyle.Interval, tickStyle.TickLabelPrecision);
 
@@ -302,7 +302,7 @@ namespace Mimera.GALSATIX.Chart
         {
             // The width estimate uses a run of M characters: the character count plus the
             // precision plus one for the decimal point.
-            int lettersCount = (maxCharCount) + (int)precision + 1;
+            int lettersCount = (maxCharCount) + precision + 1;
 
             LabelStyle axisLabelStyle = new LabelStyle();
             string tempString = "M".PadRight(lettersCount, 'M');

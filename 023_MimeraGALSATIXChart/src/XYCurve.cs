@@ -913,7 +913,7 @@ namespace Mimera.GALSATIX.Chart
             {
                 // Starts one point before the previous count so the new piece joins the last drawn
                 // point. For example, a count of 5 with 8 points takes indices 4 to 7.
-                for (int counter = (int)LastMeasurePassCounter - 1; counter < CurvePoints.Count; counter++)
+                for (int counter = LastMeasurePassCounter - 1; counter < CurvePoints.Count; counter++)
                 {
                     updatedPoints.Add(CurvePoints[counter]);
                 }

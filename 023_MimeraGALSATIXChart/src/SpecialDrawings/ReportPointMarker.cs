@@ -280,7 +280,7 @@ namespace Mimera.GALSATIX.Chart.SpecialDrawings
 
             // This instance is built from a null list and compared with the point limits. When
             // they match, the point limits are returned unchanged.
-            XYMinMaxValues updatedLimits = new XYMinMaxValues((ThreadSafeListCollection<Point>)null);
+            XYMinMaxValues updatedLimits = new XYMinMaxValues(null);
 
             if (updatedLimits == returnLimits)
                 return returnLimits;
@@ -318,7 +318,7 @@ namespace Mimera.GALSATIX.Chart.SpecialDrawings
             List<DrawingVisual> drawingSet = ((ISpecialDrawing)this).GetDrawing();
 
             Rect markerRect = Rect.Empty;
-            DrawingGroup markerDrawingGroup = drawingSet[0].Drawing as DrawingGroup;
+            DrawingGroup markerDrawingGroup = drawingSet[0].Drawing;
             if (markerDrawingGroup != null)
             {
                 var drawingRect = markerDrawingGroup.Bounds;
@@ -327,7 +327,7 @@ namespace Mimera.GALSATIX.Chart.SpecialDrawings
                 // as the second visual. Otherwise markerRect stays an empty Rect.
                 if (labelTextstyle.Visibility && drawingSet.Count == 2)
                 {
-                    DrawingGroup labelDrawingGroup = drawingSet[1].Drawing as DrawingGroup;
+                    DrawingGroup labelDrawingGroup = drawingSet[1].Drawing;
                     if (labelDrawingGroup != null)
                     {
                         markerRect = labelDrawingGroup.Bounds;
