@@ -90,7 +90,7 @@ namespace Solrato.Platform20.Common.ActionHistory.Services
                 var paginator = new PaginatorWithFooterAndRepeatingTableHeader(doc, title, headerInfo,
                     printDialog.PageRangeSelection == PageRangeSelection.UserPages
                         ? printDialog.PageRange
-                        : (PageRange?) null);
+                        : null);
                 printDialog.PrintDocument(paginator, string.Empty);
             }
             catch (Exception e)

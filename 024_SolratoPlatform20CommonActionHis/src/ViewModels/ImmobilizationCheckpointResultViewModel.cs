@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
             // the field with its error.
             _spot.LowLimit = double.TryParse(_lowLimit, NumberStyles.Any, CultureInfo.CurrentCulture, out var parsed)
                 ? parsed
-                : (double?)null;
+                : null;
 
             RaisePropertyChanged(() => HasErrors);
         }
@@ -132,7 +132,7 @@ namespace Solrato.Platform20.Common.ActionHistory.ViewModels
 
             _spot.HighLimit = double.TryParse(_highLimit, NumberStyles.Any, CultureInfo.CurrentCulture, out var parsed)
                 ? parsed
-                : (double?)null;
+                : null;
 
             RaisePropertyChanged(() => HasErrors);
         }
