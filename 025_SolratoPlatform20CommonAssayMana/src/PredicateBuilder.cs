@@ -98,7 +98,7 @@ namespace Solrato.Platform20.Common.AssayManagement
 
             foreach (var parameter in searchParameters.ParameterGuids)
             {
-                parameter.UpdateValues((Guid.TryParse(parameter.Value?.Trim(), out var guid) ? guid : (Guid?)null, new List<Guid?>()), v => v.HasValue);
+                parameter.UpdateValues((Guid.TryParse(parameter.Value?.Trim(), out var guid) ? guid : null, new List<Guid?>()), v => v.HasValue);
             }
 
             return new SearchPredicates

@@ -195,7 +195,7 @@ namespace Solrato.Platform20.Common.AssayManagement.Models.BrowseData
       // A version of 0 or below means no version and is stored as null; for example 3 stays 3, 0
       // becomes null.
       evaluationBrowseData.EvaluationVersion =
-          evaluationBrowseDataDal.VersionNumber > 0 ? evaluationBrowseDataDal.VersionNumber : (int?)null;
+          evaluationBrowseDataDal.VersionNumber > 0 ? evaluationBrowseDataDal.VersionNumber : null;
       evaluationBrowseData.IsReadOnlyVersion = evaluationBrowseDataDal.IsReadOnlyVersion;
       evaluationBrowseData.IsDraftVersion = evaluationBrowseDataDal.IsDraftVersion;
       evaluationBrowseData.IsGxPEvaluation = evaluationBrowseDataDal.IsGxPEvaluation;
