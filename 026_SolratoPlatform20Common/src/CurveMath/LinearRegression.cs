@@ -60,11 +60,11 @@ namespace Solrato.Platform20.Common.CurveMath
     
     public static class NullableConverters{
         public static double? ToNullable(this double value) {
-            return double.IsNaN(value) || double.IsInfinity(value) ? (double?)null : value;
+            return double.IsNaN(value) || double.IsInfinity(value) ? null : value;
         }
         
         public static float? ToNullable(this float value) {
-            return float.IsNaN(value) || float.IsInfinity(value) ? (float?)null : value;
+            return float.IsNaN(value) || float.IsInfinity(value) ? null : value;
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Common.CurveMath
                 return null;
             }
             var result = (float) value;    // may overflow
-            return float.IsNaN(result) || float.IsInfinity(result) ? (float?)null : result;
+            return float.IsNaN(result) || float.IsInfinity(result) ? null : result;
         }
     }
 }

@@ -50,9 +50,9 @@ namespace Solrato.Platform20.Common.CurveMath
 
             var linearRegression = new LinearRegression(floatCalculator, yValuesCalculator);
 
-            Slope = linearRegression.Slope != null ? (double?)linearRegression.Slope.Value : null;
+            Slope = linearRegression.Slope != null ? linearRegression.Slope.Value : null;
             LinearRegressionStandardDeviation = linearRegression.LinearRegressionStandardDeviation != null ? 
-                (double?)linearRegression.LinearRegressionStandardDeviation.Value : null;
+                linearRegression.LinearRegressionStandardDeviation.Value : null;
         }
 
         /// <summary>
