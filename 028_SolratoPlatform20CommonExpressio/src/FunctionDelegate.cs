@@ -185,7 +185,7 @@ namespace Solrato.Platform20.Common.Expressions
                         int returnValue = _oneDoubleParameterItegerReturnFunction(parameter);
                         // The int result is widened to double, because the result token is built
                         // from a double here.
-                        return new Token((double)returnValue);
+                        return new Token(returnValue);
                     }
                     return (parameterValue.GetErrorToken());
                 default:

@@ -397,11 +397,11 @@ namespace Solrato.Platform20.Common.Expressions
                 l_Result *= 16;
                 if ((btemp >= '0') & (btemp <= '9'))
                 {
-                    l_Result += (int)Strings.Asc(btemp) - (int)Strings.Asc('0');
+                    l_Result += Strings.Asc(btemp) - Strings.Asc('0');
                 }
                 else if ((btemp >= 'A') & (btemp <= 'F'))
                 {
-                    l_Result += (int)Strings.Asc(btemp) - (int)Strings.Asc('A') + 10;
+                    l_Result += Strings.Asc(btemp) - Strings.Asc('A') + 10;
                 }
                 else
                 {
@@ -1034,7 +1034,7 @@ namespace Solrato.Platform20.Common.Expressions
             // Only a found position is shifted to 1-based; not found stays -1.
             if (position != -1) { position += 1; }
 
-            return new Token((double)position);
+            return new Token(position);
         }
 
         /// <summary>
@@ -1124,7 +1124,7 @@ namespace Solrato.Platform20.Common.Expressions
 
             if (position != -1) { position += 1; }
 
-            return new Token((double)position);
+            return new Token(position);
         }
 
         /// <summary>
