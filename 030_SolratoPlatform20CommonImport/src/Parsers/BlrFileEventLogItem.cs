@@ -60,7 +60,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
         public float? GetFloatValue(char parameterType)
         {
             var value = GetValue(parameterType);
-            return value == null ? (float?) null : float.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture);
+            return value == null ? null : float.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture);
         }
 
         public int CompareTo(BlrFileEventLogItem other)

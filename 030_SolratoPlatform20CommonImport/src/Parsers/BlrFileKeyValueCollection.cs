@@ -41,27 +41,27 @@ namespace Solrato.Platform20.Common.Import.Parsers
         public double? GetDoubleValue(string key)
         {
             var value = GetValue(key);
-            return value == null ? (double?) null : double.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture);
+            return value == null ? null : double.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture);
         }
 
         public int? GetIntegerValue(string key)
         {
             var value = GetValue(key);
-            return value == null ? (int?) null : int.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture);
+            return value == null ? null : int.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture);
         }
 
         public DateTimeOffset? GetDateTimeOffsetValue(string key)
         {
             var value = GetDoubleValue(key);
             // The stored number is an OLE Automation date, read as local time.
-            return value == null ? (DateTimeOffset?) null : DateTime.SpecifyKind(DateTime.FromOADate(value.Value), DateTimeKind.Local);
+            return value == null ? null : DateTime.SpecifyKind(DateTime.FromOADate(value.Value), DateTimeKind.Local);
         }
 
         public Guid? GetGuid(string key)
         {
             var value = GetValue(key);
             // An invalid GUID string makes this throw FormatException.
-            return value == null ? (Guid?) null : new Guid(value);
+            return value == null ? null : new Guid(value);
         }
 
         public string GetXmlString(string outerName, string innerName)

@@ -135,7 +135,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
         /// </summary>
         public short? GetNumericValue(AppDataVariableType variableType, string injectionName)
         {
-            return short.TryParse(GetTextValue(variableType, injectionName), NumberStyles.Integer, CultureInfo.InvariantCulture, out var shortValue) ? shortValue : (short?)null;
+            return short.TryParse(GetTextValue(variableType, injectionName), NumberStyles.Integer, CultureInfo.InvariantCulture, out var shortValue) ? shortValue : null;
         }
 
         private XElement GetInjectionElement(string injectionName)

@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
 
         private static short? TryParseShort(string text)
         {
-            return short.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var shortValue) ? shortValue : (short?)null;
+            return short.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var shortValue) ? shortValue : null;
         }
     }
 }

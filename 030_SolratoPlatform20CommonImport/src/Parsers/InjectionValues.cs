@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Common.Import.Parsers
         public short? GetNumericValue(string injectionName)
         {
             // A missing key or a value that is not a short integer gives null.
-            return injectionName == null || !_map.TryGetValue(injectionName, out var text) || !short.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? (short?) null : value;
+            return injectionName == null || !_map.TryGetValue(injectionName, out var text) || !short.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? null : value;
         }
     }
 }

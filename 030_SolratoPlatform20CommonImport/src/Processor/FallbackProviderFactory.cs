@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Common.Import.Processor
         /// </summary>
         public static IFallbackProvider Create(RunTypeEnumeration applicationType)
         {
-            return (applicationType == RunTypeEnumeration.Mdl) ? new MdlFallbackProvider() : new NoFallbackProvider() as IFallbackProvider;
+            return (applicationType == RunTypeEnumeration.Mdl) ? new MdlFallbackProvider() : new NoFallbackProvider();
         }
     }
 }
