@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.AxisViews
             DrawingVisual visual = new DrawingVisual();
             // The axis line sits at Width - 1 so its 1-unit pen stays inside the right edge.
             using (DrawingContext drawingContext = visual.RenderOpen())
-                new SnapToPixelLineDrawer(drawingContext).DrawLine(new Pen((Brush) ForegroundColor(), 1.0), new Point(size.Width - 1.0, 0.0), new Point(size.Width - 1.0, size.Height - 1.0));
+                new SnapToPixelLineDrawer(drawingContext).DrawLine(new Pen(ForegroundColor(), 1.0), new Point(size.Width - 1.0, 0.0), new Point(size.Width - 1.0, size.Height - 1.0));
             AddChild(visual);
         }
 
@@ -62,7 +62,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.AxisViews
         {
             DrawingVisual visual = new DrawingVisual();
             using (DrawingContext drawingContext = visual.RenderOpen())
-                new SnapToPixelLineDrawer(drawingContext).DrawLine(new Pen((Brush)ForegroundColor(), 1.0), new Point(size.Width - tickSize, position), new Point(size.Width - 1.0, position));
+                new SnapToPixelLineDrawer(drawingContext).DrawLine(new Pen(ForegroundColor(), 1.0), new Point(size.Width - tickSize, position), new Point(size.Width - 1.0, position));
             AddChild(visual);
         }
     }

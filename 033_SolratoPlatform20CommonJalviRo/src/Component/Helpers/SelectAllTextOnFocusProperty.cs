@@ -44,7 +44,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Helpers
             var textBox = routedEventArgs.OriginalSource as TextBox;
             if (null == textBox)
                 return;
-            textBox.Dispatcher.BeginInvoke((Action)textBox.SelectAll);
+            textBox.Dispatcher.BeginInvoke(textBox.SelectAll);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Helpers
             // of run now.
             if (!textBox.IsLoaded)
             {
-                textBox.Dispatcher.BeginInvoke((Action)textBox.SelectAll);
+                textBox.Dispatcher.BeginInvoke(textBox.SelectAll);
                 return;
             }
             textBox.SelectAll();

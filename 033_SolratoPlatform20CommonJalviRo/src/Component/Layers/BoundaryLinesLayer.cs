@@ -172,7 +172,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers {
 			if (line == null) {
 				return null;
 			}
-			return line.Horizontal ? (IMouseDragStrategy) new DragHorizontalBoundaryLineStrategy(this, line) : new DragVerticalBoundaryLineStrategy(this, line);
+			return line.Horizontal ? new DragHorizontalBoundaryLineStrategy(this, line) : new DragVerticalBoundaryLineStrategy(this, line);
 		}
 
 		private static bool VisibleAndDraggable(BoundaryLineVisual l) {

@@ -179,7 +179,7 @@ internal class CalculatedCurvePlotLayer : TwoAxisChartLayer
         // visual keeps its previous content.
         if (BackgroundPriorityDrawing)
             _updateOperations.Add(Dispatcher.BeginInvoke(DispatcherPriority.Background,
-                (Action)(() => { UpdateVisualChild(drawingVisualCurve, finalSize); })));
+                () => { UpdateVisualChild(drawingVisualCurve, finalSize); }));
         else
             UpdateVisualChild(drawingVisualCurve, finalSize);
     }

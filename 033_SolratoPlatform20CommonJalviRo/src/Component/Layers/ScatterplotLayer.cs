@@ -77,7 +77,7 @@ namespace Solrato.Platform20.Common.JalviRo.Component.Layers
         {
             // The cast on the first branch gives the conditional a delegate type that both lambdas
             // can share.
-            Func<Point, double> selector = horizontal ? (Func<Point, double>) (p => p.X) : (p => p.Y);
+            Func<Point, double> selector = horizontal ? (p => p.X) : (p => p.Y);
             var modelPoints = Points.Where(p => p.Visible).Select(p => p.Point).Select(selector).ToList();
 
             var axis = horizontal ? XAxis : YAxis;
