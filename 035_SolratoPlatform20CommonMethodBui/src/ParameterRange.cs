@@ -27,7 +27,7 @@ namespace Solrato.Platform20.Common.MethodBuilder.Configuration
         /// it. Its lower bound is double.MinValue, not int.MinValue.
         /// </summary>
         public static ParameterRange FullIntegerRange { get; } = new ParameterRange(double.MinValue,
-                                                                                     (double) int.MaxValue);
+                                                                                     int.MaxValue);
 
         public ParameterType ParameterType { get; }
 
