@@ -173,7 +173,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             {
                 // The flow rate is cast to double. If FlowRate is a nullable type and holds null,
                 // this cast throws.
-                if (!command.ValidateFlowRate((double)pos.FlowRate, true))
+                if (!command.ValidateFlowRate(pos.FlowRate, true))
                     return false;
             }
 
@@ -605,7 +605,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
             {
                 // The command object is shared with the child, not copied. Only the position rows
                 // and channels are new.
-                var newCycleCommands = new CommandCycleData((BaseCommand) childCycleCommands.Command);
+                var newCycleCommands = new CommandCycleData(childCycleCommands.Command);
                 foreach (var childPositionRow in childCycleCommands.PositionRows)
                 {
                     var newPositionRow = new CommandPositionRowMapped(childPositionRow);

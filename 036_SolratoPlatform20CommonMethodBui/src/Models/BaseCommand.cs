@@ -826,7 +826,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
 		/// <returns></returns>
 		public static string CalculateVolumeAsInvariantString(int contactTime, int flowRate)
 		{
-			string strcontactTime = Math.Round((((double)contactTime * (double)flowRate) / 60.0), 3).ToString(CultureInfo.InvariantCulture);
+			string strcontactTime = Math.Round(((contactTime * (double)flowRate) / 60.0), 3).ToString(CultureInfo.InvariantCulture);
 			return strcontactTime;
         }
 
@@ -1376,7 +1376,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 // Returns a volume of 0 with limits 0 and 0 and the Valid type. The real check
                 // happens per position row through ValidateVariableContactTime once the variable
                 // values are known.
-                return new VolumeValidationResult((double)0, VolumeValidationProblemType.Valid, 0, 0);
+                return new VolumeValidationResult(0, VolumeValidationProblemType.Valid, 0, 0);
             }
 
             // Reaching this line means neither flow rate nor contact time is a variable, so

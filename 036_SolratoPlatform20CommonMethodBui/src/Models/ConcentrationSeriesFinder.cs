@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                 }
 
                 var vial = row.Vials[i];
-                if (vial.Concentration != (double?)null || vial.Dilution != (double?)null)
+                if (vial.Concentration != null || vial.Dilution != null)
                 {
                     return true;
                 }
@@ -217,16 +217,16 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         {
             // Concentration takes priority. Dilution is compared only when concentration is not
             // set and used in both vials.
-            if (vial1.Concentration.Used && vial1.Concentration != (double?)null &&
-                vial2.Concentration.Used && vial2.Concentration != (double?)null)
+            if (vial1.Concentration.Used && vial1.Concentration != null &&
+                vial2.Concentration.Used && vial2.Concentration != null)
             {
                 return vial1.Concentration.Equals(vial2.Concentration)
                     ? ConcentrationSeriesCandidateType.PotentialDouble
                     : ConcentrationSeriesCandidateType.RealCandidate;
             }
 
-            if (vial1.Dilution.Used && vial1.Dilution != (double?)null 
-                && vial2.Dilution.Used && vial2.Dilution != (double?)null)
+            if (vial1.Dilution.Used && vial1.Dilution != null
+                && vial2.Dilution.Used && vial2.Dilution != null)
             { 
                 return vial1.Dilution.Equals(vial2.Dilution)
                     ? ConcentrationSeriesCandidateType.PotentialDouble

@@ -91,7 +91,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
                         // Target iteration = count / (Distribute + 1) × (placed + 1), rounded by
                         // Convert. For example, 6 cycles with Distribute 2 places them at
                         // iterations 2 and 4.
-                        var distributeOnIteration = Convert.ToInt32((((float) outerCycleList.Count() / ((float) (withInSetting.Distribute + 1)))) * (withInSetting.DistributedTimes + 1));
+                        var distributeOnIteration = Convert.ToInt32(((outerCycleList.Count() / ((float) (withInSetting.Distribute + 1)))) * (withInSetting.DistributedTimes + 1));
 
                         // A target of 0 places the cycle right away, which also avoids a modulo by
                         // zero.

@@ -150,7 +150,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
             var variable =  channel.CustomVariableValues.Single(c => c.Name == VariableName);
             // Numeric variables get null for a non-numeric or empty cell; string variables get an
             // empty string instead of null.
-            variable.Value = variable.ValueType == VariableValueType.Numeric ? (object) data.NullableDoubleValue : data.Value ?? "";
+            variable.Value = variable.ValueType == VariableValueType.Numeric ? data.NullableDoubleValue : data.Value ?? "";
         }
 
         public override bool CanBeAppliedTo(ICommandPositionRow row)

@@ -29,12 +29,12 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
         /// user settings.
         /// </summary>
         public ExternalDataImportValidationException(string messageFormat, object[] args)
-            : this(string.Format((IFormatProvider)CultureInfo.CurrentCulture, messageFormat, args))
+            : this(string.Format(CultureInfo.CurrentCulture, messageFormat, args))
         {
         }
 
         public ExternalDataImportValidationException(string messageFormat, string arg) 
-            : this(string.Format((IFormatProvider)CultureInfo.CurrentCulture, messageFormat, new object[] { arg }))
+            : this(string.Format(CultureInfo.CurrentCulture, messageFormat, new object[] { arg }))
         {
         }
     }
