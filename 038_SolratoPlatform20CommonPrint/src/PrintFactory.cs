@@ -465,7 +465,7 @@ namespace Solrato.Platform20.Common.Print
             {
                 // The range is passed only when the user chose a page range, so "all pages" prints
                 // every page with no offset.
-                var paginatorWithFooter = new PaginatorWithFooter(flowDocument, title, printDlg.PageRangeSelection == PageRangeSelection.UserPages ? printDlg.PageRange : (PageRange?)null);
+                var paginatorWithFooter = new PaginatorWithFooter(flowDocument, title, printDlg.PageRangeSelection == PageRangeSelection.UserPages ? printDlg.PageRange : null);
                 printDlg.PrintDocument(paginatorWithFooter, string.Empty);
             }
             catch (System.Runtime.CompilerServices.RuntimeWrappedException ex)
