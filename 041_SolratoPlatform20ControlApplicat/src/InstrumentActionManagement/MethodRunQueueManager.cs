@@ -37,7 +37,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
         {
             // The stored parameters are started as they are. The tray selection applied when the
             // run was completed is the one the instrument receives.
-            instrument.StartMethod(requestId, (InstrumentActivityParametersMethodRun)_parameters);
+            instrument.StartMethod(requestId, _parameters);
         }
 
         public IMethodRunCallback GetMethodRunCallback()
@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.InstrumentActionManag
                         // stays Error.
                         if (additionalParams is List<IRackTray> rackTrays)
                         {
-                            ((InstrumentActivityParametersMethodRun)parameters).SetRackTrays(rackTrays.Select((IRackTray rackTray) => { return rackTray.Clone(); })
+                            parameters.SetRackTrays(rackTrays.Select((IRackTray rackTray) => { return rackTray.Clone(); })
                             .ToList());
                             // The item becomes ReadyToBeSent only after its trays are set, so it is never
                             // queued without a tray selection.

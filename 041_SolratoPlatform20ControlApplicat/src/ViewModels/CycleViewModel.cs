@@ -180,7 +180,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
         /// before its CycleNumber is read and cast to int.
         /// </summary>
         public CycleViewModel(Cycle cycle)
-            : this((int)PassThroughNonNull(cycle).CycleNumber)
+            : this(PassThroughNonNull(cycle).CycleNumber)
         {
             Cycle = cycle;
             // Reset to false after the chained constructor set it true, so the curves are loaded
@@ -280,7 +280,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
         {
             // The object casts avoid the overloaded == operator, which would call back into Equals
             // and CompareTo.
-            if ((object)left == (object)right)
+            if (left == (object)right)
             {
                 return 0;
             }

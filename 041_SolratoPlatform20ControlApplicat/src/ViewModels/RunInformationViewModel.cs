@@ -559,7 +559,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 // current culture's short date plus long time.
                 return this.Model != null ? String.Format(CultureInfo.CurrentCulture, 
                     "{0:G}", 
-                    this.Model.CreateDate.LocalDateTime) as string : null;
+                    this.Model.CreateDate.LocalDateTime) : null;
             }
         }
 
@@ -577,7 +577,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
                 {
                     return String.Format(CultureInfo.CurrentCulture,
                         "{0:G}",
-                        this.Model.StopDate.Value.LocalDateTime) as string;
+                        this.Model.StopDate.Value.LocalDateTime);
                 }
 
                 return null;

@@ -1528,7 +1528,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             ChartViewModel.AlignmentRuler.EnsurePositionWithinLimits();
             // Three cases: NoAlignment wins; otherwise a ruler outside the curve range falls back
             // to start-at-zero; otherwise curves are aligned at the ruler's X.
-            ChartViewModel.CurveAlignment = NoAlignment ? (ICurveAlignment) new NoAlignment() : (!ChartViewModel.AlignmentRuler.IsPositionWithinLimit() ? new StartAtZeroAlignment() : new XValueAlignment (ChartViewModel.AlignmentRuler.Position));
+            ChartViewModel.CurveAlignment = NoAlignment ? new NoAlignment() : (!ChartViewModel.AlignmentRuler.IsPositionWithinLimit() ? new StartAtZeroAlignment() : new XValueAlignment (ChartViewModel.AlignmentRuler.Position));
 
             // Without a selected cycle there are no curves to redraw, but the readings are still
             // refreshed.

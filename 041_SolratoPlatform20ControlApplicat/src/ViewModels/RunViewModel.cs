@@ -637,7 +637,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
             else
             {
                 // Send confirmation on main thread.
-                dispatcher.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)(args.ConfirmThatDataIsReceived));
+                dispatcher.Dispatcher.BeginInvoke(DispatcherPriority.Background, args.ConfirmThatDataIsReceived);
             }
         }
 

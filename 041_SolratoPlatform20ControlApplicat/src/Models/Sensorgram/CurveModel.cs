@@ -180,7 +180,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.Models.Sensorgram
                     return null;
                 }
                 int flowCell;
-                return int.TryParse(substring.Substring(dash + 1, 1), out flowCell) ? (int?)flowCell : null;
+                return int.TryParse(substring.Substring(dash + 1, 1), out flowCell) ? flowCell : null;
             }
         }
 

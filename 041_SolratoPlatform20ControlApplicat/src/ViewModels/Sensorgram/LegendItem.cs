@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
         /// A null brush is passed on as the colour, so consumers must cope with a legend entry that
         /// has no colour.
         /// </summary>
-        public LegendItem(string text) : this(text, (Brush)null)
+        public LegendItem(string text) : this(text, null)
         {
         }
 

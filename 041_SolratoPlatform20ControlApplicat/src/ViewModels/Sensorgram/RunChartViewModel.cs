@@ -463,8 +463,8 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
             _leftScaleAxis.UpdateFromModel(_chartModel.LeftAxis);
             _bottomScaleAxis.UpdateFromModel(_chartModel.XAxis);
             AutoScale();
-            ((ChartRuler)ResponseRuler).BoundaryVisibilityUpdated(((ChartRuler)ResponseRuler).Visible);
-            ((ChartRuler)AlignmentRuler).BoundaryVisibilityUpdated(((ChartRuler)AlignmentRuler).Visible);
+            ResponseRuler.BoundaryVisibilityUpdated(ResponseRuler.Visible);
+            AlignmentRuler.BoundaryVisibilityUpdated(AlignmentRuler.Visible);
         }
 
         private void IncrementalUpdateForAxisDuringRun(Solrato.Platform20.Control.Chart.ViewModels.AxisData axis, ICurveAlignment alignment,
