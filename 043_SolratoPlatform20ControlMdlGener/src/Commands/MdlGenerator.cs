@@ -397,7 +397,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands
             stringBuilder.AppendLine("DEFINE TRAYS");
             // Only trays holding booked vials are defined; the cast assumes every tray is a
             // RackTray.
-            foreach (var tray in method.Hotel.Trays.Where(t => ((RackTray)t).ContainsAnyBookedVials()))
+            foreach (var tray in method.Hotel.Trays.Where(t => t.ContainsAnyBookedVials()))
             {
                 stringBuilder.AppendLine(TrayDefinition(method, tray));
             }

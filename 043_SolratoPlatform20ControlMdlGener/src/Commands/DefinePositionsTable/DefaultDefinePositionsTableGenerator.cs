@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
                 Func<BaseCommand, bool> variable) =>
                 new ValueGenerator<TCommand>(a =>
                 {
-                    var isVariable = variable((BaseCommand)a.Command);
+                    var isVariable = variable(a.Command);
                     // A fixed value is always locked. A variable value is locked only when the
                     // whole run is GxP locked.
                     var gxpLocked = a.IsGxPLocked || !isVariable;
@@ -48,7 +48,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.DefinePositionsTable
                     }
 
                     return new DefinePositionTableValue(
-                        (isVariable ? chn(a.Channel) : cmd((BaseCommand)a.Command))?.ToString(CultureInfo.InvariantCulture),
+                        (isVariable ? chn(a.Channel) : cmd(a.Command))?.ToString(CultureInfo.InvariantCulture),
                         gxpLocked);
                 });
 

@@ -188,17 +188,17 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 
 			if (command.IsFlowRateVariable)
 			{
-				parametersValues.Add("%flow$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).FlowRate);
+				parametersValues.Add("%flow$id%", cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).FlowRate);
 			}
 
 			if (command.IsDissociationTimeVariable)
 			{
-				parametersValues.Add("%disstime$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).DissociationTime);
+				parametersValues.Add("%disstime$id%", cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).DissociationTime);
 			}
 
 			if (command.IsContactTimeVariable)
 			{
-				parametersValues.Add("%contactTime$id%", (object)cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).ContactTime);
+				parametersValues.Add("%contactTime$id%", cycleData.GetFirstRowOfInjectAndType(1, PositionRowType.Injection).ContactTime);
 			}
 
 			return parametersValues;
