@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Control.Common.Components.Microplate
 			var size = GetSizeFromVialType(vialType);
 			return new PlateVial(
 				new HotelPosition(rackPosition, vial.Position),
-				new Point(vial.GraphicalCenter.X, (double)vial.GraphicalCenter.Y) - (Vector)size / 2,
+				new Point(vial.GraphicalCenter.X, vial.GraphicalCenter.Y) - (Vector)size / 2,
 				size,
 				metadata.GetTooltip(vial),
 				GetStateFromVial(vial, stateExclusion),
