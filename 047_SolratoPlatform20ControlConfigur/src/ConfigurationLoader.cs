@@ -343,7 +343,7 @@ namespace Solrato.Platform20.Control.Configuration
             var chemistries = ErrorsAndResult.MergeErrorsAndResults(
                 FileFinder.FindAllFilesInDirectories(directories, "Immobilization.chemistry")
                     .Select(TryReadImmobilizationChemistryConfiguration),
-                chemistry => (object)chemistry != null);
+                chemistry => chemistry != null);
 
             // SingleOrDefault throws if more than one chemistry file loads successfully across the
             // directories. If none loads, an empty chemistry with no step templates is used.
@@ -392,7 +392,7 @@ namespace Solrato.Platform20.Control.Configuration
             var rackDefinitions = ErrorsAndResult.MergeErrorsAndResults(
                 FileFinder.FindAllFilesInDirectories(directories, "*.rack")
                     .Select(TryReadRackDefinition),
-                (rack) => (object)rack != null);
+                (rack) => rack != null);
 
             // When several directories hold a rack with the same file name, the one found last
             // wins. This assumes FileFinder returns later directories last.

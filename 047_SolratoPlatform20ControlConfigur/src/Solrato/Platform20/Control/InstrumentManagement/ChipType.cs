@@ -166,7 +166,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
     /// </summary>
     public bool Equals(IChipType other)
     {
-      if ((object)other == null) return false;
+      if (other == null) return false;
 
       // compare by id
       if (this.Id.Equals(other.Id)) return true;
