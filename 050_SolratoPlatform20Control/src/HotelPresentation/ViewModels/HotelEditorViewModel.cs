@@ -277,7 +277,7 @@ namespace Solrato.Platform20.Control.HotelPresentation.ViewModels
 
          for (var i = 0; i < _method.Hotel.Trays.Count; i++)
          {
-            if (((RackTray) _method.Hotel.Trays[i]).ContainsAnyBookedVials())
+            if (_method.Hotel.Trays[i].ContainsAnyBookedVials())
                last = i;
          }
 
