@@ -1092,7 +1092,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                         var publishedProcedureId =
                             _publishedVersionId.HasValue ?
                                 readerService.GetPublishedProcedureId(_publishedVersionId.Value, _publishedVersionNumber) :
-                                (Guid?)null;
+                                null;
 
                         // Only the version that is currently active may be queued; an older or
                         // retired version is rejected.

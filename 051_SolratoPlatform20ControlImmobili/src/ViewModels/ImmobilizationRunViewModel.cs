@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                 dialogService,
                 logHandler,
                 new CycleSelector(),
-                (IInteractiveRunContent)null,
+                null,
                 true,
                 false,
                 runMethodTemplateProvider,
