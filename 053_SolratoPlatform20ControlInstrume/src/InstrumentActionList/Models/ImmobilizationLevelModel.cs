@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 
         public double? GetImmobilizationLevel(short flowChannel, short flowCell)
         {
-            return !_immobilizationLevelMap.TryGetValue(new Key(flowChannel, flowCell), out double? value) ? (double?)null : value;
+            return !_immobilizationLevelMap.TryGetValue(new Key(flowChannel, flowCell), out double? value) ? null : value;
         }
     }
 }
