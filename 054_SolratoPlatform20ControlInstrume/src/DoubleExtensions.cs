@@ -85,11 +85,11 @@ namespace Solrato.Platform20.Control.InstrumentManagement
             // with 5 digits the exponent is 2 and the power is 100.
             double log10numA = Math.Ceiling(Math.Log10(Math.Abs(numA)));
             int expNumA = digits - Convert.ToInt32(log10numA);
-            double powerNumA = Math.Pow(10.0, (double)expNumA);
+            double powerNumA = Math.Pow(10.0, expNumA);
 
             double log10numB = Math.Ceiling(Math.Log10(Math.Abs(numB)));
             int expNumB = digits - Convert.ToInt32(log10numB);
-            double powerNumB = Math.Pow(10.0, (double)expNumB);
+            double powerNumB = Math.Pow(10.0, expNumB);
 
             double power = 0;
 

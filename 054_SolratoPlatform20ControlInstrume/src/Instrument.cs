@@ -559,7 +559,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
       {
          if (InstrumentService != null)
          {
-            ((IDisposable)InstrumentService).Dispose();
+            InstrumentService.Dispose();
             InstrumentService = null;
          }
 

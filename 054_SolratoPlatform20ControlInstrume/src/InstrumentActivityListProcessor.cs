@@ -519,7 +519,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                         }
                     }
 
-                    ((IDisposable)runningActivity).Dispose();
+                    runningActivity.Dispose();
                 }
 
             }

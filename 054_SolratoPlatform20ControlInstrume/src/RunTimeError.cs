@@ -106,7 +106,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             // Every instrument management code uses this fixed source number, with the enum value
             // as the code.
-            return new Solrato.InstrumentCommunication.ExitCode((ushort)65100, (uint)errorCode);
+            return new Solrato.InstrumentCommunication.ExitCode(65100, (uint)errorCode);
         }
 
         /// <summary>
@@ -127,8 +127,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement
         {
             // The abort exit code uses the same source number as CreateExitCode.
             return new Solrato.InstrumentCommunication.ExitCode(
-                (ushort)65100,
-                (ushort)2,
+                65100,
+                2,
                 2u);
         } 
     }

@@ -236,7 +236,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 };
                 // The hotel handler passed in must also implement IMethodHotelHandler, or this
                 // cast throws and the start fails.
-                MethodRunManager.RackManager.HotelHandler = (IMethodHotelHandler)_hotelHandler;
+                MethodRunManager.RackManager.HotelHandler = _hotelHandler;
                 // Built on the new manager's ClientUpdateRegulator. BurstNotification uses it to
                 // hold client updates until the client confirms it has the data.
                 _dataReceivedHandshakeHandler = new MethodDataReceivedHandshakeHandler(MethodRunManager.ClientUpdateRegulator);

@@ -337,7 +337,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
             // Only the first character of the buffer position is used; null, empty or whitespace
             // gives no initial buffer position.
             var bufferPositionString = BufferNameHandler?.BufferPosition ?? "";
-            return new InitialPrerunState(string.IsNullOrWhiteSpace(bufferPositionString) ? null : (char?)bufferPositionString[0]);
+            return new InitialPrerunState(string.IsNullOrWhiteSpace(bufferPositionString) ? null : bufferPositionString[0]);
         }
 
         #endregion

@@ -1002,7 +1002,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                         TryChangeTray,
                         trayPosition,
                         pollTimeout,
-                        allowStandby ? (IStandbyIdleRunner)standby : disabledStandby);
+                        allowStandby ? standby : disabledStandby);
                 }
             }
             finally
@@ -1041,7 +1041,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                         TryUnloadTray,
                         0,
                         pollTimeout,
-                        allowStandby ? (IStandbyIdleRunner)standby : disabledStandby);
+                        allowStandby ? standby : disabledStandby);
                 }
             }
             finally

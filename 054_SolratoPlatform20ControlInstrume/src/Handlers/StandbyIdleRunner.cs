@@ -166,7 +166,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
                 }
             }
             _isDisposed = true;
-            ((IDisposable)_runner).Dispose();
+            _runner.Dispose();
             _doneEvent.Dispose();
         }
 

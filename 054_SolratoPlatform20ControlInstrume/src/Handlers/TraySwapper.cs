@@ -85,7 +85,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
 
             // Zero and -1 both mean no tray is in the autosampler, so nothing needs to be
             // unloaded.
-            if (this.LoadedTray == (LoadedAutosamplerTray)0 || (int)this.LoadedTray == -1)
+            if (this.LoadedTray == 0 || (int)this.LoadedTray == -1)
             {
                 return HotelTrayPendingUserActivities.None;
             }
@@ -270,7 +270,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Handlers
         private HotelTrayPendingUserActivities RunReturnTrayIfNeededWithNoLogging()
         {
             // Only zero is treated as empty here. Unlike the unload check, -1 is not.
-            if (this.LoadedTray == (LoadedAutosamplerTray)0)
+            if (this.LoadedTray == 0)
             {
                 return HotelTrayPendingUserActivities.None;
             }
