@@ -250,7 +250,7 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
 
         public void Dispose()
         {
-            ((IDisposable) ValidationRouter).Dispose();
+            ValidationRouter.Dispose();
         }
     }
 }
