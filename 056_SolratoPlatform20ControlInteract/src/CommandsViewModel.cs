@@ -551,7 +551,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             _commandsContainer.AddCommand(copyInteractiveRunCommand);
 
             copyInteractiveRunCommand.TieCommand.IsSelected = true;
-            ((IRevalidator)copyCommandModel.ValidationRouter).Revalidate();
+            copyCommandModel.ValidationRouter.Revalidate();
 
             if (commandType == CommandType.EjectTray)
             {

@@ -114,7 +114,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels.Comma
 		{
 			_interactiveRunModel.Method.RefreshCycleInstances();
 
-			(_interactiveRunModel.ParameterModel as IParameterModelUpdater).Refresh();
+			_interactiveRunModel.ParameterModel.Refresh();
 
 			base.Revalidate();
 		}
