@@ -21,8 +21,8 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
       Parameters = parameters ?? throw new ArgumentNullException(nameof (parameters));
       // The adapters expect commands of type T; passing another BaseCommand subtype is not checked
       // here.
-      VolumeCalculator = (ICommandVolumeCalculator<BaseCommand>) new VolumeCalculatorAdapter<T>(volumeCalcuator ?? throw new ArgumentNullException(nameof (volumeCalcuator)));
-      MdlGenerator = (ICommandMdlGenerator<BaseCommand>) new MdlGeneratorAdapter<T>(mdlGenerator ?? throw new ArgumentNullException(nameof (mdlGenerator)));
+      VolumeCalculator = new VolumeCalculatorAdapter<T>(volumeCalcuator ?? throw new ArgumentNullException(nameof(volumeCalcuator)));
+      MdlGenerator = new MdlGeneratorAdapter<T>(mdlGenerator ?? throw new ArgumentNullException(nameof(mdlGenerator)));
     }
 
     public CommandType CommandType { get; }

@@ -63,7 +63,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
             // One parameter model is built per active configuration and combined, so parameter
             // definitions from every instrument type take part.
             ParameterModel = new AggregateParameterModel(activeConfigurations.All.Select(cfg => new ParameterModel(cfg.SystemConfiguration.InstrumentKey.InstrumentType, Method, cfg.MethodBuilderInstrumentConfiguration.CommandParameterDefiner, ControlSolutionHandler)).ToList());
-            ((IParameterModel)ParameterModel).ParametersChanged += ParametersChanged;
+            ParameterModel.ParametersChanged += ParametersChanged;
             // Passing this registers the method as the callback, so CompatibilityUpdated is
             // forwarded to the method builder callback.
             CompatibilityHandler = new CompatibilityHandler(activeConfigurations, this);

@@ -13,10 +13,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
     /// <summary>
     /// Each factory returns the same shared instance rather than a new view model per context.
     /// </summary>
-    public IViewModelFactory<PositioningViewModelContext, IRefreshable> GeneralPositioningSettingsFactory { get; } = (IViewModelFactory<PositioningViewModelContext, IRefreshable>) new NullViewModelFactory<PositioningViewModelContext, IRefreshable>((IRefreshable) NullRefreshable.Instance);
+    public IViewModelFactory<PositioningViewModelContext, IRefreshable> GeneralPositioningSettingsFactory { get; } = new NullViewModelFactory<PositioningViewModelContext, IRefreshable>(NullRefreshable.Instance);
 
-    public IViewModelFactory<PositioningGroupViewModelContext, IRefreshable> GroupPositioningSettingsFactory { get; } = (IViewModelFactory<PositioningGroupViewModelContext, IRefreshable>) new NullViewModelFactory<PositioningGroupViewModelContext, IRefreshable>((IRefreshable) NullRefreshable.Instance);
+    public IViewModelFactory<PositioningGroupViewModelContext, IRefreshable> GroupPositioningSettingsFactory { get; } = new NullViewModelFactory<PositioningGroupViewModelContext, IRefreshable>(NullRefreshable.Instance);
 
-    public IViewModelFactory<PositioningViewModelContext, IRefreshable> GroupPositioningHeaderSettingsFactory { get; } = (IViewModelFactory<PositioningViewModelContext, IRefreshable>) new NullViewModelFactory<PositioningViewModelContext, IRefreshable>((IRefreshable) NullRefreshable.Instance);
+    public IViewModelFactory<PositioningViewModelContext, IRefreshable> GroupPositioningHeaderSettingsFactory { get; } = new NullViewModelFactory<PositioningViewModelContext, IRefreshable>(NullRefreshable.Instance);
   }
 }

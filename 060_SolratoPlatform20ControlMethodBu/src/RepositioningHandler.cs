@@ -138,7 +138,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
       ICommandPositionRow row = commandCycleData.GetFirstRowOfInjectAndType(injectRow.InjectNumber, injectRow.RowType);
       // One vial per selected channel; assumes the row has at least as many channels as the method
       // has channel selections.
-      IEnumerable<PositioningVial> vials = Enumerable.Range(0, this.Method.ChannelSelections.Count).Select<int, PositioningVial>((Func<int, PositioningVial>) (i => commandCycleData.Command.CreatePositioningVial(this.Method, row.Channels[i], injectRow.RowType)));
+      IEnumerable<PositioningVial> vials = Enumerable.Range(0, this.Method.ChannelSelections.Count).Select<int, PositioningVial>(i => commandCycleData.Command.CreatePositioningVial(this.Method, row.Channels[i], injectRow.RowType));
       // Mix rows are flagged so the bottle can treat them differently when placing.
       PositioningRow positioningRow = new PositioningRow(row.PositionLocked, 0.0, injectRow.RowType, row.Channels.Count)
       {
@@ -152,16 +152,16 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
     private CycleDataRow GetCycleDataRow(Guid assayStep, int cycle)
     {
       // Null when either the step or the cycle id is unknown.
-      return !this.Method.AssaySteps.TryGetStepWithId(assayStep, out AssayStep step) || !step.CycleRunCollection.TryGetCycleWithId(cycle, out CycleInstance cycleWithId) ? (CycleDataRow) null : cycleWithId.CycleDataRow;
+      return !this.Method.AssaySteps.TryGetStepWithId(assayStep, out AssayStep step) || !step.CycleRunCollection.TryGetCycleWithId(cycle, out CycleInstance cycleWithId) ? null : cycleWithId.CycleDataRow;
     }
 
     private CommandCycleData GetCommandCycleData(Guid assayStep, Guid command, int cycle)
     {
       CycleDataRow cycleDataRow = this.GetCycleDataRow(assayStep, cycle);
       if (cycleDataRow == null)
-        return (CommandCycleData) null;
+        return null;
       System.Collections.Generic.IReadOnlyList<CommandCycleData> commandCycleDataList = cycleDataRow.TotalCommandCycleDataList();
-      return commandCycleDataList == null ? (CommandCycleData) null : commandCycleDataList.FirstOrDefault<CommandCycleData>((Func<CommandCycleData, bool>) (cc => cc.Command.UniqueId == command));
+      return commandCycleDataList == null ? null : commandCycleDataList.FirstOrDefault<CommandCycleData>(cc => cc.Command.UniqueId == command);
     }
 
     private ICommandPositionRow GetFirstChannel(

@@ -47,10 +47,10 @@ namespace Solrato.Platform20.Control.MethodBuilderModel
                 [CommandType.Wait] = new WaitCommandConfiguration(configuration.WaitCommandConfiguration),
                 [CommandType.EjectTray] = new EjectTrayCommandDefinition(),
                 [CommandType.Aba] = configuration.AbaCommandConfiguration != null ?
-                  (ICommandParameterDefiner)new AbaCommandDefinition(configuration.AbaCommandConfiguration)
+                  new AbaCommandDefinition(configuration.AbaCommandConfiguration)
                 : new AbaOneNeedleCommandDefinition(configuration.AbaOneNeedleCommandConfiguration),
                 [CommandType.Dual] = configuration.DualCommandConfiguration != null ?
-                  (ICommandParameterDefiner)new DualCommandDefinition(configuration.DualCommandConfiguration)
+                  new DualCommandDefinition(configuration.DualCommandConfiguration)
                 : NoCommandDefinition.Instance,
 
                 [CommandType.SingleCycleKinetics] = new SckCommandDefinition(configuration.SingleCycleKineticsCommandConfiguration, 2, 9),

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.Factories
             BaseCommand command = parameters.Type == CommandType.Aba ?
                 new AbaCommand(string.Empty, index) :
                 parameters.Type == CommandType.Dual ?
-                    (BaseCommand)new DualCommand(string.Empty, index) :
+                    new DualCommand(string.Empty, index) :
                     CommandFactory.CreateCommand(parameters.Type, string.Empty, index);
 
             var method = parameters.Method;

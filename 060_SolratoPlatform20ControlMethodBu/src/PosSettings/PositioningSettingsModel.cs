@@ -201,7 +201,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
             // Immobilization steps are expanded to include their alternatives, so a group used
             // only by an alternative is not removed.
             var allGroups = Method.AllStepsRecursively()
-                .SelectMany(s => s is AssayStepImmobilization aI ? aI.AssayStepImmobilizationAlternatives.Cast<AssayStep>().Prepend(aI) : (IEnumerable<AssayStep>)new[] { s } )
+                .SelectMany(s => s is AssayStepImmobilization aI ? aI.AssayStepImmobilizationAlternatives.Cast<AssayStep>().Prepend(aI) : (new[] { s }))
                 .SelectMany(s => s.CycleTemplate.FetchCommandsAndChildCommands())
                 .SelectMany(c => new[]
                 {
