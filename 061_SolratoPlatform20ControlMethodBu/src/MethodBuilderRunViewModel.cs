@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels
             DisplayName = model.Name;
             // No interactive run content is passed, the two flags are false, and a new
             // CycleSelector is made for each run view.
-            var runPanelViewModel = new RunViewModel(mainNavigationControl, model, method, assayManager, help, showMethodCallback, zoom, controlSoftware, session, navigator, dialogService, logHandler, new CycleSelector(), (IInteractiveRunContent)null, false, false, runMethodTemplateProvider, saveService);
+            var runPanelViewModel = new RunViewModel(mainNavigationControl, model, method, assayManager, help, showMethodCallback, zoom, controlSoftware, session, navigator, dialogService, logHandler, new CycleSelector(), null, false, false, runMethodTemplateProvider, saveService);
             SelectedViewModel = runPanelViewModel;
         }
         #endregion constructors

@@ -142,8 +142,8 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
             /// </summary>
             public override string NewVariableName
             {
-                get => ((CustomVariableColumnMapping)_numericMapping).VariableName;
-                set => ((CustomVariableColumnMapping)_numericMapping).VariableName = value;
+                get => _numericMapping.VariableName;
+                set => _numericMapping.VariableName = value;
             }
         }
 

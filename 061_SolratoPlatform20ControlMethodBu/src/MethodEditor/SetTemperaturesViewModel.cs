@@ -86,7 +86,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Method
         {
             viewModelVariable = newValue;
             HandleDoubleValidation(viewModelProperty, validationLimits(newValue));
-            modelSetProperty(int.TryParse(newValue, NumberStyles.Integer, CultureInfo.CurrentCulture, out var parsed) ? parsed : (int?)null);
+            modelSetProperty(int.TryParse(newValue, NumberStyles.Integer, CultureInfo.CurrentCulture, out var parsed) ? parsed : null);
             RaisePropertyChanged(viewModelProperty);
         }
 

@@ -178,7 +178,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
             {
                 // Only trays holding at least one booked vial or plate get a selector. Each item
                 // in _method.Hotel.Trays must be a RackTray, or the cast throws.
-                if (((RackTray)tray).ContainsAnyBookedVials())
+                if (tray.ContainsAnyBookedVials())
                 {
                     var trayVmHotel = new TraySelectorViewModel(_method, tray, _plateFactory, id, GxPPublishedMode, _isGxPmode);
                     // The handler is attached before any tray is expanded below, so

@@ -58,7 +58,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
         {
             // Only trays with at least one booked vial are read; the cast assumes every tray in
             // the hotel is a RackTray.
-            var racks = method.Hotel.Trays.Where(t => ((RackTray)t).ContainsAnyBookedVials()).SelectMany(t => t).ToList();
+            var racks = method.Hotel.Trays.Where(t => t.ContainsAnyBookedVials()).SelectMany(t => t).ToList();
             GenerateTableData(racks);
             UpdateRowOrder(SortOrder);
             CreateColumns();
@@ -122,10 +122,10 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.PlateL
             {
                 // Text variables are shown as they stand; any other value type is read as a
                 // nullable double.
-                return new CycleRunListCellViewModel((string)(object)value.Value);
+                return new CycleRunListCellViewModel((string)value.Value);
             }
 
-            var dblVal = (double?)(object)value.Value;
+            var dblVal = (double?)value.Value;
             return dblVal.HasValue ? new CycleRunListCellViewModel(dblVal.Value) : new CycleRunListCellViewModel(string.Empty);
         }
         private static IDynamicDataGridCellViewModel FindDilution(SolutionVolumeSummaryRowViewModel row, string header, bool isNumeric)
