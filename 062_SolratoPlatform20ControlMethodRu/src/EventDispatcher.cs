@@ -82,7 +82,7 @@ namespace Solrato.Platform20.Control.MethodRun
                 // Runs synchronously on the dispatcher's thread; handler exceptions are caught
                 // inside ExceptionCatcher, so this catch only sees errors from the dispatch
                 // itself.
-                _dispatcher.Invoke((Action)(() => ExceptionCatcher(theEvent, sender, e)));
+                _dispatcher.Invoke(() => ExceptionCatcher(theEvent, sender, e));
             }
             catch (Exception exceptionOccurred)
             {

@@ -552,10 +552,10 @@ namespace Solrato.Platform20.Control.MethodRun
             foreach (var estimates in allMainInstructions.Select(s => s.RuntimeAndBufferConsumptionEstimates))
             {
                 // Calculate ProgressAtStart
-                estimates.ProgressAtStart = (int)Math.Round(100 * (1.0 - (((double)estimates.Runtime + (double)estimates.RemainingRuntimeWhenReady) / totalTime)), MidpointRounding.ToEven);
+                estimates.ProgressAtStart = (int)Math.Round(100 * (1.0 - ((estimates.Runtime + (double)estimates.RemainingRuntimeWhenReady) / totalTime)), MidpointRounding.ToEven);
 
                 // Calculate ProgressWhenReady
-                estimates.ProgressWhenReady = (int)Math.Round(100 * (1.0 - ((double)estimates.RemainingRuntimeWhenReady / totalTime)), MidpointRounding.ToEven);
+                estimates.ProgressWhenReady = (int)Math.Round(100 * (1.0 - (estimates.RemainingRuntimeWhenReady / totalTime)), MidpointRounding.ToEven);
             }
         }
 

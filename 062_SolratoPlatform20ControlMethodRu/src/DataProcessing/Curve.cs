@@ -111,7 +111,7 @@ namespace Solrato.Platform20.Control.MethodRun.DataProcessing
                 _isInjectAlignedTimeCorrectionUsed = value;
                 // Switches the correction source used by GetTimeCorrection and
                 // GetCorrectedTimeMillis; it is null until InitializeTimeCorrection has run.
-                _currentTimeCorrections = value ? _injectionStartTimeCorrections : (TimeCorrections)_ifcTimeCorrectionProcessor;
+                _currentTimeCorrections = value ? _injectionStartTimeCorrections : _ifcTimeCorrectionProcessor;
             }
         }
 

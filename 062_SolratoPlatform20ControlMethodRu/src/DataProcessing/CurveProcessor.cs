@@ -595,7 +595,7 @@ namespace Solrato.Platform20.Control.MethodRun.DataProcessing
 			{
 				if (metaData.IsIntendedForCurve(curve))
 				{
-					filteredCurveMetaDataCollection.AddOrReplace((MetadataItem)metaData.Clone());
+					filteredCurveMetaDataCollection.AddOrReplace(metaData.Clone());
 				}
 			}
 

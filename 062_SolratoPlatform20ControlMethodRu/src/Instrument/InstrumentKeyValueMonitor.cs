@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
     /// <summary>
     /// Keys match case-insensitively. Only one handler per key, because Add throws on a duplicate.
     /// </summary>
-    private Dictionary<string, Action<string>> _lookupTable = new Dictionary<string, Action<string>>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+    private Dictionary<string, Action<string>> _lookupTable = new Dictionary<string, Action<string>>(StringComparer.OrdinalIgnoreCase);
     private static readonly char[] _equalArray = new char[1]{ '=' };
     /// <summary>
     /// Holds the most recent command line passed to Start or StartWhenOnline, even when the start
@@ -44,7 +44,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
       this._link.Connect(address);
     }
     public InstrumentKeyValueMonitor(InstrumentAddress address)
-      : this(address, (Dispatcher) null)
+      : this(address, null)
     {
     }
     ~InstrumentKeyValueMonitor()
@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
         this.CheckIfDisposed();
         this._link.KillCommand();
         // Clears the pending command so a later reconnect does not restart the killed command.
-        this._startWhenOnline = (string) null;
+        this._startWhenOnline = null;
       }
     }
     public void AddKeyHandler(string key, Action<string> valueChangedHandler)
@@ -153,7 +153,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
       EventHandler<System.EventArgs> goReceived = this.GoReceived;
       if (goReceived == null)
         return;
-      goReceived((object) this, System.EventArgs.Empty);
+      goReceived(this, System.EventArgs.Empty);
     }
     protected virtual void OnKeyValueReceived(string key, string value)
     {
@@ -161,7 +161,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
       if (keyValueUpdate == null)
         return;
       // Each update carries whether Go has been seen since the last start or Ready.
-      keyValueUpdate((object) this, new KeyValueUpdateEventArgs(key, value, this._goReceived));
+      keyValueUpdate(this, new KeyValueUpdateEventArgs(key, value, this._goReceived));
     }
     private void _link_Ready(object sender, ReadyEventArgs e)
     {
@@ -172,7 +172,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
         EventHandler<ReadyEventArgs> ready = this.Ready;
         if (ready == null)
             return;
-        ready((object) this, e);
+        ready(this, e);
       }
     }
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "Solrato.InstrumentCommunication.ExitCode.#ctor(System.UInt16,System.UInt32)")]
@@ -185,7 +185,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
         this.CheckIfDisposed();
         // On timeout this returns the fixed code (65000, 202). Otherwise it returns the link's
         // failure exit code.
-        return !this._link.OnlineOrFailureWaitHandle.WaitOne(timeoutMilliseconds) ? new ExitCode((ushort) 65000, 202U) : this._link.ConnectionData.FailureExitCode;
+        return !this._link.OnlineOrFailureWaitHandle.WaitOne(timeoutMilliseconds) ? new ExitCode(65000, 202U) : this._link.ConnectionData.FailureExitCode;
       }
     }
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "Solrato.InstrumentCommunication.ExitCode.#ctor(System.UInt16,System.UInt32)")]
@@ -194,7 +194,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
       lock (this)
       {
         this.CheckIfDisposed();
-        return !this._link.ReadyWaitHandle.WaitOne(timeoutMilliseconds) ? new ExitCode((ushort) 65000, 202U) : this._link.LastExitCode;
+        return !this._link.ReadyWaitHandle.WaitOne(timeoutMilliseconds) ? new ExitCode(65000, 202U) : this._link.LastExitCode;
       }
     }
     internal void Disconnect()
@@ -229,7 +229,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
           this._link.Output -= new OutputEventHandler(this._link_Output);
           this._link.Ready -= new ReadyEventHandler(this._link_Ready);
           this._link.Dispose();
-          this._link = (InstrumentLink) null;
+          this._link = null;
           this._lookupTable.Clear();
         }
       }
@@ -238,7 +238,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 }

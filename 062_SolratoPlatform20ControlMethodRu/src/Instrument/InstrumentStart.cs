@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
       if (!this._checkLastExitCode && !this._link.IsBusy)
         return ExitCode.NoError;
       // On timeout this returns (65001, 25).
-      return this._link.ReadyWaitHandle.WaitOne(timeoutMilliseconds) ? this._link.LastExitCode : new ExitCode((ushort) 65001, 25U);
+      return this._link.ReadyWaitHandle.WaitOne(timeoutMilliseconds) ? this._link.LastExitCode : new ExitCode(65001, 25U);
     }
     public void Kill()
     {
@@ -59,7 +59,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
     }
     public void Reset()
     {
-      this._pendingException = (InstrumentCommunicationException) null;
+      this._pendingException = null;
       // Makes the next QueueOrStartCommand ignore an earlier error exit code.
       this._checkLastExitCode = false;
     }
@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
         return;
       this._link.KillCommand();
       this._link.Dispose();
-      this._link = (InstrumentLink) null;
+      this._link = null;
     }
   }
 }

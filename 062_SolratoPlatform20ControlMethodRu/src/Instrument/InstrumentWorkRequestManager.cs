@@ -20,7 +20,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
       this._workRequests.Add(num, request);
       // Invariant formatting keeps the id parseable by TryGetWorkRequestId. For example, id 7
       // gives "@Work7".
-      string callbackTextForThisProgram = "@Work" + num.ToString((IFormatProvider) NumberFormatInfo.InvariantInfo);
+      string callbackTextForThisProgram = "@Work" + num.ToString(NumberFormatInfo.InvariantInfo);
       return InstrumentCallBackCommand.PrepareInternalInstrumentCallback(context, callbackTextForThisProgram);
     }
 
@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
       string s = callbackText.Substring("@Work".Length);
       // Anything after "@Work" that is not an integer makes int.Parse throw. It does not return
       // false.
-      id = int.Parse(s, (IFormatProvider) NumberFormatInfo.InvariantInfo);
+      id = int.Parse(s, NumberFormatInfo.InvariantInfo);
       return true;
     }
 
@@ -41,7 +41,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
     /// </summary>
     public async void RunDoWorkFromCallBack(CallbackProxy proxy, RunContext context, IWorkRequest request)
     {
-      await Task.Run((Action) (() =>
+      await Task.Run(() =>
       {
         try
         {
@@ -50,21 +50,21 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
           if (!exitCode.IsError)
             return;
           context.ExitCode = exitCode;
-          LogManager.GetLogger<InstrumentWorkRequestManager>().Error((object) FormattableString.Invariant($"ExitCode {exitCode} while processing work request from instrument"));
+          LogManager.GetLogger<InstrumentWorkRequestManager>().Error(FormattableString.Invariant($"ExitCode {exitCode} while processing work request from instrument"));
           // After an error, the finally block still sends ExitCommand, so the proxy receives two
           // Exit calls.
-          proxy.Exit((ushort) 65001, 87U);
+          proxy.Exit(65001, 87U);
         }
         catch (Exception ex)
         {
-          LogManager.GetLogger<InstrumentWorkRequestManager>().Error((object) ex);
-          proxy.Exit((ushort) 65001, 86U);
+          LogManager.GetLogger<InstrumentWorkRequestManager>().Error(ex);
+          proxy.Exit(65001, 86U);
         }
         finally
         {
           proxy.Exit(HowToExit.ExitCommand);
         }
-      }));
+      });
     }
 
     public bool TryHandleWorkRequest(string callbackText, CallbackProxy proxy, RunContext context)

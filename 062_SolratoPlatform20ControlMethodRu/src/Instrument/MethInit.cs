@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1")]
     public bool TryFetchInstrumentData(out string errorMessageOnFailure, out ExitCode exitCodeOnFailure)
     {
-      errorMessageOnFailure = (string) null;
+      errorMessageOnFailure = null;
      
       string output;
       // The sequence is given 35000 ms.
@@ -44,10 +44,10 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
         if (exitCodeOnFailure.Equals(Common.SequenceFileMissing))
         {
           exitCodeOnFailure = RunTimeError.Create(MethodRunExitCode.MethInitIsMissing);
-          errorMessageOnFailure = string.Format((IFormatProvider) CultureInfo.InvariantCulture, "The \"{0}\" file is missing in the instrument", (object) "MethInit.seq");
+          errorMessageOnFailure = string.Format(CultureInfo.InvariantCulture, "The \"{0}\" file is missing in the instrument", "MethInit.seq");
         }
         else
-          errorMessageOnFailure = string.Format((IFormatProvider) CultureInfo.InvariantCulture, "\"{0}\" failure: {1}", (object) "MethInit.seq", (object) exitCodeOnFailure.ToString());
+          errorMessageOnFailure = string.Format(CultureInfo.InvariantCulture, "\"{0}\" failure: {1}", "MethInit.seq", exitCodeOnFailure.ToString());
         return false;
       }
       IfcDataReader ifcDataReader = new IfcDataReader();
@@ -78,7 +78,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
     {
       int result;
       // A missing key becomes "", which fails TryParse and yields defaultValue.
-      return int.TryParse(MethInit.FindKeyValue(instrumentOutput, "HotelShelfCount") ?? "", NumberStyles.Integer, (IFormatProvider) NumberFormatInfo.InvariantInfo, out result) ? result : defaultValue;
+      return int.TryParse(MethInit.FindKeyValue(instrumentOutput, "HotelShelfCount") ?? "", NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out result) ? result : defaultValue;
     }
     /// <summary>
     /// Finds the entry of the key (value formatted like "key=value") and gets the value. Returns null if entry isn't
@@ -97,7 +97,7 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
         if (outputLines[index].StartsWith(key, StringComparison.CurrentCultureIgnoreCase))
           return outputLines[index].Substring(key.Length);
       }
-      return (string) null;
+      return null;
     }
     /// <summary>
     /// Finds the entry of the key (value formatted like "key=value") and gets the value. Returns null if entry isn't

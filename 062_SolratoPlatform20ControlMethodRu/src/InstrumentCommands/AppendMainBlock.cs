@@ -21,7 +21,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
         /// </summary>
         internal override List<InstrumentCommand> GetAllMainAndAppendedCommands(bool includeEndCommands = true)
     {
-      return new List<InstrumentCommand>((IEnumerable<InstrumentCommand>) this.Commands);
+      return new List<InstrumentCommand>(Commands);
     }
   }
 }

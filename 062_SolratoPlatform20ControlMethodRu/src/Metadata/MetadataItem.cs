@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Control.MethodRun.Metadata
         /// Null-safe, like TextValueOrNull: a null value of any type gives null without checking
         /// DataType.
         /// </summary>
-        public double? NumericValueOrNull => Value == null ? null : (double?)NumericValue;
+        public double? NumericValueOrNull => Value == null ? null : NumericValue;
         public bool IsNull => Value == null;
 
         /// <summary>

@@ -102,7 +102,7 @@ namespace Solrato.Platform20.Control.MethodRun.SignalProcessing
                           + (timeSeconds - timeBefore) * (_yValues[indexBefore + 1] - _yValues[indexBefore])
                           / (_xDeltaMillis / 1000.0);
             // Quality flags of both neighbours are OR-ed so a warning on either side is kept.
-            var q = (int)_qValues[indexBefore] | (int)_qValues[indexBefore + 1];
+            var q = _qValues[indexBefore] | _qValues[indexBefore + 1];
             return new SensorgramPoint(timeSeconds, y, q);
         }
 
