@@ -408,7 +408,7 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
             {
                 return null;
             }
-            var col = (ColumnData)_columnData[(int)_columnNameToIndexHashtable[name]];
+            var col = _columnData[(int)_columnNameToIndexHashtable[name]];
             return col.GetValues();
         }
 
