@@ -319,7 +319,7 @@ namespace Solrato.Platform20.Control.ToolDriver.Services
                 return (string[])tmpArray.ToArray(typeof(string));
             }
 
-            var list = _sectionTable[sectionName.ToUpper(CultureInfo.InvariantCulture)] as List<KeyValuePair>;
+            var list = _sectionTable[sectionName.ToUpper(CultureInfo.InvariantCulture)];
             if (list != null)
             {
                 foreach (KeyValuePair keyValuePair in list)
