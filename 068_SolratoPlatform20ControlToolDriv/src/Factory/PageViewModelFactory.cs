@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.Factory
                     var runPage = (RunPage)page;
                     return runPage.ShowCurves
                         ? new RunWithCurvesViewModel(runPage, _controlSoftware, _dialogService, _logHandler, methodTemplate)
-                        : (PageBaseViewModel)new RunPageViewModel(runPage, mainNavigationControl, notificationManager, _controlSoftware, _dialogService, _logHandler, methodTemplate);
+                        : new RunPageViewModel(runPage, mainNavigationControl, notificationManager, _controlSoftware, _dialogService, _logHandler, methodTemplate);
                 case "POSITIONING":
                     return new PositioningRunViewModel((PositioningPage)page, RackDefinitionList, _controlSoftware, _dialogService);
                 case "OPTIONLIST":

@@ -272,7 +272,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
                             {
                                 // The run view model starts with no run (null). It is attached to
                                 // the curves page so that curves can be shown once a run exists.
-                                var runViewModel = CommonViewModelManager.CreateRunViewModel(MainNavigationControl, (Run)null, Zoom, AssayManager, _controlSoftware, _runMethodTemplateProvider, Session, Navigator, DialogService, LogHandler);
+                                var runViewModel = CommonViewModelManager.CreateRunViewModel(MainNavigationControl, null, Zoom, AssayManager, _controlSoftware, _runMethodTemplateProvider, Session, Navigator, DialogService, LogHandler);
                                 ((RunWithCurvesViewModel)pageViewModel).RunViewModel = runViewModel;
 
                                 NavigationSteps.Add(new ToolDriverNavigationStepViewModel(pageViewModel, page.Title, NavigationSteps.Count + 1, ShowNextStepCommand, ShowPreviousStepCommand, DisplayName));

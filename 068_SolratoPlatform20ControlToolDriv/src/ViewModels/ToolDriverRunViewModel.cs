@@ -54,7 +54,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels
             DisplayName = model.Name;
             // The run view is built with a new cycle selector and no method callback. The two
             // false flags are passed as they stand.
-            SelectedViewModel = new RunViewModel(mainNavigationControl, model, null, assayManager, help, (IShowMethodCallback)null, zoom, controlSoftware, session, navigator, dialogService, logHandler, new CycleSelector(), null, false, false, runMethodTemplateProvider, saveService);
+            SelectedViewModel = new RunViewModel(mainNavigationControl, model, null, assayManager, help, null, zoom, controlSoftware, session, navigator, dialogService, logHandler, new CycleSelector(), null, false, false, runMethodTemplateProvider, saveService);
         }
 
         public HelpPages FindHelpTopic()

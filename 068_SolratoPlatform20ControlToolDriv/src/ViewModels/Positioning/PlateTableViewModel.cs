@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Control.ToolDriverPresentation.ViewModels.Positioni
             _plateIndex = plateIndex;
             SetPlateName(mdlMethod.Needles);
 
-            RowsViewModel = isSingleChannel ? (PlateTableRowsViewModel)new PlateTableRows1ChannelViewModel() : new PlateTableRows8ChannelsViewModel();
+            RowsViewModel = isSingleChannel ? new PlateTableRows1ChannelViewModel() : new PlateTableRows8ChannelsViewModel();
             var mdlPositionRowGroups =
                 mdlMethod
                 .AllPositionRows()
