@@ -19,7 +19,7 @@ namespace Solrato.Platform20.DAL.Data
             // SuspendExecutionStrategy while they run their own transaction.
             SetExecutionStrategy("System.Data.SqlClient", 
                 () => SuspendExecutionStrategy
-                    ? (IDbExecutionStrategy)new DefaultExecutionStrategy()
+                    ? new DefaultExecutionStrategy()
                     : new SqlAzureExecutionStrategy(3, TimeSpan.FromSeconds(1)));
         }
 

@@ -87,7 +87,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                 UnDockedChip = null,
                 MethodTemplateType = null,
                 IsGxpMode = false,
-                VersionNumber = (int?)(int)e.ArtifactType,
+                VersionNumber = (int)e.ArtifactType,
                 IsDraft = false,
                 IsImported = false,
                 User = _context.SolratoUsers

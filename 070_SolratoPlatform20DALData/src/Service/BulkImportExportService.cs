@@ -154,7 +154,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                 dr[2] = cycle.Title;
                 dr[3] = cycle.StepName;
                 dr[4] = cycle.StepPurpose;
-                dr[5] = cycle.Temperature.HasValue ? cycle.Temperature : (object)DBNull.Value;
+                dr[5] = cycle.Temperature.HasValue ? cycle.Temperature : DBNull.Value;
                 dr[6] = newRun.RunId;
                 _cycleTable.Rows.Add(dr);
 
@@ -324,14 +324,14 @@ namespace Solrato.Platform20.DAL.Data.Service
                 dr[2] = GetAxisTypeId(curve.AxisTypeY);
                 // A curve without a spot stores NULL. A curve whose spot is not on the chip stores
                 // Guid.Empty.
-                dr[3] = curve.Spot != null ? (object)GetSpotId(curve.Spot, chipChipSpots) : DBNull.Value;
+                dr[3] = curve.Spot != null ? GetSpotId(curve.Spot, chipChipSpots) : DBNull.Value;
                 dr[4] = curve.CurveType;
                 dr[5] = curve.CurveName;
                 dr[6] = curve.YValues;
                 dr[7] = curve.XValues;
-                dr[8] = curve.DiodeRow.HasValue ? (object)curve.DiodeRow : DBNull.Value;
+                dr[8] = curve.DiodeRow.HasValue ? curve.DiodeRow : DBNull.Value;
                 dr[9] = curve.YType;
-                dr[10] = curve.YScale.HasValue ? (object)curve.YScale : DBNull.Value;
+                dr[10] = curve.YScale.HasValue ? curve.YScale : DBNull.Value;
                 dr[11] = curve.WarningType;
                 dr[12] = curve.IsUsed;
                 dr[13] = cycle.CycleId;
@@ -445,26 +445,26 @@ namespace Solrato.Platform20.DAL.Data.Service
                 var injectDataId = injectData.InjectDataId;
                 dr[0] = injectDataId;
                 dr[1] = injectData.StartTime;
-                dr[2] = injectData.StopTime.HasValue ? (object)injectData.StopTime : DBNull.Value;
+                dr[2] = injectData.StopTime.HasValue ? injectData.StopTime : DBNull.Value;
                 dr[3] = injectData.Position;
                 dr[4] = injectData.Flow;
                 dr[5] = injectData.InjectType;
-                dr[6] = injectData.DissociationEndTime.HasValue ? (object)injectData.DissociationEndTime : DBNull.Value;
+                dr[6] = injectData.DissociationEndTime.HasValue ? injectData.DissociationEndTime : DBNull.Value;
                 dr[7] = injectData.ReadyTime;
                 dr[8] = injectData.Index;
                 dr[9] = injectData.WarningType;
                 dr[10] = injectData.Solution;
                 dr[11] = injectData.PlateIdentity;
                 dr[12] = injectData.ControlType;
-                dr[13] = injectData.Concentration.HasValue ? (object)injectData.Concentration.Value : DBNull.Value;
-                dr[14] = injectData.MolecularWeight.HasValue ? (object)injectData.MolecularWeight.Value : DBNull.Value;
+                dr[13] = injectData.Concentration.HasValue ? injectData.Concentration.Value : DBNull.Value;
+                dr[14] = injectData.MolecularWeight.HasValue ? injectData.MolecularWeight.Value : DBNull.Value;
                 dr[15] = injectData.MixSolution;
-                dr[16] = injectData.MixFraction.HasValue ? (object)injectData.MixFraction : DBNull.Value;
-                dr[17] = injectData.ContactTime.HasValue ? (object)injectData.ContactTime : DBNull.Value;
-                dr[18] = injectData.DissociationTime.HasValue ? (object)injectData.DissociationTime : DBNull.Value;
+                dr[16] = injectData.MixFraction.HasValue ? injectData.MixFraction : DBNull.Value;
+                dr[17] = injectData.ContactTime.HasValue ? injectData.ContactTime : DBNull.Value;
+                dr[18] = injectData.DissociationTime.HasValue ? injectData.DissociationTime : DBNull.Value;
                 dr[19] = curve.CurveId;
                 // Column 20 is never set and keeps the DataTable default.
-                dr[21] = injectData.DilutionFactor.HasValue ? (object)injectData.DilutionFactor : DBNull.Value;
+                dr[21] = injectData.DilutionFactor.HasValue ? injectData.DilutionFactor : DBNull.Value;
                 dr[22] = injectData.SolutionLocked;
                 dr[23] = injectData.ConcentrationLocked;
                 dr[24] = injectData.MolecularWeightLocked;
@@ -512,14 +512,14 @@ namespace Solrato.Platform20.DAL.Data.Service
                 dr[1] = reportPoint.Time;
                 dr[2] = reportPoint.Window;
                 dr[3] = reportPoint.BaseLine;
-                dr[4] = reportPoint.AbsoluteResponse.HasValue ? (object)reportPoint.AbsoluteResponse.Value : DBNull.Value;
-                dr[5] = reportPoint.Slope.HasValue ? (object)reportPoint.Slope.Value : DBNull.Value;
-                dr[6] = reportPoint.SD.HasValue ? (object)reportPoint.SD.Value : DBNull.Value;
-                dr[7] = reportPoint.Lrsd.HasValue ? (object)reportPoint.Lrsd.Value : DBNull.Value;
-                dr[8] = reportPoint.MinValue.HasValue ? (object)reportPoint.MinValue.Value : DBNull.Value;
-                dr[9] = reportPoint.MaxValue.HasValue ? (object)reportPoint.MaxValue.Value : DBNull.Value;
-                dr[10] = reportPoint.MeanValue.HasValue ? (object)reportPoint.MeanValue.Value : DBNull.Value;
-                dr[11] = reportPoint.RelativeResponse.HasValue ? (object)reportPoint.RelativeResponse : DBNull.Value;
+                dr[4] = reportPoint.AbsoluteResponse.HasValue ? reportPoint.AbsoluteResponse.Value : DBNull.Value;
+                dr[5] = reportPoint.Slope.HasValue ? reportPoint.Slope.Value : DBNull.Value;
+                dr[6] = reportPoint.SD.HasValue ? reportPoint.SD.Value : DBNull.Value;
+                dr[7] = reportPoint.Lrsd.HasValue ? reportPoint.Lrsd.Value : DBNull.Value;
+                dr[8] = reportPoint.MinValue.HasValue ? reportPoint.MinValue.Value : DBNull.Value;
+                dr[9] = reportPoint.MaxValue.HasValue ? reportPoint.MaxValue.Value : DBNull.Value;
+                dr[10] = reportPoint.MeanValue.HasValue ? reportPoint.MeanValue.Value : DBNull.Value;
+                dr[11] = reportPoint.RelativeResponse.HasValue ? reportPoint.RelativeResponse : DBNull.Value;
                 dr[12] = reportPoint.Name;
                 dr[13] = curve.CurveId;
                 // A report point linked to inject data stores that object's current id. New inject
@@ -542,7 +542,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                 dr[0] = xDelta.XDeltaValuesId;
                 dr[1] = xDelta.Index;
                 dr[2] = xDelta.DeltaValue;
-                dr[3] = xDelta.Offset.HasValue ? (object)xDelta.Offset : DBNull.Value;
+                dr[3] = xDelta.Offset.HasValue ? xDelta.Offset : DBNull.Value;
                 dr[4] = curve.CurveId;
                 _xDeltaTable.Rows.Add(dr);
             }

@@ -1360,7 +1360,7 @@ namespace Solrato.Platform20.DAL.Data.Service
 
         private T CreateCopy<T>(T importedObject)
         {
-            T newObject = (T)Activator.CreateInstance<T>();
+            T newObject = Activator.CreateInstance<T>();
 
             foreach (var propertyInfo in importedObject.GetType().GetProperties()
                 .Where(propertyInfo => propertyInfo.Name != "DipWarningId" &&

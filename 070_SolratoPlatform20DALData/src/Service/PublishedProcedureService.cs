@@ -337,7 +337,7 @@ namespace Solrato.Platform20.DAL.Data.Service
             // version number must stay in this order. Find can return an entity that is tracked
             // but not yet saved, without querying the database.
             var result = ContextExceptionHandling.CatchKnownExceptions(() => _context.PublishedVersions.Find(publishedVersionId, version));
-            return result == null ? (Guid?)null : result.PublishedProcedureId;
+            return result == null ? null : result.PublishedProcedureId;
         }
 
         /// <summary>

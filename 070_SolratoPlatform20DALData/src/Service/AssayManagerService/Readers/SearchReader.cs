@@ -106,7 +106,7 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                     InstrumentId = r.Instrument.InstrumentId,
                     Id = r.RunId,
                     ModifiedDate = r.ModifiedDate,
-                    FolderId = (Guid) r.Folder.FolderId,
+                    FolderId = r.Folder.FolderId,
                     ModifiedByUser = r.ModifiedBySolratoUser,
                     CreatedDate = r.CreateDate,
                     CreatedByUser = r.CreatedBySolratoUser,
@@ -179,28 +179,28 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                             .OrderByDescending(v => v.VersionNumber)
                             .Take(1)
                             .FirstOrDefault().Version.ProductName : ""),
-                        Version1 = em.EvaluationData != null ? (em.EvaluationData.Version != null ? (int) em.EvaluationData.Version.Version1 : 0) : (em.EvaluationDataVersions
+                        Version1 = em.EvaluationData != null ? (em.EvaluationData.Version != null ? em.EvaluationData.Version.Version1 : 0) : (em.EvaluationDataVersions
                             .OrderByDescending(v => v.VersionNumber)
                             .Take(1)
                             .FirstOrDefault().Version != null ? em.EvaluationDataVersions
                             .OrderByDescending(v => v.VersionNumber)
                             .Take(1)
                             .FirstOrDefault().Version.Version1 : 0),
-                        Version2 = em.EvaluationData != null ? (em.EvaluationData.Version != null ? (int)em.EvaluationData.Version.Version2 : 0) : (em.EvaluationDataVersions
+                        Version2 = em.EvaluationData != null ? (em.EvaluationData.Version != null ? em.EvaluationData.Version.Version2 : 0) : (em.EvaluationDataVersions
                             .OrderByDescending(v => v.VersionNumber)
                             .Take(1)
                             .FirstOrDefault().Version != null ? em.EvaluationDataVersions
                             .OrderByDescending(v => v.VersionNumber)
                             .Take(1)
                             .FirstOrDefault().Version.Version2 : 0),
-                        Version3 = em.EvaluationData != null ? (em.EvaluationData.Version != null ? (int)em.EvaluationData.Version.Version3 : 0) : (em.EvaluationDataVersions
+                        Version3 = em.EvaluationData != null ? (em.EvaluationData.Version != null ? em.EvaluationData.Version.Version3 : 0) : (em.EvaluationDataVersions
                             .OrderByDescending(v => v.VersionNumber)
                             .Take(1)
                             .FirstOrDefault().Version != null ? em.EvaluationDataVersions
                             .OrderByDescending(v => v.VersionNumber)
                             .Take(1)
                             .FirstOrDefault().Version.Version3 : 0),
-                        Version4 = em.EvaluationData != null ? (em.EvaluationData.Version != null ? (int)em.EvaluationData.Version.Version4 : 0) : (em.EvaluationDataVersions
+                        Version4 = em.EvaluationData != null ? (em.EvaluationData.Version != null ? em.EvaluationData.Version.Version4 : 0) : (em.EvaluationDataVersions
                             .OrderByDescending(v => v.VersionNumber)
                             .Take(1)
                             .FirstOrDefault().Version != null ? em.EvaluationDataVersions
@@ -251,7 +251,7 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                     InstrumentId = null,
                     Id = m.MethodTemplateId,
                     ModifiedDate = m.ModifiedDate,
-                    FolderId = (Guid) m.Folder.FolderId,
+                    FolderId = m.Folder.FolderId,
                     ModifiedByUser = m.SolratoUserModifiedBy,
                     CreatedDate = m.CreatedDate,
                     CreatedByUser = m.SolratoUserCreatedBy,
@@ -286,7 +286,7 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
                     InstrumentId = null,
                     Id = em.EvaluationTemplateId,
                     ModifiedDate = em.ModifiedDate,
-                    FolderId = (Guid) em.Folder.FolderId,
+                    FolderId = em.Folder.FolderId,
                     ModifiedByUser = em.ModifiedBySolratoUser,
                     CreatedDate = em.CreatedDate,
                     CreatedByUser = em.CreatedBySolratoUser,
