@@ -312,7 +312,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 		{
 			// The casts select the Method overload. Without them this call would resolve to itself
 			// and recurse forever.
-			FixOldConversionIssues((V16.MethodBuilderEntity.Method)source, (V17.MethodBuilderEntity.Method)method);
+			FixOldConversionIssues(source, (V17.MethodBuilderEntity.Method)method);
 		}
 
 		/// <summary>
@@ -399,8 +399,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
 			foreach (V17.MethodBuilderEntity.Immobilization.WashImmobilizationCommand command in commands.OfType<
 					V17.MethodBuilderEntity.Immobilization.WashImmobilizationCommand>())
 			{
-				((V17.MethodBuilderEntity.BaseCommand)command).FlowPathValue = new V17.MethodBuilderEntity.FlowPathValue(
-					((V17.MethodBuilderEntity.BaseCommand)command).FlowPathValue.FlowCellsInOrder.ToArray());
+				command.FlowPathValue = new V17.MethodBuilderEntity.FlowPathValue(
+					command.FlowPathValue.FlowCellsInOrder.ToArray());
 			}
 
 			//

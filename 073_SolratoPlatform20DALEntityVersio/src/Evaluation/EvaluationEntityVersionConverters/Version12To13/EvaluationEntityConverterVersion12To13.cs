@@ -86,7 +86,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
             // The cast to object makes AutoMapper resolve the source map from the runtime type of
             // the root instance, not from the static parameter type.
             return _mapper.Map<Old.Evaluation.EvaluationEntityVersions.Version13.EvalEntity.EvaluationEntityRoot>(
-               (object)sourceVersionEvaluationEntityRoot);
+               sourceVersionEvaluationEntityRoot);
         }
 
         /// <summary>

@@ -828,7 +828,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                     Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentType>(
                     src.AlignmentType),
                 SelectedAlignmentDetailEntity = src.SelectedAlignmentDetailEntity is Version.Old.Evaluation.EvaluationEntityVersions.Version14.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.InjectionDetailEntity injectionDetailEntity
-                ? (Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.AlignmentDetailEntity)new Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.InjectionDetailEntity(
+                ? new Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.InjectionDetailEntity(
                     EnumConverter.MapByNameFast<Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.Enums.InjectionTypeDal>(
                         injectionDetailEntity.InjectType),
                     EnumConverter.MapByNameFast<Version.Old.Evaluation.EvaluationEntityVersions.Version15.EvalEntity.EvaluationCommon.SensorgramChart.Alignments.InjectionEvent>(

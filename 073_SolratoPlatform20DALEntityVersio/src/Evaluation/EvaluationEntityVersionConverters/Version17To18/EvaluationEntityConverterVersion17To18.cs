@@ -597,22 +597,22 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
                 var detailType = (FlowCellTypeDal)src;
                 // The result is cast back to Enum because the destination Value member is filled
                 // from this method's Enum return type.
-                return (Enum)Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<Current.Evaluation.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal>(detailType);
+                return Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<Current.Evaluation.EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal>(detailType);
             }
             if (src is ControlTypeDal)
             {
                 var detailType = (ControlTypeDal)src;
-                return (Enum)Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<Current.Evaluation.EvalEntity.EvaluationCommon.Enums.ControlTypeDal>(detailType);
+                return Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<Current.Evaluation.EvalEntity.EvaluationCommon.Enums.ControlTypeDal>(detailType);
             }
             if (src is SensorgramTypeDal)
             {
                 var detailType = (SensorgramTypeDal)src;
-                return (Enum)Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<Current.Evaluation.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal>(detailType);
+                return Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<Current.Evaluation.EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal>(detailType);
             }
             if (src is StepPurposeTypeDal)
             {
                 var detailType = (StepPurposeTypeDal)src;
-                return (Enum)Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<Current.Evaluation.EvalEntity.EvaluationCommon.Enums.StepPurposeTypeDal>(detailType);
+                return Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<Current.Evaluation.EvalEntity.EvaluationCommon.Enums.StepPurposeTypeDal>(detailType);
             }
             // Reached for any enum type not listed above. A null src also ends here, since every
             // "is" test is false for null. The exception propagates out of Map and aborts the

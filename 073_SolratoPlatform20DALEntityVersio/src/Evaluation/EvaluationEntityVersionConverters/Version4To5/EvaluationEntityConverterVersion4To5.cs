@@ -331,13 +331,13 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
         private static Enum ConvertToTargetEnum(Enum src)
         {
             if (src is FlowCellTypeDal)
-                return (Enum)EnumConverter.MapByNameFast<EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal>((FlowCellTypeDal)(object)src);
+                return EnumConverter.MapByNameFast<EvalEntity.EvaluationCommon.Enums.FlowCellTypeDal>((FlowCellTypeDal)(object)src);
             if (src is ControlTypeDal)
-                return (Enum)EnumConverter.MapByNameFast<EvalEntity.EvaluationCommon.Enums.ControlTypeDal>((ControlTypeDal)(object)src);
+                return EnumConverter.MapByNameFast<EvalEntity.EvaluationCommon.Enums.ControlTypeDal>((ControlTypeDal)(object)src);
             if (src is SensorgramTypeDal)
-                return (Enum)EnumConverter.MapByNameFast<EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal>((SensorgramTypeDal)(object)src);
+                return EnumConverter.MapByNameFast<EvalEntity.EvaluationCommon.Enums.SensorgramTypeDal>((SensorgramTypeDal)(object)src);
             if (src is StepPurposeTypeDal)
-                return (Enum)EnumConverter.MapByNameFast<EvalEntity.EvaluationCommon.Enums.StepPurposeTypeDal>((StepPurposeTypeDal)(object)src);
+                return EnumConverter.MapByNameFast<EvalEntity.EvaluationCommon.Enums.StepPurposeTypeDal>((StepPurposeTypeDal)(object)src);
             throw new ArgumentException("not supported enum", nameof(src));
         }
 
