@@ -33,11 +33,11 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
 		/// </summary>
 		IEnumerator<CycleInstance> IEnumerable<CycleInstance>.GetEnumerator()
 		{
-			return (IEnumerator<CycleInstance>)CycleInstanceList.GetEnumerator();
+			return CycleInstanceList.GetEnumerator();
 		}
 		IEnumerator IEnumerable.GetEnumerator()
 		{
-			return (IEnumerator)CycleInstanceList.GetEnumerator();
+			return CycleInstanceList.GetEnumerator();
 		}
 	}
 }

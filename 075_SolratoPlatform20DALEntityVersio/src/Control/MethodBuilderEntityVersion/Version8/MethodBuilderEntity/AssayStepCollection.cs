@@ -47,12 +47,12 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Control.MethodBuilderEntityV
         /// </summary>
         public IEnumerator<AssayStep> GetEnumerator()
         {
-            return (IEnumerator<AssayStep>)StepList.GetEnumerator();
+            return StepList.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return (IEnumerator)StepList.GetEnumerator();
+            return StepList.GetEnumerator();
         }
 
         /// <summary>
