@@ -52,7 +52,7 @@ namespace DipCheck
 			xycurve.RemoveAllPoints();
 			xycurve.CurveStyles.DefaultStyle.Pen = SetPenColor(color);
 			xycurve.AddPoint(new Point(1.0, yValue));
-			xycurve.AddPoint(new Point((double)upperBound, yValue));
+			xycurve.AddPoint(new Point(upperBound, yValue));
 		}
 
 		public void UpdateVerticalLine(int curveIndex, double xValue, int upperBound, Brush color, DashStyle dashStyle)
@@ -72,7 +72,7 @@ namespace DipCheck
 			XYCurve xycurve = this._constantCurves[curveIndex];
 			xycurve.RemoveAllPoints();
 			xycurve.AddPoint(new Point(xValue, 1.0));
-			xycurve.AddPoint(new Point(xValue, (double)upperBound));
+			xycurve.AddPoint(new Point(xValue, upperBound));
 		}
 
 		public void ColorConstantCurves(Brush color, List<int> indexes)

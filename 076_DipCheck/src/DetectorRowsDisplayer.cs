@@ -48,7 +48,7 @@ namespace DipCheck
                 _whiteData = whiteDataStringBuilder.ToString();
             }
             // A logical row of -1 marks the display row as holding no detector row.
-            _detectorViewControl.SetRowData(rowIndex, (short)(-1), _whiteData);
+            _detectorViewControl.SetRowData(rowIndex, -1, _whiteData);
         }
 
         // Summary: Clears all rows.

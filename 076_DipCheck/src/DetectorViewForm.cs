@@ -1710,8 +1710,8 @@ namespace DipCheck
             this.detectorViewControl.MaxExposure = 65535;
             this.detectorViewControl.MinExposure = 0;
             this.detectorViewControl.Name = "detectorViewControl";
-            this.detectorViewControl.NumberOfPixels = ((short)(136));
-            this.detectorViewControl.NumberOfRows = ((short)(252));
+            this.detectorViewControl.NumberOfPixels = 136;
+            this.detectorViewControl.NumberOfRows = 252;
             this.detectorViewControl.OpenSettings = null;
             this.detectorViewControl.SelectedPixel = -1;
             this.detectorViewControl.SelectedRow = -1;
@@ -2730,8 +2730,8 @@ namespace DipCheck
             }
 
             detectorViewControl.ResizeToGetSameSpotSizes(detectorViewPanel.Width - exposureSplitterSpace, detectorViewPanel.Height);
-            detectorViewControl.Left = (int)Math.Round(((double)detectorViewPanel.Width - (double)detectorViewControl.Width - (double)exposureSplitterSpace) / 2d);
-            detectorViewControl.Top = (int)Math.Round(((double)detectorViewPanel.Height - (double)detectorViewControl.Height) / 2d);
+            detectorViewControl.Left = (int)Math.Round((detectorViewPanel.Width - (double)detectorViewControl.Width - exposureSplitterSpace) / 2d);
+            detectorViewControl.Top = (int)Math.Round((detectorViewPanel.Height - (double)detectorViewControl.Height) / 2d);
             detectorViewControl.BringToFront();
             _detectorSplitter.MinSize = Math.Max(100, detectorViewControl.CalculateControlHeightFromSpotHeight(1));
         }

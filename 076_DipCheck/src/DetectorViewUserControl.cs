@@ -951,7 +951,7 @@ namespace DipCheck
 
                 // Some unexpected errors might occur....
                 if (_currentRow > _noRows)
-                    _currentRow = (short)_noRows;
+                    _currentRow = _noRows;
 
                 // Raise event
                 RightBarClick?.Invoke(this, new BarClickEventArgs(_currentRow, -1));
@@ -976,7 +976,7 @@ namespace DipCheck
 
                 // Some unexpected errors might occur....
                 if (_currentPixel > _noPixels)
-                    _currentPixel = (short)_noPixels;
+                    _currentPixel = _noPixels;
 
                 // Raise event
                 BottomBarClick?.Invoke(this, new BarClickEventArgs(-1, _currentPixel));
@@ -1001,7 +1001,7 @@ namespace DipCheck
 
                 // Some unexpected errors might occur....
                 if (_currentRow > _noRows)
-                    _currentRow = (short)_noRows;
+                    _currentRow = _noRows;
 
                 // Get pixel number
                 int currentPixel = (int)((double)e.X / _spotWidth);
@@ -1009,7 +1009,7 @@ namespace DipCheck
 
                 // Some unexpected errors might occur....
                 if (_currentPixel > _noPixels)
-                    _currentPixel = (short)_noPixels;
+                    _currentPixel = _noPixels;
 
                 // Raise event
                 CellClick?.Invoke(this, new BarClickEventArgs(_currentRow, _currentPixel));

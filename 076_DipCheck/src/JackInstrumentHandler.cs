@@ -69,7 +69,7 @@ namespace DipCheck
             int count = 0;
             // Each rawdata command asks for at most this many rows; the rows are split into
             // batches of that size.
-            int noOfAdConverters = (int)settings.AdConverters; 
+            int noOfAdConverters = settings.AdConverters; 
 
             if ((settings.ReadFormat) == ReadFormat.Normalized){
                 // Normalized reads are further capped by the application setting
@@ -77,7 +77,7 @@ namespace DipCheck
                 noOfAdConverters = Math.Min(noOfAdConverters, Convert.ToInt32(DipCheck.My.MySettingsProperty.Settings.maxNoOfNormalizedRows));
             }
 
-            switch ((ReadMode)(settings.ReadMode))    // Ait and fd used for FC1 different amount of noOfAdConverters  
+            switch (settings.ReadMode)    // Ait and fd used for FC1 different amount of noOfAdConverters  
             {
                 case ReadMode.IfcRows:
                     {
@@ -236,7 +236,7 @@ namespace DipCheck
         {
             string noOfNormalizedDipsCommand = "";  // If the quickdrop is normalized
             // Normalized reads append " -u"; every other format adds nothing.
-            if ((ReadFormat)(settings.ReadFormat) == ReadFormat.Normalized){
+            if (settings.ReadFormat == ReadFormat.Normalized){
                 noOfNormalizedDipsCommand = " -u";
             }
             return noOfNormalizedDipsCommand;

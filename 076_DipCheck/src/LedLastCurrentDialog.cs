@@ -56,14 +56,14 @@ namespace DipCheck
         {
             // Tag holds only the type of the most recently queued command, not the one whose reply
             // arrives next. _lightLink_Output processes replies only while it is GET_VALUE.
-            base._lightLinkJack.Tag = (object)QueryType.GET_VALUE;
+            base._lightLinkJack.Tag = QueryType.GET_VALUE;
             base._lightLinkJack.QueueCommand(
                 this._currentInstrumentHandler.GetCommand("GetLedLastCurrent"));
         }
 
         private void SendMaxLedLastCurrent()
         {
-            base._lightLinkJack.Tag = (object)QueryType.GET_VALUE;
+            base._lightLinkJack.Tag = QueryType.GET_VALUE;
             base._lightLinkJack.QueueCommand(
                 this._currentInstrumentHandler.GetCommand("GetMaxLedLastCurrent"));
         }

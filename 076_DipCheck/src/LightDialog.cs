@@ -429,7 +429,7 @@ namespace DipCheck
                 {
                     // A message is shown only when the error code is not 7 and the command id is
                     // not 91. Either match alone suppresses it.
-                    if ((e.ExitCode.ErrorCode != 7UL) & (e.ExitCode.CommandId != (byte)91))
+                    if ((e.ExitCode.ErrorCode != 7UL) & (e.ExitCode.CommandId != 91))
                     {
                         string instrumentType = __lightLinkJack.ConnectionData.InstrumentType;
                         MessageBox.Show(ExitCodeMessage.GenerateErrorMessage(e.ExitCode, instrumentType),

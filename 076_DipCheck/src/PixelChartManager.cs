@@ -32,7 +32,7 @@ namespace DipCheck
 			rectangularCartesianAxes.UpdateAxesInformation(leftAxis, bottomAxis, null, null);
 			chart.CartesianAxes.Add(rectangularCartesianAxes);
 			// AutoScale is off, so the reflectance axis stays fixed at 0..yAxisMax.
-			leftAxis.SetAxisMinMax(new PointMinMax(0.0, (double)yAxisMax));
+			leftAxis.SetAxisMinMax(new PointMinMax(0.0, yAxisMax));
 			chart.Title.Text = "Pixel:";
 			chart.Footer.Text = "Rows";
 			chart.Footer.FontWeight = FontWeights.Bold;
@@ -101,9 +101,9 @@ namespace DipCheck
 				{
 					point = enumerator.Current;
 					int pointIndex = checked((int)Math.Round(point.X) - 1);
-					if (point.X >= (double)startRow & point.X <= (double)stopRow)
+					if (point.X >= startRow & point.X <= stopRow)
 					{
-						if (point.Y < (double)level & checked(pointIndex - lastIndex) > 1)
+						if (point.Y < level & checked(pointIndex - lastIndex) > 1)
 						{
 							if (currentCollection != null)
 							{
@@ -118,7 +118,7 @@ namespace DipCheck
 							// add this opening point to the new run.
 							lastIndex = checked(pointIndex - 1);
 						}
-						if (point.Y < (double)level & checked(pointIndex - lastIndex) == 1)
+						if (point.Y < level & checked(pointIndex - lastIndex) == 1)
 						{
 							currentCollection.AddPoint(point);
 							lastIndex = pointIndex;

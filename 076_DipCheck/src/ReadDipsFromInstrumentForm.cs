@@ -450,7 +450,7 @@ namespace DipCheck
             this._chartWPF.CartesianAxes.Add(raCartesianAxes);
             // The left axis is fixed from 0 to Global.YAxisMax and is not autoscaled, so curves
             // from different reads share one scale.
-            yRAxis.SetAxisMinMax(new PointMinMax(0d, (double)Global.YAxisMax));
+            yRAxis.SetAxisMinMax(new PointMinMax(0d, Global.YAxisMax));
 
             this._chartWPF.Title.Text = "Dip Check";
             this._chartWPF.Footer.Text = "Pixels";
@@ -870,7 +870,7 @@ namespace DipCheck
                 }
                 else
                 {
-                    this._dipOverlayDisplayModeMenu.Checked = (bool)!this._dipOverlayDisplayModeMenu.Checked;
+                    this._dipOverlayDisplayModeMenu.Checked = !this._dipOverlayDisplayModeMenu.Checked;
                     this._overlayCheckBox.Checked = this._dipOverlayDisplayModeMenu.Checked;
                 }
 
@@ -941,7 +941,7 @@ namespace DipCheck
 
                 // The list replaces any pending commands, so a new read drops commands that were
                 // left over from an earlier read.
-                this._commandon = this._instrumentHandler.GetCommando((bool)false);
+                this._commandon = this._instrumentHandler.GetCommando(false);
 
                 if (this._commandon.Count >0)
                 { 
@@ -975,7 +975,7 @@ namespace DipCheck
                 {
                     System.Text.StringBuilder commandList;
                     commandList = new System.Text.StringBuilder();
-                    foreach (var itemCommand in this._instrumentHandler.GetCommando((bool)false))
+                    foreach (var itemCommand in this._instrumentHandler.GetCommando(false))
                     {
                         string cmd;
                         cmd = Conversions.ToString(itemCommand);
@@ -1063,7 +1063,7 @@ namespace DipCheck
                 }
                 else
                 {
-                    this._dipAddDipMenu.Checked = (bool)!this._dipAddDipMenu.Checked;
+                    this._dipAddDipMenu.Checked = !this._dipAddDipMenu.Checked;
                     this._addDipsCheckBox.Checked = this._dipAddDipMenu.Checked;
                 }
             }

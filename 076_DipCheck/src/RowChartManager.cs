@@ -31,7 +31,7 @@ namespace DipCheck
 			leftAxis.MinorGridLineStyle.Pen = new Pen(Brushes.LightGray, 1.0);
 			rectangularCartesianAxes.UpdateAxesInformation(leftAxis, bottomAxis, null, null);
 			chart.CartesianAxes.Add(rectangularCartesianAxes);
-			leftAxis.SetAxisMinMax(new PointMinMax(0.0, (double)yAxisMax));
+			leftAxis.SetAxisMinMax(new PointMinMax(0.0, yAxisMax));
 			chart.Title.Text = "Row:";
 			chart.Footer.Text = "Pixels";
 			chart.Footer.FontWeight = FontWeights.Bold;
@@ -74,7 +74,7 @@ namespace DipCheck
 		[CLSCompliant(false)]
 		public double GetMinPostion(int curveIndex, int startPixel, int stopPixel)
 		{
-			double minX = (double)startPixel;
+			double minX = startPixel;
 			double minY = 10000000.0;
 			int firstIndex = checked(startPixel - 1);
 			int lastIndex = checked(stopPixel - 1);
