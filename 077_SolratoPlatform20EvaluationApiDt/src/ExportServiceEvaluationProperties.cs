@@ -204,7 +204,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService
                 {
                     // Both casts are needed: the int cast drops the fraction left after Math.Round
                     // and the float cast matches the DTO field.
-                    runInfo.DataCollectionRate = (float)(int)Math.Round(dataCollectionRate, MidpointRounding.AwayFromZero);
+                    runInfo.DataCollectionRate = (int)Math.Round(dataCollectionRate, MidpointRounding.AwayFromZero);
                     runInfo.IsIntegerDataCollectionRate = true;
                 }
                 else

@@ -128,14 +128,14 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             switch (value)
             {
                 case short shortValue:
-                    return TableCellFactory.CreateCellValue((int)shortValue);
+                    return TableCellFactory.CreateCellValue(shortValue);
                 case float floatValue:
                     // Math.Round uses banker's rounding, e.g. 2.5 gives 2 and 3.5 gives 4.
                     var floatValueRounded = double.IsNaN(floatValue) ? (float?)(null) : (float)Math.Round(floatValue);
-                    return TableCellFactory.CreateCellValue(floatValueRounded != null ? (int) floatValueRounded : (int?) (null));
+                    return TableCellFactory.CreateCellValue(floatValueRounded != null ? (int) floatValueRounded : null);
                 case double doubleValue:
                     var doubleValueRounded = double.IsNaN(doubleValue) ? (double?) (null) : Math.Round(doubleValue);
-                    return TableCellFactory.CreateCellValue(doubleValueRounded != null ? (int)doubleValueRounded : (int?)(null));
+                    return TableCellFactory.CreateCellValue(doubleValueRounded != null ? (int)doubleValueRounded : null);
                 default:
                     // Other types, including boxed int or null, are unboxed as int?; a boxed long
                     // or decimal would throw here.
@@ -151,7 +151,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Helpers
             switch (value)
             {
                 case short shortValue:
-                    return TableCellFactory.CreateCellValue((int) shortValue);
+                    return TableCellFactory.CreateCellValue(shortValue);
                 case float floatValue:
                     // Going through decimal gives the float's shortest decimal form, e.g. 0.1f
                     // becomes 0.1 rather than 0.100000001490116. NaN or infinite floats throw

@@ -259,7 +259,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
 
 		private static List<string> GetGroupKeysFromVisibleThumbnailsInSortOrder(KineticsAffinityViewModel kineticsAffinityViewModel)
 		{
-			List<string> result = ((ThumbnailListViewModel)kineticsAffinityViewModel.DashboardThumbnailsViewModel.ThumbnailListViewModel).Groups.Cast<CurveGroupViewModel>().Select(g => g.Group.GroupKey).ToList();
+			List<string> result = kineticsAffinityViewModel.DashboardThumbnailsViewModel.ThumbnailListViewModel.Groups.Cast<CurveGroupViewModel>().Select(g => g.Group.GroupKey).ToList();
 
 			return result;
 		}

@@ -463,7 +463,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.KineticsAffi
             if (fitModel.Results.UValueTimes100.HasValue)
             {
                 // The value is exported as stored, already multiplied by 100, and not rescaled.
-                parametersAndValues.Add(new ParameterAndValue("U-value", (double?) fitModel.Results.UValueTimes100));
+                parametersAndValues.Add(new ParameterAndValue("U-value", fitModel.Results.UValueTimes100));
             }
 
             return parametersAndValues;

@@ -155,7 +155,7 @@ namespace Solrato.Platform20.Evaluation.ApiDtoCreator.ExportService.Plot
         {
             var exportItems = new List<ExportServiceSensorgramTable.CurveWithGroupKey>();
             
-            var markerProvider = new MarkerProvider(((EvaluationItemModel)viewModel.Model).MarkerModel);
+            var markerProvider = new MarkerProvider(viewModel.Model.MarkerModel);
 
             foreach (var curveGroup in sortedCurveGroups)
             {
