@@ -105,7 +105,7 @@ namespace Solrato.Platform20.Evaluation.BinChart.Component.Layers
             {
                 // The weak event manager keeps the bin connections from holding this layer alive;
                 // the cast throws if a bin connection does not implement INotifyPropertyChanged.
-                WeakEventManager<System.ComponentModel.INotifyPropertyChanged, System.ComponentModel.PropertyChangedEventArgs>.RemoveHandler((System.ComponentModel.INotifyPropertyChanged)visualConnection.Connection.BinConnection, "PropertyChanged", OnPropertyChanged);
+                WeakEventManager<System.ComponentModel.INotifyPropertyChanged, System.ComponentModel.PropertyChangedEventArgs>.RemoveHandler(visualConnection.Connection.BinConnection, "PropertyChanged", OnPropertyChanged);
             }
         }
 
@@ -113,7 +113,7 @@ namespace Solrato.Platform20.Evaluation.BinChart.Component.Layers
         {
             foreach (var visualConnection in VisualConnectionChildren)
             {
-                WeakEventManager<System.ComponentModel.INotifyPropertyChanged, System.ComponentModel.PropertyChangedEventArgs>.AddHandler((System.ComponentModel.INotifyPropertyChanged)visualConnection.Connection.BinConnection, "PropertyChanged", OnPropertyChanged);
+                WeakEventManager<System.ComponentModel.INotifyPropertyChanged, System.ComponentModel.PropertyChangedEventArgs>.AddHandler(visualConnection.Connection.BinConnection, "PropertyChanged", OnPropertyChanged);
             }
         }
 
@@ -128,7 +128,7 @@ namespace Solrato.Platform20.Evaluation.BinChart.Component.Layers
             }
             // First throws if the sender has no visual, so handlers must stay in step with the
             // children.
-            var visualConnection = VisualConnectionChildren.First(c => (object)c.Connection.BinConnection == sender);
+            var visualConnection = VisualConnectionChildren.First(c => c.Connection.BinConnection == sender);
             var size = new SectorSize(ActualWidth, ActualHeight);
             var isSelectionVisible = IsSelectionVisible;
             UpdateVisual(visualConnection, size, isSelectionVisible);
