@@ -112,7 +112,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Calculators
             // gives null instead of dividing by it.
             return standardDeviation.HasValue && average.HasValue && Math.Abs(average.Value) > double.Epsilon
                 ? 100 * standardDeviation.Value / average.Value
-                : (double?)null;
+                : null;
         }
 
         private static IEnumerable<float> GetNonNullValues(IEnumerable<float?> values)
@@ -127,12 +127,12 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Calculators
 
         private static float? ConvertNaNToNull(float value)
         {
-            return float.IsNaN(value) ? (float?)null : value;
+            return float.IsNaN(value) ? null : value;
         }
 
         private static double? ConvertNaNToNull(double value)
         {
-            return double.IsNaN(value) ? (double?)null : value;
+            return double.IsNaN(value) ? null : value;
         }
     }
 }

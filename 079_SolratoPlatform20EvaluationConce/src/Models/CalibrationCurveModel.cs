@@ -51,9 +51,9 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
         {
             if (channelNormalizationMode == ChannelNormalizationMode.Before)
             {
-                return CalibrationExpressionType == CalibrationExpressionType.FourParameter ? _fourParameterExpressionBeforeNormalizationModel : (ExpressionModel)_linearRegressionExpressionBeforeNormalizationModel;
+                return CalibrationExpressionType == CalibrationExpressionType.FourParameter ? _fourParameterExpressionBeforeNormalizationModel : _linearRegressionExpressionBeforeNormalizationModel;
             }
-            return CalibrationExpressionType == CalibrationExpressionType.FourParameter ? _fourParameterExpressionAfterNormalizationModel : (ExpressionModel)_linearRegressionExpressionAfterNormalizationModel;
+            return CalibrationExpressionType == CalibrationExpressionType.FourParameter ? _fourParameterExpressionAfterNormalizationModel : _linearRegressionExpressionAfterNormalizationModel;
         }
 
         public CalibrationCurveModel(CalibrationCurveEntity calibrationCurveEntity, IReadOnlyCollection<PointModel> includedAndExcludedCalibrationPoints, IReadOnlyCollection<PointModel> calibrationWithoutExpectedConcentrationPoints)

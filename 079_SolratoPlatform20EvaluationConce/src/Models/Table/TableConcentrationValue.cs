@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
         /// The bound value is shown even for a qualified result; for example, "&lt; 0.1" yields
         /// 0.1.
         /// </summary>
-        public double? Value => (double?)NumericValue();
+        public double? Value => NumericValue();
 
         public string Symbol
         {
@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models.Table
         /// Only an exact value counts in calculations; a result such as "&gt; 5" gives null so it
         /// stays out of the computed results.
         /// </summary>
-        public double? CalculableValue => (double?) (_model.ValueType == ConcentrationValueType.EqualTo ? _model.EqualToValue : null);
+        public double? CalculableValue => _model.ValueType == ConcentrationValueType.EqualTo ? _model.EqualToValue : null;
         #endregion
 
         #region Constructor
