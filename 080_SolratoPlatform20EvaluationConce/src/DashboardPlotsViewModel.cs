@@ -158,7 +158,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationPresentation.ViewModels
 			// A curve type of Trend shows the trend chart; every other type shows the calibration
 			// chart. Both charts share one settings, caption and curve set, so switching keeps
 			// those in place.
-			CalibrationOrTrendChart = Model.CalibrationCurveType != CalibrationCurveType.Trends ? (ICalibrationOrTrendChartViewModel) _calibrationChartViewModel : _trendChartViewModel;
+			CalibrationOrTrendChart = Model.CalibrationCurveType != CalibrationCurveType.Trends ? _calibrationChartViewModel : _trendChartViewModel;
 			ZoomOutChartsAfterNextUpdate();
 		}
 
