@@ -32,12 +32,12 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.BinChart
 
         public int CompareTo(BinChartMetadata other)
         {
-            int statusComparison = NaturalSortComparer.Default.Compare((object)MetadataStatus, (object)other.MetadataStatus);
+            int statusComparison = NaturalSortComparer.Default.Compare(MetadataStatus, other.MetadataStatus);
             if (statusComparison != 0)
             {
                 return statusComparison;
             }
-            return NaturalSortComparer.Default.Compare((object)Value, (object)other.Value);
+            return NaturalSortComparer.Default.Compare(Value, other.Value);
         }
 
         public int CompareTo(object obj)

@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Sensorgram
         public static float? RemoveInjectionsAfter(ICurveModel curveModel)
         {
             var injection = curveModel.Injections.GetInjectionModel(new InjectionTypeAndIndexModel(InjectionDataModelType.Regeneration, 0));
-            return injection != null && !injection.IsEmpty ? (float)injection.StartTime - 5f : (float?)null;
+            return injection != null && !injection.IsEmpty ? (float)injection.StartTime - 5f : null;
         }
 
         private float GetXRangeEnd()

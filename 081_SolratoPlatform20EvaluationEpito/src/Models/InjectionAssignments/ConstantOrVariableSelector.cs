@@ -36,7 +36,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
 
 			// Cast throws InvalidCastException if any element does not implement IVariablesAba, so
 			// the whole collection must be of that kind.
-			if (CheckIfVariable((IReadOnlyCollection<IVariablesAba>)injectionVariables.Cast<IVariablesAba>().ToArray()))
+			if (CheckIfVariable(injectionVariables.Cast<IVariablesAba>().ToArray()))
 			{
 				return true;
 			}
@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
 			}
 
 			// Every element must implement IVariablesCommon, or the cast throws.
-			if (CheckIfVariable((IReadOnlyCollection<IVariablesCommon>)injectionVariables.Cast<IVariablesCommon>().ToArray()))
+			if (CheckIfVariable(injectionVariables.Cast<IVariablesCommon>().ToArray()))
 			{
 				return true;
 			}
@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
 			}
 
 			// Every element must implement IVariablesDualA, or the cast throws.
-			if (CheckIfVariable((IReadOnlyCollection<IVariablesDualA>)injectionVariables.Cast<IVariablesDualA>().ToArray()))
+			if (CheckIfVariable(injectionVariables.Cast<IVariablesDualA>().ToArray()))
 			{
 				return true;
 			}
@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.InjectionA
 			}
 
 			// Every element must implement IVariablesDualB, or the cast throws.
-			if (CheckIfVariable((IReadOnlyCollection<IVariablesDualB>)injectionVariables.Cast<IVariablesDualB>().ToArray()))
+			if (CheckIfVariable(injectionVariables.Cast<IVariablesDualB>().ToArray()))
 			{
 				return true;
 			}

@@ -33,7 +33,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.HeatMap.Styling.C
                 case HeatMapColorByMode.Bin:
                     // NoData gives a null bin, same bin in both gives that bin, and differing bins
                     // give -1; for example bins 3 and 3 give 3, while 3 and 5 give -1.
-                    return new HeatMapColorByParameters(data.Interaction.Blocking == Models.EpitopeBinningBlockResponse.NoData ? (int?)null : (data.First.BinId == data.Second.BinId ? data.First.BinId : -1));
+                    return new HeatMapColorByParameters(data.Interaction.Blocking == Models.EpitopeBinningBlockResponse.NoData ? null : (data.First.BinId == data.Second.BinId ? data.First.BinId : -1));
                 default:
                     // Variable mode and any other mode are not handled here and throw.
                     throw new NotSupportedException();

@@ -140,7 +140,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Models.Table.Curv
 			{
 				var ligandMolecularWeight = curve.LigandModel.ImmobilizationMolecularWeight;
 
-				return ligandMolecularWeight == null ? (float?)null : ligandMolecularWeight.Value;
+				return ligandMolecularWeight == null ? null : ligandMolecularWeight.Value;
 			}
 			var typeAndIndexAndSubInjection = injection.TypeAndIndexAndSubInjection;
 			// The injection model is looked up without the named sub-injection. The sub-injection
