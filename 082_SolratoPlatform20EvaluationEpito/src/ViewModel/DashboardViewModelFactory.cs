@@ -40,33 +40,33 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
                 var ebBoundaryViewModelSensorgram = new EpitopeBinningBoundaryViewModel(
                     model.EpitopeBinningSensorgramModel.EpitopeBinningBoundaryModel, viewModel,
                     viewModel.BoundaryLinesVisibleInChart,
-                    viewModel.BoundaryLinesVisible, updater, ((EpitopeBinningModel)model).GxPFeature);
+                    viewModel.BoundaryLinesVisible, updater, model.GxPFeature);
 
 
                 //Dashboards
                 viewModel.DashboardThumbnailsViewModel = new DashboardThumbnailsViewModel(
                     model.GuiState.ThumbnailDashboardGuiState,
-                    model, viewModel.ColorByViewModel, viewModel, viewModel, ((EpitopeBinningModel)model).Name,
+                    model, viewModel.ColorByViewModel, viewModel, viewModel, model.Name,
                     helpManager, ebBoundaryViewModelSensorgram, dialogService);
 
                 viewModel.DashboardSensorgramsViewModel = new DashboardSensorgramsViewModel(
                     model.EpitopeBinningSensorgramModel, viewModel.ColorByViewModel,
                     viewModel, model.GuiState.SensorgramChartDashboardGuiState, viewModel, viewModel, alignmentsViewModel, updater,
-                    ((EpitopeBinningModel)model).Name, helpManager, ebBoundaryViewModelSensorgram, model.Selection);
+                    model.Name, helpManager, ebBoundaryViewModelSensorgram, model.Selection);
 
                 // model.Selection fills two constructor parameters.
                 viewModel.DashboardHeatMapViewModel = new DashboardHeatMapViewModel(
                     model.GuiState.HeatMapDashboardGuiState,
                     model.Selection, model.HeatMapModel, updater, model.Selection,
-                    ((EpitopeBinningModel)model).GxPFeature, ((EpitopeBinningModel)model).Name,
+                    model.GxPFeature, model.Name,
                     model.HeatMapModel.CurveMarkerAssignmentModel, viewModel, helpManager);
 
                 // The column display names are built with an empty string.
                 viewModel.DashboardBinChartViewModel = new DashboardBinChartViewModel(
                     model.GuiState.BinChartDashboardGuiState,
-                    ((EpitopeBinningModel)model).GxPFeature, viewModel, model.BinChartModel,
+                    model.GxPFeature, viewModel, model.BinChartModel,
                     model.BinChartMetadataProvider, model.BinChartColumnProvider,
-                    new EpitopeBinningColumnDisplayNames(string.Empty), updater, ((EpitopeBinningModel)model).Name,
+                    new EpitopeBinningColumnDisplayNames(string.Empty), updater, model.Name,
                     helpManager);
 
                 // The factory is handed to the table dashboard, which builds the table view model
@@ -74,7 +74,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
                 var tableViewModelFactory =
                     new EpitopeBinningTableViewModelFactory(updater, model, viewModel);
                 viewModel.DashboardTableViewModel = new DashboardTableViewModel(model.GuiState.TableDashboardGuiState,
-                    tableViewModelFactory, ((EpitopeBinningModel)model).Name, helpManager, dialogService);
+                    tableViewModelFactory, model.Name, helpManager, dialogService);
             }
 
             // Must run before CreateDashboardElementViewModel, which reads the dashboard

@@ -102,7 +102,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningPresentation.ViewModel
             // give 40 to 120.
             var verticalValues = boundaries.Cast<IChartBoundary>().Where(b => !b.Horizontal).Select(b => b.Position).ToList();
             if (verticalValues.Count == 2)
-                curveGroup.UpdateReportPoints((float)verticalValues.Min(), (float)verticalValues.Max(), ((IMarkersGuiState)_showHideMarkersCallback).IsExcludedDataShown);
+                curveGroup.UpdateReportPoints((float)verticalValues.Min(), (float)verticalValues.Max(), _showHideMarkersCallback.IsExcludedDataShown);
         }
         
         private IChartCurve CreateCurveViewModel(ICurveModel c)
