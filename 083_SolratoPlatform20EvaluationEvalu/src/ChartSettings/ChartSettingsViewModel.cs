@@ -220,7 +220,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings
             {
                 // Comparing in the model's enum avoids raising a change when the placement is
                 // already set.
-                var placementValue = ((IConvertible)value).MapByName<LegendPlacementLocation>();
+                var placementValue = value.MapByName<LegendPlacementLocation>();
                 if (_model.LegendPlacementLocation == placementValue)
                 {
                     return;

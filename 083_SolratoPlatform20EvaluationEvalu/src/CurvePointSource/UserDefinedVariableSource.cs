@@ -42,7 +42,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource
       // A curve without this variable for this injection gives an empty cell rather than an error.
       if (userDefinedVariable == null) { return null; }
       // The cast to object is needed so both branches of the conditional share one type.
-      return userDefinedVariable.IsNumericalValue ? (object)userDefinedVariable.NumericalValue : userDefinedVariable.TextValue;
+      return userDefinedVariable.IsNumericalValue ? userDefinedVariable.NumericalValue : userDefinedVariable.TextValue;
     }
 
     protected bool Equals(UserDefinedVariableSource other)

@@ -152,7 +152,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
             // gives an empty list.
             var chipSpotFlowCells = run.Entity.Chip?.ChipSpots.Select(c => c.Spot.FlowCell).Distinct().OrderBy(f => f).Select(f => new ChipSpotFlowCellDataModel(f, CreateChipSpotDataForFlowCell(run.Entity, f, immobilizationRunNames))).ToList() ?? new List<ChipSpotFlowCellDataModel>();
 
-            var instrumentType = (InstrumentType)Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.EnumConverter.MapByNameFast<InstrumentType>(run.Entity.Instrument?.Type);
+            var instrumentType = (run.Entity.Instrument?.Type).MapByNameFast<InstrumentType>();
             // Chip content counts as valid only when the instrument type maps to Solrato8K or
             // Solrato8KPlus.
             var isChipContentValid = instrumentType == InstrumentType.Solrato8K || instrumentType == InstrumentType.Solrato8KPlus;

@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         private static short? TryParseShort(string text)
         {
             return short.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var value)
-                ? (short?)value
+                ? value
                 : null;
         }
     }

@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
                 // invariant culture, so "1.5" is read the same in every locale, and unparsable
                 // text throws FormatException.
                 float? v = string.IsNullOrWhiteSpace(entity.Value)
-                    ? (float?)null
+                    ? null
                     : float.Parse(entity.Value, NumberFormatInfo.InvariantInfo);
                 return new UserDefinedVariable(entity.Key, v, isReadOnly);
             }

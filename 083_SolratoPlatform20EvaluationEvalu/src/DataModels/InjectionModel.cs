@@ -104,13 +104,13 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 				// Null when no concentration is set or when the set values differ; null
 				// concentrations are ignored.
 				var uniqueConcentrations = SubInjectionsForAnalysis.Where(i => i.Concentration.HasValue).Select(i => i.Concentration.Value).Distinct().ToList();
-				return uniqueConcentrations.Count == 1 ? uniqueConcentrations[0] : (float?)null;
+				return uniqueConcentrations.Count == 1 ? uniqueConcentrations[0] : null;
 			}
 		}
 
 		public double? FlowRate => SubInjectionsForAnalysis.Any()
 			? SubInjectionsForAnalysis.Select(i => i.Flow).Distinct().Single()
-			: (double?)null;
+			: null;
 
 		/// <summary>
 		/// Start comes from the first analysed sub-injection, while stop, dissociation and ready
@@ -122,15 +122,15 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 
 		public double? StopTime => SubInjectionsForAnalysis.Any()
 			? SubInjectionsForAnalysis.Last().StopTime
-			: (double?)null;
+			: null;
 
 		public double? DissociationEndTime => SubInjectionsForAnalysis.Any()
 			? SubInjectionsForAnalysis.Last().DissociationEndTime
-			: (double?)null;
+			: null;
 
 		public short? DissociationTime => SubInjectionsForAnalysis.Any()
 			? SubInjectionsForAnalysis.Last().DissociationTime
-			: (short?)null;
+			: null;
 		
 		public double ReadyTime => SubInjectionsForAnalysis.Any()
 			? SubInjectionsForAnalysis.Last().ReadyTime
@@ -142,11 +142,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
 		
 		public short? MixFraction => SubInjectionsForAnalysis.Any()
 			? SubInjectionsForAnalysis.Select(i => i.MixFraction).Distinct().Single()
-			: (short?)null;
+			: null;
 
 		public float? Dilution => SubInjectionsForAnalysis.Any()
 			? SubInjectionsForAnalysis.Select(i => i.Dilution).Distinct().Single()
-			: (float?)null;
+			: null;
 
 		public ICollection<IUserDefinedVariable> UserDefinedVariables => _userDefinedVariables;
 

@@ -36,6 +36,6 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.DataModels
         /// <summary>
         /// Values outside the short range, such as 40000, also give null instead of throwing.
         /// </summary>
-        private static short? Parse(string s) => short.TryParse(s, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out short result) ? result : (short?)null;
+        private static short? Parse(string s) => short.TryParse(s, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out short result) ? result : null;
     }
 }

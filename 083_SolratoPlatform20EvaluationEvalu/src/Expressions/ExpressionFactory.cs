@@ -77,7 +77,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
             };
             // Linear regression data derives only from the base data here, so Chi2 and
             // NoIterations are not carried over for this model.
-            Copy((ExpressionBaseEntity)entity, (BelbeZo.Expressions.ExpressionsData.ExpressionBaseData)data);
+            Copy(entity, data);
             return data;
         }
 

@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
             double x = 0;
 
             return Expression.EstimateX(y, xStart, xEnd, ref x)
-                ? (double?)x
+                ? x
                 : null;
         }
 

@@ -45,7 +45,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
         private static double? GetValueOrNull(double value)
         {
             return Double.IsNaN(value)
-                ? (double?)null
+                ? null
                 : value;
         }
 

@@ -24,7 +24,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.Bl
 
         public BlankDefinitionTypes BlankDefinitionTypes
         {
-            get => ((BlankDefinitionTypeDal)Entity.BlankDefinitionType).MapByName<BlankDefinitionTypes>();
+            get => Entity.BlankDefinitionType.MapByName<BlankDefinitionTypes>();
             set => Entity.BlankDefinitionType = value.MapByName<BlankDefinitionTypeDal>();
         }
 

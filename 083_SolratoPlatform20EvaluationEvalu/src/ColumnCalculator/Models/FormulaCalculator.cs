@@ -104,7 +104,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Mo
             }
 
             var convertible = value as IConvertible;
-            return convertible == null ? null : (double?) Convert.ToDouble(convertible, CultureInfo.InvariantCulture);
+            return convertible == null ? null : Convert.ToDouble(convertible, CultureInfo.InvariantCulture);
         }
 
         public static object EvaluateFormula(ExpressionEvaluator evaluator, string formula)
@@ -115,7 +115,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Mo
             {
                 return null;
             }
-            return IsFormulaNumeric(formula) ? (object) token.GetNumber(null) : token.GetBoolean();
+            return IsFormulaNumeric(formula) ? token.GetNumber(null) : token.GetBoolean();
         }
 
         /// <summary>

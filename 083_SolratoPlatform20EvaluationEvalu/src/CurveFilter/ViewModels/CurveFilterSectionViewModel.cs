@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.ViewMod
                 }
 
                 // Null means a mix, which drives the indeterminate checkbox state.
-                return enabledItems.All(item => !item.IsIncluded) ? (bool?) false : null;
+                return enabledItems.All(item => !item.IsIncluded) ? false : null;
             }
         }
 

@@ -69,7 +69,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation.
             // The fill is appended after the geometry, matching the schema order of shape
             // properties (transform, geometry, fill, effects); a null FillColor gives an explicit
             // no-fill rather than the theme default.
-            shapeProperties.Append(rectangularShape.FillColor != null ? (OpenXmlElement)rectangularShape.FillColor.Value.AsSolidFill() : new OpenNoFill());
+            shapeProperties.Append(rectangularShape.FillColor != null ? rectangularShape.FillColor.Value.AsSolidFill() : new OpenNoFill());
             // The effect list is appended after the fill, since shape properties expect effects
             // after fill; it is added only when a shadow is requested.
             if (rectangularShape.ShadowEffect != null)

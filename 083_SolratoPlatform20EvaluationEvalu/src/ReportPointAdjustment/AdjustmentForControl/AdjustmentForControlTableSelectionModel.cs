@@ -118,7 +118,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
 				 select item.SelectedPositiveFit).Distinct().ToList();
 
 			// The cast is needed so that both branches of the conditional have the type FitType?.
-			SelectedPositiveFit = list.Count == 1 ? list[0] : (FitType?)null;
+			SelectedPositiveFit = list.Count == 1 ? list[0] : null;
 		}
 
 		void InitializeNegativeControlList()
@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
 				(from item in _tableModel.Items
 				 select item.SelectedNegativeFit).Distinct().ToList();
 
-			SelectedNegativeFit = list.Count == 1 ? list[0] : (FitType?)null;
+			SelectedNegativeFit = list.Count == 1 ? list[0] : null;
 		}
 
         /// <summary>

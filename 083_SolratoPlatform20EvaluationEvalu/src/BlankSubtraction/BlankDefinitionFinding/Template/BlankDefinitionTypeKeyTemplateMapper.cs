@@ -19,7 +19,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.BlankSubtraction.Bl
 
             return new BlankDefinitionTypeKeyTemplateModel
             {
-                BlankDefinitionTypes = ((BlankDefinitionTypeDal)entity.BlankDefinitionType).MapByName<BlankDefinitionTypes>(),
+                BlankDefinitionTypes = entity.BlankDefinitionType.MapByName<BlankDefinitionTypes>(),
                 Concentration = entity.Concentration,
                 Solution = entity.Solution,
                 IsIgnoreSolution = entity.IsIgnoreSolution

@@ -46,7 +46,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
             foreach (var channel in UsedChannels(curves))
             {
                 // The short channel is widened to a nullable int to pick the integer item entity.
-                AddItem(new CurveFilterSectionItemModel(new CurveFilterSectionItemEntity((int?)channel, true)));
+                AddItem(new CurveFilterSectionItemModel(new CurveFilterSectionItemEntity(channel, true)));
             }
         }
 

@@ -57,7 +57,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
             foreach (var cycleNumber in orderedUsedCycleNumbers)
             {
                 AddItem(
-                    new CurveFilterSectionItemModel(new CurveFilterSectionItemEntity((int)cycleNumber, true)));
+                    new CurveFilterSectionItemModel(new CurveFilterSectionItemEntity(cycleNumber, true)));
             }
         }
 

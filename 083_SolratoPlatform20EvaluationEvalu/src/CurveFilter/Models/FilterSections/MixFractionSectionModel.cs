@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
             {
                 return CurveFilterSectionItemStringKey.CreateMissingInjectionKey();
             }
-            return new CurveFilterSectionItemIntegerKey((int?) curve.Injections.GetInjectionModel(injectionTypeAndIndex).MixFraction);
+            return new CurveFilterSectionItemIntegerKey(curve.Injections.GetInjectionModel(injectionTypeAndIndex).MixFraction);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveFilter.Models.
             if (!curve.Injections.HasInjectionModel(injectionTypeAndIndex))
             {
                 return IsNumerical
-                    ? (CurveFilterSectionItemKey) CurveFilterSectionItemFloatKey.CreateMissingInjectionKey()
+                    ? CurveFilterSectionItemFloatKey.CreateMissingInjectionKey()
                     : CurveFilterSectionItemStringKey.CreateMissingInjectionKey();
             }
 

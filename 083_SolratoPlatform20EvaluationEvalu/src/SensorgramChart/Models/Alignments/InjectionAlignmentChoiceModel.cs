@@ -434,7 +434,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
             // End or dissociation end without a recorded time falls through to 0, so such a curve
             // gets no X shift. CanXAlignmentBeAppliedTo is the check that tells callers this
             // happened.
-            return (float) 0;
+            return 0;
         }
 
         internal float GetInjectionEventResponse(ICurveModel curveModel)
@@ -459,7 +459,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.SensorgramChart.Mod
                     }
                     break;
             }
-            return (float) 0;
+            return 0;
         }
 
         /// <summary>
