@@ -354,7 +354,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.ReportToo
             // capped at 3.
             var columns = Math.Max(1, Math.Min(legends.Count, Math.Max(1, (int)(width / (maximumItemWidth + 15)))));
             // Rows are rounded up, so 5 legends in 4 columns take 2 rows.
-            var rowCount = (int)Math.Ceiling((float)legendBox.Legends.Count / (float)columns);
+            var rowCount = (int)Math.Ceiling(legendBox.Legends.Count / (float)columns);
             // Each row is 20 units high, with one extra row for the title line. Example: 2 rows
             // give (2 + 1) * 20 = 60.
             return new ValueTuple<object, int>(new ReportChartLegendViewModel("Color by : " + legendBox.Title, columns, legends), (rowCount + 1) * 20);
