@@ -135,9 +135,9 @@ namespace Solrato.Platform20.Evaluation.HomePresentation.ViewModels {
       Renaming = false;
     });
 
-    public bool IsRemoveEnabled => !((ItemModelBase)EvaluationItemModel).IsGxPPublishedProcedure;
+    public bool IsRemoveEnabled => !EvaluationItemModel.IsGxPPublishedProcedure;
 
-    public bool IsGxPPublishedProcedure => ((ItemModelBase)EvaluationItemModel).IsGxPPublishedProcedure;
+    public bool IsGxPPublishedProcedure => EvaluationItemModel.IsGxPPublishedProcedure;
 
     /// <summary>
     /// The progress caption takes Name when the command is read, not when it runs.
