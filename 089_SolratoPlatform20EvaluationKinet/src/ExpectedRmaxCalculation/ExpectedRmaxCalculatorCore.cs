@@ -75,7 +75,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCal
             IReadOnlyCollection<PositiveControlGroup> positiveControlGroupCollection,
             ImmobilizedLigandData immobilizedLigandData)
         {
-            var molecularWeightFactor = (double)seriesMolecularWeight / (double)immobilizedLigandData.MolecularWeight;
+            var molecularWeightFactor = (double)seriesMolecularWeight / immobilizedLigandData.MolecularWeight;
 
             if (positiveControlGroupCollection.Any())
             {

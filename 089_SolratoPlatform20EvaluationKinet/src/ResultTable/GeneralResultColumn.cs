@@ -103,11 +103,11 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
                 case GeneralColumn.ControlRmax:
                     // Control Rmax and its molecular weight show a value only when the control
                     // Rmax is applied; otherwise they are null and stay empty.
-                    controlRmax = row.CurrentFitModelAffinityControlRmaxIsApplied ? row.CurrentFitModelAffinityControlRmax : (double?)null;
+                    controlRmax = row.CurrentFitModelAffinityControlRmaxIsApplied ? row.CurrentFitModelAffinityControlRmax : null;
                     return controlRmax;
 
                 case GeneralColumn.ControlMolecularWeight:
-                    controlMolecularWeight = row.CurrentFitModelAffinityControlRmaxIsApplied ? row.CurrentFitModelAffinityControlMolecularWeight : (double?)null;
+                    controlMolecularWeight = row.CurrentFitModelAffinityControlRmaxIsApplied ? row.CurrentFitModelAffinityControlMolecularWeight : null;
                     return controlMolecularWeight;
 
                 default:

@@ -52,7 +52,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ResultTable
                     // Yields null when the affinity fit is invalid or the expected Rmax is missing
                     // or zero, so no division by zero occurs. With a fitted Rmax of 120 and an
                     // expected Rmax of 100, the value is 1.2.
-                    double? rmaxDividedByEeppectedRmax = (row.CurrentFitModelAffinity.Results.IsValid && Math.Abs(row.MachineLearning.ExpectedRmax ?? 0) >= double.Epsilon) ? row.Rmax()/row.MachineLearning.ExpectedRmax : (double?) null;
+                    double? rmaxDividedByEeppectedRmax = (row.CurrentFitModelAffinity.Results.IsValid && Math.Abs(row.MachineLearning.ExpectedRmax ?? 0) >= double.Epsilon) ? row.Rmax()/row.MachineLearning.ExpectedRmax : null;
                     return rmaxDividedByEeppectedRmax;
                 case MachineLearningColumn.KdFittedRmaxDividedByKdConstantRmax:
                     return row.MachineLearning.KdFittedRmaxDividedByKdConstantRmax;

@@ -106,7 +106,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.RmaxLigandDecay
             CreateReportPointCollections();
 
             // original value
-            Entity = (ReportPointAdjustmentEntity) entity;
+            Entity = entity;
 
             //... create the entities from the incoming entities or new ones for each entity
             CreateListOfAdjustments(createNew, curveTooltipInjectionDataProvider);

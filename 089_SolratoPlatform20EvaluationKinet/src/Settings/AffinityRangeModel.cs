@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
 
         public RelativePosition RelativePosition
         {
-            get { return EnumConverter.MapByName<RelativePosition>((RelativePositionDal)Entity.RelativePosition); }
+            get { return EnumConverter.MapByName<RelativePosition>(Entity.RelativePosition); }
             set { Entity.RelativePosition = EnumConverter.MapByName<RelativePositionDal>(value); }
         }
 

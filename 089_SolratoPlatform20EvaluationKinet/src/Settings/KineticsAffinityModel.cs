@@ -974,7 +974,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
         public void ApplyRmaxLigandDecay(IList<SeriesModel> seriesModels) {
             // The Rmax model must point at this entity's adjustment data before any adjustment is
             // calculated.
-            RmaxModel.Entity = (AdjustedModelBaseEntity)Entity.ReportPointAdjustmentEntity;
+            RmaxModel.Entity = Entity.ReportPointAdjustmentEntity;
 
             if (UseRmaxAdjustments) {
                 // A new dictionary is built on every call, so series that no longer exist or no
@@ -1024,7 +1024,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings {
         /// This method is used when updating Rmax Control Calculations
         /// </summary>
         public void CalculateAdjustmentForRmaxLigandDecay() {
-            RmaxModel.Entity = (AdjustedModelBaseEntity)Entity.ReportPointAdjustmentEntity;
+            RmaxModel.Entity = Entity.ReportPointAdjustmentEntity;
 
             if (UseRmaxAdjustments) {
                 RmaxAdjustments = new Dictionary<SeriesModel, double>();

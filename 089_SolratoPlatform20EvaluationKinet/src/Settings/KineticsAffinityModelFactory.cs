@@ -304,7 +304,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.Settings
             // With quality prediction columns unavailable, a shared no-op calculator is used, so
             // callers never need to check the feature flag themselves.
             var kdFittedRmaxDividedByKdConstantRmaxCalculator = featureAvailability.IsQualityPredictionColumnsAvailable
-                ? (IKdFittedRmaxDividedByKdConstantRmaxCalculator)new KdFittedRmaxDividedByKdConstantRmaxCalculator(machineLearningFitModelCreator)
+                ? new KdFittedRmaxDividedByKdConstantRmaxCalculator(machineLearningFitModelCreator)
                 : NoKdFittedRmaxDividedByKdConstantRmaxCalculator.Instance;
 
             var visibleClassificationModifier = new VisibleClassificationsModifier(resultTableModel);

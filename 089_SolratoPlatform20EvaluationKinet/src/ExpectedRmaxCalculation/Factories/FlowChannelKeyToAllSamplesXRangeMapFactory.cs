@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.ExpectedRmaxCal
                         // Each series contributes the mean of its cycle numbers, not its extremes;
                         // cycles 3, 5 and 7 give 5. A series with no cycle numbers makes Average
                         // throw.
-                        var cycleMeans = group.Select(s => s.AllIncludedAndExcludedSampleCycleNumbers().Average(cy => (int)cy)).ToArray();
+                        var cycleMeans = group.Select(s => s.AllIncludedAndExcludedSampleCycleNumbers().Average(cy => cy)).ToArray();
 
                         // Means 4.5, 6 and 9 give the range 4.5 to 9; a group with one series
                         // gives a zero-width range.

@@ -61,7 +61,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
 
             var values = SelectedSeriesModels.Select(s => s.MachineLearning.Classifications.GetIsAssigned(classification)).Distinct().ToList();
 
-            return values.Count == 1 ? values[0] : (bool?)null;
+            return values.Count == 1 ? values[0] : null;
         }
 
         public void ToggleIsAssigned(ClassificationType classification)
@@ -123,7 +123,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
 
             var values = SelectedSeriesModels.Select(s => s.AcceptanceState == acceptanceState).Distinct().ToList();
 
-            return values.Count == 1 ? values[0] : (bool?)null;
+            return values.Count == 1 ? values[0] : null;
         }
 
         public ClassificationModel(SeriesModelSelection seriesModelSelection, ConstantRmaxClassificationModel constantRmaxClassificationModel, IClassificationChangeCallback callback)

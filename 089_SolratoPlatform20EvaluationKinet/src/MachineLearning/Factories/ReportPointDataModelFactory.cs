@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
       {
          // An aligned sample needs no baseline subtraction. Otherwise a missing baseline makes the
          // response null rather than unadjusted.
-         var expectedBaseline = isAlreadyYAligned ? 0d : (double?)baselineValues?.AbsoluteResponse;
+         var expectedBaseline = isAlreadyYAligned ? 0d : (baselineValues?.AbsoluteResponse);
          return new ReportPointDataModel(values?.Point.X, values?.AbsoluteResponse - expectedBaseline);
       }
    }

@@ -52,7 +52,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 .Where(p => p != null)
                 .ToList();
 
-            return affinityPoints.Any() ? affinityPoints.Max(p => p.Response) : (double?)null;
+            return affinityPoints.Any() ? affinityPoints.Max(p => p.Response) : null;
         }
 
         public static double? CalculateMinAffinityRangeRelResp(ICurveExcludeSeriesModel seriesModel)
@@ -63,7 +63,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 .Where(p => p != null)
                 .ToList();
 
-            return affinityPoints.Any() ? affinityPoints.Min(p => p.Response) : (double?)null;
+            return affinityPoints.Any() ? affinityPoints.Min(p => p.Response) : null;
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 .Select(r => r.Value)
                 .ToList();
 
-            return relativeResponcesStabilityLate.Any() ? relativeResponcesStabilityLate.Max() : (double?)null;
+            return relativeResponcesStabilityLate.Any() ? relativeResponcesStabilityLate.Max() : null;
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
         {
             return expectedRmax.HasValue && curveReferenceValue.HasValue
                 ? Math.Min(expectedRmax.Value, Math.Max(3, curveReferenceValue.Value))
-                : (double?)null;
+                : null;
         }
     }
 }

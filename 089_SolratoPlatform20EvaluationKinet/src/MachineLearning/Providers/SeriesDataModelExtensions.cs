@@ -56,7 +56,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
                 .Select(d => d.GetValueOrDefault())
                 .ToList();
 
-            return values.Any() ? (double?)MathProvider.CalculateMedian(values) : null;
+            return values.Any() ? values.CalculateMedian() : null;
         }
 
         /// <summary>

@@ -132,7 +132,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             List<bool> additionalLabels = AcceptRejectClassificationTypes.Select(c => allAssignedTypes.Contains(c)).ToList();
             List<bool> labelList = labels.Concat(additionalLabels).ToList();
 
-            return TrainInputWithIdFactory.Create(seriesModel.RunName, seriesModel.GroupKey, labelList, ((IFeaturesAsProperty)predictInput).Features);
+            return TrainInputWithIdFactory.Create(seriesModel.RunName, seriesModel.GroupKey, labelList, predictInput.Features);
         }
 
         public IPredictInput CreatePredictInput(SeriesModel seriesModel)
@@ -324,7 +324,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             }
 
             // With no included curves there is nothing to average, and the feature is null.
-            return referenceStabilityLates.Any() ? referenceStabilityLates.Average() : (double?)null;
+            return referenceStabilityLates.Any() ? referenceStabilityLates.Average() : null;
         }
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             }
 
             // With no included curves the list is empty, and the feature is null.
-            return referenceAssocSlopes.Any() ? referenceAssocSlopes.Max() : (double?)null;
+            return referenceAssocSlopes.Any() ? referenceAssocSlopes.Max() : null;
         }
 
         /// <summary>

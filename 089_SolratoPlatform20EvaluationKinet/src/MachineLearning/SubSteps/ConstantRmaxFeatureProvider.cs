@@ -200,7 +200,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
             double float2 = Math.Max(0.01, maxIncludedResponse.Value * maxIncludedResponse.Value);
 
             return float1 is null
-                ? (double?)null
+                ? null
                 : float1.Value / float2;
         }
 

@@ -235,10 +235,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
         }
 
         // 7
-        private static double? Calculate7(KinCurveModel c) => (double?)c.AffinityPoints.Select(p => p?.Slope).Where(s => s.HasValue).Average();
+        private static double? Calculate7(KinCurveModel c) => c.AffinityPoints.Select(p => p?.Slope).Where(s => s.HasValue).Average();
 
         // 8
-        private static double? Calculate8(KinCurveModel c) => (double?)c.AffinityPoints.Select(p => p?.Lrsd).Where(s => s.HasValue).Average();
+        private static double? Calculate8(KinCurveModel c) => c.AffinityPoints.Select(p => p?.Lrsd).Where(s => s.HasValue).Average();
 
         // 9
         private static double? Calculate9(SeriesDataModel seriesData, ICurveModel c)
@@ -279,7 +279,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityBusiness.MachineLearning
         }
 
         // 10
-        private static double? Calculate10(KinCurveModel c) => (double?)c.AffinityPoints.Select(p => p?.Response).Where(s => s.HasValue).Average();
+        private static double? Calculate10(KinCurveModel c) => c.AffinityPoints.Select(p => p?.Response).Where(s => s.HasValue).Average();
 
         private static double? Calculate11(SeriesDataModel seriesData, ICurveModel curveModel, double? divisor)
         {
