@@ -25,7 +25,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             // and dissociation peak sub-injections each give a window.
             IEnumerable<IInjectWindow> windows =
                 curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).InjectionType == InjectionDataModelType.Analyte
-                    ? (IEnumerable<IInjectWindow>) new List<IInjectWindow> { curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).SubInjections(SubInjectionFilter.All).ElementAt(NamedSubInjectionType.A.ToSubInjection()) }
+                    ? new List<IInjectWindow> { curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).SubInjections(SubInjectionFilter.All).ElementAt(NamedSubInjectionType.A.ToSubInjection()) }
                     : curveModel.VariableAndResponseInjectionProvider.ResponseInjection(curveModel.Injections).SubInjections(SubInjectionFilter.ForAnalysis);
 
             foreach (IInjectWindow window in windows)

@@ -80,7 +80,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             var selectedItems = _items
                 .SelectMany(rowViewModel => _selectableCurves.Selected,
                 (rowViewModel, curveModel) => new { rowViewModel, curveModel})
-                .Where(a => ((AggregatingCurveModelBase)a.rowViewModel.Model).CurveKey.Equals(a.curveModel.CurveKey))
+                .Where(a => a.rowViewModel.Model.CurveKey.Equals(a.curveModel.CurveKey))
                 .Select(a => a.rowViewModel)
                 .ToList();
 
@@ -167,10 +167,10 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
             {
                 columns.Add(new SampleTableColumnViewModel("Run", row => new NumericCell(row.RunNumber)));
             }
-            columns.Add(new SampleTableColumnViewModel("Cycle", row => new NumericCell((int)row.Cycle)));
+            columns.Add(new SampleTableColumnViewModel("Cycle", row => new NumericCell(row.Cycle)));
             columns.Add(isSingleChannel ?
                 new SampleTableColumnViewModel("Flow cell", row => new TextCell(row.FlowCell)):
-                new SampleTableColumnViewModel("Channel", row => new NumericCell((int)row.Channel)));
+                new SampleTableColumnViewModel("Channel", row => new NumericCell(row.Channel)));
 
             CreateTypeColumns(columns, variableAndResponseInjections.ResponseInjection);
             columns.Add(new SampleTableColumnViewModel(CreateSolutionText(variableAndResponseInjections.ResponseInjection), row => new TextCell(row.Solution)));
@@ -260,19 +260,19 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
         /// </summary>
         private void AddLigandColumns(ObservableCollection<SampleTableColumnViewModel> columns, VariableAndResponseInjectionsModel variableAndResponseInjections)
         {
-            var ligandInjects = Items.Select(row => ((AggregatingCurveModelBase)row.Model).Injections.GetLastPrecedingCaptureInjection(variableAndResponseInjections.ResponseInjection.ToTypeAndIndexIgnoreNamedSubInjection())).Distinct();
+            var ligandInjects = Items.Select(row => row.Model.Injections.GetLastPrecedingCaptureInjection(variableAndResponseInjections.ResponseInjection.ToTypeAndIndexIgnoreNamedSubInjection())).Distinct();
             foreach (var ligandInject in ligandInjects)
             {
                 if (ligandInject == null)
                 {
                     // This is a null entry from Distinct, so the column reads the immobilization
                     // ligand name and not a solution.
-                    columns.Add(new SampleTableColumnViewModel("Immobilized ligand", row=>new TextCell(((AggregatingCurveModelBase)row.Model).LigandModel.ImmobilizationLigandName)));
+                    columns.Add(new SampleTableColumnViewModel("Immobilized ligand", row=>new TextCell(row.Model.LigandModel.ImmobilizationLigandName)));
                     continue;
                 }
                 columns.Add(
                     new SampleTableColumnViewModel(ligandInject + " solution",
-                        row => new TextCell(((AggregatingCurveModelBase)row.Model).Injections.GetInjectionModel(ligandInject).SolutionFromTypePatternPreferSubInjectionA()))
+                        row => new TextCell(row.Model.Injections.GetInjectionModel(ligandInject).SolutionFromTypePatternPreferSubInjectionA()))
                     );
             }
         }

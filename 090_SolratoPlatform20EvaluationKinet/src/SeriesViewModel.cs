@@ -139,7 +139,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 				.OrderBy(blankCurve => blankCurve.CurveOrigin.CycleNumber)
 				.ToList();
 
-			curves.AddRange(subtractionCurves.Select(c => (IChartCurve)KinCurveViewModel.CreateKinCurveViewModelForBlankCurve(c, BrushesAndCommon.ChartColor.DarkGray, isCurveMarkersShown, _kinCurveTooltip)));
+			curves.AddRange(subtractionCurves.Select(c => c.CreateKinCurveViewModelForBlankCurve(BrushesAndCommon.ChartColor.DarkGray, isCurveMarkersShown, _kinCurveTooltip)));
 
 			if(isAffinityRangeVisible)
 			{
@@ -284,7 +284,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 			}
 
 			var viewModelCurves = curves
-				.Select(c => (SampleChartCurve)KinCurveViewModel.CreateKinCurveViewModelForSampleCurve(c, _curveColors.FindColor(c), isCurveMarkersShown, _kinCurveTooltip))
+				.Select(c => c.CreateKinCurveViewModelForSampleCurve(_curveColors.FindColor(c), isCurveMarkersShown, _kinCurveTooltip))
 				.ToList();
 
 			kineticsChartEmptyReason = ChartEmptyReason.None;

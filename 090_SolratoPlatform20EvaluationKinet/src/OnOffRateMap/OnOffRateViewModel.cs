@@ -64,7 +64,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
         protected override Point? CreatePoint(int seriesNumber, SeriesModel model)
         {           
             var affinity = model.CurrentFitModelAffinity.GetGlobalParameterValue(YAxisParameterName, FittedParameterType.Value);
-            return affinity == null ? (Point?) null : new Point(seriesNumber, affinity.Value);
+            return affinity == null ? null : new Point(seriesNumber, affinity.Value);
         }
 
         protected override bool FitExists(SeriesModel seriesModel)
@@ -143,7 +143,7 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             var ka = model.CurrentFitModelKinetics.GetGlobalParameterValue(YAxisParameterName, FittedParameterType.Value);
             // A point is only made when both rates are present. Without one of them the series is
             // left off the chart.
-            return (kd == null || ka == null) ? (Point?) null : new Point(kd.Value, ka.Value);          
+            return (kd == null || ka == null) ? null : new Point(kd.Value, ka.Value);          
         }
 
         /// <summary>

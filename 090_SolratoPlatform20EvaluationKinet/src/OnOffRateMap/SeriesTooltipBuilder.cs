@@ -39,9 +39,9 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels.
             builder.Append("Ligand\t");
             // Each curve is cast to AggregatingCurveModelBase, so every curve in the series must
             // be of that type or the cast throws.
-            builder.AppendLine(series.GetDistinctCurveValue(curve => curve.VariableAndResponseInjectionProvider.LigandNameOfSelectedResponseInjection(((AggregatingCurveModelBase)curve).LigandModel)));
+            builder.AppendLine(series.GetDistinctCurveValue(curve => curve.VariableAndResponseInjectionProvider.LigandNameOfSelectedResponseInjection(curve.LigandModel)));
             builder.Append("Analyte\t");
-            builder.AppendLine(series.GetDistinctCurveValue(curve => curve.VariableAndResponseInjectionProvider.ResponseInjection(((AggregatingCurveModelBase)curve).Injections).SolutionFromTypePatternConcatenateSubInjections()));
+            builder.AppendLine(series.GetDistinctCurveValue(curve => curve.VariableAndResponseInjectionProvider.ResponseInjection(curve.Injections).SolutionFromTypePatternConcatenateSubInjections()));
             if (kinetics)
             {
                 KineticsAppendToolTipResults(series, builder);
