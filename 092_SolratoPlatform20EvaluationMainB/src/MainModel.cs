@@ -86,7 +86,7 @@ public class MainModel : ItemModelBase, IFeatureLicenseNameProvider, IEvaluation
     {
         // The cast throws InvalidCastException if the injected feature manager does not also
         // implement IFeatureLicenseNameProvider.
-        return ((IFeatureLicenseNameProvider)FeatureManager).GetLicenseNamesForFeature(feature);
+        return FeatureManager.GetLicenseNamesForFeature(feature);
     }
 
     public EvaluationLocation GetEvaluationLocation(string evaluationName, string evaluationDescription)
