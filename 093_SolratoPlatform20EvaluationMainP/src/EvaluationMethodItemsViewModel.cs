@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                               !SecurityHandler.HasRole("SolratoGxPuser") &&
                               !SecurityHandler.HasRole("SolratoGxPdeveloper");
 
-            foreach (var itemViewModel in evalMethods.Entities.Select(method => (EvaluationMethodBrowseData)method))
+            foreach (var itemViewModel in evalMethods.Entities.Select(method => method))
             {
                 // A row already in SelectedItems is reused, so its pin state and actions survive a
                 // reload instead of being rebuilt.

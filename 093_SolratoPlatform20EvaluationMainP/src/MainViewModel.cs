@@ -856,7 +856,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 				// Choosing "_Open run" returns true (it reuses the SaveDraft response as its
 				// positive value) and the runs are loaded with saving still off. Cancel returns
 				// false, the runs are not loaded, and AllowSave stays false.
-				Application.Current.Dispatcher.BeginInvoke((Action) (() => { completion.SetResult(_dialogService.ShowMessageBox(message, new[] {new DialogCommandButtonViewModel(okButtonText, DialogResponse.SaveDraft, false, true), new DialogCommandButtonViewModel(cancelButtonText, DialogResponse.Cancel, true) }, DialogImage.Alert) == DialogResponse.SaveDraft); }));
+				Application.Current.Dispatcher.BeginInvoke(() => { completion.SetResult(_dialogService.ShowMessageBox(message, new[] { new DialogCommandButtonViewModel(okButtonText, DialogResponse.SaveDraft, false, true), new DialogCommandButtonViewModel(cancelButtonText, DialogResponse.Cancel, true) }, DialogImage.Alert) == DialogResponse.SaveDraft); });
 				showSaveButtonsWhenRunIsRunning = await completion.Task;
 			}
 
@@ -1193,7 +1193,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
 				var completion = new TaskCompletionSource<bool>();
 				// Same dispatcher-and-TaskCompletionSource pattern as in RunOpened. The positive
 				// button reuses DialogResponse.SaveDraft only as a marker for "open".
-				Application.Current.Dispatcher.BeginInvoke((Action) (() => { completion.SetResult(_dialogService.ShowMessageBox(message, new[] {new DialogCommandButtonViewModel(okButtonText, DialogResponse.SaveDraft, false, true), new DialogCommandButtonViewModel(cancelButtonText, DialogResponse.Cancel, true) }, DialogImage.Alert) == DialogResponse.SaveDraft); }));
+				Application.Current.Dispatcher.BeginInvoke(() => { completion.SetResult(_dialogService.ShowMessageBox(message, new[] { new DialogCommandButtonViewModel(okButtonText, DialogResponse.SaveDraft, false, true), new DialogCommandButtonViewModel(cancelButtonText, DialogResponse.Cancel, true) }, DialogImage.Alert) == DialogResponse.SaveDraft); });
 				if (!await completion.Task)
 				{
 					return;

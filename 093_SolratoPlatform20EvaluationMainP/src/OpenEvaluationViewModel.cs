@@ -76,7 +76,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             set
             {
                 _folderItemsGridViewModel = value;
-                RaisePropertyChanged((Expression<Func<FolderItemsGridViewModel>>)(() => FolderItemsGridViewModel));
+                RaisePropertyChanged(() => FolderItemsGridViewModel);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             private set
             {
                 _infoPanelViewModel = value;
-                RaisePropertyChanged((Expression<Func<InfoPanelViewModel>>)(() => InfoPanelViewModel));
+                RaisePropertyChanged(() => InfoPanelViewModel);
             }
         }
 
@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             set
             {
                 _folderItemsViewModel = value;
-                RaisePropertyChanged((Expression<Func<FolderItemsViewModelBase>>)(() => FolderItemsViewModel));
+                RaisePropertyChanged(() => FolderItemsViewModel);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
                 if (_isFailedSearch == value) return;
 
                 _isFailedSearch = value;
-                RaisePropertyChanged((Expression<Func<bool>>)(() => IsFailedSearch));
+                RaisePropertyChanged(() => IsFailedSearch);
             }
         }
 
@@ -262,8 +262,8 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
         private void ShowHistoryChanged(object sender, EventArgs eventArgs)
         {
             SetCurrentHelpContext();
-            RaisePropertyChanged((Expression<Func<bool>>)(() => IsShowVersionHistory));
-            RaisePropertyChanged((Expression<Func<VersionHistoryViewModel>>)(() => VersionHistory));
+            RaisePropertyChanged(() => IsShowVersionHistory);
+            RaisePropertyChanged(() => VersionHistory);
         }
 
         private void ReloadSelectedFolderEventHandler(object sender, EventArgs e)
@@ -393,7 +393,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             FolderItemsViewModel = EvaluationsItemsViewModel;
             InfoPanelViewModel = EvaluationsItemsViewModel.InfoPanelViewModel;
 
-            RaisePropertyChanged((Expression<Func<bool>>) (() => IsInSearchMode));
+            RaisePropertyChanged(() => IsInSearchMode);
         }
 
         private void ShowSearch()
@@ -401,7 +401,7 @@ namespace Solrato.Platform20.Evaluation.MainPresentation.ViewModels
             FolderItemsViewModel = SearchItemsViewModel;
             InfoPanelViewModel = SearchItemsViewModel.InfoPanelViewModel;
 
-            RaisePropertyChanged((Expression<Func<bool>>) (() => IsInSearchMode));
+            RaisePropertyChanged(() => IsInSearchMode);
         }
 
         private void UpdateSelectedFolder()
