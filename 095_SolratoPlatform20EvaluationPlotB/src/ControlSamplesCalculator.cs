@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             }
 
             // Average on an empty list throws, so an empty group gives null.
-            return responses.Any() ? responses.Average() : (double?)null;
+            return responses.Any() ? responses.Average() : null;
         }
 
         public double? ControlAverageFor(CurveGroupModel group, string control)
@@ -51,7 +51,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             // Only included curves that carry a positive or negative control at the current report
             // point count here.
             var responses = ControlResponses(group, control).ToList();
-            return responses.Any() ? responses.Average() : (double?)null;
+            return responses.Any() ? responses.Average() : null;
         }
 
         public double ControlStandardDeviationFor(CurveGroupModel group, string control)

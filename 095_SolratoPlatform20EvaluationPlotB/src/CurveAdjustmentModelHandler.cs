@@ -123,7 +123,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models
             var loc = curve.XyValues.CalculateReportPointLocation((float)time, window);
             // Returns null when the report point window does not fall on the curve data, otherwise
             // the mean of the values in that window.
-            return loc == null ? (double?)null : curve.XyValues.CalculateReportPointValues(loc).MeanValue;
+            return loc == null ? null : curve.XyValues.CalculateReportPointValues(loc).MeanValue;
         }
 
         private List<ICurveModel> AlignedCurves(List<ICurveModel> curves)

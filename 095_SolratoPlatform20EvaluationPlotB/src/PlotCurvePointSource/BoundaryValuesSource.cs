@@ -87,7 +87,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.PlotCurvePointSource
             // Gives the ranking's value only when the curve lies above it, 0 when below, and null
             // without a ranking.
             var tableRanking = _model.TableRankings(curve, SourceValue(curve));
-            return tableRanking.Ranking == null ? null : tableRanking.Above ? (object)tableRanking.Ranking.Value : 0;
+            return tableRanking.Ranking == null ? null : tableRanking.Above ? tableRanking.Ranking.Value : 0;
         }
 
         private object Ranking(ICurveModel curve)

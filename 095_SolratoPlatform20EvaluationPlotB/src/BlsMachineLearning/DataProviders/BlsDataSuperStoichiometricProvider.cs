@@ -124,7 +124,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
                 var response = _calculationProvider.GetAdjustedReportPointResponse(reportPoint, type);
                 if (response != null) values.Add(response.Value);
             }
-            return values.Any() ? values.Average() : (double?)null;
+            return values.Any() ? values.Average() : null;
         }
 
         /// <summary>

@@ -170,7 +170,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
         /// </summary>
         internal static float NormalizeClampedValue(double? value1, double? value2, double clampingLevel = 0.1)
         {
-            return (value1 != null && value2 != null) ? (float)(value1.Value / Math.Max(clampingLevel, Math.Abs(value2.Value))) : (float)(float.NaN);
+            return (value1 != null && value2 != null) ? (float)(value1.Value / Math.Max(clampingLevel, Math.Abs(value2.Value))) : float.NaN;
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
         /// </summary>
         internal static float NormalizeValue(double? value1, double? value2)
         {
-            return (value1 != null && value2 != null && value2 != 0) ? (float)(value1.Value / Math.Abs(value2.Value)) : (float)(float.NaN);
+            return (value1 != null && value2 != null && value2 != 0) ? (float)(value1.Value / Math.Abs(value2.Value)) : float.NaN;
         }
 
         internal static List<IFeatureAndLabelDataProvider> AnalysisReportPoints(List<IFeatureAndLabelDataProvider> dataProvider)
@@ -221,7 +221,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
             var key = GetReportPointKey(reportPoints, type);
             // Null when the point is missing, so that curve never equals any control type in the
             // filters below.
-            return key != null ? (ControlDataModelType?)InjectionExtensions.ControlTypeFromTypePattern(reportPoints.GetInjection(key), key.NamedSubInjection) : null;
+            return key != null ? reportPoints.GetInjection(key).ControlTypeFromTypePattern(key.NamedSubInjection) : null;
         }
 
         internal static List<IFeatureAndLabelDataProvider> SampleReportPoints(List<IFeatureAndLabelDataProvider> dataProvider, string type)
@@ -241,7 +241,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning.D
         {
             var current = GetAbsoluteReportPointResponse(currentCycleReportPoints, "Analyte baseline");
             var future = GetAbsoluteReportPointResponse(nextCycleReportPoints, "Analyte baseline");
-            return future - current == null ? (float?)null : (float)(future - current);
+            return future - current == null ? null : (float)(future - current);
         }
 
         public static bool DoesAnalyteBaselineExist(ReportPoints reportPoints)

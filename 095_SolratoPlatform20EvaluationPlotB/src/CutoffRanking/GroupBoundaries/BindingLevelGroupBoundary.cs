@@ -232,7 +232,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
         private int? CalculatePercentHitsFromTarget(int? targetPercents)
         {
             return targetPercents == null
-                ? (int?) null
+                ? null
                 : _bindingLevelScreenCalculator.FindRealPercentFromTargetPercentage(
                     _bindingLevelGroupModel, targetPercents.Value);
         }

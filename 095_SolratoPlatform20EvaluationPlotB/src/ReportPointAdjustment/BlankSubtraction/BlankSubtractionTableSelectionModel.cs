@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.ReportPointAdjustmen
             // Distinct over the row choices means a single remaining value proves every row
             // agrees. Any mix of values, or an empty table, leaves the shared choice as null.
             var subtractionTypeCandidates = tableModel.Items.Select(i => i.SelectedSubtractionType).Distinct().ToList();
-            SelectedSubtractionType = subtractionTypeCandidates.Count == 1 ? subtractionTypeCandidates[0] : (BlankSubtractionType?)null;
+            SelectedSubtractionType = subtractionTypeCandidates.Count == 1 ? subtractionTypeCandidates[0] : null;
         }
 
         private void InitializeBlankList(BlankSubtractionTableModel tableModel)
