@@ -99,7 +99,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             // A missing value gives null so the curve is left off the axis; other values are
             // converted with the current culture, so a string like "1,5" depends on the user's
             // locale.
-            return value == null ? (double?) null : Convert.ToDouble(value, CultureInfo.CurrentCulture);
+            return value == null ? null : Convert.ToDouble(value, CultureInfo.CurrentCulture);
         }
     }
 }

@@ -176,7 +176,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             {
                 // A new column view model is built for each sorting rather than reusing a table
                 // column, so a sorted column need not be one of the visible columns.
-                TableColumnSorters.SortRequested(new FilteredCurvePointSourceTableColumnViewModel(sorting.Source.Source, _displayNames, this, _tableCurves.Values), sorting.Inverted ? ListSortDirection.Descending : (ListSortDirection?)ListSortDirection.Ascending);
+                TableColumnSorters.SortRequested(new FilteredCurvePointSourceTableColumnViewModel(sorting.Source.Source, _displayNames, this, _tableCurves.Values), sorting.Inverted ? ListSortDirection.Descending : ListSortDirection.Ascending);
             }
         }
 

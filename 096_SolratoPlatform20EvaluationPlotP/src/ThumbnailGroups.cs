@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
         {
             // The cast assumes every model held by this container is a PlotCurveGroupModel; any
             // other model type throws InvalidCastException.
-            return ((PlotCurveGroupModel)FindCurveGroupModel(curveGroupViewModel)).IsSelected;
+            return FindCurveGroupModel(curveGroupViewModel).IsSelected;
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             if (viewModel == null)
                 throw new ArgumentNullException("viewModel");
 
-            ((PlotCurveGroupModel)FindCurveGroupModel(viewModel)).IsSelected = value;
+            FindCurveGroupModel(viewModel).IsSelected = value;
             ((PlotCurveGroupViewModel)viewModel).SelectionUpdated();
 
             return true;
@@ -138,7 +138,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
                 // Active boundaries are resolved per group, so each thumbnail can show different
                 // lines.
                 var activeBoundaryViewModels = boundariesSettingsVm.ActiveBoundaries(new[] { thumbnailEntry.Value })
-                    .ConvertAll((b => b as IBoundaryViewModel));
+                    .ConvertAll((b => b));
                 UpdateReferenceLinesAction(thumbnailEntry.Key.ChartViewModel, activeBoundaryViewModels);
             }
         }
@@ -183,7 +183,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels
             foreach (var keyValuePair in CurveGroupMap)
             {
                 var activeCurveGroups = calculatedCurve.ActiveCurves(new[] { keyValuePair.Value })
-                    .ConvertAll((b => b as IPlotCalculatedCurveData));
+                    .ConvertAll((b => b));
 
                 UpdateCalculatedCurveAction(keyValuePair.Key.ChartViewModel, activeCurveGroups, getColor);
             }

@@ -31,7 +31,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
             // NaN in the model means no upper limit and is shown as null.
             return double.IsNaN(Model.AbsoluteUpperLimit)
                 ? null
-                : (double?) Model.AbsoluteUpperLimit;
+                : Model.AbsoluteUpperLimit;
         }
 
         public override void SetResponse(double? response)

@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
             // NaN in the model means no lower limit and is shown as null.
             return double.IsNaN(Model.AbsoluteLowerLimit)
                 ? null
-                : (double?) Model.AbsoluteLowerLimit;
+                : Model.AbsoluteLowerLimit;
         }
 
         public override void SetResponse(double? response)

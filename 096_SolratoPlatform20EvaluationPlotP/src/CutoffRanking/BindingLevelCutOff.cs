@@ -77,7 +77,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
                 // Stored levels are kept within 0 to 100; for example 150 is stored as 100 and
                 // negative input as 0.
                 _model.BindingLevel = value == null
-                    ? (double?) null
+                    ? null
                     : MathExtras.Clamp(value.GetValueOrDefault(), 0, 100);
 
                 if (!Equals(_model.BindingLevel, previousValue))

@@ -90,7 +90,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
             SetViewModelIntProperty(value,
                 out _value,
                 () => Value,
-                v => Ranking.Value = v == ErrorValue ? (int?)null : v,
+                v => Ranking.Value = v == ErrorValue ? null : v,
                 v => new ValidationInt(ModelConstants.MinSampleFieldValue, ModelConstants.MaxSampleFieldValue).Validate(v), true, ErrorValue);
         }
     }

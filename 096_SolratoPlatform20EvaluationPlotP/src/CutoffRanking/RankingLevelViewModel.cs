@@ -13,9 +13,9 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CutoffRankin
     {
         public Ranking Ranking { get; }
 
-        public object CopyToClipboardValue() => Response.HasValue ? (object) Response.Value : null;
+        public object CopyToClipboardValue() => Response.HasValue ? Response.Value : null;
 
-        object IDynamicDataGridCellViewModel.CopyToClipboardValue => Response.HasValue ? (object) Response.Value : null;
+        object IDynamicDataGridCellViewModel.CopyToClipboardValue => Response.HasValue ? Response.Value : null;
         public bool AcceptsClipboardPaste => true;
 
         public void ClipboardPaste(string value)

@@ -129,7 +129,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
             var isLocked = column.IsEditable && _gxPFeature.IsLocked;
             return
                 column.IsEditable
-                    ? (IDynamicDataGridCellViewModel) new PlaSettingsDataGridCellEditViewModel(column.CellFor(row), this, isLockable, isLocked)
+                    ? new PlaSettingsDataGridCellEditViewModel(column.CellFor(row), this, isLockable, isLocked)
                     : new DefaultDataGridCellViewModel(column.CellFor(row), isLockable);
         }
 

@@ -57,7 +57,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.ReportPointA
                                              var types = _rowViewModels.Select(vm => vm.SelectedSubtractionType).Distinct().ToList();
                                              // Same rule as for blanks: one shared type is shown,
                                              // and disagreement or no rows gives null.
-                                             _selectionViewModel.SelectedSubtractionType = types.Count == 1 ? types[0] : (BlankSubtractionType?)null;
+                                             _selectionViewModel.SelectedSubtractionType = types.Count == 1 ? types[0] : null;
                                          }
             );
         }
