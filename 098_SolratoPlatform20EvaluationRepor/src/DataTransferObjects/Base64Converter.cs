@@ -66,7 +66,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
       public static double? Base64ToNullableDouble(string base64Double)
       {
          return base64Double == null
-            ? (double?) null
+            ? null
             : Base64ToDouble(base64Double);
       }
 

@@ -14,7 +14,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
       public static double? ConvertToDoubleKeepPrecision(float? nullableFloatValue)
       {
          return nullableFloatValue == null
-                ? (double?) null
+                ? null
                 : ConvertToDoubleKeepPrecision(nullableFloatValue.Value);
       }
    }

@@ -23,7 +23,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
             get => AbsoluteResponse == null ? null : Base64Converter.DoubleToBase64(AbsoluteResponse.Value);
             // A null string restores a null response; any other string must be valid Base64 for
             // the converter.
-            set => AbsoluteResponse = value == null ? (double?)null : Base64Converter.Base64ToDouble(value);
+            set => AbsoluteResponse = value == null ? null : Base64Converter.Base64ToDouble(value);
         }
 
         public double? RelativeResponse { get; set; }
@@ -34,7 +34,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.DataTransferObjects
         public string RelativeResponseNullableBase64
         {
             get => RelativeResponse == null ? null : Base64Converter.DoubleToBase64(RelativeResponse.Value);
-            set => RelativeResponse = value == null ? (double?)null : Base64Converter.Base64ToDouble(value);
+            set => RelativeResponse = value == null ? null : Base64Converter.Base64ToDouble(value);
         }
 
         public double StartPointX { get; set; }

@@ -73,7 +73,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot
                     Id = (rowId++).ToString(),
                 };
                 // The channel is cast to int to fit the NoDecimals number column.
-                reportTableRow.AddCell(new ReportTableCellValueInt((int)blankSubtractionTableRow.Channel));
+                reportTableRow.AddCell(new ReportTableCellValueInt(blankSubtractionTableRow.Channel));
                 reportTableRow.AddCell(new ReportTableCellValueText(blankSubtractionTableRowViewModel.SelectedCurve));
                 reportTableRow.AddCell(new ReportTableCellValueText(blankSubtractionTableRowViewModel.Ligand));
                 // A row with no selected blank gives a null text cell instead of throwing.
@@ -138,7 +138,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot
             {
                 var adjustmentForControlTableRowViewModel = new AdjustmentForControlTableRowViewModel(adjustmentForControlTableRow, null, viewModel.GxPFeature);
                 var reportTableRow = new ReportTableRow();
-                reportTableRow.AddCell(new ReportTableCellValueInt((int)adjustmentForControlTableRow.Channel));
+                reportTableRow.AddCell(new ReportTableCellValueInt(adjustmentForControlTableRow.Channel));
                 reportTableRow.AddCell(new ReportTableCellValueText(adjustmentForControlTableRowViewModel.SelectedCurve));
                 reportTableRow.AddCell(new ReportTableCellValueText(adjustmentForControlTableRowViewModel.Ligand));
                 reportTableRow.AddCell(new ReportTableCellValueText(adjustmentForControlTableRowViewModel.SelectedReportPoint));

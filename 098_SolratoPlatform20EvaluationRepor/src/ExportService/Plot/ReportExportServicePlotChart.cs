@@ -71,7 +71,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot
             var selectableCurves = new SelectableCurves();
             // The cast selects the IEnumerable<ICurveModel> overload of SetValues for the list of
             // plot curves.
-            selectableCurves.SetValues((IEnumerable<ICurveModel>)plotCurveModels);
+            selectableCurves.SetValues(plotCurveModels);
 
             // SystemCaptionProvider returns a delegate, which is invoked at once to get the
             // caption text.

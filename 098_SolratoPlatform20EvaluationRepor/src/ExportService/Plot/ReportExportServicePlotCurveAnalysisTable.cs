@@ -415,7 +415,7 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Plot {
             // Positive and negative infinity and NaN become null, and the report shows null as an
             // empty cell. For example, 1.0/0 gives null, 0.0/0 gives NaN and then null, and 2.5
             // stays 2.5.
-            return double.IsInfinity(value) || double.IsNaN(value) ? (double?)null : value;
+            return double.IsInfinity(value) || double.IsNaN(value) ? null : value;
         }
 
         #endregion
