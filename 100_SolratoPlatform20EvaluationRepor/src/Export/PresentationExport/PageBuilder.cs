@@ -112,7 +112,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 			int maxRowsPerColumn = 8;
 			// Each column lists up to 8 runs, and there are at most 3 columns. For example, 10
 			// runs give ceil(10 / 8) = 2 columns. Runs beyond 24 are not listed.
-			int columns = (int)Math.Min(Math.Ceiling((double)runNames.Count / (double)maxRowsPerColumn), maxColumns);
+			int columns = (int)Math.Min(Math.Ceiling(runNames.Count / (double)maxRowsPerColumn), maxColumns);
 			// The area width, less the spacing on both sides, is shared equally by the columns.
 			int columnWidth = (lowerPropertyArea.Width - 2 * columnSpacing) / columns;
 			int runIndex = 0;
@@ -374,7 +374,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 				: this.ThumbnailRowCount(requestedColumnCount);
 			// This is the number of thumbnail slides: thumbnails divided by grid cells per slide,
 			// rounded up. For example, 10 thumbnails in a 3 x 2 grid need 2 slides.
-			int thumbnailsPerSlide = (int)Math.Ceiling((double)thumbnailCount / (float)(requestedColumnCount * actualRowCount));
+			int thumbnailsPerSlide = (int)Math.Ceiling((double)thumbnailCount / (requestedColumnCount * actualRowCount));
 			int gridSpacing = requestedColumnCount > 4 ? 5 : 15;
 			// This is the column width after removing both side margins and the gaps between
 			// columns. For example, with a slide width of 720, 3 columns and a gap of 15: (720 -
@@ -602,10 +602,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 						// more for the color line. For example, width 672 and a widest text of 60
 						// give 672 / (75 + 10) = 7 legends per row.
 						int maxTextWidth = (int)(chart.LegendBox.Legends.Max(l => PageBuilder.FontLegend.MeassureWidth(l.Text)) + lineEnd);
-						int legendsPerRow = (int)((width) / (maxTextWidth + lineStartWidth));
+						int legendsPerRow = (width) / (maxTextWidth + lineStartWidth);
 						var legendSplits = PageBuilder.Split(chart.LegendBox.Legends, legendsPerRow);
 						int legendBoxWidthAndSpacing = (width) / legendsPerRow;
-						int legendWidth = (int)((width - (lineStartWidth * legendsPerRow)) / legendsPerRow);
+						int legendWidth = (width - (lineStartWidth * legendsPerRow)) / legendsPerRow;
 						foreach (IEnumerable<ReportLegend> legends in legendSplits)
 						{
 							// When there are fewer legends than fit in a row, they are centered.
@@ -683,10 +683,10 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 							int lineStartWidth = 10;
 							int lineEnd = 15;
 							int maxTextWidth = (int)(chart.LegendBox.Legends.Max(l => PageBuilder.FontLegend.MeassureWidth(l.Text)) + lineEnd);
-							int legendsPerRow = (int)((width) / (maxTextWidth + lineStartWidth));
+							int legendsPerRow = (width) / (maxTextWidth + lineStartWidth);
 							var legendSplits = PageBuilder.Split(chart.LegendBox.Legends, legendsPerRow);
 							int legendBoxWidthAndSpacing = (width) / legendsPerRow;
-							int legendWidth = (int)((width - (lineStartWidth * legendsPerRow)) / legendsPerRow);
+							int legendWidth = (width - (lineStartWidth * legendsPerRow)) / legendsPerRow;
 							foreach (IEnumerable<ReportLegend> legends in legendSplits)
 							{
 								int lineStart = (chart.LegendBox.Legends.Count < legendsPerRow) ? PageBuilder.Margin + (width - legendBoxWidthAndSpacing * chart.LegendBox.Legends.Count) / 2 : PageBuilder.Margin;
@@ -757,7 +757,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.Present
 							int legendsPerRow = (width) / (maxTextWidth + lineStartWidth);
 							var legendSplits = PageBuilder.Split(chart.LegendBox.Legends, legendsPerRow);
 							int legendBoxWidthAndSpacing = (width) / legendsPerRow;
-							int legendWidth = (int)((width - (lineStartWidth * legendsPerRow)) / legendsPerRow);
+							int legendWidth = (width - (lineStartWidth * legendsPerRow)) / legendsPerRow;
 							foreach (IEnumerable<ReportLegend> legends in legendSplits)
 							{
 								int lineStart = (chart.LegendBox.Legends.Count < legendsPerRow) ? PageBuilder.Margin + (width - legendBoxWidthAndSpacing * chart.LegendBox.Legends.Count) / 2 : PageBuilder.Margin;
