@@ -43,7 +43,7 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
                 // name when the exporter asks for images.
                 var item = FindItem(itemName);
                 var viewModel = item.ThumbnailImageViewModel(groupIndex);
-                var image = CopySaveThumbnailImages.SerializeImage((object)viewModel, width, height);
+                var image = CopySaveThumbnailImages.SerializeImage(viewModel, width, height);
                 return image;
             });
         }

@@ -12,8 +12,8 @@ namespace Solrato.Platform20.Evaluation.ReportToolPresentation.ViewModels
         /// </summary>
         public bool Selected
         {
-            get => ((SelectableItemModel)_chart).Selected;
-            set { ((SelectableItemModel)_chart).Selected = value; _parentSelection.TriggerUpdate();  }
+            get => _chart.Selected;
+            set { _chart.Selected = value; _parentSelection.TriggerUpdate();  }
         }
 
         public List<NamedChartViewModel> ThumbnailSettings { get; }
