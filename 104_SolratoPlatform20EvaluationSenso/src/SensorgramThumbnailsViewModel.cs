@@ -89,7 +89,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels
 
             // The callback is cast to IMarkersGuiState here, so whatever object is passed in as
             // the callback must also implement that interface or this throws InvalidCastException.
-            if (!((IMarkersGuiState)_showHideMarkersCallback).IsExcludedDataShown)
+            if (!_showHideMarkersCallback.IsExcludedDataShown)
             {
                 // With excluded data hidden, only curves whose markers are included are drawn; a
                 // group whose curves are all excluded ends up with an empty chart.

@@ -38,7 +38,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Callba
 		{
 			// The check runs over the filtered curves only, and the warning does not stop the
 			// update that follows.
-			if (!_sensorgramModel.SensorgramChartModel.AlignmentsModel.CanAlignmentsBeAppliedToAll(((EvaluationItemModel)_sensorgramModel)
+			if (!_sensorgramModel.SensorgramChartModel.AlignmentsModel.CanAlignmentsBeAppliedToAll(_sensorgramModel
 				.CurveFilterModel.FilteredCurves.ToList()))
 			{
 				// The warning is shown before curves are rebuilt, and the message says curves that

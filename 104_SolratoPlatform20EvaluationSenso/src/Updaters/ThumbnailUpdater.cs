@@ -32,7 +32,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Update
 		public void UpdateSelectedCurveGroup()
 		{
 			_currentCurvesUpdater.UpdateCurrentCurves();
-			((ThumbnailListViewModel)_dashboardThumbnailsViewModel.ThumbnailListViewModel).UpdateSelectedGroup();
+			_dashboardThumbnailsViewModel.ThumbnailListViewModel.UpdateSelectedGroup();
 		}
 
 		void IThumbnailUpdater.PopulateThumbnails()
@@ -57,7 +57,7 @@ namespace Solrato.Platform20.Evaluation.SensorgramPresentation.ViewModels.Update
 
 		void IThumbnailUpdater.ThumbnailListHandleGroupsChanged()
 		{
-			((ThumbnailListViewModel)_dashboardThumbnailsViewModel.ThumbnailListViewModel).HandleGroupsChanged();
+			_dashboardThumbnailsViewModel.ThumbnailListViewModel.HandleGroupsChanged();
 		}
 
 		void IThumbnailUpdater.RescaleThumbnails()
