@@ -663,7 +663,7 @@ namespace Solrato.Platform20.Evaluation.Services
         /// </summary>
         public string ArtifactStatus()
         {
-            return _artifactSignatureProvider.ArtifactStatus(Evaluation.EvaluationId, Evaluation.IsNewUnsavedEvaluation ? (int?)null : Evaluation.VersionNumber,
+            return _artifactSignatureProvider.ArtifactStatus(Evaluation.EvaluationId, Evaluation.IsNewUnsavedEvaluation ? null : Evaluation.VersionNumber,
                 Evaluation.IsDraftVersion, Evaluation.IsGxPMode);
         }
 
@@ -731,7 +731,7 @@ namespace Solrato.Platform20.Evaluation.Services
 
 	        evaluationMetadata.Name = Evaluation.Name;
 	        // A new unsaved evaluation shows no version number.
-	        evaluationMetadata.VersionNumber = Evaluation.IsNewUnsavedEvaluation ? (int?)null : Evaluation.VersionNumber;
+	        evaluationMetadata.VersionNumber = Evaluation.IsNewUnsavedEvaluation ? null : Evaluation.VersionNumber;
 	        evaluationMetadata.Description = Evaluation.Description;
 	        evaluationMetadata.ModifiedDate = Evaluation.ModifiedDate;
 	        evaluationMetadata.CreatedDate = Evaluation.CreatedDate;

@@ -9,7 +9,7 @@ namespace Solrato.Platform20.Evaluation.Services
         public static IUserDefinedVariableSameForAllFactory CreateUserDefinedVariableSameForAllFactory(string evaluationDefinition, Version evaluationVersion)
         {
             return IsUserDefinedVariableSameForAllFactoryUsed(evaluationDefinition, evaluationVersion)
-                    ? (IUserDefinedVariableSameForAllFactory)new UserDefinedVariableSameForAllFactory()
+                    ? new UserDefinedVariableSameForAllFactory()
                     : new NoUserDefinedVariableSameForAllFactory();
         }
 
