@@ -60,7 +60,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.Models
         }
 
         [CanBeNull]
-        private double? GetChi2() => _polynom == null ? (double?)null : IncludedPoints().Count > 3 ? _polynom.Chi2 : double.NaN;
+        private double? GetChi2() => _polynom == null ? null : IncludedPoints().Count > 3 ? _polynom.Chi2 : double.NaN;
 
         /// <summary>
         /// Values outside the included X span, widened by extrapolationRange on both sides, give

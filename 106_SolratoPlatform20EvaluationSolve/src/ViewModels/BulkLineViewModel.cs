@@ -90,7 +90,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
         {
             // Position is truncated to int, so a value of 0 is labelled Min and any other whole
             // part is labelled Max.
-            string text = ((int)(line.Position) == 0) ? "Min \t" : "Max \t";
+            string text = (line.Position == 0) ? "Min \t" : "Max \t";
             text += "" + Math.Round(line.Value) + Environment.NewLine;
             // Channel and flow cell rows appear only when the callback says those columns are
             // visible, so the tooltip follows the table layout.

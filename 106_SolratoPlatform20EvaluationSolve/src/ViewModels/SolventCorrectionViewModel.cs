@@ -413,7 +413,7 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels
         /// </summary>
         public ICommand ApplyAndCloseCommand => _applyAndCloseCommand ??
                                                 (_applyAndCloseCommand = new DelegateCommand(SolventCorrectionPerformed ?
-                                                    (Action)(() => { }) :
+                                                    (() => { }) :
                                                     (() =>
                                                     {
                                                         // The busy cursor is shown before Apply because the
