@@ -240,7 +240,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             // The offsets of 1 and 10 pixels move the images a little inside the anchor cell.
             // Column pixels are found by multiplying, because all group columns get the same
             // width.
-            var imageCounts = worksheet.InsertImageRows( 1+ (int)anchorRowYPixel, (int)(10 + anchorColumnXPixel), imageStreams.Count, imageStreams );
+            var imageCounts = worksheet.InsertImageRows( 1+ anchorRowYPixel, (int)(10 + anchorColumnXPixel), imageStreams.Count, imageStreams );
             
             // One addition row to avoid the tables sticking to the images.
             AddCurrentAnchorIndex( 1 + imageCounts.RowCount, 0 );

@@ -93,7 +93,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             {
                 // The cast relies on Predefined mode being backed by a GroupingViewModel. Any
                 // other implementation in this mode throws InvalidCastException.
-                worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex + 2, ((GroupingViewModel)viewModel.PlotGroupingViewModel).GroupingChoicesDisplayString);
+                worksheet.InsertCell(CurrentRowAnchorIndex, CurrentColumnAnchorIndex + 2, viewModel.PlotGroupingViewModel.GroupingChoicesDisplayString);
             }
 
             AddCurrentAnchorIndex(2, 0);

@@ -180,11 +180,11 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
                 }
 
                 // A missing immobilization level gives a null cell instead of a number.
-                cellValues.Add(tableRow.ImmobilizedLevelDouble.HasValue ? (object) tableRow.ImmobilizedLevelDouble.Value : null);
+                cellValues.Add(tableRow.ImmobilizedLevelDouble.HasValue ? tableRow.ImmobilizedLevelDouble.Value : null);
 
                 if (solventCorrectionViewModel.TemperatureVisibility)
                 {
-                    cellValues.Add(tableRow.TemperatureFloat.HasValue ? (object) tableRow.TemperatureFloat.Value : null);
+                    cellValues.Add(tableRow.TemperatureFloat.HasValue ? tableRow.TemperatureFloat.Value : null);
                 }
 
                 rows.Add(cellValues.ToArray());

@@ -244,7 +244,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels
                 foreach (var group in AvailableGroups)
                 {
                     // Only included groups are added, in the order of VisibleGroupsSelection.
-                    if (item.GroupKey.Equals(((EvaluationExportGroupViewModel)group).GroupKey, StringComparison.Ordinal) && item.IsIncluded)
+                    if (item.GroupKey.Equals(group.GroupKey, StringComparison.Ordinal) && item.IsIncluded)
                     {
                         _selectedGroups.Add(group);
                         break;
