@@ -57,7 +57,7 @@ namespace Solrato.Platform20.Evaluation.VariableEditor.ViewModels
             AddVariableModel(model);
 
             VariableTableCellViewModel solutionCell = model.IsGxPLocked
-                ? (VariableTableCellViewModel)new GxPLockedCellViewModel(model.Value, false)
+                ? new GxPLockedCellViewModel(model.Value, false)
                 : new EditableVariableTableCellViewModel(model);
 
             var solutionWithControlCellViewModel = new SolutionWithControlCellViewModel(
