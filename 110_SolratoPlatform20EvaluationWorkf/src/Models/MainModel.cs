@@ -67,7 +67,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.Models
         {
             // The feature manager must also implement IFeatureLicenseNameProvider, or the cast
             // throws InvalidCastException.
-            return ((IFeatureLicenseNameProvider) FeatureManager).GetLicenseNamesForFeature(feature);
+            return FeatureManager.GetLicenseNamesForFeature(feature);
         }
 
         #endregion Find license for feature

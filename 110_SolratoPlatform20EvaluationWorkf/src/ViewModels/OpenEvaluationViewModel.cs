@@ -274,7 +274,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         private IHelpContext FindHelpTopic()
         {
             // The version history view and the folder view have separate help topics.
-            return IsShowVersionHistory ? (IHelpContext)new GxPHelpContext(HelpPages.GxP_VersionHistory) : new EvaluationHelpContext(HelpPages.Evaluation_OpenEvaluation);
+            return IsShowVersionHistory ? new GxPHelpContext(HelpPages.GxP_VersionHistory) : new EvaluationHelpContext(HelpPages.Evaluation_OpenEvaluation);
         }
 
         public void SetCurrentHelpContext()

@@ -273,7 +273,7 @@ namespace Solrato.Platform20.Evaluation.Workflow.ViewModels
         private IHelpContext FindHelpTopic()
         {
             // The version history view and the folder view have separate help topics.
-            return IsShowVersionHistory ? (IHelpContext)new GxPHelpContext(HelpPages.GxP_VersionHistory) : new EvaluationHelpContext(HelpPages.OpenRecentEvaluation);
+            return IsShowVersionHistory ? new GxPHelpContext(HelpPages.GxP_VersionHistory) : new EvaluationHelpContext(HelpPages.OpenRecentEvaluation);
         }
 
         public void SetCurrentHelpContext()
