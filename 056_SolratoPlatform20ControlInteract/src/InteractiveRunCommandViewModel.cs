@@ -136,7 +136,7 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
             _interactiveRunCommandModel = interactiveRunCommandModel;
             // Validation results are routed here only for keys belonging to this command;
             // BaseCommandId is still unset at this point, but the lambda reads it when it runs,
-            // after line 251.
+            // after the BaseCommandId assignment further down this constructor.
             interactiveRunCommandModel.ValidationRouter.Register(key => key.Command == BaseCommandId, this);
             _isReadyToStart = CreateProperty(false, nameof(IsReadyToStart));
             _isReadyToStartButtonEnabled = CreateProperty(false, nameof(IsReadyToStartButtonEnabled));
