@@ -331,9 +331,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Control.MethodBuilder
                         }
                     }
 
-                    // The wash's position rows move to the new child cycle data. Line 270 uses
-                    // First, so it throws InvalidOperationException if no cycle data refers to the
-                    // ligand test inject.
+                    // The wash's position rows move to the new child cycle data. The lookup of the
+                    // ligand test inject's cycle data below uses First, so it throws
+                    // InvalidOperationException if no cycle data refers to the ligand test inject.
                     commandCycleData1.PositionRows.AddRange(cycleDataForWashCommand2.PositionRows);
                     newAssayStepImmobilization.CycleRunCollection.CycleInstanceList.SelectMany(x => x.CycleDataRow.CommandCycleDataList).First(y => y.Command == ligandTestInjectCommand).ChildCommandCycleDataList.Add(commandCycleData1);
                     // The wash data is taken out of its original list so it does not stay as a

@@ -118,8 +118,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
 
                 cfg.CreateMap<CurveGroupEntity, EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity>().ConstructUsing(src => new EvalEntity.EvaluationCommon.CurveGrouping.CurveGroupEntity(src.GroupKey, src.LongGroupKey));
 
-                // The include chain continues at line 111, so a user-defined variable choice held
-                // as a GroupingChoiceEntity still maps to its most derived version 5 type.
+                // The include chain continues in the InjectionGroupingChoiceEntity map below, so a
+                // user-defined variable choice held as a GroupingChoiceEntity still maps to its
+                // most derived version 5 type.
                 cfg.CreateMap<GroupingChoiceEntity, EvalEntity.EvaluationCommon.CurveGrouping.GroupingChoiceEntity>()
                     .Include<InjectionGroupingChoiceEntity, EvalEntity.EvaluationCommon.CurveGrouping.InjectionGroupingChoiceEntity>();
 
@@ -141,8 +142,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.Evaluation.Evaluation
 
                 cfg.CreateMap<VariableAndResponseInjectionsEntity, EvalEntity.EvaluationCommon.CurveInjection.VariableAndResponseInjectionsEntity>();
 
-                // Export entries are mapped polymorphically. The item base type at line 134
-                // includes the three evaluation item export kinds in turn.
+                // Export entries are mapped polymorphically. The item base type's map below
+                // (EvaluationExportEvaluationItemBaseEntity) includes the three evaluation item
+                // export kinds in turn.
                 cfg.CreateMap<EvaluationExportBaseEntity, EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportBaseEntity>()
                     .Include<EvaluationExportEvaluationItemBaseEntity, EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportEvaluationItemBaseEntity>()
                     .Include<EvaluationExportPropertiesEntity, EvalEntity.EvaluationCommon.EvaluationExport.EvaluationExportPropertiesEntity>()
