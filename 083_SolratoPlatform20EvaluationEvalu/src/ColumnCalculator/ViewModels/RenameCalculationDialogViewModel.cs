@@ -97,7 +97,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Vi
         private bool CaptionOk()
         {
             // This uses the same trimmed comparison as ValidateFormulaName. A null calculator
-            // skips the duplicate check here, while the validator on line 52 calls it unguarded.
+            // skips the duplicate check here, while ValidateFormulaName, called from
+            // SetColumnCaptionWithValidation, calls it unguarded.
             return !string.IsNullOrEmpty(ColumnCaption.Trim()) && (_columnCalculator == null || !_columnCalculator.DoColumnCaptionExist(ColumnCaption.Trim()));
         }
     }
