@@ -134,7 +134,8 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             _currentRowAnchorIndex = evaluationDetailsAnchorRowOffset;
             const int runColumnsOffset = 3;
             // Shifts all following writes three columns right: label, value and a spacer column.
-            // Line 172 undoes this shift.
+            // The AddCurrentAnchorIndex(0, -runColumnsOffset) at the end of this method undoes
+            // this shift.
             AddCurrentAnchorIndex(0, runColumnsOffset);
             AddRow(worksheet, "Run(s) in this evaluation");
 
@@ -178,7 +179,8 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.Services
             if (!detailsViewModel.AppliedSignatures.Any() && detailsViewModel.PublishedProcedureName == null)
             {
                 // Sets an absolute position. Resetting the column to 0 also removes the run
-                // block's column shift, because line 172 is not reached on this path.
+                // block's column shift, because the shift back at the end of this method is not
+                // reached on this path.
                 // ExportRunDetails computes its own start row from the last used row.
                 SetCurrentAnchorIndex(12, 0);
                 return;
