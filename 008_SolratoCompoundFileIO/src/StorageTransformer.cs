@@ -39,16 +39,16 @@ namespace Solrato.CompoundFile.IO
 			}
 			foreach (CompoundFileStorage subStorage in compoundFileStorage.GetSubStorages().Values)
 			{
-				TreeViewItem item2 = null;
+				TreeViewItem storageItem = null;
 				try
 				{
 					subStorage.Open();
-					item2 = new TreeViewItem();
-					InitEvents(subStorage.Name, item2);
-					treeViewItem.Items.Add(item2);
+					storageItem = new TreeViewItem();
+					InitEvents(subStorage.Name, storageItem);
+					treeViewItem.Items.Add(storageItem);
 					// The recursion runs while the sub-storage is open; its finally block closes
 					// it only after its whole subtree has been added.
-					ToTreeView(subStorage, item2);
+					ToTreeView(subStorage, storageItem);
 				}
 				finally
 				{
@@ -117,35 +117,35 @@ namespace Solrato.CompoundFile.IO
 			}
 			foreach (CompoundFileStorage subStorage in second.GetSubStorages().Values)
 			{
-				TreeViewItem item2 = null;
-				CompoundFileStorage other2 = null;
+				TreeViewItem storageItem = null;
+				CompoundFileStorage otherStorage = null;
 				try
 				{
 					subStorage.Open();
-					item2 = new TreeViewItem();
-					string name2 = subStorage.Name;
-					item2.Header = name2;
+					storageItem = new TreeViewItem();
+					string storageName = subStorage.Name;
+					storageItem.Header = storageName;
 					// Sub-storages are matched by name only and always turn green; differences
 					// inside them show on their children.
-					if (first != null && first.GetSubStorages().ContainsKey(name2))
+					if (first != null && first.GetSubStorages().ContainsKey(storageName))
 					{
-						item2.Foreground = Brushes.Green;
-						treeViewItem.Items.Add(item2);
-						other2 = first.GetSubStorages()[name2];
-						other2.Open();
-						ToValidationTreeView(other2, subStorage, item2);
+						storageItem.Foreground = Brushes.Green;
+						treeViewItem.Items.Add(storageItem);
+						otherStorage = first.GetSubStorages()[storageName];
+						otherStorage.Open();
+						ToValidationTreeView(otherStorage, subStorage, storageItem);
 					}
 					else
 					{
-						treeViewItem.Items.Add(item2);
-						ToValidationTreeView(null, subStorage, item2);
+						treeViewItem.Items.Add(storageItem);
+						ToValidationTreeView(null, subStorage, storageItem);
 					}
 				}
 				finally
 				{
-					if (other2 != null && other2.IsOpen)
+					if (otherStorage != null && otherStorage.IsOpen)
 					{
-						other2.Close();
+						otherStorage.Close();
 					}
 					subStorage.Close();
 				}
@@ -194,17 +194,17 @@ namespace Solrato.CompoundFile.IO
 			// Every stream counts as one element, and every sub-storage adds one for itself plus
 			// all its contents.
 			i += compoundFileStorage.GetStreams().Count;
-			foreach (CompoundFileStorage value in compoundFileStorage.GetSubStorages().Values)
+			foreach (CompoundFileStorage subStorage in compoundFileStorage.GetSubStorages().Values)
 			{
 				try
 				{
-					value.Open();
+					subStorage.Open();
 					i++;
-					RecursiveNumOfElements(value, ref i);
+					RecursiveNumOfElements(subStorage, ref i);
 				}
 				finally
 				{
-					value.Close();
+					subStorage.Close();
 				}
 			}
 		}
@@ -261,13 +261,13 @@ namespace Solrato.CompoundFile.IO
 				try
 				{
 					subStorage.Open();
-					string name2 = subStorage.Name;
-					if (first != null && first.GetSubStorages().ContainsKey(name2))
+					string storageName = subStorage.Name;
+					if (first != null && first.GetSubStorages().ContainsKey(storageName))
 					{
 						// A sub-storage with a matching name counts as an exact match before its
 						// children are compared.
 						stat.ExactMatch++;
-						compoundFileStorage = first.GetSubStorages()[name2];
+						compoundFileStorage = first.GetSubStorages()[storageName];
 						compoundFileStorage.Open();
 						RecursiveCompareCompound(compoundFileStorage, subStorage, stat);
 					}
@@ -297,10 +297,10 @@ namespace Solrato.CompoundFile.IO
 			compoundFileStorage.Open();
 			// The root file exports straight into dir. Each sub-storage gets its own folder named
 			// after it, so the folder tree mirrors the storage tree.
-			string text = ((compoundFileStorage is CompoundFile) ? dir : (dir + "\\" + compoundFileStorage.Name));
+			string targetDir = ((compoundFileStorage is CompoundFile) ? dir : (dir + "\\" + compoundFileStorage.Name));
 			if (!(compoundFileStorage is CompoundFile))
 			{
-				EnsureWithinDirectory(dir, text);
+				EnsureWithinDirectory(dir, targetDir);
 			}
 			foreach (CompoundFileStream stream in compoundFileStorage.GetStreams().Values)
 			{
@@ -309,25 +309,25 @@ namespace Solrato.CompoundFile.IO
 					stream.Open();
 					string name = stream.Name;
 					name = name.Replace("\u0003", "@3");
-					string text2 = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars());
-					for (int i = 0; i < text2.Length; i++)
+					string invalidChars = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars());
+					for (int i = 0; i < invalidChars.Length; i++)
 					{
-						char c = text2[i];
+						char c = invalidChars[i];
 						name = name.Replace(c.ToString(), "");
 					}
 					// Stripping invalid characters still leaves names like "..", so the result is
 					// checked to stay inside the target folder.
-					EnsureWithinDirectory(text, text + "\\" + name);
+					EnsureWithinDirectory(targetDir, targetDir + "\\" + name);
 					// The folder is only created when a stream is written, so storages without
 					// streams produce no folder of their own.
-					if (!Directory.Exists(text))
+					if (!Directory.Exists(targetDir))
 					{
-						Directory.CreateDirectory(text);
+						Directory.CreateDirectory(targetDir);
 					}
-					using (BinaryWriter binaryWriter = new BinaryWriter(File.Open(text + "\\" + name, FileMode.Create)))
+					using (BinaryWriter binaryWriter = new BinaryWriter(File.Open(targetDir + "\\" + name, FileMode.Create)))
 					{
-						byte[] value = stream.ReadAll();
-						binaryWriter.Write(value);
+						byte[] content = stream.ReadAll();
+						binaryWriter.Write(content);
 					}
 				}
 				finally
@@ -335,16 +335,16 @@ namespace Solrato.CompoundFile.IO
 					stream.Close();
 				}
 			}
-			foreach (CompoundFileStorage value in compoundFileStorage.GetSubStorages().Values)
+			foreach (CompoundFileStorage subStorage in compoundFileStorage.GetSubStorages().Values)
 			{
 				try
 				{
-					value.Open();
-					ToDirectory(value, text);
+					subStorage.Open();
+					ToDirectory(subStorage, targetDir);
 				}
 				finally
 				{
-					value.Close();
+					subStorage.Close();
 				}
 			}
 		}
@@ -357,44 +357,44 @@ namespace Solrato.CompoundFile.IO
 			}
 			// Path elements are separated by '/'. All elements but the last are storages; the last
 			// one names the stream.
-			string[] array = Utils.StripBeginningAndTrailingSlashes(inPath).Split('/');
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
-			for (int i = 0; i < array.Length - 1; i++)
+			string[] pathElements = Utils.StripBeginningAndTrailingSlashes(inPath).Split('/');
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
+			for (int i = 0; i < pathElements.Length - 1; i++)
 			{
-				if (!value.GetSubStorages().TryGetValue(array[i], out value))
+				if (!storage.GetSubStorages().TryGetValue(pathElements[i], out storage))
 				{
-					throw new FileNotFoundException("Storage not found: " + array[i]);
+					throw new FileNotFoundException("Storage not found: " + pathElements[i]);
 				}
-				value.Open();
-				list.Add(value);
+				storage.Open();
+				openedStorages.Add(storage);
 			}
-			string text = array[array.Length - 1];
-			if (value.GetStreams().ContainsKey(text))
+			string streamName = pathElements[pathElements.Length - 1];
+			if (storage.GetStreams().ContainsKey(streamName))
 			{
-				string text2 = text;
-				string text3 = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars());
-				for (int j = 0; j < text3.Length; j++)
+				string fileName = streamName;
+				string invalidChars = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars());
+				for (int j = 0; j < invalidChars.Length; j++)
 				{
-					char c = text3[j];
-					text2 = text2.Replace(c.ToString(), "");
+					char c = invalidChars[j];
+					fileName = fileName.Replace(c.ToString(), "");
 				}
 				// Only the file name is cleaned; dir itself is used as given.
-				EnsureWithinDirectory(dir, dir + "\\" + text2);
-				CompoundFileStream compoundFileStream = value.GetStreams()[value.GetStreams().IndexOfKey(text)];
+				EnsureWithinDirectory(dir, dir + "\\" + fileName);
+				CompoundFileStream compoundFileStream = storage.GetStreams()[storage.GetStreams().IndexOfKey(streamName)];
 				compoundFileStream.Open();
-				using (BinaryWriter binaryWriter = new BinaryWriter(File.Open(dir + "\\" + text2, FileMode.Create)))
+				using (BinaryWriter binaryWriter = new BinaryWriter(File.Open(dir + "\\" + fileName, FileMode.Create)))
 				{
-					byte[] value2 = compoundFileStream.ReadAll();
-					binaryWriter.Write(value2);
+					byte[] content = compoundFileStream.ReadAll();
+					binaryWriter.Write(content);
 				}
 				compoundFileStream.Close();
 			}
 			else
 			{
-				throw new FileNotFoundException("Stream not found: " + text);
+				throw new FileNotFoundException("Stream not found: " + streamName);
 			}
-			foreach (CompoundFileStorage item in list)
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
@@ -414,22 +414,22 @@ namespace Solrato.CompoundFile.IO
 				string fileName = Path.GetFileName(path);
 				// Names longer than 30 characters keep 31 characters. For example, a 40-character
 				// file name becomes its first 31 characters.
-				string text = ((fileName.Length > 30) ? fileName.Substring(0, 31) : fileName);
-				text = text.Replace("@3", "\u0003");
+				string streamName = ((fileName.Length > 30) ? fileName.Substring(0, 31) : fileName);
+				streamName = streamName.Replace("@3", "\u0003");
 				fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
 				int arrayLength = (int)fileStream.Length;
-				byte[] array = new byte[arrayLength];
-				int num;
-				int num2;
+				byte[] content = new byte[arrayLength];
+				int totalRead;
+				int bytesRead;
 				// The loop repeats because Read may return fewer bytes than asked for; it ends
 				// when Read returns 0. Files larger than int range do not fit this length.
-				for (num = 0; (num2 = fileStream.Read(array, num, arrayLength - num)) > 0; num += num2)
+				for (totalRead = 0; (bytesRead = fileStream.Read(content, totalRead, arrayLength - totalRead)) > 0; totalRead += bytesRead)
 				{
 				}
 				// CreateStream is called after the whole file has been read, so a read failure
 				// creates no stream.
-				compoundFileStream = compoundFileStorage.CreateStream(text);
-				compoundFileStream.WriteAll(array);
+				compoundFileStream = compoundFileStorage.CreateStream(streamName);
+				compoundFileStream.WriteAll(content);
 			}
 			finally
 			{
@@ -451,11 +451,11 @@ namespace Solrato.CompoundFile.IO
 				throw new FileNotFoundException("Directory does not exist.");
 			}
 			string[] files = Directory.GetFiles(directoryPath);
-			foreach (string text in files)
+			foreach (string file in files)
 			{
-				if (File.Exists(text))
+				if (File.Exists(file))
 				{
-					FromFile(compoundFileStorage, text);
+					FromFile(compoundFileStorage, file);
 				}
 			}
 			string[] directories = Directory.GetDirectories(directoryPath);
@@ -473,18 +473,18 @@ namespace Solrato.CompoundFile.IO
 			{
 				throw new FileNotFoundException("Directory does not exist.");
 			}
-			CompoundFileStorage compoundFileStorage2 = null;
+			CompoundFileStorage subStorage = null;
 			try
 			{
 				compoundFileStorage.Open();
-				compoundFileStorage2 = compoundFileStorage.CreateSubStorage(Path.GetFileName(path));
-				FromDirectoryContent(compoundFileStorage2, path);
+				subStorage = compoundFileStorage.CreateSubStorage(Path.GetFileName(path));
+				FromDirectoryContent(subStorage, path);
 			}
 			finally
 			{
-				if (compoundFileStorage2 != null)
+				if (subStorage != null)
 				{
-					compoundFileStorage2.Close();
+					subStorage.Close();
 				}
 			}
 		}
@@ -503,36 +503,36 @@ namespace Solrato.CompoundFile.IO
 			// longer used, which could otherwise block the rename.
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
-			string text = Utils.StripBeginningAndTrailingSlashes(inPath);
-			string[] array = text.Split('/');
-			if (text == string.Empty)
+			string trimmedPath = Utils.StripBeginningAndTrailingSlashes(inPath);
+			string[] pathElements = trimmedPath.Split('/');
+			if (trimmedPath == string.Empty)
 			{
 				throw new ArgumentException("Can't remove root storage.");
 			}
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
-			for (int i = 0; i < array.Length - 1; i++)
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
+			for (int i = 0; i < pathElements.Length - 1; i++)
 			{
-				value.GetSubStorages().TryGetValue(array[i], out value);
-				if (value == null)
+				storage.GetSubStorages().TryGetValue(pathElements[i], out storage);
+				if (storage == null)
 				{
-					throw new FileNotFoundException(array[i]);
+					throw new FileNotFoundException(pathElements[i]);
 				}
-				value.Open();
-				list.Add(value);
+				storage.Open();
+				openedStorages.Add(storage);
 			}
-			string text2 = array[array.Length - 1];
+			string elementName = pathElements[pathElements.Length - 1];
 			// A name that is not a sub-storage is treated as a stream. A missing element is left
 			// to RenameStream to report.
-			if (value.GetSubStorages().ContainsKey(text2))
+			if (storage.GetSubStorages().ContainsKey(elementName))
 			{
-				value.RenameStorage(text2, newName);
+				storage.RenameStorage(elementName, newName);
 			}
 			else
 			{
-				value.RenameStream(text2, newName);
+				storage.RenameStream(elementName, newName);
 			}
-			foreach (CompoundFileStorage item in list)
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
@@ -544,26 +544,26 @@ namespace Solrato.CompoundFile.IO
 			{
 				throw new ArgumentNullException("Argument null.");
 			}
-			string text = Utils.StripBeginningAndTrailingSlashes(inPath);
-			string[] array = text.Split('/');
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
+			string trimmedPath = Utils.StripBeginningAndTrailingSlashes(inPath);
+			string[] pathElements = trimmedPath.Split('/');
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
 			// An empty path means the root itself, so the file goes straight into the root.
-			if (!(text == string.Empty))
+			if (!(trimmedPath == string.Empty))
 			{
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < pathElements.Length; i++)
 				{
-					value.GetSubStorages().TryGetValue(array[i], out value);
-					if (value == null)
+					storage.GetSubStorages().TryGetValue(pathElements[i], out storage);
+					if (storage == null)
 					{
 						throw new FileNotFoundException(filePath);
 					}
-					value.Open();
-					list.Add(value);
+					storage.Open();
+					openedStorages.Add(storage);
 				}
 			}
-			FromFile(value, filePath);
-			foreach (CompoundFileStorage item in list)
+			FromFile(storage, filePath);
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
@@ -575,25 +575,25 @@ namespace Solrato.CompoundFile.IO
 			{
 				throw new ArgumentNullException("Argument null.");
 			}
-			string text = Utils.StripBeginningAndTrailingSlashes(inPath);
-			string[] array = text.Split('/');
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
-			if (text != string.Empty)
+			string trimmedPath = Utils.StripBeginningAndTrailingSlashes(inPath);
+			string[] pathElements = trimmedPath.Split('/');
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
+			if (trimmedPath != string.Empty)
 			{
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < pathElements.Length; i++)
 				{
-					value.GetSubStorages().TryGetValue(array[i], out value);
-					if (value == null)
+					storage.GetSubStorages().TryGetValue(pathElements[i], out storage);
+					if (storage == null)
 					{
 						throw new FileNotFoundException();
 					}
-					value.Open();
-					list.Add(value);
+					storage.Open();
+					openedStorages.Add(storage);
 				}
 			}
-			FromDirectory(value, dirPath);
-			foreach (CompoundFileStorage item in list)
+			FromDirectory(storage, dirPath);
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
@@ -605,35 +605,35 @@ namespace Solrato.CompoundFile.IO
 			{
 				throw new ArgumentNullException("Argument null.");
 			}
-			string text = Utils.StripBeginningAndTrailingSlashes(inPath);
-			string[] array = text.Split('/');
-			if (text == string.Empty)
+			string trimmedPath = Utils.StripBeginningAndTrailingSlashes(inPath);
+			string[] pathElements = trimmedPath.Split('/');
+			if (trimmedPath == string.Empty)
 			{
 				throw new ArgumentException("Can't remove root storage.");
 			}
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
-			for (int i = 0; i < array.Length - 1; i++)
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
+			for (int i = 0; i < pathElements.Length - 1; i++)
 			{
-				value.GetSubStorages().TryGetValue(array[i], out value);
-				if (value == null)
+				storage.GetSubStorages().TryGetValue(pathElements[i], out storage);
+				if (storage == null)
 				{
 					throw new FileNotFoundException();
 				}
-				value.Open();
-				list.Add(value);
+				storage.Open();
+				openedStorages.Add(storage);
 			}
-			string text2 = array[array.Length - 1];
+			string elementName = pathElements[pathElements.Length - 1];
 			// A name that is neither a sub-storage nor a stream is ignored without error.
-			if (value.GetSubStorages().ContainsKey(text2))
+			if (storage.GetSubStorages().ContainsKey(elementName))
 			{
-				value.DeleteSubStorage(text2);
+				storage.DeleteSubStorage(elementName);
 			}
-			else if (value.GetStreams().ContainsKey(text2))
+			else if (storage.GetStreams().ContainsKey(elementName))
 			{
-				value.DeleteStream(text2);
+				storage.DeleteStream(elementName);
 			}
-			foreach (CompoundFileStorage item in list)
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
@@ -710,32 +710,32 @@ namespace Solrato.CompoundFile.IO
 				throw new ArgumentNullException("Argument null.");
 			}
 			IList<string> result = null;
-			string[] array = Utils.StripBeginningAndTrailingSlashes(inPath).Split('/');
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
-			for (int i = 0; i < array.Length - 1; i++)
+			string[] pathElements = Utils.StripBeginningAndTrailingSlashes(inPath).Split('/');
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
+			for (int i = 0; i < pathElements.Length - 1; i++)
 			{
-				value.GetSubStorages().TryGetValue(array[i], out value);
-				if (value == null)
+				storage.GetSubStorages().TryGetValue(pathElements[i], out storage);
+				if (storage == null)
 				{
 					throw new IOException("Not a valid path");
 				}
-				value.Open();
-				list.Add(value);
+				storage.Open();
+				openedStorages.Add(storage);
 			}
-			string key = array[array.Length - 1];
-			value.GetStreams().TryGetValue(key, out var value2);
-			if (value2 != null)
+			string key = pathElements[pathElements.Length - 1];
+			storage.GetStreams().TryGetValue(key, out var stream);
+			if (stream != null)
 			{
-				value2.Open();
-				result = value2.ReadAllLines();
-				value2.Close();
+				stream.Open();
+				result = stream.ReadAllLines();
+				stream.Close();
 			}
 			else
 			{
 				throw new IOException("Select an existing stream.");
 			}
-			foreach (CompoundFileStorage item in list)
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
@@ -748,26 +748,26 @@ namespace Solrato.CompoundFile.IO
 			{
 				throw new ArgumentNullException("Argument null.");
 			}
-			string[] array = Utils.StripBeginningAndTrailingSlashes(inPath).Split('/');
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
-			for (int i = 0; i < array.Length - 1; i++)
+			string[] pathElements = Utils.StripBeginningAndTrailingSlashes(inPath).Split('/');
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
+			for (int i = 0; i < pathElements.Length - 1; i++)
 			{
-				value.GetSubStorages().TryGetValue(array[i], out value);
-				if (value == null)
+				storage.GetSubStorages().TryGetValue(pathElements[i], out storage);
+				if (storage == null)
 				{
 					throw new IOException("Not a valid path");
 				}
-				value.Open();
-				list.Add(value);
+				storage.Open();
+				openedStorages.Add(storage);
 			}
-			string text2 = array[array.Length - 1];
-			if (value.GetStreams().ContainsKey(text2))
+			string streamName = pathElements[pathElements.Length - 1];
+			if (storage.GetStreams().ContainsKey(streamName))
 			{
 				// The stream is deleted and created again so its old contents are replaced by the
 				// new text.
-				value.DeleteStream(text2);
-				CompoundFileStream compoundFileStream = value.CreateStream(text2);
+				storage.DeleteStream(streamName);
+				CompoundFileStream compoundFileStream = storage.CreateStream(streamName);
 				compoundFileStream.Open();
 				compoundFileStream.WriteAllText(text);
 				compoundFileStream.Close();
@@ -776,7 +776,7 @@ namespace Solrato.CompoundFile.IO
 			{
 				throw new IOException("Select a stream for edit.");
 			}
-			foreach (CompoundFileStorage item in list)
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
@@ -784,25 +784,25 @@ namespace Solrato.CompoundFile.IO
 
 		public static void CreateStorageHelper(CompoundFileStorage root, string inPath, string name)
 		{
-			string text = Utils.StripBeginningAndTrailingSlashes(inPath);
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
-			if (text != "")
+			string trimmedPath = Utils.StripBeginningAndTrailingSlashes(inPath);
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
+			if (trimmedPath != "")
 			{
-				string[] array = text.Split('/');
-				for (int i = 0; i < array.Length; i++)
+				string[] pathElements = trimmedPath.Split('/');
+				for (int i = 0; i < pathElements.Length; i++)
 				{
-					value.GetSubStorages().TryGetValue(array[i], out value);
-					if (value == null)
+					storage.GetSubStorages().TryGetValue(pathElements[i], out storage);
+					if (storage == null)
 					{
 						throw new IOException("Not a valid storage.");
 					}
-					value.Open();
-					list.Add(value);
+					storage.Open();
+					openedStorages.Add(storage);
 				}
 			}
-			value.CreateSubStorage(name);
-			foreach (CompoundFileStorage item in list)
+			storage.CreateSubStorage(name);
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
@@ -814,25 +814,25 @@ namespace Solrato.CompoundFile.IO
 			{
 				throw new ArgumentNullException("Invalid argument");
 			}
-			string text = Utils.StripBeginningAndTrailingSlashes(inPath);
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
-			CompoundFileStorage value = root;
-			if (text != "")
+			string trimmedPath = Utils.StripBeginningAndTrailingSlashes(inPath);
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
+			CompoundFileStorage storage = root;
+			if (trimmedPath != "")
 			{
-				string[] array = text.Split('/');
-				for (int i = 0; i < array.Length; i++)
+				string[] pathElements = trimmedPath.Split('/');
+				for (int i = 0; i < pathElements.Length; i++)
 				{
-					value.GetSubStorages().TryGetValue(array[i], out value);
-					if (value == null)
+					storage.GetSubStorages().TryGetValue(pathElements[i], out storage);
+					if (storage == null)
 					{
 						throw new IOException("Not a valid storage.");
 					}
-					value.Open();
-					list.Add(value);
+					storage.Open();
+					openedStorages.Add(storage);
 				}
 			}
-			value.CreateStream(name);
-			foreach (CompoundFileStorage item in list)
+			storage.CreateStream(name);
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
