@@ -667,22 +667,22 @@ namespace Solrato.Platform20.Text.RTFReportGenerator
                 {
                     _printRichTextBox.Rtf = rtf;
                     int offset = 0;
-                    int num2;
+                    int nextOffset;
                     do
                     {
                         // EM_FORMATRANGE returns the index of the first character that did not
                         // fit. Each slice from offset up to that index becomes one printer page. A
                         // result below 1 ends the loop so it can't run forever.
-                        num2 = FormatRange(_printRichTextBox, false, hdc, margin, page, offset, _printRichTextBox.TextLength);
-                        if (num2 < 1)
+                        nextOffset = FormatRange(_printRichTextBox, false, hdc, margin, page, offset, _printRichTextBox.TextLength);
+                        if (nextOffset < 1)
                         {
                             break;
                         }
 
-                        _printRichTextBox.Select(offset, num2 - offset);
+                        _printRichTextBox.Select(offset, nextOffset - offset);
                         pages.Add(_printRichTextBox.SelectedRtf);
-                        offset = num2;
-                    } while (num2 < _printRichTextBox.TextLength);
+                        offset = nextOffset;
+                    } while (nextOffset < _printRichTextBox.TextLength);
 
                     FormatRangeDone(_printRichTextBox);
                 }
