@@ -161,9 +161,9 @@ namespace Solrato.Platform20.Control.MethodRun.DataProcessing
 			{
 				// Time is written with at most two decimals, so 12.345 becomes "12.35" and 3.0
 				// becomes "3".
-				string value2 = _timeWhen?.ToString("0.##", NumberFormatInfo.InvariantInfo);
-				variables.Add("Time", value2);
-				variables.Add("When", value2);
+				string timeValue = _timeWhen?.ToString("0.##", NumberFormatInfo.InvariantInfo);
+				variables.Add("Time", timeValue);
+				variables.Add("When", timeValue);
 			}
 			if (_pixelNumber != -1)
 			{

@@ -89,8 +89,8 @@ namespace Solrato.Platform20.Control.MethodRun.DynamicCommands
             if (HasAddedCommands && _idleTimer.ElapsedMilliseconds >= 50)
             {
                 var intervalSeconds = _idleTimer.ElapsedMilliseconds / 1000.0;
-                var str = FormattableString.Invariant($"WAIT {intervalSeconds:0.00}");
-                AddIndentedMdlCommands(_accumulatedMdl, str);
+                var waitCommand = FormattableString.Invariant($"WAIT {intervalSeconds:0.00}");
+                AddIndentedMdlCommands(_accumulatedMdl, waitCommand);
             }
 
             // Leaves the timer stopped at zero, so StartDelayTimer must be called before the next

@@ -61,10 +61,10 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
 
 		public double GetVolumeOffset(float flowRate)
 		{
-			int num = FixPointFlowRate(flowRate);
+			int fixPointFlowRate = FixPointFlowRate(flowRate);
 			// The cache matches on the truncated rate, but a fresh evaluation uses the exact
 			// flowRate.
-			if (num == _cachedFixPointFlowRate)
+			if (fixPointFlowRate == _cachedFixPointFlowRate)
 			{
 				TestIsCachedValueReused = true;
 				return _cachedVolumeOffset;
@@ -74,7 +74,7 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
 			_cachedVolumeOffset = expressionEvaluator.EvaluateNumber(_deadVolumeExpression);
 			// The key is stored only after a successful evaluation, so if the evaluation throws,
 			// the old key is not paired with a new value.
-			_cachedFixPointFlowRate = num;
+			_cachedFixPointFlowRate = fixPointFlowRate;
 			TestIsCachedValueReused = false;
 			return _cachedVolumeOffset;
 		}

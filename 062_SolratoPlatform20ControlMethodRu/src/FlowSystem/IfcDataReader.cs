@@ -46,32 +46,32 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
 		private void ParseGenericData(IfcData ifc, string line)
 		{
 			// Splitting into at most two parts keeps any '=' after the first one inside the value.
-			string[] array = line.Split(new char[1]
+			string[] parts = line.Split(new char[1]
 			{
 				'='
 			}, 2);
-			if (array.Length != 2)
+			if (parts.Length != 2)
 			{
 				return;
 			}
-			string text = array[0].ToUpperInvariant();
-			string text2 = array[1];
-			switch (text)
+			string key = parts[0].ToUpperInvariant();
+			string value = parts[1];
+			switch (key)
 			{
 			case "IFCTYPE":
-				ifc.IfcType = text2;
+				ifc.IfcType = value;
 				break;
 			case "IFCMANUFACTURECODE":
-				ifc.ManufactureCode = text2;
+				ifc.ManufactureCode = value;
 				break;
 			case "IFCCHANNELCOUNT":
-				ifc.ChannelCount = SafeParseUint(line, text2, MethodRunExitCode.InvalidIfcChannelCount);
+				ifc.ChannelCount = SafeParseUint(line, value, MethodRunExitCode.InvalidIfcChannelCount);
 				break;
 			case "IFCFLOWCELLCOUNT":
-				ifc.FlowCellCount = SafeParseUint(line, text2, MethodRunExitCode.InvalidIfcFlowCellCount);
+				ifc.FlowCellCount = SafeParseUint(line, value, MethodRunExitCode.InvalidIfcFlowCellCount);
 				break;
 			case "IFCSPOTCOUNT":
-				ifc.SpotCount = SafeParseUint(line, text2, MethodRunExitCode.InvalidIfcSpotCount);
+				ifc.SpotCount = SafeParseUint(line, value, MethodRunExitCode.InvalidIfcSpotCount);
 				break;
 			}
 		}
@@ -91,26 +91,26 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
 			int channel = 0;
 			int flowCell = 0;
 			string spot = "";
-			string[] array = line.Split(';');
-			for (int i = 0; i < array.Length; i++)
+			string[] items = line.Split(';');
+			for (int i = 0; i < items.Length; i++)
 			{
-				string item = array[i];
+				string item = items[i];
 				if (item.Length == 0)
 				{
 					continue;
 				}
 				char c = char.ToUpperInvariant(item[0]);
-				string text = item.Substring(1);
+				string value = item.Substring(1);
 				switch (c)
 				{
 				case 'C':
-					flowCell = SafeParseUint(line, text, MethodRunExitCode.InvalidDetectorMapFlowCell);
+					flowCell = SafeParseUint(line, value, MethodRunExitCode.InvalidDetectorMapFlowCell);
 					break;
 				case 'D':
-					spot = text;
+					spot = value;
 					break;
 				case 'K':
-					channel = SafeParseUint(line, text, MethodRunExitCode.InvalidDetectorMapChannel);
+					channel = SafeParseUint(line, value, MethodRunExitCode.InvalidDetectorMapChannel);
 					break;
 				}
 			}
@@ -137,17 +137,17 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
 		{
 			IfcData ifcData = new IfcData();
 			Action<IfcData, string> action = ParseGenericData;
-			string text;
-			while ((text = reader.ReadLine()) != null)
+			string line;
+			while ((line = reader.ReadLine()) != null)
 			{
-				text = text.Trim();
-				if (text.StartsWith("[", StringComparison.OrdinalIgnoreCase))
+				line = line.Trim();
+				if (line.StartsWith("[", StringComparison.OrdinalIgnoreCase))
 				{
-					if (text.Equals("[Detector Map]", StringComparison.OrdinalIgnoreCase))
+					if (line.Equals("[Detector Map]", StringComparison.OrdinalIgnoreCase))
 					{
 						action = ParseDetectorMap;
 					}
-					else if (text.Equals("[Flow Cell Dead Volumes]", StringComparison.OrdinalIgnoreCase))
+					else if (line.Equals("[Flow Cell Dead Volumes]", StringComparison.OrdinalIgnoreCase))
 					{
 						action = ParseFlowCellDeadVolumes;
 					}
@@ -160,7 +160,7 @@ namespace Solrato.Platform20.Control.MethodRun.FlowSystem
 				}
 				else
 				{
-					action?.Invoke(ifcData, text);
+					action?.Invoke(ifcData, line);
 				}
 			}
 			// Sorting by channel, then flow cell, then spot name gives the same spot order

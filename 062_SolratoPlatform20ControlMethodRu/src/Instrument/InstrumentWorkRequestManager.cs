@@ -16,11 +16,11 @@ namespace Solrato.Platform20.Control.MethodRun.Instrument
     private int _nextWorkRequestId;
     public string PrepareWorkRequest(IWorkRequest request, RunContext context)
     {
-      int num = this._nextWorkRequestId++;
-      this._workRequests.Add(num, request);
+      int workRequestId = this._nextWorkRequestId++;
+      this._workRequests.Add(workRequestId, request);
       // Invariant formatting keeps the id parseable by TryGetWorkRequestId. For example, id 7
       // gives "@Work7".
-      string callbackTextForThisProgram = "@Work" + num.ToString(NumberFormatInfo.InvariantInfo);
+      string callbackTextForThisProgram = "@Work" + workRequestId.ToString(NumberFormatInfo.InvariantInfo);
       return InstrumentCallBackCommand.PrepareInternalInstrumentCallback(context, callbackTextForThisProgram);
     }
 

@@ -18,19 +18,19 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
 
         protected string CompileInstrumentCurveCommandWithoutDecorations(RunContext context)
         {
-            string str = base.Compile(context);
+            string commandLine = base.Compile(context);
             // The curve link id replaces $(CLIENTID) if present; otherwise it is appended as a -r
             // option.
-            if (str.IndexOf("$(CLIENTID)", StringComparison.OrdinalIgnoreCase) != -1)
+            if (commandLine.IndexOf("$(CLIENTID)", StringComparison.OrdinalIgnoreCase) != -1)
             {
-                str = Common.CaseInsensitiveStringReplace(str, "$(CLIENTID)", context.CurveLink.LinkId);
+                commandLine = Common.CaseInsensitiveStringReplace(commandLine, "$(CLIENTID)", context.CurveLink.LinkId);
             }
             else
             {
-                str = str + " -r" + context.CurveLink.LinkId;
+                commandLine = commandLine + " -r" + context.CurveLink.LinkId;
             }
 
-            return str;
+            return commandLine;
         }
 
         protected string GetCompiledCurveBeginPacketPacketOption()
@@ -44,13 +44,13 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
 
         internal override string Compile(RunContext context)
         {
-            string str = CompileInstrumentCurveCommandWithoutDecorations(context);
+            string commandLine = CompileInstrumentCurveCommandWithoutDecorations(context);
 
             // The signal flag is forced even where the base compile left it out, including in
             // strictly sequential mode.
-            if (str.IndexOf(" -s", StringComparison.OrdinalIgnoreCase) == -1)
+            if (commandLine.IndexOf(" -s", StringComparison.OrdinalIgnoreCase) == -1)
             {
-                str += " -s";
+                commandLine += " -s";
             }
 
             // The cast assumes curve commands compile only inside an AProg block.
@@ -65,7 +65,7 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
                 builder.Append('+');
             }
 
-            builder.Append(str);
+            builder.Append(commandLine);
             builder.Append(GetCompiledCurveBeginPacketPacketOption());
 
             return builder.ToString();
