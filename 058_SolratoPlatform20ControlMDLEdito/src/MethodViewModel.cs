@@ -27,17 +27,17 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
             // Only the text length comes from the normalized copy; the search below runs on the
             // original string. Since MdlCode is always stored with CRLF endings, both have the
             // same length.
-            string text = mdlString.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\r\n");
+            string normalizedMdl = mdlString.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\r\n");
             // The error runs up to the next carriage return or space. For "abc def" with
             // errorIndex 0, the length is 3. An errorIndex past the end of the string makes
             // IndexOfAny throw.
-            int num = mdlString.IndexOfAny(new char[] { '\r', ' ' }, errorIndex);
-            if (num != -1)
+            int endIndex = mdlString.IndexOfAny(new char[] { '\r', ' ' }, errorIndex);
+            if (endIndex != -1)
             {
-                return num - errorIndex;
+                return endIndex - errorIndex;
             }
             // When no carriage return or space follows, the error runs to the end of the text.
-            return text.Length - errorIndex;
+            return normalizedMdl.Length - errorIndex;
         }
         /// <summary>
         /// Turns a line number and a character index into an absolute offset in MdlCode. Each line
@@ -50,18 +50,18 @@ namespace Solrato.Platform20.Control.MDLEditor.ViewModels
             // the editor selects in.
             using (System.IO.StringReader stringReader = new System.IO.StringReader(mdlString.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\r\n")))
             {
-                string value;
-                int num = 0;
-                int num2 = 0;
+                string line;
+                int linesRead = 0;
+                int offset = 0;
                 // Stops once LineNumber - 1 lines are counted. A LineNumber of 0 or 1 counts no
                 // lines. A line number past the last line stops at the end of the text.
-                while ((value = stringReader.ReadLine()) != null && num < errorMessage.LineNumber - 1)
+                while ((line = stringReader.ReadLine()) != null && linesRead < errorMessage.LineNumber - 1)
                 {
-                    num++;
-                    num2 += value.Length + 2;
+                    linesRead++;
+                    offset += line.Length + 2;
                 }
                 // CharIndex is assumed to be 0-based within its line.
-                return num2 + errorMessage.CharIndex;
+                return offset + errorMessage.CharIndex;
             }
         }
         /// <summary>
