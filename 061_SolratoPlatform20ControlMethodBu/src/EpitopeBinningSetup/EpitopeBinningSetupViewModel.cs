@@ -596,15 +596,15 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
         {
             var list = new List<PlateInformation>();
 
-            for ( var num = 0; num < _method.Hotel.Trays.Count; num++ )
+            for ( var trayIndex = 0; trayIndex < _method.Hotel.Trays.Count; trayIndex++ )
             {
-                PositioningTray positioningTray = _method.Hotel.Trays[num];
+                PositioningTray positioningTray = _method.Hotel.Trays[trayIndex];
                 if (positioningTray[0].RackDefinition.VialsCount > SelectedRackDefinitionLeft.VialsCount && AnyLocked384Position(positioningTray[0]))
                 {
                     list.Add( new PlateInformation
                     {
                         PlateName  = positioningTray[0].Name,
-                        TrayIndex  = num,
+                        TrayIndex  = trayIndex,
                         RackIndex  = 0
                     } );
                 }
@@ -614,7 +614,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Epitop
                     list.Add( new PlateInformation
                     {
                         PlateName  = positioningTray[1].Name,
-                        TrayIndex  = num,
+                        TrayIndex  = trayIndex,
                         RackIndex  = 1
                     } );
                 }
