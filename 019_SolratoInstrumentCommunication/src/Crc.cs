@@ -109,13 +109,13 @@ namespace Solrato.InstrumentCommunication
             myTable[i] <<= 24;
             for (uint j = 0; j < 8; j++)
             {
-               uint temp = myTable[i] << 1;
+               uint shifted = myTable[i] << 1;
                if ((myTable[i] & 0x80000000) == 0x80000000)
                {
-                  myTable[i] = temp ^ CRCPOLYNOMIAL;
+                  myTable[i] = shifted ^ CRCPOLYNOMIAL;
                } else
                {
-                  myTable[i] = temp ^ 0x00000000;
+                  myTable[i] = shifted ^ 0x00000000;
                }
             }
             myTable[i] = CrcByteSwapper(myTable[i], 32);

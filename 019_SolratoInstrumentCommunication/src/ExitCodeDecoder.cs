@@ -127,21 +127,21 @@ namespace Solrato.InstrumentCommunication
 		{
 			var sb = new StringBuilder(ExitCode.ToString());
 			sb.Append(" - ");
-			var item = new StringBuilder("[");
+			var names = new StringBuilder("[");
 			if (!String.IsNullOrWhiteSpace(CommandName))
 			{
-				item.Append(CommandName);
+				names.Append(CommandName);
 			}
 			if (!String.IsNullOrWhiteSpace(LibraryName))
 			{
-				item.Append(',');
-				item.Append(LibraryName);
+				names.Append(',');
+				names.Append(LibraryName);
 			}
 			// Only when a name was added: "[" alone has length 1, so the brackets are left out
 			// when both names are empty.
-			if (item.Length > 1)
+			if (names.Length > 1)
 			{	//is any of the above items added?
-				sb.Append(item);
+				sb.Append(names);
 				sb.Append("] ");
 			}
 			sb.Append(ErrorDescription);

@@ -475,7 +475,7 @@ namespace Solrato.InstrumentCommunication
         {
             // Capture is forced on for the run and the previous setting is restored afterwards, in
             // the finally block so it happens on exceptions too.
-            bool temp = _captureOutput;
+            bool previousCaptureOutput = _captureOutput;
             try
             {
                 _captureOutput = true;
@@ -486,7 +486,7 @@ namespace Solrato.InstrumentCommunication
                 // The returned output also holds anything captured before this call, because
                 // _output is not cleared first.
                 returnedOutput = _output.ToString();
-                _captureOutput = temp;
+                _captureOutput = previousCaptureOutput;
                 // When the caller had capture switched off, the text collected only for this call
                 // is discarded so it does not leak into CapturedOutput.
                 if (! _captureOutput)

@@ -48,38 +48,38 @@ namespace Solrato.InstrumentCommunication.Communication
         {
             // Fields arrive big-endian and are swapped to host order as they are read.
             using (var ms = new MemoryStream(bytes.Array, bytes.Offset, bytes.Count, false))
-            using (var b = new BinaryReader(ms, Encoding.Unicode))
+            using (var reader = new BinaryReader(ms, Encoding.Unicode))
             {
                 // The casts through short/int only allow the signed NetworkToHostOrder overloads
                 // to be used; the bits are unchanged.
-                version = (ushort) IPAddress.NetworkToHostOrder((short) b.ReadUInt16());
-                maxPendingPackets = (ushort) IPAddress.NetworkToHostOrder((short) b.ReadUInt16());
-                connectionId = (uint) IPAddress.NetworkToHostOrder((int) b.ReadUInt32());
-                _stateFlags = (uint) IPAddress.NetworkToHostOrder((int) b.ReadUInt32());
-                instrumentId = (uint) IPAddress.NetworkToHostOrder((int) b.ReadUInt32());
+                version = (ushort) IPAddress.NetworkToHostOrder((short) reader.ReadUInt16());
+                maxPendingPackets = (ushort) IPAddress.NetworkToHostOrder((short) reader.ReadUInt16());
+                connectionId = (uint) IPAddress.NetworkToHostOrder((int) reader.ReadUInt32());
+                _stateFlags = (uint) IPAddress.NetworkToHostOrder((int) reader.ReadUInt32());
+                instrumentId = (uint) IPAddress.NetworkToHostOrder((int) reader.ReadUInt32());
 
                 // The reader uses Unicode encoding, so each char takes two bytes: 32 chars read 64
                 // bytes.
                 instrumentType = new char[32];
                 for (uint i = 0; i < instrumentType.Length; i++)
-                    instrumentType[i] = b.ReadChar();
+                    instrumentType[i] = reader.ReadChar();
 
-                macAddress = b.ReadBytes(6);
+                macAddress = reader.ReadBytes(6);
 
                 // Version 1 packets end after the MAC; reading further would run past the data.
                 if (version >= 2)
                 {
                     firmwareType = new char[32];
                     for (int i = 0; i < firmwareType.Length; i++)
-                        firmwareType[i] = b.ReadChar();
+                        firmwareType[i] = reader.ReadChar();
 
                     productVersion = new ushort[4];
                     for (int i = 0; i < productVersion.Length; i++)
-                        productVersion[i] = (ushort)IPAddress.NetworkToHostOrder((short)b.ReadUInt16());
+                        productVersion[i] = (ushort)IPAddress.NetworkToHostOrder((short)reader.ReadUInt16());
 
                     unused = new byte[22];
                     for (int i = 0; i < unused.Length; i++)
-                        unused[i] = b.ReadByte();
+                        unused[i] = reader.ReadByte();
                 }
                 else
                 {

@@ -188,9 +188,9 @@ namespace Solrato.InstrumentCommunication.Requests
 
                 if (count < PacketBuffer.MaxPacketDataSize)
                 {
-                    var temp = new byte[count];
-                    Array.Copy(buffer, temp, count);
-                    return temp;
+                    var trimmedBuffer = new byte[count];
+                    Array.Copy(buffer, trimmedBuffer, count);
+                    return trimmedBuffer;
                 }
 
                 return buffer;
