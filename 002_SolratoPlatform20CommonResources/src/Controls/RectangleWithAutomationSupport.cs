@@ -87,13 +87,12 @@ namespace Solrato.Platform20.Common.Resources.Controls {
       double strokeThickness = StrokeThickness;
       // Inset by half the stroke so the pen stays inside. With 100x50 and stroke 4, _rect is 96x46
       // at (2,2). Math.Max keeps the size at zero when the stroke is larger.
-      double num = strokeThickness / 2.0;
-      _rect = new Rect(num, num, Math.Max(0.0, finalSize.Width - strokeThickness), Math.Max(0.0, finalSize.Height - strokeThickness));
+      double halfStroke = strokeThickness / 2.0;
+      _rect = new Rect(halfStroke, halfStroke, Math.Max(0.0, finalSize.Width - strokeThickness), Math.Max(0.0, finalSize.Height - strokeThickness));
       switch (Stretch) {
         // With Stretch.None the rect collapses to zero width and height.
         case Stretch.None:
-          double num2;
-          _rect.Width = num2 = (_rect.Height = 0.0);
+          _rect.Width = _rect.Height = 0.0;
           break;
         // Uniform shrinks to the shorter side, so 96x46 becomes 46x46. UniformToFill grows to the
         // longer side, giving 96x96. Fill keeps the full rect.

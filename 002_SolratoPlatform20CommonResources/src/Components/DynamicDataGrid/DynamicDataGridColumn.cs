@@ -602,13 +602,13 @@ namespace Solrato.Platform20.Common.Resources.Components.DynamicDataGrid
 
       private void RemoveColumns(IEnumerable columns)
         {
-        var value = GetMappedValues(_dataGrid);
+        var mappedValues = GetMappedValues(_dataGrid);
         foreach (var column in columns)
           {
           var dataGridColumn =
             _dataGrid.Columns.Single(x => object.Equals(x.Header, column));
 
-          value?.RemoveByColumn(column);
+          mappedValues?.RemoveByColumn(column);
           _dataGrid.Columns.Remove(dataGridColumn);
           }
         }
