@@ -961,14 +961,14 @@ namespace Solrato.Platform20.Common.Expressions
             {
                 // result is cleared before any branch so that it is 0 on every failure path.
                 result = 0; // Don't leave garbage even if there is an error
-                double num;
+                double number;
                 if (DataType == TokenDataTypes.NumericData)
                 {
-                    num = _myNumericData;
+                    number = _myNumericData;
                 }
                 else if (DataType == TokenDataTypes.StringData && numberFormat != null)
                 {
-                    if (!double.TryParse(_myData, NumberStyles.Float, numberFormat, out num))
+                    if (!double.TryParse(_myData, NumberStyles.Float, numberFormat, out number))
                     {
                         MarkTypeError(TokenDataTypes.NumericData.ToString());
                         return false;
@@ -982,22 +982,22 @@ namespace Solrato.Platform20.Common.Expressions
                 // The invariant format is only used to write the Infinity or NaN text into _myData
                 // below.
                 if (numberFormat == null) { numberFormat = NumberFormatInfo.InvariantInfo; }
-                if (double.IsInfinity(num))
+                if (double.IsInfinity(number))
                 {
                     MarkError(ExpressionEvaluatorExceptionType.Infinity);
                     // _myData is overwritten with the failing value's text so that the message
                     // shows it. For a StringData token this replaces the original string.
-                    _myData = num.ToString(numberFormat);
+                    _myData = number.ToString(numberFormat);
                     return false;
                 }
-                if (double.IsNaN(num))
+                if (double.IsNaN(number))
                 {
                     MarkError(ExpressionEvaluatorExceptionType.NaN);
-                    _myData = num.ToString(numberFormat);
+                    _myData = number.ToString(numberFormat);
                     return false;
                 }
 
-                result = num;
+                result = number;
                 return true;
             }
             else
@@ -1023,14 +1023,14 @@ namespace Solrato.Platform20.Common.Expressions
         {
             if (_myTokenType == TokenTypes.Operand)
             {
-                double num;
+                double number;
                 if (DataType == TokenDataTypes.NumericData)
                 {
-                    num = _myNumericData;
+                    number = _myNumericData;
                 }
                 else if (DataType == TokenDataTypes.StringData && numberFormat != null)
                 {
-                    if (!double.TryParse(_myData, NumberStyles.Float, numberFormat, out num))
+                    if (!double.TryParse(_myData, NumberStyles.Float, numberFormat, out number))
                     {
                         result = 0;
                         MarkTypeError(TokenDataTypes.NumericData.ToString());
@@ -1047,30 +1047,30 @@ namespace Solrato.Platform20.Common.Expressions
                 // result is cleared here because the parse above may have left the parsed value in
                 // it.
                 result = 0; // Don't leave garbage even if there is an error
-                if (double.IsInfinity(num))
+                if (double.IsInfinity(number))
                 {
                     MarkError(ExpressionEvaluatorExceptionType.Infinity);
-                    _myData = num.ToString(numberFormat);
+                    _myData = number.ToString(numberFormat);
                     return false;
                 }
-                if (double.IsNaN(num))
+                if (double.IsNaN(number))
                 {
                     MarkError(ExpressionEvaluatorExceptionType.NaN);
-                    _myData = num.ToString(numberFormat);
+                    _myData = number.ToString(numberFormat);
                     return false;
                 }
                 // Range is checked on the double before converting, so 3e9 is marked as
                 // IntegerConversionOverflow rather than throwing from Convert.ToInt32.
-                if (num < int.MinValue || int.MaxValue < num)
+                if (number < int.MinValue || int.MaxValue < number)
                 {
                     MarkError(ExpressionEvaluatorExceptionType.IntegerConversionOverflow);
-                    _myData = num.ToString(numberFormat);
+                    _myData = number.ToString(numberFormat);
                     return false;
                 }
 
                 // Convert.ToInt32 rounds to the nearest integer, with halves going to the even
                 // one: 2.5 gives 2, 3.5 gives 4 and 2.7 gives 3.
-                result = Convert.ToInt32(num);
+                result = Convert.ToInt32(number);
                 return true;
             }
             else
