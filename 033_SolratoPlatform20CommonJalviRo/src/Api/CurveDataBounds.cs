@@ -57,12 +57,12 @@ namespace Solrato.Platform20.Common.JalviRo.Api
 			{
 				// X = first timestamp + index / frequency. At 10 Hz from t=2, index 5 gives X =
 				// 2.5.
-				double num = 1.0 / sampleData.SamplingFrequency;
-				MinX = sampleData.FirstSampleTimestamp + source[0].Index * num;
+				double sampleInterval = 1.0 / sampleData.SamplingFrequency;
+				MinX = sampleData.FirstSampleTimestamp + source[0].Index * sampleInterval;
 				MinY = source.Min(p => p.YValue);
 				// X extent uses the first and last non-NaN samples. Y extent uses min and max over
 				// all of them.
-				MaxX = sampleData.FirstSampleTimestamp + source[count - 1].Index * num;
+				MaxX = sampleData.FirstSampleTimestamp + source[count - 1].Index * sampleInterval;
 				MaxY = source.Max(p => p.YValue);
 			}
 		}

@@ -40,13 +40,13 @@ namespace Solrato.Platform20.Common.JalviRo.Api
         /// </summary>
         public string LongestTextInRange(double min, double max)
         {
-            string text = Format(min);
-            string text2 = Format(max);
-            if (text.Length <= text2.Length)
+            string minLabel = Format(min);
+            string maxLabel = Format(max);
+            if (minLabel.Length <= maxLabel.Length)
             {
-                return text2;
+                return maxLabel;
             }
-            return text;
+            return minLabel;
         }
 
         private string Format(double value)

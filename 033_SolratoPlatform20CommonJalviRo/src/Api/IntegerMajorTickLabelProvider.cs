@@ -43,13 +43,13 @@ namespace Solrato.Platform20.Common.JalviRo.Api
         public string LongestTextInRange(double min, double max)
         {
             // The cast to int overflows for values beyond the int range.
-            string text = Format((int)Math.Floor(min));
-            string text2 = Format((int)Math.Ceiling(max));
-            if (text.Length <= text2.Length)
+            string minLabel = Format((int)Math.Floor(min));
+            string maxLabel = Format((int)Math.Ceiling(max));
+            if (minLabel.Length <= maxLabel.Length)
             {
-                return text2;
+                return maxLabel;
             }
-            return text;
+            return minLabel;
         }
 
         private string Format(double value)

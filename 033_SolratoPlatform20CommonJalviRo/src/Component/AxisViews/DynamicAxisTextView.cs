@@ -58,9 +58,9 @@ public class DynamicAxisTextView : FrameworkElement
         }
 
         var textMeasure = new Helpers.TextMeasure(this);
-        var text = textMeasure.FormattedText(Text);
+        var formattedText = textMeasure.FormattedText(Text);
         // Vertical text is drawn rotated, so its width and height swap in the desired size.
-        return Horizontal ? new(text.MinWidth, text.Height) : new Size(text.Height, text.MinWidth);
+        return Horizontal ? new(formattedText.MinWidth, formattedText.Height) : new Size(formattedText.Height, formattedText.MinWidth);
     }
 
     protected override void OnRender(DrawingContext drawingContext)
@@ -71,14 +71,14 @@ public class DynamicAxisTextView : FrameworkElement
         }
 
         var textMeasure = new Helpers.TextMeasure(this);
-        var text = textMeasure.FormattedText(Text);
+        var formattedText = textMeasure.FormattedText(Text);
         // Text is limited to the axis length, gets one line, and is ellipsis-trimmed when too
         // long.
         var width = DynamicAxis.ActualAxisSize(ChartArea.RenderSize);
-        text.TextAlignment = TextAlignment.Center;
-        text.Trimming = TextTrimming.CharacterEllipsis;
-        text.MaxTextWidth = width;
-        text.MaxLineCount = 1;
+        formattedText.TextAlignment = TextAlignment.Center;
+        formattedText.Trimming = TextTrimming.CharacterEllipsis;
+        formattedText.MaxTextWidth = width;
+        formattedText.MaxLineCount = 1;
         if (!Horizontal)
         {
             // Rotating -90 degrees about the origin makes text run bottom to top; the rotated
@@ -88,13 +88,13 @@ public class DynamicAxisTextView : FrameworkElement
 
         if (Horizontal)
         {
-            drawingContext.DrawText(text, new(0, 0));
+            drawingContext.DrawText(formattedText, new(0, 0));
         }
         else
         {
             // After rotation, -width moves the origin down by the axis length so the centred text
             // fills the span from 0 to width.
-            drawingContext.DrawText(text, new(-width, 0));
+            drawingContext.DrawText(formattedText, new(-width, 0));
         }
 
         if (!Horizontal)
