@@ -319,36 +319,36 @@ namespace DipCheck
         public double GetResponse(int pixelNumber, int rowNumber)
         {
             double response = 0;
-            string[] numArray = _getDataDelegate(pixelNumber);
+            string[] rowValues = _getDataDelegate(pixelNumber);
             // Only the upper end is checked here.
-            if (rowNumber <= numArray.Length)
+            if (rowNumber <= rowValues.Length)
             {
                 // rowNumber is 1-based; 0 or below throws, and a row past the end returns 0
                 // instead of a value.
-                response = double.Parse(numArray[rowNumber - 1]);
+                response = double.Parse(rowValues[rowNumber - 1]);
             }
             return response;
         }
 
         public double CalculateMaxValue(int curveNumber)
         {
-            string[] str;
+            string[] values;
             int i;
-            double num = 0;
-            str = this._getDataDelegate(curveNumber);
-            if (!this.CanDisplay(str))
+            double maxValue = 0;
+            values = this._getDataDelegate(curveNumber);
+            if (!this.CanDisplay(values))
             {
                 return 0;
             }
-            num = 0;
-            int num1 = 0;
-            int upperBound = str.GetUpperBound(0);
-            for (i = num1; i <= upperBound; i++)
+            maxValue = 0;
+            int lowerBound = 0;
+            int upperBound = values.GetUpperBound(0);
+            for (i = lowerBound; i <= upperBound; i++)
             {
                 // Starting from 0 means a curve of only negative values reports 0.
-                num = Math.Max(num, double.Parse(str[i]));
+                maxValue = Math.Max(maxValue, double.Parse(values[i]));
             }
-            return num;
+            return maxValue;
         }
 
         public void CurveBetweenLimits(int curveIndex,

@@ -246,28 +246,28 @@ namespace DipCheck
                 {
                     // The name is everything before the first '=', and the value is everything
                     // after it. A reply is matched when the command string contains that name.
-                    string result = e.Text.Substring(0, e.Text.IndexOf('='));
+                    string replyName = e.Text.Substring(0, e.Text.IndexOf('='));
                     string ledString = e.Text.Substring(e.Text.IndexOf('=') + 1);
                     // 0 is QueryType.GET_VALUE.
                     if (Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(this._lightLinkJack.Tag) == 0)
                     {
-                        if (_currentInstrumentHandler.GetCommand("GetActualIntensity").Contains(result))
+                        if (_currentInstrumentHandler.GetCommand("GetActualIntensity").Contains(replyName))
                         {
                             // The reply is a fraction of the maximum. For example, "0.5" with a
                             // maximum of 4095 gives 2047.5, which Math.Round takes to 2048. A
                             // product beyond int range throws OverflowException, which is caught
                             // below and shown.
-                            int temp = checked((int)System.Math.Round(Microsoft.VisualBasic.Conversion.Val(ledString) * _maxLedLastCurrent));
-                            _currentLightLabelValue.Text = Microsoft.VisualBasic.Strings.Format(temp);
+                            int ledCurrent = checked((int)System.Math.Round(Microsoft.VisualBasic.Conversion.Val(ledString) * _maxLedLastCurrent));
+                            _currentLightLabelValue.Text = Microsoft.VisualBasic.Strings.Format(ledCurrent);
                         }
-                        else if (_currentInstrumentHandler.GetCommand("GetLedLastCurrent").Contains(result))
+                        else if (_currentInstrumentHandler.GetCommand("GetLedLastCurrent").Contains(replyName))
                         {
                             _intensityTextBox.Text = Microsoft.VisualBasic.Strings.Format(Microsoft.VisualBasic.Conversion.Val(ledString));
                             // Val reads the leading number leniently for display. ToInteger throws
                             // on text it cannot convert, which ends in the catch below.
                             _currentInstrumentHandler.UsedSettings.TemporaryLedLastCurrent = Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(ledString);
                         }
-                        else if (_currentInstrumentHandler.GetCommand("GetMaxLedLastCurrent").Contains(result))
+                        else if (_currentInstrumentHandler.GetCommand("GetMaxLedLastCurrent").Contains(replyName))
                         {
                             this.MaxLedLastCurrentChanged(Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(ledString));
                         }

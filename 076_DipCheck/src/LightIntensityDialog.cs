@@ -134,29 +134,29 @@ namespace DipCheck
             {
                 if (e.Text.IndexOf('=') != -1)
                 {
-                    string text1 = e.Text.Substring(0, e.Text.IndexOf('='));
-                    string text2 = e.Text.Substring(e.Text.IndexOf('=') + 1);
+                    string replyName = e.Text.Substring(0, e.Text.IndexOf('='));
+                    string replyValue = e.Text.Substring(e.Text.IndexOf('=') + 1);
                     if (Conversions.ToInteger(this._lightLinkJack.Tag) == 0)
                     {
-                        if (this._currentInstrumentHandler.GetCommand("GetActualIntensity").Contains(text1))
+                        if (this._currentInstrumentHandler.GetCommand("GetActualIntensity").Contains(replyName))
                         {
                             // The instrument reports intensity as a fraction, shown as a
                             // percentage, e.g. 0.4567 is shown as "45.67".
-                            this._currentLightLabelValue.Text = Strings.Format(Conversion.Val(text2) * 100, "#0.##");
+                            this._currentLightLabelValue.Text = Strings.Format(Conversion.Val(replyValue) * 100, "#0.##");
                         }
-                        else if (this._currentInstrumentHandler.GetCommand("GetLedLastCurrent").Contains(text1))
+                        else if (this._currentInstrumentHandler.GetCommand("GetLedLastCurrent").Contains(replyName))
                         {
                             // Converts the LED current into a percentage of the maximum, e.g. 300
                             // with a maximum of 600 gives "50". A maximum of zero gives infinity
                             // or NaN rather than an exception.
-                            float ledling = (float)(Conversion.Val(text2) / _maxLedLastCurrent);
+                            float ledling = (float)(Conversion.Val(replyValue) / _maxLedLastCurrent);
                             _intensityTextBox.Text = Strings.Format(ledling * 100, "#0.##");
                         }
-                        else if (this._currentInstrumentHandler.GetCommand("GetMaxLedLastCurrent").Contains(text1))
+                        else if (this._currentInstrumentHandler.GetCommand("GetMaxLedLastCurrent").Contains(replyName))
                         {
                             // Later current replies use this value; a non-integer reply throws and
                             // is reported by the catch below.
-                            this._maxLedLastCurrent = Conversions.ToInteger(text2);
+                            this._maxLedLastCurrent = Conversions.ToInteger(replyValue);
                         }
                     }
                 }
