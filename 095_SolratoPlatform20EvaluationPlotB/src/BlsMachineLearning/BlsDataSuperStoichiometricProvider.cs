@@ -115,25 +115,25 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.BlsMachineLearning
         /// </summary>
         private List<float> CalculateFeatures(IFeatureAndLabelDataProvider data, Dictionary<PositiveControlGroup, double?> positiveControlGroups)
         {
-            var list = new List<float>();
-            float num;
+            var features = new List<float>();
+            float superStoichiometricLevel;
             if (positiveControlGroups.Any())
             {
-                num = CalculateSuperStoichiometricLevelFromPositiveControls(data, positiveControlGroups);
+                superStoichiometricLevel = CalculateSuperStoichiometricLevelFromPositiveControls(data, positiveControlGroups);
             }
             else
             {
-                num = SuperStoichiometricLevelUsingTheoreticRmaxRatio(data);
+                superStoichiometricLevel = SuperStoichiometricLevelUsingTheoreticRmaxRatio(data);
             }
 
-            if (float.IsNaN(num))
+            if (float.IsNaN(superStoichiometricLevel))
             {
                 return new List<float>();
             }
 
-            list.Add(num);
-            list.Add(_calculationProvider.AfcAdjustmentsActive ? 1 : 0);
-            return list;
+            features.Add(superStoichiometricLevel);
+            features.Add(_calculationProvider.AfcAdjustmentsActive ? 1 : 0);
+            return features;
         }
 
         /// <summary>

@@ -26,28 +26,28 @@ namespace Solrato.Platform20.Evaluation.PlotBusiness.Models.CutoffRanking.GroupB
 
             // Only converted ids are cached; ids without the marker return unchanged on every
             // call.
-            if (cache.TryGetValue(controlId, out var value))
+            if (cache.TryGetValue(controlId, out var convertedId))
             {
-                return value;
+                return convertedId;
             }
 
-            var num = controlId.LastIndexOf(" [Conc=", StringComparison.Ordinal);
-            if (num < 0)
+            var markerIndex = controlId.LastIndexOf(" [Conc=", StringComparison.Ordinal);
+            if (markerIndex < 0)
             {
                 return controlId;
             }
 
-            var num2 = num + " [Conc=".Length;
+            var concentrationStart = markerIndex + " [Conc=".Length;
             var stringBuilder = new StringBuilder();
             for (var i = 0; i < controlId.Length; i++)
             {
                 var c = controlId[i];
-                stringBuilder.Append((i < num2 || c != otherSeparator) ? c : currentSeparator);
+                stringBuilder.Append((i < concentrationStart || c != otherSeparator) ? c : currentSeparator);
             }
 
-            value = stringBuilder.ToString();
-            cache.TryAdd(controlId, value);
-            return value;
+            convertedId = stringBuilder.ToString();
+            cache.TryAdd(controlId, convertedId);
+            return convertedId;
         }
 
         /// <summary>
