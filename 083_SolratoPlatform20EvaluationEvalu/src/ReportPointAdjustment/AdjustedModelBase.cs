@@ -591,11 +591,11 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ReportPointAdjustme
 
             var types = reportPoints.Select(r => r.ReportPointType).Distinct().ToList();
 
-            var tmp = new List<string>();
+            var availableReportPoints = new List<string>();
 
-            types.ForEach(t => tmp.AddRange(FindAvailableReportPoints(includeBaseline, reportPoints, t)));
+            types.ForEach(t => availableReportPoints.AddRange(FindAvailableReportPoints(includeBaseline, reportPoints, t)));
 
-            return tmp;
+            return availableReportPoints;
         }
 
         public static List<string> FindAvailableReportPoints(bool includeBaseline, List<ReportPointModel> reportPoints,

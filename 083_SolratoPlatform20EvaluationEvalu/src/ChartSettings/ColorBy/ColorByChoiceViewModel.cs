@@ -139,10 +139,10 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ChartSettings.Color
             // splitting on ", ".
             if (PointSource is ICurvePointSourceWithLimit pointSourceWithLimit)
             {
-                var str = value as string;
-                if (str != null && !string.IsNullOrEmpty(str))
+                var valueText = value as string;
+                if (valueText != null && !string.IsNullOrEmpty(valueText))
                 {
-                    var values = str.Split(new[] { ", " }, StringSplitOptions.None);
+                    var values = valueText.Split(new[] { ", " }, StringSplitOptions.None);
                     if (values.Length >= pointSourceWithLimit.LimitValue)
                     {
                         value = pointSourceWithLimit.LimitText;

@@ -198,24 +198,24 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.ColumnCalculator.Mo
             var unknownsStrings = expressionEvaluator.FindUnknownFunctionsAndVariables(formula);
             // Runs before lookup so the callback can add extra aliases to the table.
             addExtraInfoFunc.Invoke(columnAliasTable);
-            foreach (var str in unknownsStrings.Variables)
+            foreach (var variableName in unknownsStrings.Variables)
             {
-                if (!columnAliasTable.Keys.Contains(str))
+                if (!columnAliasTable.Keys.Contains(variableName))
                 {
-                    throw new FormulaErrorException("Invalid variable in formula: " + str);
+                    throw new FormulaErrorException("Invalid variable in formula: " + variableName);
                 }
-                ret.Add(str, columnAliasTable[str]);
+                ret.Add(variableName, columnAliasTable[variableName]);
             }
-            foreach (var str2 in unknownsStrings.Functions)
+            foreach (var functionName in unknownsStrings.Functions)
             {
-                if (!columnAliasTable.Keys.Contains(str2))
+                if (!columnAliasTable.Keys.Contains(functionName))
                 {
-                    throw new FormulaErrorException("Invalid variable in formula: " + str2 + "()");
+                    throw new FormulaErrorException("Invalid variable in formula: " + functionName + "()");
                 }
                 // A name used both as a variable and as a function is stored only once.
-                if (!ret.ContainsKey(str2))
+                if (!ret.ContainsKey(functionName))
                 {
-                    ret.Add(str2, columnAliasTable[str2]);
+                    ret.Add(functionName, columnAliasTable[functionName]);
                 }
             }
             return ret;
