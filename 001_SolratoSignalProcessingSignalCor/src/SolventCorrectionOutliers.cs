@@ -787,10 +787,10 @@ namespace Solrato.SignalProcessing.SignalCorrection.SolventCorrection
             }
 
             double[] averageData = null;
-            var data1 = CalculateReportPointFeatures(data, ref averageData);
+            var slopes = CalculateReportPointFeatures(data, ref averageData);
 
 
-            return FindAndClassifySlopeOutliers(data1, averageData, ref outlierLabels);
+            return FindAndClassifySlopeOutliers(slopes, averageData, ref outlierLabels);
         }
         /// <summary>
         /// Finds report point outliers
