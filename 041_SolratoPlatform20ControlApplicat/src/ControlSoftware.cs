@@ -441,10 +441,10 @@ namespace Solrato.Platform20.Control.ApplicationManagement
 
             if (CheckStartStandby(days))
             {
-                int temp;
-                if (int.TryParse(days, out temp))
+                int parsedDays;
+                if (int.TryParse(days, out parsedDays))
                 {
-                    parameters.Days = temp;
+                    parameters.Days = parsedDays;
                 }
 
                 result = RunManagerInstantActivities.StartStandby(parameters);

@@ -249,29 +249,29 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels
 		{
 			get
 			{
-				bool flag = true;
-				bool flag2 = true;
+				bool allIncluded = true;
+				bool noneIncluded = true;
 				if (FilterSectionItems != null)
 				{
 					foreach (ICurveFilterSectionItemViewModel filterSectionItem in FilterSectionItems)
 					{
 						if (filterSectionItem.IsIncluded)
 						{
-							flag2 = false;
+							noneIncluded = false;
 						}
 						else
 						{
-							flag = false;
+							allIncluded = false;
 						}
 					}
 				}
 				if (FilterSectionItems?.Count > 0)
 				{
-					if (flag)
+					if (allIncluded)
 					{
 						return true;
 					}
-					if (flag2)
+					if (noneIncluded)
 					{
 						return false;
 					}
