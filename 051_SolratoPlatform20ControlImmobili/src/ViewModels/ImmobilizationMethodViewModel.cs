@@ -586,9 +586,9 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels {
                 var acceptorImm = cyclePair.Key;
                 var donorImmList = cyclePair.Value;
 
-                foreach (var item in StepQueueViewModel.StepQueueItems)
+                foreach (var acceptorItem in StepQueueViewModel.StepQueueItems)
                 {
-                    var acceptorCycleViewModel = item.Content as CycleViewModel;
+                    var acceptorCycleViewModel = acceptorItem.Content as CycleViewModel;
                     if (acceptorCycleViewModel != null && acceptorCycleViewModel.AssayStep == acceptorImm)
                     {
                         var acceptorId = acceptorCycleViewModel.CycleId;
@@ -596,9 +596,9 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels {
                         foreach (var donorImm in donorImmList)
                         {
                             // A donor with no view model in the queue is skipped silently.
-                            foreach (var item2 in StepQueueViewModel.StepQueueItems)
+                            foreach (var donorItem in StepQueueViewModel.StepQueueItems)
                             {
-                                var donorCycleViewModel = item2.Content as CycleViewModel;
+                                var donorCycleViewModel = donorItem.Content as CycleViewModel;
                                 if (donorCycleViewModel != null && donorCycleViewModel.AssayStep == donorImm)
                                 {
                                     var donorId = donorCycleViewModel.CycleId;
@@ -658,15 +658,15 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels {
             {
                 return null;
             }
-            var id1 = ImmobilizationMethodModel.CopyStep(cycle.AssayStep.TransientUniqueId);
+            var copiedCycleId = ImmobilizationMethodModel.CopyStep(cycle.AssayStep.TransientUniqueId);
             // Guid.Empty means the model could not copy the cycle, which happens when too few flow
             // cells are unused.
-            if (id1 == Guid.Empty)
+            if (copiedCycleId == Guid.Empty)
             {
                 _dialogService.ShowMessageBoxError("There are not enough unused flow cells to copy the step");
                 return null;
             }
-            var copyOfStep = ImmobilizationMethodModel.GetStep<AssayStepImmobilization>(id1);
+            var copyOfStep = ImmobilizationMethodModel.GetStep<AssayStepImmobilization>(copiedCycleId);
 
             var newStep = CreateAndAddCycleViewModel(copyOfStep, cycle.InitialName);
 

@@ -315,7 +315,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                         // cycle.
                         if (flowCells.Any(fc => fc == nextFlowCell - 1) && !results.Any(x => x.FlowCell == nextFlowCell - 1 && x.Channel == result.Channel))
                         {
-                            var result2 = new Result
+                            var blankResult = new Result
                             {
                                 RunId = result.RunId,
                                 Channel = result.Channel,
@@ -332,7 +332,7 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
                                 TargetLevel = targetLevel,
                                 AimForResultType = aimForResultType
                             };
-                            results.Add(result2);
+                            results.Add(blankResult);
                         }
                     }
                 }
@@ -559,24 +559,24 @@ namespace Solrato.Platform20.Control.Immobilization.ViewModels
         {
             double? responseFinal = null;
             var ligandBefore = reportPoints.FirstOrDefault(x => x.Name == "BeforeLigand");
-            ReportPoint rp2 = null;
+            ReportPoint baselineBeforeLigand = null;
             if (ligandBefore != null)
             {
                 // The baseline used is the latest baseline report point strictly before
                 // BeforeLigand. If there is no BeforeLigand point, or no earlier baseline point,
                 // the result stays null.
-                rp2 = reportPoints.Where(x => (x.BaseLine && (x.Time < ligandBefore.Time))).OrderByDescending(y => y.Time).FirstOrDefault();
+                baselineBeforeLigand = reportPoints.Where(x => (x.BaseLine && (x.Time < ligandBefore.Time))).OrderByDescending(y => y.Time).FirstOrDefault();
             }
-            var rp3 = reportPoints.FirstOrDefault(x => x.Name == "Immobilized");
+            var immobilizedPoint = reportPoints.FirstOrDefault(x => x.Name == "Immobilized");
 
-            if (rp2 != null && rp3 != null)
+            if (baselineBeforeLigand != null && immobilizedPoint != null)
             {
-                if (rp3.AbsoluteResponse != null && rp2.AbsoluteResponse != null)
+                if (immobilizedPoint.AbsoluteResponse != null && baselineBeforeLigand.AbsoluteResponse != null)
                 {
                     // For example, an Immobilized response of 5200 and a baseline response of 1200
                     // give a final level of 4000. This value becomes the spot's
                     // ImmobilizationLevel.
-                    responseFinal = rp3.AbsoluteResponse - rp2.AbsoluteResponse;
+                    responseFinal = immobilizedPoint.AbsoluteResponse - baselineBeforeLigand.AbsoluteResponse;
                 }
             }
 
