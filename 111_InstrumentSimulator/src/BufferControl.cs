@@ -94,12 +94,12 @@ namespace InstrumentSimulator
                 }
                 // Only the first character counts, so "b2" selects B; anything not A to D becomes
                 // a space.
-                char b = value[0];
-                if ("AaBbCcDd ".IndexOf(b) == -1)
+                char bufferLetter = value[0];
+                if ("AaBbCcDd ".IndexOf(bufferLetter) == -1)
                 {
-                    b = ' ';
+                    bufferLetter = ' ';
                 }
-                _selectedBuffer = char.ToUpperInvariant(b);
+                _selectedBuffer = char.ToUpperInvariant(bufferLetter);
                 UpdateUI();
             }
         }
