@@ -54,8 +54,8 @@ namespace Solrato.Platform20.Evaluation.SolventCorrectionEditor.ViewModels.Templ
                 ? grouping.ToList()
                 : sensorgramTableRows.GroupBy(r => r.Cycle.ToString(CultureInfo.CurrentCulture)).ToList();
 
-            var value = _solventCorrectionViewModel.ChannelVisibility ? "Channel " : "Flow cell ";
-            _groupPrefix = _sortBy == ExportSortByChannelCycle.SortByChannel ? value : "Cycle ";
+            var channelSortPrefix = _solventCorrectionViewModel.ChannelVisibility ? "Channel " : "Flow cell ";
+            _groupPrefix = _sortBy == ExportSortByChannelCycle.SortByChannel ? channelSortPrefix : "Cycle ";
         }
 
         [NotNull]
