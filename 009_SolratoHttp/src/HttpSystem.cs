@@ -501,8 +501,8 @@ namespace Solrato.Http
 
 			public IPAddress GetAddress()
 			{
-				var obj = Marshal.PtrToStructure<SOCKADDR_STORAGE>(pIpPort);
-				return obj.TryGetIpEndpoint().Address;
+				var socketAddress = Marshal.PtrToStructure<SOCKADDR_STORAGE>(pIpPort);
+				return socketAddress.TryGetIpEndpoint().Address;
 			}
 		}
 
