@@ -239,9 +239,9 @@ namespace Solrato.Platform20.Control.Models
             {
                 // This stage is not cached itself, so it may run once for each of the two
                 // consumers below.
-                var tmp = PipelineCore.UnaryOperation(input, name, func);
-                this.Result = PipelineCore.WithCache(PipelineCore.UnaryOperation(tmp, tmp.Name + " => result", r => r.Result));
-                this.Errors = PipelineCore.WithCache(PipelineCore.UnaryOperation(tmp, tmp.Name + " => errors", r => r.Errors));
+                var errorsAndResultStage = PipelineCore.UnaryOperation(input, name, func);
+                this.Result = PipelineCore.WithCache(PipelineCore.UnaryOperation(errorsAndResultStage, errorsAndResultStage.Name + " => result", r => r.Result));
+                this.Errors = PipelineCore.WithCache(PipelineCore.UnaryOperation(errorsAndResultStage, errorsAndResultStage.Name + " => errors", r => r.Errors));
             }
 
             public IPipelineStage<TOutput> Result { get; }
