@@ -33,13 +33,13 @@ namespace Solrato.InstrumentTerminal
                     return;
                 }
 
-                string str = (string)_errorsListBox.SelectedItem;
-                if (string.IsNullOrWhiteSpace(str))
+                string errorText = (string)_errorsListBox.SelectedItem;
+                if (string.IsNullOrWhiteSpace(errorText))
                 {
-                    str = "";
+                    errorText = "";
                 }
 
-                _detailsTextBox.Text = str;
+                _detailsTextBox.Text = errorText;
             }
             catch (Exception ex)
             {

@@ -153,13 +153,13 @@ namespace Solrato.InstrumentTerminal.Plot
                         int idx = (int)series.Tag;
                         if (idx < series.Points.Count)
                         {
-                            double temp = series.Points[idx].XValue;
+                            double pendingX = series.Points[idx].XValue;
                             // The next row's x is the smallest pending x over all exported series.
                             // Series are merged this way because their sample times need not line
                             // up.
-                            if (x < -0.1 || temp < x)
+                            if (x < -0.1 || pendingX < x)
                             {
-                                x = temp;
+                                x = pendingX;
                             }
                             more = true;
                         }
@@ -182,11 +182,11 @@ namespace Solrato.InstrumentTerminal.Plot
                         int idx = (int)series.Tag;
                         if (idx < series.Points.Count)
                         {
-                            double temp = series.Points[idx].XValue;
+                            double pendingX = series.Points[idx].XValue;
                             // A series only moves its cursor when its pending x is within 0.001 of
                             // the row's x. Otherwise it repeats its pending y on this row, so
                             // every cell is filled.
-                            if (Math.Abs(x - temp) < 0.001)
+                            if (Math.Abs(x - pendingX) < 0.001)
                             {
                                 series.Tag = idx + 1;
                             }

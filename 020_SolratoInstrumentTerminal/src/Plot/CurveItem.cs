@@ -105,8 +105,8 @@ namespace Solrato.InstrumentTerminal.Plot
             // throws IndexOutOfRangeException.
             var components = beginPacket.Split(";".ToCharArray(), 2);
             int beginPacketId = Int32.Parse(components[0].Substring(1), NumberStyles.Integer, NumberFormatInfo.InvariantInfo);
-            var temp = components[1];
-            components = temp.Split(";".ToCharArray());
+            var tagText = components[1];
+            components = tagText.Split(";".ToCharArray());
             int offsetXmillis;
             if (!int.TryParse((components.FirstOrDefault(f => f.StartsWith("O", StringComparison.OrdinalIgnoreCase)) ?? "O0").Substring(1), NumberStyles.Number, NumberFormatInfo.InvariantInfo, out offsetXmillis))
             {
@@ -131,7 +131,7 @@ namespace Solrato.InstrumentTerminal.Plot
             // When no known tag has a value, the whole tag text is used as the name.
             if (name.Length == 0)
             {
-                name.Append(temp);
+                name.Append(tagText);
             }
             return new CurveItem(beginPacketId, offsetXmillis, deltaXmillis, name.ToString(), printBackInfo);
         }
