@@ -592,23 +592,23 @@ namespace Mimera.GALSATIX.Chart
         {
             AxisInformation xAxis = GetXAxis();
             AxisInformation yAxis = GetYAxis();
-            bool flag = true;
+            bool isInDrawingRegion = true;
             PointMinMax xAxisMinMax = xAxis.GetAxisMinMax(XAxisUnitName.CategoryName);
             PointMinMax yAxisMinMax = yAxis.GetAxisMinMax(YAxisUnitName.CategoryName);
 
             if (CurveMinMax.MaximumXValue < xAxisMinMax.MinimumValue || CurveMinMax.MinimumXValue > xAxisMinMax.MaximumValue)
             {
-                flag = false;
+                isInDrawingRegion = false;
             }
             if (CurveMinMax.MaximumYValue < yAxisMinMax.MinimumValue || CurveMinMax.MinimumYValue > yAxisMinMax.MaximumValue)
             {
-                flag = false;
+                isInDrawingRegion = false;
             }
-            if (!flag)
+            if (!isInDrawingRegion)
             {
                SuspendUpdate = false;
             }
-            return flag;
+            return isInDrawingRegion;
         }
         #endregion
 

@@ -315,13 +315,13 @@ namespace Mimera.GALSATIX.Chart
             MaxAxisLabelWidth = (int)(MaxAxisLabelWidth + Math.Round((MaxAxisLabelWidth * (this.LabelMargin + this.InternalLabelMargin)) / 100d));
             // The label count is the number of label widths that fit the canvas, at least 1 and at
             // most MaxNumberOfLabels.
-            double temp = Math.Floor(Math.Max(DrawingHandler.FrontCanvasReferenceWidth / MaxAxisLabelWidth, 1));
-            if (temp > MaxNumberOfLabels)
+            double labelCount = Math.Floor(Math.Max(DrawingHandler.FrontCanvasReferenceWidth / MaxAxisLabelWidth, 1));
+            if (labelCount > MaxNumberOfLabels)
             {
-                temp = MaxNumberOfLabels;
+                labelCount = MaxNumberOfLabels;
             }
 
-            double step = (calculatedMinMaxParam.MaximumValue - calculatedMinMaxParam.MinimumValue) / temp;
+            double step = (calculatedMinMaxParam.MaximumValue - calculatedMinMaxParam.MinimumValue) / labelCount;
             if (Math.Abs((calculatedMinMaxParam.MaximumValue - calculatedMinMaxParam.MinimumValue) % step - 0) > 0.1)
             {
                 precision++;
@@ -426,11 +426,11 @@ namespace Mimera.GALSATIX.Chart
             {
                 // In auto scale the full range gets the same margin as the axis: 2% for X and 4%
                 // for Y. For example, 0..100 on X becomes -2..102.
-                double temp = Math.Abs(requiredAxisfullMinMax.MaximumValue - requiredAxisfullMinMax.MinimumValue);
+                double span = Math.Abs(requiredAxisfullMinMax.MaximumValue - requiredAxisfullMinMax.MinimumValue);
 
                 int percentageValue = this.SelectedAxisType.Equals(AxisType.X) ? marginPercentageForXAxis : marginPercentageForYAxis;
 
-                requiredAxisfullMinMax = new PointMinMax(requiredAxisfullMinMax.MinimumValue - ((temp * percentageValue) / 100), requiredAxisfullMinMax.MaximumValue + ((temp * percentageValue) / 100));
+                requiredAxisfullMinMax = new PointMinMax(requiredAxisfullMinMax.MinimumValue - ((span * percentageValue) / 100), requiredAxisfullMinMax.MaximumValue + ((span * percentageValue) / 100));
 
                 this.AxisMinMax = requiredAxisfullMinMax;
             }
@@ -920,8 +920,8 @@ namespace Mimera.GALSATIX.Chart
                 }
                 else
                 {
-                    double temp = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
-                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((temp * 2) / 100), this.AxisGlobalValues.MaximumValue + ((temp * 40) / 100));
+                    double span = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
+                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((span * 2) / 100), this.AxisGlobalValues.MaximumValue + ((span * 40) / 100));
                     this.globalsMinMaxAreNotValid = false;
                 }
             }
@@ -946,10 +946,10 @@ namespace Mimera.GALSATIX.Chart
                 }
                 else
                 {
-                    double temp = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
+                    double span = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
                     // Plain auto scale keeps 2% margin on both sides of the X data. For example,
                     // 0..100 becomes -2..102.
-                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((temp * marginPercentageForXAxis) / 100), this.AxisGlobalValues.MaximumValue + ((temp * marginPercentageForXAxis) / 100));
+                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((span * marginPercentageForXAxis) / 100), this.AxisGlobalValues.MaximumValue + ((span * marginPercentageForXAxis) / 100));
                     this.globalsMinMaxAreNotValid = false;
                 }
             }
@@ -1211,9 +1211,9 @@ namespace Mimera.GALSATIX.Chart
                 }
                 else
                 {
-                    double temp = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
+                    double span = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
 
-                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((temp * 20) / 100), this.AxisGlobalValues.MaximumValue + ((temp * 20) / 100));
+                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((span * 20) / 100), this.AxisGlobalValues.MaximumValue + ((span * 20) / 100));
                     this.globalsMinMaxAreNotValid = false;
                 }
             }
@@ -1238,10 +1238,10 @@ namespace Mimera.GALSATIX.Chart
                 }
                 else
                 {
-                    double temp = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
+                    double span = Math.Abs(this.AxisGlobalValues.MaximumValue - this.AxisGlobalValues.MinimumValue);
 
                     // Plain Y auto scale adds 4% on both sides, so 0..100 becomes -4..104.
-                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((temp * marginPercentageForYAxis) / 100), this.AxisGlobalValues.MaximumValue + ((temp * marginPercentageForYAxis) / 100));
+                    this.fakeglobalValues = new PointMinMax(this.AxisGlobalValues.MinimumValue - ((span * marginPercentageForYAxis) / 100), this.AxisGlobalValues.MaximumValue + ((span * marginPercentageForYAxis) / 100));
                     this.globalsMinMaxAreNotValid = false;
                 }
             }
@@ -1342,10 +1342,10 @@ namespace Mimera.GALSATIX.Chart
                 // result stays positive.
                 if (temp_NumberOfLabels <= 3)
                 {
-                    double temp = Math.Round((tempMinMax.MaximumValue - tempMinMax.MinimumValue) / temp_NumberOfLabels);
-                    if (temp > 0)
+                    double roundedStep = Math.Round((tempMinMax.MaximumValue - tempMinMax.MinimumValue) / temp_NumberOfLabels);
+                    if (roundedStep > 0)
                     {
-                        tempValue = temp;
+                        tempValue = roundedStep;
                     }
                     else
                     {

@@ -208,7 +208,7 @@ namespace Mimera.GALSATIX.Chart
             double tmax = 0;
             double tmin = 1;
 
-            double temp = 0;
+            double t = 0;
 
             for (int index = 0; index < 4; index++)
             {
@@ -249,18 +249,18 @@ namespace Mimera.GALSATIX.Chart
                     // left edge gives p = -100 and q = -10, so t = 0.1. The right edge gives p =
                     // 100 and q = 110, so t = 1.1, which leaves tmin at 1. The result is (0, 50)
                     // to (90, 50).
-                    temp = (float)qLine / pLine;
+                    t = (float)qLine / pLine;
 
                     // A negative pLine means the segment enters across this edge, so it can only
                     // raise the entering bound. A positive pLine leaves across it and can only
                     // lower the leaving bound.
                     if (pLine < 0)
                     {
-                        tmax = Math.Max(temp, tmax);
+                        tmax = Math.Max(t, tmax);
                     }
                     else
                     {
-                        tmin = Math.Min(temp, tmin);
+                        tmin = Math.Min(t, tmin);
                     }
                 }
             }
