@@ -17,8 +17,8 @@ namespace Solrato.Platform20.Common.Disposal
         {
             // Copied once so later changes to the source sequence do not affect disposal. A null
             // element throws NullReferenceException, which is collected like any other failure.
-            var tmp = disposables?.ToList();
-            this.Disposables = tmp ?? throw new ArgumentNullException(nameof(disposables));
+            var copiedDisposables = disposables?.ToList();
+            this.Disposables = copiedDisposables ?? throw new ArgumentNullException(nameof(disposables));
         }
 
         private IEnumerable<IDisposable> Disposables { get; }
