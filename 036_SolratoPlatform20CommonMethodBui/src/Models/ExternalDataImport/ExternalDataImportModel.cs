@@ -185,9 +185,9 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models.ExternalDataImport
             var parsedData = new List<string[]>();
             foreach (string[] data in _originalData)
             {
-                var temp = new string[data.Length];
-                Array.Copy(data, temp, data.Length);
-                parsedData.Add(temp);
+                var rowCopy = new string[data.Length];
+                Array.Copy(data, rowCopy, data.Length);
+                parsedData.Add(rowCopy);
             }
             return parsedData;
         }
