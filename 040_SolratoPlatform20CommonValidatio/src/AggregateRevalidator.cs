@@ -13,8 +13,8 @@ namespace Solrato.Platform20.Common.Validation
         /// </summary>
         public AggregateRevalidator([NotNull] params IRevalidator[] revalidators)
         {
-            IRevalidator[]? revalidators1 = revalidators?.ToArray();
-            Revalidators = revalidators1 ?? throw new ArgumentNullException(nameof(revalidators));
+            IRevalidator[]? revalidatorArray = revalidators?.ToArray();
+            Revalidators = revalidatorArray ?? throw new ArgumentNullException(nameof(revalidators));
         }
 
         private IRevalidator[] Revalidators { get; }

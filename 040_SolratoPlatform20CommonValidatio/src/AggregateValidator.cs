@@ -17,8 +17,8 @@ namespace Solrato.Platform20.Common.Validation
         /// </summary>
         public AggregateValidator([NotNull] IEnumerable<IValidator<TValue>> validators)
         {
-            List<IValidator<TValue>>? validators1 = validators?.ToList();
-            Validators = validators1 ?? throw new ArgumentNullException(nameof(validators));
+            List<IValidator<TValue>>? validatorList = validators?.ToList();
+            Validators = validatorList ?? throw new ArgumentNullException(nameof(validators));
         }
 
         private List<IValidator<TValue>> Validators { get; }
@@ -42,8 +42,8 @@ namespace Solrato.Platform20.Common.Validation
         /// </summary>
         public AggregateValidator([NotNull] IEnumerable<IValidator> validators)
         {
-            List<IValidator>? validators1 = validators?.ToList();
-            Validators = validators1 ?? throw new ArgumentNullException(nameof(validators));
+            List<IValidator>? validatorList = validators?.ToList();
+            Validators = validatorList ?? throw new ArgumentNullException(nameof(validators));
         }
 
         private List<IValidator> Validators { get; }

@@ -15,8 +15,8 @@ namespace Solrato.Platform20.Common.Validation
         {
             // Materialized to a list so a lazy source is enumerated once, and every Validate call
             // returns the same stored errors.
-            List<ValidationError>? errors1 = errors?.ToList();
-            Errors = errors1 ?? throw new ArgumentNullException(nameof(errors));
+            List<ValidationError>? errorList = errors?.ToList();
+            Errors = errorList ?? throw new ArgumentNullException(nameof(errors));
         }
 
         /// <summary>
@@ -61,8 +61,8 @@ namespace Solrato.Platform20.Common.Validation
     {
         public ConstantValidator([NotNull] IEnumerable<ValidationError> errors)
         {
-            List<ValidationError>? errors1 = errors?.ToList();
-            Errors = errors1 ?? throw new ArgumentNullException(nameof(errors));
+            List<ValidationError>? errorList = errors?.ToList();
+            Errors = errorList ?? throw new ArgumentNullException(nameof(errors));
         }
 
         public static ConstantValidator<TType> NoErrors { get; } =
@@ -88,8 +88,8 @@ namespace Solrato.Platform20.Common.Validation
     {
         public ConstantValidator([NotNull] IEnumerable<ValidationError> errors)
         {
-            List<ValidationError>? errors1 = errors?.ToList();
-            Errors = errors1 ?? throw new ArgumentNullException(nameof(errors));
+            List<ValidationError>? errorList = errors?.ToList();
+            Errors = errorList ?? throw new ArgumentNullException(nameof(errors));
         }
 
         public static ConstantValidator<TType1, TType2> NoErrors { get; } =
@@ -111,8 +111,8 @@ namespace Solrato.Platform20.Common.Validation
     {
         public ConstantValidator([NotNull] IEnumerable<ValidationError> errors)
         {
-            List<ValidationError>? errors1 = errors?.ToList();
-            Errors = errors1 ?? throw new ArgumentNullException(nameof(errors));
+            List<ValidationError>? errorList = errors?.ToList();
+            Errors = errorList ?? throw new ArgumentNullException(nameof(errors));
         }
 
         public static ConstantValidator<TType1, TType2, TType3> NoErrors { get; } =

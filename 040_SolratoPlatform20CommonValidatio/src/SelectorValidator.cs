@@ -20,8 +20,8 @@ namespace Solrato.Platform20.Common.Validation
             
             // Copied to a new dictionary, so later changes to the caller's map are ignored; the
             // copy keeps the default comparer, and ToDictionary throws on duplicate keys.
-            Dictionary<TSelectionData, IValidator<TType>>? validators1 = validators?.ToDictionary(s => s.Key, s => s.Value);
-            Validators = validators1 ?? throw new ArgumentNullException(nameof(validators));
+            Dictionary<TSelectionData, IValidator<TType>>? validatorsBySelection = validators?.ToDictionary(s => s.Key, s => s.Value);
+            Validators = validatorsBySelection ?? throw new ArgumentNullException(nameof(validators));
 
             WhenMissingBehavior = whenMissingBehavior;
         }
