@@ -595,7 +595,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                 // completed, so the instrument receives what the screen shows.
                 runInformation.MdlMethod = MdlGenerator.UpdateMdlBufferPosition(
                     mdlCode, _methodBuilderRuntimePredictor.UseBufferPosition, SupportBufferSelector);
-                InstrumentActivityRequestResult result1= _controlSoftware.CompleteMethodRunWithUserInput(InstrumentActivityListItem.RequestId, HotelViewModel.TraysUsedInMethod);
+                InstrumentActivityRequestResult completeResult= _controlSoftware.CompleteMethodRunWithUserInput(InstrumentActivityListItem.RequestId, HotelViewModel.TraysUsedInMethod);
                 
                 if (runInformation.MethodModel != null)
                 {
@@ -609,9 +609,9 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
                     }
                 }
                 
-                if (result1.Result == InstrumentActivityRequestResult.ResultType.Error)
+                if (completeResult.Result == InstrumentActivityRequestResult.ResultType.Error)
                 {
-                    ValidationViewModel.HeaderText = (result1.ErrorText);
+                    ValidationViewModel.HeaderText = (completeResult.ErrorText);
                     ValidationViewModel.IsOpen = true;
                 }
             }
