@@ -1335,13 +1335,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement.Activity
                 {
                     foreach (Control.MethodRun.DataProcessing.TimeCorrection item in args.TimeCorrections)
                     {
-                        DAL.Entity.Models.TimeCorrection item1 = new DAL.Entity.Models.TimeCorrection
+                        DAL.Entity.Models.TimeCorrection timeCorrectionEntity = new DAL.Entity.Models.TimeCorrection
                         {
                             FromTime = item.FromTime,
                             Correction = (decimal)item.Correction
                         };
-                        curve.TimeCorrections.Add(item1);
-                        item1.Curve = curve;
+                        curve.TimeCorrections.Add(timeCorrectionEntity);
+                        timeCorrectionEntity.Curve = curve;
                     }
                 }
             }
