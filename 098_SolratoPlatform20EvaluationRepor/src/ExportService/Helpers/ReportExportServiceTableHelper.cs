@@ -64,8 +64,8 @@ namespace Solrato.Platform20.Evaluation.ReportDataExport.ExportService.Helpers
                     {
                         // NaN becomes an empty int cell; other floats are rounded with banker's
                         // rounding, so 2.5 gives 2 and 3.5 gives 4.
-                        float? value2 = float.IsNaN((float) floatVal) ? new float?() : new float?((float) Math.Round((double) floatVal));
-                        return new ReportTableCellValueInt((int?) value2);
+                        float? roundedValue = float.IsNaN((float) floatVal) ? new float?() : new float?((float) Math.Round((double) floatVal));
+                        return new ReportTableCellValueInt((int?) roundedValue);
                     }
 
                     if (value is double doubleVal)
