@@ -567,12 +567,12 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models.E
                     // Uses a fixed header row followed by one tab-separated line per report point.
                     // Window is formatted with the current culture, so its decimal separator
                     // follows the user's locale.
-                    string text2 = "Name \t Time(s) \t Relative position \t Injection \t Window(s) \t Baseline \n";
+                    string reportPointRows = "Name \t Time(s) \t Relative position \t Injection \t Window(s) \t Baseline \n";
                     foreach (var reportRow in reportTemplatePreviewViewModel.Rows)
                     {
-                        text2 = text2 + reportRow.Name + "\t" + reportRow.RelativeTime + "\t" + reportRow.RelativePositionName + "\t" + reportRow.InjectionTypeName + "\t" + reportRow.Window.ToString(System.Globalization.CultureInfo.CurrentCulture) + "\t" + reportRow.Baseline.ToString() + "\n";
+                        reportPointRows = reportPointRows + reportRow.Name + "\t" + reportRow.RelativeTime + "\t" + reportRow.RelativePositionName + "\t" + reportRow.InjectionTypeName + "\t" + reportRow.Window.ToString(System.Globalization.CultureInfo.CurrentCulture) + "\t" + reportRow.Baseline.ToString() + "\n";
                     }
-                    Clipboard.SetText(text2);
+                    Clipboard.SetText(reportPointRows);
                 }
 
                 var evaluationPropertiesPreviewViewModel = selectedItem as RunPropertiesEditor.ViewModels.Template.EvaluationPropertiesPreviewViewModel;
