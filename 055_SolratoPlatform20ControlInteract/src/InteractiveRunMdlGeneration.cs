@@ -38,12 +38,12 @@ namespace Solrato.Platform20.Control.InteractiveRunBusiness
         /// </summary>
         public string GenerateMdl(Method method)
         {
-            var temp = InteractiveMdlGenerator.GenerateMdl(method, false);
+            var mdl = InteractiveMdlGenerator.GenerateMdl(method, false);
             // A whole method is generated with false as the second argument, unlike the
             // per-command overloads below, which build an APROG directly.
-            temp = "\r\nDEFINE TRAYS\r\nEND \r\n\r\n" + temp;
+            mdl = "\r\nDEFINE TRAYS\r\nEND \r\n\r\n" + mdl;
 
-            return temp;
+            return mdl;
         }
 
         public string GenerateMdl(AnalyteCommand analyteCommand, HotelPosition hotelPosition, List<ICommandChannelCycleData> commandChannelCycleDataList, List<ConcentrationUnitSetting> concentrationUnitSettings)
