@@ -37,10 +37,10 @@ public class RunPage : PageBase
 	{
 		// The handler is copied first so a handler removed on another thread between the check and
 		// the call cannot cause a null invocation.
-		var temp = StartCurveRunEvent;
-		if (temp is not null)
+		var handler = StartCurveRunEvent;
+		if (handler is not null)
 		{
-			temp(this, new StartCurveRunEventArgs { MdlCode = mdlMethod, TrayPosition = trayPosition, StateContext = stateContext, ToolRequestId = requestId, AllowStartWithoutChip = allowStartWithoutChip });
+			handler(this, new StartCurveRunEventArgs { MdlCode = mdlMethod, TrayPosition = trayPosition, StateContext = stateContext, ToolRequestId = requestId, AllowStartWithoutChip = allowStartWithoutChip });
 		}
 	}
 
@@ -54,11 +54,11 @@ public class RunPage : PageBase
 	/// </summary>
 	public void StartNoCurveRun(string mdlMethod, StateContext stateContext, Guid requestId, bool allowStartWithoutChip)
 	{
-		var temp = StartNoCurveRunEvent;
-		if (temp is not null)
+		var handler = StartNoCurveRunEvent;
+		if (handler is not null)
 		{
 			// Tray position is always 0 for runs without curves.
-			temp(this, new StartCurveRunEventArgs { MdlCode = mdlMethod, TrayPosition = 0, StateContext = stateContext, ToolRequestId = requestId, AllowStartWithoutChip = allowStartWithoutChip });
+			handler(this, new StartCurveRunEventArgs { MdlCode = mdlMethod, TrayPosition = 0, StateContext = stateContext, ToolRequestId = requestId, AllowStartWithoutChip = allowStartWithoutChip });
 		}
 	}
 
