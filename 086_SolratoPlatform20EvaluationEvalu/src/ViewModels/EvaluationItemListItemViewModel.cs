@@ -70,7 +70,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 		        if (Equals(value, _renaming))
 		            return;
 
-		        var tmp = value;
+		        var stillRenaming = value;
 		        if (value == false)
 		        {
 		            if (!HasErrors)
@@ -80,18 +80,18 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels
 		            else
 		            {
 		                ShowNameErrorMessageBox();
-		                tmp = true;
+		                stillRenaming = true;
 		            }
 		            
 		            // Raised whether or not the name was accepted, so the bound text shows the
 		            // trimmed or current value.
 		            RaisePropertyChanged(() => Name);
 		        }
-		        // The value is stored first and then overwritten by tmp, so listeners see Renaming
+		        // The value is stored first and then overwritten by stillRenaming, so listeners see Renaming
 		        // go false and back to true when the name was rejected.
 		        SetAndRaise(value, () => Renaming, ref _renaming);
 
-                Renaming = tmp;
+                Renaming = stillRenaming;
 		    }
 		}
 
