@@ -310,15 +310,15 @@ namespace Solrato.Platform20.DAL.Data.Service
         /// </summary>
         public void ChangeRunToFailedState(Guid runId)
         {
-            var tmp = ContextExceptionHandling.CatchKnownExceptions(() => _context.Runs.FirstOrDefault(r => r.RunId == runId));
-            if (tmp != null)
+            var run = ContextExceptionHandling.CatchKnownExceptions(() => _context.Runs.FirstOrDefault(r => r.RunId == runId));
+            if (run != null)
             {
-                tmp.State = RunState.Failed;
+                run.State = RunState.Failed;
             }
-            var tmp2 = ContextExceptionHandling.CatchKnownExceptions(() => _context.ActivityHistories.FirstOrDefault(r => r.ExternalId == runId));
-            if (tmp2 != null)
+            var activityHistoryForRun = ContextExceptionHandling.CatchKnownExceptions(() => _context.ActivityHistories.FirstOrDefault(r => r.ExternalId == runId));
+            if (activityHistoryForRun != null)
             {
-                tmp2.State = RunState.Failed;
+                activityHistoryForRun.State = RunState.Failed;
             }
         }
     }

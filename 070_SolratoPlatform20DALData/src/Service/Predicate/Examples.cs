@@ -16,8 +16,8 @@ namespace Solrato.Platform20.DAL.Data.Service.Predicate
 
             // The casts are needed so the overloaded operators of PredicateExpression apply
             // instead of those of the criteria types.
-            var b = new PredicateBuilder<string>(() => ((PredicateExpression<string>)emptyCriterion | (PredicateExpression<string>)hasExclamation) & (PredicateExpression<string>)endsWith);
-            var predicate = b.Build();
+            var builder = new PredicateBuilder<string>(() => ((PredicateExpression<string>)emptyCriterion | (PredicateExpression<string>)hasExclamation) & (PredicateExpression<string>)endsWith);
+            var predicate = builder.Build();
             Evaluate(predicate, "hello");
         }
 

@@ -336,8 +336,8 @@ namespace Solrato.Platform20.DAL.Data.Service.AssayManagerService.Readers
             }
             // Mapping to browse data happens in memory after materialization, so it only touches
             // the rows on the current page.
-            var tmp = ReaderCommon.MapSearchResultsToBrowseData(browseItems);
-            items.Items.AddRange(tmp);
+            var browseData = ReaderCommon.MapSearchResultsToBrowseData(browseItems);
+            items.Items.AddRange(browseData);
             return items;
         }
 
