@@ -101,13 +101,13 @@ namespace Solrato.CompoundFile.IO
 		{
 			Open();
 			byte[] result = new byte[0];
-			object value = 0;
+			object bytesRead = 0;
 			GCHandle gCHandle = default(GCHandle);
 			try
 			{
 				if (Size > 0)
 				{
-					gCHandle = GCHandle.Alloc(value, GCHandleType.Pinned);
+					gCHandle = GCHandle.Alloc(bytesRead, GCHandleType.Pinned);
 					IntPtr pv = gCHandle.AddrOfPinnedObject();
 					// Without readLastByte, the trailing byte added by WriteAll is left out. For
 					// example, a stream of 11 bytes gives 10 bytes.
@@ -138,18 +138,18 @@ namespace Solrato.CompoundFile.IO
 		public string ReadAllText(bool readLastByte)
 		{
 			Open();
-			object value = 0;
+			object bytesRead = 0;
 			GCHandle gCHandle = default(GCHandle);
 			try
 			{
 				if (Size > 0)
 				{
-					gCHandle = GCHandle.Alloc(value, GCHandleType.Pinned);
+					gCHandle = GCHandle.Alloc(bytesRead, GCHandleType.Pinned);
 					IntPtr pv = gCHandle.AddrOfPinnedObject();
-					byte[] array = new byte[Size - ((!readLastByte) ? 1 : 0)];
+					byte[] bytes = new byte[Size - ((!readLastByte) ? 1 : 0)];
 					Instance.Seek(0L, 0, IntPtr.Zero);
-					Instance.Read(array, array.Length, pv);
-					return Encoding.GetEncoding("windows-1252").GetString(array);
+					Instance.Read(bytes, bytes.Length, pv);
+					return Encoding.GetEncoding("windows-1252").GetString(bytes);
 				}
 				return "";
 			}

@@ -130,29 +130,29 @@ namespace Solrato.CompoundFile.IO
 			{
 				result = true;
 			}
-			string[] array = StripBeginningAndTrailingSlashes(inPath).Split('/');
-			List<CompoundFileStorage> list = new List<CompoundFileStorage>();
+			string[] pathElements = StripBeginningAndTrailingSlashes(inPath).Split('/');
+			List<CompoundFileStorage> openedStorages = new List<CompoundFileStorage>();
 			CompoundFileStorage compoundFileStorage = root;
-			for (int i = 0; i < array.Length - 1; i++)
+			for (int i = 0; i < pathElements.Length - 1; i++)
 			{
-				compoundFileStorage.GetSubStorages().TryGetValue(array[i], out compoundFileStorage);
+				compoundFileStorage.GetSubStorages().TryGetValue(pathElements[i], out compoundFileStorage);
 				if (compoundFileStorage == null)
 				{
-					foreach (CompoundFileStorage opened in list)
+					foreach (CompoundFileStorage opened in openedStorages)
 					{
 						opened.Close();
 					}
 					return false;
 				}
 				compoundFileStorage.Open();
-				list.Add(compoundFileStorage);
+				openedStorages.Add(compoundFileStorage);
 			}
-			string key = array[array.Length - 1];
+			string key = pathElements[pathElements.Length - 1];
 			if (compoundFileStorage.GetSubStorages().ContainsKey(key))
 			{
 				result = true;
 			}
-			foreach (CompoundFileStorage item in list)
+			foreach (CompoundFileStorage item in openedStorages)
 			{
 				item.Close();
 			}
