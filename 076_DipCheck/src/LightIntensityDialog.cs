@@ -93,7 +93,6 @@ namespace DipCheck
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception exception1 = exc;
                 this.SendFailIntensityMessage(e);
                 ProjectData.ClearProjectError();
             }
@@ -119,7 +118,6 @@ namespace DipCheck
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception exception1 = exception;
                 ProjectData.ClearProjectError();
             }
         }
@@ -164,8 +162,7 @@ namespace DipCheck
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception exception1 = exception;
-                ExceptionMessage.Show(exception1);
+                ExceptionMessage.Show(exception);
                 ProjectData.ClearProjectError();
             }
         }
@@ -188,9 +185,8 @@ namespace DipCheck
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception exception1 = exception;
                 this.Cursor = Cursors.Default;
-                ExceptionMessage.Show(exception1);
+                ExceptionMessage.Show(exception);
                 ProjectData.ClearProjectError();
             }
         }

@@ -38,7 +38,6 @@ namespace DipCheck
                     catch (Exception ex)
                     {
                         ProjectData.SetProjectError(ex);
-                        Exception ex1 = ex;
                         ProjectData.ClearProjectError();
                     }
                 }
@@ -666,8 +665,7 @@ namespace DipCheck
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex1 = ex;
-                ExceptionMessage.Show(ex1);
+                ExceptionMessage.Show(ex);
                 ProjectData.ClearProjectError();
             }
         }
@@ -733,8 +731,7 @@ namespace DipCheck
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex1 = ex;
-                ExceptionMessage.Show(ex1);
+                ExceptionMessage.Show(ex);
                 ProjectData.ClearProjectError();
             }
         }
