@@ -72,9 +72,9 @@ namespace Solrato.Platform20.Common.Import.Processor
             }
             CurrentInjection.AssignFlowCells(flowCells);
 
-            // A non-Normal purpose, such as the Aba case, means the previous entry is paired with
-            // the current one and gets the same flow cells. This assumes a previous entry exists.
-            if (CurrentInjection.InjectionPurpose != 0)
+            // An Aba entry is paired with its pre-analyte entry, and the B half of a dual injection
+            // with its A half; in both the previous entry gets the same flow cells.
+            if (CurrentInjection.InjectionPurpose == InjectionPurpose.Aba || CurrentInjection.InjectionArgument.IsDualB)
             {
                 PreviousInjection.AssignFlowCells(flowCells);
             }

@@ -305,6 +305,21 @@ namespace Solrato.Tests.Import
         }
 
         [Fact]
+        public void Import_DualInjectionOpeningTheCycleGivesEachHalfItsFlowCells()
+        {
+            using (var file = new BlrImportFixture())
+            {
+                file.WriteEventLog("T0;27;c1,2", "T0;28;f30", "T10000;33;iGeneral 1:Dual 1;f30;c1", "T40000;33;iGeneral 1:Dual 2;f30;c1", "T70000;34;iGeneral 1:Dual 2");
+
+                var run = file.Import();
+
+                var fc1 = run.Cycles.Single().Curves.Single(c => c.Spot.FlowCell == 1);
+                Assert.Equal(new[] { InjectionType.Dual, InjectionType.Dual }, fc1.InjectDataCollection.Select(i => i.InjectType).ToArray());
+                Assert.Empty(run.Cycles.Single().Curves.Single(c => c.Spot.FlowCell == 2).InjectDataCollection);
+            }
+        }
+
+        [Fact]
         public void Import_CurveWithoutFlowCellKeywordIsReadWithoutSpot()
         {
             using (var file = new BlrImportFixture())
