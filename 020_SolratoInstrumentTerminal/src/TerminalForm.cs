@@ -1872,11 +1872,13 @@ namespace Solrato.InstrumentTerminal
                 if (_connectionStateMonitor.ConnectionState < ConnectionState.Initiating)
                 {
                     MessageBox.Show("Instrument is not online");
+                    return;
                 }
 
                 if (_uploadSnapshot != null && _uploadSnapshot.IsBusy)
                 {
                     MessageBox.Show("Busy uploading stuff from the instrument");
+                    return;
                 }
 
                 _uploadSnapshot = new Snapshot(InstrumentAddress, instrumentCommands, instrumentFile);
