@@ -77,7 +77,7 @@ namespace Solrato.InstrumentCommunication.Deployment
         public FirmwarePackageBuilder WithDeployFolder(string useDeployFolder)
         {
             // Null resets to the default Deploy folder; a folder that does not exist records an
-            // error and keeps the previous setting.
+            // error and is still used, so a build that adds the Deploy files reports it and fails.
             if (useDeployFolder == null)
             {
                 DeploySourceFolder = null;
@@ -86,7 +86,6 @@ namespace Solrato.InstrumentCommunication.Deployment
             if (!Directory.Exists(useDeployFolder))
             {
                 OnError(string.Format("Cannot find requested \"{0}\" folder containing the files to deploy", useDeployFolder));
-                return this;
             }
             DeploySourceFolder = useDeployFolder;
 

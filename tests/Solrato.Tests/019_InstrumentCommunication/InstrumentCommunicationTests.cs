@@ -163,6 +163,31 @@ namespace Solrato.Tests.InstrumentCommunication
         }
 
         [Fact]
+        public void FirmwarePackageBuildFailsWhenRequestedDeployFolderIsMissing()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            try
+            {
+                var bin = Directory.CreateDirectory(Path.Combine(root, "bin")).FullName;
+                foreach (var name in new[] { "Foundation.dll", "CMaster.dll", "Instrument.exe" })
+                    File.WriteAllText(Path.Combine(bin, name), "x");
+                Directory.CreateDirectory(Path.Combine(root, "solution", "Product"));
+                Directory.CreateDirectory(Path.Combine(root, "solution", "Deploy", "Data"));
+                File.WriteAllText(Path.Combine(root, "solution", "Product", "Product.h"), "#define PRODUCT_InstrumentTypes L\"T200\"\n");
+
+                var builder = new FirmwarePackageBuilder(bin, Path.Combine(root, "solution")).WithDeployFolder(Path.Combine(root, "missing"));
+                using (var package = FirmwarePackage.Create(Path.Combine(root, "out.fwp")))
+                {
+                    Assert.False(builder.BuildFirmwarePackage(package));
+                }
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void FirmwarePackageHeaderDecidesWhichInstrumentsItDeploysTo()
         {
             var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".fwp");
