@@ -128,9 +128,6 @@ namespace Solrato.InstrumentCommunication
 		private bool TryParseAndSetupObject(string portNameOrIPAddress, out InstrumentCommunicationExitCodes returnedFailureReason)
 		{
 			returnedFailureReason = InstrumentCommunicationExitCodes.None;
-			// Reset here because the public constructor sets the flag before parsing and this line
-			// overrides it. Only the "S" prefix decides the flag.
-			UseCommunicationService = false;
 	
 			if (portNameOrIPAddress.StartsWith("S\\", StringComparison.InvariantCultureIgnoreCase)
 				|| portNameOrIPAddress.StartsWith("S/", StringComparison.InvariantCultureIgnoreCase))

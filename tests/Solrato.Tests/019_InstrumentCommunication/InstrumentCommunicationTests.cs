@@ -163,6 +163,13 @@ namespace Solrato.Tests.InstrumentCommunication
         }
 
         [Fact]
+        public void AddressKeepsCommunicationServiceRequestedByConstructor()
+        {
+            var address = new InstrumentAddress("10.0.0.5:1986", true, "lab");
+            Assert.True(address.UseCommunicationService);
+        }
+
+        [Fact]
         public void FirmwarePackageBuildFailsWhenRequestedDeployFolderIsMissing()
         {
             var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
