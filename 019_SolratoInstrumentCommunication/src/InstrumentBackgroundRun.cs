@@ -268,11 +268,11 @@ namespace Solrato.InstrumentCommunication
 
          try
          {
-            // Unlike StartAsync, the request is queued before the catcher is registered. Output or
-            // a reply that arrives in between would find no catcher.
+            // As in StartAsync, the catcher is registered before the request is queued, so a reply
+            // that arrives at once finds it.
             var request = new UploadFileRequest(fileName, "<string>", false, catcher.Writer, false);
-            _link.QueueRequest(request);
             _responseCatcher = catcher;
+            _link.QueueRequest(request);
             return catcher.Task;
          } catch (InstrumentCommunicationException cex)
          {
@@ -304,8 +304,8 @@ namespace Solrato.InstrumentCommunication
          try
          {
             var request = new DownloadFileRequest(fileContent, instrumentFileName);
-            _link.QueueRequest(request);
             _responseCatcher = catcher;
+            _link.QueueRequest(request);
             return catcher.Task;
          } catch (InstrumentCommunicationException cex)
          {
