@@ -74,11 +74,6 @@ namespace Solrato.InstrumentCommunication.SynchronizedReceiver
         /// <param name="packet">Packet to be delivered to the client</param>
         public void AddPacket(SynchronizedPacketBase packet)
         {
-            if (MyTrace.ReplyThread.IsEnabled)
-            {
-                MyTrace.ReplyThread.WriteLine("Add #{0}>{1}", _packetQueue.Count + 1, packet.TraceOutput);
-            }
-
             // The lock makes adds and the disposal in BackgroundDispose exclusive; a null token
             // source means the queue is closed, so the packet is silently dropped.
             lock (this)
@@ -86,6 +81,11 @@ namespace Solrato.InstrumentCommunication.SynchronizedReceiver
                 if (_cancellationTokenSource == null)
                 {
                     return;
+                }
+
+                if (MyTrace.ReplyThread.IsEnabled)
+                {
+                    MyTrace.ReplyThread.WriteLine("Add #{0}>{1}", _packetQueue.Count + 1, packet.TraceOutput);
                 }
 
                 // The size is recorded before the add, counting the new packet, even if the add
