@@ -1185,9 +1185,9 @@ namespace Solrato.SignalProcessing.SignalCorrection.SolventCorrection
             int maxPtsForExclusion = Math.Min(numberOfPoints - _NUMBER_OF_PARAMETERS, (int)Math.Floor(0.5 * (numberOfPoints - 1)));
 
             int numberOfExcludedPoints = 0;
-            // Points are scanned in index order, and the scan stops once the count passes the
+            // Points are scanned in index order, and the scan stops once the count reaches the
             // limit, so lower indices take precedence when many points qualify.
-            for (int i = 0; numberOfExcludedPoints <= maxPtsForExclusion && i != numberOfPoints; i++)
+            for (int i = 0; numberOfExcludedPoints < maxPtsForExclusion && i != numberOfPoints; i++)
             {
                 // A point excluded beforehand stays excluded whatever the region; a newly marked
                 // point is excluded only when its position lies in the chosen region.

@@ -28,5 +28,19 @@ namespace Solrato.Tests.SolventCorrection
 
             Assert.Equal(expected, Enumerable.Range(0, x.Length).Where(i => excluded[i]).ToArray());
         }
+
+        [Fact]
+        public void ExcludeOutliers_KeepsEnoughPointsToFitTheCurve()
+        {
+            // Four points leave room for one exclusion, so of two marked points only the first goes.
+            float[] x = { 1, 2, 3, 4 };
+            double[] y = x.Select(v => 0.1 * v * v + v).ToArray();
+            var validation = new SolventCurveValidation();
+            validation.InitializeValidation(x, y, 1, 4, new[] { true, true, false, false });
+
+            var excluded = validation.ExcludeOutliers(RegionOfExclusion.Everywhere, new bool[x.Length]);
+
+            Assert.Equal(new[] { 0 }, Enumerable.Range(0, x.Length).Where(i => excluded[i]).ToArray());
+        }
     }
 }
