@@ -54,10 +54,7 @@ namespace Solrato.Platform20.Common.Resources.AttachedProperties
             return (IEnumerable)element.GetValue(ItemsSourceProperty);
         }
 
-        /// <summary>
-        /// The value is typed bool, so through this setter the control's ItemsSource receives null.
-        /// </summary>
-        public static void SetItemsSource(DependencyObject element, bool value)
+        public static void SetItemsSource(DependencyObject element, IEnumerable value)
         {
             element.SetValue(ItemsSourceProperty, value);
         }
