@@ -152,10 +152,9 @@ namespace Mimera.GALSATIX.Chart
             {
                 mLegendItemView = new LegendItemView(this);
                 Graphics = mLegendItemView;
-                // The geometry is stored only when the view is first made; later calls draw the
-                // new geometry but a parameterless UpdateLegend() redraws the first one.
-                DrawingGeometry = customGeometry;
             }
+            // Stored on every call, so a parameterless UpdateLegend() redraws the latest geometry.
+            mDrawingGeometry = customGeometry;
             mLegendItemView.LegendText = legendName;
             // Zero, negative and NaN widths keep the current width; NaN > 0 is false, so the
             // default argument changes nothing.
