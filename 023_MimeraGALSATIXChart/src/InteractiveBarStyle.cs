@@ -31,11 +31,11 @@ namespace Mimera.GALSATIX.Chart
             if (curveStyles == null)
                 throw new ArgumentNullException("curveStyles");
 
-            // Bar and marker styles are copied through their copy constructors so the new instance
-            // does not share them; the label style is not copied and starts fresh.
+            // Bar, marker and label styles are copied through their copy constructors so the new
+            // instance does not share them.
             BarStyles = new BarStyles(curveStyles.BarStyles);
             MarkerStyles = new PointStyles(curveStyles.MarkerStyles);
-            LabelStyle = new LabelStyle();
+            LabelStyle = new LabelStyle(curveStyles.LabelStyle);
         }
         #endregion
         #region Public properties
