@@ -180,7 +180,7 @@ namespace Mimera.GALSATIX.Chart
 
             // One label per power of the base, both ends included. For 1..1000 in base 10 that is
             // log10(1000) + 1 = 4 labels.
-            MaxNumberOfLabels = (int)Math.Log(calculatedMinMax.MaximumValue / calculatedMinMax.MinimumValue, LogBase) + 1;
+            MaxNumberOfLabels = (int)Math.Round(Math.Log(calculatedMinMax.MaximumValue / calculatedMinMax.MinimumValue, LogBase)) + 1;
 
             // Measure the widest formatted tick label so the layout can reserve room for it.
             for (int i = 0; i < MaxNumberOfLabels; i++)
@@ -251,7 +251,7 @@ namespace Mimera.GALSATIX.Chart
 
             // One label per power of the base, both ends included. For 1..1000 in base 10 that is
             // 4 labels.
-            MaxNumberOfLabels = (int)Math.Log(calculatedMinMax.MaximumValue / calculatedMinMax.MinimumValue, LogBase) + 1;
+            MaxNumberOfLabels = (int)Math.Round(Math.Log(calculatedMinMax.MaximumValue / calculatedMinMax.MinimumValue, LogBase)) + 1;
 
             for (int i = 0; i < MaxNumberOfLabels; i++)
             {
