@@ -313,14 +313,15 @@ namespace Mimera.GALSATIX.Chart.SpecialDrawings
 
             if (Marker != null)
             {
+                // The handler goes first, so a change raised while the drawing is detached or its
+                // axis names are cleared does not redraw it.
+                Marker.PropertyChanged -= MarkerPropertyChanged;
                 IChartElement chartElement = Marker as IChartElement;
                 if (chartElement != null)
                 {
                     chartElement.OnChartDetaching();
                 }
-                // Clearing the axis names and the handler mirrors the attach order in reverse.
                 Marker.UpdateAxisInformation(null, null);
-                Marker.PropertyChanged -= MarkerPropertyChanged;
             }
             chart = null;
             drawingHandler = null;
