@@ -32,7 +32,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Conversion.MachineLearning
 
                 if (version == "20")
                 {
-                    var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new PredictionModelBinder(typeof(T)) };
                     return (T)formatter.Deserialize(memStream);
                 }
                 return (T)new object();
