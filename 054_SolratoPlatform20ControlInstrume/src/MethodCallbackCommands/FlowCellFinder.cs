@@ -56,8 +56,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
         }
 
         /// <summary>
-        /// Each check calls ExitCommand but does not return, so execution goes on to later checks
-        /// and the row calculation after an exit was requested.
+        /// A failed check calls ExitCommand and returns the row unchanged, so no later check runs
+        /// and no row is calculated after an exit was requested.
         /// </summary>
         private short ComputeNewRowIfc114(short row, int flowCellIndex, IInstrumentCallback callback)
         {
@@ -69,11 +69,13 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             {
                 // Error: Response ({0}) for {1} too small 
                 callback.ExitCommand(65100, 63);
+                return row;
             }
             if (Abs(water2RespPoint.RelativeResponse) < 100)
             {
                 // Error: Response ({0}) for {1} too small 
                 callback.ExitCommand(65100, 64);
+                return row;
             }
 
             // Check that the water responses are similar
@@ -81,6 +83,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             {
                 // Responses for the two water phase spots differ too much from each other. Response1: {0}, Response2: {1}, Difference: {2}
                 callback.ExitCommand(65100, 60);
+                return row;
             }
 
             // A missing "FlowCellN" point gives null here and the next line throws
@@ -90,6 +93,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
             {
                 // Neither flow cell spotted has a difference in response value to water that exceeds 100 RU.
                 callback.ExitCommand(65100, 61);
+                return row;
             }
 
             // Ratio of the flow cell response to the mean water response, minus 0.5. Example:
@@ -125,13 +129,14 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
         }
 
         /// <summary>
-        /// Flow cell indexes are 1-based and follow the sorted row order from GetCurrentRows.
+        /// Flow cell indexes are 1-based and follow the sorted row order from GetCurrentRows. Once a
+        /// check has ended the callback, no further flow cell is worked out.
         /// </summary>
         public List<short> CalculateNewRows(IInstrumentCallback callback)
         {
             var newRows = new List<short>();
             var oldRows = GetCurrentRows();
-            for (var i = 1; i <= oldRows.Count; i++)
+            for (var i = 1; i <= oldRows.Count && !callback.IsTerminating; i++)
             {
                 newRows.Add(ComputeNewRowIfc114(oldRows[i - 1], i, callback));
             }

@@ -78,8 +78,8 @@ namespace Solrato.Platform20.Control.InstrumentManagement.MethodCallbackCommands
                     var newRowList = String.Join(",", newRows);
 
                     // The rows are compared as joined strings, so the same rows in the same order
-                    // count as converged.
-                    if (oldRowList.Equals(newRowList, StringComparison.Ordinal))
+                    // count as converged, unless a failed check has already ended the callback.
+                    if (!callback.IsTerminating && oldRowList.Equals(newRowList, StringComparison.Ordinal))
                     {
                         callback.ExitAndAppendMainMdlCommands("RunData FlowCellFinder$ Success" + "\n" +
                                                               "CALLBACK   CreateReport SpotConfiguration");

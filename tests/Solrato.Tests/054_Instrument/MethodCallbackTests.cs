@@ -70,6 +70,19 @@ namespace Solrato.Tests.InstrumentManagement
         }
 
         [Fact]
+        public void FlowCellFinderStopsAtATooSmallWaterResponseAndKeepsTheRow()
+        {
+            // Detector row 10 of flow cell 1: water 1 answers only 50 RU of the 100 needed.
+            var curve = new Curve { DiodeRow = 10 };
+            var finder = new FlowCellFinder(new[] { ("Water1", 50.0), ("Water2", 1000.0), ("FlowCell1", 600.0) }
+                .Select(p => new ReportPoint { Name = p.Item1, RelativeResponse = p.Item2, Curve = curve }));
+            var callback = new RecordingCallback();
+
+            Assert.Equal(new short[] { 10 }, finder.CalculateNewRows(callback));
+            Assert.Equal(new[] { "Exit 65100:63" }, callback.Calls);
+        }
+
+        [Fact]
         public void PreConcentrationWithTooFewReportPointsEndsTheCommandWithOneErrorExit()
         {
             // Cycle 1's sensorgram on channel 1, flow cell 1 has no report points yet; the
