@@ -11,6 +11,8 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Models
         {
             switch (methodBuilderFeatureValue)
             {
+                case MethodBuilderFeatureValue.Base:
+                    return "Base package";
                 case MethodBuilderFeatureValue.RMaxControl:                     
                     return "Rmax control";
                 case MethodBuilderFeatureValue.Calibration:                     

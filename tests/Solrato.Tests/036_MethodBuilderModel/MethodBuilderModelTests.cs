@@ -218,6 +218,12 @@ namespace Solrato.Tests.MethodBuilderModel
             Assert.All(Enumerable.Range(1, 8), ch => Assert.True(bottle.IsUsedByChannelNumber(ch, true)));
         }
 
+        [Fact]
+        public void BaseMethodBuilderFeatureHasADisplayText()
+        {
+            Assert.Equal("Base package", new MethodBuilderFeature(MethodBuilderFeatureValue.Base).ToDisplayString());
+        }
+
         [Theory]
         [InlineData(60, 30, "30")]
         [InlineData(10, 7, "1.167")]
