@@ -202,5 +202,16 @@ namespace Solrato.Tests.MdlGenerationCommands
             Assert.Equal(1, aprog.Count(l => l == "FLOW 10"));
             Assert.True(aprog.IndexOf("FLOW 10") < aprog.IndexOf("FLOW 30"));
         }
+
+        [Fact]
+        public void WaitCommand_WritesAVariableWaitTimeAsItsParameter()
+        {
+            var wait = new WaitCommand("Wait", 1) { IsWaitTimeVariable = true };
+            var aprog = new AprogBuilder(wait.Id);
+
+            new WaitCommandMdlGenerator().GenerateAprog(new AprogGenerationParameters<WaitCommand>(wait, new List<BaseCommand> { wait }, aprog, null));
+
+            Assert.Contains("Wait -b %waittime" + wait.Id + "%", Lines(aprog.FetchResultAsString()));
+        }
     }
 }

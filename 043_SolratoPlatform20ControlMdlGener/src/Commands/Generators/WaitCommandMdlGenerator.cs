@@ -39,7 +39,7 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
 
             aprogBuilder
                 .NewRow("FLOWPATH").Data(command.CurrentFlowCellSelectionToString).Complete()
-                .NewRow("Wait -b").Data(command.WaitTime);
+                .NewRow("Wait -b").Data(command.WaitTime, new MdlParameter("%waittime$id%"), command.IsWaitTimeVariable);
         }
 
         public void GenerateDefinePositionsTable(PositionTableGenerationParameters<WaitCommand> args,
@@ -52,8 +52,8 @@ namespace Solrato.Platform20.Control.MdlGeneration.Commands.Generators
             MdlParameterList list = new MdlParameterList(command);
             if (command.IsWaitTimeVariable)
             {
-                // The wait time becomes a named parameter only when it is variable. The fixed
-                // value still goes into the "Wait -b" row.
+                // The wait time becomes a named parameter only when it is variable; the "Wait -b"
+                // row then uses it in place of the fixed value.
                 list.Add("%waittime$id%");
             }
 

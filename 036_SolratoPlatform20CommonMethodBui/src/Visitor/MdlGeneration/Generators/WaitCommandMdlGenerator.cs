@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Common.MethodBuilderModel.Visitor.MdlGeneration.Gen
             // The flow path is always written, even when no FLOW row was, and the wait time
             // follows it.
             aprog.NewRow("FLOWPATH").Data(command.CurrentFlowCellSelectionToString).Complete().NewRow(
-                $"Wait -b").Data(command.WaitTime);
+                $"Wait -b").Data(command.WaitTime, new MdlParameter("%waittime$id%"), command.IsWaitTimeVariable);
         }
 
         public void GenerateDefinePositionsTable(PositionTableGenerationParameters<WaitCommand> args, MethodMdlDefinePositionHandler positionsBuilder)
