@@ -167,7 +167,7 @@ namespace Solrato.Platform20.Control.InstrumentManagement
                 // from its current wait.
                 _address = null;
                 _disconnectEvent.Set();
-                _connectionSupervisorCommunicationLink.Dispose(); // Interrupt any communication in very slow states.
+                _connectionSupervisorCommunicationLink?.Dispose(); // Interrupt any communication in very slow states; null once the thread released the link itself.
                 // Waits up to 2 s for a clean exit, then aborts and waits another 2 s.
                 if (!_instrumentConnectionThread.Join(2000))
                 {
