@@ -47,8 +47,19 @@ namespace Solrato.Platform20.Control.ApplicationManagement.ViewModels.Sensorgram
                     return WellColor.DefaultWellColor;
                 case InjectionType.Regeneration:
                     return WellColor.RegenerationWellColor;
-                // A type that is not listed here, for example Aba, throws instead of falling back
-                // to a default colour.
+                case InjectionType.Ligand:
+                    return WellColor.AnalyteWellColor;
+                case InjectionType.SingleCycleKinetics:
+                    return WellColor.SingleCycleKineticsWellColor;
+                case InjectionType.SolventCorrectionClassic:
+                case InjectionType.SolventCorrectionStepwise:
+                    return WellColor.SolventCorrectionWellColor;
+                case InjectionType.CarryOverControl:
+                    return WellColor.CarryOverWellColor;
+                case InjectionType.Aba:
+                    return WellColor.AbaSolutionWellColor;
+                // A type that is not listed here, that is None, throws instead of falling back to
+                // a default colour.
                 default:
                     throw new ArgumentOutOfRangeException(nameof(injectionType), injectionType, null);
             }
