@@ -63,15 +63,15 @@ namespace Solrato.Platform20.Control.Configuration.InstrumentCommandConfiguratio
 		}
 
 		/// <summary>
-		/// The search stops at the first source that contains the section, whether or not the key
-		/// is there. It throws only when no source has the section.
+		/// As above, the first source that has both the section and the key wins; it throws when no
+		/// source has them.
 		/// </summary>
 		private T FindKeyValue<T>(string sectionName, string key, System.Func<string, IniSection, T> valueExtracterFunction)
 		{
 			foreach (var source in _sources)
 			{
 				IniSection section;
-				if (source.TryGetSection(sectionName, out section))
+				if (source.TryGetSection(sectionName, out section) && section.ContainsKey(key))
 				{
 					return valueExtracterFunction(key, section);
 				}

@@ -172,7 +172,7 @@ PRM8=INT 0 3600
         }
 
         [Fact]
-        public void Sources_FirstWithSectionAndKeyWins_IntegerWithoutDefaultStopsAtFirstSection()
+        public void Sources_FirstWithSectionAndKeyWins()
         {
             var reader = InstrumentCommandConfigurationReader.FromText(new[]
             {
@@ -183,7 +183,7 @@ PRM8=INT 0 3600
             Assert.Equal("1", reader.FindString("Activity Timing", "Abort", "x"));
             Assert.Equal(5, reader.FindInteger("Activity Timing", "Dock", 0));
             Assert.Equal(7, reader.FindInteger("Activity Timing", "Undock", 7));
-            Assert.Equal("Missing key", Assert.Throws<IniFileException>(() => reader.FindInteger("Activity Timing", "Dock")).ErrorMessage);
+            Assert.Equal(5, reader.FindInteger("Activity Timing", "Dock"));
             Assert.Equal("Value not found", Assert.Throws<IniFileException>(() => reader.FindInteger("Standby", "Dock")).ErrorMessage);
         }
 
