@@ -1,5 +1,7 @@
 using System;
+using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.Logging;
+using Solrato.Platform20.Common.Patterns.Provider;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.Notifications;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.ViewModels;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentStatusPanel.ViewModels;
@@ -53,6 +55,17 @@ namespace Solrato.Tests.InstrumentActions
             var item = new InstrumentActionListItemViewModel(LogManager.Instance, software.Instance, request);
 
             Assert.Equal("Run {1}", item.RunName);
+        }
+
+        [Fact]
+        public void RunningOpenMethod_MarksTheInteractiveRunActive()
+        {
+            var view = new InstrumentActionViewModel(null, null, null, null, null, null, null, null, null, null, null, null, null, null, null,
+                new Fake<IProvider<Platform20.Control.MethodBuilderModel.MethodBuilderConfiguration>>((name, args) => null).Instance, null, new Fake<IFeatureManager>((name, args) => null).Instance, null, null);
+
+            view.HandleInstrumentActionUpdated(new InstrumentActivityQueuedRequest("Open method", RunTypeEnumeration.InteractiveRun) { State = InstrumentActivityRequestState.Running });
+
+            Assert.True(view.InteractiveRunActive);
         }
     }
 }

@@ -178,7 +178,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
         /// </summary>
         public bool InteractiveRunActive
         {
-            get { return !_interactionRunActive; }
+            get { return _interactionRunActive; }
             set { _interactionRunActive = value; }
         }
 
