@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using Solrato.Platform20.Common.FeatureManagement;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.Patterns.Provider;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.Notifications;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionList.ViewModels;
+using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentActionRunning.ViewModels;
 using Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentStatusPanel.ViewModels;
 using Solrato.Platform20.Control.Interfaces;
+using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
 using Solrato.Platform20.DAL.Entity.Models;
 using Solrato.Tests.MarkerDefinitionsEditor;
@@ -66,6 +69,20 @@ namespace Solrato.Tests.InstrumentActions
             view.HandleInstrumentActionUpdated(new InstrumentActivityQueuedRequest("Open method", RunTypeEnumeration.InteractiveRun) { State = InstrumentActivityRequestState.Running });
 
             Assert.True(view.InteractiveRunActive);
+        }
+
+        [Fact]
+        public void SetTemperatureView_FollowsTheInstrumentTemperature()
+        {
+            EventHandler<TemperatureChangedEventArgs> temperatureChanged = null;
+            var software = new Fake<IControlSoftware>((name, args) => { if (name == "add_TemperatureChanged") temperatureChanged = (EventHandler<TemperatureChangedEventArgs>)args[0]; return null; });
+            var view = new InstrumentActionRunningSetTemperatureViewModel(LogManager.Instance, software.Instance, new InstrumentActivityQueuedRequest("Set temperature", RunTypeEnumeration.SetAnalysisTemperature));
+            var changed = new List<string>();
+            view.PropertyChanged += (sender, args) => changed.Add(args.PropertyName);
+
+            temperatureChanged?.Invoke(software.Instance, null);
+
+            Assert.Contains(nameof(view.CurrentTemperature), changed);
         }
     }
 }

@@ -6,6 +6,7 @@ using Solrato.Platform20.Common.Formatting;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.ViewModels;
 using Solrato.Platform20.Control.Interfaces;
+using Solrato.Platform20.Control.Interfaces.EventArgsInstrument;
 using Solrato.Platform20.Control.Interfaces.InstrumentActivityQueue;
 using Solrato.Platform20.DAL.Entity.Models;
 
@@ -35,6 +36,12 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 			// Raised once only; the target comes from the queued parameters and no event here
 			// refreshes it.
 			UpdateStaticUserControls();
+			_controlSoftware.TemperatureChanged += ControlSoftwareTemperatureChanged;
+		}
+
+		private void ControlSoftwareTemperatureChanged(object sender, TemperatureChangedEventArgs args)
+		{
+			RaisePropertyChanged(() => CurrentTemperature);
 		}
 
 		private void UpdateStaticUserControls()
@@ -76,8 +83,8 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 			{
 				if (_instrumentActivityListItem.ActionType == RunTypeEnumeration.SetAnalysisTemperature)
 				{
-					// No event in this class refreshes this value; a binding sees a new reading
-					// only when the property is read again.
+					// Read on each get; every temperature change of the control software tells the
+					// binding to read it again.
 					return string.Format(CultureInfo.CurrentCulture, "{0}", Formatter.WithOneDecimal(_controlSoftware.Instrument.AnalysisTemperature));
 				}
 
@@ -94,6 +101,7 @@ namespace Solrato.Platform20.Control.InstrumentControlPresentation.InstrumentAct
 		{
 			if (!_isDisposed)
 			{
+				_controlSoftware.TemperatureChanged -= ControlSoftwareTemperatureChanged;
 				_isDisposed = true;
 			}
 			base.Dispose(disposing);
