@@ -433,7 +433,7 @@ namespace Solrato.Platform20.Control.MethodBuilderModel.PosSettings
             // Only locked rows on plates (Bottle None) are counted, grouped by position. Each position
             // contributes the content of its first row.
             var pos = Method.GetAllPositionRowsFromGroupWithoutVolume(group).Select(s => s.Item2).
-               Where(r => r.LockedPosition && r.InjectPosition.Bottle == Bottle.None).
+               Where(r => r.LockedPosition && r.InjectPosition != null && r.InjectPosition.Bottle == Bottle.None).
                GroupBy(r => r.InjectPosition).ToList();
 
             var content = pos.Select(r => new RowContent(r.First().Vials)).ToList();

@@ -1,7 +1,11 @@
 using System.Collections.Generic;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.Positioning;
+using Solrato.Platform20.Common.Positioning.Positions;
+using Solrato.Platform20.Common.Selection;
+using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.MethodBuilderModel.Factories;
+using Solrato.Platform20.Control.MethodBuilderModel.PosSettings;
 using Xunit;
 
 namespace Solrato.Tests.MethodBuilder
@@ -37,6 +41,21 @@ namespace Solrato.Tests.MethodBuilder
             Assert.True(capture1.PositioningGroup.PoolingAllowed);
             Assert.Equal(PositioningDirection.BottomRight, capture1.PositioningGroup.PositioningDirection);
             Assert.Equal(3, method.PositioningSettings.Groups.Count);
+        }
+
+        [Fact]
+        public void LockedRowThatIsNotPlacedYetCountsAsNoDuplicateContent()
+        {
+            var method = new Method();
+            var step = method.AssaySteps.AddStep(method, AssayStepType.Analysis, method.ChannelSelections);
+            var analyte = CommandFactory.CreateCommand(new MethodBuilderSeries8PositioningGroupRetriever(), method, CommandType.Analyte, "Sample", 1, step, new List<BaseCommand>());
+            step.CycleTemplate.CommandList.Add(analyte);
+            step.AddCycleDataRow();
+            step.BuildTotalCycleList(true);
+            method.LockAllPositions();
+            var model = new PositioningSettingsModel(method, new NullPositioningHandler(), new SelectionHandler<HotelPosition>(), NullGroupColorProvider.Instance, false);
+
+            Assert.False(model.GroupHasTwoOrMoreLockedPositionsWithSameContent(analyte.PositioningGroup));
         }
     }
 }
