@@ -284,21 +284,21 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
             }
 
 
-            List<CycleIdentifier> itemsToRemove = _selectionHandler.CurrentSelection.ToList();
+            // Only cycles of this step are removed.
+            List<CycleIdentifier> itemsToRemove = _selectionHandler.CurrentSelection.Where(s => s.AssayStepId == _step.TransientUniqueId).ToList();
 
             int firstRemovedIndex = 0;
 
             // Walks the selection backwards. After the loop, firstRemovedIndex holds the index of
-            // the first-listed selected cycle at the moment it was removed.
+            // the first-listed removed cycle at the moment it was removed.
             for (int i = itemsToRemove.Count - 1; i >= 0; i--)
             {
                 int cycleIdToDelete = itemsToRemove[i].CycleId;
 
                 if (!_step.CycleRunCollection.TryGetCycleWithId(cycleIdToDelete, out CycleInstance cycleInstance))
                 {
-                    // Stops the whole removal when a selected cycle is missing. Cycles already
-                    // removed stay removed, and rows are not rebuilt.
-                    return;
+                    // A selected cycle that is missing is skipped; the others are still removed.
+                    continue;
                 }
 
                 int cycleIndex = _step.CycleRunCollection.CycleInstanceList.IndexOf(cycleInstance);
