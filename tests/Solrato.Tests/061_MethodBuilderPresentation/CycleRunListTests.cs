@@ -3,8 +3,11 @@ using System.Linq;
 using Solrato.Platform20.Common.MethodBuilderModel.Models;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.Commands;
 using Solrato.Platform20.Common.MethodBuilderModel.Models.CycleRunList;
+using Solrato.Platform20.Common.Positioning;
+using Solrato.Platform20.Control.Common;
 using Solrato.Platform20.Control.MethodBuilderModel.Factories;
 using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.CycleRunList;
+using Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterVariablesTable.PositioningSettings;
 using Xunit;
 
 namespace Solrato.Tests.MethodBuilderPresentation
@@ -42,6 +45,25 @@ namespace Solrato.Tests.MethodBuilderPresentation
             var list = new CycleRunListViewModel(method, false);
 
             Assert.Single(list.Columns, c => c.ColumnKey == "Deposition volume");
+        }
+
+        [Fact]
+        public void GroupStillUsedAsPredipMixSolutionGroupStaysWhenAnotherCommandLeavesIt()
+        {
+            var method = new Method();
+            var step = method.AssaySteps.AddStep(method, AssayStepType.Analysis, method.ChannelSelections);
+            var shared = new PositioningGroup("Shared", PositioningGroupType.Analyte);
+            var target = new PositioningGroup("Target", PositioningGroupType.Analyte);
+            method.PositioningSettings.Groups.AddRange(new[] { shared, target });
+            var moved = new AnalyteCommand("Sample", 1) { PositioningGroup = shared };
+            var mixing = new AnalyteCommand("Sample", 2) { IsMix = true, UsePredipMixSolutionPosition = true, PredipMixSolutionGroup = shared };
+            step.CycleTemplate.CommandList.AddRange(new BaseCommand[] { moved, mixing });
+            var handler = new NullPositioningHandler();
+            var settings = new PositioningSettingsViewModel(method, handler, false, false);
+
+            new PositioningGroupViewModel(target, method, handler, settings, false).Drop(new SubgroupViewModel(step, moved, PositionRowType.Injection, settings));
+
+            Assert.Contains(shared, method.PositioningSettings.Groups);
         }
     }
 }
