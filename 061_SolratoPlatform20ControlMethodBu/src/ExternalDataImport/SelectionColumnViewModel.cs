@@ -642,7 +642,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.Extern
 						}
 					}
 				}
-				else if (command.CommandType == CommandType.Dual)
+				else if (command?.CommandType == CommandType.Dual)
 				{
 					yield return PositionMapping(_column, PositionRowType.FlankingInjection, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.FlankingPosition.DisplayName, ParameterIds.FlankingPosition.Id, 0);
 					yield return PositionMapping(_column, PositionRowType.Sample, _dataImportModel.NumberOfUsedChannels, 1, ParameterIds.AnalytePositionB.DisplayName, ParameterIds.AnalytePositionB.Id, 0);
