@@ -68,14 +68,14 @@ namespace Solrato.Platform20.Control.MethodRun.InstrumentCommands
 
             string trayPositionVariableName = context.CurrentCommandBlock.SetupTrayPositionVariable(this._trayIndex);
             MethodRackTray trayTemp = this._tray ?? context.RackManager.Trays[this._trayIndex];
-            context.CurrentCommandBlock.Variables[trayPositionVariableName].Value =
-                trayTemp.TrayPositionInHotel.ToString(NumberFormatInfo.InvariantInfo);
-            // A hotel position of 0 is replaced with the 1-based tray index. The variable above
-            // keeps the value it had before this replacement.
+            // A hotel position of 0 is replaced with the 1-based tray index before the variable
+            // takes the position.
             if (trayTemp.TrayPositionInHotel == 0)
             {
                 trayTemp.TrayPositionInHotel = this._trayIndex + 1;
             }
+            context.CurrentCommandBlock.Variables[trayPositionVariableName].Value =
+                trayTemp.TrayPositionInHotel.ToString(NumberFormatInfo.InvariantInfo);
             // Compile updates the current tray, so later commands in the same compile pass see it
             // as loaded.
             context.CurrentTrayIndex = new int?(_trayIndex);

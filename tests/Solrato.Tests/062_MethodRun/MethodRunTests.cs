@@ -9,6 +9,7 @@ using Solrato.Platform20.Control.MethodRun.DynamicCommands;
 using Solrato.Platform20.Control.MethodRun.Exceptions;
 using Solrato.Platform20.Control.MethodRun.FlowSystem;
 using Solrato.Platform20.Control.MethodRun.Instrument;
+using Solrato.Platform20.Control.MethodRun.RackHandling;
 using Solrato.Platform20.Control.MethodRun.SignalProcessing;
 using Solrato.Platform20.Control.MethodRun.Simulator;
 using Xunit;
@@ -342,6 +343,22 @@ namespace Solrato.Tests.MethodRun
                 Assert.Equal(new[] { "Mix -v5 -n2", "Mix -v7 -n1" }, block.CommandList.Select(c => c.Compile(context)));
                 Assert.Equal(new[] { "DEFINE CALLBACK-COMMANDS Main CALLBACK 1", "    ! Commands added from CALLBACK, will be replayed next run.", "    MIX 2 5", "    MIX 1 7", "END", "" },
                     builder.GetRecordedMdlCommandBlock().Split(new[] { Environment.NewLine }, StringSplitOptions.None));
+            }
+        }
+
+        [Fact]
+        public void ChangeTrayToATrayWithoutHotelPositionMovesTheTrayItNumbers()
+        {
+            using (var manager = CreateManager(
+                "[Rack Trays]\nMaxTrays=1\nRacksPerTray=2\nValidRacks1=None\nValidRacks2=None\n" +
+                "[Change Tray]\nPRM1=STR 40\nCmdAlias=MoveTray %PRM1%\nTIME=No\n[Return Tray]\nPRM1=STR 40\nCmdAlias=ReturnTray %PRM1%\nTIME=No\n"))
+            {
+                var method = Load(manager, "DEFINE TRAYS\n1 None None\nEND\nMAIN\n  ChangeTray 1\nEND\n");
+                Assert.Empty(method.ErrorList);
+                var context = CreateRunContext(manager, method);
+                context.RackManager.HotelHandler = new DisabledHotelHander();
+
+                Assert.StartsWith("MoveTray 1", method.Main.CommandList.Last().Compile(context));
             }
         }
 
