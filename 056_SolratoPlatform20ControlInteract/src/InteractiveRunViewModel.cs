@@ -168,9 +168,9 @@ namespace Solrato.Platform20.Control.InteractiveRunPresentation.ViewModels
         {
 			HideEndRunWhenQueueEmptyInfoWhenNoCommandsAreRemaining();
 
-            // Once any command starts running, end and abort are hidden and the run moves into the
-            // aborting state.
-            if (newState.CurrentState == CommandState.Running)
+            // Once the cycle has run past its maximum length the run is stopped, so end and abort
+            // are hidden and the run moves into the aborting state.
+            if (newState.CurrentState == CommandState.CycleTooLong)
             {
                 SetAbortingRunState();
             }
