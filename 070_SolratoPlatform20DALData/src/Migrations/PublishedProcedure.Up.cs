@@ -285,6 +285,11 @@ namespace Solrato.Platform20.DAL.Data.Migrations {
             DropColumn("dbo.EVALUATION", "VERSIONID");
             DropColumn("dbo.EVALUATIONTEMPLATE", "STATE");
             DropColumn("dbo.METHODTEMPLATE", "VIALMAPPING");
+            // The old feature rows become one shared feature per type and value, linked to the same
+            // evaluations and templates, before their tables are dropped.
+            Sql("EXECUTE('insert into dbo.FeatureForEvaluation (FeatureId, Type, [Index]) select newid(), TYPE, VALUE from (select TYPE, VALUE from dbo.FEATUREEVALUATION union select TYPE, VALUE from dbo.FEATUREEVALUATIONTEMPLATE) f') ");
+            Sql("EXECUTE('insert into dbo.FeatureToEvaluationDataMap (FeatureId, EvaluationId) select f.FeatureId, o.EVALUATIONID from dbo.FEATUREEVALUATION o join dbo.FeatureForEvaluation f on f.Type = o.TYPE and f.[Index] = o.VALUE') ");
+            Sql("EXECUTE('insert into dbo.FeatureToEvaluationTemplateMap (FeatureId, EvaluationTemplateId) select f.FeatureId, o.EVALUATIONTEMPLATEID from dbo.FEATUREEVALUATIONTEMPLATE o join dbo.FeatureForEvaluation f on f.Type = o.TYPE and f.[Index] = o.VALUE') ");
             DropTable("dbo.FEATUREEVALUATIONTEMPLATE");
             DropTable("dbo.FEATUREEVALUATION");
             Sql(Platform20.DAL.Data.Migrations.SQL_Scripts.SqlResourceFiles.GetSqlForMigration("201709131242197_PublishedProcedure"));

@@ -4,6 +4,7 @@ using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Migrations;
 using System.Data.Entity.Migrations.Infrastructure;
+using System.Data.Entity.Migrations.Model;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -96,6 +97,21 @@ namespace Solrato.Tests.DalData
                 Assert.Matches(@"^\d{15}_", m.Id);
                 Assert.False(string.IsNullOrEmpty(m.Target));
             });
+        }
+
+        [Fact]
+        public void PublishedProcedureCopiesTheOldFeatureLinksBeforeDroppingTheirTables()
+        {
+            var migration = new Solrato.Platform20.DAL.Data.Migrations.PublishedProcedure();
+            // Its SQL scripts are not in this build, so its last step throws; the steps before it are recorded.
+            Record.Exception(() => migration.Up());
+            var operations = ((IEnumerable<MigrationOperation>)typeof(DbMigration).GetProperty("Operations", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(migration)).ToList();
+            int Drop(string table) => operations.FindIndex(o => (o as DropTableOperation)?.Name == "dbo." + table);
+            int Copy(string into, string from) => operations.FindIndex(o => o is SqlOperation s && s.Sql.Contains("into dbo." + into + " ") && s.Sql.Contains("from dbo." + from + " "));
+
+            Assert.InRange(Copy("FeatureToEvaluationDataMap", "FEATUREEVALUATION"), 0, Drop("FEATUREEVALUATION"));
+            Assert.InRange(Copy("FeatureToEvaluationTemplateMap", "FEATUREEVALUATIONTEMPLATE"), 0, Drop("FEATUREEVALUATIONTEMPLATE"));
         }
     }
 
