@@ -47,8 +47,10 @@ namespace Solrato.Tests.MethodBuilderPresentation
             Assert.Single(list.Columns, c => c.ColumnKey == "Deposition volume");
         }
 
-        [Fact]
-        public void GroupStillUsedAsPredipMixSolutionGroupStaysWhenAnotherCommandLeavesIt()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GroupStillUsedAsPredipMixOrInjectAndEluteGroupStaysWhenAnotherCommandLeavesIt(bool usedByInjectAndElute)
         {
             var method = new Method();
             var step = method.AssaySteps.AddStep(method, AssayStepType.Analysis, method.ChannelSelections);
@@ -56,8 +58,9 @@ namespace Solrato.Tests.MethodBuilderPresentation
             var target = new PositioningGroup("Target", PositioningGroupType.Analyte);
             method.PositioningSettings.Groups.AddRange(new[] { shared, target });
             var moved = new AnalyteCommand("Sample", 1) { PositioningGroup = shared };
-            var mixing = new AnalyteCommand("Sample", 2) { IsMix = true, UsePredipMixSolutionPosition = true, PredipMixSolutionGroup = shared };
-            step.CycleTemplate.CommandList.AddRange(new BaseCommand[] { moved, mixing });
+            var user = usedByInjectAndElute ? (BaseCommand)new InjectAndEluteCommand("Inject and elute", 2) { WashSolutionGroup = shared }
+                : new AnalyteCommand("Sample", 2) { IsMix = true, UsePredipMixSolutionPosition = true, PredipMixSolutionGroup = shared };
+            step.CycleTemplate.CommandList.AddRange(new BaseCommand[] { moved, user });
             var handler = new NullPositioningHandler();
             var settings = new PositioningSettingsViewModel(method, handler, false, false);
 

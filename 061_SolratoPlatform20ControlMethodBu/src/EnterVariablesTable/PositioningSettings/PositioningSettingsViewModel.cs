@@ -274,7 +274,7 @@ namespace Solrato.Platform20.Control.MethodBuilderPresentation.ViewModels.EnterV
         {
             var isEmpty = _method.AllStepsRecursively().Select(s => s.CycleTemplate)
                 .SelectMany(c => c.FetchCommandsAndChildCommands()).All(c =>
-                    c.PositioningGroup != group && (!c.IsMix || (c.MixWellGroup != group && c.MixSolutionGroup != group && c.PredipMixSolutionGroup != group)) && (!c.UsePredipPosition || c.PredipGroup != group) && (c.CommandType != CommandType.Aba || ((AbaCommand)c).FlankingSolutionGroup != group));
+                    c.PositioningGroup != group && (!c.IsMix || (c.MixWellGroup != group && c.MixSolutionGroup != group && c.PredipMixSolutionGroup != group)) && (!c.UsePredipPosition || c.PredipGroup != group) && (c.CommandType != CommandType.Aba || ((AbaCommand)c).FlankingSolutionGroup != group) && (c.CommandType != CommandType.InjectAndElute || (((InjectAndEluteCommand)c).WashSolutionGroup != group && ((InjectAndEluteCommand)c).ElutionSolutionGroup != group && ((InjectAndEluteCommand)c).DepositionSolutionGroup != group && ((InjectAndEluteCommand)c).ReturnPositionGroup != group)));
             if (isEmpty)
             {
                 _method.PositioningSettings.Groups.Remove(group);
