@@ -154,7 +154,7 @@ namespace Solrato.Platform20.DAL.Data.Service
                         e.IsGxpMode,
                         e.Folder,
                         Description = e.EvaluationData != null ? e.EvaluationData.Description : e.EvaluationDataVersions.OrderByDescending(d => d.VersionNumber).Take(1).FirstOrDefault().Description,
-                        Comment = e.EvaluationData != null ? e.EvaluationData.Description : e.EvaluationDataVersions.OrderByDescending(d => d.VersionNumber).Take(1).FirstOrDefault().VersionComment,
+                        Comment = e.EvaluationData != null ? e.EvaluationData.VersionDraftComment : e.EvaluationDataVersions.OrderByDescending(d => d.VersionNumber).Take(1).FirstOrDefault().VersionComment,
                         ModifiedDate = e.EvaluationData != null ? e.EvaluationData.ModifiedDate : e.EvaluationDataVersions.OrderByDescending(d => d.VersionNumber).Take(1).FirstOrDefault().ModifiedDate,
                         CreatedDate = e.EvaluationData != null ? e.EvaluationData.CreatedDate : e.EvaluationDataVersions.OrderByDescending(d => d.VersionNumber).Take(1).FirstOrDefault().CreatedDate,
                         ModifiedByUser = e.EvaluationData != null ? e.EvaluationData.SolratoUserModifiedBy : e.EvaluationDataVersions.OrderByDescending(d => d.VersionNumber).Take(1).FirstOrDefault().SolratoUserModifiedBy,
