@@ -8,6 +8,7 @@ using Solrato.Platform20.DAL.Entity.Version.Current.Control.MethodBuilderEntityR
 using Solrato.Platform20.DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity;
 using Solrato.Platform20.DAL.Entity.Version.Current.Control.MethodBuilderEntityRoot.MethodBuilderEntity.Commands;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity;
+using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.ResultTable;
 using Xunit;
 
 namespace Solrato.Tests.EntityCurrent
@@ -60,6 +61,23 @@ namespace Solrato.Tests.EntityCurrent
             var xml = ToXml(new EvaluationEntityRoot { EvaluationEntity = new EvaluationEntity() });
 
             Assert.Equal(VersionedEvaluationNamespaces.VersionNumber, EntityVersionReader.ReadEntityVersionFromXml(xml));
+        }
+
+        [Fact]
+        public void ResultTableTemplate_WithFormulaColumn_ReadsBack()
+        {
+            var formula = new ResultTableFormulaColumnEntity
+            {
+                Name = "Ratio", Formula = "a/2", Unit = "RU",
+                VariableTable = new Dictionary<string, ResultColumnEntity> { { "a", new GeneralResultColumnEntity() } },
+                FormulaVariableNames = new List<string> { "a" }
+            };
+
+            var read = FromXml<ResultTableTemplate>(ToXml(new ResultTableTemplate(new ResultColumnEntity[] { formula })));
+
+            var readFormula = Assert.IsType<ResultTableFormulaColumnEntity>(Assert.Single(read.Columns));
+            Assert.Equal("a/2", readFormula.Formula);
+            Assert.IsType<GeneralResultColumnEntity>(readFormula.VariableTable["a"]);
         }
     }
 }

@@ -4,8 +4,8 @@ using System.Runtime.Serialization;
 namespace Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.KineticsAffinity.ResultTable
 {
     /// <summary>
-    /// The formula column is registered here but not on ResultTableTemplate, so a template cannot
-    /// serialize that column type.
+    /// The formula column is registered here as on ResultTableTemplate, so both can serialize that
+    /// column type.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ParameterDefinitionColumnEntity))]

@@ -11,6 +11,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.Ki
     [KnownType(typeof(MachineLearningResultColumnEntity))]
     [KnownType(typeof(InjectResultColumnEntity))]
     [KnownType(typeof(UserDefinedVariableResultColumnEntity))]
+    [KnownType(typeof(ResultTableFormulaColumnEntity))]
     public class ResultTableTemplate
     {
         /// <summary>
