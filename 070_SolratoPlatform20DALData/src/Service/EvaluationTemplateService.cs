@@ -100,11 +100,10 @@ namespace Solrato.Platform20.DAL.Data.Service
 
         public IEnumerable<FeatureForEvaluation> GetFeaturesOfEvaluationTemplateVersion(EvaluationTemplateVersion evaluationTemplateVersion)
         {
-            // Matches features by EvaluationTemplateId alone, so features linked to any version of
-            // the same template are returned, not only those of the given version. The argument
-            // must not be null.
+            // Matches features by EvaluationTemplateVersionId, so only the features linked to the
+            // given version are returned. The argument must not be null.
             return ContextExceptionHandling.CatchKnownExceptions(() => _context.FeatureForEvaluation
-                .Where(featureForEvaluation => featureForEvaluation.EvaluationTemplateVersions.Any(v => v.EvaluationTemplateId == evaluationTemplateVersion.EvaluationTemplateId))
+                .Where(featureForEvaluation => featureForEvaluation.EvaluationTemplateVersions.Any(v => v.EvaluationTemplateVersionId == evaluationTemplateVersion.EvaluationTemplateVersionId))
                 .ToList());
         }
 

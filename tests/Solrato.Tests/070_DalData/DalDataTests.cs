@@ -227,6 +227,38 @@ namespace Solrato.Tests.DalData
             Assert.Equal(new[] { kept }, evaluation.EvaluationData.Features.ToArray());
         }
 
+        private class InMemorySet<T> : DbSet<T>, IQueryable<T> where T : class
+        {
+            private readonly IQueryable<T> _items;
+            public InMemorySet(params T[] items) { _items = items.AsQueryable(); }
+            System.Linq.Expressions.Expression IQueryable.Expression => _items.Expression;
+            Type IQueryable.ElementType => _items.ElementType;
+            IQueryProvider IQueryable.Provider => _items.Provider;
+            IEnumerator<T> IEnumerable<T>.GetEnumerator() => _items.GetEnumerator();
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => _items.GetEnumerator();
+        }
+
+        private class TemplateService : EvaluationTemplateService
+        {
+            public TemplateService(DatabaseContext context) : base(context) { }
+        }
+
+        [Fact]
+        public void TemplateVersionFeatures_AreThoseOfThatVersionOnly()
+        {
+            var templateId = Guid.NewGuid();
+            var first = new EvaluationTemplateVersion { EvaluationTemplateVersionId = Guid.NewGuid(), EvaluationTemplateId = templateId };
+            var second = new EvaluationTemplateVersion { EvaluationTemplateVersionId = Guid.NewGuid(), EvaluationTemplateId = templateId };
+            var ofFirst = new FeatureForEvaluation { FeatureId = Guid.NewGuid() };
+            var ofSecond = new FeatureForEvaluation { FeatureId = Guid.NewGuid() };
+            ofFirst.EvaluationTemplateVersions.Add(first);
+            ofSecond.EvaluationTemplateVersions.Add(second);
+            var context = (DatabaseContext)FormatterServices.GetUninitializedObject(typeof(DatabaseContext));
+            context.FeatureForEvaluation = new InMemorySet<FeatureForEvaluation>(ofFirst, ofSecond);
+
+            Assert.Equal(new[] { ofSecond }, new TemplateService(context).GetFeaturesOfEvaluationTemplateVersion(second).ToArray());
+        }
+
         [Theory]
         [InlineData(MethodTemplateType.Mdl, RunTypeEnumeration.Mdl)]
         [InlineData(MethodTemplateType.MethodRun, RunTypeEnumeration.MethodBuilder)]
