@@ -32,7 +32,6 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         /// </summary>
         public virtual object ShallowClone()
         {
-            // SampleCurves and GroupingMode are not copied, so the clone has null SampleCurves.
             return new SeriesEntity
                 {
                     GroupKey = GroupKey,
@@ -44,7 +43,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                     AcceptanceState = AcceptanceState,
                     Included = Included,
                     BlankSubtractionSettings = BlankSubtractionSettings,
-                    AffinityRange = AffinityRange
+                    AffinityRange = AffinityRange,
+                    SampleCurves = SampleCurves
                 };
         }
     }

@@ -54,9 +54,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         /// <summary>
         /// Copies both lists into new List instances, so adding or removing fits or Rmax entries on
         /// the clone leaves the source lists alone; the FitEntity and ConstantRmaxEntity items
-        /// themselves, BlankSubtractionSettings and AffinityRange stay shared with the source.
-        /// SampleCurves is not copied and is null on the clone. Throws ArgumentNullException if
-        /// FitCollection or ConstantRmaxCollection is null.
+        /// themselves, BlankSubtractionSettings, AffinityRange and SampleCurves stay shared with the
+        /// source. Throws ArgumentNullException if FitCollection or ConstantRmaxCollection is null.
         /// </summary>
         public virtual object ShallowClone()
         {
@@ -71,7 +70,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                            AcceptanceState = AcceptanceState,
                            Included = Included,
                            BlankSubtractionSettings = BlankSubtractionSettings,
-                           AffinityRange = AffinityRange
+                           AffinityRange = AffinityRange,
+                           SampleCurves = SampleCurves
                        };
 
         }

@@ -92,10 +92,10 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
             // Shallow copy: the fit and constant Rmax lists are new List instances, so adding or
             // removing entries on the clone leaves this series' lists untouched, but the FitEntity
             // and ConstantRmaxEntity objects inside are the same references in both.
-            // BlankSubtractionSettings and AffinityRange are shared outright, so editing them
-            // through the clone changes this instance too. SampleCurves is not copied and stays
-            // null on the clone. The List constructor throws ArgumentNullException when
-            // FitCollection or ConstantRmaxCollection is null, so both must be set before cloning.
+            // BlankSubtractionSettings, AffinityRange and SampleCurves are shared outright, so
+            // editing them through the clone changes this instance too. The List constructor
+            // throws ArgumentNullException when FitCollection or ConstantRmaxCollection is null, so
+            // both must be set before cloning.
             return new SeriesEntity()
             {
                 GroupKey = this.GroupKey,
@@ -107,7 +107,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 AcceptanceState = this.AcceptanceState,
                 Included = this.Included,
                 BlankSubtractionSettings = this.BlankSubtractionSettings, 
-                AffinityRange = this.AffinityRange
+                AffinityRange = this.AffinityRange,
+                SampleCurves = this.SampleCurves
             };
         }
 

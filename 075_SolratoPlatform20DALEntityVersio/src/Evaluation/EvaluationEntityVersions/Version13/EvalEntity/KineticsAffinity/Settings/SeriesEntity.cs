@@ -23,8 +23,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
         /// <summary>
         /// The two lists are new instances holding the same elements, while blank subtraction
-        /// settings and affinity range stay shared with the original; SampleCurves is not copied
-        /// and stays null in the clone. Throws if FitCollection or ConstantRmaxCollection is null.
+        /// settings, affinity range and sample curves stay shared with the original. Throws if
+        /// FitCollection or ConstantRmaxCollection is null.
         /// </summary>
         public virtual object ShallowClone()
         {
@@ -39,7 +39,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 AcceptanceState = AcceptanceState,
                 Included = Included,
                 BlankSubtractionSettings = BlankSubtractionSettings,
-                AffinityRange = AffinityRange
+                AffinityRange = AffinityRange,
+                SampleCurves = SampleCurves
             };
         }
 

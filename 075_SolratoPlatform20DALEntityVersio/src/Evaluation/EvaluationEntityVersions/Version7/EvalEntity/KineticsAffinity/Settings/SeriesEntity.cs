@@ -36,9 +36,9 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
         /// <summary>
         /// The two lists are new instances, but their items are shared with this instance.
-        /// BlankSubtractionSettings and AffinityRange are shared references as well. SampleCurves
-        /// is not set on the copy. A null FitCollection or ConstantRmaxCollection makes the List
-        /// constructor throw ArgumentNullException.
+        /// BlankSubtractionSettings, AffinityRange and SampleCurves are shared references as well.
+        /// A null FitCollection or ConstantRmaxCollection makes the List constructor throw
+        /// ArgumentNullException.
         /// </summary>
         public virtual object ShallowClone()
         {
@@ -53,7 +53,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 AcceptanceState = AcceptanceState,
                 Included = Included,
                 BlankSubtractionSettings = BlankSubtractionSettings,
-                AffinityRange = AffinityRange
+                AffinityRange = AffinityRange,
+                SampleCurves = SampleCurves
             };
         }
     }

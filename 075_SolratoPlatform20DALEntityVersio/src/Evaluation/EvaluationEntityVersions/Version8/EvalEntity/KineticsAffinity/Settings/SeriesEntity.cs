@@ -20,7 +20,7 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         /// </summary>
         public KineticsAffinityPurposeDal KineticsAffinityPurpose { get; set; }
         /// <summary>
-        /// Not copied by ShallowClone, so a clone has SampleCurves null.
+        /// Shared by reference with any clone.
         /// </summary>
         public SampleCurveCollectionEntity SampleCurves { get; set; }
         /// <summary>
@@ -64,9 +64,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
 
         /// <summary>
         /// Lists are copied so adding or removing items on the clone leaves the source lists alone,
-        /// but the items themselves and BlankSubtractionSettings and AffinityRange are shared.
-        /// Throws if FitCollection or ConstantRmaxCollection is null, and leaves SampleCurves
-        /// unset.
+        /// but the items themselves and BlankSubtractionSettings, AffinityRange and SampleCurves are
+        /// shared. Throws if FitCollection or ConstantRmaxCollection is null.
         /// </summary>
         public virtual object ShallowClone()
         {
@@ -83,7 +82,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                 AcceptanceState = AcceptanceState,
                 Included = Included,
                 BlankSubtractionSettings = BlankSubtractionSettings,
-                AffinityRange = AffinityRange
+                AffinityRange = AffinityRange,
+                SampleCurves = SampleCurves
             };
         }
     }

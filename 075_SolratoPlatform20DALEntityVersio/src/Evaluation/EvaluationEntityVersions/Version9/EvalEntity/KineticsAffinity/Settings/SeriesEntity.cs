@@ -73,8 +73,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
         public virtual object ShallowClone()
         {
             // Only the two lists are copied, and their elements stay shared. Every other reference
-            // is shared outright, and SampleCurves is not carried over, so it is null in the
-            // clone. This throws if FitCollection or ConstantRmaxCollection is null.
+            // is shared outright, SampleCurves included. This throws if FitCollection or
+            // ConstantRmaxCollection is null.
             return new SeriesEntity
                        {
                            GroupKey = GroupKey,
@@ -86,7 +86,8 @@ namespace Solrato.Platform20.DAL.Entity.Version.Old.Evaluation.EvaluationEntityV
                            AcceptanceState = AcceptanceState,
                            Included = Included,
                            BlankSubtractionSettings = BlankSubtractionSettings,
-                           AffinityRange = AffinityRange
+                           AffinityRange = AffinityRange,
+                           SampleCurves = SampleCurves
                        };
         }
     }
