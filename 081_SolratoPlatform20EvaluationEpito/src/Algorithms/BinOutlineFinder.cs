@@ -114,7 +114,7 @@ namespace Solrato.Platform20.Evaluation.EpitopeBinningBusiness.Algorithms
             TwoWayDictionary<int, AntibodyIdentifier> xs,
             TwoWayDictionary<int, AntibodyIdentifier> ys)
         {
-            return new InteractionIdentifier(xs[x], ys[y]);
+            return new InteractionIdentifier(ys[y], xs[x]);
         }
     }
 

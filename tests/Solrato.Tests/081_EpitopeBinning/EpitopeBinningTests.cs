@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Solrato.Platform20.Common.Collections;
 using Solrato.Platform20.Common.CurveMath;
 using Solrato.Platform20.DAL.Entity.Version.Current.Evaluation.EvalEntity.EvaluationCommon.CurveGrouping;
 using Solrato.Platform20.Evaluation.EpitopeBinningBusiness;
@@ -152,6 +153,20 @@ namespace Solrato.Tests.EpitopeBinning
             selection.ClearAndSelectInHeatMap(new SelectionRectangle(-1, 0, 1, 1));
 
             Assert.Equal(new[] { "XX" }, names.SelectMany(r => names.Select(c => r + c)).Where(k => selection.IsSelected(new StringKey(k))));
+        }
+
+        [Fact]
+        public void BinOutlineSquareMapsBackToItsInteraction()
+        {
+            var results = new EpitopeBinningResults(Antibodies("X", "Z"), Pairs(("X", "Z", B.Blocking)),
+                new GroupingCollection<AntibodyIdentifier>(new[] { new[] { Ab("X"), Ab("Z") } }));
+            var axis = new TwoWayDictionary<int, AntibodyIdentifier>();
+            axis.Add(0, Ab("X"));
+            axis.Add(1, Ab("Z"));
+
+            var square = BinOutlineFinder.FindOutlines(results, new[] { Ab("X"), Ab("Z") }, new[] { Ab("X"), Ab("Z") }).Single().Shape.Min(p => (p.X, p.Y));
+
+            Assert.Equal(new InteractionIdentifier(Ab("X"), Ab("Z")), BinOutlineFinder.GetIdentifier(square.X, square.Y, axis, axis));
         }
 
         // ---- helpers ----
