@@ -6,8 +6,8 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
 {
     /// <summary>
-    /// Null-object despiker: it reports no range and every reduction returns an empty curve, not
-    /// the input, so a subtraction run with it yields no points.
+    /// Null-object despiker: it reports no range and every reduction returns the input curve
+    /// unchanged.
     /// </summary>
     public class NoDespiker : IDespiker
     {
@@ -18,17 +18,17 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.CurveLogic
 
         public XyPair ReduceInjectionSpikes(XyPair curve, InjectionsModel injectionsModel, float xAdjustment)
         {
-            return new XyPair(new float[0], new double[0]);
+            return curve;
         }
 
         public XyPair ReduceInjectionSpikes(XyPair curve, IEnumerable<IInjectionModel> injectionModels)
         {
-            return new XyPair(new float[0], new double[0]);
+            return curve;
         }
 
         public XyPair ReduceInjectionSpikes(XyPair curve, IEnumerable<IInjectionModel> injectionModels, SubInjectionFilter subInjectionFilter)
         {
-            return new XyPair(new float[0], new double[0]);
+            return curve;
         }
     }
 }

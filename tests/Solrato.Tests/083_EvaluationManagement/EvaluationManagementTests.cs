@@ -392,6 +392,17 @@ namespace Solrato.Tests.EvaluationManagement
         }
 
         [Fact]
+        public void NoDespiker_PassesTheCurveThroughUnchanged()
+        {
+            var curve = new XyPair(new[] { 0f, 1f, 2f }, new[] { 5.0, 6.0, 7.0 });
+
+            var result = new NoDespiker().ReduceInjectionSpikes(curve, new IInjectionModel[0]);
+
+            Assert.Equal(new[] { 0f, 1f, 2f }, result.XValues());
+            Assert.Equal(new[] { 5.0, 6.0, 7.0 }, result.YValues());
+        }
+
+        [Fact]
         public void Markers_SynchronizeLeavesAnInheritedLocalExcludeOnTheParent()
         {
             var definitions = new MarkerDefinitionsModel();
