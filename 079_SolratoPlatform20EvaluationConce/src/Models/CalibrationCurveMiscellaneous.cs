@@ -35,7 +35,7 @@ namespace Solrato.Platform20.Evaluation.ConcentrationBusiness.Models
         {
             CalibrationExpressionType = CalibrationExpressionType.FourParameter;
             Message = fourParameterExpressionModel.Message;
-            // Only a Successful message counts as a fit; on any other message the parameters stay
+            // Only a FitSuccessful message counts as a fit; on any other message the parameters stay
             // null, so callers must check IsFitSuccessful before reading them.
             IsFitSuccessful = Message == ExpressionMessage.FitSuccessful;
             if (!IsFitSuccessful)
