@@ -147,7 +147,7 @@ namespace Solrato.Platform20.Evaluation.SpreadsheetExportPresentation.ViewModels
                 viewModel.DashboardThumbnailsViewModel.KineticsThumbnailsViewModel.Groups.Cast<Solrato.Platform20.Evaluation.EvaluationManagement.CurveGrouping.ViewModels.CurveGroupViewModel>()
                     .ToList()
                     .ForEach(
-                        g => model.AddGroupSelectionModel(g.Group.GroupKey, g.AcceptanceState == GroupAcceptanceState.Accepted));
+                        g => model.AddGroupSelectionModel(g.Group.GroupKey, g.AcceptanceState == GroupAcceptanceState.Rejected));
             }
             finally
             {

@@ -96,7 +96,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Evaluatio
         }
 
         /// <summary>
-        /// Every group starts unselected. The kinetics overload instead preselects accepted groups.
+        /// Every group starts as not rejected. The kinetics overload instead marks rejected groups.
         /// </summary>
         private static void AddGroupSelectionModels(EvaluationExportEvaluationItemBaseModel model, SensorgramViewModel viewModel)
         {
@@ -163,8 +163,8 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.Evaluatio
 
                 viewModel.DashboardThumbnailsViewModel.KineticsThumbnailsViewModel.Groups.Cast<CurveGroupViewModel>().ToList().ForEach(g =>
                 {
-                    // A group is preselected only when its acceptance state is Accepted.
-                    model.AddGroupSelectionModel(g.Group.GroupKey, g.AcceptanceState == Evaluation.EvaluationManagement.Thumbnails.ViewModels.GroupAcceptanceState.Accepted);
+                    // A group is marked rejected only when its acceptance state is Rejected.
+                    model.AddGroupSelectionModel(g.Group.GroupKey, g.AcceptanceState == Evaluation.EvaluationManagement.Thumbnails.ViewModels.GroupAcceptanceState.Rejected);
                 });
             }
             finally
