@@ -287,13 +287,14 @@ namespace Solrato.Platform20.Evaluation.Workflow.PredefinedMethodEditor.Models
                 return false;
             }
 
-            // IsActive is cleared on the source item before it is cloned, so the copy is added
-            // inactive. This also changes the source item in the left method.
-            itemToAdd.IsActive = false;
+            // IsActive is cleared on the clone only, so the copy is added inactive and the source
+            // item in the left method keeps its state.
+            Evaluation.EvaluationManagement.Item.EvaluationItemBaseTemplateModel addedItem = EvaluationItemComparer.CloneEvaluationItemMethod(itemToAdd);
+            addedItem.IsActive = false;
 
             // A clone is appended rather than the source object, so the two methods do not share
             // one item instance. The export entry added on the next line is not cloned.
-            selectedMethod.EvaluationTemplateModel.EvaluationItems = selectedMethod.EvaluationTemplateModel.EvaluationItems.Append(EvaluationItemComparer.CloneEvaluationItemMethod(itemToAdd));
+            selectedMethod.EvaluationTemplateModel.EvaluationItems = selectedMethod.EvaluationTemplateModel.EvaluationItems.Append(addedItem);
             // The export entry is found by ItemId in the source method, and it is appended at the
             // end, matching the eval item's position at the end of the list.
             selectedMethod.EvaluationTemplateModel.ExportModel.ExportItems.Add(exportMethod.EvaluationTemplateModel.ExportModel.ExportItems.First(i => i.ItemId.Equals(selectedFrom.ItemId)));
