@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.PlotPresentation.ViewModels.CurveAnalysi
 		/// With no model, the plot table is treated as selected.
 		/// </summary>
 		public bool IsPlotTableSelected => _model == null || SelectedTab == (int) CurveAnalysisTabType.PlotTable;
-		public bool IsSettingTableSelected => SelectedTab == (int) CurveAnalysisTabType.SettingsTable;
+		public bool IsSettingTableSelected => _model != null && SelectedTab == (int) CurveAnalysisTabType.SettingsTable;
 
 		public CurveAnalysisTableParentViewModelBase(ICurveAnalysisSettingsTableModelFacade model, ICurveAnalysisTableParentCallback curveAnalysisSelectionCallback)
 		{
