@@ -254,8 +254,8 @@ namespace Solrato.Platform20.Evaluation.KineticsAffinityPresentation.ViewModels
 
             foreach (TemplateParameterItem item in parameters)
             {
-                // Template parameter values are always read as the Kinetic fitted type, even when
-                // the active model is the affinity fit.
+                // Only the fitted value is read, never its T-value or standard error, for the
+                // affinity fit as for the kinetic one.
                 var value = model.GetGlobalParameterValue(item.Name, FittedParameterType.Value);
                 var name = item.Name + "(" + item.Unit + ")";
 
