@@ -37,14 +37,14 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Expressions
                     ParameterEntityFactory.CreateParameterEntity(
                         i,
                         "Slope",
-                        ParameterFitTypeDal.FitLocal,
+                        ParameterFitTypeDal.FitGlobal,
                         false,
                         "(YAtXMax-YAtXMin)/(XMax-XMin)"),
 
                     ParameterEntityFactory.CreateParameterEntity(
                         i,
                         "Intercept",
-                        ParameterFitTypeDal.Constant,
+                        ParameterFitTypeDal.FitLocal,
                         false,
                         "YAverage")
                 });

@@ -21,6 +21,7 @@ using Solrato.Platform20.Evaluation.EvaluationManagement.CurvePointSource;
 using Solrato.Platform20.Evaluation.EvaluationManagement.CurveRelationships;
 using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.EvaluationMethods;
+using Solrato.Platform20.Evaluation.EvaluationManagement.Expressions;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation;
 using Solrato.Platform20.Evaluation.EvaluationManagement.ExportPresentation.OpenXmlImplementation;
@@ -427,6 +428,15 @@ namespace Solrato.Tests.EvaluationManagement
             Assert.True(local.HasCurveThisMarker(parent, localExclude.Key));
             Assert.False(local.HasCurveThisMarker(child, localExclude.Key));
             Assert.True(markers.IsCurveExcluded(child));
+        }
+
+        [Fact]
+        public void LinearRegressionFit_TwoCurvesNeedAPointPerInterceptAndOneForTheCommonSlope()
+        {
+            var fit = new CustomLinearRegressionExpressionModel(CustomLinearRegressionExpressionModel.CreateDefaultEntity());
+
+            Assert.False(fit.Fit(new[] { new CustomExpressionCurveData(new[] { 1.0 }, new[] { 2.0 }), new CustomExpressionCurveData(new[] { 3.0 }, new[] { 4.0 }) }));
+            Assert.Equal(ExpressionMessage.TooFewUniqueValues, fit.Message);
         }
 
         // ---- data the tests make ----
