@@ -69,7 +69,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.Thumbnails.Models
         }
 
         /// <summary>
-        /// Defaults are Medium size and, on both axes, automatic scaling with a manual range of 1
+        /// Defaults are Standard size and, on both axes, automatic scaling with a manual range of 1
         /// to 100, so the manual range is already valid and positive if the user switches to manual
         /// or logarithmic.
         /// </summary>
