@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail;
+using Solrato.Platform20.Evaluation.EvaluationManagement.DataModels;
 using Solrato.Platform20.Evaluation.EvaluationManagement.Interfaces;
 using Solrato.Platform20.Evaluation.EvaluationWorkspace.Models;
+using Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.AuditTrail;
 using Xunit;
 
 namespace Solrato.Tests.EvaluationWorkspace
@@ -28,6 +33,23 @@ namespace Solrato.Tests.EvaluationWorkspace
         public void GxPItemOrEvaluation_WhereNotAllowed_IsRejected(bool isGxPMode, bool isGxPEvaluation, bool isGxPItem)
         {
             Assert.Throws<ArgumentException>(() => GxPFeature.CreateGxPFeatureForEvaluationItem(isGxPMode, isGxPEvaluation, isGxPItem));
+        }
+
+        private sealed class NoAuditTrail : IAuditTrailProvider
+        {
+            public IEnumerable<AuditTrailEvaluationVersionModel> AuditTrail => Enumerable.Empty<AuditTrailEvaluationVersionModel>();
+        }
+
+        [Fact]
+        public void AuditTrail_ActivatedAgain_NotifiesNewRows()
+        {
+            var viewModel = new AuditTrailViewModel(new NoAuditTrail(), GxPFeature.CreateGxPFeatureForEvaluationItem(false, false, false));
+            var changed = new List<string>();
+            viewModel.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            viewModel.IsActive = true;
+
+            Assert.Contains(nameof(AuditTrailViewModel.Rows), changed);
         }
     }
 }

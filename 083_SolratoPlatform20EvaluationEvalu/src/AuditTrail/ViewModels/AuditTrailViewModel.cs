@@ -30,7 +30,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.ViewMode
             IEnumerable<AuditTrailEvaluationVersionModel> auditTrailOfEvaluation = this._auditTrailProvider.AuditTrail;
 
             // Rows is replaced with a new list rather than cleared, so lists held earlier keep
-            // their old contents.
+            // their old contents; bindings are told of the new list once it is filled.
             Rows = new List<AuditTrailRowViewModel>();
             foreach (AuditTrailEvaluationVersionModel auditTrailVersion in auditTrailOfEvaluation)
             {
@@ -50,6 +50,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationManagement.AuditTrail.ViewMode
                     auditTrailVersion.ModifiedByFullName, auditTrailVersion.ModifiedByIdentityName,
                     auditTrailVersion.VersionComment));
             }
+            RaisePropertyChanged(() => Rows);
         }
 
         protected override void OnIsActiveChanged()

@@ -26,7 +26,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.AuditTrai
 
 		/// <summary>
 		/// Replaces Rows with a new list instead of changing the old one, so anything holding the
-		/// previous list keeps the old entries.
+		/// previous list keeps the old entries; bindings are told of the new list once it is filled.
 		/// </summary>
 		private void CreateAuditTrailEntries()
 		{
@@ -46,6 +46,7 @@ namespace Solrato.Platform20.Evaluation.EvaluationWorkspace.ViewModels.AuditTrai
 				Rows.Add(new AuditTrailRowViewModel(version, date, auditTrailEntryByVersion.AuditTrailEntries,
 					auditTrailEntryByVersion.ModifiedByFullName, auditTrailEntryByVersion.ModifiedByIdentityName, auditTrailEntryByVersion.VersionComment));
 			}
+			RaisePropertyChanged(() => Rows);
 		}
 
 		/// <summary>
