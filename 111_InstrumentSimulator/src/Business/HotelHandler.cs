@@ -113,12 +113,12 @@ namespace InstrumentSimulator.Business
 			bool largeHotel = typeId.HasLargeHotel();
 			string tempSensorsValue = largeHotel ? LargeHotelTempSensorsConfigValue : SmallHotelTempSensorsConfigValue;
 			// Regulator parameters are sent only for the large hotel; the small hotel gets the
-			// sensor value alone.
+			// sensor value and shelf count alone.
 			string tempConfigParams = largeHotel ? LargeHotelTempConfigParameters : "";
 			int shelfCount = typeId.HotelShelfCount();
 
 			return FormattableString.Invariant(
-				$"Config {ConfigKey.TempSensors}={tempSensorsValue} {tempConfigParams}");
+				$"Config {ConfigKey.TempSensors}={tempSensorsValue} {ConfigKey.HotelShelfCount}={shelfCount} {tempConfigParams}");
 		}
 
 		public static string RestoreHotelStatePreparationCommand

@@ -208,5 +208,11 @@ namespace Solrato.Tests.InstrumentSimulator
         {
             Assert.Equal(expected, Instrument.StringToInstrumentTypeId(name));
         }
+
+        [Fact]
+        public void HotelSizeCommandSetsTheShelfCountOfTheType()
+        {
+            Assert.Contains("[Config]HotelShelfCount=6 ", global::InstrumentSimulator.Business.HotelHandler.SetupHotelSizePreparationsCommand(InstrumentTypeId.Solrato8kPlus));
+        }
     }
 }
