@@ -141,15 +141,17 @@ namespace PdfExporter.API
         public PdfParagraph Content { get; }
         public Color BackgroundColor { get; }
         public TableCellVerticalAlign VerticalAlign { get; }
+        public TableCellHorizontalAlign HorizontalAlign { get; }
 
         /// <summary>
         /// A null text becomes an empty string.
         /// </summary>
-        public PdfTableCell(string text, string fontName, int fontSize, FontStyle fontStyle, Color textColor, Color backgroundColor, TableCellVerticalAlign verticalAlign = TableCellVerticalAlign.Middle)
+        public PdfTableCell(string text, string fontName, int fontSize, FontStyle fontStyle, Color textColor, Color backgroundColor, TableCellVerticalAlign verticalAlign = TableCellVerticalAlign.Middle, TableCellHorizontalAlign horizontalAlign = TableCellHorizontalAlign.Left)
         {
             Content = new PdfParagraph(text ?? "", fontName, fontSize, fontStyle, textColor);
             BackgroundColor = backgroundColor;
             VerticalAlign = verticalAlign;
+            HorizontalAlign = horizontalAlign;
         }
     }
 

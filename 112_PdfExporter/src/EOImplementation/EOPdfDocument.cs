@@ -113,7 +113,8 @@ namespace PdfExporter.EOImplementation
                         Style =
                         {
                             BackgroundColor = value.BackgroundColor,
-                            VerticalAlign = value.VerticalAlign.MapByNameFast<AcmVerticalAlign>()
+                            VerticalAlign = value.VerticalAlign.MapByNameFast<AcmVerticalAlign>(),
+                            HorizontalAlign = value.HorizontalAlign.MapByNameFast<AcmHorizontalAlign>()
                         }
                     };
                     if (rowHeight > 0)

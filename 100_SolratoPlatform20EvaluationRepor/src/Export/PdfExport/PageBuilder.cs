@@ -266,12 +266,12 @@ namespace Solrato.Platform20.Evaluation.ReportToolBusiness.Models.Export.PdfExpo
 
         private static PdfTableCell CreateTableCell(string text, Color backgroundColor, TableCellHorizontalAlign horizontalAlign)
         {
-            return new PdfTableCell(text, FontName, 9, FontStyle.Regular, TextColor, backgroundColor);
+            return new PdfTableCell(text, FontName, 9, FontStyle.Regular, TextColor, backgroundColor, horizontalAlign: horizontalAlign);
         }
 
         private static PdfTableCell CreateTableHeaderCell(string text, TableCellHorizontalAlign horizontalAlign)
         {
-            return new PdfTableCell(text, FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor);
+            return new PdfTableCell(text, FontName, 9, FontStyle.Regular, Color.White, TableHeaderColor, horizontalAlign: horizontalAlign);
         }
 
         private void AppendMethodInfo(int i)
