@@ -335,6 +335,8 @@ namespace Solrato.InstrumentCommunication.Deployment
             {
                 if (!TryGetFile(HeaderName, out var header))
                 {
+                    _package.Close();
+                    _package = null;
                     throw new InstrumentCommunicationException(InstrumentCommunicationExitCodes.FirmwarePackageMissingHeader);
                 }
                 using (header)
@@ -345,6 +347,8 @@ namespace Solrato.InstrumentCommunication.Deployment
                     }
                     catch (Exception ex3)
                     {
+                        _package.Close();
+                        _package = null;
                         throw new InstrumentCommunicationException(InstrumentCommunicationExitCodes.FirmwarePackageFailedToLoadHeader, ex3);
                     }
                 }

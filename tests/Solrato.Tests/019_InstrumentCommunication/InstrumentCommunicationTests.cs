@@ -226,6 +226,22 @@ namespace Solrato.Tests.InstrumentCommunication
         }
 
         [Fact]
+        public void FirmwarePackageWithoutHeaderIsReleasedWhenOpenFails()
+        {
+            var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".fwp");
+            try
+            {
+                System.IO.Packaging.Package.Open(fileName, FileMode.Create).Close();
+                Assert.Throws<InstrumentCommunicationException>(() => FirmwarePackage.Open(fileName));
+                File.Open(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
+
+        [Fact]
         public void RunsCommandOnSimulatorOverLoopback()
         {
             using (var instrument = new FakeSimulatorFirmware())
