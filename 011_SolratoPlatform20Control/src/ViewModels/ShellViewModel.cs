@@ -220,7 +220,7 @@ namespace Solrato.Platform20.Control.ViewModels
       _standbyStarter = standbyStarter;
 
       // Restore state is kept under RestoreService.Path() and in the session database.
-      _methodRunRestoreManager = new MethodRunRestoreManager(ControlSoftware, _notificationManager, RestoreService.Path(), progressService, Session.Database.ConnectionString);
+      _methodRunRestoreManager = new MethodRunRestoreManager(ControlSoftware, _notificationManager, RestoreService.Path(), progressService, Session.Database.ConnectionString, dialogService);
 
       var gxpMode = Session.User.HasGxPRole;
       

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.Notifications;
 using Solrato.Platform20.Common.Services;
@@ -26,13 +27,15 @@ namespace Solrato.Platform20.Control.ApplicationManagement.MethodRunRestore
         private IProgressService _progrssService;
         private bool _disposed;
         private string _databaseConnectionString;
+        private readonly IDialogService _dialogService;
 
-        public MethodRunRestoreManager(IControlSoftware controlSoftware, NotificationManager notificationManager, string pathToRestorableFilesFolder, IProgressService progressService, string databaseConnectionString)
+        public MethodRunRestoreManager(IControlSoftware controlSoftware, NotificationManager notificationManager, string pathToRestorableFilesFolder, IProgressService progressService, string databaseConnectionString, IDialogService dialogService)
         {
             _controlSoftware = controlSoftware;
             _notificationManager = notificationManager;
             _progrssService = progressService;
             this._databaseConnectionString = databaseConnectionString;
+            _dialogService = dialogService;
 
             // The listener is attached before scanning the folder, so failures reported during the
             // scan still get notifications.
@@ -89,7 +92,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.MethodRunRestore
 
                         string.Format(CultureInfo.CurrentCulture,
                             "The run '{0}' completed at {1} is not stored in the database (since the database connection was lost during the run) but was backed up to a local file. Please ensure that the database connection works to restore the run to the database. If you choose to discard, the locally backed up run will be removed and cannot be restored to the database.", run.Name, run.StopDate), run,
-                        _controlSoftware, _progrssService, this.CloseNotificationCallback, _databaseConnectionString);
+                        _controlSoftware, _progrssService, this.CloseNotificationCallback, _databaseConnectionString, _dialogService);
 
                 _notificationManager.AddNotificationAlert(notificationHandler, true, "Restore", "Discard",
                     "Discard will remove the restorable run data which means it will be permanently lost. Proceed?");
@@ -102,7 +105,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.MethodRunRestore
                 new MethodRunRestoreNotificationHandler("Failed to save the ongoing run to the database",
                     string.Format(CultureInfo.CurrentCulture,
                         "The run {0} completed at {1} is not stored in the database. Please ensure that the database connection works and restore run to the database or discard the run",
-                        run.Name, run.StopDate), run, _controlSoftware, _progrssService, this.CloseNotificationCallback,_databaseConnectionString);
+                        run.Name, run.StopDate), run, _controlSoftware, _progrssService, this.CloseNotificationCallback,_databaseConnectionString, _dialogService);
 
             _notificationManager.AddNotificationAlert(notificationHandler, true, "Restore",
                 "Discard", "Discard will remove the restorable run data which means it will be permanently lost. Proceed?");

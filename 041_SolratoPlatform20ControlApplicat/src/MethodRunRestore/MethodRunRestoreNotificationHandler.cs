@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Solrato.Platform20.Common.DialogService;
 using Solrato.Platform20.Common.Logging;
 using Solrato.Platform20.Common.Notifications;
 using Solrato.Platform20.Common.Services;
@@ -22,13 +23,14 @@ namespace Solrato.Platform20.Control.ApplicationManagement.MethodRunRestore
         private readonly IProgressService _progressService;
         private readonly CloseNotificationCallback _closeNotificationCallback;
         private readonly string _databaseConnectionString;
+        private readonly IDialogService _dialogService;
 
         public string Heading { get; private set; }
         public string Description { get; private set; }
 
         public Guid NotificationId { get; set; }
 
-        public MethodRunRestoreNotificationHandler(string heading, string description, Run run, IControlSoftware controlSoftware, IProgressService progressService, CloseNotificationCallback closeNotificationCallback, string databaseConnectionString)
+        public MethodRunRestoreNotificationHandler(string heading, string description, Run run, IControlSoftware controlSoftware, IProgressService progressService, CloseNotificationCallback closeNotificationCallback, string databaseConnectionString, IDialogService dialogService)
         {
             Heading = heading;
             Description = description;
@@ -37,6 +39,7 @@ namespace Solrato.Platform20.Control.ApplicationManagement.MethodRunRestore
             _progressService = progressService;
             _closeNotificationCallback = closeNotificationCallback;
             _databaseConnectionString = databaseConnectionString;
+            _dialogService = dialogService;
         }
 
 
@@ -66,17 +69,21 @@ namespace Solrato.Platform20.Control.ApplicationManagement.MethodRunRestore
                 return;
             }
 
-            bool success = (await ShowProgressDialog(async () =>
+            NotificationHandlingResult result = await ShowProgressDialog(async () =>
             {
                 // Runs the database work off the UI thread; ConfigureAwait(true) returns to the
                 // calling context for the callback.
                 return await Task.Run(()=> RestoreFileToDatabase()).ConfigureAwait(true);
-            }, "Restore", _run.Name).ConfigureAwait(true)).Success;
+            }, "Restore", _run.Name).ConfigureAwait(true);
             
             // Once done with the restore, we need to close the notification pop up window
-            if (success == true)
+            if (result.Success == true)
             {
                 _closeNotificationCallback(notification);
+            }
+            else
+            {
+                _dialogService.ShowMessageBoxError(result.ErrorText);
             }
         }
 
